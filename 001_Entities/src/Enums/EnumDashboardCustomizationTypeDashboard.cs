@@ -1,0 +1,11 @@
+namespace Entities.Enums
+{
+    /// <summary>
+    /// NORMAL is 0, so an uninitialized value reads as a normal dashboard.
+    /// </summary>
+    public enum EnumDashboardCustomizationTypeDashboard
+    {
+        NORMAL = 0,
+        DYNAMICZONE = 1
+    }
+}

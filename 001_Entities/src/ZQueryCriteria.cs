@@ -1,0 +1,22 @@
+using Common;
+
+namespace Entities
+{
+    /// <summary>
+    /// One criterion of a query criteria set; Qualifier is stored as a raw integer code.
+    /// </summary>
+    public class ZQueryCriteria
+    {
+        [FieldName("querycriteriaset_id")]
+        public int ID { get; set; }
+
+        [FieldName("criterianame")]
+        public string Name { get; set; }
+
+        [FieldName("criteriaqualifier")]
+        public int Qualifier { get; set; }
+
+        [FieldName("criteriavalue")]
+        public string Value { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace NetbackupREST
+{
+    public class GetSinglePolicyResponse
+    {
+        public SinglePolicyData Data { get; set; }
+    }
+}

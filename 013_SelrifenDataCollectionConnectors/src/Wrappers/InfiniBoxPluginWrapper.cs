@@ -1,0 +1,17 @@
+using Selrifen.DataCollection.Common;
+using Selrifen.DataCollection.Connectors.Abstractions.Requests;
+using Selrifen.DataCollection.Connectors.Abstractions.Responses;
+using Selrifen.DataCollection.Connectors.Base;
+using InfiniGuard;
+
+namespace Selrifen.DataCollection.Connectors.Wrappers
+{
+    /// <summary>
+    /// Shares InfiniBasePlugin with InfiniGuardPluginWrapper, so both products report the same
+    /// support flags.
+    /// </summary>
+    public class InfiniBoxPluginWrapper : BasePluginWrapper<InfiniBasePlugin>
+    {
+        public const string ProductName = "InfiniBox";
+    }
+}

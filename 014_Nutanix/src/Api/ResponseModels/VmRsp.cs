@@ -1,0 +1,18 @@
+using Selrifen.ManagedAPI;
+using Nutanix.Api.Dto;
+using Newtonsoft.Json;
+using System.Collections.Generic;
+
+namespace Nutanix.Api.ResponseModels
+{
+    /// <summary>
+    /// Response envelope for a page of VMs and its paging metadata.
+    /// </summary>
+    public class VmRsp
+    {
+        [JsonProperty("metadata")]
+        public MetadataDto Metadata { get; set; }
+        [JsonProperty("entities")]
+        public List<VmDto> Entities { get; set; }
+    }
+}

@@ -1,0 +1,60 @@
+using System;
+using System.Collections.Generic;
+
+namespace Nutanix.Mappers
+{
+    /// <summary>
+    /// Treats keys as equal when their task ids are equal, including both being null, or else when
+    /// start time, client, target and group are all equal.
+    /// </summary>
+    public class BackupJobKeyComparer : IEqualityComparer<BackupJobKey>
+    {
+        /// <summary>
+        /// returns equality of the 2 objects based on Task/Job id, Start time, client, target and group
+        /// </summary>
+        /// <param name="lhs"></param>
+        /// <param name="rhs"></param>
+        /// <returns></returns>
+        public bool Equals(BackupJobKey lhs, BackupJobKey rhs)
+        {
+            if (lhs == null || rhs == null)
+            {
+                //If both are null equals is true otherwise its false
+                if (lhs == null && rhs == null)
+                {
+                    return true;
+                }
+                else
+                {
+                    return false;
+                }
+            }
+
+            //If task/job Id are equal no need to check further
+            if (string.Equals(lhs.TaskId, rhs.TaskId))
+            {
+                // Two null task ids also count as equal here, so keys without ids all collide.
+                return true;
+            }
+
+            //Otherwise the logic is the combination of start time, client, target and group
+            return lhs.StartTime == rhs.StartTime &&
+                   string.Equals(lhs.Client, rhs.Client) &&
+                   string.Equals(lhs.Target, rhs.Target) &&
+                   string.Equals(lhs.Group, rhs.Group);
+        }
+
+        /// <summary>
+        /// Create a hashcode
+        /// </summary>
+        /// <param name="jobKey"></param>
+        /// <returns></returns>
+        public int GetHashCode(BackupJobKey jobKey)
+        {
+            // StartTime is left out of the hash, so keys that are equal on the fallback fields
+            // still share a hash code. Keys equal only through their task id but with different
+            // client, target or group may land in different buckets and never be compared.
+            return String.Format(jobKey.TaskId + ":" + jobKey.Client + ":" + jobKey.Target + ":" + jobKey.Group).GetHashCode();
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using Selrifen.DataCollection.Connectors.Abstractions.Factories;
+using Selrifen.DataCollection.Connectors.DataDomain.Domain.Entities;
+using Selrifen.DataCollection.Connectors.DataDomain.Domain.Queries.Storage;
+using Microsoft.Extensions.Logging;
+using MediatR;
+
+namespace Selrifen.DataCollection.Connectors.DataDomain.Infra.QueryHandlers.Storage
+{
+    public class FileSystemsEncryptionsQueryHandler : QueryHandlerBase<FileSystemsEncryptionsQuery, FileSystemsEncryptionsResponse>
+    {
+        public FileSystemsEncryptionsQueryHandler(ILogger<FileSystemsEncryptionsQueryHandler> logger, IClientFactory httpClientFactory) : base(logger, httpClientFactory)
+        {
+        }
+
+        public override string GetEndpoint() => "api/v1.0/dd-systems/0/file-systems/encryptions";
+    }
+}

@@ -1,0 +1,6 @@
+namespace EMCUnity.Dto
+{
+    public class BasicSystemInfoResponse : ResponseBase<BasicSystemInfoEntry>
+    {
+    }
+}

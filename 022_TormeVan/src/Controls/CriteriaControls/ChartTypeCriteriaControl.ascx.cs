@@ -1,0 +1,63 @@
+using System;
+using System.Web.UI.WebControls;
+using System.MSChart;
+
+namespace TormeVan.Controls.CriteriaControls
+{
+    public class ChartTypeCriteriaControl : BaseCriteriaControl
+    {
+        protected DropDownList CurrentChartType;
+
+        public string DefaultValue { get; set; }
+        public string SelectedValue
+        {
+            get
+            {
+                return CurrentChartType.SelectedValue ?? CurrentChartType.Items.FindByValue(DefaultValue).Value;
+            }
+            set
+            {
+                CurrentChartType.SelectedValue = value;
+            }
+        }
+        protected override void OnInit(EventArgs e)
+        {
+            base.OnInit(e);
+            BindCurrentChartType();
+            SetDefaultValue();
+        }
+        protected void Page_Load(object sender, EventArgs e)
+        {
+
+        }
+        private void BindCurrentChartType()
+        {
+            CurrentChartType.DataSource = Enum.GetNames(typeof(ChartType));
+            CurrentChartType.DataBind();
+        }
+        public override void PopulateCriteriaItems(bool openSavedReport)
+        {
+        }
+        private void SetDefaultValue()
+        {
+            if (DefaultValue != null)
+            {
+                foreach (ListItem chartTypeItem in CurrentChartType.Items)
+                {
+                    if (chartTypeItem.Value == DefaultValue)
+                    {
+                        CurrentChartType.Items.Remove(chartTypeItem);
+                        CurrentChartType.Items.Insert(0, chartTypeItem);
+                        break;
+                    }
+                }
+            }
+        }
+        public override void LoadCriteria()
+        {
+        }
+        public override void BindCriteria()
+        {
+        }
+    }
+}

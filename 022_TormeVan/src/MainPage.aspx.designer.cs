@@ -1,0 +1,27 @@
+namespace TormeVan
+{
+    public partial class MainPage
+    {
+        protected global::System.Web.UI.UpdateProgress updateProgress;
+
+        protected global::System.Web.UI.UpdatePanel updatePanel;
+
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hdnActiveSpaceId;
+
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hdnId;
+
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hdnAction;
+
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hdnReference;
+
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden screenresolution;
+
+        protected global::System.Web.UI.WebControls.PlaceHolder MainPlaceHolder;
+
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl exceptionHolder;
+
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl exceptionMessage;
+
+        protected global::System.Web.UI.HtmlControls.HtmlIframe ifPopup;
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using Common;
+using TormeVan.CommonUI;
+
+namespace TormeVan
+{
+    public partial class SessionTimeout : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+        }
+
+        protected override void OnPreRender(EventArgs e)
+        {
+            base.OnPreRender(e);
+            if (!ApplicationConfiguration.isSupportedBrowser())
+            {
+                unsupportedMsg.Visible = true;
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using Selrifen.DataCollection.Connectors.InfiniGuard.Domain.Entities;
+using Selrifen.DataCollection.Connectors.InfiniGuard.Domain.Queries.Storage;
+
+namespace Selrifen.DataCollection.Connectors.InfiniGuard.Domain.Queries.Storage
+{
+    /// <summary>
+    /// Query to get list of pools in InfiniGuard system
+    /// </summary>
+    public sealed class PoolsListQuery : GetQueryBase<PoolsListResponse>;
+}

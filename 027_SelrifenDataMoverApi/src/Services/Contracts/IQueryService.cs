@@ -1,0 +1,7 @@
+namespace Selrifen.DataMover.Api.Services.Contracts
+{
+    public interface IQueryService
+    {
+        string RunQuery(string query);
+    }
+}

@@ -1,0 +1,10 @@
+using Selrifen.DataCollection.Connectors.PowerScaleOneFS.Domain.Entities.Ssh;
+
+namespace Selrifen.DataCollection.Connectors.PowerScaleOneFS.Domain.Queries.Storage.Ssh;
+
+/// <summary>
+/// Empty body; the result is a list of ShareSsh.
+/// </summary>
+public class GetSMBShareSshQuery: GetQuerySshBase<SMBShareSshConfigResponse>
+{
+}

@@ -1,0 +1,14 @@
+using Selrifen.ManagedAPI;
+
+namespace AwsNative;
+	/// <summary>
+	/// No is 0, so a default or unset value reads as No.
+	/// </summary>
+	public enum NoYesOption
+	{
+		[StringValue("No")]
+		No = 0,
+
+		[StringValue("Yes")]
+		Yes = 1
+	}

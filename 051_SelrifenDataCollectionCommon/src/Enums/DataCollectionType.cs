@@ -1,0 +1,12 @@
+namespace Selrifen.DataCollection.Common.Enums;
+
+public enum DataCollectionType
+{
+    BackupJob,
+    InProgessJob,
+    Storage,
+    Policies,
+    DisasterRecovery,
+    LegacyStorageFramework,
+    MediaActivity
+}

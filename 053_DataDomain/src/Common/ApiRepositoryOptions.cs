@@ -1,0 +1,18 @@
+using DataDomain.IoC.Repositories;
+using System.Net.Http;
+
+namespace DataDomain.Common
+{
+    /// <summary>
+    /// Represents the configuration options for the Data Domain API.
+    /// </summary>
+    public class ApiRepositoryOptions
+    {
+        public string Username { get; set; }
+        public string Password { get; set; }
+        public string ApiUrl { get; set; }
+        public int ApiRetryTimeOutSeconds { get; set; }
+        public int ApiMaxRetry { get; set; }
+        public int ApiPageSize { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+using DbLinq.Data.Linq;
+using ManagedPlugins;
+
+namespace VeeamSPC
+{
+    /// <summary>
+    /// Values are implicit 0 to 3; inserting members renumbers later ones.
+    /// </summary>
+    public enum ProductVersion
+    {
+        Legacy,
+        Version5,
+        Version6,
+        Version7
+    }
+}

@@ -1,0 +1,8 @@
+namespace AzureREST.Api.Dto;
+
+/// <summary>
+/// Needs only the base resource fields.
+/// </summary>
+public class AzureCosmosDBDto : BaseAzureResourceDto
+{
+}

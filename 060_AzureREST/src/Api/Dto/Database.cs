@@ -1,0 +1,22 @@
+namespace AzureREST.Api.Dto
+{
+    public class ServerDto : BaseAzureResourceDto
+    {
+    }
+
+    public class DatabaseDto : BaseAzureResourceDto
+    {
+        public DatabaseProperties properties { get; set; }
+    }
+
+    public class DatabaseProperties
+    {
+        public string collation { get; set; }
+        public string status { get; set; }
+        /// <summary>
+        /// Dates stay as raw strings; callers parse them if they need to compare.
+        /// </summary>
+        public string creationDate { get; set; }
+        public string earliestRestorePoint { get; set; }
+    }
+}

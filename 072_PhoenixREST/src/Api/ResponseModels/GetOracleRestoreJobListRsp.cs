@@ -1,0 +1,25 @@
+using Newtonsoft.Json;
+using PhoenixREST.Api.Dto;
+using System.Collections.Generic;
+namespace PhoenixREST.Api.ResponseModels
+{
+    /// <summary>
+    /// One page of Oracle restore jobs, plus the token for fetching the next page.
+    /// </summary>
+    public class GetOracleRestoreJobListRsp
+    {
+        [JsonProperty("jobs")]
+        public List<OracleRestoreJobDto> Jobs { get; set; }
+
+        [Newtonsoft.Json.JsonPropertyAttribute("nextPageToken")]
+        public string NextPageToken { get; set; }
+        /// <summary>
+        /// Pre-filled so a reply without "jobs" gives an empty list; an explicit JSON null still
+        /// replaces it.
+        /// </summary>
+        public GetOracleRestoreJobListRsp()
+        {
+            Jobs = new List<OracleRestoreJobDto>();
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using Selrifen.CPMAws.Api.Model;
+
+namespace Selrifen.CPMAws.Mappers.Model
+{
+    /// <summary>
+    /// True for any status outside the finished or pending ones listed, so running and any new
+    /// status both count as in progress; null is false.
+    /// </summary>
+    static class InProgressJobStatus
+    {
+        public static bool HasProgressStatus(BackupStatuses? status)
+        {
+            if (status == null) return false;
+            switch (status)
+            {
+                case BackupStatuses.SUCCESSFUL:
+                case BackupStatuses.PARTIALLY_SUCCESSFUL:
+                case BackupStatuses.FAILED:
+                case BackupStatuses.PENDING:
+                case BackupStatuses.TIMED_OUT:
+                case BackupStatuses.CANCELED: return false;
+                default: return true;
+            }
+        }
+    }
+}

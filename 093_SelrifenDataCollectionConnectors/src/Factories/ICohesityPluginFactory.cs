@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+
+namespace Selrifen.DataCollection.Connectors.Abstractions.Factories
+{
+    public interface ICohesityPluginFactory
+    {
+        /// <summary>
+        /// Returns object, so callers must cast to the concrete plugin type.
+        /// </summary>
+        object GetPluginInstance(IEnumerable<IServerModelProperty> properties);
+    }
+
+}

@@ -1,0 +1,10 @@
+namespace Selrifen.SharePointAPI.ApiObjects.SiteDriverFiles
+{
+    /// <summary>
+    /// Sharing information for an item.
+    /// </summary>
+    public class Shared
+    {
+        public string scope { get; set; }
+    }
+}

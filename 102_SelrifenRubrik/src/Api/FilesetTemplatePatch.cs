@@ -1,0 +1,69 @@
+namespace Selrifen.Rubrik.Api
+{
+	using System = global::System;
+	using Newtonsoft.Json;
+	using Newtonsoft.Json.Converters;
+	using System.Collections.Generic;
+	using System.ComponentModel.DataAnnotations;
+
+
+	[System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "9.12.5.0 (Newtonsoft.Json v11.0.0.0)")]
+	public class FilesetTemplatePatch 
+	{
+	    [JsonProperty("allowBackupNetworkMounts", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
+	    public bool? AllowBackupNetworkMounts { get; set; }
+	
+	    [JsonProperty("allowBackupHiddenFoldersInNetworkMounts", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
+	    public bool? AllowBackupHiddenFoldersInNetworkMounts { get; set; }
+	
+	    [JsonProperty("useWindowsVss", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
+	    public bool? UseWindowsVss { get; set; }
+	
+	    [JsonProperty("id", Required = Newtonsoft.Json.Required.Always)]
+	    [Required(AllowEmptyStrings = true)]
+	    public string Id { get; set; }
+	
+	    [JsonProperty("name", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
+	    public string Name { get; set; }
+	
+	    [JsonProperty("includes", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
+	    public System.Collections.Generic.ICollection<string> Includes { get; set; }
+	
+	    [JsonProperty("excludes", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
+	    public System.Collections.Generic.ICollection<string> Excludes { get; set; }
+	
+	    [JsonProperty("exceptions", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
+	    public System.Collections.Generic.ICollection<string> Exceptions { get; set; }
+	
+	    [JsonProperty("operatingSystemType", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
+	    [JsonConverter(typeof(StringEnumConverter))]
+	    public OperatingSystemType2? OperatingSystemType { get; set; }
+	
+	    [JsonProperty("shareType", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
+	    [JsonConverter(typeof(StringEnumConverter))]
+	    public ShareType? ShareType { get; set; }
+	
+	    [JsonProperty("preBackupScript", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
+	    public string PreBackupScript { get; set; }
+	
+	    [JsonProperty("postBackupScript", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
+	    public string PostBackupScript { get; set; }
+	
+	    [JsonProperty("backupScriptTimeout", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
+	    public long? BackupScriptTimeout { get; set; }
+	
+	    [JsonProperty("backupScriptErrorHandling", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
+	    public string BackupScriptErrorHandling { get; set; }
+	
+	
+	    public string ToJson() 
+	    {
+	        return Newtonsoft.Json.JsonConvert.SerializeObject(this);
+	    }
+	
+	    public static FilesetTemplatePatch FromJson(string data) 
+	    {
+	        return Newtonsoft.Json.JsonConvert.DeserializeObject<FilesetTemplatePatch>(data);
+	    }
+	}
+}

@@ -1,0 +1,25 @@
+namespace Selrifen.Rubrik.Api.Internal {
+    using System.Collections.Generic;
+    
+
+    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "9.13.2.0 (Newtonsoft.Json v11.0.0.0)")]
+    public class FilesetSnapshotVerbose
+    {
+        [Newtonsoft.Json.JsonProperty("hasFingerprint", Required = Newtonsoft.Json.Required.Always)]
+        public bool HasFingerprint { get; set; }
+
+        [Newtonsoft.Json.JsonProperty("partitionPaths", Required = Newtonsoft.Json.Required.Always)]
+        [System.ComponentModel.DataAnnotations.Required]
+        public ICollection<string> PartitionPaths { get; set; } = new System.Collections.ObjectModel.Collection<string>();
+
+
+        public string ToJson() {
+            return Newtonsoft.Json.JsonConvert.SerializeObject(this);
+        }
+        
+        public static FilesetSnapshotVerbose FromJson(string data) {
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<FilesetSnapshotVerbose>(data);
+        }
+
+    }
+}

@@ -1,0 +1,28 @@
+using System = global::System;
+
+namespace Selrifen.Rubrik.Api.Internal
+{
+    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "9.13.2.0 (Newtonsoft.Json v11.0.0.0)")]
+    public class OrgAdminAuthorization 
+    {
+        [Newtonsoft.Json.JsonProperty("principal", Required = Newtonsoft.Json.Required.AllowNull)]
+        [System.ComponentModel.DataAnnotations.Required(AllowEmptyStrings = true)]
+        public string Principal { get; set; }
+    
+        [Newtonsoft.Json.JsonProperty("privileges", Required = Newtonsoft.Json.Required.AllowNull)]
+        [System.ComponentModel.DataAnnotations.Required]
+        public OrgAdminPrivileges Privileges { get; set; } = new OrgAdminPrivileges();
+    
+        [Newtonsoft.Json.JsonProperty("organizationId", Required = Newtonsoft.Json.Required.AllowNull)]
+        [System.ComponentModel.DataAnnotations.Required(AllowEmptyStrings = true)]
+        public string OrganizationId { get; set; }
+    
+        public string ToJson() {
+            return Newtonsoft.Json.JsonConvert.SerializeObject(this);
+        }
+        
+        public static OrgAdminAuthorization FromJson(string data) {
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<OrgAdminAuthorization>(data);
+        }
+    }
+}

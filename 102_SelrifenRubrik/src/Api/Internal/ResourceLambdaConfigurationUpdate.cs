@@ -1,0 +1,21 @@
+using Newtonsoft.Json;
+
+namespace Selrifen.Rubrik.Api.Internal
+{
+    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "9.13.2.0 (Newtonsoft.Json v11.0.0.0)")]
+    public class ResourceLambdaConfigurationUpdate 
+    {
+        [JsonProperty("enabled", Required = Required.Always)]
+        public bool Enabled { get; set; }
+    
+        public string ToJson()
+        {
+            return Newtonsoft.Json.JsonConvert.SerializeObject(this);
+        }
+    
+        public static ResourceLambdaConfigurationUpdate FromJson(string data)
+        {
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<ResourceLambdaConfigurationUpdate>(data);
+        }
+    }
+}

@@ -1,0 +1,25 @@
+namespace Selrifen.Rubrik.Api.Internal
+{
+    using System = global::System;
+
+    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "9.13.2.0 (Newtonsoft.Json v11.0.0.0)")]
+    public class UnmanagedObjectDefinition
+    {
+        [Newtonsoft.Json.JsonProperty("objectId", Required = Newtonsoft.Json.Required.Always)]
+        [System.ComponentModel.DataAnnotations.Required(AllowEmptyStrings = true)]
+        public string ObjectId { get; set; }
+
+
+        public string ToJson() 
+        {
+            return Newtonsoft.Json.JsonConvert.SerializeObject(this);
+        }
+        
+        public static UnmanagedObjectDefinition FromJson(string data) 
+        {
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<UnmanagedObjectDefinition>(data);
+        }
+    
+    }
+
+}

@@ -1,0 +1,169 @@
+using System;
+using System.ServiceProcess;
+using System.ServiceModel;
+using AppServer.ServerLayer;
+using BLL;
+using System.Net;
+using System.Net.NetworkInformation;
+using System.Data.SqlClient;
+using System.Configuration;
+
+namespace PelroRix
+{
+    internal partial class PelroRix : ServiceBase
+    {
+        internal const String SERVICE_NAME = "PelroRix";
+
+        private ServiceHost serviceHost;
+        public PelroRix()
+        {
+            InitializeComponent();
+            this.ServiceName = SERVICE_NAME;
+        }
+
+        public static void Main(string[] argv)
+        {
+            // Only a first argument of "/console" in any letter case runs the service in this
+            // process; anything else hands it to the Service Control Manager.
+            if ((argv != null) && (argv.Length > 0) && (argv[0].ToLower() == @"/console"))
+                RunAsConsole(argv);
+            else
+                Run(new PelroRix());
+        }
+
+        /// <summary>
+        /// Console mode has no Service Control Manager, so OnStart is called directly and the
+        /// process stays up until Enter is pressed.
+        /// </summary>
+        static private void RunAsConsole(string[] argv)
+        {
+            Console.WriteLine("Starting the Selrifen WCF Service (PelroRix) ...");
+
+            using (PelroRix service = new PelroRix())
+            {
+                try
+                {
+                    // Start the service
+                    service.OnStart(argv);
+                }
+                catch (AddressAlreadyInUseException ex)
+                {
+                    String message = "\nERROR: Failed to start PelroRix because it is already running.\n";
+                    if (ex.InnerException != null) {
+                        ServiceTrace.TraceLog(ex.InnerException.ToString());
+                        System.Console.WriteLine(ex.InnerException.ToString());
+                    } else {
+                        ServiceTrace.TraceLog(ex.ToString());
+                        System.Console.WriteLine(ex.ToString());
+                    }
+                    ServiceTrace.TraceLog(message);
+                    System.Console.WriteLine(message);
+                    return;
+                }
+                catch (Exception ex)
+                {
+                    String message = "\nERROR: Failed to start PelroRix.\n";
+                    if (ex.InnerException != null) {
+                        ServiceTrace.TraceLog(ex.InnerException.ToString());
+                        System.Console.WriteLine(ex.InnerException.ToString());
+                    } else {
+                        ServiceTrace.TraceLog(ex.ToString());
+                        System.Console.WriteLine(ex.ToString());
+                    }
+                    ServiceTrace.TraceLog(message);
+                    System.Console.WriteLine(message);
+                    return;
+                }
+
+                System.Console.WriteLine("Service is started as console");
+                ServiceTrace.TraceLog("Service is started as console");
+                System.Console.WriteLine("Press <ENTER> to terminate service.");
+                System.Console.ReadLine();
+            }
+        }
+
+        /// <summary>
+        /// Every server hosts the service, but only the master application server writes its
+        /// endpoint and database settings to the shared configuration params.
+        /// </summary>
+        protected override void OnStart(string[] args)
+        {
+            ServiceTrace.TraceLog("OnStart");
+            serviceHost = new ServiceHost(typeof(SelrifenServerService));
+            String hostName = GetHostName();
+            // Compared without regard to case against the fully qualified name built by
+            // GetHostName.
+            String masterAppHostName = ServerBLL.GetMasterApplicationServerHostName();
+            if (serviceHost.BaseAddresses[0] != null 
+                && string.Equals(hostName, masterAppHostName, StringComparison.OrdinalIgnoreCase))
+            {
+                var baseAddr = serviceHost.BaseAddresses[0];
+                String endpointUri = $"{baseAddr.Scheme}://{hostName}:{baseAddr.Port.ToString()}{ baseAddr.LocalPath}";
+                try {
+                    // Update the WcfEndpointUri configuration parameter
+                    ConfigParamBLL.UpdateConfigParam("WcfEndpointUri", endpointUri, false);
+                    ServiceTrace.TraceLog($"WCF service endpoint successfully updated, uri: {endpointUri}");
+
+                    // Update the database params
+                    var builder = new SqlConnectionStringBuilder(ConfigurationManager.ConnectionStrings["SelrifenDB"].ConnectionString);
+
+                    ConfigParamBLL.UpdateConfigParam("SqlDatabase", builder.InitialCatalog, false);
+                    // Stored as "Yes" or "No". The password is never written to the params.
+                    ConfigParamBLL.UpdateConfigParam("SqlWindowsAuth", (builder.IntegratedSecurity)?"Yes":"No", false);
+                    ConfigParamBLL.UpdateConfigParam("SqlDataSource", builder.DataSource, false);
+                    ConfigParamBLL.UpdateConfigParam("SqlUserId", builder.UserID, false);
+                    ConfigParamBLL.UpdateConfigParam("SqlTimeout", builder.ConnectTimeout.ToString(), false);
+                    
+                    String serviceInstallPath = AppDomain.CurrentDomain.BaseDirectory;
+                    ConfigParamBLL.UpdateConfigParam("ServiceInstallPath", serviceInstallPath, false);
+
+                    //Update AutoDebugFilePath if it is not defined
+                    if (String.IsNullOrWhiteSpace(ConfigParamBLL.GetConfigParam("AutoDebugFilePath", false)))
+                    {
+                        // The install path must contain "AppServer"; otherwise Substring throws,
+                        // the catch below logs it and AppServerName is not written.
+                        // "C:\Prog\AppServer\PelroRix\" gives "C:\Prog\", then
+                        // "C:\Prog\RenraVo".
+                        String debugFilePath = serviceInstallPath.Substring(0, serviceInstallPath.IndexOf("AppServer", StringComparison.OrdinalIgnoreCase));
+                        debugFilePath = System.IO.Path.Combine(debugFilePath, "RenraVo");
+                        ConfigParamBLL.UpdateConfigParam("AutoDebugFilePath", debugFilePath, false);
+                    }
+
+                    // Update the current machine name as AppServerName configuration parameter
+                    ConfigParamBLL.UpdateConfigParam("AppServerName", GetHostName(), false);
+                }
+                catch (Exception ex) {
+                    ServiceTrace.TraceLog($"Unable to write WCF service endpoint address to database params, details: {ex}");
+                }
+            }
+            else if(serviceHost.BaseAddresses[0] == null)
+                ServiceTrace.TraceLog("Unable to write WCF service endpoint address to database params, base address is not found");
+            else if(String.IsNullOrEmpty(masterAppHostName))
+                ServiceTrace.TraceLog("Unable to write WCF service endpoint address to database params, master application server does not exist");
+
+            // Start the service to listen for incoming request
+            serviceHost.Open();
+        }
+
+        protected override void OnStop()
+        {
+            ServiceTrace.TraceLog("OnStop");
+            serviceHost.Close();
+        }
+
+        /// <summary>
+        /// Appends the domain unless the host name already contains it: "app1" in "corp.local"
+        /// gives "app1.corp.local".
+        /// </summary>
+        private static String GetHostName() {
+            String domainName = IPGlobalProperties.GetIPGlobalProperties().DomainName;
+            String hostName  = Dns.GetHostName();
+            String gqdn = "";
+            if (!hostName.Contains("." + domainName))
+               gqdn=hostName + "." + domainName;
+            else
+               gqdn = hostName;
+            return gqdn;
+        }
+    }
+}

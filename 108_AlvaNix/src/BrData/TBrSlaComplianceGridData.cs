@@ -1,0 +1,9 @@
+namespace AlvaNix.BrData
+{
+/// <summary>
+/// Placeholder with no members.
+/// </summary>
+public class TBrSlaComplianceGridData
+{
+}
+}

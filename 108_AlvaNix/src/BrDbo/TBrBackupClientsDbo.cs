@@ -1,0 +1,8 @@
+using AlvaNix.BrData;
+
+namespace AlvaNix.BrDbo
+{
+	public partial class TBrBackupClientsDbo : TBrSqlDbo
+	{
+    }
+}

@@ -1,0 +1,7 @@
+namespace Cohesity
+{
+  public class AzureProtectionSource : ProtectionSourceData
+  {
+
+  }
+}

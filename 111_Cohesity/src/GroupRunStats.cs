@@ -1,0 +1,8 @@
+namespace Cohesity
+{
+  public class GroupRunStats
+  {
+    public long StartTimeUsecs { get; set; }
+    public long EndTimeUsecs { get; set; }
+  }
+}

@@ -1,0 +1,7 @@
+namespace Cohesity
+{
+  public class ProtectionSourceDataId
+  {
+    public string Uuid { get; set; }
+  }
+}

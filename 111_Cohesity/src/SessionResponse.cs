@@ -1,0 +1,7 @@
+namespace Cohesity
+{
+  public class SessionResponse
+  {
+    public string SessionId { get; set; }
+  }
+}

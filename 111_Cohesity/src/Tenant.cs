@@ -1,0 +1,7 @@
+namespace Cohesity
+{
+  public class Tenant
+  {
+    public string tenantId{ get; set; }
+  }
+}

@@ -1,0 +1,14 @@
+namespace PriveTec.BrGui
+{
+    /// <summary>
+    /// Flex grid report; adds nothing to the date-time tabular form.
+    /// </summary>
+    public class TFlexReportForm : TBrDateTimeTabularReportForm
+    {
+
+        public TFlexReportForm() 
+            : base() 
+        {
+        }
+    }
+}

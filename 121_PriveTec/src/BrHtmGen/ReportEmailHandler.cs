@@ -1,0 +1,125 @@
+using System;
+using AlvaNix.BrGlobals;
+using AlvaNix.Common;
+using AlvaNix.BrData;
+using PriveTec.BrGui;
+
+namespace PriveTec.BrHtmGen
+{
+    public static class ReportEmailHandler
+    {
+        /// <summary>
+        /// Sends one notification to toAddress. A blank address logs a warning and sends nothing.
+        /// Send failures are logged and swallowed, so callers never see an exception from the send.
+        /// </summary>
+        public static void EmailReportNotification(IBrCustomReportItem customReport, TBrBaseReportForm reportForm, String toAddress, String link)
+        {
+            if (string.IsNullOrWhiteSpace(toAddress))
+            {
+                Logger.LogWarn("There is no e-mail address to send notifications.");
+                return;
+            }
+
+            String strSubject = customReport.Attributes.GetAttributeValue<String>(TBrCustomReportAttribute.Title);
+            String strReportName = customReport.Attributes.GetAttributeValue<String>(TBrCustomReportAttribute.Name);
+
+            // The placeholder is replaced before the blank check, so a title holding only
+            // "$report_name" still counts as set when the name is non-empty.
+            strSubject = strSubject.Replace("$report_name", strReportName);
+
+            // A missing or blank title falls back to a default subject built from the report name.
+            if (string.IsNullOrWhiteSpace(strSubject))
+            {
+                strSubject = "Generated Report: " + strReportName;
+            }
+
+            String strGreeting = BrGlobalVariables.GetOptionValue<String>(TBrOptionCode.m_number_mailGreeting);
+            String strBodyText = customReport.Attributes.GetAttributeValue<String>(TBrCustomReportAttribute.EmailBodyText);
+
+            // Body lines are joined with CRLF, and lone LF in the greeting becomes CRLF. For
+            // example "Hi\nTeam" becomes "Hi\r\nTeam".
+            String strBody = BrReportRegistry.GetReportCaption
+                (customReport.Attributes.GetAttributeValue<TBrReportCode>(TBrCustomReportAttribute.ReportCode)) +
+                ": " + strReportName + "\r\n" +
+                link.Replace(" ", "%20") + "\r\n" +
+                strGreeting.Replace("\n", "\r\n") + "\r\n" +
+                strBodyText.Replace("$report_name", strReportName);
+            try
+            {
+                // A zero attachment setting, or no form to render from, sends a plain message that
+                // carries only the link.
+                if (customReport.Attributes.GetAttributeValue<int>(TBrCustomReportAttribute.EmailAttachment) == 0 || reportForm == null)
+                {
+                    EmailUtils.SendEmail(BrGlobalVariables.GetOptionValue<String>(TBrOptionCode.m_number_mailHOST),
+                        toAddress, strSubject, strBody);
+                }
+                else
+                {
+                    // Only bits 1 and 2 of the attachment setting are passed on; any higher bits
+                    // are dropped. For example a setting of 7 gives 3.
+                    int nExts = 0;
+                    
+                    if ((customReport.Attributes.GetAttributeValue<int>(TBrCustomReportAttribute.EmailAttachment) & 1) != 0)
+                    {
+                        nExts |= 1;
+                    }
+                    
+                    if ((customReport.Attributes.GetAttributeValue<int>(TBrCustomReportAttribute.EmailAttachment) & 2) != 0)
+                    {
+                        nExts |= 2;
+                    }
+
+                    reportForm.EmailReport(toAddress, strSubject, strBody, nExts, customReport.Attributes.GetAttributeValue<Boolean>(TBrCustomReportAttribute.EmailZipped));
+                }
+            }
+            catch (Exception)
+            {
+                Logger.LogWarn("Failed to send the e-mail notification. Check the e-mail notification settings.");
+            }
+
+        }
+
+
+        public static void EmailWebReportNotification(IBrCustomReportItem customReport, TBrBaseReportForm reportForm, int sharedReportId, int textIndex, string userAddress)
+        {
+            throw new NotImplementedException(); // method or operation is not implemented; 
+        }
+
+
+        /// <summary>
+        /// Only runs when e-mail notification is enabled on the report. The link points at the
+        /// exported file under the mapped web path.
+        /// </summary>
+        public static void EmailFileReportNotification(IBrCustomReportItem customReport, TBrBaseReportForm reportForm)
+        {
+            String strFileType = "";
+            String strReportURL = "";
+
+            if (customReport.Attributes.GetAttributeValue<Boolean>(TBrCustomReportAttribute.EmailNotify) == false) return;
+            
+            // An output type not listed here leaves the extension empty, so the link ends in
+            // "name.".
+            switch (customReport.Attributes.GetAttributeValue<TExportType>(TBrCustomReportAttribute.ExportOutput))
+            {
+                case TExportType.etText:
+                    strFileType = "html";
+                    break;
+                case TExportType.etXLS:
+                    strFileType = "csv";
+                    break;
+                case TExportType.etMap:
+                    strFileType = "gif";
+                    break;
+            }
+
+            // Without the hyperlink option an empty link is sent.
+            if (customReport.Attributes.GetAttributeValue<Boolean>(TBrCustomReportAttribute.IncludeHyperlink))
+                strReportURL = BrGlobalVariables.GetOptionsData().GetMappedWebPath(customReport.Attributes.GetAttributeValue<String>(TBrCustomReportAttribute.ExportPath)) + "/" +
+                   customReport.Attributes.GetAttributeValue<String>(TBrCustomReportAttribute.Name) + "." + strFileType;
+
+            ReportEmailHandler.EmailReportNotification(customReport, reportForm,
+                customReport.Attributes.GetAttributeValue<String>(TBrCustomReportAttribute.EmailAddress), strReportURL);
+        }
+
+    }
+}

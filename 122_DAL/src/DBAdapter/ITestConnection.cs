@@ -1,0 +1,7 @@
+namespace DAL.DBAdapter
+{
+    public interface ITestConnection
+    {
+        bool TestDBConnection();
+    }
+}

@@ -1,0 +1,7 @@
+namespace DAL
+{
+    public interface IDatabaseErrorHandler
+    {
+        void RaiseException(int errorCode, string extendedMessage);
+    }
+}

@@ -1,0 +1,9 @@
+namespace DAL
+{
+    internal interface IOdbcConnection
+    {
+        OdbcConnection GetOdbcConnection(string connectionString);
+
+        string GetConnectionString(ConnectionProperties connectionProperties);
+    }
+}

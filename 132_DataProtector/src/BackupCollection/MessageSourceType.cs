@@ -1,0 +1,9 @@
+namespace DataProtector.BackupCollection
+{
+    public enum MessageSourceType
+    {
+        SessionManager = 0,
+        DiskAgent = 1,
+        MediaAgent = 2,
+    }
+}

@@ -1,0 +1,9 @@
+namespace DataProtector
+{
+    public enum DataProtectorRestBackupUpdateType
+    {
+        BackupLog = 0,
+        InProgressJobs = 1,
+        MediaInventory = 2,
+    }
+}

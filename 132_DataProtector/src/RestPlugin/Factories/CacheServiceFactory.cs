@@ -1,0 +1,29 @@
+using Selrifen.Capture;
+using DataProtector.Api.Models;
+using DataProtector.RestPlugin.Services;
+
+namespace DataProtector.RestPlugin.Factories
+{
+    internal class CacheServiceFactory
+    {
+        /// <summary>
+        /// RealTimeDetection and Optimizer both use the in-memory cache. Every other capture mode
+        /// uses the session cache.
+        /// </summary>
+        internal ICacheService Factory(RestApiProperties restApiProperties)
+        {
+			if (restApiProperties.Capture == Capture.RealTimeDetection)
+			{
+				return new MemoryCacheService();
+			}
+            
+            // Performance is improved in RTD, because cache is always being cleaned in Backups related to current server.
+            else if (restApiProperties.Capture == Capture.Optimizer)
+			{
+				return new MemoryCacheService();
+			}
+
+			return new SessionCacheService();
+		}
+    }
+}

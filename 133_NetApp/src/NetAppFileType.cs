@@ -1,0 +1,20 @@
+using Selrifen.ManagedAPI;
+using Selrifen.Security;
+using Selrifen.Capture;
+using Selrifen.Shared;
+using Selrifen.Shared.Schedule;
+using NetApp.Manage;
+
+namespace NetApp
+{
+    /// <summary>
+    /// File type names compared against file listings.
+    /// </summary>
+    class NetAppFileType
+    {
+        public const string FILE = "file";
+        public const string DIRECTORY = "directory";
+        public const string BLOCKDEV = "blockdev";
+        public const string CHARDEV = "chardev";
+    }
+}

@@ -1,0 +1,3020 @@
+namespace CmdbClientMapping.ServiceReference1 {
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    public class Server1Client : System.ServiceModel.ClientBase<Server1>, Server1 {
+        
+public Server1Client() {
+}
+
+public Server1Client(string endpointConfigurationName) : 
+        base(endpointConfigurationName) {
+}
+
+public Server1Client(string endpointConfigurationName, string remoteAddress) : 
+        base(endpointConfigurationName, remoteAddress) {
+}
+
+public Server1Client(string endpointConfigurationName, System.ServiceModel.EndpointAddress remoteAddress) : 
+        base(endpointConfigurationName, remoteAddress) {
+}
+
+public Server1Client(System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) : 
+        base(binding, remoteAddress) {
+}
+
+public CmdbClientMapping.ServiceReference1.CmdbPartialClient[] GetCmdbClientsNotMappedToSelrifenClientAndUnmapped(int client_id) {
+    return base.Channel.GetCmdbClientsNotMappedToSelrifenClientAndUnmapped(client_id);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.CmdbPartialClient[]> GetCmdbClientsNotMappedToSelrifenClientAndUnmappedAsync(int client_id) {
+    return base.Channel.GetCmdbClientsNotMappedToSelrifenClientAndUnmappedAsync(client_id);
+}
+
+public CmdbClientMapping.ServiceReference1.SelrifenPartialClient[] GetSelrifenClientsNotMappedToCmdbClientAndUnmapped(int client_id) {
+    return base.Channel.GetSelrifenClientsNotMappedToCmdbClientAndUnmapped(client_id);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.SelrifenPartialClient[]> GetSelrifenClientsNotMappedToCmdbClientAndUnmappedAsync(int client_id) {
+    return base.Channel.GetSelrifenClientsNotMappedToCmdbClientAndUnmappedAsync(client_id);
+}
+
+public void SetCmdbToSelrifenClientMapping(int[] clientIds, int clientId) {
+    base.Channel.SetCmdbToSelrifenClientMapping(clientIds, clientId);
+}
+
+public System.Threading.Tasks.Task SetCmdbToSelrifenClientMappingAsync(int[] clientIds, int clientId) {
+    return base.Channel.SetCmdbToSelrifenClientMappingAsync(clientIds, clientId);
+}
+
+public void SetSelrifenToCmdbClientMapping(int[] clientIds, int clientId) {
+    base.Channel.SetSelrifenToCmdbClientMapping(clientIds, clientId);
+}
+
+public System.Threading.Tasks.Task SetSelrifenToCmdbClientMappingAsync(int[] clientIds, int clientId) {
+    return base.Channel.SetSelrifenToCmdbClientMappingAsync(clientIds, clientId);
+}
+
+public void IgnoreClientMappings(int[] clientIds, string reportGuid) {
+    base.Channel.IgnoreClientMappings(clientIds, reportGuid);
+}
+
+public System.Threading.Tasks.Task IgnoreClientMappingsAsync(int[] clientIds, string reportGuid) {
+    return base.Channel.IgnoreClientMappingsAsync(clientIds, reportGuid);
+}
+
+public void RestoreClientMappings(int[] clientIds, string reportGuid) {
+    base.Channel.RestoreClientMappings(clientIds, reportGuid);
+}
+
+public System.Threading.Tasks.Task RestoreClientMappingsAsync(int[] clientIds, string reportGuid) {
+    return base.Channel.RestoreClientMappingsAsync(clientIds, reportGuid);
+}
+
+public bool CanRequestFeedback(string userSId) {
+    return base.Channel.CanRequestFeedback(userSId);
+}
+
+public System.Threading.Tasks.Task<bool> CanRequestFeedbackAsync(string userSId) {
+    return base.Channel.CanRequestFeedbackAsync(userSId);
+}
+
+public void UserDismissedFeedback(string userSId, bool delayNextPrompt) {
+    base.Channel.UserDismissedFeedback(userSId, delayNextPrompt);
+}
+
+public System.Threading.Tasks.Task UserDismissedFeedbackAsync(string userSId, bool delayNextPrompt) {
+    return base.Channel.UserDismissedFeedbackAsync(userSId, delayNextPrompt);
+}
+
+public void UserProvidedFeedback(string userSId, int score, string feedback, bool delayNextPrompt) {
+    base.Channel.UserProvidedFeedback(userSId, score, feedback, delayNextPrompt);
+}
+
+public System.Threading.Tasks.Task UserProvidedFeedbackAsync(string userSId, int score, string feedback, bool delayNextPrompt) {
+    return base.Channel.UserProvidedFeedbackAsync(userSId, score, feedback, delayNextPrompt);
+}
+
+public void LogHelpButtonClick(string currentReport) {
+    base.Channel.LogHelpButtonClick(currentReport);
+}
+
+public System.Threading.Tasks.Task LogHelpButtonClickAsync(string currentReport) {
+    return base.Channel.LogHelpButtonClickAsync(currentReport);
+}
+
+public string TestCreateIncident(CmdbClientMapping.ServiceReference1.SNOWInstanceApiConnection SnowInstance) {
+    return base.Channel.TestCreateIncident(SnowInstance);
+}
+
+public System.Threading.Tasks.Task<string> TestCreateIncidentAsync(CmdbClientMapping.ServiceReference1.SNOWInstanceApiConnection SnowInstance) {
+    return base.Channel.TestCreateIncidentAsync(SnowInstance);
+}
+
+public void PullAllIncidentUpdateInfo(int instanceId) {
+    base.Channel.PullAllIncidentUpdateInfo(instanceId);
+}
+
+public System.Threading.Tasks.Task PullAllIncidentUpdateInfoAsync(int instanceId) {
+    return base.Channel.PullAllIncidentUpdateInfoAsync(instanceId);
+}
+
+public CmdbClientMapping.ServiceReference1.SNOWInstanceApiConnection[] GetAllActiveTicketingInstances() {
+    return base.Channel.GetAllActiveTicketingInstances();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.SNOWInstanceApiConnection[]> GetAllActiveTicketingInstancesAsync() {
+    return base.Channel.GetAllActiveTicketingInstancesAsync();
+}
+
+public CmdbClientMapping.ServiceReference1.TypeIntegrationTicketingSystem GeTypeIntegrationTicketingSystemById(int typeIntegration_id) {
+    return base.Channel.GeTypeIntegrationTicketingSystemById(typeIntegration_id);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.TypeIntegrationTicketingSystem> GeTypeIntegrationTicketingSystemByIdAsync(int typeIntegration_id) {
+    return base.Channel.GeTypeIntegrationTicketingSystemByIdAsync(typeIntegration_id);
+}
+
+public CmdbClientMapping.ServiceReference1.TypeIntegrationTicketingSystem[] GetListTypeIntegrationTicketingSystem() {
+    return base.Channel.GetListTypeIntegrationTicketingSystem();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.TypeIntegrationTicketingSystem[]> GetListTypeIntegrationTicketingSystemAsync() {
+    return base.Channel.GetListTypeIntegrationTicketingSystemAsync();
+}
+
+public int AddTicketingInstance(CmdbClientMapping.ServiceReference1.SNOWInstanceApiConnection instance) {
+    return base.Channel.AddTicketingInstance(instance);
+}
+
+public System.Threading.Tasks.Task<int> AddTicketingInstanceAsync(CmdbClientMapping.ServiceReference1.SNOWInstanceApiConnection instance) {
+    return base.Channel.AddTicketingInstanceAsync(instance);
+}
+
+public int UpdateTicketingInstance(CmdbClientMapping.ServiceReference1.SNOWInstanceApiConnection instance) {
+    return base.Channel.UpdateTicketingInstance(instance);
+}
+
+public System.Threading.Tasks.Task<int> UpdateTicketingInstanceAsync(CmdbClientMapping.ServiceReference1.SNOWInstanceApiConnection instance) {
+    return base.Channel.UpdateTicketingInstanceAsync(instance);
+}
+
+public void DeleteTicketingInstances(int[] ids) {
+    base.Channel.DeleteTicketingInstances(ids);
+}
+
+public System.Threading.Tasks.Task DeleteTicketingInstancesAsync(int[] ids) {
+    return base.Channel.DeleteTicketingInstancesAsync(ids);
+}
+
+public CmdbClientMapping.ServiceReference1.SnowIncidentCustomField[] GetCustomIncidentFieldsForAlertConfig(CmdbClientMapping.ServiceReference1.AlertConfig alertConfig) {
+    return base.Channel.GetCustomIncidentFieldsForAlertConfig(alertConfig);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.SnowIncidentCustomField[]> GetCustomIncidentFieldsForAlertConfigAsync(CmdbClientMapping.ServiceReference1.AlertConfig alertConfig) {
+    return base.Channel.GetCustomIncidentFieldsForAlertConfigAsync(alertConfig);
+}
+
+public void UmpSetCustomFieldAssignmentsByAlertConfig(CmdbClientMapping.ServiceReference1.SnowIncidentCustomField[] customFields, int alertconfigId) {
+    base.Channel.UmpSetCustomFieldAssignmentsByAlertConfig(customFields, alertconfigId);
+}
+
+public System.Threading.Tasks.Task UmpSetCustomFieldAssignmentsByAlertConfigAsync(CmdbClientMapping.ServiceReference1.SnowIncidentCustomField[] customFields, int alertconfigId) {
+    return base.Channel.UmpSetCustomFieldAssignmentsByAlertConfigAsync(customFields, alertconfigId);
+}
+
+public CmdbClientMapping.ServiceReference1.SNOWTableFieldLabelName[] GetIncidentFieldsForInstance(CmdbClientMapping.ServiceReference1.SNOWInstanceApiConnection instance) {
+    return base.Channel.GetIncidentFieldsForInstance(instance);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.SNOWTableFieldLabelName[]> GetIncidentFieldsForInstanceAsync(CmdbClientMapping.ServiceReference1.SNOWInstanceApiConnection instance) {
+    return base.Channel.GetIncidentFieldsForInstanceAsync(instance);
+}
+
+public int LaunchRenraVoForExe(string commandtype, string taskType, string serverName, string engineName, System.IO.MemoryStream ms, int requestId) {
+    return base.Channel.LaunchRenraVoForExe(commandtype, taskType, serverName, engineName, ms, requestId);
+}
+
+public System.Threading.Tasks.Task<int> LaunchRenraVoForExeAsync(string commandtype, string taskType, string serverName, string engineName, System.IO.MemoryStream ms, int requestId) {
+    return base.Channel.LaunchRenraVoForExeAsync(commandtype, taskType, serverName, engineName, ms, requestId);
+}
+
+public System.IO.Stream GetSelectedDebugFiles(string[] debugFiles) {
+    return base.Channel.GetSelectedDebugFiles(debugFiles);
+}
+
+public System.Threading.Tasks.Task<System.IO.Stream> GetSelectedDebugFilesAsync(string[] debugFiles) {
+    return base.Channel.GetSelectedDebugFilesAsync(debugFiles);
+}
+
+public string GetConfigParamForSupport(string name, bool isEncrypted, int hostnodeId) {
+    return base.Channel.GetConfigParamForSupport(name, isEncrypted, hostnodeId);
+}
+
+public System.Threading.Tasks.Task<string> GetConfigParamForSupportAsync(string name, bool isEncrypted, int hostnodeId) {
+    return base.Channel.GetConfigParamForSupportAsync(name, isEncrypted, hostnodeId);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult DisableAwsMeterSchedule() {
+    return base.Channel.DisableAwsMeterSchedule();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> DisableAwsMeterScheduleAsync() {
+    return base.Channel.DisableAwsMeterScheduleAsync();
+}
+
+public CmdbClientMapping.ServiceReference1.AwsMeteringStatus GetLastestAwsMeteringStatus() {
+    return base.Channel.GetLastestAwsMeteringStatus();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.AwsMeteringStatus> GetLastestAwsMeteringStatusAsync() {
+    return base.Channel.GetLastestAwsMeteringStatusAsync();
+}
+
+public int GetLicenseUsage() {
+    return base.Channel.GetLicenseUsage();
+}
+
+public System.Threading.Tasks.Task<int> GetLicenseUsageAsync() {
+    return base.Channel.GetLicenseUsageAsync();
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult AddAwsMeteringStatus(System.DateTime startDatetime, System.DateTime startDatetimeLocal, System.Nullable<int> requestId, int status, string message, int consecutiveFailures, string meteredKey) {
+    return base.Channel.AddAwsMeteringStatus(startDatetime, startDatetimeLocal, requestId, status, message, consecutiveFailures, meteredKey);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> AddAwsMeteringStatusAsync(System.DateTime startDatetime, System.DateTime startDatetimeLocal, System.Nullable<int> requestId, int status, string message, int consecutiveFailures, string meteredKey) {
+    return base.Channel.AddAwsMeteringStatusAsync(startDatetime, startDatetimeLocal, requestId, status, message, consecutiveFailures, meteredKey);
+}
+
+public bool ScheduleAwsMeteringRequest() {
+    return base.Channel.ScheduleAwsMeteringRequest();
+}
+
+public System.Threading.Tasks.Task<bool> ScheduleAwsMeteringRequestAsync() {
+    return base.Channel.ScheduleAwsMeteringRequestAsync();
+}
+
+public int LaunchVmClientMapping(int requestId) {
+    return base.Channel.LaunchVmClientMapping(requestId);
+}
+
+public System.Threading.Tasks.Task<int> LaunchVmClientMappingAsync(int requestId) {
+    return base.Channel.LaunchVmClientMappingAsync(requestId);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult DisableAzureMeterSchedule() {
+    return base.Channel.DisableAzureMeterSchedule();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> DisableAzureMeterScheduleAsync() {
+    return base.Channel.DisableAzureMeterScheduleAsync();
+}
+
+public CmdbClientMapping.ServiceReference1.CallbackInfo GetCallbackInfo(System.Guid guid) {
+    return base.Channel.GetCallbackInfo(guid);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.CallbackInfo> GetCallbackInfoAsync(System.Guid guid) {
+    return base.Channel.GetCallbackInfoAsync(guid);
+}
+
+public void CancelCallback(System.Guid operationGuid) {
+    base.Channel.CancelCallback(operationGuid);
+}
+
+public System.Threading.Tasks.Task CancelCallbackAsync(System.Guid operationGuid) {
+    return base.Channel.CancelCallbackAsync(operationGuid);
+}
+
+public System.Collections.Generic.Dictionary<System.Guid, string> GetDisallowedReports(int userGroup) {
+    return base.Channel.GetDisallowedReports(userGroup);
+}
+
+public System.Threading.Tasks.Task<System.Collections.Generic.Dictionary<System.Guid, string>> GetDisallowedReportsAsync(int userGroup) {
+    return base.Channel.GetDisallowedReportsAsync(userGroup);
+}
+
+public void SetDisallowedReports(int userGroup, System.Collections.Generic.Dictionary<System.Guid, string> disallowedReports) {
+    base.Channel.SetDisallowedReports(userGroup, disallowedReports);
+}
+
+public System.Threading.Tasks.Task SetDisallowedReportsAsync(int userGroup, System.Collections.Generic.Dictionary<System.Guid, string> disallowedReports) {
+    return base.Channel.SetDisallowedReportsAsync(userGroup, disallowedReports);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult AddSocksServer(CmdbClientMapping.ServiceReference1.SocksServer socksServer) {
+    return base.Channel.AddSocksServer(socksServer);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> AddSocksServerAsync(CmdbClientMapping.ServiceReference1.SocksServer socksServer) {
+    return base.Channel.AddSocksServerAsync(socksServer);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult UpdateSocksServer(CmdbClientMapping.ServiceReference1.SocksServer socksServer) {
+    return base.Channel.UpdateSocksServer(socksServer);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> UpdateSocksServerAsync(CmdbClientMapping.ServiceReference1.SocksServer socksServer) {
+    return base.Channel.UpdateSocksServerAsync(socksServer);
+}
+
+public CmdbClientMapping.ServiceReference1.SocksServer GetSocksServerById(int id) {
+    return base.Channel.GetSocksServerById(id);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.SocksServer> GetSocksServerByIdAsync(int id) {
+    return base.Channel.GetSocksServerByIdAsync(id);
+}
+
+public CmdbClientMapping.ServiceReference1.SocksServer[] GetSocksServerList() {
+    return base.Channel.GetSocksServerList();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.SocksServer[]> GetSocksServerListAsync() {
+    return base.Channel.GetSocksServerListAsync();
+}
+
+public void DeleteSocksServers(int[] id) {
+    base.Channel.DeleteSocksServers(id);
+}
+
+public System.Threading.Tasks.Task DeleteSocksServersAsync(int[] id) {
+    return base.Channel.DeleteSocksServersAsync(id);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult AddSocksRule(CmdbClientMapping.ServiceReference1.SocksRule socksRule) {
+    return base.Channel.AddSocksRule(socksRule);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> AddSocksRuleAsync(CmdbClientMapping.ServiceReference1.SocksRule socksRule) {
+    return base.Channel.AddSocksRuleAsync(socksRule);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult UpdateSocksRule(CmdbClientMapping.ServiceReference1.SocksRule socksRule) {
+    return base.Channel.UpdateSocksRule(socksRule);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> UpdateSocksRuleAsync(CmdbClientMapping.ServiceReference1.SocksRule socksRule) {
+    return base.Channel.UpdateSocksRuleAsync(socksRule);
+}
+
+public CmdbClientMapping.ServiceReference1.SocksRule GetSocksRuleById(int id) {
+    return base.Channel.GetSocksRuleById(id);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.SocksRule> GetSocksRuleByIdAsync(int id) {
+    return base.Channel.GetSocksRuleByIdAsync(id);
+}
+
+public void DeleteSocksRules(int[] ids) {
+    base.Channel.DeleteSocksRules(ids);
+}
+
+public System.Threading.Tasks.Task DeleteSocksRulesAsync(int[] ids) {
+    return base.Channel.DeleteSocksRulesAsync(ids);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult AddSocksRuleGroup(CmdbClientMapping.ServiceReference1.SocksRuleGroup socksRuleGroup) {
+    return base.Channel.AddSocksRuleGroup(socksRuleGroup);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> AddSocksRuleGroupAsync(CmdbClientMapping.ServiceReference1.SocksRuleGroup socksRuleGroup) {
+    return base.Channel.AddSocksRuleGroupAsync(socksRuleGroup);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult UpdateSocksRuleGroup(CmdbClientMapping.ServiceReference1.SocksRuleGroup socksRuleGroup) {
+    return base.Channel.UpdateSocksRuleGroup(socksRuleGroup);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> UpdateSocksRuleGroupAsync(CmdbClientMapping.ServiceReference1.SocksRuleGroup socksRuleGroup) {
+    return base.Channel.UpdateSocksRuleGroupAsync(socksRuleGroup);
+}
+
+public CmdbClientMapping.ServiceReference1.SocksRuleGroup[] GetSocksRuleGroupList() {
+    return base.Channel.GetSocksRuleGroupList();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.SocksRuleGroup[]> GetSocksRuleGroupListAsync() {
+    return base.Channel.GetSocksRuleGroupListAsync();
+}
+
+public CmdbClientMapping.ServiceReference1.SocksRuleGroup GetSocksRuleGroupById(int id) {
+    return base.Channel.GetSocksRuleGroupById(id);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.SocksRuleGroup> GetSocksRuleGroupByIdAsync(int id) {
+    return base.Channel.GetSocksRuleGroupByIdAsync(id);
+}
+
+public void DeleteSocksRuleGroups(int[] ids) {
+    base.Channel.DeleteSocksRuleGroups(ids);
+}
+
+public System.Threading.Tasks.Task DeleteSocksRuleGroupsAsync(int[] ids) {
+    return base.Channel.DeleteSocksRuleGroupsAsync(ids);
+}
+
+public void ApplyAllSocksRules() {
+    base.Channel.ApplyAllSocksRules();
+}
+
+public System.Threading.Tasks.Task ApplyAllSocksRulesAsync() {
+    return base.Channel.ApplyAllSocksRulesAsync();
+}
+
+public CmdbClientMapping.ServiceReference1.Rule GetRuleById(int id) {
+    return base.Channel.GetRuleById(id);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.Rule> GetRuleByIdAsync(int id) {
+    return base.Channel.GetRuleByIdAsync(id);
+}
+
+public CmdbClientMapping.ServiceReference1.Rule[] GetRulesByGroupId(int groupId) {
+    return base.Channel.GetRulesByGroupId(groupId);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.Rule[]> GetRulesByGroupIdAsync(int groupId) {
+    return base.Channel.GetRulesByGroupIdAsync(groupId);
+}
+
+public System.Collections.Generic.Dictionary<string, object> AddRule(CmdbClientMapping.ServiceReference1.Rule rule) {
+    return base.Channel.AddRule(rule);
+}
+
+public System.Threading.Tasks.Task<System.Collections.Generic.Dictionary<string, object>> AddRuleAsync(CmdbClientMapping.ServiceReference1.Rule rule) {
+    return base.Channel.AddRuleAsync(rule);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult UpdateRule(CmdbClientMapping.ServiceReference1.Rule rule) {
+    return base.Channel.UpdateRule(rule);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> UpdateRuleAsync(CmdbClientMapping.ServiceReference1.Rule rule) {
+    return base.Channel.UpdateRuleAsync(rule);
+}
+
+public void DeleteRules(int[] ruleIds) {
+    base.Channel.DeleteRules(ruleIds);
+}
+
+public System.Threading.Tasks.Task DeleteRulesAsync(int[] ruleIds) {
+    return base.Channel.DeleteRulesAsync(ruleIds);
+}
+
+public bool MoveUpRule(int[] ruleIds) {
+    return base.Channel.MoveUpRule(ruleIds);
+}
+
+public System.Threading.Tasks.Task<bool> MoveUpRuleAsync(int[] ruleIds) {
+    return base.Channel.MoveUpRuleAsync(ruleIds);
+}
+
+public bool MoveDownRule(int[] ruleIds) {
+    return base.Channel.MoveDownRule(ruleIds);
+}
+
+public System.Threading.Tasks.Task<bool> MoveDownRuleAsync(int[] ruleIds) {
+    return base.Channel.MoveDownRuleAsync(ruleIds);
+}
+
+public void MoveToRule(int[] ruleIds, int positionEnum, int innerSelfRuleId, int selGroupId) {
+    base.Channel.MoveToRule(ruleIds, positionEnum, innerSelfRuleId, selGroupId);
+}
+
+public System.Threading.Tasks.Task MoveToRuleAsync(int[] ruleIds, int positionEnum, int innerSelfRuleId, int selGroupId) {
+    return base.Channel.MoveToRuleAsync(ruleIds, positionEnum, innerSelfRuleId, selGroupId);
+}
+
+public void GenerateSearchClientPattern(int ruleId) {
+    base.Channel.GenerateSearchClientPattern(ruleId);
+}
+
+public System.Threading.Tasks.Task GenerateSearchClientPatternAsync(int ruleId) {
+    return base.Channel.GenerateSearchClientPatternAsync(ruleId);
+}
+
+public void ApplyRules(string action) {
+    base.Channel.ApplyRules(action);
+}
+
+public System.Threading.Tasks.Task ApplyRulesAsync(string action) {
+    return base.Channel.ApplyRulesAsync(action);
+}
+
+public void ApplyRulesOnClients(string action, int[] clientIds) {
+    base.Channel.ApplyRulesOnClients(action, clientIds);
+}
+
+public System.Threading.Tasks.Task ApplyRulesOnClientsAsync(string action, int[] clientIds) {
+    return base.Channel.ApplyRulesOnClientsAsync(action, clientIds);
+}
+
+public int LaunchRulesForExe(string commandtype, int requestId) {
+    return base.Channel.LaunchRulesForExe(commandtype, requestId);
+}
+
+public System.Threading.Tasks.Task<int> LaunchRulesForExeAsync(string commandtype, int requestId) {
+    return base.Channel.LaunchRulesForExeAsync(commandtype, requestId);
+}
+
+public CmdbClientMapping.ServiceReference1.RuleGroup[] GetRuleGroups() {
+    return base.Channel.GetRuleGroups();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.RuleGroup[]> GetRuleGroupsAsync() {
+    return base.Channel.GetRuleGroupsAsync();
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult AddRuleGroup(CmdbClientMapping.ServiceReference1.RuleGroup ruleGroup) {
+    return base.Channel.AddRuleGroup(ruleGroup);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> AddRuleGroupAsync(CmdbClientMapping.ServiceReference1.RuleGroup ruleGroup) {
+    return base.Channel.AddRuleGroupAsync(ruleGroup);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult UpdateRuleGroup(CmdbClientMapping.ServiceReference1.RuleGroup ruleGroup) {
+    return base.Channel.UpdateRuleGroup(ruleGroup);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> UpdateRuleGroupAsync(CmdbClientMapping.ServiceReference1.RuleGroup ruleGroup) {
+    return base.Channel.UpdateRuleGroupAsync(ruleGroup);
+}
+
+public void DeleteRuleGroup(int[] groupIds) {
+    base.Channel.DeleteRuleGroup(groupIds);
+}
+
+public System.Threading.Tasks.Task DeleteRuleGroupAsync(int[] groupIds) {
+    return base.Channel.DeleteRuleGroupAsync(groupIds);
+}
+
+public CmdbClientMapping.ServiceReference1.RuleGroup[] GetRuleGroupsByIds(int[] groupIds) {
+    return base.Channel.GetRuleGroupsByIds(groupIds);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.RuleGroup[]> GetRuleGroupsByIdsAsync(int[] groupIds) {
+    return base.Channel.GetRuleGroupsByIdsAsync(groupIds);
+}
+
+public CmdbClientMapping.ServiceReference1.RuleGroup GetRuleGroupByEval(int evalOrder) {
+    return base.Channel.GetRuleGroupByEval(evalOrder);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.RuleGroup> GetRuleGroupByEvalAsync(int evalOrder) {
+    return base.Channel.GetRuleGroupByEvalAsync(evalOrder);
+}
+
+public void MoveUpRuleGroup(int[] groupIds) {
+    base.Channel.MoveUpRuleGroup(groupIds);
+}
+
+public System.Threading.Tasks.Task MoveUpRuleGroupAsync(int[] groupIds) {
+    return base.Channel.MoveUpRuleGroupAsync(groupIds);
+}
+
+public void MoveDownRuleGroup(int[] groupIds) {
+    base.Channel.MoveDownRuleGroup(groupIds);
+}
+
+public System.Threading.Tasks.Task MoveDownRuleGroupAsync(int[] groupIds) {
+    return base.Channel.MoveDownRuleGroupAsync(groupIds);
+}
+
+public void MoveToRuleGroup(int groupToMoveId, int positionEnum, int posRefRuleId) {
+    base.Channel.MoveToRuleGroup(groupToMoveId, positionEnum, posRefRuleId);
+}
+
+public System.Threading.Tasks.Task MoveToRuleGroupAsync(int groupToMoveId, int positionEnum, int posRefRuleId) {
+    return base.Channel.MoveToRuleGroupAsync(groupToMoveId, positionEnum, posRefRuleId);
+}
+
+public int GetMaxZQueryCriteriaId() {
+    return base.Channel.GetMaxZQueryCriteriaId();
+}
+
+public System.Threading.Tasks.Task<int> GetMaxZQueryCriteriaIdAsync() {
+    return base.Channel.GetMaxZQueryCriteriaIdAsync();
+}
+
+public int AddZQueryCriteria(CmdbClientMapping.ServiceReference1.ZQueryCriteria[] zqcs) {
+    return base.Channel.AddZQueryCriteria(zqcs);
+}
+
+public System.Threading.Tasks.Task<int> AddZQueryCriteriaAsync(CmdbClientMapping.ServiceReference1.ZQueryCriteria[] zqcs) {
+    return base.Channel.AddZQueryCriteriaAsync(zqcs);
+}
+
+public CmdbClientMapping.ServiceReference1.ZQueryCriteria[] GetZQueryCriteriaSetById(int zqcsId) {
+    return base.Channel.GetZQueryCriteriaSetById(zqcsId);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.ZQueryCriteria[]> GetZQueryCriteriaSetByIdAsync(int zqcsId) {
+    return base.Channel.GetZQueryCriteriaSetByIdAsync(zqcsId);
+}
+
+public void DeleteZQueryCriteriaSet(int zqcsId) {
+    base.Channel.DeleteZQueryCriteriaSet(zqcsId);
+}
+
+public System.Threading.Tasks.Task DeleteZQueryCriteriaSetAsync(int zqcsId) {
+    return base.Channel.DeleteZQueryCriteriaSetAsync(zqcsId);
+}
+
+public System.Collections.Generic.Dictionary<string, CmdbClientMapping.ServiceReference1.QueryCriteriaItem> GetRuleCriteria(int id) {
+    return base.Channel.GetRuleCriteria(id);
+}
+
+public System.Threading.Tasks.Task<System.Collections.Generic.Dictionary<string, CmdbClientMapping.ServiceReference1.QueryCriteriaItem>> GetRuleCriteriaAsync(int id) {
+    return base.Channel.GetRuleCriteriaAsync(id);
+}
+
+public int AddRuleCriteria(System.Collections.Generic.Dictionary<string, CmdbClientMapping.ServiceReference1.QueryCriteriaItem> criteria) {
+    return base.Channel.AddRuleCriteria(criteria);
+}
+
+public System.Threading.Tasks.Task<int> AddRuleCriteriaAsync(System.Collections.Generic.Dictionary<string, CmdbClientMapping.ServiceReference1.QueryCriteriaItem> criteria) {
+    return base.Channel.AddRuleCriteriaAsync(criteria);
+}
+
+public void UpdateRuleCriteria(int id, System.Collections.Generic.Dictionary<string, CmdbClientMapping.ServiceReference1.QueryCriteriaItem> criteria) {
+    base.Channel.UpdateRuleCriteria(id, criteria);
+}
+
+public System.Threading.Tasks.Task UpdateRuleCriteriaAsync(int id, System.Collections.Generic.Dictionary<string, CmdbClientMapping.ServiceReference1.QueryCriteriaItem> criteria) {
+    return base.Channel.UpdateRuleCriteriaAsync(id, criteria);
+}
+
+public void DeleteRuleCriteria(int id) {
+    base.Channel.DeleteRuleCriteria(id);
+}
+
+public System.Threading.Tasks.Task DeleteRuleCriteriaAsync(int id) {
+    return base.Channel.DeleteRuleCriteriaAsync(id);
+}
+
+public CmdbClientMapping.ServiceReference1.RuleZone[] GetRuleZones(int ruleId) {
+    return base.Channel.GetRuleZones(ruleId);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.RuleZone[]> GetRuleZonesAsync(int ruleId) {
+    return base.Channel.GetRuleZonesAsync(ruleId);
+}
+
+public void AddRuleZones(CmdbClientMapping.ServiceReference1.RuleZone[] ruleZones) {
+    base.Channel.AddRuleZones(ruleZones);
+}
+
+public System.Threading.Tasks.Task AddRuleZonesAsync(CmdbClientMapping.ServiceReference1.RuleZone[] ruleZones) {
+    return base.Channel.AddRuleZonesAsync(ruleZones);
+}
+
+public void DeleteRuleZones(int ruleId) {
+    base.Channel.DeleteRuleZones(ruleId);
+}
+
+public System.Threading.Tasks.Task DeleteRuleZonesAsync(int ruleId) {
+    return base.Channel.DeleteRuleZonesAsync(ruleId);
+}
+
+public System.Collections.Generic.Dictionary<string, CmdbClientMapping.ServiceReference1.QueryCriteriaItem> GetRuleZoneCriteria(int ruleId) {
+    return base.Channel.GetRuleZoneCriteria(ruleId);
+}
+
+public System.Threading.Tasks.Task<System.Collections.Generic.Dictionary<string, CmdbClientMapping.ServiceReference1.QueryCriteriaItem>> GetRuleZoneCriteriaAsync(int ruleId) {
+    return base.Channel.GetRuleZoneCriteriaAsync(ruleId);
+}
+
+public void AddRuleZoneCriteria(int ruleId, System.Collections.Generic.Dictionary<string, CmdbClientMapping.ServiceReference1.QueryCriteriaItem> criteria) {
+    base.Channel.AddRuleZoneCriteria(ruleId, criteria);
+}
+
+public System.Threading.Tasks.Task AddRuleZoneCriteriaAsync(int ruleId, System.Collections.Generic.Dictionary<string, CmdbClientMapping.ServiceReference1.QueryCriteriaItem> criteria) {
+    return base.Channel.AddRuleZoneCriteriaAsync(ruleId, criteria);
+}
+
+public void DeleteRuleZoneCriteria(int ruleId) {
+    base.Channel.DeleteRuleZoneCriteria(ruleId);
+}
+
+public System.Threading.Tasks.Task DeleteRuleZoneCriteriaAsync(int ruleId) {
+    return base.Channel.DeleteRuleZoneCriteriaAsync(ruleId);
+}
+
+public CmdbClientMapping.ServiceReference1.Owner[] GetOwners() {
+    return base.Channel.GetOwners();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.Owner[]> GetOwnersAsync() {
+    return base.Channel.GetOwnersAsync();
+}
+
+public CmdbClientMapping.ServiceReference1.Owner GetOwnerById(int id) {
+    return base.Channel.GetOwnerById(id);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.Owner> GetOwnerByIdAsync(int id) {
+    return base.Channel.GetOwnerByIdAsync(id);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult AddNonDomainUser(CmdbClientMapping.ServiceReference1.ZUserEntity nonDomainUser) {
+    return base.Channel.AddNonDomainUser(nonDomainUser);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> AddNonDomainUserAsync(CmdbClientMapping.ServiceReference1.ZUserEntity nonDomainUser) {
+    return base.Channel.AddNonDomainUserAsync(nonDomainUser);
+}
+
+public CmdbClientMapping.ServiceReference1.ZUserEntity FindNonDomainUser(string userName) {
+    return base.Channel.FindNonDomainUser(userName);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.ZUserEntity> FindNonDomainUserAsync(string userName) {
+    return base.Channel.FindNonDomainUserAsync(userName);
+}
+
+public CmdbClientMapping.ServiceReference1.ZUserEntity FindNonDomainUserByUserId(int user_id) {
+    return base.Channel.FindNonDomainUserByUserId(user_id);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.ZUserEntity> FindNonDomainUserByUserIdAsync(int user_id) {
+    return base.Channel.FindNonDomainUserByUserIdAsync(user_id);
+}
+
+public void UpdateNonDomainUser(CmdbClientMapping.ServiceReference1.ZUserEntity nonDomainUser) {
+    base.Channel.UpdateNonDomainUser(nonDomainUser);
+}
+
+public System.Threading.Tasks.Task UpdateNonDomainUserAsync(CmdbClientMapping.ServiceReference1.ZUserEntity nonDomainUser) {
+    return base.Channel.UpdateNonDomainUserAsync(nonDomainUser);
+}
+
+public void DeleteNonDomainUser(int userId, string userName) {
+    base.Channel.DeleteNonDomainUser(userId, userName);
+}
+
+public System.Threading.Tasks.Task DeleteNonDomainUserAsync(int userId, string userName) {
+    return base.Channel.DeleteNonDomainUserAsync(userId, userName);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult DeleteNonDomainUsers(int[] userIds) {
+    return base.Channel.DeleteNonDomainUsers(userIds);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> DeleteNonDomainUsersAsync(int[] userIds) {
+    return base.Channel.DeleteNonDomainUsersAsync(userIds);
+}
+
+public int LoginNonDomainUser(string userName, string password) {
+    return base.Channel.LoginNonDomainUser(userName, password);
+}
+
+public System.Threading.Tasks.Task<int> LoginNonDomainUserAsync(string userName, string password) {
+    return base.Channel.LoginNonDomainUserAsync(userName, password);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult AssignUsersToRole(int roleId, int[] userIds) {
+    return base.Channel.AssignUsersToRole(roleId, userIds);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> AssignUsersToRoleAsync(int roleId, int[] userIds) {
+    return base.Channel.AssignUsersToRoleAsync(roleId, userIds);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult UnassignUsersFromRole(int roleId, int[] userIds) {
+    return base.Channel.UnassignUsersFromRole(roleId, userIds);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> UnassignUsersFromRoleAsync(int roleId, int[] userIds) {
+    return base.Channel.UnassignUsersFromRoleAsync(roleId, userIds);
+}
+
+public CmdbClientMapping.ServiceReference1.ZRoleEntity[] GetZRoles() {
+    return base.Channel.GetZRoles();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.ZRoleEntity[]> GetZRolesAsync() {
+    return base.Channel.GetZRolesAsync();
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult AddZRole(CmdbClientMapping.ServiceReference1.ZRoleEntity zRole) {
+    return base.Channel.AddZRole(zRole);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> AddZRoleAsync(CmdbClientMapping.ServiceReference1.ZRoleEntity zRole) {
+    return base.Channel.AddZRoleAsync(zRole);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult UpdateZRole(CmdbClientMapping.ServiceReference1.ZRoleEntity zRole) {
+    return base.Channel.UpdateZRole(zRole);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> UpdateZRoleAsync(CmdbClientMapping.ServiceReference1.ZRoleEntity zRole) {
+    return base.Channel.UpdateZRoleAsync(zRole);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult DeleteZRole(int[] roleIds) {
+    return base.Channel.DeleteZRole(roleIds);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> DeleteZRoleAsync(int[] roleIds) {
+    return base.Channel.DeleteZRoleAsync(roleIds);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult AssignReportSetsToRoles(int[] roleIds, int[] reportSetIds) {
+    return base.Channel.AssignReportSetsToRoles(roleIds, reportSetIds);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> AssignReportSetsToRolesAsync(int[] roleIds, int[] reportSetIds) {
+    return base.Channel.AssignReportSetsToRolesAsync(roleIds, reportSetIds);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult UnassignReportSetsFromRoles(int[] roleIds, int[] reportSetIds) {
+    return base.Channel.UnassignReportSetsFromRoles(roleIds, reportSetIds);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> UnassignReportSetsFromRolesAsync(int[] roleIds, int[] reportSetIds) {
+    return base.Channel.UnassignReportSetsFromRolesAsync(roleIds, reportSetIds);
+}
+
+public CmdbClientMapping.ServiceReference1.ZReportSetEntity[] GetZReportSets() {
+    return base.Channel.GetZReportSets();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.ZReportSetEntity[]> GetZReportSetsAsync() {
+    return base.Channel.GetZReportSetsAsync();
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult AddZReportSet(CmdbClientMapping.ServiceReference1.ZReportSetEntity zReportSet) {
+    return base.Channel.AddZReportSet(zReportSet);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> AddZReportSetAsync(CmdbClientMapping.ServiceReference1.ZReportSetEntity zReportSet) {
+    return base.Channel.AddZReportSetAsync(zReportSet);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult UpdateZReportSet(CmdbClientMapping.ServiceReference1.ZReportSetEntity zReportSet) {
+    return base.Channel.UpdateZReportSet(zReportSet);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> UpdateZReportSetAsync(CmdbClientMapping.ServiceReference1.ZReportSetEntity zReportSet) {
+    return base.Channel.UpdateZReportSetAsync(zReportSet);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult DeleteZReportSet(int[] reportSetIds) {
+    return base.Channel.DeleteZReportSet(reportSetIds);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> DeleteZReportSetAsync(int[] reportSetIds) {
+    return base.Channel.DeleteZReportSetAsync(reportSetIds);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult AssignSavedReportsToReportSets(int[] reportSetIds, int[] savedReportIds) {
+    return base.Channel.AssignSavedReportsToReportSets(reportSetIds, savedReportIds);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> AssignSavedReportsToReportSetsAsync(int[] reportSetIds, int[] savedReportIds) {
+    return base.Channel.AssignSavedReportsToReportSetsAsync(reportSetIds, savedReportIds);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult AssignV54SavedReportsToReportSets(int[] reportSetIds, int[] savedReportIds) {
+    return base.Channel.AssignV54SavedReportsToReportSets(reportSetIds, savedReportIds);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> AssignV54SavedReportsToReportSetsAsync(int[] reportSetIds, int[] savedReportIds) {
+    return base.Channel.AssignV54SavedReportsToReportSetsAsync(reportSetIds, savedReportIds);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult UnassignSavedReportsFromReportSets(int[] reportSetIds, int[] savedReportIds) {
+    return base.Channel.UnassignSavedReportsFromReportSets(reportSetIds, savedReportIds);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> UnassignSavedReportsFromReportSetsAsync(int[] reportSetIds, int[] savedReportIds) {
+    return base.Channel.UnassignSavedReportsFromReportSetsAsync(reportSetIds, savedReportIds);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult UnassignV54SavedReportsFromReportSets(int[] reportSetIds, int[] savedReportIds) {
+    return base.Channel.UnassignV54SavedReportsFromReportSets(reportSetIds, savedReportIds);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> UnassignV54SavedReportsFromReportSetsAsync(int[] reportSetIds, int[] savedReportIds) {
+    return base.Channel.UnassignV54SavedReportsFromReportSetsAsync(reportSetIds, savedReportIds);
+}
+
+public int LaunchDbMaintenancePruning(int requestId) {
+    return base.Channel.LaunchDbMaintenancePruning(requestId);
+}
+
+public System.Threading.Tasks.Task<int> LaunchDbMaintenancePruningAsync(int requestId) {
+    return base.Channel.LaunchDbMaintenancePruningAsync(requestId);
+}
+
+public CmdbClientMapping.ServiceReference1.ERunMetricsResult LaunchSelteNor(int requestId) {
+    return base.Channel.LaunchSelteNor(requestId);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.ERunMetricsResult> LaunchSelteNorAsync(int requestId) {
+    return base.Channel.LaunchSelteNorAsync(requestId);
+}
+
+public CmdbClientMapping.ServiceReference1.ERunMetricsResult LaunchBackupProductStatisticsRollup(int requestId) {
+    return base.Channel.LaunchBackupProductStatisticsRollup(requestId);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.ERunMetricsResult> LaunchBackupProductStatisticsRollupAsync(int requestId) {
+    return base.Channel.LaunchBackupProductStatisticsRollupAsync(requestId);
+}
+
+public int LaunchCmdbClientMapping(int requestId) {
+    return base.Channel.LaunchCmdbClientMapping(requestId);
+}
+
+public System.Threading.Tasks.Task<int> LaunchCmdbClientMappingAsync(int requestId) {
+    return base.Channel.LaunchCmdbClientMappingAsync(requestId);
+}
+
+public CmdbClientMapping.ServiceReference1.CmdbPartialClient[] GetCurrentMappedCmdbClients(int client_id) {
+    return base.Channel.GetCurrentMappedCmdbClients(client_id);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.CmdbPartialClient[]> GetCurrentMappedCmdbClientsAsync(int client_id) {
+    return base.Channel.GetCurrentMappedCmdbClientsAsync(client_id);
+}
+
+public CmdbClientMapping.ServiceReference1.SelrifenPartialClient[] GetCurrentMappedSelrifenClients(int cmdb_client_id) {
+    return base.Channel.GetCurrentMappedSelrifenClients(cmdb_client_id);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.SelrifenPartialClient[]> GetCurrentMappedSelrifenClientsAsync(int cmdb_client_id) {
+    return base.Channel.GetCurrentMappedSelrifenClientsAsync(cmdb_client_id);
+}
+
+public string UNCExportSingleReport(int savedReportId, string savedReportName, string fileTypes, string uncpath, int saveOption, System.Nullable<int> requestId) {
+    return base.Channel.UNCExportSingleReport(savedReportId, savedReportName, fileTypes, uncpath, saveOption, requestId);
+}
+
+public System.Threading.Tasks.Task<string> UNCExportSingleReportAsync(int savedReportId, string savedReportName, string fileTypes, string uncpath, int saveOption, System.Nullable<int> requestId) {
+    return base.Channel.UNCExportSingleReportAsync(savedReportId, savedReportName, fileTypes, uncpath, saveOption, requestId);
+}
+
+public string UNCExportDashboard(string dashboardViewName, string fileTypes, string uncpath, int saveOption, System.Nullable<int> requestId) {
+    return base.Channel.UNCExportDashboard(dashboardViewName, fileTypes, uncpath, saveOption, requestId);
+}
+
+public System.Threading.Tasks.Task<string> UNCExportDashboardAsync(string dashboardViewName, string fileTypes, string uncpath, int saveOption, System.Nullable<int> requestId) {
+    return base.Channel.UNCExportDashboardAsync(dashboardViewName, fileTypes, uncpath, saveOption, requestId);
+}
+
+public string TestExport(string uncpath, string domain, string username, string password) {
+    return base.Channel.TestExport(uncpath, domain, username, password);
+}
+
+public System.Threading.Tasks.Task<string> TestExportAsync(string uncpath, string domain, string username, string password) {
+    return base.Channel.TestExportAsync(uncpath, domain, username, password);
+}
+
+public CmdbClientMapping.ServiceReference1.Dashboard GetDashboardByName(string name) {
+    return base.Channel.GetDashboardByName(name);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.Dashboard> GetDashboardByNameAsync(string name) {
+    return base.Channel.GetDashboardByNameAsync(name);
+}
+
+public CmdbClientMapping.ServiceReference1.CustomReportTypeRaw[] GetCustomReportTypesList() {
+    return base.Channel.GetCustomReportTypesList();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.CustomReportTypeRaw[]> GetCustomReportTypesListAsync() {
+    return base.Channel.GetCustomReportTypesListAsync();
+}
+
+public CmdbClientMapping.ServiceReference1.CustomReportType GetCustomReportTypeById(int customreporttype_id) {
+    return base.Channel.GetCustomReportTypeById(customreporttype_id);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.CustomReportType> GetCustomReportTypeByIdAsync(int customreporttype_id) {
+    return base.Channel.GetCustomReportTypeByIdAsync(customreporttype_id);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult DeleteCustomReportTypes(int[] customreporttype_ids) {
+    return base.Channel.DeleteCustomReportTypes(customreporttype_ids);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> DeleteCustomReportTypesAsync(int[] customreporttype_ids) {
+    return base.Channel.DeleteCustomReportTypesAsync(customreporttype_ids);
+}
+
+public System.Collections.Generic.KeyValuePair<int, CmdbClientMapping.ServiceReference1.EDBResult> SaveCustomReportType(CmdbClientMapping.ServiceReference1.CustomReportType newReport, bool overwrite) {
+    return base.Channel.SaveCustomReportType(newReport, overwrite);
+}
+
+public System.Threading.Tasks.Task<System.Collections.Generic.KeyValuePair<int, CmdbClientMapping.ServiceReference1.EDBResult>> SaveCustomReportTypeAsync(CmdbClientMapping.ServiceReference1.CustomReportType newReport, bool overwrite) {
+    return base.Channel.SaveCustomReportTypeAsync(newReport, overwrite);
+}
+
+public int ReAssignSaveReportsOwner(int[] saveReportIds, int webUserId, System.Nullable<int> accessSettings) {
+    return base.Channel.ReAssignSaveReportsOwner(saveReportIds, webUserId, accessSettings);
+}
+
+public System.Threading.Tasks.Task<int> ReAssignSaveReportsOwnerAsync(int[] saveReportIds, int webUserId, System.Nullable<int> accessSettings) {
+    return base.Channel.ReAssignSaveReportsOwnerAsync(saveReportIds, webUserId, accessSettings);
+}
+
+public CmdbClientMapping.ServiceReference1.UserEntity[] GetUserList() {
+    return base.Channel.GetUserList();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.UserEntity[]> GetUserListAsync() {
+    return base.Channel.GetUserListAsync();
+}
+
+public string PopulateDynamicColumns(string sharedMetadataXml, string viewState, string groupBy, CmdbClientMapping.ServiceReference1.ColumnInfo[] columnList, System.Collections.Generic.Dictionary<string, CmdbClientMapping.ServiceReference1.QueryCriteriaItem> reportCriteria) {
+    return base.Channel.PopulateDynamicColumns(sharedMetadataXml, viewState, groupBy, columnList, reportCriteria);
+}
+
+public System.Threading.Tasks.Task<string> PopulateDynamicColumnsAsync(string sharedMetadataXml, string viewState, string groupBy, CmdbClientMapping.ServiceReference1.ColumnInfo[] columnList, System.Collections.Generic.Dictionary<string, CmdbClientMapping.ServiceReference1.QueryCriteriaItem> reportCriteria) {
+    return base.Channel.PopulateDynamicColumnsAsync(sharedMetadataXml, viewState, groupBy, columnList, reportCriteria);
+}
+
+public CmdbClientMapping.ServiceReference1.LookupItem[] GetCriteriaLookupItems(string criteriaName, string qualifier, string filter, System.Collections.Generic.Dictionary<string, CmdbClientMapping.ServiceReference1.QueryCriteriaItem> scopingCriteria) {
+    return base.Channel.GetCriteriaLookupItems(criteriaName, qualifier, filter, scopingCriteria);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.LookupItem[]> GetCriteriaLookupItemsAsync(string criteriaName, string qualifier, string filter, System.Collections.Generic.Dictionary<string, CmdbClientMapping.ServiceReference1.QueryCriteriaItem> scopingCriteria) {
+    return base.Channel.GetCriteriaLookupItemsAsync(criteriaName, qualifier, filter, scopingCriteria);
+}
+
+public string[] GetCriteriaQualifiers(string qualifierProcName) {
+    return base.Channel.GetCriteriaQualifiers(qualifierProcName);
+}
+
+public System.Threading.Tasks.Task<string[]> GetCriteriaQualifiersAsync(string qualifierProcName) {
+    return base.Channel.GetCriteriaQualifiersAsync(qualifierProcName);
+}
+
+public CmdbClientMapping.ServiceReference1.ZoneType[] GetZoneTypes() {
+    return base.Channel.GetZoneTypes();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.ZoneType[]> GetZoneTypesAsync() {
+    return base.Channel.GetZoneTypesAsync();
+}
+
+public CmdbClientMapping.ServiceReference1.ZoneType GetZoneTypeById(int id) {
+    return base.Channel.GetZoneTypeById(id);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.ZoneType> GetZoneTypeByIdAsync(int id) {
+    return base.Channel.GetZoneTypeByIdAsync(id);
+}
+
+public CmdbClientMapping.ServiceReference1.ZoneType GetZoneTypeByName(string name) {
+    return base.Channel.GetZoneTypeByName(name);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.ZoneType> GetZoneTypeByNameAsync(string name) {
+    return base.Channel.GetZoneTypeByNameAsync(name);
+}
+
+public CmdbClientMapping.ServiceReference1.Zone GetZoneById(int id) {
+    return base.Channel.GetZoneById(id);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.Zone> GetZoneByIdAsync(int id) {
+    return base.Channel.GetZoneByIdAsync(id);
+}
+
+public CmdbClientMapping.ServiceReference1.Zone GetZoneByName(string fqName) {
+    return base.Channel.GetZoneByName(fqName);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.Zone> GetZoneByNameAsync(string fqName) {
+    return base.Channel.GetZoneByNameAsync(fqName);
+}
+
+public CmdbClientMapping.ServiceReference1.Zone[] GetZonesByRuleId(int id) {
+    return base.Channel.GetZonesByRuleId(id);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.Zone[]> GetZonesByRuleIdAsync(int id) {
+    return base.Channel.GetZonesByRuleIdAsync(id);
+}
+
+public CmdbClientMapping.ServiceReference1.Zone[] GetZonesByZoneType(int typeId, bool immediateChildrenOnly) {
+    return base.Channel.GetZonesByZoneType(typeId, immediateChildrenOnly);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.Zone[]> GetZonesByZoneTypeAsync(int typeId, bool immediateChildrenOnly) {
+    return base.Channel.GetZonesByZoneTypeAsync(typeId, immediateChildrenOnly);
+}
+
+public void AddZoneType(CmdbClientMapping.ServiceReference1.ZoneType type) {
+    base.Channel.AddZoneType(type);
+}
+
+public System.Threading.Tasks.Task AddZoneTypeAsync(CmdbClientMapping.ServiceReference1.ZoneType type) {
+    return base.Channel.AddZoneTypeAsync(type);
+}
+
+public void UpdateZoneType(CmdbClientMapping.ServiceReference1.ZoneType type) {
+    base.Channel.UpdateZoneType(type);
+}
+
+public System.Threading.Tasks.Task UpdateZoneTypeAsync(CmdbClientMapping.ServiceReference1.ZoneType type) {
+    return base.Channel.UpdateZoneTypeAsync(type);
+}
+
+public void DeleteZoneType(int id) {
+    base.Channel.DeleteZoneType(id);
+}
+
+public System.Threading.Tasks.Task DeleteZoneTypeAsync(int id) {
+    return base.Channel.DeleteZoneTypeAsync(id);
+}
+
+public CmdbClientMapping.ServiceReference1.Zone[] GetZonesByParent(int parentId) {
+    return base.Channel.GetZonesByParent(parentId);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.Zone[]> GetZonesByParentAsync(int parentId) {
+    return base.Channel.GetZonesByParentAsync(parentId);
+}
+
+[System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+CmdbClientMapping.ServiceReference1.AddZoneResponse CmdbClientMapping.ServiceReference1.Server1.AddZone(CmdbClientMapping.ServiceReference1.AddZoneRequest request) {
+    return base.Channel.AddZone(request);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult AddZone(ref CmdbClientMapping.ServiceReference1.Zone type) {
+    CmdbClientMapping.ServiceReference1.AddZoneRequest inValue = new CmdbClientMapping.ServiceReference1.AddZoneRequest();
+    inValue.type = type;
+    CmdbClientMapping.ServiceReference1.AddZoneResponse retVal = ((CmdbClientMapping.ServiceReference1.Server1)(this)).AddZone(inValue);
+    type = retVal.type;
+    return retVal.AddZoneResult;
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.AddZoneResponse> AddZoneAsync(CmdbClientMapping.ServiceReference1.AddZoneRequest request) {
+    return base.Channel.AddZoneAsync(request);
+}
+
+public void UpdateZone(CmdbClientMapping.ServiceReference1.Zone zone) {
+    base.Channel.UpdateZone(zone);
+}
+
+public System.Threading.Tasks.Task UpdateZoneAsync(CmdbClientMapping.ServiceReference1.Zone zone) {
+    return base.Channel.UpdateZoneAsync(zone);
+}
+
+public void DeleteZone(int id) {
+    base.Channel.DeleteZone(id);
+}
+
+public System.Threading.Tasks.Task DeleteZoneAsync(int id) {
+    return base.Channel.DeleteZoneAsync(id);
+}
+
+public CmdbClientMapping.ServiceReference1.Zone[] SearchZones(string filter, int zoneTypeID) {
+    return base.Channel.SearchZones(filter, zoneTypeID);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.Zone[]> SearchZonesAsync(string filter, int zoneTypeID) {
+    return base.Channel.SearchZonesAsync(filter, zoneTypeID);
+}
+
+public void SetZoneEnforcementLevel(string level) {
+    base.Channel.SetZoneEnforcementLevel(level);
+}
+
+public System.Threading.Tasks.Task SetZoneEnforcementLevelAsync(string level) {
+    return base.Channel.SetZoneEnforcementLevelAsync(level);
+}
+
+public string GetZoneEnforcementLevel() {
+    return base.Channel.GetZoneEnforcementLevel();
+}
+
+public System.Threading.Tasks.Task<string> GetZoneEnforcementLevelAsync() {
+    return base.Channel.GetZoneEnforcementLevelAsync();
+}
+
+public void AddSLAProfile(CmdbClientMapping.ServiceReference1.SLAProfile slaProfile) {
+    base.Channel.AddSLAProfile(slaProfile);
+}
+
+public System.Threading.Tasks.Task AddSLAProfileAsync(CmdbClientMapping.ServiceReference1.SLAProfile slaProfile) {
+    return base.Channel.AddSLAProfileAsync(slaProfile);
+}
+
+public CmdbClientMapping.ServiceReference1.SLAProfile GetSLAProfileById(int id) {
+    return base.Channel.GetSLAProfileById(id);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.SLAProfile> GetSLAProfileByIdAsync(int id) {
+    return base.Channel.GetSLAProfileByIdAsync(id);
+}
+
+public CmdbClientMapping.ServiceReference1.SLAProfile GetSLAProfileByName(string strName) {
+    return base.Channel.GetSLAProfileByName(strName);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.SLAProfile> GetSLAProfileByNameAsync(string strName) {
+    return base.Channel.GetSLAProfileByNameAsync(strName);
+}
+
+public CmdbClientMapping.ServiceReference1.SLAProfile[] GetAllSLAProfiles() {
+    return base.Channel.GetAllSLAProfiles();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.SLAProfile[]> GetAllSLAProfilesAsync() {
+    return base.Channel.GetAllSLAProfilesAsync();
+}
+
+public CmdbClientMapping.ServiceReference1.SLAProfile[] GetNonArchivedSLAProfiles(string filter) {
+    return base.Channel.GetNonArchivedSLAProfiles(filter);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.SLAProfile[]> GetNonArchivedSLAProfilesAsync(string filter) {
+    return base.Channel.GetNonArchivedSLAProfilesAsync(filter);
+}
+
+public void UpdateSLAProfile(CmdbClientMapping.ServiceReference1.SLAProfile slaProfile) {
+    base.Channel.UpdateSLAProfile(slaProfile);
+}
+
+public System.Threading.Tasks.Task UpdateSLAProfileAsync(CmdbClientMapping.ServiceReference1.SLAProfile slaProfile) {
+    return base.Channel.UpdateSLAProfileAsync(slaProfile);
+}
+
+public void ArchiveSLAProfile(int id) {
+    base.Channel.ArchiveSLAProfile(id);
+}
+
+public System.Threading.Tasks.Task ArchiveSLAProfileAsync(int id) {
+    return base.Channel.ArchiveSLAProfileAsync(id);
+}
+
+public void RunSLACalculation() {
+    base.Channel.RunSLACalculation();
+}
+
+public System.Threading.Tasks.Task RunSLACalculationAsync() {
+    return base.Channel.RunSLACalculationAsync();
+}
+
+public void PruneSlaDetails(System.DateTime pruneDate) {
+    base.Channel.PruneSlaDetails(pruneDate);
+}
+
+public System.Threading.Tasks.Task PruneSlaDetailsAsync(System.DateTime pruneDate) {
+    return base.Channel.PruneSlaDetailsAsync(pruneDate);
+}
+
+public int GetBackupDayOffsetHour() {
+    return base.Channel.GetBackupDayOffsetHour();
+}
+
+public System.Threading.Tasks.Task<int> GetBackupDayOffsetHourAsync() {
+    return base.Channel.GetBackupDayOffsetHourAsync();
+}
+
+public void SetBackupDayOffsetHour(int nBackupDayOffsetHour) {
+    base.Channel.SetBackupDayOffsetHour(nBackupDayOffsetHour);
+}
+
+public System.Threading.Tasks.Task SetBackupDayOffsetHourAsync(int nBackupDayOffsetHour) {
+    return base.Channel.SetBackupDayOffsetHourAsync(nBackupDayOffsetHour);
+}
+
+public CmdbClientMapping.ServiceReference1.Client[] GetAssignedClientsBySLAProfile(int id) {
+    return base.Channel.GetAssignedClientsBySLAProfile(id);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.Client[]> GetAssignedClientsBySLAProfileAsync(int id) {
+    return base.Channel.GetAssignedClientsBySLAProfileAsync(id);
+}
+
+public CmdbClientMapping.ServiceReference1.TargetWithIgnoreDate[] GetTargetsByClientIds(int[] clientIds) {
+    return base.Channel.GetTargetsByClientIds(clientIds);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.TargetWithIgnoreDate[]> GetTargetsByClientIdsAsync(int[] clientIds) {
+    return base.Channel.GetTargetsByClientIdsAsync(clientIds);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult SaveIgnoreDateForTargets(int[] targetIds, System.Nullable<System.DateTime> ignoreUntilDate) {
+    return base.Channel.SaveIgnoreDateForTargets(targetIds, ignoreUntilDate);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> SaveIgnoreDateForTargetsAsync(int[] targetIds, System.Nullable<System.DateTime> ignoreUntilDate) {
+    return base.Channel.SaveIgnoreDateForTargetsAsync(targetIds, ignoreUntilDate);
+}
+
+public CmdbClientMapping.ServiceReference1.TargetRenamingRule[] GetTargetRenamingRules(int[] clientIds) {
+    return base.Channel.GetTargetRenamingRules(clientIds);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.TargetRenamingRule[]> GetTargetRenamingRulesAsync(int[] clientIds) {
+    return base.Channel.GetTargetRenamingRulesAsync(clientIds);
+}
+
+public void SetTargetRenamingRules(CmdbClientMapping.ServiceReference1.TargetRenamingRule[] rules) {
+    base.Channel.SetTargetRenamingRules(rules);
+}
+
+public System.Threading.Tasks.Task SetTargetRenamingRulesAsync(CmdbClientMapping.ServiceReference1.TargetRenamingRule[] rules) {
+    return base.Channel.SetTargetRenamingRulesAsync(rules);
+}
+
+public CmdbClientMapping.ServiceReference1.Client[] GetClientsByZoneType(string typeName) {
+    return base.Channel.GetClientsByZoneType(typeName);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.Client[]> GetClientsByZoneTypeAsync(string typeName) {
+    return base.Channel.GetClientsByZoneTypeAsync(typeName);
+}
+
+public CmdbClientMapping.ServiceReference1.ClientListSerialized GetClientsByFqZone(string fqZone) {
+    return base.Channel.GetClientsByFqZone(fqZone);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.ClientListSerialized> GetClientsByFqZoneAsync(string fqZone) {
+    return base.Channel.GetClientsByFqZoneAsync(fqZone);
+}
+
+public CmdbClientMapping.ServiceReference1.Client GetClientById(int id) {
+    return base.Channel.GetClientById(id);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.Client> GetClientByIdAsync(int id) {
+    return base.Channel.GetClientByIdAsync(id);
+}
+
+public CmdbClientMapping.ServiceReference1.Client[] GetClientsByClientIds(string[] clientIds) {
+    return base.Channel.GetClientsByClientIds(clientIds);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.Client[]> GetClientsByClientIdsAsync(string[] clientIds) {
+    return base.Channel.GetClientsByClientIdsAsync(clientIds);
+}
+
+public CmdbClientMapping.ServiceReference1.Client[] GetClientsByNamePatternAndZone(string namePattern, int zoneID, int zoneTypeID) {
+    return base.Channel.GetClientsByNamePatternAndZone(namePattern, zoneID, zoneTypeID);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.Client[]> GetClientsByNamePatternAndZoneAsync(string namePattern, int zoneID, int zoneTypeID) {
+    return base.Channel.GetClientsByNamePatternAndZoneAsync(namePattern, zoneID, zoneTypeID);
+}
+
+public CmdbClientMapping.ServiceReference1.Client[] GetClientsByPriceListId(int priceListId) {
+    return base.Channel.GetClientsByPriceListId(priceListId);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.Client[]> GetClientsByPriceListIdAsync(int priceListId) {
+    return base.Channel.GetClientsByPriceListIdAsync(priceListId);
+}
+
+public CmdbClientMapping.ServiceReference1.Client[] GetClientsNotAssignedToPriceLists(string clientNamePattern) {
+    return base.Channel.GetClientsNotAssignedToPriceLists(clientNamePattern);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.Client[]> GetClientsNotAssignedToPriceListsAsync(string clientNamePattern) {
+    return base.Channel.GetClientsNotAssignedToPriceListsAsync(clientNamePattern);
+}
+
+public CmdbClientMapping.ServiceReference1.Client[] GetClientsNotAssignedToSLA(string clientNamePattern) {
+    return base.Channel.GetClientsNotAssignedToSLA(clientNamePattern);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.Client[]> GetClientsNotAssignedToSLAAsync(string clientNamePattern) {
+    return base.Channel.GetClientsNotAssignedToSLAAsync(clientNamePattern);
+}
+
+public System.Collections.Generic.Dictionary<string, CmdbClientMapping.ServiceReference1.AssignedItem[]> GetItemsAssignedToClients(int[] clientIds) {
+    return base.Channel.GetItemsAssignedToClients(clientIds);
+}
+
+public System.Threading.Tasks.Task<System.Collections.Generic.Dictionary<string, CmdbClientMapping.ServiceReference1.AssignedItem[]>> GetItemsAssignedToClientsAsync(int[] clientIds) {
+    return base.Channel.GetItemsAssignedToClientsAsync(clientIds);
+}
+
+public void SaveItemsAssignedToClients(int[] clientIds, System.Collections.Generic.Dictionary<string, CmdbClientMapping.ServiceReference1.AssignedItem[]> assignedItems, System.Collections.Generic.Dictionary<string, CmdbClientMapping.ServiceReference1.AssignedItem[]> unassignedItems) {
+    base.Channel.SaveItemsAssignedToClients(clientIds, assignedItems, unassignedItems);
+}
+
+public System.Threading.Tasks.Task SaveItemsAssignedToClientsAsync(int[] clientIds, System.Collections.Generic.Dictionary<string, CmdbClientMapping.ServiceReference1.AssignedItem[]> assignedItems, System.Collections.Generic.Dictionary<string, CmdbClientMapping.ServiceReference1.AssignedItem[]> unassignedItems) {
+    return base.Channel.SaveItemsAssignedToClientsAsync(clientIds, assignedItems, unassignedItems);
+}
+
+public void SetClientIgnores(CmdbClientMapping.ServiceReference1.ClientIgnore[] ignores) {
+    base.Channel.SetClientIgnores(ignores);
+}
+
+public System.Threading.Tasks.Task SetClientIgnoresAsync(CmdbClientMapping.ServiceReference1.ClientIgnore[] ignores) {
+    return base.Channel.SetClientIgnoresAsync(ignores);
+}
+
+public System.Guid AddAnnotation(CmdbClientMapping.ServiceReference1.Annotation annt, int[] clientIds, long[] backupIds) {
+    return base.Channel.AddAnnotation(annt, clientIds, backupIds);
+}
+
+public System.Threading.Tasks.Task<System.Guid> AddAnnotationAsync(CmdbClientMapping.ServiceReference1.Annotation annt, int[] clientIds, long[] backupIds) {
+    return base.Channel.AddAnnotationAsync(annt, clientIds, backupIds);
+}
+
+public CmdbClientMapping.ServiceReference1.Annotation GetAnnotationById(int annId) {
+    return base.Channel.GetAnnotationById(annId);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.Annotation> GetAnnotationByIdAsync(int annId) {
+    return base.Channel.GetAnnotationByIdAsync(annId);
+}
+
+public void DeleteAnnotation(int annId) {
+    base.Channel.DeleteAnnotation(annId);
+}
+
+public System.Threading.Tasks.Task DeleteAnnotationAsync(int annId) {
+    return base.Channel.DeleteAnnotationAsync(annId);
+}
+
+public CmdbClientMapping.ServiceReference1.Annotation[] GetAnnotationsByClientIdAndDateRange(int[] clientIds, System.DateTime dateFrom, System.DateTime dateTo, System.Nullable<int> timeZoneId) {
+    return base.Channel.GetAnnotationsByClientIdAndDateRange(clientIds, dateFrom, dateTo, timeZoneId);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.Annotation[]> GetAnnotationsByClientIdAndDateRangeAsync(int[] clientIds, System.DateTime dateFrom, System.DateTime dateTo, System.Nullable<int> timeZoneId) {
+    return base.Channel.GetAnnotationsByClientIdAndDateRangeAsync(clientIds, dateFrom, dateTo, timeZoneId);
+}
+
+public CmdbClientMapping.ServiceReference1.PriceList[] GetAllPriceLists(string filter) {
+    return base.Channel.GetAllPriceLists(filter);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.PriceList[]> GetAllPriceListsAsync(string filter) {
+    return base.Channel.GetAllPriceListsAsync(filter);
+}
+
+public CmdbClientMapping.ServiceReference1.PriceList GetPriceListById(int priceListId) {
+    return base.Channel.GetPriceListById(priceListId);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.PriceList> GetPriceListByIdAsync(int priceListId) {
+    return base.Channel.GetPriceListByIdAsync(priceListId);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult SavePriceList(CmdbClientMapping.ServiceReference1.PriceList pl) {
+    return base.Channel.SavePriceList(pl);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> SavePriceListAsync(CmdbClientMapping.ServiceReference1.PriceList pl) {
+    return base.Channel.SavePriceListAsync(pl);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult DeletePriceList(int priceListId) {
+    return base.Channel.DeletePriceList(priceListId);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> DeletePriceListAsync(int priceListId) {
+    return base.Channel.DeletePriceListAsync(priceListId);
+}
+
+public bool IsPriceListAssigned(int[] priceListIds) {
+    return base.Channel.IsPriceListAssigned(priceListIds);
+}
+
+public System.Threading.Tasks.Task<bool> IsPriceListAssignedAsync(int[] priceListIds) {
+    return base.Channel.IsPriceListAssignedAsync(priceListIds);
+}
+
+public string[] GetVersions() {
+    return base.Channel.GetVersions();
+}
+
+public System.Threading.Tasks.Task<string[]> GetVersionsAsync() {
+    return base.Channel.GetVersionsAsync();
+}
+
+public string GetDatabaseBuildLabelString() {
+    return base.Channel.GetDatabaseBuildLabelString();
+}
+
+public System.Threading.Tasks.Task<string> GetDatabaseBuildLabelStringAsync() {
+    return base.Channel.GetDatabaseBuildLabelStringAsync();
+}
+
+public CmdbClientMapping.ServiceReference1.License[] GetProductLicenses() {
+    return base.Channel.GetProductLicenses();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.License[]> GetProductLicensesAsync() {
+    return base.Channel.GetProductLicensesAsync();
+}
+
+public bool IsLicensed() {
+    return base.Channel.IsLicensed();
+}
+
+public System.Threading.Tasks.Task<bool> IsLicensedAsync() {
+    return base.Channel.IsLicensedAsync();
+}
+
+public bool IsLicensedWithNonProductKey() {
+    return base.Channel.IsLicensedWithNonProductKey();
+}
+
+public System.Threading.Tasks.Task<bool> IsLicensedWithNonProductKeyAsync() {
+    return base.Channel.IsLicensedWithNonProductKeyAsync();
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult AddProductKey(string key) {
+    return base.Channel.AddProductKey(key);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> AddProductKeyAsync(string key) {
+    return base.Channel.AddProductKeyAsync(key);
+}
+
+public void DeleteProductKey(string key) {
+    base.Channel.DeleteProductKey(key);
+}
+
+public System.Threading.Tasks.Task DeleteProductKeyAsync(string key) {
+    return base.Channel.DeleteProductKeyAsync(key);
+}
+
+public void SaveSQLServerSettings(string serverName, string databaseName, bool winAuth, string login, string password, int timeout, int maxConnections) {
+    base.Channel.SaveSQLServerSettings(serverName, databaseName, winAuth, login, password, timeout, maxConnections);
+}
+
+public System.Threading.Tasks.Task SaveSQLServerSettingsAsync(string serverName, string databaseName, bool winAuth, string login, string password, int timeout, int maxConnections) {
+    return base.Channel.SaveSQLServerSettingsAsync(serverName, databaseName, winAuth, login, password, timeout, maxConnections);
+}
+
+public string GetSQLServerSettings() {
+    return base.Channel.GetSQLServerSettings();
+}
+
+public System.Threading.Tasks.Task<string> GetSQLServerSettingsAsync() {
+    return base.Channel.GetSQLServerSettingsAsync();
+}
+
+public string GetConfigParam(string name, bool isEncrypted) {
+    return base.Channel.GetConfigParam(name, isEncrypted);
+}
+
+public System.Threading.Tasks.Task<string> GetConfigParamAsync(string name, bool isEncrypted) {
+    return base.Channel.GetConfigParamAsync(name, isEncrypted);
+}
+
+public string[] QueryValue(string request, string parms) {
+    return base.Channel.QueryValue(request, parms);
+}
+
+public System.Threading.Tasks.Task<string[]> QueryValueAsync(string request, string parms) {
+    return base.Channel.QueryValueAsync(request, parms);
+}
+
+public string GetConfigParamForHost(string name, bool isEncrypted, int hostnodeId) {
+    return base.Channel.GetConfigParamForHost(name, isEncrypted, hostnodeId);
+}
+
+public System.Threading.Tasks.Task<string> GetConfigParamForHostAsync(string name, bool isEncrypted, int hostnodeId) {
+    return base.Channel.GetConfigParamForHostAsync(name, isEncrypted, hostnodeId);
+}
+
+public void UpdateConfigParam(string name, string value, bool isEncrypted) {
+    base.Channel.UpdateConfigParam(name, value, isEncrypted);
+}
+
+public System.Threading.Tasks.Task UpdateConfigParamAsync(string name, string value, bool isEncrypted) {
+    return base.Channel.UpdateConfigParamAsync(name, value, isEncrypted);
+}
+
+public void UpdateConfigParamForHost(string name, string value, bool isEncrypted, int hostnodeId) {
+    base.Channel.UpdateConfigParamForHost(name, value, isEncrypted, hostnodeId);
+}
+
+public System.Threading.Tasks.Task UpdateConfigParamForHostAsync(string name, string value, bool isEncrypted, int hostnodeId) {
+    return base.Channel.UpdateConfigParamForHostAsync(name, value, isEncrypted, hostnodeId);
+}
+
+public int GetInUseLicenseCount() {
+    return base.Channel.GetInUseLicenseCount();
+}
+
+public System.Threading.Tasks.Task<int> GetInUseLicenseCountAsync() {
+    return base.Channel.GetInUseLicenseCountAsync();
+}
+
+public void UpdateCurrentLicenseUsageCount() {
+    base.Channel.UpdateCurrentLicenseUsageCount();
+}
+
+public System.Threading.Tasks.Task UpdateCurrentLicenseUsageCountAsync() {
+    return base.Channel.UpdateCurrentLicenseUsageCountAsync();
+}
+
+public void EmailLicenseAndUsageRollup(string filetypes, string addresses, bool includeCriteria) {
+    base.Channel.EmailLicenseAndUsageRollup(filetypes, addresses, includeCriteria);
+}
+
+public System.Threading.Tasks.Task EmailLicenseAndUsageRollupAsync(string filetypes, string addresses, bool includeCriteria) {
+    return base.Channel.EmailLicenseAndUsageRollupAsync(filetypes, addresses, includeCriteria);
+}
+
+public CmdbClientMapping.ServiceReference1.ERunMetricsResult EmailLicenseAndUsageRollupNoAddress(string filetypes, bool includeCriteria) {
+    return base.Channel.EmailLicenseAndUsageRollupNoAddress(filetypes, includeCriteria);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.ERunMetricsResult> EmailLicenseAndUsageRollupNoAddressAsync(string filetypes, bool includeCriteria) {
+    return base.Channel.EmailLicenseAndUsageRollupNoAddressAsync(filetypes, includeCriteria);
+}
+
+public System.IO.Stream ExportLicenseAndUsageRollup(string filetypes) {
+    return base.Channel.ExportLicenseAndUsageRollup(filetypes);
+}
+
+public System.Threading.Tasks.Task<System.IO.Stream> ExportLicenseAndUsageRollupAsync(string filetypes) {
+    return base.Channel.ExportLicenseAndUsageRollupAsync(filetypes);
+}
+
+public CmdbClientMapping.ServiceReference1.AlertConfig GetAlertConfigById(int alertconfig_id) {
+    return base.Channel.GetAlertConfigById(alertconfig_id);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.AlertConfig> GetAlertConfigByIdAsync(int alertconfig_id) {
+    return base.Channel.GetAlertConfigByIdAsync(alertconfig_id);
+}
+
+public CmdbClientMapping.ServiceReference1.AlertConfig[] GetAlertDataForAllAlerts() {
+    return base.Channel.GetAlertDataForAllAlerts();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.AlertConfig[]> GetAlertDataForAllAlertsAsync() {
+    return base.Channel.GetAlertDataForAllAlertsAsync();
+}
+
+public int DeleteAlertConfigById(int alertconfig_id) {
+    return base.Channel.DeleteAlertConfigById(alertconfig_id);
+}
+
+public System.Threading.Tasks.Task<int> DeleteAlertConfigByIdAsync(int alertconfig_id) {
+    return base.Channel.DeleteAlertConfigByIdAsync(alertconfig_id);
+}
+
+public CmdbClientMapping.ServiceReference1.Alert[] GetFiredAlertsByConfigId(int alertconfig_id) {
+    return base.Channel.GetFiredAlertsByConfigId(alertconfig_id);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.Alert[]> GetFiredAlertsByConfigIdAsync(int alertconfig_id) {
+    return base.Channel.GetFiredAlertsByConfigIdAsync(alertconfig_id);
+}
+
+public CmdbClientMapping.ServiceReference1.Alert[] GetFiredAlerts() {
+    return base.Channel.GetFiredAlerts();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.Alert[]> GetFiredAlertsAsync() {
+    return base.Channel.GetFiredAlertsAsync();
+}
+
+public CmdbClientMapping.ServiceReference1.Alert AddAlert(CmdbClientMapping.ServiceReference1.Alert alert) {
+    return base.Channel.AddAlert(alert);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.Alert> AddAlertAsync(CmdbClientMapping.ServiceReference1.Alert alert) {
+    return base.Channel.AddAlertAsync(alert);
+}
+
+public void LaunchAlertCalculation(int requestId) {
+    base.Channel.LaunchAlertCalculation(requestId);
+}
+
+public System.Threading.Tasks.Task LaunchAlertCalculationAsync(int requestId) {
+    return base.Channel.LaunchAlertCalculationAsync(requestId);
+}
+
+public void SetCustomViewForReporting(string customView) {
+    base.Channel.SetCustomViewForReporting(customView);
+}
+
+public System.Threading.Tasks.Task SetCustomViewForReportingAsync(string customView) {
+    return base.Channel.SetCustomViewForReportingAsync(customView);
+}
+
+public CmdbClientMapping.ServiceReference1.Report[] GetReportListByReportTypeId(int reportTypeId) {
+    return base.Channel.GetReportListByReportTypeId(reportTypeId);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.Report[]> GetReportListByReportTypeIdAsync(int reportTypeId) {
+    return base.Channel.GetReportListByReportTypeIdAsync(reportTypeId);
+}
+
+public CmdbClientMapping.ServiceReference1.Report[] GetReportListByDashboardName(string name) {
+    return base.Channel.GetReportListByDashboardName(name);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.Report[]> GetReportListByDashboardNameAsync(string name) {
+    return base.Channel.GetReportListByDashboardNameAsync(name);
+}
+
+public CmdbClientMapping.ServiceReference1.Report[] GetReportDerivedTypes() {
+    return base.Channel.GetReportDerivedTypes();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.Report[]> GetReportDerivedTypesAsync() {
+    return base.Channel.GetReportDerivedTypesAsync();
+}
+
+public CmdbClientMapping.ServiceReference1.Report GetReportByGUID(System.Guid reportGUID) {
+    return base.Channel.GetReportByGUID(reportGUID);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.Report> GetReportByGUIDAsync(System.Guid reportGUID) {
+    return base.Channel.GetReportByGUIDAsync(reportGUID);
+}
+
+public CmdbClientMapping.ServiceReference1.Report GetReportById(int reportId) {
+    return base.Channel.GetReportById(reportId);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.Report> GetReportByIdAsync(int reportId) {
+    return base.Channel.GetReportByIdAsync(reportId);
+}
+
+public CmdbClientMapping.ServiceReference1.ReportBaseType[] GetAllReportBaseTypes() {
+    return base.Channel.GetAllReportBaseTypes();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.ReportBaseType[]> GetAllReportBaseTypesAsync() {
+    return base.Channel.GetAllReportBaseTypesAsync();
+}
+
+public CmdbClientMapping.ServiceReference1.ReportBaseType GetReportBaseTypeById(int reportBaseTypeId) {
+    return base.Channel.GetReportBaseTypeById(reportBaseTypeId);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.ReportBaseType> GetReportBaseTypeByIdAsync(int reportBaseTypeId) {
+    return base.Channel.GetReportBaseTypeByIdAsync(reportBaseTypeId);
+}
+
+public CmdbClientMapping.ServiceReference1.ReportBaseType GetReportBaseTypeByGUID(System.Guid reportGUID) {
+    return base.Channel.GetReportBaseTypeByGUID(reportGUID);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.ReportBaseType> GetReportBaseTypeByGUIDAsync(System.Guid reportGUID) {
+    return base.Channel.GetReportBaseTypeByGUIDAsync(reportGUID);
+}
+
+public System.Collections.Generic.Dictionary<int, string> GetErrorSets() {
+    return base.Channel.GetErrorSets();
+}
+
+public System.Threading.Tasks.Task<System.Collections.Generic.Dictionary<int, string>> GetErrorSetsAsync() {
+    return base.Channel.GetErrorSetsAsync();
+}
+
+public CmdbClientMapping.ServiceReference1.ReportData GetReportData(System.Guid reportGUID, System.Collections.Generic.Dictionary<string, CmdbClientMapping.ServiceReference1.QueryCriteriaItem> criteria) {
+    return base.Channel.GetReportData(reportGUID, criteria);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.ReportData> GetReportDataAsync(System.Guid reportGUID, System.Collections.Generic.Dictionary<string, CmdbClientMapping.ServiceReference1.QueryCriteriaItem> criteria) {
+    return base.Channel.GetReportDataAsync(reportGUID, criteria);
+}
+
+public System.Data.DataSet TransformBarDataSet(System.Data.DataSet unprocessedData, System.Guid reportGUID, System.Collections.Generic.Dictionary<string, CmdbClientMapping.ServiceReference1.QueryCriteriaItem> criteria) {
+    return base.Channel.TransformBarDataSet(unprocessedData, reportGUID, criteria);
+}
+
+public System.Threading.Tasks.Task<System.Data.DataSet> TransformBarDataSetAsync(System.Data.DataSet unprocessedData, System.Guid reportGUID, System.Collections.Generic.Dictionary<string, CmdbClientMapping.ServiceReference1.QueryCriteriaItem> criteria) {
+    return base.Channel.TransformBarDataSetAsync(unprocessedData, reportGUID, criteria);
+}
+
+public CmdbClientMapping.ServiceReference1.ReportGroups GetReportGroups(System.Guid reportGUID, System.Collections.Generic.Dictionary<string, CmdbClientMapping.ServiceReference1.QueryCriteriaItem> criteria) {
+    return base.Channel.GetReportGroups(reportGUID, criteria);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.ReportGroups> GetReportGroupsAsync(System.Guid reportGUID, System.Collections.Generic.Dictionary<string, CmdbClientMapping.ServiceReference1.QueryCriteriaItem> criteria) {
+    return base.Channel.GetReportGroupsAsync(reportGUID, criteria);
+}
+
+public int[] GetReportAnnotations(System.Guid cacheGuid) {
+    return base.Channel.GetReportAnnotations(cacheGuid);
+}
+
+public System.Threading.Tasks.Task<int[]> GetReportAnnotationsAsync(System.Guid cacheGuid) {
+    return base.Channel.GetReportAnnotationsAsync(cacheGuid);
+}
+
+public string[] GetReportSlaImpacts(System.Guid cacheGuid) {
+    return base.Channel.GetReportSlaImpacts(cacheGuid);
+}
+
+public System.Threading.Tasks.Task<string[]> GetReportSlaImpactsAsync(System.Guid cacheGuid) {
+    return base.Channel.GetReportSlaImpactsAsync(cacheGuid);
+}
+
+public System.Collections.Generic.Dictionary<string, CmdbClientMapping.ServiceReference1.QueryCriteriaItem> ProcessCriteria(System.Guid reportGuid, System.Collections.Generic.Dictionary<string, CmdbClientMapping.ServiceReference1.QueryCriteriaItem> criteria) {
+    return base.Channel.ProcessCriteria(reportGuid, criteria);
+}
+
+public System.Threading.Tasks.Task<System.Collections.Generic.Dictionary<string, CmdbClientMapping.ServiceReference1.QueryCriteriaItem>> ProcessCriteriaAsync(System.Guid reportGuid, System.Collections.Generic.Dictionary<string, CmdbClientMapping.ServiceReference1.QueryCriteriaItem> criteria) {
+    return base.Channel.ProcessCriteriaAsync(reportGuid, criteria);
+}
+
+public CmdbClientMapping.ServiceReference1.SavedReportRaw[] GetAllCustomTabularSavedReports() {
+    return base.Channel.GetAllCustomTabularSavedReports();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.SavedReportRaw[]> GetAllCustomTabularSavedReportsAsync() {
+    return base.Channel.GetAllCustomTabularSavedReportsAsync();
+}
+
+public CmdbClientMapping.ServiceReference1.SavedReportRaw[] GetAllSavedReports() {
+    return base.Channel.GetAllSavedReports();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.SavedReportRaw[]> GetAllSavedReportsAsync() {
+    return base.Channel.GetAllSavedReportsAsync();
+}
+
+public CmdbClientMapping.ServiceReference1.SavedReportRaw[] GetAllV54SavedReports() {
+    return base.Channel.GetAllV54SavedReports();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.SavedReportRaw[]> GetAllV54SavedReportsAsync() {
+    return base.Channel.GetAllV54SavedReportsAsync();
+}
+
+public CmdbClientMapping.ServiceReference1.SavedReport[] GetAllSavedReportsForZUser(int user_id) {
+    return base.Channel.GetAllSavedReportsForZUser(user_id);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.SavedReport[]> GetAllSavedReportsForZUserAsync(int user_id) {
+    return base.Channel.GetAllSavedReportsForZUserAsync(user_id);
+}
+
+public CmdbClientMapping.ServiceReference1.ReportSet[] GetAllReportSetsForZUser(int user_id) {
+    return base.Channel.GetAllReportSetsForZUser(user_id);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.ReportSet[]> GetAllReportSetsForZUserAsync(int user_id) {
+    return base.Channel.GetAllReportSetsForZUserAsync(user_id);
+}
+
+public CmdbClientMapping.ServiceReference1.ReportSet GetReportSetById(int reportset_id) {
+    return base.Channel.GetReportSetById(reportset_id);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.ReportSet> GetReportSetByIdAsync(int reportset_id) {
+    return base.Channel.GetReportSetByIdAsync(reportset_id);
+}
+
+public CmdbClientMapping.ServiceReference1.SavedReport[] GetAllSavedReportsByReportSetId(int reportset_id) {
+    return base.Channel.GetAllSavedReportsByReportSetId(reportset_id);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.SavedReport[]> GetAllSavedReportsByReportSetIdAsync(int reportset_id) {
+    return base.Channel.GetAllSavedReportsByReportSetIdAsync(reportset_id);
+}
+
+public CmdbClientMapping.ServiceReference1.SavedReport[] GetAllV54SavedReportsByReportSetId(int reportset_id) {
+    return base.Channel.GetAllV54SavedReportsByReportSetId(reportset_id);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.SavedReport[]> GetAllV54SavedReportsByReportSetIdAsync(int reportset_id) {
+    return base.Channel.GetAllV54SavedReportsByReportSetIdAsync(reportset_id);
+}
+
+public CmdbClientMapping.ServiceReference1.CachedReport[] GetCachedReportInstances(int savedreport_id) {
+    return base.Channel.GetCachedReportInstances(savedreport_id);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.CachedReport[]> GetCachedReportInstancesAsync(int savedreport_id) {
+    return base.Channel.GetCachedReportInstancesAsync(savedreport_id);
+}
+
+public CmdbClientMapping.ServiceReference1.SavedReport GetSavedReportById(int savedreport_id) {
+    return base.Channel.GetSavedReportById(savedreport_id);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.SavedReport> GetSavedReportByIdAsync(int savedreport_id) {
+    return base.Channel.GetSavedReportByIdAsync(savedreport_id);
+}
+
+public CmdbClientMapping.ServiceReference1.SavedReportRaw GetSavedReportRawById(int savedreport_id) {
+    return base.Channel.GetSavedReportRawById(savedreport_id);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.SavedReportRaw> GetSavedReportRawByIdAsync(int savedreport_id) {
+    return base.Channel.GetSavedReportRawByIdAsync(savedreport_id);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult DeleteSavedReports(int[] savedreport_ids) {
+    return base.Channel.DeleteSavedReports(savedreport_ids);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> DeleteSavedReportsAsync(int[] savedreport_ids) {
+    return base.Channel.DeleteSavedReportsAsync(savedreport_ids);
+}
+
+public CmdbClientMapping.ServiceReference1.SavedReport GetSavedReportByName(string savedreport_name, int derivedreport_id) {
+    return base.Channel.GetSavedReportByName(savedreport_name, derivedreport_id);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.SavedReport> GetSavedReportByNameAsync(string savedreport_name, int derivedreport_id) {
+    return base.Channel.GetSavedReportByNameAsync(savedreport_name, derivedreport_id);
+}
+
+public CmdbClientMapping.ServiceReference1.SavedReport GetSavedReportByGuid(System.Guid savedreport_guid) {
+    return base.Channel.GetSavedReportByGuid(savedreport_guid);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.SavedReport> GetSavedReportByGuidAsync(System.Guid savedreport_guid) {
+    return base.Channel.GetSavedReportByGuidAsync(savedreport_guid);
+}
+
+public CmdbClientMapping.ServiceReference1.SavedReport GetDefaultSavedReportByTypeGUID(System.Guid reportderivedtype_guid) {
+    return base.Channel.GetDefaultSavedReportByTypeGUID(reportderivedtype_guid);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.SavedReport> GetDefaultSavedReportByTypeGUIDAsync(System.Guid reportderivedtype_guid) {
+    return base.Channel.GetDefaultSavedReportByTypeGUIDAsync(reportderivedtype_guid);
+}
+
+public CmdbClientMapping.ServiceReference1.SavedReport GetDefaultTemplateByDerivedTypeGUID(System.Guid reportderivedtype_guid) {
+    return base.Channel.GetDefaultTemplateByDerivedTypeGUID(reportderivedtype_guid);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.SavedReport> GetDefaultTemplateByDerivedTypeGUIDAsync(System.Guid reportderivedtype_guid) {
+    return base.Channel.GetDefaultTemplateByDerivedTypeGUIDAsync(reportderivedtype_guid);
+}
+
+public CmdbClientMapping.ServiceReference1.SavedReport GetLastSavedReportByTypeGUID(System.Guid reportderivedtype_guid) {
+    return base.Channel.GetLastSavedReportByTypeGUID(reportderivedtype_guid);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.SavedReport> GetLastSavedReportByTypeGUIDAsync(System.Guid reportderivedtype_guid) {
+    return base.Channel.GetLastSavedReportByTypeGUIDAsync(reportderivedtype_guid);
+}
+
+public CmdbClientMapping.ServiceReference1.SavedReportRaw[] GetSavedReportsByType(int reportderivedtype_id) {
+    return base.Channel.GetSavedReportsByType(reportderivedtype_id);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.SavedReportRaw[]> GetSavedReportsByTypeAsync(int reportderivedtype_id) {
+    return base.Channel.GetSavedReportsByTypeAsync(reportderivedtype_id);
+}
+
+public CmdbClientMapping.ServiceReference1.SavedReportRaw[] GetSavedReportsByTypeGUID(System.Guid reportderivedtype_guid) {
+    return base.Channel.GetSavedReportsByTypeGUID(reportderivedtype_guid);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.SavedReportRaw[]> GetSavedReportsByTypeGUIDAsync(System.Guid reportderivedtype_guid) {
+    return base.Channel.GetSavedReportsByTypeGUIDAsync(reportderivedtype_guid);
+}
+
+public System.Collections.Generic.KeyValuePair<int, CmdbClientMapping.ServiceReference1.EDBResult> SaveReport(CmdbClientMapping.ServiceReference1.SavedReport newReport, bool overwrite) {
+    return base.Channel.SaveReport(newReport, overwrite);
+}
+
+public System.Threading.Tasks.Task<System.Collections.Generic.KeyValuePair<int, CmdbClientMapping.ServiceReference1.EDBResult>> SaveReportAsync(CmdbClientMapping.ServiceReference1.SavedReport newReport, bool overwrite) {
+    return base.Channel.SaveReportAsync(newReport, overwrite);
+}
+
+public void SetGlobalReportAsDefault(int savedReportId) {
+    base.Channel.SetGlobalReportAsDefault(savedReportId);
+}
+
+public System.Threading.Tasks.Task SetGlobalReportAsDefaultAsync(int savedReportId) {
+    return base.Channel.SetGlobalReportAsDefaultAsync(savedReportId);
+}
+
+public void SetPrivateReportAsDefault(int savedReportId) {
+    base.Channel.SetPrivateReportAsDefault(savedReportId);
+}
+
+public System.Threading.Tasks.Task SetPrivateReportAsDefaultAsync(int savedReportId) {
+    return base.Channel.SetPrivateReportAsDefaultAsync(savedReportId);
+}
+
+public CmdbClientMapping.ServiceReference1.PruneSettings GetPruningSettings() {
+    return base.Channel.GetPruningSettings();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.PruneSettings> GetPruningSettingsAsync() {
+    return base.Channel.GetPruningSettingsAsync();
+}
+
+public CmdbClientMapping.ServiceReference1.AdminCustomSqlSettings GetAdminCustomSqlSettings() {
+    return base.Channel.GetAdminCustomSqlSettings();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.AdminCustomSqlSettings> GetAdminCustomSqlSettingsAsync() {
+    return base.Channel.GetAdminCustomSqlSettingsAsync();
+}
+
+public CmdbClientMapping.ServiceReference1.DataCollectorSettings[] GetDataCollectorZParams() {
+    return base.Channel.GetDataCollectorZParams();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.DataCollectorSettings[]> GetDataCollectorZParamsAsync() {
+    return base.Channel.GetDataCollectorZParamsAsync();
+}
+
+public CmdbClientMapping.ServiceReference1.SlaSettings GetSlaZParams() {
+    return base.Channel.GetSlaZParams();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.SlaSettings> GetSlaZParamsAsync() {
+    return base.Channel.GetSlaZParamsAsync();
+}
+
+public int GetDataCollectorUpdateMinutesBeforeTimeout() {
+    return base.Channel.GetDataCollectorUpdateMinutesBeforeTimeout();
+}
+
+public System.Threading.Tasks.Task<int> GetDataCollectorUpdateMinutesBeforeTimeoutAsync() {
+    return base.Channel.GetDataCollectorUpdateMinutesBeforeTimeoutAsync();
+}
+
+public int GetDataCollectorMaxChunkSize() {
+    return base.Channel.GetDataCollectorMaxChunkSize();
+}
+
+public System.Threading.Tasks.Task<int> GetDataCollectorMaxChunkSizeAsync() {
+    return base.Channel.GetDataCollectorMaxChunkSizeAsync();
+}
+
+public string GetAppServerLogPath() {
+    return base.Channel.GetAppServerLogPath();
+}
+
+public System.Threading.Tasks.Task<string> GetAppServerLogPathAsync() {
+    return base.Channel.GetAppServerLogPathAsync();
+}
+
+public string GetAppServerLogLevel() {
+    return base.Channel.GetAppServerLogLevel();
+}
+
+public System.Threading.Tasks.Task<string> GetAppServerLogLevelAsync() {
+    return base.Channel.GetAppServerLogLevelAsync();
+}
+
+public void SetDataCollectorZParams(CmdbClientMapping.ServiceReference1.DataCollectorSettings[] settings) {
+    base.Channel.SetDataCollectorZParams(settings);
+}
+
+public System.Threading.Tasks.Task SetDataCollectorZParamsAsync(CmdbClientMapping.ServiceReference1.DataCollectorSettings[] settings) {
+    return base.Channel.SetDataCollectorZParamsAsync(settings);
+}
+
+public void SetSlaZParams(CmdbClientMapping.ServiceReference1.SlaSettings settings) {
+    base.Channel.SetSlaZParams(settings);
+}
+
+public System.Threading.Tasks.Task SetSlaZParamsAsync(CmdbClientMapping.ServiceReference1.SlaSettings settings) {
+    return base.Channel.SetSlaZParamsAsync(settings);
+}
+
+public void SetDataCollectorUpdateMinutesBeforeTimeout(int minutesBeforeTimeout) {
+    base.Channel.SetDataCollectorUpdateMinutesBeforeTimeout(minutesBeforeTimeout);
+}
+
+public System.Threading.Tasks.Task SetDataCollectorUpdateMinutesBeforeTimeoutAsync(int minutesBeforeTimeout) {
+    return base.Channel.SetDataCollectorUpdateMinutesBeforeTimeoutAsync(minutesBeforeTimeout);
+}
+
+public void SetDataCollectorMaxChunkSizeHours(int maxChunkValueInt) {
+    base.Channel.SetDataCollectorMaxChunkSizeHours(maxChunkValueInt);
+}
+
+public System.Threading.Tasks.Task SetDataCollectorMaxChunkSizeHoursAsync(int maxChunkValueInt) {
+    return base.Channel.SetDataCollectorMaxChunkSizeHoursAsync(maxChunkValueInt);
+}
+
+public string SetAppServerLogPath(string newLogPath) {
+    return base.Channel.SetAppServerLogPath(newLogPath);
+}
+
+public System.Threading.Tasks.Task<string> SetAppServerLogPathAsync(string newLogPath) {
+    return base.Channel.SetAppServerLogPathAsync(newLogPath);
+}
+
+public string SetAppServerLogLevel(string newLogLevel) {
+    return base.Channel.SetAppServerLogLevel(newLogLevel);
+}
+
+public System.Threading.Tasks.Task<string> SetAppServerLogLevelAsync(string newLogLevel) {
+    return base.Channel.SetAppServerLogLevelAsync(newLogLevel);
+}
+
+public void SetPruningSettings(CmdbClientMapping.ServiceReference1.PruneSettings rps) {
+    base.Channel.SetPruningSettings(rps);
+}
+
+public System.Threading.Tasks.Task SetPruningSettingsAsync(CmdbClientMapping.ServiceReference1.PruneSettings rps) {
+    return base.Channel.SetPruningSettingsAsync(rps);
+}
+
+public void AddSavedReportCacheEntry(int savedreport_id, string cacheFileName) {
+    base.Channel.AddSavedReportCacheEntry(savedreport_id, cacheFileName);
+}
+
+public System.Threading.Tasks.Task AddSavedReportCacheEntryAsync(int savedreport_id, string cacheFileName) {
+    return base.Channel.AddSavedReportCacheEntryAsync(savedreport_id, cacheFileName);
+}
+
+public CmdbClientMapping.ServiceReference1.SharedReportRaw[] GetSharedReports() {
+    return base.Channel.GetSharedReports();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.SharedReportRaw[]> GetSharedReportsAsync() {
+    return base.Channel.GetSharedReportsAsync();
+}
+
+public System.Guid MailDashboard(string viewName, string messageBody, string fileTypes, bool includeReportURL, string[] addresses) {
+    return base.Channel.MailDashboard(viewName, messageBody, fileTypes, includeReportURL, addresses);
+}
+
+public System.Threading.Tasks.Task<System.Guid> MailDashboardAsync(string viewName, string messageBody, string fileTypes, bool includeReportURL, string[] addresses) {
+    return base.Channel.MailDashboardAsync(viewName, messageBody, fileTypes, includeReportURL, addresses);
+}
+
+public System.Guid MailDashboardInfo(CmdbClientMapping.ServiceReference1.DashboardInfo dashboardInfo, string fileTypes, bool includeReportURL, string[] addresses) {
+    return base.Channel.MailDashboardInfo(dashboardInfo, fileTypes, includeReportURL, addresses);
+}
+
+public System.Threading.Tasks.Task<System.Guid> MailDashboardInfoAsync(CmdbClientMapping.ServiceReference1.DashboardInfo dashboardInfo, string fileTypes, bool includeReportURL, string[] addresses) {
+    return base.Channel.MailDashboardInfoAsync(dashboardInfo, fileTypes, includeReportURL, addresses);
+}
+
+public System.Guid MailDashboardInfoDetailed(CmdbClientMapping.ServiceReference1.DashboardInfo dashboardInfo, string subject, string messageBody, string fileTypes, bool includeReportURL, string[] addressees) {
+    return base.Channel.MailDashboardInfoDetailed(dashboardInfo, subject, messageBody, fileTypes, includeReportURL, addressees);
+}
+
+public System.Threading.Tasks.Task<System.Guid> MailDashboardInfoDetailedAsync(CmdbClientMapping.ServiceReference1.DashboardInfo dashboardInfo, string subject, string messageBody, string fileTypes, bool includeReportURL, string[] addressees) {
+    return base.Channel.MailDashboardInfoDetailedAsync(dashboardInfo, subject, messageBody, fileTypes, includeReportURL, addressees);
+}
+
+public CmdbClientMapping.ServiceReference1.DashboardEmailingSchedule GetDashboardEmailingSchedule(string viewName) {
+    return base.Channel.GetDashboardEmailingSchedule(viewName);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.DashboardEmailingSchedule> GetDashboardEmailingScheduleAsync(string viewName) {
+    return base.Channel.GetDashboardEmailingScheduleAsync(viewName);
+}
+
+public void SetDashboardEmailingSchedule(CmdbClientMapping.ServiceReference1.DashboardEmailingSchedule reportEmailingSchedule) {
+    base.Channel.SetDashboardEmailingSchedule(reportEmailingSchedule);
+}
+
+public System.Threading.Tasks.Task SetDashboardEmailingScheduleAsync(CmdbClientMapping.ServiceReference1.DashboardEmailingSchedule reportEmailingSchedule) {
+    return base.Channel.SetDashboardEmailingScheduleAsync(reportEmailingSchedule);
+}
+
+public void MailReport(System.Guid reportGUID, System.Collections.Generic.Dictionary<string, CmdbClientMapping.ServiceReference1.QueryCriteriaItem> criteria, string fileTypes, bool includeCriteria, bool includeReportURL, string[] addressees) {
+    base.Channel.MailReport(reportGUID, criteria, fileTypes, includeCriteria, includeReportURL, addressees);
+}
+
+public System.Threading.Tasks.Task MailReportAsync(System.Guid reportGUID, System.Collections.Generic.Dictionary<string, CmdbClientMapping.ServiceReference1.QueryCriteriaItem> criteria, string fileTypes, bool includeCriteria, bool includeReportURL, string[] addressees) {
+    return base.Channel.MailReportAsync(reportGUID, criteria, fileTypes, includeCriteria, includeReportURL, addressees);
+}
+
+public void MailTestEmailMessage(string mailServerName, string subject, string port, string accountName, string password, string messageBody, string fromEmail, string fromName, bool requireSSL, bool sendAnon, string toAddress) {
+    base.Channel.MailTestEmailMessage(mailServerName, subject, port, accountName, password, messageBody, fromEmail, fromName, requireSSL, sendAnon, toAddress);
+}
+
+public System.Threading.Tasks.Task MailTestEmailMessageAsync(string mailServerName, string subject, string port, string accountName, string password, string messageBody, string fromEmail, string fromName, bool requireSSL, bool sendAnon, string toAddress) {
+    return base.Channel.MailTestEmailMessageAsync(mailServerName, subject, port, accountName, password, messageBody, fromEmail, fromName, requireSSL, sendAnon, toAddress);
+}
+
+public System.Guid MailReportDetailed(System.Guid reportGUID, System.Collections.Generic.Dictionary<string, CmdbClientMapping.ServiceReference1.QueryCriteriaItem> criteria, string reportName, string subject, string messageBody, string fileTypes, bool includeCriteria, bool includeReportURL, string[] addressees) {
+    return base.Channel.MailReportDetailed(reportGUID, criteria, reportName, subject, messageBody, fileTypes, includeCriteria, includeReportURL, addressees);
+}
+
+public System.Threading.Tasks.Task<System.Guid> MailReportDetailedAsync(System.Guid reportGUID, System.Collections.Generic.Dictionary<string, CmdbClientMapping.ServiceReference1.QueryCriteriaItem> criteria, string reportName, string subject, string messageBody, string fileTypes, bool includeCriteria, bool includeReportURL, string[] addressees) {
+    return base.Channel.MailReportDetailedAsync(reportGUID, criteria, reportName, subject, messageBody, fileTypes, includeCriteria, includeReportURL, addressees);
+}
+
+public System.Guid MailSavedReport(int savedReportId, string mailedReportName, string fileTypes, bool includeReportUrl, string[] addressees) {
+    return base.Channel.MailSavedReport(savedReportId, mailedReportName, fileTypes, includeReportUrl, addressees);
+}
+
+public System.Threading.Tasks.Task<System.Guid> MailSavedReportAsync(int savedReportId, string mailedReportName, string fileTypes, bool includeReportUrl, string[] addressees) {
+    return base.Channel.MailSavedReportAsync(savedReportId, mailedReportName, fileTypes, includeReportUrl, addressees);
+}
+
+public System.Guid MailSavedReportWithSubject(int savedReportId, string mailedReportName, string subject, string messageBody, string fileTypes, bool includeReportUrl, string[] addressees) {
+    return base.Channel.MailSavedReportWithSubject(savedReportId, mailedReportName, subject, messageBody, fileTypes, includeReportUrl, addressees);
+}
+
+public System.Threading.Tasks.Task<System.Guid> MailSavedReportWithSubjectAsync(int savedReportId, string mailedReportName, string subject, string messageBody, string fileTypes, bool includeReportUrl, string[] addressees) {
+    return base.Channel.MailSavedReportWithSubjectAsync(savedReportId, mailedReportName, subject, messageBody, fileTypes, includeReportUrl, addressees);
+}
+
+public string MailScheduledObject(int commandObjectId, int requestId) {
+    return base.Channel.MailScheduledObject(commandObjectId, requestId);
+}
+
+public System.Threading.Tasks.Task<string> MailScheduledObjectAsync(int commandObjectId, int requestId) {
+    return base.Channel.MailScheduledObjectAsync(commandObjectId, requestId);
+}
+
+public string EncryptPassword(string password) {
+    return base.Channel.EncryptPassword(password);
+}
+
+public System.Threading.Tasks.Task<string> EncryptPasswordAsync(string password) {
+    return base.Channel.EncryptPasswordAsync(password);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult SetEmailingSchedule(CmdbClientMapping.ServiceReference1.EmailingSchedule emailingSchedule) {
+    return base.Channel.SetEmailingSchedule(emailingSchedule);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> SetEmailingScheduleAsync(CmdbClientMapping.ServiceReference1.EmailingSchedule emailingSchedule) {
+    return base.Channel.SetEmailingScheduleAsync(emailingSchedule);
+}
+
+public CmdbClientMapping.ServiceReference1.EmailingSchedule GetEmailingSchedule(int emailedObjectCommandObjectId) {
+    return base.Channel.GetEmailingSchedule(emailedObjectCommandObjectId);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EmailingSchedule> GetEmailingScheduleAsync(int emailedObjectCommandObjectId) {
+    return base.Channel.GetEmailingScheduleAsync(emailedObjectCommandObjectId);
+}
+
+public CmdbClientMapping.ServiceReference1.EmailingSchedule[] GetDashboardEmailingScheduleList(int commandObjectId) {
+    return base.Channel.GetDashboardEmailingScheduleList(commandObjectId);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EmailingSchedule[]> GetDashboardEmailingScheduleListAsync(int commandObjectId) {
+    return base.Channel.GetDashboardEmailingScheduleListAsync(commandObjectId);
+}
+
+public CmdbClientMapping.ServiceReference1.EmailingSchedule[] GetEmailingScheduleDetails(int commandObjectId) {
+    return base.Channel.GetEmailingScheduleDetails(commandObjectId);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EmailingSchedule[]> GetEmailingScheduleDetailsAsync(int commandObjectId) {
+    return base.Channel.GetEmailingScheduleDetailsAsync(commandObjectId);
+}
+
+public CmdbClientMapping.ServiceReference1.EmailingSchedule[] GetEmailingScheduleList(int reportDerivedTypeId) {
+    return base.Channel.GetEmailingScheduleList(reportDerivedTypeId);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EmailingSchedule[]> GetEmailingScheduleListAsync(int reportDerivedTypeId) {
+    return base.Channel.GetEmailingScheduleListAsync(reportDerivedTypeId);
+}
+
+public void DeleteEmailingSchedule(int commandObjectId) {
+    base.Channel.DeleteEmailingSchedule(commandObjectId);
+}
+
+public System.Threading.Tasks.Task DeleteEmailingScheduleAsync(int commandObjectId) {
+    return base.Channel.DeleteEmailingScheduleAsync(commandObjectId);
+}
+
+public void RunScheduledReport(int commandObjectId) {
+    base.Channel.RunScheduledReport(commandObjectId);
+}
+
+public System.Threading.Tasks.Task RunScheduledReportAsync(int commandObjectId) {
+    return base.Channel.RunScheduledReportAsync(commandObjectId);
+}
+
+public void UpdateDefaultUNCPathForSchedule(string uncPath) {
+    base.Channel.UpdateDefaultUNCPathForSchedule(uncPath);
+}
+
+public System.Threading.Tasks.Task UpdateDefaultUNCPathForScheduleAsync(string uncPath) {
+    return base.Channel.UpdateDefaultUNCPathForScheduleAsync(uncPath);
+}
+
+public string ExportScheduleObject(int scheduleCommandObjectId, System.Nullable<int> requestId) {
+    return base.Channel.ExportScheduleObject(scheduleCommandObjectId, requestId);
+}
+
+public System.Threading.Tasks.Task<string> ExportScheduleObjectAsync(int scheduleCommandObjectId, System.Nullable<int> requestId) {
+    return base.Channel.ExportScheduleObjectAsync(scheduleCommandObjectId, requestId);
+}
+
+public string ExportScheduleObjectAltaVex(int scheduleCommandObjectId, System.Nullable<int> requestId) {
+    return base.Channel.ExportScheduleObjectAltaVex(scheduleCommandObjectId, requestId);
+}
+
+public System.Threading.Tasks.Task<string> ExportScheduleObjectAltaVexAsync(int scheduleCommandObjectId, System.Nullable<int> requestId) {
+    return base.Channel.ExportScheduleObjectAltaVexAsync(scheduleCommandObjectId, requestId);
+}
+
+public string ExportSavedReportAltaVex(int savedReportId, int sharedReportId, CmdbClientMapping.ServiceReference1.EAltaVexExportType exportType, System.Nullable<int> requestId) {
+    return base.Channel.ExportSavedReportAltaVex(savedReportId, sharedReportId, exportType, requestId);
+}
+
+public System.Threading.Tasks.Task<string> ExportSavedReportAltaVexAsync(int savedReportId, int sharedReportId, CmdbClientMapping.ServiceReference1.EAltaVexExportType exportType, System.Nullable<int> requestId) {
+    return base.Channel.ExportSavedReportAltaVexAsync(savedReportId, sharedReportId, exportType, requestId);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult RunServerUpdate(int nServerUID, string commandType, System.Nullable<System.DateTime> fromDate, System.Nullable<System.DateTime> toDate, string timeout) {
+    return base.Channel.RunServerUpdate(nServerUID, commandType, fromDate, toDate, timeout);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> RunServerUpdateAsync(int nServerUID, string commandType, System.Nullable<System.DateTime> fromDate, System.Nullable<System.DateTime> toDate, string timeout) {
+    return base.Channel.RunServerUpdateAsync(nServerUID, commandType, fromDate, toDate, timeout);
+}
+
+public System.Collections.Generic.Dictionary<int, CmdbClientMapping.ServiceReference1.EDBResult> RunMultipleServerUpdates(string commandType, int[] serverIds, System.Nullable<System.DateTime> fromDate, System.Nullable<System.DateTime> toDate, string timeout) {
+    return base.Channel.RunMultipleServerUpdates(commandType, serverIds, fromDate, toDate, timeout);
+}
+
+public System.Threading.Tasks.Task<System.Collections.Generic.Dictionary<int, CmdbClientMapping.ServiceReference1.EDBResult>> RunMultipleServerUpdatesAsync(string commandType, int[] serverIds, System.Nullable<System.DateTime> fromDate, System.Nullable<System.DateTime> toDate, string timeout) {
+    return base.Channel.RunMultipleServerUpdatesAsync(commandType, serverIds, fromDate, toDate, timeout);
+}
+
+public System.Collections.Generic.Dictionary<int, CmdbClientMapping.ServiceReference1.EDBResult> CollectLogCapture(string commandType, int[] serverIds) {
+    return base.Channel.CollectLogCapture(commandType, serverIds);
+}
+
+public System.Threading.Tasks.Task<System.Collections.Generic.Dictionary<int, CmdbClientMapping.ServiceReference1.EDBResult>> CollectLogCaptureAsync(string commandType, int[] serverIds) {
+    return base.Channel.CollectLogCaptureAsync(commandType, serverIds);
+}
+
+public string GetXMLServerPropertiesByServerId(int serverId) {
+    return base.Channel.GetXMLServerPropertiesByServerId(serverId);
+}
+
+public System.Threading.Tasks.Task<string> GetXMLServerPropertiesByServerIdAsync(int serverId) {
+    return base.Channel.GetXMLServerPropertiesByServerIdAsync(serverId);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult DeleteServers(int[] serverIds) {
+    return base.Channel.DeleteServers(serverIds);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> DeleteServersAsync(int[] serverIds) {
+    return base.Channel.DeleteServersAsync(serverIds);
+}
+
+public int[] TestServerConnection(int[] serverIds) {
+    return base.Channel.TestServerConnection(serverIds);
+}
+
+public System.Threading.Tasks.Task<int[]> TestServerConnectionAsync(int[] serverIds) {
+    return base.Channel.TestServerConnectionAsync(serverIds);
+}
+
+public string[] GetDuplicateServerNamesFromDB(int productId, string[] serverNames) {
+    return base.Channel.GetDuplicateServerNamesFromDB(productId, serverNames);
+}
+
+public System.Threading.Tasks.Task<string[]> GetDuplicateServerNamesFromDBAsync(int productId, string[] serverNames) {
+    return base.Channel.GetDuplicateServerNamesFromDBAsync(productId, serverNames);
+}
+
+public CmdbClientMapping.ServiceReference1.Server[] AddServers(System.Collections.Generic.Dictionary<object, object> serverPropTable, CmdbClientMapping.ServiceReference1.Server[] servers) {
+    return base.Channel.AddServers(serverPropTable, servers);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.Server[]> AddServersAsync(System.Collections.Generic.Dictionary<object, object> serverPropTable, CmdbClientMapping.ServiceReference1.Server[] servers) {
+    return base.Channel.AddServersAsync(serverPropTable, servers);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult EditServers(System.Collections.Generic.Dictionary<object, object> serverPropTable, int[] servers) {
+    return base.Channel.EditServers(serverPropTable, servers);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> EditServersAsync(System.Collections.Generic.Dictionary<object, object> serverPropTable, int[] servers) {
+    return base.Channel.EditServersAsync(serverPropTable, servers);
+}
+
+public System.Collections.Generic.Dictionary<int, System.Collections.Generic.KeyValuePair<string, string>> CheckServerConnectionStatus(int[] requestIds) {
+    return base.Channel.CheckServerConnectionStatus(requestIds);
+}
+
+public System.Threading.Tasks.Task<System.Collections.Generic.Dictionary<int, System.Collections.Generic.KeyValuePair<string, string>>> CheckServerConnectionStatusAsync(int[] requestIds) {
+    return base.Channel.CheckServerConnectionStatusAsync(requestIds);
+}
+
+public CmdbClientMapping.ServiceReference1.Server GetServerById(int serverId) {
+    return base.Channel.GetServerById(serverId);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.Server> GetServerByIdAsync(int serverId) {
+    return base.Channel.GetServerByIdAsync(serverId);
+}
+
+public System.Collections.Generic.Dictionary<object, object> GetServerPropertiesByServerIds(int[] list) {
+    return base.Channel.GetServerPropertiesByServerIds(list);
+}
+
+public System.Threading.Tasks.Task<System.Collections.Generic.Dictionary<object, object>> GetServerPropertiesByServerIdsAsync(int[] list) {
+    return base.Channel.GetServerPropertiesByServerIdsAsync(list);
+}
+
+public void DecommissionServer(int[] serverIds) {
+    base.Channel.DecommissionServer(serverIds);
+}
+
+public System.Threading.Tasks.Task DecommissionServerAsync(int[] serverIds) {
+    return base.Channel.DecommissionServerAsync(serverIds);
+}
+
+public CmdbClientMapping.ServiceReference1.ServerWithScheduleGroupProperties[] GetServerWithScheduleGroupPropertiesList() {
+    return base.Channel.GetServerWithScheduleGroupPropertiesList();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.ServerWithScheduleGroupProperties[]> GetServerWithScheduleGroupPropertiesListAsync() {
+    return base.Channel.GetServerWithScheduleGroupPropertiesListAsync();
+}
+
+public string[] GetUpdateTypesSupportedByServer(int serverId) {
+    return base.Channel.GetUpdateTypesSupportedByServer(serverId);
+}
+
+public System.Threading.Tasks.Task<string[]> GetUpdateTypesSupportedByServerAsync(int serverId) {
+    return base.Channel.GetUpdateTypesSupportedByServerAsync(serverId);
+}
+
+public CmdbClientMapping.ServiceReference1.Server[] GetServerList() {
+    return base.Channel.GetServerList();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.Server[]> GetServerListAsync() {
+    return base.Channel.GetServerListAsync();
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult SetEffectiveDDDate(CmdbClientMapping.ServiceReference1.serverPolicyPair[] serverPolicyPairs, System.DateTime date) {
+    return base.Channel.SetEffectiveDDDate(serverPolicyPairs, date);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> SetEffectiveDDDateAsync(CmdbClientMapping.ServiceReference1.serverPolicyPair[] serverPolicyPairs, System.DateTime date) {
+    return base.Channel.SetEffectiveDDDateAsync(serverPolicyPairs, date);
+}
+
+public string GetReportCriteriaHTMLString(int criteriaId) {
+    return base.Channel.GetReportCriteriaHTMLString(criteriaId);
+}
+
+public System.Threading.Tasks.Task<string> GetReportCriteriaHTMLStringAsync(int criteriaId) {
+    return base.Channel.GetReportCriteriaHTMLStringAsync(criteriaId);
+}
+
+public void SetReportDataCriteriaSavedReport(int savedreportId, System.Guid reportGuid, System.Guid operationGuid) {
+    base.Channel.SetReportDataCriteriaSavedReport(savedreportId, reportGuid, operationGuid);
+}
+
+public System.Threading.Tasks.Task SetReportDataCriteriaSavedReportAsync(int savedreportId, System.Guid reportGuid, System.Guid operationGuid) {
+    return base.Channel.SetReportDataCriteriaSavedReportAsync(savedreportId, reportGuid, operationGuid);
+}
+
+public CmdbClientMapping.ServiceReference1.ServerView[] GetServerViewList() {
+    return base.Channel.GetServerViewList();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.ServerView[]> GetServerViewListAsync() {
+    return base.Channel.GetServerViewListAsync();
+}
+
+[System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+CmdbClientMapping.ServiceReference1.AddServerGroupResponse CmdbClientMapping.ServiceReference1.Server1.AddServerGroup(CmdbClientMapping.ServiceReference1.AddServerGroupRequest request) {
+    return base.Channel.AddServerGroup(request);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult AddServerGroup(ref CmdbClientMapping.ServiceReference1.ServerGroup type) {
+    CmdbClientMapping.ServiceReference1.AddServerGroupRequest inValue = new CmdbClientMapping.ServiceReference1.AddServerGroupRequest();
+    inValue.type = type;
+    CmdbClientMapping.ServiceReference1.AddServerGroupResponse retVal = ((CmdbClientMapping.ServiceReference1.Server1)(this)).AddServerGroup(inValue);
+    type = retVal.type;
+    return retVal.AddServerGroupResult;
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.AddServerGroupResponse> AddServerGroupAsync(CmdbClientMapping.ServiceReference1.AddServerGroupRequest request) {
+    return base.Channel.AddServerGroupAsync(request);
+}
+
+public void UpdateServerGroup(CmdbClientMapping.ServiceReference1.ServerGroup servergroup) {
+    base.Channel.UpdateServerGroup(servergroup);
+}
+
+public System.Threading.Tasks.Task UpdateServerGroupAsync(CmdbClientMapping.ServiceReference1.ServerGroup servergroup) {
+    return base.Channel.UpdateServerGroupAsync(servergroup);
+}
+
+public void DeleteServerGroups(int[] groupIds) {
+    base.Channel.DeleteServerGroups(groupIds);
+}
+
+public System.Threading.Tasks.Task DeleteServerGroupsAsync(int[] groupIds) {
+    return base.Channel.DeleteServerGroupsAsync(groupIds);
+}
+
+public CmdbClientMapping.ServiceReference1.ServerGroup[] GetServerGroupsByIds(int[] groupIds) {
+    return base.Channel.GetServerGroupsByIds(groupIds);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.ServerGroup[]> GetServerGroupsByIdsAsync(int[] groupIds) {
+    return base.Channel.GetServerGroupsByIdsAsync(groupIds);
+}
+
+public CmdbClientMapping.ServiceReference1.ServerGroup[] GetServerGroupList() {
+    return base.Channel.GetServerGroupList();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.ServerGroup[]> GetServerGroupListAsync() {
+    return base.Channel.GetServerGroupListAsync();
+}
+
+public CmdbClientMapping.ServiceReference1.ClientView[] GetClientViewList(int serverId) {
+    return base.Channel.GetClientViewList(serverId);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.ClientView[]> GetClientViewListAsync(int serverId) {
+    return base.Channel.GetClientViewListAsync(serverId);
+}
+
+public CmdbClientMapping.ServiceReference1.DatabaseOperation[] GetDatabaseOperationList(string commandType, CmdbClientMapping.ServiceReference1.EStatusCode statusCode, CmdbClientMapping.ServiceReference1.ESchedulingStatus isScheduled) {
+    return base.Channel.GetDatabaseOperationList(commandType, statusCode, isScheduled);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.DatabaseOperation[]> GetDatabaseOperationListAsync(string commandType, CmdbClientMapping.ServiceReference1.EStatusCode statusCode, CmdbClientMapping.ServiceReference1.ESchedulingStatus isScheduled) {
+    return base.Channel.GetDatabaseOperationListAsync(commandType, statusCode, isScheduled);
+}
+
+public void CancelRequest(int[] requestIds) {
+    base.Channel.CancelRequest(requestIds);
+}
+
+public System.Threading.Tasks.Task CancelRequestAsync(int[] requestIds) {
+    return base.Channel.CancelRequestAsync(requestIds);
+}
+
+public CmdbClientMapping.ServiceReference1.BackupProduct[] GetBackupProductList() {
+    return base.Channel.GetBackupProductList();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.BackupProduct[]> GetBackupProductListAsync() {
+    return base.Channel.GetBackupProductListAsync();
+}
+
+public CmdbClientMapping.ServiceReference1.BackupProduct GetBackupProductById(int productId) {
+    return base.Channel.GetBackupProductById(productId);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.BackupProduct> GetBackupProductByIdAsync(int productId) {
+    return base.Channel.GetBackupProductByIdAsync(productId);
+}
+
+public CmdbClientMapping.ServiceReference1.BackupProduct GetBackupProductByServerId(int serverId) {
+    return base.Channel.GetBackupProductByServerId(serverId);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.BackupProduct> GetBackupProductByServerIdAsync(int serverId) {
+    return base.Channel.GetBackupProductByServerIdAsync(serverId);
+}
+
+public string[] GetServerUpdateTypesByProductId(int productId) {
+    return base.Channel.GetServerUpdateTypesByProductId(productId);
+}
+
+public System.Threading.Tasks.Task<string[]> GetServerUpdateTypesByProductIdAsync(int productId) {
+    return base.Channel.GetServerUpdateTypesByProductIdAsync(productId);
+}
+
+public CmdbClientMapping.ServiceReference1.BackupProduct[] GetBackupProductsByServerIds(int[] list) {
+    return base.Channel.GetBackupProductsByServerIds(list);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.BackupProduct[]> GetBackupProductsByServerIdsAsync(int[] list) {
+    return base.Channel.GetBackupProductsByServerIdsAsync(list);
+}
+
+public string GetXMLPropertiesDefinitionByProductId(int productId) {
+    return base.Channel.GetXMLPropertiesDefinitionByProductId(productId);
+}
+
+public System.Threading.Tasks.Task<string> GetXMLPropertiesDefinitionByProductIdAsync(int productId) {
+    return base.Channel.GetXMLPropertiesDefinitionByProductIdAsync(productId);
+}
+
+public string[] GetAllPossibleTypesOfUpdate() {
+    return base.Channel.GetAllPossibleTypesOfUpdate();
+}
+
+public System.Threading.Tasks.Task<string[]> GetAllPossibleTypesOfUpdateAsync() {
+    return base.Channel.GetAllPossibleTypesOfUpdateAsync();
+}
+
+public CmdbClientMapping.ServiceReference1.DUS[] GetDUSList() {
+    return base.Channel.GetDUSList();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.DUS[]> GetDUSListAsync() {
+    return base.Channel.GetDUSListAsync();
+}
+
+public CmdbClientMapping.ServiceReference1.DUS[] GetDUSListForProducts(int[] productIds) {
+    return base.Channel.GetDUSListForProducts(productIds);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.DUS[]> GetDUSListForProductsAsync(int[] productIds) {
+    return base.Channel.GetDUSListForProductsAsync(productIds);
+}
+
+public CmdbClientMapping.ServiceReference1.DUS GetDUSByServerId(int serverId) {
+    return base.Channel.GetDUSByServerId(serverId);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.DUS> GetDUSByServerIdAsync(int serverId) {
+    return base.Channel.GetDUSByServerIdAsync(serverId);
+}
+
+public CmdbClientMapping.ServiceReference1.ServerSchedule[] GetServerSchedule(int serverId, string commandType) {
+    return base.Channel.GetServerSchedule(serverId, commandType);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.ServerSchedule[]> GetServerScheduleAsync(int serverId, string commandType) {
+    return base.Channel.GetServerScheduleAsync(serverId, commandType);
+}
+
+public CmdbClientMapping.ServiceReference1.ServerSchedule[] GetServerSchedulesByServerIds(string commandType, int[] serverIds) {
+    return base.Channel.GetServerSchedulesByServerIds(commandType, serverIds);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.ServerSchedule[]> GetServerSchedulesByServerIdsAsync(string commandType, int[] serverIds) {
+    return base.Channel.GetServerSchedulesByServerIdsAsync(commandType, serverIds);
+}
+
+public CmdbClientMapping.ServiceReference1.ScheduleGroup GetScheduleGroupById(int groupId) {
+    return base.Channel.GetScheduleGroupById(groupId);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.ScheduleGroup> GetScheduleGroupByIdAsync(int groupId) {
+    return base.Channel.GetScheduleGroupByIdAsync(groupId);
+}
+
+public CmdbClientMapping.ServiceReference1.ScheduleGroup GetScheduleGroupByName(string scheduleName) {
+    return base.Channel.GetScheduleGroupByName(scheduleName);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.ScheduleGroup> GetScheduleGroupByNameAsync(string scheduleName) {
+    return base.Channel.GetScheduleGroupByNameAsync(scheduleName);
+}
+
+[System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+CmdbClientMapping.ServiceReference1.SaveScheduleGroupResponse CmdbClientMapping.ServiceReference1.Server1.SaveScheduleGroup(CmdbClientMapping.ServiceReference1.SaveScheduleGroupRequest request) {
+    return base.Channel.SaveScheduleGroup(request);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult SaveScheduleGroup(ref CmdbClientMapping.ServiceReference1.ScheduleGroup sg) {
+    CmdbClientMapping.ServiceReference1.SaveScheduleGroupRequest inValue = new CmdbClientMapping.ServiceReference1.SaveScheduleGroupRequest();
+    inValue.sg = sg;
+    CmdbClientMapping.ServiceReference1.SaveScheduleGroupResponse retVal = ((CmdbClientMapping.ServiceReference1.Server1)(this)).SaveScheduleGroup(inValue);
+    sg = retVal.sg;
+    return retVal.SaveScheduleGroupResult;
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.SaveScheduleGroupResponse> SaveScheduleGroupAsync(CmdbClientMapping.ServiceReference1.SaveScheduleGroupRequest request) {
+    return base.Channel.SaveScheduleGroupAsync(request);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult DeleteScheduleGroup(int groupId) {
+    return base.Channel.DeleteScheduleGroup(groupId);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> DeleteScheduleGroupAsync(int groupId) {
+    return base.Channel.DeleteScheduleGroupAsync(groupId);
+}
+
+public CmdbClientMapping.ServiceReference1.ScheduleGroupView[] GetScheduleGroupViewList(CmdbClientMapping.ServiceReference1.EScheduleGroupType type) {
+    return base.Channel.GetScheduleGroupViewList(type);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.ScheduleGroupView[]> GetScheduleGroupViewListAsync(CmdbClientMapping.ServiceReference1.EScheduleGroupType type) {
+    return base.Channel.GetScheduleGroupViewListAsync(type);
+}
+
+public CmdbClientMapping.ServiceReference1.ScheduleGroupForDisplay[] GetScheduleGroupList(CmdbClientMapping.ServiceReference1.EScheduleGroupType type, bool showUnscheduled) {
+    return base.Channel.GetScheduleGroupList(type, showUnscheduled);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.ScheduleGroupForDisplay[]> GetScheduleGroupListAsync(CmdbClientMapping.ServiceReference1.EScheduleGroupType type, bool showUnscheduled) {
+    return base.Channel.GetScheduleGroupListAsync(type, showUnscheduled);
+}
+
+public CmdbClientMapping.ServiceReference1.EDBResult AssignScheduleGroupToMultipleServers(int scheduleGroupId, System.Collections.Generic.Dictionary<string, int[]> servers) {
+    return base.Channel.AssignScheduleGroupToMultipleServers(scheduleGroupId, servers);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.EDBResult> AssignScheduleGroupToMultipleServersAsync(int scheduleGroupId, System.Collections.Generic.Dictionary<string, int[]> servers) {
+    return base.Channel.AssignScheduleGroupToMultipleServersAsync(scheduleGroupId, servers);
+}
+
+public int[] GetDatabaseMaintenanceScheduleIds() {
+    return base.Channel.GetDatabaseMaintenanceScheduleIds();
+}
+
+public System.Threading.Tasks.Task<int[]> GetDatabaseMaintenanceScheduleIdsAsync() {
+    return base.Channel.GetDatabaseMaintenanceScheduleIdsAsync();
+}
+
+public CmdbClientMapping.ServiceReference1.PauseResumeScheduleResult PauseResumeAllSchedules() {
+    return base.Channel.PauseResumeAllSchedules();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.PauseResumeScheduleResult> PauseResumeAllSchedulesAsync() {
+    return base.Channel.PauseResumeAllSchedulesAsync();
+}
+
+public System.TimeZoneInfo GetTimeZoneInfoById(int timezoneId) {
+    return base.Channel.GetTimeZoneInfoById(timezoneId);
+}
+
+public System.Threading.Tasks.Task<System.TimeZoneInfo> GetTimeZoneInfoByIdAsync(int timezoneId) {
+    return base.Channel.GetTimeZoneInfoByIdAsync(timezoneId);
+}
+
+public CmdbClientMapping.ServiceReference1.TimeZone[] GetTimeZoneList() {
+    return base.Channel.GetTimeZoneList();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.TimeZone[]> GetTimeZoneListAsync() {
+    return base.Channel.GetTimeZoneListAsync();
+}
+
+public CmdbClientMapping.ServiceReference1.TimeZone[] GetTimeZoneListWithParam(bool getLogicalTimeZones) {
+    return base.Channel.GetTimeZoneListWithParam(getLogicalTimeZones);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.TimeZone[]> GetTimeZoneListWithParamAsync(bool getLogicalTimeZones) {
+    return base.Channel.GetTimeZoneListWithParamAsync(getLogicalTimeZones);
+}
+
+public CmdbClientMapping.ServiceReference1.TimeZone GetTimeZoneByServerId(int serverId) {
+    return base.Channel.GetTimeZoneByServerId(serverId);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.TimeZone> GetTimeZoneByServerIdAsync(int serverId) {
+    return base.Channel.GetTimeZoneByServerIdAsync(serverId);
+}
+
+public void SetDashboardCustomizationSettings(CmdbClientMapping.ServiceReference1.DashboardCustomization settings, CmdbClientMapping.ServiceReference1.DashboardMetadata[] dmlist, bool applyToMe, string[] groups, bool resetUserSettings, bool overwriteAllPersonalSettings) {
+    base.Channel.SetDashboardCustomizationSettings(settings, dmlist, applyToMe, groups, resetUserSettings, overwriteAllPersonalSettings);
+}
+
+public System.Threading.Tasks.Task SetDashboardCustomizationSettingsAsync(CmdbClientMapping.ServiceReference1.DashboardCustomization settings, CmdbClientMapping.ServiceReference1.DashboardMetadata[] dmlist, bool applyToMe, string[] groups, bool resetUserSettings, bool overwriteAllPersonalSettings) {
+    return base.Channel.SetDashboardCustomizationSettingsAsync(settings, dmlist, applyToMe, groups, resetUserSettings, overwriteAllPersonalSettings);
+}
+
+public string GetUIXMLMetadata() {
+    return base.Channel.GetUIXMLMetadata();
+}
+
+public System.Threading.Tasks.Task<string> GetUIXMLMetadataAsync() {
+    return base.Channel.GetUIXMLMetadataAsync();
+}
+
+public bool IsAdmin() {
+    return base.Channel.IsAdmin();
+}
+
+public System.Threading.Tasks.Task<bool> IsAdminAsync() {
+    return base.Channel.IsAdminAsync();
+}
+
+public CmdbClientMapping.ServiceReference1.GroupInfo[] GetAllGroups() {
+    return base.Channel.GetAllGroups();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.GroupInfo[]> GetAllGroupsAsync() {
+    return base.Channel.GetAllGroupsAsync();
+}
+
+public CmdbClientMapping.ServiceReference1.UserInfo[] GetUsersByGroupName(string groupName) {
+    return base.Channel.GetUsersByGroupName(groupName);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.UserInfo[]> GetUsersByGroupNameAsync(string groupName) {
+    return base.Channel.GetUsersByGroupNameAsync(groupName);
+}
+
+public void AddUsers(string groupName, CmdbClientMapping.ServiceReference1.UserInfo[] users) {
+    base.Channel.AddUsers(groupName, users);
+}
+
+public System.Threading.Tasks.Task AddUsersAsync(string groupName, CmdbClientMapping.ServiceReference1.UserInfo[] users) {
+    return base.Channel.AddUsersAsync(groupName, users);
+}
+
+public void RemoveUsers(string currentUserSid, string action, string groupName, string[] sids) {
+    base.Channel.RemoveUsers(currentUserSid, action, groupName, sids);
+}
+
+public System.Threading.Tasks.Task RemoveUsersAsync(string currentUserSid, string action, string groupName, string[] sids) {
+    return base.Channel.RemoveUsersAsync(currentUserSid, action, groupName, sids);
+}
+
+public CmdbClientMapping.ServiceReference1.UserInfo[] FindUsers(string filter, string userName, string password) {
+    return base.Channel.FindUsers(filter, userName, password);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.UserInfo[]> FindUsersAsync(string filter, string userName, string password) {
+    return base.Channel.FindUsersAsync(filter, userName, password);
+}
+
+public CmdbClientMapping.ServiceReference1.ERole GetMostPrivilegedRoleForCurrentUser() {
+    return base.Channel.GetMostPrivilegedRoleForCurrentUser();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.ERole> GetMostPrivilegedRoleForCurrentUserAsync() {
+    return base.Channel.GetMostPrivilegedRoleForCurrentUserAsync();
+}
+
+public CmdbClientMapping.ServiceReference1.UserInfo[] GetUsersBySIDS(string[] sids) {
+    return base.Channel.GetUsersBySIDS(sids);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.UserInfo[]> GetUsersBySIDSAsync(string[] sids) {
+    return base.Channel.GetUsersBySIDSAsync(sids);
+}
+
+public void UpdateUserZoneAssignment(string sid, int[] zonesIds) {
+    base.Channel.UpdateUserZoneAssignment(sid, zonesIds);
+}
+
+public System.Threading.Tasks.Task UpdateUserZoneAssignmentAsync(string sid, int[] zonesIds) {
+    return base.Channel.UpdateUserZoneAssignmentAsync(sid, zonesIds);
+}
+
+public CmdbClientMapping.ServiceReference1.CommandType GetCommandTypeByName(string name) {
+    return base.Channel.GetCommandTypeByName(name);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.CommandType> GetCommandTypeByNameAsync(string name) {
+    return base.Channel.GetCommandTypeByNameAsync(name);
+}
+
+public CmdbClientMapping.ServiceReference1.Activity[] GetActivitiesByRequestId(int requestId) {
+    return base.Channel.GetActivitiesByRequestId(requestId);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.Activity[]> GetActivitiesByRequestIdAsync(int requestId) {
+    return base.Channel.GetActivitiesByRequestIdAsync(requestId);
+}
+
+public CmdbClientMapping.ServiceReference1.Request[] GetRequestsByServerIdAndCommandType(int serverId, string commandType) {
+    return base.Channel.GetRequestsByServerIdAndCommandType(serverId, commandType);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.Request[]> GetRequestsByServerIdAndCommandTypeAsync(int serverId, string commandType) {
+    return base.Channel.GetRequestsByServerIdAndCommandTypeAsync(serverId, commandType);
+}
+
+public CmdbClientMapping.ServiceReference1.Request GetRequestById(int requestId) {
+    return base.Channel.GetRequestById(requestId);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.Request> GetRequestByIdAsync(int requestId) {
+    return base.Channel.GetRequestByIdAsync(requestId);
+}
+
+public System.Collections.Generic.Dictionary<string, string> GetFieldsWithDisplayNames(string typename) {
+    return base.Channel.GetFieldsWithDisplayNames(typename);
+}
+
+public System.Threading.Tasks.Task<System.Collections.Generic.Dictionary<string, string>> GetFieldsWithDisplayNamesAsync(string typename) {
+    return base.Channel.GetFieldsWithDisplayNamesAsync(typename);
+}
+
+public System.Collections.Generic.Dictionary<int, string> GetUserErrorCategories() {
+    return base.Channel.GetUserErrorCategories();
+}
+
+public System.Threading.Tasks.Task<System.Collections.Generic.Dictionary<int, string>> GetUserErrorCategoriesAsync() {
+    return base.Channel.GetUserErrorCategoriesAsync();
+}
+
+public System.Collections.Generic.Dictionary<int, System.Collections.Generic.KeyValuePair<int, string>[]> GetUserErrorMappings() {
+    return base.Channel.GetUserErrorMappings();
+}
+
+public System.Threading.Tasks.Task<System.Collections.Generic.Dictionary<int, System.Collections.Generic.KeyValuePair<int, string>[]>> GetUserErrorMappingsAsync() {
+    return base.Channel.GetUserErrorMappingsAsync();
+}
+
+public void UpdateUserErrorCategory(int categoryId, string categoryName) {
+    base.Channel.UpdateUserErrorCategory(categoryId, categoryName);
+}
+
+public System.Threading.Tasks.Task UpdateUserErrorCategoryAsync(int categoryId, string categoryName) {
+    return base.Channel.UpdateUserErrorCategoryAsync(categoryId, categoryName);
+}
+
+public void DeleteUserErrorMapping(int categoryId, int productId, string errorCode) {
+    base.Channel.DeleteUserErrorMapping(categoryId, productId, errorCode);
+}
+
+public System.Threading.Tasks.Task DeleteUserErrorMappingAsync(int categoryId, int productId, string errorCode) {
+    return base.Channel.DeleteUserErrorMappingAsync(categoryId, productId, errorCode);
+}
+
+public void UpdateUserErrorMapping(int categoryId, int newProductId, System.Nullable<int> oldProductId, string newErrorCode, string oldErrorCode) {
+    base.Channel.UpdateUserErrorMapping(categoryId, newProductId, oldProductId, newErrorCode, oldErrorCode);
+}
+
+public System.Threading.Tasks.Task UpdateUserErrorMappingAsync(int categoryId, int newProductId, System.Nullable<int> oldProductId, string newErrorCode, string oldErrorCode) {
+    return base.Channel.UpdateUserErrorMappingAsync(categoryId, newProductId, oldProductId, newErrorCode, oldErrorCode);
+}
+
+public string[] GetTicketTemplateFiles() {
+    return base.Channel.GetTicketTemplateFiles();
+}
+
+public System.Threading.Tasks.Task<string[]> GetTicketTemplateFilesAsync() {
+    return base.Channel.GetTicketTemplateFilesAsync();
+}
+
+public string LoadTemplateFileText(string fileName) {
+    return base.Channel.LoadTemplateFileText(fileName);
+}
+
+public System.Threading.Tasks.Task<string> LoadTemplateFileTextAsync(string fileName) {
+    return base.Channel.LoadTemplateFileTextAsync(fileName);
+}
+
+public System.Collections.Generic.KeyValuePair<string, string>[] GetTextKeysAndDefaults(string fileText) {
+    return base.Channel.GetTextKeysAndDefaults(fileText);
+}
+
+public System.Threading.Tasks.Task<System.Collections.Generic.KeyValuePair<string, string>[]> GetTextKeysAndDefaultsAsync(string fileText) {
+    return base.Channel.GetTextKeysAndDefaultsAsync(fileText);
+}
+
+public string GetTemplateFileName(CmdbClientMapping.ServiceReference1.AlertConfig config) {
+    return base.Channel.GetTemplateFileName(config);
+}
+
+public System.Threading.Tasks.Task<string> GetTemplateFileNameAsync(CmdbClientMapping.ServiceReference1.AlertConfig config) {
+    return base.Channel.GetTemplateFileNameAsync(config);
+}
+
+public CmdbClientMapping.ServiceReference1.AlertConfig SetTemplateFileName(CmdbClientMapping.ServiceReference1.AlertConfig config, string fileName) {
+    return base.Channel.SetTemplateFileName(config, fileName);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.AlertConfig> SetTemplateFileNameAsync(CmdbClientMapping.ServiceReference1.AlertConfig config, string fileName) {
+    return base.Channel.SetTemplateFileNameAsync(config, fileName);
+}
+
+public System.Collections.Generic.KeyValuePair<string, string>[] GetTemplateUserStrings(CmdbClientMapping.ServiceReference1.AlertConfig config) {
+    return base.Channel.GetTemplateUserStrings(config);
+}
+
+public System.Threading.Tasks.Task<System.Collections.Generic.KeyValuePair<string, string>[]> GetTemplateUserStringsAsync(CmdbClientMapping.ServiceReference1.AlertConfig config) {
+    return base.Channel.GetTemplateUserStringsAsync(config);
+}
+
+public CmdbClientMapping.ServiceReference1.AlertConfig SetTemplateUserStrings(CmdbClientMapping.ServiceReference1.AlertConfig config, System.Collections.Generic.KeyValuePair<string, string>[] userStrings) {
+    return base.Channel.SetTemplateUserStrings(config, userStrings);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.AlertConfig> SetTemplateUserStringsAsync(CmdbClientMapping.ServiceReference1.AlertConfig config, System.Collections.Generic.KeyValuePair<string, string>[] userStrings) {
+    return base.Channel.SetTemplateUserStringsAsync(config, userStrings);
+}
+
+public CmdbClientMapping.ServiceReference1.AlertConfigType[] GetAlertConfigTypes() {
+    return base.Channel.GetAlertConfigTypes();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.AlertConfigType[]> GetAlertConfigTypesAsync() {
+    return base.Channel.GetAlertConfigTypesAsync();
+}
+
+public int AddAlertConfig(CmdbClientMapping.ServiceReference1.AlertConfig config) {
+    return base.Channel.AddAlertConfig(config);
+}
+
+public System.Threading.Tasks.Task<int> AddAlertConfigAsync(CmdbClientMapping.ServiceReference1.AlertConfig config) {
+    return base.Channel.AddAlertConfigAsync(config);
+}
+
+public CmdbClientMapping.ServiceReference1.AlertConfig UpdateAlertConfig(CmdbClientMapping.ServiceReference1.AlertConfig config) {
+    return base.Channel.UpdateAlertConfig(config);
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.AlertConfig> UpdateAlertConfigAsync(CmdbClientMapping.ServiceReference1.AlertConfig config) {
+    return base.Channel.UpdateAlertConfigAsync(config);
+}
+
+public CmdbClientMapping.ServiceReference1.AlertOutcomeType[] GetAlertOutcomeTypes() {
+    return base.Channel.GetAlertOutcomeTypes();
+}
+
+public System.Threading.Tasks.Task<CmdbClientMapping.ServiceReference1.AlertOutcomeType[]> GetAlertOutcomeTypesAsync() {
+    return base.Channel.GetAlertOutcomeTypesAsync();
+}
+    }
+}

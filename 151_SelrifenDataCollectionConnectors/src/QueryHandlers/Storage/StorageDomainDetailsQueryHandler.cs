@@ -1,0 +1,13 @@
+using Selrifen.DataCollection.Connectors.Abstractions.Factories;
+using Selrifen.DataCollection.Connectors.Cohesity.Domain.Entities;
+using Selrifen.DataCollection.Connectors.Cohesity.Domain.Queries.Storage;
+using Selrifen.DataCollection.Connectors.Cohesity.Infra.Common;
+using Microsoft.Extensions.Logging;
+
+namespace Selrifen.DataCollection.Connectors.Cohesity.Infra.QueryHandlers.Storage;
+
+public class StorageDomainDetailsQueryHandler(ILogger<StorageDomainDetailsQueryHandler> logger, IClientFactory httpClientFactory) : QueryHandlerBase<StorageDomainDetailsQuery, List<StorageDomainDetailsResponse>>(logger, httpClientFactory)
+{
+    public override string GetEndpoint() => "irisservices/api/v1/public/viewBoxes";
+       
+}

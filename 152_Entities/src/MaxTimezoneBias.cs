@@ -1,0 +1,24 @@
+using Common;
+
+namespace Entities
+{
+    /// <summary>
+    /// Holds the largest and smallest bias read back by one query, under the column names max_bias
+    /// and min_bias.
+    /// </summary>
+    public class MaxTimezoneBias
+    {
+        [FieldName("max_bias")]
+        public int MaxBias
+        {
+            get;
+            set;
+        }
+        [FieldName("min_bias")]
+        public int MinBias
+        {
+            get;
+            set;
+        }
+    }
+}

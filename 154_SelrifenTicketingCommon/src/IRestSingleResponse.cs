@@ -1,0 +1,7 @@
+namespace Selrifen.Ticketing.Common
+{
+    public interface IRestSingleResponse<T> : IRestResponse
+    {
+        T Result { get; set; }
+    }
+}

@@ -1,0 +1,101 @@
+using System;
+using System.Data.SqlClient;
+using System.ServiceModel;
+using System.ServiceModel.Channels;
+using System.ServiceModel.Dispatcher;
+using Common;
+using AppServer.FaultContracts;
+using AppServer.Security;
+
+namespace AppServer.ServerLayer
+{
+    internal class SelrifenErrorHandler : IErrorHandler
+    {
+        private const string AccessRevokedFaultMessage = "ACCESS_REVOKED";
+
+        public bool HandleError(Exception error)
+        {
+            try
+            {
+                Log.Error(@"------------------------------------------------------------------------------------");
+                Log.Error(@"ERROR: " + error.Message);
+                Log.Error(@"------------------------------------------------------------------------------------");
+                Log.Error(error.StackTrace);
+            }
+            catch
+            {
+                // do nothing with exception
+            }
+            return false;
+        }
+
+        public void ProvideFault(Exception error, MessageVersion version, ref Message fault)
+        {
+            FaultException faultException = error as FaultException;
+
+            if (faultException == null)
+            {
+                var revoked = FindRevokedUserAccessException(error);
+                if (revoked != null)
+                {
+                    string ruser = ResolveCurrentUserName();
+                    faultException = new FaultException<UnauthorizedFault>(new UnauthorizedFault(AccessRevokedFaultMessage, ruser),
+                        AccessRevokedFaultMessage);
+                }
+                else if (error.InnerException != null && error.InnerException is SqlException && (error.InnerException as SqlException).Class > 10)
+                {
+                    // Resolve admin status from the logical caller, falling back to ServiceSecurityContext.
+                    string cbUser = LogicalCaller.GetUserName();
+                    string cbSid = LogicalCaller.GetSid();
+                    bool isAdmin = false;
+
+                    if (!string.IsNullOrWhiteSpace(cbUser) && !string.IsNullOrWhiteSpace(cbSid))
+                    {
+                        User u = SecurityManager.Instance.GetUser(cbUser, cbSid);
+                        isAdmin = u != null && u.IsAdmin;
+                    }
+                    else
+                    {
+                        // Fall back to the Windows identity of the security context
+                        var winId = System.ServiceModel.ServiceSecurityContext.Current?.WindowsIdentity;
+                        if (winId?.Token != null && winId.Token != IntPtr.Zero)
+                        {
+                            var sid = (ulong)winId.Token.ToInt64();
+                            User u = SecurityManager.Instance.GetUser(winId.Name, sid, "");
+                            isAdmin = u != null && u.IsAdmin;
+                        }
+                    }
+
+                    faultException = new FaultException<SQLServerFault>(new SQLServerFault(error.Message, isAdmin),
+                        error.Message);
+                }
+                else
+                {
+                    faultException = new FaultException(error.Message);
+                }
+            }
+
+            MessageFault messageFault = faultException.CreateMessageFault();
+            fault = Message.CreateMessage(version, messageFault, faultException.Action);
+        }
+
+        private static string ResolveCurrentUserName()
+        {
+            var fromLc = LogicalCaller.GetUserName();
+            if (!string.IsNullOrWhiteSpace(fromLc))
+                return fromLc;
+            return System.ServiceModel.ServiceSecurityContext.Current?.WindowsIdentity?.Name ?? string.Empty;
+        }
+
+        private static RevokedUserAccessException FindRevokedUserAccessException(Exception error)
+        {
+            for (var e = error; e != null; e = e.InnerException)
+            {
+                if (e is RevokedUserAccessException rev)
+                    return rev;
+            }
+
+            return null;
+        }
+    }
+}
