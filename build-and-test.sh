@@ -1,0 +1,37 @@
+#!/usr/bin/env bash
+# Builds the whole solution, then runs every test project: the net48 ones under Mono with
+# xunit.runner.console (inside Xvfb, for the WinForms tests), the net10.0 ones with dotnet test.
+# Ends with one line: "N passed, N failed".
+set -uo pipefail
+cd "$(dirname "$0")"
+export MONO_IOMAP=all
+dotnet build Selrifen.sln -c Release -nologo -v q -clp:ErrorsOnly || exit 1
+runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe"
+mkdir -p out/test-results
+rm -f out/test-results/*.xml
+xvfb=""
+command -v xvfb-run >/dev/null && xvfb="xvfb-run -a"
+for dll in tests/*/bin/Release/*.Tests.dll; do
+  [ -e "$dll" ] || continue
+  name=$(basename "$dll" .dll)
+  grep -q '<TargetFramework>net10.0' "tests/$name/$name.csproj" && continue
+  $xvfb mono "$runner" "$dll" -noshadow -nocolor -xml "out/test-results/$name.xml"
+done
+for proj in tests/*/*.Tests.csproj; do
+  grep -q '<TargetFramework>net10.0' "$proj" || continue
+  name=$(basename "$proj" .csproj)
+  dotnet test "$proj" -c Release --no-build --logger "trx;LogFileName=$PWD/out/test-results/$name.trx"
+done
+python3 - <<'PY'
+import glob, re, sys
+import xml.etree.ElementTree as ET
+passed = failed = 0
+for f in glob.glob("out/test-results/*.xml"):
+    for a in ET.parse(f).getroot().iter("assembly"):
+        passed += int(a.get("passed", 0)); failed += int(a.get("failed", 0)) + int(a.get("errors", 0))
+for f in glob.glob("out/test-results/*.trx"):
+    c = ET.parse(f).getroot().find(".//{*}Counters")
+    passed += int(c.get("passed", 0)); failed += int(c.get("failed", 0)) + int(c.get("error", 0))
+print(f"{passed} passed, {failed} failed")
+sys.exit(1 if failed or not passed else 0)
+PY
