@@ -157,14 +157,14 @@ namespace Selrifen.SharePointAPI
         /// <summary>
         /// An empty path returns the root item's details.
         /// </summary>
-        public async Task<Value> GetDriverFolderInformation(string driverId, string folderPath) {
+        public async Task<ApiObjects.SiteDriverFiles.Value> GetDriverFolderInformation(string driverId, string folderPath) {
             folderPath = fixFolderPath(removeSlashOnLeftAndRight(folderPath));
             var client = new HttpClient();
             var request = new HttpRequestMessage(HttpMethod.Get, _apiGraphBaseUrl + "/Drives/" + driverId + "/root" + folderPath);
             request.Headers.Add("Authorization", "Bearer " + token.access_token);
             var httpResponse = await client.SendAsync(request);
             httpResponse.EnsureSuccessStatusCode();
-            var folder = JsonConvert.DeserializeObject<Value>(await httpResponse.Content.ReadAsStringAsync());
+            var folder = JsonConvert.DeserializeObject<ApiObjects.SiteDriverFiles.Value>(await httpResponse.Content.ReadAsStringAsync());
             return folder;
         }
 
