@@ -14,7 +14,7 @@ namespace Common
     {
         #region Fields
 
-        private static ILogger logger;
+        private static Microsoft.Extensions.Logging.ILogger logger;
 
         #endregion
 
@@ -24,7 +24,7 @@ namespace Common
         ///     <para>Get/Set the logger singleton. The Log functions are no-ops if this is left unset. Adapt a log4net.ILog object with
         ///         the ILogAdapter class or use your own ILogger class.</para>
         /// </summary>
-        public static ILogger Logger
+        public static Microsoft.Extensions.Logging.ILogger Logger
         {
             get { return logger; }
             set

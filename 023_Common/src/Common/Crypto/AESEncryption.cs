@@ -98,7 +98,7 @@ namespace Common.Crypto
 		/// <param name="pass">descryption password</param>
 		/// <param name="allowNonPrefixedDecryption">allow decryption of a phrase without the AES prefix.</param>
 		/// <returns></returns>
-		public static string Decrypt(string what, string pass, bool allowNonPrefixedDecryption)
+		public static string Decrypt(string what, string pass, bool allowNonPrefixedDecryption = true)
 		{
 			if (string.IsNullOrEmpty(what)) return what;
 			var aesPrefix = const_AES;

@@ -4,7 +4,7 @@ using System;
 using System.Data.SqlClient;
 using System.Text;
 
-namespace DAL
+namespace Common.RemoteWcf
 {
     /// <summary>
     /// Reads database and domain login settings from the registry, trying the Options key first and

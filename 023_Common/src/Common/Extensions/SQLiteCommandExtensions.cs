@@ -1,0 +1,21 @@
+namespace Common.Extensions
+{
+	using System.Data;
+	using System.Data.SQLite;
+
+	public static class SQLiteCommandExtensions
+	{
+		/// <summary>
+		/// Runs the command and returns all its rows.
+		/// </summary>
+		public static DataTable ExecuteDataTable(this SQLiteCommand cmd)
+		{
+			var dt = new DataTable();
+			using (var adapter = new SQLiteDataAdapter(cmd))
+			{
+				adapter.Fill(dt);
+			}
+			return dt;
+		}
+	}
+}
