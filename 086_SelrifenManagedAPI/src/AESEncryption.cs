@@ -1,17 +1,14 @@
-using System.Runtime.InteropServices;
-
 namespace Selrifen.ManagedAPI
 {
 	/// <summary>
-	/// Bridges to native CryptoService.dll with cdecl; the DLL must be locatable at run time or the
-	/// first call throws.
+	/// The plugins' side of the product's AES scheme. It bridged to native CryptoService.dll,
+	/// which is not in the tree; Common.Crypto.AESEncryption is the same scheme in managed code
+	/// (the one the server encrypts server properties with), so both calls go there.
 	/// </summary>
 	public static class AESEncryption
 	{
-		[DllImport( "CryptoService.dll", CallingConvention=CallingConvention.Cdecl )]
-		public extern static string Encrypt( string what, string pass );
+		public static string Encrypt( string what, string pass ) => Common.Crypto.AESEncryption.Encrypt( what, pass );
 
-		[DllImport( "CryptoService.dll", CallingConvention=CallingConvention.Cdecl )]
-		public extern static string Decrypt( string what, string pass );
+		public static string Decrypt( string what, string pass ) => Common.Crypto.AESEncryption.Decrypt( what, pass );
 	}
 }

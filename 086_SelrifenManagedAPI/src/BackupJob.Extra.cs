@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using NivalaUtils;
 using DbLinq.Data.Linq;
 
 namespace Selrifen.ManagedAPI

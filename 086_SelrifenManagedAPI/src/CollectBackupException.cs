@@ -2,6 +2,9 @@ namespace Selrifen.ManagedAPI;
 
 using System;
 
+/// <summary>
+/// Thrown when a backup-log or in-progress collection fails.
+/// </summary>
 public class CollectBackupException : Exception
 {
     public CollectBackupException(string message)

@@ -2,6 +2,9 @@ namespace Selrifen.ManagedAPI;
 
 using System;
 
+/// <summary>
+/// Thrown when a media inventory (occupancy) collection fails.
+/// </summary>
 public class CollectOccupancyException : Exception
 {
     public CollectOccupancyException(string message)

@@ -23,7 +23,7 @@ public class DbCaptureUtil : IDisposable
     private const string DbExtension = "db";
     private DbCaptureUtil(string captureDirectory, string dbName, Selrifen.Capture.Capture captureMode)
     {
-        var mode = captureMode == Selrifen.Capture.Capture.capture ? OpenMode.ExclusiveReadWrite : OpenMode.Readonly;
+        var mode = captureMode == Selrifen.Capture.Capture.Capture ? OpenMode.DeleteExistingAndCreate : OpenMode.Open;
         _sqliteUtil = SQLiteUtil.Get(captureDirectory, dbName, mode);
     }
 

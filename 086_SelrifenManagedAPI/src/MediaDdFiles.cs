@@ -4,7 +4,6 @@ using System.Diagnostics;
 
 using System.Data.Linq;
 using DbLinq.Data.Linq;
-using Mindbox.Data.Linq.Mapping;
 using DbLinq.Vendor;
 
 namespace Selrifen.ManagedAPI

@@ -4,7 +4,6 @@ using System.Data;
 using System.Diagnostics;
 
 using DbLinq.Data.Linq;
-using Mindbox.Data.Linq.Mapping;
 using DbLinq.Vendor;
 
 namespace Selrifen.ManagedAPI

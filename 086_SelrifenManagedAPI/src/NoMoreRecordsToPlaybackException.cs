@@ -2,7 +2,9 @@ namespace Selrifen.ManagedAPI;
 
 using System;
 
-/// Thrown when ReadPlayback finds no more recorded rows for the tag being played back.
+/// <summary>
+/// Thrown by CaptureUtil.ReadPlayback when the capture file holds no more rows to play back.
+/// </summary>
 public class NoMoreRecordsToPlaybackException : Exception
 {
     public NoMoreRecordsToPlaybackException(string message)

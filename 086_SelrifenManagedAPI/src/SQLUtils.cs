@@ -21,6 +21,20 @@ namespace Selrifen.ManagedAPI
     public class SQLUtils
     {
         /// <summary>
+        /// Exit codes of the SQL dump helpers (PellaRaSql.exe, PelveVelSql.exe); the plugins that
+        /// start them turn 100 to 103 into the matching error.
+        /// </summary>
+        public enum ExitPoint
+        {
+            BadParameter = 87,
+            AuthenticationFailed = 100,
+            FailedToConnect = 101,
+            ExecutePermissionDenied = 102,
+            QueryTimeout = 103,
+            UnknownFailure = 104
+        }
+
+        /// <summary>
         /// Used both as the default connect timeout and as every command's timeout, in seconds;
         /// 7200 is two hours.
         /// </summary>

@@ -1,4 +1,3 @@
-using CyrorixUtils.AttributesAndExtensions;
 
 namespace Selrifen.ManagedAPI
 {

@@ -7,7 +7,6 @@ using System.Linq.Expressions;
 using System.ComponentModel;
 using System.Diagnostics;
 
-using Selrifen.Data;
 
 namespace Selrifen.ManagedAPI
 {

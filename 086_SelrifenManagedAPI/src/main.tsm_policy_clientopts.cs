@@ -6,7 +6,6 @@ using System.Data.Linq;
 using System.Linq.Expressions;
 using System.Diagnostics;
 
-using Selrifen.Data;
 
 namespace Selrifen.ManagedAPI
 {

@@ -1,6 +1,6 @@
 using System;
 
-namespace Entities.Common
+namespace Entities
 {
     public class ResponseDefaultDTO
     {

@@ -1,5 +1,3 @@
-using Entities.Common;
-
 namespace Entities.Dashboards
 {
     /// <summary>

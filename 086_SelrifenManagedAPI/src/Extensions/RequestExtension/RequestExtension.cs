@@ -1,4 +1,3 @@
-using Selrifen.NetCore;
 using System;
 using System.Collections.Generic;
 using System.Linq;

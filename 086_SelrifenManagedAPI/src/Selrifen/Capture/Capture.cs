@@ -8,16 +8,16 @@ namespace Selrifen.Capture
 		/// <summary>
 		/// Do not use the capture module.
 		/// </summary>
-		disable = 0,
+		None = 0,
 
 		/// <summary>
 		/// Capture.
 		/// </summary>
-		capture = 1,
+		Capture = 1,
 
 		/// <summary>
 		/// Playback.
 		/// </summary>
-		playback = 2
+		Playback = 2
 	}
 }
