@@ -1,3 +1,4 @@
+using System.Data.Linq.Mapping;
 using System.Globalization;
 using System.Reflection;
 using System.Xml;
@@ -85,7 +86,7 @@ public static class LegacyBeUpdateHelper
             Console.WriteLine($"Running {task} of {engine} for {server} from {from:u} to {to:u}; snapshot {snapshot}");
             using (var repository = new Repository(snapshot))
             {
-                repository.CreateDatabase();
+                CreateTables(repository);
                 plugin.Repository = repository;
                 RunTask(plugin, task);
             }
@@ -99,6 +100,33 @@ public static class LegacyBeUpdateHelper
             return ExitCode.Failure;
         }
     }
+
+    /// <summary>
+    /// Creates the tables Repository maps in the new snapshot: one for each Table&lt;T&gt; property, named by T's
+    /// [Table], with T's [Column] names and types.
+    /// </summary>
+    private static void CreateTables(Repository repository)
+    {
+        foreach (PropertyInfo property in typeof(Repository).GetProperties())
+        {
+            Type type = property.PropertyType;
+            if (!type.IsGenericType || type.GetGenericTypeDefinition() != typeof(DbLinq.Data.Linq.Table<>))
+                continue;
+            Type entity = type.GetGenericArguments()[0];
+            string table = string.Join(".", (entity.GetCustomAttribute<TableAttribute>()?.Name ?? entity.Name).Split('.').Select(Quote));
+            var columns = entity.GetMembers(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
+                .Select(member => (Member: member, Column: member.GetCustomAttribute<ColumnAttribute>()))
+                .Where(m => m.Column != null)
+                .Select(m => Quote(m.Column.Name ?? m.Member.Name) + " " + m.Column.DbType);
+            using (var command = repository.CreateCommand())
+            {
+                command.CommandText = $"CREATE TABLE IF NOT EXISTS {table} ({string.Join(", ", columns)})";
+                command.ExecuteNonQuery();
+            }
+        }
+    }
+
+    private static string Quote(string name) => "\"" + name.Replace("\"", "\"\"") + "\"";
 
     private static DateTime ParseUtc(string value) =>
         DateTime.Parse(value, CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal);

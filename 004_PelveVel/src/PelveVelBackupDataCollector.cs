@@ -534,7 +534,7 @@ namespace PelveVel
                 foreach(BackupEvent backupEvent in backupEvents)
                 {
                     backupEvent.ErrorCount = 0L;
-                    backupEvent.ErrorSet = ErrorSet.None.GetHashCode();
+                    backupEvent.ErrorSet = ErrorSet.BACKUP_NOT_AN_ERROR.GetHashCode();
                 }
             }
         }
@@ -565,7 +565,7 @@ namespace PelveVel
                     Ordinal = ++ordinal,
                     MessageText = "Job Failed reason: \n" + backupData.VMChildJobFailureReason,
                     ErrorCount = 1L,
-                    ErrorSet = ErrorSet.DataProtectionTask.GetHashCode()
+                    ErrorSet = ErrorSet.BACKUP_SOFTWARE_ERROR.GetHashCode()
                 });
             }
 
@@ -651,7 +651,7 @@ namespace PelveVel
                 {
                     newEvent.MessageText = backupData.jobstatus;
                     newEvent.ErrorCount = 1;
-                    newEvent.ErrorSet = ErrorSet.DataProtectionTask.GetHashCode();
+                    newEvent.ErrorSet = ErrorSet.BACKUP_SOFTWARE_ERROR.GetHashCode();
                     job.BackupEvent.Add(newEvent);
                 }
             }
@@ -2000,7 +2000,7 @@ namespace PelveVel
             }
             else if (failureCode != "0" && !string.IsNullOrEmpty(failureCode))
             {
-                return (ErrorSet.DataProtectionTask).GetHashCode();
+                return (ErrorSet.BACKUP_SOFTWARE_ERROR).GetHashCode();
             }
             else
             {
@@ -2046,7 +2046,7 @@ namespace PelveVel
             {
                 if (messageText.StartsWith("There are no virtual machines in the subclient content."))
                 {
-                    backupEvent.ErrorSet = ErrorSet.CatastrophicError.GetHashCode();
+                    backupEvent.ErrorSet = ErrorSet.BACKUP_SOFTWARE_ERROR.GetHashCode();
                     backupEvent.ErrorCount = 1;
                     backupEvent.ProprietaryErrorCode += "_1";
                 }
@@ -2061,7 +2061,7 @@ namespace PelveVel
                     }
                     else if (messageText.IndexOf("File system cluster size is not supported for") >= 0)
                     {
-                        backupEvent.ErrorSet = ErrorSet.CatastrophicError.GetHashCode();
+                        backupEvent.ErrorSet = ErrorSet.BACKUP_SOFTWARE_ERROR.GetHashCode();
                         backupEvent.ErrorCount = 1;
                         backupEvent.ProprietaryErrorCode += "_3";
                     }
@@ -2073,7 +2073,7 @@ namespace PelveVel
                     }
                     else if (messageText.IndexOf("File system metadata collection is not supported for") >= 0)
                     {
-                        backupEvent.ErrorSet = ErrorSet.CatastrophicError.GetHashCode();
+                        backupEvent.ErrorSet = ErrorSet.BACKUP_SOFTWARE_ERROR.GetHashCode();
                         backupEvent.ErrorCount = 1;
                         backupEvent.ProprietaryErrorCode += "_5";
                     }
@@ -2094,7 +2094,7 @@ namespace PelveVel
                     jobErrorMap.Add(key, new JobErrorContainer());
                 }
 
-                backupEvent.ErrorSet = ErrorSet.CatastrophicError.GetHashCode();
+                backupEvent.ErrorSet = ErrorSet.BACKUP_SOFTWARE_ERROR.GetHashCode();
                 backupEvent.ErrorCount = 1;
 
                 // Vamos a no eliminar aun este elemento del job, primero tenemos que buscar por clientes con error

@@ -23,22 +23,22 @@ namespace PelveVel
         [PluginProperty(Description = "Backup Data Source", Default = PelveVelConstants.DatabaseSouceType.SQLServer)]
         public PelveVelConstants.DatabaseSouceType DataSourceType { get; set; }
 
-        [PluginProperty(Description = "SQL Server Name", Default = "", DropDown = DropDown.EditableList, VisibleIfEqualToValue = new object[]{PelveVelConstants.DatabaseSouceType.SQLServer}, MasterPropertyId = "DataSourceType")]
+        [PluginProperty(Description = "SQL Server Name", Default = "", DropDown = DropDown.Editable, VisibleIfEqualToValue = new object[]{PelveVelConstants.DatabaseSouceType.SQLServer}, MasterPropertyId = "DataSourceType")]
         public string SQLServerName { get; set; }
 
-        [PluginProperty(Description = "SQL Instance", Default = "PelveVel", DropDown = DropDown.EditableList, VisibleIfEqualToValue = new object[] { PelveVelConstants.DatabaseSouceType.SQLServer }, MasterPropertyId = "DataSourceType")]
+        [PluginProperty(Description = "SQL Instance", Default = "PelveVel", DropDown = DropDown.Editable, VisibleIfEqualToValue = new object[] { PelveVelConstants.DatabaseSouceType.SQLServer }, MasterPropertyId = "DataSourceType")]
         public string SQLInstance { get; set; }
 
-        [PluginProperty(Description = "SQL Database", Default = "CommServ", DropDown = DropDown.EditableList, VisibleIfEqualToValue = new object[] { PelveVelConstants.DatabaseSouceType.SQLServer }, MasterPropertyId = "DataSourceType")]
+        [PluginProperty(Description = "SQL Database", Default = "CommServ", DropDown = DropDown.Editable, VisibleIfEqualToValue = new object[] { PelveVelConstants.DatabaseSouceType.SQLServer }, MasterPropertyId = "DataSourceType")]
         public string SQLDatabase { get; set; }
 
-        [PluginProperty(Description = "Database Authentication", Default = Authentication.Sql, VisibleIfEqualToValue = new object[] { PelveVelConstants.DatabaseSouceType.SQLServer }, MasterPropertyId = "DataSourceType")]
+        [PluginProperty(Description = "Database Authentication", Default = Authentication.SQL, VisibleIfEqualToValue = new object[] { PelveVelConstants.DatabaseSouceType.SQLServer }, MasterPropertyId = "DataSourceType")]
         public Authentication DatabaseAuthentication { get; set; }
 
-        [PluginProperty(Description = "Api HostName or Ip", DropDown = DropDown.EditableList, IsHidden = true, VisibleIfEqualToValue = new object[] { PelveVelConstants.DatabaseSouceType.RestApi }, MasterPropertyId = "DataSourceType", Default = "")]
+        [PluginProperty(Description = "Api HostName or Ip", DropDown = DropDown.Editable, IsHidden = true, VisibleIfEqualToValue = new object[] { PelveVelConstants.DatabaseSouceType.RestApi }, MasterPropertyId = "DataSourceType", Default = "")]
         public string ApiHostName { get; set; }
 
-        [PluginProperty(Description = "Api Port", DropDown = DropDown.EditableList, IsHidden = true, VisibleIfEqualToValue = new object[] { PelveVelConstants.DatabaseSouceType.RestApi }, MasterPropertyId = "DataSourceType", Default = 80)]
+        [PluginProperty(Description = "Api Port", DropDown = DropDown.Editable, IsHidden = true, VisibleIfEqualToValue = new object[] { PelveVelConstants.DatabaseSouceType.RestApi }, MasterPropertyId = "DataSourceType", Default = 80)]
         public int ApiPort { get; set; }
 
         [PluginProperty(Description = "Api Version", IsHidden = true, VisibleIfEqualToValue = new object[] { PelveVelConstants.DatabaseSouceType.RestApi }, MasterPropertyId = "DataSourceType", Default = ApiVersion.commandcenter)]
@@ -83,16 +83,16 @@ namespace PelveVel
         [PluginProperty(Description = "Jobs to be retrieved which are specified seconds older", VisibleIfEqualToValue = new object[] { PelveVelConstants.DatabaseSouceType.RestApi }, MasterPropertyId = "DataSourceType", Default = 31536000, IsHidden = true)]
         public int LookupHours { get; set; }
 
-        [PluginProperty(Description = "User Name", Default = "", DropDown = DropDown.EditableList, VisibleIfEqualToValue = new object[] { RestApiAuthenticationType.BasicAuthentication }, MasterPropertyId = "RestApiAuthenticationType")]
+        [PluginProperty(Description = "User Name", Default = "", DropDown = DropDown.Editable, VisibleIfEqualToValue = new object[] { RestApiAuthenticationType.BasicAuthentication }, MasterPropertyId = "RestApiAuthenticationType")]
         public new string Username { get; set; }
 
-        [PluginProperty(Description = "Password", IsPassword = true, DropDown = DropDown.EditableList, VisibleIfEqualToValue = new object[] { RestApiAuthenticationType.BasicAuthentication }, MasterPropertyId = "RestApiAuthenticationType")]
+        [PluginProperty(Description = "Password", IsPassword = true, DropDown = DropDown.Editable, VisibleIfEqualToValue = new object[] { RestApiAuthenticationType.BasicAuthentication }, MasterPropertyId = "RestApiAuthenticationType")]
         public new string Password { get; set; }
 
-        [PluginProperty(Description = "Access Token", IsPassword = true, DropDown = DropDown.EditableList, VisibleIfEqualToValue = new object[] { RestApiAuthenticationType.Token }, MasterPropertyId = "RestApiAuthenticationType")]
+        [PluginProperty(Description = "Access Token", IsPassword = true, DropDown = DropDown.Editable, VisibleIfEqualToValue = new object[] { RestApiAuthenticationType.Token }, MasterPropertyId = "RestApiAuthenticationType")]
         public new string Token { get; set; }
 
-        [PluginProperty(Description = "Refresh Token", IsPassword = true, DropDown = DropDown.EditableList, VisibleIfEqualToValue = new object[] { RestApiAuthenticationType.Token }, MasterPropertyId = "RestApiAuthenticationType")]
+        [PluginProperty(Description = "Refresh Token", IsPassword = true, DropDown = DropDown.Editable, VisibleIfEqualToValue = new object[] { RestApiAuthenticationType.Token }, MasterPropertyId = "RestApiAuthenticationType")]
         public string RefreshToken { get; set; }
 
         [PluginProperty(Description = "Target Format", Default = TargetFormat.V2Indexing_Default, VisibleIfEqualToValue = new object[] { PelveVelConstants.DatabaseSouceType.SQLServer }, MasterPropertyId = "DataSourceType")]
@@ -146,10 +146,10 @@ namespace PelveVel
         [PluginProperty(Description = "Collect Media Type", Default = PelvevelYesNoDefaultYes.Yes, IsHidden = true, VisibleIfEqualToValue = new object[] { PelveVelConstants.DatabaseSouceType.SQLServer }, MasterPropertyId = "DataSourceType")]
         public PelvevelYesNoDefaultYes CollectMediaType { get; set; }
 
-        [PluginProperty(Description = "ArchiveSelection", Default = ArchiveSelection.No, IsHidden = true, VisibleIfEqualToValue = new object[] { PelveVelConstants.DatabaseSouceType.SQLServer }, MasterPropertyId = "DataSourceType")]
+        [PluginProperty(Description = "ArchiveSelection", Default = ArchiveSelection.DefaultOff, IsHidden = true, VisibleIfEqualToValue = new object[] { PelveVelConstants.DatabaseSouceType.SQLServer }, MasterPropertyId = "DataSourceType")]
         public ArchiveSelection ArchiveSelection { get; set; }
 
-        [PluginProperty(Description = "ArchivePath", Default = "", DropDown = DropDown.EditableList, IsHidden = true, VisibleIfEqualToValue = new object[] { PelveVelConstants.DatabaseSouceType.SQLServer }, MasterPropertyId = "DataSourceType")]
+        [PluginProperty(Description = "ArchivePath", Default = "", DropDown = DropDown.Editable, IsHidden = true, VisibleIfEqualToValue = new object[] { PelveVelConstants.DatabaseSouceType.SQLServer }, MasterPropertyId = "DataSourceType")]
         public string ArchivePath { get; set; }
 
         /// <summary>
@@ -273,7 +273,7 @@ namespace PelveVel
                 GetPelveVelRESTApi().CollectBackupLog();
                 return;
             } else {
-                var cvCollector = new PelveVelBackupDataCollector(Server, TimeZone, this, TagResourceOrigin.Device, OlderPelvevelVersion == PelvevelYesNo.Yes);
+                var cvCollector = new PelveVelBackupDataCollector(Server, TimeZone, this, TagResourceOrigin.Client, OlderPelvevelVersion == PelvevelYesNo.Yes);
                 Dictionary<string, BackupJob> dBackupJobs = null;
                 List<ServerEvent> serverMgs = null;
                 List<ClientTag> tags = new List<ClientTag>();
@@ -395,7 +395,7 @@ namespace PelveVel
             }
             else
             {
-                var cvCollector = new PelveVelBackupDataCollector(Server, TimeZone, this, TagResourceOrigin.Device, OlderPelvevelVersion == PelvevelYesNo.Yes);
+                var cvCollector = new PelveVelBackupDataCollector(Server, TimeZone, this, TagResourceOrigin.Client, OlderPelvevelVersion == PelvevelYesNo.Yes);
                 //Load all jobs
                 var PlaybackPath = System.IO.Path.Combine(Repository.WorkingDir, "cvdb-b-" + EndDate.ToString("yyyyMMdd-HHmmss") + ".db3");
                 VerifySQLUsernamePassword();
@@ -447,9 +447,9 @@ namespace PelveVel
         /// </summary>
         private void VerifySQLUsernamePassword()
         {
-            var userName = DatabaseAuthentication == Authentication.Sql ? Username : null;
-            var password = DatabaseAuthentication == Authentication.Sql ? Password : null;
-            if (DatabaseAuthentication == Authentication.Sql)
+            var userName = DatabaseAuthentication == Authentication.SQL ? Username : null;
+            var password = DatabaseAuthentication == Authentication.SQL ? Password : null;
+            if (DatabaseAuthentication == Authentication.SQL)
             {
                 Logger.LogInfo("PelveVel: Using SQL authentication");
                 if (userName.Length == 0)

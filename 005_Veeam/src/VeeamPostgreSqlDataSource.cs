@@ -90,11 +90,11 @@ namespace Veeam
             {
                 StringBuilder connectionTimeoutBuilder = new StringBuilder(string.Empty);
                 // Timeout comes from the DefaultValue attribute on the enum member, falling back
-                // to UNSPECIFIED's attribute; the value must be an int or the cast throws.
+                // to timeout_Default's attribute; the value must be an int or the cast throws.
                 DefaultValueAttribute defaultValueAttribute = Properties.ConnectionTimeout.GetMemberInfo().GetCustomAttribute<DefaultValueAttribute>();
                 if (defaultValueAttribute == null)
                 {
-                    defaultValueAttribute = ConnectionTimeouts.UNSPECIFIED.GetMemberInfo().GetCustomAttribute<DefaultValueAttribute>();
+                    defaultValueAttribute = ConnectionTimeouts.timeout_Default.GetMemberInfo().GetCustomAttribute<DefaultValueAttribute>();
                 }
                 int connectionTimeoutValue = (int)defaultValueAttribute.Value;
                 connectionTimeoutBuilder.Append("Server=").Append(Properties.Server).Append(";");

@@ -19,7 +19,7 @@ namespace NetbackupREST
             if (!NetbackupProprietaryMessagesDict.ContainsKey(statusCode))
             {
                 string message = $"Message with status code {statusCode} was not found in plug-in's message database";
-                AddMessage(backupJob, message, statusCode.ToString(), eventDate, ErrorSet.NotExactEvent);
+                AddMessage(backupJob, message, statusCode.ToString(), eventDate, ErrorSet.BACKUP_NOT_AN_ERROR);
 
                 Logger.LogWarn(message);
                 return;
@@ -61,7 +61,7 @@ namespace NetbackupREST
                     }
                     else
                     {
-                        backupJob.BackupEvent.Add(CreateBackupEvent(message, eventDate, 0, "", ErrorSet.NoErrors));
+                        backupJob.BackupEvent.Add(CreateBackupEvent(message, eventDate, 0, "", ErrorSet.BACKUP_NOT_AN_ERROR));
                     }
 
                     if (!isTargetReplaced && IsDBBackup(backupJob.PolicyType) &&
@@ -161,14 +161,14 @@ namespace NetbackupREST
             }
             else
             {
-                backupJob.ErrorSet = (long)ErrorSet.NotExactEvent;
-                backupJob.BackupEvent.Add(CreateBackupEvent(message, eventDate, 1, "0", ErrorSet.NotExactEvent));
+                backupJob.ErrorSet = (long)ErrorSet.BACKUP_NOT_AN_ERROR;
+                backupJob.BackupEvent.Add(CreateBackupEvent(message, eventDate, 1, "0", ErrorSet.BACKUP_NOT_AN_ERROR));
             }
         }
 
         public static void AddMessage(BackupJob backupJob, string message, long eventDate)
         {
-            backupJob.BackupEvent.Add(CreateBackupEvent(message, eventDate, 0, "", ErrorSet.NoErrors));
+            backupJob.BackupEvent.Add(CreateBackupEvent(message, eventDate, 0, "", ErrorSet.BACKUP_NOT_AN_ERROR));
         }
 
         public static void AddMessage(BackupJob backupJob, string message, string errorCode, long eventDate, ErrorSet errorSet)

@@ -87,7 +87,7 @@ namespace NetbackupREST
         [PluginProperty(Description = "Api Version", Default = NBUAPIVersion.V3)]
         public NBUAPIVersion RestApiVersion { get; set; }
 
-        [PluginProperty(Description = "Capture Mode", Default = Capture.Off, IsHidden = true)]
+        [PluginProperty(Description = "Capture Mode", Default = Capture.None, IsHidden = true)]
         public Capture capture { get; set; }
 
         [PluginProperty(Description = "Jobs Page Size", Default = 10L)]

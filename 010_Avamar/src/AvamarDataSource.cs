@@ -436,7 +436,7 @@ namespace Avamar
         {
             string retIp = null;
             //return empty string if it is not network capture
-            if (Properties.Capture == Selrifen.Capture.Capture.File) //File Capture  
+            if (Properties.Capture == Selrifen.Capture.Capture.Playback) //File Capture  
                 return string.Empty;
 
             //fetch the server IP address

@@ -57,15 +57,15 @@ namespace Avamar
         public bool ReportReplicationDestinationJobs { get; set; }
 
 
-        [PluginProperty(Description = "ArchiveSelection", Default = ArchiveSelection.TableView, IsHidden = true)]
+        [PluginProperty(Description = "ArchiveSelection", Default = ArchiveSelection.DefaultOff, IsHidden = true)]
         public ArchiveSelection ArchiveSelection { get; set; }
 
 
-        [PluginProperty(Description = "ArchivePath", Default = "", IsHidden = true, MasterPropertyId = "ArchiveSelection", VisibleIfNotEqualToValue = ArchiveSelection.TableView, DropDown = DropDown.DropDown)]
+        [PluginProperty(Description = "ArchivePath", Default = "", IsHidden = true, MasterPropertyId = "ArchiveSelection", VisibleIfNotEqualToValue = ArchiveSelection.DefaultOff, DropDown = DropDown.Editable)]
         public string ArchivePath { get; set; }
 
 
-        [PluginProperty(Description = "Connection Timeout", Default = ConnectionTimeouts.ThirtySeconds, IsHidden = true)]
+        [PluginProperty(Description = "Connection Timeout", Default = ConnectionTimeouts.timeout_30_Seconds, IsHidden = true)]
         public ConnectionTimeouts ConnectionTimeout { get; set; }
 
 

@@ -78,7 +78,7 @@ namespace Avamar
             ConnectionTimeout = default(ConnectionTimeouts);
             UseDisplayClientName = false;
             // New settings import all archives unless told otherwise.
-            ArchiveSelection = ArchiveSelection.All;
+            ArchiveSelection = ArchiveSelection.DefaultOff;
         }
     }
 }

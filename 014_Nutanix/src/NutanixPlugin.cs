@@ -34,7 +34,7 @@ namespace Nutanix
 		/// Capture mode is hidden from users. On, it records every API result to files in the
 		/// working directory. Playback replays those files instead of calling the console.
 		/// </summary>
-		[PluginProperty(Description = "Capture mode", Default = Selrifen.Capture.Capture.Off, IsHidden = true)]
+		[PluginProperty(Description = "Capture mode", Default = Selrifen.Capture.Capture.None, IsHidden = true)]
         public Selrifen.Capture.Capture CaptureMode { get; set; }
 
         /// <summary>
@@ -520,7 +520,7 @@ namespace Nutanix
 
             switch (CaptureMode)
             {
-                case Selrifen.Capture.Capture.On:
+                case Selrifen.Capture.Capture.Capture:
                     {
                         captureFlag = "capture";
                         Logger.LogDomInfo($"Nutanix Plugin is running in '{captureFlag}' mode");

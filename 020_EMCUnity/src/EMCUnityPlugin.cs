@@ -42,7 +42,7 @@ namespace EMCUnity
         [PluginProperty(Description = "API Maximum Number of Parallel Collections", Default = (ushort)4, IsHidden = true)]
         public int ApiMaxParallelism { get; set; }
 
-        [PluginProperty(Description = "Capture mode", Default = Capture.Normal, IsHidden = true)]
+        [PluginProperty(Description = "Capture mode", Default = Capture.None, IsHidden = true)]
         public Capture CaptureMode { get; set; }
 
         #endregion
@@ -109,7 +109,7 @@ namespace EMCUnity
         private HttpClient CreateHttpClient()
         {
             // Disable HTTPS validation for TOOL-3136 - SSL connection with self-signed certificates
-            if (CaptureMode == Capture.Test)
+            if (CaptureMode == Capture.Playback)
             {
                 return new HttpClient();
             }

@@ -8,6 +8,8 @@ public static class DependencyInjectionExtensions
 {
     public static void ConfigureDependencies(this IServiceCollection services, IConfiguration configuration)
     {
+        ConfigParamBLL.Configuration = configuration;
+        services.AddSingleton<RdcBLL>();
         services.AddScoped<IRegistrationService, RegistrationService>();
         services.AddScoped<IQueryService, QueryService>();
         services.AddSingleton<IFileService, FileService>();

@@ -51,10 +51,10 @@ namespace DPM
         public string TimeZoneName { get; set; }
 
         /// <summary>
-        /// Impersonate authentication drops the configured user name and password, so FinalUserName
+        /// Windows authentication drops the configured user name and password, so FinalUserName
         /// and FinalPassword are null.
         /// </summary>
-        public bool Impersonate => DatabaseAuthentication == Authentication.Impersonate;
+        public bool Impersonate => DatabaseAuthentication == Authentication.Windows;
 
         public string FinalUserName => Impersonate ? null : SQLUserName;
 

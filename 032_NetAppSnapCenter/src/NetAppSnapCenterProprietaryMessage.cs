@@ -27,7 +27,7 @@ namespace NetAppSnapCenter
         /// A null regex means only the contained text is used to recognise the message.
         /// </summary>
         internal static NetAppSnapCenterProprietaryMessage[] NetbackupProprietaryMessages = new NetAppSnapCenterProprietaryMessage[] {
-            new NetAppSnapCenterProprietaryMessage("Could not find valid Storage System for the Resource", null,  ErrorSet.SnapCenterValidStorageSystemError)
+            new NetAppSnapCenterProprietaryMessage("Could not find valid Storage System for the Resource", null,  ErrorSet.BACKUP_SOFTWARE_ERROR)
         };
         #endregion
     }

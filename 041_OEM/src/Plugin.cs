@@ -33,7 +33,7 @@ namespace OEM
         [PluginProperty(Description = "Oracle Listener Port", Default = "1521", IsHidden = true)]
         public string OracleListenerPort { get; set; }
 
-        [PluginProperty(Description = "Capture mode", Default = Selrifen.Capture.Capture.Disabled, IsHidden = true)]
+        [PluginProperty(Description = "Capture mode", Default = Selrifen.Capture.Capture.None, IsHidden = true)]
         public Selrifen.Capture.Capture CaptureMode { get; set; }
 
         #endregion
@@ -202,7 +202,7 @@ namespace OEM
         }
 
         /// <summary>
-        /// Any mode other than Enabled or Playback gives an empty flag, meaning neither capture nor
+        /// Any mode other than Capture or Playback gives an empty flag, meaning neither capture nor
         /// playback.
         /// </summary>
         private void InitializeCaptureUtil()
@@ -210,7 +210,7 @@ namespace OEM
             string captureFlag;
             switch (CaptureMode)
             {
-                case Selrifen.Capture.Capture.Enabled:
+                case Selrifen.Capture.Capture.Capture:
                     captureFlag = "capture";
                     Logger.LogDomInfo("Plugin is running in 'capture' mode");
                     break;

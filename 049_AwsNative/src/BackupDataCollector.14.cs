@@ -270,7 +270,7 @@ namespace AwsNative
                 validRegion = true;
                 runAwsBackup = false;
 
-                CollectEBSv1(awsCredentials, aregion, summary, TagResourceOrigin.AWS_BACKUP);
+                CollectEBSv1(awsCredentials, aregion, summary, TagResourceOrigin.Client);
 
                 if (validRegion)
                 {
@@ -345,10 +345,10 @@ namespace AwsNative
                 // regions where EBS failed.
                 if (validRegion || !QuickEvaluationEnabled)
                 {
-                    CollectRDSv1(awsCredentials, aregion, summary, TagResourceOrigin.AWS_BACKUP);
+                    CollectRDSv1(awsCredentials, aregion, summary, TagResourceOrigin.Client);
                     CollectDynamoDBv1(awsCredentials, aregion, summary);
-                    CollectRedshiftV1(awsCredentials, aregion, summary, TagResourceOrigin.AWS_BACKUP);
-                    CollectFSxV1(awsCredentials, aregion, summary, TagResourceOrigin.AWS_BACKUP);
+                    CollectRedshiftV1(awsCredentials, aregion, summary, TagResourceOrigin.Client);
+                    CollectFSxV1(awsCredentials, aregion, summary, TagResourceOrigin.Client);
                     if (runAwsBackup)
                     {
                         awsBackupCollectionRegions.Add(aregion);
@@ -362,7 +362,7 @@ namespace AwsNative
             {
                 Logger.LogDomInfo("Region {0}", aregion.DisplayName);
                 var summary = SummaryManager.GetSummaryByRegion(aregion);
-                CollectAwsBackupV1(awsCredentials, aregion, summary, TagResourceOrigin.AWS_BACKUP);
+                CollectAwsBackupV1(awsCredentials, aregion, summary, TagResourceOrigin.Client);
             }
 
             PopulateBackupTypeExtensions();

@@ -130,7 +130,7 @@ namespace AwsNative
                 be1.EventDate = backupJob.StartDate;
                 be1.MessageText = "errorCode: " + ctEvent["errorCode"];
                 be1.ErrorCount = 1;
-                be1.ErrorSet = (long)ErrorSet.AgentMessage.GetHashCode();
+                be1.ErrorSet = (long)ErrorSet.BACKUP_NOT_AN_ERROR.GetHashCode();
                 backupJob.BackupEvent.Add(be1);
             }
 
@@ -140,7 +140,7 @@ namespace AwsNative
                 be1.EventDate = backupJob.StartDate;
                 be1.MessageText = "errorMessage: " + ctEvent["errorMessage"];
                 be1.ErrorCount = 1;
-                be1.ErrorSet = (long)ErrorSet.AgentMessage.GetHashCode();
+                be1.ErrorSet = (long)ErrorSet.BACKUP_NOT_AN_ERROR.GetHashCode();
                 backupJob.BackupEvent.Add(be1);
             }
 

@@ -110,7 +110,7 @@ namespace AwsNative
             // reported as successful.
             if (cluster.RestoreStatus.Status == "failed")
             {
-                BackupEvent be = new BackupEvent { ErrorCount = 1, ErrorSet = (long)ErrorSet.GenericBackupError.GetHashCode() };
+                BackupEvent be = new BackupEvent { ErrorCount = 1, ErrorSet = (long)ErrorSet.BACKUP_SOFTWARE_ERROR.GetHashCode() };
                 be.EventDate = job.StartDate + job.JobDuration;
                 be.MessageText = "It's a failed restore.";
                 job.BackupEvent.Add(be);
@@ -269,7 +269,7 @@ namespace AwsNative
 
             if (snapshot.Status == "failed")
             {
-                be = new BackupEvent { ErrorCount = 1, ErrorSet = (long)ErrorSet.GenericBackupError.GetHashCode() };
+                be = new BackupEvent { ErrorCount = 1, ErrorSet = (long)ErrorSet.BACKUP_SOFTWARE_ERROR.GetHashCode() };
                 be.EventDate = job.StartDate + job.JobDuration;
                 be.MessageText = "It's a failed snapshot.";
                 job.BackupEvent.Add(be);
@@ -521,7 +521,7 @@ namespace AwsNative
             }
             else
             {
-                BackupEvent be = new BackupEvent { ErrorCount = 1, ErrorSet = (long)ErrorSet.GenericBackupError.GetHashCode() };
+                BackupEvent be = new BackupEvent { ErrorCount = 1, ErrorSet = (long)ErrorSet.BACKUP_SOFTWARE_ERROR.GetHashCode() };
                 be.EventDate = job.StartDate;
                 be.MessageText = backup.FailureDetails.Message;
                 job.BackupEvent.Add(be);

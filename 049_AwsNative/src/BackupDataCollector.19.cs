@@ -97,7 +97,7 @@ namespace AwsNative
                 BackupEvent backupEvent = new BackupEvent()
                 {
                     ErrorCount = 1,
-                    ErrorSet = (long)ErrorSet.FileSystemBackupFailure
+                    ErrorSet = (long)ErrorSet.BACKUP_SOFTWARE_ERROR
                 };
 
                 backupEvent.EventDate = backup.StartDate;
@@ -393,7 +393,7 @@ namespace AwsNative
                             {
                                 // EFS tags always use the region-wide origin value rather than a
                                 // caller-supplied one.
-                                TagManager.GetTags<Amazon.ElasticFileSystem.Model.Tag>(efs.Tags, clientNameD, TagResourceOrigin.ANDRegions);
+                                TagManager.GetTags<Amazon.ElasticFileSystem.Model.Tag>(efs.Tags, clientNameD, TagResourceOrigin.Client);
                             }
 
                             BackupDataCollector._clientExtensions.Add(client.ClientName, _clientExtensionFactory.Factory(client.ClientName, ClientExtensionFactory.COLUMN_REGION, aregion.DisplayName));

@@ -564,7 +564,7 @@ namespace AwsNative
                 backupEvent.MessageText = backup.StatusMessage;
                 backupEvent.ErrorCount = 1;
                 // Stores the enum's integer value as the error set for a failed job.
-                backupEvent.ErrorSet = ErrorSet.HardError.GetHashCode();
+                backupEvent.ErrorSet = ErrorSet.BACKUP_MEDIA_IO_ERROR.GetHashCode();
             }
             job1.BackupEvent.Add(backupEvent);
 
@@ -688,7 +688,7 @@ namespace AwsNative
             {
                 backupEvent.MessageText = restore.StatusMessage;
                 backupEvent.ErrorCount = 1;
-                backupEvent.ErrorSet = ErrorSet.HardError.GetHashCode();
+                backupEvent.ErrorSet = ErrorSet.BACKUP_MEDIA_IO_ERROR.GetHashCode();
             }
             backup.BackupEvent.Add(backupEvent);
 

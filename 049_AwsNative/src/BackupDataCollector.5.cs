@@ -202,7 +202,7 @@ namespace AwsNative
 
                 be.MessageText = $"errorCode: {ctEvent["errorCode"]}";
                 be.ErrorCount = (1);
-                be.ErrorSet = ((int)ErrorSet.InternalError);
+                be.ErrorSet = ((int)ErrorSet.BACKUP_SOFTWARE_ERROR);
                 backupJob.BackupEvent.Add(be);
 
             }
@@ -213,7 +213,7 @@ namespace AwsNative
                 BackupEvent be = new BackupEvent() { EventDate = backupJob.StartDate };
                 be.MessageText = $"errorMessage: {ctEvent["errorMessage"]}";
                 be.ErrorCount = 1;
-                be.ErrorSet = ((int)ErrorSet.InternalError);
+                be.ErrorSet = ((int)ErrorSet.BACKUP_SOFTWARE_ERROR);
                 backupJob.BackupEvent.Add(be);
 
             }

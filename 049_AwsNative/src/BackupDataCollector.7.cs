@@ -117,7 +117,7 @@ namespace AwsNative
                 // A failed snapshot's closing event is dated at start plus duration in
                 // milliseconds, so StartDate and JobDuration must share the same millisecond
                 // scale.
-                backupEvent = new BackupEvent { ErrorCount = 1, ErrorSet = (int)ErrorSet.Failed };
+                backupEvent = new BackupEvent { ErrorCount = 1, ErrorSet = (int)ErrorSet.BACKUP_SOFTWARE_ERROR };
                 backupEvent.EventDate = backupJob.StartDate + backupJob.JobDuration;
                 backupEvent.MessageText = "It's a failed snapshot.";
                 backupJob.BackupEvent.Add(backupEvent);
@@ -218,7 +218,7 @@ namespace AwsNative
 
             if (cluster.RestoreStatus.Status == "failed")
             {
-                BackupEvent backupEvent = new BackupEvent { ErrorCount = 1, ErrorSet = (int)ErrorSet.Failed };
+                BackupEvent backupEvent = new BackupEvent { ErrorCount = 1, ErrorSet = (int)ErrorSet.BACKUP_SOFTWARE_ERROR };
                 backupEvent.EventDate = backupJob.StartDate + backupJob.JobDuration;
                 backupEvent.MessageText = "It's a failed restore.";
                 backupJob.BackupEvent.Add(backupEvent);
@@ -499,7 +499,7 @@ namespace AwsNative
             }
             else
             {
-                BackupEvent backupEvent = new BackupEvent { ErrorCount = 1, ErrorSet = (int)ErrorSet.Failed };
+                BackupEvent backupEvent = new BackupEvent { ErrorCount = 1, ErrorSet = (int)ErrorSet.BACKUP_SOFTWARE_ERROR };
                 backupEvent.EventDate = backupJob.StartDate;
                 backupEvent.MessageText = backup.FailureDetails.Message;
                 backupJob.BackupEvent.Add(backupEvent);
@@ -598,7 +598,7 @@ namespace AwsNative
             }
             else
             {
-                BackupEvent backupEvent = new BackupEvent { ErrorCount = 1, ErrorSet = (int)ErrorSet.Failed };
+                BackupEvent backupEvent = new BackupEvent { ErrorCount = 1, ErrorSet = (int)ErrorSet.BACKUP_SOFTWARE_ERROR };
                 backupEvent.EventDate = backupJob.StartDate;
                 backupEvent.MessageText = drt.FailureDetails != null ? drt.FailureDetails.Message : "Request failed.";
                 backupJob.BackupEvent.Add(backupEvent);

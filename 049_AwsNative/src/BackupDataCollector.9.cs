@@ -228,7 +228,7 @@ namespace AwsNative
 			{
 				evt.MessageText = copy.StatusMessage;
 				evt.ErrorCount = 1;
-				evt.ErrorSet = (int)ErrorSet.Unknown;
+				evt.ErrorSet = (int)ErrorSet.BACKUP_UNKNOWN_ERROR;
 			}
 			job.BackupEvent.Add(evt);
 			AddEncryptedAndImmutableValues(job, copy, client, null);
@@ -578,7 +578,7 @@ namespace AwsNative
 			{
 				evt.MessageText = backup.StatusMessage;
 				evt.ErrorCount = 1;
-				evt.ErrorSet = (int)ErrorSet.Unknown;
+				evt.ErrorSet = (int)ErrorSet.BACKUP_UNKNOWN_ERROR;
 			}
 			job1.BackupEvent.Add(evt);
 			AddEncryptedAndImmutableValues(job1, backup, client, null);
@@ -719,7 +719,7 @@ namespace AwsNative
 			{
 				evt.MessageText = restore.StatusMessage;
 				evt.ErrorCount = 1;
-				evt.ErrorSet = (int)ErrorSet.Unknown;
+				evt.ErrorSet = (int)ErrorSet.BACKUP_UNKNOWN_ERROR;
 			}
 			job.BackupEvent.Add(evt);
 			AddEncryptedAndImmutableValues(job, restore, null, credentials);

@@ -200,7 +200,7 @@ namespace AwsNative
 		{
 			// In Load capture mode, no identity call is made, so the account fields stay as set by
 			// the setters.
-			if (this.CaptureMode != Capture.Load)
+			if (this.CaptureMode != Capture.Playback)
 			{
 				SetAccountNumber();
 			}
@@ -408,7 +408,7 @@ namespace AwsNative
 				validRegion = true;
 				runAwsBackup = false;
 
-				CollectEBS(awsCredentials, region, summary, TagResourceOrigin.Full, false);
+				CollectEBS(awsCredentials, region, summary, TagResourceOrigin.Client, false);
 				if (validRegion)
 				{
 					try
@@ -475,10 +475,10 @@ namespace AwsNative
 				// skipped after EBS.
 				if (validRegion || !QuickEvaluationEnabled)
 				{
-					CollectRDS(awsCredentials, region, summary, TagResourceOrigin.Full, false);
+					CollectRDS(awsCredentials, region, summary, TagResourceOrigin.Client, false);
 					CollectDynamoDB(awsCredentials, region, summary, false);
-					CollectRedshift(awsCredentials, region, summary, TagResourceOrigin.Full, false);
-					CollectFSx(awsCredentials, region, summary, TagResourceOrigin.Full, false);
+					CollectRedshift(awsCredentials, region, summary, TagResourceOrigin.Client, false);
+					CollectFSx(awsCredentials, region, summary, TagResourceOrigin.Client, false);
 					// AWS Backup is not collected in this loop. Regions that asked for it are
 					// queued and handled only after every region has gone through the other
 					// collectors.
@@ -503,7 +503,7 @@ namespace AwsNative
 				// Backup data.
 				if (summary != null)
 				{
-					CollectAwsBackup(awsCredentials, region, summary, TagResourceOrigin.Full, false);
+					CollectAwsBackup(awsCredentials, region, summary, TagResourceOrigin.Client, false);
 				}
 			}
 			// Clearing the Region tag

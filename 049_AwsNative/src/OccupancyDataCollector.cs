@@ -172,7 +172,7 @@ namespace AwsNative
 
 		public OccupancyDataCollector Initialize()
 		{
-			if (CaptureMode != Selrifen.Capture.Capture.CaptureOnly)
+			if (CaptureMode != Selrifen.Capture.Capture.Playback)
 			{
 				SetAccountNumber();
 			}
@@ -245,7 +245,7 @@ namespace AwsNative
 
 		private void SetAccountNumber()
 		{
-			if (CaptureMode != Selrifen.Capture.Capture.CaptureOnly)
+			if (CaptureMode != Selrifen.Capture.Capture.Playback)
 			{
 				string accountAlias = null;
 				var response = AwsUtility.GetIdentity(AccessType, Credentials, out accountAlias);

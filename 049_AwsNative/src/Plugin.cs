@@ -109,7 +109,7 @@ namespace AwsNative
         [PluginProperty(Description = "Collect In All Regions", Default = YesNoSelection.No, IsHidden = true)]
         public YesNoSelection CollectInAllRegions { get; set; }
         
-        [PluginProperty(Description = "Regions To Collect", DropDown = DropDown.NamePromptEditable, IsHidden = true, IsTextArea = true, MasterPropertyId = "CollectInAllRegions", VisibleIfEqualToValue = new object[] { YesNoSelection.Yes }, Default = AWS_REGIONS, MasterEqualToValueThisSetToValue = new object[] { YesNoSelection.Yes, AWS_REGIONS })]
+        [PluginProperty(Description = "Regions To Collect", DropDown = DropDown.Editable, IsHidden = true, IsTextArea = true, MasterPropertyId = "CollectInAllRegions", VisibleIfEqualToValue = new object[] { YesNoSelection.Yes }, Default = AWS_REGIONS, MasterEqualToValueThisSetToValue = new object[] { YesNoSelection.Yes, AWS_REGIONS })]
         public string? RegionsToCollect {get; set;}
 
         [PluginProperty(Description = "Collect S3 Buckets", Default = YesNoSelection.No, IsHidden = true)]
@@ -130,15 +130,15 @@ namespace AwsNative
         [PluginProperty(Description = "Collect Costs look back", Default = LookBackDays.Days4, IsHidden = true, MasterPropertyId = nameof(CollectCosts), VisibleIfEqualToValue = new object[] { NoYesOption.Yes })]
         public LookBackDays CollectCostsLookBack { get; set; }
 
-        [PluginProperty(Description = "Capture mode", Default = Selrifen.Capture.Capture.Off, IsHidden = true)]
+        [PluginProperty(Description = "Capture mode", Default = Selrifen.Capture.Capture.None, IsHidden = true)]
         public Selrifen.Capture.Capture CaptureMode { get; set; }
         [PluginProperty(Description = "Playback Dir Path", Default = "default", IsHidden = true, MasterPropertyId = nameof(CaptureMode), VisibleIfEqualToValue = new object[] { Selrifen.Capture.Capture.Playback })]
         public string PlaybackPath { get; set; }
 
-        [PluginProperty(Description = "ArchiveSelection", Default = ArchiveSelection.CurrentDataOnly, IsHidden = true)]
+        [PluginProperty(Description = "ArchiveSelection", Default = ArchiveSelection.DefaultOff, IsHidden = true)]
         public ArchiveSelection ArchiveSelection { get; set; }
 
-        [PluginProperty(Description = "ArchivePath", Default = "", DropDown = DropDown.NamePromptEditable, IsHidden = true)]
+        [PluginProperty(Description = "ArchivePath", Default = "", DropDown = DropDown.Editable, IsHidden = true)]
         public string ArchivePath { get; set; }
         #endregion Plugin Properties
 
@@ -1021,7 +1021,7 @@ namespace AwsNative
                 }
             }
 
-            var context = collector.CollectInProgressData(credentials, TagResourceOrigin.AwsMap, NewDataMappingEnabled == YesNoSelection.No);
+            var context = collector.CollectInProgressData(credentials, TagResourceOrigin.Client, NewDataMappingEnabled == YesNoSelection.No);
             foreach (var job in context.JobKeyByInProgressBackupJob.Values)
             {
                 inProgressBackupJobs[job.Key] = job;

@@ -65,10 +65,10 @@ namespace AwsNative
                 awsRegion, AwsConstants.successStatus, null);
 
                 // EBS 
-                CollectEBS(awsCredentials, awsRegion, summary, TagResourceOrigin.PolicyScan, false);
+                CollectEBS(awsCredentials, awsRegion, summary, TagResourceOrigin.CMDBClient, false);
 
                 // Collect S3 Clients
-                CollectS3Clients(awsCredentials, awsRegion, summary, TagResourceOrigin.PolicyScan);
+                CollectS3Clients(awsCredentials, awsRegion, summary, TagResourceOrigin.CMDBClient);
 
                 // Do not collect CloudTrail if there is no data for this region.
                 if (validRegion)
@@ -110,9 +110,9 @@ namespace AwsNative
                 // the database, warehouse and file system collectors.
                 if (validRegion)
                 {
-                    CollectRDS(awsCredentials, awsRegion, summary, TagResourceOrigin.PolicyScan, false);
-                    CollectRedshift(awsCredentials, awsRegion, summary, TagResourceOrigin.PolicyScan, false);
-                    CollectFSx(awsCredentials, awsRegion, summary, TagResourceOrigin.PolicyScan, false);
+                    CollectRDS(awsCredentials, awsRegion, summary, TagResourceOrigin.CMDBClient, false);
+                    CollectRedshift(awsCredentials, awsRegion, summary, TagResourceOrigin.CMDBClient, false);
+                    CollectFSx(awsCredentials, awsRegion, summary, TagResourceOrigin.CMDBClient, false);
                 }
             }
         }
@@ -151,10 +151,10 @@ namespace AwsNative
                 awsRegion, AwsConstants.successStatus, null);
 
                 // EBS 
-                CollectEBSv1(awsCredentials, awsRegion, summary, TagResourceOrigin.PolicyScan, false);
+                CollectEBSv1(awsCredentials, awsRegion, summary, TagResourceOrigin.CMDBClient, false);
 
                 // Collect S3 Clients
-                CollectS3Clients(awsCredentials, awsRegion, summary, TagResourceOrigin.PolicyScan);
+                CollectS3Clients(awsCredentials, awsRegion, summary, TagResourceOrigin.CMDBClient);
 
                 // Do not collect CloudTrail if there is no data for this region.
                 if (validRegion)
@@ -192,9 +192,9 @@ namespace AwsNative
                 // marked the region invalid.
                 if (validRegion)
                 {
-                    CollectRDSv1(awsCredentials, awsRegion, summary, TagResourceOrigin.PolicyScan, false);
-                    CollectRedshiftV1(awsCredentials, awsRegion, summary, TagResourceOrigin.PolicyScan, false);
-                    CollectFSxV1(awsCredentials, awsRegion, summary, TagResourceOrigin.PolicyScan, false);
+                    CollectRDSv1(awsCredentials, awsRegion, summary, TagResourceOrigin.CMDBClient, false);
+                    CollectRedshiftV1(awsCredentials, awsRegion, summary, TagResourceOrigin.CMDBClient, false);
+                    CollectFSxV1(awsCredentials, awsRegion, summary, TagResourceOrigin.CMDBClient, false);
                 }
             }
         }

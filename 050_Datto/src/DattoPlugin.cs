@@ -15,7 +15,7 @@ namespace Datto
     /// <summary>
     /// Selrifen Datto SaaS Plugin
     /// </summary>
-    [Plugin("Datto", "1.0", "Datto")]
+    [Plugin("Datto", "1.0", "Datto", RevisionDescriptors.Datto)]
 
     public class DattoPlugin : SelrifenPlugin, IBackupCollector, IInProgressJobsCollector, ITestConnection
     {
@@ -151,7 +151,7 @@ namespace Datto
             // In playback mode the keys are neither checked nor used and no API client is built.
             // The mapper stays null, so every request must be answered from saved capture data, or
             // the capture mapper throws.
-            if (this.CaptureMode != Selrifen.Capture.Capture.PlayBack)
+            if (this.CaptureMode != Selrifen.Capture.Capture.Playback)
             {
                 CheckServerProperties();
 
@@ -250,7 +250,7 @@ namespace Datto
                     captureFlag = "capture";
                     Logger.LogDomInfo("Datto is running in 'capture' mode");
                     break;
-                case Selrifen.Capture.Capture.PlayBack:
+                case Selrifen.Capture.Capture.Playback:
                     captureFlag = "playback";
                     Logger.LogDomInfo("Datto is running in 'playback' mode");
                     break;
@@ -264,7 +264,7 @@ namespace Datto
             // Capture files live in the repository's working directory, so this requires
             // Repository to be a SelrifenDataContext.
             CaptureUtil.SetCaptureDirectory(CapturePathActual);
-            // An empty flag is used for every mode other than Capture and PlayBack, meaning
+            // An empty flag is used for every mode other than Capture and Playback, meaning
             // nothing is recorded or replayed.
             CaptureUtil.SetCaptureFlag(captureFlag);
             CaptureUtil.Get().GroupWritesInTransactions(true);

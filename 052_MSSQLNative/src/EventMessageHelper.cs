@@ -6,7 +6,7 @@ namespace MSSQLNative
         {
             // Informational events carry an error count of 0, an empty vendor code and no error
             // category, so readers can tell them apart from errors by the count alone.
-            backupJob.BackupEvent.Add(CreateBackupEvent(message, eventDate, 0, "", Selrifen.ManagedAPI.ErrorSet.eErrorSetNone));
+            backupJob.BackupEvent.Add(CreateBackupEvent(message, eventDate, 0, "", Selrifen.ManagedAPI.ErrorSet.BACKUP_NOT_AN_ERROR));
         }
 
         public static void AddMessage(Selrifen.ManagedAPI.BackupJob backupJob, string message, long eventDate, Selrifen.ManagedAPI.ErrorSet errorSet, string proprietaryErrorCode = "")

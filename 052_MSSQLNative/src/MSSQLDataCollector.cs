@@ -180,7 +180,7 @@ namespace MSSQLNative
         const int JobTargetMaxLength = 750;
         private MSSQLConstants.CombineTargetsIntoOneJobEnum CombineTargetsIntoOneJob { get; set; }
         /// <summary>
-        /// Outside Live mode the capture database is opened under the original identity. Replay
+        /// Outside None mode the capture database is opened under the original identity. Playback
         /// never opens a SQL connection, so SQLUtils and SqlTransport stay null in that mode.
         /// </summary>
         public MSSQLDataCollector(SqlTransportParameters sqlParameters,
@@ -192,14 +192,14 @@ namespace MSSQLNative
             BackupJobs = new Dictionary<string, BackupJob>();
             BackupClients = new List<Client>();
             CaptureMode = captureMode;
-            if (CaptureMode != Capture.Live)
+            if (CaptureMode != Capture.None)
             {
                 ImpersonationUtils.RunAsOriginalIdentity(() =>
                 {
                     DbCaptureUtil = DbCaptureUtil.Get(captureDirectory, MSSQLCaptureDbName, captureMode);
                 });
             }
-            if (CaptureMode != Capture.Replay)
+            if (CaptureMode != Capture.Playback)
             {
                 SqlTransport = new SqlTransport(sqlParameters);
                 SQLUtils = SqlTransport.GetDatabaseConnection();
@@ -246,7 +246,7 @@ namespace MSSQLNative
         public string CollectServerVersion()
         {
             SqlCommand command = null;
-            if (CaptureMode != Capture.Replay)
+            if (CaptureMode != Capture.Playback)
             {
                 command = SQLUtils.CreateCommand();
                 command.CommandText =
@@ -256,7 +256,7 @@ namespace MSSQLNative
                 Selrifen.ManagedAPI.Logger.LogInfo("\nMSSQL: Fetching Server Version...\n");
                 Selrifen.ManagedAPI.Logger.LogInfo(command.CommandText);
             }
-            if (CaptureMode == Capture.Record)
+            if (CaptureMode == Capture.Capture)
             {
                 // The version result is saved as a one-record table.
                 SaveCaptureToDb(command, VersionCaptureTableName, true);
@@ -284,7 +284,7 @@ namespace MSSQLNative
             var toDateTimeConverted = TimeZoneInfo.ConvertTimeFromUtc(toDateTime, timeZone);
             SqlCommand command = null;
             List<DatabaseBackupDto> response;
-            if (CaptureMode != Capture.Replay)
+            if (CaptureMode != Capture.Playback)
             {
                 var compressedBackupSizeSql = "bs.compressed_backup_size";
                 // Servers whose major version parses as 9 or lower, or fails to parse and becomes
@@ -343,7 +343,7 @@ ORDER BY
                 Selrifen.ManagedAPI.Logger.LogInfo("\nMSSQL: Fetching Restore Job Tasks...\n");
                 Selrifen.ManagedAPI.Logger.LogInfo(command.CommandText);
             }
-            if (CaptureMode == Capture.Record)
+            if (CaptureMode == Capture.Capture)
             {
                 SaveCaptureToDb(command, RestoreJobCaptureTableName);
             }
@@ -364,7 +364,7 @@ ORDER BY
             var fromDateTimeConverted = TimeZoneInfo.ConvertTimeFromUtc(fromDateTime, timeZone);
             var toDateTimeConverted = TimeZoneInfo.ConvertTimeFromUtc(toDateTime, timeZone);
             SqlCommand command = null;
-            if (CaptureMode != Capture.Replay)
+            if (CaptureMode != Capture.Playback)
             {
                 command = SQLUtils.CreateCommand();
 
@@ -416,7 +416,7 @@ ORDER BY
 
             }
 
-            if (CaptureMode == Capture.Record)
+            if (CaptureMode == Capture.Capture)
             {
                 SaveCaptureToDb(command, SuccessJobCaptureTableName);
             }
@@ -469,7 +469,7 @@ ORDER BY
             var toDateTimeConverted = TimeZoneInfo.ConvertTimeFromUtc(toDateTime, timeZone);
             SqlCommand command = null;
 
-            if (CaptureMode != Capture.Replay)
+            if (CaptureMode != Capture.Playback)
             {
                 command = SQLUtils.CreateCommand();
                 // Reads only the current SQL error log (archive 0). Only entries containing
@@ -499,7 +499,7 @@ EXEC xp_readerrorlog @ArchiveID, @LogType, @Filter1Text, @Filter2Text, @FromDate
                 Selrifen.ManagedAPI.Logger.LogInfo(command.CommandText);
             }
 
-            if (CaptureMode == Capture.Record)
+            if (CaptureMode == Capture.Capture)
             {
                 SaveCaptureToDb(command, FailedJobCaptureTableName);
             }
@@ -531,7 +531,7 @@ EXEC xp_readerrorlog @ArchiveID, @LogType, @Filter1Text, @Filter2Text, @FromDate
 
             SqlCommand command = null;
 
-            if (CaptureMode != Capture.Replay)
+            if (CaptureMode != Capture.Playback)
             {
                 command = SQLUtils.CreateCommand();
 
@@ -553,7 +553,7 @@ WHERE
                 Selrifen.ManagedAPI.Logger.LogInfo(command.CommandText);
             }
 
-            if (CaptureMode == Capture.Record)
+            if (CaptureMode == Capture.Capture)
             {
                 SaveCaptureToDb(command, BackupClientCaptureTableName);
             }
@@ -575,7 +575,7 @@ WHERE
 
             SqlCommand command = null;
 
-            if (CaptureMode != Capture.Replay)
+            if (CaptureMode != Capture.Playback)
             {
                 command = SQLUtils.CreateCommand();
 
@@ -595,7 +595,7 @@ WHERE
                 Selrifen.ManagedAPI.Logger.LogInfo(command.CommandText);
             }
 
-            if (CaptureMode == Capture.Record)
+            if (CaptureMode == Capture.Capture)
             {
                 SaveCaptureToDb(command, CmdbClientCaptureTableName);
             }
@@ -629,7 +629,7 @@ WHERE
         }
         /// <summary>
         /// Executes the command on its own reader and copies each row into the capture table under
-        /// the original identity. GetReader then executes the same command again, so in Record mode
+        /// the original identity. GetReader then executes the same command again, so in Capture mode
         /// each query runs twice.
         /// </summary>
         private void SaveCaptureToDb(SqlCommand sqlCommand, string captureTableName, bool isOneRecordTable = false)
@@ -645,12 +645,12 @@ WHERE
             captureReader.Close();
         }
         /// <summary>
-        /// In Replay mode the command is ignored and rows come from the capture table of the given
+        /// In Playback mode the command is ignored and rows come from the capture table of the given
         /// name. Otherwise the command runs against the live connection.
         /// </summary>
         private DbDataReader GetReader(SqlCommand sqlCommand, string captureTableName)
         {
-            if (CaptureMode != Capture.Replay)
+            if (CaptureMode != Capture.Playback)
             {
                 var reader = sqlCommand.ExecuteReader();
                 return reader;
@@ -769,7 +769,7 @@ WHERE
                         backupJob,
                         item.error_message + " You can only perform a full backup of the master database.",
                         backupJob.StartDate.Value,
-                        ErrorSet.Error,
+                        ErrorSet.BACKUP_SOFTWARE_ERROR,
                         Const.CannotBackUpMasterWithDifferentialErrorCode);
                 }
                 else
@@ -778,7 +778,7 @@ WHERE
                        backupJob,
                        item.error_message,
                        backupJob.StartDate.Value,
-                       ErrorSet.Fatal,
+                       ErrorSet.BACKUP_SOFTWARE_ERROR,
                        ""
                        );
 

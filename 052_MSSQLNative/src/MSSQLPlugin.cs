@@ -33,7 +33,7 @@ namespace MSSQLNative
         public string Password { get; set; }
 
         /// <summary>
-        /// Hidden from the user; Live records the SQL results to a capture and Playback replays
+        /// Hidden from the user; Capture records the SQL results to a capture and Playback replays
         /// them without contacting the server.
         /// </summary>
         [PluginProperty(Description = "Capture mode", Default = default(Selrifen.Capture.Capture), IsHidden = true)]
@@ -72,7 +72,7 @@ namespace MSSQLNative
             {
                 Initialize();
 
-                if (CaptureMode == Selrifen.Capture.Capture.Live)
+                if (CaptureMode == Selrifen.Capture.Capture.Capture)
                 {
                     // This now checks for impersonation priveleges, and sets a boolean in ImpersonationUtils.
                     // We execute an impersonation if that boolean is set to True.
@@ -102,7 +102,7 @@ namespace MSSQLNative
 
                 switch (CaptureMode)
                 {
-                    case Selrifen.Capture.Capture.Live:
+                    case Selrifen.Capture.Capture.Capture:
                         Logger.LogDomInfo("Plugin is running in 'capture' mode");
                         break;
                     case Selrifen.Capture.Capture.Playback:
@@ -179,7 +179,7 @@ namespace MSSQLNative
             {
                 Initialize();
 
-                if (CaptureMode == Selrifen.Capture.Capture.Live)
+                if (CaptureMode == Selrifen.Capture.Capture.Capture)
                 {
                     // This now checks for impersonation priveleges, and sets a boolean in ImpersonationUtils.
                     // We execute an impersonation if that boolean is set to True.
@@ -202,7 +202,7 @@ namespace MSSQLNative
                 var dataCollector = new MSSQLDataCollector(SQLParameters, CaptureMode, CapturePathActual, CombineTargetsIntoOneJob);
                 switch (CaptureMode)
                 {
-                    case Selrifen.Capture.Capture.Live:
+                    case Selrifen.Capture.Capture.Capture:
                         Logger.LogDomInfo("Plugin is running in 'capture' mode");
                         break;
                     case Selrifen.Capture.Capture.Playback:

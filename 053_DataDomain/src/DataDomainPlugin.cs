@@ -89,11 +89,11 @@ public class DataDomainPlugin : SelrifenPlugin, ITestConnection, IBackupCollecto
     public int PruneCacheAfter {get; set;}
 
     // -----------Archive Selection-----------
-    [PluginPropertyAttribute(Description="ArchiveSelection", Default=ArchiveSelection.Generate, IsHidden=true)]
+    [PluginPropertyAttribute(Description="ArchiveSelection", Default=ArchiveSelection.DefaultOff, IsHidden=true)]
     public ArchiveSelection ArchiveSelection { get; set; }
 
     //Chose location from drop down
-    [PluginPropertyAttribute(Description="ArchivePath", Default="", DropDown=DropDown.Folder, IsHidden=true)]
+    [PluginPropertyAttribute(Description="ArchivePath", Default="", DropDown=DropDown.Editable, IsHidden=true)]
     public string ArchivePath {get;set;}
 
     #endregion
@@ -472,7 +472,7 @@ public class DataDomainPlugin : SelrifenPlugin, ITestConnection, IBackupCollecto
                         backupEvent.EventDate = backupjob.StartDate;
                         backupEvent.MessageText = "replication failed";
                         backupEvent.ErrorCount = 1;
-                        backupEvent.ErrorSet = (int)ErrorSet.LogonFailure;
+                        backupEvent.ErrorSet = (int)ErrorSet.BACKUP_FILE_PERMISSION_ERROR;
                         backupjob.BackupEvent.Add(backupEvent);
 
                         backupjob.ByteCount = 0;
@@ -561,7 +561,7 @@ public class DataDomainPlugin : SelrifenPlugin, ITestConnection, IBackupCollecto
                     if (failedCount > 0)
                     {
                         backupjob.ErrorCount = 1;
-                        backupjob.ErrorSet = (int)ErrorSet.OtherEventTypes;
+                        backupjob.ErrorSet = (int)ErrorSet.BACKUP_NOT_AN_ERROR;
                     }
                     backupjobs[backupjob.Key] = backupjob;
                     if (completionDate > latestCompletionDate)

@@ -64,8 +64,8 @@ namespace VeeamSPC
             _captureMode = captureMode;
             
             // The capture utility is only created when capture is on. Every path that reads or
-            // writes a capture depends on this, so Capture.No must never reach those calls.
-            if(_captureMode != Capture.No) {
+            // writes a capture depends on this, so Capture.None must never reach those calls.
+            if(_captureMode != Capture.None) {
                 _dbCaptureUtil = DbCaptureUtil.Get(captureDirectory, dbName, captureMode);
             }
 
@@ -164,7 +164,7 @@ namespace VeeamSPC
             }
             // The tenant/client filter is applied only for live collection and only once clients
             // are known. If the client query returned nothing, every job passes.
-            if (_captureMode != Capture.Only && _clients != null && _clients.Any())
+            if (_captureMode != Capture.Playback && _clients != null && _clients.Any())
             {
                 // Both keys are lower-cased to match how ProcessClientData stores them. The outer
                 // map ignores case anyway, but the inner one does not.
@@ -318,7 +318,7 @@ namespace VeeamSPC
             // During replay, versions come from the "version" capture table, which is written
             // without the leading-column handling used elsewhere. The false argument is passed on
             // both save and load.
-            if (_captureMode == Capture.Only)
+            if (_captureMode == Capture.Playback)
             {
                 dataReader = _dbCaptureUtil.GetCaptureFromDb(versionCaptureTableName, false);
                 
@@ -359,7 +359,7 @@ namespace VeeamSPC
                 if (!VeeamVersions.Contains(tmp))
                 {
                     VeeamVersions.Add(tmp);
-                    if (_captureMode == Capture.Yes)
+                    if (_captureMode == Capture.Capture)
                     {
                         // Capture writes run under the original process identity rather than the
                         // impersonated database identity. Every SaveCaptureToDb call is wrapped
@@ -391,7 +391,7 @@ namespace VeeamSPC
             Logger.LogDomInfo("Collecting backup jobs...");
 
             SQLUtils connection = null;
-            if (_captureMode != Capture.Only)
+            if (_captureMode != Capture.Playback)
             {
                 connection = new SqlTransport(parameters).GetDatabaseConnection(true, Plugin.DefaultConnectionTimeoutInSeconds);
             }
@@ -623,7 +623,7 @@ namespace VeeamSPC
             SqlCommand sqlCommand = null;
             const string clientCaptureTableName = "client";
 
-            if (_captureMode != Capture.Only)
+            if (_captureMode != Capture.Playback)
             {
                 sqlCommand = connection.CreateCommand();
                 switch (_version)
@@ -738,7 +738,7 @@ namespace VeeamSPC
             // a row is later filtered out.
             while (dataReader.Read())
             {
-                if (_captureMode == Capture.Yes)
+                if (_captureMode == Capture.Capture)
                 {
                     ImpersonationUtils.RunAsOriginalIdentity(() => _dbCaptureUtil.SaveCaptureToDb(clientCaptureTableName, dataReader));
                 }
@@ -771,7 +771,7 @@ namespace VeeamSPC
 
             SqlCommand sqlCommand = null;
 
-            if (_captureMode != Capture.Only)
+            if (_captureMode != Capture.Playback)
             {
                 sqlCommand = connection.CreateCommand();
 
@@ -882,7 +882,7 @@ namespace VeeamSPC
                 return;
             }
             // restrict time window for agent tasks to session times only. we don't want unnecesary data like deleted restore points or not expiration happened in given period
-            if (_captureMode != Capture.Only)
+            if (_captureMode != Capture.Playback)
             {
                 sqlCommand.CommandText = $@"
                   SELECT distinct rp.RestorePointUid AS id
@@ -932,7 +932,7 @@ namespace VeeamSPC
 
             SqlCommand sqlCommand = null;
             var copyjobs = new Dictionary<string, Dictionary<string, FileCopyJob>>();
-            if (_captureMode != Capture.Only)
+            if (_captureMode != Capture.Playback)
             {
                 sqlCommand = connection.CreateCommand();
 
@@ -1223,7 +1223,7 @@ namespace VeeamSPC
 
             SqlCommand sqlCommand = null;
 
-            if (_captureMode != Capture.Only)
+            if (_captureMode != Capture.Playback)
             {
                 sqlCommand = connection.CreateCommand();
 
@@ -1554,7 +1554,7 @@ namespace VeeamSPC
 
             SqlCommand sqlCommand = null;
 
-            if (_captureMode != Capture.Only)
+            if (_captureMode != Capture.Playback)
             {
                 sqlCommand = connection.CreateCommand();
 
@@ -1696,7 +1696,7 @@ namespace VeeamSPC
 
             while (reader.Read())
             {
-                if (_captureMode == Capture.Yes)
+                if (_captureMode == Capture.Capture)
                 {
                     ImpersonationUtils.RunAsOriginalIdentity(() => _dbCaptureUtil.SaveCaptureToDb(captureTableName, reader));
                 }
@@ -1723,7 +1723,7 @@ namespace VeeamSPC
         {
             while (reader.Read())
             {
-                if (_captureMode == Capture.Yes)
+                if (_captureMode == Capture.Capture)
                 {
                     ImpersonationUtils.RunAsOriginalIdentity(()=> _dbCaptureUtil.SaveCaptureToDb(tableName, reader));
                 }
@@ -1766,7 +1766,7 @@ namespace VeeamSPC
         {
             while (reader.Read())
             {
-                if (_captureMode == Capture.Yes)
+                if (_captureMode == Capture.Capture)
                 {
                     ImpersonationUtils.RunAsOriginalIdentity(() => _dbCaptureUtil.SaveCaptureToDb(tableName, reader));
                 }
@@ -1784,7 +1784,7 @@ namespace VeeamSPC
         {
             // Capture replay keeps all clients, because the filter was already applied when
             // capturing. Live collection keeps only companies in the filter when one is set.
-            if (_captureMode == Capture.Only || (_captureMode != Capture.Only && (companies == null || !companies.Any() || companies.ContainsKey(clientData.CompanyName))))
+            if (_captureMode == Capture.Playback || (_captureMode != Capture.Playback && (companies == null || !companies.Any() || companies.ContainsKey(clientData.CompanyName))))
             {
                 var tmpClient = new Client()
                 {
@@ -2069,7 +2069,7 @@ namespace VeeamSPC
         /// </summary>
         private DbDataReader GetReader(SqlCommand sqlCommand, string captureTableName)
         {
-            if (_captureMode != Capture.Only)
+            if (_captureMode != Capture.Playback)
             {
                 return sqlCommand.ExecuteReader();
             }

@@ -30,7 +30,7 @@ namespace VeeamSPC
         [PluginProperty(Description = "SQL Database", Default = "VSPC", DropDown = DropDown.Editable)]
         public string SQLDatabase { get; set; }
 
-        [PluginProperty(Description = "Database Authentication", Default = Authentication.SqlAuthentication)]
+        [PluginProperty(Description = "Database Authentication", Default = Authentication.SQL)]
         public Authentication DatabaseAuthentication { get; set; }
 
         [PluginProperty(Description = "User Name", Default = "", DropDown = DropDown.Editable)]
@@ -42,7 +42,7 @@ namespace VeeamSPC
         [PluginProperty(Description = "Tenants", IsButterFly = true, DropDown = DropDown.Editable)]
         public string Companies { get; set; }
 
-        [PluginProperty(Description = "ArchiveSelection", Default = ArchiveSelection.CurrentOnly, IsHidden = true)]
+        [PluginProperty(Description = "ArchiveSelection", Default = ArchiveSelection.DefaultOff, IsHidden = true)]
         public ArchiveSelection ArchiveSelection { get; set; }
 
         [PluginProperty(Description = "ArchivePath", Default = "", DropDown = DropDown.Editable, IsHidden = true)]
@@ -52,7 +52,7 @@ namespace VeeamSPC
         /// Hides the base member of the same name; the collection paths read this property, not the
         /// inherited one.
         /// </summary>
-        [PluginProperty(Description = "Capture mode", Default = Selrifen.Capture.Capture.NONE, IsHidden = true)]
+        [PluginProperty(Description = "Capture mode", Default = Selrifen.Capture.Capture.None, IsHidden = true)]
         public new Selrifen.Capture.Capture CaptureMode { get; set; }
         #endregion
 
@@ -67,7 +67,7 @@ namespace VeeamSPC
             Logger.LogDomInfo("VeeamSPC: Testing connection to {0}...", Server);
             // With Windows authentication the connection is opened under the configured user's
             // identity; otherwise the credentials travel in the SQL parameters.
-            new Impersonation(Username, Password, DatabaseAuthentication == Authentication.WindowsAuthentication, () =>
+            new Impersonation(Username, Password, DatabaseAuthentication == Authentication.Windows, () =>
             {
                 Logger.LogInfo("VeeamSPC: Starting testing connection...");
                 SqlTransport.InitConnection(SQLParameters, DefaultConnectionTimeoutInSeconds);
@@ -91,11 +91,11 @@ namespace VeeamSPC
         {
             // Playback skips Initialize, so credentials are not checked and SQLParameters stays
             // null; the collector then reads only from the capture store.
-            if (CaptureMode != Selrifen.Capture.Capture.PLAYBACK)
+            if (CaptureMode != Selrifen.Capture.Capture.Playback)
             {
                 Initialize();
 
-                if (CaptureMode == Selrifen.Capture.Capture.CAPTURE)
+                if (CaptureMode == Selrifen.Capture.Capture.Capture)
                 {
                     // Capture mode needs the default identity recorded so capture writes can later
                     // run as that identity outside the impersonated block.
@@ -110,16 +110,16 @@ namespace VeeamSPC
             // further down reports as an impersonation failure.
             Dictionary<string, BackupJob> backupjobs = null;
 
-            if (CaptureMode != Selrifen.Capture.Capture.PLAYBACK)
+            if (CaptureMode != Selrifen.Capture.Capture.Playback)
             {
-                if (CaptureMode == Selrifen.Capture.Capture.CAPTURE)
+                if (CaptureMode == Selrifen.Capture.Capture.Capture)
                 {
                     Logger.LogDomInfo("Plugin is running in 'capture' mode");
                 }
 
                 Logger.LogInfo("Impersonating (if needed)...");
                 Logger.LogInfo("Collecting backup data from veeamSPC server");
-                new Impersonation(Username, Password, DatabaseAuthentication == Authentication.WindowsAuthentication, () =>
+                new Impersonation(Username, Password, DatabaseAuthentication == Authentication.Windows, () =>
                 {
                     backupjobs = collector.CollectBackupJobs(SQLParameters, StartDate, EndDate, TimeZone, Server);
                 });
@@ -179,11 +179,11 @@ namespace VeeamSPC
 
         public void CollectPolicy()
         {
-            if (CaptureMode != Selrifen.Capture.Capture.PLAYBACK)
+            if (CaptureMode != Selrifen.Capture.Capture.Playback)
             {
                 Initialize();
 
-                if (CaptureMode == Selrifen.Capture.Capture.CAPTURE)
+                if (CaptureMode == Selrifen.Capture.Capture.Capture)
                 {
                     ImpersonationUtils.InitializeDefault();
                 }
@@ -198,13 +198,13 @@ namespace VeeamSPC
                 List<PolicyInfoOptions> policyInfoOptionList = new List<PolicyInfoOptions>();
 
                 var collector = new PolicyDataCollector(CaptureMode, CapturePathActual, "veeamcapture");
-                if (CaptureMode != Selrifen.Capture.Capture.PLAYBACK)
+                if (CaptureMode != Selrifen.Capture.Capture.Playback)
                 {
-                    if (CaptureMode == Selrifen.Capture.Capture.CAPTURE)
+                    if (CaptureMode == Selrifen.Capture.Capture.Capture)
                     {
                         Logger.LogDomInfo("Plugin is running in 'capture' mode");
                     }
-                    new Impersonation(Username, Password, DatabaseAuthentication == Authentication.WindowsAuthentication, () =>
+                    new Impersonation(Username, Password, DatabaseAuthentication == Authentication.Windows, () =>
                     {
                         collector.CollectPolicy(SQLParameters,  ref policyInfoList, ref policyInfoOptionList, Server);
                     });
@@ -236,7 +236,7 @@ namespace VeeamSPC
 
         private string findSQLUserName()
         {
-            if (DatabaseAuthentication != Authentication.SqlAuthentication)
+            if (DatabaseAuthentication != Authentication.SQL)
                 return null;
             var result = this.Username;
             return result;
@@ -244,7 +244,7 @@ namespace VeeamSPC
 
         private string findSQLPassword()
         {
-            if (DatabaseAuthentication != Authentication.SqlAuthentication)
+            if (DatabaseAuthentication != Authentication.SQL)
                 return null;
             var result = this.Password;
             return result;
@@ -256,9 +256,9 @@ namespace VeeamSPC
         /// </summary>
         private void checkSqlUserNameAndPassword()
         {
-            var modeMessage = DatabaseAuthentication == Authentication.WindowsAuthentication ? "Windows" : "SQL";
+            var modeMessage = DatabaseAuthentication == Authentication.Windows ? "Windows" : "SQL";
             Logger.LogInfo($"VeeamSPC: Using {modeMessage} authentication");
-            if (DatabaseAuthentication == Authentication.WindowsAuthentication)
+            if (DatabaseAuthentication == Authentication.Windows)
                 return;
             var suserName = this.findSQLUserName();
             if (string.IsNullOrEmpty(suserName))

@@ -26,9 +26,9 @@ namespace VeeamSPC
         public PolicyDataCollector(Selrifen.Capture.Capture captureMode, string captureDirectory, string dbName)
         {
             _captureMode = captureMode;
-            // With Capture.NONE no capture helper is created, so every capture or playback call
-            // depends on the mode being other than NONE.
-            if (_captureMode != Capture.NONE)
+            // With Capture.None no capture helper is created, so every capture or playback call
+            // depends on the mode being other than None.
+            if (_captureMode != Capture.None)
             {
                 _dbCaptureUtil = DbCaptureUtil.Get(captureDirectory, dbName, captureMode);
             }
@@ -44,13 +44,13 @@ namespace VeeamSPC
 
             SQLUtils cvConnection = null;
             SqlCommand sqlCommand = null;
-            if (_captureMode != Capture.PLAYBACK)
+            if (_captureMode != Capture.Playback)
             {
                 SqlTransport transport = new SqlTransport(parameters);
                 // In playback no connection is opened and sqlCommand stays null; GetReader then
                 // serves rows from the capture store.
                 cvConnection = transport.GetDatabaseConnection(true, Plugin.DefaultConnectionTimeoutInSeconds);
-                if (_captureMode != Capture.PLAYBACK)
+                if (_captureMode != Capture.Playback)
                 {
                     sqlCommand = cvConnection.CreateCommand();
                     // Queries Organization when that table exists and Company otherwise, so both
@@ -99,7 +99,7 @@ namespace VeeamSPC
             while (reader.Read())
             {
                 // Save Capture if in Capture mode
-                if (_captureMode == Capture.CAPTURE)
+                if (_captureMode == Capture.Capture)
                 {
                     ImpersonationUtils.RunAsOriginalIdentity(() =>
                     {
@@ -125,7 +125,7 @@ namespace VeeamSPC
 
         private DbDataReader GetReader(SqlCommand sqlCommand, string captureTableName)
         {
-            if (_captureMode != Capture.PLAYBACK)
+            if (_captureMode != Capture.Playback)
                 return sqlCommand.ExecuteReader();
             else
                 return _dbCaptureUtil.GetCaptureFromDb(captureTableName, false);

@@ -476,7 +476,7 @@ namespace VeeamSPC
             {
                 case "0":
                     ErrorCount = 0;
-                    ErrorSet = ErrorSet.Success;
+                    ErrorSet = ErrorSet.BACKUP_NOT_AN_ERROR;
                     ProprietaryError = "MBOC000";
                     break;
                 // Failed sessions whose error mentions the backup window are classed as
@@ -486,11 +486,11 @@ namespace VeeamSPC
                     ErrorCount = 1;
                     if (Error.Contains("backup window"))
                     {
-                        ErrorSet = ErrorSet.MissedStart;
+                        ErrorSet = ErrorSet.BACKUP_WINDOW_ERROR;
                     }
                     else
                     {
-                        ErrorSet = ErrorSet.Failed;
+                        ErrorSet = ErrorSet.BACKUP_SOFTWARE_ERROR;
                     }
                     ProprietaryError = "MBOC004";
                     if (string.IsNullOrWhiteSpace(Error))
@@ -504,7 +504,7 @@ namespace VeeamSPC
                     if (Regex.Match(Error, @"Task failed. Failed to expand object .*\. Details: .*").Success)
                     {
                         ErrorCount = 1;
-                        ErrorSet = ErrorSet.Failed;
+                        ErrorSet = ErrorSet.BACKUP_SOFTWARE_ERROR;
                         ProprietaryError = "MBOC006";
                     }
                     else
@@ -516,7 +516,7 @@ namespace VeeamSPC
                 // Any status other than 0, 1 or 2 is classed as Aborted with code MBOC999.
                 default:
                     ErrorCount = 1;
-                    ErrorSet = ErrorSet.Aborted;
+                    ErrorSet = ErrorSet.BACKUP_ABORTED_ERROR;
                     ProprietaryError = "MBOC999";
                     //This should not happen!
                     if (string.IsNullOrWhiteSpace(Error))
@@ -689,7 +689,7 @@ namespace VeeamSPC
             {
                 case "0":
                     ErrorCount = 0;
-                    ErrorSet = ErrorSet.Success;
+                    ErrorSet = ErrorSet.BACKUP_NOT_AN_ERROR;
                     ProprietaryError = "MBOC000";
                     break;
                 // Unlike regular jobs, an empty error on a failed agent session is kept empty.
@@ -698,11 +698,11 @@ namespace VeeamSPC
                     ErrorCount = 1;
                     if (Error.Contains("backup window"))
                     {
-                        ErrorSet = ErrorSet.MissedStart;
+                        ErrorSet = ErrorSet.BACKUP_WINDOW_ERROR;
                     }
                     else
                     {
-                        ErrorSet = ErrorSet.Failed;
+                        ErrorSet = ErrorSet.BACKUP_SOFTWARE_ERROR;
                     }
                     ProprietaryError = "MBOC004";
                     break;
@@ -711,7 +711,7 @@ namespace VeeamSPC
                     if (Regex.Match(Error, @"Task failed. Failed to expand object .*\. Details: .*").Success)
                     {
                         ErrorCount = 1;
-                        ErrorSet = ErrorSet.Failed;
+                        ErrorSet = ErrorSet.BACKUP_SOFTWARE_ERROR;
                         ProprietaryError = "MBOC006";
                     }
                     else
@@ -722,7 +722,7 @@ namespace VeeamSPC
                     break;
                 default:
                     ErrorCount = 1;
-                    ErrorSet = ErrorSet.Aborted;
+                    ErrorSet = ErrorSet.BACKUP_ABORTED_ERROR;
                     ProprietaryError = "MBOC999";
                     break;
             }
@@ -738,7 +738,7 @@ namespace VeeamSPC
             {
                 bytesBackedUp = backupSize;
             }
-            else if (this.ErrorSet == ErrorSet.Success && backedUpSize > 0)
+            else if (this.ErrorSet == ErrorSet.BACKUP_NOT_AN_ERROR && backedUpSize > 0)
             {
                 bytesBackedUp = backedUpSize;
             }

@@ -35,7 +35,7 @@ namespace ElbeTo
         public string ApiSecretKey { get; set; }
 
         [PluginProperty(Description = "Capture mode",
-                     Default = Selrifen.Capture.Capture.No,
+                     Default = Selrifen.Capture.Capture.None,
                      IsHidden = true)]
         public Selrifen.Capture.Capture CaptureMode { get; set; }
 
@@ -249,11 +249,11 @@ namespace ElbeTo
             string captureFlag;
             switch (CaptureMode)
             {
-                case Selrifen.Capture.Capture.No:
+                case Selrifen.Capture.Capture.None:
                     captureFlag = "";
                     break;
 
-                case Selrifen.Capture.Capture.Yes:
+                case Selrifen.Capture.Capture.Capture:
                     captureFlag = "capture";
                     Logger.LogDomInfo("Plugin is running in 'capture' mode");
                     break;

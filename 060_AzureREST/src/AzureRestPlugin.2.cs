@@ -371,7 +371,7 @@ namespace AzureREST
         private async Task<List<ClientTag>> CollectTagsByClient<T>(AzureToPelroRix azureToPelroRix, string subscriptionId, IList<T> resources, ConcurrentBag<ClientTag> combinedTags, TagResourceOrigin resourceOrigin)
         {
             var clientsTags = new List<ClientTag>();
-            if (CollectTags != YesNoSelection.Y || resources == null)
+            if (CollectTags != YesNoSelection.Yes || resources == null)
             {
                 return clientsTags;
             }
@@ -380,9 +380,9 @@ namespace AzureREST
             foreach (var resource in resources)
             {
                 string resourceName = resource.GetType()?.Name ?? string.Empty;
-                // Protected items are skipped when gathering VM tags. Their tags are collected
-                // under the ProtectedItem origin instead.
-                if (resourceName.Equals("AzureBackupProtectedItemDto") && resourceOrigin == TagResourceOrigin.ClientVm)
+                // Protected items are skipped when gathering CMDBClient tags. Their tags are
+                // collected under the Client origin instead.
+                if (resourceName.Equals("AzureBackupProtectedItemDto") && resourceOrigin == TagResourceOrigin.CMDBClient)
                 {
                     continue;
                 }
@@ -399,7 +399,7 @@ namespace AzureREST
                 // used when tags are filtered by client.
                 string clientName = nameProperty?.GetValue(resource).ToString().ToLowerInvariant();
 
-                if (resourceOrigin == TagResourceOrigin.ProtectedItem && resourceName.Equals("AzureBackupProtectedItemDto", StringComparison.OrdinalIgnoreCase))
+                if (resourceOrigin == TagResourceOrigin.Client && resourceName.Equals("AzureBackupProtectedItemDto", StringComparison.OrdinalIgnoreCase))
                 {
                     // Protected-item names are normalized to the VM name, so their tags attach to
                     // the same client as the VM.

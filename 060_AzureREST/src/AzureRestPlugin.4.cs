@@ -50,7 +50,7 @@ namespace AzureREST
 
             // The web app setting is read once so the Backup and InProgressJobs branches make the
             // same choice.
-            bool b_CollectWebAppsData = CollectWebAppsData == YesNoSelection.YES_;
+            bool b_CollectWebAppsData = CollectWebAppsData == YesNoSelection.Yes;
             // Storage clients are never requested from vaults here, so the vault client lists
             // below leave them out.
             bool includeStorageClients = false;
@@ -100,7 +100,7 @@ namespace AzureREST
                             subscription.subscriptionId,
                             clientDto.AzureBackupProtectedItemDtos,
                             combinedTags,
-                            TagResourceOrigin.BACKUP_ITEMS);
+                            TagResourceOrigin.Client);
                         combinedTags.AddRange(backupItemTags);
 
                         List<ClientExtension> backupItemExtensions = CollectExtensionsByClient(
@@ -201,7 +201,7 @@ namespace AzureREST
                        subscription.subscriptionId,
                        resourceData.AzureResourceDtos,
                        combinedTags,
-                       TagResourceOrigin.BACKUP_RESOURCES);
+                       TagResourceOrigin.Client);
 
                 combinedTags.AddRange(sqlResourceTags);
 
@@ -233,7 +233,7 @@ namespace AzureREST
                     subscription.subscriptionId,
                     serversWithoutElasticPools,
                     combinedTags,
-                    TagResourceOrigin.BACKUP_RESOURCES);
+                    TagResourceOrigin.Client);
 
                 combinedTags.AddRange(serverTags);
 
@@ -254,7 +254,7 @@ namespace AzureREST
                        subscription.subscriptionId,
                        sqlDtos,
                        combinedTags,
-                       TagResourceOrigin.BACKUP_RESOURCES);
+                       TagResourceOrigin.Client);
                 combinedTags.AddRange(sqlManagedInstanceTags);
 
                 foreach (ServerDto serverDto in sqlDtos)
@@ -276,7 +276,7 @@ namespace AzureREST
                     subscription.subscriptionId,
                     managedInstancesWithoutDatabases,
                     combinedTags,
-                    TagResourceOrigin.BACKUP_RESOURCES);
+                    TagResourceOrigin.Client);
 
                 combinedTags.AddRange(managedInstanceTags);
 
@@ -312,7 +312,7 @@ namespace AzureREST
                                             subscription.subscriptionId,
                                             webAppsWithoutBackup,
                                             combinedTags,
-                                            TagResourceOrigin.BACKUP_RESOURCES);
+                                            TagResourceOrigin.Client);
 
                     combinedTags.AddRange(webAppsTags);
 

@@ -29,7 +29,7 @@ public partial class AzureRestPlugin : SelrifenPlugin, IBackupCollector, IInProg
 
         // Sample-data capture skips the server-property check and authentication, and still runs
         // the collection calls below.
-        if (CaptureMode != Capture.SampleData)
+        if (CaptureMode != Capture.Playback)
         {
 
             CheckServerProperties();
@@ -86,7 +86,7 @@ public partial class AzureRestPlugin : SelrifenPlugin, IBackupCollector, IInProg
                     if (backupClients != null && backupClients.Clients != null && backupClients.Clients.Any())
                     {
                         List<ClientTag> protectedItemTags = await CollectTagsByClient<AzureBackupProtectedItemDto>(
-                            azureService, item.subscriptionId, backupClients.AzureBackupProtectedItemDtos, Tags, TagResourceOrigin.Azure);
+                            azureService, item.subscriptionId, backupClients.AzureBackupProtectedItemDtos, Tags, TagResourceOrigin.Client);
 
                         Tags.AddRange(protectedItemTags);
 
@@ -124,7 +124,7 @@ public partial class AzureRestPlugin : SelrifenPlugin, IBackupCollector, IInProg
 
                 //Using protected items, collect Tags
                 List<ClientTag> resourcesTags = await CollectTagsByClient<AzureResourceDto>(
-                    azureService, item.subscriptionId, GetResourcesDto.AzureResourceDtos, Tags, TagResourceOrigin.Azure);
+                    azureService, item.subscriptionId, GetResourcesDto.AzureResourceDtos, Tags, TagResourceOrigin.Client);
 
                 Tags.AddRange(resourcesTags);
             }
@@ -138,7 +138,7 @@ public partial class AzureRestPlugin : SelrifenPlugin, IBackupCollector, IInProg
             {
                 //Using protected items, collect Tags
                 List<ClientTag> sqlServerTags = await CollectTagsByClient<ServerDto>(
-                    azureService, item.subscriptionId, servers, Tags, TagResourceOrigin.Azure);
+                    azureService, item.subscriptionId, servers, Tags, TagResourceOrigin.Client);
 
                 Tags.AddRange(sqlServerTags);
             }
@@ -151,7 +151,7 @@ public partial class AzureRestPlugin : SelrifenPlugin, IBackupCollector, IInProg
             if (servers.Count > 0)
             {
                 List<ClientTag> sqlServerTags = await CollectTagsByClient<ServerDto>(
-                    azureService, item.subscriptionId, servers, Tags, TagResourceOrigin.Azure);
+                    azureService, item.subscriptionId, servers, Tags, TagResourceOrigin.Client);
 
                 Tags.AddRange(sqlServerTags);
             }
@@ -168,7 +168,7 @@ public partial class AzureRestPlugin : SelrifenPlugin, IBackupCollector, IInProg
                 if (WebApps.Count > 0)
                 {
                     List<ClientTag> webAppsTags = await CollectTagsByClient<AzureWebAppsDto>(
-                        azureService, item.subscriptionId, WebApps, Tags, TagResourceOrigin.Azure);
+                        azureService, item.subscriptionId, WebApps, Tags, TagResourceOrigin.Client);
 
                     Tags.AddRange(webAppsTags);
                 }

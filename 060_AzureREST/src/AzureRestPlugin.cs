@@ -270,7 +270,7 @@ namespace AzureREST
             {
                 // In replay, server properties are not checked, since answers come from captured
                 // data rather than live services.
-                if (this.CaptureMode != Capture.Replay)
+                if (this.CaptureMode != Capture.Playback)
                 {
                     CheckServerProperties();
                 }

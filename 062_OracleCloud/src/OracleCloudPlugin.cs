@@ -22,7 +22,7 @@ using System.IO;
 
 namespace OracleCloud
 {
-    [Plugin(Name:"OracleCloud", ObjectVersion:"1.0", Service:"Oracle", XMLDescriptor:"<?xml version='1.0'?><!DOCTYPE RevisionDescriptor><RevisionDescriptor><MinSupportedRevision>55</MinSupportedRevision><MaxSupportedRevision>55</MaxSupportedRevision><EnumRevision>55</EnumRevision></RevisionDescriptor>")]
+    [Plugin(pluginName:"OracleCloud", version:"1.0", vendor:"Oracle", revision:"<?xml version='1.0'?><!DOCTYPE RevisionDescriptor><RevisionDescriptor><MinSupportedRevision>55</MinSupportedRevision><MaxSupportedRevision>55</MaxSupportedRevision><EnumRevision>55</EnumRevision></RevisionDescriptor>")]
     public class OracleCloudPlugin : SelrifenPlugin, ITestConnection, IBackupCollector, IPolicyCollector
     {
         private ServiceProvider? _serviceProvider;
@@ -60,7 +60,7 @@ namespace OracleCloud
         [PluginProperty(Description = "Advanced OCI SDK Logs", Default = YesNoSelection.No, IsHidden = true)]
         public YesNoSelection AdvancedOciSdkLogs { get; set; } = YesNoSelection.No;
 
-        [PluginProperty(Description = "Capture Mode", Default = Capture.Off, IsHidden = true)]
+        [PluginProperty(Description = "Capture Mode", Default = Capture.None, IsHidden = true)]
         public Capture Capture { get; set; }
 
         [PluginProperty(Description = "Request timeout (in seconds)", Default = 30, IsHidden = true)]
@@ -341,7 +341,7 @@ namespace OracleCloud
 
                 // Capture mode forces a single parallel collection, overriding the configured
                 // value, so that recorded requests come from one collection at a time.
-                if (Capture == Capture.On)
+                if (Capture == Capture.Capture)
                 {
                     maxParallelCollections = 1;
                 }
@@ -436,7 +436,7 @@ namespace OracleCloud
             // is not logged.
             string captureDir = Capture switch
             {
-                Capture.On => "capture",
+                Capture.Capture => "capture",
                 Capture.Playback => "playback",
                 _ => ""
             };

@@ -1,6 +1,6 @@
 using CohesityHelios.Bll;
 using CohesityHelios.Common;
-using CohesityHelios.Common.Constants;
+using static CohesityHelios.Common.Constants;
 using CohesityHelios.Dal;
 using CohesityHelios.IoC.Common;
 using CohesityHelios.IoC.Repositories;
@@ -78,7 +78,7 @@ namespace CohesityHelios
         private HttpClient CreateHttpClient()
         {
             // Playback gets a bare client with no base address, timeout or headers.
-            if (_connector.Capture == Selrifen.Capture.Capture.playback)
+            if (_connector.Capture == Selrifen.Capture.Capture.Playback)
             {
                 return new HttpClient();
             }
@@ -101,7 +101,7 @@ namespace CohesityHelios
 
         private Uri GetBaseAddress()
         {
-            return new Uri("https://helios.cohesity.com");
+            return new Uri(_connector.ApiHostName ?? ApiConstants.ApiHostName);
         }
     }
 }

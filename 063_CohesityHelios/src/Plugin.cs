@@ -1,5 +1,5 @@
 using Selrifen.ManagedAPI;
-using CohesityHelios.Common.Constants;
+using static CohesityHelios.Common.Constants;
 using CohesityHelios.Dto;
 using CohesityHelios.IoC.Services;
 using System;
@@ -20,6 +20,12 @@ namespace CohesityHelios
         public string ApiKey { get; set; }
 
         /// <summary>
+        /// Base address of the Helios API, a setting so that a run can be pointed at another host.
+        /// </summary>
+        [PluginProperty(Description = "API host name", Default = ApiConstants.ApiHostName, IsHidden = true)]
+        public string ApiHostName { get; set; }
+
+        /// <summary>
         /// Zero means every region is sent in one call; the default of 1 sends one region per call.
         /// </summary>
         [PluginProperty(Description = "Max regions per call (zero = all at once)", Default = 1, IsHidden = true)]
@@ -28,7 +34,7 @@ namespace CohesityHelios
         [PluginProperty(Description = "Backup Chunk Size Override (seconds)", Default = 60, IsHidden = true)]
         public int BackupChunkOverride { get; set; }
 
-        [PluginProperty(Description = "Capture Mode", Default = Capture.none, IsHidden = true)]
+        [PluginProperty(Description = "Capture Mode", Default = Capture.None, IsHidden = true)]
         public Capture Capture { get; set; }
 
         [PluginProperty(Description = "Use Region", Default = YesNoSelection.Yes, IsHidden = true)]
@@ -43,7 +49,7 @@ namespace CohesityHelios
         /// </summary>
         public const string HELIOS_REGIONS = "azure-australiaeast\nazure-brazilsouth\nazure-canadacentral\nazure-centralindia\nazure-centralus\nazure-eastus\nazure-eastus2\nazure-francecentral\nazure-southeastasia\nazure-uksouth\nazure-westus2\nap-northeast-1\nap-south-1\nap-southeast-1\nap-southeast-2\nca-central-1\neu-central-1\neu-west-2\neu-west-3\nme-central-1\nme-south-1\nsa-east-1\nus-east-1\nus-east-2\nus-west-1\nus-west-2";
 
-        [PluginProperty(Description = "Regions To Collect", DropDown = DropDown.Multiselect, IsHidden = true,
+        [PluginProperty(Description = "Regions To Collect", DropDown = DropDown.Editable, IsHidden = true,
             IsTextArea = true, MasterPropertyId = "CollectInAllRegions", VisibleIfEqualToValue = new object[] { YesNoSelection.No },
             Default = HELIOS_REGIONS,
             MasterEqualToValueThisSetToValue = new object[] { YesNoSelection.No, HELIOS_REGIONS }
@@ -179,17 +185,17 @@ namespace CohesityHelios
             switch (Capture)
             {
                 // Capture mode tests the live connection before the capture flag is set.
-                case Capture.capture:
+                case Capture.Capture:
                     TestConnection();
-                    CaptureUtil.SetCaptureFlag(Capture.capture.ToString());
+                    CaptureUtil.SetCaptureFlag(Capture.Capture.ToString().ToLower());
 
-                    Logger.LogDomInfo($"Plugin is running in '{nameof(Capture.capture)}' mode");
+                    Logger.LogDomInfo($"Plugin is running in '{nameof(Capture.Capture)}' mode");
                     break;
                 // Playback skips the connection test and never touches the live service.
-                case Capture.playback:
-                    CaptureUtil.SetCaptureFlag(Capture.playback.ToString());
+                case Capture.Playback:
+                    CaptureUtil.SetCaptureFlag(Capture.Playback.ToString().ToLower());
 
-                    Logger.LogDomInfo($"Plugin is running in '{nameof(Capture.playback)}' mode");
+                    Logger.LogDomInfo($"Plugin is running in '{nameof(Capture.Playback)}' mode");
                     break;
                 default:
                     TestConnection();

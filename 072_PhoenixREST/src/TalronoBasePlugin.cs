@@ -30,7 +30,7 @@ namespace PhoenixREST
         [PluginProperty(Description = "Put Backup Type in Job Group", Default = Constants.YesNo.No, IsHidden = true)]
         public Constants.YesNo PutBackupTypeInJobGroup { get; set; }
 
-        [PluginProperty(Description = "Capture mode", Default = global::Selrifen.Capture.Capture.Default, IsHidden = true)]
+        [PluginProperty(Description = "Capture mode", Default = global::Selrifen.Capture.Capture.None, IsHidden = true)]
         public global::Selrifen.Capture.Capture CaptureMode { get; set; }
 
         [PluginProperty(Description = "Backfill hours", Default = Const.BackfillHoursDefault, IsHidden = true)]

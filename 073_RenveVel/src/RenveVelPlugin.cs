@@ -75,7 +75,7 @@ namespace RenveVel
         /// Hides the base Capture member; the value set here is the one copied into
         /// RepositoryOptions and checked by InitializeCaptureUtil.
         /// </summary>
-        [PluginProperty(Description = "Capture Mode", Default = Selrifen.Capture.Capture.Off, IsHidden = true)]
+        [PluginProperty(Description = "Capture Mode", Default = Selrifen.Capture.Capture.None, IsHidden = true)]
         new public Selrifen.Capture.Capture Capture { get; set; }
 
         /// <summary>
@@ -298,18 +298,18 @@ namespace RenveVel
         }
 
         /// <summary>
-        /// Capture.Yes records live data and LivePlusPlayback replays it; every other mode clears
+        /// Capture.Capture records live data and Capture.Playback replays it; every other mode clears
         /// the flag so neither happens.
         /// </summary>
         protected virtual void InitializeCaptureUtil(string captureName)
         {
             switch (Capture)
             {
-                case Selrifen.Capture.Capture.Yes:
+                case Selrifen.Capture.Capture.Capture:
                     CaptureUtil.SetCaptureFlag("capture");
                     Utils.Log(Utils.LogType.DomInfo, "Plugin is running in 'capture' mode");
                     break;
-                case Selrifen.Capture.Capture.LivePlusPlayback:
+                case Selrifen.Capture.Capture.Playback:
                     CaptureUtil.SetCaptureFlag("playback");
                     Utils.Log(Utils.LogType.DomInfo, "Plugin is running in 'playback' mode");
                     break;

@@ -40,7 +40,7 @@ namespace BackupExec
         private BackupExecCacheChecker(string cacheDirectory, string plugIn, int? version, string serverName, string label)
         {
             Initialize(plugIn, version, serverName, label);
-            SQLite = SQLiteUtil.Get(cacheDirectory, OpenMode.CreateNew);
+            SQLite = SQLiteUtil.Get(cacheDirectory, OpenMode.CreateNewWhenEmpty);
             if (SQLite == null)
             {
                 Logger.LogError("Failed to create SQLite conection.");
@@ -48,7 +48,7 @@ namespace BackupExec
             }
             // An existing file must pass the version check, while a new one gets the schema and a
             // first version row.
-            if (SQLite.FileState == SQLiteFileState.Existing)
+            if (SQLite.FileState == SQLiteFileState.Opened)
                 CheckCompatibility(); // Check existing cache file compatibility
             else
             {
@@ -127,7 +127,7 @@ namespace BackupExec
             // without a version row.
             if (!SQLite.IsTableExist(TableName))
             {
-                if (SQLite.OpenMode == OpenMode.ReadOnly)
+                if (SQLite.OpenMode == OpenMode.Open)
                 {
                     message = "Invalid data. Missing version table.";
                     Logger.LogError(message);

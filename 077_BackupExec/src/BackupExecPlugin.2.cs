@@ -116,11 +116,11 @@ namespace BackupExec
                 message = message.ToLower();
                 if (message.StartsWith("information - "))
                 {
-                    return new ErrorTab("BEX_N801", string.Empty, ErrorSet.Normal);
+                    return new ErrorTab("BEX_N801", string.Empty, ErrorSet.BACKUP_NOT_AN_ERROR);
                 }
                 else if (message.StartsWith("critical - "))
                 {
-                    return new ErrorTab("BEX_E803", string.Empty, ErrorSet.Tape);
+                    return new ErrorTab("BEX_E803", string.Empty, ErrorSet.BACKUP_MEDIA_IO_ERROR);
                 }
                 else if (message.StartsWith("warning - "))
                 {
@@ -135,7 +135,7 @@ namespace BackupExec
                     }
 
                     // Default type if can't find more specific
-                    return new ErrorTab("BEX_E802", string.Empty, ErrorSet.Tape);
+                    return new ErrorTab("BEX_E802", string.Empty, ErrorSet.BACKUP_MEDIA_IO_ERROR);
                 }
             }
 
@@ -181,9 +181,9 @@ namespace BackupExec
                 if (m.Groups.Count > 1 && int.TryParse(m.Groups[1].Value, out nCount))
                 {
                     if (nCount > 0)
-                        return new ErrorTab("BEX_E403", string.Empty, ErrorSet.FindWrite);
+                        return new ErrorTab("BEX_E403", string.Empty, ErrorSet.BACKUP_FILE_IO_ERROR);
                     else
-                        return new ErrorTab("BEX_N000", string.Empty, ErrorSet.Normal);
+                        return new ErrorTab("BEX_N000", string.Empty, ErrorSet.BACKUP_NOT_AN_ERROR);
                 }
             }
 

@@ -387,12 +387,12 @@ namespace BackupExec
             Logger.LogDomInfo("BackupExec 2012: Managed Plugin Build 26E34708");
 
             // Connect to BackupExec server
-            new Impersonation(SQLUsername, SQLPassword, DatabaseAuthentication == Authentication.User, () =>
+            new Impersonation(SQLUsername, SQLPassword, DatabaseAuthentication == Authentication.Windows, () =>
             {
                 // Under User authentication the credentials have already been handed to
                 // Impersonation. They are cleared before Initialize runs inside the impersonated
                 // context.
-                if (DatabaseAuthentication == Authentication.User)
+                if (DatabaseAuthentication == Authentication.Windows)
                 {
                     SQLUsername = null;
                     SQLPassword = null;
@@ -600,9 +600,9 @@ namespace BackupExec
             Logger.LogDomInfo("BackupExec: Collecting Media Inventory on {0}", this.Server);
 
             // Connect to BackupExec server
-            new Impersonation(SQLUsername, SQLPassword, DatabaseAuthentication == Authentication.User, () =>
+            new Impersonation(SQLUsername, SQLPassword, DatabaseAuthentication == Authentication.Windows, () =>
             {
-                if (DatabaseAuthentication == Authentication.User)
+                if (DatabaseAuthentication == Authentication.Windows)
                 {
                     SQLUsername = null;
                     SQLPassword = null;

@@ -485,11 +485,11 @@ namespace BackupExec {
             // credentials.
             new Impersonation(SQLUsername,
                                       SQLPassword,
-                                      (DatabaseAuthentication == Authentication.NT),
+                                      (DatabaseAuthentication == Authentication.Windows),
                                       () => {
                                           // With NT authentication the SQL credentials are cleared
                                           // before Initialize, so it cannot use them.
-                                          if (DatabaseAuthentication == Authentication.NT) {
+                                          if (DatabaseAuthentication == Authentication.Windows) {
                                               SQLUsername = null;
                                               SQLPassword = null;
                                           }

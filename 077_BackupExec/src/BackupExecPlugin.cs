@@ -45,7 +45,7 @@ namespace BackupExec
     public string SQLDatabase { get; set; }
 
     [PluginProperty(Description = "Database Authentication",
-                      Default = Authentication.ConnectionString)]
+                      Default = Authentication.SQL)]
     public Authentication DatabaseAuthentication { get; set; }
 
     [PluginProperty(Description = "SQL Username", Default = "sa")]
@@ -54,7 +54,7 @@ namespace BackupExec
     [PluginProperty(Description = "SQL Password", IsPassword = true)]
     public string SQLPassword { get; set; }
 
-    [PluginProperty(Description = "Capture Mode", Default = Selrifen.Capture.Capture.Disabled, IsHidden = true)]
+    [PluginProperty(Description = "Capture Mode", Default = Selrifen.Capture.Capture.None, IsHidden = true)]
     public Selrifen.Capture.Capture CaptureMode { get; set; }
 
     [PluginProperty(Description = "Prune cache after (days)", Default = 4, IsHidden = true)]
@@ -63,10 +63,10 @@ namespace BackupExec
     [PluginProperty(Description = "Status 16 indicates failure", Default = true, IsHidden = true)]
     public bool Status16AsAborted { get; set; }
 
-    [PluginProperty(Description = "ArchiveSelection", Default = ArchiveSelection.OldArchives, IsHidden = true)]
+    [PluginProperty(Description = "ArchiveSelection", Default = ArchiveSelection.DefaultOff, IsHidden = true)]
     public ArchiveSelection ArchiveSelection { get; set; }
 
-    [PluginProperty(Description = "ArchivePath", Default = "", DropDown = DropDown.FolderSelector, IsHidden = true)]
+    [PluginProperty(Description = "ArchivePath", Default = "", DropDown = DropDown.Editable, IsHidden = true)]
     public string ArchivePath { get; set; }
 
 
@@ -120,13 +120,13 @@ namespace BackupExec
         new Impersonation(
           SQLUsername,
           SQLPassword,
-          (DatabaseAuthentication == Authentication.WindowsAccount),
+          (DatabaseAuthentication == Authentication.Windows),
           delegate
           {
             // With a Windows account the impersonated identity authenticates, so the SQL
             // credentials are cleared to select integrated security. This overwrites the
             // configured properties for the rest of the instance.
-            if (DatabaseAuthentication == Authentication.WindowsAccount)
+            if (DatabaseAuthentication == Authentication.Windows)
             {
               SQLUsername = null;
               SQLPassword = null;
@@ -202,7 +202,7 @@ namespace BackupExec
       String captureType = "";
       switch (this.CaptureMode)
       {
-        case Selrifen.Capture.Capture.Enabled:
+        case Selrifen.Capture.Capture.Capture:
           captureType = "capture";
           break;
         case Selrifen.Capture.Capture.Playback:
@@ -284,10 +284,10 @@ namespace BackupExec
       new Impersonation(
        SQLUsername,
        SQLPassword,
-       (DatabaseAuthentication == Authentication.WindowsAccount),
+       (DatabaseAuthentication == Authentication.Windows),
        delegate
        {
-         if (DatabaseAuthentication == Authentication.WindowsAccount)
+         if (DatabaseAuthentication == Authentication.Windows)
          {
            SQLUsername = null;
            SQLPassword = null;
@@ -761,16 +761,16 @@ namespace BackupExec
       {
         case -1:
         case 8:
-        case 9: return ErrorSet.Unknown;
-        case 0: return ErrorSet.InformativeStatus;
-        case 2: return ErrorSet.Copyright;
+        case 9: return ErrorSet.BACKUP_UNKNOWN_ERROR;
+        case 0: return ErrorSet.BACKUP_NOT_AN_ERROR;
+        case 2: return ErrorSet.BACKUP_NOT_AN_ERROR;
         case 3:
         case 4:
-        case 5: return ErrorSet.APISecurity;
+        case 5: return ErrorSet.BACKUP_FILE_PERMISSION_ERROR;
         case 6:
-        case 7: return ErrorSet.Device;
+        case 7: return ErrorSet.BACKUP_MEDIA_IO_ERROR;
       }
-      return ErrorSet.PluginSpecific;
+      return ErrorSet.BACKUP_SOFTWARE_ERROR;
     }
 
     /// <summary>

@@ -61,7 +61,7 @@ namespace BackupExec
         {
             if (!SQLite.IsTableExist( TableName ))
             {
-                if (SQLite.FileState != SQLiteFileState.New)
+                if (SQLite.FileState != SQLiteFileState.Created)
                 {
                     Logger.LogError( string.Format( "Invalid data. Missing {0} table.", TableName ) );
                     throw new ApplicationException( "Invalid data. Missing version table." );

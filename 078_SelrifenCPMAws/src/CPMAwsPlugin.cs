@@ -114,7 +114,7 @@ namespace Selrifen.CPMAws
             set;
         }
 
-        [PluginProperty(Description = "Capture mode", Default = Capture.Capture.NotUsed, IsHidden = true)]
+        [PluginProperty(Description = "Capture mode", Default = Capture.Capture.None, IsHidden = true)]
         public Capture.Capture CaptureMode
         {
             get;
@@ -124,13 +124,13 @@ namespace Selrifen.CPMAws
         [PluginProperty(Description = "Collect In All Regions", Default = YesNoSelection.No, IsHidden = true)]
         public YesNoSelection CollectInAllRegions { get; set; }
 
-        [PluginProperty(Description = "Regions To Collect", DropDown = DropDown.Text, IsTextArea = true, IsHidden = true, Default = AWS_REGIONS, MasterPropertyId = "CollectInAllRegions", VisibleIfEqualToValue = new object[] { YesNoSelection.Yes }, MasterEqualToValueThisSetToValue = new object[] { YesNoSelection.Yes, AWS_REGIONS })]
+        [PluginProperty(Description = "Regions To Collect", DropDown = DropDown.Editable, IsTextArea = true, IsHidden = true, Default = AWS_REGIONS, MasterPropertyId = "CollectInAllRegions", VisibleIfEqualToValue = new object[] { YesNoSelection.Yes }, MasterEqualToValueThisSetToValue = new object[] { YesNoSelection.Yes, AWS_REGIONS })]
         public string RegionsToCollect { get; set; }
 
-        [PluginProperty(Description = "ArchiveSelection", Default = ArchiveSelection.No, IsHidden = true)]
+        [PluginProperty(Description = "ArchiveSelection", Default = ArchiveSelection.DefaultOff, IsHidden = true)]
         public ArchiveSelection ArchiveSelection { get; set; }
 
-        [PluginProperty(Description = "ArchivePath", Default = "", DropDown = DropDown.Text, IsHidden = true)]
+        [PluginProperty(Description = "ArchivePath", Default = "", DropDown = DropDown.Editable, IsHidden = true)]
         public string ArchivePath { get; set; }
 
         [PluginProperty(Description = "Retrieve activity look back (days)", Default = DefaultActivityLookBackDays, IsHidden = true)]
@@ -257,7 +257,7 @@ namespace Selrifen.CPMAws
                 // Only the first chunk reaches back by the look-back window, and not while
                 // recording; later chunks start at StartDate. Example: StartDate 10:00 on day 5
                 // with Days2 gives a start of 10:00 on day 3.
-                var startTime = _isFirstChunckCollection && CaptureMode != Capture.Capture.Record ? StartDate.AddDays(-1 * GetActivityLookBackDays()) : StartDate;
+                var startTime = _isFirstChunckCollection && CaptureMode != Capture.Capture.Capture ? StartDate.AddDays(-1 * GetActivityLookBackDays()) : StartDate;
 
                 var jobRequestParams = new JobRequestParams
                 {
@@ -457,7 +457,7 @@ namespace Selrifen.CPMAws
             string str;
             switch (CaptureMode)
             {
-                case Capture.Capture.Record:
+                case Capture.Capture.Capture:
                     str = "capture";
                     Logger.LogDomInfo("Plugin is running in 'capture' mode");
                     break;

@@ -78,7 +78,7 @@ namespace JalveVo
 
                         BackupEvent evtFailed = new BackupEvent();
                         evtFailed.ErrorCount = failedPolicy["CurrentBackupPolicyErrors"];
-                        evtFailed.ErrorSet = (long)ErrorSet.StatusOfBackups;
+                        evtFailed.ErrorSet = (long)ErrorSet.BACKUP_NOT_AN_ERROR;
                         evtFailed.EventDate = aJobFailed.StartDate;
                         evtFailed.MessageText = "There are " + failedPolicy["CurrentBackupPolicyErrors"] + " errors";
                         aJobFailed.BackupEvent.Add(evtFailed);

@@ -26,10 +26,10 @@ namespace JalveVo
         [PluginProperty(Description = "Playback path", IsHidden = true, Default = "default")]
         public string PlaybackPath { get; set; }
 
-        [PluginProperty(Description = "ArchiveSelection", IsHidden = true, Default = ArchiveSelection.eAll)]
+        [PluginProperty(Description = "ArchiveSelection", IsHidden = true, Default = ArchiveSelection.DefaultOff)]
         public ArchiveSelection ArchiveSelection { get; set; }
 
-        [PluginProperty(Description = "ArchivePath", DropDown = DropDown.Capability, IsHidden = true, Default = "")]
+        [PluginProperty(Description = "ArchivePath", DropDown = DropDown.Editable, IsHidden = true, Default = "")]
         public string ArchivePath { get; set; }
 
         private string GetCapturePath()

@@ -26,10 +26,10 @@ namespace Renvinex
         [PluginProperty(Description = "Data Center URL", Default = "https://preview.pro.backupvendor.example/api/odata", IsPassword = false)]
         public string DataCenterUrl { get; set; }
 
-        [PluginProperty(Description = "Tenants", IsButterFly = true, DropDown = DropDown.Multi)]
+        [PluginProperty(Description = "Tenants", IsButterFly = true, DropDown = DropDown.Editable)]
         public string Tenants { get; set; }
 
-        [PluginProperty(Description = "Capture mode", Default = Capture.Disabled, IsHidden = true)]
+        [PluginProperty(Description = "Capture mode", Default = Capture.None, IsHidden = true)]
         public Capture CaptureMode { get; set; }
 
         [PluginProperty(Description = "Renvinex API retry count", Default = 10, IsHidden = true)]
@@ -236,7 +236,7 @@ namespace Renvinex
 
         private void InitializeCaptureUtil() {
             // Any mode other than Capture or Playback leaves the flag empty, which is what the
-            // switch yields for Disabled.
+            // switch yields for None.
             var captureFlag = "";
 
             switch (CaptureMode) {

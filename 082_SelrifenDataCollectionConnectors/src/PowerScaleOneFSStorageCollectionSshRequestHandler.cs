@@ -648,10 +648,10 @@ namespace Selrifen.DataCollection.Connectors.PowerScaleOneFS.Infra
             query.HostUrl = _hostUrl;
             query.user = _user;
             query.password = _password;
-            // Enhanced capture sets playback and Live sets capture; any other mode leaves both
+            // Playback sets playback and Capture sets capture; any other mode leaves both
             // false.
-            query.playback = _connector.CaptureMode == Selrifen.Capture.Capture.Enhanced;
-            query.capture = _connector.CaptureMode == Selrifen.Capture.Capture.Live;
+            query.playback = _connector.CaptureMode == Selrifen.Capture.Capture.Playback;
+            query.capture = _connector.CaptureMode == Selrifen.Capture.Capture.Capture;
             query.CommandTimeoutSeconds = _connector.SshCommandTimeoutSeconds;
         }
 

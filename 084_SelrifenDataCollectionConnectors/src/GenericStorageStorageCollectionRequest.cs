@@ -13,7 +13,7 @@ public class GenericStorageStorageCollectionRequest : IStorageCollectionRequest
     {
         // With no connector set, the null-conditional yields null, which never equals Save, so
         // this returns false.
-        return this.Connector?.CaptureMode == Selrifen.Capture.Capture.Save;
+        return this.Connector?.CaptureMode == Selrifen.Capture.Capture.Capture;
     }
 
     public bool IsPlayback()

@@ -43,7 +43,7 @@ namespace Selrifen.DataCollection.Connectors.GenericStorage.Infra
 			// In replay mode no client is built and s3 stays null. The s3! lambdas are then never
 			// invoked, because Execute answers every call from the cache before running func.
 			AmazonS3Client? s3 =
-				plugin.CaptureMode != Capture.Capture.CaptureReplay
+				plugin.CaptureMode != Capture.Capture.Playback
 				? new AmazonS3Client(
 					new BasicAWSCredentials(plugin.AccessKey, plugin.Secret),
 					new AmazonS3Config { ServiceURL = plugin.Endpoint })
@@ -189,7 +189,7 @@ namespace Selrifen.DataCollection.Connectors.GenericStorage.Infra
 		/// </summary>
 		private async Task<T> Execute<T>(Func<Task<T>> func, string funcName, string bucketName = "")
 		{
-			if (plugin.CaptureMode == Capture.Capture.CaptureOff)
+			if (plugin.CaptureMode == Capture.Capture.None)
 				return await func();
 
 			// The key is the call name plus the bucket, for example
@@ -197,7 +197,7 @@ namespace Selrifen.DataCollection.Connectors.GenericStorage.Infra
 			// example "ListBucketsAsync-".
 			string key = $"{funcName}-{bucketName}";
 
-			if (plugin.CaptureMode == Capture.Capture.CaptureOn)
+			if (plugin.CaptureMode == Capture.Capture.Capture)
 			{
 				T result = await func();
 				await _mediator.Send(new AddCacheCommand

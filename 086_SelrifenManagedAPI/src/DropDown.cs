@@ -7,6 +7,10 @@ namespace Selrifen.ManagedAPI
     {
         Default,
         Yes,
-        No
+        No,
+        /// <summary>
+        /// A drop-down whose text the user can also type in.
+        /// </summary>
+        Editable
     }
 }

@@ -216,11 +216,12 @@ namespace Selrifen.ManagedAPI
         }
 
         /// <summary>
-        /// Calls the native logger directly, with no fallback. A negative level counts as Verbose.
+        /// Asks the native logger for its level (Verbose without it). A negative level counts as
+        /// Verbose.
         /// </summary>
         public static bool isEnabled(int messageLevel)
         {
-            int levelFlag = GetLogLevel();
+            int levelFlag = LogLevel();
             if (levelFlag < 0)
                 levelFlag = Verbose;
 
@@ -238,7 +239,27 @@ namespace Selrifen.ManagedAPI
 
         public static int GetDebugLogLevel()
         {
-            return GetLogLevel();
+            return LogLevel();
+        }
+
+        /// <summary>
+        /// The native level; without managed.box every level is on (Verbose), since all messages
+        /// then go to the fallback writer, which does its own filtering.
+        /// </summary>
+        private static int LogLevel()
+        {
+            if (_managedDLLAvailable)
+            {
+                try
+                {
+                    return GetLogLevel();
+                }
+                catch (DllNotFoundException)
+                {
+                    _managedDLLAvailable = false;
+                }
+            }
+            return Verbose;
         }
 
     }

@@ -66,7 +66,7 @@ namespace PowerProtectCSM
         /// Playback mode makes CreateHttpClient return a bare HttpClient, and every other mode
         /// makes InitializeCaptureUtil run TestConnection first.
         /// </summary>
-        [PluginProperty(Description = "Capture Mode", Default = Selrifen.Capture.Capture.MODE_OFF, IsHidden = true)]
+        [PluginProperty(Description = "Capture Mode", Default = Selrifen.Capture.Capture.None, IsHidden = true)]
         public Selrifen.Capture.Capture Capture { get; set; }
 
         #endregion
@@ -256,7 +256,7 @@ namespace PowerProtectCSM
         private HttpClient CreateHttpClient()
         {
             // Playback returns a client with no base address, timeout or default headers.
-            if (Capture == Selrifen.Capture.Capture.MODE_PLAYBACK)
+            if (Capture == Selrifen.Capture.Capture.Playback)
             {
                 return new HttpClient();
             }
@@ -308,7 +308,7 @@ namespace PowerProtectCSM
         {
             switch (Capture)
             {
-                case Selrifen.Capture.Capture.MODE_CAPTURE:
+                case Selrifen.Capture.Capture.Capture:
                     // Capture mode tests the live connection first so that a broken connection
                     // fails before any traffic is recorded.
                     TestConnection();
@@ -316,7 +316,7 @@ namespace PowerProtectCSM
                     Logger.LogDomInfo("Plugin is running in 'capture' mode", Array.Empty<object>());
                     break;
                 // Playback skips TestConnection, so no live API call is made.
-                case Selrifen.Capture.Capture.MODE_PLAYBACK:
+                case Selrifen.Capture.Capture.Playback:
                     CaptureUtil.SetCaptureFlag("playback");
                     Logger.LogDomInfo("Plugin is running in 'playback' mode", Array.Empty<object>());
                     break;

@@ -41,8 +41,9 @@ namespace VAST
 			_clients = new Dictionary<string, Selrifen.ManagedAPI.Client>();
 			_requestManager = new RequestManager(serverName, userName, password);
 			// Only this constructor authenticates; the one-argument constructor leaves the request
-			// manager unauthenticated.
-			_requestManager.Authenticate();
+			// manager unauthenticated. A refused login (no access token) fails here.
+			if (!_requestManager.Authenticate())
+				throw new ApplicationException("Authentication to " + serverName + " failed: HTTP " + (int)_requestManager.statusCode + ".");
 			_serverName = serverName;
 		}
 
@@ -203,7 +204,7 @@ namespace VAST
 			else
 			{
 				_event.ErrorCount = 1;
-				_event.ErrorSet = (int)ErrorSet.Backup;
+				_event.ErrorSet = (int)ErrorSet.BACKUP_SOFTWARE_ERROR;
 			}
 
 			job.BackupEvent.Add(_event);
@@ -270,7 +271,7 @@ namespace VAST
 			else
 			{
 				_event.ErrorCount = 1;
-				_event.ErrorSet = (int)ErrorSet.Backup;
+				_event.ErrorSet = (int)ErrorSet.BACKUP_SOFTWARE_ERROR;
 			}
 
 			job.BackupEvent.Add(_event);

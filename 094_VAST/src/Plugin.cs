@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Security;
 using System.Security.Cryptography.X509Certificates;
-using System.Text.RegularExpressions;
 
 namespace VAST
 {
@@ -21,16 +20,16 @@ namespace VAST
         public string UserName { get; set; }
         [PluginProperty(Description = "Password", IsPassword = true)]
         public string Password { get; set; }
-        [PluginProperty(Description = "Capture mode", IsHidden = true, Default = Capture.Off)]
+        [PluginProperty(Description = "Capture mode", IsHidden = true, Default = Capture.None)]
         public Capture CaptureMode { get; set; }
         [PluginProperty(Description = "Playback path", IsHidden = true, Default = "default")]
         public string PlaybackPath { get; set; }
 
         #region Archive
 
-        [PluginProperty(Description = "ArchiveSelection", IsHidden = true, Default = ArchiveSelection.FollowParent)]
+        [PluginProperty(Description = "ArchiveSelection", IsHidden = true, Default = ArchiveSelection.DefaultOff)]
         public ArchiveSelection ArchiveSelection { get; set; }
-        [PluginProperty(Description = "ArchivePath", IsHidden = true, Default = "", DropDown = DropDown.Directory)]
+        [PluginProperty(Description = "ArchivePath", IsHidden = true, Default = "", DropDown = DropDown.Editable)]
         public string ArchivePath { get; set; }
 
         #endregion
@@ -127,9 +126,9 @@ namespace VAST
                         EndTime = EndDate
                     };
 
-                    // Record mode only saves responses and returns, so nothing is written to the
+                    // Capture mode only saves responses and returns, so nothing is written to the
                     // repository in that run.
-                    if (CaptureMode == Capture.Record)
+                    if (CaptureMode == Capture.Capture)
                     {
                         dataCollector.WriteCapture(GetCapturePath());
                         return;
@@ -211,7 +210,7 @@ namespace VAST
 
                     // As in CollectBackupLog, record mode returns before any inventory header or
                     // record is inserted.
-                    if (CaptureMode == Capture.Record)
+                    if (CaptureMode == Capture.Capture)
                     {
                         dataCollector.WriteCapture(GetCapturePath());
                         return;

@@ -906,7 +906,7 @@ namespace VeeamO365
                 backupEvent.ErrorCount = 1;
                 // GetHashCode on an enum value returns its underlying integer, so this stores that
                 // enum member's numeric value.
-                backupEvent.ErrorSet = (long)ErrorSet.Error_Data_missed.GetHashCode();
+                backupEvent.ErrorSet = (long)ErrorSet.BACKUP_FILE_IO_ERROR.GetHashCode();
             }
             else
             {

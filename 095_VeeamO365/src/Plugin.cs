@@ -23,31 +23,31 @@ namespace VeeamO365
         [PluginProperty(Description = "REST API port", IsHidden = true, Default = 4443)]
         public int APIPort { get; set; }
 
-        [PluginProperty(Description = "Capture mode", IsHidden = true, Default = Selrifen.Capture.Capture.Disabled)]
+        [PluginProperty(Description = "Capture mode", IsHidden = true, Default = Selrifen.Capture.Capture.None)]
         public Selrifen.Capture.Capture CaptureMode { get; set; }
 
         [PluginProperty(Description = "Playback path", IsHidden = true, Default = "default")]
         public string PlaybackPath { get; set; }
 
-        [PluginProperty(Description = "ArchiveSelection", IsHidden = true, Default = ArchiveSelection.Zip)]
+        [PluginProperty(Description = "ArchiveSelection", IsHidden = true, Default = ArchiveSelection.DefaultOff)]
         public ArchiveSelection ArchiveSelection { get; set; }
 
-        [PluginProperty(Description = "ArchivePath", IsHidden = true, Default = "", DropDown = DropDown.Hide)]
+        [PluginProperty(Description = "ArchivePath", IsHidden = true, Default = "", DropDown = DropDown.Editable)]
         public string ArchivePath { get; set; }
 
         [PluginProperty(Description = "Grant Type", IsHidden = true, Default = GrantType.DefaultPassword)]
         public GrantType GrantType { get; set; }
 
-        [PluginProperty(Description = "Disable Antiforgery Token", IsHidden = true, Default = "", DropDown = DropDown.Hide)]
+        [PluginProperty(Description = "Disable Antiforgery Token", IsHidden = true, Default = "", DropDown = DropDown.Editable)]
         public string DisableAntiforgeryToken { get; set; }
 
-        [PluginProperty(Description = "Refresh Token", IsHidden = true, Default = "", DropDown = DropDown.Hide)]
+        [PluginProperty(Description = "Refresh Token", IsHidden = true, Default = "", DropDown = DropDown.Editable)]
         public string RefreshToken { get; set; }
 
-        [PluginProperty(Description = "JWT Bearer / Operator Client Id", IsHidden = true, Default = "", DropDown = DropDown.Hide)]
+        [PluginProperty(Description = "JWT Bearer / Operator Client Id", IsHidden = true, Default = "", DropDown = DropDown.Editable)]
         public string ClientId { get; set; }
 
-        [PluginProperty(Description = "JWT Bearer / Operator Assertion", IsHidden = true, Default = "", DropDown = DropDown.Hide)]
+        [PluginProperty(Description = "JWT Bearer / Operator Assertion", IsHidden = true, Default = "", DropDown = DropDown.Editable)]
         public string Assertion { get; set; }
 
         private string GetCapturePath()
@@ -124,7 +124,7 @@ namespace VeeamO365
 
                     // Capture mode only saves raw responses and returns early, so nothing is
                     // written to the repository on that run.
-                    if (CaptureMode == Capture.Enabled)
+                    if (CaptureMode == Capture.Capture)
                     {
                         collector.WriteCapture(GetCapturePath(), APIVersion);
                         return;
@@ -199,7 +199,7 @@ namespace VeeamO365
                 {
                     CheckServerProperties();
                     collector = new OccupancyDataCollector(Server, UserName, Password, APIVersion, APIPort, GrantType, RefreshToken, ClientId, Assertion, DisableAntiforgeryToken);
-                    if (CaptureMode == Capture.Enabled)
+                    if (CaptureMode == Capture.Capture)
                     {
                         // Capture returns before any inventory header or record is written.
                         collector.WriteCapture(GetCapturePath());

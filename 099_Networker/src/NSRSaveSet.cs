@@ -73,15 +73,15 @@ namespace Networker
             new SaveSetStatus("succeeded", "SuccessIP", true),
             new SaveSetStatus("running", "Running", true),
             new SaveSetStatus("did not run", "Missed Window", true),
-            new SaveSetStatus("interrupted", "Severed", false, "NSR_E041", ErrorSet.WARNING),
-            new SaveSetStatus("failed", "FailedIP", false, "NSR_E101", ErrorSet.ERROR),
+            new SaveSetStatus("interrupted", "Severed", false, "NSR_E041", ErrorSet.BACKUP_NOT_AN_ERROR),
+            new SaveSetStatus("failed", "FailedIP", false, "NSR_E101", ErrorSet.BACKUP_SOFTWARE_ERROR),
         };
 
         /// <summary>
         /// Returned for null, blank or unrecognised status text; it reports as a failure with the
         /// same code and error set as "failed", and is the only entry with IsUnknown set to true.
         /// </summary>
-        private static readonly SaveSetStatus _UnknownStatus = new SaveSetStatus(string.Empty, "FailedIP", false, "NSR_E101", ErrorSet.ERROR, true);
+        private static readonly SaveSetStatus _UnknownStatus = new SaveSetStatus(string.Empty, "FailedIP", false, "NSR_E101", ErrorSet.BACKUP_SOFTWARE_ERROR, true);
 
         private Dictionary<string, List<NSRMMInfo>> _mediaOperations = new Dictionary<string, List<NSRMMInfo>>();
         private IReadOnlyDictionary<string, List<NSRMMInfo>> _mediaOperationsReadOnly;

@@ -62,7 +62,7 @@ namespace Networker
             /// Patterns are matched case-insensitively; with no set or type given, the error set is
             /// Unrecognized and the type undefined.
             /// </summary>
-            public ErrorMessagePattern(string pattern, ErrorSet set = ErrorSet.Unrecognized, MessagePatternType type = MessagePatternType.undefined)
+            public ErrorMessagePattern(string pattern, ErrorSet set = ErrorSet.BACKUP_UNKNOWN_ERROR, MessagePatternType type = MessagePatternType.undefined)
             {
                 Type = type;
                 Pattern = new Regex(pattern, RegexOptions.IgnoreCase);

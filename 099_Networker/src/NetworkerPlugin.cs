@@ -154,10 +154,10 @@ namespace Networker
 		[PluginProperty(Description = "log access method", Default = LogAccessMethod.SMB)]
 		public LogAccessMethod LogAccessMethod { get; set; }
 
-		[PluginProperty(Description = "ArchiveSelection", Default = ArchiveSelection.No, IsHidden = true ) ]
+		[PluginProperty(Description = "ArchiveSelection", Default = ArchiveSelection.DefaultOff, IsHidden = true ) ]
 		public ArchiveSelection ArchiveSelection { get; set; }
 
-		[PluginProperty(Description = "ArchivePath", Default = "", DropDown = DropDown.File, IsHidden = true ) ]
+		[PluginProperty(Description = "ArchivePath", Default = "", DropDown = DropDown.Editable, IsHidden = true ) ]
 		public string ArchivePath { get; set; }
 
 		[PluginProperty( Description = "Use date range in jobquery", Default = true, IsHidden = true )]
@@ -181,20 +181,20 @@ namespace Networker
             }
         }
         
-        [PluginProperty( Description = "min media data retention (days)", Default = 14, DropDown = DropDown.File, IsHidden = true )]
+        [PluginProperty( Description = "min media data retention (days)", Default = 14, DropDown = DropDown.Editable, IsHidden = true )]
 		public int MinMediaDataRetentionDays { get; set; }
 
-        [PluginProperty(Description = "media data fetch before start time (minutes)", Default = 1440, DropDown = DropDown.File, IsHidden = true)]
+        [PluginProperty(Description = "media data fetch before start time (minutes)", Default = 1440, DropDown = DropDown.Editable, IsHidden = true)]
         public int MediaDataFetchBeforeStartMinutes { get; set; }
 
-        [PluginProperty(Description = "jobquery data size multiplier", Default = 1024, DropDown = DropDown.File, IsHidden = true)]
+        [PluginProperty(Description = "jobquery data size multiplier", Default = 1024, DropDown = DropDown.Editable, IsHidden = true)]
         public int JobQueryDataSizeMultiplier { get; set; }
 
-        [PluginProperty(Description = "Job Groups for alternate multiplier", Default = "", DropDown = DropDown.File, IsTextArea = true, IsHidden = true)]
+        [PluginProperty(Description = "Job Groups for alternate multiplier", Default = "", DropDown = DropDown.Editable, IsTextArea = true, IsHidden = true)]
         public string JobGroupsForAlternateMultiplier { get; set; }
         static List<String> JobGroupsAlternateMultiplier;
 
-        [PluginProperty(Description = "Jobquery data size alternate multiplier", Default = 1, DropDown = DropDown.File, IsHidden = true)]
+        [PluginProperty(Description = "Jobquery data size alternate multiplier", Default = 1, DropDown = DropDown.Editable, IsHidden = true)]
         public int JobQueryDataSizeAlternateMultiplier { get; set; }
 
         [PluginProperty(Description = "Retain Partial Target", Default = false, IsHidden = true)]
@@ -233,7 +233,7 @@ namespace Networker
             DataSources = NsrDataSource.Default;
 			UsePolicyTargets = true;
 			LogAccessMethod = LogAccessMethod.SMB;
-			ArchiveSelection = ArchiveSelection.No;
+			ArchiveSelection = ArchiveSelection.DefaultOff;
 
 			TimeZone = TimeZoneInfo.Utc;
 			MinMediaDataRetentionDays = 14;
@@ -601,7 +601,7 @@ namespace Networker
                         job.ErrorCount = job.ErrorCount + 1;
                         // The ErrorSet value comes from the enum member's GetHashCode, which for
                         // an enum is its underlying integer.
-                        job.ErrorSet = Selrifen.ManagedAPI.ErrorSet.AlwaysIncomplete_14.GetHashCode();
+                        job.ErrorSet = Selrifen.ManagedAPI.ErrorSet.BACKUP_GROUP_ERROR.GetHashCode();
                         job.BackupEvent.Add(new BackupEvent
                         {
                             JobKey = job.Key,

@@ -311,17 +311,17 @@ namespace Networker
             {
                 if (outputItem.Completionstatus.Contains("Communication lost"))
                 {
-                    AddBackupEvent(job, 1, ErrorSet.CommunicationsFailure, 1, outputItem.Completionstatus);
+                    AddBackupEvent(job, 1, ErrorSet.BACKUP_NETWORK_ERROR, 1, outputItem.Completionstatus);
                 }
 
 
                 if (outputItem.Actualexitcode.GetValueOrDefault(0L) != 0)
                 {
                     string event_message = $"Job failed with exit code: {outputItem.Actualexitcode} and completion status: {outputItem.Completionstatus}";
-                    AddBackupEvent(job, 1, ErrorSet.Error, 1, event_message);
+                    AddBackupEvent(job, 1, ErrorSet.BACKUP_SOFTWARE_ERROR, 1, event_message);
                     return;
                 }
-                AddBackupEvent(job, 0, ErrorSet.None, 1, $"Job {outputItem.Jobid} state is {outputItem.Jobstate}");
+                AddBackupEvent(job, 0, ErrorSet.BACKUP_NOT_AN_ERROR, 1, $"Job {outputItem.Jobid} state is {outputItem.Jobstate}");
                 return;
             }
 
@@ -339,10 +339,10 @@ namespace Networker
             {
                 if (jobMessages.Contains("failed"))
                 {
-                    AddBackupEvent(job, 1, ErrorSet.Error, 1, jobMessages);
+                    AddBackupEvent(job, 1, ErrorSet.BACKUP_SOFTWARE_ERROR, 1, jobMessages);
                     return;
                 }
-                AddBackupEvent(job, 0, ErrorSet.None, 1, jobMessages);
+                AddBackupEvent(job, 0, ErrorSet.BACKUP_NOT_AN_ERROR, 1, jobMessages);
                 return;
             }
 
@@ -354,7 +354,7 @@ namespace Networker
                 int ordinalCount = 1;
                 foreach (var jobMsgLine in jobMessageLines)
                 {
-                    AddBackupEvent(job, 0, ErrorSet.None, ordinalCount++, jobMsgLine);
+                    AddBackupEvent(job, 0, ErrorSet.BACKUP_NOT_AN_ERROR, ordinalCount++, jobMsgLine);
                 }
                 return;
             }
@@ -390,7 +390,7 @@ namespace Networker
             foreach (var jobMessageLine in jobMessageLines)
             {
                 var messageErrorCount = 0;
-                var messageErrorSet = ErrorSet.None;
+                var messageErrorSet = ErrorSet.BACKUP_NOT_AN_ERROR;
                 foreach (var pattern in patterns)
                 {
                     if (pattern.Pattern.IsMatch(jobMessageLine))
@@ -411,7 +411,7 @@ namespace Networker
                 if (outputItem.Actualexitcode.GetValueOrDefault(0L) != 0)
                 {
                     string event_message = $"Job failed with exit code: {outputItem.Actualexitcode} and completion status: {outputItem.Completionstatus}";
-                    AddBackupEvent(job, 1, ErrorSet.Error, ordinal++, event_message);
+                    AddBackupEvent(job, 1, ErrorSet.BACKUP_SOFTWARE_ERROR, ordinal++, event_message);
                 }
             }
         }

@@ -228,7 +228,7 @@ namespace StoreOnce
                         else
                         {
                             e.ErrorCount = 1;
-                            e.ErrorSet = (long)ErrorSet.NonFatalServerError.GetHashCode();
+                            e.ErrorSet = (long)ErrorSet.BACKUP_NOT_AN_ERROR.GetHashCode();
                         }
                         backupJob.BackupEvent.Add( e );
 
@@ -345,7 +345,7 @@ namespace StoreOnce
                 else
                 {
                     e.ErrorCount = 1;
-                    e.ErrorSet = (long)ErrorSet.NonFatalServerError.GetHashCode();
+                    e.ErrorSet = (long)ErrorSet.BACKUP_NOT_AN_ERROR.GetHashCode();
                 }
                 backupJob.BackupEvent.Add( e );
 

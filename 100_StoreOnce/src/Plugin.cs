@@ -19,10 +19,10 @@ namespace StoreOnce
         [Selrifen.ManagedAPI.PluginProperty(Description = "Playback path", Default = "default", IsHidden = true)]
         public string PlaybackPath { get; set; }
 
-        [Selrifen.ManagedAPI.PluginProperty(Description = "ArchiveSelection", Default = ArchiveSelection.DoNothing, IsHidden = true)]
+        [Selrifen.ManagedAPI.PluginProperty(Description = "ArchiveSelection", Default = ArchiveSelection.DefaultOff, IsHidden = true)]
         public ArchiveSelection ArchiveSelection { get; set; }
 
-        [Selrifen.ManagedAPI.PluginProperty(Description = "ArchivePath", Default = "", DropDown = DropDown.Folder, IsHidden = true)]
+        [Selrifen.ManagedAPI.PluginProperty(Description = "ArchivePath", Default = "", DropDown = DropDown.Editable, IsHidden = true)]
         public string ArchivePath { get; set; }
 
         private string GetCapturePath()

@@ -70,10 +70,10 @@ namespace Selrifen.Rubrik
         
         [PluginProperty(Description = "Capture mode", Default = Capture.Capture.None, IsHidden = true)]
         public Capture.Capture CaptureMode { get; set; }
-        [PluginProperty(Description = "ArchiveSelection", Default = Selrifen.ManagedAPI.ArchiveSelection.Uncompressed, IsHidden = true)]
+        [PluginProperty(Description = "ArchiveSelection", Default = Selrifen.ManagedAPI.ArchiveSelection.DefaultOff, IsHidden = true)]
         public ArchiveSelection ArchiveSelection { get; set; }
                 
-        [PluginProperty(Description = "ArchivePath", Default = "", DropDown = DropDown.DataFolder, IsHidden = true)]
+        [PluginProperty(Description = "ArchivePath", Default = "", DropDown = DropDown.Editable, IsHidden = true)]
         public string ArchivePath { get; set; }
         [PluginProperty(Description = "Last Protected Snapshot", Default = LastProtectedSnapshotType.No, IsHidden = true)]
         public LastProtectedSnapshotType LastProtectedSnapshot { get; set; }
@@ -100,7 +100,7 @@ namespace Selrifen.Rubrik
         [PluginProperty(Description = "Maximum Number of Parallel DB Event Process", Default = 1, IsHidden = true)]
         public int MaxParallelDBEventProcesses { get; set; }
 
-        [PluginProperty(Description = "Connection Timeout", Default = ConnectionTimeouts.Infinite, IsHidden = true)]
+        [PluginProperty(Description = "Connection Timeout", Default = ConnectionTimeouts.timeout_Default, IsHidden = true)]
         public ConnectionTimeouts ConnectionTimeout { get; set; }
 
         [PluginProperty(Description = "Ignore/skip SQL Transaction logs", Default = YesNoSelection.Yes, IsHidden = true)]

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Selrifen.Capture;
 using Selrifen.ManagedAPI;
-using Selrifen.ManagedAPI.Repository;
+using static Selrifen.ManagedAPI.Repository;
 namespace Zerto
 {
     /// <summary>

@@ -112,14 +112,14 @@ namespace Zerto
 
         [PluginProperty(
             Description = "ArchiveSelection",
-            Default = ArchiveSelection.No,
+            Default = ArchiveSelection.DefaultOff,
             IsHidden = true)]
         public ArchiveSelection ArchiveSelection { get; set; }
 
         [PluginProperty(
             Description = "ArchivePath",
             Default = "",
-            DropDown = DropDown.ArchiveLogName,
+            DropDown = DropDown.Editable,
             IsHidden = true)]
         public string ArchivePath { get; set; }
 
@@ -272,7 +272,7 @@ namespace Zerto
 
                     // A Good capture writes raw data and returns before anything is submitted, so
                     // no jobs or clients reach the repository on that run.
-                    if (CaptureMode == Selrifen.Capture.Capture.Good)
+                    if (CaptureMode == Selrifen.Capture.Capture.Capture)
                     {
                         ZC.WriteCapture(GetCapturePath());
                         return;
@@ -313,7 +313,7 @@ namespace Zerto
                     // Submit to repository.
                     Repository.SetLatestCompletionDate(
                         latestCompletionDate,
-                        server: null);
+                        updateType: null);
                 }
             }
             catch (Exception e)
@@ -388,7 +388,7 @@ namespace Zerto
 
                 // As with backup collection, a Good capture stops before any repository
                 // submission.
-                if (CaptureMode == Selrifen.Capture.Capture.Good)
+                if (CaptureMode == Selrifen.Capture.Capture.Capture)
                 {
                     DRC.CaptureDisasterRecoveryData(CaptureMode, GetCapturePath());
                     return;

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text;
 using System.IO;
 using Selrifen.ManagedAPI;
-using Selrifen.ManagedAPI.Repository;
+using static Selrifen.ManagedAPI.Repository;
 using Selrifen.Capture;
 
 namespace Zerto

@@ -28,10 +28,10 @@ namespace AcronisCyberCloud
         [PluginPropertyAttribute(Description = "Data Center URL", IsPassword = false)]
         public string DataCenterUrl { get; set; }
 
-        [PluginPropertyAttribute(Description = "Tenants", IsButterFly = true, DropDown = DropDown.Custom)]
+        [PluginPropertyAttribute(Description = "Tenants", IsButterFly = true, DropDown = DropDown.Editable)]
         public string Tenants { get; set; }
 
-        [PluginPropertyAttribute(Description = "Capture mode", Default = Capture.Off, IsHidden = true)]
+        [PluginPropertyAttribute(Description = "Capture mode", Default = Capture.None, IsHidden = true)]
         public Capture CaptureMode { get; set; }
 
         [PluginPropertyAttribute(Description = "Collect Endpoints", Default = YesNoSelection.No, IsHidden = true)]
@@ -252,7 +252,7 @@ namespace AcronisCyberCloud
 
             switch (this.CaptureMode)
             {
-                case Selrifen.Capture.Capture.On:
+                case Selrifen.Capture.Capture.Capture:
                     {
                         captureMode = "capture";
                         Logger.LogDomInfo("Plugin is running in 'capture' mode");

@@ -29,7 +29,7 @@ namespace PellaRa
             [PluginProperty(Description = "SQL Instance", Default = "auto detect")]
             public string SQLInstance { get; set; }
 
-            [PluginProperty(Description = "Database Authentication", Default = Authentication.SqlAuthentication)]
+            [PluginProperty(Description = "Database Authentication", Default = Authentication.SQL)]
             public Authentication DatabaseAuthentication{ get; set; }
 
             [PluginProperty(Description = "SQL Username", Default = "sa")]
@@ -56,7 +56,7 @@ namespace PellaRa
             [PluginProperty(Description = "ArchiveSelection", Default = default(ArchiveSelection), IsHidden = true)]
             public ArchiveSelection ArchiveSelection { get; set; }
 
-            [PluginProperty(Description = "ArchivePath", Default = "", DropDown = DropDown.Folder, IsHidden = true)]
+            [PluginProperty(Description = "ArchivePath", Default = "", DropDown = DropDown.Editable, IsHidden = true)]
             public string ArchivePath { get; set; }
         #endregion
 		
@@ -110,10 +110,10 @@ namespace PellaRa
 
                 // Under SQL authentication the SQL-specific credentials are used, and otherwise
                 // the plugin's own user name and password.
-                string sqlUserName = (DatabaseAuthentication == Authentication.SqlAuthentication) ? SQLUsername : Username;
+                string sqlUserName = (DatabaseAuthentication == Authentication.SQL) ? SQLUsername : Username;
                 // The password is encrypted before it goes on the command line, so the helper has
                 // to use the same key to decrypt it.
-                string sqlPassword = AESEncryption.Encrypt((DatabaseAuthentication == Authentication.SqlAuthentication) ? SQLPassword : Password, InteropUtils.GetEncryptionKey("unknown"));
+                string sqlPassword = AESEncryption.Encrypt((DatabaseAuthentication == Authentication.SQL) ? SQLPassword : Password, InteropUtils.GetEncryptionKey("unknown"));
 
                 System.Diagnostics.ProcessStartInfo startInfo = new System.Diagnostics.ProcessStartInfo();
 

@@ -231,95 +231,95 @@ namespace Cohesity {
         // First try exact match of the proprietary error code, and if missing, fallback to regexp match on the message text
         private static EventMessage[] ProprietaryEventMessages =
         {
-            new EventMessage(null, "An entity being protected was not found in the global entity hierarchy", ErrorSet.PartialSuccess, false),
-            new EventMessage("3014", "Insufficient permissions in the host operating system", ErrorSet.AccessError, false),
-            new EventMessage(null, "Unable to access file since it is locked", ErrorSet.Locked, false),
-            new EventMessage(null, "Connection failure during the call GetAgentInfo", ErrorSet.PartialSuccess, false),
-            new EventMessage(null, "The operation is not allowed in the current state.", ErrorSet.PartialSuccess, false), // fuzzy match
-            new EventMessage(null, "No previous full backup snapshot found", ErrorSet.PartialSuccess, false),
-            new EventMessage(null, "(.+)Timeout(.+)connect failed in tcp_connect\\(\\)", ErrorSet.Timeout, false),
-            new EventMessage(null, "(.+)Cannot complete login due to an incorrect user name or password", ErrorSet.PartialSuccess, false),
-            new EventMessage("13", "You do not have access rights to this file", ErrorSet.PartialSuccess, false),
-            new EventMessage(null, "Unable to communicate with the remote host, since it is disconnected", ErrorSet.PartialSuccess, false),
-            new EventMessage(null, "Failed to initialize the task state", ErrorSet.PartialSuccess, false),
-            new EventMessage(null, "Unable to quiesce VM for app-consistent job", ErrorSet.PartialSuccess, false),
-            new EventMessage(null, "The session is not authenticated", ErrorSet.PartialSuccess, false),
-            new EventMessage(null, "Cannot read bytes, stream not found", ErrorSet.SkippedObjects, false),
-            new EventMessage(null, "An error occurred while saving the snapshot: Failed to quiesce the virtual machine", ErrorSet.PartialSuccess, false),
-            new EventMessage(null, "(.+)Connection refused(.+)connect failed in tcp_connect\\(\\)", ErrorSet.ConnectionError, false),
-            new EventMessage(null, "Virtual machine is configured to use a device that prevents the snapshot operation", ErrorSet.AccessError, false), // fuzzy match
-            new EventMessage(null, "An error occurred while quiescing the virtual machine. See the virtual machine's event log for details.", ErrorSet.PartialSuccess, false), // fuzzy match
-            new EventMessage(null, "RPC call FetchVolumeSnapshotInfo timed out", ErrorSet.Timeout, false),
-            new EventMessage(null, "No attribute information available from call to volume-get-iter", ErrorSet.PartialSuccess, false),
-            new EventMessage(null, "The VM needs to be powered on", ErrorSet.PartialSuccess, false), // fuzzy match
-            new EventMessage(null, "VM not found", ErrorSet.PartialSuccess, false), // fuzzy match
-            new EventMessage(null, "(.+)No route to host(.+)connect failed in tcp_connect\\(\\)", ErrorSet.ConnectionError, false),
-            new EventMessage(null, "Timeout while communicating with the server", ErrorSet.Timeout, false),
-            new EventMessage(null, "Wait Task timed out due to inactivity", ErrorSet.Timeout, false),
-            new EventMessage(null, "Could not get metadata for writer SqlServerWriter", ErrorSet.PartialSuccess, false),
-            new EventMessage(null, "Backup up of VMs with physical RDM disks is not supported", ErrorSet.PartialSuccess, false), // fuzzy match
-            new EventMessage(null, "Detected an invalid snapshot configuration.", ErrorSet.PartialSuccess, false),
-            new EventMessage(null, "Unable to quiesce VM using VMware tools for an app-consistent job", ErrorSet.PartialSuccess, false),
-            new EventMessage(null, "RPC call GetAgentInfo timed out", ErrorSet.Timeout, false),
-            new EventMessage(null, "Database not found on local system: {instance=", ErrorSet.PartialSuccess, false), // fuzzy match
-            new EventMessage(null, "Error in listing agent processes for cohesity_windows_agent in VM(.+)", ErrorSet.PartialSuccess, false),
-            new EventMessage("21036749815809", "NBD_ERR_DISKLIB", ErrorSet.PartialSuccess, false), // fuzzy match
-            new EventMessage("3444563771394", "Inconsistency detected in previous backup, please trigger full backup", ErrorSet.PartialSuccess, false),
-            new EventMessage(null, "NBD_ERR_INSUFFICIENT_RESOURCES", ErrorSet.PartialSuccess, false), // fuzzy match
-            new EventMessage(null, "(.+)Permission to perform this operation was denied(.+)", ErrorSet.PartialSuccess, false), // fuzzy match
-            new EventMessage(null, "(.+)Name or service not known(.+)getaddrinfo failed in tcp_connect\\(\\)", ErrorSet.PartialSuccess, false), // fuzzy match
-            new EventMessage(null, "Writer MSMQ Writer (MSMQ) returned failure code, state = (.+)", ErrorSet.PartialSuccess, false), // fuzzy match
-            new EventMessage(null, "Clone dir failed", ErrorSet.PartialSuccess, false),
-            new EventMessage(null, "Writing to vm-config.xml failed", ErrorSet.PartialSuccess, false),
-            new EventMessage(null, "The operation is not allowed in the current state of the host.", ErrorSet.PartialSuccess, false), // fuzzy match
-            new EventMessage(null, "Connection failure to (.+) during the call GetAgentInfo", ErrorSet.PartialSuccess, false), // fuzzy match
-            new EventMessage(null, "Failed to find LVM version installed on system.", ErrorSet.PartialSuccess, false),
-            new EventMessage(null, "(.+)Service Unavailable \\(Failed to connect to endpoint:(.+)", ErrorSet.PartialSuccess, false),
-            new EventMessage(null, "Unsupported virtual disk (.+) with type: (.+)", ErrorSet.PartialSuccess, false), // fuzzy match
-            new EventMessage(null, "A general system error occurred(.+)", ErrorSet.PartialSuccess, false), // fuzzy match
-            new EventMessage(null, "Error while reading data - (.+): RPC call ReadVolume timed out", ErrorSet.Timeout, false),
-            new EventMessage(null, "Error while reading data -(.+)File::Initialize() failed in CreateFile : (.+) : The system cannot find the file specified", ErrorSet.PartialSuccess, false), // fuzzy match
-            new EventMessage(null, "Error in listing agent processes for cohesity_windows_agent in VM(.+)The operation is not allowed in the current state(.+)", ErrorSet.PartialSuccess, false), // fuzzy match
-            new EventMessage(null, "Deletion of stale VM snapshot failed with error: A general system error occurred: (.+)", ErrorSet.PartialSuccess, false),
-            new EventMessage(null, "Unknown error", ErrorSet.Errors, false),
-            new EventMessage(null, "No databases found for SQL backup", ErrorSet.PartialSuccess, false),
-            new EventMessage(null, "NBD_ERR_NETWORK_CONNECT", ErrorSet.ConnectionError, false), // fuzzy match
-            new EventMessage(null, "Cannot connect to the host", ErrorSet.PartialSuccess, false),
-            new EventMessage(null, "An error occurred while saving the snapshot: Exceeded the maximum number of permitted snapshots", ErrorSet.PartialSuccess, false),
-            new EventMessage(null, "(.+) \\([item: (.+), type: (.+)]\\) is using version (.+) which is not supported.", ErrorSet.PartialSuccess, false),
-            new EventMessage(null, "Writer (.+) returned failure code, state = (.+)", ErrorSet.PartialSuccess, false), // fuzzy match
-            new EventMessage(null, "RPC call QuerySQLBackupsetTable timed out", ErrorSet.Timeout, false),
-            new EventMessage(null, "VM (.+) ([item: (.+), type: (.+)]) is using version (.+) which is not supported", ErrorSet.PartialSuccess, false),
-            new EventMessage(null, "Cannot find any eligible backup source for this run", ErrorSet.PartialSuccess, false),
-            new EventMessage(null, "Cannot delete the agent dir (.+) on VM [item: (.+), type: VirtualMachine](.+)A general system error occurred: vix error codes = (.+)", ErrorSet.PartialSuccess, false), // fuzzy match
-            new EventMessage(null, "Another task is already in progress", ErrorSet.PartialSuccess, false),
-            new EventMessage(null, "VM (.+) ([item: (.+), type: (.+)]) is using version (.+) which is not supported", ErrorSet.PartialSuccess, false),
-            new EventMessage(null, "VM (.+) ([item: (.+), type: (.+)]) is using version (.+) which is not supported.", ErrorSet.PartialSuccess, false),
-            new EventMessage(null, "(.+) creation failed", ErrorSet.PartialSuccess, false),
-            new EventMessage(null, "Unable to access file snapshot", ErrorSet.PartialSuccess, false),
-            new EventMessage(null, "The session is not authenticated", ErrorSet.PartialSuccess, false),
-            new EventMessage(null, "VM (.+) ([item: (.+), type: (.+)]) is using version (.+) which is not supported.", ErrorSet.PartialSuccess, false),
-            new EventMessage(null, "Database not found on local system: {instance=(.+), db_id=(.+), create_date=(.+)", ErrorSet.PartialSuccess, false), // fuzzy match
-            new EventMessage(null, "An entity being protected was not found in the global entity hierarchy", ErrorSet.AccessError, false),
-            new EventMessage(null, "Insufficient free space for taking VM snapshot on the following datastores:", ErrorSet.PartialSuccess, false),
-            new EventMessage(null, "Connection failure to (.+) during the call: (.+)", ErrorSet.PartialSuccess, false), // fuzzy match
-            new EventMessage("4", "VM with name (.+) already exist under the parent:", ErrorSet.PartialSuccess, false),
-            new EventMessage(null, "Encountered(.+)backup errors(.*)", ErrorSet.Errors, false),
-            new EventMessage(null, "Skipped backing up(.+)due to(.+)", ErrorSet.SkippedObjects, false), // fuzzy match
-            new EventMessage("5", "(.+)No active snapshot service(.+)", ErrorSet.PartialSuccess, false),
-            new EventMessage("18", "(.+)TakeVolumeSnapshot(.+)failed: Snapshot for task(.+)not found(.*)", ErrorSet.PartialSuccess, false), // fuzzy match
-            new EventMessage("30", "(.+)(No volumes are included in the snapshot|Cannot open backup device)(.+)", ErrorSet.AccessError, false), // fuzzy match
-            new EventMessage("65", "Took full backup. Could not retrieve change block information for one or more files in database.", ErrorSet.PartialSuccess, false),
-            new EventMessage(null, "QueryChangedDiskAreas failed with reason SOAP 1.1 fault(.+)", ErrorSet.PartialSuccess, false), // fuzzy match
-            new EventMessage(null, "Invalid agent registration(.+)", ErrorSet.AccessError, false), // fuzzy match
-            new EventMessage(null, "Found (.+) existing snapshots. Stale snapshots may be removed(.+)", ErrorSet.Succeeded, false),
-            new EventMessage(null, "(.+)No candidate ODBC strings found.", ErrorSet.AccessError, false), // fuzzy match
-            new EventMessage(null, "(.+)Cannot make ODBC connection(.+)", ErrorSet.AccessError, false), // fuzzy match
-            new EventMessage(null, "Cohesity service on host(.+)cannot be reached(.+)", ErrorSet.ConnectionError, false), // fuzzy match
-            new EventMessage(null, "(.*)(Unable to communicate|An error occurred while communicating) with the remote host(.+)", ErrorSet.PartialSuccess, false), // fuzzy match
-            new EventMessage(null, "Failed to create object(.+)Deadline Exceeded", ErrorSet.Timeout, false), // fuzzy match
-            new EventMessage(null, "(.+)Failed to finalize update intents.", ErrorSet.AccessError, false), // fuzzy match
-            new EventMessage(null, "(.+)Failed to create a new connection to(.+)", ErrorSet.ConnectionError, false), // fuzzy match
+            new EventMessage(null, "An entity being protected was not found in the global entity hierarchy", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage("3014", "Insufficient permissions in the host operating system", ErrorSet.BACKUP_FILE_PERMISSION_ERROR, false),
+            new EventMessage(null, "Unable to access file since it is locked", ErrorSet.BACKUP_FILE_LOCKED_ERROR, false),
+            new EventMessage(null, "Connection failure during the call GetAgentInfo", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "The operation is not allowed in the current state.", ErrorSet.BACKUP_GROUP_ERROR, false), // fuzzy match
+            new EventMessage(null, "No previous full backup snapshot found", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "(.+)Timeout(.+)connect failed in tcp_connect\\(\\)", ErrorSet.BACKUP_TIMEOUT_ERROR, false),
+            new EventMessage(null, "(.+)Cannot complete login due to an incorrect user name or password", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage("13", "You do not have access rights to this file", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "Unable to communicate with the remote host, since it is disconnected", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "Failed to initialize the task state", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "Unable to quiesce VM for app-consistent job", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "The session is not authenticated", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "Cannot read bytes, stream not found", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "An error occurred while saving the snapshot: Failed to quiesce the virtual machine", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "(.+)Connection refused(.+)connect failed in tcp_connect\\(\\)", ErrorSet.BACKUP_NETWORK_ERROR, false),
+            new EventMessage(null, "Virtual machine is configured to use a device that prevents the snapshot operation", ErrorSet.BACKUP_FILE_PERMISSION_ERROR, false), // fuzzy match
+            new EventMessage(null, "An error occurred while quiescing the virtual machine. See the virtual machine's event log for details.", ErrorSet.BACKUP_GROUP_ERROR, false), // fuzzy match
+            new EventMessage(null, "RPC call FetchVolumeSnapshotInfo timed out", ErrorSet.BACKUP_TIMEOUT_ERROR, false),
+            new EventMessage(null, "No attribute information available from call to volume-get-iter", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "The VM needs to be powered on", ErrorSet.BACKUP_GROUP_ERROR, false), // fuzzy match
+            new EventMessage(null, "VM not found", ErrorSet.BACKUP_GROUP_ERROR, false), // fuzzy match
+            new EventMessage(null, "(.+)No route to host(.+)connect failed in tcp_connect\\(\\)", ErrorSet.BACKUP_NETWORK_ERROR, false),
+            new EventMessage(null, "Timeout while communicating with the server", ErrorSet.BACKUP_TIMEOUT_ERROR, false),
+            new EventMessage(null, "Wait Task timed out due to inactivity", ErrorSet.BACKUP_TIMEOUT_ERROR, false),
+            new EventMessage(null, "Could not get metadata for writer SqlServerWriter", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "Backup up of VMs with physical RDM disks is not supported", ErrorSet.BACKUP_GROUP_ERROR, false), // fuzzy match
+            new EventMessage(null, "Detected an invalid snapshot configuration.", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "Unable to quiesce VM using VMware tools for an app-consistent job", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "RPC call GetAgentInfo timed out", ErrorSet.BACKUP_TIMEOUT_ERROR, false),
+            new EventMessage(null, "Database not found on local system: {instance=", ErrorSet.BACKUP_GROUP_ERROR, false), // fuzzy match
+            new EventMessage(null, "Error in listing agent processes for cohesity_windows_agent in VM(.+)", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage("21036749815809", "NBD_ERR_DISKLIB", ErrorSet.BACKUP_GROUP_ERROR, false), // fuzzy match
+            new EventMessage("3444563771394", "Inconsistency detected in previous backup, please trigger full backup", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "NBD_ERR_INSUFFICIENT_RESOURCES", ErrorSet.BACKUP_GROUP_ERROR, false), // fuzzy match
+            new EventMessage(null, "(.+)Permission to perform this operation was denied(.+)", ErrorSet.BACKUP_GROUP_ERROR, false), // fuzzy match
+            new EventMessage(null, "(.+)Name or service not known(.+)getaddrinfo failed in tcp_connect\\(\\)", ErrorSet.BACKUP_GROUP_ERROR, false), // fuzzy match
+            new EventMessage(null, "Writer MSMQ Writer (MSMQ) returned failure code, state = (.+)", ErrorSet.BACKUP_GROUP_ERROR, false), // fuzzy match
+            new EventMessage(null, "Clone dir failed", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "Writing to vm-config.xml failed", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "The operation is not allowed in the current state of the host.", ErrorSet.BACKUP_GROUP_ERROR, false), // fuzzy match
+            new EventMessage(null, "Connection failure to (.+) during the call GetAgentInfo", ErrorSet.BACKUP_GROUP_ERROR, false), // fuzzy match
+            new EventMessage(null, "Failed to find LVM version installed on system.", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "(.+)Service Unavailable \\(Failed to connect to endpoint:(.+)", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "Unsupported virtual disk (.+) with type: (.+)", ErrorSet.BACKUP_GROUP_ERROR, false), // fuzzy match
+            new EventMessage(null, "A general system error occurred(.+)", ErrorSet.BACKUP_GROUP_ERROR, false), // fuzzy match
+            new EventMessage(null, "Error while reading data - (.+): RPC call ReadVolume timed out", ErrorSet.BACKUP_TIMEOUT_ERROR, false),
+            new EventMessage(null, "Error while reading data -(.+)File::Initialize() failed in CreateFile : (.+) : The system cannot find the file specified", ErrorSet.BACKUP_GROUP_ERROR, false), // fuzzy match
+            new EventMessage(null, "Error in listing agent processes for cohesity_windows_agent in VM(.+)The operation is not allowed in the current state(.+)", ErrorSet.BACKUP_GROUP_ERROR, false), // fuzzy match
+            new EventMessage(null, "Deletion of stale VM snapshot failed with error: A general system error occurred: (.+)", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "Unknown error", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
+            new EventMessage(null, "No databases found for SQL backup", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "NBD_ERR_NETWORK_CONNECT", ErrorSet.BACKUP_NETWORK_ERROR, false), // fuzzy match
+            new EventMessage(null, "Cannot connect to the host", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "An error occurred while saving the snapshot: Exceeded the maximum number of permitted snapshots", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "(.+) \\([item: (.+), type: (.+)]\\) is using version (.+) which is not supported.", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "Writer (.+) returned failure code, state = (.+)", ErrorSet.BACKUP_GROUP_ERROR, false), // fuzzy match
+            new EventMessage(null, "RPC call QuerySQLBackupsetTable timed out", ErrorSet.BACKUP_TIMEOUT_ERROR, false),
+            new EventMessage(null, "VM (.+) ([item: (.+), type: (.+)]) is using version (.+) which is not supported", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "Cannot find any eligible backup source for this run", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "Cannot delete the agent dir (.+) on VM [item: (.+), type: VirtualMachine](.+)A general system error occurred: vix error codes = (.+)", ErrorSet.BACKUP_GROUP_ERROR, false), // fuzzy match
+            new EventMessage(null, "Another task is already in progress", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "VM (.+) ([item: (.+), type: (.+)]) is using version (.+) which is not supported", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "VM (.+) ([item: (.+), type: (.+)]) is using version (.+) which is not supported.", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "(.+) creation failed", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "Unable to access file snapshot", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "The session is not authenticated", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "VM (.+) ([item: (.+), type: (.+)]) is using version (.+) which is not supported.", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "Database not found on local system: {instance=(.+), db_id=(.+), create_date=(.+)", ErrorSet.BACKUP_GROUP_ERROR, false), // fuzzy match
+            new EventMessage(null, "An entity being protected was not found in the global entity hierarchy", ErrorSet.BACKUP_FILE_PERMISSION_ERROR, false),
+            new EventMessage(null, "Insufficient free space for taking VM snapshot on the following datastores:", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "Connection failure to (.+) during the call: (.+)", ErrorSet.BACKUP_GROUP_ERROR, false), // fuzzy match
+            new EventMessage("4", "VM with name (.+) already exist under the parent:", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "Encountered(.+)backup errors(.*)", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
+            new EventMessage(null, "Skipped backing up(.+)due to(.+)", ErrorSet.BACKUP_GROUP_ERROR, false), // fuzzy match
+            new EventMessage("5", "(.+)No active snapshot service(.+)", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage("18", "(.+)TakeVolumeSnapshot(.+)failed: Snapshot for task(.+)not found(.*)", ErrorSet.BACKUP_GROUP_ERROR, false), // fuzzy match
+            new EventMessage("30", "(.+)(No volumes are included in the snapshot|Cannot open backup device)(.+)", ErrorSet.BACKUP_FILE_PERMISSION_ERROR, false), // fuzzy match
+            new EventMessage("65", "Took full backup. Could not retrieve change block information for one or more files in database.", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "QueryChangedDiskAreas failed with reason SOAP 1.1 fault(.+)", ErrorSet.BACKUP_GROUP_ERROR, false), // fuzzy match
+            new EventMessage(null, "Invalid agent registration(.+)", ErrorSet.BACKUP_FILE_PERMISSION_ERROR, false), // fuzzy match
+            new EventMessage(null, "Found (.+) existing snapshots. Stale snapshots may be removed(.+)", ErrorSet.BACKUP_NOT_AN_ERROR, false),
+            new EventMessage(null, "(.+)No candidate ODBC strings found.", ErrorSet.BACKUP_FILE_PERMISSION_ERROR, false), // fuzzy match
+            new EventMessage(null, "(.+)Cannot make ODBC connection(.+)", ErrorSet.BACKUP_FILE_PERMISSION_ERROR, false), // fuzzy match
+            new EventMessage(null, "Cohesity service on host(.+)cannot be reached(.+)", ErrorSet.BACKUP_NETWORK_ERROR, false), // fuzzy match
+            new EventMessage(null, "(.*)(Unable to communicate|An error occurred while communicating) with the remote host(.+)", ErrorSet.BACKUP_GROUP_ERROR, false), // fuzzy match
+            new EventMessage(null, "Failed to create object(.+)Deadline Exceeded", ErrorSet.BACKUP_TIMEOUT_ERROR, false), // fuzzy match
+            new EventMessage(null, "(.+)Failed to finalize update intents.", ErrorSet.BACKUP_FILE_PERMISSION_ERROR, false), // fuzzy match
+            new EventMessage(null, "(.+)Failed to create a new connection to(.+)", ErrorSet.BACKUP_NETWORK_ERROR, false), // fuzzy match
         };
 
         /// <summary>
@@ -470,7 +470,7 @@ namespace Cohesity {
                                 {
                                     // Warnings default to the Succeeded set and count as errors
                                     // only when they match a table pattern that says otherwise.
-                                    BackupEvent jobEvent = CreateJobEventFromErrorMessage(String.Empty, warning, backupJob.StartDate.Value, (long)ErrorSet.Succeeded);
+                                    BackupEvent jobEvent = CreateJobEventFromErrorMessage(String.Empty, warning, backupJob.StartDate.Value, (long)ErrorSet.BACKUP_NOT_AN_ERROR);
                                     backupJob.BackupEvent.Add(jobEvent);
                                 }
                             }
@@ -479,7 +479,7 @@ namespace Cohesity {
                             {
                                 // failed backup does not have endtime to compute start time
                                 backupJob.StartDate = protectionRun.BackupRun.Stats.StartTimeUsecs / UsecsInMsec;
-                                BackupEvent jobEvent = CreateJobEventFromErrorMessage(String.Empty, sourceBackupStatus.Error, backupJob.StartDate.Value, (long)ErrorSet.Errors);
+                                BackupEvent jobEvent = CreateJobEventFromErrorMessage(String.Empty, sourceBackupStatus.Error, backupJob.StartDate.Value, (long)ErrorSet.BACKUP_SOFTWARE_ERROR);
                                 backupJob.BackupEvent.Add(jobEvent);
                             }
 
@@ -573,7 +573,7 @@ namespace Cohesity {
                                     {
                                         if (!String.IsNullOrEmpty(warning.ErrorMsg))
                                         {
-                                            BackupEvent jobEvent = CreateJobEventFromErrorMessage(warning.Type.ToString(), warning.ErrorMsg, backupJob.StartDate.Value, (long)ErrorSet.Errors);
+                                            BackupEvent jobEvent = CreateJobEventFromErrorMessage(warning.Type.ToString(), warning.ErrorMsg, backupJob.StartDate.Value, (long)ErrorSet.BACKUP_SOFTWARE_ERROR);
                                             backupJob.BackupEvent.Add(jobEvent);
                                         }
                                     }
@@ -582,7 +582,7 @@ namespace Cohesity {
                                 {
                                     // failed backup does not have endtime to compute start time
                                     backupJob.StartDate = protectionRun.BackupRun.Stats.StartTimeUsecs / UsecsInMsec;
-                                    BackupEvent jobEvent = CreateJobEventFromErrorMessage(appEntityStateItem.Error.Type.ToString(), appEntityStateItem.Error.ErrorMsg, backupJob.StartDate.Value, (long)ErrorSet.Errors);
+                                    BackupEvent jobEvent = CreateJobEventFromErrorMessage(appEntityStateItem.Error.Type.ToString(), appEntityStateItem.Error.ErrorMsg, backupJob.StartDate.Value, (long)ErrorSet.BACKUP_SOFTWARE_ERROR);
                                     backupJob.BackupEvent.Add(jobEvent);
                                 }
 
@@ -982,7 +982,7 @@ namespace Cohesity {
                 // create error event
                 if (!String.IsNullOrEmpty(copySnapshotTask.Error))
                 {
-                    BackupEvent jobEvent = CreateJobEventFromErrorMessage(String.Empty, copySnapshotTask.Error, backupJob.StartDate.Value, (long)ErrorSet.Errors);
+                    BackupEvent jobEvent = CreateJobEventFromErrorMessage(String.Empty, copySnapshotTask.Error, backupJob.StartDate.Value, (long)ErrorSet.BACKUP_SOFTWARE_ERROR);
                     backupJob.BackupEvent.Add(jobEvent);
                 }
                 else if (IsProtectionRunSuccessful(copySnapshotTask.Status))
@@ -1101,7 +1101,7 @@ namespace Cohesity {
 
             if (!String.IsNullOrEmpty(copyRun.Error))
             {
-                BackupEvent jobEvent = CreateJobEventFromErrorMessage(String.Empty, copyRun.Error, backupJob.StartDate.Value, (long)ErrorSet.Errors);
+                BackupEvent jobEvent = CreateJobEventFromErrorMessage(String.Empty, copyRun.Error, backupJob.StartDate.Value, (long)ErrorSet.BACKUP_SOFTWARE_ERROR);
                 backupJob.BackupEvent.Add(jobEvent);
             }
             else if (IsProtectionRunSuccessful(copyRun.Status))
@@ -1201,7 +1201,7 @@ namespace Cohesity {
 
             if (!String.IsNullOrEmpty(copyRun.Error))
             {
-                BackupEvent jobEvent = CreateJobEventFromErrorMessage(String.Empty, copyRun.Error, backupJob.StartDate.Value, (long)ErrorSet.Errors);
+                BackupEvent jobEvent = CreateJobEventFromErrorMessage(String.Empty, copyRun.Error, backupJob.StartDate.Value, (long)ErrorSet.BACKUP_SOFTWARE_ERROR);
                 backupJob.BackupEvent.Add(jobEvent);
             }
             else if (IsProtectionRunSuccessful(copyRun.Status))
@@ -1471,7 +1471,7 @@ namespace Cohesity {
 
             if (restoreTask.Error != null)
             {
-                BackupEvent jobEvent = CreateJobEventFromErrorMessage(restoreTask.Error.ErrorCode, restoreTask.Error.Message, backupJob.StartDate.Value, (long)ErrorSet.Errors);
+                BackupEvent jobEvent = CreateJobEventFromErrorMessage(restoreTask.Error.ErrorCode, restoreTask.Error.Message, backupJob.StartDate.Value, (long)ErrorSet.BACKUP_SOFTWARE_ERROR);
                 backupJob.BackupEvent.Add(jobEvent);
             }
             else

@@ -46,10 +46,10 @@ namespace Cohesity
          IsHidden = true)]
         public Capture CaptureMode { get; set; }
 
-        [PluginProperty(Description = "ArchiveSelection", Default = ArchiveSelection.Capture, IsHidden = true)]
+        [PluginProperty(Description = "ArchiveSelection", Default = ArchiveSelection.DefaultOff, IsHidden = true)]
         public ArchiveSelection ArchiveSelection { get; set; }
 
-        [PluginProperty(Description = "ArchivePath", Default = "", DropDown = DropDown.Directory, IsHidden = true)]
+        [PluginProperty(Description = "ArchivePath", Default = "", DropDown = DropDown.Editable, IsHidden = true)]
         public string ArchivePath { get; set; }
 
         private string CapturePathActual

@@ -134,7 +134,7 @@ namespace GAP
 		/// <summary>
 		/// Capture.
 		/// </summary>
-		[PluginProperty(Description = "Capture mode", Default = Capture.Disabled, IsHidden = true)]
+		[PluginProperty(Description = "Capture mode", Default = Capture.None, IsHidden = true)]
 		public Capture Capture { get; set; }
 		#endregion
 

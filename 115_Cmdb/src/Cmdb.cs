@@ -54,7 +54,7 @@ namespace Cmdb
 
         // SQL Server
 
-        [PluginProperty(Description = "Database Authentication", Default = Authentication.User_SQLAuth, MasterPropertyId = "Product", VisibleIfEqualToValue = new object[] { CmdbProduct.MicrosoftSQL })]
+        [PluginProperty(Description = "Database Authentication", Default = Authentication.SQL, MasterPropertyId = "Product", VisibleIfEqualToValue = new object[] { CmdbProduct.MicrosoftSQL })]
         public Authentication DatabaseAuthentication { get; set; }
 
         [PluginProperty(Description = "SQL Server Name", Default = "", DropDown = DropDown.Editable, MasterPropertyId = "Product", VisibleIfEqualToValue = new object[] { CmdbProduct.MicrosoftSQL })]
@@ -132,10 +132,10 @@ namespace Cmdb
         public AutomaticallyCreateZones Autozoning { get; set; }
 
         /// <summary>
-        /// This is hidden. Enabled records source data, and Local replays it; see
+        /// This is hidden. Capture records source data, and Playback replays it; see
         /// InitializeCaptureUtil.
         /// </summary>
-        [PluginProperty(Description = "Capture mode", Default = Selrifen.Capture.Capture.Disabled, IsHidden = true)]
+        [PluginProperty(Description = "Capture mode", Default = Selrifen.Capture.Capture.None, IsHidden = true)]
         public Selrifen.Capture.Capture CaptureMode { get; set; }
 
         private OdbcCmdbClientDataSource DataSource { get; set; }
@@ -332,15 +332,15 @@ namespace Cmdb
         private void InitializeCaptureUtil()
         {
             string mode;
-            // Enabled maps to "capture" and Local maps to "playback". Any other mode passes an
+            // Capture maps to "capture" and Playback maps to "playback". Any other mode passes an
             // empty flag.
             switch (CaptureMode)
             {
-                case Selrifen.Capture.Capture.Enabled:
+                case Selrifen.Capture.Capture.Capture:
                     mode = "capture";
                     Logger.LogDomInfo("Plugin is running in 'capture' mode");
                     break;
-                case Selrifen.Capture.Capture.Local:
+                case Selrifen.Capture.Capture.Playback:
                     mode = "playback";
                     Logger.LogDomInfo("Plugin is running in 'playback' mode");
                     break;

@@ -4,6 +4,7 @@ using System.Data;
 using System.Data.SqlClient;
 using Common;
 using Entities;
+using CommandType = Entities.CommandType;
 
 namespace DAL
 {

@@ -28,13 +28,20 @@ namespace DAL
     {
         #region Public
         /// <summary>
-        /// Sent as numeric 1 to 3; renumbering would change the stored level codes.
+        /// Sent as numeric 1 to 3; renumbering would change the stored level codes. The callers
+        /// name each level in several ways, so each name is kept.
         /// </summary>
         public enum LevelCode
         {
             error = 1,
+            Error = error, ERROR = error, ERR = error, SL_Error = error, ServerE = error,
+            Serious = error, Critical = error, Bad = error,
             warning = 2,
+            Warning = warning, WARNING = warning, Warn = warning, WARN = warning,
             informational = 3,
+            Informational = informational, Information = informational, Info = informational,
+            INFO = informational, SL_Informational = informational, Verbose = informational,
+            NormalT = informational, EVENT = informational,
         }
 
         public static int AddActivityLog(string message_text, int? request_id, LevelCode level_code, string message_code = "")

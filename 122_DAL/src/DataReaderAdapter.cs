@@ -113,6 +113,16 @@ namespace DAL
             return reader.GetInt32(GetOrdinal(name));
         }
 
+        public long GetInt64(int i)
+        {
+            return reader.GetInt64(i);
+        }
+
+        public long GetInt64(string name)
+        {
+            return reader.GetInt64(GetOrdinal(name));
+        }
+
         public byte GetByte(int i)
         {
             return reader.GetByte(i);

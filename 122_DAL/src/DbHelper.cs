@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using Common;
 using Common.Crypto;
+using Crypto = Common.Crypto;
 using System.Runtime.CompilerServices;
 
 namespace DAL
@@ -381,9 +382,9 @@ namespace DAL
         /// Returns an unopened connection; the caller opens and disposes it. The caller name is
         /// filled in by the compiler for the trace.
         /// </summary>
-        public static SqlConnection GetConnection(string context = null, [CallerMemberName] string caller = null)
+        public static SqlConnection GetConnection(string commandInfo = null, [CallerMemberName] string caller = null)
         {
-            WriteConnectionCount("+DB", caller, context);
+            WriteConnectionCount("+DB", caller, commandInfo);
             return new SqlConnection(GetConnectionString());
         }
 
@@ -685,10 +686,9 @@ namespace DAL
         /// </summary>
         public static SqlDataReader ExecuteReaderAsyncAndWait(string commandText, System.Threading.AutoResetEvent cancelEvent,out SqlConnection connection)
         {
+            // No "Asynchronous Processing" keyword: the Framework ignores it since 4.5 and Mono's
+            // SqlClient rejects it.
             var secondConnectionString = GetConnectionString();
-            // BeginExecuteReader needs Asynchronous Processing enabled in the connection string
-            // under System.Data.SqlClient.
-            secondConnectionString = $"{secondConnectionString};Asynchronous Processing=true";
             connection = new SqlConnection(secondConnectionString);
             var command = new SqlCommand(commandText, connection);
             // Without a caller's event, a fresh one that nobody can signal means the query simply

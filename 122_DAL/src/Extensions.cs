@@ -15,12 +15,13 @@ namespace DAL
             parameters.Add(DbHelper.CreateParameter(parameterName, parameterType, parameterValue, parameterDirection));
         }
 
-        public static void AddInputParameter(this List<SqlParameter> parameters,string parameterName, SqlDbType parameterType, object parameterValue)
+        public static List<SqlParameter> AddInputParameter(this List<SqlParameter> parameters,string parameterName, SqlDbType parameterType, object parameterValue)
         {
             parameters.Add(DbHelper.CreateInputParameter(parameterName, parameterType, parameterValue));
+            return parameters;
         }
 
-        public static void AddOutputParameter(this List<SqlParameter> parameters,  string parameterName, SqlDbType parameterType, object parameterValue)
+        public static void AddOutputParameter(this List<SqlParameter> parameters,  string parameterName, SqlDbType parameterType, object parameterValue = null)
         {
             parameters.Add(DbHelper.CreateOutputParameter(parameterName, parameterType, parameterValue));
         }

@@ -241,7 +241,7 @@ namespace DAL
 
         // Helper function which executes a stored procedure
         // with given parameters
-        protected int Execute_StoredProcedure(string procedureName, IList<SqlParameter> commandParameters, int? commandTimeout = null)
+        protected int Execute_StoredProcedure(string procedureName, IList<SqlParameter> commandParameters = null, int? commandTimeout = null)
         {
             int result = 0;
             // A null context text means no command details go along with the connection.

@@ -1,6 +1,7 @@
 using Common;
 using Common.Enums;
 using Entities;
+using Rule = Entities.Rule;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;

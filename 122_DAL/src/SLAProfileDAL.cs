@@ -5,6 +5,7 @@ using System.Text;
 using Entities;
 using System.Data.SqlClient;
 using System.Data;
+using CommandType = System.Data.CommandType;
 using Common;
 
 namespace DAL

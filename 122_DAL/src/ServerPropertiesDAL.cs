@@ -167,7 +167,7 @@ namespace DAL
                     bool inProgressAvailableCase;
                     switch ((EServerUpdateObject) updatedObjectsTable.Rows[i]["objectType"])
                     {
-                        case EServerUpdateObject.Simple:
+                        case EServerUpdateObject.PROPERTIES:
                         {
                             // The column name comes from the table row, so it is bracket-quoted;
                             // the value itself always goes through @value.
@@ -237,7 +237,7 @@ namespace DAL
 
                             break;
                         }
-                        case EServerUpdateObject.Condition:
+                        case EServerUpdateObject.SCHEDULE_COMMAND:
                         {
                             string conditionParam = (string) updatedObjectsTable.Rows[i]["conditionName"];
                             object condition = ParameterToString((string) updatedObjectsTable.Rows[i]["conditionName"],
@@ -285,7 +285,7 @@ namespace DAL
 
                             break;
                         }
-                        case EServerUpdateObject.InProgressJobs:
+                        case EServerUpdateObject.SERVER_GROUP:
                         {
                             StringBuilder updateInProgressJobs = new StringBuilder();
                             int[] servers = (int[]) updatedObjectsTable.Rows[i]["serverIds"];

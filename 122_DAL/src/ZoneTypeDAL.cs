@@ -89,7 +89,7 @@ namespace DAL
             paramList.AddInputParameter("@zonetypename", SqlDbType.VarChar, item.Name);
             paramList.AddInputParameter("@zonetypedesc", SqlDbType.VarChar, item.Description);
             // The image parameter is added with no value.
-            paramList.AddInputParameter("@zonetypeimage", SqlDbType.Image);
+            paramList.AddInputParameter("@zonetypeimage", SqlDbType.Image, null);
             paramList.AddInputParameter("@userSid", SqlDbType.VarChar, userSid);
 
             this.Execute_StoredProcedure("UmpAddZoneType", paramList);

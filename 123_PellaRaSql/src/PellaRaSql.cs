@@ -596,8 +596,8 @@ namespace PellaRaSql
             #endregion
 
             // SQL Username & Password are ignored unless authentication is set to SQL
-            string SQLUsername = Authentication == Authentication.SQLServer ? UserName : null;
-            string SQLPassword = Authentication == Authentication.SQLServer ? Password : null;
+            string SQLUsername = Authentication == Authentication.SQL ? UserName : null;
+            string SQLPassword = Authentication == Authentication.SQL ? Password : null;
 
             #region Dump Pellara Data
             //**********************************

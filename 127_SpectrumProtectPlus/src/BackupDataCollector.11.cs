@@ -92,7 +92,7 @@ namespace SpectrumProtectPlus
         public static readonly Dictionary<string, ErrorSet> errorMappings =
             new Dictionary<string, ErrorSet>
                 {
-                    {"CTGGF0078", ErrorSet.Unknown}
+                    {"CTGGF0078", ErrorSet.BACKUP_UNKNOWN_ERROR}
                 };
 
         public Dictionary<String, InProgressBackupJob> CollectInProgressData()

@@ -37,7 +37,7 @@ namespace SpectrumProtectPlus
         /// Hidden setting that picks one of three flows in every collector: live collection,
         /// writing raw data to a new folder, or replaying a folder written earlier.
         /// </summary>
-        [PluginPropertyAttribute(Description = "Capture mode", Default = Selrifen.Capture.Capture.No, IsHidden = true)]
+        [PluginPropertyAttribute(Description = "Capture mode", Default = Selrifen.Capture.Capture.None, IsHidden = true)]
         public Selrifen.Capture.Capture CaptureMode { get; set; }
 
         /// <summary>
@@ -47,10 +47,10 @@ namespace SpectrumProtectPlus
         [PluginPropertyAttribute(Description = "Playback path", Default = "default", IsHidden = true)]
         public string PlaybackPath { get; set; }
 
-        [PluginPropertyAttribute(Description = "ArchiveSelection", Default = ArchiveSelection.BackupSetOnly, IsHidden = true)]
+        [PluginPropertyAttribute(Description = "ArchiveSelection", Default = ArchiveSelection.DefaultOff, IsHidden = true)]
         public ArchiveSelection ArchiveSelection { get; set;}
 
-        [PluginPropertyAttribute(Description = "ArchivePath", Default = "", DropDown = DropDown.None, IsHidden = true)]
+        [PluginPropertyAttribute(Description = "ArchivePath", Default = "", DropDown = DropDown.Editable, IsHidden = true)]
         public string ArchivePath { get; set;}
 
         // Returns a directory where to write the capture files.
@@ -120,7 +120,7 @@ namespace SpectrumProtectPlus
                     Logger.LogInfo("CollectBackupLog: creating BackupDataCollector with server={0}", Server);
                     collector = new BackupDataCollector(Server, UserName, Password)
                         {StartTime = StartDate.ToSelrifenDate(), EndTime = EndDate.ToSelrifenDate()};
-                    if (CaptureMode == Selrifen.Capture.Capture.Yes)
+                    if (CaptureMode == Selrifen.Capture.Capture.Capture)
                     {
                         // Capture mode only writes raw data and returns, so nothing reaches the
                         // repository on that run.
@@ -206,7 +206,7 @@ namespace SpectrumProtectPlus
                     Logger.LogInfo("CollectInProgressJobs: creating BackupDataCollector with server={0}", Server);
                     collector = new BackupDataCollector(Server, UserName, Password)
                         {StartTime = StartDate.ToSelrifenDate(), EndTime = EndDate.ToSelrifenDate()};
-                    if (CaptureMode == Selrifen.Capture.Capture.Yes)
+                    if (CaptureMode == Selrifen.Capture.Capture.Capture)
                     {
                         collector.WriteIpCapture(GetCapturePath());
                         return;
@@ -268,7 +268,7 @@ namespace SpectrumProtectPlus
                         collector = new OccupancyDataCollector(Server, UserName, Password); //if vSnap credential not provided use default spp ones
                     }
 
-                    if (CaptureMode == Selrifen.Capture.Capture.Yes)
+                    if (CaptureMode == Selrifen.Capture.Capture.Capture)
                     {
                         string capturePath = GetCapturePath();
                         Logger.LogInfo("CollectMediaInventory: Running capture mode for the path: {0}", capturePath);
@@ -370,7 +370,7 @@ namespace SpectrumProtectPlus
                     CheckServerProperties();
 
                     collector = new PolicyDataCollector(Server, UserName, Password);
-                    if (CaptureMode == Selrifen.Capture.Capture.Yes)
+                    if (CaptureMode == Selrifen.Capture.Capture.Capture)
                     {
                         collector.WriteCapture(GetCapturePath());
                         return;

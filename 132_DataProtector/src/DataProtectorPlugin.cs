@@ -58,7 +58,7 @@ namespace DataProtector
 		[PluginProperty(Description = "file access method", Default = FileAccessMethod.WindowsShare)]
 		public FileAccessMethod FileAccessMethod { get; set; }
 
-		[PluginProperty(Description = "Capture Mode", Default = Capture.Capture.Normal, IsHidden = true)]
+		[PluginProperty(Description = "Capture Mode", Default = Capture.Capture.None, IsHidden = true)]
 		public Capture.Capture capture { get; set; }
 
 		[PluginProperty(Description = "policy playback path", Default = "default", IsHidden = true)]
@@ -82,7 +82,7 @@ namespace DataProtector
 		[PluginProperty(Description = "internal database service database name", Default = "hpdpidb")]
 		public string PostgresDatabaseName { get; set; }
 
-		[PluginProperty(Description = "Connection Timeout", Default = ConnectionTimeouts.Normal, IsHidden = true)]
+		[PluginProperty(Description = "Connection Timeout", Default = ConnectionTimeouts.timeout_Default, IsHidden = true)]
 		public ConnectionTimeouts ConnectionTimeout {	get;	set;	}
 
 		[PluginProperty(Description = "Date format:", Default = DataDateFormat.NotSpecified)]
@@ -91,10 +91,10 @@ namespace DataProtector
 		[PluginProperty(Description = "occupancy data playback path", Default = "default", IsHidden = true)]
 		public string OccupancyPlaybackPath { get; set; }
 
-		[PluginProperty(Description = "ArchiveSelection", Default = ArchiveSelection.Normal, IsHidden = true)]
+		[PluginProperty(Description = "ArchiveSelection", Default = ArchiveSelection.DefaultOff, IsHidden = true)]
 		public ArchiveSelection ArchiveSelection { get; set; }
 
-		[PluginProperty(Description = "ArchivePath", Default = "", DropDown = DropDown.Dynamic, IsHidden = true)]
+		[PluginProperty(Description = "ArchivePath", Default = "", DropDown = DropDown.Editable, IsHidden = true)]
 		public string ArchivePath { get; set; }
 
 		[PluginProperty(Description = "playback path", Default = "default", IsHidden = true)]
@@ -486,7 +486,7 @@ namespace DataProtector
 						ClientId = StringUtils.FormatDefault(this.RestAPIClientId, Constants.DefaultRestApiClientId),
 						Password = this.RestAPIPassword,
 						Username = this.RestAPIUserName,
-						Capture = Capture.Capture.Normal
+						Capture = Capture.Capture.None
 					});
 
 					Logger.LogDomInfo("hpdp: Backup test connection successful");
@@ -532,7 +532,7 @@ namespace DataProtector
 						ClientId = StringUtils.FormatDefault(this.PolicyRestAPIClientId, Constants.DefaultRestApiClientId),
 						Password = this.RestAPIPassword,
 						Username = this.RestAPIUserName,
-						Capture = Capture.Capture.Normal
+						Capture = Capture.Capture.None
 					});
 
 					Logger.LogDomInfo("hpdp: Policy test connection successful");
@@ -576,7 +576,7 @@ namespace DataProtector
 						ClientId = StringUtils.FormatDefault(this.RestAPIClientId, Constants.DefaultRestApiClientId),
 						Password = this.RestAPIPassword,
 						Username = this.RestAPIUserName,
-						Capture = Capture.Capture.Normal
+						Capture = Capture.Capture.None
 					});
 
 					Logger.LogDomInfo("hpdp: Storage test connection successful");

@@ -56,13 +56,13 @@ namespace DataProtector
         }
         
         /// <summary>
-        /// Disabled reads live; Enabled reads live and also keeps a timestamped copy; any other
+        /// None reads live; Capture reads live and also keeps a timestamped copy; any other
         /// mode reads only from PlaybackPath.
         /// </summary>
         public CombinedPolicyInfo MinePolicies() {
             CombinedPolicyInfo policies;
             HpDpPolicy policy = new HpDpPolicy(ServerTimeZone);
-            if(CaptureMode == Capture.Disabled)
+            if(CaptureMode == Capture.None)
             {
                 if(LogAccessMethod == FileAccessMethod.SFTP)
                 {
@@ -81,7 +81,7 @@ namespace DataProtector
                     } );
                 return policies;
             }
-            if(CaptureMode == Capture.Enabled)
+            if(CaptureMode == Capture.Capture)
             {
                 if(LogAccessMethod == FileAccessMethod.SFTP)
                 {
@@ -294,7 +294,7 @@ namespace DataProtector
             if(!remotePath.EndsWith("/")) { remotePath += "/"; }
             string localPath = this.CapturePath.Replace("/", "\\");
             if(!localPath.EndsWith("\\")) { localPath += "\\";}
-            if(this.CaptureMode == Capture.Enabled)
+            if(this.CaptureMode == Capture.Capture)
             {
                 localPath += string.Format("Capture_{0}\\", System.DateTime.Now.Ticks.ToString());
             }

@@ -38,11 +38,11 @@ namespace NetApp
         /// <summary>
         /// Order matters if the first match wins; the two network patterns share code "E0004".
         /// </summary>
-        public static readonly ErrorInfo[] ErrorMappings = { new ErrorInfo(ErrorInfo.PATTERN1, "E0002", ErrorSet.ERROR),
-                                                             new ErrorInfo(ErrorInfo.PATTERN2, "E0003", ErrorSet.MEDIA_ERROR),
-                                                             new ErrorInfo(ErrorInfo.PATTERN3, "E0004", ErrorSet.NETWORK_ERROR),
-                                                             new ErrorInfo(ErrorInfo.PATTERN4, "E0004", ErrorSet.NETWORK_ERROR),
-                                                             new ErrorInfo(ErrorInfo.PATTERN_LAST,  "E0001", ErrorSet.WARNING)
+        public static readonly ErrorInfo[] ErrorMappings = { new ErrorInfo(ErrorInfo.PATTERN1, "E0002", ErrorSet.BACKUP_SOFTWARE_ERROR),
+                                                             new ErrorInfo(ErrorInfo.PATTERN2, "E0003", ErrorSet.BACKUP_MEDIA_IO_ERROR),
+                                                             new ErrorInfo(ErrorInfo.PATTERN3, "E0004", ErrorSet.BACKUP_NETWORK_ERROR),
+                                                             new ErrorInfo(ErrorInfo.PATTERN4, "E0004", ErrorSet.BACKUP_NETWORK_ERROR),
+                                                             new ErrorInfo(ErrorInfo.PATTERN_LAST,  "E0001", ErrorSet.BACKUP_NOT_AN_ERROR)
                                                            };
     }
 }

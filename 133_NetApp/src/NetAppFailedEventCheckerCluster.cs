@@ -37,12 +37,12 @@ namespace NetApp
         /// <summary>
         /// Order matters if the first match wins.
         /// </summary>
-        public static readonly ClusteredErrorInfo[] ClusteredErrorMappings = { new ClusteredErrorInfo(ClusteredErrorInfo.PATTERN1, "E0012", ErrorSet.ERROR),
-                                                                               new ClusteredErrorInfo(ClusteredErrorInfo.PATTERN2, "E0013", ErrorSet.ERROR),
-                                                                               new ClusteredErrorInfo(ClusteredErrorInfo.PATTERN3, "E0014", ErrorSet.ERROR),
-                                                                               new ClusteredErrorInfo(ClusteredErrorInfo.PATTERN4, "E0015", ErrorSet.NETWORK_ERROR),
-                                                                               new ClusteredErrorInfo(ClusteredErrorInfo.PATTERN4, "E0016", ErrorSet.NETWORK_ERROR),
-                                                                               new ClusteredErrorInfo(ClusteredErrorInfo.PATTERN_LAST,  "E0011", ErrorSet.WARNING)
+        public static readonly ClusteredErrorInfo[] ClusteredErrorMappings = { new ClusteredErrorInfo(ClusteredErrorInfo.PATTERN1, "E0012", ErrorSet.BACKUP_SOFTWARE_ERROR),
+                                                                               new ClusteredErrorInfo(ClusteredErrorInfo.PATTERN2, "E0013", ErrorSet.BACKUP_SOFTWARE_ERROR),
+                                                                               new ClusteredErrorInfo(ClusteredErrorInfo.PATTERN3, "E0014", ErrorSet.BACKUP_SOFTWARE_ERROR),
+                                                                               new ClusteredErrorInfo(ClusteredErrorInfo.PATTERN4, "E0015", ErrorSet.BACKUP_NETWORK_ERROR),
+                                                                               new ClusteredErrorInfo(ClusteredErrorInfo.PATTERN4, "E0016", ErrorSet.BACKUP_NETWORK_ERROR),
+                                                                               new ClusteredErrorInfo(ClusteredErrorInfo.PATTERN_LAST,  "E0011", ErrorSet.BACKUP_NOT_AN_ERROR)
                                                                            };
     }
 }

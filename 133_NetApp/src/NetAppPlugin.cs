@@ -1428,7 +1428,7 @@ namespace NetApp
         public bool UseIpAddress { get; set; }
         #endregion
 
-        [PluginProperty(Description = "Media Collection Method", Default = STORAGE_COLLECTION_METHOD.SSH, CollectionType = CollectionType.MediaAndStorage)]
+        [PluginProperty(Description = "Media Collection Method", Default = STORAGE_COLLECTION_METHOD.SSH, CollectionType = CollectionType.Media)]
         public STORAGE_COLLECTION_METHOD StorageCollectionMethod { get; set; }
 
         [PluginProperty(Description = "SSH User Name", MasterPropertyId = "DataCollectionSourceType,StorageCollectionMethod", VisibleIfEqualToValue = new object[] { DATA_COLLECTION_SOURCE_TYPE.LogFileViaSPI, STORAGE_COLLECTION_METHOD.SSH })]
@@ -1437,13 +1437,13 @@ namespace NetApp
         [PluginProperty(Description = "SSH User Password", MasterPropertyId = "DataCollectionSourceType,StorageCollectionMethod", VisibleIfEqualToValue = new object[] { DATA_COLLECTION_SOURCE_TYPE.LogFileViaSPI, STORAGE_COLLECTION_METHOD.SSH }, IsPassword = true)]
         public string SshUserPassword { get; set; }
 
-        [PluginProperty(Description = "NetApp Web API User name", MasterPropertyId = "StorageCollectionMethod", VisibleIfEqualToValue = new object[] { STORAGE_COLLECTION_METHOD.WebAPI },CollectionType =CollectionType.MediaAndStorage)]
+        [PluginProperty(Description = "NetApp Web API User name", MasterPropertyId = "StorageCollectionMethod", VisibleIfEqualToValue = new object[] { STORAGE_COLLECTION_METHOD.WebAPI },CollectionType =CollectionType.Media)]
         public string NetAppWebApiUsername { get; set; }
 
-        [PluginProperty(Description = "NetApp Web API Password", MasterPropertyId = "StorageCollectionMethod", VisibleIfEqualToValue = new object[] { STORAGE_COLLECTION_METHOD.WebAPI }, IsPassword = true, CollectionType = CollectionType.MediaAndStorage)]
+        [PluginProperty(Description = "NetApp Web API Password", MasterPropertyId = "StorageCollectionMethod", VisibleIfEqualToValue = new object[] { STORAGE_COLLECTION_METHOD.WebAPI }, IsPassword = true, CollectionType = CollectionType.Media)]
         public string NetAppWebApiPassword { get; set; }
 
-        [PluginProperty(Description = "Transport Type", Default = NaServer.TRANSPORT_TYPE.TRANSPORT_TYPE_HTTP, MasterPropertyId = "StorageCollectionMethod", VisibleIfEqualToValue = new object[] { STORAGE_COLLECTION_METHOD.WebAPI }, CollectionType = CollectionType.MediaAndStorage)]
+        [PluginProperty(Description = "Transport Type", Default = NaServer.TRANSPORT_TYPE.TRANSPORT_TYPE_HTTP, MasterPropertyId = "StorageCollectionMethod", VisibleIfEqualToValue = new object[] { STORAGE_COLLECTION_METHOD.WebAPI }, CollectionType = CollectionType.Media)]
         public NaServer.TRANSPORT_TYPE TransportType { get; set; }
 
         [PluginProperty(Description = "Capture mode", Default = Capture.None, IsHidden = true)]
@@ -1452,11 +1452,11 @@ namespace NetApp
         [PluginProperty(Description = "Cleanup captures (days)", Default = 3, IsHidden = true, MasterPropertyId = "CaptureMode", VisibleIfEqualToValue = new object[] { Capture.Capture })]
         public int CleanupAfter { get; set; }
 
-        [PluginProperty(Description = "ArchiveSelection", Default = ArchiveSelection.None, IsHidden = true)]
+        [PluginProperty(Description = "ArchiveSelection", Default = ArchiveSelection.DefaultOff, IsHidden = true)]
         public ArchiveSelection ArchiveSelection { get; set; }
 
         [PluginProperty(Description = "ArchivePath", Default = "", IsHidden = true, MasterPropertyId = "ArchiveSelection"
-            , VisibleIfNotEqualToValue = ArchiveSelection.None, DropDown = Selrifen.ManagedAPI.DropDown.Folder)]
+            , VisibleIfNotEqualToValue = ArchiveSelection.DefaultOff, DropDown = Selrifen.ManagedAPI.DropDown.Editable)]
         public string ArchivePath { get; set; }
 
         [PluginProperty(Description = "API Request Timeout (minutes)", IsHidden = true, Default = 5)]

@@ -151,12 +151,12 @@ namespace NetApp
         }
         static void AddInfoMessage(BackupJob backupJob, string message, long eventDate)
         {
-            backupJob.BackupEvent.Add(CreateBackupEvent(message, eventDate, 0, "", ErrorSet.None));
+            backupJob.BackupEvent.Add(CreateBackupEvent(message, eventDate, 0, "", ErrorSet.BACKUP_NOT_AN_ERROR));
         }
 
         void AddServerMessage(string message, long eventDate)
         {
-            AddServerMessage(message, eventDate, 0, string.Empty, ErrorSet.None);
+            AddServerMessage(message, eventDate, 0, string.Empty, ErrorSet.BACKUP_NOT_AN_ERROR);
         }
 
         /// <summary>
@@ -253,7 +253,7 @@ namespace NetApp
                     snapmirrorJob.StartDate         = SelrifenUtils.ToSelrifenDate(logTime);
                     snapmirrorJob.QueuedDate        = snapmirrorJob.StartDate;
                     snapmirrorJob.FileCount         = -1;
-                    snapmirrorJob.ErrorSet          = (long)ErrorSet.None;
+                    snapmirrorJob.ErrorSet          = (long)ErrorSet.BACKUP_NOT_AN_ERROR;
                     snapmirrorJob.ErrorCount        = 0;
                     snapmirrorJob.CanonicalType     = "Unknown";
                     snapmirrorJob.ProprietaryType   = "Unknown";
@@ -302,7 +302,7 @@ namespace NetApp
                                 Group stderrMessageGroup = captureMessage.Groups["messageText"];
                                 if (stderrMessageGroup != null)
                                 {
-                                    AddServerMessage(stderrMessageGroup.Value, SelrifenUtils.ToSelrifenDate(logTime), 1, string.Empty, ErrorSet.SourceMediaGeneratedErrors);
+                                    AddServerMessage(stderrMessageGroup.Value, SelrifenUtils.ToSelrifenDate(logTime), 1, string.Empty, ErrorSet.BACKUP_GROUP_ERROR);
                                 }
                             }
                         }
@@ -427,7 +427,7 @@ namespace NetApp
                         EventDate                   = job.StartDate,
                         ErrorCount                  = 1,
                         ProprietaryErrorCode        = string.Empty,
-                        ErrorSet                    = (long)ErrorSet.SourceMediaGeneratedErrors,
+                        ErrorSet                    = (long)ErrorSet.BACKUP_GROUP_ERROR,
                     };
                     job.BackupEvent.Add(unhealthyEvent);
                 }
@@ -477,7 +477,7 @@ namespace NetApp
             newJob.StartDate                    = jobStartDate;
             newJob.QueuedDate                   = newJob.StartDate;
             newJob.FileCount                    = -1;
-            newJob.ErrorSet                     = (long)ErrorSet.SourceMediaGeneratedErrors;
+            newJob.ErrorSet                     = (long)ErrorSet.BACKUP_GROUP_ERROR;
             newJob.ErrorCount                   = 1;
             newJob.CanonicalType                = "Unknown";
             newJob.ProprietaryType              = "Unknown";
@@ -780,7 +780,7 @@ namespace NetApp
         protected void DecodeErrorSet(string reason, out long errorSet, out string errorCode)
         {
             errorCode               = "";
-            errorSet                = (long)ErrorSet.None;
+            errorSet                = (long)ErrorSet.BACKUP_NOT_AN_ERROR;
             
             foreach (ClusteredErrorInfo errorDetail in ClusteredErrorMapping.ClusteredErrorMappings)
             {
@@ -925,14 +925,14 @@ namespace NetApp
         /// </summary>
         private static Dictionary<string, ErrorSet> KnownMessages = new Dictionary<string, ErrorSet>
         {
-            { "Scheduled update was delayed because another SnapMirror operation for the relationship is in progress.", ErrorSet.DeviceOrServerUnvailable},
-            { "Source volume (.+) was not found. It may have been moved.", ErrorSet.DeviceOrServerUnvailable },
+            { "Scheduled update was delayed because another SnapMirror operation for the relationship is in progress.", ErrorSet.BACKUP_MEDIA_UNAVAILABLE_ERROR},
+            { "Source volume (.+) was not found. It may have been moved.", ErrorSet.BACKUP_MEDIA_UNAVAILABLE_ERROR },
         };
 
         static ErrorSet GetErrorSetForErrorMessage(string message)
         {
             // Messages that match no known pattern count as source media errors.
-            ErrorSet errorSet = ErrorSet.SourceMediaGeneratedErrors;
+            ErrorSet errorSet = ErrorSet.BACKUP_GROUP_ERROR;
 
             foreach (var key in KnownMessages.Keys)
             {

@@ -300,7 +300,7 @@ namespace AcronisCyberProtect
         private void InitializeCaptureUtil()
         {
             string capFlag;
-            // Playback replays data from the capture directory, Actual records live responses to
+            // Playback replays data from the capture directory, Capture records live responses to
             // it, and None or any other value passes an empty flag so no capture or replay takes
             // place.
             switch (CaptureMode)
@@ -313,7 +313,7 @@ namespace AcronisCyberProtect
                         break;
                     }
 
-                case Selrifen.Capture.Capture.Actual:
+                case Selrifen.Capture.Capture.Capture:
                     {
                         capFlag = "capture";
                         Logger.LogDomInfo("Acronis Cyber Protect Plugin is running in 'capture' mode");

@@ -958,7 +958,7 @@ namespace BRIMEVIK
                 if (String.Compare(subJob.status, "ERROR", true) == 0){
                     errorSet = false;
                     backupEvent.ErrorCount = 1;
-                    backupEvent.ErrorSet = (long) Selrifen.ManagedAPI.ErrorSet.Failed.GetHashCode();
+                    backupEvent.ErrorSet = (long) Selrifen.ManagedAPI.ErrorSet.BACKUP_SOFTWARE_ERROR.GetHashCode();
                     if (!string.IsNullOrEmpty(job.type))
                     {
                         // Errors are coded by the parent job's type, and unmapped types use the
@@ -993,7 +993,7 @@ namespace BRIMEVIK
                     backupEvent.MessageText = job.status + ": " + Constants.DefaultError;
                 }
                 backupEvent.ErrorCount = 1;
-                backupEvent.ErrorSet = (long) Selrifen.ManagedAPI.ErrorSet.Failed.GetHashCode();
+                backupEvent.ErrorSet = (long) Selrifen.ManagedAPI.ErrorSet.BACKUP_SOFTWARE_ERROR.GetHashCode();
                 backupJob.BackupEvent.Add(backupEvent);
             }
         }

@@ -25,13 +25,13 @@ namespace BRIMEVIK
         [PluginProperty(Description = "Collect /jobs endpoint", Default = YesNoSelection.No, IsHidden = true)]
         public YesNoSelection CollectJobsEndpoint { get; set; }
 
-        [PluginProperty(Description = "Capture mode", Default = Capture.Off, IsHidden = true)]
+        [PluginProperty(Description = "Capture mode", Default = Capture.None, IsHidden = true)]
         public Selrifen.Capture.Capture CaptureMode { get; set; }
 
-        [PluginProperty(Description = "ArchiveSelection", Default = ArchiveSelection.NoArchive, IsHidden = true)]
+        [PluginProperty(Description = "ArchiveSelection", Default = ArchiveSelection.DefaultOff, IsHidden = true)]
         public ArchiveSelection ArchiveSelection { get; set; }
 
-        [PluginProperty(Description = "ArchivePath", Default = "", DropDown = DropDown.DirectoryOnly, IsHidden = true)]
+        [PluginProperty(Description = "ArchivePath", Default = "", DropDown = DropDown.Editable, IsHidden = true)]
         public string ArchivePath { get; set; }
 
         private string CapturePathActual
@@ -127,7 +127,7 @@ namespace BRIMEVIK
             string flag;
             switch (CaptureMode)
             {
-                case Selrifen.Capture.Capture.On:
+                case Selrifen.Capture.Capture.Capture:
                     flag = "capture";
                     Logger.LogDomInfo("Plugin is running in 'capture' mode");
                     break;

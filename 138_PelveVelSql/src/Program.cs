@@ -91,12 +91,12 @@ namespace PelveVelSql {
 
             // Credentials are passed to SQL only for SQL authentication. For Windows
             // authentication they are used for impersonation instead.
-            string SQLUsername = DatabaseAuthentication == Authentication.SQLAuthentication ? Username : null;
-            string SQLPassword = DatabaseAuthentication == Authentication.SQLAuthentication ? Password : null;
+            string SQLUsername = DatabaseAuthentication == Authentication.SQL ? Username : null;
+            string SQLPassword = DatabaseAuthentication == Authentication.SQL ? Password : null;
 
             try {
 
-                new Impersonation(Username, Password, DatabaseAuthentication == Authentication.WindowsAuthentication, delegate {
+                new Impersonation(Username, Password, DatabaseAuthentication == Authentication.Windows, delegate {
                     CvDumper dumper = new CvDumper(
                         Server,
                         SQLServerName,

@@ -351,7 +351,7 @@ namespace OracleRman
                 }
                 else
                 {
-                    return ErrorSet.Unknown;
+                    return ErrorSet.BACKUP_UNKNOWN_ERROR;
                 }
             }
             else if (RmanErrorCodeDict.ContainsKey(code))
@@ -369,7 +369,7 @@ namespace OracleRman
                 }
                 else
                 {
-                    return ErrorSet.Unknown;
+                    return ErrorSet.BACKUP_UNKNOWN_ERROR;
                 }
             }
         }
@@ -463,20 +463,20 @@ namespace OracleRman
         /// </summary>
         private static readonly ErrorCodeRange[] RmanErrorRanges = new ErrorCodeRange[]
         {
-            new ErrorCodeRange(550, 999, ErrorSet.BackupFailed),
-            new ErrorCodeRange(1000, 1999, ErrorSet.BackupFailed),
-            new ErrorCodeRange(2000, 2999, ErrorSet.BackupFailed),
-            new ErrorCodeRange(3000, 3999, ErrorSet.Message),
-            new ErrorCodeRange(4000, 4999, ErrorSet.Message),
-            new ErrorCodeRange(5000, 5499, ErrorSet.BackupFailed),
-            new ErrorCodeRange(5500, 5999, ErrorSet.BackupFailed),
-            new ErrorCodeRange(6000, 6999, ErrorSet.BackupFailed),
-            new ErrorCodeRange(7000, 7999, ErrorSet.Message),
-            new ErrorCodeRange(8000, 8999, ErrorSet.Message),
-            new ErrorCodeRange(9000, 9999, ErrorSet.BackupFailed),
-            new ErrorCodeRange(10000, 10999, ErrorSet.Message),
-            new ErrorCodeRange(11000, 11999, ErrorSet.Message),
-            new ErrorCodeRange(12000, 12999, ErrorSet.Message)
+            new ErrorCodeRange(550, 999, ErrorSet.BACKUP_SOFTWARE_ERROR),
+            new ErrorCodeRange(1000, 1999, ErrorSet.BACKUP_SOFTWARE_ERROR),
+            new ErrorCodeRange(2000, 2999, ErrorSet.BACKUP_SOFTWARE_ERROR),
+            new ErrorCodeRange(3000, 3999, ErrorSet.BACKUP_NOT_AN_ERROR),
+            new ErrorCodeRange(4000, 4999, ErrorSet.BACKUP_NOT_AN_ERROR),
+            new ErrorCodeRange(5000, 5499, ErrorSet.BACKUP_SOFTWARE_ERROR),
+            new ErrorCodeRange(5500, 5999, ErrorSet.BACKUP_SOFTWARE_ERROR),
+            new ErrorCodeRange(6000, 6999, ErrorSet.BACKUP_SOFTWARE_ERROR),
+            new ErrorCodeRange(7000, 7999, ErrorSet.BACKUP_NOT_AN_ERROR),
+            new ErrorCodeRange(8000, 8999, ErrorSet.BACKUP_NOT_AN_ERROR),
+            new ErrorCodeRange(9000, 9999, ErrorSet.BACKUP_SOFTWARE_ERROR),
+            new ErrorCodeRange(10000, 10999, ErrorSet.BACKUP_NOT_AN_ERROR),
+            new ErrorCodeRange(11000, 11999, ErrorSet.BACKUP_NOT_AN_ERROR),
+            new ErrorCodeRange(12000, 12999, ErrorSet.BACKUP_NOT_AN_ERROR)
         };
 
         /// <summary>
@@ -484,12 +484,12 @@ namespace OracleRman
         /// </summary>
         private static Dictionary<int, ErrorSet> RmanErrorCodeDict = new Dictionary<int, ErrorSet>() // If used will OVERRIDE any value derived by the range<From,To>
         {
-            {566, ErrorSet.OperatorInterventionNeeded}, { 568, ErrorSet.Aborted }
+            {566, ErrorSet.BACKUP_MEDIA_UNAVAILABLE_ERROR}, { 568, ErrorSet.BACKUP_ABORTED_ERROR }
         };
 
         private static Dictionary<int, ErrorSet> OracleErrorCodeDict = new Dictionary<int, ErrorSet>()
         {
-            {1013, ErrorSet.Aborted }
+            {1013, ErrorSet.BACKUP_ABORTED_ERROR }
         };
         public static HashSet<int> ErrorCodesToIgnore = new HashSet<int>() { 569, 571 };
     }

@@ -8,7 +8,7 @@ using ProcessAttribute = Selrifen.ManagedAPI.PluginAttribute;
 
 namespace OracleRman
 {
-	[Process("Oracle RMAN", "9.0", "ORACLE", "<?xml version='1.0'?><!DOCTYPE RevisionDescriptor><RevisionDescriptor><MinSupportedRevision>55</MinSupportedRevision><MaxSupportedRevision>55</MaxSupportedRevision><EnumRevision>55</EnumRevision></RevisionDescriptor>", NoFactory = false)]
+	[Plugin("Oracle RMAN", "9.0", "ORACLE", "<?xml version='1.0'?><!DOCTYPE RevisionDescriptor><RevisionDescriptor><MinSupportedRevision>55</MinSupportedRevision><MaxSupportedRevision>55</MaxSupportedRevision><EnumRevision>55</EnumRevision></RevisionDescriptor>", NoFactory = false)]
 	public class Plugin : SelrifenPlugin, IBackupCollector, IInProgressJobsCollector, ITestConnection
 	{
 		private RecoveryCatalogManager _rcManager = null;

@@ -404,7 +404,7 @@ namespace GoogleCloud
                                 else
                                 {
                                     be.ErrorCount = 1;
-                                    be.ErrorSet = (long)ErrorSet.successErrors.GetHashCode();
+                                    be.ErrorSet = (long)ErrorSet.BACKUP_NOT_AN_ERROR.GetHashCode();
                                     be.MessageText = Constants.DefaultError;
                                 }
                                 be.EventDate = bj.StartDate;
@@ -1137,7 +1137,7 @@ namespace GoogleCloud
                             else
                             {
                                 be.ErrorCount = 1;
-                                be.ErrorSet = (long)ErrorSet.successErrors.GetHashCode();
+                                be.ErrorSet = (long)ErrorSet.BACKUP_NOT_AN_ERROR.GetHashCode();
                                 be.MessageText = Constants.DefaultError;
                             }
                             be.EventDate = bj.StartDate;

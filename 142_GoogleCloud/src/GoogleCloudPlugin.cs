@@ -16,10 +16,10 @@ namespace GoogleCloud
   public class GoogleCloudPlugin : SelrifenPlugin, ITestConnection, IBackupCollector, IMediaInventoryCollector, IPolicyCollector
   {
     [PluginProperty(Description = "Service Account Key", Default = @"D:\GCP\KEY_Project_ID.json")] public string ServiceAccountKey { get; set; }
-    [PluginProperty(Description = "Capture mode", Default = global::Selrifen.Capture.Capture.Unspecified, IsHidden = true)] public global::Selrifen.Capture.Capture CaptureMode { get; set; }
+    [PluginProperty(Description = "Capture mode", Default = global::Selrifen.Capture.Capture.None, IsHidden = true)] public global::Selrifen.Capture.Capture CaptureMode { get; set; }
     [PluginProperty(Description = "Playback path", Default = "default", IsHidden = true)] public string PlaybackPath { get; set; }
-    [PluginProperty(Description = "ArchiveSelection", Default = ArchiveSelection.Auto, IsHidden = true)] public ArchiveSelection ArchiveSelection { get; set; }
-    [PluginProperty(Description = "ArchivePath", Default = "", DropDown = DropDown.Directory, IsHidden = true)] public string ArchivePath { get; set; }
+    [PluginProperty(Description = "ArchiveSelection", Default = ArchiveSelection.DefaultOff, IsHidden = true)] public ArchiveSelection ArchiveSelection { get; set; }
+    [PluginProperty(Description = "ArchivePath", Default = "", DropDown = DropDown.Editable, IsHidden = true)] public string ArchivePath { get; set; }
     [PluginProperty(Description = "Backfill hours", Default = (ushort)6, IsHidden = true)] public ushort BackfillHours { get; set; }
 
     /// <summary>
@@ -95,9 +95,9 @@ namespace GoogleCloud
             StartTimeMinusBackfill = StartDate.AddHours((BackfillHours <= 0 ? 6 : BackfillHours) * -1)
           };          
 
-          if (CaptureMode == global::Selrifen.Capture.Capture.Record)
+          if (CaptureMode == global::Selrifen.Capture.Capture.Capture)
           {
-            // Record mode only writes the raw collected data to disk and returns, so nothing is
+            // Capture mode only writes the raw collected data to disk and returns, so nothing is
             // submitted to the repository in this run.
             backupDataCollector.WriteCapture(GetCapturePath());
             return;
@@ -177,7 +177,7 @@ namespace GoogleCloud
         {
           CheckServerProperties();
           occupancyDataCollector = new OccupancyDataCollector(ServiceAccountKey);
-          if (CaptureMode == global::Selrifen.Capture.Capture.Record)
+          if (CaptureMode == global::Selrifen.Capture.Capture.Capture)
           {
             occupancyDataCollector.WriteCapture(GetCapturePath());
             return;

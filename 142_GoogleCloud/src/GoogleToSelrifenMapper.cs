@@ -399,7 +399,7 @@ namespace GoogleCloud
             // A failed job's byte count is forced to 0, even when a size was read earlier.
             // BytesProtected and BytesBackedUp keep their values.
             backupJob.ByteCount = 0;
-            SelrifenUtils.AddJobMessage(backupJob, "The job operation finished with status " + jobStatus + ".", jobEndTime, ErrorSet.bocErrUnknown, null);
+            SelrifenUtils.AddJobMessage(backupJob, "The job operation finished with status " + jobStatus + ".", jobEndTime, ErrorSet.BACKUP_UNKNOWN_ERROR, null);
         }
         /// <summary>
         /// Always adds a start message and a final status message. An error message, with a
@@ -475,7 +475,7 @@ namespace GoogleCloud
         /// </summary>
         private ErrorSet GetCanonicalErrorSet(string proprietaryErrorCode)
         {
-            ErrorSet errorSet = ErrorSet.bocErrUnknown;
+            ErrorSet errorSet = ErrorSet.BACKUP_UNKNOWN_ERROR;
             if (proprietaryErrorCode == null)
                 return errorSet;
 
@@ -483,7 +483,7 @@ namespace GoogleCloud
             {
                 case "1":
                     // Backup was cancelled
-                    errorSet = ErrorSet.bocFailed;
+                    errorSet = ErrorSet.BACKUP_SOFTWARE_ERROR;
                     break;
             }
 

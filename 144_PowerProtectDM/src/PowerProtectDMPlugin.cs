@@ -58,7 +58,7 @@ namespace PowerProtectDM
 
         [PluginProperty( 
             Description = "Retrieve activity look back (hours)",
-            DropDown = DropDown.NoYes,
+            DropDown = DropDown.Editable,
             IsHidden = true,
             MasterPropertyId = "ActivityLookBack",
             VisibleIfEqualToValue = new object[] { YesNoSelection.Yes },
@@ -69,7 +69,7 @@ namespace PowerProtectDM
 
         [PluginProperty(
           Description = "Retrieve parent activity chunk size",
-          DropDown = DropDown.NoYes,
+          DropDown = DropDown.Editable,
           IsHidden = true,
           MasterPropertyId = "ActivityLookBack",
           VisibleIfEqualToValue = new object[] { YesNoSelection.No },
@@ -83,7 +83,7 @@ namespace PowerProtectDM
 
         [PluginProperty(
          Description = "Number of parallel requests",
-         DropDown = DropDown.NoYes,
+         DropDown = DropDown.Editable,
          IsHidden = true,
          MasterPropertyId = "ParalleliseApiRequests",
          VisibleIfEqualToValue = new object[] { YesNoSelection.Yes },

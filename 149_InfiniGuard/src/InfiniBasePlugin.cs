@@ -63,7 +63,7 @@ namespace InfiniGuard
         [PluginProperty(Description = "Max Retries", Default = 5, IsHidden = true)]
         public int ApiMaxRetry { get; set; }
 
-        [PluginProperty(Description = "Capture mode", Default = Selrifen.Capture.Capture.Live, IsHidden = true)]
+        [PluginProperty(Description = "Capture mode", Default = Selrifen.Capture.Capture.None, IsHidden = true)]
         public Selrifen.Capture.Capture CaptureMode { get; set; }
 
 
@@ -143,9 +143,9 @@ namespace InfiniGuard
         }
         private HttpClient CreateHttpClient()
         {
-            // In Replay mode the client has no BaseAddress or headers, so GetAsync's new
+            // In Playback mode the client has no BaseAddress or headers, so GetAsync's new
             // Uri(BaseAddress, relativeUrl) cannot build a request with it.
-            if (CaptureMode != Selrifen.Capture.Capture.Replay)
+            if (CaptureMode != Selrifen.Capture.Capture.Playback)
             {
                 var handler = new HttpClientHandler();
 

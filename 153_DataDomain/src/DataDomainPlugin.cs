@@ -30,11 +30,11 @@ namespace DataDomain
         public Constants.BackupAndMediaConnectionMethod Backup_ConnectionMethod { get; set; }
 
         [PluginProperty(Description = "Connection Method"
-            , Default = Constants.BackupAndMediaConnectionMethod.SSH, CollectionType = CollectionType.MediaAndDevice)]
+            , Default = Constants.BackupAndMediaConnectionMethod.SSH, CollectionType = CollectionType.Media)]
         public Constants.BackupAndMediaConnectionMethod Media_ConnectionMethod { get; set; }
 
         [PluginProperty(Description = "Connection Method"
-            , Default = Constants.StorageConnectionMethod.REST_API, CollectionType = CollectionType.StorageCapacity)]
+            , Default = Constants.StorageConnectionMethod.REST_API, CollectionType = CollectionType.Storage)]
         public Constants.StorageConnectionMethod Storage_ConnectionMethod { get; set; }
 
         [PluginProperty(Description = "User Name"
@@ -65,12 +65,12 @@ namespace DataDomain
 
         [PluginProperty(Description = "Include file age and size data"
             , Default = false
-            , CollectionType = CollectionType.MediaAndDevice)]
+            , CollectionType = CollectionType.Media)]
         public bool IncludeFileSystemData { get; set; }
 
         [PluginProperty(Description = "Include mtree file data"
             , Default = false
-            , CollectionType = CollectionType.MediaAndDevice
+            , CollectionType = CollectionType.Media
             , MasterPropertyId = "IncludeFileSystemData"
             , MasterEqualToValueThisSetToValue = new object[] { true, true }
             , VisibleIfEqualToValue = new object[] { false }
@@ -139,10 +139,10 @@ namespace DataDomain
             , IsHidden = true)]
         public int PruneCacheAfter { get; set; }
 
-        [PluginProperty(Description = "ArchiveSelection", Default = ArchiveSelection.All, IsHidden = true)]
+        [PluginProperty(Description = "ArchiveSelection", Default = ArchiveSelection.DefaultOff, IsHidden = true)]
         public ArchiveSelection ArchiveSelection { get; set; }
 
-        [PluginProperty(Description = "ArchivePath", Default = "", DropDown = DropDown.Folder, IsHidden = true)]
+        [PluginProperty(Description = "ArchivePath", Default = "", DropDown = DropDown.Editable, IsHidden = true)]
         public string ArchivePath { get; set; }
         #endregion
 
@@ -556,7 +556,7 @@ namespace DataDomain
                                     backupEvent.EventDate = backupJob.StartDate;
                                     backupEvent.MessageText = "replication failed";
                                     backupEvent.ErrorCount = 1;
-                                    backupEvent.ErrorSet = (int)ErrorSet.BackupFailure;
+                                    backupEvent.ErrorSet = (int)ErrorSet.BACKUP_SOFTWARE_ERROR;
                                     backupJob.BackupEvent.Add(backupEvent);
 
                                     backupJob.ByteCount = 0;
@@ -651,7 +651,7 @@ namespace DataDomain
                                     if (errorCount > 0)
                                     {
                                         backupJob.ErrorCount = 1;
-                                        backupJob.ErrorSet = (int)ErrorSet.TargetWriteFailure;
+                                        backupJob.ErrorSet = (int)ErrorSet.BACKUP_MEDIA_IO_ERROR;
                                     }
                                 }
                                 backupjobs[backupJob.Key] = backupJob;

@@ -4,7 +4,7 @@
 //
 //   dotnet HttpStub.dll --folder DIR [--port N] [--https] [--cert FILE.crt]
 //
-// routes.txt: one route a line (blank lines and lines starting with # are skipped), columns split by " | ":
+// routes.txt: one route a line (blank lines and lines starting with # are skipped), columns split by "|":
 //   METHOD PATH[?QUERY] | STATUS | BODYFILE | RESPONSE HEADERS | CONDITION | CONDITION ...
 //   PATH matches the request path exactly (ignoring case); with ?QUERY the raw query must match as well,
 //   without it any query matches. BODYFILE is relative to the folder ("-" or empty: no body). RESPONSE HEADERS
@@ -50,6 +50,8 @@ builder.WebHost.ConfigureKestrel(k => k.Listen(IPAddress.Loopback, port, listen 
 var app = builder.Build();
 app.Run(async context =>
 {
+  try
+  {
     var request = context.Request;
     string body;
     using (var reader = new StreamReader(request.Body))
@@ -71,8 +73,16 @@ app.Run(async context =>
     {
         if (!context.Response.Headers.ContainsKey("Content-Type"))
             context.Response.ContentType = "application/json";
-        await context.Response.SendFileAsync(Path.Combine(folder, route.BodyFile));
+        var bytes = File.ReadAllBytes(Path.Combine(folder, route.BodyFile));
+        context.Response.ContentLength = bytes.Length;
+        await context.Response.Body.WriteAsync(bytes);
     }
+  }
+  catch (Exception e)
+  {
+    Console.WriteLine(e);
+    throw;
+  }
 });
 
 await app.StartAsync();
@@ -97,7 +107,7 @@ class Route
             var line = raw.Trim();
             if (line.Length == 0 || line.StartsWith("#"))
                 continue;
-            var columns = line.Split(" | ").Select(c => c.Trim()).ToArray();
+            var columns = line.Split('|').Select(c => c.Trim()).ToArray();
             var request = columns[0].Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
             var target = request[1].Split('?', 2);
             var route = new Route

@@ -24,7 +24,7 @@ namespace Veeam.MessageHandler
         public ErrorSet ErrorSet { get; set; }
         public bool MustContainClientName { get; set; }
         public bool ContainsClientName { get; set; }
-        public bool HandleAsError => ErrorSet != ErrorSet.None;
+        public bool HandleAsError => ErrorSet != ErrorSet.BACKUP_NOT_AN_ERROR;
 
         public static string GetErrorMessage(string message)
         {
@@ -66,7 +66,7 @@ namespace Veeam.MessageHandler
                         errorCode += _selrifenJobGroupErrorSuffix;
                         // Group-level errors are tagged with the suffix and given no error set, so
                         // one client is not charged for a failure of the whole group.
-                        errorSet = ErrorSet.None;
+                        errorSet = ErrorSet.BACKUP_NOT_AN_ERROR;
                     }
                     else
                     {
@@ -82,7 +82,7 @@ namespace Veeam.MessageHandler
                     if (mustContainClientName && !containsClientName)
                     {
                         errorCode += _selrifenJobGroupErrorSuffix;
-                        errorSet = ErrorSet.None;
+                        errorSet = ErrorSet.BACKUP_NOT_AN_ERROR;
                     }
                     else
                     {
@@ -174,13 +174,13 @@ namespace Veeam.MessageHandler
                 switch (messageStatus)
                 {
                     case VeeamJobMessage.STATUS_FAILED:
-                        return ErrorSet.ErrorPrefix;
+                        return ErrorSet.BACKUP_SOFTWARE_ERROR;
                     case VeeamJobMessage.STATUS_WARNING:
                         return GetWarningErrorSet(warningMessagesHandling);
                     // Unknown statuses count as no error, matching GetErrorCode's success default.
                     default:
                     case VeeamJobMessage.STATUS_SUCCEEDED:
-                        return ErrorSet.None;
+                        return ErrorSet.BACKUP_NOT_AN_ERROR;
                 }
             }
 
@@ -189,11 +189,11 @@ namespace Veeam.MessageHandler
                 switch (warningMessagesHandling)
                 {
                     case WarningMessagesHandling.X1ErrorSet:
-                        return ErrorSet.X1;
+                        return ErrorSet.BACKUP_X1_ERROR;
                     // Only the X1ErrorSet option turns warnings into errors; every other setting
                     // leaves them unraised.
                     default:
-                        return ErrorSet.None;
+                        return ErrorSet.BACKUP_NOT_AN_ERROR;
                 }
             }
 

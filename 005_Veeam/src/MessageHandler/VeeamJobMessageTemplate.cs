@@ -16,7 +16,7 @@ namespace Veeam.MessageHandler
 
         private string ProprietaryCode { get; set; }
         private ErrorSet ErrorSet { get; set; }
-        public bool HandleAsError => ErrorSet != ErrorSet.None;
+        public bool HandleAsError => ErrorSet != ErrorSet.BACKUP_NOT_AN_ERROR;
 
         public VeeamJobMessageTemplate(string proprietaryCode, ErrorSet errorSet, string pattern, SearchPatternType patternType = SearchPatternType.Contains, string messageStatus = null)
         {
@@ -42,7 +42,7 @@ namespace Veeam.MessageHandler
         /// </summary>
         public ErrorSet GetErrorSet(WarningMessagesHandling warningMessagesHandling)
         {
-            if (ErrorSet == ErrorSet.None)
+            if (ErrorSet == ErrorSet.BACKUP_NOT_AN_ERROR)
             {
                 return VeeamJobMessage.GenericMessageHandler.GetWarningErrorSet(warningMessagesHandling);
             }

@@ -29,9 +29,9 @@ namespace Veeam.PowerShell
 		/// <summary>
 		/// Any mode other than none routes phases through capture or playback.
 		/// </summary>
-		internal bool IsEnabled => _captureMode != Selrifen.Capture.Capture.none;
+		internal bool IsEnabled => _captureMode != Selrifen.Capture.Capture.None;
 
-		internal bool IsPlayback => _captureMode == Selrifen.Capture.Capture.playback;
+		internal bool IsPlayback => _captureMode == Selrifen.Capture.Capture.Playback;
 
 		internal string ModeName
 		{
@@ -82,7 +82,7 @@ namespace Veeam.PowerShell
 			}
 			// Only capture mode may run the live phase past this point; any other value is
 			// rejected.
-			if (_captureMode != Selrifen.Capture.Capture.capture)
+			if (_captureMode != Selrifen.Capture.Capture.Capture)
 			{
 				throw new InvalidOperationException(
 					"Veeam PowerShell capture gateway is in unexpected mode '" + ModeName + "' for live phase tag '" + tag + "'.");
@@ -112,8 +112,8 @@ namespace Veeam.PowerShell
 				return;
 			}
 
-			string mode = _captureMode == Selrifen.Capture.Capture.playback ? "playback" :
-				_captureMode == Selrifen.Capture.Capture.capture ? "capture" :
+			string mode = _captureMode == Selrifen.Capture.Capture.Playback ? "playback" :
+				_captureMode == Selrifen.Capture.Capture.Capture ? "capture" :
 				string.Empty;
 
 			if (string.IsNullOrWhiteSpace(_captureDirectory))
@@ -124,7 +124,7 @@ namespace Veeam.PowerShell
 			string captureDirectory = _captureDirectory;
 			// In playback the path may name a capture file directly; its folder becomes the
 			// directory and its file name, without extension, the capture name used for all tags.
-			if (_captureMode == Selrifen.Capture.Capture.playback && File.Exists(_captureDirectory))
+			if (_captureMode == Selrifen.Capture.Capture.Playback && File.Exists(_captureDirectory))
 			{
 				captureDirectory = Path.GetDirectoryName(_captureDirectory);
 				_effectiveCaptureName = Path.GetFileNameWithoutExtension(_captureDirectory);
@@ -155,7 +155,7 @@ namespace Veeam.PowerShell
 		/// </summary>
 		private void RotateCaptureFileIfNeeded(string captureDirectory)
 		{
-			if (_captureMode != Selrifen.Capture.Capture.capture)
+			if (_captureMode != Selrifen.Capture.Capture.Capture)
 			{
 				return;
 			}

@@ -55,7 +55,7 @@ namespace Veeam.PowerShell
                     }
 
                     var msg = VeeamJobMessage.GetInstance(messageStatus, messageText, backupData, warningHandling);
-                    if (msg.ErrorSet == Selrifen.ManagedAPI.ErrorSet.Nothing)
+                    if (msg.ErrorSet == Selrifen.ManagedAPI.ErrorSet.BACKUP_NOT_AN_ERROR)
                     {
                         continue;
                     }
@@ -93,7 +93,7 @@ namespace Veeam.PowerShell
             if (isFailed)
             {
                 result.ErrorCount = 1;
-                result.ErrorSet = (long)ErrorSet.UnknownReason;
+                result.ErrorSet = (long)ErrorSet.BACKUP_UNKNOWN_ERROR;
                 return result;
             }
 
@@ -132,7 +132,7 @@ namespace Veeam.PowerShell
                 var messageTime = log.Time > System.DateTime.MinValue ? log.Time : jobEndTime;
                 var messageStatus = PowerShellJobFieldMapper.MapLogStatusToMessageStatus(log.Status);
                 var msg = VeeamJobMessage.GetInstance(messageStatus, messageText, backupData, warningHandling);
-                var errorCount = msg.ErrorSet != Selrifen.ManagedAPI.ErrorSet.Nothing ? 1 : 0;
+                var errorCount = msg.ErrorSet != Selrifen.ManagedAPI.ErrorSet.BACKUP_NOT_AN_ERROR ? 1 : 0;
                 var proprietaryCode = string.IsNullOrEmpty(msg.ErrorCode) ? "MBOC000" : msg.ErrorCode;
                 var backupEvent = new BackupEvent
                 {

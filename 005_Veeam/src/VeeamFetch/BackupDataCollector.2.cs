@@ -150,7 +150,7 @@ namespace Veeam.VeeamFetch
                         // Each raw row is saved before any filtering happens. The capture
                         // therefore also holds rows with an empty schedule or an invalid job_id,
                         // and playback re-applies the same skips.
-                        if (_captureMode == Selrifen.Capture.Capture.Record)
+                        if (_captureMode == Selrifen.Capture.Capture.Capture)
                         {
                             try
                             {
@@ -331,7 +331,7 @@ namespace Veeam.VeeamFetch
             {
                 while (reader.Read())
                 {
-                    if (_captureMode == Selrifen.Capture.Capture.Record)
+                    if (_captureMode == Selrifen.Capture.Capture.Capture)
                     {
                         try
                         {
@@ -616,7 +616,7 @@ namespace Veeam.VeeamFetch
                     _dbCaptureUtil = DbCaptureUtil.Get(baseCaptureDirectory, dbName, captureMode);
                 });
             }
-            else if (_captureMode == Selrifen.Capture.Capture.Record)
+            else if (_captureMode == Selrifen.Capture.Capture.Capture)
             {
                 ImpersonationUtils.RunAsOriginalIdentity(() =>
                 {

@@ -169,7 +169,7 @@ namespace Veeam.VeeamFetch
                                     MessageContainer mc = new MessageContainer
                                     {
                                         Message = message,
-                                        ErrorSet = ErrorSet.EsWarning,
+                                        ErrorSet = ErrorSet.BACKUP_NOT_AN_ERROR,
                                         ErrorCode = "MBOCE007",
                                         Ordinal = ordinalNumber,
                                         UtcDateTime = utcDateTime,
@@ -467,7 +467,7 @@ namespace Veeam.VeeamFetch
             }
 
             // Check if the job has an error or doesn't have an error
-            if (backupData.ErrorSet == ErrorSet.EsNoError)
+            if (backupData.ErrorSet == ErrorSet.BACKUP_NOT_AN_ERROR)
             {
                 Logger.LogInfo(string.Format("AddDetailedErrorLogsFromFile: the job {0} of the resource {1} has no error settled {2}", job.Key, job.ClientName, backupData.ErrorSet));
                 return;
@@ -699,7 +699,7 @@ namespace Veeam.VeeamFetch
                         reasonEvent.ErrorCount = backupData.ErrorCount;
                     }
                 }
-                else if (backupData.Status == "3" && backupData.ErrorSet == ErrorSet.EsNoError)
+                else if (backupData.Status == "3" && backupData.ErrorSet == ErrorSet.BACKUP_NOT_AN_ERROR)
                 {
                     reasonEvent.ErrorSet = (int)Veeam.MessageHandler.VeeamJobMessage.GenericMessageHandler.GetWarningErrorSet(_warningMessagesHandling);
                     reasonEvent.ProprietaryErrorCode = Veeam.MessageHandler.VeeamJobMessage.GenericMessageHandler.GetErrorCode("EWarning");

@@ -380,7 +380,7 @@ namespace Veeam.VeeamFetch
                         if (!veeamVersions.Contains(productVersion))
                         {
                             veeamVersions.Add(productVersion);
-                            if (_captureMode == Selrifen.Capture.Capture.Record)
+                            if (_captureMode == Selrifen.Capture.Capture.Capture)
                             {
                                 try
                                 {
@@ -409,7 +409,7 @@ namespace Veeam.VeeamFetch
             {
                 // Without the table or column, the version comes from a different lookup, which
                 // also receives the capture flag so recording still happens.
-                veeamVersion = VeeamCollectionUtility.GetVersionAfterVersion8(connection, dbType, serverName, veeamVersions, _dbCaptureUtil, _captureMode == Selrifen.Capture.Capture.Record);
+                veeamVersion = VeeamCollectionUtility.GetVersionAfterVersion8(connection, dbType, serverName, veeamVersions, _dbCaptureUtil, _captureMode == Selrifen.Capture.Capture.Capture);
             }
             return veeamVersion;
         }

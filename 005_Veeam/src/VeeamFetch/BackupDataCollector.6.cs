@@ -41,7 +41,7 @@ namespace Veeam.VeeamFetch
             {
                 // In playback, a missing version table is tolerated and the run continues to the
                 // playback query below. In any other mode the exception is rethrown unchanged.
-                if (_captureMode == Capture.Capture.playback)
+                if (_captureMode == Capture.Capture.Playback)
                 {
                     Logger.LogWarn("Version table not found, but not required in playback mode...");
                 }
@@ -54,7 +54,7 @@ namespace Veeam.VeeamFetch
             // This playback path is taken only when no version is known. A playback run that still
             // holds an earlier non-empty productVersion skips this path and goes through the
             // version branches instead.
-            if ((_captureMode == Capture.Capture.playback) && string.IsNullOrEmpty(productVersion))
+            if ((_captureMode == Capture.Capture.Playback) && string.IsNullOrEmpty(productVersion))
             {
                 // Without a version, the newest query shape is used, split by database type. Its
                 // text matches the v11 and v12 query further down, so a change to one should be

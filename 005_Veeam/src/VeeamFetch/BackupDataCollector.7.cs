@@ -195,9 +195,9 @@ namespace Veeam.VeeamFetch
             var utcToDate = TimeZoneInfo.ConvertTimeFromUtc(toDateTime, timeZone);
 
             DbCommand sqlCmd = null;
-            // In Replay mode no command is built, so sqlCmd stays null. GetReader is then expected
+            // In Playback mode no command is built, so sqlCmd stays null. GetReader is then expected
             // to read rows from the capture table named here instead of the live connection.
-            if (_captureMode != Capture.Replay)
+            if (_captureMode != Capture.Playback)
             {
                 // v12(5473).sql change rj.echo_task on  Veeam.Backup.DBManager/Data/Backup/PostgreSql/Jobs/Data.sql file                        
                 string retrySqlText = (dbType == GalveDex.CollectionMethod.MsSql)
@@ -216,9 +216,9 @@ namespace Veeam.VeeamFetch
                 Logger.LogInfo(sqlCmd.CommandText);
             }
 
-            // In Replay mode a capture that never saved retry rows has no table to read. Returning
+            // In Playback mode a capture that never saved retry rows has no table to read. Returning
             // early leaves SuccessfulRetrySessionsAlgorithm as it was.
-            if (_captureMode == Capture.Replay && !_dbCaptureUtil.IsTableExists(RetryJobCaptureTableName))
+            if (_captureMode == Capture.Playback && !_dbCaptureUtil.IsTableExists(RetryJobCaptureTableName))
             {
                 return;
             }
@@ -230,9 +230,9 @@ namespace Veeam.VeeamFetch
                 {
                     while (reader.Read())
                     {
-                        // In Create mode each row is saved before it is processed, so a later
+                        // In Capture mode each row is saved before it is processed, so a later
                         // replay sees the same rows in the same order.
-                        if (_captureMode == Capture.Create)
+                        if (_captureMode == Capture.Capture)
                         {
                             try
                             {

@@ -42,11 +42,11 @@ namespace Veeam.VeeamFetch
                     {
                         bool hasLogColumn = VeeamCollectionUtility.HasColumn(reader, "clientName");
 
-                        if (_captureMode == Capture.Record)
+                        if (_captureMode == Capture.Capture)
                         {
                             if (!TrySaveCaptureRow(tableName, reader))
                             {
-                                // In record mode a failed capture stops the run, because a replay
+                                // In capture mode a failed capture stops the run, because a replay
                                 // of that capture would be missing rows. The in-progress reader
                                 // only logs the same failure and carries on.
                                 throw new InvalidOperationException("veeam: Capture failure while reading backup job result set; aborting to avoid continuing on a failed reader.");
@@ -379,7 +379,7 @@ namespace Veeam.VeeamFetch
                         {
                             // Pass the datareader to the Database Capture utility object writer. pass false for skip last as the datareaders are not enumerables.
 
-                            if (_captureMode == Capture.Record)
+                            if (_captureMode == Capture.Capture)
                             {
                                 try
                                 {

@@ -44,9 +44,9 @@ namespace Veeam.VeeamFetch
             Logger.LogInfo("veeam: Running SQL query...\n");
 
             commandJobs = null;
-            // In capture-only mode no command is built and commandJobs stays null. GetReader is
+            // In playback mode no command is built and commandJobs stays null. GetReader is
             // then expected to read from the captured table instead of the database.
-            if (_captureMode != Capture.CaptureOnly)
+            if (_captureMode != Capture.Playback)
             {
                 commandJobs = connection.CreateCommand();
                 // sqlCommandText must contain placeholders {0} and {1} for the from and to times.
@@ -111,7 +111,7 @@ namespace Veeam.VeeamFetch
                         // The capture row is saved before the job is populated, so the captured
                         // data reflects the raw reader row. A capture failure is logged and does
                         // not stop collection of the job.
-                        if (_captureMode == Capture.Yes)
+                        if (_captureMode == Capture.Capture)
                         {
                             try
                             {

@@ -349,7 +349,7 @@ namespace Veeam.VeeamFetch
             var adjustedToDateTime = TimeZoneInfo.ConvertTimeFromUtc(toDateTime, timeZone);
 
             //when a capture request is created on veeamfetch portal, we don't break it into chunks and instead fetch data in a single go
-            if (_captureMode == Capture.Request)
+            if (_captureMode == Capture.Playback)
             {
                 CollectRestorePoints(connection, dbType, adjustedFromDateTime, adjustedToDateTime, sqlCommandText, servername);
                 return;
@@ -387,7 +387,7 @@ namespace Veeam.VeeamFetch
             var taskCount = 0;
             Logger.LogInfo("veeam: Running SQL query...\n");
             //when a capture request is created on veeamfetch portal, XMLs setup for the request include a SQL query command in the "Collection File SQL" field and not a table name, so we skip SQL execution
-            if (_captureMode != Capture.Request)
+            if (_captureMode != Capture.Playback)
             {
 
                 command = connection.CreateCommand();
@@ -424,9 +424,9 @@ namespace Veeam.VeeamFetch
             {
                 while (reader.Read())
                 {
-                    // In Sql capture mode each raw row is saved before it is converted. A save
+                    // In Capture mode each raw row is saved before it is converted. A save
                     // failure is logged and does not stop the row from being processed.
-                    if (_captureMode == Capture.Sql)
+                    if (_captureMode == Capture.Capture)
                     {
                         try
                         {

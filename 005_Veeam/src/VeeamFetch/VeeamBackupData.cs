@@ -1403,7 +1403,7 @@ namespace Veeam.VeeamFetch
                 // Completed successfully
                 case "0":
                     ErrorCount = 0;
-                    ErrorSet = ErrorSet.NoMessages;
+                    ErrorSet = ErrorSet.BACKUP_NOT_AN_ERROR;
                     ProprietaryError = "MBOC000";
                     break;
 
@@ -1431,12 +1431,12 @@ namespace Veeam.VeeamFetch
                     // can tell it apart from a real failure.
                     if (Error.Contains("backup window"))
                     {
-                        ErrorSet = ErrorSet.OutsideBackupHours;
+                        ErrorSet = ErrorSet.BACKUP_WINDOW_ERROR;
                         ProprietaryError = "MBOCE904";
                     }
                     else
                     {
-                        ErrorSet = ErrorSet.Failed;
+                        ErrorSet = ErrorSet.BACKUP_SOFTWARE_ERROR;
                         ProprietaryError = "MBOCE004";
                     }
                     break;
@@ -1448,7 +1448,7 @@ namespace Veeam.VeeamFetch
                     if (System.Text.RegularExpressions.Regex.Match(Error, @"Task failed. Failed to expand object .*\. Details: .*").Success)
                     {
                         ErrorCount = 1;
-                        ErrorSet = ErrorSet.Failed;
+                        ErrorSet = ErrorSet.BACKUP_SOFTWARE_ERROR;
                         ProprietaryError = "MBOCW006";
                     }
                     else {
@@ -1458,7 +1458,7 @@ namespace Veeam.VeeamFetch
                     break;
                 default:
                     ErrorCount = 1;
-                    ErrorSet = ErrorSet.Unknown;
+                    ErrorSet = ErrorSet.BACKUP_UNKNOWN_ERROR;
                     ProprietaryError = "MBOCE999";
                     break;
             }
@@ -1799,7 +1799,7 @@ namespace Veeam.VeeamFetch
                 // Completed successfully
                 case "0":
                     ErrorCount = 0;
-                    ErrorSet = ErrorSet.NoMessages;
+                    ErrorSet = ErrorSet.BACKUP_NOT_AN_ERROR;
                     ProprietaryError = "MBOC000";
                     break;
 
@@ -1821,7 +1821,7 @@ namespace Veeam.VeeamFetch
                 // Failed
                 case "2":
                     ErrorCount = 1;
-                    ErrorSet = ErrorSet.Failed;
+                    ErrorSet = ErrorSet.BACKUP_SOFTWARE_ERROR;
                     ProprietaryError = "MBOCE004";
                     break;
 
@@ -1830,7 +1830,7 @@ namespace Veeam.VeeamFetch
                     if (System.Text.RegularExpressions.Regex.Match(Error, @"Task failed. Failed to expand object .*\. Details: .*").Success)
                     {
                         ErrorCount = 1;
-                        ErrorSet = ErrorSet.Failed;
+                        ErrorSet = ErrorSet.BACKUP_SOFTWARE_ERROR;
                         ProprietaryError = "MBOCW006";
                     }
                     else
@@ -1844,7 +1844,7 @@ namespace Veeam.VeeamFetch
 
                 default:
                     ErrorCount = 1;
-                    ErrorSet = ErrorSet.Unknown;
+                    ErrorSet = ErrorSet.BACKUP_UNKNOWN_ERROR;
                     ProprietaryError = "MBOCE999";
                     break;
             }
@@ -2532,14 +2532,14 @@ namespace Veeam.VeeamFetch
                 // Completed successfully
                 case "0":
                     ErrorCount = 0;
-                    ErrorSet = ErrorSet.NoMessages;
+                    ErrorSet = ErrorSet.BACKUP_NOT_AN_ERROR;
                     ProprietaryError = "MBOC000";
                     break;
 
                 // Failed
                 case "2":
                     ErrorCount = 1;
-                    ErrorSet = ErrorSet.Failed;
+                    ErrorSet = ErrorSet.BACKUP_SOFTWARE_ERROR;
                     ProprietaryError = "MBOCE002";
                     break;
 
@@ -2547,7 +2547,7 @@ namespace Veeam.VeeamFetch
                 // "Summary: Source VM is locked by other process and cannot be processed","Summary: XYZ objects are skipped(already processed by previous session)
                 case "3":
                     ErrorCount = 1;
-                    ErrorSet = ErrorSet.Failed;
+                    ErrorSet = ErrorSet.BACKUP_SOFTWARE_ERROR;
                     ProprietaryError = "MBOCW003";
                     break;
 
@@ -2555,20 +2555,20 @@ namespace Veeam.VeeamFetch
                 case "5":
                     // Paused and finishing sessions count as healthy.
                     ErrorCount = 0;
-                    ErrorSet = ErrorSet.NoMessages;
+                    ErrorSet = ErrorSet.BACKUP_NOT_AN_ERROR;
                     ProprietaryError = "MBOC000";
                     break;
 
                 // Finishing
                 case "6":
                     ErrorCount = 0;
-                    ErrorSet = ErrorSet.NoMessages;
+                    ErrorSet = ErrorSet.BACKUP_NOT_AN_ERROR;
                     ProprietaryError = "MBOC000";
                     break;
 
                 default:
                     ErrorCount = 1;
-                    ErrorSet = ErrorSet.Unknown;
+                    ErrorSet = ErrorSet.BACKUP_UNKNOWN_ERROR;
                     ProprietaryError = "MBOCE999";
                     break;
             }
@@ -2632,13 +2632,13 @@ namespace Veeam.VeeamFetch
             {
                 case "1":
                     ErrorCount = 1;
-                    ErrorSet = ErrorSet.Unknown;
+                    ErrorSet = ErrorSet.BACKUP_UNKNOWN_ERROR;
                     ProprietaryError = "MBOCE999";
                     break;
 
                 case "2":
                     ErrorCount = 1;
-                    ErrorSet = ErrorSet.Unknown;
+                    ErrorSet = ErrorSet.BACKUP_UNKNOWN_ERROR;
                     ProprietaryError = "MBOCW003";
                     break;
 

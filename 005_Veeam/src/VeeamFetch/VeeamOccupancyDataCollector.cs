@@ -562,7 +562,7 @@ namespace Veeam.VeeamFetch
         {
             // In playback the database is never touched. The inventories are filled later by
             // InitializeCaptureOrPlaybackData, so only the error counts are returned here.
-            if (CaptureMode != Capture.DoPlayback)
+            if (CaptureMode != Capture.Playback)
             {
                 GetDataFromServer(connection, dbType, ServerName);
             }
@@ -641,7 +641,7 @@ namespace Veeam.VeeamFetch
         /// <summary>
         /// In capture mode this must run after CollectOccupancyData, because it serializes the
         /// lists that collection filled. In playback it must run before SaveDataToRepository. With
-        /// NoCapture no utility is created, and the else branch reads nothing.
+        /// None no utility is created, and the else branch reads nothing.
         /// </summary>
         public void InitializeCaptureOrPlaybackData()
         {
@@ -650,9 +650,9 @@ namespace Veeam.VeeamFetch
                 throw new CollectOccupancyException("Failed while initializing capture files");
             }
 
-            // Anything other than DoCapture reaches the read branch, and it is a no-op when
+            // Anything other than Capture reaches the read branch, and it is a no-op when
             // CaptureUtility was never created.
-            if (CaptureMode == global::Selrifen.Capture.Capture.DoCapture)
+            if (CaptureMode == global::Selrifen.Capture.Capture.Capture)
             {
                 SaveDataToCapture();
             }
@@ -671,17 +671,17 @@ namespace Veeam.VeeamFetch
             string captureFlag = "";
             switch (CaptureMode)
             {
-                case Selrifen.Capture.Capture.DoCapture:
+                case Selrifen.Capture.Capture.Capture:
                     captureFlag = "capture";
                     break;
-                case Selrifen.Capture.Capture.DoPlayback:
+                case Selrifen.Capture.Capture.Playback:
                     captureFlag = "playback";
                     break;
                 default:
                     break;
             }
             Logger.LogDebug("Veeam: setting capture flag to {0}", Enum.GetName(typeof(Capture), CaptureMode));
-            if (CaptureMode == Capture.NoCapture)
+            if (CaptureMode == Capture.None)
             {
                 return true;
             }
@@ -717,13 +717,13 @@ namespace Veeam.VeeamFetch
         private bool SetCapturePath()
         {
             bool capturePathIsValid = false;
-            if (CaptureMode == Capture.NoCapture)
+            if (CaptureMode == Capture.None)
             {
                 return true;
             }
 
             // An empty path is a non-recoverable error in both capture and playback modes.
-            // NoCapture has already returned above.
+            // None has already returned above.
             if (string.IsNullOrWhiteSpace(RawCapturePath))
             {
                 Logger.LogError("Unexpected empty capture path");
@@ -733,7 +733,7 @@ namespace Veeam.VeeamFetch
             else
             {
                 var isFile = File.Exists(RawCapturePath);
-                if (CaptureMode == Capture.DoPlayback)
+                if (CaptureMode == Capture.Playback)
                 {
                     if (isFile)
                     {
@@ -749,7 +749,7 @@ namespace Veeam.VeeamFetch
                         DataCollectionStatus.FoundNonRecoverableError();
                     }
                 }
-                else if (CaptureMode == Capture.DoCapture)
+                else if (CaptureMode == Capture.Capture)
                 {
                     if (isFile)
                     {
@@ -810,7 +810,7 @@ namespace Veeam.VeeamFetch
             DbCommand sqlCommand = null;
             // This is reached only from live collection, so a command always exists here. In
             // playback GetReader would return null, and the record readers below would fail on it.
-            if (CaptureMode != Capture.DoPlayback)
+            if (CaptureMode != Capture.Playback)
             {
                 sqlCommand = connection.CreateCommand();
                 sqlCommand.CommandText = sqlString;
@@ -843,7 +843,7 @@ namespace Veeam.VeeamFetch
 
         private DbDataReader GetReader(DbCommand sqlCommand, string captureTableName)
         {
-            var reader = CaptureMode == Selrifen.Capture.Capture.DoPlayback ?
+            var reader = CaptureMode == Selrifen.Capture.Capture.Playback ?
                 null : sqlCommand.ExecuteReader();
             return reader;
         }

@@ -36,49 +36,49 @@ namespace veeamEntry
 		[PluginProperty(Description = "Collection Method", Default = GalveDex.CollectionMethod.SQLServer)]
         public GalveDex.CollectionMethod DatabaseType { get; set; }
 
-		[PluginProperty(Description = "SQL Server Name", Default = "default", DropDown = DropDown.DynamicOrDefault, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.SQLServer })]
+		[PluginProperty(Description = "SQL Server Name", Default = "default", DropDown = DropDown.Editable, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.SQLServer })]
 		public string SQLServerName { get; set; }
 
-		[PluginProperty(Description = "SQL Instance", Default = "VEEAM", DropDown = DropDown.DynamicOrDefault, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.SQLServer })]
+		[PluginProperty(Description = "SQL Instance", Default = "VEEAM", DropDown = DropDown.Editable, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.SQLServer })]
 		public string SQLInstance { get; set; }
 
-		[PluginProperty(Description = "SQL Database", Default = "veeambackup", DropDown = DropDown.DynamicOrDefault, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.SQLServer })]
+		[PluginProperty(Description = "SQL Database", Default = "veeambackup", DropDown = DropDown.Editable, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.SQLServer })]
 		public string SQLDatabase { get; set; }
 
-		[PluginProperty(Description = "Database Authentication", Default = global::Selrifen.ManagedAPI.Authentication.UserPassword, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.SQLServer })]
+		[PluginProperty(Description = "Database Authentication", Default = global::Selrifen.ManagedAPI.Authentication.SQL, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.SQLServer })]
 		public global::Selrifen.ManagedAPI.Authentication DatabaseAuthentication { get; set; }
 
-		[PluginProperty(Description = "User Name", Default = "", DropDown = DropDown.DynamicOrDefault, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.SQLServer })]
+		[PluginProperty(Description = "User Name", Default = "", DropDown = DropDown.Editable, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.SQLServer })]
 		public string Username { get; set; }
 
-		[PluginProperty(Description = "Password", IsPassword = true, DropDown = DropDown.DynamicOrDefault, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.SQLServer })]
+		[PluginProperty(Description = "Password", IsPassword = true, DropDown = DropDown.Editable, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.SQLServer })]
 		public string Password { get; set; }
 
-		[PluginProperty(Description = "Server", Default = "default", DropDown = DropDown.DynamicOrDefault, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.PostgreSQL })]
+		[PluginProperty(Description = "Server", Default = "default", DropDown = DropDown.Editable, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.PostgreSQL })]
 		public string PostgreSQLServer { get; set; }
 
-		[PluginProperty(Description = "Port", Default = 5432, DropDown = DropDown.DynamicOrDefault, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.PostgreSQL })]
+		[PluginProperty(Description = "Port", Default = 5432, DropDown = DropDown.Editable, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.PostgreSQL })]
 		public int PostgreSQLPort { get; set; }
 
-		[PluginProperty(Description = "Database", Default = "veeambackup", DropDown = DropDown.DynamicOrDefault, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.PostgreSQL })]
+		[PluginProperty(Description = "Database", Default = "veeambackup", DropDown = DropDown.Editable, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.PostgreSQL })]
 		public string PostgreSQLDatabase { get; set; }
 
-		[PluginProperty(Description = "User Name", Default = "", DropDown = DropDown.DynamicOrDefault, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.PostgreSQL })]
+		[PluginProperty(Description = "User Name", Default = "", DropDown = DropDown.Editable, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.PostgreSQL })]
 		public string PostgreSQLUsername { get; set; }
 
-		[PluginProperty(Description = "Password", IsPassword = true, DropDown = DropDown.DynamicOrDefault, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.PostgreSQL })]
+		[PluginProperty(Description = "Password", IsPassword = true, DropDown = DropDown.Editable, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.PostgreSQL })]
 		public string PostgreSQLPassword { get; set; }
 
-		[PluginProperty(Description = "Veeam Server Host", Default = "default", DropDown = DropDown.DynamicOrDefault, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.PowerShell })]
+		[PluginProperty(Description = "Veeam Server Host", Default = "default", DropDown = DropDown.Editable, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.PowerShell })]
 		public string PowerShellHost { get; set; }
 
-		[PluginProperty(Description = "User Name", Default = "", DropDown = DropDown.DynamicOrDefault, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.PowerShell })]
+		[PluginProperty(Description = "User Name", Default = "", DropDown = DropDown.Editable, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.PowerShell })]
 		public string PowerShellUsername { get; set; }
 
-		[PluginProperty(Description = "Password", IsPassword = true, DropDown = DropDown.DynamicOrDefault, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.PowerShell })]
+		[PluginProperty(Description = "Password", IsPassword = true, DropDown = DropDown.Editable, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.PowerShell })]
         public string PowerShellPassword { get; set; }
 
-		[PluginProperty(Description = "Capture mode", Default = Capture.Capture.Off, IsHidden = true)]
+		[PluginProperty(Description = "Capture mode", Default = Capture.Capture.None, IsHidden = true)]
         public Capture.Capture CaptureMode { get; set; }
 
 		[PluginProperty(Description = "Capture Dir Path", Default = "default", IsHidden = true)]
@@ -125,13 +125,13 @@ namespace veeamEntry
 		[PluginProperty(Description = "Retain Full NAS UNC Paths", Default = GalveDex.RetainFullNasUNCPaths.DefaultOff, IsHidden = true)]
 		public GalveDex.RetainFullNasUNCPaths RetainFullNasUNCPaths { get; set; }
 
-		[PluginProperty(Description = "Archive Selection", Default = ArchiveSelection.AllFiles, IsHidden = true, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.SQLServer, GalveDex.CollectionMethod.PostgreSQL })]
+		[PluginProperty(Description = "Archive Selection", Default = ArchiveSelection.DefaultOff, IsHidden = true, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.SQLServer, GalveDex.CollectionMethod.PostgreSQL })]
 		public ArchiveSelection ArchiveSelection { get; set; }
 
-		[PluginProperty(Description = "Archive Path", Default = "", DropDown = DropDown.DynamicOrDefault, IsHidden = true, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.SQLServer, GalveDex.CollectionMethod.PostgreSQL })]
+		[PluginProperty(Description = "Archive Path", Default = "", DropDown = DropDown.Editable, IsHidden = true, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.SQLServer, GalveDex.CollectionMethod.PostgreSQL })]
 		public string ArchivePath { get; set; }
 
-		[PluginProperty(Description = "Command Timeout (Seconds)", Default = "default", DropDown = DropDown.DynamicOrDefault, IsHidden = true, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.SQLServer, GalveDex.CollectionMethod.PostgreSQL })]
+		[PluginProperty(Description = "Command Timeout (Seconds)", Default = "default", DropDown = DropDown.Editable, IsHidden = true, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.SQLServer, GalveDex.CollectionMethod.PostgreSQL })]
 		public string CommandTimeout { get; set; }
 
 		[PluginProperty(Description = "Collect Restore Point Files", Default = YesNoSelection.Yes, IsHidden = true, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.SQLServer, GalveDex.CollectionMethod.PostgreSQL })]
@@ -163,10 +163,10 @@ namespace veeamEntry
 		/// Kept as strings so the drop-down can hold free text. PowerShellCollectorSettings turns
 		/// them into the retry policy.
 		/// </summary>
-		[PluginProperty(Description = "PS Retry Count", Default = "3", DropDown= DropDown.DynamicOrDefault, IsHidden = true, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.PowerShell })]
+		[PluginProperty(Description = "PS Retry Count", Default = "3", DropDown= DropDown.Editable, IsHidden = true, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.PowerShell })]
         public string PowerShellRetryCount { get; set; } = "3";
 
-		[PluginProperty(Description = "PS Retry Delay", Default = "15", DropDown= DropDown.DynamicOrDefault, IsHidden = true, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.PowerShell })]
+		[PluginProperty(Description = "PS Retry Delay", Default = "15", DropDown= DropDown.Editable, IsHidden = true, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.PowerShell })]
         public string PowerShellRetryDelaySeconds { get; set; } = "15";
 
 		[PluginProperty(Description = "Collect Backup Configuration Jobs", Default = GalveDex.GalveDex.BkpConfigJobsYesNoSelection.No, IsHidden = true)]
@@ -193,10 +193,10 @@ namespace veeamEntry
         public YesNoSelection CollectingLocalhostJobs { get; set; }
 
 		#region PowerShell path properties
-		[PluginProperty(Description = "PS Executable Path", Default = "default", DropDown = DropDown.DynamicOrDefault, IsHidden = true, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.PowerShell })]
+		[PluginProperty(Description = "PS Executable Path", Default = "default", DropDown = DropDown.Editable, IsHidden = true, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.PowerShell })]
         public string PowerShellExePath { get; set; }
 
-		[PluginProperty(Description = "PS Veeam Library Path", Default = "default", DropDown = DropDown.DynamicOrDefault, IsHidden = true, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.PowerShell })]
+		[PluginProperty(Description = "PS Veeam Library Path", Default = "default", DropDown = DropDown.Editable, IsHidden = true, MasterPropertyId = "DatabaseType", VisibleIfEqualToValue = new object[] { GalveDex.CollectionMethod.PowerShell })]
         public string VeeamModulePath { get; set; }
 		#endregion
 
@@ -815,7 +815,7 @@ namespace veeamEntry
             VeeamPostgreSqlParameters parameters = new VeeamPostgreSqlParameters() {
                  Server = server,        Port = PostgreSQLPort,   
                  Database = databaseVal, UserName = PostgreSQLUsername, 
-                 Password = PostgreSQLPassword, ConnectionTimeout = ConnectionTimeouts.None };
+                 Password = PostgreSQLPassword, ConnectionTimeout = ConnectionTimeouts.timeout_Default };
 
             PostgreSqlDataSource = VeeamPostgreSqlDataSource.GetInstance(parameters);
             // GetInstance may return null. Failing here gives a clear message instead of a
@@ -869,7 +869,7 @@ namespace veeamEntry
                               Database = "VeeamBackup",
                               UserName = PostgreSQLUsername,
                               Password = PostgreSQLPassword,
-                              ConnectionTimeout = ConnectionTimeouts.None
+                              ConnectionTimeout = ConnectionTimeouts.timeout_Default
                           } );
                     try
                     {
@@ -903,7 +903,7 @@ namespace veeamEntry
 							  Database = "VeeamBackupReporting",
 							  UserName = PostgreSQLUsername,
 							  Password = PostgreSQLPassword,
-							  ConnectionTimeout = ConnectionTimeouts.None
+							  ConnectionTimeout = ConnectionTimeouts.timeout_Default
 						  } );
 					try
 					{
@@ -1000,7 +1000,7 @@ namespace veeamEntry
             string sqlUserName = null;
             if (DatabaseType == GalveDex.CollectionMethod.SQLServer)
             {
-                sqlUserName = DatabaseAuthentication == Authentication.UserPassword ? Username : null;
+                sqlUserName = DatabaseAuthentication == Authentication.SQL ? Username : null;
             }
             if (DatabaseType == GalveDex.CollectionMethod.PostgreSQL)
             {
@@ -1015,7 +1015,7 @@ namespace veeamEntry
             string sqlPassword = null;
             if (DatabaseType == GalveDex.CollectionMethod.SQLServer)
             {
-                sqlPassword = DatabaseAuthentication == Authentication.UserPassword ? Password : null;
+                sqlPassword = DatabaseAuthentication == Authentication.SQL ? Password : null;
             }
             if (DatabaseType == GalveDex.CollectionMethod.PostgreSQL)
             {
@@ -1149,7 +1149,7 @@ namespace veeamEntry
 
                 // Must run after CollectOccupancyData and before SaveDataToRepository so that
                 // capture data is written, or playback data is loaded, before the repository save.
-                if(CaptureMode != Capture.Capture.Off)
+                if(CaptureMode != Capture.Capture.None)
                 {
                     collector.InitializeCaptureOrPlaybackData();
                 }
@@ -1305,7 +1305,7 @@ namespace veeamEntry
 					// This collector only converts data that the PowerShell collector has already
 					// captured or replayed, so its own capture is forced Off and the date range is
 					// unused.
-					BackupDataCollector policyCollector = new BackupDataCollector(Capture.Capture.Off,
+					BackupDataCollector policyCollector = new BackupDataCollector(Capture.Capture.None,
 					                                                              CapturePathActual,
 					                                                              DateTime.MinValue,
 					                                                              DateTime.MinValue,

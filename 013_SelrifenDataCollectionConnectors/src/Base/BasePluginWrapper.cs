@@ -96,9 +96,9 @@ public abstract class BasePluginWrapper<T> where T : SelrifenPlugin
         // Values must match these display strings exactly, case included; any other text throws.
         return property.value switch
         {
-            "Default: Off" => Selrifen.ManagedAPI.ArchiveSelection.Off,
-            "Archive from this server" => Selrifen.ManagedAPI.ArchiveSelection.From,
-            "Archive to this server" => Selrifen.ManagedAPI.ArchiveSelection.To,
+            "Default: Off" => Selrifen.ManagedAPI.ArchiveSelection.DefaultOff,
+            "Archive from this server" => Selrifen.ManagedAPI.ArchiveSelection.ArchiveFromThisServer,
+            "Archive to this server" => Selrifen.ManagedAPI.ArchiveSelection.ArchiveToThisServer,
             _ => throw new ArgumentException($"Invalid value for {propertyId}.")
         };
     }
@@ -137,7 +137,7 @@ public abstract class BasePluginWrapper<T> where T : SelrifenPlugin
         // Only "SQL" and "Windows" are accepted, with exact case.
         return property.value switch
         {
-            "SQL" => Selrifen.ManagedAPI.Authentication.Sql,
+            "SQL" => Selrifen.ManagedAPI.Authentication.SQL,
             "Windows" => Selrifen.ManagedAPI.Authentication.Windows,
             _ => throw new ArgumentException($"Invalid value for {propertyId}.")
         };

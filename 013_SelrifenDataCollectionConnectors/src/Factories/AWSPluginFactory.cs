@@ -58,26 +58,26 @@ namespace Selrifen.DataCollection.Connectors.Factories
             // Only an explicit yes enables this. Any other selection, including none, leaves it
             // false.
             bool collectCurrentAccount =
-                ServerModelPropertyHelper.GetYesNoSelection(properties.ToList(), "CollectCurrentAccount") == YesNoSelection.yes ?
+                ServerModelPropertyHelper.GetYesNoSelection(properties.ToList(), "CollectCurrentAccount") == YesNoSelection.Yes ?
                 true :
                 false;
 
             plugin.CollectCurrentAccount = collectCurrentAccount;
             plugin.QuickEvaluationEnabled = ParseEnumFromString(
                 ServerModelPropertyHelper.GetRequiredProperty(properties, "QuickEvaluationEnabled"),
-                YesNoSelection.yes
+                YesNoSelection.Yes
                 );
             plugin.CommitSnapshot = ParseEnumFromString(
                 ServerModelPropertyHelper.GetRequiredProperty(properties, "CommitSnapshot"),
-                YesNoSelection.yes
+                YesNoSelection.Yes
                 );
             plugin.CollectTags = ParseEnumFromString(
                 ServerModelPropertyHelper.GetRequiredProperty(properties, "CollectTags"),
-                YesNoSelection.yes
+                YesNoSelection.Yes
                 );
             plugin.CollectInAllRegions = ParseEnumFromString(
                 ServerModelPropertyHelper.GetRequiredProperty(properties, "CollectInAllRegions"),
-                YesNoSelection.yes
+                YesNoSelection.Yes
                 );
             // When absent, this is a newline-separated list of region names. Keep one region per
             // line, because the stored value uses the same format.
@@ -85,15 +85,15 @@ namespace Selrifen.DataCollection.Connectors.Factories
 "af-south-1\nap-east-1\nap-northeast-1\nap-northeast-2\nap-northeast-3\nap-south-1\nap-southeast-1\nap-southeast-2\nca-central-1\neu-central-1\neu-north-1\neu-south-1\neu-west-1\neu-west-2\neu-west-3\nme-south-1\nsa-east-1\nus-east-1\nus-east-2\nus-west-1\nus-west-2\ncn-north-1\ncn-northwest-1\nus-gov-east-1\nus-gov-west-1\nus-iso-east-1\nus-isob-east-1";
             plugin.CollectBuckets = ParseEnumFromString(
                 ServerModelPropertyHelper.GetRequiredProperty(properties, "CollectBuckets"),
-                YesNoSelection.yes
+                YesNoSelection.Yes
                 );
             plugin.CreateDataCollectionSummary = ParseEnumFromString(
                 ServerModelPropertyHelper.GetRequiredProperty(properties, "CreateDataCollectionSummary"),
-                YesNoSelection.yes
+                YesNoSelection.Yes
                 );
             plugin.NewDataMappingEnabled = ParseEnumFromString(
                 ServerModelPropertyHelper.GetRequiredProperty(properties, "NewDataMappingEnabled"),
-                YesNoSelection.yes
+                YesNoSelection.Yes
                 );
             plugin.OrgAccountsValidationMode = ParseEnumFromString(
                 ServerModelPropertyHelper.GetRequiredProperty(properties, "OrgAccountsValidationMode"),
@@ -115,7 +115,7 @@ namespace Selrifen.DataCollection.Connectors.Factories
             plugin.PlaybackPath = ServerModelPropertyHelper.GetProperty(properties, "PlaybackPath") ?? "default";
             plugin.ArchiveSelection = ParseEnumFromString(
                 ServerModelPropertyHelper.GetRequiredProperty(properties, "ArchiveSelection"),
-                ArchiveSelection.Disable
+                ArchiveSelection.DefaultOff
                 );
             plugin.ArchivePath = ServerModelPropertyHelper.GetRequiredProperty(properties, "ArchivePath") ?? "";
         }

@@ -64,7 +64,7 @@ namespace Selrifen.DataCollection.Connectors.Factories
             // This is optional and lenient: an absent or unrecognised value means yes.
             plugin.CollectBackupCosts = ParseHelpers.ParseEnumFromString(
                 ServerModelPropertyHelper.GetProperty(properties, "CollectBackupCosts"),
-                YesNoSelection.yes
+                YesNoSelection.Yes
                 );
 
             plugin.SkipFailedApiEndpointsWithWarnings = Enum.Parse<BoolWithDefaultNoEnum>(ServerModelPropertyHelper.GetRequiredProperty(properties, "SkipFailedApiEndpointsWithWarnings"));

@@ -29,12 +29,12 @@ public static class ParseHelpers
     {
         try
         {
-            var value = ServerModelPropertyHelper.GetRequiredProperty(properties, propertyName) ?? Selrifen.Capture.Capture.Default.ToString();
+            var value = ServerModelPropertyHelper.GetRequiredProperty(properties, propertyName) ?? Selrifen.Capture.Capture.None.ToString();
             return Enum.Parse<Selrifen.Capture.Capture>(value);
         }
         catch(Exception)
         {
-            return Selrifen.Capture.Capture.Default;
+            return Selrifen.Capture.Capture.None;
         }
     }
 }

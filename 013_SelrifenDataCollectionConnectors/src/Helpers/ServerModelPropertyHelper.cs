@@ -28,9 +28,9 @@ public static class ServerModelPropertyHelper
         var property = properties.FirstOrDefault(x => x.propid == propertyId);
         if (property is null) throw new ArgumentException($"{propertyId} is required.");
 
-        if (property.value == "Default: Off") return ArchiveSelection.Default;
-        if (property.value == "Archive from this server") return ArchiveSelection.Source;
-        if (property.value == "Archive to this server") return ArchiveSelection.Destination;
+        if (property.value == "Default: Off") return ArchiveSelection.DefaultOff;
+        if (property.value == "Archive from this server") return ArchiveSelection.ArchiveFromThisServer;
+        if (property.value == "Archive to this server") return ArchiveSelection.ArchiveToThisServer;
 
         throw new ArgumentException($"Invalid value for {propertyId}.");
     }
@@ -51,8 +51,8 @@ public static class ServerModelPropertyHelper
         var property = properties.FirstOrDefault(x => x.propid == propertyId);
         if (property is null) throw new ArgumentException($"{propertyId} is required.");
 
-        if (property.value == "SQL") return Authentication.SecurityApplication;
-        if (property.value == "Windows") return Authentication.SecurityNT;
+        if (property.value == "SQL") return Authentication.SQL;
+        if (property.value == "Windows") return Authentication.Windows;
 
         throw new ArgumentException($"Invalid value for {propertyId}.");
     }

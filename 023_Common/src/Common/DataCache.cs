@@ -6,11 +6,11 @@ namespace Common
     public static class DataCache
     {
         /// <summary>
-        /// expirationWindow is in seconds.
+        /// timeoutSeconds is how long an entry stays fresh.
         /// </summary>
-        public static IDataCache<K, V> Instance<K, V>(RefreshMethod<K, V> refresh, int expirationWindow = 60)
+        public static IDataCache<K, V> Instance<K, V>(RefreshMethod<K, V> refresh, int timeoutSeconds = 60)
         {
-            return new DataCache<K, V>(refresh, expirationWindow);
+            return new DataCache<K, V>(refresh, timeoutSeconds);
         }
     }
 

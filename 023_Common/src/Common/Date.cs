@@ -13,5 +13,18 @@ namespace Common
         {
             _value = dt.Date;
         }
+
+        /// <summary>
+        /// Today in UTC.
+        /// </summary>
+        public static Date UtcNow
+        {
+            get { return new Date(DateTime.UtcNow); }
+        }
+
+        public DateTime ToDateTime()
+        {
+            return _value;
+        }
     }
 }

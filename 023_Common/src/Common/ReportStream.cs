@@ -204,8 +204,7 @@ namespace Common
         {
             ReportStream registered;
             if (Running.TryGetValue(operationGuid, out registered) && ReferenceEquals(registered, this))
-                ((System.Collections.Generic.ICollection<System.Collections.Generic.KeyValuePair<Guid, ReportStream>>)Running)
-                    .Remove(new System.Collections.Generic.KeyValuePair<Guid, ReportStream>(operationGuid, this));
+                Running.TryRemove(operationGuid, out registered);
             reader?.Dispose();
             reader = null;
             command?.Dispose();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Net.NetworkInformation;
 using System.ServiceProcess;
 using System.Web.Script.Serialization;
@@ -62,6 +63,246 @@ namespace Common
                     service.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(30));
                 }
             }
+        }
+
+        /// <summary>
+        /// One-column table ("Id", int) for a table-valued id list parameter; null gives an empty table.
+        /// </summary>
+        public static DataTable ToIdTable(int[] ids)
+        {
+            return ToTable("Id", ids);
+        }
+
+        public static DataTable ToIdTable(long[] ids)
+        {
+            return ToTable("Id", ids);
+        }
+
+        public static DataTable ToGuidTable(Guid[] ids)
+        {
+            return ToTable("Id", ids);
+        }
+
+        /// <summary>
+        /// Two-column table ("Id", "Content") with one row per entry; null gives an empty table.
+        /// </summary>
+        public static DataTable ToIdContentDataTable(Dictionary<string, string> items)
+        {
+            DataTable table = new DataTable();
+            table.Columns.Add("Id", typeof(string));
+            table.Columns.Add("Content", typeof(string));
+            if (items != null)
+            {
+                foreach (KeyValuePair<string, string> item in items)
+                    table.Rows.Add(item.Key, item.Value);
+            }
+            return table;
+        }
+
+        private static DataTable ToTable<T>(string column, T[] values)
+        {
+            DataTable table = new DataTable();
+            table.Columns.Add(column, typeof(T));
+            if (values != null)
+            {
+                foreach (T value in values)
+                    table.Rows.Add(value);
+            }
+            return table;
+        }
+
+        /// <summary>
+        /// Sets key to value, adding the key when the dictionary lacks it.
+        /// </summary>
+        public static void AddOrUpdate<TKey, TValue>(this Dictionary<TKey, TValue> dictionary, TKey key, TValue value)
+        {
+            dictionary[key] = value;
+        }
+
+        /// <summary>
+        /// SQL literal of an optional int: the number, or NULL.
+        /// </summary>
+        public static string NInt(int? value)
+        {
+            return value.HasValue ? value.Value.ToString(System.Globalization.CultureInfo.InvariantCulture) : "NULL";
+        }
+
+        /// <summary>
+        /// SQL string literal with its quotes doubled, or NULL for null.
+        /// </summary>
+        public static string MakeSqlString(string value)
+        {
+            return value == null ? "NULL" : "'" + EscapeSqlQuotes(value) + "'";
+        }
+
+        public static string EscapeSqlQuotes(string value)
+        {
+            return value?.Replace("'", "''");
+        }
+
+        /// <summary>
+        /// Turns a search text into a LIKE pattern: the LIKE wildcards it holds match themselves,
+        /// '*' matches any text, and an empty text matches everything.
+        /// </summary>
+        public static string FormatForSqlLike(string filter)
+        {
+            if (string.IsNullOrEmpty(filter)) return "%";
+            return filter.Replace("[", "[[]").Replace("%", "[%]").Replace("_", "[_]").Replace('*', '%');
+        }
+
+        /// <summary>
+        /// The value of the element's attribute, or null when the element lacks it.
+        /// </summary>
+        public static string GetAttrValue(this System.Xml.Linq.XElement element, string attributeName)
+        {
+            return element.Attribute(attributeName)?.Value;
+        }
+
+        /// <summary>
+        /// Opens the local report cache: an SQLite database in the file at path, or in memory when
+        /// path is empty, with its reportStatus row. reportData is made by ReadDatabaseFromStream.
+        /// </summary>
+        public static System.Data.SQLite.SQLiteConnection CreateReportDataSet(string path)
+        {
+            if (!string.IsNullOrEmpty(path))
+            {
+                string folder = System.IO.Path.GetDirectoryName(path);
+                if (!string.IsNullOrEmpty(folder)) System.IO.Directory.CreateDirectory(folder);
+            }
+            var builder = new System.Data.SQLite.SQLiteConnectionStringBuilder { DataSource = string.IsNullOrEmpty(path) ? ":memory:" : path };
+            var connection = new System.Data.SQLite.SQLiteConnection(builder.ConnectionString);
+            connection.Open();
+            ReportStatus.Create(connection);
+            return connection;
+        }
+
+        /// <summary>
+        /// Reads the header of a report data stream (the layout ReportStream writes: column count,
+        /// type codes, names), makes the reportData table from it and reads up to maxRows records
+        /// into it. True when the stream ended within maxRows; false when rows may remain, to be
+        /// read with ReadReportRecords and the type codes given back.
+        /// </summary>
+        public static bool ReadDatabaseFromStream(System.IO.BinaryReader reader, System.Data.SQLite.SQLiteConnection db, int maxRows, out byte[] colTypes)
+        {
+            int count = reader.ReadInt32();
+            colTypes = reader.ReadBytes(count);
+            var columns = new string[count];
+            for (int i = 0; i < count; i++)
+                columns[i] = "[" + reader.ReadString().Replace("]", "]]") + "] " + SQLiteTypeName(colTypes[i]);
+
+            using (var command = db.CreateCommand())
+            {
+                command.CommandText = "CREATE TABLE reportData (" + string.Join(", ", columns) + ")";
+                command.ExecuteNonQuery();
+            }
+            return ReadReportRecords(reader, db, colTypes, maxRows);
+        }
+
+        /// <summary>
+        /// Reads up to maxRows records of the stream into reportData; true when the stream ended.
+        /// </summary>
+        public static bool ReadReportRecords(System.IO.BinaryReader reader, System.Data.SQLite.SQLiteConnection db, byte[] colTypes, int maxRows)
+        {
+            bool ended = false;
+            using (var transaction = db.BeginTransaction())
+            using (var command = db.CreateCommand())
+            {
+                var names = new string[colTypes.Length];
+                for (int i = 0; i < colTypes.Length; i++)
+                {
+                    names[i] = "@p" + i;
+                    command.Parameters.Add(new System.Data.SQLite.SQLiteParameter(names[i]));
+                }
+                command.CommandText = "INSERT INTO reportData VALUES (" + string.Join(", ", names) + ")";
+                command.Transaction = transaction;
+
+                for (int row = 0; row < maxRows; row++)
+                {
+                    object[] values;
+                    try
+                    {
+                        values = ReportStream.ReadRecord(reader, colTypes);
+                    }
+                    catch (System.IO.EndOfStreamException)
+                    {
+                        ended = true;
+                        break;
+                    }
+                    for (int i = 0; i < values.Length; i++)
+                        command.Parameters[i].Value = values[i] ?? DBNull.Value;
+                    command.ExecuteNonQuery();
+                }
+                transaction.Commit();
+            }
+            return ended;
+        }
+
+        /// <summary>
+        /// The SQLite column type for a ReportStream type code, named so that the provider reads
+        /// the value back as the type it was sent as.
+        /// </summary>
+        private static string SQLiteTypeName(byte typeCode)
+        {
+            switch (typeCode)
+            {
+                case 1: return "tinyint";
+                case 2: return "smallint";
+                case 3: return "int";
+                case 4: return "bigint";
+                case 5: return "real";
+                case 6: return "double";
+                case 7: return "decimal";
+                case 8: return "bit";
+                case 9: return "datetime";
+                case 10: return "uniqueidentifier";
+                case 11: return "blob";
+                default: return "text";
+            }
+        }
+
+        /// <summary>
+        /// The columns of reportData (name, ordinal, SQLite type): those named in the metadata's
+        /// ColumnsSettings first, in that order, then the rest in table order.
+        /// </summary>
+        public static List<ColumnInfo> GetOrderedColumns(this System.Data.SQLite.SQLiteConnection db, string sharedMetadataXml)
+        {
+            var columns = new List<ColumnInfo>();
+            using (var command = db.CreateCommand())
+            {
+                command.CommandText = "PRAGMA table_info(reportData)";
+                using (var reader = command.ExecuteReader())
+                {
+                    while (reader.Read())
+                        columns.Add(new ColumnInfo(reader["name"].ToString(), Convert.ToInt32(reader["cid"])) { DataType = reader["type"].ToString() });
+                }
+            }
+            if (string.IsNullOrEmpty(sharedMetadataXml)) return columns;
+
+            var settings = new List<string>();
+            foreach (var column in System.Xml.XPath.Extensions.XPathSelectElements(System.Xml.Linq.XElement.Parse(sharedMetadataXml), "//AdditionalSettings/ColumnsSettings/Column"))
+                settings.Add(column.GetAttrValue("name"));
+            Func<ColumnInfo, int> place = c => settings.IndexOf(c.Name) < 0 ? int.MaxValue : settings.IndexOf(c.Name);
+            return System.Linq.Enumerable.ToList(System.Linq.Enumerable.ThenBy(System.Linq.Enumerable.OrderBy(columns, place), c => c.Ordinal));
+        }
+
+        private static readonly string[] NumericTypes = { "tinyint", "smallint", "int", "integer", "bigint", "real", "float", "double", "decimal", "numeric", "money", "single" };
+
+        /// <summary>
+        /// True for the SQLite/SQL numeric column types (any case).
+        /// </summary>
+        public static bool IsNumeric(string dataType)
+        {
+            return dataType != null && Array.IndexOf(NumericTypes, dataType.Trim().ToLowerInvariant()) >= 0;
+        }
+
+        /// <summary>
+        /// The grid's search operators for a column of the given type: comparisons for numbers and
+        /// dates, text matches for the rest.
+        /// </summary>
+        public static string GenerateSearchOptions(string dataType)
+        {
+            bool ordered = IsNumeric(dataType) || string.Equals(dataType?.Trim(), "datetime", StringComparison.OrdinalIgnoreCase);
+            return ordered ? "{sopt:['eq','ne','lt','le','gt','ge']}" : "{sopt:['cn','nc','eq','ne','bw','bn','ew','en']}";
         }
     }
 }

@@ -674,7 +674,7 @@ namespace DPM.DataSources
             var bckpEvent = new Selrifen.ManagedAPI.BackupEvent
             {
                 EventDate = Selrifen.ManagedAPI.SelrifenUtils.ToSelrifenDate(item.CompletedTime),
-                ErrorSet = string.IsNullOrEmpty(item.ErrorCode.ToString()) ? 0 : (long)Selrifen.ManagedAPI.ErrorSet.Standard,
+                ErrorSet = string.IsNullOrEmpty(item.ErrorCode.ToString()) ? 0 : (long)Selrifen.ManagedAPI.ErrorSet.BACKUP_NOT_AN_ERROR,
                 ErrorCount = string.IsNullOrEmpty(item.ErrorCode.ToString()) ? 0 : 1,
                 ProprietaryErrorCode = item.ErrorCode.ToString(),
                 Comment = item.ErrorDetails,
@@ -694,7 +694,7 @@ namespace DPM.DataSources
             var stateEvent = new Selrifen.ManagedAPI.BackupEvent
             {
                 EventDate = Selrifen.ManagedAPI.SelrifenUtils.ToSelrifenDate(item.CompletedTime),
-                ErrorSet = (long)Selrifen.ManagedAPI.ErrorSet.Standard,
+                ErrorSet = (long)Selrifen.ManagedAPI.ErrorSet.BACKUP_NOT_AN_ERROR,
                 MessageText = $"Job state indicates failure",
                 ProprietaryErrorCode = "FTL",
                 Comment = $"belongs to job: {job.Description}",

@@ -31,6 +31,6 @@ namespace DPM.DataSources
         /// Derived from DatabaseAuthentication, so changing that switches credential visibility
         /// immediately.
         /// </summary>
-        public bool Impersonate => DatabaseAuthentication == Authentication.Impersonating;
+        public bool Impersonate => DatabaseAuthentication == Authentication.Windows;
     }
 }

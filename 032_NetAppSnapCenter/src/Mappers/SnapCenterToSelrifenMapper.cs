@@ -509,7 +509,7 @@ namespace NetAppSnapCenter.Mappers
         private void AddJobMessage(BackupJob backupJob, string message, long? eventDate)
         {
             // add to job
-            backupJob.BackupEvent.Add(this.CreateBackupEvent(message, eventDate.GetValueOrDefault(), 0, "", Selrifen.ManagedAPI.ErrorSet.NoError));
+            backupJob.BackupEvent.Add(this.CreateBackupEvent(message, eventDate.GetValueOrDefault(), 0, "", Selrifen.ManagedAPI.ErrorSet.BACKUP_NOT_AN_ERROR));
         }
 
         private void AddJobErrorMessage(BackupJob backupJob, string message, long? eventDate)
@@ -522,7 +522,7 @@ namespace NetAppSnapCenter.Mappers
 
         private static ErrorSet GetErrorSet(BackupJob backupJob, string message)
         {
-            ErrorSet errorSet = ErrorSet.GenericError;
+            ErrorSet errorSet = ErrorSet.BACKUP_SOFTWARE_ERROR;
 
             // classify the event message into one of the error types
             string eventMessage = message.ToLower();

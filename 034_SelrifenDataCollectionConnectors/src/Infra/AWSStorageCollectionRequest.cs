@@ -19,7 +19,7 @@ public class AWSStorageCollectionRequest : IStorageCollectionRequest
     public bool IsCapture()
     {
         // A null connector gives false for both capture and playback.
-        return Connector?.CaptureMode == Capture.Capture.Record;
+        return Connector?.CaptureMode == Capture.Capture.Capture;
     }
     public bool IsPlayback()
     {

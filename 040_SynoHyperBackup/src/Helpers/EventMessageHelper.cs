@@ -16,7 +16,7 @@ namespace SynoHyperBackup.Helpers
             {
                 // A missing StartDate is stored as 0 rather than left null, so the event always
                 // carries a date.
-                backupJob.BackupEvent.Add(CreateBackupEvent("Backup task finished successfully.", backupJob.StartDate ?? 0, 0, "BOC_SHB0001", ErrorSet.Okay));
+                backupJob.BackupEvent.Add(CreateBackupEvent("Backup task finished successfully.", backupJob.StartDate ?? 0, 0, "BOC_SHB0001", ErrorSet.BACKUP_NOT_AN_ERROR));
             }
             else
             {
@@ -32,7 +32,7 @@ namespace SynoHyperBackup.Helpers
                 {
                     // Unmapped codes still produce an event, classed as
                     // BackupFailed_NoDataObtained under code BOC_SHB0002.
-                    synoError = new SynoHyperBackupProprietaryMessage("BOC_SHB0002", $"Synology error {errCode}. No message found.", ErrorSet.BackupFailed_NoDataObtained);
+                    synoError = new SynoHyperBackupProprietaryMessage("BOC_SHB0002", $"Synology error {errCode}. No message found.", ErrorSet.BACKUP_FILE_IO_ERROR);
                     messageText = $"{synoError.ErrorText} {errMessage}";
                 }
 

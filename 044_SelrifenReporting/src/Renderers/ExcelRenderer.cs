@@ -1,4 +1,3 @@
-using Selrifen.Reporting.Exceptions;
 using Common;
 using Entities.Reports;
 using OfficeOpenXml;

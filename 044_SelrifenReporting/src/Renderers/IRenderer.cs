@@ -3,7 +3,7 @@ using System.IO;
 using System.Collections.Generic;
 using System.Xml.Linq;
 
-using Selrifen.Entities.Reports;
+using Entities.Reports;
 
 namespace Selrifen.Reporting.Renderers
 {

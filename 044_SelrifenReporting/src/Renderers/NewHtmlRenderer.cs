@@ -1,4 +1,3 @@
-using Selrifen.Logging;
 using Selrifen.Reporting.Renderers.Icons;
 using Entities;
 using Entities.Reports;

@@ -7,7 +7,6 @@ using System.IO;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using Common;
-using Selrifen.Reporting.ReportExporting.OldUsed;
 using System.Xml.XPath;
 
 namespace Selrifen.Reporting.Renderers

@@ -1,5 +1,4 @@
       using System.Collections.Generic;
-using Selrifen.Mvc.Helpers.Reporting;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Text;
 using System.Xml.Linq;
 using System.Xml.XPath;
-using Selrifen.Entities.Reports;
+using Entities.Reports;
 
 namespace Selrifen.Reporting.Renderers
 {

@@ -7,11 +7,9 @@ using System.Text;
 using System.Threading;
 using System.Web.UI.DataVisualization.Charting;
 using AppServer.DataContracts;
-using Selrifen.Common.Reports;
-using Selrifen.Entities.Reports;
+using Entities.Reports;
 using Selrifen.Reporting.Renderers;
 using Selrifen.Reporting.Renderers.Icons;
-using Selrifen.Reporting.Reports;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 

@@ -1,5 +1,5 @@
 using System.IO;
-using Selrifen.Entities.ProductMetrics;
+using Entities.ProductMetrics;
 using System.ServiceModel;
 
 namespace Selrifen.Reporting.ReportExporting

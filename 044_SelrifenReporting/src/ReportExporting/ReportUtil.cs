@@ -1,6 +1,6 @@
-using Selrifen.Common;
-using Selrifen.Common.Constants;
-using Selrifen.Entities;
+using Common;
+using Common.Constants;
+using Entities;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -3,16 +3,9 @@ using System.Data.SQLite;
 using System.IO;
 using System.ServiceModel;
 using Selrifen.Reporting.Renderers;
-using Selrifen.Reporting.ReportIO;
-using Selrifen.Reporting.ReportProcessing;
-using Selrifen.Reporting.ReportProcessing.HierarchicalProcessor;
-using Selrifen.Reporting.ReportProcessing.HierarchicalProcessor.Flat;
-using Selrifen.Reporting.ReportProcessing.HierarchicalProcessor.Hierarchical;
-using Selrifen.Reporting.ReportStorage;
 using Common;
 using Common.Enums;
 using Entities.Reports;
-using Query;
 
 namespace Selrifen.Reporting.ReportExporting
 {

@@ -17,7 +17,7 @@ namespace AwsNative.Utils
         /// Mode is process-wide and volatile so every thread sees the latest SetMode value; the
         /// inline capture path below never reads it.
         /// </summary>
-        private static volatile Selrifen.Capture.Capture _globalMode = Selrifen.Capture.Capture.Off;
+        private static volatile Selrifen.Capture.Capture _globalMode = Selrifen.Capture.Capture.None;
 
         // Tagging controls
         private static volatile bool _regionTaggingEnabled = false;
@@ -33,7 +33,7 @@ namespace AwsNative.Utils
         // Mode properties
         public static Selrifen.Capture.Capture Mode => _globalMode;
         public static bool IsPlayback => _globalMode == Selrifen.Capture.Capture.Playback;
-        public static bool IsCapture => _globalMode == Selrifen.Capture.Capture.Capturing;
+        public static bool IsCapture => _globalMode == Selrifen.Capture.Capture.Capture;
 
         // Optional overrides for storage or handler selection.
         // Default: null => static Selrifen.Capture.CaptureUtil is used.

@@ -13,15 +13,15 @@ namespace Datto.Mappers
     {
         private static IDictionary<long, ErrorSet> errorCodeToSetMap = new Dictionary<long, ErrorSet>()
         {
-            { 20250646, ErrorSet.Job_In_Prog_Not_Run }, // AnotherJobOnDevice - Any job (Backup/Retention) on agent is running, so starting this would be duplicate
-            { 20250685, ErrorSet.Bkup_Agent_Network_Error }, // WouldMissLastIncremental - Agent coordination overlap detected, a job ran recently
-            { 20250694, ErrorSet.Abort_Quota_Exceeded }, // PolicyDisabledAtDevice - Customer must enable policy at agent
-            { 2147943860L, ErrorSet.Media_File_Access_Error }, // NotInVssWriter - A VM was over 30 days old, likely ransomware related
-            { 2147943065L, ErrorSet.Bkup_Agent_Credentials_Error }, // Access Denied
-            { 20262166L, ErrorSet.Bkup_Agent_Timeout }, // ProcessNotStartedByWmi
-            { 9765393L, ErrorSet.Command_Timeout }, // WMI DCOM 10 minute timeout
-            { 196610L, ErrorSet.Bkup_System_VSS_Provider_Error }, // MSG_VSMGMTOBJECT_VOLUME_FAILED_CREATION_OR_SNAPSHOT
-            { 22937641L, ErrorSet.Backup_Target_Media_Error } // ERROR_MESSAGE_ID_40228 - Disk error
+            { 20250646, ErrorSet.BACKUP_WINDOW_ERROR }, // AnotherJobOnDevice - Any job (Backup/Retention) on agent is running, so starting this would be duplicate
+            { 20250685, ErrorSet.BACKUP_NETWORK_ERROR }, // WouldMissLastIncremental - Agent coordination overlap detected, a job ran recently
+            { 20250694, ErrorSet.BACKUP_ABORTED_ERROR }, // PolicyDisabledAtDevice - Customer must enable policy at agent
+            { 2147943860L, ErrorSet.BACKUP_MEDIA_IO_ERROR }, // NotInVssWriter - A VM was over 30 days old, likely ransomware related
+            { 2147943065L, ErrorSet.BACKUP_FILE_PERMISSION_ERROR }, // Access Denied
+            { 20262166L, ErrorSet.BACKUP_TIMEOUT_ERROR }, // ProcessNotStartedByWmi
+            { 9765393L, ErrorSet.BACKUP_TIMEOUT_ERROR }, // WMI DCOM 10 minute timeout
+            { 196610L, ErrorSet.BACKUP_SOFTWARE_ERROR }, // MSG_VSMGMTOBJECT_VOLUME_FAILED_CREATION_OR_SNAPSHOT
+            { 22937641L, ErrorSet.BACKUP_MEDIA_IO_ERROR } // ERROR_MESSAGE_ID_40228 - Disk error
         };
 
         private readonly Datto.Api.Models.JobRequestParams JobRequestParams;
@@ -615,7 +615,7 @@ namespace Datto.Mappers
             if (errorCode == null || errorCode == 00)
                 return 00;
             if (!errorCodeToSetMap.TryGetValue(errorCode.Value, out ErrorSet errorSet))
-                errorSet = ErrorSet.Job_Failed;
+                errorSet = ErrorSet.BACKUP_SOFTWARE_ERROR;
             return (long?)errorSet;
         }
 

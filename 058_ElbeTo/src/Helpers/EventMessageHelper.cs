@@ -16,7 +16,7 @@ namespace ElbeTo.Helpers
                 eventDate: eventDate,
                 errorCount: 0,
                 proprietaryErrorCode: "",
-                errorSet: ErrorSet.Unknown
+                errorSet: ErrorSet.BACKUP_UNKNOWN_ERROR
                 ));
         }
         /// <summary>

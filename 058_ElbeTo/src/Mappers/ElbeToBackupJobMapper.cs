@@ -389,14 +389,14 @@ namespace ElbeTo.Mappers
 
             if (jobStatus == BackupStatus.Failed.ToString())
             {
-                EventMessageHelper.AddMessage(backupJob, "Backed up with Errors.", backupJob.StartDate, ErrorSet.ParsingWarning);
-                backupJob.ErrorSet = (long)ErrorSet.ParsingWarning;
+                EventMessageHelper.AddMessage(backupJob, "Backed up with Errors.", backupJob.StartDate, ErrorSet.BACKUP_NOT_AN_ERROR);
+                backupJob.ErrorSet = (long)ErrorSet.BACKUP_NOT_AN_ERROR;
                 backupJob.ErrorCount = backupJob.ErrorCount + 1;
             }
             else if (jobRequestParams.HandleZeroByteSuccessfulJobsAsError && backupJob.ByteCount == 0)
             {
-                EventMessageHelper.AddMessage(backupJob, "Backed up with no data.", backupJob.StartDate, ErrorSet.ParsingWarning);
-                backupJob.ErrorSet = (long)ErrorSet.ParsingWarning;
+                EventMessageHelper.AddMessage(backupJob, "Backed up with no data.", backupJob.StartDate, ErrorSet.BACKUP_NOT_AN_ERROR);
+                backupJob.ErrorSet = (long)ErrorSet.BACKUP_NOT_AN_ERROR;
                 backupJob.ErrorCount = backupJob.ErrorCount + 1;
             }
             else

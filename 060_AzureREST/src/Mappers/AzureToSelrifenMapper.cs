@@ -63,48 +63,48 @@ namespace AzureREST.Mappers
         {
             //IaaSVMBackup and IaaSVMRestore Plugins:
 
-            {"AZR_400143", ErrorSet.ConfigurationError },
-            {"AZR_134607792", ErrorSet.PermissionIssue },
+            {"AZR_400143", ErrorSet.BACKUP_CONFIGURATION_ERROR },
+            {"AZR_134607792", ErrorSet.BACKUP_FILE_PERMISSION_ERROR },
             /*The VM Agent isn't installed and the operation can't continue, or the VM agent is not responding due to
             which Azure Backup can't communicate with the agent and perform the operation.*/
-            {"AZR_530212", ErrorSet.VssError },
-            {"AZR_530213", ErrorSet.FsFreezeFailed },
+            {"AZR_530212", ErrorSet.BACKUP_SOFTWARE_ERROR },
+            {"AZR_530213", ErrorSet.BACKUP_SOFTWARE_ERROR },
             /*Azure backup service encountered an unknown user error. To resolve this problem, contact Microsoft support*/
-            {"AZR_520087", ErrorSet.FatalError },
-            {"AZR_400446", ErrorSet.ConfigurationError },
+            {"AZR_520087", ErrorSet.BACKUP_SOFTWARE_ERROR },
+            {"AZR_400446", ErrorSet.BACKUP_CONFIGURATION_ERROR },
 
             //SQLBackup and SQLRestore Plugins: 
             //https://docs.microsoft.com/en-us/sql/relational-databases/backup-restore/msdb-database?view=sql-server-ver15
 
-            {"SQL_3013", ErrorSet.FatalError },
-            {"SQL_3023", ErrorSet.FatalError },
+            {"SQL_3013", ErrorSet.BACKUP_SOFTWARE_ERROR },
+            {"SQL_3023", ErrorSet.BACKUP_SOFTWARE_ERROR },
 
-            {"SQL_3043", ErrorSet.BackupAttempted },
-            {"SQL_3056", ErrorSet.BackupAttempted },
+            {"SQL_3043", ErrorSet.BACKUP_SOFTWARE_ERROR },
+            {"SQL_3056", ErrorSet.BACKUP_SOFTWARE_ERROR },
 
-            {"SQL_3153", ErrorSet.DuplicateFile },
-            {"SQL_3156", ErrorSet.DuplicateFile },
+            {"SQL_3153", ErrorSet.BACKUP_FILE_IO_ERROR },
+            {"SQL_3156", ErrorSet.BACKUP_FILE_IO_ERROR },
             
-            {"SQL_3159", ErrorSet.ConfigurationError },
-            {"SQL_3168", ErrorSet.ConfigurationError },
-            {"SQL_3169", ErrorSet.ConfigurationError },
+            {"SQL_3159", ErrorSet.BACKUP_CONFIGURATION_ERROR },
+            {"SQL_3168", ErrorSet.BACKUP_CONFIGURATION_ERROR },
+            {"SQL_3169", ErrorSet.BACKUP_CONFIGURATION_ERROR },
 
-            {"SQL_3176", ErrorSet.BackupFileNotFound },
+            {"SQL_3176", ErrorSet.BACKUP_FILE_IO_ERROR },
 
-            {"SQL_3181", ErrorSet.BackupFileCorrupt },
+            {"SQL_3181", ErrorSet.BACKUP_FILE_CORRUPT_ERROR },
 
-            {"SQL_3183", ErrorSet.FatalError },
-            {"SQL_3201", ErrorSet.FatalError },
+            {"SQL_3183", ErrorSet.BACKUP_SOFTWARE_ERROR },
+            {"SQL_3201", ErrorSet.BACKUP_SOFTWARE_ERROR },
 
-            {"SQL_3260", ErrorSet.BackupAttempted },
-            {"SQL_3271", ErrorSet.BackupAttempted },
+            {"SQL_3260", ErrorSet.BACKUP_SOFTWARE_ERROR },
+            {"SQL_3271", ErrorSet.BACKUP_SOFTWARE_ERROR },
 
-            {"SQL_3313", ErrorSet.DuplicateFile },
+            {"SQL_3313", ErrorSet.BACKUP_FILE_IO_ERROR },
 
-            {"SQL_3988", ErrorSet.FatalError },
-            {"SQL_3989", ErrorSet.FatalError },
+            {"SQL_3988", ErrorSet.BACKUP_SOFTWARE_ERROR },
+            {"SQL_3989", ErrorSet.BACKUP_SOFTWARE_ERROR },
 
-            {"Other", ErrorSet.OtherConditions }
+            {"Other", ErrorSet.BACKUP_UNKNOWN_ERROR }
         };
 
         /// <summary>
@@ -2147,7 +2147,7 @@ namespace AzureREST.Mappers
         private void AddJobMessage(BackupJob backupJob, string message, long? eventDate)
         {
             backupJob.BackupEvent.Add(
-                CreateBackupEvent(message, eventDate.GetValueOrDefault(), 0, string.Empty, ErrorSet.Undefined));
+                CreateBackupEvent(message, eventDate.GetValueOrDefault(), 0, string.Empty, ErrorSet.BACKUP_UNKNOWN_ERROR));
         }
 
         /// <summary>

@@ -170,7 +170,7 @@ namespace OracleCloud.Bll
             AddJobStatusMessage(backupJob, backupSummary.LifecycleState.ToString(), errCount);
 
             // Tags come from the database, not from the backup summary.
-            TagManager.AddRange(_tags, TagManager.ParseTags(clientName, db.DefinedTags, db.SystemTags, db.FreeformTags, TagResourceOrigin.Db));
+            TagManager.AddRange(_tags, TagManager.ParseTags(clientName, db.DefinedTags, db.SystemTags, db.FreeformTags, TagResourceOrigin.Client));
 
             return new List<BackupJob> { backupJob };
         }

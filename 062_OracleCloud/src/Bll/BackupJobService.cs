@@ -149,7 +149,7 @@ namespace OracleCloud.Bll
 
         protected static void AddJobStatusMessage(BackupJob bj, string jobStatus, int errorCount)
         {
-            ErrorSet errorSet = errorCount > 0 ? ErrorSet.AppError : ErrorSet.OK;
+            ErrorSet errorSet = errorCount > 0 ? ErrorSet.BACKUP_SOFTWARE_ERROR : ErrorSet.BACKUP_NOT_AN_ERROR;
             // Any positive error count becomes a single error event with the application error
             // set; zero or negative counts are treated as OK.
             string proprietaryCode = errorCount > 0 ? "BOC_OCI0001" : "BOC_OCI0000";

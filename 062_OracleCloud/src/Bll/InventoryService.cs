@@ -100,7 +100,7 @@ namespace OracleCloud.Bll
         {
             // Tags are merged for every resource, including those whose client entry is later
             // dropped as a duplicate.
-            TagManager.AddRange(_tags, TagManager.ParseTags(resource.DisplayName, resource.DefinedTags, resource.SystemTags, resource.FreeformTags, TagResourceOrigin.Cmdb));
+            TagManager.AddRange(_tags, TagManager.ParseTags(resource.DisplayName, resource.DefinedTags, resource.SystemTags, resource.FreeformTags, TagResourceOrigin.CMDBClient));
 
             return new KeyValuePair<string, CmdbClient>(resource.DisplayName?.ToLower(), new CmdbClient
             {
@@ -112,7 +112,7 @@ namespace OracleCloud.Bll
 
         private KeyValuePair<string, CmdbClient> ParseToCmdbClient(Oci.CoreService.Models.BootVolume resource)
         {
-            TagManager.AddRange(_tags, TagManager.ParseTags(resource.DisplayName, resource.DefinedTags, resource.SystemTags, resource.FreeformTags, TagResourceOrigin.Cmdb));
+            TagManager.AddRange(_tags, TagManager.ParseTags(resource.DisplayName, resource.DefinedTags, resource.SystemTags, resource.FreeformTags, TagResourceOrigin.CMDBClient));
 
             return new KeyValuePair<string, CmdbClient>(resource.DisplayName?.ToLower(), new CmdbClient
             {
@@ -125,7 +125,7 @@ namespace OracleCloud.Bll
         private KeyValuePair<string, CmdbClient> ParseToCmdbClient(Oci.CoreService.Models.VolumeGroup resource)
         {
             // Volume groups are parsed without system tags.
-            TagManager.AddRange(_tags, TagManager.ParseTags(resource.DisplayName, resource.DefinedTags, null, resource.FreeformTags, TagResourceOrigin.Cmdb));
+            TagManager.AddRange(_tags, TagManager.ParseTags(resource.DisplayName, resource.DefinedTags, null, resource.FreeformTags, TagResourceOrigin.CMDBClient));
 
             return new KeyValuePair<string, CmdbClient>(resource.DisplayName?.ToLower(), new CmdbClient
             {
@@ -137,7 +137,7 @@ namespace OracleCloud.Bll
 
         private KeyValuePair<string, CmdbClient> ParseToCmdbClient(Oci.DatabaseService.Models.AutonomousDatabaseSummary resource)
         {
-            TagManager.AddRange(_tags, TagManager.ParseTags(resource.DisplayName, resource.DefinedTags, resource.SystemTags, resource.FreeformTags, TagResourceOrigin.Cmdb));
+            TagManager.AddRange(_tags, TagManager.ParseTags(resource.DisplayName, resource.DefinedTags, resource.SystemTags, resource.FreeformTags, TagResourceOrigin.CMDBClient));
 
             return new KeyValuePair<string, CmdbClient>(resource.DisplayName?.ToLower(), new CmdbClient
             {
@@ -149,7 +149,7 @@ namespace OracleCloud.Bll
 
         private KeyValuePair<string, CmdbClient> ParseToCmdbClient(DbSystemSummary resource)
         {
-            TagManager.AddRange(_tags, TagManager.ParseTags(resource.DisplayName, resource.DefinedTags, resource.SystemTags, resource.FreeformTags, TagResourceOrigin.Cmdb));
+            TagManager.AddRange(_tags, TagManager.ParseTags(resource.DisplayName, resource.DefinedTags, resource.SystemTags, resource.FreeformTags, TagResourceOrigin.CMDBClient));
 
             return new KeyValuePair<string, CmdbClient>(resource.DisplayName?.ToLower(), new CmdbClient
             {

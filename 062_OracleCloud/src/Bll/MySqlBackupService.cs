@@ -187,7 +187,7 @@ namespace OracleCloud.Bll
 
             // Tags come from the backup summary here, unlike the autonomous service, which reads
             // them from the database.
-            TagManager.AddRange(_tags, TagManager.ParseTags(clientName, backupSummary.DefinedTags, backupSummary.SystemTags, backupSummary.FreeformTags, TagResourceOrigin.Db));
+            TagManager.AddRange(_tags, TagManager.ParseTags(clientName, backupSummary.DefinedTags, backupSummary.SystemTags, backupSummary.FreeformTags, TagResourceOrigin.Client));
 
             return new List<BackupJob> { backupJob };
         }

@@ -475,9 +475,9 @@ namespace OracleCloud.Dal
         {
             // When capture is disabled the call goes straight to the SDK with no serialization
             // cost.
-            if (_capture != Capture.DoNotCapture)
+            if (_capture != Capture.None)
             {
-                // Both and Live collapse to Live here, so the capture store is always looked up
+                // Capture and Playback collapse to Capture here, so the capture store is always looked up
                 // under the same name for these two modes; any other mode keeps its own name.
                 Capture captureType = GetCapture(); //get capture type
                 // The store is looked up by the enum's string name, so renaming a Capture member
@@ -507,14 +507,14 @@ namespace OracleCloud.Dal
         }
 
         /// <summary>
-        /// Maps the configured mode to the one used for the store lookup: Both and Live give Live,
+        /// Maps the configured mode to the one used for the store lookup: Capture and Playback give Capture,
         /// every other value comes back unchanged.
         /// </summary>
         private Capture GetCapture()
         {
-            if (_capture == Capture.Both || _capture == Capture.Live)
+            if (_capture == Capture.Playback || _capture == Capture.Capture)
             {
-                return Capture.Live;
+                return Capture.Capture;
             }
             return _capture;
         }

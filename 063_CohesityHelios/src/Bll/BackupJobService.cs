@@ -2,7 +2,8 @@ using Selrifen.Capture;
 using Selrifen.ManagedAPI;
 using Selrifen.ManagedAPI.Extensions;
 using CohesityHelios.Common;
-using CohesityHelios.Common.Constants;
+using CohesityHelios.Common.Enums;
+using static CohesityHelios.Common.Constants;
 using CohesityHelios.Dto;
 using CohesityHelios.IoC.Repositories;
 using CohesityHelios.IoC.Services;
@@ -64,9 +65,9 @@ namespace CohesityHelios.Bll
                 toTimeUsecs = toTimeUsecs,
             };
 
-            // FullOrPartial captures run the three fetches at the same time; every other capture
-            // mode runs them one after another.
-            if (capture == Capture.FullOrPartial)
+            // With capture off (None) the three fetches run at the same time; capture and
+            // playback run them one after another.
+            if (capture == Capture.None)
             {
                 var tSources = _apiRepository.GetSources();
                 var tPolicies = _apiRepository.GetPolicies();

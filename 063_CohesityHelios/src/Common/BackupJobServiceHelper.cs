@@ -1,5 +1,5 @@
 using Selrifen.ManagedAPI;
-using CohesityHelios.Common.Constants;
+using static CohesityHelios.Common.Constants;
 using CohesityHelios.Common.Enums;
 using CohesityHelios.Dto;
 using System;
@@ -158,19 +158,19 @@ namespace CohesityHelios.Common
         private static ErrorSet GetErrorSetCode(string proprietaryCode, string errorMessage)
         {
             if (string.IsNullOrEmpty(errorMessage))
-                return ErrorSet.None01;
+                return ErrorSet.BACKUP_NOT_AN_ERROR;
 
-            ErrorSet errorCode = ErrorSet.Other14;
+            ErrorSet errorCode = ErrorSet.BACKUP_UNKNOWN_ERROR;
             switch (proprietaryCode)
             {
                 case "NoSuccessfulTask":
-                    errorCode = ErrorSet.EnvironmentFail13;
+                    errorCode = ErrorSet.BACKUP_NETWORK_ERROR;
                     break;
                 case "GetPnPSiteFailed":
-                    errorCode = ErrorSet.MediaAccess07;
+                    errorCode = ErrorSet.BACKUP_MEDIA_IO_ERROR;
                     break;
                 case "NoValidBrokerTenant":
-                    errorCode = ErrorSet.BackupExec10;
+                    errorCode = ErrorSet.BACKUP_MEDIA_UNAVAILABLE_ERROR;
                     break;
             }
 

@@ -16,6 +16,7 @@ using System.Net.Http;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using Activity = CohesityHelios.Dto.Activity;
 
 namespace CohesityHelios.Dal
 {
@@ -191,11 +192,11 @@ namespace CohesityHelios.Dal
         }
         private Capture GetCapture()
         {
-            // Restore mode is mapped to Backup, so playback and capture use the same named capture
+            // Playback is mapped to Capture, so playback and capture use the same named capture
             // store.
-            if (_options.Capture == Capture.Backup || _options.Capture == Capture.Restore)
+            if (_options.Capture == Capture.Capture || _options.Capture == Capture.Playback)
             {
-                return Capture.Backup;
+                return Capture.Capture;
             }
             return _options.Capture;
         }

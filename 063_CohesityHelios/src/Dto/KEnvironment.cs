@@ -10,12 +10,12 @@ namespace CohesityHelios.Dto
         /// <summary>
         /// ConsiderAsFilter defaults to true both here and in the parameterless form.
         /// </summary>
-        public KEnvironment(string kCode, string description, bool useAsClientName, bool considerAsFilter = true)
+        public KEnvironment(string kCode, string description, bool useAsClientName = true, bool flgRequiredForMap = true)
         {
             this.kCode = kCode;
             this.Description = description;
             this.UseAsClientName = useAsClientName;
-            this.ConsiderAsFilter = considerAsFilter;
+            this.ConsiderAsFilter = flgRequiredForMap;
         }
 
         public string kCode { get; set; }

@@ -11,11 +11,11 @@ namespace PhoenixREST.Helpers
     public class EventMessageHelper
     {
         /// <summary>
-        /// Informational event: error count 0, empty proprietary code, ErrorSet.Information.
+        /// Informational event: error count 0, empty proprietary code, ErrorSet.BACKUP_NOT_AN_ERROR.
         /// </summary>
         public static void AddMessage(BackupJob backupJob, string message, long? eventDate)
         {
-            backupJob.BackupEvent.Add(CreateBackupEvent(message, eventDate, 0, "", ErrorSet.Information));
+            backupJob.BackupEvent.Add(CreateBackupEvent(message, eventDate, 0, "", ErrorSet.BACKUP_NOT_AN_ERROR));
         }
 
         /// <summary>

@@ -1129,11 +1129,11 @@ namespace PhoenixREST.Mappers
                 // an object.
                 var errorMessageContent = PhoenixToSelrifenErrorsMapper.GetPhoenixAdditionalErrorInfo(proprietaryErrorCode);
                 EventMessageHelper.AddMessage(backupJob, errorMessageContent.GetErrorMessageWithSolution(proprietaryErrorMessage)
-                    , eventTimestamp, errorMessageContent?.SelrifenErrorSet ?? ErrorSet.Phoenix, proprietaryErrorCode);
+                    , eventTimestamp, errorMessageContent?.SelrifenErrorSet ?? ErrorSet.BACKUP_SOFTWARE_ERROR, proprietaryErrorCode);
 
                 EventMessageHelper.AddMessage(backupJob
                     , Const.JobOperationCompletedMsg + " " + jobStatus + "."
-                    , eventTimestamp, errorMessageContent?.SelrifenErrorSet ?? ErrorSet.Phoenix, proprietaryErrorCode);
+                    , eventTimestamp, errorMessageContent?.SelrifenErrorSet ?? ErrorSet.BACKUP_SOFTWARE_ERROR, proprietaryErrorCode);
             }
             else
                 EventMessageHelper.AddMessage(backupJob, Const.JobOperationCompletedMsg + " " + jobStatus + "."

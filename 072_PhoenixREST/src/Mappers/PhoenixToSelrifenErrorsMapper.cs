@@ -45,7 +45,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Phoenix internal error.",
                     ErrorDescription = "",
                     ErrorSolution = "Contact Talrono Support.",
-                    SelrifenErrorSet = ErrorSet.InternalFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_SOFTWARE_ERROR
                 }
             },
 
@@ -55,7 +55,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Phoenix internal error.",
                     ErrorDescription = "",
                     ErrorSolution = "Contact Talrono Support.",
-                    SelrifenErrorSet = ErrorSet.InternalFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_SOFTWARE_ERROR
                 }
             },
 
@@ -65,7 +65,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "No such file or directory.",
                     ErrorDescription = "This error can occur if the file was present at the time of estimation however it got deleted before the Phoenix agent actually backs up the file. You can encounter this issue at the time of live backup of files and folders on Linux.",
                     ErrorSolution = "Try running the backup job again.",
-                    SelrifenErrorSet = ErrorSet.SourceReadFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_FILE_IO_ERROR
                 }
             },
 
@@ -75,7 +75,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = " Failed to connect to Client.",
                     ErrorDescription = "This error can occur if the Phoenix agent is disconnected from the Phoenix Cloud.",
                     ErrorSolution = "To resolve the error, restart the Phoenix agent and check the network connectivity.",
-                    SelrifenErrorSet = ErrorSet.MessageFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_NETWORK_ERROR
                 }
             },
 
@@ -85,7 +85,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "RPC version mismatch.",
                     ErrorDescription = "This error can occur if the RPC payload size exceeds the maximum allowed size.",
                     ErrorSolution = "Contact Talrono Support.",
-                    SelrifenErrorSet = ErrorSet.TypeIncompatibility
+                    SelrifenErrorSet = ErrorSet.BACKUP_CONFIGURATION_ERROR
                 }
             },
 
@@ -95,7 +95,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Failed to read local file.",
                     ErrorDescription = "Phoenix agent cannot backup the files if the files are: Encrypted; Temp; Locked; Infected.",
                     ErrorSolution = "Exclude these files from backup. Ensure that files configured for backup are not exclusively locked by other applications or processes. ",
-                    SelrifenErrorSet = ErrorSet.DataFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_FILE_IO_ERROR
                 }
             },
 
@@ -105,7 +105,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Phoenix administrator has disallowed backup at this time. Retry later.",
                     ErrorDescription = "",
                     ErrorSolution = "Contact Talrono Support.",
-                    SelrifenErrorSet = ErrorSet.Canceled
+                    SelrifenErrorSet = ErrorSet.BACKUP_ABORTED_ERROR
                 }
             },
 
@@ -115,7 +115,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Failed to take snapshot.",
                     ErrorDescription = "The error can occur because of one of the following reasons: The source server is out-of-memory or other system resources. The writer is not operating properly. Ensure that VSS service is running. For more information, see the error log. The specified writer does not exist. An unexpected error. For more information, see Event and Error Handling listed under VSS.",
                     ErrorSolution = "(for Hyper-V hosts): Disable backup(volume checkpoint) in integration service or install integration service on the virtual machine guest operating system and try again.",
-                    SelrifenErrorSet = ErrorSet.MessageFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_NETWORK_ERROR
                 }
             },
 
@@ -125,7 +125,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Phoenix internal error.",
                     ErrorDescription = " This error can occur if: The files being backed up by the Phoenix agent are deleted or not present at the location. OR In case of the MS-SQL server, if the DB file is directly present on the drive during the backup.",
                     ErrorSolution = "Try running the backup job again.",
-                    SelrifenErrorSet = ErrorSet.SourceNotFound
+                    SelrifenErrorSet = ErrorSet.BACKUP_CONFIGURATION_ERROR
                 }
             },
 
@@ -135,7 +135,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Backup successful with errors.",
                     ErrorDescription = "This error can occur if the files are locked by the operating system or other applications while the backup is in progress.",
                     ErrorSolution = "You can ignore the error message. Phoenix skips the files which are in use and locked by the operating system or other applications. Alternatively, you can configure exclusions under the backup content rule.",
-                    SelrifenErrorSet = ErrorSet.DataFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_FILE_IO_ERROR
                 }
             },
 
@@ -145,7 +145,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Failed while reading file-system structure.",
                     ErrorDescription = "This error can occur if the file system reports an error during the estimation or backup phase.",
                     ErrorSolution = "To resolve the error, ensure that the file system is healthy with respect to disk space and mount points, and has no disk corruption.",
-                    SelrifenErrorSet = ErrorSet.SourceReadFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_FILE_IO_ERROR
                 }
             },
 
@@ -155,7 +155,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Administrator canceled the request.",
                     ErrorDescription = "",
                     ErrorSolution = "Trigger a new request (if needed).",
-                    SelrifenErrorSet = ErrorSet.Canceled
+                    SelrifenErrorSet = ErrorSet.BACKUP_ABORTED_ERROR
                 }
             },
 
@@ -165,7 +165,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Server not ready. Try later.",
                     ErrorDescription = "",
                     ErrorSolution = "Contact Talrono Support.",
-                    SelrifenErrorSet = ErrorSet.SourceNotFound
+                    SelrifenErrorSet = ErrorSet.BACKUP_CONFIGURATION_ERROR
                 }
             },
 
@@ -175,7 +175,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Request not found on Phoenix server, request validation failed.:[Request was no more valid on Phoenix server.]",
                     ErrorDescription = "",
                     ErrorSolution = "To resolve the error, retry the job.",
-                    SelrifenErrorSet = ErrorSet.CatalogFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_SOFTWARE_ERROR
                 }
             },
 
@@ -185,7 +185,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "RPC method not supported.",
                     ErrorDescription = "This error can occur if you are executing a feature on an unsupported agent.",
                     ErrorSolution = "To resolve the error, upgrade the agent.",
-                    SelrifenErrorSet = ErrorSet.SourceNotFound
+                    SelrifenErrorSet = ErrorSet.BACKUP_CONFIGURATION_ERROR
                 }
             },
 
@@ -195,7 +195,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "The session is invalid.",
                     ErrorDescription = "This error may occur if the Phoenix agent certificate is invalid.",
                     ErrorSolution = "Contact Talrono Support.",
-                    SelrifenErrorSet = ErrorSet.AuthenticationFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_FILE_PERMISSION_ERROR
                 }
             },
 
@@ -205,7 +205,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Requested CloudCache Server does not exist.",
                     ErrorDescription = "This error can occur if you have only configured backup to CloudCache and the CloudCache server has network connection drop for more than 10 minutes due to the following reasons: CloudCache is  not accessible due to a network issue. If the Phoenix agent cannot resolve the CloudCache FQDN.If the hard disk where the CloudCache is set up is removed from the server.",
                     ErrorSolution = "To resolve the error, check network connection from the Phoenix agent to the CloudCache server.",
-                    SelrifenErrorSet = ErrorSet.IOFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_FILE_IO_ERROR
                 }
             },
 
@@ -215,7 +215,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Backup window expired. Restore point not created as the backup could not be completed in the available backup window. The backup will resume in the next scheduled window.",
                     ErrorDescription = "",
                     ErrorSolution = "See, Possible causes for Phoenix backups failing with the backup window expired error.",
-                    SelrifenErrorSet = ErrorSet.DmTimeout
+                    SelrifenErrorSet = ErrorSet.BACKUP_TIMEOUT_ERROR
                 }
             },
 
@@ -225,7 +225,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Some files were unable to be Restored/Backed up.",
                     ErrorDescription = "A job can fail due to one of the following reasons: During Backup: No such file or directory exists. Failed to read file. File Path too long. Unable to read file, Permission denied. During Restore: File Path too long. Unable to write file, Permission denied.",
                     ErrorSolution = "Check if you have the permission to read the backup location. Check if file path is not too long (path limit is 259 characters for a normal path and 450 for unicode path). Check if you have the permission to write on the restore location.",
-                    SelrifenErrorSet = ErrorSet.DataFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_FILE_IO_ERROR
                 }
             },
 
@@ -235,7 +235,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Phoenix internal error.",
                     ErrorDescription = "This error can occur if: Two virtual disks with the same unique identifier(UID) are attached to the same virtual machine. Virtual machine contains multiple virtual disks that point to the same VMDK file.",
                     ErrorSolution = "Contact Talrono Support.",
-                    SelrifenErrorSet = ErrorSet.AuthenticationFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_FILE_PERMISSION_ERROR
                 }
             },
 
@@ -245,7 +245,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Invalid credentials [ Invalid VCenter/ESXi host credentials (<host_id or vCenter name or ip)].",
                     ErrorDescription = "This error can occur if you change credential for Vcenter/ESX host and then do not add the updated credential to the backup proxy.",
                     ErrorSolution = "To resolve the error, reset the credential. For more information see Add vCenter credentials.",
-                    SelrifenErrorSet = ErrorSet.AuthenticationFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_FILE_PERMISSION_ERROR
                 }
             },
 
@@ -255,7 +255,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "There is not enough space on disk for operation.:[Restore operation can't take place due to disk space is not enough. Required space = <value> and available space on disk = <value>].",
                     ErrorDescription = "",
                     ErrorSolution = "Ensure that the destination restore path has sufficient space.",
-                    SelrifenErrorSet = ErrorSet.StorageFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_MEDIA_UNAVAILABLE_ERROR
                 }
             },
 
@@ -265,7 +265,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Directory is not an absolute path.:[Directory: '<text>' is not an absolute path].",
                     ErrorDescription = "This error can occur if you have provided an incorrect path for restore.",
                     ErrorSolution = "To resolve the error, verify the path provided for the restore location on the Phoenix Management Console.",
-                    SelrifenErrorSet = ErrorSet.AuthenticationFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_FILE_PERMISSION_ERROR
                 }
             },
 
@@ -275,7 +275,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Directory could not be created.:[Failed to create directory: '<text>'].",
                     ErrorDescription = "Restore failed because the destination folder could not be created.",
                     ErrorSolution = "Verify the restore destination path manually and then retry the restore again.",
-                    SelrifenErrorSet = ErrorSet.SourceReadFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_FILE_IO_ERROR
                 }
             },
 
@@ -285,7 +285,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Upload logs job is aborted.",
                     ErrorDescription = "This error can occur if the upload logs job is aborted because another upload logs job is already in progress for the same server. ",
                     ErrorSolution = "Retry the upload logs job after the existing upload logs job completes. For more information, see Logs.",
-                    SelrifenErrorSet = ErrorSet.ResourceBusy
+                    SelrifenErrorSet = ErrorSet.BACKUP_FILE_BUSY_ERROR
                 }
             },
 
@@ -295,7 +295,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Phoenix internal error.",
                     ErrorDescription = "",
                     ErrorSolution = "Contact Talrono Support.",
-                    SelrifenErrorSet = ErrorSet.InternalFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_SOFTWARE_ERROR
                 }
             },
 
@@ -305,7 +305,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Failed to start a backup for the job because the agent on the server restarted.",
                     ErrorDescription = "This error occurs if Phoenix services restart and the queued and ongoing requests fail.",
                     ErrorSolution = "To resolve the error, trigger a new request.",
-                    SelrifenErrorSet = ErrorSet.MessageFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_NETWORK_ERROR
                 }
             },
 
@@ -315,7 +315,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = " Operating system failed to start the specified VSS service.:[Failed to start the VSS.] OR Operating system failed to start the specified service.:[Failed to start SQL Writer Service.]",
                     ErrorDescription = "This error occurs if the SQL writer is in an unstable state. To determine the state, run the vssadmin list writers.",
                     ErrorSolution = "To resolve the error: Ensure that the service exists. Check if the service is enabled.",
-                    SelrifenErrorSet = ErrorSet.SourceNotFound
+                    SelrifenErrorSet = ErrorSet.BACKUP_CONFIGURATION_ERROR
                 }
             },
 
@@ -325,7 +325,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Cache quota limit exceeded.",
                     ErrorDescription = "This error can occur if you have only configured backup to cache and the cache server has exceeded the assigned quota.",
                     ErrorSolution = "To resolve the error, check available/allocated quota on the cache server and increase it from the Phoenix Management Console.",
-                    SelrifenErrorSet = ErrorSet.AuthenticationFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_FILE_PERMISSION_ERROR
                 }
             },
 
@@ -335,7 +335,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Current timezone could not be fetched/Invalid timezone found on the device.",
                     ErrorDescription = "This error can occur if the timezone has not been set on the device or the device has invalid timezone.",
                     ErrorSolution = "Set a valid timezone on the device and retry the operation. A valid timezone can be in the form of America/Los Angeles, Asia/Kolkata, or UTC on the device. Ensure that you check your device settings and set up a valid timezone based on it.",
-                    SelrifenErrorSet = ErrorSet.AuthenticationFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_FILE_PERMISSION_ERROR
                 }
             },
 
@@ -345,7 +345,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Empty source list found. [restore job doesn't have any RP to restore]",
                     ErrorDescription = "",
                     ErrorSolution = "To resolve the error, backup the virtual machine.",
-                    SelrifenErrorSet = ErrorSet.SourceNotFound
+                    SelrifenErrorSet = ErrorSet.BACKUP_CONFIGURATION_ERROR
                 }
             },
 
@@ -355,7 +355,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Phoenix internal error.",
                     ErrorDescription = "",
                     ErrorSolution = "Contact Talrono Support.",
-                    SelrifenErrorSet = ErrorSet.InternalFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_SOFTWARE_ERROR
                 }
             },
 
@@ -365,7 +365,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Agent upgrade has failed.",
                     ErrorDescription = "",
                     ErrorSolution = "Contact Talrono Support.",
-                    SelrifenErrorSet = ErrorSet.SourceReadFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_FILE_IO_ERROR
                 }
             },
 
@@ -375,7 +375,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "For a virtual machine job: Scheduled backup missed. Failed to connect to Backup Proxy in the backup window.",
                     ErrorDescription = "This error can occur if the backup proxy is not connected to Phoenix Cloud during the entire schedule window.",
                     ErrorSolution = "To resolve the error, restart the backup proxy service and check the network connection.",
-                    SelrifenErrorSet = ErrorSet.AuthenticationFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_FILE_PERMISSION_ERROR
                 }
             },
 
@@ -385,7 +385,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "For non-virtual machine job: Scheduled backup missed. Failed to connect to client in the backup window.",
                     ErrorDescription = "This error can occur if the File/SQL server client is not connected to Phoenix Cloud during the entire schedule window.",
                     ErrorSolution = "To resolve the error, restart the client service and check the network connection.",
-                    SelrifenErrorSet = ErrorSet.Skipped
+                    SelrifenErrorSet = ErrorSet.BACKUP_GROUP_ERROR
                 }
             },
 
@@ -395,7 +395,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Failed to connect to backup proxy or the backup proxy pool was busy.",
                     ErrorDescription = "This error occurs for a Backup Now job if: None of the backup proxies in the pool are connected OR The backup proxy pool is busy to pick up another job as it is already handling backup and restore jobs to its maximum limit.",
                     ErrorSolution = "To resolve the error: Restart the backup proxy service only if the backup proxies are disconnected. If the backup proxy is handling jobs to its maximum limit, wait for the queued jobs to complete and the new to be picked.",
-                    SelrifenErrorSet = ErrorSet.ResourceBusy
+                    SelrifenErrorSet = ErrorSet.BACKUP_FILE_BUSY_ERROR
                 }
             },
 
@@ -405,7 +405,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Backup job skipped as the scheduled backup window expired. The client was busy processing another job.",
                     ErrorDescription = "This could occur if the scheduled backup could not start since the schedule window expired due to another running job.",
                     ErrorSolution = "Increase the backup window if this issue is frequent.",
-                    SelrifenErrorSet = ErrorSet.ResourceBusy
+                    SelrifenErrorSet = ErrorSet.BACKUP_FILE_BUSY_ERROR
                 }
             },
 
@@ -415,7 +415,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Scheduled backup missed. Failed to connect to Backup Proxy or the Backup Proxy pool was busy in the backup window.",
                     ErrorDescription = "This error occurs for a Scheduled job if: None of the backup proxies in the pool are connected OR The backup proxy is handling backups and restore to its maximum limit.",
                     ErrorSolution = "To resolve the error: Restart the backup proxy service. If the backup proxy is handling jobs to its maximum limit, wait for the queued job to complete and the new to be picked.",
-                    SelrifenErrorSet = ErrorSet.ResourceBusy
+                    SelrifenErrorSet = ErrorSet.BACKUP_FILE_BUSY_ERROR
                 }
             },
 
@@ -425,7 +425,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Can not start DR restore, No proxy is reachable for the server.",
                     ErrorDescription = "This error can occur if, the cloud proxy is not connected when DR restore is triggered.",
                     ErrorSolution = "To resolve the error, check if cloud proxy and network connection and trigger a new restore request.",
-                    SelrifenErrorSet = ErrorSet.IOFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_FILE_IO_ERROR
                 }
             },
 
@@ -435,7 +435,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Backup job skipped as another log backup job is in progress.",
                     ErrorDescription = "",
                     ErrorSolution = "Contact Talrono Support.",
-                    SelrifenErrorSet = ErrorSet.ResourceBusy
+                    SelrifenErrorSet = ErrorSet.BACKUP_FILE_BUSY_ERROR
                 }
             },
 
@@ -445,7 +445,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Backup job skipped because previous full or differential backup job failed or canceled.",
                     ErrorDescription = "",
                     ErrorSolution = "Contact Talrono Support.",
-                    SelrifenErrorSet = ErrorSet.CatalogFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_SOFTWARE_ERROR
                 }
             },
 
@@ -455,7 +455,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Backup canceled as restore triggered on the same client.",
                     ErrorDescription = "This error occurs if you cancel an ongoing backup request and trigger a restore request.",
                     ErrorSolution = "Contact Talrono Support.",
-                    SelrifenErrorSet = ErrorSet.CatalogFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_SOFTWARE_ERROR
                 }
             },
 
@@ -465,7 +465,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Backup job skipped as the Pre script execution failed.",
                     ErrorDescription = "This error occurs when you configure to skip backup operation for the pre-backup script execution failure, and the pre-backup script execution fails.",
                     ErrorSolution = "To resolve the error: Ensure that the pre-backup script is not erroneous. Clear the Pre-script execution fails option in the File server backup policy to allow backup execution upon script failure.",
-                    SelrifenErrorSet = ErrorSet.CatalogFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_SOFTWARE_ERROR
                 }
             },
 
@@ -475,7 +475,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Failing backup job as the Pre-script not found at specified location on server.",
                     ErrorDescription = "This error occurs if you configure to skip the backup operation when the pre-backup script is unavailable at the location specified for script execution, and the pre-backup script does not exist at the specified location.",
                     ErrorSolution = "To resolve the error: Ensure that the pre-backup script is available at the location specified for script execution. Clear the Pre-script is not present at the specified location option in the File server backup policy to allow backup execution.",
-                    SelrifenErrorSet = ErrorSet.SourceReadFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_FILE_IO_ERROR
                 }
             },
 
@@ -485,7 +485,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Failed to start a restore for this queued job because the agent on the server restarted. [Applicable for VMware file-level restore to virtual machine.]",
                     ErrorDescription = " This error occurs, if the Phoenix agent restarts during the file restore operation, the job is not retried as Phoenix does not store any guest OS credential.",
                     ErrorSolution = "Contact Talrono Support.",
-                    SelrifenErrorSet = ErrorSet.CatalogFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_SOFTWARE_ERROR
                 }
             },
 
@@ -495,7 +495,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Failed to mount NAS device due to invalid credentials.",
                     ErrorDescription = "This error occurs when the NAS device credentials provided on the Phoenix Management Console do not match actual NAS device credentials because the credentials are changed after the NAS device is configured for backup.",
                     ErrorSolution = "Update the NAS credentials. For more information, see Update NAS device credentials.",
-                    SelrifenErrorSet = ErrorSet.AuthenticationFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_FILE_PERMISSION_ERROR
                 }
             },
 
@@ -505,7 +505,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Scheduled backup missed. Failed to connect to HyperV host in the backup window.",
                     ErrorDescription = "This error can occur if the configured host is disconnected from the Phoenix cloud and Phoenix attempts to trigger a scheduled backup job.",
                     ErrorSolution = "Contact Talrono Support.",
-                    SelrifenErrorSet = ErrorSet.Skipped
+                    SelrifenErrorSet = ErrorSet.BACKUP_GROUP_ERROR
                 }
             },
 
@@ -515,7 +515,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Backupset deleted.",
                     ErrorDescription = "This error occurs when a job for a backup set is in progress and you delete the backup set.",
                     ErrorSolution = "Verify if the backup set is deleted on the server page or using the audit trails.",
-                    SelrifenErrorSet = ErrorSet.Canceled
+                    SelrifenErrorSet = ErrorSet.BACKUP_ABORTED_ERROR
                 }
             },
 
@@ -525,7 +525,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Failed to mount NAS device as selected drive letter is already in use.",
                     ErrorDescription = "This error occurs if the drive letter used to map the NAS device is already used by the local disk partition or another network device.",
                     ErrorSolution = "Unmount the drive letter which is getting mapped and try to mount the device with a different drive letter.",
-                    SelrifenErrorSet = ErrorSet.ResourceBusy
+                    SelrifenErrorSet = ErrorSet.BACKUP_FILE_BUSY_ERROR
                 }
             },
 
@@ -535,7 +535,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Failed to mount NAS device due to connection time out.",
                     ErrorDescription = "This error occurs when there is a disconnect between NAS proxy and the NAS device. This error occurs only for NFS share.",
                     ErrorSolution = "Check and restore the connectivity between the NAS Proxy and the NAS device.",
-                    SelrifenErrorSet = ErrorSet.IOFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_FILE_IO_ERROR
                 }
             },
 
@@ -545,7 +545,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Failed to mount NAS device as NFS mount protocol not supported.",
                     ErrorDescription = "This error occurs when you try to map an SMB share with a proxy on Linux or NFS share with a proxy on Windows. This error can occur if Phoenix does not support the SMB/NFS version.",
                     ErrorSolution = "Make sure you map SMB share with a proxy on Windows or map NFS share with a proxy on Linux. Ensure that you are using a support SMB/NFS version.",
-                    SelrifenErrorSet = ErrorSet.AuthenticationFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_FILE_PERMISSION_ERROR
                 }
             },
 
@@ -555,7 +555,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Failed to unmount because same mount path is already in use.",
                     ErrorDescription = "Phoenix creates a mount path on the NAS Proxy before mounting the NFS share for backup. If the share fails to mount, the unused mount path continues to reside on the NAS Proxy. During the next backup, if Phoenix fails to flush the old or unused mount path, this error appears. This error occurs only for NFS shares.",
                     ErrorSolution = "Manually delete the old mount paths before the next backup.",
-                    SelrifenErrorSet = ErrorSet.ResourceBusy
+                    SelrifenErrorSet = ErrorSet.BACKUP_FILE_BUSY_ERROR
                 }
             },
 
@@ -565,7 +565,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Failed to mount NAS device due to access denied by the server during mount.",
                     ErrorDescription = "If Phoenix does not have the right permissions to access and mount the NAS device on the proxy, this error appears. This error occurs only for NFS shares.",
                     ErrorSolution = "Ensure that Phoenix has the right network permissions to access the NAS device.",
-                    SelrifenErrorSet = ErrorSet.AuthenticationFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_FILE_PERMISSION_ERROR
                 }
             },
 
@@ -575,7 +575,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "The server is in an unconfigured state.",
                     ErrorDescription = "This error occurs if the server is not configured for backup.",
                     ErrorSolution = "Ensure that you configure the server with a backup set.",
-                    SelrifenErrorSet = ErrorSet.AuthenticationFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_FILE_PERMISSION_ERROR
                 }
             },
 
@@ -585,7 +585,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Log Backup Job skipped for AG as another backup job is in progress on another node.",
                     ErrorDescription = "This error occurs if a scheduled log backup job is skipped due to some ongoing backup job on another node of the availability group.",
                     ErrorSolution = "To resolve this error, retry the log backup after the ongoing backup jobs on the availability group complete.",
-                    SelrifenErrorSet = ErrorSet.ResourceBusy
+                    SelrifenErrorSet = ErrorSet.BACKUP_FILE_BUSY_ERROR
                 }
             },
 
@@ -595,7 +595,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Full/Differential Backup Job skipped for AG as another backup job is in progress on another node.",
                     ErrorDescription = "This error occurs if a scheduled full or differential backup job is skipped due to some ongoing backup job on another node of the availability group.",
                     ErrorSolution = "To resolve this error, retry the log backup after the ongoing backup jobs on the availability group complete.",
-                    SelrifenErrorSet = ErrorSet.ResourceBusy
+                    SelrifenErrorSet = ErrorSet.BACKUP_FILE_BUSY_ERROR
                 }
             },
 
@@ -605,7 +605,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Invalid location provided for restore operation OR Invalid location encountered for free space calculation [Free space calculation failed for invalid location] OR Invalid location encountered for free space calculation [Restore standby directory path is invalid].",
                     ErrorDescription = "This error can occur if an invalid location is provided for the restore operation.",
                     ErrorSolution = "Ensure that you provide a valid location to restore the data.",
-                    SelrifenErrorSet = ErrorSet.AuthenticationFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_FILE_PERMISSION_ERROR
                 }
             },
 
@@ -615,7 +615,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Folders configured for backup are not found on the server.",
                     ErrorDescription = "This error can occur if no folders from the policy can be found on the server for backup.",
                     ErrorSolution = "Please remove misconfigured/non-existent folders from the policy.",
-                    SelrifenErrorSet = ErrorSet.AuthenticationFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_FILE_PERMISSION_ERROR
                 }
             },
 
@@ -625,7 +625,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Scheduled backup missed. Failed to connect to NAS proxy in the backup window.",
                     ErrorDescription = "This error can occur if the NAS proxy is offline or the Phoenix service is not running on the NAS proxy during the entire schedule window.",
                     ErrorSolution = "To resolve the error, restart the Phoenix service and check the network connection.",
-                    SelrifenErrorSet = ErrorSet.IOFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_FILE_IO_ERROR
                 }
             },
 
@@ -635,7 +635,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "No File Restored.",
                     ErrorDescription = "This error can occur if files are not restored during the restore operation. Phoenix agent marks the job as failed.",
                     ErrorSolution = "Contact Talrono Support.",
-                    SelrifenErrorSet = ErrorSet.TargetWriteFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_MEDIA_IO_ERROR
                 }
             },
 
@@ -645,7 +645,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Disk I/O Error or no free disk space.",
                     ErrorDescription = "This error can occur if the disk has I/O error or there is no free disk space available on Windows/Linux server.",
                     ErrorSolution = "Ensure there are no storage issues on the disk such as availability of free disk space or I/O errors.",
-                    SelrifenErrorSet = ErrorSet.StorageFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_MEDIA_UNAVAILABLE_ERROR
                 }
             },
 
@@ -655,7 +655,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "NAS Share configuration is incorrect.",
                     ErrorDescription = "This error can occur if the path of the SMB NAS share is incorrect.",
                     ErrorSolution = "To resolve this error, enter only the share name without the share path for the SMB NAS share. For example, for the following NAS share path, enter only SHARE1 as the NAS name: \\\\SERVER01\\SHARE1",
-                    SelrifenErrorSet = ErrorSet.AuthenticationFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_FILE_PERMISSION_ERROR
                 }
             },
 
@@ -665,7 +665,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Failed to Map Drive",
                     ErrorDescription = "This error can occur if the mapping of the UNC share fails. The mapping of the UNC share may fail if you configure the drive with a letter that is already in use or provide incorrect credentials of the UNC share.",
                     ErrorSolution = "To resolve this error, ensure that you do not configure the UNC share with a drive letter that already exists in the system. Also, provide valid credentials of the UNC share in the configuration command.  For example, in the following configuration command, ensure that the Z drive is not already configured as the mounted drive, and provide the valid username and password of the UNC share. PhoenixControl.exe configure_unc_share Z \\\\<share>\\test <username> <password>",
-                    SelrifenErrorSet = ErrorSet.StorageFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_MEDIA_UNAVAILABLE_ERROR
                 }
             },
 
@@ -675,7 +675,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Failed current retriable backup job, as new backup job is queued for same backupset.",
                     ErrorDescription = "This error can occur if a backup job for a backup set fails and attempts a backup retrial operation, and another backup job of the same backup type such as a full, differential or log for the same backup set is scheduled for execution. In such a case, the full and differential backups are purged by the incoming full or differential backup of the same backup set, however, the log backups are purged by only the log backups of the same backup set.",
                     ErrorSolution = "Contact Talrono Support.",
-                    SelrifenErrorSet = ErrorSet.ResourceBusy
+                    SelrifenErrorSet = ErrorSet.BACKUP_FILE_BUSY_ERROR
                 }
             },
 
@@ -685,7 +685,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "Scanner error.",
                     ErrorDescription = "If the file server backups fail with PHOENIX322 error, see the following article for more information: https://docs.talrono.com/Knowledge_Base/Phoenix/Troubleshooting/File_Server_backups_from_Linux_server_fail_with_Phoenix322_error",
                     ErrorSolution = "Contact Talrono Support.",
-                    SelrifenErrorSet = ErrorSet.SourceNotFound
+                    SelrifenErrorSet = ErrorSet.BACKUP_CONFIGURATION_ERROR
                 }
             },
 
@@ -695,7 +695,7 @@ namespace PhoenixREST.Mappers
                     ErrorMessage = "No drive is configured for backup.",
                     ErrorDescription = "This error can occur if all the shares (drives) are added to the Exclude subfolders list in the content rule.",
                     ErrorSolution = "To resolve this error, ensure that you do not add all the shares(drives) to the Exclude subfolders list.",
-                    SelrifenErrorSet = ErrorSet.AuthenticationFailure
+                    SelrifenErrorSet = ErrorSet.BACKUP_FILE_PERMISSION_ERROR
                 }
             },
 

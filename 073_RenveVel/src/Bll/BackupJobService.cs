@@ -52,7 +52,7 @@ namespace RenveVel.Bll
                 Utils.Log(Utils.LogType.DomInfo, "Getting Job Event Logs...");
 
                 //process in parallel, limited by the shared semaphore
-                if (capture == Capture.Full)
+                if (capture == Capture.None)
                     await Jobs.ForEachAsyncWithSemaphore(async job => await ProcessJobAsync(job),
                          _repository.SharedSemaphore);
                 else//process in sequence

@@ -91,12 +91,12 @@ namespace RenveVel.Common
                     EventMessageHelper.AddMessage(backupJob, $"The requested operation completed successfully{jobStatusMsg}", jobEndTime, true);
                     break;
                 case 4: // Partial
-                    EventMessageHelper.AddErrorMessage(backupJob, $"The requested operation completed partially{jobStatusMsg}", jobEndTime, ErrorSet.Error);
+                    EventMessageHelper.AddErrorMessage(backupJob, $"The requested operation completed partially{jobStatusMsg}", jobEndTime, ErrorSet.BACKUP_SOFTWARE_ERROR);
                     break;
                 case 0: // Active
                 case 5: // Cancelled
                 case 6: // InDoubt
-                    EventMessageHelper.AddErrorMessage(backupJob, $"The requested operation is still{jobStatusMsg}", jobEndTime, ErrorSet.Error);
+                    EventMessageHelper.AddErrorMessage(backupJob, $"The requested operation is still{jobStatusMsg}", jobEndTime, ErrorSet.BACKUP_SOFTWARE_ERROR);
                     break;
                 case 3: // Failed
                 // CrashConsistentSuccess and Paused are reported as failures here, not as
@@ -105,17 +105,17 @@ namespace RenveVel.Common
                 case 9: // FailedToCancel
                 case 10: // MissedRun
                 case 12: // Paused
-                    EventMessageHelper.AddErrorMessage(backupJob, $"The requested operation has failed{jobStatusMsg}", jobEndTime, ErrorSet.Error);
+                    EventMessageHelper.AddErrorMessage(backupJob, $"The requested operation has failed{jobStatusMsg}", jobEndTime, ErrorSet.BACKUP_SOFTWARE_ERROR);
                     break;
                 case 2: // Cancel
                 case 11: // Cancelling
                 // Job status 10000 is treated like a cancel and reported as Aborted.
                 case 10000: // been throttled
-                    EventMessageHelper.AddErrorMessage(backupJob, $"The requested operation was aborted{jobStatusMsg}", jobEndTime, ErrorSet.Aborted);
+                    EventMessageHelper.AddErrorMessage(backupJob, $"The requested operation was aborted{jobStatusMsg}", jobEndTime, ErrorSet.BACKUP_ABORTED_ERROR);
                     break;
                 case 8: // CrashConsistentBackupFailed
                 default:
-                    EventMessageHelper.AddErrorMessage(backupJob, $"The requested operation finished{jobStatusMsg}", jobEndTime, ErrorSet.CompletedWithExceptions);
+                    EventMessageHelper.AddErrorMessage(backupJob, $"The requested operation finished{jobStatusMsg}", jobEndTime, ErrorSet.BACKUP_GROUP_ERROR);
                     break;
             }
 
@@ -124,7 +124,7 @@ namespace RenveVel.Common
             {
                 // Error logs turn the end event into an error message with
                 // SuccessNotificationQueued. This happens even when the status itself was Success.
-                EventMessageHelper.AddErrorMessage(backupJob, $"{job.GetJobTypeName()}: Finished with errors at {job.JobUTCEndTime}", jobEndTime, ErrorSet.SuccessNotificationQueued);
+                EventMessageHelper.AddErrorMessage(backupJob, $"{job.GetJobTypeName()}: Finished with errors at {job.JobUTCEndTime}", jobEndTime, ErrorSet.BACKUP_NOT_AN_ERROR);
             }
             else
             {

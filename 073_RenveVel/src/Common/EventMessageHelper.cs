@@ -18,21 +18,21 @@ namespace RenveVel.Common
         /// </summary>
         internal static Dictionary<string, RenveVelProprietaryMessage> RenveVel_MessagesDict = new Dictionary<string, RenveVelProprietaryMessage>()
         {
-            {"BOC_UDP0002", new RenveVelProprietaryMessage("The requested operation completed Successfully", ErrorSet.Success) },
-            {"BOC_UDP0003", new RenveVelProprietaryMessage("The requested operation completed Partially", ErrorSet.Error) },
-            {"BOC_UDP0004", new RenveVelProprietaryMessage("The requested operation has Failed", ErrorSet.Error) },
-            {"BOC_UDP0005", new RenveVelProprietaryMessage("The requested operation was Aborted", ErrorSet.Aborted) },
-            {"BOC_UDP0006", new RenveVelProprietaryMessage("Backup failed due to some internal configuration, Please check the logs for more details", ErrorSet.Error) },
+            {"BOC_UDP0002", new RenveVelProprietaryMessage("The requested operation completed Successfully", ErrorSet.BACKUP_NOT_AN_ERROR) },
+            {"BOC_UDP0003", new RenveVelProprietaryMessage("The requested operation completed Partially", ErrorSet.BACKUP_SOFTWARE_ERROR) },
+            {"BOC_UDP0004", new RenveVelProprietaryMessage("The requested operation has Failed", ErrorSet.BACKUP_SOFTWARE_ERROR) },
+            {"BOC_UDP0005", new RenveVelProprietaryMessage("The requested operation was Aborted", ErrorSet.BACKUP_ABORTED_ERROR) },
+            {"BOC_UDP0006", new RenveVelProprietaryMessage("Backup failed due to some internal configuration, Please check the logs for more details", ErrorSet.BACKUP_SOFTWARE_ERROR) },
 
-            {"UDP_10027", new RenveVelProprietaryMessage("Unable to reach File",ErrorSet.Error) },
-            {"UDP_10036", new RenveVelProprietaryMessage("The network is unavailable.",ErrorSet.Error) },
-            {"UDP_10114", new RenveVelProprietaryMessage("Backup job failed.",ErrorSet.Error) },
-            {"UDP_15003", new RenveVelProprietaryMessage("The Virtual Standby job failed.", ErrorSet.Error) },
-            {"UDP_20100", new RenveVelProprietaryMessage("Backup job canceled.", ErrorSet.Aborted) },
-            {"UDP_20108", new RenveVelProprietaryMessage("Convert Incremental Backup to a Verify Backup. The last shutdown of the system was unexpected or some removable devices are reconnected or volume is formatted or the bitmap files are deleted.", ErrorSet.SuccessNotificationQueued) },
-            {"UDP_20109", new RenveVelProprietaryMessage("Converting the first job to a full backup.", ErrorSet.SuccessNotificationQueued) },
-            {"UDP_20153", new RenveVelProprietaryMessage("Host-Based VM Backup failed to detect the current snapshot method from inside the VM guest.",ErrorSet.Error) },
-            {"UDP_20173", new RenveVelProprietaryMessage("The system is shutting down.",ErrorSet.Aborted) }
+            {"UDP_10027", new RenveVelProprietaryMessage("Unable to reach File",ErrorSet.BACKUP_SOFTWARE_ERROR) },
+            {"UDP_10036", new RenveVelProprietaryMessage("The network is unavailable.",ErrorSet.BACKUP_SOFTWARE_ERROR) },
+            {"UDP_10114", new RenveVelProprietaryMessage("Backup job failed.",ErrorSet.BACKUP_SOFTWARE_ERROR) },
+            {"UDP_15003", new RenveVelProprietaryMessage("The Virtual Standby job failed.", ErrorSet.BACKUP_SOFTWARE_ERROR) },
+            {"UDP_20100", new RenveVelProprietaryMessage("Backup job canceled.", ErrorSet.BACKUP_ABORTED_ERROR) },
+            {"UDP_20108", new RenveVelProprietaryMessage("Convert Incremental Backup to a Verify Backup. The last shutdown of the system was unexpected or some removable devices are reconnected or volume is formatted or the bitmap files are deleted.", ErrorSet.BACKUP_NOT_AN_ERROR) },
+            {"UDP_20109", new RenveVelProprietaryMessage("Converting the first job to a full backup.", ErrorSet.BACKUP_NOT_AN_ERROR) },
+            {"UDP_20153", new RenveVelProprietaryMessage("Host-Based VM Backup failed to detect the current snapshot method from inside the VM guest.",ErrorSet.BACKUP_SOFTWARE_ERROR) },
+            {"UDP_20173", new RenveVelProprietaryMessage("The system is shutting down.",ErrorSet.BACKUP_ABORTED_ERROR) }
         };
 
         public class RenveVelProprietaryMessage
@@ -52,7 +52,7 @@ namespace RenveVel.Common
         /// any error set other than Success, then BOC_UDP0000. A null message skips the phrase
         /// search.
         /// </summary>
-        public static string GetErrorCodeByMessage(string message, int proprietaryMessageId = 0, ErrorSet errorSet = ErrorSet.Success)
+        public static string GetErrorCodeByMessage(string message, int proprietaryMessageId = 0, ErrorSet errorSet = ErrorSet.BACKUP_NOT_AN_ERROR)
         {
             //If we find the text, this is a proprietary message
             foreach (KeyValuePair<string, RenveVelProprietaryMessage> entry in RenveVel_MessagesDict)
@@ -72,7 +72,7 @@ namespace RenveVel.Common
             }
 
             //Use the generic message
-            if (errorSet != ErrorSet.Success)
+            if (errorSet != ErrorSet.BACKUP_NOT_AN_ERROR)
             {
                 return $"BOC_UDP0001";
             }
@@ -94,7 +94,7 @@ namespace RenveVel.Common
                 proprietaryErrorCode = GetErrorCodeByMessage(message);
             }
 
-            backupJob.BackupEvent.Add(CreateBackupEvent(message, eventDate, 0, proprietaryErrorCode, ErrorSet.Success));
+            backupJob.BackupEvent.Add(CreateBackupEvent(message, eventDate, 0, proprietaryErrorCode, ErrorSet.BACKUP_NOT_AN_ERROR));
         }
 
         /// <summary>
@@ -111,7 +111,7 @@ namespace RenveVel.Common
         /// <summary>
         /// Unlike GetErrorCodeByMessage, this does not check for null, so a null phrase throws.
         /// </summary>
-        public static ErrorSet GetErrorSetForPhrase(string phrase, ErrorSet defaultErrorSet = ErrorSet.CompletedWithExceptions)
+        public static ErrorSet GetErrorSetForPhrase(string phrase, ErrorSet defaultErrorSet = ErrorSet.BACKUP_GROUP_ERROR)
         {
             foreach (var messageInfo in RenveVel_MessagesDict.Values)
             {

@@ -210,12 +210,12 @@ namespace RenveVel.Dal
         {
             // The capture object is null when capture is off; the mode checks below stop it from
             // being dereferenced then.
-            CaptureUtil capture = this._options.Capture != Selrifen.Capture.Capture.Off
+            CaptureUtil capture = this._options.Capture != Selrifen.Capture.Capture.None
                                     ? CaptureUtil.Get(captureName)
                                     : null;
 
             // In playback, stored data for the tag replaces the live query entirely.
-            if (this._options.Capture == Selrifen.Capture.Capture.LivePlusPlayback && capture.PlayingBack(tag))
+            if (this._options.Capture == Selrifen.Capture.Capture.Playback && capture.PlayingBack(tag))
             {
                 return capture.DataContractDeserializeObject<T>(capture.ReadPlayback(tag));
             }
@@ -224,7 +224,7 @@ namespace RenveVel.Dal
 
             // In capture mode the live result is serialized and stored under the tag for later
             // playback.
-            if (this._options.Capture == Selrifen.Capture.Capture.Yes && capture.Capturing(tag))
+            if (this._options.Capture == Selrifen.Capture.Capture.Capture && capture.Capturing(tag))
             {
                 capture.WriteCapture(tag, capture.DataContractSerializeObject(result));
             }

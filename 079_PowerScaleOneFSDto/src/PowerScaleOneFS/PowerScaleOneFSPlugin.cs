@@ -37,7 +37,7 @@ namespace PowerScaleOneFS
         [PluginProperty(Description = "API Version", IsHidden = true)]
         public string ApiVersion { get; set; }
 
-        [PluginProperty(Description = "Capture mode", Default = Selrifen.Capture.Capture.Live, IsHidden = true)]
+        [PluginProperty(Description = "Capture mode", Default = Selrifen.Capture.Capture.None, IsHidden = true)]
         public Selrifen.Capture.Capture CaptureMode { get; set; }
         
         [PluginProperty(Description = "Folders Depth Level", Default = FolderDepthLevel.Two, IsHidden = true, MasterPropertyId = nameof(CollectionMethod), VisibleIfEqualToValue = new object[] { CollectionMethod.SSH })]
@@ -163,7 +163,7 @@ namespace PowerScaleOneFS
 
         private void InitializeCaptureUtil()
         {
-            // Live and any other mode map to an empty flag, which the capture utility receives as
+            // None and any other mode map to an empty flag, which the capture utility receives as
             // is.
             string captureFlag = CaptureMode switch
             {

@@ -363,7 +363,7 @@ namespace Renvinex.Mappers
       }
       else
       {
-        AddJobMessage(backupJob, renvinexErrorMessage, jobEndDate, ErrorSet.Warehouse);
+        AddJobMessage(backupJob, renvinexErrorMessage, jobEndDate, ErrorSet.BACKUP_MEDIA_UNAVAILABLE_ERROR);
 
         // A zero or unknown duration gets only the error event, with no "finished with status
         // Failed" message.
@@ -398,7 +398,7 @@ namespace Renvinex.Mappers
     /// <param name="errorCount">The number of errors to include in job summary.</param>
     /// <param name="proprietaryErrorCode">The proprietary error code.</param>
     /// <param name="errorSet">The error severity level.</param>
-    private BackupEvent CreateBackupEvent(string message, long? eventDate, long? errorCount, string proprietaryErrorCode = "", ErrorSet errorSet = ErrorSet.None)
+    private BackupEvent CreateBackupEvent(string message, long? eventDate, long? errorCount, string proprietaryErrorCode = "", ErrorSet errorSet = ErrorSet.BACKUP_NOT_AN_ERROR)
     {
       return new BackupEvent()
       {

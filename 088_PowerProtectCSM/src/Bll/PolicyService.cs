@@ -74,7 +74,7 @@ namespace PowerProtectCSM.Bll
         {
             // The default capture fetches both lists concurrently. Other captures fetch them one
             // after the other.
-            if (capture == Capture.CaptureDefault)
+            if (capture == Capture.None)
             {
                 var tPolicies = _apiRepository.GetPolicies("PolicyCapture");
                 var tProtectionPlans = _apiRepository.GetProtectionPlans("PolicyCapture");

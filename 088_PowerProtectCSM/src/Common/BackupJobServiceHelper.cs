@@ -224,13 +224,13 @@ namespace PowerProtectCSM.Common
                     successfulStatus = true;
                     break;
                 case "PARTIALLY_SUCCESSFUL":
-                    EventMessageHelper.AddErrorMessage(backupJob, $"The requested operation completed Partially", startTime, ErrorSet.Warning);
+                    EventMessageHelper.AddErrorMessage(backupJob, $"The requested operation completed Partially", startTime, ErrorSet.BACKUP_NOT_AN_ERROR);
                     break;
                 case "FAILED":
-                    EventMessageHelper.AddErrorMessage(backupJob, $"The requested operation has Failed", startTime, ErrorSet.Warning);
+                    EventMessageHelper.AddErrorMessage(backupJob, $"The requested operation has Failed", startTime, ErrorSet.BACKUP_NOT_AN_ERROR);
                     break;
                 case "ABORTED":
-                    EventMessageHelper.AddErrorMessage(backupJob, $"The requested operation was Aborted", startTime, ErrorSet.Cancelled);
+                    EventMessageHelper.AddErrorMessage(backupJob, $"The requested operation was Aborted", startTime, ErrorSet.BACKUP_ABORTED_ERROR);
                     break;
                 default:
                     EventMessageHelper.AddErrorMessage(backupJob, $"The requested operation was {status}", startTime);

@@ -27,16 +27,16 @@ namespace PowerProtectCSM.Common
         /// </summary>
         internal static Dictionary<string, PowerProtectCSMProprietaryMessage> PowerProtectCSM_MessagesDict = new Dictionary<string, PowerProtectCSMProprietaryMessage>()
         {
-            { "BOC_CSM0002" , new PowerProtectCSMProprietaryMessage("The requested operation completed Successfully", ErrorSet.None) },
-            { "BOC_CSM0003" , new PowerProtectCSMProprietaryMessage("The requested operation completed Partially", ErrorSet.Jobstatus) },
-            { "BOC_CSM0004" , new PowerProtectCSMProprietaryMessage("The requested operation has Failed", ErrorSet.Jobstatus) },
-            { "BOC_CSM0005" , new PowerProtectCSMProprietaryMessage("The requested operation was Aborted", ErrorSet.Info) },
-            { "BOC_CSM0006" , new PowerProtectCSMProprietaryMessage("Backup failed due to some internal configuration, Please check the logs for more details", ErrorSet.Jobstatus) },
-            { "BOC_CSM0007" , new PowerProtectCSMProprietaryMessage("storage account is not configured for region", ErrorSet.Jobstatus) },
-            { "BOC_CSM0008" , new PowerProtectCSMProprietaryMessage("No blobs found in container", ErrorSet.Jobstatus) },
-            { "BOC_CSM0009" , new PowerProtectCSMProprietaryMessage("cannot find storage account", ErrorSet.Jobstatus) },
-            { "BOC_CSM0010" , new PowerProtectCSMProprietaryMessage("Error: Disks are not restored to the VM - possible reasons could be: the source disk(s) of the snapshot do not contain partitions, or partitions do not contain file system, or restored disk(s) are not visible to the operating system of the VM or Windows OS failed to initialize restored disk(s). Error code: 3006", ErrorSet.Jobstatus) },
-            { "BOC_CSM0011" , new PowerProtectCSMProprietaryMessage("Error: Run command extension execution is in progress. Please wait for completion before invoking a run command. Error code: 4031", ErrorSet.Jobstatus) }
+            { "BOC_CSM0002" , new PowerProtectCSMProprietaryMessage("The requested operation completed Successfully", ErrorSet.BACKUP_NOT_AN_ERROR) },
+            { "BOC_CSM0003" , new PowerProtectCSMProprietaryMessage("The requested operation completed Partially", ErrorSet.BACKUP_SOFTWARE_ERROR) },
+            { "BOC_CSM0004" , new PowerProtectCSMProprietaryMessage("The requested operation has Failed", ErrorSet.BACKUP_SOFTWARE_ERROR) },
+            { "BOC_CSM0005" , new PowerProtectCSMProprietaryMessage("The requested operation was Aborted", ErrorSet.BACKUP_NOT_AN_ERROR) },
+            { "BOC_CSM0006" , new PowerProtectCSMProprietaryMessage("Backup failed due to some internal configuration, Please check the logs for more details", ErrorSet.BACKUP_SOFTWARE_ERROR) },
+            { "BOC_CSM0007" , new PowerProtectCSMProprietaryMessage("storage account is not configured for region", ErrorSet.BACKUP_SOFTWARE_ERROR) },
+            { "BOC_CSM0008" , new PowerProtectCSMProprietaryMessage("No blobs found in container", ErrorSet.BACKUP_SOFTWARE_ERROR) },
+            { "BOC_CSM0009" , new PowerProtectCSMProprietaryMessage("cannot find storage account", ErrorSet.BACKUP_SOFTWARE_ERROR) },
+            { "BOC_CSM0010" , new PowerProtectCSMProprietaryMessage("Error: Disks are not restored to the VM - possible reasons could be: the source disk(s) of the snapshot do not contain partitions, or partitions do not contain file system, or restored disk(s) are not visible to the operating system of the VM or Windows OS failed to initialize restored disk(s). Error code: 3006", ErrorSet.BACKUP_SOFTWARE_ERROR) },
+            { "BOC_CSM0011" , new PowerProtectCSMProprietaryMessage("Error: Run command extension execution is in progress. Please wait for completion before invoking a run command. Error code: 4031", ErrorSet.BACKUP_SOFTWARE_ERROR) }
         };
 
         #region Message/Error Code extraction
@@ -59,13 +59,13 @@ namespace PowerProtectCSM.Common
 
         /// <summary>
         /// Null messages are still recorded here. The code is BOC_CSM0000 unless lookup is
-        /// requested, and the event always has an error count of 0 and ErrorSet.None.
+        /// requested, and the event always has an error count of 0 and ErrorSet.BACKUP_NOT_AN_ERROR.
         /// </summary>
         public static void AddMessage(BackupJob backupJob, string message, long eventDate, bool getMsgCode = false)
         {
             string errorCode = "BOC_CSM0000";
             if (getMsgCode) errorCode = GetErrorCodeByMessage(message);
-            backupJob.BackupEvent.Add(CreateBackupEvent(message, eventDate, 0, errorCode, ErrorSet.None));
+            backupJob.BackupEvent.Add(CreateBackupEvent(message, eventDate, 0, errorCode, ErrorSet.BACKUP_NOT_AN_ERROR));
         }
 
         /// <summary>

@@ -1677,14 +1677,14 @@ namespace Selrifen.Rubrik.Mappers
             switch (vmEvent?.Event?.EventStatus)
             {
                 case "Failure":
-                    be.ErrorSet = (long)ErrorSet.Files;
+                    be.ErrorSet = (long)ErrorSet.BACKUP_FILE_IO_ERROR;
                     break;
                 case "Error":
-                    be.ErrorSet = (long)ErrorSet.Database;
+                    be.ErrorSet = (long)ErrorSet.BACKUP_SOFTWARE_ERROR;
                     break;
                 case "Canceled":
                 case "Canceling":
-                    be.ErrorSet = (long)ErrorSet.Queue;
+                    be.ErrorSet = (long)ErrorSet.BACKUP_FILE_BUSY_ERROR;
                     break;
                 default:
                     break;
@@ -1780,16 +1780,16 @@ namespace Selrifen.Rubrik.Mappers
                         {
                             case "Failure":
                                 be.ProprietaryErrorCode = "BOCRUBRIK_01";
-                                be.ErrorSet = (long)ErrorSet.Files;
+                                be.ErrorSet = (long)ErrorSet.BACKUP_FILE_IO_ERROR;
                                 break;
                             case "Error":
                                 be.ProprietaryErrorCode = "BOCRUBRIK_01";
-                                be.ErrorSet = (long)ErrorSet.Database;
+                                be.ErrorSet = (long)ErrorSet.BACKUP_SOFTWARE_ERROR;
                                 break;
                             case "Canceled":
                             case "Canceling":
                                 be.ProprietaryErrorCode = "BOCRUBRIK_01";
-                                be.ErrorSet = (long)ErrorSet.Queue;
+                                be.ErrorSet = (long)ErrorSet.BACKUP_FILE_BUSY_ERROR;
                                 break;
                             default:
                                 break;
@@ -1862,7 +1862,7 @@ namespace Selrifen.Rubrik.Mappers
 
             if (wasJobCompletedSuccessfully)
             {
-                be.ErrorSet = (long)ErrorSet.Warning;
+                be.ErrorSet = (long)ErrorSet.BACKUP_NOT_AN_ERROR;
             }
         }
 
@@ -2067,83 +2067,83 @@ namespace Selrifen.Rubrik.Mappers
         /// The final bool is passed as false for every entry.
         /// </summary>
         private static EventMessage[] ProprietaryEventMessages = new[] {
-            new EventMessage(null, @"vCenter(.+)is disconnected. Check the availability of the vCenter.", ErrorSet.Device, false),
-            new EventMessage(null, @"(.+)Reason: Could not open a connection(.+)", ErrorSet.Device, false),
-            new EventMessage(null, @"(.+)com.vmware.vim25.DuplicateName(.+)", ErrorSet.Client, false),
-            new EventMessage(null, @"An entity being protected was not found in the global entity hierarchy", ErrorSet.Database, false),
-            new EventMessage("3014", @"Insufficient permissions in the host operating system", ErrorSet.Database, false),
-            new EventMessage(null, @"Unable to access file since it is locked", ErrorSet.System, false),
-            new EventMessage(null, @"Connection failure during the call GetAgentInfo", ErrorSet.Database, false),
-            new EventMessage(null, @"The operation is not allowed in the current state.", ErrorSet.Database, false),
-            new EventMessage(null, @"Not in assigned Snapshot Window. Snapshot Window starts at", ErrorSet.Database, false),
-            new EventMessage(null, @"No previous full backup snapshot found", ErrorSet.Database, false),
-            new EventMessage(null, @"(.+)Timeout(.+)connect failed in tcp_connect\(\)", ErrorSet.Database, false),
-            new EventMessage(null, @"(.+)Cannot complete login due to an incorrect user name or password", ErrorSet.Database, false),
-            new EventMessage("13", @"You do not have access rights to this file", ErrorSet.Database, false),
-            new EventMessage(null, @"Unable to communicate with the remote host, since it is disconnected", ErrorSet.Device, false),
-            new EventMessage(null, @"Failed to initialize the task state", ErrorSet.Database, false),
-            new EventMessage(null, @"Unable to quiesce VM for app-consistent job", ErrorSet.Files, false),
-            new EventMessage(null, @"The session is not authenticated", ErrorSet.Database, false),
-            new EventMessage(null, @"Cannot read bytes, stream not found", ErrorSet.Restore, false),
-            new EventMessage(null, @"An error occurred while saving the snapshot: Failed to quiesce the virtual machine", ErrorSet.Files, false),
-            new EventMessage(null, @"(.+)Connection refused(.+)connect failed in tcp_connect\(\)", ErrorSet.Device, false),
-            new EventMessage(null, @"Virtual machine is configured to use a device that prevents the snapshot operation", ErrorSet.Database, false),
-            new EventMessage(null, @"An error occurred while quiescing the virtual machine. See the virtual machine's event log for details.", ErrorSet.Files, false),
-            new EventMessage(null, @"RPC call FetchVolumeSnapshotInfo timed out", ErrorSet.NetworkProtocol, false),
-            new EventMessage(null, @"No attribute information available from call to volume-get-iter", ErrorSet.Database, false),
-            new EventMessage(null, @"The VM needs to be powered on", ErrorSet.Database, false),
-            new EventMessage(null, @"VM not found", ErrorSet.Database, false),
-            new EventMessage(null, @"(.+)No route to host(.+)connect failed in tcp_connect\(\)", ErrorSet.Device, false),
-            new EventMessage(null, @"Timeout while communicating with the server", ErrorSet.NetworkProtocol, false),
-            new EventMessage(null, @"Wait Task timed out due to inactivity", ErrorSet.NetworkProtocol, false),
-            new EventMessage(null, @"Could not get metadata for writer SqlServerWriter", ErrorSet.Database, false),
-            new EventMessage(null, @"Backup up of VMs with physical RDM disks is not supported", ErrorSet.Database, false),
-            new EventMessage(null, @"Detected an invalid snapshot configuration.", ErrorSet.Database, false),
-            new EventMessage(null, @"Unable to quiesce VM using VMware tools for an app-consistent job", ErrorSet.Files, false),
-            new EventMessage(null, @"RPC call GetAgentInfo timed out", ErrorSet.NetworkProtocol, false),
-            new EventMessage(null, @"Database not found on local system: {instance=", ErrorSet.Database, false),
-            new EventMessage(null, @"Error in listing agent processes for cohesity_windows_agent in VM(.+)", ErrorSet.Files, false),
-            new EventMessage("21036749815809", @"NBD_ERR_DISKLIB", ErrorSet.Files, false),
-            new EventMessage("3444563771394", @"Inconsistency detected in previous backup, please trigger full backup", ErrorSet.Files, false),
-            new EventMessage(null, @"NBD_ERR_INSUFFICIENT_RESOURCES", ErrorSet.Files, false),
-            new EventMessage(null, @"(.+)Permission to perform this operation was denied(.+)", ErrorSet.Database, false),
-            new EventMessage(null, @"(.+)Name or service not known(.+)getaddrinfo failed in tcp_connect\(\)", ErrorSet.Device, false),
-            new EventMessage(null, @"Writer MSMQ Writer (MSMQ) returned failure code, state = (.+)", ErrorSet.Files, false),
-            new EventMessage(null, @"Clone dir failed", ErrorSet.Files, false),
-            new EventMessage(null, @"Writing to vm-config.xml failed", ErrorSet.Files, false),
-            new EventMessage(null, @"The operation is not allowed in the current state of the host.", ErrorSet.Database, false),
-            new EventMessage(null, @"Connection failure to (.+) during the call GetAgentInfo", ErrorSet.Database, false),
-            new EventMessage(null, @"Failed to find LVM version installed on system.", ErrorSet.Database, false),
-            new EventMessage(null, @"(.+)Service Unavailable \(Failed to connect to endpoint:(.+)", ErrorSet.Device, false),
-            new EventMessage(null, @"Unsupported virtual disk (.+) with type: (.+)", ErrorSet.Database, false),
-            new EventMessage(null, @"A general system error occurred(.+)", ErrorSet.Files, false),
-            new EventMessage(null, @"Error while reading data - (.+): RPC call ReadVolume timed out", ErrorSet.Restore, false),
-            new EventMessage(null, @"Error while reading data -(.+)File::Initialize() failed in CreateFile : (.+) : The system cannot find the file specified", ErrorSet.Restore, false),
-            new EventMessage(null, @"Error in listing agent processes for cohesity_windows_agent in VM(.+)The operation is not allowed in the current state(.+)", ErrorSet.Files, false),
-            new EventMessage(null, @"Deletion of stale VM snapshot failed with error: A general system error occurred: (.+)", ErrorSet.Files, false),
-            new EventMessage(null, @"Unknown error", ErrorSet.Files, false),
-            new EventMessage(null, @"No databases found for SQL backup", ErrorSet.Database, false),
-            new EventMessage(null, @"NBD_ERR_NETWORK_CONNECT", ErrorSet.Device, false),
-            new EventMessage(null, @"Cannot connect to the host", ErrorSet.Device, false),
-            new EventMessage(null, @"An error occurred while saving the snapshot: Exceeded the maximum number of permitted snapshots", ErrorSet.Database, false),
-            new EventMessage(null, @"(.+) \([item: (.+), type: (.+)]\) is using version (.+) which is not supported.", ErrorSet.Database, false),
-            new EventMessage(null, @"Writer (.+) returned failure code, state = (.+)", ErrorSet.Files, false),
-            new EventMessage(null, @"RPC call QuerySQLBackupsetTable timed out", ErrorSet.NetworkProtocol, false),
-            new EventMessage(null, @"VM (.+) ([item: (.+), type: (.+)]) is using version (.+) which is not supported", ErrorSet.Database, false),
-            new EventMessage(null, @"Cannot find any eligible backup source for this run", ErrorSet.Database, false),
-            new EventMessage(null, @"Cannot delete the agent dir (.+) on VM [item: (.+), type: VirtualMachine](.+)A general system error occurred: vix error codes = (.+)", ErrorSet.Files, false),
-            new EventMessage(null, @"Another task is already in progress", ErrorSet.Database, false),
-            new EventMessage(null, @"VM (.+) ([item: (.+), type: (.+)]) is using version (.+) which is not supported", ErrorSet.Files, false),
-            new EventMessage(null, @"VM (.+) ([item: (.+), type: (.+)]) is using version (.+) which is not supported.", ErrorSet.Files, false),
-            new EventMessage(null, @"(.+) creation failed", ErrorSet.Files, false),
-            new EventMessage(null, @"Unable to access file snapshot", ErrorSet.Files, false),
-            new EventMessage(null, @"The session is not authenticated", ErrorSet.Files, false),
-            new EventMessage(null, @"VM (.+) ([item: (.+), type: (.+)]) is using version (.+) which is not supported.", ErrorSet.Database, false),
-            new EventMessage(null, @"Database not found on local system: {instance=(.+), db_id=(.+), create_date=(.+)", ErrorSet.Database, false),
-            new EventMessage(null, @"An entity being protected was not found in the global entity hierarchy", ErrorSet.Database, false),
-            new EventMessage(null, @"Insufficient free space for taking VM snapshot on the following datastores:", ErrorSet.Database, false),
-            new EventMessage(null, @"Connection failure to (.+) during the call: (.+)", ErrorSet.Files, false),
-            new EventMessage("4", @"VM with name (.+) already exist under the parent:", ErrorSet.Database, false),
+            new EventMessage(null, @"vCenter(.+)is disconnected. Check the availability of the vCenter.", ErrorSet.BACKUP_MEDIA_IO_ERROR, false),
+            new EventMessage(null, @"(.+)Reason: Could not open a connection(.+)", ErrorSet.BACKUP_MEDIA_IO_ERROR, false),
+            new EventMessage(null, @"(.+)com.vmware.vim25.DuplicateName(.+)", ErrorSet.BACKUP_CONFIGURATION_ERROR, false),
+            new EventMessage(null, @"An entity being protected was not found in the global entity hierarchy", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
+            new EventMessage("3014", @"Insufficient permissions in the host operating system", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
+            new EventMessage(null, @"Unable to access file since it is locked", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
+            new EventMessage(null, @"Connection failure during the call GetAgentInfo", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
+            new EventMessage(null, @"The operation is not allowed in the current state.", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
+            new EventMessage(null, @"Not in assigned Snapshot Window. Snapshot Window starts at", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
+            new EventMessage(null, @"No previous full backup snapshot found", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
+            new EventMessage(null, @"(.+)Timeout(.+)connect failed in tcp_connect\(\)", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
+            new EventMessage(null, @"(.+)Cannot complete login due to an incorrect user name or password", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
+            new EventMessage("13", @"You do not have access rights to this file", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
+            new EventMessage(null, @"Unable to communicate with the remote host, since it is disconnected", ErrorSet.BACKUP_MEDIA_IO_ERROR, false),
+            new EventMessage(null, @"Failed to initialize the task state", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
+            new EventMessage(null, @"Unable to quiesce VM for app-consistent job", ErrorSet.BACKUP_FILE_IO_ERROR, false),
+            new EventMessage(null, @"The session is not authenticated", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
+            new EventMessage(null, @"Cannot read bytes, stream not found", ErrorSet.BACKUP_FILE_IO_ERROR, false),
+            new EventMessage(null, @"An error occurred while saving the snapshot: Failed to quiesce the virtual machine", ErrorSet.BACKUP_FILE_IO_ERROR, false),
+            new EventMessage(null, @"(.+)Connection refused(.+)connect failed in tcp_connect\(\)", ErrorSet.BACKUP_MEDIA_IO_ERROR, false),
+            new EventMessage(null, @"Virtual machine is configured to use a device that prevents the snapshot operation", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
+            new EventMessage(null, @"An error occurred while quiescing the virtual machine. See the virtual machine's event log for details.", ErrorSet.BACKUP_FILE_IO_ERROR, false),
+            new EventMessage(null, @"RPC call FetchVolumeSnapshotInfo timed out", ErrorSet.BACKUP_NETWORK_ERROR, false),
+            new EventMessage(null, @"No attribute information available from call to volume-get-iter", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
+            new EventMessage(null, @"The VM needs to be powered on", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
+            new EventMessage(null, @"VM not found", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
+            new EventMessage(null, @"(.+)No route to host(.+)connect failed in tcp_connect\(\)", ErrorSet.BACKUP_MEDIA_IO_ERROR, false),
+            new EventMessage(null, @"Timeout while communicating with the server", ErrorSet.BACKUP_NETWORK_ERROR, false),
+            new EventMessage(null, @"Wait Task timed out due to inactivity", ErrorSet.BACKUP_NETWORK_ERROR, false),
+            new EventMessage(null, @"Could not get metadata for writer SqlServerWriter", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
+            new EventMessage(null, @"Backup up of VMs with physical RDM disks is not supported", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
+            new EventMessage(null, @"Detected an invalid snapshot configuration.", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
+            new EventMessage(null, @"Unable to quiesce VM using VMware tools for an app-consistent job", ErrorSet.BACKUP_FILE_IO_ERROR, false),
+            new EventMessage(null, @"RPC call GetAgentInfo timed out", ErrorSet.BACKUP_NETWORK_ERROR, false),
+            new EventMessage(null, @"Database not found on local system: {instance=", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
+            new EventMessage(null, @"Error in listing agent processes for cohesity_windows_agent in VM(.+)", ErrorSet.BACKUP_FILE_IO_ERROR, false),
+            new EventMessage("21036749815809", @"NBD_ERR_DISKLIB", ErrorSet.BACKUP_FILE_IO_ERROR, false),
+            new EventMessage("3444563771394", @"Inconsistency detected in previous backup, please trigger full backup", ErrorSet.BACKUP_FILE_IO_ERROR, false),
+            new EventMessage(null, @"NBD_ERR_INSUFFICIENT_RESOURCES", ErrorSet.BACKUP_FILE_IO_ERROR, false),
+            new EventMessage(null, @"(.+)Permission to perform this operation was denied(.+)", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
+            new EventMessage(null, @"(.+)Name or service not known(.+)getaddrinfo failed in tcp_connect\(\)", ErrorSet.BACKUP_MEDIA_IO_ERROR, false),
+            new EventMessage(null, @"Writer MSMQ Writer (MSMQ) returned failure code, state = (.+)", ErrorSet.BACKUP_FILE_IO_ERROR, false),
+            new EventMessage(null, @"Clone dir failed", ErrorSet.BACKUP_FILE_IO_ERROR, false),
+            new EventMessage(null, @"Writing to vm-config.xml failed", ErrorSet.BACKUP_FILE_IO_ERROR, false),
+            new EventMessage(null, @"The operation is not allowed in the current state of the host.", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
+            new EventMessage(null, @"Connection failure to (.+) during the call GetAgentInfo", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
+            new EventMessage(null, @"Failed to find LVM version installed on system.", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
+            new EventMessage(null, @"(.+)Service Unavailable \(Failed to connect to endpoint:(.+)", ErrorSet.BACKUP_MEDIA_IO_ERROR, false),
+            new EventMessage(null, @"Unsupported virtual disk (.+) with type: (.+)", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
+            new EventMessage(null, @"A general system error occurred(.+)", ErrorSet.BACKUP_FILE_IO_ERROR, false),
+            new EventMessage(null, @"Error while reading data - (.+): RPC call ReadVolume timed out", ErrorSet.BACKUP_FILE_IO_ERROR, false),
+            new EventMessage(null, @"Error while reading data -(.+)File::Initialize() failed in CreateFile : (.+) : The system cannot find the file specified", ErrorSet.BACKUP_FILE_IO_ERROR, false),
+            new EventMessage(null, @"Error in listing agent processes for cohesity_windows_agent in VM(.+)The operation is not allowed in the current state(.+)", ErrorSet.BACKUP_FILE_IO_ERROR, false),
+            new EventMessage(null, @"Deletion of stale VM snapshot failed with error: A general system error occurred: (.+)", ErrorSet.BACKUP_FILE_IO_ERROR, false),
+            new EventMessage(null, @"Unknown error", ErrorSet.BACKUP_FILE_IO_ERROR, false),
+            new EventMessage(null, @"No databases found for SQL backup", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
+            new EventMessage(null, @"NBD_ERR_NETWORK_CONNECT", ErrorSet.BACKUP_MEDIA_IO_ERROR, false),
+            new EventMessage(null, @"Cannot connect to the host", ErrorSet.BACKUP_MEDIA_IO_ERROR, false),
+            new EventMessage(null, @"An error occurred while saving the snapshot: Exceeded the maximum number of permitted snapshots", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
+            new EventMessage(null, @"(.+) \([item: (.+), type: (.+)]\) is using version (.+) which is not supported.", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
+            new EventMessage(null, @"Writer (.+) returned failure code, state = (.+)", ErrorSet.BACKUP_FILE_IO_ERROR, false),
+            new EventMessage(null, @"RPC call QuerySQLBackupsetTable timed out", ErrorSet.BACKUP_NETWORK_ERROR, false),
+            new EventMessage(null, @"VM (.+) ([item: (.+), type: (.+)]) is using version (.+) which is not supported", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
+            new EventMessage(null, @"Cannot find any eligible backup source for this run", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
+            new EventMessage(null, @"Cannot delete the agent dir (.+) on VM [item: (.+), type: VirtualMachine](.+)A general system error occurred: vix error codes = (.+)", ErrorSet.BACKUP_FILE_IO_ERROR, false),
+            new EventMessage(null, @"Another task is already in progress", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
+            new EventMessage(null, @"VM (.+) ([item: (.+), type: (.+)]) is using version (.+) which is not supported", ErrorSet.BACKUP_FILE_IO_ERROR, false),
+            new EventMessage(null, @"VM (.+) ([item: (.+), type: (.+)]) is using version (.+) which is not supported.", ErrorSet.BACKUP_FILE_IO_ERROR, false),
+            new EventMessage(null, @"(.+) creation failed", ErrorSet.BACKUP_FILE_IO_ERROR, false),
+            new EventMessage(null, @"Unable to access file snapshot", ErrorSet.BACKUP_FILE_IO_ERROR, false),
+            new EventMessage(null, @"The session is not authenticated", ErrorSet.BACKUP_FILE_IO_ERROR, false),
+            new EventMessage(null, @"VM (.+) ([item: (.+), type: (.+)]) is using version (.+) which is not supported.", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
+            new EventMessage(null, @"Database not found on local system: {instance=(.+), db_id=(.+), create_date=(.+)", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
+            new EventMessage(null, @"An entity being protected was not found in the global entity hierarchy", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
+            new EventMessage(null, @"Insufficient free space for taking VM snapshot on the following datastores:", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
+            new EventMessage(null, @"Connection failure to (.+) during the call: (.+)", ErrorSet.BACKUP_FILE_IO_ERROR, false),
+            new EventMessage("4", @"VM with name (.+) already exist under the parent:", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
         };
 
         private static readonly object _lock = new object();

@@ -24,8 +24,8 @@ namespace Selrifen.Rubrik.Mappers
             // mapping; any unknown mode falls back to plain API mapping.
             switch (captureMode)
             {
-                case Selrifen.Capture.Capture.capture:
-                case Selrifen.Capture.Capture.capture_tee:
+                case Selrifen.Capture.Capture.Capture:
+                case Selrifen.Capture.Capture.Playback:
                     {
                         // The same backupUpdateType goes to both the wrapper and the inner mapper
                         // so they agree on how updates are applied.
@@ -37,7 +37,7 @@ namespace Selrifen.Rubrik.Mappers
                                 )
                              );
                     }
-                case Selrifen.Capture.Capture.api:
+                case Selrifen.Capture.Capture.None:
                 default:
                     {
                         return new RubrikBackupMapperForApi(apiClient

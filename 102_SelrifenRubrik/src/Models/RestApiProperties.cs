@@ -61,17 +61,17 @@ namespace Selrifen.Rubrik.Models
 
         internal bool IsCapture()
         {
-            return (this.CaptureMode == Selrifen.Capture.Capture.capture);
+            return (this.CaptureMode == Selrifen.Capture.Capture.Capture);
         }
 
         internal bool IsPlayback()
         {
-            return (this.CaptureMode == Selrifen.Capture.Capture.playback);
+            return (this.CaptureMode == Selrifen.Capture.Capture.Playback);
         }
 
         internal bool IsCaptureDisabled()
         {
-            return (this.CaptureMode == Selrifen.Capture.Capture.disabled);
+            return (this.CaptureMode == Selrifen.Capture.Capture.None);
         }
 
         /// <summary>

@@ -68,7 +68,7 @@ namespace Selrifen.Rubrik.Persistence
             // would start empty.
             CopyCacheFile();
 
-            _sqliteUtil = SQLiteUtil.Get(_cacheDirectory, _cacheFileName, OpenMode.Create);
+            _sqliteUtil = SQLiteUtil.Get(_cacheDirectory, _cacheFileName, OpenMode.CreateNewWhenEmpty);
             CreateSchemaWhenNew();
 
             // Validation and pruning run only for an existing file and not on the post-commit
@@ -81,7 +81,7 @@ namespace Selrifen.Rubrik.Persistence
                     // empty.
                     _sqliteUtil.Dispose();
                     File.Delete(CacheFilePath);
-                    _sqliteUtil = SQLiteUtil.Get(_cacheDirectory, _cacheFileName, OpenMode.Create);
+                    _sqliteUtil = SQLiteUtil.Get(_cacheDirectory, _cacheFileName, OpenMode.CreateNewWhenEmpty);
                     CreateSchemaWhenNew();
                 }
 
@@ -285,7 +285,7 @@ namespace Selrifen.Rubrik.Persistence
             {
                 // A missing table is allowed only in a newly created file; an existing file
                 // without it is rejected.
-                if (_sqliteUtil.FileState != SQLiteFileState.DatabaseTemporaryFile)
+                if (_sqliteUtil.FileState != SQLiteFileState.Created)
                 {
                     var message = $"Invalid data. Missing {CacheTableName} table.";
                     Logger.LogError(message);

@@ -125,7 +125,7 @@ namespace Selrifen.Rubrik.Persistence
             // would create an empty file, and File.Copy without overwrite would then fail on it.
             CopyCacheFile();
 
-            _sqliteUtil = SQLiteUtil.Get(_cacheDirectory, _cacheFileName, OpenMode.OpenOrCreate);
+            _sqliteUtil = SQLiteUtil.Get(_cacheDirectory, _cacheFileName, OpenMode.CreateNewWhenEmpty);
 
             CreateSchemaWhenNew();
 
@@ -142,7 +142,7 @@ namespace Selrifen.Rubrik.Persistence
                     {
                         _sqliteUtil.Dispose();
                         File.Delete(CacheFilePath);
-                        _sqliteUtil = SQLiteUtil.Get(_cacheDirectory, _cacheFileName, OpenMode.OpenOrCreate);
+                        _sqliteUtil = SQLiteUtil.Get(_cacheDirectory, _cacheFileName, OpenMode.CreateNewWhenEmpty);
                         // Recreates the tables on the fresh file and sets IsNewCacheInstance,
                         // because the file state is New again.
                         CreateSchemaWhenNew();
@@ -355,7 +355,7 @@ namespace Selrifen.Rubrik.Persistence
             // file without the table is treated as corrupt, and an exception is thrown.
             if (!_sqliteUtil.IsTableExist(CacheTableName))
             {
-                if (_sqliteUtil.FileState != SQLiteFileState.New)
+                if (_sqliteUtil.FileState != SQLiteFileState.Created)
                 {
                     string errorMessage = $"Invalid data. Missing {CacheTableName} table.";
                     Logger.LogError(errorMessage);

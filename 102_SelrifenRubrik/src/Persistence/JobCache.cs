@@ -124,7 +124,7 @@ namespace Selrifen.Rubrik.Persistence
             CopyCacheFile();
 
             // Connect to the DB and check if it's valid
-            _sqliteUtil = SQLiteUtil.Get(_cacheDirectory, _cacheFileName, OpenMode.ReadWriteCreate);
+            _sqliteUtil = SQLiteUtil.Get(_cacheDirectory, _cacheFileName, OpenMode.CreateNewWhenEmpty);
             // A failed read also catches a copy that is not a database at all. In that case the
             // file is deleted and the schema is rebuilt empty.
             if (!CheckCacheIsValid())
@@ -132,7 +132,7 @@ namespace Selrifen.Rubrik.Persistence
                 _sqliteUtil.Dispose();
                 // Delete the file in case it was copied currupted from an old cache file.
                 System.IO.File.Delete(CacheFilePath);
-                _sqliteUtil = SQLiteUtil.Get(_cacheDirectory, _cacheFileName, OpenMode.ReadWriteCreate);
+                _sqliteUtil = SQLiteUtil.Get(_cacheDirectory, _cacheFileName, OpenMode.CreateNewWhenEmpty);
                 CreateSchema();
             }
             else

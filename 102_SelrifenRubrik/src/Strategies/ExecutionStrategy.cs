@@ -16,15 +16,15 @@ namespace Selrifen.Rubrik.Strategies
         }
 
         /// <summary>
-        /// In Debug and All capture modes items run one by one in order on the calling thread. In
+        /// In Capture and Playback modes items run one by one in order on the calling thread. In
         /// other modes they run in parallel, so the action must be thread-safe.
         /// </summary>
         public void ForEach<T>(IEnumerable<T> stream, ParallelOptions parallelOptions, Action<T> action)
         {
             switch (_captureMode)
             {
-                case Capture.Capture.Debug:
-                case Capture.Capture.All:
+                case Capture.Capture.Capture:
+                case Capture.Capture.Playback:
                     foreach (var t in stream)
                     {
                         action(t);

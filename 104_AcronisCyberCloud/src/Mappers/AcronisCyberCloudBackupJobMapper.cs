@@ -20,8 +20,8 @@ namespace AcronisCyberCloud.Mappers
         /// </summary>
         private static IDictionary<long, ErrorSet> errorCodeToSetMap = new Dictionary<long, ErrorSet>()
         {
-            { 0, ErrorSet.NOERROR},
-            { 20250646, ErrorSet.AUTHENTICATION_ERROR }
+            { 0, ErrorSet.BACKUP_NOT_AN_ERROR},
+            { 20250646, ErrorSet.BACKUP_FILE_PERMISSION_ERROR }
         };
         private JobRequestParams jobRequestParams;
         private bool CollectEndpoints = false;
@@ -900,12 +900,12 @@ namespace AcronisCyberCloud.Mappers
 
         private long? GetErrorSet(long? errorCode)
         {
-            ErrorSet errorSet = ErrorSet.NOERROR;
+            ErrorSet errorSet = ErrorSet.BACKUP_NOT_AN_ERROR;
             if (errorCode.HasValue)
             {
                 if (!errorCodeToSetMap.TryGetValue(errorCode.Value, out errorSet))
                 {
-                    errorSet = ErrorSet.NOERROR;
+                    errorSet = ErrorSet.BACKUP_NOT_AN_ERROR;
                 }
             }
 

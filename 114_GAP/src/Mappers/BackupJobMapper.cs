@@ -249,7 +249,7 @@ namespace Gap.Mappers
             // read.
             if (job.Legacy)
             {
-                backupJob.BackupEvent.Add(CreateBackupEvent(Msg.MsgJobMsgLegacy, backupJob.StartDate, "", ErrorSet.None));
+                backupJob.BackupEvent.Add(CreateBackupEvent(Msg.MsgJobMsgLegacy, backupJob.StartDate, "", ErrorSet.BACKUP_NOT_AN_ERROR));
             }
             else
             {
@@ -295,7 +295,7 @@ namespace Gap.Mappers
         private static readonly Dictionary<ErrorSet, List<string>> MessageMap = new Dictionary<ErrorSet, List<string>>
         {
             {
-                ErrorSet.FailedToLoadMedia, new List<string>
+                ErrorSet.BACKUP_MEDIA_UNAVAILABLE_ERROR, new List<string>
                 {
                                 "cannot access",
                                 "cannot connect",
@@ -307,7 +307,7 @@ namespace Gap.Mappers
 
             },
             {
-                ErrorSet.NoMedia, new List<string>
+                ErrorSet.BACKUP_MEDIA_UNAVAILABLE_ERROR, new List<string>
                 {
                     
                                 "not authorized",
@@ -315,7 +315,7 @@ namespace Gap.Mappers
                 }
             },
             {
-                ErrorSet.NetworkTimeOut, new List<string>
+                ErrorSet.BACKUP_TIMEOUT_ERROR, new List<string>
                 {
                                 "network error",
                                 "networking issue",
@@ -325,7 +325,7 @@ namespace Gap.Mappers
                 }
             },
             {
-                ErrorSet.UserCanceled, new List<string>
+                ErrorSet.BACKUP_ABORTED_ERROR, new List<string>
                 {
                                 "job aborted",
                                 "cancelled",
@@ -333,7 +333,7 @@ namespace Gap.Mappers
                 }
             },
             {
-                ErrorSet.TimeOut, new List<string>
+                ErrorSet.BACKUP_TIMEOUT_ERROR, new List<string>
                 {
                                 "exceeded time",
                                 "time out",
@@ -342,7 +342,7 @@ namespace Gap.Mappers
                 }
             },
             {
-                ErrorSet.FileSystemError, new List<string>
+                ErrorSet.BACKUP_FILE_IO_ERROR, new List<string>
                 {
                                 "not enough space",
                                 "no space",
@@ -351,7 +351,7 @@ namespace Gap.Mappers
                 }
             },
             {
-                ErrorSet.BackupError, new List<string>
+                ErrorSet.BACKUP_SOFTWARE_ERROR, new List<string>
                 {
                                 "error code",
                                 "code error",
@@ -381,7 +381,7 @@ namespace Gap.Mappers
                 }
             }
 
-            return isError == 1 ? ErrorSet.BackupError : ErrorSet.None;
+            return isError == 1 ? ErrorSet.BACKUP_SOFTWARE_ERROR : ErrorSet.BACKUP_NOT_AN_ERROR;
         }
         #endregion Private Methods
 

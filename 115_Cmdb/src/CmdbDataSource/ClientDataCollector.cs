@@ -37,7 +37,7 @@ namespace CmdbDataSource
         public bool CollectClientInfo(string server, TimeZoneInfo timeZone, CmdbServerProperties serverProperties)
         {
             //Don't query CMDB if Selrifen events are being imported for testing
-            if (serverProperties.captureMode == global::Selrifen.Capture.Capture.CaptureOnPlayback)
+            if (serverProperties.captureMode == global::Selrifen.Capture.Capture.Playback)
             {
                 // In playback nothing is loaded; the Get methods then read recorded data instead.
                 return true;

@@ -64,7 +64,7 @@ namespace DAL.ProductMetricsDAL
 
                 // The derived timeout is passed here, so the command may run for the whole
                 // maintenance window rather than the default command timeout.
-                CriteriaMetadataDAL.Instance.ExecuteStoredProcWithCriteria(cnn, "ProductMetricsDbMaintenance", "", savedReport.criteria, default(int?), null, timeout);
+                CriteriaMetadataDAL.Instance.ExecuteStoredProcWithCriteria(cnn, "ProductMetricsDbMaintenance", "", savedReport.criteria, null, null, timeout);
 
             }
             catch (Exception e)
@@ -96,7 +96,7 @@ namespace DAL.ProductMetricsDAL
             paramsList.AddOutputParameter("@errorFound", System.Data.SqlDbType.Int);
             try
             {
-                CriteriaMetadataDAL.Instance.ExecuteStoredProcWithCriteria(cnn, "pmBackupProductStatisticsRollup", "", savedReport.criteria, default(int?), null);
+                CriteriaMetadataDAL.Instance.ExecuteStoredProcWithCriteria(cnn, "pmBackupProductStatisticsRollup", "", savedReport.criteria, null, null);
             }
             catch (Exception e)
             {

@@ -68,7 +68,7 @@ namespace DAL.ReportDAL
         {
             Log.Debug("GetAllReportBaseTypes - UmpSelectReportBaseTypes");
             // Passing null means the procedure is called with no parameters.
-            return Execute_GetList("UmpSelectReportBaseTypes", null);
+            return Execute_GetList("UmpSelectReportBaseTypes", (List<SqlParameter>)null);
         }//GetAllReportBaseTypes
 
         /// <summary>

@@ -383,7 +383,7 @@ namespace DAL.ReportDAL
         /// Moves ownership of the listed reports to another web user in one call; returns the
         /// procedure's error code, or zero when none comes back.
         /// </summary>
-        public int ReAssignSaveReportsOwner(int[] saveReportIds, int webUserId, int? accessSettings)
+        public int ReAssignSaveReportsOwner(int[] saveReportIds, int webUserId, int? accessSettings = null)
         {
             int errorCode = 0;
             // The ids are sent as a table-valued parameter so any number of reports change owner

@@ -126,7 +126,7 @@ namespace DAL.ReportDAL
         /// <param name="storedProcName"></param>
         /// <param name="criteria"></param>
         /// <returns></returns>
-        public SqlDataReader ExecuteStoredProcWithCriteria(SqlConnection connection, string storedProcName, string execSql, Dictionary<string, QueryCriteriaItem> criteria, List<TimeZoneOffsetItem> timeZoneOffsets, Dictionary<int, DateTime> toDatePerServer = null, int? commandTimeout = null)
+        public SqlDataReader ExecuteStoredProcWithCriteria(SqlConnection connection, string storedProcName, string execSql, Dictionary<string, QueryCriteriaItem> criteria, List<TimeZoneOffsetItem> timeZoneOffsets = null, Dictionary<int, DateTime> toDatePerServer = null, int? commandTimeout = null)
         {
             Log.Debug("ExecuteStoredProcWithCriteria enter");
 
@@ -156,7 +156,7 @@ namespace DAL.ReportDAL
         }
         #endregion
 
-        public void ExecuteNonQueryWithCriteria(string storedProcName, Dictionary<string, QueryCriteriaItem> criteria, List<TimeZoneOffsetItem> timeZoneOffsets)
+        public void ExecuteNonQueryWithCriteria(string storedProcName, Dictionary<string, QueryCriteriaItem> criteria, List<TimeZoneOffsetItem> timeZoneOffsets = null)
         {
             Log.Debug("ExecuteNonQueryWithCriteria enter");
 

@@ -12,25 +12,25 @@ namespace RubrikSecurityCloud.Common
     {
         internal static Dictionary<string, RubrikSecurityCloudProprietaryMessage> RubrikSecurityCloud_MessagesDict = new Dictionary<string, RubrikSecurityCloudProprietaryMessage>
         {
-            { "RSC0003", new RubrikSecurityCloudProprietaryMessage("The requested operation completed Successfully", ErrorSet.None) },
-            { "RSC0004", new RubrikSecurityCloudProprietaryMessage("The requested operation completed Partially", ErrorSet.OtherError) },
-            { "RSC0005", new RubrikSecurityCloudProprietaryMessage("The requested operation has Failed", ErrorSet.OtherError) },
-            { "RSC0006", new RubrikSecurityCloudProprietaryMessage("The requested operation was Aborted", ErrorSet.JobIncomplete) },
-            { "RSC0007", new RubrikSecurityCloudProprietaryMessage("Backup failed due to some internal configuration, Please check the logs for more details", ErrorSet.OtherError) },
-            { "RSC0010", new RubrikSecurityCloudProprietaryMessage("Cannot find SqlServerWriter in VSS writer list", ErrorSet.OtherError) },
-            { "RSC0011", new RubrikSecurityCloudProprietaryMessage("Connection to Rubrik Backup Service", ErrorSet.SoftwareError) },
-            { "RSC0012", new RubrikSecurityCloudProprietaryMessage("timed out", ErrorSet.ConnectionTimeout) },
-            { "RSC0013", new RubrikSecurityCloudProprietaryMessage("Cannot complete network connection to the specified Rubrik Backup Service in a timely fashion", ErrorSet.SoftwareError) },
-            { "RSC0014", new RubrikSecurityCloudProprietaryMessage("A data classification policy is assigned to the database", ErrorSet.OtherError) },
-            { "RSC0015", new RubrikSecurityCloudProprietaryMessage("Canceled backup of Fileset", ErrorSet.SoftwareError) },
-            { "RSC0016", new RubrikSecurityCloudProprietaryMessage("Canceled backup of Microsoft SQL Server Database", ErrorSet.SoftwareError) },
-            { "RSC0017", new RubrikSecurityCloudProprietaryMessage("Canceled backup of Volume Group", ErrorSet.SoftwareError) },
-            { "RSC0018", new RubrikSecurityCloudProprietaryMessage("Canceled syncing externally triggered data backups", ErrorSet.SoftwareError) },
-            { "RSC0019", new RubrikSecurityCloudProprietaryMessage("Failed backup of Fileset", ErrorSet.SoftwareError) },
-            { "RSC0020", new RubrikSecurityCloudProprietaryMessage("Failed backup of Microsoft SQL Server Database", ErrorSet.SoftwareError) },
-            { "RSC0021", new RubrikSecurityCloudProprietaryMessage("Failed backup of Volume Group", ErrorSet.SoftwareError) },
-            { "RSC0022", new RubrikSecurityCloudProprietaryMessage("Failed backup of vSphere VM", ErrorSet.SoftwareError) },
-            { "RSC0023", new RubrikSecurityCloudProprietaryMessage("Failed on demand backup of Fileset", ErrorSet.SoftwareError) },
+            { "RSC0003", new RubrikSecurityCloudProprietaryMessage("The requested operation completed Successfully", ErrorSet.BACKUP_NOT_AN_ERROR) },
+            { "RSC0004", new RubrikSecurityCloudProprietaryMessage("The requested operation completed Partially", ErrorSet.BACKUP_UNKNOWN_ERROR) },
+            { "RSC0005", new RubrikSecurityCloudProprietaryMessage("The requested operation has Failed", ErrorSet.BACKUP_UNKNOWN_ERROR) },
+            { "RSC0006", new RubrikSecurityCloudProprietaryMessage("The requested operation was Aborted", ErrorSet.BACKUP_GROUP_ERROR) },
+            { "RSC0007", new RubrikSecurityCloudProprietaryMessage("Backup failed due to some internal configuration, Please check the logs for more details", ErrorSet.BACKUP_UNKNOWN_ERROR) },
+            { "RSC0010", new RubrikSecurityCloudProprietaryMessage("Cannot find SqlServerWriter in VSS writer list", ErrorSet.BACKUP_UNKNOWN_ERROR) },
+            { "RSC0011", new RubrikSecurityCloudProprietaryMessage("Connection to Rubrik Backup Service", ErrorSet.BACKUP_SOFTWARE_ERROR) },
+            { "RSC0012", new RubrikSecurityCloudProprietaryMessage("timed out", ErrorSet.BACKUP_TIMEOUT_ERROR) },
+            { "RSC0013", new RubrikSecurityCloudProprietaryMessage("Cannot complete network connection to the specified Rubrik Backup Service in a timely fashion", ErrorSet.BACKUP_SOFTWARE_ERROR) },
+            { "RSC0014", new RubrikSecurityCloudProprietaryMessage("A data classification policy is assigned to the database", ErrorSet.BACKUP_UNKNOWN_ERROR) },
+            { "RSC0015", new RubrikSecurityCloudProprietaryMessage("Canceled backup of Fileset", ErrorSet.BACKUP_SOFTWARE_ERROR) },
+            { "RSC0016", new RubrikSecurityCloudProprietaryMessage("Canceled backup of Microsoft SQL Server Database", ErrorSet.BACKUP_SOFTWARE_ERROR) },
+            { "RSC0017", new RubrikSecurityCloudProprietaryMessage("Canceled backup of Volume Group", ErrorSet.BACKUP_SOFTWARE_ERROR) },
+            { "RSC0018", new RubrikSecurityCloudProprietaryMessage("Canceled syncing externally triggered data backups", ErrorSet.BACKUP_SOFTWARE_ERROR) },
+            { "RSC0019", new RubrikSecurityCloudProprietaryMessage("Failed backup of Fileset", ErrorSet.BACKUP_SOFTWARE_ERROR) },
+            { "RSC0020", new RubrikSecurityCloudProprietaryMessage("Failed backup of Microsoft SQL Server Database", ErrorSet.BACKUP_SOFTWARE_ERROR) },
+            { "RSC0021", new RubrikSecurityCloudProprietaryMessage("Failed backup of Volume Group", ErrorSet.BACKUP_SOFTWARE_ERROR) },
+            { "RSC0022", new RubrikSecurityCloudProprietaryMessage("Failed backup of vSphere VM", ErrorSet.BACKUP_SOFTWARE_ERROR) },
+            { "RSC0023", new RubrikSecurityCloudProprietaryMessage("Failed on demand backup of Fileset", ErrorSet.BACKUP_SOFTWARE_ERROR) },
         };
 
         /// <summary>
@@ -84,13 +84,13 @@ namespace RubrikSecurityCloud.Common
                         // The cause code is passed in the fallbackCode position and errorCode
                         // stays null, so a match on the message text wins over the cause code. The
                         // cause code is used only when no known text matches.
-                        AddErrorMessage(backupJob, eventMessage, eventDate, ErrorSet.SoftwareError, node.CauseErrorCode);
+                        AddErrorMessage(backupJob, eventMessage, eventDate, ErrorSet.BACKUP_SOFTWARE_ERROR, node.CauseErrorCode);
                     }
                     else if (IsWarningStatus(activityItem.Status))
                     {
                         // Here the cause code fills errorCode, so when it is present it wins over
                         // any text match.
-                        AddWarningMessage(backupJob, eventMessage, eventDate, ErrorSet.None, node.CauseErrorCode);
+                        AddWarningMessage(backupJob, eventMessage, eventDate, ErrorSet.BACKUP_NOT_AN_ERROR, node.CauseErrorCode);
                     }
                     else
                     {
@@ -192,7 +192,7 @@ namespace RubrikSecurityCloud.Common
                     backupJob,
                     "The requested operation has Failed",
                     end,
-                    ErrorSet.SoftwareError,
+                    ErrorSet.BACKUP_SOFTWARE_ERROR,
                     node.CauseErrorCode);
                 return;
             }
@@ -205,7 +205,7 @@ namespace RubrikSecurityCloud.Common
                     backupJob,
                     "The requested operation completed Partially",
                     end,
-                    ErrorSet.None,
+                    ErrorSet.BACKUP_NOT_AN_ERROR,
                     node.CauseErrorCode);
             }
         }
@@ -230,13 +230,13 @@ namespace RubrikSecurityCloud.Common
 
         private static void AddMessage(BackupJob backupJob, string message, long eventDate)
         {
-            // Plain entries always carry RSC0000 and ErrorSet.None, with no error count.
+            // Plain entries always carry RSC0000 and ErrorSet.BACKUP_NOT_AN_ERROR, with no error count.
             backupJob.BackupEvent.Add(CreateBackupEvent(
                 message,
                 eventDate,
                 errorCount: 0,
                 proprietaryErrorCode: "RSC0000",
-                errorSet: ErrorSet.None));
+                errorSet: ErrorSet.BACKUP_NOT_AN_ERROR));
         }
 
         /// <summary>

@@ -41,7 +41,7 @@ namespace DataProtector.BackupCollection
 
 		public void Init()
 		{
-			if (_captureMode == Selrifen.Capture.Capture.On)
+			if (_captureMode == Selrifen.Capture.Capture.Capture)
 			{
 				// Only the first chunk clears the capture directory, so that later chunks of the
 				// same collection add files to it instead of wiping them.

@@ -183,7 +183,7 @@ namespace DataProtector.BackupCollection
                     Logger.LogDomWarn("Max Backup Duration is being ignored. Collecting jobs starting for exact date range with no extra days being collected for long running jobs. This setting should be used during manual backfill collections only.");
                 }
                 List<SessionData> sessionList;
-                if (_captureMode != Capture.eMemory)
+                if (_captureMode != Capture.Playback)
                 {
                     Logger.LogInfo("Getting session data for UTC date range: from {0}, to {1}", _fromDateUtc, _toDateUtc);
 
@@ -372,7 +372,7 @@ namespace DataProtector.BackupCollection
             ServerCommandResultParser parser = new ServerCommandResultParser(BackupUpdateType.InProgressJobs, _serverTimeZone, _dateFormat);
             GetServerVersion(parser);
             List<SessionData> sessionList;
-            if (_captureMode != Capture.eMemory)
+            if (_captureMode != Capture.Playback)
             {
                 Logger.LogInfo("Getting session data for UTC date range: from {0}, to {1}", _fromDateUtc, _toDateUtc);
                 var response = GetSessionDataFromServer();
@@ -446,13 +446,13 @@ namespace DataProtector.BackupCollection
         {
             // In replay (memory) mode no launcher is created, so every server command is skipped
             // and data comes only from capture files.
-            if (_captureMode != Capture.eMemory)
+            if (_captureMode != Capture.Playback)
             {
                 _commandLauncher = new HpServerCommandLauncher(_rawCapturePath, _serverCommandPath, _winRmPort, _serverName, _userName, _password, _privateKey);
             }
             // With capture off no capture utility exists; the file-saving branches below check for
             // file mode before using it.
-            if (_captureMode != Capture.eNone)
+            if (_captureMode != Capture.None)
             {
                 _captureUtility = new BackupCaptureUtility(_backupUpdateType, _rawCapturePath, _captureMode, _fromDateUtc, _isFirstChunkOfBackupCollection);
                 _captureUtility.Init();
@@ -493,7 +493,7 @@ namespace DataProtector.BackupCollection
             }
 
             var xmlOutput = _commandLauncher.RunGetSessionsCmd(serverStartDateTime, serverEndDateTime);
-            if (_captureMode == Capture.eFile)
+            if (_captureMode == Capture.Capture)
             {
                 _captureUtility.SaveToFile(CaptureFileType.Sessions, xmlOutput);
             }
@@ -515,10 +515,10 @@ namespace DataProtector.BackupCollection
         private string GetSessionJobs(SessionData session)
         {
             string jobData;
-            if (_captureMode != Capture.eMemory)
+            if (_captureMode != Capture.Playback)
             {
                 jobData = _commandLauncher.RunGetJobDataCmd(session);
-                if (_captureMode == Capture.eFile)
+                if (_captureMode == Capture.Capture)
                 {
                     // Job output is saved per session name so replay can find it again by the same
                     // name.
@@ -536,12 +536,12 @@ namespace DataProtector.BackupCollection
         private string GetServerVersion()
         {
             var serverVersion = string.Empty;
-            if (_captureMode != Capture.eMemory)
+            if (_captureMode != Capture.Playback)
             {
                 serverVersion = _commandLauncher.RunGetServerVersionCmd();
                 // Server-wide outputs are saved only when no capture file exists yet, so the first
                 // capture of a run is kept and later chunks do not overwrite it.
-                if (_captureMode == Capture.eFile && !File.Exists(_captureUtility.GetFilePath(CaptureFileType.ServerVersion)))
+                if (_captureMode == Capture.Capture && !File.Exists(_captureUtility.GetFilePath(CaptureFileType.ServerVersion)))
                 {
                     _captureUtility.SaveToFile(CaptureFileType.ServerVersion, serverVersion);
                 }
@@ -558,10 +558,10 @@ namespace DataProtector.BackupCollection
         {
             var mediaDevicesXml = string.Empty;
 
-            if (_captureMode != Capture.eMemory)
+            if (_captureMode != Capture.Playback)
             {
                 mediaDevicesXml = _commandLauncher.RunGetDevicesCmd();
-                if (_captureMode == Capture.eFile && !File.Exists(_captureUtility.GetFilePath(CaptureFileType.MediaDevices)))
+                if (_captureMode == Capture.Capture && !File.Exists(_captureUtility.GetFilePath(CaptureFileType.MediaDevices)))
                 {
                     _captureUtility.SaveToFile(CaptureFileType.MediaDevices, mediaDevicesXml);
                 }
@@ -578,10 +578,10 @@ namespace DataProtector.BackupCollection
             //Data list Type: Backup | Application
             var dataListTypes = string.Empty;
 
-            if (_captureMode != Capture.eMemory)
+            if (_captureMode != Capture.Playback)
             {
                 dataListTypes = _commandLauncher.RunDataListTypesCmd();
-                if (_captureMode == Capture.eFile && !File.Exists(_captureUtility.GetFilePath(CaptureFileType.DataListTypes)))
+                if (_captureMode == Capture.Capture && !File.Exists(_captureUtility.GetFilePath(CaptureFileType.DataListTypes)))
                 {
                     _captureUtility.SaveToFile(CaptureFileType.DataListTypes, dataListTypes);
                 }
@@ -597,10 +597,10 @@ namespace DataProtector.BackupCollection
         {
             var scheduleData = string.Empty;
 
-            if (_captureMode != Capture.eMemory)
+            if (_captureMode != Capture.Playback)
             {
                 scheduleData = _commandLauncher.RunGetScheduledBackupSpecificationsCmd(days);
-                if (_captureMode == Capture.eFile && !File.Exists(_captureUtility.GetFilePath(CaptureFileType.ScheduledBackupSpecifications)))
+                if (_captureMode == Capture.Capture && !File.Exists(_captureUtility.GetFilePath(CaptureFileType.ScheduledBackupSpecifications)))
                 {
                     _captureUtility.SaveToFile(CaptureFileType.ScheduledBackupSpecifications, scheduleData);
                 }
@@ -616,10 +616,10 @@ namespace DataProtector.BackupCollection
         {
             var dataListData = string.Empty;
 
-            if (_captureMode != Capture.eMemory)
+            if (_captureMode != Capture.Playback)
             {
                 dataListData = _commandLauncher.RunGetDataListsDataCmd();
-                if (_captureMode == Capture.eFile && !File.Exists(_captureUtility.GetFilePath(CaptureFileType.DataLists)))
+                if (_captureMode == Capture.Capture && !File.Exists(_captureUtility.GetFilePath(CaptureFileType.DataLists)))
                 {
                     _captureUtility.SaveToFile(CaptureFileType.DataLists, dataListData);
                 }

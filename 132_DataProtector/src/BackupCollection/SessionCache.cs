@@ -90,7 +90,7 @@ namespace DataProtector.BackupCollection
             CopyCacheFile();
 
             // The file must be in place under the new name before it is opened.
-            this._sqliteUtil = SQLiteUtil.Get(_cacheDirectory, _cacheFileName,OpenMode.ReadWrite);
+            this._sqliteUtil = SQLiteUtil.Get(_cacheDirectory, _cacheFileName,OpenMode.CreateNewWhenEmpty);
             CreateSchemaWhenNew();
 
             // Restored caches are checked, pruned and have their Uncommitted rows failed. A
@@ -108,7 +108,7 @@ namespace DataProtector.BackupCollection
                     _sqliteUtil.Dispose();
                     File.Delete(CacheFilePath);
 
-                    this._sqliteUtil = SQLiteUtil.Get(_cacheDirectory, _cacheFileName,OpenMode.ReadWrite);
+                    this._sqliteUtil = SQLiteUtil.Get(_cacheDirectory, _cacheFileName,OpenMode.CreateNewWhenEmpty);
                     // After rebuilding, IsNewCacheInstance is true. The prune and fail steps below
                     // still run, but the tables are empty.
                     CreateSchemaWhenNew();
@@ -318,7 +318,7 @@ namespace DataProtector.BackupCollection
             {
                 // A missing table in a file that already existed is treated as corrupt data rather
                 // than silently recreated. Only a brand-new file gets the schema.
-                if (_sqliteUtil.FileState != SQLiteFileState.New)
+                if (_sqliteUtil.FileState != SQLiteFileState.Created)
                 {
                     string method = $"Invalid data. Missing {CacheTableName} table.";
                     Logger.LogError(method);

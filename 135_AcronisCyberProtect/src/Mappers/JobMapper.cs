@@ -433,7 +433,7 @@ namespace AcronisCyberProtect.Mappers
             if (activityDto.Result?.Code?.ToLower() == "ok")
             {
                 message += activityDto.Result.Code;
-                code = (long)ErrorSet.Success;
+                code = (long)ErrorSet.BACKUP_NOT_AN_ERROR;
                 return BackupStatus.Success;
             }
             else if (IsError(activityDto))
@@ -469,7 +469,7 @@ namespace AcronisCyberProtect.Mappers
                 {
                     status = BackupStatus.SuccessIP;
                     message = activityDto.Result.Code;
-                    code = (long)ErrorSet.Success;
+                    code = (long)ErrorSet.BACKUP_NOT_AN_ERROR;
                 }
                 // Errors and warnings are checked only while the status is still Running, so a
                 // paused activity with an error stays Pending.
@@ -774,12 +774,12 @@ namespace AcronisCyberProtect.Mappers
         {
             if (!errorCode.HasValue || errorCode.Value == 0)
             {
-                return (long)ErrorSet.Success;
+                return (long)ErrorSet.BACKUP_NOT_AN_ERROR;
             }
 
             if (!errorCodeToSetMap.TryGetValue(errorCode.Value, out var setCode))
             {
-                setCode = ErrorSet.UnclassifiedError;
+                setCode = ErrorSet.BACKUP_UNKNOWN_ERROR;
             }
             return (long)setCode;
         }

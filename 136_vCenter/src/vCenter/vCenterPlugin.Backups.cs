@@ -87,7 +87,7 @@ namespace vCenter
 
                 if (CollectTags == YesNoSelection.Yes)
                 {
-                    var captureTags = new Tags.CollectTags(this, TagResourceOrigin.BACKUP);
+                    var captureTags = new Tags.CollectTags(this, TagResourceOrigin.Client);
                     var tagIndex = captureTags.GetTags();
                     Logger.LogDomInfo($"vCenter: Submitting tags to repository: {tagIndex.Count} records");
                     Repository.ClientTag.BulkInsert(tagIndex.Select(x => x.Value));
@@ -514,9 +514,9 @@ namespace vCenter
                 // Cancellation is checked before the error state, so a cancelled task that failed
                 // is reported as CanceledByUser.
                 if (cancelled)
-                    backupEvent.ErrorSet = (long)Selrifen.ManagedAPI.ErrorSet.CanceledByUser;
+                    backupEvent.ErrorSet = (long)Selrifen.ManagedAPI.ErrorSet.BACKUP_ABORTED_ERROR;
                 else if (task_state == (long)TaskInfoState.error)
-                    backupEvent.ErrorSet = (long)Selrifen.ManagedAPI.ErrorSet.Aborted;
+                    backupEvent.ErrorSet = (long)Selrifen.ManagedAPI.ErrorSet.BACKUP_ABORTED_ERROR;
 
                 if (!string.IsNullOrEmpty(errorText))
                     backupEvent.MessageText = errorText;
@@ -534,22 +534,22 @@ namespace vCenter
                     if (backupEvent.MessageText.Contains("An error occurred while saving the snapshot: Failed to quiesce the virtual machine"))
                     {
                         backupEvent.ProprietaryErrorCode = "VCR_E002";
-                        backupEvent.ErrorSet = (long)Selrifen.ManagedAPI.ErrorSet.FinishedWarning;
+                        backupEvent.ErrorSet = (long)Selrifen.ManagedAPI.ErrorSet.BACKUP_NOT_AN_ERROR;
                     }
                     else if (backupEvent.MessageText.Contains("An error occurred while saving the snapshot: Change tracking target file already exists."))
                     {
                         backupEvent.ProprietaryErrorCode = "VCR_E003";
-                        backupEvent.ErrorSet = (long)Selrifen.ManagedAPI.ErrorSet.FinishedWarning;
+                        backupEvent.ErrorSet = (long)Selrifen.ManagedAPI.ErrorSet.BACKUP_NOT_AN_ERROR;
                     }
                     else if (backupEvent.MessageText.Contains("An error occurred while saving the snapshot: Error."))
                     {
                         backupEvent.ProprietaryErrorCode = "VCR_E004";
-                        backupEvent.ErrorSet = (long)Selrifen.ManagedAPI.ErrorSet.FinishedWarning;
+                        backupEvent.ErrorSet = (long)Selrifen.ManagedAPI.ErrorSet.BACKUP_NOT_AN_ERROR;
                     }
                     else if (backupEvent.MessageText.Contains("An error occurred while saving the snapshot: Unable to save snapshot file."))
                     {
                         backupEvent.ProprietaryErrorCode = "VCR_E005";
-                        backupEvent.ErrorSet = (long)Selrifen.ManagedAPI.ErrorSet.FinishedWarning;
+                        backupEvent.ErrorSet = (long)Selrifen.ManagedAPI.ErrorSet.BACKUP_NOT_AN_ERROR;
                     }
                     else
                         backupEvent.ProprietaryErrorCode = "VCR_E001";
@@ -639,7 +639,7 @@ namespace vCenter
 
                 if (CollectTags == Selrifen.ManagedAPI.YesNoSelection.Yes)
                 {
-                    var tags = new Tags.CollectTags(this, TagResourceOrigin.MANAGEMENT);
+                    var tags = new Tags.CollectTags(this, TagResourceOrigin.CMDBClient);
                     var tagIndex = tags.GetTags();
                     Logger.LogDomInfo($"vCenter: Submitting tags to repository: {tagIndex.Count} records");
                     Repository.ClientTag.BulkInsert(tagIndex.Select(x => x.Value));

@@ -1973,10 +1973,10 @@ namespace vCenter
         [PluginProperty(Description = "Collect Tags", Default = YesNoSelection.Yes, IsHidden = true)]
         public YesNoSelection CollectTags { get; set; }
 
-        [PluginProperty(Description = "ArchiveSelection", Default = ArchiveSelection.ArchiveNone, IsHidden = true)]
+        [PluginProperty(Description = "ArchiveSelection", Default = ArchiveSelection.DefaultOff, IsHidden = true)]
         public ArchiveSelection ArchiveSelection { get; set; }
 
-        [PluginProperty(Description = "ArchivePath", Default = "", DropDown = DropDown.NoDropDown, IsHidden = true)]
+        [PluginProperty(Description = "ArchivePath", Default = "", DropDown = DropDown.Editable, IsHidden = true)]
         public string ArchivePath { get; set; }
 
         /// <summary>

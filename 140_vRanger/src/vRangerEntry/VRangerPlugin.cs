@@ -28,52 +28,52 @@ namespace vRangerEntry
         [PluginProperty(
         Description = "SQL Server Name",
         Default = "default",
-        DropDown = DropDown.DropDown)]
+        DropDown = DropDown.Editable)]
         public String SQLServerName { get; set; }
 
         [PluginProperty(
         Description = "SQL Instance",
         Default = "vrangerpro",
-        DropDown = DropDown.DropDown)]
+        DropDown = DropDown.Editable)]
         public String SQLInstance { get; set; }
 
         [PluginProperty(
         Description = "SQL Database",
         Default = "vRangerPro",
-        DropDown = DropDown.DropDown)]
+        DropDown = DropDown.Editable)]
         public String SQLDatabase { get; set; }
 
-        [PluginProperty(Description = "Database Authentication", Default = Authentication.SQLAuthentication)]
+        [PluginProperty(Description = "Database Authentication", Default = Authentication.SQL)]
         public Authentication DatabaseAuthentication { get; set; }
 
         [PluginProperty(
         Description = "User Name",
         Default = "vRangerProUser",
-        DropDown = DropDown.DropDown)]
+        DropDown = DropDown.Editable)]
         new public String Username { get; set; }
 
-        [PluginProperty( Description = "Password", IsPassword = true, DropDown = DropDown.DropDown)]
+        [PluginProperty( Description = "Password", IsPassword = true, DropDown = DropDown.Editable)]
         new public String Password { get; set; }
 
         [PluginProperty(Description = "Log File Path", Default = "c$\\Program Files (x86)\\Quest Software\\vRanger\\Service\\Logs\\User")]
         public String LogPath { get; set; }
         
-        [PluginProperty(Description = "Log File Share User Name", DropDown = DropDown.DropDown)]
+        [PluginProperty(Description = "Log File Share User Name", DropDown = DropDown.Editable)]
         public String LogFileShareUsername { get; set; }
 
-        [PluginProperty(Description = "Log File Share Password", IsPassword = true, DropDown = DropDown.DropDown)]
+        [PluginProperty(Description = "Log File Share Password", IsPassword = true, DropDown = DropDown.Editable)]
         public String LogFileSharePassword { get; set; }
 
         [PluginProperty(
         Description = "ArchiveSelection",
-        Default = ArchiveSelection.NoFiltering,
+        Default = ArchiveSelection.DefaultOff,
         IsHidden = true)]
         public ArchiveSelection ArchiveSelection { get; set; }
 
         [PluginProperty(
           Description = "ArchivePath",
           Default = "",
-          DropDown = DropDown.DropDown,
+          DropDown = DropDown.Editable,
           IsHidden = true)]
         public String ArchivePath { get; set; }
 
@@ -119,7 +119,7 @@ namespace vRangerEntry
         {
             Logger.LogDomInfo("vRanger: Initializing SQL connection to {0}...", this.Server);
             SqlTransportParameters parameters = CreateSQLTransportParameters();
-            new Impersonation(Username, Password, (DatabaseAuthentication == Authentication.WindowsAuthentication), () => SqlTransport.InitConnection(parameters));
+            new Impersonation(Username, Password, (DatabaseAuthentication == Authentication.Windows), () => SqlTransport.InitConnection(parameters));
         }
 
         /// <summary>
@@ -166,10 +166,10 @@ namespace vRangerEntry
         /// </summary>
         private SqlTransportParameters CreateSQLTransportParameters()
         {
-            string sqlName = (DatabaseAuthentication == Authentication.SQLAuthentication) ? this.Username : null;
-            string sqlPwd = (DatabaseAuthentication == Authentication.SQLAuthentication) ? this.Password : null;
+            string sqlName = (DatabaseAuthentication == Authentication.SQL) ? this.Username : null;
+            string sqlPwd = (DatabaseAuthentication == Authentication.SQL) ? this.Password : null;
 
-            if (DatabaseAuthentication == Authentication.SQLAuthentication)
+            if (DatabaseAuthentication == Authentication.SQL)
             {
                 Logger.LogInfo("vRanger: Using SQL authentication");
 
@@ -215,7 +215,7 @@ namespace vRangerEntry
             // The delegate runs under the configured Windows account only when Windows
             // authentication is selected. Both the version query and the job collection must stay
             // inside it, so they use the same identity.
-            new Impersonation(Username, Password, (DatabaseAuthentication == Authentication.WindowsAuthentication),
+            new Impersonation(Username, Password, (DatabaseAuthentication == Authentication.Windows),
                 () =>
                 {
                     System.Data.SqlClient.SqlCommand command = new SqlTransport(parameters).GetDatabaseConnection().CreateCommand();

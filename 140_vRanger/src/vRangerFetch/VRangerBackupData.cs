@@ -161,37 +161,37 @@ namespace vRanger.vRangerFetch
             // included, sets all four fields, so they are always consistent.
             this.errorcount = 1;
             this.proprietaryerror = "QBOC9999";
-            this.errorset = ErrorSet.Unknown;
+            this.errorset = ErrorSet.BACKUP_UNKNOWN_ERROR;
 
             switch (this.status)
             {
                 case "Aborted":
                     this.error = "Backup aborted.";
                     this.proprietaryerror = "QBOC0002";
-                    this.errorset = ErrorSet.Failed;
+                    this.errorset = ErrorSet.BACKUP_SOFTWARE_ERROR;
                     this.errorcount = 1;
                     break;
 
                 case "Canceled":
                     this.error = "Backup canceled.";
                     this.proprietaryerror = "QBOC0003";
-                    this.errorset = ErrorSet.Failed;
+                    this.errorset = ErrorSet.BACKUP_SOFTWARE_ERROR;
                     this.errorcount = 1;
                     break;
 
-                // Failed maps to ErrorSet.Incomplete, while Aborted and Canceled map to
-                // ErrorSet.Failed.
+                // Failed maps to ErrorSet.BACKUP_GROUP_ERROR, while Aborted and Canceled map to
+                // ErrorSet.BACKUP_SOFTWARE_ERROR.
                 case "Failed":
                     this.error = "Backup failed.";
                     this.proprietaryerror = "QBOC0001";
-                    this.errorset = ErrorSet.Incomplete;
+                    this.errorset = ErrorSet.BACKUP_GROUP_ERROR;
                     this.errorcount = 1;
                     break;
 
                 // Only Success gives an error count of 0. Every other status counts as one error.
                 case "Success":
                     this.errorcount = 0;
-                    this.errorset = ErrorSet.Success;
+                    this.errorset = ErrorSet.BACKUP_NOT_AN_ERROR;
                     this.error = "No errors";
                     this.proprietaryerror = "QBOC0000";
                     break;
@@ -200,7 +200,7 @@ namespace vRanger.vRangerFetch
                 default:
                     this.error = "Unknown status of backup.";
                     this.proprietaryerror = "QBOC0004";
-                    this.errorset = ErrorSet.Unknown;
+                    this.errorset = ErrorSet.BACKUP_UNKNOWN_ERROR;
                     this.errorcount = 1;
                     break;
             }

@@ -404,16 +404,16 @@ namespace PowerProtectDM.Mappers
             {
                 case "OK":
                     EventMessageHelper.AddMessage(backupJob, $"{preMessage}The requested operation completed Successfully", startTime, true);
-                    errorSet = ErrorSet.None;
+                    errorSet = ErrorSet.BACKUP_NOT_AN_ERROR;
                     break;
                 case "OK_WITH_ERRORS":
-                    EventMessageHelper.AddErrorMessage(backupJob, $"{preMessage}The requested operation Completed With Exceptions", startTime, ErrorSet.JobWarning);
+                    EventMessageHelper.AddErrorMessage(backupJob, $"{preMessage}The requested operation Completed With Exceptions", startTime, ErrorSet.BACKUP_NOT_AN_ERROR);
                     break;
                 case "FAILED":
-                    EventMessageHelper.AddErrorMessage(backupJob, $"{preMessage}The requested operation was Failed", startTime, ErrorSet.JobWarning);
+                    EventMessageHelper.AddErrorMessage(backupJob, $"{preMessage}The requested operation was Failed", startTime, ErrorSet.BACKUP_NOT_AN_ERROR);
                     break;
                 case "CANCELED":
-                    EventMessageHelper.AddErrorMessage(backupJob, $"{preMessage}The requested operation was Cancelled", startTime, ErrorSet.JobFailed);
+                    EventMessageHelper.AddErrorMessage(backupJob, $"{preMessage}The requested operation was Cancelled", startTime, ErrorSet.BACKUP_SOFTWARE_ERROR);
                     break;
                 case "SKIPPED":
                     // With the skipped-as-success option, all following error, reason and step
@@ -421,17 +421,17 @@ namespace PowerProtectDM.Mappers
                     if (_handleSkippedJobAsSuccess)
                     {
                         EventMessageHelper.AddMessage(backupJob, $"{preMessage}The requested operation was Skipped", startTime, true);
-                        errorSet = ErrorSet.None;
+                        errorSet = ErrorSet.BACKUP_NOT_AN_ERROR;
                         skipStatus = true;
                     }
                     else
-                        EventMessageHelper.AddErrorMessage(backupJob, $"{preMessage}The requested operation was Skipped", startTime, ErrorSet.JobFailed);
+                        EventMessageHelper.AddErrorMessage(backupJob, $"{preMessage}The requested operation was Skipped", startTime, ErrorSet.BACKUP_SOFTWARE_ERROR);
                     break;
                 case "UNKNOWN":
-                    EventMessageHelper.AddErrorMessage(backupJob, $"{preMessage}The requested operation was Unknown", startTime, ErrorSet.Unknown);
+                    EventMessageHelper.AddErrorMessage(backupJob, $"{preMessage}The requested operation was Unknown", startTime, ErrorSet.BACKUP_UNKNOWN_ERROR);
                     break;
                 default:
-                    EventMessageHelper.AddErrorMessage(backupJob, $"{preMessage}The requested operation was {job.Result.Status}", startTime, ErrorSet.Unknown);
+                    EventMessageHelper.AddErrorMessage(backupJob, $"{preMessage}The requested operation was {job.Result.Status}", startTime, ErrorSet.BACKUP_UNKNOWN_ERROR);
                     break;
             }
 
@@ -450,20 +450,20 @@ namespace PowerProtectDM.Mappers
                 {
                     if (job?.Result?.Error?.Reason != null)
                     {
-                        var status = skipStatus ? ErrorSet.None : ErrorSet.JobWarning;
+                        var status = skipStatus ? ErrorSet.BACKUP_NOT_AN_ERROR : ErrorSet.BACKUP_NOT_AN_ERROR;
                         EventMessageHelper.AddErrorMessage(backupJob, $"{preMessage}{job?.Result?.Error?.Reason}", endDate, status);
                     }
 
                     if (job?.Result?.Error?.DetailedDescription != null)
                     {
-                        var status = skipStatus ? ErrorSet.None : ErrorSet.JobWarning;
+                        var status = skipStatus ? ErrorSet.BACKUP_NOT_AN_ERROR : ErrorSet.BACKUP_NOT_AN_ERROR;
                         EventMessageHelper.AddErrorMessage(backupJob, $"{preMessage}{job?.Result?.Error?.DetailedDescription}", endDate, status);
                     }
                 }
 
                 if (job?.Result?.Error?.ExtendedReason != null)
                 {
-                    var status = skipStatus ? ErrorSet.None : ErrorSet.JobWarning;
+                    var status = skipStatus ? ErrorSet.BACKUP_NOT_AN_ERROR : ErrorSet.BACKUP_NOT_AN_ERROR;
                     EventMessageHelper.AddErrorMessage(backupJob, $"{preMessage}{job?.Result?.Error?.ExtendedReason} ", endDate, status);
                 }
 
@@ -490,12 +490,12 @@ namespace PowerProtectDM.Mappers
 
                     if (step.Status == "CANCELED")
                     {
-                        var status = skipStatus ? ErrorSet.None : ErrorSet.JobFailed;
+                        var status = skipStatus ? ErrorSet.BACKUP_NOT_AN_ERROR : ErrorSet.BACKUP_SOFTWARE_ERROR;
                         EventMessageHelper.AddErrorMessage(backupJob, message, stepStartTime, status);
                     }
                     else if (step.Status == "FAILED")
                     {
-                        var status = skipStatus ? ErrorSet.None : errorSet;
+                        var status = skipStatus ? ErrorSet.BACKUP_NOT_AN_ERROR : errorSet;
                         EventMessageHelper.AddErrorMessage(backupJob, message, stepStartTime, status);
                     } 
                     else {

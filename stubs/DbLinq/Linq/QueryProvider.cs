@@ -3,11 +3,12 @@
 // SQL WHERE; the rest of the query runs as LINQ to Objects over the rows loaded.
 using System;
 using System.Collections;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
-using System.Text;
+using System.Runtime.ExceptionServices;
 using DbLinq.Data.Linq;
 using DbLinq.Data.Linq.Mapping;
 
@@ -18,6 +19,37 @@ namespace DbLinq.Linq
     {
         Type ElementType { get; }
         IEnumerable Load(string where, IList<object> args);
+    }
+
+    /// <summary>Rows read from the database, made into objects once, when enumeration first reaches them.</summary>
+    internal sealed class LoadedRows<T> : IEnumerable<T>, ICollection
+    {
+        readonly List<object[]> rows;
+        readonly Func<object[], T> materialize;
+        readonly List<T> made = new List<T>();
+
+        public LoadedRows(List<object[]> rows, Func<object[], T> materialize)
+        {
+            this.rows = rows;
+            this.materialize = materialize;
+        }
+
+        public IEnumerator<T> GetEnumerator()
+        {
+            for (int i = 0; i < rows.Count; i++)
+            {
+                if (i == made.Count) made.Add(materialize(rows[i]));
+                yield return made[i];
+            }
+        }
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+
+        // Count() reads this instead of making every row an object.
+        public int Count => rows.Count;
+        void ICollection.CopyTo(Array array, int index) => ((ICollection)this.ToList()).CopyTo(array, index);
+        bool ICollection.IsSynchronized => false;
+        object ICollection.SyncRoot => rows;
     }
 
     internal sealed class QueryProvider : IQueryProvider
@@ -31,14 +63,54 @@ namespace DbLinq.Linq
 
         public IQueryable<TElement> CreateQuery<TElement>(Expression expression) => new Query<TElement>(this, expression);
 
-        public object Execute(Expression expression) => Objects().Execute(new Rewriter().Visit(expression));
+        public object Execute(Expression expression) => Run(expression);
 
-        public TResult Execute<TResult>(Expression expression) => Objects().Execute<TResult>(new Rewriter().Visit(expression));
+        public TResult Execute<TResult>(Expression expression) => (TResult)Run(expression);
 
-        internal static IEnumerable<T> Run<T>(Expression expression) => new EnumerableQuery<T>(new Rewriter().Visit(expression));
+        internal static IEnumerable<T> Enumerate<T>(Expression expression)
+        {
+            var rewritten = new Rewriter().Visit(expression);
+            return rewritten is ConstantExpression c ? (IEnumerable<T>)c.Value : new EnumerableQuery<T>(rewritten);
+        }
 
-        // LINQ to Objects' own provider, which runs an expression over in-memory sequences.
-        static IQueryProvider Objects() => new EnumerableQuery<object>(Enumerable.Empty<object>());
+        static readonly ConcurrentDictionary<MethodInfo, MethodInfo> twins = new ConcurrentDictionary<MethodInfo, MethodInfo>();
+
+        /// <summary>
+        /// One operator straight over loaded rows (Any, Count, First, Contains, ...) runs as its
+        /// Enumerable twin; anything else is compiled and run by LINQ to Objects.
+        /// </summary>
+        static object Run(Expression expression)
+        {
+            var rewriter = new Rewriter();
+            var e = rewriter.Visit(expression);
+            if (e is MethodCallExpression m && m.Method.DeclaringType == typeof(Queryable) && m.Arguments.All(a => a is ConstantExpression))
+            {
+                var twin = twins.GetOrAdd(m.Method, EnumerableTwin);
+                if (twin != null)
+                {
+                    try
+                    {
+                        return twin.Invoke(null, m.Arguments.Select(a => rewriter.Items(((ConstantExpression)a).Value)).ToArray());
+                    }
+                    catch (TargetInvocationException ex)
+                    {
+                        ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
+                    }
+                }
+            }
+            return new EnumerableQuery<object>(Enumerable.Empty<object>()).AsQueryable().Provider.Execute(e);
+        }
+
+        static MethodInfo EnumerableTwin(MethodInfo method)
+        {
+            var wanted = method.GetParameters().Select(p => p.ParameterType.IsGenericType && p.ParameterType.GetGenericTypeDefinition() == typeof(IQueryable<>)
+                ? typeof(IEnumerable<>).MakeGenericType(p.ParameterType.GetGenericArguments()) : p.ParameterType).ToList();
+            var generic = method.IsGenericMethod ? method.GetGenericArguments() : Type.EmptyTypes;
+            return typeof(Enumerable).GetMethods()
+                .Where(c => c.Name == method.Name && c.GetGenericArguments().Length == generic.Length && c.GetParameters().Length == wanted.Count)
+                .Select(c => c.IsGenericMethodDefinition ? c.MakeGenericMethod(generic) : c)
+                .FirstOrDefault(c => c.GetParameters().Select(p => p.ParameterType).SequenceEqual(wanted));
+        }
     }
 
     internal sealed class Query<T> : IOrderedQueryable<T>
@@ -53,7 +125,7 @@ namespace DbLinq.Linq
         public Expression Expression { get; }
         public IQueryProvider Provider { get; }
 
-        public IEnumerator<T> GetEnumerator() => QueryProvider.Run<T>(Expression).GetEnumerator();
+        public IEnumerator<T> GetEnumerator() => QueryProvider.Enumerate<T>(Expression).GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
@@ -68,6 +140,10 @@ namespace DbLinq.Linq
             { "Where", "Any", "Count", "LongCount", "First", "FirstOrDefault", "Single", "SingleOrDefault", "Last", "LastOrDefault" };
 
         readonly Dictionary<object, Expression> loaded = new Dictionary<object, Expression>();
+        readonly Dictionary<object, IEnumerable> items = new Dictionary<object, IEnumerable>();
+
+        /// <summary>The rows behind a queryable this rewriter made; any other value as it is.</summary>
+        public object Items(object value) => value != null && items.TryGetValue(value, out var rows) ? rows : value;
 
         protected override Expression VisitMethodCall(MethodCallExpression node)
         {
@@ -98,20 +174,28 @@ namespace DbLinq.Linq
         {
             if (!loaded.TryGetValue(source, out var rows))
             {
-                var items = source is ITableSource table
+                // A query captured by a lambda runs once, fully; a table's rows stay lazy (LoadedRows).
+                var all = source is ITableSource table
                     ? table.Load(null, null)
-                    : (IEnumerable)typeof(QueryProvider).GetMethod(nameof(QueryProvider.Run), BindingFlags.Static | BindingFlags.NonPublic)
-                        .MakeGenericMethod(source.ElementType).Invoke(null, new object[] { source.Expression });
-                loaded[source] = rows = AsQueryable(source.ElementType, items);
+                    : ToList(source.ElementType, (IEnumerable)typeof(QueryProvider).GetMethod(nameof(QueryProvider.Enumerate), BindingFlags.Static | BindingFlags.NonPublic)
+                        .MakeGenericMethod(source.ElementType).Invoke(null, new object[] { source.Expression }));
+                loaded[source] = rows = AsQueryable(source.ElementType, all);
             }
             return rows;
         }
 
-        static Expression AsQueryable(Type element, IEnumerable items)
+        static IEnumerable ToList(Type element, IEnumerable items)
         {
             var list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
             foreach (var item in items) list.Add(item);
-            return Expression.Constant(Queryable.AsQueryable(list), typeof(IQueryable<>).MakeGenericType(element));
+            return list;
+        }
+
+        Expression AsQueryable(Type element, IEnumerable rows)
+        {
+            var queryable = Queryable.AsQueryable(rows);
+            items[queryable] = rows;
+            return Expression.Constant(queryable, typeof(IQueryable<>).MakeGenericType(element));
         }
 
         /// <summary>Where-chains straight over a table whose predicates all translate: the rows they select, loaded with one SELECT.</summary>
@@ -130,7 +214,7 @@ namespace DbLinq.Linq
             if (source is ConstantExpression c) table = c.Value as ITableSource;
             else if (Evaluator.TryEvaluate(source, out var value)) table = value as ITableSource;
             if (table == null) return false;
-            var meta = MetaTable.Get(table.ElementType);
+            var meta = TableMapping.Get(table.ElementType);
             var args = new List<object>();
             var clauses = new List<string>();
             foreach (var p in predicates)
@@ -159,11 +243,11 @@ namespace DbLinq.Linq
         static readonly HashSet<Type> columnTypes = new HashSet<Type>
             { typeof(string), typeof(long), typeof(int), typeof(short), typeof(byte), typeof(sbyte), typeof(ushort), typeof(uint) };
 
-        readonly MetaTable meta;
+        readonly TableMapping meta;
         readonly ParameterExpression row;
         readonly IList<object> args;
 
-        public SqlWhere(MetaTable meta, ParameterExpression row, IList<object> args)
+        public SqlWhere(TableMapping meta, ParameterExpression row, IList<object> args)
         {
             this.meta = meta;
             this.row = row;
@@ -187,7 +271,7 @@ namespace DbLinq.Linq
                     var m = (MemberExpression)e;
                     if (m.Member.Name != "HasValue" || m.Expression == null || Nullable.GetUnderlyingType(m.Expression.Type) == null) return null;
                     var column = Column(m.Expression);
-                    return column == null ? null : "(" + MetaTable.Quote(column.Name) + " IS NOT NULL)";
+                    return column == null ? null : "(" + TableMapping.Quote(column.Name) + " IS NOT NULL)";
                 case ExpressionType.Equal:
                 case ExpressionType.NotEqual:
                 case ExpressionType.LessThan:
@@ -217,28 +301,25 @@ namespace DbLinq.Linq
             }
             if (column == null || !Evaluator.TryEvaluate(other, out var value)) return null;
             var memberType = Nullable.GetUnderlyingType(column.Type) ?? column.Type;
-            if (!columnTypes.Contains(memberType)) return null;
-            // A NULL read into a non-nullable member becomes 0, so it compares as 0 here too.
-            var name = MetaTable.Quote(column.Name);
-            if (memberType != typeof(string) && Nullable.GetUnderlyingType(column.Type) == null) name = "IFNULL(" + name + ", 0)";
+            if (!columnTypes.Contains(memberType) || value is Enum || value is char) return null;
+            var name = TableMapping.Quote(column.Name);
+            // A non-nullable member reads NULL as 0, so a NULL column compares as 0 does.
+            var readsNullAsZero = memberType != typeof(string) && Nullable.GetUnderlyingType(column.Type) == null;
             if (value == null)
-                return type == ExpressionType.Equal ? "(" + name + " IS NULL)" : type == ExpressionType.NotEqual ? "(" + name + " IS NOT NULL)" : "0";
-            if (value is Enum || value is char) return null;
+                return readsNullAsZero ? (type == ExpressionType.NotEqual ? "1" : "0")
+                     : type == ExpressionType.Equal ? "(" + name + " IS NULL)" : type == ExpressionType.NotEqual ? "(" + name + " IS NOT NULL)" : "0";
             args.Add(value is string ? value : Convert.ToInt64(value));
             var p = "@p" + (args.Count - 1);
-            switch (type)
-            {
-                case ExpressionType.Equal: return "(" + name + " IS " + p + ")";
-                case ExpressionType.NotEqual: return "(" + name + " IS NOT " + p + ")";
-                case ExpressionType.LessThan: return "IFNULL(" + name + " < " + p + ", 0)";
-                case ExpressionType.LessThanOrEqual: return "IFNULL(" + name + " <= " + p + ", 0)";
-                case ExpressionType.GreaterThan: return "IFNULL(" + name + " > " + p + ", 0)";
-                default: return "IFNULL(" + name + " >= " + p + ", 0)";
-            }
+            var op = type == ExpressionType.Equal ? "=" : type == ExpressionType.NotEqual ? "<>" : type == ExpressionType.LessThan ? "<"
+                   : type == ExpressionType.LessThanOrEqual ? "<=" : type == ExpressionType.GreaterThan ? ">" : ">=";
+            if (readsNullAsZero) return "IFNULL(" + name + " " + op + " " + p + ", 0 " + op + " " + p + ")";
+            if (type == ExpressionType.Equal) return "(" + name + " IS " + p + ")";
+            if (type == ExpressionType.NotEqual) return "(" + name + " IS NOT " + p + ")";
+            return "IFNULL(" + name + " " + op + " " + p + ", 0)";
         }
 
         /// <summary>The column a row member access names (x.C, (long?)x.C, x.C.Value); null otherwise.</summary>
-        MetaColumn Column(Expression e)
+        ColumnMapping Column(Expression e)
         {
             while (e.NodeType == ExpressionType.Convert) e = ((UnaryExpression)e).Operand;
             if (!(e is MemberExpression m)) return null;
@@ -264,22 +345,37 @@ namespace DbLinq.Linq
                     return true;
                 case MemberExpression m when m.Member is FieldInfo || m.Member is PropertyInfo:
                     object target = null;
-                    if (m.Expression != null && !TryEvaluate(m.Expression, out target)) return false;
-                    if (target == null && m.Expression != null) return Compile(e, out value);
+                    if (m.Expression != null && (!TryEvaluate(m.Expression, out target) || target == null)) return false;
                     value = m.Member is FieldInfo f ? f.GetValue(target) : ((PropertyInfo)m.Member).GetValue(target, null);
                     return true;
-                case UnaryExpression u when e.NodeType == ExpressionType.Convert && u.Method == null
-                                            && (Nullable.GetUnderlyingType(u.Type) ?? u.Type).IsAssignableFrom(u.Operand.Type):
-                    return TryEvaluate(u.Operand, out value);
+                case UnaryExpression u when e.NodeType == ExpressionType.Convert && u.Method == null:
+                    if (!TryEvaluate(u.Operand, out var inner)) return false;
+                    var to = Nullable.GetUnderlyingType(u.Type) ?? u.Type;
+                    if (inner == null || to.IsInstanceOfType(inner)) value = inner;
+                    else if (to.IsEnum) value = Enum.ToObject(to, inner);
+                    else if (IsInteger(to) && (IsInteger(inner.GetType()) || inner is Enum)) value = Convert.ChangeType(Convert.ToInt64(inner), to);
+                    else return Compile(e, out value);
+                    return true;
                 default:
                     return Compile(e, out value);
             }
         }
 
+        static bool IsInteger(Type t) => t == typeof(long) || t == typeof(int) || t == typeof(short) || t == typeof(byte) || t == typeof(sbyte) || t == typeof(ushort) || t == typeof(uint);
+
+        // What the funcletizer of LINQ to SQL does: evaluate once; if that fails, leave it to run per row.
         static bool Compile(Expression e, out object value)
         {
-            value = Expression.Lambda<Func<object>>(Expression.Convert(e, typeof(object))).Compile()();
-            return true;
+            try
+            {
+                value = Expression.Lambda<Func<object>>(Expression.Convert(e, typeof(object))).Compile()();
+                return true;
+            }
+            catch (Exception)
+            {
+                value = null;
+                return false;
+            }
         }
 
         sealed class UsesParameter : ExpressionVisitor

@@ -447,7 +447,7 @@ namespace PelveVel.RestApi.Mappers
                 {
                     // When events exist, an error set equal to NONE is raised to FAILED, so the
                     // events are flagged as errors. GetHashCode on an int returns the int itself.
-                    defaultErrorSet = defaultErrorSet == ((int)(ErrorSet.NONE)).GetHashCode() ? ((int)(ErrorSet.FAILED)).GetHashCode() : defaultErrorSet;
+                    defaultErrorSet = defaultErrorSet == ((int)(ErrorSet.BACKUP_NOT_AN_ERROR)).GetHashCode() ? ((int)(ErrorSet.BACKUP_SOFTWARE_ERROR)).GetHashCode() : defaultErrorSet;
 
                     foreach (BackupJobEventDto? backupJobEvent in pelveVelJob?.JobEvents)
                     {

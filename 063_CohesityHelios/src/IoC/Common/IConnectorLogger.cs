@@ -11,5 +11,5 @@ public interface IConnectorLogger
     void LogInfo(string message);
     void LogError(string message);
     void LogDomInfo(string message);
-    void LogDomError(string message, Exception ex);
+    void LogDomError(string message, Exception ex = null);
 }

@@ -705,7 +705,7 @@ namespace Selrifen.Capture
 			string filePath;
 
 			if (captureDirectory != null)
-				filePath = captureDirectory + "\\" + dbName + "." + Schema.dbExtension;
+				filePath = Path.Combine(captureDirectory, dbName + "." + Schema.dbExtension);
 			else
 				filePath = dbName + "." + Schema.dbExtension;
 

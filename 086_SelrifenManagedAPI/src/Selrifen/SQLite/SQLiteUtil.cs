@@ -146,7 +146,7 @@ namespace Selrifen.SQLite
             string filePath;
 
             if (DbDirectory != null)
-                filePath = DbDirectory + "\\" + dbName + "." + dbExtension;
+                filePath = Path.Combine(DbDirectory, dbName + "." + dbExtension);
             else
                 filePath = dbName + "." + dbExtension;
 

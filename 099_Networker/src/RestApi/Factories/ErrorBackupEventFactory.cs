@@ -179,7 +179,7 @@ namespace Networker.RestApi.Factories
                     jobItem.Job.CompletionStatus,
                 EventDate = jobItem.StartTime().ToSelrifenDate(),
                 ErrorCount = 1,
-                ErrorSet = ErrorSet.UnknownFailure.GetHashCode(),
+                ErrorSet = ErrorSet.BACKUP_UNKNOWN_ERROR.GetHashCode(),
                 ProprietaryErrorCode = "NSR_E101"
             };
         }
@@ -191,8 +191,8 @@ namespace Networker.RestApi.Factories
                 MessageText = message,
                 EventDate = jobItem.StartTime().ToSelrifenDate(),
                 ErrorCount = 1,
-                ErrorSet = ErrorSet.UnknownFailure.GetHashCode(),
-                ProprietaryErrorCode = ErrorSet.UnknownFailure.ToString()
+                ErrorSet = ErrorSet.BACKUP_UNKNOWN_ERROR.GetHashCode(),
+                ProprietaryErrorCode = ErrorSet.BACKUP_UNKNOWN_ERROR.ToString()
             };
         }
 

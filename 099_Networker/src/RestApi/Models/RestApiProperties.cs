@@ -24,12 +24,12 @@ namespace Networker.RestApi.Models
         /// </summary>
         internal bool IsCapture()
         {
-            return CaptureMode == Capture.cmCapture;
+            return CaptureMode == Capture.Capture;
         }
 
         internal bool IsPlayback()
         {
-            return CaptureMode == Capture.cmPlayback;
+            return CaptureMode == Capture.Playback;
         }
     }
 }

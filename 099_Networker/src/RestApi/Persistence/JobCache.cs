@@ -88,7 +88,7 @@ namespace Networker.RestApi.Persistence
         {
             CopyCacheFile();
 
-            _sqliteUtil = SQLiteUtil.Get(_cacheDirectory, _cacheFileName, OpenMode.Write);
+            _sqliteUtil = SQLiteUtil.Get(_cacheDirectory, _cacheFileName, OpenMode.CreateNewWhenEmpty);
 
             // Validate schema
             CreateSchemaWhenNew();
@@ -103,7 +103,7 @@ namespace Networker.RestApi.Persistence
                 {
                     _sqliteUtil.Dispose();
                     File.Delete(CacheFilePath);
-                    _sqliteUtil = SQLiteUtil.Get(_cacheDirectory, _cacheFileName, OpenMode.Write);
+                    _sqliteUtil = SQLiteUtil.Get(_cacheDirectory, _cacheFileName, OpenMode.CreateNewWhenEmpty);
                     CreateSchemaWhenNew();
                 }
 
@@ -295,7 +295,7 @@ namespace Networker.RestApi.Persistence
             if (!_sqliteUtil.IsTableExist(CacheTableName))
             {
                 // If file is not new and is missing cache table, it is invalid
-                if (_sqliteUtil.FileState != SQLiteFileState.NewFile)
+                if (_sqliteUtil.FileState != SQLiteFileState.Created)
                 {
                     var errorText = string.Format("Invalid data. Missing {0} table.", CacheTableName);
                     Logger.LogError(errorText);

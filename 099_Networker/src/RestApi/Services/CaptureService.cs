@@ -20,7 +20,7 @@ namespace Networker.RestApi.Services
         public void InitializeCaptureUtil(Capture capture, string CapturePath)
         {
             // A normal run changes nothing in the static capture settings.
-            if (capture == Capture.NormalRun) {
+            if (capture == Capture.None) {
                 return;
             }
             string captureFlag;

@@ -78,7 +78,7 @@ namespace DataProtector.RestPlugin.Factories
 
 					// This cause a message in target event, and that can cause ALERTS.
 					backupEvent.ErrorCount = 1;
-					backupEvent.ErrorSet = (long)ErrorSet.Aborted;
+					backupEvent.ErrorSet = (long)ErrorSet.BACKUP_ABORTED_ERROR;
 				}
 				else
 				{
@@ -167,7 +167,7 @@ namespace DataProtector.RestPlugin.Factories
                 MessageText = session.Object + " - Unknown error.",
                 EventDate = SelrifenUtils.ToSelrifenDate(session.StartTime),
                 ErrorCount = 0,
-                ProprietaryErrorCode = ((ErrorSet)ErrorSet.Aborted).ToString(),
+                ProprietaryErrorCode = ((ErrorSet)ErrorSet.BACKUP_ABORTED_ERROR).ToString(),
                 ErrorSet = 1
             };
         }
@@ -184,7 +184,7 @@ namespace DataProtector.RestPlugin.Factories
                 MessageText = targetItem.TargetName() + " - Unknown error.",
                 EventDate = (startTime == null) ? null : SelrifenUtils.ToSelrifenDate(startTime),
                 ErrorCount = 0,
-                ProprietaryErrorCode = ((ErrorSet)ErrorSet.Aborted).ToString(),
+                ProprietaryErrorCode = ((ErrorSet)ErrorSet.BACKUP_ABORTED_ERROR).ToString(),
                 ErrorSet = 1
             };
         }

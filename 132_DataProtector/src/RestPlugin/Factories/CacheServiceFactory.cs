@@ -7,18 +7,18 @@ namespace DataProtector.RestPlugin.Factories
     internal class CacheServiceFactory
     {
         /// <summary>
-        /// RealTimeDetection and Optimizer both use the in-memory cache. Every other capture mode
+        /// Playback and Capture both use the in-memory cache. Every other capture mode
         /// uses the session cache.
         /// </summary>
         internal ICacheService Factory(RestApiProperties restApiProperties)
         {
-			if (restApiProperties.Capture == Capture.RealTimeDetection)
+			if (restApiProperties.Capture == Capture.Playback)
 			{
 				return new MemoryCacheService();
 			}
             
             // Performance is improved in RTD, because cache is always being cleaned in Backups related to current server.
-            else if (restApiProperties.Capture == Capture.Optimizer)
+            else if (restApiProperties.Capture == Capture.Capture)
 			{
 				return new MemoryCacheService();
 			}

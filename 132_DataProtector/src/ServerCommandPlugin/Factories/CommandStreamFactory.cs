@@ -28,9 +28,9 @@ namespace DataProtector.ServerCommandPlugin.Factories
             HpServerCommandLauncher hpServerCommandLauncher = null;
             BackupCaptureUtility backupCaptureUtility = null;
 
-            // In ServerCommNet mode no launcher is built; every other mode runs server commands
+            // In Playback mode no launcher is built; every other mode runs server commands
             // through the launcher.
-            if (jobParameters.CaptureMode != Selrifen.Capture.Capture.ServerCommNet)
+            if (jobParameters.CaptureMode != Selrifen.Capture.Capture.Playback)
             {
                 hpServerCommandLauncher = new HpServerCommandLauncher(jobParameters.RawCapturePath, jobParameters.ServerCommandPath, jobParameters.WinRmPort,
                     jobParameters.ServerName, jobParameters.UserName, jobParameters.Password, jobParameters.PrivateKey);

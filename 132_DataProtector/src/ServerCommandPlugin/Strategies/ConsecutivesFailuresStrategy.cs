@@ -35,7 +35,7 @@ namespace DataProtector.ServerCommandPlugin.Strategies
             // Outside an initial capture, only sessions the cache still reports as needing work
             // are scanned for restart messages.
             _executionStretegy.ForEach(
-                sessionList.Where(t => BackupJobHelper.NeedProcessSession(t) && (jobParameters.CaptureMode == Capture.Initial || _sessionCacheService.CheckSessionStateInCache(t, jobParameters))),
+                sessionList.Where(t => BackupJobHelper.NeedProcessSession(t) && (jobParameters.CaptureMode == Capture.Capture || _sessionCacheService.CheckSessionStateInCache(t, jobParameters))),
                 new ParallelOptions { MaxDegreeOfParallelism = Constants.MaxDegreeOfParallelism },
                 (SessionData session) =>
                 {

@@ -67,7 +67,7 @@ namespace DataProtector.ServerCommandPlugin.Strategies
             var addSessionToCacheStopwatch = statisticsStopwatch.Start("AddSessionToCacheOps");
             _sessionCacheService.AddSessionToCache(session, _dateRange);
             addSessionToCacheStopwatch.Stop();
-            if (_captureMode != Capture.Initial && !_sessionCacheService.CheckSessionStateInCache(session, _jobParameters))
+            if (_captureMode != Capture.Capture && !_sessionCacheService.CheckSessionStateInCache(session, _jobParameters))
             {
                 return;
             }
@@ -80,7 +80,7 @@ namespace DataProtector.ServerCommandPlugin.Strategies
 
             // Empty messages are skipped only in an initial capture; in other modes an empty
             // result falls through to the later checks.
-            if (string.IsNullOrEmpty(sessionMessages) && _captureMode == Capture.Initial)
+            if (string.IsNullOrEmpty(sessionMessages) && _captureMode == Capture.Capture)
             {
                 return;
             }

@@ -20,16 +20,16 @@ namespace DataProtector.ServerCommandPlugin.Streams
         public string GetSessionMessages(SessionData session)
         {
             string BackupComponents = null;
-            if (_captureMode != Capture.PlaybackOnly)
+            if (_captureMode != Capture.Playback)
             {
                 // With capture disabled, the output is returned without saving anything.
                 BackupComponents = _commandLauncher.RunGetSessionMessagesCmd(session);
-                if (_captureMode == Capture.Enabled)
+                if (_captureMode == Capture.Capture)
                     _captureUtility.SaveToFile(CaptureFileType.SessionMessages, BackupComponents, session.Name);
             }
             else
             {
-                // PlaybackOnly never contacts the server; the saved file name must match the
+                // Playback never contacts the server; the saved file name must match the
                 // session name used when it was captured.
                 BackupComponents = this._captureUtility.ReadFile(CaptureFileType.SessionMessages, session.Name);
             }
@@ -39,10 +39,10 @@ namespace DataProtector.ServerCommandPlugin.Streams
         public string GetSessionJobs(SessionData session)
         {
             string BSMJobComponents = null;
-            if (_captureMode != Capture.PlaybackOnly)
+            if (_captureMode != Capture.Playback)
             {
                 BSMJobComponents = _commandLauncher.RunGetJobDataCmd(session);
-                if (_captureMode == Capture.Enabled)
+                if (_captureMode == Capture.Capture)
                     _captureUtility.SaveToFile(CaptureFileType.SessionBackupJobs, BSMJobComponents, session.Name);
             }
             else

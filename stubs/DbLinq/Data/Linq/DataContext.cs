@@ -5,14 +5,15 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
+using System.Data.SQLite;
 using System.Data.Linq.Mapping;
 using System.Linq;
-using System.Runtime.CompilerServices;
-using System.Text;
 using System.Text.RegularExpressions;
 using DbLinq.Data.Linq.Database;
 using DbLinq.Data.Linq.Mapping;
+using DbLinq.Linq;
 using DbLinq.Sqlite;
+using DbLinq.Util;
 using DbLinq.Vendor;
 
 namespace DbLinq.Data.Linq
@@ -23,6 +24,7 @@ namespace DbLinq.Data.Linq
         // Rows loaded while tracking is on: one object per primary key, and the column values it was loaded with.
         readonly Dictionary<string, object> identities = new Dictionary<string, object>();
         readonly Dictionary<object, object[]> originals = new Dictionary<object, object[]>(ReferenceComparer.Instance);
+        readonly HashSet<Type> untracked = new HashSet<Type>();
         readonly HashSet<object> deletes = new HashSet<object>(ReferenceComparer.Instance);
         readonly bool ownsConnection;
 
@@ -48,7 +50,7 @@ namespace DbLinq.Data.Linq
             if (provider.Success && !provider.Groups[1].Value.Equals("Sqlite", StringComparison.OrdinalIgnoreCase))
                 throw new NotSupportedException("DbLinq provider " + provider.Groups[1].Value + " is not available; SQLite is.");
             Vendor = new SqliteVendor();
-            Connection = (DbConnection)Vendor.CreateDbConnection(fileOrServerOrConnection.Remove(provider.Index, provider.Length));
+            Connection = new SQLiteConnection(fileOrServerOrConnection.Remove(provider.Index, provider.Length));
             ownsConnection = true;
         }
 
@@ -82,14 +84,14 @@ namespace DbLinq.Data.Linq
                     foreach (var entry in originals.ToList())
                     {
                         if (deletes.Contains(entry.Key)) continue;
-                        var meta = MetaTable.Get(entry.Key.GetType());
+                        var meta = TableMapping.Get(entry.Key.GetType());
                         var current = meta.Columns.Select(c => c.Get(entry.Key)).ToArray();
                         var changed = Enumerable.Range(0, current.Length).Where(i => !Equals(current[i], entry.Value[i])).ToList();
                         if (changed.Count == 0) continue;
                         using (var cmd = Command(tx))
                         {
                             cmd.CommandText = "UPDATE " + meta.QuotedName + " SET "
-                                + string.Join(", ", changed.Select(i => MetaTable.Quote(meta.Columns[i].Name) + " = " + Parameter(cmd, current[i])))
+                                + string.Join(", ", changed.Select(i => TableMapping.Quote(meta.Columns[i].Name) + " = " + Parameter(cmd, current[i])))
                                 + " WHERE " + KeyCondition(cmd, meta, entry.Value);
                             cmd.ExecuteNonQuery();
                         }
@@ -97,7 +99,7 @@ namespace DbLinq.Data.Linq
                     }
                     foreach (var entity in deletes)
                     {
-                        var meta = MetaTable.Get(entity.GetType());
+                        var meta = TableMapping.Get(entity.GetType());
                         var values = meta.Columns.Select(c => c.Get(entity)).ToArray();
                         using (var cmd = Command(tx))
                         {
@@ -117,13 +119,22 @@ namespace DbLinq.Data.Linq
             originals.Clear();
         }
 
+        /// <summary>Rows of TEntity loaded from now on are not tracked (for large tables read once).</summary>
+        public void AddEntityToObjectTrackingDisabledList<TEntity>() => untracked.Add(typeof(TEntity));
+
+        public void RemoveEntityFromObjectTrackingDisabledList<TEntity>() => untracked.Remove(typeof(TEntity));
+
         /// <summary>Reads the rows of a reader the caller ran as objects of TResult, matching columns by name.</summary>
         public IEnumerable<TResult> Translate<TResult>(DbDataReader reader)
         {
-            var meta = MetaTable.Get(typeof(TResult));
+            var meta = TableMapping.Get(typeof(TResult));
             var map = ColumnMap(meta, reader);
             while (reader.Read())
-                yield return (TResult)Materialize(meta, reader, map);
+            {
+                var row = new object[reader.FieldCount];
+                reader.GetValues(row);
+                yield return (TResult)Materialize(meta, row, map);
+            }
         }
 
         public void Dispose()
@@ -136,15 +147,20 @@ namespace DbLinq.Data.Linq
             deletes.Add(entity);
         }
 
-        /// <summary>SELECT of the mapped columns, optionally filtered by a WHERE clause over the given parameters.</summary>
-        internal List<TEntity> Load<TEntity>(string where, IList<object> args)
+        /// <summary>
+        /// SELECT of the mapped columns, optionally filtered by a WHERE clause over the given parameters.
+        /// Each row becomes an object (and is tracked) when enumeration reaches it, as when DbLinq
+        /// reads rows from the reader.
+        /// </summary>
+        internal IEnumerable<TEntity> Load<TEntity>(string where, IList<object> args)
         {
-            var meta = MetaTable.Get(typeof(TEntity));
-            var rows = new List<TEntity>();
+            var meta = TableMapping.Get(typeof(TEntity));
+            var rows = new List<object[]>();
+            int[] map;
             using (OpenConnection())
             using (var cmd = Command(Transaction))
             {
-                cmd.CommandText = "SELECT " + string.Join(", ", meta.Columns.Select(c => MetaTable.Quote(c.Name))) + " FROM " + meta.QuotedName;
+                cmd.CommandText = "SELECT " + string.Join(", ", meta.Columns.Select(c => TableMapping.Quote(c.Name))) + " FROM " + meta.QuotedName;
                 if (where != null)
                 {
                     for (int i = 0; i < args.Count; i++) Parameter(cmd, args[i]);
@@ -152,21 +168,25 @@ namespace DbLinq.Data.Linq
                 }
                 using (var reader = cmd.ExecuteReader())
                 {
-                    var map = ColumnMap(meta, reader);
+                    map = ColumnMap(meta, reader);
                     while (reader.Read())
-                        rows.Add((TEntity)Materialize(meta, reader, map));
+                    {
+                        var row = new object[reader.FieldCount];
+                        reader.GetValues(row);
+                        rows.Add(row);
+                    }
                 }
             }
-            return rows;
+            return new LoadedRows<TEntity>(rows, row => (TEntity)Materialize(meta, row, map));
         }
 
         /// <summary>For each field of the reader, the index of the column it fills (-1: none).</summary>
-        static int[] ColumnMap(MetaTable meta, IDataRecord record) =>
+        static int[] ColumnMap(TableMapping meta, IDataRecord record) =>
             Enumerable.Range(0, record.FieldCount)
                 .Select(f => meta.Columns.FindIndex(c => string.Equals(c.Name, record.GetName(f), StringComparison.OrdinalIgnoreCase)))
                 .ToArray();
 
-        object Materialize(MetaTable meta, IDataRecord record, int[] map)
+        object Materialize(TableMapping meta, object[] row, int[] map)
         {
             var entity = Activator.CreateInstance(meta.Type, true);
             var values = new object[meta.Columns.Count];
@@ -174,10 +194,10 @@ namespace DbLinq.Data.Linq
             {
                 var i = map[f];
                 if (i < 0) continue;
-                values[i] = MetaTable.FromDb(record.GetValue(f), meta.Columns[i].Type);
+                values[i] = TableMapping.FromDb(row[f], meta.Columns[i].Type);
                 meta.Columns[i].Set(entity, values[i]);
             }
-            if (!ObjectTrackingEnabled || meta.Keys.Count == 0) return entity;
+            if (!ObjectTrackingEnabled || meta.Keys.Count == 0 || untracked.Contains(meta.Type)) return entity;
             var key = IdentityKey(meta, meta.Keys.Select(k => values[meta.Columns.IndexOf(k)]));
             if (identities.TryGetValue(key, out var known)) return known;
             identities[key] = entity;
@@ -188,19 +208,19 @@ namespace DbLinq.Data.Linq
         void Forget(object entity)
         {
             if (!originals.TryGetValue(entity, out var values)) return;
-            var meta = MetaTable.Get(entity.GetType());
+            var meta = TableMapping.Get(entity.GetType());
             identities.Remove(IdentityKey(meta, meta.Keys.Select(k => values[meta.Columns.IndexOf(k)])));
             originals.Remove(entity);
         }
 
-        static string IdentityKey(MetaTable meta, IEnumerable<object> keyValues) =>
+        static string IdentityKey(TableMapping meta, IEnumerable<object> keyValues) =>
             meta.Type.FullName + "\u0001" + string.Join("\u0001", keyValues.Select(v => v == null ? "\u0002" : v.GetType().Name + ":" + v));
 
-        string KeyCondition(DbCommand cmd, MetaTable meta, object[] values)
+        string KeyCondition(DbCommand cmd, TableMapping meta, object[] values)
         {
             if (meta.Keys.Count == 0)
                 throw new InvalidOperationException(meta.Type.Name + " has no primary key column, so its rows can't be updated or deleted.");
-            return string.Join(" AND ", meta.Keys.Select(k => MetaTable.Quote(k.Name) + " IS " + Parameter(cmd, values[meta.Columns.IndexOf(k)])));
+            return string.Join(" AND ", meta.Keys.Select(k => TableMapping.Quote(k.Name) + " IS " + Parameter(cmd, values[meta.Columns.IndexOf(k)])));
         }
 
         internal DbCommand Command(IDbTransaction transaction)
@@ -215,7 +235,7 @@ namespace DbLinq.Data.Linq
         {
             var p = cmd.CreateParameter();
             p.ParameterName = "@p" + cmd.Parameters.Count;
-            p.Value = MetaTable.ToDb(value);
+            p.Value = TableMapping.ToDb(value);
             cmd.Parameters.Add(p);
             return p.ParameterName;
         }
@@ -244,13 +264,6 @@ namespace DbLinq.Data.Linq
             readonly DbConnection connection;
             public Closer(DbConnection connection) { this.connection = connection; }
             public void Dispose() => connection.Close();
-        }
-
-        sealed class ReferenceComparer : IEqualityComparer<object>
-        {
-            public static readonly ReferenceComparer Instance = new ReferenceComparer();
-            public new bool Equals(object x, object y) => ReferenceEquals(x, y);
-            public int GetHashCode(object obj) => RuntimeHelpers.GetHashCode(obj);
         }
     }
 }

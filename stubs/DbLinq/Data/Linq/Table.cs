@@ -33,8 +33,7 @@ namespace DbLinq.Data.Linq
 
         public void BulkInsert(IEnumerable<TEntity> entities, int pageSize)
         {
-            using (Context.OpenConnection())
-                Context.Vendor.BulkInsert(this, entities, pageSize, Context.Transaction);
+            Context.Vendor.BulkInsert(this, entities, pageSize, Context.Transaction);
         }
 
         /// <summary>Queues the rows for deletion by primary key at the next SubmitChanges.</summary>
@@ -45,6 +44,7 @@ namespace DbLinq.Data.Linq
 
         IEnumerable ITableSource.Load(string where, IList<object> args) => Context.Load<TEntity>(where, args);
 
+        /// <summary>All rows; each becomes an object (and is tracked) when the enumeration reaches it.</summary>
         public IEnumerator<TEntity> GetEnumerator() => Context.Load<TEntity>(null, null).GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }

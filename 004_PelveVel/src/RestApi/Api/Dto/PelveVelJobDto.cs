@@ -197,7 +197,7 @@ namespace PelveVel.RestApi.Api.Dto
             if (JobSummary.IsSuccess())
             {
                 // A success result wins over any status text.
-                return (long)ErrorSet.None;
+                return (long)ErrorSet.BACKUP_NOT_AN_ERROR;
             }
 
             string jobStatus = GetJobStatus();
@@ -208,15 +208,15 @@ namespace PelveVel.RestApi.Api.Dto
                 case "warning":
                     // Warnings and errors both map to Unknown, not Failed, so only "failed" and
                     // "killed" get their own categories.
-                    return (long)ErrorSet.Unknown;
+                    return (long)ErrorSet.BACKUP_UNKNOWN_ERROR;
                 case "errors":
-                    return (long)ErrorSet.Unknown;
+                    return (long)ErrorSet.BACKUP_UNKNOWN_ERROR;
                 case "killed":
-                    return (long)ErrorSet.Aborted;
+                    return (long)ErrorSet.BACKUP_ABORTED_ERROR;
                 case "failed":
-                    return (long)ErrorSet.Failed;
+                    return (long)ErrorSet.BACKUP_SOFTWARE_ERROR;
                 default:
-                    return (long)ErrorSet.Unknown;
+                    return (long)ErrorSet.BACKUP_UNKNOWN_ERROR;
             }
         }
 

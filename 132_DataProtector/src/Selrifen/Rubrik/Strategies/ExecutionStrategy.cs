@@ -17,7 +17,7 @@ namespace Selrifen.Rubrik.Strategies {
         public void ForEach<T>(IEnumerable<T> stream, ParallelOptions parallelOptions, Action<T> action) {
             // Test and Debug modes run items one at a time on the calling thread, so order is kept
             // and exceptions surface directly; other modes hand the items to Parallel.ForEach.
-            if (_captureMode == Selrifen.Capture.Capture.Test || _captureMode == Selrifen.Capture.Capture.Debug) {
+            if (_captureMode == Selrifen.Capture.Capture.Capture || _captureMode == Selrifen.Capture.Capture.Playback) {
                 foreach (var item in stream) {
                     action(item);
                 }

@@ -224,7 +224,7 @@ namespace Selrifen.DataCollection.Connectors.AzureREST
                 });
                 account.BlobVersioningEnabled = blobServiceProperties.IsVersioningEnabled;
 
-                if (request.Connector.StorageContainerDetails == YesNoSelection.yes)
+                if (request.Connector.StorageContainerDetails == YesNoSelection.Yes)
                 {
                     _logger.LogTrace("Getting detailed metrics for subscription {subscription} / account {account}", subscription, account.Name);
                     // The four collectors for one account run concurrently. Each one adds its own

@@ -11,7 +11,7 @@ using System.Reflection;
 namespace DbLinq.Data.Linq.Mapping
 {
     /// <summary>One mapped column: its name and the member (or Storage field) holding its value.</summary>
-    internal sealed class MetaColumn
+    internal sealed class ColumnMapping
     {
         public string Name;
         public string MemberName;
@@ -32,18 +32,18 @@ namespace DbLinq.Data.Linq.Mapping
     }
 
     /// <summary>The table of an entity type: its name, columns in declaration order, and key columns.</summary>
-    internal sealed class MetaTable
+    internal sealed class TableMapping
     {
-        static readonly ConcurrentDictionary<Type, MetaTable> tables = new ConcurrentDictionary<Type, MetaTable>();
+        static readonly ConcurrentDictionary<Type, TableMapping> tables = new ConcurrentDictionary<Type, TableMapping>();
 
         public readonly Type Type;
         public readonly string QuotedName;
-        public readonly List<MetaColumn> Columns = new List<MetaColumn>();
-        public readonly List<MetaColumn> Keys;
+        public readonly List<ColumnMapping> Columns = new List<ColumnMapping>();
+        public readonly List<ColumnMapping> Keys;
 
-        public static MetaTable Get(Type type) => tables.GetOrAdd(type, t => new MetaTable(t));
+        public static TableMapping Get(Type type) => tables.GetOrAdd(type, t => new TableMapping(t));
 
-        MetaTable(Type type)
+        TableMapping(Type type)
         {
             Type = type;
             var table = (TableAttribute)Attribute.GetCustomAttribute(type, typeof(TableAttribute), true);
@@ -57,7 +57,7 @@ namespace DbLinq.Data.Linq.Mapping
                 {
                     var column = (ColumnAttribute)Attribute.GetCustomAttribute(member, typeof(ColumnAttribute), true);
                     if (column == null) continue;
-                    var c = new MetaColumn
+                    var c = new ColumnMapping
                     {
                         Name = column.Name ?? member.Name,
                         MemberName = member.Name,
@@ -84,7 +84,7 @@ namespace DbLinq.Data.Linq.Mapping
             return null;
         }
 
-        public MetaColumn Find(string memberName) => Columns.FirstOrDefault(c => c.MemberName == memberName);
+        public ColumnMapping Find(string memberName) => Columns.FirstOrDefault(c => c.MemberName == memberName);
 
         public static string Quote(string name) => "\"" + name.Replace("\"", "\"\"") + "\"";
 

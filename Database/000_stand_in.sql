@@ -1,0 +1,23 @@
+-- What the SQL Server stand-in (stubs/SqlServer) and the procedures written for it rely on.
+--
+-- How the stand-in maps SQL Server onto MariaDB (write the schema's procedures to it):
+-- * A caller's parameter @x binds the procedure parameter x (or p_x, where x would hide a column), by name;
+--   parameters the caller leaves out get NULL. OUT/INOUT parameters come back as output parameters.
+-- * An OUT parameter named RETURN_VALUE becomes the procedure's return value (RETURN n in T-SQL).
+-- * A table-valued parameter @x arrives as the temporary table `@x`, columns c1, c2, ... in the order of
+--   the table type's columns (SqlClient sends no column names), for the length of the call.
+-- * Temporary tables a text batch creates (#t) are MariaDB temporary tables named `#t`, which the
+--   procedures the batch then calls read as `#t`.
+-- * Result columns: BOOLEAN/BIT(1) read back as bit, TINYINT UNSIGNED as tinyint, CHAR(36) as
+--   uniqueidentifier, DATETIME as datetime; integer results of expressions (COUNT(*), SUM of ints,
+--   variables) as int when they fit.
+-- * Errors: SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT = '...' arrives as error 50000 (RAISERROR);
+--   with MYSQL_ERRNO = n (n >= 50000) as error n.
+
+DELIMITER //
+
+-- CAST(x AS BIT): MariaDB casts to no boolean type, so the stand-in's rewrite calls this.
+CREATE FUNCTION tsql_bit(v DOUBLE) RETURNS BOOLEAN DETERMINISTIC
+RETURN v <> 0 //
+
+DELIMITER ;
