@@ -87,8 +87,12 @@ sealed class Backend : IAsyncDisposable
                 await using var cmd = new MySqlCommand(text, _conn);
                 foreach (var p in parameters ?? Array.Empty<RpcParam>())
                     cmd.Parameters.AddWithValue(p.Name, SqlType.ToMariaDb(p.Value));
-                bool dml = stmt is SimpleStmt s && (s.Toks[0].Is("INSERT") || s.Toks[0].Is("UPDATE") || s.Toks[0].Is("DELETE"));
-                await StreamResultsAsync(cmd, w, asRpc ? DoneInProc : Done, dml);
+                // SqlClient counts rows only from DONE tokens whose command is not a SELECT.
+                ushort countCmd = stmt is not SimpleStmt s ? (ushort)0 : s.Toks[0].Upper switch
+                {
+                    "INSERT" => 0xC3, "DELETE" => 0xC4, "UPDATE" or "EXEC" or "EXECUTE" => 0xC5, _ => 0,
+                };
+                await StreamResultsAsync(cmd, w, asRpc ? DoneInProc : Done, countCmd);
             }
             w.Done(asRpc ? DoneProc : Done, 0, 0);
         }
@@ -151,7 +155,7 @@ sealed class Backend : IAsyncDisposable
 
             call.CommandText = (presets.Count > 0 ? "SET " + string.Join(", ", presets) + "; " : "") + $"CALL `{proc.Name}`({string.Join(", ", args)})";
             Log(call.CommandText);
-            await StreamResultsAsync(call, w, DoneInProc, countRows: true);
+            await StreamResultsAsync(call, w, DoneInProc, 0xC5);
 
             int status = 0;
             var values = new object[outputs.Count];
@@ -223,8 +227,8 @@ sealed class Backend : IAsyncDisposable
 
     // ---- results ----
 
-    /// <summary>Writes every result set of the command (COLMETADATA, ROWs, a DONE token each) and a row count for DML.</summary>
-    async Task StreamResultsAsync(MySqlCommand cmd, TokenWriter w, byte doneToken, bool countRows)
+    /// <summary>Writes every result set of the command (COLMETADATA, ROWs, a DONE token each), then the rows changed under countCmd (0: none).</summary>
+    async Task StreamResultsAsync(MySqlCommand cmd, TokenWriter w, byte doneToken, ushort countCmd)
     {
         await using var r = await cmd.ExecuteReaderAsync();
         do
@@ -243,8 +247,8 @@ sealed class Backend : IAsyncDisposable
             foreach (var row in rows) w.Row(columns, row);
             w.Done(doneToken, TokenWriter.DoneMore | TokenWriter.DoneCount, rows.Count);
         } while (await r.NextResultAsync());
-        if (countRows && r.RecordsAffected >= 0)
-            w.Done(doneToken, TokenWriter.DoneMore | TokenWriter.DoneCount, r.RecordsAffected);
+        if (countCmd != 0 && r.RecordsAffected >= 0)
+            w.Done(doneToken, TokenWriter.DoneMore | TokenWriter.DoneCount, r.RecordsAffected, countCmd);
     }
 
     /// <summary>
