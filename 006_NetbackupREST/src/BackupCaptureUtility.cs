@@ -3,7 +3,6 @@ using Netbackup.Service;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Selrifen.ClientDom;
 
 namespace NetbackupREST
 {

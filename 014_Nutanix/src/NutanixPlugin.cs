@@ -374,7 +374,7 @@ namespace Nutanix
                         CanonicalLevel = "Unknown",
                         Description = $"Every {item.EveryNth} {item.Type}",
                         PolicyInfo = policyInfo,
-                        EffectiveDate = SelrifenUtils.FromSelrifenDate(item.UserStartTimeInUsecs/1000000)
+                        EffectiveDate = SelrifenUtils.FromSelrifenDate(item.UserStartTimeInUsecs/1000)
                     };
                     policySchedules.Add(policySchedule);
                 }

@@ -75,6 +75,15 @@ namespace EMCUnity
             return "26E34708";
         }
 
+        /// <summary>
+        /// The storage run goes through the collection's EMC Unity connector, which uses this plugin's settings as its
+        /// connector; the plugin itself collects nothing here.
+        /// </summary>
+        public void CollectStorage()
+        {
+            throw new NotSupportedException();
+        }
+
         public void InitializeDI()
         {
             if (_serviceProvider == null && !String.IsNullOrEmpty(Username))

@@ -32,7 +32,7 @@ namespace BLL
         /// </summary>
         public static Regex client = new Regex(@", (?<client>.*)\): ", RegexOptions.IgnoreCase | RegexOptions.Compiled);
         
-        public delegate void MailAlertAsyncDelegate( SavedReport savedRep, EmailMessage Message, Entities.Reports.ReportSecurityContext rsc, System.Security.Principal.WindowsIdentity identity, bool unzonedClientsVisible, EReportDataActionType requestor, bool obladexCacheEnabled = false, int request_id = -1, AppServer.DataContracts.EZipEmailFileLimits zipFilesWhenSizeOver = EZipEmailFileLimits.unlimited_specifies_as_zero );
+        public delegate void MailAlertAsyncDelegate( SavedReport savedRep, EmailMessage Message, Entities.Reports.ReportSecurityContext rsc, System.Security.Principal.WindowsIdentity identity, bool unzonedClientsVisible, EReportDataActionType requestor, bool obladexCacheEnabled = false, int request_id = -1, AppServer.DataContracts.EZipEmailFileLimits zipFilesWhenSizeOver = EZipEmailFileLimits.Always );
 
         /// <summary>
         /// Defaults to true when the alert has no run-as user; otherwise visibility requires a
@@ -252,7 +252,7 @@ namespace BLL
                 EReportDataActionType.NightlyAlertProcessor,
                 false,
                 -1,
-                EZipEmailFileLimits.no_zip
+                EZipEmailFileLimits.Never
 			});
         }
 
@@ -310,7 +310,7 @@ namespace BLL
                 requestor,
                 false,
                 request_id,
-                EZipEmailFileLimits.no_zip
+                EZipEmailFileLimits.Never
 			});
         }
 

@@ -1882,7 +1882,7 @@ namespace BLL
 
     #endregion
 
-    public static Dictionary<int, Zone.ZoneEntity> GetBackupServerZones(int[] serverIds)
+    public static Dictionary<int, Entities.Zone.ZoneEntity> GetBackupServerZones(int[] serverIds)
     {
       return ServerPropertiesDAL.Instance.GetBackupServerZones(serverIds);
     }

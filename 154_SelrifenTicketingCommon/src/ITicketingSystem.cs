@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using TicketingInstanceApiConnection = Entities.TicketingInstanceApiConnection;
 using TicketingTableFieldLabelName = Entities.TicketingTableFieldLabelName;
 using TicketingIncident = Entities.TicketingIncident;
-using TicketingFirewallSetting = Entities.TicketingFirewallSetting;
 using TicketingSystem = Entities.TicketingSystem;
 
 namespace Selrifen.Ticketing.Common

@@ -5,8 +5,8 @@ namespace Selrifen.Ticketing.Common
     /// </summary>
     public enum IncidentEventType
     {
-        New = 1,
-        Update = 2,
-        Close = 3
+        NEW = 1,
+        UPDATE = 2,
+        CLOSE = 3
     }
 }

@@ -8,9 +8,10 @@
 //   METHOD PATH[?QUERY] | STATUS | BODYFILE | RESPONSE HEADERS | CONDITION | CONDITION ...
 //   PATH matches the request path exactly (ignoring case); with ?QUERY the raw query must match as well,
 //   without it any query matches. BODYFILE is relative to the folder ("-" or empty: no body). RESPONSE HEADERS
-//   is "Name: value; Name: value" (optional). Each CONDITION (optional) is "header Name: value" (the request
-//   has that header value) or "body TEXT" (the request body contains TEXT). The first route that matches
-//   answers; no match answers 404.
+//   is "Name: value; Name: value" (optional; a piece without ':' belongs to the header before it, as in
+//   "Set-Cookie: A=1; Path=/"; a header named twice is sent twice). Each CONDITION (optional) is
+//   "header Name: value" (the request has that header value) or "body TEXT" (the request body contains TEXT).
+//   The first route that matches answers; no match answers 404.
 // --port 0 (the default) takes a free port; "Listening on URL" is printed once the server is up.
 // --https serves TLS with a self-signed certificate for 127.0.0.1 and localhost: FILE.crt (PEM) and FILE.key
 // are reused when present, else made at start and written there, so a tester can trust FILE.crt.
@@ -68,7 +69,7 @@ app.Run(async context =>
 
     context.Response.StatusCode = route.Status;
     foreach (var header in route.ResponseHeaders)
-        context.Response.Headers[header.Key] = header.Value;
+        context.Response.Headers.Append(header.Key, header.Value);
     if (route.BodyFile != null)
     {
         if (!context.Response.Headers.ContainsKey("Content-Type"))
@@ -134,11 +135,20 @@ class Route
         return routes;
     }
 
-    static List<KeyValuePair<string, string>> ParseHeaders(string text) =>
-        text.Split(';', StringSplitOptions.RemoveEmptyEntries)
-            .Select(h => h.Split(':', 2))
-            .Select(h => new KeyValuePair<string, string>(h[0].Trim(), h[1].Trim()))
-            .ToList();
+    // A piece without ':' goes on with the header before it ("Set-Cookie: A=1; Path=/", "Cookie: A=1; B=2").
+    static List<KeyValuePair<string, string>> ParseHeaders(string text)
+    {
+        var headers = new List<KeyValuePair<string, string>>();
+        foreach (var piece in text.Split(';', StringSplitOptions.RemoveEmptyEntries))
+        {
+            var h = piece.Split(':', 2);
+            if (h.Length == 1 && headers.Count > 0)
+                headers[^1] = new KeyValuePair<string, string>(headers[^1].Key, headers[^1].Value + "; " + piece.Trim());
+            else
+                headers.Add(new KeyValuePair<string, string>(h[0].Trim(), h[1].Trim()));
+        }
+        return headers;
+    }
 
     public bool Matches(HttpRequest request, string body) =>
         string.Equals(Method, request.Method, StringComparison.OrdinalIgnoreCase)

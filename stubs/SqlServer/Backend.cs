@@ -9,12 +9,14 @@ namespace SqlServerStandIn;
 /// <summary>An RPC parameter as the client sent it.</summary>
 sealed record RpcParam(string Name, bool Output, SqlType Type, object Value);
 
-sealed class Backend : IAsyncDisposable
+sealed partial class Backend : IAsyncDisposable
 {
     const byte Done = 0xFD, DoneProc = 0xFE, DoneInProc = 0xFF;
 
     readonly MySqlConnection _conn;
     readonly bool _verbose;
+    MySqlCommand _current;
+    volatile bool _cancelled;
     public string Database => _conn.Database;
 
     Backend(MySqlConnection conn, bool verbose) { _conn = conn; _verbose = verbose; }
@@ -37,6 +39,16 @@ sealed class Backend : IAsyncDisposable
     }
 
     public ValueTask DisposeAsync() => _conn.DisposeAsync();
+
+    /// <summary>An attention from the client: stops the running statement (KILL QUERY) and the rest of the request.</summary>
+    public void Cancel()
+    {
+        _cancelled = true;
+        try { _current?.Cancel(); } catch (Exception ex) when (ex is MySqlException or InvalidOperationException) { }
+    }
+
+    /// <summary>Called before each request: an earlier attention is done with.</summary>
+    public void StartRequest() => _cancelled = false;
 
     /// <summary>Clears the session as SQL Server's sp_reset_connection does: temporary tables, variables, an open transaction.</summary>
     public async Task ResetAsync() => await _conn.ResetConnectionAsync();
@@ -74,12 +86,20 @@ sealed class Backend : IAsyncDisposable
 
     // ---- text batches ----
 
-    /// <summary>Runs a T-SQL batch statement by statement. Stops at the first error, which it reports.</summary>
+    /// <summary>
+    /// Runs a T-SQL batch statement by statement. As in SQL Server, a failing statement is reported and the
+    /// batch goes on, unless the batch set XACT_ABORT ON or the error is a syntax error or a deadlock.
+    /// </summary>
     public async Task RunBatchAsync(string sql, IReadOnlyList<RpcParam> parameters, TokenWriter w, bool asRpc)
     {
-        try
+        byte doneToken = asRpc ? DoneInProc : Done;
+        bool xactAbort = false;
+        foreach (var stmt in TSql.Parse(sql))
         {
-            foreach (var stmt in TSql.Parse(sql))
+            if (_cancelled) break;
+            if (stmt is SimpleStmt set && set.Toks.Count == 3 && set.Toks[0].Is("SET") && set.Toks[1].Is("XACT_ABORT"))
+                xactAbort = set.Toks[2].Is("ON");
+            try
             {
                 string text = await TSql.RewriteAsync(stmt, LookupAsync);
                 if (string.IsNullOrWhiteSpace(text)) continue;
@@ -88,19 +108,21 @@ sealed class Backend : IAsyncDisposable
                 foreach (var p in parameters ?? Array.Empty<RpcParam>())
                     cmd.Parameters.AddWithValue(p.Name, SqlType.ToMariaDb(p.Value));
                 // SqlClient counts rows only from DONE tokens whose command is not a SELECT.
-                ushort countCmd = stmt is not SimpleStmt s ? (ushort)0 : s.Toks[0].Upper switch
+                ushort countCmd = stmt is not SimpleStmt s ? (ushort)0 : (ushort)(s.Toks[0].Upper switch
                 {
                     "INSERT" => 0xC3, "DELETE" => 0xC4, "UPDATE" or "EXEC" or "EXECUTE" => 0xC5, _ => 0,
-                };
-                await StreamResultsAsync(cmd, w, asRpc ? DoneInProc : Done, countCmd);
+                });
+                await StreamResultsAsync(cmd, w, doneToken, countCmd);
             }
-            w.Done(asRpc ? DoneProc : Done, 0, 0);
+            catch (Exception ex) when (ex is MySqlException or TSqlException or NotSupportedException or OperationCanceledException)
+            {
+                if (_cancelled) break;
+                int number = WriteError(w, ex, null);
+                w.Done(doneToken, TokenWriter.DoneMore | TokenWriter.DoneError, 0);
+                if (xactAbort || number is 102 or 1205) break;
+            }
         }
-        catch (Exception ex) when (ex is MySqlException or TSqlException or NotSupportedException)
-        {
-            WriteError(w, ex, null);
-            w.Done(asRpc ? DoneProc : Done, TokenWriter.DoneError, 0);
-        }
+        w.Done(asRpc ? DoneProc : Done, 0, 0);
     }
 
     // ---- procedure calls ----
@@ -176,8 +198,9 @@ sealed class Backend : IAsyncDisposable
             }
             w.Done(DoneProc, 0, 0);
         }
-        catch (Exception ex) when (ex is MySqlException or TSqlException or NotSupportedException)
+        catch (Exception ex) when (ex is MySqlException or TSqlException or NotSupportedException or OperationCanceledException)
         {
+            if (_cancelled) return;
             WriteError(w, ex, callerName);
             w.Done(DoneProc, TokenWriter.DoneError, 0);
         }
@@ -230,6 +253,7 @@ sealed class Backend : IAsyncDisposable
     /// <summary>Writes every result set of the command (COLMETADATA, ROWs, a DONE token each), then the rows changed under countCmd (0: none).</summary>
     async Task StreamResultsAsync(MySqlCommand cmd, TokenWriter w, byte doneToken, ushort countCmd)
     {
+        _current = cmd;
         await using var r = await cmd.ExecuteReaderAsync();
         do
         {
@@ -304,10 +328,11 @@ sealed class Backend : IAsyncDisposable
 
     // ---- errors ----
 
-    static void WriteError(TokenWriter w, Exception ex, string procName)
+    static int WriteError(TokenWriter w, Exception ex, string procName)
     {
         var (number, severity, message) = MapError(ex);
         w.Message(true, number, number == 2812 ? (byte)62 : (byte)1, severity, message, number == 2812 ? "" : procName ?? "");
+        return number;
     }
 
     /// <summary>A MariaDB error as SQL Server would number and word it, where the product looks at it.</summary>

@@ -42,9 +42,11 @@ sealed class Session
     {
         try
         {
+            Task<TdsMessage> next = null;
             while (true)
             {
-                var msg = await _channel.ReadMessageAsync();
+                var msg = await (next ?? _channel.ReadMessageAsync());
+                next = null;
                 if (msg == null) break;
                 if (_backend == null && msg.Type == PacketType.PreLogin) { await PreLoginAsync(); continue; }
                 if (_backend == null && msg.Type == PacketType.Login7)
@@ -54,40 +56,37 @@ sealed class Session
                 }
                 if (_backend == null) break;
                 var w = new TokenWriter(ServerName);
-                if (msg.ResetConnection)
+                if (msg.Type == PacketType.Attention)
                 {
-                    Log("reset connection");
-                    await _backend.ResetAsync();
-                    _transactionDescriptor = null;
-                    w.EnvChangeBinary(18, null, null);
+                    // The request it was meant for had already ended: all that is left is the acknowledgement.
+                    w.Done(0xFD, TokenWriter.DoneAttn, 0);
+                    await _channel.SendAsync(PacketType.Reply, w.ToArray());
+                    continue;
                 }
-                switch (msg.Type)
+                // While the request runs, the next message is read: an attention cancels the request.
+                _backend.StartRequest();
+                var work = HandleAsync(msg, w);
+                next = _channel.ReadMessageAsync();
+                bool attention = false;
+                if (await Task.WhenAny(work, next) == next)
                 {
-                    case PacketType.SqlBatch:
+                    var interrupting = await next;
+                    if (interrupting == null || interrupting.Type == PacketType.Attention)
                     {
-                        var r = new TdsReader(msg.Data);
-                        r.SkipAllHeaders();
-                        string sql = Encoding.Unicode.GetString(msg.Data, r.Pos, msg.Data.Length - r.Pos);
-                        Log("batch: " + sql.Trim());
-                        await _backend.RunBatchAsync(sql, null, w, asRpc: false);
-                        break;
+                        Log(interrupting == null ? "client gone" : "attention");
+                        _backend.Cancel();
+                        attention = interrupting != null;
+                        next = interrupting == null ? Task.FromResult<TdsMessage>(null) : null;
                     }
-                    case PacketType.Rpc:
-                        await RpcAsync(msg.Data, w);
-                        break;
-                    case PacketType.TransactionManager:
-                        await TransactionAsync(msg.Data, w);
-                        break;
-                    case PacketType.Attention:
-                        // Requests run to their end before the next message is read, so all that is left is the acknowledgement.
-                        w.Done(0xFD, TokenWriter.DoneAttn, 0);
-                        break;
-                    default:
-                        w.Message(true, 50000, 1, 16, $"The SQL Server stand-in does not handle TDS message type 0x{msg.Type:X2}.");
-                        w.Done(0xFD, TokenWriter.DoneError, 0);
-                        break;
                 }
+                await work;
                 await _channel.SendAsync(PacketType.Reply, w.ToArray());
+                if (attention)
+                {
+                    var ack = new TokenWriter(ServerName);
+                    ack.Done(0xFD, TokenWriter.DoneAttn, 0);
+                    await _channel.SendAsync(PacketType.Reply, ack.ToArray());
+                }
             }
         }
         catch (Exception ex) when (ex is IOException or SocketException or ObjectDisposedException or InvalidDataException)
@@ -102,6 +101,43 @@ sealed class Session
         {
             if (_backend != null) await _backend.DisposeAsync();
             _client.Dispose();
+        }
+    }
+
+    async Task HandleAsync(TdsMessage msg, TokenWriter w)
+    {
+        if (msg.ResetConnection)
+        {
+            Log("reset connection");
+            await _backend.ResetAsync();
+            _transactionDescriptor = null;
+            w.EnvChangeBinary(18, null, null);
+        }
+        switch (msg.Type)
+        {
+            case PacketType.SqlBatch:
+            {
+                var r = new TdsReader(msg.Data);
+                r.SkipAllHeaders();
+                string sql = Encoding.Unicode.GetString(msg.Data, r.Pos, msg.Data.Length - r.Pos);
+                Log("batch: " + sql.Trim());
+                if (!await _backend.TryBulkCopyBatchAsync(sql, w, _transactionDescriptor != null))
+                    await _backend.RunBatchAsync(sql, null, w, asRpc: false);
+                break;
+            }
+            case PacketType.BulkLoad:
+                await _backend.BulkLoadAsync(msg.Data, w);
+                break;
+            case PacketType.Rpc:
+                await RpcAsync(msg.Data, w);
+                break;
+            case PacketType.TransactionManager:
+                await TransactionAsync(msg.Data, w);
+                break;
+            default:
+                w.Message(true, 50000, 1, 16, $"The SQL Server stand-in does not handle TDS message type 0x{msg.Type:X2}.");
+                w.Done(0xFD, TokenWriter.DoneError, 0);
+                break;
         }
     }
 
@@ -133,7 +169,6 @@ sealed class Session
     /// <summary>LOGIN7: the SQL login's user name and password log in to MariaDB, the catalog is its database.</summary>
     async Task<bool> LoginAsync(byte[] data)
     {
-        var r = new TdsReader(data);
         int Offset(int at) => BitConverter.ToUInt16(data, at);
         int Length(int at) => BitConverter.ToUInt16(data, at + 2);
         string Field(int at) => Encoding.Unicode.GetString(data, Offset(at), Length(at) * 2);
@@ -165,7 +200,7 @@ sealed class Session
         catch (MySqlException ex)
         {
             Log("login failed: " + ex.Message);
-            if (ex.ErrorCode == MySqlErrorCode.UnknownDatabase)
+            if (ex.ErrorCode is MySqlErrorCode.UnknownDatabase or MySqlErrorCode.DatabaseAccessDenied)
                 w.Message(true, 4060, 1, 11, $"Cannot open database \"{database}\" requested by the login. The login failed.");
             else
                 w.Message(true, 18456, 1, 14, $"Login failed for user '{user}'.");

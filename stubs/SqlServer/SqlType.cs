@@ -126,7 +126,7 @@ sealed class SqlType
                 return positive ? value : -value;
             }
             case DateN: return System.DateTime.MinValue.AddDays(Read3(r));
-            case TimeN: return TimeSpan.FromTicks(ReadTime(r, n) );
+            case TimeN: return TimeSpan.FromTicks(ReadTime(r, n));
             case DateTime2N:
             {
                 long ticks = ReadTime(r, n - 3);
@@ -402,8 +402,9 @@ sealed class TvpValue
     public static TvpValue ReadHeader(TdsReader r)
     {
         var tvp = new TvpValue();
-        string db = r.BVarChar(), schema = r.BVarChar(), type = r.BVarChar();
-        tvp.TypeName = type;
+        r.BVarChar();   // database
+        r.BVarChar();   // schema
+        tvp.TypeName = r.BVarChar();
         ushort count = r.UShort();
         if (count != 0xFFFF)
         {
@@ -411,7 +412,7 @@ sealed class TvpValue
             {
                 r.UInt();
                 ushort flags = r.UShort();
-                var t = ReadTypeInfo(r);
+                var t = SqlType.ReadTypeInfo(r);
                 string name = r.BVarChar();
                 tvp.Columns.Add((name, t, (flags & 0x0200) != 0));
             }
@@ -426,8 +427,6 @@ sealed class TvpValue
         r.Byte();
         return tvp;
     }
-
-    static SqlType ReadTypeInfo(TdsReader r) => SqlType.ReadTypeInfo(r);
 
     public TvpValue ReadRows(TdsReader r)
     {

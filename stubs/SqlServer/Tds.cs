@@ -7,7 +7,7 @@ namespace SqlServerStandIn;
 
 static class PacketType
 {
-    public const byte SqlBatch = 0x01, Rpc = 0x03, Reply = 0x04, Attention = 0x06, TransactionManager = 0x0E,
+    public const byte SqlBatch = 0x01, Rpc = 0x03, Reply = 0x04, Attention = 0x06, BulkLoad = 0x07, TransactionManager = 0x0E,
         Login7 = 0x10, PreLogin = 0x12;
 }
 

@@ -100,8 +100,8 @@ namespace Nutanix.Mappers
                                                     snapshotDetails.SnapshotCreateTimeUsecs : resolvedTimeStampInUsecs;
                 }
 
-                //Job Duration
-                long? jobDuration = resolvedTimeStampInUsecs - startTime;
+                //Job Duration, in milliseconds as Selrifen keeps it
+                long? jobDuration = (resolvedTimeStampInUsecs - startTime) / 1000;
 
                 //Since the StartTime and endTime are in EpochTimeMicroSeconds convert it to Selrifen Date
                 startTime = SelrifenUtils.ToSelrifenDate(SelrifenUtils.EpochTimeMicroSecondsToUniversalDateTime(startTime.Value));

@@ -16,13 +16,13 @@ namespace Selrifen.Reporting.Renderers
         /// These are built once when the type first loads. If any resource cannot be converted, the
         /// type fails to initialize, and every member of this class becomes unusable.
         /// </summary>
-        public static readonly string RedXBase64 = ConvertImageToBase64(global::Selrifen.Reporting.Renderers.Resources.redx, System.Drawing.Imaging.ImageFormat.Png);
-        public static readonly string GreenCheckBase64 = ConvertImageToBase64(global::Selrifen.Reporting.Renderers.Resources.greencheck, ImageFormat.Png);
-        public static readonly string HelpCheckBase64 = ConvertImageToBase64(global::Selrifen.Reporting.Renderers.Resources.help, System.Drawing.Imaging.ImageFormat.Png);
-        public static readonly string YellowDashBase64 = ConvertImageToBase64(global::Selrifen.Reporting.Renderers.Resources.yellowdash, System.Drawing.Imaging.ImageFormat.Png);
-        public static readonly string GreyCheckBase64 = ConvertImageToBase64(global::Selrifen.Reporting.Renderers.Resources.graycheck, System.Drawing.Imaging.ImageFormat.Png);
+        public static readonly string RedXBase64 = ConvertImageToBase64(global::Selrifen.Reporting.Resources.redx, System.Drawing.Imaging.ImageFormat.Png);
+        public static readonly string GreenCheckBase64 = ConvertImageToBase64(global::Selrifen.Reporting.Resources.greencheck, ImageFormat.Png);
+        public static readonly string HelpCheckBase64 = ConvertImageToBase64(global::Selrifen.Reporting.Resources.help, System.Drawing.Imaging.ImageFormat.Png);
+        public static readonly string YellowDashBase64 = ConvertImageToBase64(global::Selrifen.Reporting.Resources.yellowdash, System.Drawing.Imaging.ImageFormat.Png);
+        public static readonly string GreyCheckBase64 = ConvertImageToBase64(global::Selrifen.Reporting.Resources.graycheck, System.Drawing.Imaging.ImageFormat.Png);
 
-        public static readonly string Not_attempted_jobsBase64 = ConvertImageToBase64(global::Selrifen.Reporting.Renderers.Resources.not_attempted_jobs, System.Drawing.Imaging.ImageFormat.Png);
+        public static readonly string Not_attempted_jobsBase64 = ConvertImageToBase64(global::Selrifen.Reporting.Resources.not_attempted_jobs, System.Drawing.Imaging.ImageFormat.Png);
 
         public static readonly string IpPartialBase64 = ConvertImageToBase64(Resources.ip_partial, System.Drawing.Imaging.ImageFormat.Png);
         public static readonly string IpFailedBase64 = ConvertImageToBase64(Resources.ip_failed, System.Drawing.Imaging.ImageFormat.Png);

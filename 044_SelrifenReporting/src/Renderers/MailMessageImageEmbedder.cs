@@ -74,7 +74,8 @@ namespace Selrifen.Reporting.Renderers
                 body = end >= 0 ? message.Body.Insert(end, inner) : message.Body + inner;
             }
 
-            body = DataUri.Replace(body, m => "cid:" + AddPicture(message, Convert.FromBase64String(m.Groups["data"].Value), "image/" + m.Groups["type"].Value));
+            var mail = message;
+            body = DataUri.Replace(body, m => "cid:" + AddPicture(mail, Convert.FromBase64String(m.Groups["data"].Value), "image/" + m.Groups["type"].Value));
 
             if (is2020Export)
             {
@@ -86,7 +87,7 @@ namespace Selrifen.Reporting.Renderers
                     using (var png = new MemoryStream())
                     {
                         icon.Save(png, ImageFormat.Png);
-                        AddAttachment(message, png.ToArray(), "image/png", id);
+                        AddAttachment(mail, png.ToArray(), "image/png", id);
                     }
                 }
             }

@@ -57,7 +57,7 @@ namespace Selrifen.Reporting.Renderers
                 // the icon height plus 2.
                 if (_redX == null)
                 {
-                    _redX = iTextSharp.text.Image.GetInstance(Resources.OldRedX, iTextSharp.text.BaseColor.WHITE);
+                    _redX = PdfImageConverter.GetInstance(Resources.OldRedX, iTextSharp.text.BaseColor.White);
                     _redX.ScaleToFit(Resources.OldRedX.Width * scale300dpi - 2, Resources.OldRedX.Height * scale300dpi - 2);
                 }
                 return _redX;
@@ -70,7 +70,7 @@ namespace Selrifen.Reporting.Renderers
             {
                 if (_grayCheck == null)
                 {
-                    _grayCheck = iTextSharp.text.Image.GetInstance(Resources.OldGreyCheck, iTextSharp.text.BaseColor.WHITE);
+                    _grayCheck = PdfImageConverter.GetInstance(Resources.OldGreyCheck, iTextSharp.text.BaseColor.White);
                     _grayCheck.ScaleToFit(Resources.OldGreyCheck.Width * scale300dpi - 2, Resources.OldGreyCheck.Height * scale300dpi - 2);
                 }
                 return _grayCheck;
@@ -83,7 +83,7 @@ namespace Selrifen.Reporting.Renderers
             {
                 if (_greenCheck == null)
                 {
-                    _greenCheck = iTextSharp.text.Image.GetInstance(Resources.OldGreenCheck, iTextSharp.text.BaseColor.WHITE);
+                    _greenCheck = PdfImageConverter.GetInstance(Resources.OldGreenCheck, iTextSharp.text.BaseColor.White);
                     _greenCheck.ScaleToFit(Resources.OldGreenCheck.Width * scale300dpi - 2, Resources.OldGreenCheck.Height * scale300dpi - 2);
                 }
                 return _greenCheck;
@@ -96,7 +96,7 @@ namespace Selrifen.Reporting.Renderers
             {
                 if (_helpCheck == null)
                 {
-                    _helpCheck = iTextSharp.text.Image.GetInstance(Resources.help, iTextSharp.text.BaseColor.WHITE);
+                    _helpCheck = PdfImageConverter.GetInstance(Resources.help, iTextSharp.text.BaseColor.White);
                     _helpCheck.ScaleToFit(Resources.help.Width * scale300dpi - 2, Resources.help.Height * scale300dpi - 2);
                 }
                 return _helpCheck;
@@ -109,7 +109,7 @@ namespace Selrifen.Reporting.Renderers
             {
                 if (_not_attempted_jobs == null)
                 {
-                    _not_attempted_jobs = iTextSharp.text.Image.GetInstance(Resources.not_attempted_jobs, iTextSharp.text.BaseColor.WHITE);
+                    _not_attempted_jobs = PdfImageConverter.GetInstance(Resources.not_attempted_jobs, iTextSharp.text.BaseColor.White);
                     _not_attempted_jobs.ScaleToFit(Resources.not_attempted_jobs.Width * scale300dpi - 2, Resources.not_attempted_jobs.Height * scale300dpi - 2);
                 }
                 return _not_attempted_jobs;
@@ -122,7 +122,7 @@ namespace Selrifen.Reporting.Renderers
             {
                 if (_yellowDash == null)
                 {
-                    _yellowDash = iTextSharp.text.Image.GetInstance(Resources.OldYellowDash, iTextSharp.text.BaseColor.WHITE);
+                    _yellowDash = PdfImageConverter.GetInstance(Resources.OldYellowDash, iTextSharp.text.BaseColor.White);
                     _yellowDash.ScaleToFit(Resources.OldYellowDash.Width * scale300dpi - 2, Resources.OldYellowDash.Height * scale300dpi - 2);
                 }
                 return _yellowDash;
@@ -136,7 +136,7 @@ namespace Selrifen.Reporting.Renderers
             {
                 if (_ipFailed == null)
                 {
-                    _ipFailed = iTextSharp.text.Image.GetInstance(Resources.ip_failed_56x56, iTextSharp.text.BaseColor.WHITE);
+                    _ipFailed = PdfImageConverter.GetInstance(Resources.ip_failed_56x56, iTextSharp.text.BaseColor.White);
                     _ipFailed.ScaleToFit(Resources.ip_failed_56x56.Width * scale300dpi - 2, Resources.ip_failed_56x56.Height * scale300dpi - 2);
                 }
                 return _ipFailed;
@@ -150,7 +150,7 @@ namespace Selrifen.Reporting.Renderers
             {
                 if (_ipFuture == null)
                 {
-                    _ipFuture = iTextSharp.text.Image.GetInstance(Resources.ip_future_56x56, iTextSharp.text.BaseColor.WHITE);
+                    _ipFuture = PdfImageConverter.GetInstance(Resources.ip_future_56x56, iTextSharp.text.BaseColor.White);
                     _ipFuture.ScaleToFit(Resources.ip_future_56x56.Width * scale300dpi - 2, Resources.ip_future_56x56.Height * scale300dpi - 2);
                 }
                 return _ipFuture;
@@ -164,7 +164,7 @@ namespace Selrifen.Reporting.Renderers
             {
                 if (_ipInProgress == null)
                 {
-                    _ipInProgress = iTextSharp.text.Image.GetInstance(Resources.ip_inprogress_56x56, iTextSharp.text.BaseColor.WHITE);
+                    _ipInProgress = PdfImageConverter.GetInstance(Resources.ip_inprogress_56x56, iTextSharp.text.BaseColor.White);
                     _ipInProgress.ScaleToFit(Resources.ip_inprogress_56x56.Width * scale300dpi - 2, Resources.ip_inprogress_56x56.Height * scale300dpi - 2);
                 }
                 return _ipInProgress;
@@ -178,7 +178,7 @@ namespace Selrifen.Reporting.Renderers
             {
                 if (_ipMissedWindow == null)
                 {
-                    _ipMissedWindow = iTextSharp.text.Image.GetInstance(Resources.ip_missedwindow_56x56, iTextSharp.text.BaseColor.WHITE);
+                    _ipMissedWindow = PdfImageConverter.GetInstance(Resources.ip_missedwindow_56x56, iTextSharp.text.BaseColor.White);
                     _ipMissedWindow.ScaleToFit(Resources.ip_missedwindow_56x56.Width * scale300dpi - 2, Resources.ip_missedwindow_56x56.Height * scale300dpi - 2);
                 }
                 return _ipMissedWindow;
@@ -192,7 +192,7 @@ namespace Selrifen.Reporting.Renderers
             {
                 if (_ipQueued == null)
                 {
-                    _ipQueued = iTextSharp.text.Image.GetInstance(Resources.ip_queued_56x56, iTextSharp.text.BaseColor.WHITE);
+                    _ipQueued = PdfImageConverter.GetInstance(Resources.ip_queued_56x56, iTextSharp.text.BaseColor.White);
                     _ipQueued.ScaleToFit(Resources.ip_queued_56x56.Width * scale300dpi - 2, Resources.ip_queued_56x56.Height * scale300dpi - 2);
                 }
                 return _ipQueued;
@@ -206,7 +206,7 @@ namespace Selrifen.Reporting.Renderers
             {
                 if (_ipRestarted == null)
                 {
-                    _ipRestarted = iTextSharp.text.Image.GetInstance(Resources.ip_restarted_56x56, iTextSharp.text.BaseColor.WHITE);
+                    _ipRestarted = PdfImageConverter.GetInstance(Resources.ip_restarted_56x56, iTextSharp.text.BaseColor.White);
                     _ipRestarted.ScaleToFit(Resources.ip_restarted_56x56.Width * scale300dpi - 2, Resources.ip_restarted_56x56.Height * scale300dpi - 2);
                 }
                 return _ipRestarted;
@@ -220,7 +220,7 @@ namespace Selrifen.Reporting.Renderers
             {
                 if (_ipSuccess == null)
                 {
-                    _ipSuccess = iTextSharp.text.Image.GetInstance(Resources.ip_success_56x56, iTextSharp.text.BaseColor.WHITE);
+                    _ipSuccess = PdfImageConverter.GetInstance(Resources.ip_success_56x56, iTextSharp.text.BaseColor.White);
                     _ipSuccess.ScaleToFit(Resources.ip_success_56x56.Width * scale300dpi - 2, Resources.ip_success_56x56.Height * scale300dpi - 2);
                 }
                 return _ipSuccess;
@@ -234,7 +234,7 @@ namespace Selrifen.Reporting.Renderers
             {
                 if (_ipSevered == null)
                 {
-                    _ipSevered = iTextSharp.text.Image.GetInstance(Resources.ip_severed_56x56, iTextSharp.text.BaseColor.WHITE);
+                    _ipSevered = PdfImageConverter.GetInstance(Resources.ip_severed_56x56, iTextSharp.text.BaseColor.White);
                     _ipSevered.ScaleToFit(Resources.ip_severed_56x56.Width * scale300dpi - 2, Resources.ip_severed_56x56.Height * scale300dpi - 2);
                 }
                 return _ipSevered;
@@ -615,10 +615,10 @@ namespace Selrifen.Reporting.Renderers
             // In the new look, the timestamp appears here above the criteria instead of in the
             // page header.
             if(additionalInfo.UseNewLookInEmailAndExports)
-                pdf.Add(new Paragraph(additionalInfo.timestamp.Trim(), new Font(Font.FontFamily.HELVETICA, 6)));
+                pdf.Add(new Paragraph(additionalInfo.timestamp.Trim(), new Font(Font.HELVETICA, 6)));
 
             MultiColumnText mct = RendererUtil.CriteriaToMultiColumnText(dateString, criteria, additionalInfo.UseNewLookInEmailAndExports);
-            Paragraph title = new Paragraph("Report Criteria", new Font(Font.FontFamily.HELVETICA, 6, Font.BOLD));
+            Paragraph title = new Paragraph("Report Criteria", new Font(Font.HELVETICA, 6, Font.BOLD));
 
             pdf.Add(title);
             pdf.Add(mct);
@@ -833,7 +833,7 @@ namespace Selrifen.Reporting.Renderers
                 // A new bold font with the highlight colour is built from a copy of the cell's
                 // font, so the cell's original font object is left unchanged. The phrase is
                 // rebuilt from its text alone, so any separate chunk formatting is lost.
-                var baseFont = cell.Phrase.Font ?? new Font(Font.FontFamily.HELVETICA, 10);
+                var baseFont = cell.Phrase.Font ?? new Font(Font.HELVETICA, 10);
                 var font = new Font(baseFont) { Color = fg };
                 font.SetStyle(Font.BOLD);
                 var text = cell.Phrase.Content;
@@ -848,11 +848,11 @@ namespace Selrifen.Reporting.Renderers
             if (cssClass?.ToLowerInvariant() == "over-threshold")
             {
                 // match the CSS: bg #f8d7da, fg #ff0000
-                return (new BaseColor(0xF8, 0xD7, 0xDA), BaseColor.RED);
+                return (new BaseColor(0xF8, 0xD7, 0xDA), BaseColor.Red);
             }
 
             // safe fallback
-            return (BaseColor.WHITE, BaseColor.BLACK);
+            return (BaseColor.White, BaseColor.Black);
         }
 
 
@@ -882,29 +882,29 @@ namespace Selrifen.Reporting.Renderers
                         break;
                     case "0":
                         p = new Phrase("Successful", RendererUtil.DefaultFont);
-                        p.Font.Color = BaseColor.GREEN;
+                        p.Font.Color = BaseColor.Green;
                         break;
                     case "1":
                         p = new Phrase("In Progress", RendererUtil.DefaultFont);
                         break;
                     case "2":
                         p = new Phrase("Failed", RendererUtil.DefaultFont);
-                        p.Font.Color = BaseColor.RED;
+                        p.Font.Color = BaseColor.Red;
                         break;
                     case "3":
                         p = new Phrase("Pending", RendererUtil.DefaultFont);
                         break;
                     case "5":
                         p = new Phrase("Stopped", RendererUtil.DefaultFont);
-                        p.Font.Color = BaseColor.RED;
+                        p.Font.Color = BaseColor.Red;
                         break;
                     case "1000":
                         p = new Phrase("Successful", RendererUtil.DefaultFont);
-                        p.Font.Color = BaseColor.BLUE;
+                        p.Font.Color = BaseColor.Blue;
                         break;
                     case "1001":
                         p = new Phrase("Archive File Not Found", RendererUtil.DefaultFont);
-                        p.Font.Color = BaseColor.ORANGE;
+                        p.Font.Color = BaseColor.Orange;
                         break;
                     // Any code not listed, including empty or null, is shown as "Never Processed".
                     default:
@@ -926,7 +926,7 @@ namespace Selrifen.Reporting.Renderers
                 {
                     Font =
                     {
-                        Color = BaseColor.RED
+                        Color = BaseColor.Red
                     }
                 });
             }
@@ -939,11 +939,11 @@ namespace Selrifen.Reporting.Renderers
                 {
                     case "1":
                         p = new Phrase("Error", RendererUtil.DefaultFont);
-                        p.Font.Color = BaseColor.RED;
+                        p.Font.Color = BaseColor.Red;
                         break;
                     case "2":
                         p = new Phrase("Successful", RendererUtil.DefaultFont);
-                        p.Font.Color = BaseColor.ORANGE;
+                        p.Font.Color = BaseColor.Orange;
                         break;
                     default:
                         p = new Phrase("Info", RendererUtil.DefaultFont);
@@ -1004,27 +1004,27 @@ namespace Selrifen.Reporting.Renderers
 
             public static PdfPCell ByteCount(object value, Dictionary<string, object> row, OldPdfRenderer r, string colName)
             {
-                return new PdfPCell(new Phrase(FormatterUtils.ByteCount(value, row, r, colName, defaultIfEmpty: "Unavailable", ignoreNegative: true), RendererUtil.DefaultFont));
+                return new PdfPCell(new Phrase(FormatterUtils.ByteCount(value, row, r, colName, "Unavailable", true), RendererUtil.DefaultFont));
             }
 
             public static PdfPCell ByteCountNullBlank(object value, Dictionary<string, object> row, OldPdfRenderer r, string colName)
             {
-                return new PdfPCell(new Phrase(FormatterUtils.ByteCount(value, row, r, colName, defaultIfEmpty: string.Empty, ignoreNegative: true), RendererUtil.DefaultFont));
+                return new PdfPCell(new Phrase(FormatterUtils.ByteCount(value, row, r, colName, string.Empty, true), RendererUtil.DefaultFont));
             }
 
             public static PdfPCell ByteCountUnlimited(object value, Dictionary<string, object> row, OldPdfRenderer r, string colName)
             {
-                return new PdfPCell(new Phrase(FormatterUtils.ByteCount(value ?? "", row, r, colName, defaultIfEmpty: "Unlimited", ignoreNegative: true), RendererUtil.DefaultFont));
+                return new PdfPCell(new Phrase(FormatterUtils.ByteCount(value ?? "", row, r, colName, "Unlimited", true), RendererUtil.DefaultFont));
             }
 
             public static PdfPCell ByteCountUnavailable(object value, Dictionary<string, object> row, OldPdfRenderer r, string colName)
             {
-                return new PdfPCell(new Phrase(FormatterUtils.ByteCount(value ?? "", row, r, colName, defaultIfEmpty: "Unavailable", ignoreNegative: true), RendererUtil.DefaultFont));
+                return new PdfPCell(new Phrase(FormatterUtils.ByteCount(value ?? "", row, r, colName, "Unavailable", true), RendererUtil.DefaultFont));
             }
 
             public static PdfPCell ByteCountNegativeUnavailable(object value, Dictionary<string, object> row, OldPdfRenderer r, string colName)
             {
-                return new PdfPCell(new Phrase(FormatterUtils.ByteCount(value ?? "", row, r, colName, defaultIfEmpty: "Unavailable", ignoreNegative: false), RendererUtil.DefaultFont));
+                return new PdfPCell(new Phrase(FormatterUtils.ByteCount(value ?? "", row, r, colName, "Unavailable", false), RendererUtil.DefaultFont));
             }
 
             public static PdfPCell MegaByteCount(object value, Dictionary<string, object> row, OldPdfRenderer r, string colName)

@@ -31,31 +31,31 @@ namespace Selrifen.Reporting.Renderers
                     phrase = new Phrase("Successful", DefaultFont);
                     // The font is set on this phrase only, so one cell's color does not spill into
                     // other cells.
-                    phrase.Font.Color = BaseColor.GREEN;
+                    phrase.Font.Color = BaseColor.Green;
                     break;
                 case "1":
                     phrase = new Phrase("In Progress", DefaultFont);
                     break;
                 case "2":
                     phrase = new Phrase("Failed", DefaultFont);
-                    phrase.Font.Color = BaseColor.RED;
+                    phrase.Font.Color = BaseColor.Red;
                     break;
                 case "3":
                     phrase = new Phrase("Pending", DefaultFont);
                     break;
                 case "5":
                     phrase = new Phrase("Stopped", DefaultFont);
-					phrase.Font.Color = BaseColor.RED;
+					phrase.Font.Color = BaseColor.Red;
 					break;
                 // Code 1000 is also shown as "Successful" but in blue so it stays apart from code
                 // 0.
                 case "1000":
                     phrase = new Phrase("Successful", DefaultFont);
-                    phrase.Font.Color = BaseColor.BLUE;
+                    phrase.Font.Color = BaseColor.Blue;
                     break;
                 case "1001":
                     phrase = new Phrase("Archive File Not Found", DefaultFont);
-                    phrase.Font.Color = BaseColor.ORANGE;
+                    phrase.Font.Color = BaseColor.Orange;
                     break;
                 // Any code not listed, including empty or null, is shown as "Never Processed".
                 default:
@@ -73,7 +73,7 @@ namespace Selrifen.Reporting.Renderers
 
         protected override PdfPCell ErrorText(object value, Dictionary<string, object> row, IRenderer r, string colName)
         {
-            return new PdfPCell(new Phrase((value ?? "").ToString(), DefaultFont) {Font = {Color = BaseColor.RED}});
+            return new PdfPCell(new Phrase((value ?? "").ToString(), DefaultFont) {Font = {Color = BaseColor.Red}});
         }
 
         protected override PdfPCell Severity(object value, Dictionary<string, object> row, IRenderer r, string colName)
@@ -84,12 +84,12 @@ namespace Selrifen.Reporting.Renderers
             {
                 case "1":
                     phrase = new Phrase("Error", DefaultFont);
-                    phrase.Font.Color = BaseColor.RED;
+                    phrase.Font.Color = BaseColor.Red;
                     break;
                 case "2":
                     // Severity 2 is labeled "Successful" but colored orange.
                     phrase = new Phrase("Successful", DefaultFont);
-                    phrase.Font.Color = BaseColor.ORANGE;
+                    phrase.Font.Color = BaseColor.Orange;
                     break;
                 default:
                     phrase = new Phrase("Info", DefaultFont);
@@ -184,29 +184,29 @@ namespace Selrifen.Reporting.Renderers
 
         protected override PdfPCell ByteCount(object value, Dictionary<string, object> row, IRenderer r, string colName)
         {
-            return new PdfPCell(new Phrase(FormatterUtils.ByteCount(value, row, r, colName, "Unavailable", isPositiveByteCount: true), DefaultFont));
+            return new PdfPCell(new Phrase(FormatterUtils.ByteCount(value, row, r, colName, "Unavailable", true), DefaultFont));
         }
 
         protected override PdfPCell ByteCountNullBlank(object value, Dictionary<string, object> row, IRenderer r, string colName)
         {
-            return new PdfPCell(new Phrase(FormatterUtils.ByteCount(value, row, r, colName, string.Empty, isPositiveByteCount: true), DefaultFont));
+            return new PdfPCell(new Phrase(FormatterUtils.ByteCount(value, row, r, colName, string.Empty, true), DefaultFont));
         }
 
         protected override PdfPCell ByteCountUnlimited(object value, Dictionary<string, object> row, IRenderer r, string colName)
         {
-            return new PdfPCell(new Phrase(FormatterUtils.ByteCount(value ?? "", row, r, colName, "Unlimited", isPositiveByteCount: true), DefaultFont));
+            return new PdfPCell(new Phrase(FormatterUtils.ByteCount(value ?? "", row, r, colName, "Unlimited", true), DefaultFont));
         }
         
         protected override PdfPCell ByteCountUnavailable(object value, Dictionary<string, object> row, IRenderer r, string colName)
         {
-            return new PdfPCell(new Phrase(FormatterUtils.ByteCount(value ?? "", row, r, colName, "Unavailable", isPositiveByteCount: true), DefaultFont));
+            return new PdfPCell(new Phrase(FormatterUtils.ByteCount(value ?? "", row, r, colName, "Unavailable", true), DefaultFont));
         }
         /// <summary>
         /// Same as ByteCountUnavailable, but negative counts are allowed.
         /// </summary>
         protected override PdfPCell ByteCountNegativeUnavailable(object value, Dictionary<string, object> row, IRenderer r, string colName)
         {
-            return new PdfPCell(new Phrase(FormatterUtils.ByteCount(value ?? "", row, r, colName, "Unavailable", isPositiveByteCount: false), DefaultFont));
+            return new PdfPCell(new Phrase(FormatterUtils.ByteCount(value ?? "", row, r, colName, "Unavailable", false), DefaultFont));
         }
         
         protected override PdfPCell MegaByteCount(object value, Dictionary<string, object> row, IRenderer r, string colName)

@@ -161,9 +161,9 @@ namespace Selrifen.Reporting.Renderers
         {
             AddTable();
             if (additionalInfo.UseNewLookInEmailAndExports)
-                pdf.Add(new Paragraph(additionalInfo.timestamp.Trim(), new Font(Font.FontFamily.HELVETICA, 6)));
+                pdf.Add(new Paragraph(additionalInfo.timestamp.Trim(), new Font(Font.HELVETICA, 6)));
 
-            pdf.Add(new Paragraph("Report Criteria", new Font(Font.FontFamily.HELVETICA, 6, Font.BOLD)));
+            pdf.Add(new Paragraph("Report Criteria", new Font(Font.HELVETICA, 6, Font.BOLD)));
             pdf.Add(RendererUtil.CriteriaToMultiColumnText(dateString, criteria, additionalInfo.UseNewLookInEmailAndExports));
         }
 

@@ -80,7 +80,7 @@ namespace Selrifen.Reporting.Renderers
                 return new OldPdfRenderer();
 
             return new PdfRenderer(!Use2020ReportIcons
-                ? (IReportIconRepository<IReportIconImage>)new ReportOldIconRepositoryImages()
+                ? (IReportIconRepository<iTextSharp.text.Image>)new ReportOldIconRepositoryImages()
                 : new ReportIconRepositoryImages(logoBase64, customFailure));
         }
 
@@ -344,8 +344,8 @@ namespace Selrifen.Reporting.Renderers
 
         protected override string ByteCountNegativeUnavailable(object value, System.Collections.Generic.Dictionary<string, object> row, IRenderer r, string colName)
         {
-            // Same as ByteCountUnavailable, but with decimal calculation switched off.
-            return FormatterUtils.ByteCount(value ?? "", row, r, colName, "Unavailable", decimalCalculation: false);
+            // Same as ByteCountUnavailable, but negative counts other than -1 are shown.
+            return FormatterUtils.ByteCount(value ?? "", row, r, colName, "Unavailable", false);
         }
 
         protected override string MegaByteCount(object value, System.Collections.Generic.Dictionary<string, object> row, IRenderer r, string colName)

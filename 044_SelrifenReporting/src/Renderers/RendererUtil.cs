@@ -75,13 +75,13 @@ namespace Selrifen.Reporting.Renderers
 
             var paragraph = new Paragraph
             {
-                Font = new Font(Font.FontFamily.HELVETICA, 6),
+                Font = new Font(Font.HELVETICA, 6),
                 SpacingAfter = -4,
                 FirstLineIndent = -16,
                 IndentationLeft = 16,
                 MultipliedLeading = 1.25F
             };
-            paragraph.Add(dateString);
+            paragraph.Add(new Chunk(dateString, paragraph.Font));
 
             // Criteria are printed in key order, not in the order they were collected.
             foreach (var item in selectedReportCriteria.OrderBy(x => x.Key))
@@ -108,7 +108,7 @@ namespace Selrifen.Reporting.Renderers
                 paragraph.Add(keyChunk);
                 // Appending "\n" turns the chunk into a string, so the value is added as plain
                 // text in the paragraph font, one criterion per line.
-                paragraph.Add(valueChunk + "\n");
+                paragraph.Add(new Chunk(valueChunk + "\n", paragraph.Font));
 
                 paragraph.Alignment = Element.ALIGN_JUSTIFIED;
             }

@@ -29,5 +29,13 @@ namespace Selrifen.Reporting.ReportExporting
         {
             return null;
         }
+
+        /// <summary>
+        /// Null, as Export gives no stream.
+        /// </summary>
+        public override string ExportAsBase64(ServiceSecurityContext serviceContext = null)
+        {
+            return null;
+        }
     }
 }

@@ -37,6 +37,15 @@ namespace Selrifen.Reporting.ReportExporting
             return 1;
         }
 
+        public override string ExportAsBase64(System.ServiceModel.ServiceSecurityContext serviceContext = null)
+        {
+            using (var output = new MemoryStream())
+            {
+                Export(serviceContext).CopyTo(output);
+                return Convert.ToBase64String(output.ToArray());
+            }
+        }
+
 
         // this method produces an Html Stream (if fileType is not PDF)
         public override Stream Export(System.ServiceModel.ServiceSecurityContext serviceContext = null)

@@ -45,7 +45,7 @@ namespace Selrifen.Reporting.ReportExporting
 
         private Stream ExportHtmlStream()
         {
-            var html = new CssAppender(additionalInfo.Use2020ReportIcons ? (IIconRepository)new ReportIconRepository() : new ReportOldIconRepository(), additionalInfo.UseNewLookInEmailAndExports ? Resources.EmbeddedHtmlStyles : Resources.EmbeddedHtmlStylesLegacy);
+            var html = new CssAppender(additionalInfo.Use2020ReportIcons ? (IReportIconRepository<string>)new ReportIconRepository() : new ReportOldIconRepository(), additionalInfo.UseNewLookInEmailAndExports ? Resources.EmbeddedHtmlStyles : Resources.EmbeddedHtmlStylesLegacy);
             var html2 = new StringBuilder();
 
             html2.Append(RendererUtil.BuildDocumentStartHtml(string.Empty, string.Empty, string.Empty, html, new JsAppender()));

@@ -242,13 +242,13 @@ namespace Selrifen.Reporting.ReportExporting
             // PDF Timestamp text at the bottom of the page.
             if (additionalInfo.UseNewLookInEmailAndExports)
             {
-                pdf.Add(new Paragraph(additionalInfo.timestamp.Trim(), new iTextSharp.text.Font(Font.FontFamily.HELVETICA, 6f)));
+                pdf.Add(new Paragraph(additionalInfo.timestamp.Trim(), new iTextSharp.text.Font(Font.HELVETICA, 6f)));
             }
 
             // PDF report criteria at the very end of the report.
             if (savedRep.includeCriteria)
             {
-                Paragraph crit = new Paragraph(@"Report Criteria", new iTextSharp.text.Font(Font.FontFamily.HELVETICA, 6f, Font.BOLD));
+                Paragraph crit = new Paragraph(@"Report Criteria", new iTextSharp.text.Font(Font.HELVETICA, 6f, Font.BOLD));
                 pdf.Add(crit);
                 pdf.Add(RendererUtil.CriteriaToMultiColumnText(BuildCriteriaDateString(savedRep, additionalInfo.timeZoneID, additionalInfo.timeZoneName, additionalInfo.timeZone, additionalInfo.formatterDatetimeValue), BuildFooterCriteria(savedRep),
                     additionalInfo.UseNewLookInEmailAndExports));
@@ -378,7 +378,7 @@ namespace Selrifen.Reporting.ReportExporting
                         // The stored value is an integer bitmask; it is written in binary and
                         // reversed so that string index 0 is the lowest bit. Bit i maps to error
                         // set key i + 1, so a value of 5 (binary 101) selects error sets 1 and 3.
-                        string className = new string(Convert.ToString(int.Parse(kvp.Value.Values[0].ToString()), 2).ToCharArray().Reverse().ToArray());
+                        string className = new string(Convert.ToString(int.Parse(kvp.Value.Values[0].ToString()), 2).Reverse().ToArray());
                         var charTuple = className.Select((ch, i) => new { Ch = ch, Index = i }).Where(x => x.Ch == '1');
                         List<int> indices = charTuple.Select(x => x.Index + 1).ToList();
                         // Only keys present in errorSets are named; set bits with no matching key
@@ -532,7 +532,7 @@ namespace Selrifen.Reporting.ReportExporting
             // This overload always returns a tabular exporter with OBLADEX caching turned off and the
             // shared-report flag false, whatever the report type.
             bool _enableReportExportFormatting = false;
-            IRenderer r = RenderFactory.CreateRenderer(fileType, additionalInfo.Use2020ReportExportFormat, additionalInfo.MaxImagesInExportEmbeddedHtml, additionalInfo.Use2020ReportExportPDF, additionalInfo.Use2020ReportExportText, additionalInfo.Use2020ReportIcons, additionalInfo.UseNewLookInEmailAndExports, isSharedReport: false, additionalInfo.logoBase64, additionalInfo.customFailureIconBase64);
+            IRenderer r = RenderFactory.CreateRenderer(fileType, additionalInfo.Use2020ReportExportFormat, additionalInfo.MaxImagesInExportEmbeddedHtml, additionalInfo.Use2020ReportExportPDF, additionalInfo.Use2020ReportExportText, additionalInfo.Use2020ReportIcons, additionalInfo.UseNewLookInEmailAndExports, isAltaVexReport: false, additionalInfo.logoBase64, additionalInfo.customFailureIconBase64);
             Report report = additionalInfo.rep;
             return new TabularReportExporter(r, savedRep, report, reportCache, additionalInfo, _enableReportExportFormatting);
         }

@@ -288,7 +288,7 @@ namespace Selrifen.Reporting.ReportExporting
 					sb.AppendLine("WHERE " + filters);
 					sb.Append("GROUP BY ").AppendLine(selCols);
 
-					cmd.CommandType = CommandType.Text;
+					cmd.CommandType = System.Data.CommandType.Text;
 					cmd.CommandText = sb.ToString();
 
 					var reader = cmd.ExecuteReader(CommandBehavior.SingleResult);
@@ -341,7 +341,7 @@ namespace Selrifen.Reporting.ReportExporting
 			{
 				Command?.Dispose();
 				Command = ds.CreateCommand();
-				Command.CommandType = CommandType.Text;
+				Command.CommandType = System.Data.CommandType.Text;
 				Command.CommandText = sql;
 			}
 
@@ -529,7 +529,7 @@ namespace Selrifen.Reporting.ReportExporting
                 try
                 {
                     byte[] buffer = null;
-                    Common.Utils.ReadDatabaseFromStream(bReader, ds, int.MaxValue, ref buffer);
+                    Common.Utils.ReadDatabaseFromStream(bReader, ds, int.MaxValue, out buffer);
                 }
                 catch (Exception)
                 {

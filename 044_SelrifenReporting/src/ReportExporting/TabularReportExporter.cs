@@ -46,6 +46,15 @@ namespace Selrifen.Reporting.ReportExporting
             return new DelegatePipeStream(FetchRecord);
         }
 
+        public override string ExportAsBase64(ServiceSecurityContext serviceContext = null)
+        {
+            using (var output = new MemoryStream())
+            {
+                Export(serviceContext).CopyTo(output);
+                return Convert.ToBase64String(output.ToArray());
+            }
+        }
+
         public override int GetTotalRows()
         {
             return CallGetTotalRows<int>(GetTotalRecords);

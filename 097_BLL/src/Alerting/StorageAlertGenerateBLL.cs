@@ -209,7 +209,7 @@ namespace BLL.Alerting
         EReportDataActionType.Email,
         false, // don't include description
         -1, // request ID
-        EZipEmailFileLimits.None
+        EZipEmailFileLimits.Never
       });
     }
   }

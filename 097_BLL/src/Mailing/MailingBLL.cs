@@ -539,7 +539,7 @@ namespace BLL.Mailing {
 
                     if (emailBlocAddresses.Any()) {
                         var emailMessage = new EmailMessage(emailMessageName, emailSubject, msgBody + "|" + emailingSchedule.EmailsMessage, emailingSchedule.FileTypes, emailingSchedule.IncludeReportURL, emailBlocAddresses);
-                        MailSavedReports(savedReportList, emailMessage, securityContext, identity, unzonedClientsVisible, requestId, Common.Enums.EReportDataActionType.MailingScheduledObject, obladexCacheEnabled, null, emailBloc.Id.Value, emailingSchedule?.IncludeEmailBlocNameInSubject ?? false ? emailBloc.Name : "", EZipEmailFileLimits._1GB, emailingSchedule);
+                        MailSavedReports(savedReportList, emailMessage, securityContext, identity, unzonedClientsVisible, requestId, Common.Enums.EReportDataActionType.MailingScheduledObject, obladexCacheEnabled, null, emailBloc.Id.Value, emailingSchedule?.IncludeEmailBlocNameInSubject ?? false ? emailBloc.Name : "", EZipEmailFileLimits.Over_1000_MB, emailingSchedule);
                     }
                 }
             }
@@ -565,14 +565,14 @@ namespace BLL.Mailing {
 
         public static void MailSavedReport(SavedReport savedRep, EmailMessage message, ReportSecurityContext rsc, WindowsIdentity identity,
                     bool unzonedClientsVisible, int requestID, Common.Enums.EReportDataActionType requestor, bool obladexCacheEnabled = false, ServiceSecurityContext serviceContext = null,
-                    int emailBlocId = -1, string emailBlocName = "", EZipEmailFileLimits zipFilesWhenSizeOver = EZipEmailFileLimits._1GB)
+                    int emailBlocId = -1, string emailBlocName = "", EZipEmailFileLimits zipFilesWhenSizeOver = EZipEmailFileLimits.Over_1000_MB)
         {
             MailSavedReports(new List<SavedReport>() { savedRep }, message, rsc, identity, unzonedClientsVisible, requestID, requestor, obladexCacheEnabled, serviceContext, emailBlocId, emailBlocName, zipFilesWhenSizeOver);
         }
 
         public static void MailSavedReports(List<SavedReport> savedReps, EmailMessage message, ReportSecurityContext rsc, WindowsIdentity identity,
                     bool unzonedClientsVisible, int requestID, Common.Enums.EReportDataActionType requestor, bool obladexCacheEnabled = false,
-                    ServiceSecurityContext serviceContext = null, int emailBlocId = -1, string emailBlocName = "", EZipEmailFileLimits zipFilesWhenSizeOver = EZipEmailFileLimits._1GB, EmailingSchedule emailingSchedule = null)
+                    ServiceSecurityContext serviceContext = null, int emailBlocId = -1, string emailBlocName = "", EZipEmailFileLimits zipFilesWhenSizeOver = EZipEmailFileLimits.Over_1000_MB, EmailingSchedule emailingSchedule = null)
         {
             if (emailBlocId != -1) {
                 foreach (var savedReport in savedReps) {
@@ -611,7 +611,7 @@ namespace BLL.Mailing {
         /// </summary>
         private static List<ExportedReportForEmail> AddEmailReportAttachments(IEnumerable<ExportedReportForEmail> exportedFiles,
                                                           MailMessage message, MailMessageImageEmbedder embedder, string zipFileName,
-                                                          EZipEmailFileLimits zipFilesWhenSizeOver = EZipEmailFileLimits._1GB,
+                                                          EZipEmailFileLimits zipFilesWhenSizeOver = EZipEmailFileLimits.Over_1000_MB,
                                                           EmailingSchedule emailingSchedule = null) {
             var is2020CompatiblityExportEnabled = ConfigParamBLL.GetConfigFlagViaCache("Use2020ReportExportFormat");
             var files = new List<ExportedReportForEmail>();
@@ -779,7 +779,7 @@ namespace BLL.Mailing {
         /// </summary>
         public static void MailReports(List<SavedReport> savedReps, EmailMessage emailMessage, ReportSecurityContext rsc, WindowsIdentity identity,
                     bool unzonedClientsVisible, Common.Enums.EReportDataActionType requestor, bool obladexCacheEnabled = false, bool isAlert = false, int request_id = -1,
-                    ServiceSecurityContext serviceContext = null, string emailBlocName = "", EZipEmailFileLimits zipFilesWhenSizeOver = EZipEmailFileLimits._1GB,
+                    ServiceSecurityContext serviceContext = null, string emailBlocName = "", EZipEmailFileLimits zipFilesWhenSizeOver = EZipEmailFileLimits.Over_1000_MB,
                     EmailingSchedule emailingSchedule = null)
         {
             CheckEmailSettings();
@@ -979,14 +979,14 @@ namespace BLL.Mailing {
 
         public static void MailReport(Guid reportGUID, Dictionary<string, QueryCriteriaItem> criteria, EmailMessage message, bool includeCriteria, bool includeReportDescription,
                     string savedReportDescription, ReportSecurityContext securityContext, WindowsIdentity identity, bool unzonedClientsVisible, int requestID,
-                    Common.Enums.EReportDataActionType requestor, EZipEmailFileLimits zipFilesWhenSizeOver = EZipEmailFileLimits._1GB)
+                    Common.Enums.EReportDataActionType requestor, EZipEmailFileLimits zipFilesWhenSizeOver = EZipEmailFileLimits.Over_1000_MB)
         {
             MailReportDetailed(reportGUID, criteria, message, includeCriteria, includeReportDescription, savedReportDescription, securityContext, identity, unzonedClientsVisible, requestID, requestor, null, zipFilesWhenSizeOver);
         }
 
         public static void MailReportDetailed(Guid reportGUID, Dictionary<string, QueryCriteriaItem> criteria, EmailMessage message, bool includeCriteria, bool includeReportDescription,
                     string savedReportDescription, ReportSecurityContext securityContext, WindowsIdentity identity, bool unzonedClientsVisible, int requestID,
-                    Common.Enums.EReportDataActionType requestor, ServiceSecurityContext serviceContext = null, EZipEmailFileLimits zipFilesWhenSizeOver = EZipEmailFileLimits._1GB)
+                    Common.Enums.EReportDataActionType requestor, ServiceSecurityContext serviceContext = null, EZipEmailFileLimits zipFilesWhenSizeOver = EZipEmailFileLimits.Over_1000_MB)
         {
             Report report = ReportBLL.GetReportByGUID(reportGUID);
 
@@ -1006,7 +1006,7 @@ namespace BLL.Mailing {
         public static void MailReportDetailedWithDetails(Guid reportGUID, Dictionary<string, QueryCriteriaItem> criteria, Guid reportDetailGuid, Dictionary<string, QueryCriteriaItem> criteriaDetail,
                     EmailMessage message, bool includeCriteria, bool includeReportDescription, string reportDescription, ReportSecurityContext securityContext, WindowsIdentity identity,
                     bool unzonedClientsVisible, int requestID, Common.Enums.EReportDataActionType requestor, ServiceSecurityContext serviceContext = null,
-                    EZipEmailFileLimits zipFilesWhenSizeOver = EZipEmailFileLimits._1GB)
+                    EZipEmailFileLimits zipFilesWhenSizeOver = EZipEmailFileLimits.Over_1000_MB)
         {
             Report report = ReportBLL.GetReportByGUID(reportGUID);
 
@@ -1051,7 +1051,7 @@ namespace BLL.Mailing {
         /// <param name="requestID"></param>
         public static void MailAlertReport(SavedReport savedRep, EmailMessage message, ReportSecurityContext rsc, WindowsIdentity identity,
                     bool unzonedClientsVisible, Common.Enums.EReportDataActionType requestor, bool obladexCacheEnabled = false, int requestID = -1,
-                    EZipEmailFileLimits zipFilesWhenSizeOver = EZipEmailFileLimits._1GB)
+                    EZipEmailFileLimits zipFilesWhenSizeOver = EZipEmailFileLimits.Over_1000_MB)
         {
             MailReports(new List<SavedReport>() { savedRep }, message, rsc, identity, unzonedClientsVisible, requestor, obladexCacheEnabled, true, requestID, null, "", zipFilesWhenSizeOver);
         }

@@ -815,7 +815,7 @@ namespace BLL.Reports
                 // Addresses may be separated by commas or semicolons. An empty segment, such as
                 // one left by a trailing separator, is passed through as-is.
                 Entities.EmailMessage message = new Entities.EmailMessage(reportSingle.savedreport_name, subject, messageBody, attachments, false, addresses.Split(new char[] { ',', ';' }));
-                MailingBLL.MailReportDetailed(reportSingle.reportderivedtype_guid, reportSingle.criteria, message, includeCriteria, includeReportDescription, reportSingle.savedreport_description, securityContext, identity, false, -1, EReportDataActionType.GenerateEmailAttachment, serviceContext, EZipEmailFileLimits.MaxZippedAttachments);
+                MailingBLL.MailReportDetailed(reportSingle.reportderivedtype_guid, reportSingle.criteria, message, includeCriteria, includeReportDescription, reportSingle.savedreport_description, securityContext, identity, false, -1, EReportDataActionType.GenerateEmailAttachment, serviceContext, EZipEmailFileLimits.Over_5000_MB);
             }
             else
             {

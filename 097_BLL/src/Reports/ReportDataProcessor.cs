@@ -16,8 +16,6 @@ using Entities;
 using AppServer.DataContracts;
 using ReportBaseType = Entities.Reports.ReportBaseType;
 using Report = Entities.Reports.Report;
-using Dashboard = Entities.Dashboard.Dashboard;
-using DashboardComponent = Entities.Dashboard.DashboardComponent;
 using System.Threading;
 using SharedCommon.Util;
 using System.Data.SQLite;

@@ -68,18 +68,18 @@ namespace Selrifen.Reporting.Renderers.Icons
         /// </summary>
         public override Image CustomRedX => _customRedX ?? (_customRedX = GetStandardScaledImage(GetAlternateImageCustomFailureIcon(Resources.redx, @"\..\WebUI\images\custom_failure_icon.png")));
 
-        public override Image PageLogo => _imageLogo ?? (_imageLogo = GetScaledImage(GetAlternateImage(Resources.PdfLogo, @"\..\WebUI\Images\pdflogo.png"), BaseColor.WHITE, Scale500dpi));
+        public override Image PageLogo => _imageLogo ?? (_imageLogo = GetScaledImage(GetAlternateImage(Resources.PdfLogo, @"\..\WebUI\Images\pdflogo.png"), BaseColor.White, Scale500dpi));
 
         protected static Image GetStandardScaledImage(Bitmap bmp)
         {
             // A negative pinch enlarges the box by 2 points. For example, a 56-pixel icon gives
             // 56*0.24+2 = 15.44 points.
-            return GetScaledImage(bmp, BaseColor.WHITE, Scale300dpi, -2);
+            return GetScaledImage(bmp, BaseColor.White, Scale300dpi, -2);
         }
 
         protected static Image GetScaledImage(Bitmap bmp, BaseColor color, float scale = 1, int pinch = 0)
         {
-            var im = Image.GetInstance(bmp, color);
+            var im = PdfImageConverter.GetInstance(bmp, color);
             var desiredWidth = bmp.Width * scale - pinch;
             var desiredHeight = bmp.Height * scale - pinch;
 

@@ -1,0 +1,101 @@
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using Common.Enums;
+using OfficeOpenXml;
+using Selrifen.Reporting.ReportExporting;
+using Xunit;
+
+namespace Selrifen.Reporting.Tests
+{
+    /// <summary>
+    /// Each export format through ReportExporter.Create(...).Export(), the way BLL exports a saved
+    /// report; the files are kept in exports/ beside the test assembly.
+    /// </summary>
+    public class ExportTests
+    {
+        private static readonly string OutDir = Path.Combine(Path.GetDirectoryName(typeof(ExportTests).Assembly.Location), "exports");
+
+        private static byte[] Export(string fileType, string fileName)
+        {
+            var exporter = ReportExporter.Create(new[] { ReportFixture.SavedReport() }, fileType, null, ReportFixture.Info(), EReportDataActionType.Export);
+            byte[] bytes;
+            using (var stream = exporter.Export())
+            using (var ms = new MemoryStream())
+            {
+                stream.CopyTo(ms);
+                bytes = ms.ToArray();
+            }
+            Directory.CreateDirectory(OutDir);
+            File.WriteAllBytes(Path.Combine(OutDir, fileName), bytes);
+            return bytes;
+        }
+
+        [Fact]
+        public void Csv_holds_header_and_every_row()
+        {
+            var lines = Encoding.UTF8.GetString(Export("csv", "report.csv")).TrimEnd('\0').Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
+
+            Assert.StartsWith("Nightly backup sizes generated at", lines[0]);
+            Assert.Equal("\"Client\",\"Backup Date\",\"Size(MB)\"", lines[2]);
+            for (int i = 0; i < ReportFixture.Clients.Length; i++)
+                Assert.Equal($"\"{ReportFixture.Clients[i]}\",\"{ReportFixture.Dates[i]}\",\"{ReportFixture.Bytes[i] / 1048576}.00\"", lines[3 + i]);
+            // the footer: the sum of the sizes
+            Assert.Equal("\"\",\"\",\"9.00\"", lines[6]);
+        }
+
+        [Fact]
+        public void Pdf_opens_and_shows_every_row()
+        {
+            var bytes = Export("pdf", "report.pdf");
+
+            var reader = new iTextSharp.text.pdf.PdfReader(bytes);
+            Assert.True(reader.NumberOfPages >= 1);
+            var text = string.Concat(Enumerable.Range(1, reader.NumberOfPages).Select(p => Encoding.ASCII.GetString(reader.GetPageContent(p))));
+            Assert.Contains("(Nightly backup sizes)", text);
+            Assert.Contains("(Client)", text);
+            foreach (var client in ReportFixture.Clients)
+                Assert.Contains("(" + client + ")", text);
+            Assert.Contains("(9.00)", text);
+        }
+
+        [Fact]
+        public void Xlsx_opens_with_one_sheet_row_a_report_row()
+        {
+            var bytes = Export("xlsx", "report.xlsx");
+
+            using (var package = new ExcelPackage(new MemoryStream(bytes)))
+            {
+                var sheet = package.Workbook.Worksheets.First();
+                var cells = sheet.Cells[sheet.Dimension.Address].Select(c => c.Text).ToList();
+                Assert.Contains("Client", cells);
+                for (int i = 0; i < ReportFixture.Clients.Length; i++)
+                {
+                    var row = sheet.Cells.First(c => c.Text == ReportFixture.Clients[i]).Start.Row;
+                    var rowText = sheet.Cells[row, 1, row, sheet.Dimension.End.Column].Select(c => c.Text).ToList();
+                    Assert.Contains((ReportFixture.Bytes[i] / 1048576).ToString("0.00"), rowText);
+                }
+            }
+        }
+
+        [Fact]
+        public void Html_page_has_a_table_row_a_report_row()
+        {
+            var html = Encoding.UTF8.GetString(Export("htm", "report.htm")).TrimEnd('\0');
+
+            Assert.Contains("<title>Nightly backup sizes</title>", html);
+            Assert.Contains(">Client</th>", html);
+            var rows = Regex.Matches(html, "<tr class=\"(odd|even)[^\"]*\">(.*?)</tr>", RegexOptions.Singleline);
+            Assert.Equal(ReportFixture.Clients.Length, rows.Count);
+            for (int i = 0; i < rows.Count; i++)
+            {
+                Assert.Contains(">" + ReportFixture.Clients[i] + "</td>", rows[i].Value);
+                Assert.Contains(">" + (ReportFixture.Bytes[i] / 1048576) + ".00</td>", rows[i].Value);
+            }
+            Assert.EndsWith("</html>", html.TrimEnd());
+        }
+    }
+}
