@@ -11,6 +11,8 @@
 -- * Result columns: BOOLEAN/BIT(1) read back as bit, TINYINT UNSIGNED as tinyint, CHAR(36) as
 --   uniqueidentifier, DATETIME as datetime; integer results of expressions (COUNT(*), SUM of ints,
 --   variables) as int when they fit.
+-- * Table names are case-sensitive in MariaDB on Linux (procedure and column names are not): write them
+--   in lower case, as the DAL's SQL does.
 -- * Errors: SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT = '...' arrives as error 50000 (RAISERROR);
 --   with MYSQL_ERRNO = n (n >= 50000) as error n.
 

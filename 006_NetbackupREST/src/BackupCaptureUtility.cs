@@ -16,7 +16,7 @@ namespace NetbackupREST
         private string _captureName;
         private NetbackupRestService _netbackupRestService;
 
-        public BackupCaptureUtility(CollectionType collectionType, RequestManager requestManager, long jobsPageSize)
+        public BackupCaptureUtility(CollectionType collectionType, RequestManager requestManager, long jobsPageSize = 0)
         {
             _collectionType = collectionType;
             // The capture name is fixed per collection type, so all methods of one instance read
@@ -29,7 +29,7 @@ namespace NetbackupREST
         {
             // The parameter is ignored; the field is tested, so the field must be set before this
             // call.
-            if (_collectionType == CollectionType.CompletedJobs)
+            if (_collectionType == CollectionType.BackupLog)
             {
                 return "CompletedJobsCapture";
             }

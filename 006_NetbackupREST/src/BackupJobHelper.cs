@@ -1126,7 +1126,7 @@ namespace NetbackupREST
 		{
 			// Pattern mode returns the first comma-separated criterion that the name contains.
 			// Default mode cuts at the first dot. Dotted IPv4 addresses are kept whole.
-			if (ConsolidateShortClientsName == Plugin.ConsolidateClientsName.NoConsolidation)
+			if (ConsolidateShortClientsName == Plugin.ConsolidateClientsName.No)
 			{
 				return clientName;
 			}

@@ -9,6 +9,7 @@ namespace NetbackupREST
         NbuParentjobWithChildren = 1,
         NbuStandaloneJob = 2,
         NbuChildJob = 3,
-        NbuHierarchyTypeDefault = -1
+        NbuHierarchyTypeDefault = -1,
+        Tlog = 4
     }
 }

@@ -9,7 +9,6 @@ using Selrifen.ManagedAPI;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
-using Event = Selrifen.ManagedAPI.Event;
 
 namespace AwsNative
 {

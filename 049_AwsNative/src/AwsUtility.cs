@@ -10,8 +10,6 @@ using Amazon.SecurityToken;
 using Amazon.SecurityToken.Model;
 using AwsNative.Utils;
 using Selrifen.ManagedAPI;
-using CyrorixUtils;
-using CyrorixUtils.NetCore;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

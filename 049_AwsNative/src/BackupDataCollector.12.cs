@@ -7,20 +7,13 @@ using Amazon.FSx;
 using Amazon.FSx.Model;
 using Amazon.Redshift;
 using Amazon.Redshift.Model;
-using AwsNative.DataCollector;
-using AwsNative.DataManager;
 using AwsNative.Factories;
-using AwsNative.Tables;
-using AwsNative.Tables.Backup;
 using AwsNative.Tags;
 using AwsNative.Utils;
 using Selrifen.ManagedAPI;
 using Selrifen.ManagedAPI.Extensions;
-using Nancy;
-using CyrorixUtils.Utils;
 using System;
 using System.Collections.Concurrent;
-using Tag = Amazon.Backup.Model.Tag;
 
 namespace AwsNative
 {

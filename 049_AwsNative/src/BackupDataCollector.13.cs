@@ -8,15 +8,12 @@ using Amazon.CloudWatch.Model;
 using Amazon.RDS;
 using Amazon.S3;
 using Amazon.SecurityToken.Model;
-using AwsNative.Comparers;
-using AwsNative.Common;
-using AwsNative.Extensions;
 using AwsNative.Factories;
 using AwsNative.Tags;
 using AwsNative.Utils;
 using Selrifen.ManagedAPI;
 using Selrifen.ManagedAPI.Extensions;
-using static Selrifen.ManagedAPI.Extensions.RequestExtension;
+using Selrifen.ManagedAPI.Extensions.RequestExtension;
 using DescribeEventsResponse = Amazon.RDS.Model.DescribeEventsResponse;
 using Event = Amazon.RDS.Model.Event;
 namespace AwsNative

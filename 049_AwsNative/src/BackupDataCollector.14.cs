@@ -12,22 +12,14 @@ using Amazon.EC2.Model;
 using Amazon.RDS;
 using Selrifen.ManagedAPI;
 using Selrifen.ManagedAPI.Extensions;
-using Selrifen.ManagedAPI.Helpers;
-using Selrifen.ManagedAPI.Models.Data;
-using Selrifen.ManagedAPI.Models.Business.RequestManager;
 using Newtonsoft.Json;
 using System.Web.Script.Serialization;
 using Amazon.RDS.Model;
-using Instance = Selrifen.ManagedAPI.Instance;
-using Nancy.Json;
 using Newtonsoft.Json.Linq;
 using AwsNative;
 using AwsNative.Utils;
 using AwsNative.Tags;
 using Amazon.Runtime;
-using AmazonEC2Instance = Selrifen.ManagedAPI.AmazonEC2Instance;
-using BackupSelection = Selrifen.ManagedAPI.BackupSelection;
-using FileSpec = Selrifen.ManagedAPI.FileSpec;
 
 namespace AwsNative
 {

@@ -9,7 +9,6 @@ using AwsNative.Tags;
 using AwsNative.Utils;
 using Selrifen.ManagedAPI;
 using Selrifen.ManagedAPI.Extensions;
-using Cyrorix;
 using System;
 
 namespace AwsNative

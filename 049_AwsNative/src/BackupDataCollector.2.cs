@@ -9,7 +9,6 @@ using AwsNative.Utils;
 using AwsNative.TemporaryResources.Strategies;
 using Selrifen.ManagedAPI;
 using Selrifen.ManagedAPI.Extensions.RequestExtension;
-using CyrorixUtils.Utils;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -5,29 +5,19 @@ namespace AwsNative {
 	using Amazon.RDS;
 	using Amazon.S3;
 	using Selrifen.ManagedAPI;
-	using CyrorixUtils;
-	using CyrorixUtils.Native.OleDbAdo;
 	using System.Linq;
     using Newtonsoft.Json;
-    using Nancy.Json;
-    using ManagedPlugIns;
     using Amazon.ElasticFileSystem;
     using Amazon;
-    using CyrorixPlugins.AwsNative.Utils;
     using AwsNative.Factories;
-    using AwsNative.Readers;
     using Amazon.CostExplorer.Model;
     using Amazon.IdentityManagement;
     using Amazon.S3.Model;
     using AwsNative.Utils;
     using Amazon.Runtime;
-    using AwsNative.BackupCollector.Collectors;
     using Amazon.DLM;
     using Amazon.DLM.Model;
-    using AwsNative.NativeApi.DLM.Model;
-    using AwsNative.NativeApi.DLM.Enumerations;
     using System.Text.RegularExpressions;
-    using AwsNative.NativeApi.Backup.EFS;
 
     internal partial class BackupDataCollector {
 		

@@ -5,7 +5,6 @@ using Amazon.CloudTrail;
 using Amazon.IdentityManagement;
 using Amazon.SecurityToken;
 using Selrifen.ManagedAPI;
-using Nancy.Helpers;
 using Newtonsoft.Json;
 
 using AwsNative.Factories;

@@ -18,7 +18,6 @@ using Amazon.Runtime;
 using Amazon.SecurityToken;
 using Amazon.RDS;
 using Amazon.RDS.Model;
-using AwsNative.Domain.Utility;
 using AwsNative.Utils;
 using System.Diagnostics.CodeAnalysis;
 

@@ -16,7 +16,6 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Net.Sockets;
-using System.Reflection.Metadata;
 using System.Text.RegularExpressions;
 
 

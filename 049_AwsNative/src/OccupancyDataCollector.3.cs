@@ -18,7 +18,6 @@ using AwsNative.Utils;
 using Selrifen.ManagedAPI;
 using Selrifen.ManagedAPI.Extensions;
 using Microsoft.CSharp.RuntimeBinder;
-using NivalaUtils;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

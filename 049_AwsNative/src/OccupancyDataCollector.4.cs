@@ -22,12 +22,11 @@ using System.Collections.Generic;
 using System.Xml.Linq;
 using System.Xml.Serialization;
 using System.CodeDom.Compiler;
-using CyrorixUtils.AwsWrappers;
 using Amazon.CostExplorer;
 using Amazon.CostExplorer.Model;
 using AwsNative.Utils;
 using Newtonsoft.Json;
-using static Selrifen.ManagedAPI.Extensions.RequestExtension;
+using Selrifen.ManagedAPI.Extensions.RequestExtension;
 using System.Dynamic;
 using DbLinq.Data.Linq.Expressions;
 using Amazon.CloudWatch;
@@ -35,7 +34,6 @@ using Amazon.CloudWatch.Model;
 using System.Text.RegularExpressions;
 using Amazon.IdentityManagement.Model;
 using Amazon.IdentityManagement;
-using CyrorixUtils;
 using System.Net.NetworkInformation;
 
 namespace AwsNative

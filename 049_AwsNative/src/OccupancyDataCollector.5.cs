@@ -4,7 +4,6 @@ using Amazon.RDS.Model;
 using Amazon.Runtime;
 using Selrifen.ManagedAPI.Extensions;
 using Selrifen.ManagedAPI;
-using CyrorixExtensions;
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;

@@ -5,7 +5,6 @@ using Amazon.EC2;
 using Amazon.EC2.Model;
 using Amazon.S3;
 using Amazon.S3.Model;
-using AwsNative.Model;
 using Selrifen.ManagedAPI;
 using DbLinq.Util;
 using System;

@@ -24,13 +24,11 @@ using Amazon.S3;
 using Amazon.Backup;
 using Amazon.Backup.Model;
 using System.Text.RegularExpressions;
-using ClientLibrary;
 using Selrifen.ManagedAPI;
 using Selrifen.ManagedAPI.Extensions;
 using System.Security.Cryptography;
 using System.Web.Script.Serialization;
 using System.Web;
-using CyrorixUtils;
 using Amazon.CostExplorer;
 using AwsNative.Utils;
 

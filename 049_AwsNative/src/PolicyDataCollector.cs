@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Selrifen.ManagedAPI;
 using Selrifen.ManagedAPI.Extensions;
-using static Selrifen.ManagedAPI.Extensions.RequestExtension;
+using Selrifen.ManagedAPI.Extensions.RequestExtension;
 using Amazon;
 using Amazon.Runtime;
 using Amazon.EC2;

@@ -63,6 +63,8 @@ namespace Selrifen.DataCollection.CLI.Tests
             var run = new LegacyRun(plugin);
             var (server, properties) = Target(plugin, GoodPassword(plugin), run.Port);
             int exit = run.Cli("-b", "-s", server, "-e", plugin, "-from", From, "-to", To, "-properties", run.Properties(properties));
+            if (exit != 0)
+                run.Dispose();
             Assert.True(exit == 0, run.Output);
             return run;
         }

@@ -42,7 +42,10 @@ namespace Selrifen.DataCollection.CLI.Tests
             _stub.BeginOutputReadLine();
             _stub.BeginErrorReadLine();
             if (!listening.Task.Wait(60000))
+            {
+                Dispose();
                 throw new InvalidOperationException("HttpStub did not start.");
+            }
             Port = new Uri(listening.Task.Result).Port;
             Run("cert-sync", "--user", cert);
         }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Amazon.Backup;
 using Amazon.Backup.Model;
-using CyrorixUtils.NetCore;
 using AwsNative.Utils;
 
 namespace AwsNative.Security

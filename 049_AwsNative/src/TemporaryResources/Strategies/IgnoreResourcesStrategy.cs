@@ -2,7 +2,6 @@ using Amazon.Runtime;
 using AwsNative.TemporaryResources.Factories;
 using AwsNative.TemporaryResources.Streams;
 using AwsNative.Utils;
-using Selrifen.DDS;
 using Selrifen.ManagedAPI;
 using System;
 using System.Web.Script.Serialization;
