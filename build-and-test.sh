@@ -6,6 +6,18 @@ set -uo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
 dotnet build Selrifen.sln -c Release -nologo -v q -clp:ErrorsOnly || exit 1
+# The central database for the tests that need one: MariaDB with Database/*.sql behind the SQL Server stand-in.
+mkdir -p out
+if command -v mariadb >/dev/null; then
+  pgrep -x mariadbd >/dev/null || service mariadb start >/dev/null
+  Database/create.sh >/dev/null || exit 1
+  if ! (exec 3<>/dev/tcp/127.0.0.1/1433) 2>/dev/null; then
+    dotnet stubs/SqlServer/bin/Release/SqlServer.dll > out/sqlserver-standin.log 2>&1 &
+    standin=$!
+    trap 'kill $standin 2>/dev/null' EXIT
+    for i in $(seq 100); do (exec 3<>/dev/tcp/127.0.0.1/1433) 2>/dev/null && break; sleep 0.1; done
+  fi
+fi
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe"
 mkdir -p out/test-results
 rm -f out/test-results/*.xml

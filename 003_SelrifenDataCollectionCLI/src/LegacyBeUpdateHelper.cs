@@ -183,7 +183,7 @@ public static class LegacyBeUpdateHelper
             foreach (Type type in types)
             {
                 var attribute = type.GetCustomAttribute<PluginAttribute>();
-                if (attribute != null && !attribute.NoFactory && !type.IsAbstract && typeof(SelrifenPlugin).IsAssignableFrom(type)
+                if (attribute != null && !type.IsAbstract && typeof(SelrifenPlugin).IsAssignableFrom(type)
                     && string.Equals(attribute.Name, engine, StringComparison.OrdinalIgnoreCase))
                     return type;
             }

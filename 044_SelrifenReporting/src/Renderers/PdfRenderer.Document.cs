@@ -42,6 +42,12 @@ namespace Selrifen.Reporting.Renderers
             {
                 Trace.TraceErrorLog("Unable to load custom image, bad file.", e);
             }
+            // Without a custom logo the built-in one is shown, at its 500 dpi size.
+            if (pageLogo == null)
+            {
+                pageLogo = PdfImageConverter.GetInstance(Resources.PdfLogo, BaseColor.White);
+                pageLogo.ScalePercent(14.4f);
+            }
 
             reportDescription = savedReport.includeReportDescription ? savedReport.savedreport_description : null;
 
@@ -184,7 +190,7 @@ namespace Selrifen.Reporting.Renderers
             if (pageLogo != null)
             {
                 var logo = Image.GetInstance(pageLogo);
-                logo.ScaleToFit(third * 0.95f, 40f);
+                logo.ScaleToFit(Math.Min(pageLogo.ScaledWidth, third * 0.95f), Math.Min(pageLogo.ScaledHeight, 40f));
                 header.AddCell(new PdfPCell(logo) { Border = Rectangle.NO_BORDER, PaddingBottom = 5, HorizontalAlignment = Element.ALIGN_LEFT });
             }
             else

@@ -129,10 +129,15 @@ namespace Netbackup.Service
 
         /// <summary>
         /// Try logs in the shape of API 9.0 on: one object a try, its lines as entries. Null when
-        /// the job has none, or the reply is the older shape.
+        /// the job has none, or the API version in use is older (the caller then asks for V8).
         /// </summary>
         public List<JobTryLogsDataV9> GetJobTryLogsResponseV9(long jobId)
         {
+            if (new Version(_apiVersion) < new Version(9, 0))
+            {
+                return null;
+            }
+
             return GetEntity<GetJobTryLogsResponseV9>($"admin/jobs/{jobId}/try-logs")?.Data;
         }
 
