@@ -9,7 +9,7 @@ namespace Entities
         {
         }
 
-        public AuditLogChange(string dbColumnName, string friendlyName, string value, string oldValue)
+        public AuditLogChange(string dbColumnName, string friendlyName, string value, string oldValue = null)
         {
             DbColumnName = dbColumnName;
             FriendlyName = friendlyName;

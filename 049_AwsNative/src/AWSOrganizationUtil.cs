@@ -111,7 +111,6 @@ namespace AwsNative
                     // ends the loop.
                     var response = AWSCaptureUtility.GetWithCaptureJsonAutoTag(
                         () => orgClient.ListAccounts(request),
-                        isSingleResponse: true,
                         defaultValueFactory: () => new ListAccountsResponse
                         {
                             Accounts = new List<Amazon.Organizations.Model.Account>(),
@@ -258,7 +257,6 @@ namespace AwsNative
 
                     var response = AWSCaptureUtility.GetWithCaptureJsonAutoTag(
                         () => orgClient.ListOrganizationalUnitsForParent(request),
-                        isSingleResponse: true,
                         defaultValueFactory: () => new ListOrganizationalUnitsForParentResponse
                         {
                             OrganizationalUnits = new List<Amazon.Organizations.Model.OrganizationalUnit>(),
@@ -326,9 +324,8 @@ namespace AwsNative
             try
             {
                 var root = AWSCaptureUtility.GetWithCaptureJsonAutoTag(
-                    lambda: () => orgClient.ListRoots(new ListRootsRequest()),
-                    fileNameOverride: null,
-                    isSingleResponse: false,
+                    opExpr: () => orgClient.ListRoots(new ListRootsRequest()),
+                    tagOverride: null,
                     defaultValueFactory: null
                    ) ?? throw new Exception("It was not possible to collect the organization root");
 
@@ -367,9 +364,8 @@ namespace AwsNative
                 };
 
                 var ousResponse = AWSCaptureUtility.GetWithCaptureJsonAutoTag(
-                    lambda: () => orgClient.ListOrganizationalUnitsForParent(listOusRequest),
-                    fileNameOverride: null,
-                    isSingleResponse: true,
+                    opExpr: () => orgClient.ListOrganizationalUnitsForParent(listOusRequest),
+                    tagOverride: null,
                     defaultValueFactory: () => new ListOrganizationalUnitsForParentResponse
                     {
                         OrganizationalUnits = new List<Amazon.Organizations.Model.OrganizationalUnit>(),
@@ -414,9 +410,8 @@ namespace AwsNative
             {
                 var req = new ListAccountsForParentRequest { ParentId = orgUnit.Id, NextToken = nextToken };
                 var accountResponse = AWSCaptureUtility.GetWithCaptureJsonAutoTag(
-                    lambda: () => orgClient.ListAccountsForParent(req),
-                    fileNameOverride: null,
-                    isSingleResponse: true,
+                    opExpr: () => orgClient.ListAccountsForParent(req),
+                    tagOverride: null,
                     defaultValueFactory: () => new ListAccountsForParentResponse
                     {
                         Accounts = new List<Amazon.Organizations.Model.Account>(),

@@ -12,6 +12,7 @@ using AwsNative.Tags;
 using AwsNative.Utils;
 using Selrifen.ManagedAPI;
 using Selrifen.ManagedAPI.Extensions;
+using DataCollectionSummary = Selrifen.ManagedAPI.Extensions.RequestExtension.DataCollectionSummary;
 using System;
 using System.Collections.Concurrent;
 

@@ -248,7 +248,7 @@ namespace AwsNative
                             break;
 
                         instanceReq.NextToken = instanceResp.NextToken;
-                        instanceResp = AWSCaptureUtility.GetWithCaptureJsonAutoTag(() => client.DescribeInstances(instanceReq), appendCapture: true, handleEx: () => new DescribeInstancesResponse());
+                        instanceResp = AWSCaptureUtility.GetWithCaptureJsonAutoTag(() => client.DescribeInstances(instanceReq), swallowNoMoreRecords: true, defaultValueFactory: () => new DescribeInstancesResponse());
                     } 
                 }
                 catch (AmazonEC2Exception ec2ex)
@@ -309,7 +309,7 @@ namespace AwsNative
                             break;
 
                         volumeReq.NextToken = volumeResp.NextToken;
-                        volumeResp = AWSCaptureUtility.GetWithCaptureJsonAutoTag(() => client.DescribeVolumes(volumeReq), appendCapture: true, handleEx: () => new DescribeVolumesResponse());
+                        volumeResp = AWSCaptureUtility.GetWithCaptureJsonAutoTag(() => client.DescribeVolumes(volumeReq), swallowNoMoreRecords: true, defaultValueFactory: () => new DescribeVolumesResponse());
                     } 
                 }
                 catch (AmazonEC2Exception ec2ex)
@@ -378,7 +378,7 @@ namespace AwsNative
                             break;
 
                         snapshotReq.NextToken = snapshotResp?.NextToken;
-                        snapshotResp = AWSCaptureUtility.GetWithCaptureJsonAutoTag(() => client.DescribeSnapshots(snapshotReq), appendCapture: true, handleEx: () => new DescribeSnapshotsResponse());
+                        snapshotResp = AWSCaptureUtility.GetWithCaptureJsonAutoTag(() => client.DescribeSnapshots(snapshotReq), swallowNoMoreRecords: true, defaultValueFactory: () => new DescribeSnapshotsResponse());
                     } 
                 }
                 catch (AmazonEC2Exception ec2ex)
@@ -467,7 +467,7 @@ namespace AwsNative
                             break;
 
                         imageReq.NextToken = imageResp.NextToken;
-                        imageResp = AWSCaptureUtility.GetWithCaptureJsonAutoTag(() => client.DescribeImages(imageReq), appendCapture: true, handleEx: () => new DescribeImagesResponse());
+                        imageResp = AWSCaptureUtility.GetWithCaptureJsonAutoTag(() => client.DescribeImages(imageReq), swallowNoMoreRecords: true, defaultValueFactory: () => new DescribeImagesResponse());
                     } 
                 }
                 catch (AmazonEC2Exception ec2ex)

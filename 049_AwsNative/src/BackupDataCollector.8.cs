@@ -26,7 +26,7 @@ namespace AwsNative
     partial class BackupDataCollector
     {
         #region Methods
-        private void CollectInProgressJob(BackupJob backup, RegionEndpoint aregion, AmazonBackupClient client,
+        private void CollectInProgressJob(Amazon.Backup.Model.BackupJob backup, RegionEndpoint aregion, AmazonBackupClient client,
             RequestExtension.DataCollectionSummary summary, AWSCredentials awsCredentials, TagResourceOrigin resourceOrigin)
         {
             Nullable<long> expirationDateUtc = null;

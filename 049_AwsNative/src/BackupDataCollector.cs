@@ -423,14 +423,11 @@ namespace AwsNative
 						eventReq.LookupAttributes = lookupAttributes;
 						var eventRes = AWSCaptureUtility.GetWithCaptureJson(
 							() => client.LookupEvents(eventReq),
-							captureJsonFileName: "CloudTrail.LookupEvents.CreateSnapshot",
-							trimDateNested: false,
-							captureUpdateRecords: null,
-							methodName: nameof(CollectBackupData));
+							tag: "CloudTrail.LookupEvents.CreateSnapshot",
+							caller: nameof(CollectBackupData));
 						// Pages through CloudTrail CreateSnapshot events until NextToken is empty.
-						// Only the first page is captured with trimDateNested false and no
-						// update-record factory. Later pages are captured with trimming and an
-						// empty response factory.
+						// In playback, a later page past the end of the recording reads as an
+						// empty response.
 						while (true)
 						{
 							foreach (var cTEvent in eventRes.Events)
@@ -443,7 +440,7 @@ namespace AwsNative
 								break;
 							}
 							eventReq.NextToken = eventRes.NextToken;
-							eventRes = AWSCaptureUtility.GetWithCaptureJson(() => client.LookupEvents(eventReq), captureJsonFileName: "CloudTrail.LookupEvents.CreateSnapshot", trimDateNested: true, captureUpdateRecords: () => new Amazon.CloudTrail.Model.LookupEventsResponse(), methodName: nameof(CollectBackupData));
+							eventRes = AWSCaptureUtility.GetWithCaptureJson(() => client.LookupEvents(eventReq), tag: "CloudTrail.LookupEvents.CreateSnapshot", swallowNoMoreRecords: true, defaultValueFactory: () => new Amazon.CloudTrail.Model.LookupEventsResponse(), caller: nameof(CollectBackupData));
 						}
 						this.SummaryManager.AddSuccessResourceStatus(summary, AwsConstants.canonicalType);
 					}

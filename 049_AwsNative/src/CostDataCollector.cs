@@ -287,10 +287,10 @@ namespace AwsNative
                         NextToken = backupVaultsNextToken
                     };
 
-                    // Fail-safe returns an empty response on error, which ends the vault loop
-                    // early instead of throwing.
+                    // In playback, a page past the end of the recording reads as an empty
+                    // response, which ends the vault loop.
                     var listVaultsResponse = AWSCaptureUtility.GetWithCaptureJsonAutoTag(
-                        () => backupClient.ListBackupVaults(listVaultsRequest), failSafeOnError: true, failSafeOnErrorDefault: () => new ListBackupVaultsResponse()
+                        () => backupClient.ListBackupVaults(listVaultsRequest), swallowNoMoreRecords: true, defaultValueFactory: () => new ListBackupVaultsResponse()
                         );
 
                     if (listVaultsResponse == null || listVaultsResponse.BackupVaultList == null || listVaultsResponse.BackupVaultList.Count == 0)
@@ -315,7 +315,7 @@ namespace AwsNative
                             };
 
                             var rpResponse = AWSCaptureUtility.GetWithCaptureJsonAutoTag(
-                                () => backupClient.ListRecoveryPointsByBackupVault(rpRequest), failSafeOnError: true, failSafeOnErrorDefault: () => new ListRecoveryPointsByBackupVaultResponse()
+                                () => backupClient.ListRecoveryPointsByBackupVault(rpRequest), swallowNoMoreRecords: true, defaultValueFactory: () => new ListRecoveryPointsByBackupVaultResponse()
                                 );
 
                             if (rpResponse == null || rpResponse.RecoveryPoints == null || rpResponse.RecoveryPoints.Count == 0)

@@ -92,7 +92,7 @@ namespace AwsNative
 
 		private Dictionary<string, string> fsIdToName = new Dictionary<string, string>();
 
-		private Dictionary<string, FileSystem> idToFs = new Dictionary<string, FileSystem>();
+		private Dictionary<string, Amazon.FSx.Model.FileSystem> idToFs = new Dictionary<string, Amazon.FSx.Model.FileSystem>();
 
 		private Dictionary<string, Amazon.ElasticFileSystem.Model.FileSystemDescription> idToEFS = new Dictionary<string, Amazon.ElasticFileSystem.Model.FileSystemDescription>();
 

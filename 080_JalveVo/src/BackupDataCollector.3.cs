@@ -5,8 +5,6 @@ using System.Web.Script.Serialization;
 using System.Net.Http;
 
 using Selrifen.ManagedAPI;
-using Selrifen.DataAccessServices;
-using Selrifen.ManagedPlugins;
 
 namespace JalveVo
 {

@@ -1,5 +1,4 @@
 using Selrifen.ManagedAPI;
-using Selrifen.Plugin;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Web.Script.Serialization;
 
-using Selrifen.Tool;
 using Selrifen.ManagedAPI;
 
 

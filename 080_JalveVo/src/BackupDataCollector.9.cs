@@ -1,5 +1,3 @@
-using ManagedPlugins;
-using JalveVo.API;
 
 namespace JalveVo
 {

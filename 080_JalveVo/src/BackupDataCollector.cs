@@ -72,7 +72,10 @@ namespace JalveVo
 		/// <param name="password">
 		/// The password to use when connecting to the server / appliance.
 		/// </param>
-		public BackupDataCollector(string serverName, string userName, string password)
+		/// <param name="apiUrl">
+		/// The base address of the JalveVo API.
+		/// </param>
+		public BackupDataCollector(string serverName, string userName, string password, string apiUrl)
 		{
 			_backupJobs = new Dictionary<string, BackupJob> ();
 			_latestCompletionDate = DateTime.MinValue.ToUniversalTime ();
@@ -85,7 +88,7 @@ namespace JalveVo
 			ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
 
 			_client = new HttpClient ();
-			_client.BaseAddress = new Uri ("https://api.jalvevo.com");
+			_client.BaseAddress = new Uri (apiUrl);
 
 			_serializer = new JavaScriptSerializer ();
 			_serializer.MaxJsonLength = int.MaxValue;

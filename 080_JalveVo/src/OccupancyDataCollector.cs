@@ -32,14 +32,14 @@ namespace JalveVo
             _serializer.MaxJsonLength = int.MaxValue;
         }
 
-        public OccupancyDataCollector(string serverName, string userName, string password )
+        public OccupancyDataCollector(string serverName, string userName, string password, string apiUrl )
         {
             // This sets TLS 1.2 for the whole process, not just this client, so it affects every
             // other connection made through ServicePointManager.
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
 
             _client = new HttpClient();
-            _client.BaseAddress = new Uri( "https://api.jalvevo.com" );
+            _client.BaseAddress = new Uri( apiUrl );
             _serializer = new JavaScriptSerializer();
             _serializer.MaxJsonLength = int.MaxValue;
             _serverName = serverName;

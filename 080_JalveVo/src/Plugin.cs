@@ -20,6 +20,9 @@ namespace JalveVo
         [PluginProperty(Description = "Password", IsPassword = true)]
         public string Password { get; set; }
 
+        [PluginProperty(Description = "API URL", Default = "https://api.jalvevo.com", IsHidden = true)]
+        public string ApiUrl { get; set; }
+
         [PluginProperty(Description = "Capture mode", Default = default(Selrifen.Capture.Capture), IsHidden = true)]
         public Selrifen.Capture.Capture CaptureMode { get; set; }
 
@@ -58,7 +61,7 @@ namespace JalveVo
             {
                 // Building the collector is the whole test, so a connection problem surfaces as an
                 // exception from this constructor.
-                BackupDataCollector collector = new BackupDataCollector(this.Server, this.UserName, this.Password);
+                BackupDataCollector collector = new BackupDataCollector(this.Server, this.UserName, this.Password, this.ApiUrl);
                 Logger.LogDomInfo("Test connection successful");
             }
             catch (Exception e)
@@ -100,7 +103,7 @@ namespace JalveVo
                     // with a clear message.
                     this.CheckServerProperties();
 
-                    collector = new BackupDataCollector(this.Server, this.UserName, this.Password)
+                    collector = new BackupDataCollector(this.Server, this.UserName, this.Password, this.ApiUrl)
                     {
                         StartTime = this.StartDate.ToSelrifenDate(),
                         EndTime = this.EndDate.ToSelrifenDate()
@@ -190,7 +193,7 @@ namespace JalveVo
                 {
                     this.CheckServerProperties();
 
-                    collector = new OccupancyDataCollector(this.Server, this.UserName, this.Password);
+                    collector = new OccupancyDataCollector(this.Server, this.UserName, this.Password, this.ApiUrl);
 
                     if (CaptureMode == Selrifen.Capture.Capture.Capture)
                     {

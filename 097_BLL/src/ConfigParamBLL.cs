@@ -143,7 +143,7 @@ namespace BLL
             return val;
         }
 
-        public static string GetConfigParam(string name, bool isEncrypted) => ConfigParamBLL.GetConfigParam(name, isEncrypted, null);
+        public static string GetConfigParam(string name, bool isEncrypted = false) => ConfigParamBLL.GetConfigParam(name, isEncrypted, null);
 
         public static string GetOrCreateDashboardExportTokenSecret()
         {

@@ -47,9 +47,75 @@ namespace Amazon.ElasticFileSystem.Model
 {
     public class DescribeFileSystemsRequest : AmazonWebServiceRequest
     {
+        public string CreationToken { get; set; }
+        public string FileSystemId { get; set; }
+        public string Marker { get; set; }
+        public int MaxItems { get; set; }
     }
 
     public class DescribeFileSystemsResponse : AmazonWebServiceResponse
     {
+        public List<FileSystemDescription> FileSystems { get; set; } = new List<FileSystemDescription>();
+        public string Marker { get; set; }
+        public string NextMarker { get; set; }
+    }
+
+    public class Tag
+    {
+        public string Key { get; set; }
+        public string Value { get; set; }
+    }
+
+    public class FileSystemSize
+    {
+        public DateTime Timestamp { get; set; }
+        public long Value { get; set; }
+        public long ValueInIA { get; set; }
+        public long ValueInStandard { get; set; }
+    }
+
+    public class FileSystemDescription
+    {
+        public DateTime CreationTime { get; set; }
+        public string CreationToken { get; set; }
+        public bool Encrypted { get; set; }
+        public string FileSystemArn { get; set; }
+        public string FileSystemId { get; set; }
+        public string KmsKeyId { get; set; }
+        public LifeCycleState LifeCycleState { get; set; }
+        public string Name { get; set; }
+        public int NumberOfMountTargets { get; set; }
+        public string OwnerId { get; set; }
+        public PerformanceMode PerformanceMode { get; set; }
+        public FileSystemSize SizeInBytes { get; set; }
+        public List<Tag> Tags { get; set; } = new List<Tag>();
+    }
+
+    public class LifeCycleState : ConstantClass
+    {
+        public static readonly LifeCycleState available = new LifeCycleState("available");
+        public static readonly LifeCycleState creating = new LifeCycleState("creating");
+        public static readonly LifeCycleState deleted = new LifeCycleState("deleted");
+        public static readonly LifeCycleState deleting = new LifeCycleState("deleting");
+        public static readonly LifeCycleState error = new LifeCycleState("error");
+        public static readonly LifeCycleState updating = new LifeCycleState("updating");
+
+        public LifeCycleState(string value) : base(value)
+        {
+        }
+
+        public static implicit operator LifeCycleState(string value) => value == null ? null : new LifeCycleState(value);
+    }
+
+    public class PerformanceMode : ConstantClass
+    {
+        public static readonly PerformanceMode generalPurpose = new PerformanceMode("generalPurpose");
+        public static readonly PerformanceMode maxIO = new PerformanceMode("maxIO");
+
+        public PerformanceMode(string value) : base(value)
+        {
+        }
+
+        public static implicit operator PerformanceMode(string value) => value == null ? null : new PerformanceMode(value);
     }
 }

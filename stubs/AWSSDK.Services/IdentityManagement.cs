@@ -64,25 +64,57 @@ namespace Amazon.IdentityManagement.Model
 {
     public class GetPolicyRequest : AmazonWebServiceRequest
     {
+        public string PolicyArn { get; set; }
     }
 
     public class GetPolicyResponse : AmazonWebServiceResponse
     {
+        public ManagedPolicy Policy { get; set; }
     }
 
     public class GetPolicyVersionRequest : AmazonWebServiceRequest
     {
+        public string PolicyArn { get; set; }
+        public string VersionId { get; set; }
     }
 
     public class GetPolicyVersionResponse : AmazonWebServiceResponse
     {
+        public PolicyVersion PolicyVersion { get; set; }
     }
 
     public class ListAccountAliasesRequest : AmazonWebServiceRequest
     {
+        public string Marker { get; set; }
+        public int MaxItems { get; set; }
     }
 
     public class ListAccountAliasesResponse : AmazonWebServiceResponse
     {
+        public List<string> AccountAliases { get; set; } = new List<string>();
+        public bool IsTruncated { get; set; }
+        public string Marker { get; set; }
+    }
+
+    public class ManagedPolicy
+    {
+        public string Arn { get; set; }
+        public int AttachmentCount { get; set; }
+        public DateTime CreateDate { get; set; }
+        public string DefaultVersionId { get; set; }
+        public string Description { get; set; }
+        public bool IsAttachable { get; set; }
+        public string Path { get; set; }
+        public string PolicyId { get; set; }
+        public string PolicyName { get; set; }
+        public DateTime UpdateDate { get; set; }
+    }
+
+    public class PolicyVersion
+    {
+        public DateTime CreateDate { get; set; }
+        public string Document { get; set; }
+        public bool IsDefaultVersion { get; set; }
+        public string VersionId { get; set; }
     }
 }

@@ -56,33 +56,101 @@ namespace Amazon.Organizations.Model
 {
     public class ListAccountsRequest : AmazonWebServiceRequest
     {
+        public int MaxResults { get; set; }
+        public string NextToken { get; set; }
     }
 
     public class ListAccountsResponse : AmazonWebServiceResponse
     {
+        public List<Account> Accounts { get; set; } = new List<Account>();
+        public string NextToken { get; set; }
     }
 
     public class ListRootsRequest : AmazonWebServiceRequest
     {
+        public int MaxResults { get; set; }
+        public string NextToken { get; set; }
     }
 
     public class ListRootsResponse : AmazonWebServiceResponse
     {
+        public string NextToken { get; set; }
+        public List<Root> Roots { get; set; } = new List<Root>();
     }
 
     public class ListOrganizationalUnitsForParentRequest : AmazonWebServiceRequest
     {
+        public int MaxResults { get; set; }
+        public string NextToken { get; set; }
+        public string ParentId { get; set; }
     }
 
     public class ListOrganizationalUnitsForParentResponse : AmazonWebServiceResponse
     {
+        public string NextToken { get; set; }
+        public List<OrganizationalUnit> OrganizationalUnits { get; set; } = new List<OrganizationalUnit>();
     }
 
     public class ListAccountsForParentRequest : AmazonWebServiceRequest
     {
+        public int MaxResults { get; set; }
+        public string NextToken { get; set; }
+        public string ParentId { get; set; }
     }
 
     public class ListAccountsForParentResponse : AmazonWebServiceResponse
     {
+        public List<Account> Accounts { get; set; } = new List<Account>();
+        public string NextToken { get; set; }
+    }
+
+    public class Account
+    {
+        public string Arn { get; set; }
+        public string Email { get; set; }
+        public string Id { get; set; }
+        public AccountJoinedMethod JoinedMethod { get; set; }
+        public DateTime JoinedTimestamp { get; set; }
+        public string Name { get; set; }
+        public AccountStatus Status { get; set; }
+    }
+
+    public class Root
+    {
+        public string Arn { get; set; }
+        public string Id { get; set; }
+        public string Name { get; set; }
+    }
+
+    public class OrganizationalUnit
+    {
+        public string Arn { get; set; }
+        public string Id { get; set; }
+        public string Name { get; set; }
+    }
+
+    public class AccountStatus : ConstantClass
+    {
+        public static readonly AccountStatus ACTIVE = new AccountStatus("ACTIVE");
+        public static readonly AccountStatus PENDING_CLOSURE = new AccountStatus("PENDING_CLOSURE");
+        public static readonly AccountStatus SUSPENDED = new AccountStatus("SUSPENDED");
+
+        public AccountStatus(string value) : base(value)
+        {
+        }
+
+        public static implicit operator AccountStatus(string value) => value == null ? null : new AccountStatus(value);
+    }
+
+    public class AccountJoinedMethod : ConstantClass
+    {
+        public static readonly AccountJoinedMethod CREATED = new AccountJoinedMethod("CREATED");
+        public static readonly AccountJoinedMethod INVITED = new AccountJoinedMethod("INVITED");
+
+        public AccountJoinedMethod(string value) : base(value)
+        {
+        }
+
+        public static implicit operator AccountJoinedMethod(string value) => value == null ? null : new AccountJoinedMethod(value);
     }
 }

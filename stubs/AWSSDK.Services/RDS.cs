@@ -62,49 +62,244 @@ namespace Amazon.RDS.Model
 {
     public class DescribeDBInstancesRequest : AmazonWebServiceRequest
     {
+        public string DBInstanceIdentifier { get; set; }
+        public List<Filter> Filters { get; set; } = new List<Filter>();
+        public string Marker { get; set; }
+        public int MaxRecords { get; set; }
     }
 
     public class DescribeDBInstancesResponse : AmazonWebServiceResponse
     {
+        public List<DBInstance> DBInstances { get; set; } = new List<DBInstance>();
+        public string Marker { get; set; }
     }
 
     public class DescribeDBClustersRequest : AmazonWebServiceRequest
     {
+        public string DBClusterIdentifier { get; set; }
+        public List<Filter> Filters { get; set; } = new List<Filter>();
+        public string Marker { get; set; }
+        public int MaxRecords { get; set; }
+        public bool IncludeShared { get; set; }
     }
 
     public class DescribeDBClustersResponse : AmazonWebServiceResponse
     {
+        public List<DBCluster> DBClusters { get; set; } = new List<DBCluster>();
+        public string Marker { get; set; }
     }
 
     public class DescribeDBSnapshotsRequest : AmazonWebServiceRequest
     {
+        public string DBInstanceIdentifier { get; set; }
+        public string DBSnapshotIdentifier { get; set; }
+        public string DbiResourceId { get; set; }
+        public List<Filter> Filters { get; set; } = new List<Filter>();
+        public bool IncludePublic { get; set; }
+        public bool IncludeShared { get; set; }
+        public string Marker { get; set; }
+        public int MaxRecords { get; set; }
+        public string SnapshotType { get; set; }
     }
 
     public class DescribeDBSnapshotsResponse : AmazonWebServiceResponse
     {
+        public List<DBSnapshot> DBSnapshots { get; set; } = new List<DBSnapshot>();
+        public string Marker { get; set; }
     }
 
     public class DescribeDBClusterSnapshotsRequest : AmazonWebServiceRequest
     {
+        public string DBClusterIdentifier { get; set; }
+        public string DBClusterSnapshotIdentifier { get; set; }
+        public List<Filter> Filters { get; set; } = new List<Filter>();
+        public bool IncludePublic { get; set; }
+        public bool IncludeShared { get; set; }
+        public string Marker { get; set; }
+        public int MaxRecords { get; set; }
+        public string SnapshotType { get; set; }
     }
 
     public class DescribeDBClusterSnapshotsResponse : AmazonWebServiceResponse
     {
+        public List<DBClusterSnapshot> DBClusterSnapshots { get; set; } = new List<DBClusterSnapshot>();
+        public string Marker { get; set; }
     }
 
     public class DescribeEventsRequest : AmazonWebServiceRequest
     {
+        public int Duration { get; set; }
+        public DateTime EndTime { get; set; }
+        public List<string> EventCategories { get; set; } = new List<string>();
+        public List<Filter> Filters { get; set; } = new List<Filter>();
+        public string Marker { get; set; }
+        public int MaxRecords { get; set; }
+        public string SourceIdentifier { get; set; }
+        public SourceType SourceType { get; set; }
+        public DateTime StartTime { get; set; }
     }
 
     public class DescribeEventsResponse : AmazonWebServiceResponse
     {
+        public List<Event> Events { get; set; } = new List<Event>();
+        public string Marker { get; set; }
     }
 
     public class ListTagsForResourceRequest : AmazonWebServiceRequest
     {
+        public List<Filter> Filters { get; set; } = new List<Filter>();
+        public string ResourceName { get; set; }
     }
 
     public class ListTagsForResourceResponse : AmazonWebServiceResponse
     {
+        public List<Tag> TagList { get; set; } = new List<Tag>();
+    }
+
+    public class Filter
+    {
+        public string Name { get; set; }
+        public List<string> Values { get; set; } = new List<string>();
+    }
+
+    public class Tag
+    {
+        public string Key { get; set; }
+        public string Value { get; set; }
+    }
+
+    public class Endpoint
+    {
+        public string Address { get; set; }
+        public string HostedZoneId { get; set; }
+        public int Port { get; set; }
+    }
+
+    public class DBInstance
+    {
+        public int AllocatedStorage { get; set; }
+        public string AvailabilityZone { get; set; }
+        public int BackupRetentionPeriod { get; set; }
+        public string DBClusterIdentifier { get; set; }
+        public string DbiResourceId { get; set; }
+        public string DBInstanceArn { get; set; }
+        public string DBInstanceClass { get; set; }
+        public string DBInstanceIdentifier { get; set; }
+        public string DBInstanceStatus { get; set; }
+        public string DBName { get; set; }
+        public Endpoint Endpoint { get; set; }
+        public string Engine { get; set; }
+        public string EngineVersion { get; set; }
+        public DateTime InstanceCreateTime { get; set; }
+        public string KmsKeyId { get; set; }
+        public DateTime LatestRestorableTime { get; set; }
+        public bool MultiAZ { get; set; }
+        public bool StorageEncrypted { get; set; }
+        public string StorageType { get; set; }
+        public List<Tag> TagList { get; set; } = new List<Tag>();
+    }
+
+    public class DBClusterMember
+    {
+        public string DBInstanceIdentifier { get; set; }
+        public bool IsClusterWriter { get; set; }
+    }
+
+    public class DBCluster
+    {
+        public int AllocatedStorage { get; set; }
+        public List<string> AvailabilityZones { get; set; } = new List<string>();
+        public int BackupRetentionPeriod { get; set; }
+        public DateTime ClusterCreateTime { get; set; }
+        public string DatabaseName { get; set; }
+        public string DBClusterArn { get; set; }
+        public string DBClusterIdentifier { get; set; }
+        public List<DBClusterMember> DBClusterMembers { get; set; } = new List<DBClusterMember>();
+        public string DbClusterResourceId { get; set; }
+        public string Endpoint { get; set; }
+        public string Engine { get; set; }
+        public string EngineMode { get; set; }
+        public string EngineVersion { get; set; }
+        public string KmsKeyId { get; set; }
+        public DateTime LatestRestorableTime { get; set; }
+        public bool MultiAZ { get; set; }
+        public string Status { get; set; }
+        public bool StorageEncrypted { get; set; }
+        public List<Tag> TagList { get; set; } = new List<Tag>();
+    }
+
+    public class DBSnapshot
+    {
+        public int AllocatedStorage { get; set; }
+        public string AvailabilityZone { get; set; }
+        public string DbiResourceId { get; set; }
+        public string DBInstanceIdentifier { get; set; }
+        public string DBSnapshotArn { get; set; }
+        public string DBSnapshotIdentifier { get; set; }
+        public bool Encrypted { get; set; }
+        public string Engine { get; set; }
+        public string EngineVersion { get; set; }
+        public DateTime InstanceCreateTime { get; set; }
+        public string KmsKeyId { get; set; }
+        public DateTime OriginalSnapshotCreateTime { get; set; }
+        public int PercentProgress { get; set; }
+        public DateTime SnapshotCreateTime { get; set; }
+        public string SnapshotType { get; set; }
+        public string SourceDBSnapshotIdentifier { get; set; }
+        public string SourceRegion { get; set; }
+        public string Status { get; set; }
+        public string StorageType { get; set; }
+        public List<Tag> TagList { get; set; } = new List<Tag>();
+    }
+
+    public class DBClusterSnapshot
+    {
+        public int AllocatedStorage { get; set; }
+        public List<string> AvailabilityZones { get; set; } = new List<string>();
+        public DateTime ClusterCreateTime { get; set; }
+        public string DBClusterIdentifier { get; set; }
+        public string DBClusterSnapshotArn { get; set; }
+        public string DBClusterSnapshotIdentifier { get; set; }
+        public string DbClusterResourceId { get; set; }
+        public string Engine { get; set; }
+        public string EngineMode { get; set; }
+        public string EngineVersion { get; set; }
+        public string KmsKeyId { get; set; }
+        public int PercentProgress { get; set; }
+        public DateTime SnapshotCreateTime { get; set; }
+        public string SnapshotType { get; set; }
+        public string SourceDBClusterSnapshotArn { get; set; }
+        public string Status { get; set; }
+        public bool StorageEncrypted { get; set; }
+        public List<Tag> TagList { get; set; } = new List<Tag>();
+    }
+
+    public class Event
+    {
+        public DateTime Date { get; set; }
+        public List<string> EventCategories { get; set; } = new List<string>();
+        public string Message { get; set; }
+        public string SourceArn { get; set; }
+        public string SourceIdentifier { get; set; }
+        public SourceType SourceType { get; set; }
+    }
+
+    public class SourceType : ConstantClass
+    {
+        public static readonly SourceType blue_green_deployment = new SourceType("blue-green-deployment");
+        public static readonly SourceType custom_engine_version = new SourceType("custom-engine-version");
+        public static readonly SourceType db_cluster = new SourceType("db-cluster");
+        public static readonly SourceType db_cluster_snapshot = new SourceType("db-cluster-snapshot");
+        public static readonly SourceType db_instance = new SourceType("db-instance");
+        public static readonly SourceType db_parameter_group = new SourceType("db-parameter-group");
+        public static readonly SourceType db_proxy = new SourceType("db-proxy");
+        public static readonly SourceType db_security_group = new SourceType("db-security-group");
+        public static readonly SourceType db_snapshot = new SourceType("db-snapshot");
+
+        public SourceType(string value) : base(value)
+        {
+        }
+
+        public static implicit operator SourceType(string value) => value == null ? null : new SourceType(value);
     }
 }

@@ -50,17 +50,100 @@ namespace Amazon.Redshift.Model
 {
     public class DescribeClustersRequest : AmazonWebServiceRequest
     {
+        public string ClusterIdentifier { get; set; }
+        public string Marker { get; set; }
+        public int MaxRecords { get; set; }
+        public List<string> TagKeys { get; set; } = new List<string>();
+        public List<string> TagValues { get; set; } = new List<string>();
     }
 
     public class DescribeClustersResponse : AmazonWebServiceResponse
     {
+        public List<Cluster> Clusters { get; set; } = new List<Cluster>();
+        public string Marker { get; set; }
     }
 
     public class DescribeClusterSnapshotsRequest : AmazonWebServiceRequest
     {
+        public string ClusterIdentifier { get; set; }
+        public bool ClusterExists { get; set; }
+        public DateTime EndTime { get; set; }
+        public string Marker { get; set; }
+        public int MaxRecords { get; set; }
+        public string OwnerAccount { get; set; }
+        public string SnapshotArn { get; set; }
+        public string SnapshotIdentifier { get; set; }
+        public string SnapshotType { get; set; }
+        public DateTime StartTime { get; set; }
+        public List<string> TagKeys { get; set; } = new List<string>();
+        public List<string> TagValues { get; set; } = new List<string>();
     }
 
     public class DescribeClusterSnapshotsResponse : AmazonWebServiceResponse
     {
+        public string Marker { get; set; }
+        public List<Snapshot> Snapshots { get; set; } = new List<Snapshot>();
+    }
+
+    public class Tag
+    {
+        public string Key { get; set; }
+        public string Value { get; set; }
+    }
+
+    public class Endpoint
+    {
+        public string Address { get; set; }
+        public int Port { get; set; }
+    }
+
+    public class Cluster
+    {
+        public int AutomatedSnapshotRetentionPeriod { get; set; }
+        public string AvailabilityZone { get; set; }
+        public DateTime ClusterCreateTime { get; set; }
+        public string ClusterIdentifier { get; set; }
+        public string ClusterNamespaceArn { get; set; }
+        public string ClusterStatus { get; set; }
+        public string ClusterVersion { get; set; }
+        public string DBName { get; set; }
+        public bool Encrypted { get; set; }
+        public Endpoint Endpoint { get; set; }
+        public string KmsKeyId { get; set; }
+        public int ManualSnapshotRetentionPeriod { get; set; }
+        public string MasterUsername { get; set; }
+        public string NodeType { get; set; }
+        public int NumberOfNodes { get; set; }
+        public List<Tag> Tags { get; set; } = new List<Tag>();
+        public double TotalStorageCapacityInMegaBytes { get; set; }
+    }
+
+    public class Snapshot
+    {
+        public double ActualIncrementalBackupSizeInMegaBytes { get; set; }
+        public string AvailabilityZone { get; set; }
+        public double BackupProgressInMegaBytes { get; set; }
+        public DateTime ClusterCreateTime { get; set; }
+        public string ClusterIdentifier { get; set; }
+        public string ClusterVersion { get; set; }
+        public double CurrentBackupRateInMegaBytesPerSecond { get; set; }
+        public string DBName { get; set; }
+        public long ElapsedTimeInSeconds { get; set; }
+        public bool Encrypted { get; set; }
+        public long EstimatedSecondsToCompletion { get; set; }
+        public string KmsKeyId { get; set; }
+        public int ManualSnapshotRetentionPeriod { get; set; }
+        public string NodeType { get; set; }
+        public int NumberOfNodes { get; set; }
+        public string OwnerAccount { get; set; }
+        public int Port { get; set; }
+        public DateTime SnapshotCreateTime { get; set; }
+        public string SnapshotIdentifier { get; set; }
+        public DateTime SnapshotRetentionStartTime { get; set; }
+        public string SnapshotType { get; set; }
+        public string SourceRegion { get; set; }
+        public string Status { get; set; }
+        public List<Tag> Tags { get; set; } = new List<Tag>();
+        public double TotalBackupSizeInMegaBytes { get; set; }
     }
 }

@@ -42,9 +42,9 @@ namespace Selrifen.Reporting.Tests
             Assert.StartsWith("Nightly backup sizes generated at", lines[0]);
             Assert.Equal("\"Client\",\"Backup Date\",\"Size(MB)\"", lines[2]);
             for (int i = 0; i < ReportFixture.Clients.Length; i++)
-                Assert.Equal($"\"{ReportFixture.Clients[i]}\",\"{ReportFixture.Dates[i]}\",\"{ReportFixture.Bytes[i] / 1048576}.00\"", lines[3 + i]);
+                Assert.Equal($"\"{ReportFixture.Clients[i]}\",\"{ReportFixture.Dates[i]}\",\"{(ReportFixture.Bytes[i] / 1048576.0).ToString("F2")}\"", lines[3 + i]);
             // the footer: the sum of the sizes
-            Assert.Equal("\"\",\"\",\"9.00\"", lines[6]);
+            Assert.Equal($"\"\",\"\",\"{9.0.ToString("F2")}\"", lines[6]);
         }
 
         [Fact]
@@ -59,7 +59,7 @@ namespace Selrifen.Reporting.Tests
             Assert.Contains("(Client)", text);
             foreach (var client in ReportFixture.Clients)
                 Assert.Contains("(" + client + ")", text);
-            Assert.Contains("(9.00)", text);
+            Assert.Contains("(" + 9.0.ToString("F2") + ")", text);
         }
 
         [Fact]
@@ -76,7 +76,7 @@ namespace Selrifen.Reporting.Tests
                 {
                     var row = sheet.Cells.First(c => c.Text == ReportFixture.Clients[i]).Start.Row;
                     var rowText = sheet.Cells[row, 1, row, sheet.Dimension.End.Column].Select(c => c.Text).ToList();
-                    Assert.Contains((ReportFixture.Bytes[i] / 1048576).ToString("0.00"), rowText);
+                    Assert.Contains((ReportFixture.Bytes[i] / 1048576.0).ToString("F2"), rowText);
                 }
             }
         }
@@ -93,7 +93,7 @@ namespace Selrifen.Reporting.Tests
             for (int i = 0; i < rows.Count; i++)
             {
                 Assert.Contains(">" + ReportFixture.Clients[i] + "</td>", rows[i].Value);
-                Assert.Contains(">" + (ReportFixture.Bytes[i] / 1048576) + ".00</td>", rows[i].Value);
+                Assert.Contains(">" + (ReportFixture.Bytes[i] / 1048576.0).ToString("F2") + "</td>", rows[i].Value);
             }
             Assert.EndsWith("</html>", html.TrimEnd());
         }

@@ -304,5 +304,110 @@ namespace Common
             bool ordered = IsNumeric(dataType) || string.Equals(dataType?.Trim(), "datetime", StringComparison.OrdinalIgnoreCase);
             return ordered ? "{sopt:['eq','ne','lt','le','gt','ge']}" : "{sopt:['cn','nc','eq','ne','bw','bn','ew','en']}";
         }
+        /// <summary>
+        /// Thrown by SplitEmailString when the list holds no address.
+        /// </summary>
+        public class EmptyEmailException : Exception
+        {
+            public EmptyEmailException() : base("The e-mail address list is empty.") { }
+        }
+
+        /// <summary>
+        /// The addresses of a list separated by commas, semicolons or line breaks, trimmed, empty
+        /// entries dropped. Throws EmptyEmailException when none is left.
+        /// </summary>
+        public static string[] SplitEmailString(string emails)
+        {
+            string[] addresses = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Where(
+                System.Linq.Enumerable.Select((emails ?? string.Empty).Split(new[] { ',', ';', '\r', '\n' }), a => a.Trim()),
+                a => a.Length > 0));
+            if (addresses.Length == 0)
+                throw new EmptyEmailException();
+            return addresses;
+        }
+
+        /// <summary>
+        /// A nullable value as audit-log text: its ToString(), or an empty string when it has none.
+        /// </summary>
+        public static string GetAuditNullableValue<T>(this T? value) where T : struct
+        {
+            return value.HasValue ? value.Value.ToString() : string.Empty;
+        }
+
+        /// <summary>
+        /// A date as audit-log text (yyyy-MM-dd HH:mm:ss, invariant culture).
+        /// </summary>
+        public static string GetAuditDateValue(DateTime value)
+        {
+            return value.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// An XML value indented for the audit log; text that is not XML comes back as it is.
+        /// </summary>
+        public static string FormatAuditLogXml(string xml)
+        {
+            if (string.IsNullOrWhiteSpace(xml)) return xml;
+            try
+            {
+                return System.Xml.Linq.XElement.Parse(xml).ToString();
+            }
+            catch (System.Xml.XmlException)
+            {
+                return xml;
+            }
+        }
+
+        /// <summary>
+        /// True when both lists hold the same ids, whatever their order or repeats; null counts as empty.
+        /// </summary>
+        public static bool AreIdListsEqual(List<int> ids, List<int> otherIds)
+        {
+            return new HashSet<int>(ids ?? new List<int>()).SetEquals(otherIds ?? new List<int>());
+        }
+
+        /// <summary>
+        /// The fields of one CSV line: split on commas outside double quotes; a quoted field loses
+        /// its quotes and "" inside it stands for one quote. An empty line gives one empty field.
+        /// </summary>
+        public static string[] SplitCSVRow(string row)
+        {
+            var fields = new List<string>();
+            var field = new System.Text.StringBuilder();
+            bool quoted = false;
+            row = (row ?? string.Empty).TrimEnd('\r', '\n');
+            for (int i = 0; i < row.Length; i++)
+            {
+                char c = row[i];
+                if (quoted)
+                {
+                    if (c == '"' && i + 1 < row.Length && row[i + 1] == '"') { field.Append('"'); i++; }
+                    else if (c == '"') quoted = false;
+                    else field.Append(c);
+                }
+                else if (c == '"') quoted = true;
+                else if (c == ',') { fields.Add(field.ToString()); field.Clear(); }
+                else field.Append(c);
+            }
+            fields.Add(field.ToString());
+            return fields.ToArray();
+        }
+
+        /// <summary>
+        /// Gives the IIS worker accounts (BUILTIN\IIS_IUSRS, S-1-5-32-568) full control of a folder,
+        /// inherited by its subfolders and files, so the web site can read and write it.
+        /// </summary>
+        public static void GrantFolderFullPermissionToIIS_IUSRS(string folderPath)
+        {
+            var directory = new System.IO.DirectoryInfo(folderPath);
+            System.Security.AccessControl.DirectorySecurity security = directory.GetAccessControl();
+            security.AddAccessRule(new System.Security.AccessControl.FileSystemAccessRule(
+                new System.Security.Principal.SecurityIdentifier("S-1-5-32-568"),
+                System.Security.AccessControl.FileSystemRights.FullControl,
+                System.Security.AccessControl.InheritanceFlags.ContainerInherit | System.Security.AccessControl.InheritanceFlags.ObjectInherit,
+                System.Security.AccessControl.PropagationFlags.None,
+                System.Security.AccessControl.AccessControlType.Allow));
+            directory.SetAccessControl(security);
+        }
     }
 }

@@ -479,8 +479,8 @@ namespace NetAppSnapCenter.Mappers
             }
 
             // End-event time is start plus duration; when no end date was parsed, JobDuration
-            // keeps its constructed value, so finish and error events may share the start time.
-            var eventDate = backupJob.StartDate + backupJob.JobDuration;
+            // is null, so finish and error events share the start time.
+            var eventDate = backupJob.StartDate + (backupJob.JobDuration ?? 0);
 
             this.AddJobMessage(backupJob, "Job " + backupJob.Key + " started.", backupJob.StartDate);
 

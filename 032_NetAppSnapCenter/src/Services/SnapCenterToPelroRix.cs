@@ -9,6 +9,7 @@ using NetAppSnapCenter.Mappers;
 using System.Linq.Expressions;
 using Selrifen.Capture;
 using Selrifen.ManagedAPI.Extensions;
+using Common.Extensions;
 
 namespace NetAppSnapCenter.Services
 {

@@ -209,7 +209,7 @@ namespace AwsNative.Factories;
         /// <summary>
         /// Links a backup job in the backup console page of the given region.
         /// </summary>
-        public string Factory(BackupJob backup, RegionEndpoint aregion)
+        public string Factory(Amazon.Backup.Model.BackupJob backup, RegionEndpoint aregion)
         {
             try
             {
