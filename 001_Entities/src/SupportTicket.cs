@@ -59,6 +59,21 @@ namespace Entities
 
         [FieldNameAttribute("user_sid")]
         public string UserSid { get; set; }
+
+        /// <summary>
+        /// Where the ticket's Salesforce case stands (IssueStatus), in the order the steps run; 0 is
+        /// a ticket not yet sent.
+        /// </summary>
+        public enum EnumIssueStatus : byte
+        {
+            SalesforceCaseCreated = 1,
+            SalesforceCaseCreationFailed = 2,
+            SalesforceCaseEmailSent = 3,
+            SalesforceCaseEmailFailed = 4,
+            SalesforceUploadAttachments = 5,
+            SalesforceUploadAttachmentsDone = 6,
+            SalesforceUploadAttachmentsFailed = 7,
+        }
     }
 
 

@@ -74,7 +74,7 @@ namespace SynoHyperBackup
                 // The asynchronous test is awaited synchronously because the plugin entry points
                 // are synchronous. ConfigureAwait(false) keeps the continuation off any captured
                 // context.
-                if (_serviceProvider.GetService<IApiRepository>().TestConnection(out msg, useRetry: true).ConfigureAwait(false).GetAwaiter().GetResult())
+                if (_serviceProvider.GetService<IApiRepository>().TestConnection(out msg, logout: true).ConfigureAwait(false).GetAwaiter().GetResult())
                 {
                     Logger.LogDomInfo("Test connection successful.");
                 }

@@ -157,7 +157,7 @@ namespace AwsNative
 
             try
             {
-                if (ouListType == OUListType.Id)
+                if (ouListType == OUListType.ID)
                 {
                     foreach (var ouId in orgUnitsList)
                     {
@@ -486,7 +486,7 @@ namespace AwsNative
         }
         private static void GetAccountsForOrgUnit(OrgUnit orgUnit, OUListType ouListType, List<string> orgUnitList, bool isParentIncluded, HashSet<Models.Account> accounts)
         {
-            var checkValue = ouListType == OUListType.Id ? orgUnit.Id : orgUnit.Name;
+            var checkValue = ouListType == OUListType.ID ? orgUnit.Id : orgUnit.Name;
             // The match is exact and case-sensitive here, unlike the name lookup. Once a unit
             // matches, all of its descendants are included whether or not they are listed.
             if (orgUnitList.Contains(checkValue) | isParentIncluded)

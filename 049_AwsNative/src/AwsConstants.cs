@@ -187,6 +187,11 @@ namespace AwsNative
         public const string phoenixDRSnapshot = "PhoenixDRSnapshot";
 
         /// <summary>
+        /// The job extension column that carries the backup type.
+        /// </summary>
+        public const string BACKUP_TYPE_COLUMN = Selrifen.ManagedAPI.BackupExtensionKeys.Keys.BackupType;
+
+        /// <summary>
         /// Maps AWS region names to Cost Explorer USAGE_TYPE prefixes.
         /// Used by <see cref="AwsNative.Utils.AWSUtils.GetPrefixedUsageType(string, string)"/>.
         /// </summary>

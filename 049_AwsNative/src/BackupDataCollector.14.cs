@@ -464,7 +464,7 @@ namespace AwsNative
                         instanceReq.NextToken = iResp.NextToken;
                         iResp = AWSCaptureUtility.GetWithCaptureJsonAutoTag(
                             () => client.DescribeInstances(instanceReq),
-                            true,
+                            null, true,
                             () => new DescribeInstancesResponse());
 
                     }
@@ -538,7 +538,7 @@ namespace AwsNative
                         volumeReq.NextToken = vResp.NextToken;
                         vResp = AWSCaptureUtility.GetWithCaptureJsonAutoTag(
                             () => client.DescribeVolumes(volumeReq),
-                            true,
+                            null, true,
                             () => new DescribeVolumesResponse());
                     }
                 }
@@ -599,7 +599,7 @@ namespace AwsNative
                         snapshotReq.NextToken = ssResp?.NextToken;
                         ssResp = AWSCaptureUtility.GetWithCaptureJsonAutoTag(
                             () => client.DescribeSnapshots(snapshotReq),
-                            true,
+                            null, true,
                             () => new DescribeSnapshotsResponse());
                     }
                 }

@@ -39,7 +39,7 @@ namespace AwsNative
                 CanonicalType = AwsConstants.canonicalType,
 
                 // per spec - link back to CloudTrail event id
-                RemediationUrl = _linkFactory.Factory("CloudTrail", ctEvent, aregion),
+                RemediationUrl = _linkFactory.Factory(ctEvent, aregion),
 
                 Key = (ctEvent["eventID"]),
 

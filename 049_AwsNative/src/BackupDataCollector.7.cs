@@ -10,6 +10,7 @@ using Newtonsoft.Json;
 using AwsNative.Factories;
 
 using backup = Amazon.Backup;
+using Amazon.FSx;
 using Amazon.FSx.Model;
 
 namespace AwsNative

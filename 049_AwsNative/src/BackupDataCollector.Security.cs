@@ -99,7 +99,7 @@ namespace AwsNative
                             // rather than a possibly premature value.
                             if (snapshot.State == Amazon.EC2.SnapshotState.Completed)
                             {
-                                isEncrypted = snapshot.Encrypted;
+                                isEncrypted = snapshot.Encrypted.GetValueOrDefault();
                                 evaluateEncryptedFlag = true;
                             }
                             break;

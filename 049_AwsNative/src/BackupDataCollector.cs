@@ -79,7 +79,7 @@ namespace AwsNative
 		private bool QuickEvaluationEnabled { get; set; } = true;
 		private bool CollectTags { get; set; } = true;
 		protected bool CollectInAllRegions { get; set; } = true;
-		private int CollectCostsLookBack { get; set; } = (int)LookBackDays.Seven;
+		private int CollectCostsLookBack { get; set; } = (int)LookBackDays.Days7;
 		protected IList<string> RegionsToCollect { get; set; }
 		protected ACCESS_TYPE AccessType { get; set; } = ACCESS_TYPE.UserAccess;
 		public bool CreateDataCollectionSummary { get; protected set; }

@@ -157,7 +157,7 @@ namespace AwsNative
                             string resourceArn = group.Keys.ElementAtOrDefault(0) ?? string.Empty;
                             string cost = group?.Metrics[AwsConstants.metricUnblendedCost].Amount;
 
-                            string resourceAccount = resourceArn.GetAccountIdFromArn();
+                            string resourceAccount = AWSUtils.GetAccountIdFromArn(resourceArn);
                             // Keeps only resources owned by this account.
                             if (resourceAccount == _accountNumber)
                             {
@@ -240,7 +240,7 @@ namespace AwsNative
             }
 
             // Throws if recPoint is null.
-            string resourceName = recPoint.TryExtractLogicalName();
+            string resourceName = AWSUtils.TryExtractLogicalName(recPoint);
             if (!string.IsNullOrEmpty(resourceName) && _clientsList.ContainsKey(resourceName))
             {
                return new AWSRecPointResource
@@ -332,7 +332,7 @@ namespace AwsNative
                                     // instance id is used; otherwise the name stays empty.
                                     if(string.IsNullOrEmpty(logicalName))
                                     {
-                                        var instanceId = rp.ResourceArn.TryExtractInstanceId();
+                                        var instanceId = AWSUtils.TryExtractInstanceId(rp.ResourceArn);
                                         if(!string.IsNullOrEmpty(instanceId) && _instanceIdToName.ContainsKey(instanceId))
                                             logicalName = string.IsNullOrEmpty(_instanceIdToName[instanceId]) ? instanceId : _instanceIdToName[instanceId];
                                     }
@@ -522,7 +522,7 @@ namespace AwsNative
         public AWSRecPointResource ResolveRdsResource(string rdsArn)
         {   
             // Extract db name from RDS arn (after "db:")
-            string RdsName = rdsArn.ExtractRdsResourceName();
+            string RdsName = AWSUtils.ExtractRdsResourceName(rdsArn);
             return new AWSRecPointResource
             {
                 RecoveryPointARN = rdsArn,

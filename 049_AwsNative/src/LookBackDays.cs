@@ -47,4 +47,8 @@ public enum LookBackDays {
 	[StringValue("14 days")]
 	Days14,
 
+	// The storage collection's (013) name for three days.
+	[StringValue("3 days")]
+	_3 = Days3,
+
 }

@@ -10,5 +10,9 @@ namespace AwsNative;
 		No = 0,
 
 		[StringValue("Yes")]
-		Yes = 1
+		Yes = 1,
+
+		// The storage collection's (013) spelling of No.
+		[StringValue("No")]
+		NO = No
 	}

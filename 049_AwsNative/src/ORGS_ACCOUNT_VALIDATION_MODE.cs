@@ -10,5 +10,9 @@ namespace AwsNative;
 		LoadEntireOrganizationHierarchy = 0,
 
 		[StringValue("Load Per Specific OUs")]
-		LoadPerEachOU
+		LoadPerEachOU,
+
+		// The storage collection's (013) name for the default, LoadEntireOrganizationHierarchy.
+		[StringValue("Load Entire Organization Hierarchy")]
+		NONE = LoadEntireOrganizationHierarchy
 	}

@@ -10,5 +10,9 @@ namespace AwsNative;
 		ID = 0,
 
 		[StringValue("Name")]
-		Name = 1
+		Name = 1,
+
+		// The storage collection's (013) name for the default, ID.
+		[StringValue("ID")]
+		RAW_ORGS = ID
 	}

@@ -150,7 +150,7 @@ namespace AwsNative
 
 				while (true)
 				{
-					foreach (FileSystem obj in fsResp.FileSystems)
+					foreach (Amazon.FSx.Model.FileSystem obj in fsResp.FileSystems)
 					{
 						idToFs[obj.FileSystemId] = obj;
 						string fsName = obj.FileSystemId;

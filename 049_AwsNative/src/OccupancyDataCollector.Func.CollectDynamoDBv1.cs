@@ -137,7 +137,7 @@ namespace AwsNative
                     string scheduleName = "Manual";
 
                     string backupName = b.BackupName;
-                    DateTime backupCreationTime = b.BackupCreationDateTime;
+                    DateTime backupCreationTime = b.BackupCreationDateTime.GetValueOrDefault();
                     backupCreationTime = backupCreationTime.ToUniversalTime();
 
                     string backupCreationTimeString = backupCreationTime.ToLongDateString();

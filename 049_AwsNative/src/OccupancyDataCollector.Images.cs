@@ -80,9 +80,9 @@ namespace AwsNative
                                 {
                                     awsResponse = AWSCaptureUtility.GetWithCaptureJsonAutoTag(() => s3Client.ListObjectsV2(listObjectRequest));
                                     objectCount += awsResponse.S3Objects.LongCount();
-                                    bucketSize += awsResponse.S3Objects.Sum(o => o.Size);
+                                    bucketSize += awsResponse.S3Objects.Sum(o => o.Size.GetValueOrDefault());
                                     listObjectRequest.ContinuationToken = awsResponse.NextContinuationToken;
-                                }   while (awsResponse.IsTruncated);
+                                }   while (awsResponse.IsTruncated.GetValueOrDefault());
                                 awsS3Buckets.Add(new MediaBucketInventory {
                                     BucketName = bucket.BucketName,
                                     BucketCreationDate = SelrifenUtils.ToSelrifenDate(bucket.CreationDate.ToUniversalTime()),
@@ -258,7 +258,7 @@ namespace AwsNative
                         // Volume size is reported in GiB and is stored in bytes. For example, 8
                         // GiB becomes 8 × 1024³ = 8,589,934,592. The L suffix keeps the
                         // multiplication in 64 bits.
-                        long size = vol.Size * 1024L * 1024L * 1024L;
+                        long size = vol.Size.GetValueOrDefault() * 1024L * 1024L * 1024L;
                         string name = vol.VolumeId;
                         foreach (Amazon.EC2.Model.Tag tag3 in vol.Tags)
                         {

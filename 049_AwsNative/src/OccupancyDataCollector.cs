@@ -453,7 +453,7 @@ namespace AwsNative
 					foreach (Amazon.EC2.Model.Volume vol in volResp.Volumes)
 					{
 						_volIdToAttachment[vol.VolumeId] = vol.Attachments?.Count > 0 ? vol.Attachments?.ElementAt(0)?.InstanceId : "";
-						long size = vol.Size * 1024L * 1024L * 1024L;
+						long size = vol.Size.GetValueOrDefault() * 1024L * 1024L * 1024L;
 						string volName = vol.VolumeId;
 						foreach (Amazon.EC2.Model.Tag t in vol.Tags)
 						{

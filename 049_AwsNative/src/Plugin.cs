@@ -61,6 +61,15 @@ namespace AwsNative
         /// </summary>
         private HashSet<string> jobKeys = new HashSet<string>();
 
+        /// <summary>
+        /// The collectors read the AWS SDK's lists as never null, an absent list being empty, as the SDK did before
+        /// version 4; version 4 keeps that behind this switch.
+        /// </summary>
+        static Plugin()
+        {
+            AWSConfigs.InitializeCollections = true;
+        }
+
         #region Plugin Properties
 
         [PluginProperty(Description = "Access Type", Default = ACCESS_TYPE.UserAccess)]

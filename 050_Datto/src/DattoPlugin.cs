@@ -38,7 +38,8 @@ namespace Datto
         public int PageSizeLimit { get; set; }
 
 
-        public const string DattoBaseURL = "https://api.datto.com";
+        [PluginProperty(Description = "Datto API base URL", Default = "https://api.datto.com", IsHidden = true)]
+        public string DattoBaseURL { get; set; }
 
         /// <summary>
         /// Capture path taken from the repository's working directory.
@@ -58,7 +59,7 @@ namespace Datto
                 return new DattoRestApiCredential
                 {
                     DattoBaseURL = DattoBaseURL,
-                    BasicAuthorizationValue = UserName.GetBasicAuthenticatinHeaderValue(Password),
+                    BasicAuthorizationValue = SelrifenUtils.GetBasicAuthenticatinHeaderValue(UserName, Password),
                     RetryCount = this.RetryCount,
                     RetryWaitTimeoutSeconds = this.RetryWaitTimeoutSeconds,
                     PageSizeLimit = this.PageSizeLimit

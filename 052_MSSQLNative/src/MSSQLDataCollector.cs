@@ -8,7 +8,6 @@ using System.Data.Common;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Security.Principal;
-using static Selrifen.ManagedAPI.ErrorMessageTable;
 
 namespace MSSQLNative
 {

@@ -15,8 +15,6 @@ using System.Reflection;
 using System.Security.Policy;
 using System.Text;
 using System.Threading.Tasks;
-using Action = Selrifen.ManagedAPI.Action;
-using TaskStatus = Selrifen.ManagedAPI.TaskStatus;
 
 namespace ElbeTo
 {
@@ -33,6 +31,12 @@ namespace ElbeTo
 
         [PluginProperty(Description = "API Secret Key", IsPassword = true)]
         public string ApiSecretKey { get; set; }
+
+        /// <summary>
+        /// The inSync API host (the stand-in's address in tests); the Talrono cloud by default.
+        /// </summary>
+        [PluginProperty(Description = "API Base URL", Default = RequestManager.Constants.ApiBaseUrl, IsHidden = true)]
+        public string ApiBaseUrl { get; set; }
 
         [PluginProperty(Description = "Capture mode",
                      Default = Selrifen.Capture.Capture.None,
@@ -65,7 +69,7 @@ namespace ElbeTo
             {
                 CheckServerProperties();
 
-                ElbeToApiClient client = new(ApiClientId, ApiSecretKey);
+                ElbeToApiClient client = new(ApiClientId, ApiSecretKey, ApiBaseUrl);
                 // Each endpoint is called once, so the test fails on the first endpoint the
                 // credentials cannot reach. The wrapper adds the "Test connection failed." prefix
                 // before the outer catch turns the error into a TestConnectionException.
@@ -143,7 +147,7 @@ namespace ElbeTo
             if (CaptureMode != Selrifen.Capture.Capture.Playback)
             {
                 CheckServerProperties();
-                mapper = new ElbeToMapperForApi(new ElbeToApiClient(ApiClientId, ApiSecretKey), backupUpdateType, jobRequestParams);
+                mapper = new ElbeToMapperForApi(new ElbeToApiClient(ApiClientId, ApiSecretKey, ApiBaseUrl), backupUpdateType, jobRequestParams);
             }
             Logger.LogInfo($"Created REST API client...");
 

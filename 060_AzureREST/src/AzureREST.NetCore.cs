@@ -1,8 +1,5 @@
-using AzureREST.Api.Client;
 using AzureREST.Api.Dto;
-using AzureREST.Api.Options;
-using AzureREST.Helpers;
-using AzureREST.Helper.Const;
+using static AzureREST.Helper.Const;
 using AzureREST.Mappers;
 using AzureREST.Services;
 using Selrifen.ManagedAPI;

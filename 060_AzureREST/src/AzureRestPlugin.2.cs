@@ -7,8 +7,6 @@ using AzureREST.Mappers;
 using AzureREST.Services;
 using Selrifen.Capture;
 using Selrifen.ManagedAPI;
-using Microsoft.Azure.Management.ResourceManager.Models;
-using Microsoft.Rest.Azure;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
@@ -22,8 +20,6 @@ using System.Threading.Tasks;
 using PluginAttribute = Selrifen.ManagedAPI.PluginAttribute;
 using System.Text;
 using AzureREST.Api;
-using Audit = Selrifen.ManagedAPI.Audit;
-using NameValueUtil = Selrifen.ManagedAPI.NameValueUtil;
 
 namespace AzureREST
 {
@@ -137,7 +133,7 @@ namespace AzureREST
             Logger.LogInfo("Submitting Levels to repository...");
             Repository.Level.BulkInsert(AzureToSelrifenMapper.BackupLevelNameMap.Values);
 
-            if (backupUpdateType == AzureRestBackupUpdateType.BackupJobsOnly)
+            if (backupUpdateType == AzureRestBackupUpdateType.BackupLog)
             {
                 if (finalizedBackupJobs.Any())
                 {
@@ -220,7 +216,7 @@ namespace AzureREST
         {
             var subscriptions = await azureToPelroRix.GetSubscriptionsList(TenantId);
 
-            if (Helper.CollectionMode.SELECTED_SUBSCRIPTION_CLIENTS == this.CollectionMode)
+            if (Helper.CollectionMode.SingleSubscriptionCollection == this.CollectionMode)
             {
                 // In selected-subscription mode only the configured subscription is kept, and an
                 // empty result means the id was wrong or cannot be reached with these credentials.
@@ -299,7 +295,7 @@ namespace AzureREST
                 throw new TestConnectionException($"'{nameof(TenantId)}' server property is empty");
             }
 
-            if ((this.CollectionMode == Helper.CollectionMode.SELECTED_SUBSCRIPTION_CLIENTS) && (string.IsNullOrEmpty(SubscriptionId)))
+            if ((this.CollectionMode == Helper.CollectionMode.SingleSubscriptionCollection) && (string.IsNullOrEmpty(SubscriptionId)))
             {
                 throw new TestConnectionException($"'{nameof(SubscriptionId)}' server property is empty");
             }

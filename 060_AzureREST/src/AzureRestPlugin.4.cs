@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using System.Collections.Concurrent;
 using System.Linq;
 using System.Threading.Tasks;
-using static Selrifen.ManagedAPI.MediaAccessPath;
 using DataRow = System.Collections.Generic.Dictionary<string, string>;
 using Result = System.Collections.Generic.IEnumerable<System.Collections.Generic.Dictionary<string, string>>;
 using System.Net.Http;
@@ -27,18 +26,18 @@ namespace AzureREST
         /// every resource type plus cost, while InProgressJobs gathers only vault and web app
         /// in-progress jobs.
         /// </summary>
-        private async Task CollectData(AzureToPelroRix azureToPelroRix,
-            SubscriptionDto subscription,
-            DateTime startDateMinusBuffer,
-            DateTime endDatePlusBuffer,
+        private async Task CollectBackupDataFromSubscription(AzureSubscriptionDto subscription,
+            AzureToPelroRix azureToPelroRix,
             ConcurrentBag<Client> combinedClients,
             ConcurrentBag<ClientTag> combinedTags,
             ConcurrentBag<ClientExtension> combinedClientExtensions,
             ConcurrentBag<BackupJob> combinedBackupJobs,
             ConcurrentBag<InProgressBackupJob> combinedInProgressBackupJobs,
+            ConcurrentBag<SqlClientChanged> sqlClientsChanged,
             ConcurrentBag<ResourceCostDetails> combinedResourceCostDetails,
             AzureRestBackupUpdateType backupUpdateType,
-            ConcurrentBag<SqlClientChanged> sqlClientsChanged = null)
+            DateTime startDateMinusBuffer,
+            DateTime endDatePlusBuffer)
         {
             // Callers may omit the changed-SQL-client bag, so a local one is made here. Every job
             // collector below can then add to it without a null check.
@@ -114,11 +113,11 @@ namespace AzureREST
                     // Policies are fetched for every vault, even when the vault had no clients.
                     var policies = await azureToPelroRix.GetRsvBackupPolicies(subscription.subscriptionId, vaultRg, rsvName);
 
-                    // With DAILY_LOGS, jobs come from each vault directly. With LogAnalyticsAPI,
+                    // With AzureNativeAPI, jobs come from each vault directly. With LogAnalyticsAPI,
                     // vault jobs are instead gathered once per subscription after this loop.
-                    if (RsvDataSource == RsvDataSource.DAILY_LOGS)
+                    if (RsvDataSource == RsvDataSource.AzureNativeAPI)
                     {
-                        if (backupUpdateType == AzureRestBackupUpdateType.Backup)
+                        if (backupUpdateType == AzureRestBackupUpdateType.BackupLog)
                         {
                             var backupJob = await azureToPelroRix.GetRsvBackupJobs(subscription.subscriptionId,
                                                     vaultRg,
@@ -157,7 +156,7 @@ namespace AzureREST
             // For Backup runs, vault jobs come from Log Analytics when that source is chosen.
             // Otherwise only SQL transaction log jobs are fetched here, since vault jobs already
             // came from the loop above.
-            if (backupUpdateType == AzureRestBackupUpdateType.Backup)
+            if (backupUpdateType == AzureRestBackupUpdateType.BackupLog)
             {
                 if (RsvDataSource == RsvDataSource.LogAnalyticsAPI)
                 {
@@ -189,7 +188,7 @@ namespace AzureREST
                 }
             }
             /* Sql DB backups */
-            if (backupUpdateType == AzureRestBackupUpdateType.Backup)
+            if (backupUpdateType == AzureRestBackupUpdateType.BackupLog)
             {
                 // Resource-level clients are added on top of the vault clients, so the same name
                 // can appear more than once in combinedClients.
@@ -301,7 +300,7 @@ namespace AzureREST
 
                     // Only web apps that produced at least one backup job in the window become
                     // clients.
-                    combinedClients.AddRange(allWebAppClients.Where(client => webAppsBackupJobs.Select(r => r.Client).Contains(client.ClientName)));
+                    combinedClients.AddRange(allWebAppClients.Where(client => webAppsBackupJobs.Select(r => r.ClientName).Contains(client.ClientName)));
 
                     // This compares against every mapped web app client, not only those with jobs.
                     // A web app left out here is one the mapper produced no client for.

@@ -1,5 +1,4 @@
 using Selrifen.ManagedAPI;
-using Selrifen.Framework;
 using AzureREST.Helper;
 using AzureREST.Services;
 using AzureREST.Api.Dto;
@@ -7,7 +6,6 @@ using AzureREST.Api;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using NivalaUtils.NetCore;
 using Selrifen.Capture;
 using System.Collections.Concurrent;
 

@@ -1,12 +1,8 @@
 using AzureREST.Api.Dto;
-using AzureREST.Api.RequestModels;
 using AzureREST.Api.ResponseModels;
-using AzureREST.Data;
 using AzureREST.Helper;
-using AzureREST.Properties;
 using AzureREST.Services;
 using Selrifen.Capture;
-using Selrifen.Capture.Services;
 using Selrifen.ManagedAPI;
 using Newtonsoft.Json;
 using System;
@@ -23,7 +19,7 @@ public partial class AzureRestPlugin : SelrifenPlugin, IBackupCollector, IInProg
     /// Builds one inventory pass across every subscription, then writes clients and tags in two
     /// bulk inserts, so nothing reaches the repository until all subscriptions are walked.
     /// </summary>
-    public override async Task Inventory()
+    private async Task DoCollectPolicy()
     {
         AzureToPelroRix azureService = GetAzureToPelroRix(AzureRestBackupUpdateType.Policy);
 

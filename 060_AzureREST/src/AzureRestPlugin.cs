@@ -1,13 +1,11 @@
 using AzureREST.Api.Dto;
 using AzureREST.Api.Models;
-using AzureREST.Extensions;
 using AzureREST.Helper;
 using AzureREST.Mappers;
 using AzureREST.Services;
 using Selrifen;
 using Selrifen.Capture;
 using Selrifen.ManagedAPI;
-using Selrifen.ManagedAPI.CaptureUtils;
 using Selrifen.ManagedAPI.Extensions;
 using Newtonsoft.Json;
 using System;
@@ -16,13 +14,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using static AzureREST.Api.AzureRestApi;
-using static AzureREST.Api.Dto.AzureControlPlaneJobDetailsDto;
 using static Selrifen.ManagedAPI.MediaBucketInventory;
 
 namespace AzureREST
 {
-    using AzureREST.Api.Helpers;
 
     [Plugin("AzureREST", "1.0", "Microsoft", "<?xml version='1.0'?><!DOCTYPE RevisionDescriptor><RevisionDescriptor><MinSupportedRevision>55</MinSupportedRevision><MaxSupportedRevision>55</MaxSupportedRevision><EnumRevision>55</EnumRevision></RevisionDescriptor>")]
     public partial class AzureRestPlugin : SelrifenPlugin, IBackupCollector, IInProgressJobsCollector, ITestConnection, IMediaInventoryCollector, IPolicyCollector, IStorageCollector

@@ -4,7 +4,6 @@ using System.Data.Linq;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Selrifen.ManagedAPI;
-using Selrifen.ManagedAPI.Utility;
 using DbLinq.Data.Linq;
 using DbLinq.Util;
 using System.Xml.Linq;
@@ -193,7 +192,7 @@ namespace BackupExec
         /// <summary>
         /// Find much more specific error type based on the message
         /// </summary>
-        private ErrorTab GetError(string message, ErrorTab errorData)
+        private ErrorTab GetError(string message, ErrorTab errorData = null)
         {
             errorData = ProcessTapeAlertMessage(message, errorData);
 
@@ -208,7 +207,7 @@ namespace BackupExec
             return errorData;
         }
 
-        private void AddJobMessage(BackupJob j, string message, ErrorTab errorData)
+        private void AddJobMessage(BackupJob j, string message, ErrorTab errorData = null)
         {
             AddBackupEvent(j, message, GetError(message, errorData));
         }

@@ -438,7 +438,7 @@ namespace BackupExec
 
             // The share is connected once for the whole result set. A failed connect is rethrown
             // with the configured log path in the message.
-            using (FileSystem fs = new FileSystem(FileSystemType.Windows, FileSystemMethod.Samba))
+            using (FileSystem fs = new FileSystem(FileSystemType.SMB, FileSystemMethod.TypeDefaultCode))
             {
                 try
                 {

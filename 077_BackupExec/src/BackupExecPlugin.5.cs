@@ -19,7 +19,6 @@ namespace BackupExec
         private Dictionary<string, BackupJob> BackupJobs = new Dictionary<string, BackupJob>();
         private Dictionary<string, Client> Clients = new Dictionary<string, Client>();
         private Dictionary<string, ServerEvent> ServerEvents = new Dictionary<string, ServerEvent>();
-        private SQLUtils sql;
         private Dictionary<string, string> p2vElements = new Dictionary<string, string>() {
                 { "machine_name", "Source Physical machine name: " },
                 { "p2v_conversion_type", "Conversion type: " },

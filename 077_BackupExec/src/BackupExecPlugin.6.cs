@@ -3,7 +3,6 @@ using Selrifen.ManagedAPI;
 using System.Linq;
 using System.Data;
 using System.Data.Common;
-using Selrifen.ManagedAPI.Reporting;
 using System.Data.SQLite;
 using System.Dynamic;
 using System.Collections.Generic;

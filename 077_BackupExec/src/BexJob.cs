@@ -87,5 +87,94 @@ namespace BackupExec
         /// </summary>
         private long jobErrorCategory = 0;
         #endregion
+
+        #region Sources
+        // GetBackupData builds a job from the rows it joins; each row fills the fields it holds.
+        public JobHistorySummary summary
+        {
+            set
+            {
+                JobHistoryID = value.JobHistoryID;
+                JobName = value.JobName;
+                JobLogFileName = value.JobLogFileName;
+                TaskTypeID = value.TaskTypeID;
+                FinalJobStatus = value.FinalJobStatus;
+                FinalErrorCategory = value.FinalErrorCategory;
+                GroupStartTime = value.ActualStartTime;
+                GroupEndTime = value.EndTime;
+                TotalDataSizeBytes = value.TotalDataSizeBytes;
+                DDupScannedByte = value.DDupScannedByte;
+                DDupStoredByte = value.DDupStoredByte;
+                DataRetentionHours = value.DataRetentionHours;
+                DefinitionName = value.DefinitionName;
+            }
+        }
+
+        public JobHistoryDetail detail
+        {
+            set
+            {
+                JobHistoryDetailID = value.JobHistoryDetailID;
+                StartTime = value.StartTime;
+                EndTime = value.EndTime;
+                DataSizeBytes = value.DataSizeBytes;
+                RateMBMin = value.RateMBMin;
+                NumberOfCorruptFiles = value.NumberOfCorruptFiles;
+                NumberOfDirectories = value.NumberOfDirectories;
+                NumberOfFiles = value.NumberOfFiles;
+                NumberOfInUseFiles = value.NumberOfInUseFiles;
+                NumberOfSkippedFiles = value.NumberOfSkippedFiles;
+                JobStatus = value.JobStatus;
+                JobType = value.JobType;
+                FinalErrorDescription = value.FinalErrorDescription;
+                ErrorCode = value.ErrorCode ?? 0;
+                ErrorCategory = value.ErrorCategory ?? 0;
+                ResourceID = value.ResourceID;
+                ResourceTypeID = value.ResourceTypeID;
+                ResourceSubType = value.ResourceSubType;
+                ResourceBackupMethod = value.ResourceBackupMethod;
+            }
+        }
+
+        /// <summary>Null when the detail's resource is gone.</summary>
+        public Resource resource
+        {
+            set
+            {
+                ResourceName = value?.ResourceName;
+                DisplayName = value?.DisplayName;
+            }
+        }
+
+        /// <summary>Null when the job's log was not read.</summary>
+        public JobLog log
+        {
+            set { JobLogText = value?.JobLogText; }
+        }
+
+        public ResourceContainer container
+        {
+            set
+            {
+                UserDefinedName = value.UserDefinedName;
+                InternalName = value.InternalName;
+            }
+        }
+
+        public JobPolicy policy
+        {
+            set { PolicyName = value.PolicyName; }
+        }
+
+        /// <summary>The media type names map to the proprietary and canonical types as the media pools' do.</summary>
+        public JobMediaType mediaType
+        {
+            set
+            {
+                ProprietaryType = Utility.GetProprietaryType(value.MediaTypeName);
+                CanonicalType = Utility.GetCanonicalType(value.MediaType, ProprietaryType);
+            }
+        }
+        #endregion
     }
 }

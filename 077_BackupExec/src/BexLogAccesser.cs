@@ -53,7 +53,7 @@ namespace BackupExec
             #endregion
 
             // Connect to remote log folder
-            fileSystem = new FileSystem(FileSystemType.SMB, FileSystemMethod.Managed);
+            fileSystem = new FileSystem(FileSystemType.SMB, FileSystemMethod.ManagedCode);
 
             try
             {

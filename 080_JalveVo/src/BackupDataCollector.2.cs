@@ -165,6 +165,8 @@ namespace JalveVo
             // The raw BackupDate string is used here instead of the parsed value, so two
             // differently formatted dates for the same moment produce separate keys.
             bj.Key = bl["ServerName"] + bj.TargetName + bl["BackupDate"];
+            // The events above were added before the key was known: they take it now.
+            foreach (var added in bj.BackupEvent) added.JobKey = bj.Key;
 
             be = new Selrifen.ManagedAPI.BackupEvent
             {

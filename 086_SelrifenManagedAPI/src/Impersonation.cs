@@ -101,7 +101,7 @@ namespace Selrifen.ManagedAPI
 
         /// <summary>
         /// A double-checked lock makes RevertToSelf run at most once, from Dispose or from the
-        /// finalizer. The token handle is not disposed here.
+        /// finalizer, and only when a logon token was taken. The token handle is not disposed here.
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
@@ -112,7 +112,8 @@ namespace Selrifen.ManagedAPI
                     if (!_disposed)
                     {
                         _disposed = true;
-                        RevertToSelf();
+                        if (_logonToken != null)
+                            RevertToSelf();
                     }
                 }
             }

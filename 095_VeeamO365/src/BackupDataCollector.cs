@@ -5,7 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using VeeamO365.Entities;
-using static VeeamO365.Entities.BackupRepository;
+using static VeeamO365.BackupRepository;
 
 namespace VeeamO365
 {

@@ -149,7 +149,7 @@ namespace VeeamO365
                 while ((excFinal.InnerException != null) && (excFinal.Message == "An error occurred while sending the request."))
                     excFinal = excFinal.InnerException;
 
-                Logger.LogInfo($"Authentication failed for user '{_userName}' at {BaseAddress} using grant_type '{_grantType}': {excFinal}. {{0}}", ex);
+                Logger.LogInfo("Authentication failed for user '{0}' at {1} using grant_type '{2}': {3}. {4}", _userName, BaseAddress, _grantType, excFinal, ex);
                 throw new ApplicationException($"Error when trying to authenticate: {excFinal.Message}", excFinal);
             }
         }
@@ -234,7 +234,7 @@ namespace VeeamO365
                 {
                     Exception excFinal = exception is AggregateException aggregateException ? aggregateException.Flatten().InnerException ?? exception : exception;
 
-                    Logger.LogInfo($"ExecutePostRequest failed for URL '{methodUrl}': {excFinal}. {{0}}", exception);
+                    Logger.LogInfo("ExecutePostRequest failed for URL '{0}': {1}. {2}", methodUrl, excFinal, exception);
                     throw;
                 }
 

@@ -118,7 +118,7 @@ namespace BLL
 
         public static void CalculateAlertForConfiguration(int requestId, int backupDayHour, AlertConfig alertConfig, string commandtype, ref int newAlertId)
         {
-            var alertConfigType = AlertConfigTypeDAL.Instance.GetAlertConfigTypeById(alertConfig.AlertConfigTypeId);
+            var alertConfigType = AlertConfigTypeDAL.Instance.GetAlertConfigTypeById(alertConfig.AlertConfigTypeId, null);
 
             // Any non-empty command type sends the config through the consecutive-failures path
             // for the backup center report, whatever the config type.
@@ -168,7 +168,7 @@ namespace BLL
             {
                 return;
             }
-            if (alertConfigToProcess.GenerateEmail()) AlertGenerationBLL.EmailAlertForDataCollectionFailure(alertConfigType, alertConfigToProcess, requestId);
+            if (alertConfigToProcess.GenerateEmail()) AlertGenerationBLL.EmailAlertForDataCollectionFailure(alertConfigType, alertConfigToProcess, requestId, Common.Enums.EReportDataActionType.NightlyAlertProcessor);
             ActivityLog.AddActivityLog("Processing Ticket for \"" + alertConfigToProcess.AlertName + "\"...", requestId, ActivityLog.LevelCode.Informational, "AD08");
             TicketCalculationBLL.ProcessTicket(alertConfigToProcess.GetAlert(), alertConfigToProcess);
             ActivityLog.AddActivityLog("Logging \"" + alertConfigToProcess.AlertName + "\"...", requestId, ActivityLog.LevelCode.Informational, "AD10");

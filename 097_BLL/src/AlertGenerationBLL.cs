@@ -372,7 +372,7 @@ namespace BLL
             SavedReport savedReport = GetSavedReportFromAlertConfigTypeAndAlertConfig(alertConfigType, alertConfig);
             // The time is local server time labelled with the standard (not daylight) zone name,
             // even during daylight saving.
-            message = message + "Received alert for \"" + alertConfig.AlertName + "\" at " + DateTime.Now.ToString() + "  " + TimeZone.CurrentTimeZone.StandardName + ".\r\n";
+            message = message + "Received alert for \"" + alertConfig.AlertName + "\" at " + DateTime.Now.ToString() + "  " + System.TimeZone.CurrentTimeZone.StandardName + ".\r\n";
             message = message + "\n\r\n" + GetReportUri( alertConfig ) + "\n\n" + alertConfig.AlertEmailMessage + "\r\n\r\n";
             return message;
         }

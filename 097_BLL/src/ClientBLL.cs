@@ -184,7 +184,7 @@ namespace BLL
                             }
                             if (changesAdd.Any())
                             {
-                                auditLogTasks.Add(System.Threading.Tasks.Task.Run(() => AuditLogBLL.AddAuditLogEntry(userSid: userSid, actionType: EAuditLogActionType.Add, entityType: EAuditLogEntityType.Client, entityID: clientId, changes: changesAdd)));
+                                auditLogTasks.Add(System.Threading.Tasks.Task.Run(() => AuditLogBLL.AddAuditLogEntry(userSid: userSid, actionType: EAuditLogActionType.Add, entityType: EAuditLogEntityType.Client, entityId: clientId, auditLogChanges: changesAdd)));
                             }
 
                             var changesDelete = new List<AuditLogChange>();
@@ -195,7 +195,7 @@ namespace BLL
                             }
                             if (changesDelete.Any())
                             {
-                                auditLogTasks.Add(System.Threading.Tasks.Task.Run(() => AuditLogBLL.AddAuditLogEntry(userSid: userSid, actionType: EAuditLogActionType.Delete, entityType: EAuditLogEntityType.Client, entityID: clientId, changes: changesDelete)));
+                                auditLogTasks.Add(System.Threading.Tasks.Task.Run(() => AuditLogBLL.AddAuditLogEntry(userSid: userSid, actionType: EAuditLogActionType.Delete, entityType: EAuditLogEntityType.Client, entityId: clientId, auditLogChanges: changesDelete)));
                             }
                             break;
                     }

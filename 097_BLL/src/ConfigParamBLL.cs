@@ -137,7 +137,7 @@ namespace BLL
             {
                 // Reading uses the key fetched with false and writing uses the one fetched with
                 // true; callers should keep both paths on the same key name.
-                val = Crypto.AESEncryption.Decrypt(val, DAL.GeneralSettingsDAL.Instance.GetEncryptionKey("911rem", false), AllowNonPrefixedDecryption());
+                val = Common.Crypto.AESEncryption.Decrypt(val, DAL.GeneralSettingsDAL.Instance.GetEncryptionKey("911rem", false), AllowNonPrefixedDecryption());
             }
 
             return val;
@@ -181,7 +181,7 @@ namespace BLL
                     DAL.ConfigParamDAL.GetConfigParam("EnableSHA256Encryption"),
                     "TRUE",
                     StringComparison.OrdinalIgnoreCase);
-                var encryptedSecret = Crypto.AESEncryption.Encrypt(
+                var encryptedSecret = Common.Crypto.AESEncryption.Encrypt(
                     generatedSecret,
                     DAL.GeneralSettingsDAL.Instance.GetEncryptionKey("911rem", true),
                     encryptionVersion);
@@ -210,7 +210,7 @@ namespace BLL
                     DAL.ConfigParamDAL.GetConfigParam("EnableSHA256Encryption"),
                     "TRUE",
                     StringComparison.OrdinalIgnoreCase);
-                val = Crypto.AESEncryption.Encrypt(value, DAL.GeneralSettingsDAL.Instance.GetEncryptionKey("911rem", true), encryptionVersion);
+                val = Common.Crypto.AESEncryption.Encrypt(value, DAL.GeneralSettingsDAL.Instance.GetEncryptionKey("911rem", true), encryptionVersion);
             }
             else
             {

@@ -140,7 +140,7 @@ namespace BLL
 
             // Only Pending exchanges can be cancelled; any other status throws rather than
             // returning a failure result.
-            if (item.Status != ERemoteDCSStatus.Pending)
+            if ((ERemoteDCSStatus)item.Status != ERemoteDCSStatus.Pending)
             {
                 throw new Exception($"Only packages in status Pending can be canceled.");
             }

@@ -68,7 +68,7 @@ namespace BLL
 
                     if (resetUserSettings)
                     {
-                        Group group = SecurityManager.Instance.GetGroupByName(groupName);
+                        AppServer.Security.Group group = SecurityManager.Instance.GetGroupByName(groupName);
                         foreach (string sid in group.GetUsersSidsList())
                             DashboardCustomizationDAL.Instance.DeleteUserDashboardsCustomization(sid, settings.DashboardName);
                     }
@@ -77,8 +77,8 @@ namespace BLL
 
             if (overwriteAllPersonalSettings)
             {
-                List<Group> groupList = SecurityManager.Instance.GetAllGroups();
-                foreach(Group g in groupList)
+                List<AppServer.Security.Group> groupList = SecurityManager.Instance.GetAllGroups();
+                foreach(AppServer.Security.Group g in groupList)
                 {
                     // The caller is skipped here, and a SID in several groups is written once per
                     // group.

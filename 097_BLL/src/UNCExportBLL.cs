@@ -133,7 +133,7 @@ namespace BLL
             var theCriteria = new QueryCriteria { Items = report.criteria };
             theCriteria.Items = theCriteria.CloneQueryCriteriaItems();
 
-            var addRptExp = ReportBLL.GetAdditionalInfoExportReport(report, identity, rsc, unzonedClientsVisible, requestor, includeCriteria: true);
+            var addRptExp = ReportBLL.GetAdditionalInfoExportReport(report, identity, rsc, unzonedClientsVisible, requestor, loadReportData: true);
 
             foreach (var ft in fileTypes.Split(splitters, StringSplitOptions.RemoveEmptyEntries))
             {
@@ -160,7 +160,7 @@ namespace BLL
                         var report1 = ReportBLL.GetReportById(report.reportderivedtype_id);
                         var renderer = RenderFactory.CreateRenderer(ft, addRptExp.Use2020ReportExportFormat, addRptExp.MaxImagesInExportEmbeddedHtml, addRptExp.Use2020ReportExportPDF
                             , addRptExp.Use2020ReportExportText, addRptExp.Use2020ReportIcons, addRptExp.UseNewLookInEmailAndExports);
-                        var excelExporter = new ExcelReportExporter(renderer, report, report1, addReportExportOptions: addRptExp);
+                        var excelExporter = new ExcelReportExporter(renderer, report, report1, null, addRptExp);
                         exporter = ReportExporterWithMetrics.Create(excelExporter, reportExecutionData);
                         fileExtension += ".xlsx";
                         break;
@@ -249,7 +249,7 @@ namespace BLL
             string fileExtension = null;
             if (fileTypes.Contains("pdf"))
             {
-                ReportExporter exporter = ReportExporter.Create(savedReports.ToArray(), "pdf", exportType: requestor);
+                ReportExporter exporter = ReportExporter.Create(savedReports.ToArray(), "pdf", null, null, requestor);
                 var exporterStream = exporter.Export();
                 fileExtension = ".pdf";
                 var err = ExportToFile(exporterStream, Path.Combine(uncpath, fileName + fileExtension), Domain, username, password, methodName, requestId);
@@ -259,7 +259,7 @@ namespace BLL
 
             if (fileTypes.Contains("html_a"))
             {
-                ReportExporter exporter = ReportExporter.Create(savedReports.ToArray(), "htm", exportType: requestor);
+                ReportExporter exporter = ReportExporter.Create(savedReports.ToArray(), "htm", null, null, requestor);
                 System.IO.Stream exporterStream = exporter.Export();
                 fileExtension = ".htm";
                 var err = ExportToFile(exporterStream, Path.Combine(uncpath, fileName + fileExtension), Domain, username, password, methodName, requestId);
@@ -288,7 +288,7 @@ namespace BLL
                     ActivityLog.AddActivityLog("Export: Personalizing report for Command Object: " + scheduleCommandObjectId, requestId, ActivityLog.LevelCode.Info, "EO02");
                     personalizationSecurity = new ReportSecurityContext(emailingSchedule.PersonalizationSid, emailingSchedule.UserName);
                     personalizationSecurity.Groups = GroupBLL.GetADGroupSIDSByUserSID(personalizationSecurity.UserSid, personalizationSecurity.Domain);
-                    user = SecurityManager.Instance.GetUser(emailingSchedule.UserName, emailingSchedule.PersonalizationSid);
+                    user = AppServer.Security.SecurityManager.Instance.GetUser(emailingSchedule.UserName, emailingSchedule.PersonalizationSid);
                     operation = user.GetOperation("GetUIXMLMetadata");
                     unzonedClientsVisible = operation.Scopes.Exists(item => item.ObjectClassName == "Zone" && item.AttributeValue == "Unzoned");
                 }
@@ -405,7 +405,7 @@ namespace BLL
                 var report = SavedReportBLL.GetSavedReportByCommandObjectId(emailedCommandObjectId);
                 var names = PrepareFileName(report.savedreport_name, emailingSchedule);
 
-                var addRptExp = ReportBLL.GetAdditionalInfoExportReport(report, identity, null, unzonedClientsVisible, requestor, includeCriteria: true);
+                var addRptExp = ReportBLL.GetAdditionalInfoExportReport(report, identity, null, unzonedClientsVisible, requestor, loadReportData: true);
 
                 foreach (var name in names)
                 {
@@ -466,7 +466,7 @@ namespace BLL
                     ActivityLog.AddActivityLog("Export: Personalizing report for Command Object: " + scheduleCommandObjectId, requestId, ActivityLog.LevelCode.Info, "EO02");
                     personalizationSecurity = new ReportSecurityContext(emailingSchedule.PersonalizationSid, emailingSchedule.UserName);
                     personalizationSecurity.Groups = GroupBLL.GetADGroupSIDSByUserSID(personalizationSecurity.UserSid, personalizationSecurity.Domain);
-                    user = SecurityManager.Instance.GetUser(emailingSchedule.UserName, emailingSchedule.PersonalizationSid);
+                    user = AppServer.Security.SecurityManager.Instance.GetUser(emailingSchedule.UserName, emailingSchedule.PersonalizationSid);
                     operation = user.GetOperation("GetUIXMLMetadata");
                     unzonedClientsVisible = operation.Scopes.Exists(item => item.ObjectClassName == "Zone" && item.AttributeValue == "Unzoned");
                 }
@@ -497,7 +497,7 @@ namespace BLL
             ReportSecurityContext rsc = null;
 
             ActivityLog.AddActivityLog("Export: Exporting for savedReport: " + savedReportId, requestId, ActivityLog.LevelCode.Info, "EO04");
-            var report = SavedReportBLL.GetSavedReportById(savedReportId, identity: identity);
+            var report = SavedReportBLL.GetSavedReportById(savedReportId, securityContext: identity);
             var returnValue = UNCExportSingleReportToDatabase(report.savedreport_id, rsc, identity, unzonedClientsVisible, requestor, sharedReportId, exportType.HasFlag(Common.Enums.EAltaVexExportType.htm), exportType.HasFlag(Common.Enums.EAltaVexExportType.csv));
 
             return returnValue;
@@ -507,7 +507,7 @@ namespace BLL
         {
             ReportSecurityContext rsc = null;           
             ActivityLog.AddActivityLog($"Export: Exporting for savedReport drilldown: {savedReportId}, page: {detailPage}, date: {detailData}", requestId, ActivityLog.LevelCode.Info, "EO04");
-            var report = SavedReportBLL.GetSavedReportById(savedReportId, identity: identity);
+            var report = SavedReportBLL.GetSavedReportById(savedReportId, securityContext: identity);
             var returnValue = ExportAltavexDetailsReportToDatabase(report.savedreport_id, rsc, identity, requestor, sharedReportId, detailPage, detailData);
             return returnValue;
         }
@@ -648,7 +648,7 @@ namespace BLL
             };
 
             var addRptExp = ReportBLL.GetAdditionalInfoExportReport(report, identity, rsc, 
-                unzonedClientsVisible: true, exportType: requestor, includeCriteria: true);
+                unzonedClientsVisible: true, requestor: requestor, loadReportData: true);
 
             var exporter = ReportExporter.Create(new[] { savedDrillReport }, "html", null, addRptExp, requestor);
             var exporterStream = exporter.Export();
@@ -828,14 +828,14 @@ namespace BLL
                 bool isTruncated = false;
 
                 var relationIds = new[] { new Guid("2142FD11-C6C0-4f5a-890B-840D43E6571B") };
-                var addRptExp = ReportBLL.GetAdditionalInfoExportReport(report, identity, rsc, unzonedClientsVisible, requestor, includeCriteria: true);
+                var addRptExp = ReportBLL.GetAdditionalInfoExportReport(report, identity, rsc, unzonedClientsVisible, requestor, loadReportData: true);
 
                 foreach (var reportType in reportTypes)
                 {
                     ReportExporter exporter = null;
                     report.criteria = theCriteria.CloneQueryCriteriaItems();
 
-                    exporter = ReportExporter.Create(savedReports, reportType, exportType: requestor, relationIds: reportType == "html" ? relationIds : null, sharedReportId: sharedReportId, addReportExportOptions: addRptExp);
+                    exporter = ReportExporter.Create(savedReports, reportType, null, addRptExp, requestor, drillDownReports: reportType == "html" ? relationIds : null, altaVexSharedReportId: sharedReportId);
 
                     var exporterStream = exporter.Export();
                     var text = new StringBuilder();

@@ -209,6 +209,7 @@ namespace DAL
             // One command and one transaction are used for every delete, so a single failure
             // undoes all the deletes made earlier in the loop.
             SqlCommand sqlCommand = DbHelper.CreateSqlCommand((DbHelper.GetConnection(null, "DeleteServers")), "UmpDeleteServer");
+            sqlCommand.CommandType = CommandType.StoredProcedure;
             sqlCommand.Connection.Open();
             try
             {
@@ -371,6 +372,7 @@ namespace DAL
             EDBResult result = EDBResult.FAILURE;
             List<Entities.Server> addedServers = new List<Entities.Server>();
             SqlCommand sqlCommand = DbHelper.CreateSqlCommand((DbHelper.GetConnection(null, "AddServers")), "UmpAddServer");
+            sqlCommand.CommandType = CommandType.StoredProcedure;
             Dictionary<int, string> dict = new Dictionary<int, string>();
             //(key=serverId, value=(key=servercolumnName, value=servercolumnValue))
             Dictionary<int, Dictionary<string, string>> serverPropertiesLogDict = new Dictionary<int, Dictionary<string, string>>();

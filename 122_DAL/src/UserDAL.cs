@@ -195,12 +195,14 @@ namespace DAL
 				if (removeExistingAssignments)
 				{
 					SqlCommand cmdRemove = DbHelper.CreateSqlCommand(conn, "UmpRemoveUserZoneAssignment");
+					cmdRemove.CommandType = CommandType.StoredProcedure;
 					cmdRemove.Transaction = trans;
 					cmdRemove.Parameters.AddWithValue("@sid", sid);
 					cmdRemove.ExecuteNonQuery();
 				}
 
 				SqlCommand cmdAdd = DbHelper.CreateSqlCommand(conn, "UmpAddUserZoneAssignment");
+				cmdAdd.CommandType = CommandType.StoredProcedure;
 				cmdAdd.Transaction = trans;
 				cmdAdd.Parameters.AddWithValue("@sid", sid);
 				cmdAdd.Parameters.AddWithValue("@zone_ids", zonesIdsSB.ToString());

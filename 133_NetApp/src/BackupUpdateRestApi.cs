@@ -1,5 +1,4 @@
 using Selrifen.ManagedAPI;
-using Selrifen.ManagedAPI.BackupObjectTypeNamespace;
 using NetApp.RestApiCollections.Api;
 using NetApp.RestApiCollections.Api.Dto.Snapmirror;
 using NetApp.RestApiCollections.Api.Dto.Snapmirror.Transfers;

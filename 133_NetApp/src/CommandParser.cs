@@ -166,7 +166,7 @@ namespace NetApp
                                     IDictionary<string, string> definition = null;
 
                                     // split name value pairs
-                                    RegExUtility.GetNamedGroup(leftSide, "(?<size>[0-9]*([.0-9]*)?)(?<unit>\\w+)", ref definition);
+                                    RegExUtility.GetNamedGroup(leftSide, "(?<size>[0-9]*([.0-9]*)?)(?<unit>\\w+)", out definition);
 
                                     long size = 0L;
                                     // If the size cannot be parsed the job keeps a byte count of

@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using Selrifen.ManagedAPI;
-using Selrifen.Security;
 using Selrifen.Capture;
-using Selrifen.Shared;
-using Selrifen.Shared.Schedule;
 using NetApp.Manage;
 
 namespace NetApp

@@ -1,9 +1,6 @@
 using System;
 using Selrifen.ManagedAPI;
-using Selrifen.Security;
 using Selrifen.Capture;
-using Selrifen.Shared;
-using Selrifen.Shared.Schedule;
 
 namespace NetApp
 {

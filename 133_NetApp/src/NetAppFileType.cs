@@ -1,8 +1,5 @@
 using Selrifen.ManagedAPI;
-using Selrifen.Security;
 using Selrifen.Capture;
-using Selrifen.Shared;
-using Selrifen.Shared.Schedule;
 using NetApp.Manage;
 
 namespace NetApp

@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.Security.Authentication;
 using System.Net;
 using System.Web.UI;
-using ManageOntap;
-using ManageOntap.Library;
-using ManageOntap.Xml;
-using ManageOntap.const_value;
 using Selrifen.ManagedAPI;
 using Selrifen.Capture;
+using Capture = Selrifen.Capture.Capture;
 using NetApp.Manage;
 using System.IO;
 using System.Threading.Tasks;
@@ -423,8 +420,8 @@ namespace NetApp
                     {
                         using (var inStream = new FileStream(infile, FileMode.Open, FileAccess.Read))
                         {
-                            long startPos = inStream.FindPos(ParseLogDate, startDate, true);
-                            long endPos = inStream.FindPos(ParseLogDate, endDate, false);
+                            long startPos = FileUtils.FindPos(inStream, ParseLogDate, startDate, true);
+                            long endPos = FileUtils.FindPos(inStream, ParseLogDate, endDate, false);
 
                             if (startPos < endPos)
                                 inStream.CopyTo(outStream, startPos, endPos);
@@ -444,10 +441,10 @@ namespace NetApp
                     {
                         if (FileWithinDateRange(inStream, endDate, ParseClusteredLogDate))
                         {
-                            long startPos = inStream.FindPos(ParseClusteredLogDate, startDate, true);
+                            long startPos = FileUtils.FindPos(inStream, ParseClusteredLogDate, startDate, true);
                             if (SnapMirrorClusteredLogParser.GetLogFileFormat(filename) == CLUSTER_LOG_FILE_FORMAT.VERSION_8_X)
                                 startPos = CheckEntrySet(startPos, inStream);
-                            long endPos = inStream.FindPos(ParseClusteredLogDate, endDate, false);
+                            long endPos = FileUtils.FindPos(inStream, ParseClusteredLogDate, endDate, false);
                             if (startPos < endPos)
                                 inStream.CopyTo(outStream, startPos, endPos);
                         }
@@ -502,7 +499,7 @@ namespace NetApp
             }
             while (entryCount > 0)
             {
-                startPos = s.FindLineStart(startPos - 2);
+                startPos = FileUtils.FindLineStart(s, startPos - 2);
                 entryCount--;
             }
             return startPos;

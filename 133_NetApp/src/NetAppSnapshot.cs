@@ -4,10 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Data;
 using Selrifen.ManagedAPI;
-using Selrifen.Security;
 using Selrifen.Capture;
-using Selrifen.Shared;
-using Selrifen.Shared.Schedule;
 using NetApp.Manage;
 using System.Xml.Linq;
 

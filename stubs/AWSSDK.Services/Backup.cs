@@ -11,6 +11,72 @@ using Amazon.Backup.Model;
 
 namespace Amazon.Backup
 {
+    public class BackupJobState : ConstantClass
+    {
+        public static readonly BackupJobState ABORTED = new BackupJobState("ABORTED");
+        public static readonly BackupJobState ABORTING = new BackupJobState("ABORTING");
+        public static readonly BackupJobState COMPLETED = new BackupJobState("COMPLETED");
+        public static readonly BackupJobState CREATED = new BackupJobState("CREATED");
+        public static readonly BackupJobState EXPIRED = new BackupJobState("EXPIRED");
+        public static readonly BackupJobState FAILED = new BackupJobState("FAILED");
+        public static readonly BackupJobState PARTIAL = new BackupJobState("PARTIAL");
+        public static readonly BackupJobState PENDING = new BackupJobState("PENDING");
+        public static readonly BackupJobState RUNNING = new BackupJobState("RUNNING");
+
+        public BackupJobState(string value) : base(value)
+        {
+        }
+
+        public static implicit operator BackupJobState(string value) => value == null ? null : new BackupJobState(value);
+    }
+
+    public class CopyJobState : ConstantClass
+    {
+        public static readonly CopyJobState COMPLETED = new CopyJobState("COMPLETED");
+        public static readonly CopyJobState CREATED = new CopyJobState("CREATED");
+        public static readonly CopyJobState FAILED = new CopyJobState("FAILED");
+        public static readonly CopyJobState PARTIAL = new CopyJobState("PARTIAL");
+        public static readonly CopyJobState RUNNING = new CopyJobState("RUNNING");
+
+        public CopyJobState(string value) : base(value)
+        {
+        }
+
+        public static implicit operator CopyJobState(string value) => value == null ? null : new CopyJobState(value);
+    }
+
+    public class RestoreJobStatus : ConstantClass
+    {
+        public static readonly RestoreJobStatus ABORTED = new RestoreJobStatus("ABORTED");
+        public static readonly RestoreJobStatus COMPLETED = new RestoreJobStatus("COMPLETED");
+        public static readonly RestoreJobStatus FAILED = new RestoreJobStatus("FAILED");
+        public static readonly RestoreJobStatus PENDING = new RestoreJobStatus("PENDING");
+        public static readonly RestoreJobStatus RUNNING = new RestoreJobStatus("RUNNING");
+
+        public RestoreJobStatus(string value) : base(value)
+        {
+        }
+
+        public static implicit operator RestoreJobStatus(string value) => value == null ? null : new RestoreJobStatus(value);
+    }
+
+    public class RecoveryPointStatus : ConstantClass
+    {
+        public static readonly RecoveryPointStatus AVAILABLE = new RecoveryPointStatus("AVAILABLE");
+        public static readonly RecoveryPointStatus COMPLETED = new RecoveryPointStatus("COMPLETED");
+        public static readonly RecoveryPointStatus CREATING = new RecoveryPointStatus("CREATING");
+        public static readonly RecoveryPointStatus DELETING = new RecoveryPointStatus("DELETING");
+        public static readonly RecoveryPointStatus EXPIRED = new RecoveryPointStatus("EXPIRED");
+        public static readonly RecoveryPointStatus PARTIAL = new RecoveryPointStatus("PARTIAL");
+        public static readonly RecoveryPointStatus STOPPED = new RecoveryPointStatus("STOPPED");
+
+        public RecoveryPointStatus(string value) : base(value)
+        {
+        }
+
+        public static implicit operator RecoveryPointStatus(string value) => value == null ? null : new RecoveryPointStatus(value);
+    }
+
     public class AmazonBackupConfig : ServiceConfig
     {
     }
@@ -334,71 +400,5 @@ namespace Amazon.Backup.Model
         public DateTime StartBy { get; set; }
         public BackupJobState State { get; set; }
         public string StatusMessage { get; set; }
-    }
-
-    public class BackupJobState : ConstantClass
-    {
-        public static readonly BackupJobState ABORTED = new BackupJobState("ABORTED");
-        public static readonly BackupJobState ABORTING = new BackupJobState("ABORTING");
-        public static readonly BackupJobState COMPLETED = new BackupJobState("COMPLETED");
-        public static readonly BackupJobState CREATED = new BackupJobState("CREATED");
-        public static readonly BackupJobState EXPIRED = new BackupJobState("EXPIRED");
-        public static readonly BackupJobState FAILED = new BackupJobState("FAILED");
-        public static readonly BackupJobState PARTIAL = new BackupJobState("PARTIAL");
-        public static readonly BackupJobState PENDING = new BackupJobState("PENDING");
-        public static readonly BackupJobState RUNNING = new BackupJobState("RUNNING");
-
-        public BackupJobState(string value) : base(value)
-        {
-        }
-
-        public static implicit operator BackupJobState(string value) => value == null ? null : new BackupJobState(value);
-    }
-
-    public class CopyJobState : ConstantClass
-    {
-        public static readonly CopyJobState COMPLETED = new CopyJobState("COMPLETED");
-        public static readonly CopyJobState CREATED = new CopyJobState("CREATED");
-        public static readonly CopyJobState FAILED = new CopyJobState("FAILED");
-        public static readonly CopyJobState PARTIAL = new CopyJobState("PARTIAL");
-        public static readonly CopyJobState RUNNING = new CopyJobState("RUNNING");
-
-        public CopyJobState(string value) : base(value)
-        {
-        }
-
-        public static implicit operator CopyJobState(string value) => value == null ? null : new CopyJobState(value);
-    }
-
-    public class RestoreJobStatus : ConstantClass
-    {
-        public static readonly RestoreJobStatus ABORTED = new RestoreJobStatus("ABORTED");
-        public static readonly RestoreJobStatus COMPLETED = new RestoreJobStatus("COMPLETED");
-        public static readonly RestoreJobStatus FAILED = new RestoreJobStatus("FAILED");
-        public static readonly RestoreJobStatus PENDING = new RestoreJobStatus("PENDING");
-        public static readonly RestoreJobStatus RUNNING = new RestoreJobStatus("RUNNING");
-
-        public RestoreJobStatus(string value) : base(value)
-        {
-        }
-
-        public static implicit operator RestoreJobStatus(string value) => value == null ? null : new RestoreJobStatus(value);
-    }
-
-    public class RecoveryPointStatus : ConstantClass
-    {
-        public static readonly RecoveryPointStatus AVAILABLE = new RecoveryPointStatus("AVAILABLE");
-        public static readonly RecoveryPointStatus COMPLETED = new RecoveryPointStatus("COMPLETED");
-        public static readonly RecoveryPointStatus CREATING = new RecoveryPointStatus("CREATING");
-        public static readonly RecoveryPointStatus DELETING = new RecoveryPointStatus("DELETING");
-        public static readonly RecoveryPointStatus EXPIRED = new RecoveryPointStatus("EXPIRED");
-        public static readonly RecoveryPointStatus PARTIAL = new RecoveryPointStatus("PARTIAL");
-        public static readonly RecoveryPointStatus STOPPED = new RecoveryPointStatus("STOPPED");
-
-        public RecoveryPointStatus(string value) : base(value)
-        {
-        }
-
-        public static implicit operator RecoveryPointStatus(string value) => value == null ? null : new RecoveryPointStatus(value);
     }
 }

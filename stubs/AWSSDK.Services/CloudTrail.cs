@@ -11,6 +11,35 @@ using Amazon.CloudTrail.Model;
 
 namespace Amazon.CloudTrail
 {
+    public class LookupAttributeKey : ConstantClass
+    {
+        public static readonly LookupAttributeKey AccessKeyId = new LookupAttributeKey("AccessKeyId");
+        public static readonly LookupAttributeKey EventId = new LookupAttributeKey("EventId");
+        public static readonly LookupAttributeKey EventName = new LookupAttributeKey("EventName");
+        public static readonly LookupAttributeKey EventSource = new LookupAttributeKey("EventSource");
+        public static readonly LookupAttributeKey ReadOnly = new LookupAttributeKey("ReadOnly");
+        public static readonly LookupAttributeKey ResourceName = new LookupAttributeKey("ResourceName");
+        public static readonly LookupAttributeKey ResourceType = new LookupAttributeKey("ResourceType");
+        public static readonly LookupAttributeKey Username = new LookupAttributeKey("Username");
+
+        public LookupAttributeKey(string value) : base(value)
+        {
+        }
+
+        public static implicit operator LookupAttributeKey(string value) => value == null ? null : new LookupAttributeKey(value);
+    }
+
+    public class EventCategory : ConstantClass
+    {
+        public static readonly EventCategory Insight = new EventCategory("insight");
+
+        public EventCategory(string value) : base(value)
+        {
+        }
+
+        public static implicit operator EventCategory(string value) => value == null ? null : new EventCategory(value);
+    }
+
     public class AmazonCloudTrailConfig : ServiceConfig
     {
     }
@@ -84,34 +113,5 @@ namespace Amazon.CloudTrail.Model
         public string ReadOnly { get; set; }
         public List<Resource> Resources { get; set; } = new List<Resource>();
         public string Username { get; set; }
-    }
-
-    public class LookupAttributeKey : ConstantClass
-    {
-        public static readonly LookupAttributeKey AccessKeyId = new LookupAttributeKey("AccessKeyId");
-        public static readonly LookupAttributeKey EventId = new LookupAttributeKey("EventId");
-        public static readonly LookupAttributeKey EventName = new LookupAttributeKey("EventName");
-        public static readonly LookupAttributeKey EventSource = new LookupAttributeKey("EventSource");
-        public static readonly LookupAttributeKey ReadOnly = new LookupAttributeKey("ReadOnly");
-        public static readonly LookupAttributeKey ResourceName = new LookupAttributeKey("ResourceName");
-        public static readonly LookupAttributeKey ResourceType = new LookupAttributeKey("ResourceType");
-        public static readonly LookupAttributeKey Username = new LookupAttributeKey("Username");
-
-        public LookupAttributeKey(string value) : base(value)
-        {
-        }
-
-        public static implicit operator LookupAttributeKey(string value) => value == null ? null : new LookupAttributeKey(value);
-    }
-
-    public class EventCategory : ConstantClass
-    {
-        public static readonly EventCategory insight = new EventCategory("insight");
-
-        public EventCategory(string value) : base(value)
-        {
-        }
-
-        public static implicit operator EventCategory(string value) => value == null ? null : new EventCategory(value);
     }
 }

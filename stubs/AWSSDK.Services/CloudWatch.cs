@@ -11,6 +11,41 @@ using Amazon.CloudWatch.Model;
 
 namespace Amazon.CloudWatch
 {
+    public class StandardUnit : ConstantClass
+    {
+        public static readonly StandardUnit Bits = new StandardUnit("Bits");
+        public static readonly StandardUnit Bytes = new StandardUnit("Bytes");
+        public static readonly StandardUnit Count = new StandardUnit("Count");
+        public static readonly StandardUnit Gigabytes = new StandardUnit("Gigabytes");
+        public static readonly StandardUnit Kilobytes = new StandardUnit("Kilobytes");
+        public static readonly StandardUnit Megabytes = new StandardUnit("Megabytes");
+        public static readonly StandardUnit None = new StandardUnit("None");
+        public static readonly StandardUnit Percent = new StandardUnit("Percent");
+        public static readonly StandardUnit Seconds = new StandardUnit("Seconds");
+        public static readonly StandardUnit Terabytes = new StandardUnit("Terabytes");
+
+        public StandardUnit(string value) : base(value)
+        {
+        }
+
+        public static implicit operator StandardUnit(string value) => value == null ? null : new StandardUnit(value);
+    }
+
+    public class Statistic : ConstantClass
+    {
+        public static readonly Statistic Average = new Statistic("Average");
+        public static readonly Statistic Maximum = new Statistic("Maximum");
+        public static readonly Statistic Minimum = new Statistic("Minimum");
+        public static readonly Statistic SampleCount = new Statistic("SampleCount");
+        public static readonly Statistic Sum = new Statistic("Sum");
+
+        public Statistic(string value) : base(value)
+        {
+        }
+
+        public static implicit operator Statistic(string value) => value == null ? null : new Statistic(value);
+    }
+
     public class AmazonCloudWatchConfig : ServiceConfig
     {
     }
@@ -48,12 +83,14 @@ namespace Amazon.CloudWatch.Model
     public class GetMetricStatisticsRequest : AmazonWebServiceRequest
     {
         public List<Dimension> Dimensions { get; set; } = new List<Dimension>();
-        public DateTime EndTime { get; set; }
+        public DateTime? EndTime { get; set; }
+        public DateTime? EndTimeUtc { get; set; }
         public List<string> ExtendedStatistics { get; set; } = new List<string>();
         public string MetricName { get; set; }
         public string Namespace { get; set; }
         public int Period { get; set; }
-        public DateTime StartTime { get; set; }
+        public DateTime? StartTime { get; set; }
+        public DateTime? StartTimeUtc { get; set; }
         public List<string> Statistics { get; set; } = new List<string>();
         public StandardUnit Unit { get; set; }
     }
@@ -70,6 +107,13 @@ namespace Amazon.CloudWatch.Model
         public string Value { get; set; }
     }
 
+    public class Metric
+    {
+        public List<Dimension> Dimensions { get; set; } = new List<Dimension>();
+        public string MetricName { get; set; }
+        public string Namespace { get; set; }
+    }
+
     public class Datapoint
     {
         public double Average { get; set; }
@@ -79,40 +123,5 @@ namespace Amazon.CloudWatch.Model
         public double Sum { get; set; }
         public DateTime Timestamp { get; set; }
         public StandardUnit Unit { get; set; }
-    }
-
-    public class StandardUnit : ConstantClass
-    {
-        public static readonly StandardUnit Bits = new StandardUnit("Bits");
-        public static readonly StandardUnit Bytes = new StandardUnit("Bytes");
-        public static readonly StandardUnit Count = new StandardUnit("Count");
-        public static readonly StandardUnit Gigabytes = new StandardUnit("Gigabytes");
-        public static readonly StandardUnit Kilobytes = new StandardUnit("Kilobytes");
-        public static readonly StandardUnit Megabytes = new StandardUnit("Megabytes");
-        public static readonly StandardUnit None = new StandardUnit("None");
-        public static readonly StandardUnit Percent = new StandardUnit("Percent");
-        public static readonly StandardUnit Seconds = new StandardUnit("Seconds");
-        public static readonly StandardUnit Terabytes = new StandardUnit("Terabytes");
-
-        public StandardUnit(string value) : base(value)
-        {
-        }
-
-        public static implicit operator StandardUnit(string value) => value == null ? null : new StandardUnit(value);
-    }
-
-    public class Statistic : ConstantClass
-    {
-        public static readonly Statistic Average = new Statistic("Average");
-        public static readonly Statistic Maximum = new Statistic("Maximum");
-        public static readonly Statistic Minimum = new Statistic("Minimum");
-        public static readonly Statistic SampleCount = new Statistic("SampleCount");
-        public static readonly Statistic Sum = new Statistic("Sum");
-
-        public Statistic(string value) : base(value)
-        {
-        }
-
-        public static implicit operator Statistic(string value) => value == null ? null : new Statistic(value);
     }
 }

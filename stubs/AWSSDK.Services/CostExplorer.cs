@@ -11,6 +11,71 @@ using Amazon.CostExplorer.Model;
 
 namespace Amazon.CostExplorer
 {
+    public class Dimension : ConstantClass
+    {
+        public static readonly Dimension AZ = new Dimension("AZ");
+        public static readonly Dimension INSTANCE_TYPE = new Dimension("INSTANCE_TYPE");
+        public static readonly Dimension LINKED_ACCOUNT = new Dimension("LINKED_ACCOUNT");
+        public static readonly Dimension OPERATION = new Dimension("OPERATION");
+        public static readonly Dimension PURCHASE_TYPE = new Dimension("PURCHASE_TYPE");
+        public static readonly Dimension RECORD_TYPE = new Dimension("RECORD_TYPE");
+        public static readonly Dimension REGION = new Dimension("REGION");
+        public static readonly Dimension RESOURCE_ID = new Dimension("RESOURCE_ID");
+        public static readonly Dimension SERVICE = new Dimension("SERVICE");
+        public static readonly Dimension USAGE_TYPE = new Dimension("USAGE_TYPE");
+        public static readonly Dimension USAGE_TYPE_GROUP = new Dimension("USAGE_TYPE_GROUP");
+
+        public Dimension(string value) : base(value)
+        {
+        }
+
+        public static implicit operator Dimension(string value) => value == null ? null : new Dimension(value);
+    }
+
+    public class Granularity : ConstantClass
+    {
+        public static readonly Granularity DAILY = new Granularity("DAILY");
+        public static readonly Granularity HOURLY = new Granularity("HOURLY");
+        public static readonly Granularity MONTHLY = new Granularity("MONTHLY");
+
+        public Granularity(string value) : base(value)
+        {
+        }
+
+        public static implicit operator Granularity(string value) => value == null ? null : new Granularity(value);
+    }
+
+    public class GroupDefinitionType : ConstantClass
+    {
+        public static readonly GroupDefinitionType COST_CATEGORY = new GroupDefinitionType("COST_CATEGORY");
+        public static readonly GroupDefinitionType DIMENSION = new GroupDefinitionType("DIMENSION");
+        public static readonly GroupDefinitionType TAG = new GroupDefinitionType("TAG");
+
+        public GroupDefinitionType(string value) : base(value)
+        {
+        }
+
+        public static implicit operator GroupDefinitionType(string value) => value == null ? null : new GroupDefinitionType(value);
+    }
+
+    public class MatchOption : ConstantClass
+    {
+        public static readonly MatchOption ABSENT = new MatchOption("ABSENT");
+        public static readonly MatchOption CASE_INSENSITIVE = new MatchOption("CASE_INSENSITIVE");
+        public static readonly MatchOption CASE_SENSITIVE = new MatchOption("CASE_SENSITIVE");
+        public static readonly MatchOption CONTAINS = new MatchOption("CONTAINS");
+        public static readonly MatchOption ENDS_WITH = new MatchOption("ENDS_WITH");
+        public static readonly MatchOption EQUALS = new MatchOption("EQUALS");
+        public static readonly MatchOption GREATER_THAN_OR_EQUAL = new MatchOption("GREATER_THAN_OR_EQUAL");
+        public static readonly MatchOption STARTS_WITH = new MatchOption("STARTS_WITH");
+
+        public MatchOption(string value) : base(value)
+        {
+        }
+
+        public static implicit operator MatchOption(string value) => value == null ? null : new MatchOption(value);
+    }
+
     public class AmazonCostExplorerConfig : ServiceConfig
     {
     }
@@ -130,70 +195,5 @@ namespace Amazon.CostExplorer.Model
     {
         public string Amount { get; set; }
         public string Unit { get; set; }
-    }
-
-    public class Dimension : ConstantClass
-    {
-        public static readonly Dimension AZ = new Dimension("AZ");
-        public static readonly Dimension INSTANCE_TYPE = new Dimension("INSTANCE_TYPE");
-        public static readonly Dimension LINKED_ACCOUNT = new Dimension("LINKED_ACCOUNT");
-        public static readonly Dimension OPERATION = new Dimension("OPERATION");
-        public static readonly Dimension PURCHASE_TYPE = new Dimension("PURCHASE_TYPE");
-        public static readonly Dimension RECORD_TYPE = new Dimension("RECORD_TYPE");
-        public static readonly Dimension REGION = new Dimension("REGION");
-        public static readonly Dimension RESOURCE_ID = new Dimension("RESOURCE_ID");
-        public static readonly Dimension SERVICE = new Dimension("SERVICE");
-        public static readonly Dimension USAGE_TYPE = new Dimension("USAGE_TYPE");
-        public static readonly Dimension USAGE_TYPE_GROUP = new Dimension("USAGE_TYPE_GROUP");
-
-        public Dimension(string value) : base(value)
-        {
-        }
-
-        public static implicit operator Dimension(string value) => value == null ? null : new Dimension(value);
-    }
-
-    public class Granularity : ConstantClass
-    {
-        public static readonly Granularity DAILY = new Granularity("DAILY");
-        public static readonly Granularity HOURLY = new Granularity("HOURLY");
-        public static readonly Granularity MONTHLY = new Granularity("MONTHLY");
-
-        public Granularity(string value) : base(value)
-        {
-        }
-
-        public static implicit operator Granularity(string value) => value == null ? null : new Granularity(value);
-    }
-
-    public class GroupDefinitionType : ConstantClass
-    {
-        public static readonly GroupDefinitionType COST_CATEGORY = new GroupDefinitionType("COST_CATEGORY");
-        public static readonly GroupDefinitionType DIMENSION = new GroupDefinitionType("DIMENSION");
-        public static readonly GroupDefinitionType TAG = new GroupDefinitionType("TAG");
-
-        public GroupDefinitionType(string value) : base(value)
-        {
-        }
-
-        public static implicit operator GroupDefinitionType(string value) => value == null ? null : new GroupDefinitionType(value);
-    }
-
-    public class MatchOption : ConstantClass
-    {
-        public static readonly MatchOption ABSENT = new MatchOption("ABSENT");
-        public static readonly MatchOption CASE_INSENSITIVE = new MatchOption("CASE_INSENSITIVE");
-        public static readonly MatchOption CASE_SENSITIVE = new MatchOption("CASE_SENSITIVE");
-        public static readonly MatchOption CONTAINS = new MatchOption("CONTAINS");
-        public static readonly MatchOption ENDS_WITH = new MatchOption("ENDS_WITH");
-        public static readonly MatchOption EQUALS = new MatchOption("EQUALS");
-        public static readonly MatchOption GREATER_THAN_OR_EQUAL = new MatchOption("GREATER_THAN_OR_EQUAL");
-        public static readonly MatchOption STARTS_WITH = new MatchOption("STARTS_WITH");
-
-        public MatchOption(string value) : base(value)
-        {
-        }
-
-        public static implicit operator MatchOption(string value) => value == null ? null : new MatchOption(value);
     }
 }

@@ -11,6 +11,57 @@ using Amazon.DLM.Model;
 
 namespace Amazon.DLM
 {
+    public class GettablePolicyStateValues : ConstantClass
+    {
+        public static readonly GettablePolicyStateValues DISABLED = new GettablePolicyStateValues("DISABLED");
+        public static readonly GettablePolicyStateValues ENABLED = new GettablePolicyStateValues("ENABLED");
+        public static readonly GettablePolicyStateValues ERROR = new GettablePolicyStateValues("ERROR");
+
+        public GettablePolicyStateValues(string value) : base(value)
+        {
+        }
+
+        public static implicit operator GettablePolicyStateValues(string value) => value == null ? null : new GettablePolicyStateValues(value);
+    }
+
+    public class PolicyTypeValues : ConstantClass
+    {
+        public static readonly PolicyTypeValues EBS_SNAPSHOT_MANAGEMENT = new PolicyTypeValues("EBS_SNAPSHOT_MANAGEMENT");
+        public static readonly PolicyTypeValues EVENT_BASED_POLICY = new PolicyTypeValues("EVENT_BASED_POLICY");
+        public static readonly PolicyTypeValues IMAGE_MANAGEMENT = new PolicyTypeValues("IMAGE_MANAGEMENT");
+
+        public PolicyTypeValues(string value) : base(value)
+        {
+        }
+
+        public static implicit operator PolicyTypeValues(string value) => value == null ? null : new PolicyTypeValues(value);
+    }
+
+    public class IntervalUnitValues : ConstantClass
+    {
+        public static readonly IntervalUnitValues HOURS = new IntervalUnitValues("HOURS");
+
+        public IntervalUnitValues(string value) : base(value)
+        {
+        }
+
+        public static implicit operator IntervalUnitValues(string value) => value == null ? null : new IntervalUnitValues(value);
+    }
+
+    public class RetentionIntervalUnitValues : ConstantClass
+    {
+        public static readonly RetentionIntervalUnitValues DAYS = new RetentionIntervalUnitValues("DAYS");
+        public static readonly RetentionIntervalUnitValues MONTHS = new RetentionIntervalUnitValues("MONTHS");
+        public static readonly RetentionIntervalUnitValues WEEKS = new RetentionIntervalUnitValues("WEEKS");
+        public static readonly RetentionIntervalUnitValues YEARS = new RetentionIntervalUnitValues("YEARS");
+
+        public RetentionIntervalUnitValues(string value) : base(value)
+        {
+        }
+
+        public static implicit operator RetentionIntervalUnitValues(string value) => value == null ? null : new RetentionIntervalUnitValues(value);
+    }
+
     public class AmazonDLMConfig : ServiceConfig
     {
     }
@@ -127,56 +178,5 @@ namespace Amazon.DLM.Model
     {
         public string Key { get; set; }
         public string Value { get; set; }
-    }
-
-    public class GettablePolicyStateValues : ConstantClass
-    {
-        public static readonly GettablePolicyStateValues DISABLED = new GettablePolicyStateValues("DISABLED");
-        public static readonly GettablePolicyStateValues ENABLED = new GettablePolicyStateValues("ENABLED");
-        public static readonly GettablePolicyStateValues ERROR = new GettablePolicyStateValues("ERROR");
-
-        public GettablePolicyStateValues(string value) : base(value)
-        {
-        }
-
-        public static implicit operator GettablePolicyStateValues(string value) => value == null ? null : new GettablePolicyStateValues(value);
-    }
-
-    public class PolicyTypeValues : ConstantClass
-    {
-        public static readonly PolicyTypeValues EBS_SNAPSHOT_MANAGEMENT = new PolicyTypeValues("EBS_SNAPSHOT_MANAGEMENT");
-        public static readonly PolicyTypeValues EVENT_BASED_POLICY = new PolicyTypeValues("EVENT_BASED_POLICY");
-        public static readonly PolicyTypeValues IMAGE_MANAGEMENT = new PolicyTypeValues("IMAGE_MANAGEMENT");
-
-        public PolicyTypeValues(string value) : base(value)
-        {
-        }
-
-        public static implicit operator PolicyTypeValues(string value) => value == null ? null : new PolicyTypeValues(value);
-    }
-
-    public class IntervalUnitValues : ConstantClass
-    {
-        public static readonly IntervalUnitValues HOURS = new IntervalUnitValues("HOURS");
-
-        public IntervalUnitValues(string value) : base(value)
-        {
-        }
-
-        public static implicit operator IntervalUnitValues(string value) => value == null ? null : new IntervalUnitValues(value);
-    }
-
-    public class RetentionIntervalUnitValues : ConstantClass
-    {
-        public static readonly RetentionIntervalUnitValues DAYS = new RetentionIntervalUnitValues("DAYS");
-        public static readonly RetentionIntervalUnitValues MONTHS = new RetentionIntervalUnitValues("MONTHS");
-        public static readonly RetentionIntervalUnitValues WEEKS = new RetentionIntervalUnitValues("WEEKS");
-        public static readonly RetentionIntervalUnitValues YEARS = new RetentionIntervalUnitValues("YEARS");
-
-        public RetentionIntervalUnitValues(string value) : base(value)
-        {
-        }
-
-        public static implicit operator RetentionIntervalUnitValues(string value) => value == null ? null : new RetentionIntervalUnitValues(value);
     }
 }

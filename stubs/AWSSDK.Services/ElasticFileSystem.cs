@@ -11,6 +11,34 @@ using Amazon.ElasticFileSystem.Model;
 
 namespace Amazon.ElasticFileSystem
 {
+    public class LifeCycleState : ConstantClass
+    {
+        public static readonly LifeCycleState Available = new LifeCycleState("available");
+        public static readonly LifeCycleState Creating = new LifeCycleState("creating");
+        public static readonly LifeCycleState Deleted = new LifeCycleState("deleted");
+        public static readonly LifeCycleState Deleting = new LifeCycleState("deleting");
+        public static readonly LifeCycleState Error = new LifeCycleState("error");
+        public static readonly LifeCycleState Updating = new LifeCycleState("updating");
+
+        public LifeCycleState(string value) : base(value)
+        {
+        }
+
+        public static implicit operator LifeCycleState(string value) => value == null ? null : new LifeCycleState(value);
+    }
+
+    public class PerformanceMode : ConstantClass
+    {
+        public static readonly PerformanceMode GeneralPurpose = new PerformanceMode("generalPurpose");
+        public static readonly PerformanceMode MaxIO = new PerformanceMode("maxIO");
+
+        public PerformanceMode(string value) : base(value)
+        {
+        }
+
+        public static implicit operator PerformanceMode(string value) => value == null ? null : new PerformanceMode(value);
+    }
+
     public class AmazonElasticFileSystemConfig : ServiceConfig
     {
     }
@@ -89,33 +117,5 @@ namespace Amazon.ElasticFileSystem.Model
         public PerformanceMode PerformanceMode { get; set; }
         public FileSystemSize SizeInBytes { get; set; }
         public List<Tag> Tags { get; set; } = new List<Tag>();
-    }
-
-    public class LifeCycleState : ConstantClass
-    {
-        public static readonly LifeCycleState available = new LifeCycleState("available");
-        public static readonly LifeCycleState creating = new LifeCycleState("creating");
-        public static readonly LifeCycleState deleted = new LifeCycleState("deleted");
-        public static readonly LifeCycleState deleting = new LifeCycleState("deleting");
-        public static readonly LifeCycleState error = new LifeCycleState("error");
-        public static readonly LifeCycleState updating = new LifeCycleState("updating");
-
-        public LifeCycleState(string value) : base(value)
-        {
-        }
-
-        public static implicit operator LifeCycleState(string value) => value == null ? null : new LifeCycleState(value);
-    }
-
-    public class PerformanceMode : ConstantClass
-    {
-        public static readonly PerformanceMode generalPurpose = new PerformanceMode("generalPurpose");
-        public static readonly PerformanceMode maxIO = new PerformanceMode("maxIO");
-
-        public PerformanceMode(string value) : base(value)
-        {
-        }
-
-        public static implicit operator PerformanceMode(string value) => value == null ? null : new PerformanceMode(value);
     }
 }

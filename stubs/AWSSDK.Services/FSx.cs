@@ -11,191 +11,15 @@ using Amazon.FSx.Model;
 
 namespace Amazon.FSx
 {
-    public class AmazonFSxConfig : ServiceConfig
-    {
-    }
-
-    public class AmazonFSxException : AmazonServiceException
-    {
-        public AmazonFSxException(string message, ErrorType errorType, string errorCode, string requestId, HttpStatusCode statusCode)
-            : base(message, errorType, errorCode, requestId, statusCode)
-        {
-        }
-    }
-
-    public class AmazonFSxClient : ServiceClient
-    {
-        public AmazonFSxClient() : this(null, new AmazonFSxConfig()) { }
-        public AmazonFSxClient(RegionEndpoint region) : this(null, new AmazonFSxConfig { RegionEndpoint = region }) { }
-        public AmazonFSxClient(AmazonFSxConfig config) : this(null, config) { }
-        public AmazonFSxClient(AWSCredentials credentials) : this(credentials, new AmazonFSxConfig()) { }
-        public AmazonFSxClient(AWSCredentials credentials, RegionEndpoint region) : this(credentials, new AmazonFSxConfig { RegionEndpoint = region }) { }
-        public AmazonFSxClient(AWSCredentials credentials, AmazonFSxConfig config)
-            : base(credentials, config, "AWSSimbaAPIService_v20180301", "fsx", "FSx")
-        {
-        }
-
-        protected override AmazonServiceException CreateException(string message, string errorCode, HttpStatusCode statusCode) =>
-            new AmazonFSxException(message, ErrorType.Sender, errorCode, null, statusCode);
-
-        public Task<DescribeFileSystemsResponse> DescribeFileSystemsAsync(DescribeFileSystemsRequest request, CancellationToken cancellationToken = default) =>
-            InvokeAsync<DescribeFileSystemsResponse>("DescribeFileSystems", request, cancellationToken);
-
-        public Task<DescribeBackupsResponse> DescribeBackupsAsync(DescribeBackupsRequest request, CancellationToken cancellationToken = default) =>
-            InvokeAsync<DescribeBackupsResponse>("DescribeBackups", request, cancellationToken);
-
-        public Task<DescribeDataRepositoryTasksResponse> DescribeDataRepositoryTasksAsync(DescribeDataRepositoryTasksRequest request, CancellationToken cancellationToken = default) =>
-            InvokeAsync<DescribeDataRepositoryTasksResponse>("DescribeDataRepositoryTasks", request, cancellationToken);
-    }
-}
-
-namespace Amazon.FSx.Model
-{
-    public class DescribeFileSystemsRequest : AmazonWebServiceRequest
-    {
-        public List<string> FileSystemIds { get; set; } = new List<string>();
-        public int MaxResults { get; set; }
-        public string NextToken { get; set; }
-    }
-
-    public class DescribeFileSystemsResponse : AmazonWebServiceResponse
-    {
-        public List<FileSystem> FileSystems { get; set; } = new List<FileSystem>();
-        public string NextToken { get; set; }
-    }
-
-    public class DescribeBackupsRequest : AmazonWebServiceRequest
-    {
-        public List<string> BackupIds { get; set; } = new List<string>();
-        public List<Filter> Filters { get; set; } = new List<Filter>();
-        public int MaxResults { get; set; }
-        public string NextToken { get; set; }
-    }
-
-    public class DescribeBackupsResponse : AmazonWebServiceResponse
-    {
-        public List<Backup> Backups { get; set; } = new List<Backup>();
-        public string NextToken { get; set; }
-    }
-
-    public class DescribeDataRepositoryTasksRequest : AmazonWebServiceRequest
-    {
-        public List<DataRepositoryTaskFilter> Filters { get; set; } = new List<DataRepositoryTaskFilter>();
-        public int MaxResults { get; set; }
-        public string NextToken { get; set; }
-        public List<string> TaskIds { get; set; } = new List<string>();
-    }
-
-    public class DescribeDataRepositoryTasksResponse : AmazonWebServiceResponse
-    {
-        public List<DataRepositoryTask> DataRepositoryTasks { get; set; } = new List<DataRepositoryTask>();
-        public string NextToken { get; set; }
-    }
-
-    public class Filter
-    {
-        public FilterName Name { get; set; }
-        public List<string> Values { get; set; } = new List<string>();
-    }
-
-    public class DataRepositoryTaskFilter
-    {
-        public DataRepositoryTaskFilterName Name { get; set; }
-        public List<string> Values { get; set; } = new List<string>();
-    }
-
-    public class Tag
-    {
-        public string Key { get; set; }
-        public string Value { get; set; }
-    }
-
-    public class FileSystem
-    {
-        public DateTime CreationTime { get; set; }
-        public string DNSName { get; set; }
-        public string FileSystemId { get; set; }
-        public FileSystemType FileSystemType { get; set; }
-        public string FileSystemTypeVersion { get; set; }
-        public string KmsKeyId { get; set; }
-        public FileSystemLifecycle Lifecycle { get; set; }
-        public string OwnerId { get; set; }
-        public string ResourceARN { get; set; }
-        public int StorageCapacity { get; set; }
-        public StorageType StorageType { get; set; }
-        public string SubnetIds { get; set; }
-        public List<Tag> Tags { get; set; } = new List<Tag>();
-        public string VpcId { get; set; }
-    }
-
-    public class Backup
-    {
-        public string BackupId { get; set; }
-        public DateTime CreationTime { get; set; }
-        public FileSystem FileSystem { get; set; }
-        public string KmsKeyId { get; set; }
-        public BackupLifecycle Lifecycle { get; set; }
-        public string OwnerId { get; set; }
-        public int ProgressPercent { get; set; }
-        public string ResourceARN { get; set; }
-        public ResourceType ResourceType { get; set; }
-        public long SizeInBytes { get; set; }
-        public string SourceBackupId { get; set; }
-        public string SourceBackupRegion { get; set; }
-        public List<Tag> Tags { get; set; } = new List<Tag>();
-        public BackupType Type { get; set; }
-        public Volume Volume { get; set; }
-    }
-
-    public class Volume
-    {
-        public DateTime CreationTime { get; set; }
-        public string FileSystemId { get; set; }
-        public string Name { get; set; }
-        public string ResourceARN { get; set; }
-        public string VolumeId { get; set; }
-        public VolumeType VolumeType { get; set; }
-    }
-
-    public class DataRepositoryTask
-    {
-        public DateTime CreationTime { get; set; }
-        public DateTime EndTime { get; set; }
-        public string FileSystemId { get; set; }
-        public DataRepositoryTaskLifecycle Lifecycle { get; set; }
-        public List<string> Paths { get; set; } = new List<string>();
-        public string ResourceARN { get; set; }
-        public DateTime StartTime { get; set; }
-        public DataRepositoryTaskStatus Status { get; set; }
-        public List<Tag> Tags { get; set; } = new List<Tag>();
-        public string TaskId { get; set; }
-        public DataRepositoryTaskType Type { get; set; }
-        public DataRepositoryTaskFailureDetails FailureDetails { get; set; }
-    }
-
-    public class DataRepositoryTaskStatus
-    {
-        public long FailedCount { get; set; }
-        public DateTime LastUpdatedTime { get; set; }
-        public long ReleasedCapacity { get; set; }
-        public long SucceededCount { get; set; }
-        public long TotalCount { get; set; }
-    }
-
-    public class DataRepositoryTaskFailureDetails
-    {
-        public string Message { get; set; }
-    }
-
     public class FilterName : ConstantClass
     {
-        public static readonly FilterName backup_type = new FilterName("backup-type");
-        public static readonly FilterName data_repository_type = new FilterName("data-repository-type");
-        public static readonly FilterName file_cache_id = new FilterName("file-cache-id");
-        public static readonly FilterName file_cache_type = new FilterName("file-cache-type");
-        public static readonly FilterName file_system_id = new FilterName("file-system-id");
-        public static readonly FilterName file_system_type = new FilterName("file-system-type");
-        public static readonly FilterName volume_id = new FilterName("volume-id");
+        public static readonly FilterName BackupType = new FilterName("backup-type");
+        public static readonly FilterName DataRepositoryType = new FilterName("data-repository-type");
+        public static readonly FilterName FileCacheId = new FilterName("file-cache-id");
+        public static readonly FilterName FileCacheType = new FilterName("file-cache-type");
+        public static readonly FilterName FileSystemId = new FilterName("file-system-id");
+        public static readonly FilterName FileSystemType = new FilterName("file-system-type");
+        public static readonly FilterName VolumeId = new FilterName("volume-id");
 
         public FilterName(string value) : base(value)
         {
@@ -206,10 +30,10 @@ namespace Amazon.FSx.Model
 
     public class DataRepositoryTaskFilterName : ConstantClass
     {
-        public static readonly DataRepositoryTaskFilterName data_repository_association_id = new DataRepositoryTaskFilterName("data-repository-association-id");
-        public static readonly DataRepositoryTaskFilterName file_cache_id = new DataRepositoryTaskFilterName("file-cache-id");
-        public static readonly DataRepositoryTaskFilterName file_system_id = new DataRepositoryTaskFilterName("file-system-id");
-        public static readonly DataRepositoryTaskFilterName task_lifecycle = new DataRepositoryTaskFilterName("task-lifecycle");
+        public static readonly DataRepositoryTaskFilterName DataRepositoryAssociationId = new DataRepositoryTaskFilterName("data-repository-association-id");
+        public static readonly DataRepositoryTaskFilterName FileCacheId = new DataRepositoryTaskFilterName("file-cache-id");
+        public static readonly DataRepositoryTaskFilterName FileSystemId = new DataRepositoryTaskFilterName("file-system-id");
+        public static readonly DataRepositoryTaskFilterName TaskLifecycle = new DataRepositoryTaskFilterName("task-lifecycle");
 
         public DataRepositoryTaskFilterName(string value) : base(value)
         {
@@ -344,5 +168,196 @@ namespace Amazon.FSx.Model
         }
 
         public static implicit operator DataRepositoryTaskType(string value) => value == null ? null : new DataRepositoryTaskType(value);
+    }
+
+    public class AmazonFSxConfig : ServiceConfig
+    {
+    }
+
+    public class AmazonFSxException : AmazonServiceException
+    {
+        public AmazonFSxException(string message, ErrorType errorType, string errorCode, string requestId, HttpStatusCode statusCode)
+            : base(message, errorType, errorCode, requestId, statusCode)
+        {
+        }
+    }
+
+    public class AmazonFSxClient : ServiceClient
+    {
+        public AmazonFSxClient() : this(null, new AmazonFSxConfig()) { }
+        public AmazonFSxClient(RegionEndpoint region) : this(null, new AmazonFSxConfig { RegionEndpoint = region }) { }
+        public AmazonFSxClient(AmazonFSxConfig config) : this(null, config) { }
+        public AmazonFSxClient(AWSCredentials credentials) : this(credentials, new AmazonFSxConfig()) { }
+        public AmazonFSxClient(AWSCredentials credentials, RegionEndpoint region) : this(credentials, new AmazonFSxConfig { RegionEndpoint = region }) { }
+        public AmazonFSxClient(AWSCredentials credentials, AmazonFSxConfig config)
+            : base(credentials, config, "AWSSimbaAPIService_v20180301", "fsx", "FSx")
+        {
+        }
+
+        protected override AmazonServiceException CreateException(string message, string errorCode, HttpStatusCode statusCode) =>
+            new AmazonFSxException(message, ErrorType.Sender, errorCode, null, statusCode);
+
+        public Task<DescribeFileSystemsResponse> DescribeFileSystemsAsync(DescribeFileSystemsRequest request, CancellationToken cancellationToken = default) =>
+            InvokeAsync<DescribeFileSystemsResponse>("DescribeFileSystems", request, cancellationToken);
+
+        public Task<DescribeBackupsResponse> DescribeBackupsAsync(DescribeBackupsRequest request, CancellationToken cancellationToken = default) =>
+            InvokeAsync<DescribeBackupsResponse>("DescribeBackups", request, cancellationToken);
+
+        public Task<DescribeDataRepositoryTasksResponse> DescribeDataRepositoryTasksAsync(DescribeDataRepositoryTasksRequest request, CancellationToken cancellationToken = default) =>
+            InvokeAsync<DescribeDataRepositoryTasksResponse>("DescribeDataRepositoryTasks", request, cancellationToken);
+    }
+}
+
+namespace Amazon.FSx.Model
+{
+    public class DescribeFileSystemsRequest : AmazonWebServiceRequest
+    {
+        public List<string> FileSystemIds { get; set; } = new List<string>();
+        public int MaxResults { get; set; }
+        public string NextToken { get; set; }
+    }
+
+    public class DescribeFileSystemsResponse : AmazonWebServiceResponse
+    {
+        public List<FileSystem> FileSystems { get; set; } = new List<FileSystem>();
+        public string NextToken { get; set; }
+    }
+
+    public class DescribeBackupsRequest : AmazonWebServiceRequest
+    {
+        public List<string> BackupIds { get; set; } = new List<string>();
+        public List<Filter> Filters { get; set; } = new List<Filter>();
+        public int MaxResults { get; set; }
+        public string NextToken { get; set; }
+    }
+
+    public class DescribeBackupsResponse : AmazonWebServiceResponse
+    {
+        public List<Backup> Backups { get; set; } = new List<Backup>();
+        public string NextToken { get; set; }
+    }
+
+    public class DescribeDataRepositoryTasksRequest : AmazonWebServiceRequest
+    {
+        public List<DataRepositoryTaskFilter> Filters { get; set; } = new List<DataRepositoryTaskFilter>();
+        public int MaxResults { get; set; }
+        public string NextToken { get; set; }
+        public List<string> TaskIds { get; set; } = new List<string>();
+    }
+
+    public class DescribeDataRepositoryTasksResponse : AmazonWebServiceResponse
+    {
+        public List<DataRepositoryTask> DataRepositoryTasks { get; set; } = new List<DataRepositoryTask>();
+        public string NextToken { get; set; }
+    }
+
+    public class Filter
+    {
+        public FilterName Name { get; set; }
+        public List<string> Values { get; set; } = new List<string>();
+    }
+
+    public class DataRepositoryTaskFilter
+    {
+        public DataRepositoryTaskFilterName Name { get; set; }
+        public List<string> Values { get; set; } = new List<string>();
+    }
+
+    public class Tag
+    {
+        public string Key { get; set; }
+        public string Value { get; set; }
+    }
+
+    public class FileSystem
+    {
+        public DateTime CreationTime { get; set; }
+        public string DNSName { get; set; }
+        public string FileSystemId { get; set; }
+        public FileSystemType FileSystemType { get; set; }
+        public string FileSystemTypeVersion { get; set; }
+        public string KmsKeyId { get; set; }
+        public FileSystemLifecycle Lifecycle { get; set; }
+        public string OwnerId { get; set; }
+        public string ResourceARN { get; set; }
+        public int StorageCapacity { get; set; }
+        public StorageType StorageType { get; set; }
+        public string SubnetIds { get; set; }
+        public List<Tag> Tags { get; set; } = new List<Tag>();
+        public string VpcId { get; set; }
+        public WindowsFileSystemConfiguration WindowsConfiguration { get; set; }
+    }
+
+    public class WindowsFileSystemConfiguration
+    {
+        public int AutomaticBackupRetentionDays { get; set; }
+        public bool CopyTagsToBackups { get; set; }
+        public string DailyAutomaticBackupStartTime { get; set; }
+        public int ThroughputCapacity { get; set; }
+    }
+
+    public class BackupFailureDetails
+    {
+        public string Message { get; set; }
+    }
+
+    public class Backup
+    {
+        public string BackupId { get; set; }
+        public DateTime CreationTime { get; set; }
+        public BackupFailureDetails FailureDetails { get; set; }
+        public FileSystem FileSystem { get; set; }
+        public string KmsKeyId { get; set; }
+        public BackupLifecycle Lifecycle { get; set; }
+        public string OwnerId { get; set; }
+        public int ProgressPercent { get; set; }
+        public string ResourceARN { get; set; }
+        public ResourceType ResourceType { get; set; }
+        public long SizeInBytes { get; set; }
+        public string SourceBackupId { get; set; }
+        public string SourceBackupRegion { get; set; }
+        public List<Tag> Tags { get; set; } = new List<Tag>();
+        public BackupType Type { get; set; }
+        public Volume Volume { get; set; }
+    }
+
+    public class Volume
+    {
+        public DateTime CreationTime { get; set; }
+        public string FileSystemId { get; set; }
+        public string Name { get; set; }
+        public string ResourceARN { get; set; }
+        public string VolumeId { get; set; }
+        public VolumeType VolumeType { get; set; }
+    }
+
+    public class DataRepositoryTask
+    {
+        public DateTime CreationTime { get; set; }
+        public DateTime EndTime { get; set; }
+        public string FileSystemId { get; set; }
+        public DataRepositoryTaskLifecycle Lifecycle { get; set; }
+        public List<string> Paths { get; set; } = new List<string>();
+        public string ResourceARN { get; set; }
+        public DateTime StartTime { get; set; }
+        public DataRepositoryTaskStatus Status { get; set; }
+        public List<Tag> Tags { get; set; } = new List<Tag>();
+        public string TaskId { get; set; }
+        public DataRepositoryTaskType Type { get; set; }
+        public DataRepositoryTaskFailureDetails FailureDetails { get; set; }
+    }
+
+    public class DataRepositoryTaskStatus
+    {
+        public long FailedCount { get; set; }
+        public DateTime LastUpdatedTime { get; set; }
+        public long ReleasedCapacity { get; set; }
+        public long SucceededCount { get; set; }
+        public long TotalCount { get; set; }
+    }
+
+    public class DataRepositoryTaskFailureDetails
+    {
+        public string Message { get; set; }
     }
 }

@@ -11,6 +11,31 @@ using Amazon.Organizations.Model;
 
 namespace Amazon.Organizations
 {
+    public class AccountStatus : ConstantClass
+    {
+        public static readonly AccountStatus ACTIVE = new AccountStatus("ACTIVE");
+        public static readonly AccountStatus PENDING_CLOSURE = new AccountStatus("PENDING_CLOSURE");
+        public static readonly AccountStatus SUSPENDED = new AccountStatus("SUSPENDED");
+
+        public AccountStatus(string value) : base(value)
+        {
+        }
+
+        public static implicit operator AccountStatus(string value) => value == null ? null : new AccountStatus(value);
+    }
+
+    public class AccountJoinedMethod : ConstantClass
+    {
+        public static readonly AccountJoinedMethod CREATED = new AccountJoinedMethod("CREATED");
+        public static readonly AccountJoinedMethod INVITED = new AccountJoinedMethod("INVITED");
+
+        public AccountJoinedMethod(string value) : base(value)
+        {
+        }
+
+        public static implicit operator AccountJoinedMethod(string value) => value == null ? null : new AccountJoinedMethod(value);
+    }
+
     public class AmazonOrganizationsConfig : ServiceConfig
     {
     }
@@ -35,8 +60,17 @@ namespace Amazon.Organizations
         {
         }
 
-        protected override AmazonServiceException CreateException(string message, string errorCode, HttpStatusCode statusCode) =>
-            new AmazonOrganizationsException(message, ErrorType.Sender, errorCode, null, statusCode);
+        protected override AmazonServiceException CreateException(string message, string errorCode, HttpStatusCode statusCode)
+        {
+            switch (errorCode)
+            {
+                case "AccessDenied": return new AccessDeniedException(message, ErrorType.Sender, errorCode, null, statusCode);
+                case "InvalidInput": return new InvalidInputException(message, ErrorType.Sender, errorCode, null, statusCode);
+                case "ParentNotFound": return new ParentNotFoundException(message, ErrorType.Sender, errorCode, null, statusCode);
+                case "AWSOrganizationsNotInUse": return new AWSOrganizationsNotInUseException(message, ErrorType.Sender, errorCode, null, statusCode);
+                default: return new AmazonOrganizationsException(message, ErrorType.Sender, errorCode, null, statusCode);
+            }
+        }
 
         public Task<ListAccountsResponse> ListAccountsAsync(ListAccountsRequest request, CancellationToken cancellationToken = default) =>
             InvokeAsync<ListAccountsResponse>("ListAccounts", request, cancellationToken);
@@ -54,6 +88,38 @@ namespace Amazon.Organizations
 
 namespace Amazon.Organizations.Model
 {
+    public class AccessDeniedException : AmazonOrganizationsException
+    {
+        public AccessDeniedException(string message, ErrorType errorType, string errorCode, string requestId, HttpStatusCode statusCode)
+            : base(message, errorType, errorCode, requestId, statusCode)
+        {
+        }
+    }
+
+    public class InvalidInputException : AmazonOrganizationsException
+    {
+        public InvalidInputException(string message, ErrorType errorType, string errorCode, string requestId, HttpStatusCode statusCode)
+            : base(message, errorType, errorCode, requestId, statusCode)
+        {
+        }
+    }
+
+    public class ParentNotFoundException : AmazonOrganizationsException
+    {
+        public ParentNotFoundException(string message, ErrorType errorType, string errorCode, string requestId, HttpStatusCode statusCode)
+            : base(message, errorType, errorCode, requestId, statusCode)
+        {
+        }
+    }
+
+    public class AWSOrganizationsNotInUseException : AmazonOrganizationsException
+    {
+        public AWSOrganizationsNotInUseException(string message, ErrorType errorType, string errorCode, string requestId, HttpStatusCode statusCode)
+            : base(message, errorType, errorCode, requestId, statusCode)
+        {
+        }
+    }
+
     public class ListAccountsRequest : AmazonWebServiceRequest
     {
         public int MaxResults { get; set; }
@@ -127,30 +193,5 @@ namespace Amazon.Organizations.Model
         public string Arn { get; set; }
         public string Id { get; set; }
         public string Name { get; set; }
-    }
-
-    public class AccountStatus : ConstantClass
-    {
-        public static readonly AccountStatus ACTIVE = new AccountStatus("ACTIVE");
-        public static readonly AccountStatus PENDING_CLOSURE = new AccountStatus("PENDING_CLOSURE");
-        public static readonly AccountStatus SUSPENDED = new AccountStatus("SUSPENDED");
-
-        public AccountStatus(string value) : base(value)
-        {
-        }
-
-        public static implicit operator AccountStatus(string value) => value == null ? null : new AccountStatus(value);
-    }
-
-    public class AccountJoinedMethod : ConstantClass
-    {
-        public static readonly AccountJoinedMethod CREATED = new AccountJoinedMethod("CREATED");
-        public static readonly AccountJoinedMethod INVITED = new AccountJoinedMethod("INVITED");
-
-        public AccountJoinedMethod(string value) : base(value)
-        {
-        }
-
-        public static implicit operator AccountJoinedMethod(string value) => value == null ? null : new AccountJoinedMethod(value);
     }
 }

@@ -11,6 +11,25 @@ using Amazon.RDS.Model;
 
 namespace Amazon.RDS
 {
+    public class SourceType : ConstantClass
+    {
+        public static readonly SourceType BlueGreenDeployment = new SourceType("blue-green-deployment");
+        public static readonly SourceType CustomEngineVersion = new SourceType("custom-engine-version");
+        public static readonly SourceType DbCluster = new SourceType("db-cluster");
+        public static readonly SourceType DbClusterSnapshot = new SourceType("db-cluster-snapshot");
+        public static readonly SourceType DbInstance = new SourceType("db-instance");
+        public static readonly SourceType DbParameterGroup = new SourceType("db-parameter-group");
+        public static readonly SourceType DbProxy = new SourceType("db-proxy");
+        public static readonly SourceType DbSecurityGroup = new SourceType("db-security-group");
+        public static readonly SourceType DbSnapshot = new SourceType("db-snapshot");
+
+        public SourceType(string value) : base(value)
+        {
+        }
+
+        public static implicit operator SourceType(string value) => value == null ? null : new SourceType(value);
+    }
+
     public class AmazonRDSConfig : ServiceConfig
     {
     }
@@ -129,14 +148,16 @@ namespace Amazon.RDS.Model
     public class DescribeEventsRequest : AmazonWebServiceRequest
     {
         public int Duration { get; set; }
-        public DateTime EndTime { get; set; }
+        public DateTime? EndTime { get; set; }
+        public DateTime? EndTimeUtc { get; set; }
         public List<string> EventCategories { get; set; } = new List<string>();
         public List<Filter> Filters { get; set; } = new List<Filter>();
         public string Marker { get; set; }
         public int MaxRecords { get; set; }
         public string SourceIdentifier { get; set; }
         public SourceType SourceType { get; set; }
-        public DateTime StartTime { get; set; }
+        public DateTime? StartTime { get; set; }
+        public DateTime? StartTimeUtc { get; set; }
     }
 
     public class DescribeEventsResponse : AmazonWebServiceResponse
@@ -282,24 +303,5 @@ namespace Amazon.RDS.Model
         public string SourceArn { get; set; }
         public string SourceIdentifier { get; set; }
         public SourceType SourceType { get; set; }
-    }
-
-    public class SourceType : ConstantClass
-    {
-        public static readonly SourceType blue_green_deployment = new SourceType("blue-green-deployment");
-        public static readonly SourceType custom_engine_version = new SourceType("custom-engine-version");
-        public static readonly SourceType db_cluster = new SourceType("db-cluster");
-        public static readonly SourceType db_cluster_snapshot = new SourceType("db-cluster-snapshot");
-        public static readonly SourceType db_instance = new SourceType("db-instance");
-        public static readonly SourceType db_parameter_group = new SourceType("db-parameter-group");
-        public static readonly SourceType db_proxy = new SourceType("db-proxy");
-        public static readonly SourceType db_security_group = new SourceType("db-security-group");
-        public static readonly SourceType db_snapshot = new SourceType("db-snapshot");
-
-        public SourceType(string value) : base(value)
-        {
-        }
-
-        public static implicit operator SourceType(string value) => value == null ? null : new SourceType(value);
     }
 }

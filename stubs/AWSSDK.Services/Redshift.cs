@@ -114,8 +114,19 @@ namespace Amazon.Redshift.Model
         public string MasterUsername { get; set; }
         public string NodeType { get; set; }
         public int NumberOfNodes { get; set; }
+        public RestoreStatus RestoreStatus { get; set; }
         public List<Tag> Tags { get; set; } = new List<Tag>();
         public double TotalStorageCapacityInMegaBytes { get; set; }
+    }
+
+    public class RestoreStatus
+    {
+        public double CurrentRestoreRateInMegaBytesPerSecond { get; set; }
+        public long ElapsedTimeInSeconds { get; set; }
+        public long EstimatedTimeToCompletionInSeconds { get; set; }
+        public long ProgressInMegaBytes { get; set; }
+        public long SnapshotSizeInMegaBytes { get; set; }
+        public string Status { get; set; }
     }
 
     public class Snapshot

@@ -94,7 +94,12 @@ sealed partial class Backend : IAsyncDisposable
     {
         byte doneToken = asRpc ? DoneInProc : Done;
         bool xactAbort = false;
-        foreach (var stmt in TSql.Parse(sql))
+        var statements = TSql.Parse(sql);
+        // As in SQL Server, a batch that opens with a procedure's bare name (and its arguments) runs it.
+        if (statements.Count > 0 && statements[0] is SimpleStmt head && head.Toks[0].Kind == TK.Word && !TSql.IsStarter(head.Toks[0].Text)
+            && (head.Toks.Count == 1 || await LookupAsync(head.Toks[0].Text) != null))
+            head.Toks.Insert(0, new Tok(TK.Word, "EXEC"));
+        foreach (var stmt in statements)
         {
             if (_cancelled) break;
             if (stmt is SimpleStmt set && set.Toks.Count == 3 && set.Toks[0].Is("SET") && set.Toks[1].Is("XACT_ABORT"))

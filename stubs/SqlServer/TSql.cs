@@ -50,6 +50,8 @@ static class TSql
         "IF", "TRUNCATE", "PRINT", "RETURN", "BEGIN", "COMMIT", "ROLLBACK", "WHILE", "USE",
     };
 
+    public static bool IsStarter(string word) => Starters.Contains(word);
+
     static readonly HashSet<string> TableHints = new(StringComparer.OrdinalIgnoreCase)
     {
         "NOLOCK", "READUNCOMMITTED", "READCOMMITTED", "ROWLOCK", "UPDLOCK", "HOLDLOCK", "READPAST", "TABLOCK",

@@ -6,6 +6,7 @@ namespace Entities.Enums
     public enum EnumDashboardCustomizationTypeDashboard
     {
         NORMAL = 0,
-        DYNAMICZONE = 1
+        ZONES_DYNAMIC_DEFINITION = 1,
+        HealthCheck = 2
     }
 }

@@ -34,7 +34,7 @@ using Common;
 
         public List<string> Groups { get; set; }
 
-        public ReportSecurityContext(string userSid, string userName, bool isSystem)
+        public ReportSecurityContext(string userSid, string userName, bool isSystem = false)
         {
             UserSid = userSid;
             UserName = userName;            

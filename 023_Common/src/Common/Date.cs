@@ -26,5 +26,13 @@ namespace Common
         {
             return _value;
         }
+
+        /// <summary>
+        /// The day as a DateTime at midnight.
+        /// </summary>
+        public static implicit operator DateTime(Date date)
+        {
+            return date._value;
+        }
     }
 }

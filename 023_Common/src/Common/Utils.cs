@@ -304,6 +304,7 @@ namespace Common
             bool ordered = IsNumeric(dataType) || string.Equals(dataType?.Trim(), "datetime", StringComparison.OrdinalIgnoreCase);
             return ordered ? "{sopt:['eq','ne','lt','le','gt','ge']}" : "{sopt:['cn','nc','eq','ne','bw','bn','ew','en']}";
         }
+
         /// <summary>
         /// Thrown by SplitEmailString when the list holds no address.
         /// </summary>

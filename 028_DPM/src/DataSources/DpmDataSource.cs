@@ -1,5 +1,5 @@
 using DPM.Constants;
-using DPM.Constants.Commun;
+using static DPM.Constants.Commun;
 using DPM.Errors;
 using DPM.Items;
 using DPM.Parameters;
@@ -755,9 +755,13 @@ namespace DPM.DataSources
             // The archival description uses the source job's level code and key. A source with
             // code 9 and key "7" gives "Archival97".
             newJob.Description = $"{ArchivalName}{job.LevelCode}{job.Key}";
-            // The same event instances are added to the clone, so their BackupJob still refers to
-            // the source job.
-            newJob.BackupEvent.AddRange(job.BackupEvent.ToList());
+            // The clone gets copies of the source job's events: adding an event to a job moves it
+            // there, which would leave the source job without its events.
+            newJob.BackupEvent.AddRange(job.BackupEvent.Select(e => new Selrifen.ManagedAPI.BackupEvent
+            {
+                EventDate = e.EventDate, ErrorSet = e.ErrorSet, ErrorCount = e.ErrorCount, MessageText = e.MessageText,
+                ProprietaryErrorCode = e.ProprietaryErrorCode, Comment = e.Comment, Ordinal = e.Ordinal,
+            }).ToList());
             return newJob;
         }
 

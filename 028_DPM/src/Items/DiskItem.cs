@@ -6,6 +6,7 @@ namespace DPM.Items
     /// <summary>
     /// Disk job row; adds the raw error code to the shared fields.
     /// </summary>
+    [System.Serializable]
     public class DiskItem : Item
     {
         public int? RawErrorCode { get; private set; }

@@ -3,6 +3,7 @@ using System.Data;
 
 namespace DPM.Items
 {
+    [System.Serializable]
     public class TapeItem : Item
     {
         public string BarCodeValue { get; private set; }

@@ -9,7 +9,7 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Reflection;
 using System.Text.RegularExpressions;
-using static SynoHyperBackup.Constants;
+using static SynoHyperBackup.Helpers.Constants;
 
 namespace SynoHyperBackup.Helpers
 {

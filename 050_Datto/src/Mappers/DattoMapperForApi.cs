@@ -1,5 +1,4 @@
 using Datto.Api.Models;
-using Datto.Api.Urls;
 using Datto.Common;
 using System.Net.Http;
 using Utility = Datto.Common.Utility;

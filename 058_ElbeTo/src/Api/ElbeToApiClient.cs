@@ -19,9 +19,9 @@ namespace ElbeTo.Api
 
         #region constructors
 
-        public ElbeToApiClient(string clientId, string secretKey)
+        public ElbeToApiClient(string clientId, string secretKey, string apiBaseUrl = null)
         {
-            this.requestManager = new RequestManager(clientId, secretKey);
+            this.requestManager = new RequestManager(clientId, secretKey, apiBaseUrl);
         }
 
         #endregion

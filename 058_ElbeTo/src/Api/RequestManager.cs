@@ -31,12 +31,12 @@ namespace ElbeTo.Api
         private readonly string _clientId;
         private readonly string _secretKey;
         private DateTime _lastTokenUpdate;
-        public RequestManager(string clientId, string secretKey)
+        public RequestManager(string clientId, string secretKey, string apiBaseUrl = null)
         {
 
             this._clientId = clientId;
             this._secretKey = secretKey;
-            this._baseAddress = new Uri(Constants.ApiBaseUrl);
+            this._baseAddress = new Uri(string.IsNullOrEmpty(apiBaseUrl) ? Constants.ApiBaseUrl : apiBaseUrl);
             // This sets the process-wide protocol list, so it affects every HTTP connection in the
             // process, not only this client.
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;

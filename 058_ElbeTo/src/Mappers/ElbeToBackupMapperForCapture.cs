@@ -9,7 +9,7 @@ namespace ElbeTo.Mappers
     internal class ElbeToBackupMapperForCapture
     {
         /// <summary>
-        /// Only CompletedBackups sets a capture name; any other update type leaves it null.
+        /// Only BackupLog sets a capture name; any other update type leaves it null.
         /// </summary>
         private readonly BackupUpdateType backupUpdateType;
         private readonly string captureName;
@@ -28,7 +28,7 @@ namespace ElbeTo.Mappers
         {
             this.backupUpdateType = backupUpdateType;
 
-            if (backupUpdateType == BackupUpdateType.CompletedBackups)
+            if (backupUpdateType == BackupUpdateType.BackupLog)
             {
                 this.captureName = CaptureData.CompletedJobsCapture;
             }

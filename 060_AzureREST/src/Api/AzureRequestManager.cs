@@ -16,6 +16,7 @@ using System.Net;
 using AzureREST.Api.ResponseModels;
 using AzureREST.Api.Models;
 using AzureREST.Helper;
+using AzureREST.Exceptions;
 using System.IO;
 
 namespace AzureREST.Api

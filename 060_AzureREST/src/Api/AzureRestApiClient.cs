@@ -1,25 +1,21 @@
 using AzureREST.Api.Dto;
-using AzureREST.Api.RequestModels;
 using AzureREST.Api.ResponseModels;
-using AzureREST.Extensions;
 using AzureREST.Factories;
 using AzureREST.Helper;
 using Selrifen.ManagedAPI;
 using Selrifen.ManagedAPI.Extensions;
-using CyrorixUtils.Utility;
 using System;
 using System.Linq;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Net.Http.Headers;
-using System.Net.Http.Json;
 using System.Reflection;
 using System.Text;
 using System.Threading.Tasks;
 
 namespace AzureREST.Api
 {
-    public class AzureRestApiClient
+    public partial class AzureRestApiClient
     {
         private readonly IAzureRequestManager _requestManager;
 

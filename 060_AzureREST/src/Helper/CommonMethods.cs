@@ -70,6 +70,14 @@ namespace AzureREST.Helper
         }
 
         /// <summary>
+        /// True when the text equals the value or contains it, ignoring case; false for null text.
+        /// </summary>
+        public static bool EqualsOrContainsIgnoreCase(this string text, string value)
+        {
+            return text != null && text.IndexOf(value, StringComparison.OrdinalIgnoreCase) >= 0;
+        }
+
+        /// <summary>
         /// Cuts the name at the first slash or backslash, e.g. "vm01/disk0" becomes "vm01". A
         /// separator at index 0 is left alone, so "/vm01" stays as it is. Null or whitespace input
         /// is returned unchanged.

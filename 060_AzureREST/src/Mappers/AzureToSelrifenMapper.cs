@@ -17,7 +17,7 @@ namespace AzureREST.Mappers
     /// Converts cloud backup DTOs into reporting jobs, clients and inventory records. The level and
     /// error maps are static and shared by every instance.
     /// </summary>
-    internal class AzureToSelrifenMapper
+    internal partial class AzureToSelrifenMapper
     {
         //Mapping that is used when fetching a list of backup jobs
         public static readonly Dictionary<string, Level> BackupLevelNameMap = new Dictionary<string, Level>
@@ -657,7 +657,7 @@ namespace AzureREST.Mappers
 
             foreach (ServerDto dto in SqlServerDtos)
             {
-                var bClientType = isManagedInstance ? Const.PropClientType.SqlManagedInstance : Const.PropClientType.SQLAzureWorkload;
+                var bClientType = isManagedInstance ? Const.PropClientType.SQLManagedInstance : Const.PropClientType.SQLServer;
 
                 clients.Add(new Client
                 {

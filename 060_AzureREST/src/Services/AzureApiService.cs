@@ -14,7 +14,7 @@ namespace AzureREST.Services
     /// exception kept as InnerException. Some methods log the failure and return an empty value
     /// instead, for disallowed subscriptions, Log Analytics in Warn mode, tags and cost.
     /// </summary>
-    internal class AzureApiService
+    internal partial class AzureApiService
     {
         private readonly AzureRestApiClient _restApiClient;
 

@@ -18,7 +18,7 @@ namespace AzureREST.Services
     using Mappers;
     using Factories;
 
-    internal class AzureToPelroRix
+    internal partial class AzureToPelroRix
     {
         private readonly AzureApiService _azureApiService;
         private readonly AzureToSelrifenMapper _azureToSelrifenDefaultMapper;

@@ -1,4 +1,4 @@
-using PowerProtectCSM.Constants;
+using static PowerProtectCSM.Common.Constants;
 using PowerProtectCSM.Dto;
 using System.Linq;
 using System.Threading.Tasks;

@@ -1,4 +1,4 @@
-using PowerProtectCSM.Constants;
+using static PowerProtectCSM.Common.Constants;
 using System;
 
 namespace PowerProtectCSM.Common

@@ -70,9 +70,9 @@ namespace PowerProtectCSM.Common
 
         /// <summary>
         /// Null messages are dropped. The error count is always 1, and errorSet comes from the
-        /// caller, not from the matched entry.
+        /// caller (unknown when it gives none), not from the matched entry.
         /// </summary>
-        public static void AddErrorMessage(BackupJob backupJob, string message, long eventDate, ErrorSet errorSet)
+        public static void AddErrorMessage(BackupJob backupJob, string message, long eventDate, ErrorSet errorSet = ErrorSet.BACKUP_UNKNOWN_ERROR)
         {
             if (message == null)
                 return;

@@ -1,6 +1,5 @@
 using Selrifen.ManagedAPI;
-using Selrifen.ManagedAPI.Extensions.CMDB;
-using PowerProtectCSM.Constants;
+using static PowerProtectCSM.Common.Constants;
 using PowerProtectCSM.Dto;
 using System;
 using System.Collections.Generic;

@@ -145,7 +145,7 @@ namespace BLL.AcronisCloudIntegration
 
                     // Json bodies are serialized with Newtonsoft; every other type goes through
                     // ToKeyValue and is sent form-encoded.
-                    var content = requestBodyType switch
+                    HttpContent content = requestBodyType switch
                     {
                         Constants.PostRequestBodyContentType.json => new StringContent(JsonConvert.SerializeObject(requestBody), Encoding.UTF8, "application/json"),
                         _ => new FormUrlEncodedContent((IDictionary<string, string>)((object)requestBody).ToKeyValue())

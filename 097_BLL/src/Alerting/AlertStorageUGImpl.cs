@@ -88,7 +88,7 @@ namespace BLL.Alerting
 
             // call DAL: fills in the AlertStorageUGId and rowsInserted
             var alertStorageUGId = 0;
-            _dal.InsertFiredAlerts(alertConfigId, insertionTimeUtc, xmlPresentation, states, ref alertStorageUGId, ref rowsInserted);
+            _dal.InsertFiredAlerts(alertConfigId, insertionTimeUtc, xmlPresentation, states, out alertStorageUGId, out rowsInserted);
             AlertStorageUGId = alertStorageUGId;
 
             return AlertStorageUGId;

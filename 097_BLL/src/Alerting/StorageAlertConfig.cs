@@ -112,9 +112,9 @@ namespace BLL.Alerting
             Stream reportDataStream = ReportBLL.GetReportDataStreamAsync(report.GUID,
                 criteriaSet,
                 Guid.NewGuid(),
-                this.UnzonedClientsVisible(),
-                this.GetReportSecurityContext(),
-                context: null, Common.Enums.EReportDataActionType.Pull, ncrUseRMSReplay: new string[] { "0", "" }).GetAwaiter().GetResult();
+                AlertGenerationBLL.UnzonedClientsVisible(this),
+                AlertGenerationBLL.GetReportSecurityContext(this),
+                identity: null, Common.Enums.EReportDataActionType.Pull, savedReport: new string[] { "0", "" }).GetAwaiter().GetResult();
 
             bool hasData = false;
 
@@ -224,7 +224,7 @@ namespace BLL.Alerting
                     string subject = "";
                     string subjectFormat = "Alert: Cloud utilization increases more than {0} % for last {1} days";
                     
-                    subject += "Received alert for \"" + this.AlertName + "\" at " + DateTime.Now.ToString() + "  " + TimeZone.CurrentTimeZone.StandardName + ".\r\n";
+                    subject += "Received alert for \"" + this.AlertName + "\" at " + DateTime.Now.ToString() + "  " + System.TimeZone.CurrentTimeZone.StandardName + ".\r\n";
                     StringBuilder lbody = new StringBuilder();
                     lbody.AppendLine("Backup Server: " + serverName);
                     lbody.AppendLine("Bucket Name: " + bucketName);
@@ -592,7 +592,7 @@ namespace BLL.Alerting
         public void SetLatestCompletionDate()
         {
             LatestCompletiondateUtc = this.AlertEndUtc;
-            AlertConfigBLL.UpdateAlertConfig(this);
+            AlertConfigBLL.UpdateAlertConfig(this, null, null);
         }
     }
 }

@@ -188,7 +188,7 @@ namespace BLL.Alerting
 
       var guid = Guid.NewGuid();
       // run async
-      EmailMessage message = new EmailMessage("", subjectMaster, messageMaster, alertConfig.FileTypes, true, addresses: AddressList);
+      EmailMessage message = new EmailMessage("", subjectMaster, messageMaster, alertConfig.FileTypes, true, addressees: AddressList);
       SavedReport sr = new SavedReport
       {
         includeCriteria = true,

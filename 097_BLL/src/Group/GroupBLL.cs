@@ -428,7 +428,7 @@ namespace BLL.Group
                 sidsDataTable.Rows.Add(sid);
             var parameters = new SqlParams();
             parameters.AddNew("@sids", sidsDataTable, false);               
-            var result = DBAdapter.Instance.PerformQuery("GetWebUserGroupsBySids", parameters, ExtractGroupNames, CommandType.StoredProcedure);
+            var result = DBAdapter.Instance.PerformQuery("GetWebUserGroupsBySids", parameters, ExtractGroupNames, System.Data.CommandType.StoredProcedure);
             return result;
         }
         /// <summary>

@@ -309,7 +309,7 @@ namespace BLL.Mailing {
             bool isNew_2020CompatibilityExportEnabled = ConfigParamBLL.GetConfigFlagViaCache("Use2020ReportExportFormat");
 
             // OBLADEX: Yes, we need caching
-            AdditionalInfoExportReport infoExportReport = ReportBLL.GetAdditionalInfoExportReport(reports[0], identity, rsc, unzonedClientsVisible, requestor, isObladexCacheEnabled: true, serviceContext);
+            AdditionalInfoExportReport infoExportReport = ReportBLL.GetAdditionalInfoExportReport(reports[0], identity, rsc, unzonedClientsVisible, requestor, loadReportData: true, serviceContext);
             if(Message.fileTypes.Contains("pdf"))
             {
                 var exporter_PDF = ReportExporter.Create(reports, "pdf", null, infoExportReport, requestor);
@@ -334,7 +334,7 @@ namespace BLL.Mailing {
                     embedder.ConvertHtmlToInline(ref message, reader.ReadToEnd(), isNew_2020CompatibilityExportEnabled);
                 }              
             }
-            bool wasSaved_DataMetricsEndTime = ReportBLL.SetReportDataMetricsEndTime(infoExportReport.reportDataMetricsId);
+            ReportBLL.SetReportDataMetricsEndTime(infoExportReport.reportDataMetricsId);
             return message;
         }
 
@@ -451,10 +451,10 @@ namespace BLL.Mailing {
 
                 DAL.ActivityLog.AddActivityLog("Scheduled Mail: Sending email ...", requestId, DAL.ActivityLog.LevelCode.INFO, "MO02");
                 switch (emailingSchedule.CommandObjecttypeId) {
-                    case (int)CommandObject.CommandObjectType.Report:
+                    case (int)Entities.Enums.EnumZCommandObjectTypes.report:
                         body = MailSchedulledReport(identity, requestId, emailingSchedule, emailingAddresses, authorized, securityContext, body);
                         break;
-                    case (int)CommandObject.CommandObjectType.Dashboard:
+                    case (int)Entities.Enums.EnumZCommandObjectTypes.dashboard:
                         ReportSecurityContext scheduledPersonalizationSidSecurityContext = null;
                         if (!string.IsNullOrEmpty(emailingSchedule.PersonalizationSid)) {
                             scheduledPersonalizationSidSecurityContext = new ReportSecurityContext(emailingSchedule.PersonalizationSid, emailingSchedule.UserName, false);
@@ -526,7 +526,7 @@ namespace BLL.Mailing {
                 // "url|message" form.
                 var emailMessage = new EmailMessage(emailMessageName, emailSubject, msgBody + "|" + emailingSchedule.EmailsMessage, emailingSchedule.FileTypes, emailingSchedule.IncludeReportURL, addresses);
 
-                MailSavedReports(savedReportList, emailMessage, securityContext, identity, unzonedClientsVisible, requestId, Common.Enums.EReportDataActionType.MailingScheduledObject, obladexCacheEnabled, null, -1, "", emailingSchedule.ZipFilesWhenSizeOverMB, emailingSchedule);
+                MailSavedReports(savedReportList, emailMessage, securityContext, identity, unzonedClientsVisible, requestId, Common.Enums.EReportDataActionType.MailingScheduledObject, obladexCacheEnabled, null, -1, "", (EZipEmailFileLimits)emailingSchedule.ZipFilesWhenSizeOverMB, emailingSchedule);
             }
 
             // Emailing with emailing_blocs grouping

@@ -131,11 +131,11 @@ namespace BLL.ReportExp
                     case "pdf":
                     case "txt":
                     case "csv":
-                        exporter = ReportExporter.Create(reports, fileType, additionalInfo:additionalInfo, requestor: requestor);
+                        exporter = ReportExporter.Create(reports, fileType, null, additionalInfo, requestor);
                         fileExt += "." + fileType;
                         break;
                     case "html_a":
-                        exporter = ReportExporter.Create(reports, "htm", additionalInfo:additionalInfo, requestor: requestor);
+                        exporter = ReportExporter.Create(reports, "htm", null, additionalInfo, requestor);
                         fileExt += ".htm";
                         break;
                     case "xlsx":

@@ -462,7 +462,7 @@ namespace BLL.Reports
                     // list.
                     if (kvp.Key != "ErrorSet_AlwaysGreen" && kvp.Key != "ErrorSet_AlwaysRed")
                     {
-                        lookupItemsList.Add(kvp.Key, CriteriaMetadataBLL.GetCriteriaLookupItems(kvp.Key, kvp.Value.Qualifier));
+                        lookupItemsList.Add(kvp.Key, CriteriaMetadataBLL.GetCriteriaLookupItems(kvp.Key, kvp.Value.Qualifier, null, null, null, true));
                     }
                 }
                 catch (Exception exc)
@@ -640,7 +640,7 @@ namespace BLL.Reports
             return ReportDAL.Instance.GetCachedReportSlaImpacts(cacheGuid);
         }
 
-        public static ReportData GetData(Guid reportGUID, AutoResetEvent cancelEvent, Dictionary<string, QueryCriteriaItem> criteria, bool unzonedClientsVisible, Entities.Reports.ReportSecurityContext rsc, WindowsIdentity personalizationSecurityContext, ChartOptions chartOptions)
+        public static ReportData GetData(Guid reportGUID, AutoResetEvent cancelEvent, Dictionary<string, QueryCriteriaItem> criteria, bool unzonedClientsVisible, Entities.Reports.ReportSecurityContext rsc, WindowsIdentity personalizationSecurityContext, ChartOptions chartOptions = null)
         {
             ReportDataProcessor rdp = new ReportDataProcessor(reportGUID, criteria, unzonedClientsVisible, rsc, personalizationSecurityContext);
             // A fresh, unsignalled event is supplied when none is passed, so the processor always

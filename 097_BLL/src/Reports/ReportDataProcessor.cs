@@ -926,7 +926,7 @@ namespace BLL.Reports
         DateTime savedFromDate = default(DateTime);
         DateTime savedToDate = default(DateTime);
         // Get from / to dates running report for saved reports
-        if(DAL.ReportDAL.SavedReportDAL.Instance.GetReportUpdatedDateRangeForSavedReports(ref savedFromDate, ref savedToDate) == 0)
+        if(DAL.ReportDAL.SavedReportDAL.Instance.GetReportUpdatedDateRangeForSavedReports(out savedFromDate, out savedToDate) == 0)
         {
           _timeZoneOffsets = TimeZoneOffsets(savedFromDate, savedToDate, tzi);
         }

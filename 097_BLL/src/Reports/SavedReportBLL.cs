@@ -285,7 +285,7 @@ namespace BLL.Reports
 			return savedReport;
 		}
 
-		public static SavedReport GetSavedReportById(int savedreport_id, string userSid, System.Security.Principal.WindowsIdentity securityContext)
+		public static SavedReport GetSavedReportById(int savedreport_id, string userSid = null, System.Security.Principal.WindowsIdentity securityContext = null)
 		{
 			string role = Group.GroupBLL.GetMostPrivilegedRoleForCurrentUser(securityContext);
 			SavedReportRaw savedReportRaw = SavedReportDAL.Instance.GetSavedReportById(savedreport_id, userSid, role);
@@ -323,7 +323,7 @@ namespace BLL.Reports
 			return SavedReportDAL.Instance.DeleteSavedReports(userSid, role, savedreport_ids);
 		}
 
-		public static SavedReport GetSavedReportByCommandObjectId(int commandobject_id, string userSid)
+		public static SavedReport GetSavedReportByCommandObjectId(int commandobject_id, string userSid = null)
 		{
 			SavedReportRaw savedReportRaw = SavedReportDAL.Instance.GetSavedReportByCommandObjectId(commandobject_id, userSid);
 
@@ -341,7 +341,7 @@ namespace BLL.Reports
 			return GetSavedReportByRawReport(savedReportRaw);
 		}
 
-		public static SavedReport GetSavedReportByGuid(Guid savedreport_guid, string userSid, System.Security.Principal.WindowsIdentity securityContext)
+		public static SavedReport GetSavedReportByGuid(Guid savedreport_guid, string userSid = null, System.Security.Principal.WindowsIdentity securityContext = null)
 		{
 			SavedReport savedReport = null;
 

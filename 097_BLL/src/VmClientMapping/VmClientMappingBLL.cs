@@ -155,8 +155,8 @@ namespace  BLL.VmClientMapping
         {
             bool matchingResult = false;
             vmId = -1;
-            // Runs only when the MatchByName bit is set in the client's option flags.
-            if ((matchingOption & ((int)Common.Enums.ClientVmMatchOption.MatchByName)) > 0)
+            // Runs only when the ExactMatch bit is set in the client's option flags.
+            if ((matchingOption & ((int)Entities.VmClientMapping.MappingOption.ExactMatch)) > 0)
             {
                 matchingResult = VmClientMappingBLL.MatchByName(clientName, vmLookup, out vmId);
             }
@@ -167,7 +167,7 @@ namespace  BLL.VmClientMapping
             bool matchingResult = false;
             vmId = -1;
 
-            if ((matchingOption & ((int)Common.Enums.ClientVmMatchOption.MatchShortName)) > 0)
+            if ((matchingOption & ((int)Entities.VmClientMapping.MappingOption.MatchShortName)) > 0)
             {
                 // Takes the text before the first dot, so "web01.corp.local" is looked up as
                 // "web01". A name without a dot is never tried.
@@ -189,7 +189,7 @@ namespace  BLL.VmClientMapping
             bool matchingResult = false;
             vmId = -1;
 
-            if ((matchingOption & ((int)Common.Enums.ClientVmMatchOption.MatchLeftPrefix)) > 0)
+            if ((matchingOption & ((int)Entities.VmClientMapping.MappingOption.MatchLeftPrefix)) > 0)
             {
                 int indexof = -1;
                 int count = vmList.Count();
@@ -232,7 +232,7 @@ namespace  BLL.VmClientMapping
             bool matchingResult = false;
             vmId = -1;
 
-            if ((matchingOption & ((int)Common.Enums.ClientVmMatchOption.MatchRightSuffix)) > 0)
+            if ((matchingOption & ((int)Entities.VmClientMapping.MappingOption.MatchRightSuffix)) > 0)
             {
                 int indexof = -1;
                 int count = vmList.Count();

@@ -10,7 +10,7 @@ using System.Web;
 using Selrifen.Capture;
 using Newtonsoft.Json;
 using PowerScaleOneFS.Common;
-using PowerScaleOneFS.Common.Constants;
+using static PowerScaleOneFS.Common.Constants;
 using PowerScaleOneFS.Dto;
 using PowerScaleOneFS.IoC.Repositories;
 

@@ -16,7 +16,7 @@ namespace Datto.Api.Models
         /// Only the first 512 characters of the response go into Message; Response keeps the full
         /// text. A null response throws here.
         /// </summary>
-        public DattoException(string message, int statusCode, string response, Dictionary<string, IEnumerable<string>> headers, Exception innerException) :
+        public DattoException(string message, int statusCode, string response, Dictionary<string, IEnumerable<string>> headers, Exception innerException = null) :
             base(message + "\nStatus: " + statusCode + "\nResponse: \n" + response.Substring(0, response.Length >= 512 ? 512 : response.Length), innerException)
         {
             StatusCode = statusCode;

@@ -6,6 +6,7 @@ namespace AzureREST.Api.Dto
     {
         public BackupJobPropertiesDto properties { get; set; }
         public AzureWebAppsDto AzureWebApp { get; set; }
+        public string RemediateUrl { get; set; }
 
         /// <summary>
         /// This is distinguishable by the propertiesDto.operation that should be:

@@ -1,7 +1,11 @@
+using System.Collections.Generic;
+
 namespace AzureREST.Api.Dto
 {
     public class ServerDto : BaseAzureResourceDto
     {
+        public string elasticPoolName { get; set; }
+        public List<DatabaseDto> databases { get; set; } = new List<DatabaseDto>();
     }
 
     public class DatabaseDto : BaseAzureResourceDto

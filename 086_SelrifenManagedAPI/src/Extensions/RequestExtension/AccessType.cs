@@ -17,6 +17,18 @@ namespace Selrifen.ManagedAPI.Extensions.RequestExtension
         /// string value should be same as the enumeration name if supporting switch runtime behaviour
         /// </summary>
         [StringValue("Multiple")]
-        Multiple
+        Multiple,
+
+        /// <summary>
+        /// Access through a user's own keys (AWS collector's data collection summary).
+        /// </summary>
+        [StringValue("Profile")]
+        Profile,
+
+        /// <summary>
+        /// Access through an assumed IAM role (AWS collector's data collection summary).
+        /// </summary>
+        [StringValue("IAMRole")]
+        IAMRole
     }
 }

@@ -302,7 +302,7 @@ namespace BLL.Dashboard.ScheduleDashboard
 					ScheduleGroupBLL.SaveScheduleGroup(scheduleGroup, userSid);
 				int emailedObjectCommandobjectId =
 					CommandRequestObjectBLL.CreateCommandObject(
-						(int) ECommandRequestObjectType.EmailedObject).CommandObjectId;
+						(int) Entities.Enums.EnumZCommandObjectTypes.objectemailschedule).CommandObjectId;
 				EmailingSchedule newEmailing = new EmailingSchedule
 				{
 					EmailingScheduleName = $"SN{DateTime.Now.Ticks}",
