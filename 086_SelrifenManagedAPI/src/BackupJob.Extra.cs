@@ -103,7 +103,9 @@ namespace Selrifen.ManagedAPI
             [StringValue("Data Domain")]
             DataDomain,
             [StringValue("Cloud")]
-            Cloud
+            Cloud,
+            [StringValue("File")]
+            File
         }
 
         #region Events

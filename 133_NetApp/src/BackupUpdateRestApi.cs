@@ -96,9 +96,8 @@ namespace NetApp
             job.ClientName = relationship.Source.Svm.Name;
             job.TargetName = relationship.Destination.Svm.Name;
             job.StartDate = transfer.StartDate?.ToSelrifenDate();
-            // Duration is stored in TimeSpan ticks, which are 100 ns each. For example, a 2-second
-            // transfer gives 20,000,000.
-            job.JobDuration = transfer.TotalDuration?.Ticks ?? 0;
+            // Duration is in milliseconds, as the job dates are.
+            job.JobDuration = (long?)transfer.TotalDuration?.TotalMilliseconds ?? 0;
             job.QueuedDate = job.StartDate;
             job.Description = "Operation Uuid: " + transfer.Id;
             job.PolicyName = relationship.Policy.Name;
