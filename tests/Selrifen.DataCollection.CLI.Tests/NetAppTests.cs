@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Xunit;
 
 namespace Selrifen.DataCollection.CLI.Tests
@@ -70,6 +72,42 @@ namespace Selrifen.DataCollection.CLI.Tests
                 Assert.Equal(new[] { "svm-src|aggr1|52428800", "svm-src|aggr1|10485760" },
                     run.Query("SELECT clientname, poolname, bytecount FROM media_image_inventory_record ORDER BY bytecount DESC"));
                 Assert.Equal(new[] { "svm-src" }, run.Query("SELECT clientname FROM client"));
+            }
+        }
+
+        /// <summary>
+        /// A clustered filer's logs (downloaded over SPI, and the output of the SSH commands) can't be had here: the job
+        /// plays back a capture of them (TestData/NetAppPlayback), put where playback reads it, the snapshot's folder.
+        /// Each Start..End operation of the 9.x log is a job named after its snapmirror_show.out relationship (an
+        /// unhealthy one adds an error event, a Failure its message); each snapshot_show.out snapshot is a job.
+        /// </summary>
+        [Fact]
+        public void Backup_log_of_a_clustered_filer_plays_back_its_captured_logs()
+        {
+            using (var run = new LegacyRun("NetApp"))
+            {
+                string[] args = { "-b", "-s", "cluster1", "-e", "netapp", "-from", From, "-to", To, "-properties", run.Properties(("CaptureMode", "Playback")) };
+                Assert.Equal(1, run.Cli(args));
+                Assert.Contains("CheckCaptureFile failure", run.Output);
+
+                string folder = Path.GetDirectoryName(run.Snapshot());
+                File.Delete(run.Snapshot());
+                string capture = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TestData", "NetAppPlayback");
+                File.Copy(Path.Combine(capture, "netapp.zip"), Path.Combine(folder, "netapp.zip"));
+                File.Copy(Path.Combine(capture, "capture.db"), Path.Combine(folder, "capture.db"));
+                Assert.True(run.Cli(args) == 0, run.Output);
+
+                Assert.Equal(new[]
+                {
+                    "svm-src|vol_app|Unknown|hourly|snapshot-copy|Full|1709283900000|0|98304|1709370300000",
+                    "svm-src|vol_app|MirrorAllSnapshots|hourly|XDP|Other|1709287200000|300000|1048576|",
+                    "svm-src|vol_db|XDPDefault|daily|vault|Full|1709290800000|120000|0|",
+                }, run.Query("SELECT clientname, targetname, policyname, schedulename, levelname, canonicallevel, startdate, jobduration, " +
+                             "bytecount, expirationdate FROM backupjob ORDER BY startdate"));
+                Assert.Equal(new[] { "op-2|1|Unhealthy reason: Transfer failed.", "op-2|1|Transfer failed: destination is offline" },
+                    run.Query("SELECT jobkey, errorcount, messagetext FROM backupevent WHERE errorcount > 0 ORDER BY ordinal"));
+                Assert.Equal(new[] { "9.11.1|1709290920000" },
+                    run.Query("SELECT (SELECT value FROM misc WHERE name = 'serverversion'), (SELECT value FROM misc WHERE name = 'latestcompletiondate')"));
             }
         }
     }

@@ -61,8 +61,8 @@ namespace Selrifen.DataCollection.CLI.Tests
                 Assert.Equal(new[] { "101|@aaaab|1073741824", "103|@aaaac|2147483648" },
                     run.Query("SELECT jobkey, volumename, bytecount FROM mediaoperation ORDER BY jobkey"));
                 Assert.Equal(new[] { "client01.corp.local|10.1", "nbu01.corp.local|10.2", "vm-web01|" },
-                    run.Query("SELECT clientname, clientversion FROM client ORDER BY clientname"));
-                Assert.Equal(new[] { "vm-web01|5003a1b2-c3d4-e5f6-0718-293a4b5c6d7e" }, run.Query("SELECT vmname, uuid FROM vmachine"));
+                    run.Query("SELECT clientname, client_version FROM client ORDER BY clientname"));
+                Assert.Equal(new[] { "vm-web01|5003a1b2-c3d4-e5f6-0718-293a4b5c6d7e" }, run.Query("SELECT vm_name, uuid FROM vmachine"));
                 Assert.Equal(new[] { "10.2" }, run.Query("SELECT value FROM misc WHERE name = 'serverversion'"));
             }
         }
