@@ -474,7 +474,7 @@ namespace Selrifen.CPMAws
             CaptureUtil.SetCaptureFlag(str);
             // Capture writes are grouped into transactions. The capture flag and directory are set
             // before this call.
-            CaptureUtil.Get().GroupWritesInTransactions(group: true);
+            CaptureUtil.Get().GroupWritesInTransactions(true);
             Logger.LogDomInfo($"Plugin (CPMAws, {GetBuildFromManagedPlugin()}) version is {Assembly.GetExecutingAssembly().GetName().Version}");
         }
 

@@ -172,7 +172,7 @@ namespace Selrifen.CPMAws.Api.Aws
         {
             return new AwsVolume()
             {
-                Size = entity.Size,
+                Size = entity.Size.GetValueOrDefault(),
                 VolumeId = entity.VolumeId
             };
         }
@@ -180,7 +180,7 @@ namespace Selrifen.CPMAws.Api.Aws
         {
             return new AwsSnapshot()
             {
-                VolumeSize = entity.VolumeSize,
+                VolumeSize = entity.VolumeSize.GetValueOrDefault(),
                 SnapshotId = entity.SnapshotId
             };
         }
@@ -399,7 +399,7 @@ namespace Selrifen.CPMAws.Api.Aws
             return new AwsBackupSummary()
             {
                 BackupName = entity.BackupName,
-                BackupSizeBytes = entity.BackupSizeBytes
+                BackupSizeBytes = entity.BackupSizeBytes.GetValueOrDefault()
             };
         }
 

@@ -13,12 +13,12 @@ namespace Selrifen.CPMAws.Mappers.Model
             if (status == null) return false;
             switch (status)
             {
-                case BackupStatuses.SUCCESSFUL:
-                case BackupStatuses.PARTIALLY_SUCCESSFUL:
-                case BackupStatuses.FAILED:
-                case BackupStatuses.PENDING:
-                case BackupStatuses.TIMED_OUT:
-                case BackupStatuses.CANCELED: return false;
+                case BackupStatuses.B:
+                case BackupStatuses.A:
+                case BackupStatuses.F:
+                case BackupStatuses.D:
+                case BackupStatuses.S:
+                case BackupStatuses.M: return false;
                 default: return true;
             }
         }

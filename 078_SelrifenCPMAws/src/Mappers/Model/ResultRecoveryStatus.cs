@@ -3,7 +3,7 @@ using Selrifen.CPMAws.Api.Model;
 namespace Selrifen.CPMAws.Mappers.Model
 {
     /// <summary>
-    /// Only RUNNING counts as unfinished; null is false, and every other status, including ones
+    /// Only R (running) counts as unfinished; null is false, and every other status, including ones
     /// added later, counts as a result.
     /// </summary>
     static class ResultRecoveryStatus
@@ -13,10 +13,9 @@ namespace Selrifen.CPMAws.Mappers.Model
             if (status == null) return false;
             switch (status)
             {
-                case RecoveryStatuses.RUNNING:  return false;
-                case RecoveryStatuses.SUCCESSFUL:
-                case RecoveryStatuses.PARTIALLY_SUCCESSFUL:
-                case RecoveryStatuses.FAILED:
+                case RecoveryStatuses.R:  return false;
+                case RecoveryStatuses.A:
+                case RecoveryStatuses.F:
                 default: return true;
             }
         }
