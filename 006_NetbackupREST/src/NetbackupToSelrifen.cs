@@ -1,7 +1,6 @@
 using Selrifen.ManagedAPI;
 using Selrifen.ManagedAPI.Extensions;
 using DbLinq.Linq;
-using Common.Extensions;
 using System;
 using System.CodeDom;
 using System.Collections.Generic;

@@ -474,5 +474,25 @@ namespace Selrifen.Ticketing.Remedy
         {
             return null;
         }
+
+        List<Incident> ITicketingSystem<T>.GetAllIncidentsbySelrifenId(TicketingInstanceApiConnection instance, bool allowNonPrefixedDecryption, int[] selrifenIds)
+        {
+            throw new NotSupportedException();
+        }
+
+        Dictionary<string, object> ITicketingSystem<T>.GetDataCloseIncident(TicketingInstanceApiConnection instance, string closeDescription)
+        {
+            throw new NotSupportedException();
+        }
+
+        public ITicketingSystemCanonicalIncidentReponse GetIncident(TicketingIncident incident, TicketingInstanceApiConnection instance, bool allowNonPrefixedDecryption)
+        {
+            throw new NotSupportedException();
+        }
+
+        public bool IsIncidentActive(ITicketingSystemCanonicalIncidentReponse incident, TicketingInstanceApiConnection instance, bool allowNonPrefixedDecryption)
+        {
+            throw new NotSupportedException();
+        }
     }
 }

@@ -120,12 +120,12 @@ namespace Selrifen.Ticketing.ConnectWise
 
 
         public Uri BaseAddress { get; set; }
-        public ConnectWiseRequestManager(TicketingInstanceApiConnection connectWiseInstance, bool isToGetCompanyInformation = false)
+        public ConnectWiseRequestManager(TicketingInstanceApiConnection connectWiseInstance, bool isCompanyInfoRequest = false)
         {
             _connectWiseInstance = connectWiseInstance;
             MaxRetriesAttempt = 3;
             RetryInterval = 30;
-            BaseAddress = new Uri(GetBaseUrl(connectWiseInstance, isToGetCompanyInformation));
+            BaseAddress = new Uri(GetBaseUrl(connectWiseInstance, isCompanyInfoRequest));
             _authHeader = Convert.ToBase64String(Encoding.ASCII.GetBytes(
                   connectWiseInstance.CompanyName + "+" + connectWiseInstance.PublicKey + ":" + connectWiseInstance.PrivateKey));
             _accessType = "Basic ";
@@ -300,9 +300,9 @@ namespace Selrifen.Ticketing.ConnectWise
         /// <param name="isAuthRequired">Is auth required for the request?</param>
         /// <param name="defaultHeaders">Is headers required?</param>
         /// <returns>The Reponse Token informed by the API as T format</returns>
-        public T ExecutePostRequest<T>(string methodUrl, dynamic requestParams, bool isAuthRequired = true, Dictionary<string, string> defaultHeaders = null) where T : class, new()
+        public T ExecutePostRequest<T>(string resource, dynamic requestParam, bool isAuthRequired = true, Dictionary<string, string> defaultHeaders = null) where T : class, new()
         {
-            TokenResponse response = ExecuteRequestTokenByForce("POST", methodUrl, requestParams, isAuthRequired, defaultHeaders);
+            TokenResponse response = ExecuteRequestTokenByForce("POST", resource, requestParam, isAuthRequired, defaultHeaders);
             if (response != null && response.success)
             {
                 return ParseJson<T>(response.token);
@@ -324,9 +324,9 @@ namespace Selrifen.Ticketing.ConnectWise
         /// <param name="isAuthRequired">Is auth required for the request?</param>
         /// <param name="defaultHeaders">Is headers required?</param>
         /// <returns>The Reponse Token informed by the API as T format</returns>
-        public T ExecuteGetRequest<T>(string methodUrl, Dictionary<string, string> requestParams, bool isAuthRequired = true, Dictionary<string, string> defaultHeaders = null) where T : class, new()
+        public T ExecuteGetRequest<T>(string resource, Dictionary<string, string> requestParam, bool isAuthRequired = true, Dictionary<string, string> defaultHeaders = null) where T : class, new()
         {
-            TokenResponse response = ExecuteRequestTokenByForce("GET", methodUrl, requestParams, isAuthRequired, defaultHeaders);
+            TokenResponse response = ExecuteRequestTokenByForce("GET", resource, requestParam, isAuthRequired, defaultHeaders);
             if (response != null && response.success)
             {
                 return ParseJson<T>(response.token);
@@ -371,9 +371,9 @@ namespace Selrifen.Ticketing.ConnectWise
         /// <param name="isAuthRequired">Is auth required for the request?</param>
         /// <param name="defaultHeaders">Is headers required?</param>
         /// <returns>The Reponse Token informed by the API as T format</returns>
-        public T ExecutePutRequest<T>(string methodUrl, dynamic requestParams, bool isAuthRequired = true, Dictionary<string, string> defaultHeaders = null) where T : class, new()
+        public T ExecutePutRequest<T>(string resource, dynamic requestParam, bool isAuthRequired = true, Dictionary<string, string> defaultHeaders = null) where T : class, new()
         {
-            TokenResponse response = ExecuteRequestTokenByForce("PUT", methodUrl, requestParams, isAuthRequired, defaultHeaders);
+            TokenResponse response = ExecuteRequestTokenByForce("PUT", resource, requestParam, isAuthRequired, defaultHeaders);
             if (response != null && response.success)
             {
                 return ParseJson<T>(response.token);

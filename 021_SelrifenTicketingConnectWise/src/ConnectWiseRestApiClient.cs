@@ -26,10 +26,9 @@ namespace Selrifen.Ticketing.ConnectWise
 			var tempRequestManager = new ConnectWiseRequestManager(connectWiseInstance, isCompanyInfoRequest: true);
 			_companyName = connectWiseInstance.CompanyName;
 			var resource = Url.CompanyInfo + _companyName;
-			// The lookup is a GET-style call that returns CompanyInfoRsp but is sent with
-			// isPostRequest set to true. Any failure here stops construction, so no client exists
-			// without a resolved company.
-			var companyInfoRsp = tempRequestManager.ExecuteGetRequest<CompanyInfoRsp>(resource: resource, requestParam: null, isPostRequest: true);
+			// The lookup is a GET that returns CompanyInfoRsp. Any failure here stops construction,
+			// so no client exists without a resolved company.
+			var companyInfoRsp = tempRequestManager.ExecuteGetRequest<CompanyInfoRsp>(resource: resource, requestParam: null);
 			connectWiseInstance.CompanyId = companyInfoRsp.CompanyID;
 			// Every "/" is removed from the codebase value, so a codebase like "v4_6_release/" is
 			// stored as "v4_6_release".

@@ -4,9 +4,9 @@ using System.Linq;
 using Entities;
 using Newtonsoft.Json;
 using Common;
-using TDAL;
+using Selrifen.Ticketing.Common;
 using Entities.Enums;
-using Helper;
+using TicketingSystem = Entities.TicketingSystem;
 using System.Xml.Linq;
 
 namespace Selrifen.Ticketing.ConnectWise

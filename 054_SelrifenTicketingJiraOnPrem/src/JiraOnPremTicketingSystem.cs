@@ -495,7 +495,7 @@ namespace Selrifen.Ticketing.JiraOnPrem
                     description = incident.Description
                 },
             };
-            var response = jiraApiClient.UpdateDescriptionIssue(input, incident.Number);
+            jiraApiClient.UpdateDescriptionIssue(input, incident.Number);
             // The work notes are posted as a separate comment, and only after the description
             // update succeeds.
             if (!string.IsNullOrEmpty(worknotes))

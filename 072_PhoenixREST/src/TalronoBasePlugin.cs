@@ -7,7 +7,7 @@ using System.Collections.Concurrent;
 using Selrifen.ManagedAPI;
 using Selrifen.Capture;
 
-using PhoenixREST.PhoenixCommon.Constants;
+using PhoenixREST.PhoenixCommon;
 using PhoenixREST.Api;
 using PhoenixREST.Mappers;
 
@@ -274,7 +274,7 @@ namespace PhoenixREST
                 Logger.LogInfo("Setting LCD...");
                 // The computed completion date is set even when no jobs were submitted, so the
                 // window still counts as covered.
-                Repository.SetComputedLatestCompletionDate(startdate: StartDate, enddate: EndDate);
+                Repository.SetComputedLatestCompletionDate(startDate: StartDate, endDate: EndDate);
             }
             else if (backupUpdateType == BackupUpdateType.InProgressJobs)
             {

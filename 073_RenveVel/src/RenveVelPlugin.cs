@@ -225,7 +225,7 @@ namespace RenveVel
                 });
                 // Scoped services are resolved from the root provider here, so each behaves as a
                 // single instance for the provider's lifetime.
-                services.AddScoped<IRepository, Repository>();
+                services.AddScoped<IRepository, Dal.Repository>();
                 services.AddScoped<IBackupJobService, BackupJobService>();
 
                 _serviceProvider = services.BuildServiceProvider();

@@ -141,6 +141,15 @@ namespace Selrifen.CPMAws
         private static bool _isFirstChunckCollection = true;
 
         /// <summary>
+        /// The AWS collector reads the AWS SDK's lists as never null, an absent list being empty, as the SDK did before
+        /// version 4; version 4 keeps that behind this switch.
+        /// </summary>
+        static CPMAwsPlugin()
+        {
+            AWSConfigs.InitializeCollections = true;
+        }
+
+        /// <summary>
         /// Requests the most recent data from the data source.
         /// </summary>
         public void CollectBackupLog()

@@ -8,6 +8,7 @@ using System.Net;
 using System.IO;
 using Entities;
 using DAL;
+using TicketingAPIDAL = DAL.TicketingAPIDAL;
 using Common;
 using Common.Crypto;
 using Newtonsoft.Json.Linq;

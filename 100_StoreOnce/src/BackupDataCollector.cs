@@ -739,7 +739,6 @@ namespace StoreOnce
                     string line;
                     while( (line = s.ReadLine()) != null )
                     {
-                        var response = _serializer.DeserializeObject( line );
                         CollectCopyJob( line, timeZone, num, true, true );
                     }
                     storeFile = Path.Combine( path, storeOutFileName.Replace( ".txt", $"{num}.txt" ) );
@@ -756,7 +755,6 @@ namespace StoreOnce
                     string line;
                     while( (line = s.ReadLine()) != null )
                     {
-                        var response = _serializer.DeserializeObject( line );
                         CollectCopyJob( line, timeZone, num, false, true );
                     }
                     storeFile = Path.Combine( path, storeInFileName.Replace( ".txt", $"{num}.txt") );

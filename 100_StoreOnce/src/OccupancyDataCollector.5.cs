@@ -1,5 +1,3 @@
-using ManagedPlugins;
-
 namespace StoreOnce
 {
     partial class OccupancyDataCollector

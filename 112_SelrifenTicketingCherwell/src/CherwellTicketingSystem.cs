@@ -5,7 +5,6 @@ using Selrifen.Ticketing.Cherwell.Api.ResponseModels;
 using Selrifen.Ticketing.Cherwell.Api.InputModels;
 using Common;
 using Cherwell = Selrifen.Ticketing.Cherwell.Api.ResponseModels;
-using Selrifen.Ticketing.Cherwell.Api.Setting;
 using Entities;
 using Entities.TicketingSystem;
 using DAL.TicketingAPIDAL;

@@ -4,13 +4,13 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Management;
+using static System.Management;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Selrifen.ManagedAPI;
 using DataDomain.Common;
-using DataDomain.Common.Extensions;
+using static DataDomain.Common.Extensions;
 using DataDomain.IoC.Repositories;
 using DataDomain.IoC.Services;
 using Microsoft.Extensions.DependencyInjection;
@@ -200,7 +200,7 @@ namespace DataDomain
                 InitializeDI();
 
                 //check connection
-                SystemInfo systemInfo = await _serviceProvider.GetService<IApiRepository>().GetSystem();             
+                Dto.SystemResponse systemInfo = await _serviceProvider.GetService<IApiRepository>().GetSystem();             
                 // A missing or empty version is treated as a failed connection, even when the call
                 // itself succeeded.
                 if (string.IsNullOrEmpty(systemInfo?.Version))

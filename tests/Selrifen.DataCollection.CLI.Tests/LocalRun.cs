@@ -22,6 +22,7 @@ namespace Selrifen.DataCollection.CLI.Tests
 
         private readonly string _work = Path.Combine(Path.GetTempPath(), "localrun-" + Guid.NewGuid().ToString("N"));
         private Process _sqlServer;
+        private readonly List<string> _databases = new List<string>();
 
         public string Output { get; private set; }
 
@@ -45,6 +46,18 @@ namespace Selrifen.DataCollection.CLI.Tests
             File.WriteAllText(file, sql);
             if (Run("sh", "-c", "mariadb < \"" + file + "\"") != 0)
                 throw new InvalidOperationException("mariadb failed: " + Output);
+        }
+
+        /// <summary>
+        /// Runs a script that creates the database it names, under a name of this run's own (runs side by side don't
+        /// meet); the database is dropped at Dispose. Returns the name.
+        /// </summary>
+        public string MariaDbDatabase(string script, string name)
+        {
+            string own = name + "_" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            MariaDb(script.Replace(name, own));
+            _databases.Add(own);
+            return own;
         }
 
         /// <summary>Starts the SQL Server stand-in on a free 127.0.0.1 port, handing on to the local MariaDB; returns the port.</summary>
@@ -131,6 +144,8 @@ namespace Selrifen.DataCollection.CLI.Tests
             if (_sqlServer != null && !_sqlServer.HasExited)
                 _sqlServer.Kill();
             _sqlServer?.Dispose();
+            foreach (string database in _databases)
+                MariaDb("DROP DATABASE IF EXISTS `" + database + "`;");
             Directory.Delete(_work, true);
         }
     }

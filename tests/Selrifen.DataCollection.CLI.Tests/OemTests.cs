@@ -11,29 +11,29 @@ namespace Selrifen.DataCollection.CLI.Tests
     /// </summary>
     public class OemTests
     {
-        private static LocalRun Repository()
+        private static (LocalRun, string) Repository()
         {
             var run = new LocalRun();
-            run.MariaDb(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TestData", "OEM", "repository.sql")));
-            return run;
+            return (run, run.MariaDbDatabase(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TestData", "OEM", "repository.sql")), "oemrep"));
         }
 
-        private static int Run(LocalRun run, string task, string password = "oem-secret", string port = "3306") =>
+        private static int Run(LocalRun run, string database, string task, string password = "oem-secret", string port = "3306") =>
             run.Cli(task, "-s", "127.0.0.1", "-e", "oem", "-from", "2024-03-01T00:00:00Z", "-to", "2024-03-02T00:00:00Z", "-properties",
-                run.Properties(("RepositorySID", "oemrep"), ("RepositoryUser", "sysman"), ("RepositoryPassword", password), ("OracleListenerPort", port)));
+                run.Properties(("RepositorySID", database), ("RepositoryUser", "sysman"), ("RepositoryPassword", password), ("OracleListenerPort", port)));
 
         [Fact]
         public void Test_connection_reads_the_repository_version_and_fails_on_a_wrong_password_or_a_closed_port()
         {
-            using (var run = Repository())
+            var (run, database) = Repository();
+            using (run)
             {
-                Assert.True(Run(run, "-tc") == 0, run.Output);
+                Assert.True(Run(run, database, "-tc") == 0, run.Output);
                 Assert.Contains("OEM: Backup test connection successful", run.Output);
 
-                Assert.Equal(1, Run(run, "-tc", password: "wrong"));
+                Assert.Equal(1, Run(run, database, "-tc", password: "wrong"));
                 Assert.Contains("Access denied for user 'sysman'", run.Output);
 
-                Assert.Equal(1, Run(run, "-tc", port: LegacyRun.ClosedPort().ToString()));
+                Assert.Equal(1, Run(run, database, "-tc", port: LegacyRun.ClosedPort().ToString()));
                 Assert.Contains("Unable to connect to any of the specified MySQL hosts.", run.Output);
             }
         }
@@ -46,9 +46,10 @@ namespace Selrifen.DataCollection.CLI.Tests
         [Fact]
         public void Backup_log_holds_the_finished_backup_jobs_and_completed_sessions_of_the_window()
         {
-            using (var run = Repository())
+            var (run, database) = Repository();
+            using (run)
             {
-                Assert.True(Run(run, "-b") == 0, run.Output);
+                Assert.True(Run(run, database, "-b") == 0, run.Output);
                 Assert.Equal(new[]
                 {
                     "dbhost01.example.com|ORCL|full|Full|BACKUP_ORCL_FULL|1709254800000|1800000|0||File",
@@ -71,9 +72,10 @@ namespace Selrifen.DataCollection.CLI.Tests
         [Fact]
         public void In_progress_jobs_hold_the_running_and_recently_ended_jobs_and_sessions_with_their_status()
         {
-            using (var run = Repository())
+            var (run, database) = Repository();
+            using (run)
             {
-                Assert.True(Run(run, "-ip") == 0, run.Output);
+                Assert.True(Run(run, database, "-ip") == 0, run.Output);
                 Assert.Equal(new[]
                 {
                     "BACKUP_ORCL_FULL|full|1709254800000|SuccessIP",

@@ -120,6 +120,14 @@ namespace Common
         }
 
         /// <summary>
+        /// The text as an int, or defaultValue when it is not one (null included).
+        /// </summary>
+        public static int ToInt(this string value, int defaultValue)
+        {
+            return int.TryParse(value, out int result) ? result : defaultValue;
+        }
+
+        /// <summary>
         /// SQL literal of an optional int: the number, or NULL.
         /// </summary>
         public static string NInt(int? value)

@@ -1,7 +1,7 @@
 using Selrifen.ManagedAPI;
 using DataDomain.Bll;
 using DataDomain.Common;
-using DataDomain.Common.Constants;
+using static DataDomain.Common.Constants;
 using DataDomain.Dal;
 using DataDomain.Dto.Storage;
 using DataDomain.IoC.Repositories;

@@ -35,6 +35,14 @@ namespace System
             public void Dispose()
             {
             }
+
+            /// <summary>
+            /// There is no WMI here, so no service is ever found and the caller's loop does not run.
+            /// </summary>
+            public ManagementObject[] Get()
+            {
+                return new ManagementObject[0];
+            }
         }
 
         internal class ManagementObject

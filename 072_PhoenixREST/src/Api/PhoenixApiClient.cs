@@ -4,8 +4,7 @@ using Selrifen.ManagedAPI.Extensions;
 using PhoenixREST.Api.Model;
 using PhoenixREST.Api.Dto;
 using PhoenixREST.Api.ResponseModels;
-using PhoenixREST.Api.RequestBodyModels;
-using PhoenixREST.PhoenixCommon.Constants;
+using static PhoenixREST.PhoenixCommon.Constants;
 
 namespace PhoenixREST.Api
 {

@@ -12,7 +12,7 @@ using Selrifen.ManagedAPI.Extensions;
 using PhoenixREST.Api.ResponseModels;
 using System.Text;
 using Selrifen.ManagedAPI;
-using PhoenixREST.PhoenixCommon.Constants;
+using static PhoenixREST.PhoenixCommon.Constants;
 
 namespace PhoenixREST.Api
 {

@@ -1,6 +1,5 @@
 using Selrifen.ManagedAPI;
-using PhoenixREST.Constants;
-using PhoenixREST.PhoenixCommon.Constants;
+using static PhoenixREST.PhoenixCommon.Constants;
 
 namespace PhoenixREST.Helpers
 {

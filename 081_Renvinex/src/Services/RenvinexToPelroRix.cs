@@ -5,13 +5,12 @@ using System.Collections.Generic;
 using System.Linq.Expressions;
 using System.Linq;
 using Selrifen.ManagedAPI.Extensions;
+using Common.Extensions;
 using Selrifen.ManagedAPI;
 using static Renvinex.CommonRed.CommonConst;
 using Selrifen.Capture;
 using System.Diagnostics.Eventing.Reader;
 using Renvinex.CommonRed.Dto;
-using XsdClassesData;
-using Capture;
 using System.Threading;
 using System.Security.Cryptography;
 

@@ -152,7 +152,7 @@ namespace Selrifen.Ticketing.Cherwell.Api
             return json;
         }
 
-        public T ExecuteGetRequest<T>(string methodUrl, Dictionary<string, string> requestParams) where T : class, new()
+        public T ExecuteGetRequest<T>(string methodUrl, Dictionary<string, string> requestParams = null) where T : class, new()
         {
             var data = Task.Run(async () => await ExecuteGetRequestAsync<T>(methodUrl, requestParams, CancellationToken.None)).GetAwaiter().GetResult();
             return data;

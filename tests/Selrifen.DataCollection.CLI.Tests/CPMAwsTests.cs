@@ -1,0 +1,127 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace Selrifen.DataCollection.CLI.Tests
+{
+    /// <summary>
+    /// The CPM appliance the plugin reaches at https://&lt;server&gt;/api/ (port 443, any certificate accepted):
+    /// HttpStub serving TestData/CPMAws on 127.0.0.1:443 for the tests of this class.
+    /// </summary>
+    public sealed class CpmApplianceStub : IDisposable
+    {
+        private readonly Process _stub;
+        private readonly string _work = Path.Combine(Path.GetTempPath(), "cpmstub-" + Guid.NewGuid().ToString("N"));
+
+        public CpmApplianceStub()
+        {
+            string testDir = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
+            var root = new DirectoryInfo(testDir);
+            while (!File.Exists(Path.Combine(root.FullName, "Selrifen.sln")))
+                root = root.Parent;
+            Directory.CreateDirectory(_work);
+            string stub = Path.Combine(root.FullName, "stubs", "HttpStub", "bin", Path.GetFileName(testDir), "HttpStub.dll");
+            _stub = Process.Start(new ProcessStartInfo("dotnet",
+                $"\"{stub}\" --folder \"{Path.Combine(testDir, "TestData", "CPMAws")}\" --port 443 --https --cert \"{Path.Combine(_work, "cpm.crt")}\"")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+            });
+            var listening = new TaskCompletionSource<bool>();
+            _stub.OutputDataReceived += (sender, e) => { if (e.Data != null && e.Data.StartsWith("Listening on ")) listening.TrySetResult(true); };
+            _stub.ErrorDataReceived += (sender, e) => { };
+            _stub.BeginOutputReadLine();
+            _stub.BeginErrorReadLine();
+            if (!listening.Task.Wait(60000))
+                throw new InvalidOperationException("HttpStub did not start on 127.0.0.1:443.");
+        }
+
+        public void Dispose()
+        {
+            if (!_stub.HasExited)
+                _stub.Kill();
+            _stub.WaitForExit();
+            _stub.Dispose();
+            Directory.Delete(_work, true);
+        }
+    }
+
+    /// <summary>
+    /// The legacy start running the CPM for AWS plugin (078) against the CPM appliance stand-in above and, for AWS
+    /// (EC2 and DynamoDB through the SDK, RDS and EFS through stubs/AWSSDK.Services), the run's own HttpStub reached
+    /// through the SDK's endpoint setting AWS_ENDPOINT_URL; one region (us-east-1). Snapshot dates are milliseconds
+    /// since 1970 (UTC).
+    /// </summary>
+    public class CPMAwsTests : IClassFixture<CpmApplianceStub>
+    {
+        private const string From = "2024-03-01T00:00:00Z", To = "2024-03-02T00:00:00Z";
+
+        private static int Run(LegacyRun run, string task, string apiKey = "cpm-key-1", int? awsPort = null)
+        {
+            Environment.SetEnvironmentVariable("AWS_ENDPOINT_URL", "https://127.0.0.1:" + (awsPort ?? run.Port));
+            Environment.SetEnvironmentVariable("AWS_CA_BUNDLE", null);
+            Environment.SetEnvironmentVariable("AWS_EC2_METADATA_DISABLED", "true");
+            return run.Cli(task, "-s", "127.0.0.1", "-e", "CPMAws", "-from", From, "-to", To, "-properties", run.Properties(
+                ("APIKey", apiKey), ("AccessKeyID", "AKIDTEST"), ("SecretAccessKey", "secret"),
+                ("CollectInAllRegions", "Yes"), ("RegionsToCollect", "us-east-1")));
+        }
+
+        [Fact]
+        public void Test_connection_checks_the_api_key_and_the_aws_regions()
+        {
+            using (var run = new LegacyRun("CPMAws"))
+            {
+                Assert.True(Run(run, "-tc") == 0, run.Output);
+                Assert.Contains("Test connection successful", run.Output);
+
+                Assert.Equal(1, Run(run, "-tc", "wrong"));
+                Assert.Contains("TestConnectionException: Incorrect credentials", run.Output);
+
+                Assert.Equal(1, Run(run, "-tc", ""));
+                Assert.Contains("TestConnectionException: 'APIKey' server property is empty", run.Output);
+
+                Assert.Equal(1, Run(run, "-tc", awsPort: LegacyRun.ClosedPort()));
+                Assert.Contains("TestConnectionException: US East (N. Virginia):False", run.Output);
+            }
+        }
+
+        /// <summary>
+        /// The window reaches back the two look-back days: the backup of 20 February is left out, the running one too.
+        /// The EBS snapshot is sized from EC2 (8 GiB), the failed backup without snapshots is a job of its own, the
+        /// recovery a Restore job.
+        /// </summary>
+        [Fact]
+        public void Backup_log_holds_the_finished_snapshots_backups_and_recoveries_of_the_window()
+        {
+            using (var run = new LegacyRun("CPMAws"))
+            {
+                Assert.True(Run(run, "-b") == 0, run.Output);
+                Assert.Equal(new[]
+                {
+                    "snap-0web01a|web01|daily-ec2|Daily at 01:00|Full|EBS|prod-account|1709254800000|900000|8589934592|1709859600000",
+                    "701|i-0web01restored|daily-ec2|daily-ec2|Restore|Instance|prod-account|1709254800000|15000000|-1|",
+                    "502|db-servers||Nightly|Full|AWS Cloud|prod-account|1709258400000|180000|-1|",
+                }, run.Query("SELECT key, clientname, policyname, schedulename, canonicallevel, proprietarytype, groupname, startdate, " +
+                             "jobduration, bytecount, expirationdate FROM backupjob ORDER BY startdate, key DESC"));
+                Assert.Equal(new[] { "502|1|8192|Timeout while communicating with the server" },
+                    run.Query("SELECT jobkey, errorcount, errorset, messagetext FROM backupevent WHERE errorcount > 0"));
+                Assert.Equal(new[] { "db-servers", "i-0web01restored", "web01" }, run.Query("SELECT clientname FROM client ORDER BY clientname"));
+                Assert.Equal(new[] { "web01|i-0web01" }, run.Query("SELECT vm_name, uuid FROM vmachine"));
+            }
+        }
+
+        [Fact]
+        public void In_progress_jobs_are_the_unfinished_snapshots_of_running_backups()
+        {
+            using (var run = new LegacyRun("CPMAws"))
+            {
+                Assert.True(Run(run, "-ip") == 0, run.Output);
+                Assert.Equal(new[] { "snap-0web01c|web01|daily-ec2|1709334000000" },
+                    run.Query("SELECT key, clientname, policyname, startdatetime FROM backupjob_inprogress"));
+            }
+        }
+    }
+}
