@@ -94,9 +94,8 @@ namespace OracleCloud
 
                 var compartmentService = _serviceProvider.GetService<ICompartmentService>();
 
-                // The test includes inactive compartments, so a tenancy whose compartments are all
-                // inactive still passes. Backup collection in all-compartments mode excludes them.
-                var result = compartmentService.FindCompartments(TenantId!, includeInactiveCompartments: true).ConfigureAwait(false).GetAwaiter().GetResult();
+                // The test reads the root compartment (the tenancy) only.
+                var result = compartmentService.FindCompartments(TenantId!, isTestConn: true).ConfigureAwait(false).GetAwaiter().GetResult();
 
                 if (result == null || result.Count == 0)
                 {
@@ -481,8 +480,8 @@ namespace OracleCloud
             
             if (CompartmentMode == CompartmentMode.CollectInAllCompartments)
             {
-                // In all-compartments mode only active compartments are returned.
-                compartments = await compartmentService.FindCompartments(TenantId, includeInactiveCompartments: false);
+                // In all-compartments mode the tenancy and every compartment under it are collected.
+                compartments = await compartmentService.FindCompartments(TenantId, isTestConn: false);
             }
             else
             {

@@ -5,7 +5,6 @@ using Selrifen.ManagedAPI.Extensions;
 using DbLinq.Data.Linq;
 using Ncc.Service;
 using Networker.RestApi.Models;
-using Networker.RestApi.Transformers;
 using Networker.RestApi.Utils;
 using System;
 using System.Collections.Generic;

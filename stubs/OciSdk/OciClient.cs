@@ -3,12 +3,13 @@
 // authentication providers, ClientConfiguration, RetryConfiguration, Region). Only the clients, operations and model
 // members the Oracle Cloud collector (062_OracleCloud) calls are here, under the SDK's own names.
 //
-// Each operation is the OCI REST call the SDK makes: GET {endpoint}/{api version}/{resource path}?{query} with the
-// request's query parameters in camelCase (limit, page, compartmentId, ...); a 2xx answer is the model (or a JSON
-// array of models for a list) in the API's camelCase JSON, the next page's token in the opc-next-page header; any
-// other status is thrown as Oci.Common.Model.OciException. The endpoint is the one given to SetEndpoint, else the
-// environment's OCI_ENDPOINT_URL (the HTTP stand-in, stubs/HttpStub), else https://{service}.{region}.oraclecloud.com
-// of the authentication provider's region. Requests are not signed.
+// The clients are the SDK's: RegionalClientBase of OCI.DotNetSDK.Common, whose RestClient signs each request with
+// the authentication provider's key. Each operation is the OCI REST call the SDK makes: GET {endpoint}/{api
+// version}/{resource path}?{query} with the request's query parameters in camelCase (limit, page, compartmentId,
+// ...); a 2xx answer is the model (or a JSON array of models for a list) in the API's camelCase JSON, the next page's
+// token in the opc-next-page header; any other status is thrown as Oci.Common.Model.OciException (RestClient's
+// check). The endpoint is the region's (https://{service}.{region}.{realm domain}) unless the environment's
+// OCI_ENDPOINT_URL names another one (the HTTP stand-in, stubs/HttpStub), or SetEndpoint is called.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -24,10 +25,8 @@ using Oci.Common.Model;
 
 namespace Oci.Common.Stubs
 {
-    public abstract class OciClient : IDisposable
+    public abstract class OciClient : RegionalClientBase
     {
-        private static readonly HttpClient Http = new HttpClient();
-
         internal static readonly JsonSerializerSettings Json = new JsonSerializerSettings
         {
             ContractResolver = new DefaultContractResolver { NamingStrategy = new CamelCaseNamingStrategy() },
@@ -37,27 +36,23 @@ namespace Oci.Common.Stubs
             NullValueHandling = NullValueHandling.Ignore,
         };
 
-        private readonly IBasicAuthenticationDetailsProvider _provider;
-        private readonly string _service, _basePath;
-        private readonly int _timeoutMillis;
-        private string _endpoint;
+        private readonly string _basePath;
 
-        protected OciClient(IBasicAuthenticationDetailsProvider provider, ClientConfiguration configuration, string service, string basePath)
+        protected OciClient(IBasicAuthenticationDetailsProvider provider, ClientConfiguration configuration, string serviceName, string endpointPrefix, string basePath)
+            : base(provider, configuration ?? new ClientConfiguration())
         {
-            _provider = provider;
-            _service = service;
             _basePath = basePath;
-            _timeoutMillis = configuration?.TimeoutMillis ?? 0;
-        }
-
-        public void SetEndpoint(string endpoint) => _endpoint = endpoint;
-
-        private string Endpoint()
-        {
-            string url = _endpoint ?? Environment.GetEnvironmentVariable("OCI_ENDPOINT_URL");
-            if (string.IsNullOrEmpty(url))
-                url = $"https://{_service}.{(_provider as IRegionProvider)?.Region?.RegionId ?? "us-ashburn-1"}.oraclecloud.com";
-            return url.TrimEnd('/');
+            service = new Service
+            {
+                ServiceName = serviceName,
+                ServiceEndpointPrefix = endpointPrefix,
+                ServiceEndpointTemplate = "https://" + endpointPrefix + ".{region}.{secondLevelDomain}"
+            };
+            string standIn = Environment.GetEnvironmentVariable("OCI_ENDPOINT_URL");
+            if (!string.IsNullOrEmpty(standIn))
+                SetEndpoint(standIn.TrimEnd('/'));
+            else if ((provider as IRegionProvider)?.Region != null)
+                SetRegion(((IRegionProvider)provider).Region);
         }
 
         /// <summary>GET of one resource; the answer's body and opc-next-page header.</summary>
@@ -65,19 +60,14 @@ namespace Oci.Common.Stubs
         {
             string queryText = string.Join("&", query.Where(q => q.Value != null)
                 .Select(q => q.Name + "=" + HttpUtility.UrlEncode(q.Value is Enum e ? EnumValue(e) : Convert.ToString(q.Value, System.Globalization.CultureInfo.InvariantCulture))));
-            string url = $"{Endpoint()}/{_basePath}/{path}" + (queryText.Length > 0 ? "?" + queryText : "");
-            using (var timeout = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken))
-            using (var request = new HttpRequestMessage(HttpMethod.Get, url))
+            var uri = new Uri(GetEndpoint().ToString().TrimEnd('/') + "/" + _basePath + "/" + path + (queryText.Length > 0 ? "?" + queryText : ""));
+            using (var request = new HttpRequestMessage(HttpMethod.Get, uri))
             {
-                if (_timeoutMillis > 0)
-                    timeout.CancelAfter(_timeoutMillis);
                 request.Headers.Add("Accept", "application/json");
-                using (var response = await Http.SendAsync(request, timeout.Token).ConfigureAwait(false))
+                using (var response = await restClient.HttpSend(request, HttpCompletionOption.ResponseContentRead, cancellationToken).ConfigureAwait(false))
                 {
+                    restClient.CheckHttpResponseMessage(request, response);
                     string body = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
-                    if (!response.IsSuccessStatusCode)
-                        throw new OciException(response.StatusCode, ErrorCode(body), ErrorMessage(body),
-                            response.Headers.TryGetValues("opc-request-id", out var ids) ? ids.FirstOrDefault() : null);
                     return (body, response.Headers.TryGetValues("opc-next-page", out var pages) ? pages.FirstOrDefault() : null);
                 }
             }
@@ -90,20 +80,6 @@ namespace Oci.Common.Stubs
             var member = value.GetType().GetField(value.ToString());
             var attribute = (System.Runtime.Serialization.EnumMemberAttribute)Attribute.GetCustomAttribute(member, typeof(System.Runtime.Serialization.EnumMemberAttribute));
             return attribute?.Value ?? value.ToString();
-        }
-
-        private static string ErrorCode(string body)
-        {
-            try { return (string)Newtonsoft.Json.Linq.JObject.Parse(body)["code"]; } catch { return null; }
-        }
-
-        private static string ErrorMessage(string body)
-        {
-            try { return (string)Newtonsoft.Json.Linq.JObject.Parse(body)["message"] ?? body; } catch { return body; }
-        }
-
-        public void Dispose()
-        {
         }
     }
 }

@@ -1,4 +1,3 @@
-using System.Data;
 using System.Net;
 using System.Net.Http.Headers;
 using System.Net.Http.Json;
@@ -27,18 +26,20 @@ public class DataMoverApiTests : IClassFixture<DataMoverApiFactory>
     }
 
     [Fact]
-    public async Task Register_WithTheRdcSecret_GivesTokens_AndAWrongSecretIsRefused()
+    public async Task Register_WithTheRdcSecret_GivesTokens_AWrongSecretOrADisabledCollectorIsRefused()
     {
-        var refused = await PostRegistration(InMemoryRdcBLL.HostName, "not-the-secret");
+        var refused = await PostRegistration(DataMoverApiFactory.HostName, "not-the-secret");
         Assert.Equal(HttpStatusCode.Unauthorized, refused.StatusCode);
+        var disabled = await PostRegistration(DataMoverApiFactory.DisabledHostName, DataMoverApiFactory.Secret);
+        Assert.Equal(HttpStatusCode.Unauthorized, disabled.StatusCode);
 
-        var response = await PostRegistration(InMemoryRdcBLL.HostName, InMemoryRdcBLL.Secret);
+        var response = await PostRegistration(DataMoverApiFactory.HostName, DataMoverApiFactory.Secret);
         response.EnsureSuccessStatusCode();
         var registration = (await response.Content.ReadFromJsonAsync<RegistrationResponse>())!;
 
-        Assert.Equal(registration.RefreshToken, api.Rdc.Host.RdcRefreshToken);
-        Assert.Equal(Path.Combine(api.UploadFolder, api.Rdc.Host.InstallationId), api.Rdc.Host.RdcFileStoragePath);
-        Assert.StartsWith("-----BEGIN PUBLIC KEY-----", api.Rdc.Host.RdcPublicKey);
+        Assert.Equal(registration.RefreshToken, api.HostColumn("rdc_refresh_token"));
+        Assert.Equal(Path.Combine(api.UploadFolder, DataMoverApiFactory.InstallationId), api.HostColumn("rdc_file_storage_path"));
+        Assert.StartsWith("-----BEGIN PUBLIC KEY-----", api.HostColumn("rdc_public_key"));
         Assert.Equal(HttpStatusCode.OK, (await Get("api/v1/files/list", registration.AccessToken)).StatusCode);
         Assert.Equal(HttpStatusCode.Unauthorized, (await Get("api/v1/files/list", null)).StatusCode);
     }
@@ -60,33 +61,25 @@ public class DataMoverApiTests : IClassFixture<DataMoverApiFactory>
     }
 
     [Fact]
-    public async Task Query_AnswersWithTheErrorMarker_WhenTheDatabaseFails()
+    public async Task Query_RunsAgainstTheCentralDatabase_HeaderThenOneLinePerRow_FieldsSplitByUnitSeparator()
     {
         var registration = await Register();
-        var request = new HttpRequestMessage(HttpMethod.Post, "api/v1/query") { Content = new StringContent("SELECT 1 AS one", Encoding.UTF8, "text/plain") };
-        request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", registration.AccessToken);
 
-        var response = await http.SendAsync(request);
+        var result = await PostQuery(registration.AccessToken,
+            $"SELECT hostnode_id, hostname, is_enabled, rdc_refresh_token FROM dbo.zinstallations WITH (NOLOCK) WHERE hostnode_id = {DataMoverApiFactory.DisabledHostId}");
 
-        response.EnsureSuccessStatusCode();
-        Assert.StartsWith(Selrifen.DataMover.Api.Controllers.QueryController.ErrorQueryResult, await response.Content.ReadAsStringAsync());
+        Assert.Equal($"hostnode_id\u001fhostname\u001fis_enabled\u001frdc_refresh_token\n{DataMoverApiFactory.DisabledHostId}\u001f{DataMoverApiFactory.DisabledHostName}\u001fFalse\u001f", result);
     }
 
     [Fact]
-    public void QueryResult_IsTheHeaderThenOneLinePerRow_FieldsSplitByUnitSeparator_EmptyWithoutRows()
+    public async Task Query_AnswersWithTheEmptyMarker_WithoutRows_AndTheErrorMarker_WhenTheDatabaseFails()
     {
-        var table = new DataTable();
-        table.Columns.Add("server_id", typeof(int));
-        table.Columns.Add("serverfqname", typeof(string));
-        table.Columns.Add("is_cdc", typeof(bool));
-        table.Rows.Add(4, "srv-a.example.test", true);
-        table.Rows.Add(5, DBNull.Value, false);
+        var registration = await Register();
 
-        Assert.Equal("server_id\u001fserverfqname\u001fis_cdc\n4\u001fsrv-a.example.test\u001fTrue\n5\u001f\u001fFalse",
-            QueryService.ReadResult(table.CreateDataReader()));
-
-        table.Rows.Clear();
-        Assert.Equal(string.Empty, QueryService.ReadResult(table.CreateDataReader()));
+        Assert.Equal(Selrifen.DataMover.Api.Controllers.QueryController.EmptyQueryResult,
+            await PostQuery(registration.AccessToken, "SELECT hostnode_id FROM dbo.zinstallations WHERE hostnode_id = -1"));
+        Assert.StartsWith(Selrifen.DataMover.Api.Controllers.QueryController.ErrorQueryResult,
+            await PostQuery(registration.AccessToken, "SELECT hostnode_id FROM dbo.no_such_table"));
     }
 
     [Fact]
@@ -129,22 +122,21 @@ public class DataMoverApiTests : IClassFixture<DataMoverApiFactory>
     }
 
     [Fact]
-    public async Task Packages_AreListedAndDownloadedAsAttachments()
+    public async Task Packages_NotYetInstalled_AreListedAndDownloadedAsAttachments()
     {
         var registration = await Register();
-        var packagePath = Path.Combine(api.Rdc.Host.RdcFileStoragePath, "packages", "0c3e_DCFU_26.2.05.zip");
+        var packagePath = Path.Combine(api.HostColumn("rdc_file_storage_path")!, "packages", DataMoverApiFactory.PendingPackageFile);
         Directory.CreateDirectory(Path.GetDirectoryName(packagePath)!);
         File.WriteAllBytes(packagePath, new byte[] { 80, 75, 3, 4, 1, 2, 3 });
-        api.Rdc.PackageFiles[7] = packagePath;
 
         var packages = (await (await Get("api/v1/files/packages", registration.AccessToken)).Content.ReadFromJsonAsync<PackageListResponse>())!;
-        Assert.Equal(7, Assert.Single(packages.Packages).Id);
+        Assert.Equal(new[] { DataMoverApiFactory.PendingPackageId, DataMoverApiFactory.InProgressPackageId }, packages.Packages.Select(p => p.Id).Order());
 
-        var download = await Get("api/v1/files/packages/7", registration.AccessToken);
+        var download = await Get($"api/v1/files/packages/{DataMoverApiFactory.PendingPackageId}", registration.AccessToken);
         Assert.Equal("attachment", download.Content.Headers.ContentDisposition!.DispositionType);
-        Assert.Equal("0c3e_DCFU_26.2.05.zip", download.Content.Headers.ContentDisposition.FileName);
+        Assert.Equal(DataMoverApiFactory.PendingPackageFile, download.Content.Headers.ContentDisposition.FileName);
         Assert.Equal(File.ReadAllBytes(packagePath), await download.Content.ReadAsByteArrayAsync());
-        Assert.Equal(HttpStatusCode.NotFound, (await Get("api/v1/files/packages/8", registration.AccessToken)).StatusCode);
+        Assert.Equal(HttpStatusCode.NotFound, (await Get($"api/v1/files/packages/{DataMoverApiFactory.OtherHostPackageId}", registration.AccessToken)).StatusCode);
     }
 
     [Fact]
@@ -158,7 +150,7 @@ public class DataMoverApiTests : IClassFixture<DataMoverApiFactory>
 
     private async Task<RegistrationResponse> Register()
     {
-        var response = await PostRegistration(InMemoryRdcBLL.HostName, InMemoryRdcBLL.Secret);
+        var response = await PostRegistration(DataMoverApiFactory.HostName, DataMoverApiFactory.Secret);
         response.EnsureSuccessStatusCode();
         return (await response.Content.ReadFromJsonAsync<RegistrationResponse>())!;
     }
@@ -173,6 +165,15 @@ public class DataMoverApiTests : IClassFixture<DataMoverApiFactory>
         var signature = Convert.ToBase64String(rsa.SignData(Encoding.Unicode.GetBytes(compoundPayload), HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1));
         var request = new RegistrationRequest(id, hostName, compoundPayload.CalculateHash(HashAlgorithmName.SHA256), signature, rsa.ExportSubjectPublicKeyInfoPem());
         return http.PostAsJsonAsync("api/v1/auth/register", request);
+    }
+
+    private async Task<string> PostQuery(string token, string sql)
+    {
+        var request = new HttpRequestMessage(HttpMethod.Post, "api/v1/query") { Content = new StringContent(sql, Encoding.UTF8, "text/plain") };
+        request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", token);
+        var response = await http.SendAsync(request);
+        response.EnsureSuccessStatusCode();
+        return await response.Content.ReadAsStringAsync();
     }
 
     private Task<HttpResponseMessage> Get(string path, string? token)

@@ -194,7 +194,7 @@ namespace OracleCloud.Bll
             TagManager.AddRange(_tags, TagManager.ParseTags(fullClientName,
                                                                volumeBackup.DefinedTags,
                                                                volumeBackup.SystemTags,
-                                                               volumeBackup.FreeformTags));
+                                                               volumeBackup.FreeformTags, TagResourceOrigin.Client));
             return new List<BackupJob>
             {
                 backupJob

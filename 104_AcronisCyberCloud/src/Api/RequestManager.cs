@@ -1,5 +1,4 @@
 using AcronisCyberCloud.Api.Model;
-using AcronisCyberCloud.Api.RequestModels;
 using AcronisCyberCloud.Api.ResponseModels;
 using AcronisCyberCloud.Helper;
 using Selrifen.ManagedAPI;

@@ -11,7 +11,7 @@ namespace AcronisCyberCloud.Helper
         /// <summary>
         /// Case-sensitive ordinal match: "StartedAt" returns false.
         /// </summary>
-        public static bool IsStartOrEndTime(string key)
+        public static bool IsStartOrEndTime(this string key)
         {
             if (!string.IsNullOrWhiteSpace(key))
             {

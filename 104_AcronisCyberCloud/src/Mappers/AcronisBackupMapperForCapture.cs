@@ -31,7 +31,7 @@ namespace AcronisCyberCloud.Mappers
         }
 
         /// <summary>
-        /// Only the Backup update type gets a capture name; any other type leaves it null.
+        /// Only the BackupLog update type gets a capture name; any other type leaves it null.
         /// </summary>
         public AcronisBackupMapperForCapture(BackupUpdateType backupUpdateType, AcronisMapperForApi apiMapper)
         {
@@ -39,7 +39,7 @@ namespace AcronisCyberCloud.Mappers
 
             switch (backupUpdateType)
             {
-                case BackupUpdateType.Backup:
+                case BackupUpdateType.BackupLog:
                     captureName = CaptureData.CompletedJobsCapture;
                     break;
             }

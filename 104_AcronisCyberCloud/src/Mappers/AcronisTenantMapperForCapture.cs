@@ -27,7 +27,7 @@ namespace AcronisCyberCloud.Mappers
         private readonly AcronisMapperForApi apiMapper;
 
         /// <summary>
-        /// Null when the update type is neither Master nor Backup, because the constructor's switch
+        /// Null when the update type is neither Policy nor BackupLog, because the constructor's switch
         /// sets no name for other types.
         /// </summary>
         public string GetCaptureName()
@@ -45,8 +45,8 @@ namespace AcronisCyberCloud.Mappers
 
             switch (updateType)
             {
-                case BackupUpdateType.Master:
-                case BackupUpdateType.Backup:
+                case BackupUpdateType.Policy:
+                case BackupUpdateType.BackupLog:
                     captureName = CaptureData.CompletedTenantsCapture;
                     break;
             }

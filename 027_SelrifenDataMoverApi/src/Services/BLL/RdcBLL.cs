@@ -18,18 +18,18 @@ namespace Selrifen.DataMover.Api.Services.BLL
             "FROM dbo.zinstallations WITH (NOLOCK) WHERE isrdc_hostnode = 1 AND is_enabled = 1 AND ";
 
         /// <summary>The enabled remote collector with this host name (its FQDN), or null.</summary>
-        public virtual RdcHost GetRdcHostByName(string hostName)
+        public RdcHost GetRdcHostByName(string hostName)
         {
             return GetRdcHost(RdcHostColumns + "hostname = @hostName", new SqlParameter("@hostName", SqlDbType.VarChar) { Value = hostName });
         }
 
-        public virtual RdcHost GetRdcHostByInstallationId(string installationId)
+        public RdcHost GetRdcHostByInstallationId(string installationId)
         {
             return GetRdcHost(RdcHostColumns + "installation_guid = @installationId", new SqlParameter("@installationId", SqlDbType.VarChar) { Value = installationId });
         }
 
         /// <summary>Stores the collector's refresh token, public key and file storage path (as DAL's DusDAL.RegisterRdcHost).</summary>
-        public virtual void RegisterRdcHost(int id, string installationId, string rdcRefreshToken, string rdcPublicKey, string rdcFilePath)
+        public void RegisterRdcHost(int id, string installationId, string rdcRefreshToken, string rdcPublicKey, string rdcFilePath)
         {
             using var connection = new SqlConnection(ConfigParamBLL.GetConnectionString());
             using var command = new SqlCommand("RegisterRdcHost", connection) { CommandType = CommandType.StoredProcedure };
@@ -43,7 +43,7 @@ namespace Selrifen.DataMover.Api.Services.BLL
         }
 
         /// <summary>Ids of the packages sent to this collector that it has not installed yet (status 0 pending, 1 in progress).</summary>
-        public virtual List<int> GetExchangedPackageIds(string installationId)
+        public List<int> GetExchangedPackageIds(string installationId)
         {
             const string sql =
                 "SELECT ep.exchanged_package_id FROM dbo.zrdcfx_exchanged_packages ep WITH (NOLOCK) " +
@@ -64,7 +64,7 @@ namespace Selrifen.DataMover.Api.Services.BLL
 
         /// <summary>Path of an exchanged package's file in the collector's storage folder, or null when the
         /// package is not this collector's.</summary>
-        public virtual string GetExchangedPackageFilePath(string installationId, int exchangedPackageId)
+        public string GetExchangedPackageFilePath(string installationId, int exchangedPackageId)
         {
             const string sql =
                 "SELECT ep.filename, zi.rdc_file_storage_path FROM dbo.zrdcfx_exchanged_packages ep WITH (NOLOCK) " +

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Networker.RestApi.Models;
-using Networker.RestApi.Models.ProtectionPolicies;
+using static Networker.RestApi.Models.ProtectionPolicies;
 using Networker.RestApi.Utils;
 
 namespace Networker.RestApi.Api

@@ -1,7 +1,6 @@
 using System;
 using Selrifen.ManagedAPI;
 using Networker.RestApi.Api;
-using Networker.RestApi.Exceptions;
 using Networker.RestApi.Factories;
 using Networker.RestApi.Models;
 using Networker.RestApi.Services;

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Selrifen.ManagedAPI;
-using Networker.RestApi.Metadata;
 using Networker.RestApi.Models;
 using System.Text.RegularExpressions;
 

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Networker.RestApi.Models;
-using Networker.RestApi.Models.ProtectionPolicies;
+using static Networker.RestApi.Models.ProtectionPolicies;
 using Networker.RestApi.Services;
 
 namespace Networker.RestApi.Factories

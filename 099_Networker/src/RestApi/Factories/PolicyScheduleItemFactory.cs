@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Networker.RestApi.Models;
-using Networker.RestApi.Models.ProtectionPolicies;
+using static Networker.RestApi.Models.ProtectionPolicies;
 
 namespace Networker.RestApi.Factories
 {

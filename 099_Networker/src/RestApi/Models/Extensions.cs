@@ -1,6 +1,6 @@
 using Selrifen.ManagedAPI;
 using Selrifen.ManagedAPI.Extensions;
-using Networker.RestApi.Models.ProtectionPolicies;
+using static Networker.RestApi.Models.ProtectionPolicies;
 using Networker.RestApi.Services;
 using Newtonsoft.Json;
 using System;

@@ -1,4 +1,3 @@
-using Networker.RestApi.Helpers;
 using Networker.RestApi.Models;
 using Networker.RestApi.Persistence;
 using System;

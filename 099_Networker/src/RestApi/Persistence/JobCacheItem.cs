@@ -1,0 +1,11 @@
+namespace Networker.RestApi.Persistence
+{
+    /// <summary>
+    /// A cached job: its name (the job id) is the key of the cache table.
+    /// </summary>
+    public class JobCacheItem
+    {
+        public string JobName { get; set; }
+        public JobState JobState { get; set; }
+    }
+}

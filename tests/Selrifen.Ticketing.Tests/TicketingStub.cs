@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using Common.Crypto;
+using Entities;
+
+namespace Selrifen.Ticketing.Tests
+{
+    /// <summary>
+    /// A ticketing system's REST API for one test: HttpStub serving TestData/&lt;system&gt; over TLS on a free
+    /// 127.0.0.1 port. Every stub of the run shares one self-signed certificate, trusted in a Mono store of this
+    /// run only (XDG_CONFIG_HOME of this process points at a throwaway folder that cert-sync fills).
+    /// </summary>
+    public sealed class TicketingStub : IDisposable
+    {
+        /// <summary>The key the backends decrypt instance passwords with (GeneralSettingsDAL's default).</summary>
+        public const string EncryptionKey = "911rem";
+
+        private static readonly string TestDir = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
+        private static readonly string Configuration = Path.GetFileName(TestDir);
+        private static readonly string Root = FindRoot();
+        private static readonly string Work = Path.Combine(Path.GetTempPath(), "ticketingstub-" + Guid.NewGuid().ToString("N"));
+        private static readonly string Cert = Path.Combine(Work, "stub.crt");
+        private static readonly object TrustGate = new object();
+        private static bool _trusted;
+
+        private readonly Process _stub;
+
+        static TicketingStub()
+        {
+            Directory.CreateDirectory(Work);
+            // Mono reads its user certificate store under XDG_CONFIG_HOME when TLS first runs, so it is set
+            // before any request of this process.
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Work, "config"));
+            AppDomain.CurrentDomain.ProcessExit += (sender, e) =>
+            {
+                try { Directory.Delete(Work, true); } catch { }
+            };
+        }
+
+        public int Port { get; }
+
+        /// <summary>Lines HttpStub printed for the requests it answered ("METHOD /path?query -> status").</summary>
+        public List<string> Requests { get; } = new List<string>();
+
+        public TicketingStub(string system)
+        {
+            lock (TrustGate)
+            {
+                _stub = Start("dotnet", Path.Combine(Root, "stubs", "HttpStub", "bin", Configuration, "HttpStub.dll"),
+                    "--folder", Path.Combine(TestDir, "TestData", system), "--https", "--cert", Cert);
+                var listening = new TaskCompletionSource<string>();
+                _stub.OutputDataReceived += (sender, e) =>
+                {
+                    if (e.Data == null)
+                        return;
+                    if (e.Data.StartsWith("Listening on "))
+                        listening.TrySetResult(e.Data.Substring("Listening on ".Length));
+                    else
+                        lock (Requests) Requests.Add(e.Data);
+                };
+                _stub.ErrorDataReceived += (sender, e) => { };
+                _stub.BeginOutputReadLine();
+                _stub.BeginErrorReadLine();
+                if (!listening.Task.Wait(60000))
+                {
+                    Dispose();
+                    throw new InvalidOperationException("HttpStub did not start.");
+                }
+                Port = new Uri(listening.Task.Result).Port;
+                if (!_trusted)
+                {
+                    using (var sync = Start("cert-sync", "--user", Cert))
+                    {
+                        sync.StandardOutput.ReadToEnd();
+                        sync.WaitForExit();
+                    }
+                    _trusted = true;
+                }
+            }
+        }
+
+        /// <summary>The requests answered so far that start with the given text.</summary>
+        public List<string> Answered(string start)
+        {
+            lock (Requests)
+                return Requests.Where(r => r.StartsWith(start)).ToList();
+        }
+
+        /// <summary>
+        /// An integration instance as the application server keeps it: the password AES-encrypted with the
+        /// backends' key, the settings the user fills in for this system set by the caller.
+        /// </summary>
+        public static TicketingInstanceApiConnection Instance(int typeIntegration, string user, string password)
+        {
+            return new TicketingInstanceApiConnection
+            {
+                InstanceId = 1,
+                DisplayName = "Test instance",
+                TypeIntegration = typeIntegration,
+                SyncWithIncidentSystem = 1,
+                UserName = user,
+                UserNameOpenIncident = user,
+                Password = AESEncryption.Encrypt(password, EncryptionKey),
+                IsHTTPS = true,
+                DefaultImpact = 2,
+                DefaultUrgency = 2,
+                RetryRequest = 1,
+                RetryInterval = 10,
+                LastCheckDateTime = new DateTime(2024, 3, 1, 0, 0, 0, DateTimeKind.Utc),
+            };
+        }
+
+        private static Process Start(string file, params string[] args)
+        {
+            var info = new ProcessStartInfo(file, string.Join(" ", args.Select(a => "\"" + a + "\"")))
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+                WorkingDirectory = Work,
+            };
+            info.EnvironmentVariables["XDG_CONFIG_HOME"] = Path.Combine(Work, "config");
+            return Process.Start(info);
+        }
+
+        private static string FindRoot()
+        {
+            for (var dir = new DirectoryInfo(TestDir); dir != null; dir = dir.Parent)
+                if (File.Exists(Path.Combine(dir.FullName, "Selrifen.sln")))
+                    return dir.FullName;
+            throw new DirectoryNotFoundException("Selrifen.sln not found above " + TestDir);
+        }
+
+        public void Dispose()
+        {
+            if (Environment.GetEnvironmentVariable("TKT_DEBUG") != null) lock (Requests) Console.WriteLine(string.Join("\n", Requests));
+            if (!_stub.HasExited)
+                _stub.Kill();
+            _stub.Dispose();
+        }
+    }
+}
