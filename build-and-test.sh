@@ -18,6 +18,10 @@ if command -v mariadb >/dev/null; then
     for i in $(seq 100); do (exec 3<>/dev/tcp/127.0.0.1/1433) 2>/dev/null && break; sleep 0.1; done
   fi
 fi
+# PostgreSQL for the plugins whose host is a PostgreSQL database (010 Avamar, 005 Veeam): the Debian cluster(s).
+if command -v pg_lsclusters >/dev/null; then
+  pg_lsclusters -h | while read -r version cluster rest; do pg_ctlcluster "$version" "$cluster" start 2>/dev/null; done
+fi
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe"
 mkdir -p out/test-results
 rm -f out/test-results/*.xml

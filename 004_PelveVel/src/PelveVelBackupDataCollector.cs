@@ -826,7 +826,7 @@ namespace PelveVel
             if (!string.IsNullOrWhiteSpace(backupData.hostname))
             {
                 Client cl = new Client();
-                cl.ClientName = (this.Plugin.ClientNameSource == ClientNameSource.ClientName) ? backupData.clientname : backupData.clientdisplayname;
+                cl.ClientName = (this.Plugin.ClientNameSource == ClientNameSourceSelection.Name) ? backupData.clientname : backupData.clientdisplayname;
                 cl.ClientKey = backupData.hostname;
                 Clients[cl.ClientName] = cl;
             }
@@ -839,12 +839,12 @@ namespace PelveVel
             job.LevelName = backupLevel.LevelName;
             job.CanonicalLevel = backupLevel.CanonicalName;
 
-            job.ClientName = (this.Plugin.ClientNameSource == ClientNameSource.ClientName) ? backupData.clientname : backupData.clientdisplayname;
+            job.ClientName = (this.Plugin.ClientNameSource == ClientNameSourceSelection.Name) ? backupData.clientname : backupData.clientdisplayname;
             job.Description = backupData.description;
 
             // Only the Default and Legacy target formats are handled. Any other value fails the
             // whole collection instead of producing an unformatted target.
-            if (this.Plugin.IndexingTargetFormat == TargetFormat.Default)
+            if (this.Plugin.IndexingTargetFormat == TargetFormat.V2Indexing_Default)
             {
                 job.TargetName = backupData.targetnameV2;
             }
@@ -912,7 +912,7 @@ namespace PelveVel
             // instance "inst" and target "t" give "SQL Server\db1\inst\t", taking "SQL Server" as
             // the session for illustration. Disaster Recovery, Aux Copy, Restore and Replication
             // targets get no prefix.
-            if(this.Plugin.IndexingTargetFormat == TargetFormat.Default)
+            if(this.Plugin.IndexingTargetFormat == TargetFormat.V2Indexing_Default)
             {
                 if (!string.IsNullOrEmpty(job.GroupSession) && job.GroupSession != "Restore")
                 {
@@ -1746,7 +1746,7 @@ namespace PelveVel
                     job.LevelCode = backupLevel.LevelCode;
                     job.ProprietaryLevel = backupLevel.LevelName;
                     job.CanonicalLevel = backupLevel.CanonicalName;
-                    job.ClientName = (this.Plugin.ClientNameSource == ClientNameSource.ClientName) ? backupData.clientname : backupData.clientdisplayname;
+                    job.ClientName = (this.Plugin.ClientNameSource == ClientNameSourceSelection.Name) ? backupData.clientname : backupData.clientdisplayname;
                     job.Description = backupData.description;
                     job.TargetName = backupData.targetname;
                     job.StartDateTime = ((Epoch.AddMilliseconds(backupData.startdate)).Ticks - Epoch.Ticks) / 10000;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 
 using Selrifen.ManagedAPI;
-using Selrifen.Repository;
 
 namespace PelveVel
 {

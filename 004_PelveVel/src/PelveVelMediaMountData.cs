@@ -1,7 +1,6 @@
 using System;
 
 using Selrifen.ManagedAPI;
-using Selrifen.Repository;
 
 namespace PelveVel
 {

@@ -26,7 +26,7 @@ namespace PelveVel
         public void Dump()
         {
             // Checking the level first skips building four messages when debug logging is off.
-            if (Logger.isEnabled(LogLevel.Debug))
+            if (Logger.isEnabled(Logger.Debug))
             {
                 Logger.LogDebug("PelveVel volume {0}, inventory Id {1}, Creation Date {2}", this.VolumeName, this.InventoryId, this.CreationDate);
                 Logger.LogDebug("Libary {0}, Pool {1}, Media Server {2}", this.LibraryName, this.PoolName, this.MediaServerName);

@@ -1,24 +1,10 @@
 using System;
 using Selrifen.ManagedAPI;
-using Selrifen.ManagedAPI.DataSources;
 using Selrifen.ManagedAPI.Extensions;
-using Selrifen.Integration;
 using Npgsql;
 
 namespace Avamar
 {
-	public enum AvamarScheduleType
-	{
-		/// <summary>
-		/// Undefined comes first, so a default AvamarScheduleType value is Undefined.
-		/// </summary>
-		Undefined,
-		OnDemand,
-		Daily,
-		Weekly,
-		Monthly
-	}
-
 	/// <summary>
 	/// Collection of common string tags used to identify the data capture cals for capturing RD data.
 	/// </summary>

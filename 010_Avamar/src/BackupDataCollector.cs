@@ -457,6 +457,11 @@ namespace Avamar
 
         public DateTime? Completed { get; set; }
 
+        /// <summary>
+        /// Completed in the product's date form (milliseconds since 1970), null while not completed.
+        /// </summary>
+        public long? EndDate { get; set; }
+
         // JobSession Extended Attributes
         public string StatusCode { get; set; }
 

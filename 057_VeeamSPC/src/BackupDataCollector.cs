@@ -876,8 +876,8 @@ namespace VeeamSPC
 
             #region ConvertedAgentTask Collector
 
-            // The agent-task query is skipped for Version0.
-            if (_version == VeeamSPC.ProductVersion.Version0)
+            // The agent-task query is skipped for Legacy.
+            if (_version == VeeamSPC.ProductVersion.Legacy)
             {
                 return;
             }

@@ -1,5 +1,4 @@
 using DbLinq.Data.Linq;
-using ManagedPlugins;
 
 namespace VeeamSPC
 {

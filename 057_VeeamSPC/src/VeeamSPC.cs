@@ -681,8 +681,9 @@ namespace VeeamSPC
             LogMessages = reader["BackupedItems"].ToString();
             Status = reader["status"].ToString();
             Error = sessionLogMsg;
-            this.CompressionRatio = reader.GetInt32(reader.GetOrdinal("CompressionRatio"));
-            this.DeduplicationRatio = reader.GetInt32(reader.GetOrdinal("DeduplicationRatio"));
+            // The agent-task query of version 5 has no ratio columns; the later versions select 0 for them.
+            this.CompressionRatio = reader.GetColumnSafe("CompressionRatio", 0);
+            this.DeduplicationRatio = reader.GetColumnSafe("DeduplicationRatio", 0);
 
             //Get Proprietary Error codes here
             switch (Status)

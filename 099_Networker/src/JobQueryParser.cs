@@ -719,7 +719,7 @@ namespace Networker
                         var bytecount = m.Groups["bytecount"].Value;
                         var unit = m.Groups["unit"].Value;
                         long filebytes = 0;
-                        if (!string.IsNullOrWhiteSpace(bytecount) && SelrifenUtils.TryParseFileSize(bytecount, unit, ref filebytes))
+                        if (!string.IsNullOrWhiteSpace(bytecount) && SelrifenUtils.TryParseFileSize(bytecount, unit, out filebytes))
                         {
                             filesize += filebytes;
                         }
@@ -900,7 +900,7 @@ namespace Networker
                     string bytecount = m.Groups["bytecount"].Value;
                     string unit = m.Groups["unit"].Value;
                     long filebytes = 0;
-                    if (!string.IsNullOrWhiteSpace(bytecount) && SelrifenUtils.TryParseFileSize(bytecount, unit, ref filebytes))
+                    if (!string.IsNullOrWhiteSpace(bytecount) && SelrifenUtils.TryParseFileSize(bytecount, unit, out filebytes))
                     {
                         filesize += filebytes;
                     }

@@ -25,7 +25,7 @@ namespace Networker
             LineNumber = null;
             IsCompleted = false;
             _saveSets = new Dictionary<string, Dictionary<long, NSRSaveSet>>();
-            SaveSets = new ReadOnlyDictionaryWrapper<string, Dictionary<long, NSRSaveSet>>(_saveSets);
+            SaveSets = new global::Common.ReadOnlyDictionaryWrapper<string, Dictionary<long, NSRSaveSet>>(_saveSets);
             _messages = new List<string>();
         }
 

@@ -16,6 +16,11 @@ namespace Networker
 	[Table(Name="main.nsr_save_group")]
 	public class NSRSaveGroup
 	{
+		// Save group log parser states (bits of SaveGroupParser.ParserState); methods of state 0 parse in any state.
+		public const long PARSE_IN_ANY_STATE = 0;
+		public const long READY_FOR_SESSION = 1;
+		public const long READY_FOR_STATUS = 2;
+
         private IReadOnlyDictionary<string, NsrClient> _clientsReadOnly;
 
         public IReadOnlyDictionary<string, NsrClient> Clients
@@ -24,7 +29,7 @@ namespace Networker
             {
                 if (_clientsReadOnly == null)
                 {
-                    _clientsReadOnly = new ReadOnlyDictionaryWrapper<string, NsrClient>(_clients);
+                    _clientsReadOnly = new global::Common.ReadOnlyDictionaryWrapper<string, NsrClient>(_clients);
                 }
                 return _clientsReadOnly;
             }
@@ -114,7 +119,7 @@ namespace Networker
 		/// lineNumber is given, date and charPosition must also have values, or reading .Value
 		/// throws.
 		/// </summary>
-		public NsrClient ObtainClient(string clientName, string message, DateTime? date, Int64? lineNumber, Int64? charPosition)
+		public NsrClient ObtainClient(string clientName, string message = null, DateTime? date = null, Int64? lineNumber = null, Int64? charPosition = null)
 		{
 			if (String.IsNullOrWhiteSpace(clientName))
 			{

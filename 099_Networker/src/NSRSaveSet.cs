@@ -106,7 +106,7 @@ namespace Networker
             {
                 if (_mediaOperationsReadOnly == null)
                 {
-                    _mediaOperationsReadOnly = new ReadOnlyDictionaryWrapper<string, List<NSRMMInfo>>(_mediaOperations);
+                    _mediaOperationsReadOnly = new global::Common.ReadOnlyDictionaryWrapper<string, List<NSRMMInfo>>(_mediaOperations);
                 }
 
                 return _mediaOperationsReadOnly;
@@ -218,23 +218,23 @@ namespace Networker
         /// </summary>
         public BackupJob.CanonicalTypes GetCanonicalType()
         {
-            var canonicalType = BackupJob.CanonicalTypes.Unknown;
+            var canonicalType = BackupJob.CanonicalTypes.Undefined;
 
             if (string.IsNullOrWhiteSpace(MediaType))
             {
-                canonicalType = BackupJob.CanonicalTypes.Unknown;
+                canonicalType = BackupJob.CanonicalTypes.Undefined;
             }
             else if (MediaType.Contains("data domain", StringComparison.InvariantCultureIgnoreCase))
             {
-                canonicalType = BackupJob.CanonicalTypes.DataDomainBackup;
+                canonicalType = BackupJob.CanonicalTypes.DataDomain;
             }
             else if (MediaType.Contains("tape", StringComparison.InvariantCultureIgnoreCase))
             {
-                canonicalType = BackupJob.CanonicalTypes.TapeBackup;
+                canonicalType = BackupJob.CanonicalTypes.Tape;
             }
             else
             {
-                canonicalType = BackupJob.CanonicalTypes.DiskBackup;
+                canonicalType = BackupJob.CanonicalTypes.Disk;
             }
 
             return canonicalType;

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Data.Linq.Mapping;
 using System.Data.Linq;
 
-using Selrifen.DbLinq;
 using Selrifen.ManagedAPI;
 using Selrifen.ManagedAPI.Extensions;
 using Networker.PolicyDataMining;

@@ -58,7 +58,7 @@ namespace Networker
         public static FileSystemType AsFileSystemType(this LogAccessMethod logAccessMethod)
         {
             // An unlisted access method throws, so this starting value is never the one returned.
-            FileSystemType result = FileSystemType.Share;
+            FileSystemType result = FileSystemType.SMB;
 
             switch (logAccessMethod)
             {
@@ -66,7 +66,7 @@ namespace Networker
                     result = FileSystemType.Local;
                     break;
                 case LogAccessMethod.SMB:
-                    result = FileSystemType.Share;
+                    result = FileSystemType.SMB;
                     break;
                 case LogAccessMethod.SSH:
                     result = FileSystemType.SFTP;

@@ -9,7 +9,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.Net.Http;
 using System.Web;
 using System.IO.Compression;
-using ManagedPlugins;
 using DbLinq.Sqlite;
 using System.Web.Hosting;
 using System.Web.Script.Serialization;

@@ -1,9 +1,7 @@
 using Selrifen.Capture;
-using Selrifen.Footprint;
 using Selrifen.ManagedAPI;
 using Selrifen.ManagedAPI.Extensions;
 using DbLinq.Data.Linq;
-using Ncc.Service;
 using Networker.RestApi.Models;
 using Networker.RestApi.Utils;
 using System;

@@ -568,11 +568,11 @@ namespace Networker
                 {
                     switch (NsrRep.OSType)
                     {
-                        case OSTypes.UNIX:
+                        case OSTypes.unix:
                             slgPath = "/nsr/logs";
                             break;
 
-                        case OSTypes.Windows:
+                        case OSTypes.windows:
                         default:
                             slgPath = @"C$\Program Files\Legato\nsr\logs"; // win path
                             break;
@@ -614,7 +614,7 @@ namespace Networker
                         }
                         try
                         {
-                            fileSystem = new FileSystem(this.LogAccessMethod.AsFileSystemType(), FileSystemMethod.SMB);
+                            fileSystem = new FileSystem(this.LogAccessMethod.AsFileSystemType(), FileSystemMethod.TypeDefaultCode);
                             fromFsEntry = fileSystem.Connect(this.Server, slgPath, this.Username, this.UserPassword);
                             reader = fromFsEntry.Open();
                         }

@@ -6,8 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 
-using ManagedPlugins;
-using ManagedPlugins.DataAccess.Client;
 
 using DbLinq;
 using DbLinq.Factory;
@@ -19,17 +17,13 @@ using NpgsqlTypes;
 
 
 using Networker;
-using Networker.Database;
-using NetWorkerPlugin.Database.ORM;
 using Networker.PolicyDataMining;
 using Selrifen.ManagedAPI;
 using Selrifen.ManagedAPI.Extensions;
-using Networker.Utils;
 using System.Threading;
 
 namespace Networker
 {
-    using SvcCommand= Selrifen.ManagedAPI.ServicesCommand;
 
     public partial class NetworkerPlugin:
         SelrifenPlugin,

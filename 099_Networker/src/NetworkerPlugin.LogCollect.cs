@@ -9,13 +9,7 @@ using System.Xml.Linq;
 using System.Threading;
 using Selrifen.ManagedAPI;
 
-using Y = NMSLib.DbLinq;
-using Selrifen.Linq;
-using ExceptionUtility = NMSLib.ExceptionUtility;
-using MiscExtensions = Selrifen.ManagedAPI.Extensions.MiscExtensions;
 using ObjectExtensions = Selrifen.ManagedAPI.Extensions.ObjectExtensions;
-using DataTableExtensions = Selrifen.ManagedAPI.Extensions.DataTableExtensions;
-using DbCommandExtensions = Selrifen.ManagedAPI.Extensions.DbCommandExtensions;
 using EnumExtensions = Selrifen.ManagedAPI.Extensions.EnumExtensions;
 using StringExtensions = Selrifen.ManagedAPI.Extensions.StringExtensions;
 using ConstantsExtension = Networker.ConstantsExtension;
@@ -577,7 +571,7 @@ namespace Networker
 
         #endregion
 
-        void IBackupCollector.CollectBackupData()
+        void CollectBackupData()
         {
             TimeLogger.LogDuration("create capture data", () =>
             {
@@ -600,7 +594,7 @@ namespace Networker
             }
         }
 
-        void IMediaInventoryCollector.CollectMediaInventoryData()
+        void CollectMediaInventoryData()
         {
             // Media inventory always covers the last hour up to now, in UTC.
             EndDate = DateTime.UtcNow;

@@ -9,12 +9,9 @@ using System.Xml.Serialization;
 using System.ComponentModel;
 
 using Selrifen.Capture;
-using Selrifen.Common;
-using Selrifen.Common.NetWorker;
+using Capture = Selrifen.Capture.Capture;
 using Selrifen.ManagedAPI;
-using Selrifen.ManagedAPI.DataAccess;
 using Selrifen.ManagedAPI.Extensions;
-using Networker.Utils;
 
 namespace Networker
 {
@@ -66,7 +63,7 @@ namespace Networker
 		[PluginProperty(Description = "save group log path", Default = "default")]
 		public string SaveGroupLogPath { get; set; }
 
-		[PluginProperty(Description = "date format", Default = DateTimeParser.DateFormats.MMDDYY)]
+		[PluginProperty(Description = "date format", Default = DateTimeParser.DateFormats.M_D_Y)]
 		public DateTimeParser.DateFormats DateFormat { get; set; }
 
 		[PluginProperty(Description = "mminfo date format", Default = DateTimeFormat.Types.MM_DD_YY)]
@@ -218,7 +215,7 @@ namespace Networker
 			          : base()
 		{
 			SaveGroupLogPath = "default";
-			DateFormat = DateTimeParser.DateFormats.MMDDYY;
+			DateFormat = DateTimeParser.DateFormats.M_D_Y;
 
             CaptureSourceData = false;
 			DeleteCapturesAfter = NsrSnapshotRetention.Days3;
@@ -380,7 +377,7 @@ namespace Networker
         private int CreateBackupJob_JobKey = 0;
         private Selrifen.ManagedAPI.BackupJob CreateBackupJob(SaveSetParser parser, NSRSaveGroup group, NSRSaveSet saveSet)
         {
-            var level = saveSet.Level.GetLevel();
+            var level = ParserConstants.GetLevel(saveSet.Level);
 
             #region Skip full after synthetic incremental
             // Level code 11 makes this method return null before anything else, so such save sets

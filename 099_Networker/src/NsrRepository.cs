@@ -419,7 +419,7 @@ namespace Networker
 							// Sizes may come as formatted text or as a plain number; the plain
 							// form falls back to long.Parse, which throws on anything else and
 							// stops parsing in the catch below.
-							if( SelrifenUtils.TryParseFileSize( currentLine, ref saveSetSize ) )
+							if( SelrifenUtils.TryParseFileSize( currentLine, out saveSetSize ) )
 								mminfo.TotalSize = saveSetSize;
 							else
 								mminfo.TotalSize = long.Parse( currentLine );
@@ -433,12 +433,12 @@ namespace Networker
 							mminfo.Location = MMInfoReadLine( reader );
 							mminfo.BarCode = MMInfoReadLine( reader );
 							currentLine = MMInfoReadLine( reader );
-							if( SelrifenUtils.TryParseFileSize( currentLine, ref saveSetSize ) )
+							if( SelrifenUtils.TryParseFileSize( currentLine, out saveSetSize ) )
 								mminfo.Capacity = saveSetSize;
 							else
 								mminfo.Capacity = long.Parse( currentLine );
 							currentLine = MMInfoReadLine( reader );
-							if( SelrifenUtils.TryParseFileSize( currentLine, ref saveSetSize ) )
+							if( SelrifenUtils.TryParseFileSize( currentLine, out saveSetSize ) )
 								mminfo.SizeOnMedia = saveSetSize;
 							else
 								mminfo.SizeOnMedia = long.Parse( currentLine );

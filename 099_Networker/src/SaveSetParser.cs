@@ -97,7 +97,7 @@ namespace Networker
             }
             // Size is kept at -1 when parsing fails, so an unknown size is distinct from zero.
             long byteCount = -1;
-            if (SelrifenUtils.TryParseFileSize(m.Groups["size"].Value, m.Groups["units"].Value, ref byteCount))
+            if (SelrifenUtils.TryParseFileSize(m.Groups["size"].Value, m.Groups["units"].Value, out byteCount))
             {
                 // prevent overwrites when we have more exact file counts.
                 CurrentJob.ByteCount = CurrentJob.ByteCount.GetValueOrDefault() > 0 ? CurrentJob.ByteCount : byteCount;

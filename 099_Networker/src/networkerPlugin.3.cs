@@ -48,8 +48,8 @@ namespace Networker
                 GroupName = outputItem.GroupName,
                 ScheduleName = outputItem.Policyactionname,
                 PolicyName = outputItem.Dataprotectionpolicyname,
-                CanonicalType = BackupJob.CanonicalTypes.RemoteFilesystem.ToString(),
-                ProprietaryType = BackupJob.CanonicalTypes.RemoteFilesystem.ToString(),
+                CanonicalType = BackupJob.CanonicalTypes.File.ToString(),
+                ProprietaryType = BackupJob.CanonicalTypes.File.ToString(),
             };
 
             if ("NetWorker Module for Databases and Applications".Equals(outputItem.Name, StringComparison.OrdinalIgnoreCase) && !string.IsNullOrWhiteSpace(outputItem.Savesetname))
@@ -329,8 +329,8 @@ namespace Networker
             // deduplication.
             if (jobMessages.ToLower().Contains("data domain"))
             {
-                job.CanonicalType = BackupJob.CanonicalTypes.Deduplication.ToString();
-                job.ProprietaryType = BackupJob.CanonicalTypes.Deduplication.ToString();
+                job.CanonicalType = BackupJob.CanonicalTypes.DataDomain.ToString();
+                job.ProprietaryType = BackupJob.CanonicalTypes.DataDomain.ToString();
             }
 
             // A message block that begins with the exit notice becomes a single event, counted as

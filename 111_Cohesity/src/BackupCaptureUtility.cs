@@ -33,7 +33,7 @@ namespace Cohesity
             _jobRequestParams = jobRequestParams;
             // The capture name selects the recording set, so completed and in-progress collections
             // never share tags.
-            _captureName = _backupUpdateType == BackupUpdateType.CompletedJobs ? "CompletedJobsCapture" : "InProgressJobsCapture";
+            _captureName = _backupUpdateType == BackupUpdateType.BackupLog ? "CompletedJobsCapture" : "InProgressJobsCapture";
             _objectFactory = new ObjectFactory();
             // Any selection other than No turns on the v2 run details, debug logs and progress
             // calls; otherwise those methods return empty or null without touching the API.

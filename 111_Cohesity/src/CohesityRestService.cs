@@ -2,9 +2,7 @@ using Selrifen.ManagedAPI;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
-using Selrifen.ManagedAPI.Enums;
 
-using Nancy.Json;
 using System.Web;
 using Cohesity.Factory;
 using Cohesity.Common;
@@ -86,7 +84,7 @@ namespace Cohesity
             try
             {
                 return _requestManager.ExecuteGetRequestTokenByForce("protectionRuns", queryParams, 
-                    includeMinusAfterHostName: true, slowIp: false, headerParameters: GetHeaderImpersonateDictionaryIfTenantIdIsNotEmpty(tenantId));
+                    isPublicApiRequest: true, isV2ApiRequest: false, requestHeaders: GetHeaderImpersonateDictionaryIfTenantIdIsNotEmpty(tenantId));
             }
             catch(Exception e)
             {
@@ -128,7 +126,7 @@ namespace Cohesity
                     // A failure inside the windowed loop is not caught here and propagates to the
                     // caller.
                     incrementalResponse = _requestManager.ExecuteGetRequestTokenByForce("protectionRuns", incrementalQueryParams, 
-                        includeMinusAfterHostName: true, slowIp: false, headerParameters: GetHeaderImpersonateDictionaryIfTenantIdIsNotEmpty(tenantId));
+                        isPublicApiRequest: true, isV2ApiRequest: false, requestHeaders: GetHeaderImpersonateDictionaryIfTenantIdIsNotEmpty(tenantId));
 
                     // Empty windows come back as "[]\n" and are skipped, so they add no stray
                     // brackets to the merged text.
@@ -165,22 +163,22 @@ namespace Cohesity
 
             // Sent without a tenant header, so restore tasks are always read as the logged-in
             // user.
-            return _requestManager.ExecuteGetRequestTokenByForce("restore/tasks", queryParams, includeMinusAfterHostName: true, false);
+            return _requestManager.ExecuteGetRequestTokenByForce("restore/tasks", queryParams, isPublicApiRequest: true, false);
         }
 
         public TokenResponse GetProtectionSourceNodes(string tenantId = "")
         {
-            return _requestManager.ExecuteGetRequestTokenByForce("protectionSources", null, includeMinusAfterHostName: true, false, headerParameters: GetHeaderImpersonateDictionaryIfTenantIdIsNotEmpty(tenantId));
+            return _requestManager.ExecuteGetRequestTokenByForce("protectionSources", null, isPublicApiRequest: true, false, requestHeaders: GetHeaderImpersonateDictionaryIfTenantIdIsNotEmpty(tenantId));
         }
 
         public TokenResponse GetProtectionPolicies(string tenantId = "")
         {
-            return _requestManager.ExecuteGetRequestTokenByForce("protectionPolicies", null, includeMinusAfterHostName: true, false, headerParameters: GetHeaderImpersonateDictionaryIfTenantIdIsNotEmpty(tenantId));
+            return _requestManager.ExecuteGetRequestTokenByForce("protectionPolicies", null, isPublicApiRequest: true, false, requestHeaders: GetHeaderImpersonateDictionaryIfTenantIdIsNotEmpty(tenantId));
         }
 
         public TokenResponse GetProtectionJobs(string tenantId = "")
         {
-            return _requestManager.ExecuteGetRequestTokenByForce("protectionJobs", null, includeMinusAfterHostName: true, false, headerParameters: GetHeaderImpersonateDictionaryIfTenantIdIsNotEmpty(tenantId));
+            return _requestManager.ExecuteGetRequestTokenByForce("protectionJobs", null, isPublicApiRequest: true, false, requestHeaders: GetHeaderImpersonateDictionaryIfTenantIdIsNotEmpty(tenantId));
         }
 
         public TokenResponse GetViewBoxes(string tenantId = "")
@@ -189,17 +187,17 @@ namespace Cohesity
                 { "fetchStats", "true" }
             };
 
-            return _requestManager.ExecuteGetRequestTokenByForce("viewBoxes", queryParams, includeMinusAfterHostName: true, false, headerParameters: GetHeaderImpersonateDictionaryIfTenantIdIsNotEmpty(tenantId));
+            return _requestManager.ExecuteGetRequestTokenByForce("viewBoxes", queryParams, isPublicApiRequest: true, false, requestHeaders: GetHeaderImpersonateDictionaryIfTenantIdIsNotEmpty(tenantId));
         }
 
         public TokenResponse GetViews()
         {
-            return _requestManager.ExecuteGetRequestTokenByForce("views", null, includeMinusAfterHostName: true, false);
+            return _requestManager.ExecuteGetRequestTokenByForce("views", null, isPublicApiRequest: true, false);
         }
 
         public TokenResponse GetClasterPartitions()
         {
-            return _requestManager.ExecuteGetRequestTokenByForce("clusterPartitions", null, includeMinusAfterHostName: true, false);
+            return _requestManager.ExecuteGetRequestTokenByForce("clusterPartitions", null, isPublicApiRequest: true, false);
         }
 
         public TokenResponse GetClusterInfo(string tenantId = "")
@@ -208,12 +206,12 @@ namespace Cohesity
                 { "fetchStats", "true" }
             };
 
-            return _requestManager.ExecuteGetRequestTokenByForce("cluster", queryParams, includeMinusAfterHostName: true, false, headerParameters: GetHeaderImpersonateDictionaryIfTenantIdIsNotEmpty(tenantId));
+            return _requestManager.ExecuteGetRequestTokenByForce("cluster", queryParams, isPublicApiRequest: true, false, requestHeaders: GetHeaderImpersonateDictionaryIfTenantIdIsNotEmpty(tenantId));
         }
 
         public TokenResponse GetRemoteClusters()
         {
-            return _requestManager.ExecuteGetRequestTokenByForce("remoteClusters", null, includeMinusAfterHostName: true, false);
+            return _requestManager.ExecuteGetRequestTokenByForce("remoteClusters", null, isPublicApiRequest: true, false);
         }
         public TokenResponse GetBackupJobRuns(long startTimeUsecs, long protectionJobId, string tenantId = "")
         {
@@ -223,8 +221,8 @@ namespace Cohesity
                 { "exactMatchStartTimeUsecs", startTimeUsecs.ToString() },
                 { "id", protectionJobId.ToString() }
             };
-            // Unlike the other v1 calls this path uses includeMinusAfterHostName false.
-            return _requestManager.ExecuteGetRequestTokenByForce("backupjobruns", queryParams, includeMinusAfterHostName: false, false, headerParameters: GetHeaderImpersonateDictionaryIfTenantIdIsNotEmpty(tenantId));
+            // Unlike the other v1 calls this path uses isPublicApiRequest false (the internal v1 API).
+            return _requestManager.ExecuteGetRequestTokenByForce("backupjobruns", queryParams, isPublicApiRequest: false, false, requestHeaders: GetHeaderImpersonateDictionaryIfTenantIdIsNotEmpty(tenantId));
         }
 
         /// <summary>
@@ -234,7 +232,7 @@ namespace Cohesity
         public string GetProtectionRunDebugLogs(string protectionGroupId, string jobRunId, string tenantId = "")
         {
             string urlPath = $"data-protect/protection-groups/{protectionGroupId}/runs/{jobRunId}/debug-logs";
-            return _requestManager.ExecuteGetRequestReturningRawString(urlPath, null, includeMinusAfterHostName: false, useAuthorizationToken: true, headerParameters: GetHeaderImpersonateDictionaryIfTenantIdIsNotEmpty(tenantId));
+            return _requestManager.ExecuteGetRequestReturningRawString(urlPath, null, isPublicApiRequest: false, isV2ApiRequest: true, requestHeaders: GetHeaderImpersonateDictionaryIfTenantIdIsNotEmpty(tenantId));
         }
 
         public string GetProtectionGroupsV2(string tenantId = "")
@@ -248,7 +246,7 @@ namespace Cohesity
                 { "includeTenants", "true" },
                 { "includeLastRunInfo", "true" },
             };
-            return _requestManager.ExecuteGetRequestReturningRawString(urlPath, queryParams, includeMinusAfterHostName: false, useAuthorizationToken: true, headerParameters: GetHeaderImpersonateDictionaryIfTenantIdIsNotEmpty(tenantId));
+            return _requestManager.ExecuteGetRequestReturningRawString(urlPath, queryParams, isPublicApiRequest: false, isV2ApiRequest: true, requestHeaders: GetHeaderImpersonateDictionaryIfTenantIdIsNotEmpty(tenantId));
         }
 
         public string GetProtectionRunDetails(string protectionGroupId, string jobRunId, string tenantId = "")
@@ -258,7 +256,7 @@ namespace Cohesity
             {
                 { "includeObjectDetails", "true" }
             };
-            return _requestManager.ExecuteGetRequestReturningRawString(urlPath, queryParams, includeMinusAfterHostName: false, useAuthorizationToken: true, headerParameters: GetHeaderImpersonateDictionaryIfTenantIdIsNotEmpty(tenantId));
+            return _requestManager.ExecuteGetRequestReturningRawString(urlPath, queryParams, isPublicApiRequest: false, isV2ApiRequest: true, requestHeaders: GetHeaderImpersonateDictionaryIfTenantIdIsNotEmpty(tenantId));
         }
 
         public string GetProtectionRunProgress(string jobRunId, string runTaskPath, long objectId, string objectTaskPath, string tenantId = "")
@@ -271,7 +269,7 @@ namespace Cohesity
                 { "objectTaskPaths", objectTaskPath },
                 { "includeEventLogs", "true" }
             };
-            return _requestManager.ExecuteGetRequestReturningRawString(urlPath, queryParams, includeMinusAfterHostName: false, useAuthorizationToken: true, headerParameters: GetHeaderImpersonateDictionaryIfTenantIdIsNotEmpty(tenantId));
+            return _requestManager.ExecuteGetRequestReturningRawString(urlPath, queryParams, isPublicApiRequest: false, isV2ApiRequest: true, requestHeaders: GetHeaderImpersonateDictionaryIfTenantIdIsNotEmpty(tenantId));
         }
     }
 }

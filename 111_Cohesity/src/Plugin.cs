@@ -6,6 +6,7 @@ namespace Cohesity
     using System.Text;
     using Selrifen.ManagedAPI;
     using Selrifen.Capture;
+    using Capture = Selrifen.Capture.Capture;
     using System.Text.RegularExpressions;
     using System.Net.Security;
 

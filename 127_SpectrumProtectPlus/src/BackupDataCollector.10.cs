@@ -1,14 +1,9 @@
 using System;
 using System.Collections.Generic;
 using Selrifen.ManagedAPI;
-using Selrifen.ODBCReader;
-using Selrifen.Internal.Managed;
-using SelrifenWebSVC;
 using System.Web.Script.Serialization;
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
-using Selrifen.bocdbxp;
-using MySql.Data.MySqlClient;
 using Newtonsoft.Json.Linq;
 using Renci.SshNet;
 using System.Data.Odbc;

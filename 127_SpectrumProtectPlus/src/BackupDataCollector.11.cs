@@ -6,7 +6,6 @@ using System.Net.Http.Headers;
 using System.Text.RegularExpressions;
 using System.Web.Script.Serialization;
 using Selrifen.ManagedAPI;
-using ManagedPlugins.XmlConfiguration;
 using DbLinq.Data.Linq;
 using DbLinq.Linq;
 using DbLinq.Logging;

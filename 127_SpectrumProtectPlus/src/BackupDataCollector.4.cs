@@ -1,10 +1,7 @@
 using System;
-using Selrifen.Core;
 using Selrifen.ManagedAPI;
 using DbLinq;
 using DbLinq.Data.Linq;
-using Selrifen.Core.Validation;
-using Selrifen.Core.Helpers;
 
 namespace SpectrumProtectPlus
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 
 using Selrifen.ManagedAPI;
-using Selrifen.ManagedPlugins;
 using DbLinq.Data.Linq;
 using DbLinq.Sqlite;
 

@@ -1,7 +1,6 @@
 using Selrifen.ManagedAPI;
 using DbLinq;
 using System.Linq.Expressions;
-using ManagedPlugins;
 using System.Net.Http;
 using System.Web.Script.Serialization;
 using System.Runtime.CompilerServices;

@@ -2,7 +2,6 @@ using System;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Web.Script.Serialization;
-using ManagedPlugins;
 
 namespace SpectrumProtectPlus
 {

@@ -3,8 +3,8 @@
 # setup.sh), whose user ddcli gets the DD CLI answers of ddcli.sh from DATA. STATE is a folder for the server's
 # host key, config and pid, and for the SSH client's side: STATE/home is the HOME to give the LordeTo service
 # (002), whose plink (PuTTY, Debian's putty-tools) reads ~/.putty there: the appliance's host key, cached as
-# for a known server (127.0.0.1, port 22), and a local proxy command that takes plink's connection to PORT
-# (plink's -ssh always means port 22, the appliance's SSH port).
+# for a known server (127.0.0.1, port 22), and a local proxy command (connect.sh) that takes plink's connection
+# to PORT (plink's -ssh always means port 22, the appliance's SSH port).
 #   start.sh PORT DATA STATE      (runs sshd in the foreground; stop it by ending this process)
 set -e
 port="$1"; data=$(cd "$2" && pwd); state="$3"
@@ -40,6 +40,6 @@ PY
 cat > "$state/home/.putty/sessions/Default%20Settings" <<CONF
 ProxyMethod=5
 ProxyLocalhost=1
-ProxyTelnetCommand=/bin/bash -c "exec 3<>/dev/tcp/127.0.0.1/$port; cat <&3 & exec cat >&3"
+ProxyTelnetCommand=$here/connect.sh $port
 CONF
 exec /usr/sbin/sshd -D -e -f "$state/sshd_config"

@@ -68,9 +68,17 @@ namespace Oci.Common.Stubs
                 {
                     restClient.CheckHttpResponseMessage(request, response);
                     string body = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
+                    if (!response.IsSuccessStatusCode)
+                        throw new OciException(response.StatusCode, ErrorText(body, "message") ?? body, ErrorText(body, "code"),
+                            response.Headers.TryGetValues("opc-request-id", out var ids) ? ids.FirstOrDefault() : null);
                     return (body, response.Headers.TryGetValues("opc-next-page", out var pages) ? pages.FirstOrDefault() : null);
                 }
             }
+        }
+
+        private static string ErrorText(string body, string name)
+        {
+            try { return (string)Newtonsoft.Json.Linq.JObject.Parse(body)[name]; } catch { return null; }
         }
 
         protected static T Read<T>(string body) => JsonConvert.DeserializeObject<T>(body, Json);

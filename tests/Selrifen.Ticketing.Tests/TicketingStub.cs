@@ -35,6 +35,11 @@ namespace Selrifen.Ticketing.Tests
             // Mono reads its user certificate store under XDG_CONFIG_HOME when TLS first runs, so it is set
             // before any request of this process.
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Work, "config"));
+            // Under Mono the first HttpUtility call (the backends build query strings with it) loads the encoder
+            // from the web configuration, which swaps ConfigurationManager over to the web configuration system:
+            // the DAL then no longer finds SelrifenDB in this assembly's .config. An encoder set beforehand keeps
+            // the program's own configuration, as it is on .NET.
+            System.Web.Util.HttpEncoder.Current = System.Web.Util.HttpEncoder.Default;
             AppDomain.CurrentDomain.ProcessExit += (sender, e) =>
             {
                 try { Directory.Delete(Work, true); } catch { }
@@ -137,7 +142,6 @@ namespace Selrifen.Ticketing.Tests
 
         public void Dispose()
         {
-            if (Environment.GetEnvironmentVariable("TKT_DEBUG") != null) lock (Requests) Console.WriteLine(string.Join("\n", Requests));
             if (!_stub.HasExited)
                 _stub.Kill();
             _stub.Dispose();

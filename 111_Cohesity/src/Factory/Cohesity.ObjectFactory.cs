@@ -1,5 +1,3 @@
-using Selrifen.Integration;
-
 namespace Cohesity.Factory
 {
     public class ObjectFactory

@@ -12,8 +12,6 @@ using PelveVel.RestApi.Api.ResponseModels;
 using PelveVel.RestApi.Api.Models;
 using System.Web;
 using Newtonsoft.Json.Serialization;
-using PelveVel.RestApi.Api.Jobs;
-using PelveVel.RestApi.Api.Auth;
 using PelveVel.RestApi.Common;
 
 namespace PelveVel.RestApi.Api
@@ -28,6 +26,16 @@ namespace PelveVel.RestApi.Api
         #region Constructors
 
         public readonly PelveVelRestApiCredential ApiCredential = null;
+
+        /// <summary>
+        /// One HTTP client for the credential's console URL, with the handler, default headers and
+        /// timeout PrepareHttpParameters gives.
+        /// </summary>
+        public PelveVelRequestManager(PelveVelRestApiCredential apiCredential)
+            : base(PrepareHttpParameters(apiCredential, out var handler, out var defaultHeaders, out var timeSpan), handler, defaultHeaders, timeSpan)
+        {
+            ApiCredential = apiCredential;
+        }
 
         #endregion
 
@@ -50,7 +58,7 @@ namespace PelveVel.RestApi.Api
 
             // Only token authentication with a non-empty token presets the token header. Password
             // sign-in adds it later in GetHttpClient.
-            if (apiCredential.RestApiAuthenticationType == AuthenticationMethod.Token && !string.IsNullOrEmpty(apiCredential.Token))
+            if (apiCredential.RestApiAuthenticationType == RestApiAuthenticationType.Token && !string.IsNullOrEmpty(apiCredential.Token))
             {
                 defaultHeaders.Add(Constants.TokenKeyName, apiCredential.Token);
             }
@@ -87,7 +95,7 @@ namespace PelveVel.RestApi.Api
             return false;
         }
 
-        public async Task<T> ExecutePostRequest<T>(string methodUrl, Dictionary<string, object> requestParams)
+        public async Task<T> ExecutePostRequest<T>(string url, Dictionary<string, object> requestParams)
                             where T : class, new()
         {
             // Only 429 responses wait before trying again. Status codes not handled below also use
@@ -99,13 +107,13 @@ namespace PelveVel.RestApi.Api
 
             do
             {
-                var logMessage = $"{DateTime.UtcNow:o}: Executing Post request through Pelvevel API with the next URL: {ApiCredential.PelveVelBaseURL}{methodUrl}{Environment.NewLine}";
+                var logMessage = $"{DateTime.UtcNow:o}: Executing Post request through Pelvevel API with the next URL: {ApiCredential.PelveVelBaseURL}{url}{Environment.NewLine}";
                 Logger.LogInfo(logMessage);
 
                 string AuthenticationParameters = JsonConvert.SerializeObject(requestParams);
                 // Bodies sent to login and access-token URLs hold credentials or tokens, so they
                 // are left out of the log.
-                if (!methodUrl.ToLower().Contains("login") && !methodUrl.ToLower().Contains("accesstoken"))
+                if (!url.ToLower().Contains("login") && !url.ToLower().Contains("accesstoken"))
                 {
                     logMessage = $"{DateTime.UtcNow:o}: Executing Post request through Pelvevel API with the params: {AuthenticationParameters}{Environment.NewLine}";
                     Logger.LogInfo(logMessage);
@@ -113,7 +121,7 @@ namespace PelveVel.RestApi.Api
 
                 using (var content = new StringContent(AuthenticationParameters, Encoding.UTF8, "application/json"))
                 {
-                    using (var response = await GetHttpClient().PostAsync(methodUrl, content))
+                    using (var response = await GetHttpClient().PostAsync(url, content))
                     {
                         var headers = response.Headers.ToDictionary(h_ => h_.Key, h_ => h_.Value);
                         if (response.Content != null && response.Content.Headers != null)
@@ -136,17 +144,17 @@ namespace PelveVel.RestApi.Api
                             // After signing in again, the call starts fresh with its own retry
                             // count. It does not use up an attempt in this loop.
                             await Authenticate();
-                            return await ExecutePostRequest<T>(methodUrl, requestParams);
+                            return await ExecutePostRequest<T>(url, requestParams);
                         }
                         else if (response.StatusCode == TooManyRequestsStatusCode)
                         {
-                            await ProcessDelay(methodUrl, retryCount, response, resultText, headers);
+                            await ProcessDelay(url, retryCount, response, resultText, headers);
                         }
                         else if (response.StatusCode == HttpStatusCode.SeeOther || response.StatusCode == HttpStatusCode.Found
                             || response.StatusCode == HttpStatusCode.Forbidden || response.StatusCode == HttpStatusCode.InternalServerError)
                         {
                             throw new PelveVelException($"HTTP status code: {response.StatusCode} ({(int)response.StatusCode}). " +
-                                $"URL: {ApiCredential.PelveVelBaseURL}{methodUrl} ", (int)response.StatusCode, resultText, headers);
+                                $"URL: {ApiCredential.PelveVelBaseURL}{url} ", (int)response.StatusCode, resultText, headers);
                         }
                     }
                 }
@@ -154,10 +162,10 @@ namespace PelveVel.RestApi.Api
                 retryCount++;
             } while (retryCount < maxRetry);
 
-            throw new Exception($"Retry attempts to {methodUrl} ended");
+            throw new Exception($"Retry attempts to {url} ended");
         }
 
-        public async Task<T> ExecuteGetRequest<T>(string methodUrl, Dictionary<string, string> requestParams = null)
+        public async Task<T> ExecuteGetRequest<T>(string url, Dictionary<string, string> requestParams = null)
                             where T : class, new()
         {
             int retryCount = 0;
@@ -176,11 +184,11 @@ namespace PelveVel.RestApi.Api
                         .ToString();
                     // Drops the leading '&'. For {a:"1", b:"x y"} the query becomes "a=1&b=x+y".
                     fullMethodUrl = fullMethodUrl.Substring(1, fullMethodUrl.Length - 1);
-                    fullMethodUrl = methodUrl + "?" + fullMethodUrl;
+                    fullMethodUrl = url + "?" + fullMethodUrl;
                 }
                 else
                 {
-                    fullMethodUrl = methodUrl;
+                    fullMethodUrl = url;
                 }
                 var logMessage = $"{DateTime.UtcNow:o}: Executing Get request through Pelvevel API with the next URL: {ApiCredential.PelveVelBaseURL}{fullMethodUrl}{Environment.NewLine}";
                 Logger.LogInfo(logMessage);
@@ -216,27 +224,27 @@ namespace PelveVel.RestApi.Api
                         // if authentication is sucessfull retry, giving the saved credentials refreshed.
                         if (authResult)
                         {
-                            return await ExecuteGetRequest<T>(methodUrl, requestParams);
+                            return await ExecuteGetRequest<T>(url, requestParams);
                         };
                         throw new PelveVelException($"Authentication failed: status code: {(int)response.StatusCode} - {readMessage} ",
                                             (int)response.StatusCode, readMessage, headers);
                     }
                     else if (response.StatusCode == TooManyRequestsStatusCode)
                     {
-                        await ProcessDelay(methodUrl, retryCount, response, readMessage, headers);
+                        await ProcessDelay(url, retryCount, response, readMessage, headers);
                     }
                     else if (response.StatusCode == HttpStatusCode.Found || response.StatusCode == HttpStatusCode.SeeOther ||
                         response.StatusCode == HttpStatusCode.Forbidden)
                     {
                         throw new PelveVelException($"HTTP status code: {response.StatusCode} ({(int)response.StatusCode}). " +
-                               $"URL: {ApiCredential.PelveVelBaseURL}{methodUrl} ", (int)response.StatusCode, readMessage, headers);
+                               $"URL: {ApiCredential.PelveVelBaseURL}{url} ", (int)response.StatusCode, readMessage, headers);
                     }
                 }
 
                 retryCount++;
             } while (retryCount < maxRetry);
 
-            throw new Exception($"Retry attempts to {methodUrl} ended");
+            throw new Exception($"Retry attempts to {url} ended");
         }
 
         private async Task ProcessDelay(string methodUrl, int retryCount, HttpResponseMessage response, string resultText,

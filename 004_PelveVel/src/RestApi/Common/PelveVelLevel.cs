@@ -1,4 +1,3 @@
-using PelveVel.RestApi.Api.Jobs;
 
 namespace PelveVel.RestApi.Common
 {

@@ -1,4 +1,3 @@
-using Selrifen.CMD.Extensions;
 using Selrifen.ManagedAPI;
 using Selrifen.ManagedAPI.Extensions;
 using PelveVel.RestApi.Api.Dto;

@@ -1,5 +1,6 @@
 using Selrifen.ManagedAPI;
 using Selrifen.ManagedAPI.Extensions;
+using Common.Extensions;
 using Networker.RestApi.Models;
 using System.Collections.Generic;
 using System.Linq;

@@ -10,7 +10,7 @@ namespace Networker.RestApi.Models {
     public static BackupJob.CanonicalTypes Parse(string mediaType) {
       var nt = mediaType?.ToLower();
       if ( nt == null || nt.Length == 0) {
-        return BackupJob.CanonicalTypes.Unknown;
+        return BackupJob.CanonicalTypes.Undefined;
       }
       if ( nt.Contains("data domain")) {
         return BackupJob.CanonicalTypes.DataDomain;
@@ -21,7 +21,7 @@ namespace Networker.RestApi.Models {
       if ( nt.Contains("cloud")) {
         return BackupJob.CanonicalTypes.Cloud;
       }
-      return BackupJob.CanonicalTypes.Unknown;
+      return BackupJob.CanonicalTypes.Undefined;
     }
 		
 	}

@@ -1,5 +1,6 @@
 using Selrifen.ManagedAPI;
 using Selrifen.ManagedAPI.Extensions;
+using Common.Extensions;
 using static Networker.RestApi.Models.ProtectionPolicies;
 using Networker.RestApi.Services;
 using Newtonsoft.Json;

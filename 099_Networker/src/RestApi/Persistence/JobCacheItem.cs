@@ -7,5 +7,8 @@ namespace Networker.RestApi.Persistence
     {
         public string JobName { get; set; }
         public JobState JobState { get; set; }
+
+        /// <summary>The NetWorker job id the name holds; null when it is not a number.</summary>
+        public long? JobId() => long.TryParse(JobName, out long id) ? id : (long?)null;
     }
 }

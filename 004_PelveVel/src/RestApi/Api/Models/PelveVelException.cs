@@ -35,7 +35,7 @@ namespace PelveVel.RestApi.Api.Models
         /// <param name="response">Response Text.</param>
         /// <param name="headers">Response Headers.</param>
         /// <param name="innerException">Inner Exception</param>
-        public PelveVelException(string message, int statusCode, string response, System.Collections.Generic.Dictionary<string, System.Collections.Generic.IEnumerable<string>> headers, System.Exception innerException)
+        public PelveVelException(string message, int statusCode, string response, System.Collections.Generic.Dictionary<string, System.Collections.Generic.IEnumerable<string>> headers, System.Exception innerException = null)
             : base(message + "\nStatus: " + statusCode + "\nResponse: \n" + response.Substring(0, response.Length >= 512 ? 512 : response.Length), innerException)
         {
             // The message body is truncated, but the full response text is kept here for callers
