@@ -11,7 +11,17 @@ using Microsoft.ML;
 namespace Selrifen.MachineLearning
 {
     public static class Utilities
-    {        
+    {
+        /// <summary>
+        /// The folder of the model files: the appSettings value MachineLearningModelsFolder, or
+        /// DalneNo/MachineLearningModels under the local application data folder when it is not set.
+        /// </summary>
+        public static string GetModelFolderPath()
+        {
+            return System.Configuration.ConfigurationManager.AppSettings["MachineLearningModelsFolder"]
+                ?? System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "DalneNo", "MachineLearningModels");
+        }
+
         /// <summary>
         /// Returns count distinct values in [0, maxNumber). Count must not exceed maxNumber, or the
         /// retry loop never ends. A new Random per call can repeat sequences when called in quick

@@ -69,7 +69,7 @@ namespace Networker
             }
             catch (Exception ex)
             {
-                throw new TestConnectionException("Could not connect to the NetWorker server: " + ex.Message, ex);
+                throw new TestConnectionException("Could not connect to the NetWorker server: " + ex.GetBaseException().Message, ex);
             }
         }
 

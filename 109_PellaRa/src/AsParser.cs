@@ -5,7 +5,6 @@ using DbLinq.Data.Linq;
 using System.Net;
 using System.Data.Linq;
 using Selrifen;
-using Selrifen.Data;
 using Selrifen.ManagedAPI;
 using System.Collections.Generic;
 namespace PellaRa

@@ -1,4 +1,3 @@
-using PellaRa.Interface;
 using Selrifen.ManagedAPI;
 using System;
 using System.IO;

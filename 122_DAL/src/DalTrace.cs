@@ -44,7 +44,7 @@ namespace DAL
             NormalT = informational, EVENT = informational,
         }
 
-        public static int AddActivityLog(string message_text, int? request_id, LevelCode level_code, string message_code = "")
+        public static int AddActivityLog(string message_text, int? request_id, LevelCode level_code = LevelCode.informational, string message_code = "")
         {
             using (SqlConnection con = DbHelper.GetConnection(null, "AddActivityLog"))
             {

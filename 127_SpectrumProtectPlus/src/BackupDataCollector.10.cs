@@ -19,7 +19,7 @@ namespace SpectrumProtectPlus
         /// </summary>
         private void CollectInProgressSessions(dynamic jobsessions, ProtectionJob job, ref List<Session> sessions)
         {
-            foreach (var session in jobsessions.sessions)
+            foreach (var session in jobsessions["sessions"])
             {
                 // Case-insensitive match, so "running" or "Running" also pass; every other status
                 // is skipped.

@@ -122,7 +122,7 @@ namespace SpectrumProtectPlus
                     if (task.Result.IsSuccessStatusCode)
                     {
                         dynamic obj = _serializer.DeserializeObject(response);
-                        CollectJobs(obj, out jobs);
+                        CollectJobs(obj, ref jobs);
                     }
                 }
             }
@@ -150,10 +150,10 @@ namespace SpectrumProtectPlus
                                 if (task.Result.IsSuccessStatusCode)
                                 {
                                     dynamic obj = _serializer.DeserializeObject(response);
-                                    // Runs once per running job, and each call overwrites
-                                    // sessions. The usable output is what
-                                    // CollectInProgressSessions adds to _inProgressBackupJobs.
-                                    CollectInProgressSessions(obj, job, out sessions);
+                                    // Runs once per running job, adding to sessions. The usable
+                                    // output is what CollectInProgressSessions adds to
+                                    // _inProgressBackupJobs.
+                                    CollectInProgressSessions(obj, job, ref sessions);
                                 }
                             }
                         }
@@ -200,7 +200,7 @@ namespace SpectrumProtectPlus
                         {
                             file.WriteLine(response);
                             dynamic obj = _serializer.DeserializeObject(response);
-                            CollectJobs(obj, out jobs);
+                            CollectJobs(obj, ref jobs);
                         }
                     }
                 }
@@ -252,7 +252,7 @@ namespace SpectrumProtectPlus
                 // it.
                 string response = file.ReadLine();
                 dynamic obj = _serializer.DeserializeObject(response);
-                CollectJobs(obj, out jobs);
+                CollectJobs(obj, ref jobs);
             }
 
             filename = Path.Combine(path, sessionFileName);
@@ -274,7 +274,7 @@ namespace SpectrumProtectPlus
                         if(response != null)
                         {
                             dynamic obj = _serializer.DeserializeObject(response);
-                            CollectInProgressSessions(obj, job, out sessions);
+                            CollectInProgressSessions(obj, job, ref sessions);
                         }
                     }
                 }

@@ -91,7 +91,7 @@ namespace SpectrumProtectPlus
                         if (match != null && match.Success)
                         {
                             mediaSize = 0;
-                            if (SelrifenUtils.TryParseFileSize(match.Groups["mediasize"].Value, match.Groups["measure"].Value, ref mediaSize))
+                            if (SelrifenUtils.TryParseFileSize(match.Groups["mediasize"].Value, match.Groups["measure"].Value, out mediaSize))
                             {
                                 clone.ByteCount = mediaSize;
                             }

@@ -122,7 +122,7 @@ namespace SpectrumProtectPlus
                     if (match2 != null && match2.Success)
                     {
                       long result = 0;
-                      if (SelrifenUtils.TryParseFileSize(match2.Groups["mediasize"].Value, match2.Groups["measure"].Value, ref result))
+                      if (SelrifenUtils.TryParseFileSize(match2.Groups["mediasize"].Value, match2.Groups["measure"].Value, out result))
                         job.ByteCount = new long?(result);
                     }
                   }
@@ -165,7 +165,7 @@ namespace SpectrumProtectPlus
                   if (match1 != null && match1.Success)
                   {
                     long result = 0;
-                    if (SelrifenUtils.TryParseFileSize(match1.Groups["mediasize"].Value, match1.Groups["measure"].Value, ref result))
+                    if (SelrifenUtils.TryParseFileSize(match1.Groups["mediasize"].Value, match1.Groups["measure"].Value, out result))
                       backupJob.ByteCount = new long?(result);
                   }
                   match1 = BackupDataCollector.mediaSizeOracle.Match(str);
@@ -237,7 +237,7 @@ namespace SpectrumProtectPlus
                   if (match1 != null && match1.Success)
                   {
                     long result = 0;
-                    if (SelrifenUtils.TryParseFileSize(match1.Groups["mediasize"].Value, match1.Groups["measure"].Value, ref result))
+                    if (SelrifenUtils.TryParseFileSize(match1.Groups["mediasize"].Value, match1.Groups["measure"].Value, out result))
                       backupJob.ByteCount = new long?(result);
                   }
                   if (backupJob.LevelName == this.defaultLevelName)

@@ -26,7 +26,7 @@ namespace SpectrumProtectPlus
                 string jobJson = sr.ReadLine();
                 dynamic jobDeserialized = _serializer.DeserializeObject(jobJson);
 
-                CollectJobs(jobDeserialized, out protectionJobs);
+                CollectJobs(jobDeserialized, ref protectionJobs);
             }
 
             string fullSessionFilePath = System.IO.Path.Combine(path, sessionFileName);
@@ -42,9 +42,9 @@ namespace SpectrumProtectPlus
                     if (sessionJson != null)
                     {
                         dynamic sessionDeserialized = _serializer.DeserializeObject(sessionJson);
-                        // sessions is reassigned by each call through out, so only the list
-                        // produced for the last paired job is iterated below.
-                        CollectSessions(sessionDeserialized, protectionJob, out sessions, true);
+                        // Each call adds the paired job's sessions to sessions; all of them are
+                        // iterated below.
+                        CollectSessions(sessionDeserialized, protectionJob, ref sessions, true);
                     }
                     else
                     {

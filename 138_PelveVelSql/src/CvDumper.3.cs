@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
-using Selrifen.Integration;
 using Selrifen.ManagedAPI;
 using PelveVel;
 
@@ -10,12 +9,6 @@ namespace PelveVelSql
 {
     public partial class CvDumper
     {
-        /// <summary>
-        /// Connection helper used to create the command; it must be set before DumpInProgressData
-        /// is enumerated.
-        /// </summary>
-        private SQLUtils Sql;
-
         #region In Progress
 
         /// <summary>
@@ -28,7 +21,7 @@ namespace PelveVelSql
             // Counts only the jobs actually yielded, so rows skipped for a null Key are not
             // included in the final trace total.
             var count = 0;
-            this.TraceLog("PelveVel: Dumping InProgress jobs...");
+            TraceLog("PelveVel: Dumping InProgress jobs...");
             using (var cmd = this.Sql.CreateCommand())
             {
                 cmd.CommandText =
@@ -342,7 +335,7 @@ namespace PelveVelSql
 
                 // Logs the full batch text so the query that was actually sent can be checked
                 // against the server schema.
-                this.TraceLog("PelveVel executing query:\n{0}", cmd.CommandText);
+                TraceLog("PelveVel executing query:\n{0}", cmd.CommandText);
 
                 // The rows come from the EXEC inside the batch. The CREATE, INSERT and DROP
                 // statements return no result set, so this reader sees only the UNION result.
@@ -366,7 +359,7 @@ namespace PelveVelSql
                 reader.Close();
             }
             // Reports how many jobs were yielded, not how many rows the query returned.
-            this.TraceLog("PelveVel: {0} InProgress jobs dumped.", count);
+            TraceLog("PelveVel: {0} InProgress jobs dumped.", count);
         }
         #endregion
     }

@@ -8,12 +8,6 @@ namespace PelveVelSql {
 	public partial class CvDumper {
 		
 		/// <summary>
-		/// Shared command factory for every dump query in this partial class; each method disposes
-		/// the command it creates.
-		/// </summary>
-		SQLUtils Sql;
-
-		/// <summary>
 		/// Lazy iterator: nothing runs until the caller enumerates, and the reader stays open while
 		/// the caller holds the sequence. The count is logged only if enumeration runs to the end,
 		/// so an early break skips the closing trace line.

@@ -1,6 +1,4 @@
-using Selrifen.IntegrationService;
 using PelveVel;
-using PelveVelSql.WebClient;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
@@ -59,7 +57,7 @@ namespace PelveVelSql
 
       // The connection is opened once here and reused by every dump query.
       SqlTransport sqlTransport = new SqlTransport(new SqlTransportParameters(server, sqlServer, sqlInstance, sqlDatabase, user, pwd, databaseAuthentication));
-      Sql = sqlTransport.GetDatabaseConnection(connectionTimeout: DefaultConnectionTimeoutInSeconds);
+      Sql = sqlTransport.GetDatabaseConnection(connectionTimeoutInSeconds: DefaultConnectionTimeoutInSeconds);
     }
 
     public CvRepository DumpBackupLog(long startDate, long endDate, string outputFileName, string server, bool collectCopyDetails, 

@@ -55,6 +55,7 @@ namespace Selrifen.DataCollection.CLI.Tests
     /// through the SDK's endpoint setting AWS_ENDPOINT_URL; one region (us-east-1). Snapshot dates are milliseconds
     /// since 1970 (UTC).
     /// </summary>
+    [Collection("AWS_ENDPOINT_URL")]
     public class CPMAwsTests : IClassFixture<CpmApplianceStub>
     {
         private const string From = "2024-03-01T00:00:00Z", To = "2024-03-02T00:00:00Z";

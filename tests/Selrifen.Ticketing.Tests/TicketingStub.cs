@@ -67,13 +67,14 @@ namespace Selrifen.Ticketing.Tests
                     else
                         lock (Requests) Requests.Add(e.Data);
                 };
-                _stub.ErrorDataReceived += (sender, e) => { };
+                var errors = new System.Text.StringBuilder();
+                _stub.ErrorDataReceived += (sender, e) => { lock (errors) errors.AppendLine(e.Data); };
                 _stub.BeginOutputReadLine();
                 _stub.BeginErrorReadLine();
                 if (!listening.Task.Wait(60000))
                 {
                     Dispose();
-                    throw new InvalidOperationException("HttpStub did not start.");
+                    throw new InvalidOperationException("HttpStub did not start (exited: " + _stub.HasExited + "; output: " + string.Join(" / ", Requests) + "; errors: " + errors + ").");
                 }
                 Port = new Uri(listening.Task.Result).Port;
                 if (!_trusted)

@@ -121,7 +121,7 @@ namespace PelveVel.RestApi
         )
         {
             this.ApiHostName = string.IsNullOrEmpty(apiHostName) ? base.Server : apiHostName;
-            this.SSLCertificate = sslCertificate == YesNoSelection.Yes ? "http" : "https";
+            this.SSLCertificate = sslCertificate == YesNoSelection.Yes ? "https" : "http";
             this.ApiPort = apiPort == 0 ? 80 : apiPort;
             this.ApiVersion = apiVersion;
             this.RestApiAuthenticationType = restApiAuthenticationType;
@@ -208,7 +208,7 @@ namespace PelveVel.RestApi
                             Logger.LogDomError("Test connection failed getting ServerVersion.");
                             throw new TestConnectionException("Test connection failed getting ServerVersion.");
                         }
-                        if (string.IsNullOrEmpty(Utility.ParseServerVersion(serverVersionResponse)))
+                        if (string.IsNullOrEmpty(Common.Utility.ParseServerVersion(serverVersionResponse)))
                         {
                             Logger.LogDomError("Test connection failed getting ServerVersion.");
                             throw new TestConnectionException(errorMessage);
@@ -438,7 +438,7 @@ namespace PelveVel.RestApi
                             // Keeps the latest job end time seen across all chunks. End times are
                             // epoch seconds and are converted to UTC before the comparison. This
                             // value becomes the repository's latest completion date.
-                            lastJobDate = lastJobDate < lastEndTime.EpochTimeSecondsToUniversalDateTime() ? lastEndTime.EpochTimeSecondsToUniversalDateTime() : lastJobDate;
+                            lastJobDate = lastJobDate < SelrifenUtils.EpochTimeSecondsToUniversalDateTime(lastEndTime) ? SelrifenUtils.EpochTimeSecondsToUniversalDateTime(lastEndTime) : lastJobDate;
 
                             Logger.LogDomInfo($"Mapping {chunkSize} Backup jobs...");
                             var currentChunkBackupJobs = jobMapper.GetBackupJobs(chuckedJobs, out currentChunkBackupClients, out currentChunkPolicyClients, out currentChunkPolicyTargets);

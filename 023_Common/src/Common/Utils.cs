@@ -128,6 +128,22 @@ namespace Common
         }
 
         /// <summary>
+        /// As ToInt(value, defaultValue), raised to minValue when it is below it.
+        /// </summary>
+        public static int ToInt(this string value, int defaultValue, int minValue)
+        {
+            return Math.Max(value.ToInt(defaultValue), minValue);
+        }
+
+        /// <summary>
+        /// The text as a bool ("true"/"false", any case), or defaultValue when it is not one (null included).
+        /// </summary>
+        public static bool ToBool(this string value, bool defaultValue)
+        {
+            return bool.TryParse(value, out bool result) ? result : defaultValue;
+        }
+
+        /// <summary>
         /// SQL literal of an optional int: the number, or NULL.
         /// </summary>
         public static string NInt(int? value)

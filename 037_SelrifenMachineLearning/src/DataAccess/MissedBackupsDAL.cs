@@ -40,8 +40,9 @@ namespace Selrifen.MachineLearning.DataAccess
         /// On failure this sets gotError and returns an empty list, so the caller can skip this
         /// client for now and train it on a later run.
         /// </summary>
-        public List<MissedBackupJob> GetMissedBackupJobsForTraining(DateTime startDate, DateTime endDate, int serverId, int clientId, ref bool gotError)
+        public List<MissedBackupJob> GetMissedBackupJobsForTraining(DateTime startDate, DateTime endDate, int serverId, int clientId, out bool gotError)
         {
+            gotError = false;
             try
             {
                 DataSet dsJobs = BackupJobDAL.Instance.GetMissedBackupJobsForTraining(_minJobDates, startDate, endDate, serverId, clientId, _sqlTimeOut);
@@ -60,8 +61,6 @@ namespace Selrifen.MachineLearning.DataAccess
             }
             catch (Exception ex)
             {
-                // gotError is only ever set to true here, never cleared, so one failure across
-                // several calls stays flagged.
                 gotError = true;
                 Log.Error($"{_serviceName}: Error getting JobsByClient for Server:{serverId} Client:{clientId}. It will be trained the next execution.", ex);
                 return new List<MissedBackupJob>();

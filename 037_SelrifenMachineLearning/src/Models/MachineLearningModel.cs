@@ -27,22 +27,13 @@ namespace Selrifen.MachineLearning.Models
             _modelName = modelName;
             _model = model;
             _intervalDaysToTryABetterModel = intervalDaysToTryABetterModel;
-            // The result is the local application data folder, then
-            // "\DalneNo\MachineLearningModels\<modelName>\<ModelFile>.zip". Path.Combine keeps
-            // the leading backslash, so plain concatenation joins the parts. For example, with
-            // model "jobs" and ModelFile "m1", the path ends in
-            // "...\MachineLearningModels\jobs\m1.zip".
-            _modelFilePath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) +
-                             Path.Combine("\\DalneNo\\MachineLearningModels", modelName) + "\\" +
-                             _model.ModelFile + ".zip";
+            // The result is the models folder, then "<modelName>/<ModelFile>.zip". For example,
+            // with model "jobs" and ModelFile "m1", the path ends in "MachineLearningModels/jobs/m1.zip".
+            _modelFilePath = Path.Combine(Utilities.GetModelFolderPath(), modelName, _model.ModelFile + ".zip");
             // Training and test data share the "TrainingData" subfolder and differ only in their
             // suffix, so one ModelFile value names all three files.
-            _modelFileTrainDataPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) +
-                             Path.Combine("\\DalneNo\\MachineLearningModels", modelName) + "\\TrainingData\\" +
-                             _model.ModelFile + "_trainingData.csv";
-            _modelFileTestDataPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) +
-                             Path.Combine("\\DalneNo\\MachineLearningModels", modelName) + "\\TrainingData\\" +
-                             _model.ModelFile + "_testData.csv";
+            _modelFileTrainDataPath = Path.Combine(Utilities.GetModelFolderPath(), modelName, Constants.TrainingDataPath, _model.ModelFile + "_trainingData.csv");
+            _modelFileTestDataPath = Path.Combine(Utilities.GetModelFolderPath(), modelName, Constants.TrainingDataPath, _model.ModelFile + "_testData.csv");
             _minimumBackupJobsToGenerateModel = minimumBackupJobsToGenerateModel;
         }
 
@@ -221,7 +212,7 @@ namespace Selrifen.MachineLearning.Models
             }
         }
 
-        public bool AllowToBeTrained(DateTime? lastfeedbackDate)
+        public bool AllowToBeTrained(DateTime? lastfeedbackDate = null)
         {
             // Training is allowed in four cases: an unsaved model (ModelId 0) that is requested or
             // has no status; a saved model whose last check is older than the interval; an active

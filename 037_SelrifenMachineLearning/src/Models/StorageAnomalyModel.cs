@@ -233,7 +233,7 @@ namespace Selrifen.MachineLearning.Models
             if (storageUnitSizes == null || !storageUnitSizes.Any()) return new List<AnomalyDataPoint>();
 
             // Get Statistic information for the storage units            
-            this.RefineValues(storageUnitSizes.Select(d => d.IncrementalSizeInMB));
+            this.RefineValues(storageUnitSizes.Select(d => (double)d.IncrementalSizeInMB));
 
             // minDate is the earliest reading date. It is recorded here alongside the statistics.
             minDate = storageUnitSizes.Select(x => x.SizeDate).Min();

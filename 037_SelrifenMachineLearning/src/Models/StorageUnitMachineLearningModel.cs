@@ -45,14 +45,12 @@ namespace Selrifen.MachineLearning.Models
             _intervalDaysToTryABetterModel = intervalDaysToTryABetterModel;
             _minimumStorageUnitSizesToGenerateModel = minimumStorageUnitSizesToGenerateModel;
 
-            // Path.Combine keeps the leading backslash of its first argument, so plain
-            // concatenation onto the app-data folder yields a valid path. For example, modelName
-            // "A" and ModelFile "m" give <LocalAppData>\DalneNo\MachineLearningModels\A\m.zip.
-            _modelFilePath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + Path.Combine("\\DalneNo\\MachineLearningModels", modelName) + "\\" + _model.ModelFile + ".zip";
+            // For example, modelName "A" and ModelFile "m" give <models folder>/A/m.zip.
+            _modelFilePath = Path.Combine(Utilities.GetModelFolderPath(), modelName, _model.ModelFile + ".zip");
             // Training and test data sit in a TrainingData subfolder next to the model file.
             // SaveTrainData and SaveTestData write JSON here, not comma-separated rows.
-            _modelFileTrainDataPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + Path.Combine("\\DalneNo\\MachineLearningModels", modelName) + "\\TrainingData\\" + _model.ModelFile + "_trainingData.csv";
-            _modelFileTestDataPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + Path.Combine("\\DalneNo\\MachineLearningModels", modelName) + "\\TrainingData\\" + _model.ModelFile + "_testData.csv";
+            _modelFileTrainDataPath = Path.Combine(Utilities.GetModelFolderPath(), modelName, Constants.TrainingDataPath, _model.ModelFile + "_trainingData.csv");
+            _modelFileTestDataPath = Path.Combine(Utilities.GetModelFolderPath(), modelName, Constants.TrainingDataPath, _model.ModelFile + "_testData.csv");
         }
 
         private static void GenerateJsonFile<T>(IEnumerable<T> data, string filePath)

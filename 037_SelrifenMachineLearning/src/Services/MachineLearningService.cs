@@ -30,12 +30,7 @@ namespace Selrifen.MachineLearning.Services
                         
         }
 
-        /// <summary>
-        /// The path is built with a literal backslash, so it only forms a valid nested path on
-        /// Windows.
-        /// </summary>
-        private string GetFolderPath() =>  Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData)
-                + @"\DalneNo\MachineLearningModels";
+        private string GetFolderPath() => Utilities.GetModelFolderPath();
 
         private string CreateModelFilesDirectory(string modelName)
         {            
@@ -46,12 +41,12 @@ namespace Selrifen.MachineLearning.Services
             }
             // modelName is used unchanged as a folder name, so it must hold no characters that are
             // illegal in paths.
-            folderPath = folderPath + @"\" + modelName;
+            folderPath = Path.Combine(folderPath, modelName);
             if (!Directory.Exists(folderPath))
             {
                 Directory.CreateDirectory(folderPath);
             }
-            var trainingDataFolderPath = folderPath + @"\TrainingData";
+            var trainingDataFolderPath = Path.Combine(folderPath, Constants.TrainingDataPath);
             if(!Directory.Exists(trainingDataFolderPath))
             {
                 Directory.CreateDirectory(trainingDataFolderPath);

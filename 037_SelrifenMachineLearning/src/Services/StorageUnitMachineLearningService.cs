@@ -26,7 +26,7 @@ namespace Selrifen.MachineLearning.Services
 
         private string GetFolderPath()
         {
-            return $@"{Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData)}\DalneNo\MachineLearningModels";
+            return Utilities.GetModelFolderPath();
         }
 
         private string CreateModelFilesDirectory(string modelName)
@@ -37,13 +37,13 @@ namespace Selrifen.MachineLearning.Services
                 System.IO.Directory.CreateDirectory(modelPath);
             }
 
-            modelPath = modelPath + $@"\{modelName}";
+            modelPath = System.IO.Path.Combine(modelPath, modelName);
             if (!System.IO.Directory.Exists(modelPath))
             {
                 System.IO.Directory.CreateDirectory(modelPath);
             }
 
-            var trainingDataPath = modelPath + @"\TrainingData";
+            var trainingDataPath = System.IO.Path.Combine(modelPath, Constants.TrainingDataPath);
             if (!System.IO.Directory.Exists(trainingDataPath))
             {
                 System.IO.Directory.CreateDirectory(trainingDataPath);

@@ -1,15 +1,12 @@
 using Selrifen.ManagedAPI;
 using Selrifen.ManagedAPI.Extensions;
-using RubrikSecurityCloud.Bll.Check;
 using RubrikSecurityCloud.Bll.Collectors;
 using RubrikSecurityCloud.Bll.Helpers;
 using RubrikSecurityCloud.Bll.Mappers;
-using RubrikSecurityCloud.Bll.Validators;
 using RubrikSecurityCloud.Common;
 using RubrikSecurityCloud.Dto;
 using RubrikSecurityCloud.IoC.Repositories;
 using RubrikSecurityCloud.IoC.Services;
-using RubrikSecurityCloud.Vsa.Models;
 using System;
 using System.Collections.Generic;
 using System.Linq;

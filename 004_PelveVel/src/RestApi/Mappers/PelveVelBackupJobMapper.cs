@@ -56,7 +56,7 @@ namespace PelveVel.RestApi.Mappers
 
         public string GetServerVersion(ServerVersionRsp serverVersionRsp)
         {
-            return Utility.ParseServerVersion(serverVersionRsp);
+            return Common.Utility.ParseServerVersion(serverVersionRsp);
         }
 
         /// <summary>
@@ -315,7 +315,7 @@ namespace PelveVel.RestApi.Mappers
             string levelName = string.IsNullOrEmpty(pelveVelJob.JobSummary.BackupLevelName) ? operationName : pelveVelJob.JobSummary.BackupLevelName;
             // A missing backup level becomes -1 and is passed to Utility.GetLevel as is.
             int levelCode = pelveVelJob.JobSummary.BackupLevel.HasValue ? pelveVelJob.JobSummary.BackupLevel.Value : -1;
-            Level level = Utility.GetLevel(levelCode, levelName, backupType);
+            Level level = Common.Utility.GetLevel(levelCode, levelName, backupType);
 
             BackupStatus backupStatus = pelveVelJob.JobSummary.GetJobBackupStatus();
             string errorCode = pelveVelJob.GetErrorCode(backupStatus);            

@@ -1,0 +1,90 @@
+using Xunit;
+
+namespace Selrifen.DataCollection.CLI.Tests
+{
+    /// <summary>
+    /// The legacy start running NetWorker (099) in its REST API mode (NetWorkerVersion "Rest API") against HttpStub
+    /// standing in for the NetWorker REST API v3 (TestData/Networker, basic authentication). Times in TestData are
+    /// UTC.
+    /// </summary>
+    public class NetworkerTests
+    {
+        private const string From = "2024-03-01T00:00:00Z", To = "2024-03-02T00:00:00Z";
+
+        private static int Run(LegacyRun run, string task, string password = "secret", int? port = null) =>
+            run.Cli(task, "-s", "127.0.0.1", "-e", "NetWorker", "-from", From, "-to", To, "-properties", run.Properties(
+                ("NetWorkerVersion", "Rest API"), ("ApiUsername", "admin"), ("ApiPassword", password),
+                ("ApiWebUIPort", (port ?? run.Port).ToString()), ("PlaybackCapture", "false")));
+
+        [Fact]
+        public void Test_connection_reads_the_pools_and_fails_on_a_wrong_password_or_a_closed_port()
+        {
+            using (var run = new LegacyRun("Networker"))
+            {
+                Assert.True(Run(run, "-tc") == 0, run.Output);
+                Assert.Contains("NetWorker: REST API answered with 2 pools.", run.Output);
+
+                Assert.Equal(1, Run(run, "-tc", password: "wrong"));
+                Assert.Contains("TestConnectionException: Could not connect to the NetWorker server: The HTTP status code of the response was not expected. URL: pools. Response (401)", run.Output);
+
+                Assert.Equal(1, Run(run, "-tc", port: LegacyRun.ClosedPort()));
+                Assert.Contains("TestConnectionException: Could not connect to the NetWorker server:", run.Output);
+            }
+        }
+
+        /// <summary>
+        /// Save jobs that ended in the window become backup jobs (the workflow job does not): level, group, policy,
+        /// action and retention are read from the save command, the media type from the pool. The job still active
+        /// in the window is cached as incomplete and, finished when it is looked up again, is collected by the recheck.
+        /// </summary>
+        [Fact]
+        public void Backup_log_holds_the_finished_save_jobs_and_the_rechecked_unfinished_one()
+        {
+            using (var run = new LegacyRun("Networker"))
+            {
+                Assert.True(Run(run, "-b") == 0, run.Output);
+                Assert.Contains("RecheckUnfinishedTargetItemsStrategy we still have 0 incomplete jobs on Networker.", run.Output);
+                Assert.Equal(new[]
+                {
+                    "job-101|fs01.example.com|/data|incr|Incremental|Data Domain|Filesystems|Gold|backup|1709287260000|1200000|1048576000|120|1711879260000",
+                    "job-102|db01.example.com|/var/lib/db|full|Full|Data Domain|Filesystems|Gold|backup|1709287500000|300000|0|0|1711879500000",
+                    "job-103|fs01.example.com|/home|incr|Incremental|Data Domain|Filesystems|Gold|backup|1709287920000|1800000|512000000|30|1711879920000",
+                }, run.Query("SELECT key, clientname, targetname, levelname, canonicallevel, canonicaltype, groupname, policyname, schedulename, " +
+                             "startdate, jobduration, bytecount, filecount, expirationdate FROM backupjob ORDER BY key"));
+                Assert.Equal(new[]
+                {
+                    "job-102|0|0|Job Indications: save: unable to read /var/lib/db: Permission denied",
+                    "job-102|1|16384|Job failed with exit code: 1 and completion status: Failed",
+                }, run.Query("SELECT jobkey, errorcount, errorset, messagetext FROM backupevent WHERE jobkey = 'job-102' ORDER BY ordinal"));
+            }
+        }
+
+        [Fact]
+        public void Policy_holds_the_protection_policies_with_a_schedule_per_action_activity_and_their_group_clients()
+        {
+            using (var run = new LegacyRun("Networker"))
+            {
+                Assert.True(Run(run, "-p") == 0, run.Output);
+                Assert.Equal(new[] { "Gold|Gold protection|Backup|1" }, run.Query("SELECT policy_name, policy_description, policy_type, enabled FROM policy_info"));
+                Assert.Equal(new[] { "Filesystems:backup:full", "Filesystems:backup:incr" },
+                    run.Query("SELECT schedule_name FROM policy_schedule ORDER BY schedule_name"));
+                Assert.Equal(new[] { "db01.example.com|/var/lib/db", "fs01.example.com|/data, /home" },
+                    run.Query("SELECT c.client_name, t.target_name FROM policy_client c JOIN policy_target t ON t.client_id = c.client_id ORDER BY c.client_name"));
+            }
+        }
+
+        [Fact]
+        public void Media_inventory_holds_the_pools_volumes_and_devices()
+        {
+            using (var run = new LegacyRun("Networker"))
+            {
+                Assert.True(Run(run, "-mi") == 0, run.Output);
+                Assert.Equal(new[] { "DataDomain|250000000000|Data Domain", "Default|800000000|adv_file" },
+                    run.Query("SELECT poolname, bytecount, canonicaltype FROM media_pool_inventory_record ORDER BY poolname"));
+                Assert.Equal(new[] { "dd01.example.com.001|DataDomain|dd01|1709289000000", "default.001|Default|nw01|1708425000000" },
+                    run.Query("SELECT volumename, poolname, libraryname, allocationdate FROM media_volume_inventory_record ORDER BY volumename"));
+                Assert.Equal(new[] { "rd=nw01:dd01_dev1|Data Domain" }, run.Query("SELECT devicename, typename FROM media_device_inventory_record"));
+            }
+        }
+    }
+}
