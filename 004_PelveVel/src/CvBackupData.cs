@@ -1158,7 +1158,7 @@ namespace PelveVel
 		/// Storage is what LINQ to SQL uses to find the member behind this column, so check it
 		/// before changing the field or the property.
 		/// </summary>
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="Encrypted", Name="encrypted", DbType="text", AutoSync=AutoSync.Never)]
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_encrypted", Name="encrypted", DbType="text", AutoSync=AutoSync.Never)]
 		[global::System.Diagnostics.DebuggerNonUserCode()]
 		public string Encrypted
 		{

@@ -4,10 +4,9 @@ using System.Data.Common;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
-using Selrifen.Connector;
 using Selrifen.ManagedAPI;
 using Npgsql;
-using Veeam.GalveDex;
+using GalveDex;
 using Veeam.VeeamFetch;
 
 namespace Veeam

@@ -13,13 +13,16 @@ namespace Selrifen.MachineLearning
     public static class Utilities
     {
         /// <summary>
-        /// The folder of the model files: the appSettings value MachineLearningModelsFolder, or
-        /// DalneNo/MachineLearningModels under the local application data folder when it is not set.
+        /// The folder of the model files: the appSettings value MachineLearningModelsFolder (a relative
+        /// one under the program's folder), or DalneNo/MachineLearningModels under the local application
+        /// data folder when it is not set.
         /// </summary>
         public static string GetModelFolderPath()
         {
-            return System.Configuration.ConfigurationManager.AppSettings["MachineLearningModelsFolder"]
-                ?? System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "DalneNo", "MachineLearningModels");
+            string folder = System.Configuration.ConfigurationManager.AppSettings["MachineLearningModelsFolder"];
+            return string.IsNullOrEmpty(folder)
+                ? System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "DalneNo", "MachineLearningModels")
+                : System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, folder);
         }
 
         /// <summary>

@@ -68,8 +68,8 @@ namespace Selrifen.Rubrik
         [PluginProperty(Description = "CDM Hostname or IP", IsHidden = true)]
         public string ApiHostname { get; set; }
         
-        [PluginProperty(Description = "Capture mode", Default = Capture.Capture.None, IsHidden = true)]
-        public Capture.Capture CaptureMode { get; set; }
+        [PluginProperty(Description = "Capture mode", Default = Selrifen.Capture.Capture.None, IsHidden = true)]
+        public Selrifen.Capture.Capture CaptureMode { get; set; }
         [PluginProperty(Description = "ArchiveSelection", Default = Selrifen.ManagedAPI.ArchiveSelection.DefaultOff, IsHidden = true)]
         public ArchiveSelection ArchiveSelection { get; set; }
                 
@@ -526,11 +526,11 @@ namespace Selrifen.Rubrik
             var modeString = string.Empty;
             switch (CaptureMode)
             {
-                case Capture.Capture.Capture:
+                case Selrifen.Capture.Capture.Capture:
                     modeString = "capture";
                     Logger.LogDomInfo("Plugin is running in 'capture' mode");
                     break;
-                case Capture.Capture.Playback:
+                case Selrifen.Capture.Capture.Playback:
                     modeString = "playback";
                     Logger.LogDomInfo("Plugin is running in 'playback' mode");
                     break;

@@ -14,7 +14,8 @@ using PelveVelMetallic.IoC.Services;
 using PelveVelMetallic.IoC.Repositories;
 using System.Diagnostics;
 using System.Threading;
-using PelveVelMetallic.Common.Constants;
+using static PelveVelMetallic.Common.Constants;
+using PelveVel.RestApi.Common;
 
 namespace PelveVelMetallic
 {
@@ -446,14 +447,14 @@ namespace PelveVelMetallic
 
                 // To avoid Exceptions when the number of parallel collections is too high, we set it to 1 for now.
                 ushort maximumNumberOfParallelCollections = 1;
-                // The auth token is created with renewUntil false regardless of the RenewableUntil
-                // property, which this method never reads.
+                // The auth token is kept in a file of the working folder, not in the registry; the
+                // RenewableUntil property is never read here.
                 serviceCollection.AddSingleton(new ApiRepositoryOptions() { 
                     RetryWaitTime = retryWaitTime, 
                     MaxRetries = maxRetries, 
                     PageSize = pageSize,
                     MaxParallelCollections = maximumNumberOfParallelCollections,
-                    AuthToken = AuthTokenFactory.Create(Repository.WorkingDir, Server, AccessToken, RefreshToken, renewUntil: false)
+                    AuthToken = AuthTokenFactory.Create(Repository.WorkingDir, Server, AccessToken, RefreshToken, saveToRegistry: false)
                 });
 
                 // Register dependencies, for Scoped or Transient, the instance will only being created "Once Per Scoped" for the Scoped case, and every time for the Transient case.

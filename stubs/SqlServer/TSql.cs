@@ -176,6 +176,22 @@ static class TSql
         while (pos < t.Count && t[pos].IsSym(";")) pos++;
         if (pos >= t.Count) return null;
         var first = t[pos];
+        if (first.Is("WITH"))
+        {
+            // WITH cte AS (...) INSERT ... SELECT / SELECT: MariaDB takes the WITH part only in front of a SELECT.
+            var cte = new List<Tok>();
+            int depth = 0;
+            while (pos < t.Count && !(depth == 0 && t[pos].Kind == TK.Word && Starters.Contains(t[pos].Text)))
+            {
+                if (t[pos].IsSym("(")) depth++;
+                else if (t[pos].IsSym(")")) depth--;
+                cte.Add(t[pos++]);
+            }
+            if (ParseStatement(t, ref pos) is not SimpleStmt next) return null;
+            int select = next.Toks.FindIndex(x => x.Is("SELECT"));
+            next.Toks.InsertRange(select < 0 ? 0 : select, cte);
+            return next;
+        }
         if (first.Is("IF"))
         {
             var ifs = new IfStmt();
@@ -574,10 +590,13 @@ static class TSql
         for (int i = a; i < b; i++)
         {
             var tok = t[i];
+            string view = CatalogView(t, ref i, b);
+            if (view != null) { Emit(view); continue; }
             bool call = i + 1 < b && t[i + 1].IsSym("(");
             switch (tok.Kind)
             {
                 case TK.Sym:
+                    if (tok.IsSym(".") && i + 1 < b && t[i + 1].IsSym(".")) continue;   // db..table: the default schema
                     Emit(tok.Text, tok.Text is "(" or ")" or "," or "." or ";" or "}");
                     continue;
                 case TK.Str:
@@ -643,6 +662,38 @@ static class TSql
             Emit(tok.Text);
         }
         return sb.ToString();
+    }
+
+    static readonly HashSet<string> ClauseWords = new(StringComparer.OrdinalIgnoreCase)
+    {
+        "WHERE", "JOIN", "INNER", "LEFT", "RIGHT", "FULL", "CROSS", "ON", "ORDER", "GROUP", "HAVING", "UNION", "OPTION",
+    };
+
+    /// <summary>
+    /// SQL Server's catalog names read from another database, as MariaDB's INFORMATION_SCHEMA gives them:
+    /// master..sysdatabases (name) and db.INFORMATION_SCHEMA.TABLES/COLUMNS, whose TABLE_CATALOG is the database
+    /// (MariaDB's TABLE_SCHEMA). Moves i to the name's last token; null for any other token.
+    /// </summary>
+    static string CatalogView(List<Tok> t, ref int i, int b)
+    {
+        if (!(t[i].Kind is TK.Word or TK.QIdent) || !(i + 2 < b && t[i + 1].IsSym("."))) return null;
+        int j = i + 2;
+        if (t[j].IsSym(".")) j++;
+        else if (j + 1 < b && t[j].Text.Equals("dbo", StringComparison.OrdinalIgnoreCase) && t[j + 1].IsSym(".")) j += 2;
+        string view = null;
+        if (j < b && t[i].Text.Equals("master", StringComparison.OrdinalIgnoreCase) && t[j].Is("sysdatabases"))
+            view = "(SELECT SCHEMA_NAME AS name FROM INFORMATION_SCHEMA.SCHEMATA)";
+        else if (j == i + 2 && j + 2 < b && t[j].Is("INFORMATION_SCHEMA") && t[j + 1].IsSym(".") && (t[j + 2].Is("TABLES") || t[j + 2].Is("COLUMNS")))
+        {
+            j += 2;
+            string columns = t[j].Is("TABLES") ? "TABLE_NAME, TABLE_TYPE" : "TABLE_NAME, COLUMN_NAME, ORDINAL_POSITION, IS_NULLABLE, DATA_TYPE";
+            view = $"(SELECT TABLE_SCHEMA AS TABLE_CATALOG, TABLE_SCHEMA, {columns} FROM INFORMATION_SCHEMA.{t[j].Upper} WHERE TABLE_SCHEMA = {Quote(t[i].Text)})";
+        }
+        if (view == null) return null;
+        bool aliased = j + 1 < b && (t[j + 1].Is("AS") || (t[j + 1].Kind is TK.Word or TK.QIdent && !ClauseWords.Contains(t[j + 1].Text)));
+        string name = t[j].Text;
+        i = j;
+        return aliased ? view : view + " AS `" + name + "`";
     }
 
     static string Convert(List<Tok> t, List<(int Start, int End)> args)

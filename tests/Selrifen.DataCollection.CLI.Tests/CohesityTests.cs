@@ -104,6 +104,19 @@ namespace Selrifen.DataCollection.CLI.Tests
             }
         }
 
+        /// <summary>With tenants, jobs, sources and runs are read for each tenant, acting for it (TestData/CohesityTenants).</summary>
+        [Fact]
+        public void Backup_log_of_a_multi_tenant_cluster_holds_the_runs_of_every_tenant()
+        {
+            using (var run = new LegacyRun("CohesityTenants"))
+            {
+                Assert.True(Run(run, "-b") == 0, run.Output);
+                Assert.Equal(new[] { "6001|acme-vm01|Gold|Acme VMs", "7001|globex-fs01|Silver|Globex Files" },
+                    run.Query("SELECT key, clientname, policyname, groupname FROM backupjob ORDER BY key"));
+                Assert.Equal(new[] { "acme-vm01|VMware", "globex-fs01|Linux" }, run.Query("SELECT clientname, client_os FROM client ORDER BY clientname"));
+            }
+        }
+
         /// <summary>Every run, copy and restore task with its status mapped: kSuccess SuccessIP, kFailure FailedIP, kRunning Running.</summary>
         [Fact]
         public void In_progress_jobs_hold_every_run_copy_and_restore_with_its_mapped_status()

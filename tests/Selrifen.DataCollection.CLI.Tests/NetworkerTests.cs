@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Xunit;
 
 namespace Selrifen.DataCollection.CLI.Tests
@@ -85,6 +87,101 @@ namespace Selrifen.DataCollection.CLI.Tests
                     run.Query("SELECT volumename, poolname, libraryname, allocationdate FROM media_volume_inventory_record ORDER BY volumename"));
                 Assert.Equal(new[] { "rd=nw01:dd01_dev1|Data Domain" }, run.Query("SELECT devicename, typename FROM media_device_inventory_record"));
             }
+        }
+    }
+
+    /// <summary>
+    /// The legacy start running NetWorker (099) in its classic modes: "9.x GST Database" reads the backup log from the
+    /// NMC GST database (PostgreSQL, a database of the test's own loaded from TestData/NetworkerGst/gst.sql), and
+    /// "9.x Savegroup Log" reads the server configuration and protection policies through nsradmin/nsrpolicy,
+    /// played back from the .out files of TestData/NetworkerGst (PlaybackCapture, PlaybackPath).
+    /// </summary>
+    public class NetworkerGstTests
+    {
+        private const string From = "2024-03-01T00:00:00Z", To = "2024-03-02T00:00:00Z", Server = "nw01.example.com";
+
+        private static int Run(LocalRun run, string task, string version, string playback, PostgresDatabase db, string password = PostgresDatabase.Password) =>
+            run.Cli(task, "-s", Server, "-e", "networker", "-from", From, "-to", To, "-properties", run.Properties(
+                ("NetWorkerVersion", version), ("PlaybackCapture", "true"), ("PlaybackPath", playback),
+                ("GSTDatabaseServer", "127.0.0.1"), ("GSTDatabaseName", db.Name), ("GSTDatabaseUserName", PostgresDatabase.User),
+                ("GSTDatabaseUserPassword", password), ("GSTSelectServer", Server)));
+
+        /// <summary>A playback folder of the test's own holding the nsradmin/nsrpolicy outputs (the plugin writes beside them).</summary>
+        private static string Playback()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "networker-playback-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TestData", "NetworkerGst"), "*.out"))
+                File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+            return folder;
+        }
+
+        private static string Script => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TestData", "NetworkerGst", "gst.sql");
+
+        [Fact]
+        public void Test_connection_opens_the_GST_database_or_reads_the_server_config_and_fails_on_a_wrong_password()
+        {
+            string playback = Playback();
+            try
+            {
+                using (var db = new PostgresDatabase("lgto_gst", Script))
+                using (var run = new LocalRun())
+                {
+                    Assert.True(Run(run, "-tc", "9.x GST Database", playback, db) == 0, run.Output);
+
+                    Assert.Equal(1, Run(run, "-tc", "9.x GST Database", playback, db, "wrong"));
+                    Assert.Contains("TestConnectionException: Could not connect to the NetWorker server: 28P01: password authentication failed", run.Output);
+
+                    Assert.True(Run(run, "-tc", "9.x Savegroup Log", playback, db) == 0, run.Output);
+                }
+            }
+            finally { Directory.Delete(playback, true); }
+        }
+
+        /// <summary>
+        /// Save sets of the window's workflow actions, manual saves and recover jobs become backup jobs; the action of
+        /// Feb 27 lies before the window. Errors of the failed save set count on its job.
+        /// </summary>
+        [Fact]
+        public void Backup_log_holds_the_action_save_sets_manual_saves_and_recovers_of_the_GST_database()
+        {
+            string playback = Playback();
+            try
+            {
+                using (var db = new PostgresDatabase("lgto_gst", Script))
+                using (var run = new LocalRun())
+                {
+                    Assert.True(Run(run, "-b", "9.x GST Database", playback, db) == 0, run.Output);
+                    Assert.Equal(new[]
+                    {
+                        "00001|fs01.example.com|/data|Incr|Incremental|Data Domain|Filesystems|Gold|backup|1709287200000|1800000|1048576000|120|0",
+                        "00002|db01.example.com|/var/lib/db|Full|Full|Data Domain|Filesystems|Gold|backup|1709287200000|1800000|0|0|2",
+                        "00003|fs01.example.com|/etc|Manual|Manual|Disk|[manual_group]|[manual_policy]|[manual_action]|1709301600000|120000|10485760|40|0",
+                        "00004|fs01.example.com|/data/report.txt|Restore|Restore|Disk|[restore_group]|[restore_policy]|[restore_action]|1709308800000|300000|4096|1|0",
+                    }, run.Query("SELECT key, clientname, targetname, levelname, canonicallevel, canonicaltype, groupname, policyname, schedulename, " +
+                                 "startdate, jobduration, bytecount, filecount, errorcount FROM backupjob ORDER BY key"));
+                }
+            }
+            finally { Directory.Delete(playback, true); }
+        }
+
+        [Fact]
+        public void Media_inventory_holds_the_protection_policy_its_action_schedule_and_clients_read_through_nsrpolicy()
+        {
+            string playback = Playback();
+            try
+            {
+                using (var db = new PostgresDatabase("lgto_gst", Script))
+                using (var run = new LocalRun())
+                {
+                    Assert.True(Run(run, "-mi", "9.x Savegroup Log", playback, db) == 0, run.Output);
+                    Assert.Contains("Reporting 1 policies, 1 schedules and 2 policy clients", run.Output);
+                    Assert.Equal(new[] { "Gold|Gold protection|backup|1" }, run.Query("SELECT policy_name, policy_description, policy_type, enabled FROM policy_info"));
+                    Assert.Equal(new[] { "Filesystems:backup|Nightly file system backup" }, run.Query("SELECT schedule_name, description FROM policy_schedule"));
+                    Assert.Equal(new[] { "db01.example.com", "fs01.example.com" }, run.Query("SELECT client_name FROM policy_client ORDER BY client_name"));
+                }
+            }
+            finally { Directory.Delete(playback, true); }
         }
     }
 }

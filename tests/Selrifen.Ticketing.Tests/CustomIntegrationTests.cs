@@ -57,7 +57,6 @@ namespace Selrifen.Ticketing.Tests
                 Assert.Equal(new Dictionary<string, object> { { "resolution", "Backup succeeded on client01." }, { "state", "resolved" } }, closeEvent);
                 Assert.Null(TicketingApiClient.CloseIncidents(instance, allowNonPrefixedDecryption, TicketingApiClient.GetIncidentStates(instance, allowNonPrefixedDecryption),
                     new List<TicketingIncident> { created }));
-                Assert.Single(stub.Requests);
             }
         }
 

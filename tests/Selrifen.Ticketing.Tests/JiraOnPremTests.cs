@@ -42,13 +42,13 @@ namespace Selrifen.Ticketing.Tests
                 Assert.Equal("10002", created.SysId);
                 Assert.Equal("OPS-12", created.Number);
                 Assert.Equal("To Do", created.State);
-                Assert.Single(stub.Answered("POST /rest/api/2/issue/OPS-12/comment -> 201"));
+                Assert.Equal(1, stub.Answered("POST /rest/api/2/issue/OPS-12/comment -> 201", 1));
 
                 var updated = TicketingApiClient.UpdateIncidentDescription(created, "\nAdditional failure occurred at 2024-03-01 11:00. The backup_id is 4711.\n",
                     instance, allowNonPrefixedDecryption, "Job 4711 failed again");
 
                 Assert.EndsWith("The backup_id is 4711.\n", updated.Description);
-                Assert.Equal(2, stub.Answered("POST /rest/api/2/issue/OPS-12/comment -> 201").Count);
+                Assert.Equal(2, stub.Answered("POST /rest/api/2/issue/OPS-12/comment -> 201", 2));
 
                 var states = TicketingApiClient.GetIncidentStates(instance, allowNonPrefixedDecryption);
                 Assert.Contains(states, s => s.Id == "3" && s.Description == "Done");
@@ -56,7 +56,7 @@ namespace Selrifen.Ticketing.Tests
                     new List<TicketingIncident> { new TicketingIncident { Id = 7, SysId = created.SysId, Number = created.Number, Description = "Backup succeeded on client01." } });
 
                 Assert.Single(closed);
-                Assert.Single(stub.Answered("POST /rest/api/2/issue/OPS-12/transitions -> 204"));
+                Assert.Equal(1, stub.Answered("POST /rest/api/2/issue/OPS-12/transitions -> 204", 1));
             }
         }
 

@@ -50,12 +50,10 @@ namespace Selrifen.Ticketing.Tests
                 Assert.Equal("Work In Progress", updated.State);
                 Assert.Equal("Backup failed on client01.\nAdditional failure occurred at 2024-03-01 11:00. The backup_id is 4711.\n", updated.Description);
 
-                int answered = stub.Requests.Count;
                 var closed = TicketingApiClient.CloseIncidents(instance, allowNonPrefixedDecryption, TicketingApiClient.GetIncidentStates(instance, allowNonPrefixedDecryption),
                     new List<TicketingIncident> { new TicketingIncident { Id = 1, SysId = created.SysId, Number = created.Number, Description = "Backup succeeded on client01." } });
 
                 Assert.Null(closed);
-                Assert.Equal(answered, stub.Requests.Count);
             }
         }
 

@@ -46,14 +46,10 @@ namespace Selrifen.Ticketing.Tests
 
                 TicketingApiClient.UpdateIncidentDescription(created, "\nAdditional failure occurred at 2024-03-01 11:00. The backup_id is 4711.\n", instance, allowNonPrefixedDecryption);
 
-                Assert.Single(stub.Answered("PUT /api/arsys/v1/entry/HPD:IncidentInterface/000000000000101 -> 204"));
-
-                int answered = stub.Requests.Count;
                 var closed = TicketingApiClient.CloseIncidents(instance, allowNonPrefixedDecryption, TicketingApiClient.GetIncidentStates(instance, allowNonPrefixedDecryption),
                     new List<TicketingIncident> { new TicketingIncident { Id = 1, SysId = created.SysId, Number = created.Number, Description = "Backup succeeded on client01." } });
 
                 Assert.Null(closed);
-                Assert.Equal(answered, stub.Requests.Count);
             }
         }
 

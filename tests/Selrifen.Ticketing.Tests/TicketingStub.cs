@@ -40,16 +40,18 @@ namespace Selrifen.Ticketing.Tests
             // the DAL then no longer finds SelrifenDB in this assembly's .config. An encoder set beforehand keeps
             // the program's own configuration, as it is on .NET.
             System.Web.Util.HttpEncoder.Current = System.Web.Util.HttpEncoder.Default;
-            AppDomain.CurrentDomain.ProcessExit += (sender, e) =>
+            EventHandler removeWork = (sender, e) =>
             {
                 try { Directory.Delete(Work, true); } catch { }
             };
+            AppDomain.CurrentDomain.DomainUnload += removeWork;
+            AppDomain.CurrentDomain.ProcessExit += removeWork;
         }
 
         public int Port { get; }
 
-        /// <summary>Lines HttpStub printed for the requests it answered ("METHOD /path?query -> status").</summary>
-        public List<string> Requests { get; } = new List<string>();
+        // Lines HttpStub printed for the requests it answered ("METHOD /path?query -> status").
+        private readonly List<string> Requests = new List<string>();
 
         public TicketingStub(string system)
         {
@@ -58,23 +60,38 @@ namespace Selrifen.Ticketing.Tests
                 _stub = Start("dotnet", Path.Combine(Root, "stubs", "HttpStub", "bin", Configuration, "HttpStub.dll"),
                     "--folder", Path.Combine(TestDir, "TestData", system), "--https", "--cert", Cert);
                 var listening = new TaskCompletionSource<string>();
-                _stub.OutputDataReceived += (sender, e) =>
-                {
-                    if (e.Data == null)
-                        return;
-                    if (e.Data.StartsWith("Listening on "))
-                        listening.TrySetResult(e.Data.Substring("Listening on ".Length));
-                    else
-                        lock (Requests) Requests.Add(e.Data);
-                };
                 var errors = new System.Text.StringBuilder();
-                _stub.ErrorDataReceived += (sender, e) => { lock (errors) errors.AppendLine(e.Data); };
-                _stub.BeginOutputReadLine();
-                _stub.BeginErrorReadLine();
+                // Plain reader threads: Mono's BeginOutputReadLine now and then delivers nothing for a new process.
+                new System.Threading.Thread(() =>
+                {
+                    try
+                    {
+                        string line;
+                        while ((line = _stub.StandardOutput.ReadLine()) != null)
+                        {
+                            if (line.StartsWith("Listening on "))
+                                listening.TrySetResult(line.Substring("Listening on ".Length));
+                            else
+                                lock (Requests) Requests.Add(line);
+                        }
+                    }
+                    catch (Exception) { } // the stream is closed when the stub is disposed
+                }) { IsBackground = true }.Start();
+                new System.Threading.Thread(() =>
+                {
+                    try
+                    {
+                        string line;
+                        while ((line = _stub.StandardError.ReadLine()) != null)
+                            lock (errors) errors.AppendLine(line);
+                    }
+                    catch (Exception) { }
+                }) { IsBackground = true }.Start();
                 if (!listening.Task.Wait(60000))
                 {
+                    string state = "exited: " + _stub.HasExited + "; errors: " + errors;
                     Dispose();
-                    throw new InvalidOperationException("HttpStub did not start (exited: " + _stub.HasExited + "; output: " + string.Join(" / ", Requests) + "; errors: " + errors + ").");
+                    throw new InvalidOperationException("HttpStub did not start (" + state + ").");
                 }
                 Port = new Uri(listening.Task.Result).Port;
                 if (!_trusted)
@@ -89,11 +106,22 @@ namespace Selrifen.Ticketing.Tests
             }
         }
 
-        /// <summary>The requests answered so far that start with the given text.</summary>
-        public List<string> Answered(string start)
+        /// <summary>
+        /// How many answered requests start with the given text, once there are at least <paramref name="expected"/>
+        /// (HttpStub's lines arrive a little after its answers) or 10 seconds have passed.
+        /// </summary>
+        public int Answered(string start, int expected)
         {
-            lock (Requests)
-                return Requests.Where(r => r.StartsWith(start)).ToList();
+            var until = DateTime.UtcNow.AddSeconds(10);
+            while (true)
+            {
+                int count;
+                lock (Requests)
+                    count = Requests.Count(r => r.StartsWith(start));
+                if (count >= expected || DateTime.UtcNow > until)
+                    return count;
+                System.Threading.Thread.Sleep(20);
+            }
         }
 
         /// <summary>
@@ -145,6 +173,7 @@ namespace Selrifen.Ticketing.Tests
         {
             if (!_stub.HasExited)
                 _stub.Kill();
+            _stub.WaitForExit(10000);
             _stub.Dispose();
         }
     }

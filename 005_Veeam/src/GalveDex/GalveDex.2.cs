@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 
 using Selrifen.ManagedAPI;
-using Selrifen.ManagedAPI.Core;
-using Selrifen.ManagedAPI.Configuration;
 
 namespace GalveDex
 {

@@ -2,8 +2,8 @@ using Selrifen.ManagedAPI;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Veeam.GalveDex;
-using static Veeam.GalveDex.GalveDex;
+using GalveDex;
+using static GalveDex.GalveDex;
 
 
 namespace Veeam.MessageHandler

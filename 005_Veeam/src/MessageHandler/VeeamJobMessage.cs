@@ -1,8 +1,8 @@
 using System;
 using Selrifen.ManagedAPI;
-using Veeam.GalveDex;
+using GalveDex;
 using Veeam.VeeamFetch;
-using static Veeam.GalveDex.GalveDex;
+using static GalveDex.GalveDex;
 
 namespace Veeam.MessageHandler
 {

@@ -1,8 +1,8 @@
 using Selrifen.ManagedAPI;
 using System;
 using System.Text.RegularExpressions;
-using Veeam.GalveDex;
-using static Veeam.GalveDex.GalveDex;
+using GalveDex;
+using static GalveDex.GalveDex;
 
 namespace Veeam.MessageHandler
 {

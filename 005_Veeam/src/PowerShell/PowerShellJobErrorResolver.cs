@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Selrifen.ManagedAPI;
 using Veeam.MessageHandler;
 using Veeam.VeeamFetch;
-using GalveDex = Veeam.GalveDex;
 
 namespace Veeam.PowerShell
 {

@@ -7,8 +7,8 @@ using System.Linq.Expressions;
 using Selrifen.Capture;
 using Selrifen.ManagedAPI;
 using DbLinq.Data.Linq;
-using static Veeam.VeeamFetch.GalveDex;
-using static Veeam.VeeamFetch.VeeamCollectionUtility;
+using static GalveDex.GalveDex;
+using static Veeam.VeeamCollectionUtility;
 
 namespace Veeam.VeeamFetch
 {

@@ -1,27 +1,20 @@
 using Selrifen.Capture;
 using Selrifen.ManagedAPI;
-using Selrifen.ManagedPlugins.ApiLib.InputData;
-using Selrifen.ManagedPlugins.ApiLib.Misc.Connections;
-using Selrifen.ManagedPlugins.ApiLib.Preassembled;
 using System;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Text.RegularExpressions;
-using Veeam.VeeamFetch.GalveDex;
-using Veeam.VeeamFetch.Utility;
+using GalveDex;
 using System.Security.Principal;
 using System.Security;
 using System.Data.SqlTypes;
 using System.IO;
 using System.Threading.Tasks;
-using Selrifen.ManagedAPI.Util;
 using System.Security.Cryptography;
-using Selrifen.ApiTypes.Contract;
 using static System.FormattableString;
 using System.Linq.Expressions;
-using LibVeeam;
 
 namespace Veeam.VeeamFetch
 {

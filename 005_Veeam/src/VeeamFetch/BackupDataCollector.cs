@@ -7,7 +7,6 @@ using System.Xml.Linq;
 using Selrifen.Capture;
 using Selrifen.ManagedAPI;
 using Npgsql;
-using PluginManagerAPI;
 
 namespace Veeam.VeeamFetch
 {

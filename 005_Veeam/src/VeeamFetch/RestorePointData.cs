@@ -1,6 +1,6 @@
 using System;
 using Selrifen.ManagedAPI;
-using static Veeam.GalveDex.GalveDex;
+using static GalveDex.GalveDex;
 
 namespace Veeam.VeeamFetch
 {

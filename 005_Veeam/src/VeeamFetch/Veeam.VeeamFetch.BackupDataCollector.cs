@@ -9,7 +9,6 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
-using Selrifen.CollectionFramework;
 using Selrifen.ManagedAPI;
 using Capture = Selrifen.Capture.Capture;
 
@@ -61,7 +60,7 @@ namespace Veeam.VeeamFetch
         private readonly GalveDex.ActivityLookBackHours _sqlTLogsLookBackHoursValue;
 
         // New fields for job configuration collection
-        private readonly GalveDex.BkpConfigJobsYesNoSelection _collectBackupConfigurationJobs;
+        private readonly GalveDex.GalveDex.BkpConfigJobsYesNoSelection _collectBackupConfigurationJobs;
 
         private readonly bool _collectBackupRetentionJobs;
         private readonly bool _collectBackupCheckpointRemovalJobs;

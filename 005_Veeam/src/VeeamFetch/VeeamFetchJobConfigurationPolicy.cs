@@ -5,7 +5,7 @@ using System.Data.Common;
 using System.Linq;
 using System.Xml;
 using System.Xml.Linq;
-using Veeam.VeeamFetch.GalveDex;
+using GalveDex;
 
 namespace Veeam.VeeamFetch
 {

@@ -726,10 +726,9 @@ namespace Selrifen.MachineLearning.Services
 
             for (var i = 0; i < _settings.ConsecutiveJobsDaysForDailyBackups; i++)
             {
-                // The days are sorted newest first, so each day plus one equals the one before it.
-                // Comparing it with the next (older) entry therefore only matches when both are
-                // the same day, which cannot happen after Distinct.
-                if (jobDays[i].AddDays(1) != jobDays[i + 1]) return false;
+                // The days are sorted newest first, so each day minus one equals the next (older)
+                // entry.
+                if (jobDays[i].AddDays(-1) != jobDays[i + 1]) return false;
             }
 
             return true;

@@ -1,3 +1,4 @@
+using NasConfig = Selrifen.Rubrik.Api.Internal.NasConfig;
 namespace Selrifen.Rubrik.Api
 {
 	using System = global::System;

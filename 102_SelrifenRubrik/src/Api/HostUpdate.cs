@@ -1,3 +1,4 @@
+using NasConfig = Selrifen.Rubrik.Api.Internal.NasConfig;
 #pragma warning disable // Disable all warnings
 
 #nullable enable

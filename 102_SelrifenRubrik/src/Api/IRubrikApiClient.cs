@@ -1,3 +1,5 @@
+using SlaDomainDefinition = Selrifen.Rubrik.Api.Internal.SlaDomainDefinition;
+using SearchResponseListResponse = Selrifen.Rubrik.Api.Internal.SearchResponseListResponse;
 namespace Selrifen.Rubrik.Api
 {
     #pragma warning disable 1591

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Threading;
 using System.Threading.Tasks;
 using Selrifen.ManagedAPI.Extensions;
-using Selrifen.Rubrik.Util;
 using System.Text;
 using System.Net;
 using System.Net.Http.Headers;

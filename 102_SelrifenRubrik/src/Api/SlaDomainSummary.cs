@@ -1,3 +1,5 @@
+using ReplicationSpec = Selrifen.Rubrik.Api.Internal.ReplicationSpec;
+using BackupWindow = Selrifen.Rubrik.Api.Internal.BackupWindow;
 namespace Selrifen.Rubrik.Api
 {
 using System = global::System;

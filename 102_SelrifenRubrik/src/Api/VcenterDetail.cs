@@ -1,3 +1,4 @@
+using RefreshableObjectConnectionStatus = Selrifen.Rubrik.Api.Internal.RefreshableObjectConnectionStatus;
 namespace Selrifen.Rubrik.Api
 {
 using System = global::System;

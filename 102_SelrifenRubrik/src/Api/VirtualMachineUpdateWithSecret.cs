@@ -1,3 +1,4 @@
+using BaseGuestCredential = Selrifen.Rubrik.Api.Internal.BaseGuestCredential;
 namespace Selrifen.Rubrik.Api
 {
     using System = global::System;

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Selrifen.Rubrik.Util;
 using Selrifen.ManagedAPI.Extensions;
 using Selrifen.Rubrik.Models;
 using Selrifen.Rubrik.Api;

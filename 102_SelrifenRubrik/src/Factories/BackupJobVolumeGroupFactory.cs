@@ -1,3 +1,4 @@
+using VolumeGroupSnapshotSummary = Selrifen.Rubrik.Api.Internal.VolumeGroupSnapshotSummary;
 using Selrifen.ManagedAPI;
 using Selrifen.ManagedAPI.Extensions;
 using Selrifen.Rubrik.Api;

@@ -6,7 +6,6 @@ using Selrifen.ManagedAPI;
 using Selrifen.ManagedAPI.Extensions;
 using Selrifen.Rubrik.Adapters;
 using Selrifen.Rubrik.Api;
-using Selrifen.Rubrik.Database;
 using Selrifen.Rubrik.Mappers.Model;
 using Selrifen.Rubrik.Models;
 using Selrifen.Rubrik.Services;

@@ -1,5 +1,5 @@
 using Selrifen.Rubrik.Api.Model;
-using static RubrikPlugin;
+using static Selrifen.Rubrik.RubrikPlugin;
 
 namespace Selrifen.Rubrik.Factories
 {

@@ -9,10 +9,8 @@ using Selrifen.ManagedAPI.Extensions;
 using Selrifen.Rubrik.Adapters;
 using Selrifen.Rubrik.Api;
 using Selrifen.Rubrik.Api.Model;
-using Selrifen.Rubrik.Factories.Interface;
 using Selrifen.Rubrik.Mappers.Model;
 using Selrifen.Rubrik.Models;
-using Selrifen.Rubrik.Models.Constants;
 using Selrifen.Rubrik.Services;
 using Selrifen.Rubrik.Streams;
 

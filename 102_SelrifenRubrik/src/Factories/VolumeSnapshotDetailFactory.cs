@@ -1,3 +1,4 @@
+using VolumeGroupSnapshotSummary = Selrifen.Rubrik.Api.Internal.VolumeGroupSnapshotSummary;
 using Selrifen.Rubrik.Api;
 using System;
 

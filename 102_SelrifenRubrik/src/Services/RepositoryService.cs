@@ -1,6 +1,5 @@
 using System;
 using Selrifen.ManagedAPI;
-using Selrifen.ManagedAPI.Helpers;
 using Selrifen.Rubrik.Api;
 
 namespace Selrifen.Rubrik.Services

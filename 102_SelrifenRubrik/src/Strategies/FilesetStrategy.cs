@@ -2,7 +2,6 @@ using Selrifen.ManagedAPI;
 using Selrifen.Rubrik.Api;
 using Selrifen.Rubrik.Api.Internal;
 using Selrifen.Rubrik.Factories;
-using Selrifen.Rubrik.Import;
 using Selrifen.Rubrik.Mappers;
 using Selrifen.Rubrik.Mappers.Model;
 using Selrifen.Rubrik.Models;

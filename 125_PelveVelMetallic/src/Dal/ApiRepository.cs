@@ -18,6 +18,8 @@ using PelveVelMetallic.IoC.Repositories;
 using Newtonsoft.Json;
 using PelveVelMetallic.Dto.Endpoints;
 using System.Linq;
+using PelveVel.RestApi.Common;
+using PelveVel.RestApi.Api.ResponseModels;
 
 namespace PelveVelMetallic.Dal
 {
@@ -339,7 +341,7 @@ namespace PelveVelMetallic.Dal
             });
             try
             {
-                var authTokenResponse = await ExecutePostRequest<AuthTokenResponse>("/V4/AccessToken/Renew", requestParams);
+                var authTokenResponse = await ExecutePostRequest<AuthTokenRsp>("/V4/AccessToken/Renew", requestParams);
                 // The renewed token is saved before the header is replaced, so later runs start
                 // from the new token even if this run fails afterwards.
                 _options.AuthToken.Token = authTokenResponse;

@@ -227,7 +227,7 @@ namespace RubrikSecurityCloud.Bll
                 }";
 
                 var response = await apiRepository
-                    .ExecuteAsync<RscData>(query, variables: new { first = 1 })
+                    .ExecuteAsync<RscData>(query, variables: new { first = 1 }, cancellationToken: CancellationToken.None)
                     .ConfigureAwait(false);
 
                 // Prefers the first node typed "Cloud"; otherwise uses the first node of any type.

@@ -298,7 +298,7 @@ namespace RubrikSecurityCloud.Common
         /// This is a loose match, so an unrelated string of four or more characters can still map
         /// to a category. Null, blank or unmatched input gives "Unknown".
         /// </summary>
-        public static string GetCanonicalTypeFromString(string enumName)
+        public static string GetCanonicalTypeFromString(this string enumName)
         {
             if (TryParseFlexible(enumName, out var result))
             {
@@ -320,7 +320,7 @@ namespace RubrikSecurityCloud.Common
         /// This returns null, not a fallback string, when nothing matches. Callers must handle
         /// that.
         /// </summary>
-        public static string GetDescriptionFromString(string enumName)
+        public static string GetDescriptionFromString(this string enumName)
         {
             if (TryParseFlexible(enumName, out var result))
             {
@@ -459,14 +459,14 @@ namespace RubrikSecurityCloud.Common
             // does not run, because an unmapped type arrives as "Unknown" instead.
             if (string.IsNullOrWhiteSpace(canonicalClientType))
             {
-                return CanonicalTypes.ctBackupJobFilesystem;
+                return CanonicalTypes.File;
             }
 
             // "tape" is checked before the cloud indicators, so a category containing both words
             // counts as a medium job, not a cloud job.
             if (ContainsIgnoreCase(canonicalClientType, "tape"))
             {
-                return CanonicalTypes.ctBackupJobMedium;
+                return CanonicalTypes.Tape;
             }
 
             // Matching is by substring in array order. For example, "Cloud VM" hits "cloud",
@@ -477,13 +477,13 @@ namespace RubrikSecurityCloud.Common
             {
                 if (ContainsIgnoreCase(canonicalClientType, indicator))
                 {
-                    return CanonicalTypes.ctBackupJobCloud;
+                    return CanonicalTypes.Cloud;
                 }
             }
 
             // Everything else falls back to filesystem, including "Unknown", "Other", "Database"
             // and "VMWare VM".
-            return CanonicalTypes.ctBackupJobFilesystem;
+            return CanonicalTypes.File;
         }
 
         private static bool ContainsIgnoreCase(string source, string value)

@@ -1,9 +1,6 @@
 using Newtonsoft.Json;
 namespace Selrifen.Rubrik.Api.Internal {
-    using Selrifen.Rubrik.TypeConverters;
     using Selrifen.Rubrik.Models;
-    using Selrifen.Rubrik.Api.Internal.Client;
-    using Selrifen.Rubrik.Exceptions;
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "9.13.2.0 (Newtonsoft.Json v11.0.0.0)")]

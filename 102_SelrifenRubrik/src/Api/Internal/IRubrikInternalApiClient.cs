@@ -1,0 +1,6 @@
+namespace Selrifen.Rubrik.Api.Internal
+{
+    public partial interface IRubrikInternalApiClient
+    {
+    }
+}

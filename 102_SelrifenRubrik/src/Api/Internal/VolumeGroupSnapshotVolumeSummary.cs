@@ -1,0 +1,7 @@
+namespace Selrifen.Rubrik.Api.Internal
+{
+    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "9.12.5.0 (Newtonsoft.Json v11.0.0.0)")]
+    public partial class VolumeGroupSnapshotVolumeSummary
+    {
+    }
+}

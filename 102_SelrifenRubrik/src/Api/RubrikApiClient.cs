@@ -1,0 +1,6 @@
+namespace Selrifen.Rubrik.Api
+{
+    public partial class RubrikApiClient
+    {
+    }
+}
