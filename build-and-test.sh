@@ -6,6 +6,10 @@ set -uo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
 dotnet build Selrifen.sln -c Release -nologo -v q -clp:ErrorsOnly || exit 1
+# PostgreSQL for the collectors that read a product's PostgreSQL database (the tests make their own databases).
+if command -v pg_lsclusters >/dev/null; then
+  pg_lsclusters -h | grep -q online || service postgresql start >/dev/null
+fi
 # The central database for the tests that need one: MariaDB with Database/*.sql behind the SQL Server stand-in.
 mkdir -p out
 if command -v mariadb >/dev/null; then
