@@ -2,7 +2,7 @@ using AcronisCyberProtect.Api;
 using AcronisCyberProtect.Api.Dto;
 using AcronisCyberProtect.Api.Models;
 using AcronisCyberProtect.Common;
-using AcronisCyberProtect.Common.Constants;
+using static AcronisCyberProtect.Common.Constants;
 using AcronisCyberProtect.Mappers;
 using Selrifen.Capture;
 using Selrifen.ManagedAPI;

@@ -10,6 +10,7 @@ using System.Data;
 using System.Data.Common;
 using System.Data.SqlClient;
 using System.Linq;
+using GalveDex;
 using static GalveDex.GalveDex;
 
 namespace Veeam.VeeamFetch

@@ -610,7 +610,8 @@ namespace PelveVelMetallic.Dal
                 {
                     return y.JobSummary.JobId;
                 }).Contains(x.JobSummary.JobId));
-            jobs.AddRange(newJobs);
+            // The originals kept are still in jobs: only the endpoint jobs are added.
+            jobs.AddRange(newJobs.Except(jobs));
             return jobs;
 
         }

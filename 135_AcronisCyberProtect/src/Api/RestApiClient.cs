@@ -94,7 +94,7 @@ namespace AcronisCyberProtect.Api
 
             switch (jobRequestParams.Type)
             {
-                case BackupUpdateType.AllJobsInTimespan:
+                case BackupUpdateType.BackupLog:
                     // For some reason completedAt does not support operations 'gt' and 'lt' so have to use 'ge' and 'le'
                     requestParams.AddRange(new List<KeyValuePair<string, string>>
                     {
@@ -142,7 +142,7 @@ namespace AcronisCyberProtect.Api
 
             switch (jobRequestParams.Type)
             {
-                case BackupUpdateType.AllJobsInTimespan:
+                case BackupUpdateType.BackupLog:
                     // For some reason completedAt does not support operations 'gt' and 'lt' so have to use 'ge' and 'le'
                     requestParams.AddRange(new List<KeyValuePair<string, string>>
                     {

@@ -31,7 +31,7 @@ namespace AcronisCyberProtect.Mappers
             _client = new RestApiClient(apiCredential);
             _jobRequestParams = jobRequestParams;
 
-            _captureName = jobRequestParams.Type == BackupUpdateType.CompletedJobs ? Constants.CaptureData.CompletedJobsCapture : Constants.CaptureData.InProgressJobsCapture;
+            _captureName = jobRequestParams.Type == BackupUpdateType.BackupLog ? Constants.CaptureData.CompletedJobsCapture : Constants.CaptureData.InProgressJobsCapture;
         }
 
         /// <summary>
@@ -102,7 +102,7 @@ namespace AcronisCyberProtect.Mappers
 
                 // Policy details are only looked up for completed jobs; in-progress activities
                 // keep PolicyInformation unset.
-                if (_jobRequestParams.Type == BackupUpdateType.CompletedJobs)
+                if (_jobRequestParams.Type == BackupUpdateType.BackupLog)
                 {
                     foreach (var activity in acronisJobs.Activities)
                     {
@@ -145,7 +145,7 @@ namespace AcronisCyberProtect.Mappers
                 // filter at all.
                 switch (_jobRequestParams.Type)
                 {
-                    case BackupUpdateType.CompletedJobs:
+                    case BackupUpdateType.BackupLog:
                         {
                             // Both bounds use the same key "enqueuedAt", which is why a key/value
                             // list is used instead of a dictionary.
