@@ -11,8 +11,6 @@ namespace GAP
 	using Gap;
 	using Gap.Dto;
 	using Gap.Mappers;
-	using Gap.BackupModels;
-	using GAP.Resources;
     using System.Globalization;
 
     /// <summary>

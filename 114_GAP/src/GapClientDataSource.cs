@@ -229,6 +229,14 @@ namespace GAP
 			}
 		}
 
+		/// <summary>
+		/// Gets the product version.
+		/// </summary>
+		public string GetProductVersion()
+		{
+			return ProductVersion;
+		}
+
 		#region Destructor, Dispose
 		/// <summary>
 		/// Releases unmanaged and - optionally - managed resources.

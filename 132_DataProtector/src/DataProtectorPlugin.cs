@@ -5,13 +5,14 @@ using System.Linq;
 using Selrifen.ManagedAPI;
 using DataProtector.BackupCollection;
 using Selrifen.Capture;
+using Capture = Selrifen.Capture;
 using System.Text;
 using System.IO;
 using DataProtector.RestPlugin;
 using DataProtector.Api.Models;
 using DataProtector.RestPlugin.Utils;
 using DataProtector.RestPlugin.Collectors;
-using DataProtector.Api.RestApi;
+using static DataProtector.Api.RestApi;
 
 namespace DataProtector
 {

@@ -238,7 +238,7 @@ namespace AcronisCyberProtect
                             Logger.LogDomInfo($"Submitting {backupJobs.Count} Backup Jobs to repository...");
                         }
                         else
-                            Logger.LogDomInfo($"ZERO Backup Jobs from Acronys Response REST Api for Start Date. {localStartTime.DateTimeToEpochTimeSeconds()} ");
+                            Logger.LogDomInfo($"ZERO Backup Jobs from Acronys Response REST Api for Start Date. {SelrifenUtils.DateTimeToEpochTimeSeconds(localStartTime)} ");
                         break;
                     }
 

@@ -18,13 +18,13 @@ namespace Veeam.MessageHandler
         private ErrorSet ErrorSet { get; set; }
         public bool HandleAsError => ErrorSet != ErrorSet.BACKUP_NOT_AN_ERROR;
 
-        public VeeamJobMessageTemplate(string proprietaryCode, ErrorSet errorSet, string pattern, SearchPatternType patternType = SearchPatternType.Contains, string messageStatus = null)
+        public VeeamJobMessageTemplate(string errorNumber, ErrorSet ourCode, string pattern, SearchPatternType patternType = SearchPatternType.Contains, string specificMessageStatus = null)
         {
-            this.ProprietaryCode = proprietaryCode;
+            this.ProprietaryCode = errorNumber;
             this.Pattern = pattern;
-            this.ErrorSet = errorSet;
+            this.ErrorSet = ourCode;
             this.PatternType = patternType;
-            this.SpecificMessageStatus = messageStatus;
+            this.SpecificMessageStatus = specificMessageStatus;
             this.Priority = GetPriority(patternType, pattern);
         }
 

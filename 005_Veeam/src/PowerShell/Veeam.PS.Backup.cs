@@ -116,7 +116,7 @@ namespace Veeam.PowerShell
                     }
                 }
             }
-            else if ((int)_jobSessionTypes == (int)GalveDex.JobSessionTypes.All)
+            else if ((int)_jobSessionTypes == (int)GalveDex.JobSessionTypes.AllSessions)
             {
                 CreateSessionLevelJob(session, sessionGuid, sessionStart, sessionEnd, groupDuration,
                     repoInfo, repoTypeDesc, jobTypeStr, scheduleName, scheduleEnabled,
@@ -564,7 +564,7 @@ namespace Veeam.PowerShell
             {
                 // This matches the completed-session rule: a session with no tasks is skipped
                 // unless all session types are collected.
-                if ((int)_jobSessionTypes != (int)GalveDex.JobSessionTypes.All)
+                if ((int)_jobSessionTypes != (int)GalveDex.JobSessionTypes.AllSessions)
                     return;
                 var name = !string.IsNullOrWhiteSpace(serverName) ? serverName : session.Name;
                 bool isThisServer;

@@ -333,7 +333,7 @@ namespace Veeam.VeeamFetch
 
             // Check if the table VeeamProductVersion exists - If it does, we can query from this table
             cmd = connection.CreateCommand();
-            cmd.CommandText = dbType == GalveDex.CollectionMethod.CollectByDb_SS ? vpvExistsQuery_SS : vpvExistsQuery_PG;
+            cmd.CommandText = dbType == GalveDex.CollectionMethod.SQLServer ? vpvExistsQuery_SS : vpvExistsQuery_PG;
 
             Logger.LogInfo($"veeam: Checking if VeeamProductVersion table is present...\n");
 
@@ -353,7 +353,7 @@ namespace Veeam.VeeamFetch
             Logger.LogInfo($"veeam: Checking if VeeamProductVersion.VeeamProductVersion column is present...\n");
 
             cmd = connection.CreateCommand();
-            cmd.CommandText = dbType == GalveDex.CollectionMethod.CollectByDb_SS ? vpvColumnExistsQuery_SS : vpvColumnExistsQuery_PG;
+            cmd.CommandText = dbType == GalveDex.CollectionMethod.SQLServer ? vpvColumnExistsQuery_SS : vpvColumnExistsQuery_PG;
 
             using (DbDataReader reader = cmd.ExecuteReader())
             {
@@ -369,7 +369,7 @@ namespace Veeam.VeeamFetch
             {
                 Logger.LogInfo($"veeam: Querying Veeam database for version string...\n");
                 cmd = connection.CreateCommand();
-                cmd.CommandText = dbType == GalveDex.CollectionMethod.CollectByDb_SS ? vpvQuery_SS : vpvQuery_PG;
+                cmd.CommandText = dbType == GalveDex.CollectionMethod.SQLServer ? vpvQuery_SS : vpvQuery_PG;
                 using (DbDataReader reader = cmd.ExecuteReader())
                 {
                     while (reader.Read())

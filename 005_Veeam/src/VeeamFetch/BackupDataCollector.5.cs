@@ -904,7 +904,7 @@ namespace Veeam.VeeamFetch
                 // so PostgreSQL folds them to lower case (policyname, mediatype and so on). The
                 // two variants must be kept in step column for column, or rows from the two server
                 // types will differ in shape.
-                var commonRestoreJobQuery = ((CollectionMethod)dbType == CollectionMethod.VeeamSQL) ?
+                var commonRestoreJobQuery = ((CollectionMethod)dbType == CollectionMethod.SQLServer) ?
                     @"
                  -- Collecting restore jobs
                  SELECT rts.id
@@ -1292,7 +1292,7 @@ namespace Veeam.VeeamFetch
                 if (version == "11")
                 {
                     // Sql_transaction parent type jobs are included in where clause due to OIB sizes needed from parent for child sp_session
-                    var commonRegularJobQuery = ((CollectionMethod)dbType == CollectionMethod.VeeamSQL) ?
+                    var commonRegularJobQuery = ((CollectionMethod)dbType == CollectionMethod.SQLServer) ?
                         @"
                 -- Collecting backup jobs
                 SELECT bts.id
@@ -1829,7 +1829,7 @@ namespace Veeam.VeeamFetch
                     // the task session. If that option row is missing, object_name is NULL for
                     // those types. This query adds immutability_enabled, which defaults to 0
                     // (false on PostgreSQL) when the repository has no immutability settings row.
-                    var regularJobQuery = ((CollectionMethod)dbType == CollectionMethod.VeeamSQL) ?
+                    var regularJobQuery = ((CollectionMethod)dbType == CollectionMethod.SQLServer) ?
                         @"
                 -- Collecting backup jobs
                 SELECT bts.id
@@ -2112,7 +2112,7 @@ namespace Veeam.VeeamFetch
                     // parent_object_name is empty or NULL. Its start filter is extended back by
                     // the transaction-log look-back hours: with from = 10:00 and 4 hours,
                     // intervals ending at or after 06:00 qualify.
-                    var sqlTransactionLogJobQuery = ((CollectionMethod)dbType == CollectionMethod.VeeamSQL) ?
+                    var sqlTransactionLogJobQuery = ((CollectionMethod)dbType == CollectionMethod.SQLServer) ?
                         @"
 			      -- Collecting SQL Transaction Log Backup interval jobs separately
 				  SELECT sbis.id

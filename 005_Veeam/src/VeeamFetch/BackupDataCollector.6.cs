@@ -7,6 +7,7 @@ using System.Linq.Expressions;
 using Selrifen.Capture;
 using Selrifen.ManagedAPI;
 using DbLinq.Data.Linq;
+using GalveDex;
 using static GalveDex.GalveDex;
 using static Veeam.VeeamCollectionUtility;
 
@@ -41,7 +42,7 @@ namespace Veeam.VeeamFetch
             {
                 // In playback, a missing version table is tolerated and the run continues to the
                 // playback query below. In any other mode the exception is rethrown unchanged.
-                if (_captureMode == Capture.Capture.Playback)
+                if (_captureMode == Selrifen.Capture.Capture.Playback)
                 {
                     Logger.LogWarn("Version table not found, but not required in playback mode...");
                 }
@@ -54,7 +55,7 @@ namespace Veeam.VeeamFetch
             // This playback path is taken only when no version is known. A playback run that still
             // holds an earlier non-empty productVersion skips this path and goes through the
             // version branches instead.
-            if ((_captureMode == Capture.Capture.Playback) && string.IsNullOrEmpty(productVersion))
+            if ((_captureMode == Selrifen.Capture.Capture.Playback) && string.IsNullOrEmpty(productVersion))
             {
                 // Without a version, the newest query shape is used, split by database type. Its
                 // text matches the v11 and v12 query further down, so a change to one should be
@@ -66,7 +67,7 @@ namespace Veeam.VeeamFetch
                 // UNION's own duplicate removal, keeps several "Forcing Active Full" log rows for
                 // one session from producing repeated rows. is_forced_full is non-null only when
                 // such a log row exists.
-                string fileCollectionQuery = dbType == CollectionMethod.SqlServer
+                string fileCollectionQuery = dbType == CollectionMethod.SQLServer
                     ? @"
                 SELECT DISTINCT bts.id
                         ,bts.session_id
@@ -491,7 +492,7 @@ namespace Veeam.VeeamFetch
                         // varchar) in place of nvarchar(MAX), and coalesce in place of ISNULL. It
                         // also casts the NULL placeholders in the second half so the UNION column
                         // types line up. This text is kept identical to the playback query above.
-                        string queryCollectInProgressJobs = dbType == CollectionMethod.SqlServer
+                        string queryCollectInProgressJobs = dbType == CollectionMethod.SQLServer
                             ? @"
                 SELECT DISTINCT bts.id
                         ,bts.session_id

@@ -6,6 +6,7 @@ using System.Data.Common;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Text.RegularExpressions;
+using Capture = Selrifen.Capture.Capture;
 using GalveDex;
 using System.Security.Principal;
 using System.Security;
@@ -193,7 +194,7 @@ namespace Veeam.VeeamFetch
             if (_captureMode != Capture.Playback)
             {
                 // v12(5473).sql change rj.echo_task on  Veeam.Backup.DBManager/Data/Backup/PostgreSql/Jobs/Data.sql file                        
-                string retrySqlText = (dbType == GalveDex.CollectionMethod.MsSql)
+                string retrySqlText = (dbType == GalveDex.CollectionMethod.SQLServer)
                     ? GalveDex.GalveDex.sqlV10RetryCommandFormat_SqlServer
                     : GalveDex.GalveDex.sqlV10RetryCommandFormat_PostgreSql;
 

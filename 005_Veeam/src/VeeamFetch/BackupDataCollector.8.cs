@@ -80,9 +80,9 @@ namespace Veeam.VeeamFetch
             }
 
             var noTaskSessionQuery = string.Empty;
-            // No-task sessions and restores are only queried for the Legacy session type, and only
+            // No-task sessions and restores are only queried when all sessions are collected, and only
             // when the product version is not earlier than 9.5.
-            if (_jobSessionTypes == VeeamDataProvider.VeeamDataProvider.SessionTypes.Legacy && !VeeamCollectionUtility.ProductVersionPriorTo95(productVersion))
+            if (_jobSessionTypes == GalveDex.JobSessionTypes.AllSessions && !VeeamCollectionUtility.ProductVersionPriorTo95(productVersion))
             {
                 // Building the SQL only happens on a live database. In playback the rows come from
                 // RegularJobNoTaskSessionCaptureTableName instead.
@@ -307,7 +307,7 @@ namespace Veeam.VeeamFetch
                         // PostgreSQL text uses lowercase quoted table names, || for concatenation,
                         // LATERAL instead of APPLY, and no OPTION(RECOMPILE). Its column aliases
                         // come back lowercase.
-                        noTaskSessionQueryFormat = dbType == GalveDex.CollectionMethod.SQL ?
+                        noTaskSessionQueryFormat = dbType == GalveDex.CollectionMethod.SQLServer ?
                         @"
                     SELECT js.id
                           ,js.job_id
@@ -573,7 +573,7 @@ namespace Veeam.VeeamFetch
                             // and later, and only when collection of these jobs is set to Yes. It
                             // is run after the main no-task query and read into the same capture
                             // table.
-                            noTaskSessionQuery = dbType == GalveDex.CollectionMethod.SQL ?
+                            noTaskSessionQuery = dbType == GalveDex.CollectionMethod.SQLServer ?
                             @"            
                 SELECT 
 	            	js.id
@@ -681,7 +681,7 @@ namespace Veeam.VeeamFetch
                         // prefixes above. It adds immutability_enabled, which defaults to 0 or
                         // false when the repository has no immutability settings row. The restore
                         // half always reports it as not immutable.
-                        noTaskSessionQueryFormat = dbType == GalveDex.CollectionMethod.SQL ?
+                        noTaskSessionQueryFormat = dbType == GalveDex.CollectionMethod.SQLServer ?
                         @"
                     SELECT js.id
                           ,js.job_id
@@ -955,7 +955,7 @@ namespace Veeam.VeeamFetch
                             // For 12 and later, the configuration query also returns
                             // immutability_enabled, so its column list matches the no-task query
                             // for this version.
-                            noTaskSessionQuery = dbType == GalveDex.CollectionMethod.SQL ?
+                            noTaskSessionQuery = dbType == GalveDex.CollectionMethod.SQLServer ?
                             @"SELECT 
 	            	    js.id
 	                  ,js.job_id

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using GalveDex;
 using System.Text.RegularExpressions;
+using Capture = Selrifen.Capture.Capture;
 using System.Data.Common;
 using System.Runtime;
 using Npgsql;
@@ -27,7 +28,7 @@ namespace Veeam.VeeamFetch
         /// filters into one or more backup jobs. File copy rows for the same session are folded
         /// into a single job, and clients are registered once, after the whole set is read.
         /// </summary>
-        private void ReadJobs(DbDataReader reader, TimeZoneInfo timeZone, Dictionary<Guid, FileCopyJob> copyJobDict, ref int taskCount, string tableName, bool noTaskSessionJobs) {
+        private void ReadJobs(DbDataReader reader, TimeZoneInfo timeZone, Dictionary<Guid, FileCopyJob> copyJobDict, ref int taskCount, string tableName, bool noTaskSessionJobs = false) {
             Dictionary<string, Client> clientsCollected = new Dictionary<string, Client>();
             int count = 0;
             MemoryCleanUp("ReadJobs: Before starting reader");
@@ -87,7 +88,7 @@ namespace Veeam.VeeamFetch
                                     newBackupData.Target = nasTarget;
                                     newBackupData.Client = nasClient;
                                 }
-                                else if (_retainFullNasUNCPaths == GalveDex.RetainFullNasUNCPaths.No)
+                                else if (_retainFullNasUNCPaths == GalveDex.RetainFullNasUNCPaths.DefaultOff)
                                 {
                                     string fixedClient, fixedTarget;
                                     if (VeeamCollectionUtility.FixClientTargetInFileShareFormat(client, out fixedClient, out fixedTarget))
@@ -537,7 +538,7 @@ namespace Veeam.VeeamFetch
                 return string.Empty;
             }
 
-            return _noLockQueries == NoLockQueries.No ? string.Empty : "WITH (NOLOCK)";
+            return _noLockQueries == NoLockQueries.Disabled ? string.Empty : "WITH (NOLOCK)";
         }
 
         /// <summary>

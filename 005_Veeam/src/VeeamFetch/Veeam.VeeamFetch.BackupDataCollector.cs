@@ -330,7 +330,7 @@ namespace Veeam.VeeamFetch
 				left join ""tape.backups_info"" tbi {2}  on tbi.backup_id = st.backup_id
                 where st.creation_time >= {0} and st.creation_time <= {1}  
             ";
-                CollectRestorePointsByChunks(connection, dbType, fromDateTime, toDateTime, timeZone, (int)dbType == (int)GalveDex.CollectionMethod.SqlServer ? GetFilesRestorePointsSQL_SqlServer : GetFilesRestorePointsSQL_PostgreServer, serverName);
+                CollectRestorePointsByChunks(connection, dbType, fromDateTime, toDateTime, timeZone, (int)dbType == (int)GalveDex.CollectionMethod.SQLServer ? GetFilesRestorePointsSQL_SqlServer : GetFilesRestorePointsSQL_PostgreServer, serverName);
                 return FileRestorePoints;
 
             }
@@ -721,7 +721,7 @@ namespace Veeam.VeeamFetch
                 
 
                 // Any database type other than SqlServer uses the PostgreSQL text.
-                var sql = (int)dbType == (int)GalveDex.CollectionMethod.SqlServer ? JobConfigurationPolicySql_SqlServer : JobConfigurationPolicySql_PostgreServer;
+                var sql = (int)dbType == (int)GalveDex.CollectionMethod.SQLServer ? JobConfigurationPolicySql_SqlServer : JobConfigurationPolicySql_PostgreServer;
                 CollectPolicies(connection, dbType, fromDateTime, toDateTime, timeZone,  sql);
                 return BackupJobs;
 

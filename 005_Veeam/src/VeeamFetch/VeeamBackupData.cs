@@ -1562,7 +1562,7 @@ namespace Veeam.VeeamFetch
             else {
                 // File-share reformatting runs only when the NAS UNC path setting is Unset;
                 // archival jobs keep the host_name target.
-                if (retainFullNasUNCPaths == RetainFullNasUNCPaths.Unset &&
+                if (retainFullNasUNCPaths == RetainFullNasUNCPaths.DefaultOff &&
                     VeeamCollectionUtility.FixClientTargetInFileShareFormat(Client, out var fixedClient, out var fixedTarget)) {
                     Client = fixedClient;
                     if (populateTarget) {
@@ -2478,7 +2478,7 @@ namespace Veeam.VeeamFetch
                 Client = client;
             }
             else {
-                if (retainFullNasUNCPaths == RetainFullNasUNCPaths.Unset &&
+                if (retainFullNasUNCPaths == RetainFullNasUNCPaths.DefaultOff &&
                     VeeamCollectionUtility.FixClientTargetInFileShareFormat(Client, out var fixedClient, out var fixedTarget)) {
                     Client = fixedClient;
                     if (populateTarget) {

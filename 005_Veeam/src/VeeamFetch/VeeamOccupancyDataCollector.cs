@@ -607,13 +607,13 @@ namespace Veeam.VeeamFetch
             if ((VerifyTableExists(connection, dbType,  "backuprepositories.gateways"))
                 && (VerifyTableExists(connection, dbType, "licensing.licensedinstances.uniquenessattributes")))
             {
-                return dbType == GalveDex.CollectionMethod.SqlServer
+                return dbType == GalveDex.CollectionMethod.SQLServer
                     ? Volume11Sql_SqlServerWithGateway
                     : Volume11Sql_PostgreSqlWithGateway;
             }
             else
             {
-                return dbType == GalveDex.CollectionMethod.SqlServer
+                return dbType == GalveDex.CollectionMethod.SQLServer
                     ? Volume11Sql_SqlServerWithoutGateway
                     : Volume11Sql_PostgreSqlWihoutGateway;
             }
@@ -625,7 +625,7 @@ namespace Veeam.VeeamFetch
             // "backuprepositories.gateways" is looked up as a single table name rather than
             // schema.table. On PostgreSQL the match against information_schema is exact, so the
             // name must be lowercase.
-            var sqlCheckGateways = dbType == GalveDex.CollectionMethod.SqlServer ?
+            var sqlCheckGateways = dbType == GalveDex.CollectionMethod.SQLServer ?
                 "IF OBJECT_ID (QUOTENAME(@tableName), N'U') IS NOT NULL SELECT 1 AS res ELSE SELECT 0 AS res; " :
                 "select case when exists(select 1 from information_schema.tables where table_name = @tableName) then 1 else 0 end as res; ";
 
@@ -884,7 +884,7 @@ namespace Veeam.VeeamFetch
             try
             {
                 var productVersionFromServer = GetVeeamProductVersionFromServer(connection, dbType, serverName);
-                var deviceSql = dbType == GalveDex.CollectionMethod.SqlServer ? DeviceSql_SqlServer : DeviceSql_PostgreSql;
+                var deviceSql = dbType == GalveDex.CollectionMethod.SQLServer ? DeviceSql_SqlServer : DeviceSql_PostgreSql;
                 string poolSql = null;
                 string volumeSql = null;
                 string imageSql = null;
@@ -899,7 +899,7 @@ namespace Veeam.VeeamFetch
                 else
                 {
                     volumeSql = GetVolumeSqlVersion11(connection, dbType);
-                    if (dbType == GalveDex.CollectionMethod.SqlServer)
+                    if (dbType == GalveDex.CollectionMethod.SQLServer)
                     {
                         poolSql = Pool11Sql_SqlServer;
                     }
@@ -916,7 +916,7 @@ namespace Veeam.VeeamFetch
                 GetMediaData(connection, poolSql, "PoolData");
                 GetMediaData(connection, volumeSql, "VolumeData");
 
-                if (dbType == GalveDex.CollectionMethod.SqlServer)
+                if (dbType == GalveDex.CollectionMethod.SQLServer)
                 {
                     imageSql = ImageSql_SqlServer;
                 }
@@ -966,7 +966,7 @@ namespace Veeam.VeeamFetch
                 string tapePoolSql = null;
                 string tapeVolumeSql = null;
 
-                if (dbType == GalveDex.CollectionMethod.SqlServer)
+                if (dbType == GalveDex.CollectionMethod.SQLServer)
                 {
                     tapeDeviceSql = TapeDeviceSql_SqlServer;
                     tapePoolSql = TapePoolSql_SqlServer;
@@ -1440,7 +1440,7 @@ namespace Veeam.VeeamFetch
             string cleanVersionString = "0.0.0.0";
 
             sqlCommand = connection.CreateCommand();
-            sqlCommand.CommandText = dbType == GalveDex.CollectionMethod.SqlServer ? sqlCheckSgl : sqlCheckPgSql;
+            sqlCommand.CommandText = dbType == GalveDex.CollectionMethod.SQLServer ? sqlCheckSgl : sqlCheckPgSql;
 
             Logger.LogInfo("veeam: Checking if VeeamProductVersion table is present...\n");
             using (DbDataReader reader = sqlCommand.ExecuteReader())
@@ -1457,7 +1457,7 @@ namespace Veeam.VeeamFetch
             Logger.LogInfo("veeam: Checking if VeeamProductVersion.VeeamProductVersion column is present...\n");
 
             sqlCommand = connection.CreateCommand();
-            sqlCommand.CommandText = dbType == GalveDex.CollectionMethod.SqlServer ? sqlCheckVersionColumnSql : sqlCheckVersionColumnPgSql;
+            sqlCommand.CommandText = dbType == GalveDex.CollectionMethod.SQLServer ? sqlCheckVersionColumnSql : sqlCheckVersionColumnPgSql;
             using (DbDataReader reader = sqlCommand.ExecuteReader())
             {
                 while (reader.Read())
@@ -1475,7 +1475,7 @@ namespace Veeam.VeeamFetch
             {
                 Logger.LogInfo("veeam: Querying Veeam database for version string...\n");
                 sqlCommand = connection.CreateCommand();
-                sqlCommand.CommandText = dbType == GalveDex.CollectionMethod.SqlServer ? sqlGetProductVersion : sqlGetProductVersionPgSql;
+                sqlCommand.CommandText = dbType == GalveDex.CollectionMethod.SQLServer ? sqlGetProductVersion : sqlGetProductVersionPgSql;
                 using (DbDataReader reader = sqlCommand.ExecuteReader())
                 {
                     while (reader.Read())

@@ -19,8 +19,8 @@ namespace Selrifen.MachineLearning.Services
         {
             _models = models ?? new List<AIStorageUnitModel>();
             _modelName = modelName;
-            // The folders are created when the service is built, so a missing or unwritable local
-            // app-data folder makes the constructor throw.
+            // The folders are created when the service is built, so an unwritable models folder
+            // makes the constructor throw.
             _modelPath = CreateModelFilesDirectory(modelName);
         }
 

@@ -261,14 +261,14 @@ namespace Selrifen.Rubrik.Factories
                                 switch (ev?.Status)
                                 {
                                     case "Failure":
-                                        backupEvent.ErrorSet = (long)ManagedAPI.BackupJob.ErrorSets.Failed;
+                                        backupEvent.ErrorSet = (long)ManagedAPI.ErrorSet.BACKUP_FILE_IO_ERROR;
                                         break;
                                     case "Error":
-                                        backupEvent.ErrorSet = (long)ManagedAPI.BackupJob.ErrorSets.OtherError;
+                                        backupEvent.ErrorSet = (long)ManagedAPI.ErrorSet.BACKUP_SOFTWARE_ERROR;
                                         break;
                                     case "Canceled":
                                     case "Canceling":
-                                        backupEvent.ErrorSet = (long)ManagedAPI.BackupJob.ErrorSets.JobKilledByUser;
+                                        backupEvent.ErrorSet = (long)ManagedAPI.ErrorSet.BACKUP_FILE_BUSY_ERROR;
                                         break;
                                 }
                             }

@@ -132,17 +132,17 @@ namespace Selrifen.Rubrik.Factories
 
             var bkpLevel = _rubrikService.GetBackupLevel(volumeEvent.Event, snapshot.CloudState, item?.IsFirstFullSnapshot);
 
-            bkupJob.PopulateLevelInfo(bkpLevel);
+            RubrikBackupJobMapper.PopulateLevelInfo(bkupJob, bkpLevel);
 
 
             var snapSummary = volumeEvent.SnapshotStats;
             // The volume's used size is passed as an additional source for the byte count.
-            bkupJob.SetByteCount(item, snapSummary, obj.UsedSize);
+            RubrikBackupJobMapper.SetByteCount(bkupJob, item, snapSummary, obj.UsedSize);
             bkupJob.FileCount = 1;
 
             // Event history is always built from the series, with the snapshot date as the
             // fallback time.
-            bkupJob.PopulateEvents(volumeEvent.EventSeries, snapshot.Date);
+            RubrikBackupJobMapper.PopulateEvents(bkupJob, volumeEvent.EventSeries, snapshot.Date);
             return bkupJob;
 
         }

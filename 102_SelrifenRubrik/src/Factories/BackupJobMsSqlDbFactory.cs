@@ -136,14 +136,14 @@ namespace Selrifen.Rubrik.Factories
             backupJob.ScheduleName = details.EffectiveSlaDomainName;
             var snapshotStats = dbEvent.SnapshotStats;
 
-            backupJob.SetByteCount(eventSeries, snapshotStats);
+            RubrikBackupJobMapper.SetByteCount(backupJob, eventSeries, snapshotStats);
             backupJob.FileCount = 1;
 
-            backupJob.PopulateEvents(dbEvent.EventSeries, snapSummary.Date);
+            RubrikBackupJobMapper.PopulateEvents(backupJob, dbEvent.EventSeries, snapSummary.Date);
 
             // The level depends on the event, the cloud state and the first-full and
             // transaction-log flags of the series.
-            backupJob.PopulateLevelInfo(_rubrikService.GetBackupLevel(dbEvent.Event, snapSummary.CloudState, eventSeries?.IsFirstFullSnapshot, eventSeries?.IsTransactionLogEventSeries));
+            RubrikBackupJobMapper.PopulateLevelInfo(backupJob, _rubrikService.GetBackupLevel(dbEvent.Event, snapSummary.CloudState, eventSeries?.IsFirstFullSnapshot, eventSeries?.IsTransactionLogEventSeries));
 
 
             return backupJob;

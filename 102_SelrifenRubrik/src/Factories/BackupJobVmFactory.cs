@@ -147,11 +147,11 @@ namespace Selrifen.Rubrik.Factories
 
             var bkpLevel = _rubrikService.GetBackupLevel(vmEvent?.Event, snapshot?.CloudState, item?.IsFirstFullSnapshot);
 
-            backupJob.PopulateLevelInfo(bkpLevel);
+            RubrikBackupJobMapper.PopulateLevelInfo(backupJob, bkpLevel);
 
             var snapSummary = vmEvent?.SnapshotStats;
 
-            backupJob.SetByteCount(item, snapSummary);
+            RubrikBackupJobMapper.SetByteCount(backupJob, item, snapSummary);
 
 
             backupJob.FileCount = 1;
@@ -160,11 +160,11 @@ namespace Selrifen.Rubrik.Factories
             // entry is built from the event.
             if (vmEvent?.EventSeries?.Count > 0)
             {                
-                backupJob.PopulateEvents(vmEvent?.EventSeries, snapshot.Date);
+                RubrikBackupJobMapper.PopulateEvents(backupJob, vmEvent?.EventSeries, snapshot.Date);
             }
             else
             {
-                backupJob.PopulateEvent(vmEvent, snapshot.Date);
+                RubrikBackupJobMapper.PopulateEvent(backupJob, vmEvent, snapshot.Date);
             }
 
             return backupJob;

@@ -108,14 +108,14 @@ namespace Selrifen.Rubrik.Factories
             backupJob.ScheduleName = VolumeGroup.EffectiveSlaDomainName;
 
             // A missing event series summary passes null for the first-full flag.
-            backupJob.PopulateLevelInfo(_rubrikService.GetBackupLevel(volumeEvent.Event, snapshot.CloudState, eventSeries?.IsFirstFullSnapshot));
+            RubrikBackupJobMapper.PopulateLevelInfo(backupJob, _rubrikService.GetBackupLevel(volumeEvent.Event, snapshot.CloudState, eventSeries?.IsFirstFullSnapshot));
 
             var snapshotStats = volumeEvent.SnapshotStats;
-            backupJob.SetByteCount(eventSeries, snapshotStats);
+            RubrikBackupJobMapper.SetByteCount(backupJob, eventSeries, snapshotStats);
             // A volume group snapshot is counted as a single file.
             backupJob.FileCount = (long?)(1);
 
-            backupJob.PopulateEvents(volumeEvent.EventSeries, snapshot.Date, true);
+            RubrikBackupJobMapper.PopulateEvents(backupJob, volumeEvent.EventSeries, snapshot.Date, true);
 
             return backupJob;
         }

@@ -78,10 +78,10 @@ namespace Selrifen.Rubrik.Factories
                             var events = eventResults?.Data?.Select(e => e?.EventSummary)
                                                            .Where(t => !_cacheService.IsCommitted(t?.EventSeriesId));
 
-                            // IndividualMountJobs keeps only events that have a result status and
+                            // BackupLog keeps only events that have a result status and
                             // InProgressJobs keeps only running ones. Any other update type keeps
                             // nothing.
-                            var vmEvents = events?.Where(t => (_backupUpdateType == BackupUpdateType.IndividualMountJobs && ResultJobStatus.HasResultStatus(t?.EventStatus)) ||
+                            var vmEvents = events?.Where(t => (_backupUpdateType == BackupUpdateType.BackupLog && ResultJobStatus.HasResultStatus(t?.EventStatus)) ||
                                                             (_backupUpdateType == BackupUpdateType.InProgressJobs     && InProgressJobStatus.HasProgressStatus(t?.EventStatus)))
                                                   .Where(t => loadEvents.ContainsKey(t?.EventType ?? ""))
                                                   .Where(t => filesets.ContainsKey(t?.ObjectId ?? ""));

@@ -94,7 +94,7 @@ namespace Selrifen.Rubrik.Factories
                                 .Where(t => !_cacheService.IsCommitted(t.EventSeriesId));
 
                             var validEvents = filterEvents?.Where(t =>
-                                        ((_backupUpdateType == BackupUpdateType.Default &&
+                                        ((_backupUpdateType == BackupUpdateType.BackupLog &&
                                             HasResultStatus(t.EventStatus)
                                         ) ||
                                         ((_backupUpdateType == BackupUpdateType.InProgressJobs) && HasProgressStatus(t.EventStatus)

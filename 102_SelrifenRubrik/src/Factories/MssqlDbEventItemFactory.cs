@@ -100,7 +100,7 @@ namespace Selrifen.Rubrik.Factories
                             // known database. A null summary is tested with the key "".
                             var currentEventSummary = currentField?
                                 .Where(t =>
-                                    ((_backupUpdateType == BackupUpdateType.FinalJobsOnly && ResultJobStatus.HasResultStatus(t?.EventStatus))
+                                    ((_backupUpdateType == BackupUpdateType.BackupLog && ResultJobStatus.HasResultStatus(t?.EventStatus))
                                     || (_backupUpdateType == BackupUpdateType.InProgressJobs && InProgressJobStatus.HasProgressStatus(t?.EventStatus)))
                                     && loadEvents.ContainsKey(t?.EventType ?? "")
                                     && databases.ContainsKey(t?.ObjectId ?? "")

@@ -81,7 +81,7 @@ namespace Selrifen.Rubrik.Factories
                                 .Select(e => e?.EventSummary)?
                                 .Where(t => !_cacheService.IsCommitted(t?.EventSeriesId))
                                 .Where(t => (
-                                    (this._backupUpdateType == BackupUpdateType.AllJobs && ResultJobStatus.HasResultStatus(t?.EventStatus)) ||
+                                    (this._backupUpdateType == BackupUpdateType.BackupLog && ResultJobStatus.HasResultStatus(t?.EventStatus)) ||
                                     (this._backupUpdateType == BackupUpdateType.InProgressJobs && InProgressJobStatus.HasProgressStatus(t?.EventStatus))) &&
                                     loadEvents.ContainsKey(t?.EventType ?? "") && volumes.ContainsKey(t?.ObjectId ?? ""));
 

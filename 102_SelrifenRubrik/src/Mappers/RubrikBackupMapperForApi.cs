@@ -495,7 +495,7 @@ namespace Selrifen.Rubrik.Mappers
 		{
 			// Shares are fetched for every update type, including media inventory, in a single
 			// call without paging.
-			HostShareListResponse res = _apiInternal.HostShareGet( default, default, default );
+			HostShareDetailListResponse res = _apiInternal.HostShareGet( default, default, default );
 			return new ConcurrentBag<HostShareDetail>( res.Data );
 		}
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Remoting.Channels;
 using Selrifen.ManagedAPI;
-using Selrifen.ManagedAPI.Exceptions;
 using Selrifen.ManagedAPI.Extensions;
 using Gap.Dto;
 

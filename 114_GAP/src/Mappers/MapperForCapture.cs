@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Selrifen.Capture;
-using Selrifen.Common;
 using Selrifen.ManagedAPI;
-using Selrifen.ManagedAPI.Exceptions;
 using Gap.Dto;
 using GAP;
 

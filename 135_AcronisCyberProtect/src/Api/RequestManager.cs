@@ -89,7 +89,8 @@ namespace AcronisCyberProtect.Api {
                             $"URL: {ApiCredential.AcronisCyberProtectBaseURL}{methodUrl} ",
                             (int)response.StatusCode,
                             resultText,
-                            headers
+                            headers,
+                            null
                         );
                     }
 
@@ -173,7 +174,8 @@ namespace AcronisCyberProtect.Api {
                             $"URL: {ApiCredential.AcronisCyberProtectBaseURL}{methodUrl} ",
                             (int)response.StatusCode,
                             resultText,
-                            headers
+                            headers,
+                            null
                         );
                     }
                 }

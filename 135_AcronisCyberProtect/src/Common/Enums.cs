@@ -35,6 +35,9 @@ namespace AcronisCyberProtect.Common
         [StringValue("Backup")] Backup = 0,
         [StringValue("Backup Replication")] Replicate = 1,
         [StringValue("Unknown")] Unknown = 2,
+        // The numbers of incremental and differential backups an activity context carries in BackupType, as LevelCode's.
+        [StringValue("Incremental")] Incremental = 3,
+        [StringValue("Differential")] Differential = 4,
     }
 
     /// <summary>

@@ -210,7 +210,7 @@ namespace vRangerEntry
             BackupDataCollector collector = new BackupDataCollector(Server, LogPath, TimeZone, this);
             SqlTransportParameters parameters = CreateSQLTransportParameters();
 
-            Dictionary<String, BackupJob> backupjobs = null;
+            Dictionary<String, Selrifen.ManagedAPI.BackupJob> backupjobs = null;
             Logger.LogInfo("Impersonating (if needed)...");
             // The delegate runs under the configured Windows account only when Windows
             // authentication is selected. Both the version query and the job collection must stay

@@ -8,7 +8,6 @@ using System.Linq;
 
 using Selrifen.ManagedAPI;
 
-using vRanger.vRangerFetch.Properties;
 using vRanger.vRangerTransport;
 
 namespace vRanger.vRangerFetch
@@ -478,13 +477,12 @@ ORDER BY t.starttime
                     Logger.LogInfo("JobDuration: {0}", js);
                     switch (task.Status.Status)
                     {
-                        case vRangerWCF.TaskStatusType.Cancelled:
-                        case vRangerWCF.TaskStatusType.Partial:
+                        case vRangerWCF.TaskStatusType.Canceled:
+                        case vRangerWCF.TaskStatusType.Aborted:
                         case vRangerWCF.TaskStatusType.Failed:
-                        case vRangerWCF.TaskStatusType.PartialCancel:
                             Logger.LogInfo("{0}. {1}", task.Status.Status, task.Status.Error);
                             break;
-                        case vRangerWCF.TaskStatusType.Complete:
+                        case vRangerWCF.TaskStatusType.Success:
                             Logger.LogInfo("Success, no errors");
                             break;
                         default:

@@ -1,4 +1,4 @@
-namespace Cyleno.CylenoFetch
+namespace Veeam.VeeamFetch
 {
     using System.Collections.Generic;
 

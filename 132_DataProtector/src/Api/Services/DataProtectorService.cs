@@ -10,6 +10,8 @@ using DataProtector.RestPlugin.Utils;
 using System;
 using System.Collections.Generic;
 using System.Threading;
+using Client = DataProtector.Api.ResponseModels.Client;
+using SessionStatus = DataProtector.Api.ResponseModels.SessionStatus;
 
 namespace DataProtector.Api.Services
 {

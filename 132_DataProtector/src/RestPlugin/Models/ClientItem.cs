@@ -4,7 +4,7 @@ namespace DataProtector.RestPlugin.Models
 {
     internal class ClientItem
     {
-        public Api.ResponseModels.Client Client { get; set; }
+        public DataProtector.Api.ResponseModels.Client Client { get; set; }
         public Specification Specification { get; set; }
         public string Host { get; set; }
 

@@ -1,6 +1,6 @@
 using Selrifen.Capture;
 using Selrifen.Rubrik.Strategies;
-using DataProtector.Api.RestApi;
+using static DataProtector.Api.RestApi;
 using DataProtector.BackupCollection;
 using DataProtector.ServerCommandPlugin.Factories;
 using DataProtector.ServerCommandPlugin.Services;

@@ -40,7 +40,7 @@ namespace DataProtector.RestPlugin.Models.ApiResponse
         /// Exact match, so it holds only when the whole location is "[" plus the device name plus
         /// ":". A null MediaLocation throws.
         /// </summary>
-        internal bool IsFromDevice(Api.ResponseModels.Device device)
+        internal bool IsFromDevice(DataProtector.Api.ResponseModels.Device device)
         {
             return MediaLocation.CompareTo("[" + device.DeviceName + ":") == 0;
         }

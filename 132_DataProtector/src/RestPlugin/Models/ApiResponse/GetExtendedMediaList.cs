@@ -66,7 +66,7 @@ namespace DataProtector.RestPlugin.Models.ApiResponse
         /// Equality against "[device:" only, so a location carrying more text after the colon does
         /// not match; a null MediaLocation throws.
         /// </summary>
-        internal bool IsFromDevice(Api.ResponseModels.Device device)
+        internal bool IsFromDevice(DataProtector.Api.ResponseModels.Device device)
         {
             return MediaLocation.CompareTo("[" + device.DeviceName + ":") == 0;
         }
