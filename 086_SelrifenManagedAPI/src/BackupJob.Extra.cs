@@ -105,7 +105,23 @@ namespace Selrifen.ManagedAPI
             [StringValue("Cloud")]
             Cloud,
             [StringValue("File")]
-            File
+            File,
+            [StringValue("Backup")]
+            Backup,
+            [StringValue("Filesystem")]
+            Filesystem,
+            [StringValue("Application")]
+            Application,
+            [StringValue("Database")]
+            Database,
+            [StringValue("SLA")]
+            SLA,
+            [StringValue("Other")]
+            Other,
+            [StringValue("Disk-Disk")]
+            DiskDisk,
+            [StringValue("Disk-Tape")]
+            DiskTape
         }
 
         #region Events

@@ -74,5 +74,19 @@ namespace Selrifen.ManagedAPI
 				}
 			}
 		}
+
+		/// <summary>
+		/// Level codes by name (the codes the Rubrik plugin gives its jobs' levels).
+		/// </summary>
+		public static class backupLevel
+		{
+			public const long Full = 0;
+			public const long ReplicationWrite = 3;
+			public const long Incremental = 4;
+			public const long Archival = 5;
+			public const long TransactionLog = 6;
+			public const long Restore = 100;
+			public const long Other = 101;
+		}
 	}
 }

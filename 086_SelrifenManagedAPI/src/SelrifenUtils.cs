@@ -165,7 +165,7 @@ namespace Selrifen.ManagedAPI
             return DateTime.SpecifyKind(DateTime.FromOADate(oaDate), DateTimeKind.Utc);
         }
 
-        public static DateTime ConvertTimeToUtc(DateTime dateTime, TimeZoneInfo timeZone)
+        public static DateTime ConvertTimeToUtc(this DateTime dateTime, TimeZoneInfo timeZone)
         {
 
             // ConvertTimeToUtc throws for times skipped by a DST change. Shifting one hour moves

@@ -318,7 +318,7 @@ namespace Selrifen.Rubrik
 
             // In-progress collection uses a non-caching host service, while the backup-log mapper
             // and the client factories below still receive the real cache factory.
-            IHostCacheService hostCacheService = new FakeCacheService();
+            ICacheService hostCacheService = new FakeCacheService();
 
             var rubrikBackupMapperFactory = new RubrikBackupMapperFactory();
             var rubrikApiClient = new RubrikApiClient(restApiProperties, ConnectionTimeout.GetDefaultValue<ConnectionTimeouts, int>(), Authentication);

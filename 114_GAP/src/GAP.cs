@@ -8,6 +8,7 @@ namespace GAP
 	using Selrifen.ManagedAPI;
 	using Selrifen.ManagedAPI.Extensions;
 	using Selrifen.Capture;
+	using Capture = Selrifen.Capture.Capture;
 	using Gap;
 	using Gap.Dto;
 	using Gap.Mappers;
@@ -96,7 +97,7 @@ namespace GAP
 		/// <summary>
 		/// SQLQueryOption
 		/// </summary>
-		[PluginProperty(Description = "SQL Query Option", Default = SQLQueryOption.Default, MasterPropertyId = "Product", VisibleIfEqualToValue = new object[] {GapProduct.MicrosoftSQL, GapProduct.ODBC})]
+		[PluginProperty(Description = "SQL Query Option", Default = SQLQueryOption.Undefined, MasterPropertyId = "Product", VisibleIfEqualToValue = new object[] {GapProduct.MicrosoftSQL, GapProduct.ODBC})]
 		public SQLQueryOption SqlQueryOption { get; set; }
 
 		/// <summary>

@@ -36,7 +36,7 @@ namespace GAP
         /// Default is a placeholder prompt meaning no option has been picked yet.
         /// </summary>
         [StringValue("Select one option...")]
-        Default,
+        Undefined,
         [StringValue("SQL query string")]
         SQLString,
         [StringValue("Read query from file")]

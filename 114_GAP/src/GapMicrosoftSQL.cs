@@ -34,8 +34,7 @@ namespace Gap
             {
                 if (ValidateServerProperties(ref error, false))
                 {
-                    var datasource = MssqlDataSource.GapSql;
-                    DataLoaded = datasource.ImpersonateAndQueryMsSqlGap(Properties.Server, Properties.TimeZone, Properties);
+                    DataLoaded = MssqlDataSource.GapSql.ImpersonateAndQueryMsSqlGap(Properties.Server, Properties.TimeZone, Properties);
                 }
                 else
                 {
@@ -64,8 +63,7 @@ namespace Gap
             {
                 if (ValidateServerProperties(ref error, true))
                 {
-                    var datasource = MssqlDataSource.GapSql;
-                    DataLoaded = datasource.ImpersonateAndQueryMsSqlGap(Properties.Server, Properties.TimeZone, Properties, true);
+                    DataLoaded = MssqlDataSource.GapSql.ImpersonateAndQueryMsSqlGap(Properties.Server, Properties.TimeZone, Properties, true);
                 }
 
                 // Runs even when validation failed, so a missing query file is still reported.

@@ -597,6 +597,14 @@ namespace Cmdb
 
 		#endregion DataSourceGetData
 
+		/// <summary>
+		/// Gets the product version.
+		/// </summary>
+		public string GetProductVersion()
+		{
+			return ProductVersion;
+		}
+
 		#region IDisposable Members
 
 		public void Dispose()

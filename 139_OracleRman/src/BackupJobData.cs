@@ -126,7 +126,7 @@ namespace OracleRman
                         }
                         else
                         {
-                            if (backupJobEventsSelection != BackupJobEventsSelection.NoJobMessages)
+                            if (backupJobEventsSelection != BackupJobEventsSelection.ErrorsOnly)
                             {
                                 // The counter is bumped past the limit after this, so exactly one
                                 // extra plain message is kept, with its text replaced by the
@@ -453,7 +453,7 @@ namespace OracleRman
                 // "*" is listed explicitly but maps to unknown like any other unlisted value.
                 case "*":
                 default:
-                    return BackupJob.CanonicalTypes.unknown.GetStringValue();
+                    return BackupJob.CanonicalTypes.Undefined.GetStringValue();
             }
 
         }

@@ -84,7 +84,7 @@ namespace OracleRman
 
 				string queryFormatted;
 
-				if (_jobQueryType == JobQueryType.NewJobsOnly)
+				if (_jobQueryType == JobQueryType.Completed)
 				{
 					// A finished job is picked up when its END_TIME falls in the window, or its
 					// START_TIME if it has no end. Running jobs are left out so that they are

@@ -168,19 +168,19 @@ namespace DataDomain.Tests
         {
             var seen = new TaskCompletionSource<string>();
             var lines = new List<string>();
-            DataReceivedEventHandler handler = (sender, e) =>
-            {
-                if (e.Data == null)
-                    return;
-                lock (lines)
-                    lines.Add(e.Data);
-                if (e.Data.Contains(text))
-                    seen.TrySetResult(e.Data.Substring(e.Data.IndexOf(text)));
-            };
-            server.OutputDataReceived += handler;
-            server.ErrorDataReceived += handler;
-            server.BeginOutputReadLine();
-            server.BeginErrorReadLine();
+            // Reader threads of their own: under Mono, BeginOutputReadLine now and then delivers no line at all.
+            foreach (var reader in new[] { server.StandardOutput, server.StandardError })
+                new System.Threading.Thread(() =>
+                {
+                    string line;
+                    while ((line = reader.ReadLine()) != null)
+                    {
+                        lock (lines)
+                            lines.Add(line);
+                        if (line.Contains(text))
+                            seen.TrySetResult(line.Substring(line.IndexOf(text)));
+                    }
+                }) { IsBackground = true }.Start();
             if (!seen.Task.Wait(60000))
                 throw new InvalidOperationException($"{server.StartInfo.FileName} {server.StartInfo.Arguments} did not start: " + string.Join("\n", lines));
             return seen.Task.Result;

@@ -31,10 +31,7 @@ namespace Selrifen.DataCollection.CLI.Tests
                 RedirectStandardError = true,
             });
             var listening = new TaskCompletionSource<bool>();
-            _stub.OutputDataReceived += (sender, e) => { if (e.Data != null && e.Data.StartsWith("Listening on ")) listening.TrySetResult(true); };
-            _stub.ErrorDataReceived += (sender, e) => { };
-            _stub.BeginOutputReadLine();
-            _stub.BeginErrorReadLine();
+            LegacyRun.ReadLines(_stub, line => { if (line.StartsWith("Listening on ")) listening.TrySetResult(true); });
             if (!listening.Task.Wait(60000))
                 throw new InvalidOperationException("HttpStub did not start on 127.0.0.1:443.");
         }

@@ -33,14 +33,11 @@ namespace Selrifen.DataCollection.CLI.Tests
             _stub = Start("dotnet", new[] { Path.Combine(Root, "stubs", "HttpStub", "bin", Configuration, "HttpStub.dll"),
                 "--folder", Path.Combine(TestDir, "TestData", plugin), "--https", "--cert", cert });
             var listening = new TaskCompletionSource<string>();
-            _stub.OutputDataReceived += (sender, e) =>
+            ReadLines(_stub, line =>
             {
-                if (e.Data != null && e.Data.StartsWith("Listening on "))
-                    listening.TrySetResult(e.Data.Substring("Listening on ".Length));
-            };
-            _stub.ErrorDataReceived += (sender, e) => { };
-            _stub.BeginOutputReadLine();
-            _stub.BeginErrorReadLine();
+                if (line.StartsWith("Listening on "))
+                    listening.TrySetResult(line.Substring("Listening on ".Length));
+            });
             if (!listening.Task.Wait(60000))
             {
                 Dispose();
@@ -48,6 +45,21 @@ namespace Selrifen.DataCollection.CLI.Tests
             }
             Port = new Uri(listening.Task.Result).Port;
             Run("cert-sync", "--user", cert);
+        }
+
+        /// <summary>
+        /// Hands each line a started process writes (standard output and error) to onLine, on reader threads of
+        /// its own: under Mono, BeginOutputReadLine now and then delivers no line at all.
+        /// </summary>
+        public static void ReadLines(Process process, Action<string> onLine)
+        {
+            foreach (var reader in new[] { process.StandardOutput, process.StandardError })
+                new System.Threading.Thread(() =>
+                {
+                    string line;
+                    while ((line = reader.ReadLine()) != null)
+                        onLine(line);
+                }) { IsBackground = true }.Start();
         }
 
         /// <summary>A 127.0.0.1 port nothing listens on.</summary>

@@ -67,14 +67,7 @@ namespace Selrifen.DataCollection.CLI.Tests
             _sqlServer = Start("dotnet", new[] { Path.Combine(Root, "stubs", "SqlServer", "bin", Configuration, "SqlServer.dll"),
                 "--port", port.ToString(), "--mariadb", "Server=127.0.0.1;Port=3306" });
             var listening = new TaskCompletionSource<bool>();
-            _sqlServer.OutputDataReceived += (sender, e) =>
-            {
-                if (e.Data != null && e.Data.Contains("listening on"))
-                    listening.TrySetResult(true);
-            };
-            _sqlServer.ErrorDataReceived += (sender, e) => { };
-            _sqlServer.BeginOutputReadLine();
-            _sqlServer.BeginErrorReadLine();
+            LegacyRun.ReadLines(_sqlServer, line => { if (line.Contains("listening on")) listening.TrySetResult(true); });
             if (!listening.Task.Wait(60000))
                 throw new InvalidOperationException("The SQL Server stand-in did not start.");
             return port;

@@ -146,14 +146,7 @@ namespace Selrifen.DataCollection.CLI.Tests
                 };
                 var result = new VSnapStub { _process = Process.Start(info) };
                 var listening = new TaskCompletionSource<bool>();
-                result._process.OutputDataReceived += (sender, e) =>
-                {
-                    if (e.Data != null && e.Data.StartsWith("Listening on "))
-                        listening.TrySetResult(true);
-                };
-                result._process.ErrorDataReceived += (sender, e) => { };
-                result._process.BeginOutputReadLine();
-                result._process.BeginErrorReadLine();
+                LegacyRun.ReadLines(result._process, line => { if (line.StartsWith("Listening on ")) listening.TrySetResult(true); });
                 if (!listening.Task.Wait(60000))
                 {
                     result.Dispose();

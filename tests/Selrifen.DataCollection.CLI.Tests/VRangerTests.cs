@@ -110,7 +110,8 @@ namespace Selrifen.DataCollection.CLI.Tests
                     "file01|42000000-0000-0000-0000-000000000005", "mail01|42000000-0000-0000-0000-000000000006",
                     "sql01|42000000-0000-0000-0000-000000000007", "web01|42000000-0000-0000-0000-000000000001",
                 }, db.Run.Query("SELECT clientname, clientdescription FROM client ORDER BY clientname"));
-                Assert.Equal(6, db.Run.Query("SELECT vmname FROM vmachine").Count);
+                Assert.Equal(new[] { "app01", "db01", "file01", "mail01", "sql01", "web01" },
+                    db.Run.Query("SELECT vm_name FROM vmachine ORDER BY vm_name"));
                 Assert.Equal(new[] { "latestcompletiondate|1709307000000", "serverversion|7.8.5.123" },
                     db.Run.Query("SELECT name, value FROM misc WHERE name IN ('serverversion', 'latestcompletiondate') ORDER BY name"));
             }
@@ -130,8 +131,11 @@ namespace Selrifen.DataCollection.CLI.Tests
                 Assert.Equal(new[] { "task-1|1709272800000|1709275200000" },
                     db.Run.Query("SELECT b.key, b.startdate, m.value FROM backupjob b, misc m WHERE m.name = 'latestcompletiondate'"));
 
+                foreach (string file in Directory.GetFiles(db.Run.TaskFolder(Plugin, Server, "backup"), "beupdate-*.db"))
+                    File.Delete(file);
                 Assert.True(db.Cli("-b", "2024-03-05T00:00:00Z", "2024-03-06T00:00:00Z") == 0, db.Run.Output);
-                Assert.Contains("vRanger: Backup count = 0", db.Run.Output);
+                Assert.Empty(db.Run.Query("SELECT key FROM backupjob"));
+                Assert.Empty(db.Run.Query("SELECT value FROM misc WHERE name = 'latestcompletiondate'"));
             }
         }
     }

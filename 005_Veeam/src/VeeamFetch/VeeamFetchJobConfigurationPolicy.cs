@@ -400,13 +400,13 @@ namespace Veeam.VeeamFetch
             }
 
             var weeklyBackup = node.SelectSingleNode(LongTermRetentionPolicyTypes.Weekly);
-            LongTermRetentionPolicy = GetValueForGfsPolicy(weeklyBackup, RenveVel.Weeks, WeeklySuffix);
+            LongTermRetentionPolicy = GetValueForGfsPolicy(weeklyBackup, KeepBackupsForNumberOf.Weeks, WeeklySuffix);
 
             var monthlyBackup = node.SelectSingleNode(LongTermRetentionPolicyTypes.Monthly);
-            LongTermRetentionPolicy += GetValueForGfsPolicy(monthlyBackup, RenveVel.Months, MonthlySuffix);
+            LongTermRetentionPolicy += GetValueForGfsPolicy(monthlyBackup, KeepBackupsForNumberOf.Months, MonthlySuffix);
 
             var yearlyBackup = node.SelectSingleNode(LongTermRetentionPolicyTypes.Yearly);
-            LongTermRetentionPolicy += GetValueForGfsPolicy(yearlyBackup, RenveVel.Years, YearlySuffix);
+            LongTermRetentionPolicy += GetValueForGfsPolicy(yearlyBackup, KeepBackupsForNumberOf.Years, YearlySuffix);
 
             // Every part ends in ", ", so the last two characters are cut off. When no tier is
             // enabled, the result is null instead of an empty string.

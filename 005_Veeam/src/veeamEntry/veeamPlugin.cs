@@ -369,7 +369,7 @@ namespace veeamEntry
 	                    SqlTransport transporter = new SqlTransport(SQLParameters);
 	                    // The first argument is passed as true in every database connection here.
 	                    // The connection is not disposed in this method.
-	                    DbConnectionAndFormat connectionAndFormat = transporter.GetDatabaseConnection(true, GetConnectionTimeoutInSeconds());
+	                    SQLUtils connectionAndFormat = transporter.GetDatabaseConnection(true, GetConnectionTimeoutInSeconds());
 	                    conn = connectionAndFormat.Connection;
                     }
                     else
@@ -540,7 +540,7 @@ namespace veeamEntry
                 if(DatabaseType == GalveDex.CollectionMethod.SQLServer)
                 {
 	                var transporter = new SqlTransport(SQLParameters);
-	                DbConnectionAndFormat connectionAndFormat = transporter.GetDatabaseConnection(true, GetConnectionTimeoutInSeconds());
+	                SQLUtils connectionAndFormat = transporter.GetDatabaseConnection(true, GetConnectionTimeoutInSeconds());
 	                conn = connectionAndFormat.Connection;
                 }
                 else
@@ -688,7 +688,7 @@ namespace veeamEntry
                     if(DatabaseType == GalveDex.CollectionMethod.SQLServer)
                     {
 	                    SqlTransport transporter = new SqlTransport(SQLParameters);
-	                    DbConnectionAndFormat connectionAndFormat = transporter.GetDatabaseConnection(true, GetConnectionTimeoutInSeconds());
+	                    SQLUtils connectionAndFormat = transporter.GetDatabaseConnection(true, GetConnectionTimeoutInSeconds());
 	                    conn = connectionAndFormat.Connection;
                     }
                     else
@@ -964,7 +964,7 @@ namespace veeamEntry
                 try
                 {
                     var transporter = new SqlTransport(new SqlTransportParameters(Server, SQLServerName, SQLInstance, "VeeamBackup", FindSQLUserName(), FindSQLPassword(), DatabaseAuthentication));
-                    DbConnectionAndFormat connectionAndFormat = transporter.GetDatabaseConnection(true, GetConnectionTimeoutInSeconds());
+                    SQLUtils connectionAndFormat = transporter.GetDatabaseConnection(true, GetConnectionTimeoutInSeconds());
                     // Success is decided only by the absence of an exception. The opened
                     // connection is not used further here.
                     return "VeeamBackup";
@@ -977,7 +977,7 @@ namespace veeamEntry
                 try
                 {
                     var transporter = new SqlTransport(new SqlTransportParameters(Server, SQLServerName, SQLInstance, "VeeamBackupReporting", FindSQLUserName(), FindSQLPassword(), DatabaseAuthentication));
-                    DbConnectionAndFormat connectionAndFormat = transporter.GetDatabaseConnection(true, GetConnectionTimeoutInSeconds());
+                    SQLUtils connectionAndFormat = transporter.GetDatabaseConnection(true, GetConnectionTimeoutInSeconds());
                     return "VeeamBackupReporting";
                 }
                 catch (Exception)
@@ -1115,7 +1115,7 @@ namespace veeamEntry
                         if(DatabaseType == GalveDex.CollectionMethod.SQLServer)
                         {
 	                        SqlTransport transporter = new SqlTransport(SQLParameters);
-	                        DbConnectionAndFormat connectionAndFormat = transporter.GetDatabaseConnection(true, GetConnectionTimeoutInSeconds());
+	                        SQLUtils connectionAndFormat = transporter.GetDatabaseConnection(true, GetConnectionTimeoutInSeconds());
 	                        conn = connectionAndFormat.Connection;
                         }
                         else

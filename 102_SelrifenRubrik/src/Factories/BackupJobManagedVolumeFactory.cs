@@ -52,11 +52,11 @@ namespace Selrifen.Rubrik.Factories
             // Unparsable times sort last here, so the earliest parsed Queued entry is chosen.
             var queuedItem = volumeEvent.EventSeries
                 ?.OrderBy(e => DateHelper.ToDateTimeOffset(e.Time, DateTimeOffset.MaxValue))
-                ?.FirstOrDefault(e => e.Status == BackUpStatus.Queued.ToString());
+                ?.FirstOrDefault(e => e.Status == InProgressJobStatus.Queued.ToString());
 
             var runItem = volumeEvent.EventSeries
                 ?.OrderBy(e => DateHelper.ToDateTimeOffset(e.Time, DateTimeOffset.MaxValue))
-                ?.FirstOrDefault(e => e.Status == BackUpStatus.Running.ToString());
+                ?.FirstOrDefault(e => e.Status == InProgressJobStatus.Running.ToString());
 
 
             // MinValue pushes unparsable times to the end of the descending order, so the newest

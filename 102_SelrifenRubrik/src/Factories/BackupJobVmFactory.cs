@@ -58,11 +58,11 @@ namespace Selrifen.Rubrik.Factories
             // entry is the one chosen.
             var queuedItem = vmEvent.EventSeries
                                     ?.OrderBy(e => DateHelper.ToDateTimeOffset(e.Time, DateTimeOffset.MaxValue))
-                                    ?.FirstOrDefault(e => e.Status == BackUpStatus.Queued.ToString());
+                                    ?.FirstOrDefault(e => e.Status == InProgressJobStatus.Queued.ToString());
 
             var runItem = vmEvent.EventSeries
                 ?.OrderBy(e => DateHelper.ToDateTimeOffset(e.Time, DateTimeOffset.MaxValue))
-                ?.FirstOrDefault(e => e.Status == BackUpStatus.Running.ToString());
+                ?.FirstOrDefault(e => e.Status == InProgressJobStatus.Running.ToString());
 
 
             // Here unparsable times sort last in descending order (MinValue), so the newest parsed

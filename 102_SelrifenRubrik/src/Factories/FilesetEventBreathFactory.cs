@@ -235,7 +235,7 @@ internal class FilesetEventBreathFactory : IFilesetEventFactory
                         protection = _api.FilesetSnapshotByIdGet(relId, true);
                         storageStats = _rubrikService.GetSnapshotStats(relId, fileset.Id);
                     }
-                    catch (RubrikException ex)
+                    catch (Api.RubrikException ex)
                     {
                         if (ex.StatusCode != 404)
                         {
@@ -294,7 +294,7 @@ internal class FilesetEventBreathFactory : IFilesetEventFactory
                         Logger.LogInfo("Fileset::LoadEventSeries::Loading event series: {0}.", ev.EventSummary.EventSeriesId);
 
                         ev.EventSeries = _api.EventSeriesByIdGet(id: ev.EventSummary.EventSeriesId,
-                            slaFilter: null,
+                            object_ids: null,
                             limit: null);
                     }
                 }

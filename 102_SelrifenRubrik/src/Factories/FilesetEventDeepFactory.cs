@@ -72,17 +72,14 @@ internal class FilesetEventDeepFactory : IFilesetEventFactory
                         {
                             var filesetEvents = _api.EventGet(
                                 limit: Constants.RecordLimit,
-                                eventStatus: null,
-                                cursor: null,
-                                eventType: eventType,
-                                objectIds: new List<string> { fileset.Id },
-                                clusterIds: null,
-                                endTime: _jobRequestParams.EndTime,
-                                startTime: _jobRequestParams.StartTime,
-                                lastUpdatedTimeGt: null,
-                                sortOrder: null,
-                                latestEvent: true,
-                                groupByObjectType: true
+                                status: null,
+                                after_id: null,
+                                event_type: eventType,
+                                object_ids: new List<string> { fileset.Id },
+                                before_date: _jobRequestParams.EndTime,
+                                after_date: _jobRequestParams.StartTime,
+                                show_only_latest: true,
+                                filter_only_on_latest: true
                             );
 
                             // hasMore is read before the next page replaces filesetEvents, so the
@@ -106,17 +103,14 @@ internal class FilesetEventDeepFactory : IFilesetEventFactory
                                     // here and end this event type through the catch.
                                     filesetEvents = _api.EventGet(
                                         limit: Constants.RecordLimit,
-                                        eventStatus: null,
-                                        cursor: _rubrikService.GetAfterId(filesetEvents.Data.Last()),
-                                        eventType: eventType,
-                                        objectIds: new List<string> { fileset.Id },
-                                        clusterIds: null,
-                                        endTime: _jobRequestParams.EndTime,
-                                        startTime: _jobRequestParams.StartTime,
-                                        lastUpdatedTimeGt: null,
-                                        sortOrder: null,
-                                        latestEvent: true,
-                                        groupByObjectType: true);
+                                        status: null,
+                                        after_id: _rubrikService.GetAfterId(filesetEvents.Data.Last()),
+                                        event_type: eventType,
+                                        object_ids: new List<string> { fileset.Id },
+                                        before_date: _jobRequestParams.EndTime,
+                                        after_date: _jobRequestParams.StartTime,
+                                        show_only_latest: true,
+                                        filter_only_on_latest: true);
                                 }
 
                             } while (hasMore);

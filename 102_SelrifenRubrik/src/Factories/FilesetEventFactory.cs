@@ -40,7 +40,7 @@ namespace Selrifen.Rubrik.Factories
             // LoadEvent adds to this bag from parallel callbacks, so it has to be a concurrent
             // collection.
             var results = new ConcurrentBag<FilesetEvent>();
-            Logger.LogInfo(LogType.Trace, "GetFilesetEvents::Mining Rubrik Events of Fileset: {0}", fileset.Name);
+            Logger.LogInfo("GetFilesetEvents::Mining Rubrik Events of Fileset: {0}", fileset.Name);
 
             #region Test Api permissions
             // Called only so that a missing permission fails here, before any events are paged;
@@ -48,7 +48,7 @@ namespace Selrifen.Rubrik.Factories
             _ = _api.FilesetGet(_rubrikService.CurrentSessionPrimaryClusterId, null, null, true, null, null, null, null, null, null, Sort_by7.TemplateId, Sort_order.Asc).Data;
             #endregion Test Api permissions
 
-            Logger.LogInfo(LogType.Trace, "GetFilesetsEvents::Mining Rubrik Events of Fileset: {0}. For type: {1}", fileset.Name, eventType);
+            Logger.LogInfo("GetFilesetsEvents::Mining Rubrik Events of Fileset: {0}. For type: {1}", fileset.Name, eventType);
 
             try
             {
@@ -73,7 +73,7 @@ namespace Selrifen.Rubrik.Factories
             }
             catch (Exception e)
             {
-                Logger.LogError(e, "GetFilesetEvents::Mining Rubrik Events of Fileset: {0}. For type: {1}. Error: {2} - Stack: {3}", fileset.Name, eventType, e.Message, e.StackTrace);
+                Logger.LogError("GetFilesetEvents::Mining Rubrik Events of Fileset: {0}. For type: {1}. Error: {2} - Stack: {3}", fileset.Name, eventType, e.Message, e.StackTrace);
                 // Rethrowing with "throw e" resets the stack trace, and the original trace
                 // survives only in the log line above.
                 throw e;

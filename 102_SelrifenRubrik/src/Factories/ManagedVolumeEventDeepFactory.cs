@@ -91,12 +91,12 @@ internal class ManagedVolumeEventDeepFactory : IManagedVolumeEventFactory
                 try
                 {
                     var bEvents = _api.EventGet(limit: Constants.RecordLimit,
-                                                managedIds: new List<string>() { managedVolume.Id },
-                                                eventType: eventType,
-                                                lastUpdatedTimeGt: (DateTimeOffset)_jobRequestParams.StartTime,
-                                                lastUpdatedTimeLt: (DateTimeOffset)_jobRequestParams.EndTime,
-                                                isLastPerSeriesOnly: true,
-                                                isCompleted: true);
+                                                object_ids: new List<string>() { managedVolume.Id },
+                                                event_type: eventType,
+                                                after_date: (DateTimeOffset)_jobRequestParams.StartTime,
+                                                before_date: (DateTimeOffset)_jobRequestParams.EndTime,
+                                                show_only_latest: true,
+                                                filter_only_on_latest: true);
 
                     bool hasMore = false;
 
@@ -118,13 +118,13 @@ internal class ManagedVolumeEventDeepFactory : IManagedVolumeEventFactory
                             // the same volume, type, window and completion filters as the first
                             // request so that paging stays within one result set.
                             bEvents = _api.EventGet(limit: Constants.RecordLimit,
-                                                    afterId: _rubrikService.GetAfterId(bEvents.Data.Last()),
-                                                    eventType: eventType,
-                                                    managedIds: new List<string>() { managedVolume.Id },
-                                                    isLastPerSeriesOnly: true,
-                                                    isCompleted: true,
-                                                    lastUpdatedTimeGt: (DateTimeOffset)_jobRequestParams.StartTime,
-                                                    lastUpdatedTimeLt: (DateTimeOffset)_jobRequestParams.EndTime);
+                                                    after_id: _rubrikService.GetAfterId(bEvents.Data.Last()),
+                                                    event_type: eventType,
+                                                    object_ids: new List<string>() { managedVolume.Id },
+                                                    show_only_latest: true,
+                                                    filter_only_on_latest: true,
+                                                    after_date: (DateTimeOffset)_jobRequestParams.StartTime,
+                                                    before_date: (DateTimeOffset)_jobRequestParams.EndTime);
                         }
 
                     } while (hasMore);
@@ -181,7 +181,7 @@ internal class ManagedVolumeEventDeepFactory : IManagedVolumeEventFactory
 
                         if (snapshotDate != null)
                         {
-                            var snapshotDateParsed = DateHelper.ToDateTimeOffset(snapshotDate);
+                            var snapshotDateParsed = DateHelper.ToDateTimeOffset(snapshotDate, DateTimeOffset.MinValue);
                             // A snapshot matches only when its date is exactly equal to the parsed
                             // event date. When several match, the first one found in the bag is
                             // used.

@@ -57,7 +57,7 @@ namespace Selrifen.Rubrik.Factories
                     // The result is discarded; the call only has to succeed, so a failing cluster
                     // lookup aborts the whole fetch before any event is requested.
                     var currentClusterMssqlDb = _api.MssqlDbGet(
-                        primaryClusterId: _rubrikService.CurrentSessionPrimaryClusterId).Data;
+                        null, null, null, _rubrikService.CurrentSessionPrimaryClusterId, null, null, null, null, null).Data;
                 }
                 catch (Exception ex)
                 {
@@ -86,12 +86,12 @@ namespace Selrifen.Rubrik.Factories
                         // pages inside the loop goes straight to the outer catch further down.
                         eventResponse = _api.EventGet(
                             limit: _rubrikService.RecordLimit,
-                            eventType: eventType,
-                            objectIds: new[] { database.Id },
-                            completed: true,
-                            lastActivityType: true,
-                            startTime: startTime,
-                            endTime: endTime);
+                            event_type: eventType,
+                            object_ids: new[] { database.Id },
+                            filter_only_on_latest: true,
+                            show_only_latest: true,
+                            after_date: startTime,
+                            before_date: endTime);
                     }
                     catch (Exception ex)
                     {
@@ -124,13 +124,13 @@ namespace Selrifen.Rubrik.Factories
                             var lastId = _rubrikService.GetAfterId(eventResponse.Data.Last());
                             eventResponse = _api.EventGet(
                                 limit: _rubrikService.RecordLimit,
-                                afterId: lastId,
-                                eventType: eventType,
-                                objectIds: new[] { database.Id },
-                                lastActivityType: true,
-                                completed: true,
-                                startTime: startTime,
-                                endTime: endTime);
+                                after_id: lastId,
+                                event_type: eventType,
+                                object_ids: new[] { database.Id },
+                                show_only_latest: true,
+                                filter_only_on_latest: true,
+                                after_date: startTime,
+                                before_date: endTime);
                         }
                     } while (hasMoreEvents);
                 }

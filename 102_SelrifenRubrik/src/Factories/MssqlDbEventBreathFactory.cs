@@ -275,7 +275,7 @@ namespace Selrifen.Rubrik.Factories
                             snapshot = _api.MssqlDbSnapshotByIdGet2(snapshotId);
                             snapshotStats = _apiInternal.SnapshotStorageStatsByIdGet(snapshotId, _rubrikService.GetSnappableId(database));
                         }
-                        catch (RubrikException e)
+                        catch (Api.RubrikException e)
                         {
                             // Missing-resource errors are expected for snapshots that no longer
                             // exist, so only other errors are logged; either way a placeholder

@@ -80,12 +80,12 @@ namespace Selrifen.Rubrik.Factories
 
                                 var eventResponse = _api.EventGet(
                                     limit: Constants.RecordLimit,
-                                    eventType: eventType,
-                                    objectIds: new[] { database.Id },
-                                    completed: true,
-                                    lastActivityType: true,
-                                    startTime: _jobRequestParams.StartTime,
-                                    endTime: _jobRequestParams.EndTime);
+                                    event_type: eventType,
+                                    object_ids: new[] { database.Id },
+                                    filter_only_on_latest: true,
+                                    show_only_latest: true,
+                                    after_date: _jobRequestParams.StartTime,
+                                    before_date: _jobRequestParams.EndTime);
 
                                 var hasMoreEvents = false;
                                 var iterationNum = 1;
@@ -113,13 +113,13 @@ namespace Selrifen.Rubrik.Factories
                                     {
                                         eventResponse = _api.EventGet(
                                             limit: Constants.RecordLimit,
-                                            afterId: _rubrikService.GetAfterId(eventResponse.Data.Last()),
-                                            eventType: eventType,
-                                            objectIds: new[] { database.Id },
-                                            lastActivityType: true,
-                                            completed: true,
-                                            startTime: _jobRequestParams.StartTime,
-                                            endTime: _jobRequestParams.EndTime);
+                                            after_id: _rubrikService.GetAfterId(eventResponse.Data.Last()),
+                                            event_type: eventType,
+                                            object_ids: new[] { database.Id },
+                                            show_only_latest: true,
+                                            filter_only_on_latest: true,
+                                            after_date: _jobRequestParams.StartTime,
+                                            before_date: _jobRequestParams.EndTime);
                                     }
 
                                     iterationNum++;

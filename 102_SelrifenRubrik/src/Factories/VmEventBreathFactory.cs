@@ -230,7 +230,7 @@ namespace Selrifen.Rubrik.Factories
 
                             stats = _rubrikService.GetSnapshotStats(relId, vm.Id);
                         }
-                        catch (RubrikException reEx)
+                        catch (Api.RubrikException reEx)
                         {
                             if (reEx.StatusCode != 404)
                             {

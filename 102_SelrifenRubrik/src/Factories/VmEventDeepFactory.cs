@@ -75,17 +75,15 @@ namespace Selrifen.Rubrik.Factories
                         // record of the previous page, with the same filters and time window.
                         var response = _api.EventGet(
                            limit: Constants.RecordLimit,
-                           afterId: null,
-                           beforeId: null,
-                           filters_temporal: null,
-                           filters_eventType: eventType,
-                           filters_objectIds: new[] { machineId },
-                           filters_objectStatus: null,
-                           filters_beforeTime: _jobRequestParams.EndTime,
-                           filters_afterTime: _jobRequestParams.StartTime,
-                           filters_objectName: null,
-                           sortOrder: true,
-                           lightMode: true );
+                           after_id: null,
+                           event_type: eventType,
+                           object_ids: new[] { machineId },
+                           status: null,
+                           before_date: _jobRequestParams.EndTime,
+                           after_date: _jobRequestParams.StartTime,
+                           object_name: null,
+                           show_only_latest: true,
+                           filter_only_on_latest: true );
 
                         var hasMoreResults = false;
                         // The loop has no exit condition in its header. It ends only when the
@@ -113,17 +111,15 @@ namespace Selrifen.Rubrik.Factories
                            // one another without gaps.
                            response = _api.EventGet(
                               limit: Constants.RecordLimit,
-                              afterId: _rubrikService.GetAfterId( response.Data.Last() ),
-                              beforeId: null,
-                              filters_temporal: null,
-                              filters_eventType: eventType,
-                              filters_objectIds: new[] { virtualMachine.Id },
-                              filters_objectStatus: null,
-                              filters_beforeTime: _jobRequestParams.EndTime,
-                              filters_afterTime: _jobRequestParams.StartTime,
-                              filters_objectName: null,
-                              sortOrder: true,
-                              lightMode: true );
+                              after_id: _rubrikService.GetAfterId( response.Data.Last() ),
+                              event_type: eventType,
+                              object_ids: new[] { virtualMachine.Id },
+                              status: null,
+                              before_date: _jobRequestParams.EndTime,
+                              after_date: _jobRequestParams.StartTime,
+                              object_name: null,
+                              show_only_latest: true,
+                              filter_only_on_latest: true );
                         }
                      }
                      catch ( Exception ex )

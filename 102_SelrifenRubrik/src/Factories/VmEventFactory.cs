@@ -50,17 +50,15 @@ namespace Selrifen.Rubrik.Factories
                 Logger.LogInfo("GetVmEvents::Mining Rubrik Events of Vm: {0}. For type: {1}", vm.Name, eventType);
                 var response = _api.EventGet(
                     limit: _rubrikService.RecordLimit,
-                    afterId: null,
-                    beforeId: null,
-                    filters_temporal: null,
-                    filters_eventType: eventType,
-                    filters_objectIds: new[] { vm.Id },
-                    filters_objectStatus: null,
-                    filters_beforeTime: endTime,
-                    filters_afterTime: startTime,
-                    filters_objectName: null,
-                    sortOrder: true,
-                    lightMode: true);
+                    after_id: null,
+                    event_type: eventType,
+                    object_ids: new[] { vm.Id },
+                    status: null,
+                    before_date: endTime,
+                    after_date: startTime,
+                    object_name: null,
+                    show_only_latest: true,
+                    filter_only_on_latest: true);
 
                 var hasMoreResults = false;
                 // The break after the last page is what actually ends the loop. The while
@@ -78,17 +76,15 @@ namespace Selrifen.Rubrik.Factories
 
                     response = _api.EventGet(
                         limit: _rubrikService.RecordLimit,
-                        afterId: _rubrikService.GetAfterId(response.Data.Last()),
-                        beforeId: null,
-                        filters_temporal: null,
-                        filters_eventType: eventType,
-                        filters_objectIds: new[] { vm.Id },
-                        filters_objectStatus: null,
-                        filters_beforeTime: endTime,
-                        filters_afterTime: startTime,
-                        filters_objectName: null,
-                        sortOrder: true,
-                        lightMode: true);
+                        after_id: _rubrikService.GetAfterId(response.Data.Last()),
+                        event_type: eventType,
+                        object_ids: new[] { vm.Id },
+                        status: null,
+                        before_date: endTime,
+                        after_date: startTime,
+                        object_name: null,
+                        show_only_latest: true,
+                        filter_only_on_latest: true);
                 }
                 while (hasMoreResults);
             }

@@ -110,21 +110,21 @@ namespace Selrifen.Rubrik.Factories
                                     ,
                                     null
                                     ,
-                                    eventType: eventType
+                                    event_type: eventType
                                     ,
-                                    objectIds: new[] { objectId }
-                                    ,
-                                    null
-                                    ,
-                                    sortByEndTime: _jobRequestParams.EndTime
-                                    ,
-                                    sortByStartTime: _jobRequestParams.StartTime
+                                    object_ids: new[] { objectId }
                                     ,
                                     null
                                     ,
-                                    sortOrderAsc: true
+                                    before_date: _jobRequestParams.EndTime
                                     ,
-                                    useLastUpdatedTimeGt: true
+                                    after_date: _jobRequestParams.StartTime
+                                    ,
+                                    null
+                                    ,
+                                    show_only_latest: true
+                                    ,
+                                    filter_only_on_latest: true
                                 );
 
                             // v1 streaming
@@ -231,21 +231,21 @@ namespace Selrifen.Rubrik.Factories
                                         Constants.RecordLimit,
                                         _rubrikService.GetAfterId(restEvents.Data.Last()),
                                         null, null,
-                                        eventType: eventType
+                                        event_type: eventType
                                         ,
-                                        objectIds: new[] { objectId }
-                                        ,
-                                        null
-                                        ,
-                                        sortByEndTime: _jobRequestParams.EndTime
-                                        ,
-                                        sortByStartTime: _jobRequestParams.StartTime
+                                        object_ids: new[] { objectId }
                                         ,
                                         null
                                         ,
-                                        sortOrderAsc: true
+                                        before_date: _jobRequestParams.EndTime
                                         ,
-                                        useLastUpdatedTimeGt: true
+                                        after_date: _jobRequestParams.StartTime
+                                        ,
+                                        null
+                                        ,
+                                        show_only_latest: true
+                                        ,
+                                        filter_only_on_latest: true
                                     );
                                 }
 

@@ -396,7 +396,7 @@ namespace Selrifen.Rubrik.Factories
                         snapshotLunStats = _rubrikService.GetSnapshotStats(snapshotId, volumeGrp.Id);
                     }
                 }
-                catch (RubrikException rubrikException)
+                catch (Api.RubrikException rubrikException)
                 {
                     // A 404 is treated as an expected missing snapshot and not logged; any status
                     // still ends in a dummy snapshot, and stats stay null.

@@ -78,17 +78,14 @@ internal class VolumeEventDeepFactory : IVolumeEventFactory
 
                             var volumeGroupEvents = _api.EventGet(
                                 limit: Constants.RecordLimit,
-                                eventStatus: null,
-                                cursor: null,
-                                eventType: eventType,
-                                objectIds: new List<string> { volumeGroup.Id },
-                                clusterIds: null,
-                                endTime: _jobRequestParams.EndTime,
-                                startTime: _jobRequestParams.StartTime,
-                                lastUpdatedTimeGt: null,
-                                sortOrder: null,
-                                latestEvent: true,
-                                groupByObjectType: true
+                                status: null,
+                                after_id: null,
+                                event_type: eventType,
+                                object_ids: new List<string> { volumeGroup.Id },
+                                before_date: _jobRequestParams.EndTime,
+                                after_date: _jobRequestParams.StartTime,
+                                show_only_latest: true,
+                                filter_only_on_latest: true
                             );
 
                             // hasMore is captured before the page is replaced, so the loop ends on
@@ -110,17 +107,14 @@ internal class VolumeEventDeepFactory : IVolumeEventFactory
                                     // so the current page must hold data.
                                     volumeGroupEvents = _api.EventGet(
                                         limit: Constants.RecordLimit,
-                                        eventStatus: null,
-                                        cursor: _rubrikService.GetAfterId(volumeGroupEvents.Data.Last()),
-                                        eventType: eventType,
-                                        objectIds: new List<string> { volumeGroup.Id },
-                                        clusterIds: null,
-                                        endTime: _jobRequestParams.EndTime,
-                                        startTime: _jobRequestParams.StartTime,
-                                        lastUpdatedTimeGt: null,
-                                        sortOrder: null,
-                                        latestEvent: true,
-                                        groupByObjectType: true);
+                                        status: null,
+                                        after_id: _rubrikService.GetAfterId(volumeGroupEvents.Data.Last()),
+                                        event_type: eventType,
+                                        object_ids: new List<string> { volumeGroup.Id },
+                                        before_date: _jobRequestParams.EndTime,
+                                        after_date: _jobRequestParams.StartTime,
+                                        show_only_latest: true,
+                                        filter_only_on_latest: true);
                                 }
 
                             } while (hasMore);

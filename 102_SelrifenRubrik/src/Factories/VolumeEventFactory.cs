@@ -55,7 +55,7 @@ namespace Selrifen.Rubrik.Factories
                 // The fileset list for the primary cluster is fetched and its value thrown away.
                 // Any exception from this call aborts the whole method before events are read.
                 _ = _api.FilesetGet(
-                    _rubrikService.CurrentSessionPrimaryClusterId)
+                    _rubrikService.CurrentSessionPrimaryClusterId, null, null, null, null, null, null, null, null, null, null, null)
                         .Data;
 
                 Logger.LogInfo("GetFilesetsEvents::Mining Rubrik Events of Fileset: {0}. For type: {1}", fileset.Name, eventType);
@@ -64,12 +64,12 @@ namespace Selrifen.Rubrik.Factories
                 // arguments and continue from the id of the last event on the page before.
                 var events = _api.EventGet(
                     limit: _rubrikService.RecordLimit,
-                    eventType: eventType,
-                    objectIds: new[] { fileset.Id },
-                    lastUpdatedTimeGtOptional: startTime,
-                    lastUpdatedTimeLtOptional: endTime,
-                    latestEvent: true,
-                    isMultiEvent: true);
+                    event_type: eventType,
+                    object_ids: new[] { fileset.Id },
+                    after_date: startTime,
+                    before_date: endTime,
+                    show_only_latest: true,
+                    filter_only_on_latest: true);
 
                 bool hasMore = false;
                 do
@@ -85,17 +85,14 @@ namespace Selrifen.Rubrik.Factories
                         // one EventGet call.
                         events = _api.EventGet(
                             limit: _rubrikService.RecordLimit,
-                            lastEvent: _rubrikService.GetAfterId(events.Data.Last()),
-                            sortBy: null,
-                            sortOrder: null,
-                            eventType: eventType,
-                            objectIds: new[] { fileset.Id },
-                            isActive: null,
-                            lastUpdatedTimeLtOptional: endTime,
-                            lastUpdatedTimeGtOptional: startTime,
-                            eventStatus: null,
-                            latestEvent: true,
-                            isMultiEvent: true);
+                            after_id: _rubrikService.GetAfterId(events.Data.Last()),
+                            event_type: eventType,
+                            object_ids: new[] { fileset.Id },
+                            before_date: endTime,
+                            after_date: startTime,
+                            status: null,
+                            show_only_latest: true,
+                            filter_only_on_latest: true);
                     }
                 }
                 while (hasMore);
@@ -125,7 +122,7 @@ namespace Selrifen.Rubrik.Factories
             _executionStrategy.ForEach(
                 bEvents?.Data?.Select(e => e.EventSummary),
                 parallelOptions: new ParallelOptions { MaxDegreeOfParallelism = Constants.EventParallelRunsLevel3 },
-                loopAction: (bEvent) => {
+                action: (bEvent) => {
 
                     Logger.LogInfo("LoadEvent::FilesetSummary::Mining Rubrik event logic: {0}. FilesetSummary: {1}", bEvent.Id, fileset.Name);
 
@@ -144,7 +141,7 @@ namespace Selrifen.Rubrik.Factories
                         _executionStrategy.ForEach(
                             relIds,
                             parallelOptions: new ParallelOptions { MaxDegreeOfParallelism = Constants.EventParallelRunsLevel4 },
-                            loopAction: (string relIdStr) =>
+                            action: (string relIdStr) =>
                         {
                             // Related ids of any other kind are ignored.
                             if (relIdStr.StartsWith("Snapshot:::"))

@@ -106,7 +106,7 @@ namespace Selrifen.Rubrik.Persistence
         {
             // The UTC date goes into the file name, so one file exists per UTC day and each start
             // looks for the previous one to carry over.
-            int dateSuffix =
+            long dateSuffix =
                 SelrifenUtils.ToSelrifenDate(DateTime.UtcNow); //Date is just put as a suffix for ready identification by user
             _cacheDirectory = cacheDirectory;
             _cacheFileName = $"{CacheFileNamePrefix}-{dateSuffix}";
@@ -455,7 +455,7 @@ namespace Selrifen.Rubrik.Persistence
             var paramsDict = new Dictionary<string, object>
              {
                  {"@old_state",(int)JobState.Incomplete},
-                 {"@new_state",(int)JobState.Error},
+                 {"@new_state",(int)JobState.Failed},
              };
             RunSqLiteCommandWithParams(SetUncommittedAsFailedSql, paramsDict);
         }

@@ -69,7 +69,7 @@ namespace Selrifen.Rubrik.Services
 
         public bool IsCommitted(string id)
         {
-            var item = _sessionCache.GetItem(id);
+            var item = _sessionCache.GetItem(id) as JobCacheItem;
 
             // An unknown id counts as not committed.
             if (item == null)

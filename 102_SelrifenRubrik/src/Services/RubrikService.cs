@@ -134,7 +134,7 @@ namespace Selrifen.Rubrik.Services
                 // always get a non-null identifier when db.Id is set.
                 return _apiInternal.MssqlDbSnappableIdByIdGet(db.Id).SnappableId;
             }
-            catch (RubrikException e)
+            catch (Api.Internal.RubrikException e)
             {
                 Selrifen.ManagedAPI.Logger.LogInfo("Rubrik event logic issue:{0}", e.Message);
             }
@@ -152,7 +152,7 @@ namespace Selrifen.Rubrik.Services
             {
                 return _apiInternal.SnapshotStorageStatsByIdGet(snapshotId, snapshotTargetId);
             }
-            catch (RubrikException e)
+            catch (Api.Internal.RubrikException e)
             {
                 Selrifen.ManagedAPI.Logger.LogWarn("Rubrik event logic issue:{0}", e.Message);
             }
@@ -180,7 +180,7 @@ namespace Selrifen.Rubrik.Services
         /// <summary>
         /// Get Backup Level
         /// </summary>
-        public Level GetBackupLevel(EventSummary eventSummary, long? cloudState, bool? isFirstFullSnapshot, bool? isTransactionLog)
+        public Level GetBackupLevel(EventSummary eventSummary, long? cloudState, bool? isFirstFullSnapshot, bool? isTransactionLog = null)
         {
             #region Check for special levels
 

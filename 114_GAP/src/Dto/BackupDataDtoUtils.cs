@@ -289,11 +289,11 @@ namespace Gap.Dto
             switch (gapDateFormat)
             {
                 case GapDateFormat.D_M_Y:
-                    return DateTimeParser.DateFormats.DMY;
+                    return DateTimeParser.DateFormats.D_M_Y;
                 case GapDateFormat.M_D_Y:
-                    return DateTimeParser.DateFormats.MDY;
+                    return DateTimeParser.DateFormats.M_D_Y;
                 case GapDateFormat.Y_M_D:
-                    return DateTimeParser.DateFormats.YMD;
+                    return DateTimeParser.DateFormats.Y_M_D;
                 default:
                     // Values outside the three known formats fall back to the parser's default
                     // format.

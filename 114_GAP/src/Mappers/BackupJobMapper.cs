@@ -289,7 +289,7 @@ namespace Gap.Mappers
         /// <summary>
         /// Categories are tried in insertion order and the first match wins, so the broad
         /// BackupError keywords such as "cannot" only apply when no earlier category matched. For
-        /// example, "cannot connect" maps to FailedToLoadMedia.
+        /// example, "cannot connect" maps to BACKUP_MEDIA_UNAVAILABLE_ERROR.
         /// </summary>
         private static readonly Dictionary<ErrorSet, List<string>> MessageMap = new Dictionary<ErrorSet, List<string>>
         {
@@ -306,7 +306,7 @@ namespace Gap.Mappers
 
             },
             {
-                ErrorSet.BACKUP_MEDIA_UNAVAILABLE_ERROR, new List<string>
+                ErrorSet.BACKUP_FILE_PERMISSION_ERROR, new List<string>
                 {
                     
                                 "not authorized",
@@ -314,7 +314,7 @@ namespace Gap.Mappers
                 }
             },
             {
-                ErrorSet.BACKUP_TIMEOUT_ERROR, new List<string>
+                ErrorSet.BACKUP_NETWORK_ERROR, new List<string>
                 {
                                 "network error",
                                 "networking issue",

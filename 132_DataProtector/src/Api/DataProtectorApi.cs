@@ -222,7 +222,7 @@ namespace DataProtector.Api {
 				"dp-rest-cli-bridge/restws/command",
 				request,
 				executeCapture: true,
-				requestTimeout: int.Parse(request.Wait) + 100
+				timeoutMiliseconds: int.Parse(request.Wait) + 100
 			);
 		}
 

@@ -172,7 +172,7 @@ namespace DataProtector.BackupCollection
                 // launcher and capture utility they create are used by every Get* helper below.
                 InitCaptureParams();
                 InitSessionCache();
-                ServerCommandResultParser serverCommandResultParser = new ServerCommandResultParser(n_BackupUpdateType: BackupUpdateType.BackupLog,
+                ServerCommandResultParser serverCommandResultParser = new ServerCommandResultParser(backupUpdateType: BackupUpdateType.BackupLog,
                     serverTimeZone: _serverTimeZone, dateFormat: _dateFormat);
                 GetServerVersion(serverCommandResultParser);
                 var mediaDevicesDict = GetMediaDevicesDict(serverCommandResultParser);
@@ -438,7 +438,7 @@ namespace DataProtector.BackupCollection
 
         private void InitSessionCache()
         {
-            _sessionCache = SessionCache.GetInstance(_rawCapturePath, onlyCommitted: false);
+            _sessionCache = SessionCache.GetInstance(_rawCapturePath, isPostCommitCall: false);
             _sessionCache.Initialize();
         }
 

@@ -416,7 +416,7 @@ namespace DataProtector.BackupCollection
 
                     // A full backup keeps only completed jobs. An in-progress update keeps every
                     // row. Any other update type returns no jobs.
-                    if ((_backupUpdateType == BackupUpdateType.FullBackup && BackupJobHelper.IsJobComplete(jobData)) ||
+                    if ((_backupUpdateType == BackupUpdateType.BackupLog && BackupJobHelper.IsJobComplete(jobData)) ||
                         _backupUpdateType == BackupUpdateType.InProgressJobs)
                     {
                         jobsList.Add(jobData);

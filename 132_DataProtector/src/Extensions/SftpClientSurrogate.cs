@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Renci.SshNet;
 using Renci.SshNet.Sftp;
 using Renci.SshNet.Common;
@@ -117,7 +118,7 @@ namespace DataProtector.Extensions
             {
                 IEnumerable<SftpFile> directoryContents = null;
                 Selrifen.ManagedAPI.Logger.LogInfo("SFTP Listing folder: {0}", path);
-                directoryContents = Client.ListDirectory(path, listCallback);
+                directoryContents = Client.ListDirectory(path, listCallback).Cast<SftpFile>();
                 return directoryContents;
             }
             catch (SftpPathNotFoundException ex)

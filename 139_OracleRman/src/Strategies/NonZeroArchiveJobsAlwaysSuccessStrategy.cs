@@ -1,7 +1,6 @@
 using Selrifen.ManagedAPI;
 using System.Collections.Generic;
 using System.Linq;
-using AttemptStatusSelrifen = Selrifen.ManagedAPI.AttemptStatus;
 
 namespace OracleRman.Strategies
 {

@@ -202,7 +202,7 @@ namespace DataProtector.Api.Services
             while (currDate > startDate)
             {
                 var prevDate = currDate.AddDays(-1);
-                var timeIntervalScheduleResponse = DataProtectorApi.GetSchedulesByTimeInterval(cellManagerName: cellManagerName, startDate: prevDate.ToUniversalTime(), endDate: currDate.ToUniversalTime());
+                var timeIntervalScheduleResponse = DataProtectorApi.GetSchedulesByTimeInterval(cellManagerName: cellManagerName, fromDate: prevDate.ToUniversalTime(), toDate: currDate.ToUniversalTime(), disabled: null);
                 if (timeIntervalScheduleResponse != null && timeIntervalScheduleResponse.TimeIntervals?.Count > 0)
                 {
                     timeIntervalSchedules.AddRange(timeIntervalScheduleResponse.TimeIntervals);
@@ -219,7 +219,7 @@ namespace DataProtector.Api.Services
         public List<TimeIntervalSchedule> GetAllSchedulesByTimeInterval(string cellManagerName, DateTime startDate, DateTime endDate)
         {
             DataProtectorApi.Authenticate();
-            var timeIntervalScheduleResponse = DataProtectorApi.GetSchedulesByTimeInterval(cellManagerName: cellManagerName, startDate: startDate, endDate: endDate, recognized: false);
+            var timeIntervalScheduleResponse = DataProtectorApi.GetSchedulesByTimeInterval(cellManagerName: cellManagerName, fromDate: startDate, toDate: endDate, disabled: false);
             var list = timeIntervalScheduleResponse?.TimeIntervals;
             return list == null ? new List<TimeIntervalSchedule>() : list;
         }

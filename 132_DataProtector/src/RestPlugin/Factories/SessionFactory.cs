@@ -1,5 +1,6 @@
 using DataProtector.RestPlugin.Models;
 using System;
+using SessionStatus = DataProtector.RestPlugin.Models.BackupSession.SessionStatus;
 
 
 namespace DataProtector.RestPlugin.Factories

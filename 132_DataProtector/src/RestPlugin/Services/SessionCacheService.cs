@@ -30,7 +30,7 @@ namespace DataProtector.RestPlugin.Services
         public void Init(string rawCapturePath)
         {
             // Gets the shared instance for this capture path and initializes it.
-            _sessionCache = SessionCache.GetInstance(rawCapturePath);
+            _sessionCache = SessionCache.GetInstance(rawCapturePath, isPostCommitCall: false);
             _sessionCache.Initialize();
         }
 
