@@ -1,16 +1,6 @@
-using AwsNative.Interfaces;
-using AzureREST.Interfaces;
 using Selrifen.DataCollection.Connectors.Abstractions.Requests;
 using Selrifen.DataCollection.Connectors.Base;
 using Selrifen.DataCollection.Connectors.Wrappers;
-using Cohesity.Interfaces;
-using DataDomain.Interfaces;
-using EMCUnity.Interfaces;
-using GenericStorage.Interfaces;
-using GoogleCloud.Interfaces;
-using InfiniGuard.Interfaces;
-using Ionos.Interfaces;
-using PowerScaleOneFS.Interfaces;
 using System.Collections.Immutable;
 
 namespace Selrifen.DataCollection.Connectors

@@ -48,8 +48,8 @@ namespace Selrifen.ManagedAPI
             // becomes the original.
             if (OriginalWindowsIdentity == null) { InitializeDefault(); }
 
-            // Compares only the user SIDs, not the tokens.
-            return identity.User == OriginalWindowsIdentity.User;
+            // Compares the account names (DOMAIN\user), not the tokens: Mono's WindowsIdentity has no User SID.
+            return identity.Name == OriginalWindowsIdentity.Name;
         }
 
         /// <summary>

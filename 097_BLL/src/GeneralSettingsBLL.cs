@@ -66,5 +66,17 @@ namespace BLL
         {
             return backupDayBoundaryHour;
         }
+
+        /// <summary>
+        /// Changing the encryption key means writing it to every installed host's registry, recording a
+        /// new key version in the database and re-encrypting every stored password with it. The tree holds
+        /// no record of which passwords are re-encrypted nor of how a key version is added, so the change
+        /// is refused: a non-empty result is the error message the settings wizard shows, and the key in
+        /// use stays as it is.
+        /// </summary>
+        public static string SetEncryptionKey(string encryptionKey)
+        {
+            return "Changing the encryption key is not available on this application server.";
+        }
     }
 }

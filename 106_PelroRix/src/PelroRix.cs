@@ -23,6 +23,8 @@ namespace PelroRix
 
         public static void Main(string[] argv)
         {
+            // Under Mono the first HttpUtility call would load the web configuration and hide this program's .config (SelrifenDB).
+            System.Web.Util.HttpEncoder.Current = System.Web.Util.HttpEncoder.Default;
             // Only a first argument of "/console" in any letter case runs the service in this
             // process; anything else hands it to the Service Control Manager.
             if ((argv != null) && (argv.Length > 0) && (argv[0].ToLower() == @"/console"))
@@ -101,21 +103,21 @@ namespace PelroRix
                 String endpointUri = $"{baseAddr.Scheme}://{hostName}:{baseAddr.Port.ToString()}{ baseAddr.LocalPath}";
                 try {
                     // Update the WcfEndpointUri configuration parameter
-                    ConfigParamBLL.UpdateConfigParam("WcfEndpointUri", endpointUri, false);
+                    ConfigParamBLL.UpdateConfigParam("WcfEndpointUri", endpointUri, false, null);
                     ServiceTrace.TraceLog($"WCF service endpoint successfully updated, uri: {endpointUri}");
 
                     // Update the database params
                     var builder = new SqlConnectionStringBuilder(ConfigurationManager.ConnectionStrings["SelrifenDB"].ConnectionString);
 
-                    ConfigParamBLL.UpdateConfigParam("SqlDatabase", builder.InitialCatalog, false);
+                    ConfigParamBLL.UpdateConfigParam("SqlDatabase", builder.InitialCatalog, false, null);
                     // Stored as "Yes" or "No". The password is never written to the params.
-                    ConfigParamBLL.UpdateConfigParam("SqlWindowsAuth", (builder.IntegratedSecurity)?"Yes":"No", false);
-                    ConfigParamBLL.UpdateConfigParam("SqlDataSource", builder.DataSource, false);
-                    ConfigParamBLL.UpdateConfigParam("SqlUserId", builder.UserID, false);
-                    ConfigParamBLL.UpdateConfigParam("SqlTimeout", builder.ConnectTimeout.ToString(), false);
+                    ConfigParamBLL.UpdateConfigParam("SqlWindowsAuth", (builder.IntegratedSecurity)?"Yes":"No", false, null);
+                    ConfigParamBLL.UpdateConfigParam("SqlDataSource", builder.DataSource, false, null);
+                    ConfigParamBLL.UpdateConfigParam("SqlUserId", builder.UserID, false, null);
+                    ConfigParamBLL.UpdateConfigParam("SqlTimeout", builder.ConnectTimeout.ToString(), false, null);
                     
                     String serviceInstallPath = AppDomain.CurrentDomain.BaseDirectory;
-                    ConfigParamBLL.UpdateConfigParam("ServiceInstallPath", serviceInstallPath, false);
+                    ConfigParamBLL.UpdateConfigParam("ServiceInstallPath", serviceInstallPath, false, null);
 
                     //Update AutoDebugFilePath if it is not defined
                     if (String.IsNullOrWhiteSpace(ConfigParamBLL.GetConfigParam("AutoDebugFilePath", false)))
@@ -126,11 +128,11 @@ namespace PelroRix
                         // "C:\Prog\RenraVo".
                         String debugFilePath = serviceInstallPath.Substring(0, serviceInstallPath.IndexOf("AppServer", StringComparison.OrdinalIgnoreCase));
                         debugFilePath = System.IO.Path.Combine(debugFilePath, "RenraVo");
-                        ConfigParamBLL.UpdateConfigParam("AutoDebugFilePath", debugFilePath, false);
+                        ConfigParamBLL.UpdateConfigParam("AutoDebugFilePath", debugFilePath, false, null);
                     }
 
                     // Update the current machine name as AppServerName configuration parameter
-                    ConfigParamBLL.UpdateConfigParam("AppServerName", GetHostName(), false);
+                    ConfigParamBLL.UpdateConfigParam("AppServerName", GetHostName(), false, null);
                 }
                 catch (Exception ex) {
                     ServiceTrace.TraceLog($"Unable to write WCF service endpoint address to database params, details: {ex}");

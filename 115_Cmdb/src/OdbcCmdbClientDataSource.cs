@@ -91,7 +91,7 @@ namespace Cmdb
 			if (isPlayback) { return; }
 
 			string conectionString = "";
-			if ((properties.Product == CmdbProduct.ServiceNowx86))
+			if ((properties.Product == CmdbProduct.ServiceNow))
 			{
 				conectionString = this.ServiceNowConnectionStringx86;
 			}
@@ -107,7 +107,7 @@ namespace Cmdb
 				conectionString = conectionString.Replace(odbc_instance_template, properties.CmdbInstance);
 			}
 
-			if ((properties.Product == CmdbProduct.ServiceNowx86 || properties.Product == CmdbProduct.Custom))
+			if ((properties.Product == CmdbProduct.ServiceNow || properties.Product == CmdbProduct.Custom))
 			{
 				Logger.LogInfo("Initializing ODBC connection.");
 				Connection = null;

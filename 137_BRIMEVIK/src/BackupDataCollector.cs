@@ -126,7 +126,7 @@ namespace BRIMEVIK
         {
             _serverName = serverName;
             _backupUpdateType = backupUpdateType;
-            if(backupUpdateType == MINOVORestBackupUpdateType.CompletedJobs)
+            if(backupUpdateType == MINOVORestBackupUpdateType.BackupLog)
             {
                 CaptureName = CaptureData.CompletedJobsCapture;
             }
@@ -1809,7 +1809,7 @@ namespace BRIMEVIK
         private T ExecuteCapturedMethod<T>(Func<T> mapperFunc, string tag)
         {
             // The capture is looked up by CaptureName, which the constructor sets only for the
-            // CompletedJobs update type. For other types the name stays null.
+            // BackupLog update type. For other types the name stays null.
             var capture = CaptureUtil.Get(CaptureName);
             if (capture.PlayingBack(tag))
             {

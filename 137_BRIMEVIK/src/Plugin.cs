@@ -1,6 +1,5 @@
 using Selrifen.ManagedAPI;
 using System;
-using ManagedPlugins;
 using Selrifen.Capture;
 using System.Linq;
 
@@ -145,7 +144,7 @@ namespace BRIMEVIK
             CaptureUtil.SetPluginVersion("BRIMEVIK", "26E34708");
             CaptureUtil.SetCaptureDirectory(CapturePathActual);
             CaptureUtil.SetCaptureFlag(flag);
-            CaptureUtil.Get().GroupWritesInTransactions();
+            CaptureUtil.Get().GroupWritesInTransactions(true);
         }
 
         public void CollectMediaInventory()

@@ -3,10 +3,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Selrifen.ManagedAPI;
-using Selrifen.ManagedAPI.Logging;
-using Selrifen.ManagedAPI.DomRef;
 using Selrifen.ManagedAPI.Extensions;
 using Selrifen.Capture;
+using Common.Extensions;
 using Newtonsoft.Json;
 using SelrifenUtils = Selrifen.ManagedAPI.SelrifenUtils;
 

@@ -186,11 +186,11 @@ namespace AppServer.ServerLayer
 
             switch (callbackData.State)
             {
-                case Common.AsyncCallbackProcessor.CallbackState.Running:
-                    result.State = AppServer.DataContracts.CallbackState.Running;
+                case Common.AsyncCallbackProcessor.CallbackState.InProgress:
+                    result.State = AppServer.DataContracts.CallbackState.InProgress;
                     break;
-                case Common.AsyncCallbackProcessor.CallbackState.Completed:
-                    result.State = AppServer.DataContracts.CallbackState.Completed;
+                case Common.AsyncCallbackProcessor.CallbackState.Success:
+                    result.State = AppServer.DataContracts.CallbackState.Success;
                     break;
                 case Common.AsyncCallbackProcessor.CallbackState.Error:
                     result.State = AppServer.DataContracts.CallbackState.Error;

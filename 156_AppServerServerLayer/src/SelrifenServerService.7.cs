@@ -23,6 +23,7 @@ using Entities.AwsMetering;
 using Entities.MachineLearning;
 using Entities.Reports;
 using Entities.Tag;
+using TicketingSystem = Entities.TicketingSystem;
 using Selrifen.MachineLearning.Services;
 using AppServer.ServerLayer.Interfaces;
 #endregion

@@ -127,7 +127,7 @@ namespace AppServer.ServerLayer
             return GeneralSettingsDAL.Instance.GetEncryptionKey(defaultEncryptionKey);
         }
 
-        private static IDataCache<string, WindowsIdentity> SecurityContextCache { get; }
+        private static IDataCache<string, WindowsIdentity> SecurityContextCache { get; } = DataCache.Instance<string, WindowsIdentity>(GetSecurityContext);
 
         private static WindowsIdentity GetSecurityContext()
         {
@@ -554,7 +554,7 @@ namespace AppServer.ServerLayer
         public string GetUserEmailFromActiveDirectory(string username, string sid)
         {
             Log.Debug(string.Format("FindUser called by {0}", UserName));
-            var foundUser = GroupBLL.FindUsers(username).FirstOrDefault(u => u.SID == sid);
+            var foundUser = GroupBLL.FindUsers(username, null, null).FirstOrDefault(u => u.SID == sid);
 
             return foundUser?.EMail;
         }

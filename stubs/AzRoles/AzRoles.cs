@@ -5,7 +5,8 @@
 // AccessCheck grants an operation (result 0) when a role of the application, or of the scope asked
 // for, holds the caller (directly or through an application group) and reaches the operation; else
 // 5 (access denied). A caller is known by its SIDs; where Windows can't translate a name to a SID
-// (Mono), a Member may also name the account as DOMAIN\user.
+// (Mono), a Member may also name the account as DOMAIN\user, and the store's root may list accounts as
+// <AzAccount Name="DOMAIN\user" Sid="S-1-..."/>: the name-to-SID lookup a domain controller would answer.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -83,6 +84,13 @@ namespace AZROLESLib
             if (app == null)
                 throw new ArgumentException("The application is not in the policy store: " + bstrApplicationName);
             return new AzApplication(this, app);
+        }
+
+        internal string SidOfAccount(string account)
+        {
+            return _document.Root.Elements("AzAccount")
+                .Where(a => string.Equals((string)a.Attribute("Name"), account, StringComparison.OrdinalIgnoreCase))
+                .Select(a => (string)a.Attribute("Sid")).FirstOrDefault();
         }
 
         internal void Save()
@@ -197,7 +205,10 @@ namespace AZROLESLib
             }
             catch (Exception)
             {
-                // No SID for the name here: the caller is matched by account name only.
+                // No SID for the name here: the store's account list, else the account name alone.
+                string sid = _store.SidOfAccount(account);
+                if (sid != null)
+                    sids.Add(sid);
             }
             return new AzClientContext(this, sids, account);
         }

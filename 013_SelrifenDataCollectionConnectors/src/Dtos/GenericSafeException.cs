@@ -91,7 +91,7 @@ namespace Selrifen.DataCollection.Connectors.Dtos
                 return BuildFallback();
 
             // HResult is restored after construction because constructors may set their own value.
-            try { ex.HResult = HResult; } catch { /* some ctor protect HResult */ }
+            try { typeof(Exception).GetProperty(nameof(Exception.HResult)).SetValue(ex, HResult); } catch { /* some ctor protect HResult */ }
 
             // Map props where names match and type is primitive
             if (Props is not null)
@@ -130,7 +130,7 @@ namespace Selrifen.DataCollection.Connectors.Dtos
             // The fallback keeps only the type name, message and HResult; inner exceptions and
             // props are not carried over.
             var ex = new Exception($"[Rehydrated as System.Exception from {exTypeName}]: {Message}");
-            try { ex.HResult = HResult; } catch { }
+            try { typeof(Exception).GetProperty(nameof(Exception.HResult)).SetValue(ex, HResult); } catch { }
             return ex;
         }
 

@@ -38,7 +38,7 @@ namespace Selrifen.DataCollection.Connectors.Factories
             plugin.CollectionMode = Enum.Parse<CollectionMode>(ServerModelPropertyHelper.GetRequiredProperty(properties, "CollectionMode"));
 
             // Only required when collection mode is not "AllSubscriptions"
-            if (plugin.CollectionMode == CollectionMode.SingleSubscription)
+            if (plugin.CollectionMode == CollectionMode.SingleSubscriptionCollection)
             {
                 // SubscriptionId is read only in single-subscription mode, so other modes do not
                 // fail when it is absent.

@@ -1,8 +1,6 @@
 using System;
 using Selrifen.DataCollection.Connectors.Abstractions.GenericClients;
 using Selrifen.DataCollection.Connectors.Abstractions.HttpClients;
-using Selrifen.DataCollection.Connectors.Abstractions.InfoRequests;
-using Selrifen.DataCollection.Connectors.Abstractions.Models;
 using Selrifen.DataCollection.Connectors.Abstractions.Requests;
 using Selrifen.DataCollection.Connectors.Abstractions.SshClients;
 using Selrifen.DataCollection.Connectors.GenericClients;
@@ -12,8 +10,6 @@ using Selrifen.DataCollection.Connectors.Abstractions.Factories;
 using Microsoft.Extensions.Logging;
 using Renci.SshNet;
 using Selrifen.DataCollection.Connectors.Abstractions;
-using Response = Selrifen.DataCollection.Connectors.Abstractions.HttpClients.Response;
-using GenericResponse = Selrifen.DataCollection.Connectors.Abstractions.GenericClients.Response;
 using Microsoft.Extensions.Configuration;
 using RestSharp;
 using System.Text.Json;

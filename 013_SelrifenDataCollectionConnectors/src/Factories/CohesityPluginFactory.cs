@@ -36,12 +36,12 @@ namespace Selrifen.DataCollection.Connectors.Factories
             plugin.Password = Encryption.DecryptUnknown(password);
 
             plugin.Domain = ServerModelPropertyHelper.GetRequiredProperty(properties, "Domain");
-            plugin.Authentication = ParseEnumFromString(ServerModelPropertyHelper.GetRequiredProperty(properties, "Authentication"), AuthenticationType.PASSWORD);
+            plugin.Authentication = ParseEnumFromString(ServerModelPropertyHelper.GetRequiredProperty(properties, "Authentication"), AuthenticationType.Session);
             plugin.ApiKey = ServerModelPropertyHelper.GetRequiredProperty(properties, "ApiKey");
             plugin.ApiHostName = ServerModelPropertyHelper.GetRequiredProperty(properties, "ApiHostName");
             plugin.CaptureMode = Enum.Parse<Selrifen.Capture.Capture>(ServerModelPropertyHelper.GetRequiredProperty(properties, "CaptureMode"));
             plugin.ArchivePath = ServerModelPropertyHelper.GetRequiredProperty(properties, "ArchivePath");
-            plugin.SecurityProtocol = ParseEnumFromString(ServerModelPropertyHelper.GetRequiredProperty(properties, "Authentication"), SecurityProtocolEnum.MODERN);
+            plugin.SecurityProtocol = ParseEnumFromString(ServerModelPropertyHelper.GetRequiredProperty(properties, "Authentication"), SecurityProtocolEnum.DefaultTLS_1_2);
             plugin.TimeZone = ServerModelPropertyHelper.GetTimezone(properties);
         }
 

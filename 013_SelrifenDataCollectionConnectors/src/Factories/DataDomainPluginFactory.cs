@@ -3,7 +3,7 @@ using Selrifen.DataCollection.Connectors.Abstractions;
 using Selrifen.DataCollection.Connectors.Abstractions.Factories;
 using Selrifen.DataCollection.Connectors.Helpers;
 using Selrifen.ManagedAPI;
-using DataDomain.Common.Constants;
+using static DataDomain.Common.Constants;
 using DD = DataDomain;
 using System;
 using System.Collections.Generic;
@@ -59,7 +59,7 @@ namespace Selrifen.DataCollection.Connectors.Factories
             plugin.PlaybackPath = ServerModelPropertyHelper.GetRequiredProperty(properties, "PlaybackPath");
             plugin.CaptureSourceData = ServerModelPropertyHelper.GetRequiredProperty(properties, "CaptureSourceData") == "yes";
             plugin.PruneCacheAfter = int.Parse(ServerModelPropertyHelper.GetRequiredProperty(properties, "PruneCacheAfter"));
-            plugin.SecurityProtocol = ParseEnumFromString(ServerModelPropertyHelper.GetRequiredProperty(properties, "SecurityProtocol"), DD.Common.Constants.SecurityProtocolEnum.MODERN);
+            plugin.SecurityProtocol = ParseEnumFromString(ServerModelPropertyHelper.GetRequiredProperty(properties, "SecurityProtocol"), DD.Common.Constants.SecurityProtocolEnum.DefaultTLS_1_2);
             plugin.TimeZone = ServerModelPropertyHelper.GetTimezone(properties);
         }
 

@@ -35,8 +35,8 @@ namespace Selrifen.DataCollection.Connectors.Factories
             var password = ServerModelPropertyHelper.GetRequiredProperty(properties, "RestApiPassword");
             plugin.RestApiPassword = Encryption.DecryptUnknown(password);
             // An AccessMethod text that matches no StringValueAttribute on ENABLE_HTTPS falls back
-            // to ENABLE_HTTPS.Enable.
-            plugin.AccessMethod = ParseEnumFromString<ENABLE_HTTPS>(ServerModelPropertyHelper.GetRequiredProperty(properties, "AccessMethod"), ENABLE_HTTPS.Enable);
+            // to ENABLE_HTTPS.HTTPS.
+            plugin.AccessMethod = ParseEnumFromString<ENABLE_HTTPS>(ServerModelPropertyHelper.GetRequiredProperty(properties, "AccessMethod"), ENABLE_HTTPS.HTTPS);
             plugin.ServerBaseEndpointUrl = ServerModelPropertyHelper.GetRequiredProperty(properties, "ServerBaseEndpointUrl");
             // The request timeout is in minutes, unlike the second-based retry timeout below.
             plugin.RequestTimeoutInMinutes = int.Parse(ServerModelPropertyHelper.GetRequiredProperty(properties, "RequestTimeoutInMinutes"));

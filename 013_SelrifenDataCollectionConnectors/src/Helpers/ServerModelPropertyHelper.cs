@@ -72,7 +72,7 @@ public static class ServerModelPropertyHelper
 
         if (string.Equals(property, "SSH", StringComparison.InvariantCultureIgnoreCase)) return CollectionMethod.SSH;
 
-        return CollectionMethod.REST;
+        return CollectionMethod.RestAPI;
     }
 
     public static FolderDepthLevel GetFolderDepthLevel(IEnumerable<IServerModelProperty> properties, string propertyId)

@@ -1,6 +1,7 @@
 using Selrifen.DataCollection.Connectors.Abstractions.SshClients;
 using Microsoft.Extensions.Logging;
-using PowerScaleOneFS.Common.Constants;
+using static PowerScaleOneFS.Common.Constants;
+using LogKeyConstants = PowerScaleOneFS.Common.Constants.EnvConstants;
 using Renci.SshNet;
 using System.Diagnostics.CodeAnalysis;
 

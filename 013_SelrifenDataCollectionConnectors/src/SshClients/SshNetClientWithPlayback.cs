@@ -3,7 +3,8 @@ using Selrifen.DataCollection.Connectors.Dtos;
 using Selrifen.DataCollection.Connectors.Helpers;
 using Selrifen.DataCollection.TempContainer2.Domain.Queries;
 using Microsoft.Extensions.Logging;
-using PowerScaleOneFS.Common.Constants;
+using static PowerScaleOneFS.Common.Constants;
+using LogKeyConstants = PowerScaleOneFS.Common.Constants.EnvConstants;
 using System.Diagnostics.CodeAnalysis;
 using System.Text.Json;
 

@@ -1,5 +1,5 @@
 using Selrifen.DataCollection.Connectors.Abstractions.SshClients;
-using PowerScaleOneFS.Common.Constants;
+using static PowerScaleOneFS.Common.Constants;
 using Renci.SshNet;
 using System.Diagnostics.CodeAnalysis;
 

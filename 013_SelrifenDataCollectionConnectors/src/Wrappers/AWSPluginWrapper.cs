@@ -1,11 +1,7 @@
 using AwsNative;
-using AwsNative.Common.Constants;
-using AwsNative.Common.Models;
-using AwsNative.Interfaces;
 using Selrifen.DataCollection.Common;
 using Selrifen.DataCollection.Connectors.Abstractions;
 using Selrifen.DataCollection.Connectors.Abstractions.Requests;
-using Selrifen.DataCollection.Connectors.Abstractions.Responses;
 using Selrifen.DataCollection.Connectors.Base;
 using Selrifen.DataCollection.Connectors.Factories;
 

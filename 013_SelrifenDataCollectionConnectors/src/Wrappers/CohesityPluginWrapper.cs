@@ -1,10 +1,7 @@
 using Cohesity;
-using Cohesity.Common.Constants;
-using Cohesity.Interfaces;
 using Selrifen.DataCollection.Common;
 using Selrifen.DataCollection.Connectors.Abstractions;
 using Selrifen.DataCollection.Connectors.Abstractions.Requests;
-using Selrifen.DataCollection.Connectors.Abstractions.Responses;
 using Selrifen.DataCollection.Connectors.Base;
 using Microsoft.Extensions.Logging;
 

@@ -1,7 +1,6 @@
 using DataDomain;
 using Selrifen.DataCollection.Common;
 using Selrifen.DataCollection.Connectors.Abstractions.Requests;
-using Selrifen.DataCollection.Connectors.Abstractions.Responses;
 using Selrifen.DataCollection.Connectors.Base;
 
 namespace Selrifen.DataCollection.Connectors.Wrappers

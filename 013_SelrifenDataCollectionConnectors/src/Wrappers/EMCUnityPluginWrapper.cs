@@ -1,8 +1,6 @@
 using EMCUnity;
 using Selrifen.DataCollection.Common;
-using Selrifen.DataCollection.Connectors.Abstractions.Models;
 using Selrifen.DataCollection.Connectors.Abstractions.Requests;
-using Selrifen.DataCollection.Connectors.Abstractions.Responses;
 using Selrifen.DataCollection.Connectors.Base;
 
 namespace Selrifen.DataCollection.Connectors.Wrappers

@@ -1,6 +1,5 @@
 using Selrifen.DataCollection.Common;
 using Selrifen.DataCollection.Connectors.Abstractions.Requests;
-using Selrifen.DataCollection.Connectors.Abstractions.Responses;
 using Selrifen.DataCollection.Connectors.Base;
 using GoogleCloud;
 

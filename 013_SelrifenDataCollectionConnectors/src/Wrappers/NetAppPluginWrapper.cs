@@ -1,14 +1,11 @@
 using Selrifen.DataCollection.Common;
 using Selrifen.DataCollection.Connectors.Abstractions;
 using Selrifen.DataCollection.Connectors.Abstractions.Requests;
-using Selrifen.DataCollection.Connectors.Abstractions.Responses;
 using Selrifen.DataCollection.Connectors.Base;
 using Selrifen.DataCollection.Connectors.Factories;
 using Microsoft.Extensions.Logging;
 using Cohesity;
 using NetApp;
-using Cohesity.Common.Constants;
-using Cohesity.Interfaces;
 using MediatR;
 
 namespace Selrifen.DataCollection.Connectors.Wrappers

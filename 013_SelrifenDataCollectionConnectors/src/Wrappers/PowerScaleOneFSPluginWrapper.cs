@@ -2,9 +2,7 @@ using PowerScaleOneFS;
 using Selrifen.DataCollection.Common;
 using Selrifen.DataCollection.Connectors.Base;
 using Microsoft.Extensions.Logging;
-using PowerScaleOneFS.Interfaces;
-using PowerScaleOneFS.Common.Models;
-using PowerScaleOneFS.Common.Constants;
+using static PowerScaleOneFS.Common.Constants;
 
 namespace Selrifen.DataCollection.Connectors.Wrappers
 {

@@ -8,7 +8,6 @@ using System.Text;
 using System.Threading.Tasks;
 using Cmdb;
 using Cmdb.Utils;
-using Cmdb.CsvDataSource;
 using System.Data;
 using Selrifen.ManagedAPI;
 using Selrifen.ManagedAPI.Extensions;

@@ -156,9 +156,9 @@ namespace Cmdb.RestClient
 			};
 			messageHandler.SslProtocols = GetSSLProtocol();
 			EnsureSecurityProtocolAndValidationBypass();
-			// AgentDefault, and Yes with a missing host or a port that is not a number, both use
+			// OsSettings, and Yes with a missing host or a port that is not a number, both use
 			// the system proxy. No turns the proxy off.
-			if (useProxyServer == ProxyServer.AgentDefault)
+			if (useProxyServer == ProxyServer.OsSettings)
 			{
 				messageHandler.Proxy = WebRequest.GetSystemWebProxy();
 			}

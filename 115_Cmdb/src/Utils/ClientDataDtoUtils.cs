@@ -236,19 +236,19 @@ namespace Cmdb.Utils
 			{
 				case CmdbDateFormat.D_M_Y:
 					{
-						return DateTimeParser.DateFormats.DayMonthYear;
+						return DateTimeParser.DateFormats.D_M_Y;
 					}
 				case CmdbDateFormat.M_D_Y:
 					{
-						return DateTimeParser.DateFormats.MonthDayYear;
+						return DateTimeParser.DateFormats.M_D_Y;
 					}
 				case CmdbDateFormat.Y_M_D:
 					{
-						return DateTimeParser.DateFormats.YearMonthDay;
+						return DateTimeParser.DateFormats.Y_M_D;
 					}
 				default:
 					{
-						return DateTimeParser.DateFormats.Unknown;
+						return DateTimeParser.DateFormats.Undefined;
 					}
 			}
 		}

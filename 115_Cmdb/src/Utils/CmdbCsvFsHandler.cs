@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Selrifen.ManagedAPI;
-using Cmdb.Helpers.Constants;
+using static Cmdb.Helpers.Constants;
 using Selrifen.ManagedAPI.Extensions;
 using Cmdb.Helpers;
 

@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using Selrifen.Capture;
 using Selrifen.ManagedAPI;
-using BackupUpdateMessages;
-using BackupUpdateMessages.DataProtector;
 
 namespace DataProtector.BackupCollection
 {

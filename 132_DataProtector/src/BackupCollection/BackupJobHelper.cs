@@ -4,9 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Selrifen.ManagedAPI;
-using BackupUpdateMessages;
-using BackupUpdateMessages.DataProtector;
-using DataProtector.MessageReceiver;
 
 namespace DataProtector.BackupCollection
 {

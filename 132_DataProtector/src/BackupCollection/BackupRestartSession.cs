@@ -1,6 +1,4 @@
 using Selrifen.ManagedAPI;
-using BackupUpdateMessages;
-using BackupUpdateMessages.DataProtector;
 
 namespace DataProtector.BackupCollection
 {

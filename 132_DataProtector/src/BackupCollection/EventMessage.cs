@@ -43,5 +43,15 @@ namespace DataProtector.BackupCollection
             ParamCount = paramCount;
             IsIgnored = isIgnored;
         }
+
+        /// <summary>
+        /// An entry of the product's own message table (EventMessageHelper.ProprietaryEventMessages): its message
+        /// number, its text, which is also what messages are matched by, and its code. The table names messages, not
+        /// errors, so such an entry carries no error set.
+        /// </summary>
+        public EventMessage(int messageNumber, string errText, string errCode)
+            : this(errCode, errText, errText, Selrifen.ManagedAPI.ErrorSet.BACKUP_NOT_AN_ERROR)
+        {
+        }
     }
 }

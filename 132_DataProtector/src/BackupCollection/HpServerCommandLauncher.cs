@@ -1,6 +1,5 @@
 using System;
 using Selrifen.ManagedAPI;
-using Selrifen.IntegrationService;
 using System.IO;
 using System.Threading;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
-using Selrifen.ManagedAPI;
 using Selrifen.SQLite;
+using Selrifen.ManagedAPI;
 using DataProtector.BackupCollection;
 using System;
 using System.Collections.Concurrent;

@@ -1,10 +1,5 @@
 using Selrifen.ManagedAPI;
-using DataProtector.ServerCommandPlugin.Entities;
-using DataProtector.ServerCommandPlugin.Enums;
-using DataProtector.ServerCommandPlugin.Strategies.Datamining;
 using System.Data.SQLite;
-using DataProtector.ServerCommandPlugin.Constants;
-using DataProtector.ServerCommandPlugin.Helpers;
 
 namespace DataProtector.BackupCollection
 {

@@ -2,7 +2,6 @@ using Selrifen.ManagedAPI;
 using DataProtector.Api.Models;
 using DataProtector.Api.Services;
 using DataProtector.RestPlugin.Factories;
-using DataProtector.RestPlugin.Factory;
 using DataProtector.RestPlugin.Services;
 using DataProtector.RestPlugin.Strategies;
 using System;

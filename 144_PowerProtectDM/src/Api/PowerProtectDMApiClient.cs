@@ -1,3 +1,4 @@
+using DataDomain.Common;
 using PowerProtectDM.Api.Dto;
 using PowerProtectDM.Api.Model;
 using PowerProtectDM.Api.ResponseModels;
@@ -385,7 +386,7 @@ namespace PowerProtectDM.Api
             {
                 response = _reqManager.ExecuteGetRequest<ProtectionPolicyRsp>(Const.ProtectionPoliciesUrlV3, reqParams);
             }
-            catch (PowerProtectDMException ex)
+            catch (PowerProtectDMException<ProtectionPolicyRsp> ex)
             {
                 // Only a 404 from V3 triggers the V2 fallback; every other failure propagates
                 // unchanged.

@@ -1,3 +1,4 @@
+using DataDomain.Common;
 using Selrifen.ManagedAPI;
 using Selrifen.ManagedAPI.Extensions;
 using Newtonsoft.Json;
@@ -168,9 +169,9 @@ namespace PowerProtectDM.Api
                     if (!RetryRequest((int)response.StatusCode))
                     {
                         processTimer.Stop();
-                        throw new PowerProtectDMException($"The HTTP status code of the response for {_baseAddress}{methodUrl} was not expected (" +
+                        throw new PowerProtectDMException<T>($"The HTTP status code of the response for {_baseAddress}{methodUrl} was not expected (" +
                                                       (int)response.StatusCode + ").",
-                            (int)response.StatusCode, valueStr, headers, null);
+                            (int)response.StatusCode, valueStr, headers, null, null);
                     }
 
                     processTimer.Stop();
@@ -302,9 +303,9 @@ namespace PowerProtectDM.Api
                     if (!RetryRequest((int)response.StatusCode))
                     {
                         processTimer.Stop();
-                        throw new PowerProtectDMException($"The HTTP status code of the response for {_baseAddress}{methodUrl} was not expected (" +
+                        throw new PowerProtectDMException<T>($"The HTTP status code of the response for {_baseAddress}{methodUrl} was not expected (" +
                                                       (int)response.StatusCode + ").",
-                            (int)response.StatusCode, valueStr, headers, null);
+                            (int)response.StatusCode, valueStr, headers, null, null);
                     }
 
                     processTimer.Stop();

@@ -56,9 +56,10 @@ public class StorageCollectionCommitStep(
             // command's StorageUnits table.
             row[0] = storageUnit.StorageUnitKey;
             row[1] = storageUnit.ServerId;
-            row[2] = storageUnit.Capacity;
-            row[3] = storageUnit.Used;
-            row[4] = storageUnit.ObjectCount;
+            // A unit without capacity, used or count figures stores DBNull: a DataRow refuses null.
+            row[2] = (object?)storageUnit.Capacity ?? DBNull.Value;
+            row[3] = (object?)storageUnit.Used ?? DBNull.Value;
+            row[4] = (object?)storageUnit.ObjectCount ?? DBNull.Value;
             // LastPulledDate is converted from the Selrifen date encoding to a DateTime before
             // insertion.
             row[5] = SelrifenUtils.FromSelrifenDate(storageUnit.LastPulledDate);

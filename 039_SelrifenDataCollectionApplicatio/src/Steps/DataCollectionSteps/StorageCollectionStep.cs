@@ -5,6 +5,7 @@ using Selrifen.DataCollection.Connectors.Abstractions;
 using Selrifen.DataCollection.Connectors.Abstractions.Factories;
 using Selrifen.DataCollection.Connectors.Abstractions.Requests;
 using Selrifen.DataCollection.Container1.Domain.Queries;
+using Selrifen.ManagedAPI;
 using MediatR;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;

@@ -57,7 +57,7 @@ namespace Selrifen.Rubrik.Api.Internal
 
         public SnapshotStorageStats SnapshotStorageStatsByIdGet(string id, string snappable_id)
         {
-            var urlBuilder_ = Path("/snapshot/{id}/storage/stats", id).Append("?");
+            var urlBuilder_ = Path("/snapshot/{id}/storage/stats", id);
             Query(urlBuilder_, "snappable_id", snappable_id);
             return Get<SnapshotStorageStats>(urlBuilder_);
         }

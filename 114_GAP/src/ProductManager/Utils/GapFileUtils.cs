@@ -139,7 +139,7 @@ namespace Gap.ProductManager.Utils
                 headerString = line;
             }
 
-            var headerProperties = headerString.Split(Separator);
+            var headerProperties = headerString.Split(hasHeader ? Separator : CommaSeparator);
 
             int position = 0;
             foreach (var property in headerProperties)

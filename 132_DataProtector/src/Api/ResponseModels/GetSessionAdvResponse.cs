@@ -1,5 +1,4 @@
 using Selrifen.ManagedAPI;
-using DataProtector.RestPlugin.Extensions;
 using DataProtector.RestPlugin.Utils;
 using Newtonsoft.Json;
 using System;

@@ -2,7 +2,6 @@ using Selrifen.ManagedAPI;
 using Selrifen.Capture;
 using DataProtector.Api.Models;
 using DataProtector.Api.ResponseModels;
-using DataProtector.RestPlugin.Extensions;
 using DataProtector.RestPlugin.Factories;
 using DataProtector.RestPlugin.Models;
 using DataProtector.RestPlugin.Models.ApiResponse;

@@ -115,6 +115,7 @@ namespace DataProtector.RestPlugin.Factories
                 : "";
 
             var key = ti.SpecificationName + "_" + intervalStartDate+"_#" + idx;
+            ipbackupjob.Key = key;
 
             ipbackupjob.LevelCode = BackupJobHelper.LevelDict["other"].LevelCode;
             ipbackupjob.ProprietaryLevel = BackupJobHelper.LevelDict["other"].LevelName;

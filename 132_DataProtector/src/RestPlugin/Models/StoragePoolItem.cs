@@ -1,7 +1,6 @@
 namespace DataProtector.RestPlugin.Models
 {
     using System;
-    using Api.Constants;
     using Selrifen.ManagedAPI;
     using DataProtector.Api.ResponseModels;
     using DataProtector.RestPlugin.Models.ApiResponse;

@@ -119,7 +119,7 @@ namespace DataProtector.RestPlugin.Models
                 return this.SessionObject.Client;
 
             if (this.ErrorsResolution?.Count > 0)
-                if (this.SessionError.ClientName?.Length > 0)
+                if (this.SessionError?.ClientName?.Length > 0)
                     return this.SessionError.ClientName;
 
             if (this.SessionStatus != null)

@@ -51,13 +51,13 @@ namespace Selrifen.DataCollection.Container1.Domain.Commands
             // The cast assumes the context hands back a SqlDatabaseConnectionAdapter; when
             // IsRemoteDataCollection is true the context builds a RestSqlDatabaseConnectionAdapter
             // instead, and this cast throws InvalidCastException.
-            await using var conn = ((SqlDatabaseConnectionAdapter)_context.CreateConnection()).Connection;
+            using var conn = ((SqlDatabaseConnectionAdapter)_context.CreateConnection()).Connection;
             if (conn.State != ConnectionState.Open)
                 await conn.OpenAsync(ct);
 
             // Temp tables, bulk copies and the procedure call all share this one transaction, so a
             // failure at any step rolls back the staged and moved rows together.
-            await using SqlTransaction tran = (SqlTransaction)await conn.BeginTransactionAsync(ct);
+            using SqlTransaction tran = (SqlTransaction)await conn.BeginTransactionAsync(ct);
 
             try
             {

@@ -1,0 +1,6 @@
+namespace Selrifen.DataCollection.Application.Abstractions.Steps.DataCollectionSteps;
+
+public interface IStorageCollectionSetupStep
+{
+    Task Run(CancellationToken cancellationToken);
+}

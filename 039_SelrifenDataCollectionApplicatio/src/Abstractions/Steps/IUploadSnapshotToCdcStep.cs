@@ -1,0 +1,6 @@
+namespace Selrifen.DataCollection.Application.Abstractions.Steps;
+
+public interface IUploadSnapshotToCdcStep
+{
+    Task Run(CancellationToken cancellationToken);
+}
