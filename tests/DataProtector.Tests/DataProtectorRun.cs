@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Security;
 using System.Threading.Tasks;
 
@@ -11,8 +13,9 @@ namespace DataProtector.Tests
     /// <summary>
     /// Legacy runs of the Data Protector plugin (132) against stand-ins of the cell manager: HttpStub serving
     /// TestData/Rest over TLS on a free 127.0.0.1 port (its certificate trusted in a Mono store of this run only) for
-    /// the REST API, and a PostgreSQL database of this run's own (TestData/idb.sql, on the local server at
-    /// 127.0.0.1:5432) for the internal database. The plugin is "Data Protector"; its snapshot folder is given in
+    /// the REST API, a PostgreSQL database of this run's own (TestData/idb.sql, on the local server at
+    /// 127.0.0.1:5432) for the internal database, and an SSH server answering as the cell manager's command line
+    /// (TestData/omni). The plugin is "Data Protector"; its snapshot folder is given in
     /// lower case (the plugin's working folder, where it keeps its session cache, is the snapshot path lower-cased)
     /// and emptied before each run.
     /// </summary>
@@ -26,6 +29,8 @@ namespace DataProtector.Tests
         private static readonly string Root = FindRoot();
 
         private readonly Process _stub;
+        private Process _sshd;
+        private string _home;
         private readonly string _work = Path.Combine(Path.GetTempPath(), "dataprotectorrun-" + Guid.NewGuid().ToString("N"));
         private string _idb;
 
@@ -86,6 +91,50 @@ namespace DataProtector.Tests
             };
         }
 
+        /// <summary>
+        /// The cell manager's command line over SSH: the appliance stand-in stubs/DataDomainCli (Debian's OpenSSH server
+        /// on a free 127.0.0.1 port whose forced command answers each command with the file named after it, here from
+        /// TestData/omni) as user ddcli. The CLI then runs with its HOME, where plink finds the server's host key and
+        /// the proxy to its port, and where Mono's registry lists that key among PuTTY's SshHostKeys, as the plugin
+        /// checks before it runs plink in batch mode. Returns the properties of the server-command mode.
+        /// </summary>
+        public (string, string)[] CommandLineProperties(string password = "ddcli-pw")
+        {
+            if (_sshd == null)
+            {
+                string stubs = Path.Combine(Root, "stubs", "DataDomainCli");
+                if (Run("sh", Path.Combine(stubs, "setup.sh")) != 0)
+                    throw new InvalidOperationException("stubs/DataDomainCli/setup.sh (run as root) failed: " + Output);
+                var listener = new TcpListener(IPAddress.Loopback, 0);
+                listener.Start();
+                int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+                listener.Stop();
+                string state = Path.Combine(_work, "cellmanager");
+                _sshd = Start("sh", Path.Combine(stubs, "start.sh"), port.ToString(), Path.Combine(TestDir, "TestData", "omni"), state);
+                var listening = new TaskCompletionSource<bool>();
+                _sshd.ErrorDataReceived += (sender, e) =>
+                {
+                    if (e.Data != null && e.Data.Contains("Server listening on "))
+                        listening.TrySetResult(true);
+                };
+                _sshd.OutputDataReceived += (sender, e) => { };
+                _sshd.BeginOutputReadLine();
+                _sshd.BeginErrorReadLine();
+                if (!listening.Task.Wait(60000))
+                    throw new InvalidOperationException("The SSH stand-in did not start.");
+                _home = Path.Combine(state, "home");
+                string hostKey = File.ReadAllText(Path.Combine(_home, ".putty", "sshhostkeys")).Trim().Split(' ')[1];
+                string registry = Path.Combine(_home, ".mono", "registry", "CurrentUser", "software", "simontatham", "putty", "sshhostkeys");
+                Directory.CreateDirectory(registry);
+                File.WriteAllText(Path.Combine(registry, "values.xml"), $"<values><value name=\"rsa2@22:127.0.0.1\" type=\"string\">{hostKey}</value></values>");
+            }
+            return new[]
+            {
+                ("BackupUpdateMode", "Server Command"), ("ServerCommandsPath", "/opt/omni/bin"),
+                ("ServerCommandsUserName", "ddcli"), ("ServerCommandsUserPassword", password),
+            };
+        }
+
         /// <summary>Runs the CLI: task, server, window (when given), these server properties; returns its exit code.</summary>
         public int Cli(string task, string server, string from, string to, params (string Id, string Value)[] properties)
         {
@@ -141,6 +190,8 @@ namespace DataProtector.Tests
             };
             // Mono keeps its trusted certificates under this folder: the stub's certificate is trusted for this run only.
             info.EnvironmentVariables["XDG_CONFIG_HOME"] = Path.Combine(_work, "config");
+            if (_home != null && file == "mono")
+                info.EnvironmentVariables["HOME"] = _home;
             return Process.Start(info);
         }
 
@@ -157,6 +208,9 @@ namespace DataProtector.Tests
             if (!_stub.HasExited)
                 _stub.Kill();
             _stub.Dispose();
+            if (_sshd != null && !_sshd.HasExited)
+                _sshd.Kill();
+            _sshd?.Dispose();
             if (_idb != null)
                 Superuser($"DROP DATABASE IF EXISTS {_idb};");
             Directory.Delete(_work, true);

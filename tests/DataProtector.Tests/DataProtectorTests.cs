@@ -121,8 +121,38 @@ namespace DataProtector.Tests
         }
 
         /// <summary>
-        /// Test connection signs in to the REST API for backups, policies and storage, and opens the internal
-        /// database when storage comes from there; each failure is reported.
+        /// Backup log from the cell manager's command line over SSH (plink): the sessions omnidb lists for the window
+        /// and the seven days before it (the longest backup), each finished backup session as a session job that
+        /// takes its messages, plus one job per object omnirpt reports, with the object's mode as level, its size
+        /// (kB), files, errors and protection end; the aborted restore is not collected. The version is omnicc's.
+        /// </summary>
+        [Fact]
+        public void Backup_log_from_the_command_line_holds_the_sessions_and_their_objects()
+        {
+            using (var run = new DataProtectorRun())
+            {
+                Assert.True(run.Cli("-b", "127.0.0.1", From, To, run.CommandLineProperties()) == 0, run.Output);
+                Assert.Equal(new[]
+                {
+                    "2024/03/01-1_0|fileserv01|Daily_FS|other|Other|0|0|0|2024-03-01 01:00:05|1795000|",
+                    "2024/03/01-1_1|fileserv01|/data|full|Full|1|2147483648|1200|2024-03-01 01:00:10|1710000|2024-03-31 01:28:40",
+                    "2024/03/01-1_2|fileserv01|/home|full|Full|0|1073741824|300|2024-03-01 01:05:00|900000|2024-03-31 01:20:00",
+                }, run.Query("SELECT key, clientname, targetname, levelname, canonicallevel, errorcount, bytecount, filecount, datetime(startdate / 1000, 'unixepoch'), " +
+                    "jobduration, CASE WHEN expirationdate > 0 THEN datetime(expirationdate / 1000, 'unixepoch') ELSE '' END FROM backupjob ORDER BY key"));
+                Assert.Equal(new[]
+                {
+                    "Backup session 2024/03/01-1 started.",
+                    "fileserv01:/data/locked.db Cannot open: ([13] Permission denied) => not backed up.",
+                    "Backup Statistics: Session Queuing Time (hours) 0.00 Completed Disk Agents 2 Failed Disk Agents 0",
+                }, run.Query("SELECT messagetext FROM backupevent WHERE jobkey = '2024/03/01-1_0' ORDER BY eventdate"));
+                Assert.Equal(new[] { "11.00.110" }, run.Query("SELECT value FROM misc WHERE name = 'serverversion'"));
+            }
+        }
+
+        /// <summary>
+        /// Test connection signs in to the REST API for backups, policies and storage, opens the internal database
+        /// when storage comes from there, and runs omnicc over SSH when backups come from the command line; each
+        /// failure is reported.
         /// </summary>
         [Fact]
         public void Test_connection_signs_in_and_reports_a_refused_password_or_database_login()
@@ -139,6 +169,10 @@ namespace DataProtector.Tests
                 var idb = run.RestProperties().Concat(run.IdbProperties(password: "wrong")).ToArray();
                 Assert.Equal(1, run.Cli("-tc", "127.0.0.1", null, null, idb));
                 Assert.Contains("password authentication failed for user \"selrifen_reader\"", run.Output);
+
+                Assert.True(run.Cli("-tc", "127.0.0.1", null, null, run.RestProperties().Concat(run.CommandLineProperties()).ToArray()) == 0, run.Output);
+                Assert.Equal(1, run.Cli("-tc", "127.0.0.1", null, null, run.RestProperties().Concat(run.CommandLineProperties(password: "wrong")).ToArray()));
+                Assert.Contains("Error found while accessing backup data:'Access to server 127.0.0.1 denied.", run.Output);
             }
         }
     }

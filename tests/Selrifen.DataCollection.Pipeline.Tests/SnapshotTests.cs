@@ -105,4 +105,39 @@ public class SnapshotTests
         Assert.Equal("{\"pools\":[]}", await pipeline.Mediator.Send(new TryGetCachedValueQuery { Key = "k1" }));
         Assert.Null(await pipeline.Mediator.Send(new TryGetCachedValueQuery { Key = "k2" }));
     }
+
+    [Fact]
+    public async Task SummaryCommitRenumbersSummariesAndDropsResourcesWithoutOne()
+    {
+        var commit = new Received<InsertDataCollectionSummaryAndResourcesCollectedCommand>();
+        using var pipeline = new Pipeline(configure: services =>
+            services.AddSingleton<IRequestHandler<InsertDataCollectionSummaryAndResourcesCollectedCommand>>(commit));
+        var step = new DataCollectionSummaryCommitStep(NullLogger<DataCollectionSummaryCommitStep>.Instance, pipeline.Mediator);
+
+        // A snapshot without summaries commits nothing.
+        await pipeline.Mediator.Send(new InsertStorageUnitsCommand { StorageUnits = [] });
+        await step.Run(17, "aws-1", CancellationToken.None);
+        Assert.Empty(commit.Requests);
+
+        foreach (var (key, region) in new[] { ("acct-1/eu-west-1", "eu-west-1"), ("acct-1/us-east-1", "us-east-1") })
+        {
+            await pipeline.Mediator.Send(new InsertDataCollectionSummaryCommand
+            {
+                DataCollectionSummaryKey = key, AccessType = "AssumeRole", AccessCredentials = "role", AccountId = "acct-1",
+                AccountAlias = "prod", Region = region, BackupProduct = "AwsNative", CollectionType = "Storage", CollectionStatus = "Success",
+            });
+        }
+        await pipeline.Mediator.Send(new InsertResourcesCollectedCommand { DataCollectionSummaryKey = "acct-1/us-east-1", ResourceType = "S3Bucket", ResourcesCollected = 3, CollectionStatus = "Success" });
+        await pipeline.Mediator.Send(new InsertResourcesCollectedCommand { DataCollectionSummaryKey = "acct-9/none", ResourceType = "S3Bucket", ResourcesCollected = 5, CollectionStatus = "Success" });
+
+        await step.Run(17, "aws-1", CancellationToken.None);
+
+        var command = Assert.Single(commit.Requests);
+        Assert.Equal((17, "aws-1"), (command.RequestId, command.ServerName));
+        var summaries = command.Summaries.Rows.Cast<DataRow>().ToDictionary(r => (string)r["Region"], r => (int)r["SummaryKey"]);
+        Assert.Equal(new[] { 1, 2 }, summaries.Values.OrderBy(k => k));
+        var resource = Assert.Single(command.ResourcesCollected.Rows.Cast<DataRow>());
+        Assert.Equal(summaries["us-east-1"], resource["SummaryKey"]);
+        Assert.Equal(3L, resource["ResourcesCollected"]);
+    }
 }
