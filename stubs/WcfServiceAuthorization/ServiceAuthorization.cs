@@ -3,7 +3,7 @@
 // throws NotImplementedException): each configured IAuthorizationPolicy is evaluated for every call and the
 // principal it leaves in the evaluation context's "Principal" property becomes Thread.CurrentPrincipal; (2) the
 // CLR's enforcement of declarative [PrincipalPermission(SecurityAction.Demand, ...)] on the service's methods (Mono
-// ignores declarative security): before the method runs, the demands written on it are made, several attributes on
+// ignores declarative security): before the method runs (a wrapper round each operation's invoker), the demands written on it are made, several attributes on
 // one method granting as their union, as the CLR does. A policy that throws, or a failed demand, refuses the call.
 // Config: <behaviorExtensions><add name="serviceAuthorizationStandIn" type="WcfServiceAuthorization.
 // ServiceAuthorizationElement, WcfServiceAuthorization"/></behaviorExtensions>, then in a service behaviour
@@ -64,6 +64,7 @@ namespace WcfServiceAuthorization
         public void ApplyDispatchBehavior(ServiceDescription serviceDescription, ServiceHostBase serviceHostBase)
         {
             Type serviceType = serviceDescription.ServiceType;
+            Dictionary<int, List<PrincipalPermissionAttribute>> declaredDemands = DeclaredDemands(serviceType);
             foreach (ChannelDispatcher channelDispatcher in serviceHostBase.ChannelDispatchers.OfType<ChannelDispatcher>())
             {
                 foreach (EndpointDispatcher endpointDispatcher in channelDispatcher.Endpoints)
@@ -79,12 +80,47 @@ namespace WcfServiceAuthorization
                         DispatchOperation operation = endpointDispatcher.DispatchRuntime.Operations.FirstOrDefault(o => o.Name == operationName);
                         if (operation == null)
                             continue;
-                        var demands = map.TargetMethods[i].GetCustomAttributes(typeof(PrincipalPermissionAttribute), true)
-                            .Cast<PrincipalPermissionAttribute>().Where(a => a.Action == SecurityAction.Demand).ToList();
-                        operation.ParameterInspectors.Add(new CallAuthorizer(_policyTypes, demands));
+                        List<PrincipalPermissionAttribute> demands;
+                        declaredDemands.TryGetValue(map.TargetMethods[i].MetadataToken, out demands);
+                        operation.Invoker = new AuthorizingInvoker(operation.Invoker, new CallAuthorizer(_policyTypes, demands));
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// The [PrincipalPermission] demands written on the service type's methods, by metadata token. The compiler stores
+        /// them as declarative security (DeclSecurity), not as custom attributes, so they are read from the assembly file.
+        /// </summary>
+        private static Dictionary<int, List<PrincipalPermissionAttribute>> DeclaredDemands(Type serviceType)
+        {
+            var result = new Dictionary<int, List<PrincipalPermissionAttribute>>();
+            using (var module = Mono.Cecil.ModuleDefinition.ReadModule(serviceType.Assembly.Location))
+            {
+                Mono.Cecil.TypeDefinition type = module.GetType(serviceType.FullName);
+                foreach (Mono.Cecil.MethodDefinition method in type.Methods.Where(m => m.HasSecurityDeclarations))
+                {
+                    foreach (var declaration in method.SecurityDeclarations.Where(d => d.Action == Mono.Cecil.SecurityAction.Demand))
+                    {
+                        foreach (var attribute in declaration.SecurityAttributes.Where(a => a.AttributeType.FullName == typeof(PrincipalPermissionAttribute).FullName))
+                        {
+                            var demand = new PrincipalPermissionAttribute(SecurityAction.Demand);
+                            foreach (var property in attribute.Properties)
+                            {
+                                if (property.Name == "Role") demand.Role = (string)property.Argument.Value;
+                                else if (property.Name == "Name") demand.Name = (string)property.Argument.Value;
+                                else if (property.Name == "Authenticated") demand.Authenticated = (bool)property.Argument.Value;
+                                else if (property.Name == "Unrestricted") demand.Unrestricted = (bool)property.Argument.Value;
+                            }
+                            int token = method.MetadataToken.ToInt32();
+                            if (!result.ContainsKey(token))
+                                result[token] = new List<PrincipalPermissionAttribute>();
+                            result[token].Add(demand);
+                        }
+                    }
+                }
+            }
+            return result;
         }
 
         private static string OperationName(MethodInfo contractMethod)
@@ -98,6 +134,37 @@ namespace WcfServiceAuthorization
         }
     }
 
+    /// <summary>Authorizes the call on the thread that then runs the service method.</summary>
+    internal sealed class AuthorizingInvoker : IOperationInvoker
+    {
+        private readonly IOperationInvoker _inner;
+        private readonly CallAuthorizer _authorizer;
+
+        internal AuthorizingInvoker(IOperationInvoker inner, CallAuthorizer authorizer)
+        {
+            _inner = inner;
+            _authorizer = authorizer;
+        }
+
+        public bool IsSynchronous => _inner.IsSynchronous;
+
+        public object[] AllocateInputs() => _inner.AllocateInputs();
+
+        public object Invoke(object instance, object[] inputs, out object[] outputs)
+        {
+            _authorizer.BeforeCall(null, inputs);
+            return _inner.Invoke(instance, inputs, out outputs);
+        }
+
+        public IAsyncResult InvokeBegin(object instance, object[] inputs, AsyncCallback callback, object state)
+        {
+            _authorizer.BeforeCall(null, inputs);
+            return _inner.InvokeBegin(instance, inputs, callback, state);
+        }
+
+        public object InvokeEnd(object instance, out object[] outputs, IAsyncResult result) => _inner.InvokeEnd(instance, out outputs, result);
+    }
+
     internal sealed class CallAuthorizer : IParameterInspector
     {
         private readonly List<Type> _policyTypes;
@@ -106,7 +173,7 @@ namespace WcfServiceAuthorization
         internal CallAuthorizer(List<Type> policyTypes, List<PrincipalPermissionAttribute> demands)
         {
             _policyTypes = policyTypes;
-            foreach (var attribute in demands)
+            foreach (var attribute in demands ?? new List<PrincipalPermissionAttribute>())
             {
                 IPermission permission = attribute.CreatePermission();
                 _demand = _demand == null ? permission : _demand.Union(permission);

@@ -1,4 +1,6 @@
-using System.Net;
+using System;
+using System.Diagnostics;
+using System.IO;
 using Xunit;
 
 namespace Selrifen.DataCollection.CLI.Tests
@@ -33,29 +35,44 @@ namespace Selrifen.DataCollection.CLI.Tests
         }
 
         /// <summary>
-        /// InfiniBox's product name makes the probe the system info instead of the DDE nodes (the stub knows no DDE nodes
-        /// for it to succeed on without a session). InfiniBoxPlugin carries no [Plugin] name, so it is called in process;
-        /// the stub's certificate is trusted for this call only.
+        /// InfiniBox's product name makes the probe the system info instead of the DDE nodes. InfiniBoxPlugin carries no
+        /// [Plugin] name for the legacy start to find, so it is called in process, against the stub over plain HTTP (an
+        /// http:// API URL keeps its scheme).
         /// </summary>
         [Fact]
         public void InfiniBox_test_connection_probes_the_system_info()
         {
-            using (var run = new LegacyRun("InfiniGuard"))
+            string dir = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
+            string root = dir;
+            while (!File.Exists(Path.Combine(root, "Selrifen.sln")))
+                root = Path.GetDirectoryName(root);
+            var info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(root, "stubs", "HttpStub", "bin", Path.GetFileName(dir), "HttpStub.dll") +
+                "\" --folder \"" + Path.Combine(dir, "TestData", "InfiniGuard") + "\"")
             {
-                var plugin = new InfiniBox.InfiniBoxPlugin
-                {
-                    Server = "127.0.0.1", Username = "admin", Password = "secret-1", ApiUrlPort = run.Port,
-                    ApiRequestTimeoutInSeconds = 60,
-                };
-                Assert.Equal(InfiniGuard.SystemType.InfiniBox, plugin.SystemType);
-                ServicePointManager.ServerCertificateValidationCallback = (sender, certificate, chain, errors) => true;
+                UseShellExecute = false, RedirectStandardOutput = true,
+            };
+            using (var stub = Process.Start(info))
+            {
                 try
                 {
+                    string line;
+                    while ((line = stub.StandardOutput.ReadLine()) != null && !line.StartsWith("Listening on "))
+                    {
+                    }
+                    Assert.NotNull(line);
+                    var plugin = new InfiniBox.InfiniBoxPlugin
+                    {
+                        ApiUrl = line.Substring("Listening on ".Length), Username = "admin", Password = "secret-1", ApiRequestTimeoutInSeconds = 60,
+                    };
+                    Assert.Equal(InfiniGuard.SystemType.InfiniBox, plugin.SystemType);
                     plugin.TestConnection();
+                    stub.Kill();
+                    Assert.Contains("GET /api/rest/system?fields=name,serial_number,version -> 200", stub.StandardOutput.ReadToEnd());
                 }
                 finally
                 {
-                    ServicePointManager.ServerCertificateValidationCallback = null;
+                    if (!stub.HasExited)
+                        stub.Kill();
                 }
             }
         }

@@ -339,7 +339,14 @@ namespace Veeam.PowerShell
                 {
                     if (running && ipJobs != null)
                     {
+                        var before = new HashSet<string>(ipJobs.Keys);
                         mapper.ProcessInProgressSession(session, tasks, repoInfo, repoTypeDesc, serverName, ipJobs);
+                        // The mapper gives names, times and the repository; the level (which the
+                        // repository keys its level table by), policy and state come from the session.
+                        foreach (var pair in ipJobs.Where(p => !before.Contains(p.Key)))
+                        {
+                            CompleteInProgressJob(pair.Value, session);
+                        }
                     }
                     continue;
                 }
@@ -366,6 +373,34 @@ namespace Veeam.PowerShell
                 {
                     AddRestorePoints(session.Name, repoInfo, repoTypeDesc, retainDays, points);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Fills what the in-progress mapper leaves unset: the level by the session's job type and
+        /// algorithm (as for finished sessions), the job name as policy, and the session state
+        /// ("Running" while Veeam reports it Working, as the database path reports it).
+        /// </summary>
+        private void CompleteInProgressJob(InProgressBackupJob job, SessionRecord session)
+        {
+            if (string.IsNullOrEmpty(job.ProprietaryLevel))
+            {
+                string level = DetermineLevel(session.JobType.ToString(), session.Algorithm.ToString(), session.Algorithm == 1 || session.IsActiveFull);
+                job.ProprietaryLevel = level ?? "Unknown";
+                job.CanonicalLevel = DetermineCanonicalLevel(job.ProprietaryLevel);
+                job.LevelCode = BackupDataCollector.BackupLevelNameMap.TryGetValue(job.ProprietaryLevel, out Level mapped)
+                    ? mapped.LevelCode
+                    : BackupDataCollector.BackupLevelNameMap["Unknown"].LevelCode;
+            }
+            if (string.IsNullOrEmpty(job.PolicyName))
+            {
+                job.PolicyName = session.Name;
+            }
+            if (string.IsNullOrEmpty(job.Status))
+            {
+                job.Status = string.Equals(session.State, "Working", StringComparison.OrdinalIgnoreCase) || session.EndTime == DateTime.MinValue
+                    ? "Running"
+                    : session.State;
             }
         }
 

@@ -2,6 +2,7 @@ using Amazon.S3;
 using Amazon.S3.Model;
 using Selrifen;
 using Selrifen.ManagedAPI;
+using Capture = Selrifen.Capture;
 
 namespace GenericStorage;
 
@@ -9,7 +10,7 @@ namespace GenericStorage;
 	GenericStoragePlugin.PRODUCT_NAME, "1.0", "Selrifen",
 	"<?xml version='1.0'?><!DOCTYPE RevisionDescriptor><RevisionDescriptor><MinSupportedRevision>55</MinSupportedRevision><MaxSupportedRevision>55</MaxSupportedRevision><EnumRevision>55</EnumRevision></RevisionDescriptor>"
 )]
-public class GenericStoragePlugin : SelrifenPlugin, ITestConnection, IStorageCollector
+public partial class GenericStoragePlugin : SelrifenPlugin, ITestConnection, IStorageCollector
 {
     public const string PRODUCT_NAME = "S3 Compatible Storage";
 

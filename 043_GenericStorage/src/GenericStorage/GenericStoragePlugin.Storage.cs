@@ -1,0 +1,15 @@
+
+namespace GenericStorage;
+
+/// <summary>
+/// The storage part of GenericStoragePlugin. S3-compatible bucket storage is collected by the storage collection's
+/// GenericStorage connector (084), which the 013 factory hands this plugin's settings; as with the other storage plugins
+/// the connectors wrap (DataDomain, EMCUnity), the plugin itself does not collect it.
+/// </summary>
+public partial class GenericStoragePlugin
+{
+    public void CollectStorage()
+    {
+        throw new NotSupportedException();
+    }
+}

@@ -1,0 +1,174 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.ServiceModel;
+using System.ServiceModel.Channels;
+using System.Threading;
+using AppServer.BaseLayer;
+
+namespace AppServer.Tests
+{
+    /// <summary>
+    /// The application server started as README says (mono PelroRix.exe /console) from a copy of 106's build output,
+    /// on free 127.0.0.1 ports, against the central database (Database/*.sql behind the SQL Server stand-in on
+    /// 127.0.0.1:1433, as build-and-test.sh starts it; APPSERVER_TEST_SQL names another "host,port;database").
+    /// Two users are made first: an administrator and a restricted user, each in the database (zwebusers, which the
+    /// server copies into the AzMan groups at start) and named in the copy's policy store (AzAccount). Stopped with Enter.
+    /// </summary>
+    public sealed class AppServerFixture : IDisposable
+    {
+        public const string AdminName = @"TEST\appadmin";
+        public const string AdminSid = "S-1-5-21-2000-2000-2000-500";
+        public const string ReaderName = @"TEST\appreader";
+        public const string ReaderSid = "S-1-5-21-2000-2000-2000-1001";
+
+        private readonly string _folder;
+        private readonly Process _server;
+        private readonly StringWriter _output = new StringWriter();
+        public Uri Address { get; }
+
+        public AppServerFixture()
+        {
+            string sql = Environment.GetEnvironmentVariable("APPSERVER_TEST_SQL") ?? "127.0.0.1,1433;Selrifen";
+            string dataSource = sql.Split(';')[0], database = sql.Split(';')[1];
+            AddUser(dataSource, database, AdminSid, AdminName, "Administrator", 0);
+            AddUser(dataSource, database, ReaderSid, ReaderName, "Restricted User", 3);
+
+            _folder = Path.Combine(Path.GetTempPath(), "appserver-tests-" + Guid.NewGuid().ToString("N"));
+            CopyFolder(ServerBuildFolder(), _folder);
+            int port = FreePort(), reportsPort = FreePort();
+            string configPath = Path.Combine(_folder, "PelroRix.exe.config");
+            string config = File.ReadAllText(configPath)
+                .Replace("Data Source=127.0.0.1,1433;Initial Catalog=Selrifen;", "Data Source=" + dataSource + ";Initial Catalog=" + database + ";")
+                .Replace("net.tcp://127.0.0.1:8010/", "net.tcp://127.0.0.1:" + port + "/")
+                .Replace("net.tcp://127.0.0.1:8012/", "net.tcp://127.0.0.1:" + reportsPort + "/");
+            File.WriteAllText(configPath, config);
+            string storePath = Path.Combine(_folder, "PelroRixPolicyStore.xml");
+            string store = File.ReadAllText(storePath).Replace("<AzApplication ",
+                "<AzAccount Name=\"" + AdminName + "\" Sid=\"" + AdminSid + "\" />\n  <AzAccount Name=\"" + ReaderName + "\" Sid=\"" + ReaderSid + "\" />\n  <AzApplication ");
+            File.WriteAllText(storePath, store);
+            Address = new Uri("net.tcp://127.0.0.1:" + port + "/SelrifenServerService");
+
+            _server = new Process
+            {
+                StartInfo = new ProcessStartInfo("mono", "PelroRix.exe /console")
+                {
+                    WorkingDirectory = _folder,
+                    UseShellExecute = false,
+                    RedirectStandardInput = true,
+                    RedirectStandardOutput = true,
+                    RedirectStandardError = true,
+                },
+            };
+            var started = new ManualResetEventSlim();
+            _server.OutputDataReceived += (s, e) =>
+            {
+                if (e.Data == null) return;
+                lock (_output) _output.WriteLine(e.Data);
+                if (e.Data.Contains("Service is started as console") || e.Data.Contains("Failed to start PelroRix")) started.Set();
+            };
+            _server.ErrorDataReceived += (s, e) => { if (e.Data != null) lock (_output) _output.WriteLine(e.Data); };
+            _server.Start();
+            _server.BeginOutputReadLine();
+            _server.BeginErrorReadLine();
+            if (!started.Wait(TimeSpan.FromSeconds(90)) || !Output.Contains("Service is started as console"))
+            {
+                Dispose();
+                throw new InvalidOperationException("PelroRix did not start:\n" + Output);
+            }
+        }
+
+        public string Output { get { lock (_output) return _output.ToString(); } }
+
+        /// <summary>Calls the server as the given user, whose name and SID go in the headers a gateway sends.</summary>
+        public T Call<T>(string userName, string sid, Func<ISelrifenApplicationServer, T> call)
+        {
+            var factory = new ChannelFactory<ISelrifenApplicationServer>(new NetTcpBinding("NetTcpBinding_Server"), new EndpointAddress(Address));
+            try
+            {
+                ISelrifenApplicationServer channel = factory.CreateChannel();
+                using (new OperationContextScope((IContextChannel)channel))
+                {
+                    if (userName != null)
+                    {
+                        OperationContext.Current.OutgoingMessageHeaders.Add(MessageHeader.CreateHeader("SelrifenUser", "urn:selrifen:auth", userName));
+                        OperationContext.Current.OutgoingMessageHeaders.Add(MessageHeader.CreateHeader("SelrifenSid", "urn:selrifen:auth", sid));
+                    }
+                    T result = call(channel);
+                    ((IClientChannel)channel).Close();
+                    return result;
+                }
+            }
+            finally
+            {
+                factory.Abort();
+            }
+        }
+
+        public T AsAdmin<T>(Func<ISelrifenApplicationServer, T> call) => Call(AdminName, AdminSid, call);
+
+        public void AsAdmin(Action<ISelrifenApplicationServer> call) => Call<object>(AdminName, AdminSid, c => { call(c); return null; });
+
+        public void Dispose()
+        {
+            try
+            {
+                if (!_server.HasExited)
+                {
+                    _server.StandardInput.WriteLine();
+                    if (!_server.WaitForExit(20000)) _server.Kill();
+                }
+            }
+            catch (InvalidOperationException) { }
+            try { Directory.Delete(_folder, true); } catch (IOException) { }
+        }
+
+        private static void AddUser(string dataSource, string database, string sid, string name, string group, int groupId)
+        {
+            using (var connection = new SqlConnection("Data Source=" + dataSource + ";Initial Catalog=" + database + ";User ID=sa;Password=Selrifen-1;Encrypt=False"))
+            using (var command = new SqlCommand("UmpAddWebUser", connection) { CommandType = CommandType.StoredProcedure })
+            {
+                command.Parameters.AddWithValue("@sid", sid);
+                command.Parameters.AddWithValue("@username", name);
+                command.Parameters.AddWithValue("@groupname", group);
+                command.Parameters.AddWithValue("@useremail", DBNull.Value);
+                command.Parameters.AddWithValue("@lastaccessedreport_guid", DBNull.Value);
+                command.Parameters.AddWithValue("@usergroup_id", groupId);
+                command.Parameters.AddWithValue("@darkmode", false);
+                connection.Open();
+                command.ExecuteNonQuery();
+            }
+        }
+
+        private static string ServerBuildFolder()
+        {
+            // tests/AppServer.Tests/bin/<Configuration>/ -> 106_PelroRix/bin/<Configuration>/
+            string here = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
+            string configuration = Path.GetFileName(here);
+            string root = Path.GetFullPath(Path.Combine(here, "..", "..", "..", ".."));
+            return Path.Combine(root, "106_PelroRix", "bin", configuration);
+        }
+
+        private static void CopyFolder(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            foreach (string file in Directory.GetFiles(from))
+                File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
+            foreach (string folder in Directory.GetDirectories(from))
+                CopyFolder(folder, Path.Combine(to, Path.GetFileName(folder)));
+        }
+
+        private static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+    }
+}
