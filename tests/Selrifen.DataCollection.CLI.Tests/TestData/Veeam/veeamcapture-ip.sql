@@ -1,3 +1,6 @@
+-- The plugin's own capture (CaptureMode=Capture) of a -ip run on the PostgreSQL path against veeambackup.sql, dumped
+-- with sqlite3 .dump; the SQL Server path plays it back (its T-SQL queries give the same column names; the stand-in
+-- does not run them: OBJECT_ID, CAST AS INT, [Backup.Model.*] names and the like are past its rewrites).
 PRAGMA foreign_keys=OFF;
 BEGIN TRANSACTION;
 CREATE TABLE version (veeamproductid text, veeamproductversion text);
