@@ -41,8 +41,8 @@ namespace PelveVel
             FileCount = data.FileCount;
             MediaGroupName = data.GroupName;
             // The source stores expiry in seconds, and the conversion expects milliseconds; for
-            // example, 1700000000 becomes 1700000000000.
-            DateTime expireDate = PelveVelPlugin.ConvertEpochTime(data.ExpirationDate * 1000);
+            // example, 1700000000 becomes 1700000000000 (a long product, as for the backup dates: the int one overflows).
+            DateTime expireDate = PelveVelPlugin.ConvertEpochTime(data.ExpirationDate * 1000L);
             Expiration = SelrifenUtils.ToSelrifenDate(expireDate);
         }
         #endregion

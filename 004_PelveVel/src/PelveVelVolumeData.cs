@@ -39,9 +39,9 @@ namespace PelveVel
         {
             VolumeName = data.VolumeName;
             InventoryId = 1;
-            // CreationTime is in seconds; multiplying by 1000 turns it into the milliseconds
-            // passed to ConvertEpochTime.
-            CreationDate = PelveVelPlugin.ConvertEpochTime(data.CreationTime * 1000).ToSelrifenDate();
+            // CreationTime is in seconds; multiplying by 1000L (a long: the int product overflows for any date
+            // after January 1970) turns it into the milliseconds passed to ConvertEpochTime.
+            CreationDate = PelveVelPlugin.ConvertEpochTime(data.CreationTime * 1000L).ToSelrifenDate();
             LibraryName = data.LibraryName;
             PoolName = data.MasterPoolName;
             // Megabytes become bytes here. Example: 2 MB gives 2 * 1024 * 1024 = 2097152 bytes.

@@ -1,6 +1,4 @@
 using Common;
-using Common.Enum;
-using DataMoverUtils.Extensions;
 using Microsoft.Deployment.WindowsInstaller;
 using System;
 using System.Data.Sql;
@@ -292,7 +290,7 @@ namespace DbCustomAction
 
         public static bool IsIntegratedDbAuth(AuthenticationType authenticationType)
         {
-            return authenticationType == AuthenticationType.Windows;
+            return authenticationType == AuthenticationType.WindowsAuth;
         }
 
         /// <summary>

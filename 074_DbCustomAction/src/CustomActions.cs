@@ -6,7 +6,6 @@ using System.Linq;
 using System.ServiceProcess;
 using System.Text;
 using DbCustomAction.DbUtils;
-using DbCustomAction.CustomActionsHelper;
 using Microsoft.Deployment.WindowsInstaller;
 
 namespace DbCustomAction
@@ -815,7 +814,7 @@ namespace DbCustomAction
                 try
                 {
                     LogHelper.WriteToDbCustomActionLog("CustomActions.ExecuteNonQuery: " + sqlText);
-                    Selrifen.RestSqlProvider.InteropUtils.GetSqlQueryResult(sqlText, (str) => { LogHelper.WriteToDbCustomActionLog(str); });
+                    Selrifen.RestSqlProvider.InteropUtils.GetSqlQueryResult(sqlText);
                     rowsAffected = 0;
 
                 }
@@ -850,7 +849,7 @@ namespace DbCustomAction
                 try
                 {
                     LogHelper.WriteToDbCustomActionLog("CustomActions.ExecuteCommand: " + sqlText);
-                    var resultStr = Selrifen.RestSqlProvider.InteropUtils.GetSqlQueryResult(sqlText, (str) => { LogHelper.WriteToDbCustomActionLog(str); });
+                    var resultStr = Selrifen.RestSqlProvider.InteropUtils.GetSqlQueryResult(sqlText);
                     var restSqlReader = new RestSqlDataReader(resultStr);
                     LogHelper.WriteToDbCustomActionLog("ExecuteCommand: OK");
                     return restSqlReader;
@@ -883,7 +882,7 @@ namespace DbCustomAction
             {
                 try
                 {
-                    string failureMessage = Selrifen.RestSqlProvider.InteropUtils.GetSqlQueryResult(sqlText, (str) => { LogHelper.WriteToDbCustomActionLog(str); });
+                    string failureMessage = Selrifen.RestSqlProvider.InteropUtils.GetSqlQueryResult(sqlText);
                     if (failureMessage != null && failureMessage.Trim() != string.Empty)
                     {
                         throw new Exception(failureMessage);

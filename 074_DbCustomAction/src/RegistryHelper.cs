@@ -32,7 +32,9 @@ namespace DbCustomAction
 				{
 					string sPath = Path.GetDirectoryName(path);
 					sKeyName = Path.GetFileName(path);
-					oval = Registry.GetValue(sPath, sKeyName, null);
+					// Registry.GetValue finds the hive only before a backslash (Mono's path mapping may have
+					// turned them into slashes).
+					oval = Registry.GetValue(sPath.Replace('/', '\\'), sKeyName, null);
 				}
 			}
 			catch (Exception)

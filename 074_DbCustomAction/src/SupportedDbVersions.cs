@@ -1,6 +1,3 @@
-using Common.Options;
-using Common.Utility;
-using DataMoverUtils.Database;
 
 namespace DbCustomAction
 {

@@ -1,5 +1,4 @@
 using DbCustomAction;
-using Elevation;
 using InstallerBootStrapper.Helpers;
 using Microsoft.Web.Administration;
 using System;

@@ -195,7 +195,10 @@ sealed class Session
         }
         try
         {
-            _backend = await Backend.OpenAsync(_settings.MariaDb, user, password, database, _settings.Verbose);
+            // master (SQL Server's system database, where installers look up the catalog): a MariaDB session with no
+            // default database.
+            _backend = await Backend.OpenAsync(_settings.MariaDb, user, password,
+                database.Equals("master", StringComparison.OrdinalIgnoreCase) ? null : database, _settings.Verbose);
         }
         catch (MySqlException ex)
         {

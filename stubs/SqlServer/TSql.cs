@@ -275,7 +275,7 @@ static class TSql
                 if (ifs.Cond.Count > 0 && ifs.Cond[0].Is("OBJECT_ID") && ifs.Else == null && ifs.Then is SimpleStmt drop && drop.Toks[0].Is("DROP") && drop.Toks.Count == 3)
                     return "DROP " + (drop.Toks[2].Kind == TK.Temp ? "TEMPORARY " : "") + "TABLE IF EXISTS " + Render(drop.Toks, 2, 3);
                 var sb = new StringBuilder();
-                sb.Append("IF ").Append(Render(ifs.Cond, 0, ifs.Cond.Count)).Append(" THEN ").Append(await BodyAsync(ifs.Then, lookup));
+                sb.Append("IF ").Append(RenderWithTop(ifs.Cond, 0, ifs.Cond.Count)).Append(" THEN ").Append(await BodyAsync(ifs.Then, lookup));
                 if (ifs.Else != null) sb.Append(" ELSE ").Append(await BodyAsync(ifs.Else, lookup));
                 sb.Append(" END IF");
                 return nested ? sb.ToString() : "BEGIN NOT ATOMIC " + sb + "; END";
@@ -641,6 +641,7 @@ static class TSql
                     "GETDATE" or "SYSDATETIME" or "CURRENT_TIMESTAMP" => "NOW(3)",
                     "GETUTCDATE" or "SYSUTCDATETIME" => "UTC_TIMESTAMP(3)",
                     "NEWID" => "UUID()",
+                    "SCHEMA_NAME" or "SCHEMA_ID" => "'dbo'",   // every table of the stand-in is in dbo
                     "SCOPE_IDENTITY" => "LAST_INSERT_ID()",
                     "CHARINDEX" => args.Count > 2 ? $"LOCATE({R(args[0])}, {R(args[1])}, {R(args[2])})" : $"LOCATE({R(args[0])}, {R(args[1])})",
                     "DATEADD" => DateParts.TryGetValue(t[args[0].Start].Text, out var p1)
@@ -671,7 +672,7 @@ static class TSql
 
     /// <summary>
     /// SQL Server's catalog names read from another database, as MariaDB's INFORMATION_SCHEMA gives them:
-    /// master..sysdatabases (name) and db.INFORMATION_SCHEMA.TABLES/COLUMNS, whose TABLE_CATALOG is the database
+    /// master..sysdatabases and sys.databases (name) and db.INFORMATION_SCHEMA.TABLES/COLUMNS, whose TABLE_CATALOG is the database
     /// (MariaDB's TABLE_SCHEMA). Moves i to the name's last token; null for any other token.
     /// </summary>
     static string CatalogView(List<Tok> t, ref int i, int b)
@@ -681,7 +682,8 @@ static class TSql
         if (t[j].IsSym(".")) j++;
         else if (j + 1 < b && t[j].Text.Equals("dbo", StringComparison.OrdinalIgnoreCase) && t[j + 1].IsSym(".")) j += 2;
         string view = null;
-        if (j < b && t[i].Text.Equals("master", StringComparison.OrdinalIgnoreCase) && t[j].Is("sysdatabases"))
+        if (j < b && t[i].Text.Equals("master", StringComparison.OrdinalIgnoreCase) && t[j].Is("sysdatabases")
+            || j == i + 2 && j < b && t[i].Is("sys") && t[j].Is("databases"))
             view = "(SELECT SCHEMA_NAME AS name FROM INFORMATION_SCHEMA.SCHEMATA)";
         else if (j == i + 2 && j + 2 < b && t[j].Is("INFORMATION_SCHEMA") && t[j + 1].IsSym(".") && (t[j + 2].Is("TABLES") || t[j + 2].Is("COLUMNS")))
         {

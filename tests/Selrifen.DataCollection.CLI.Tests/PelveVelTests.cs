@@ -10,8 +10,9 @@ namespace Selrifen.DataCollection.CLI.Tests
     /// The PelveVel plugin (004) by the legacy start. REST path: HttpStub serving TestData/PelveVel (login, server
     /// version, storage, the Jobs search paged by totalRecordsWithoutPaging, job details). SQL path: the plugin
     /// starts PelveVelSql.exe (138), which sits beside the CLI and is found from the CLI's folder, against the SQL
-    /// Server stand-in; the backup log through the plugin's own playback of a PelveVelSql capture (cvdb-b-*.db3,
-    /// made from the cvdb.db3 template beside the CLI and TestData/PelveVel/cvdb-b.sql).
+    /// Server stand-in; the backup log, media inventory, media activity and policy through the plugin's own playback of
+    /// PelveVelSql captures (cvdb-{b,mi,mo,p}-*.db3, made from the cvdb.db3 template beside the CLI and
+    /// TestData/PelveVel/cvdb-*.sql): PelveVelSql's CommServ queries are past the stand-in.
     /// </summary>
     public class PelveVelTests
     {
@@ -68,6 +69,24 @@ namespace Selrifen.DataCollection.CLI.Tests
         }
 
         [Fact]
+        public void Rest_media_inventory_holds_the_storage_pools_and_the_media_agents_of_each_library()
+        {
+            using (var run = new LegacyRun("PelveVel"))
+            {
+                Assert.True(run.Cli("-mi", "-s", "cs01", "-e", "pelvevel", "-properties", Rest(run, "secret")) == 0, run.Output);
+
+                // A pool without its capacity has no used bytes.
+                Assert.Equal(new[] { "DiskPool01|DiskStorage|549755813888|2199023255552", "TapePool01|TapeStorage||" },
+                    run.Query("SELECT poolname, typename, bytecount, capacity FROM media_pool_inventory_record ORDER BY poolname"));
+                Assert.Equal(new[] { "DiskPool01|549755813888|4", "TapePool01||4" },
+                    run.Query("SELECT volumename, bytecount, status FROM media_volume_inventory_record ORDER BY volumename"));
+                // A media agent once a library it serves; only a Ready one is up (0).
+                Assert.Equal(new[] { "ma01|DiskLib01|DiskStorage|0", "ma01|TapeLib01|TapeStorage|0", "ma02|TapeLib01|TapeStorage|1" },
+                    run.Query("SELECT devicename, libraryname, typename, status FROM media_device_inventory_record ORDER BY devicename, libraryname"));
+            }
+        }
+
+        [Fact]
         public void Sql_test_connection_runs_PelveVelSql_against_the_database_and_fails_on_a_wrong_password()
         {
             using (var run = new LocalRun())
@@ -117,6 +136,85 @@ namespace Selrifen.DataCollection.CLI.Tests
                 {
                     Directory.Delete(playback, true);
                 }
+            }
+        }
+
+        [Fact]
+        public void Sql_media_inventory_plays_back_a_PelveVelSql_capture()
+        {
+            using (var run = new LocalRun())
+            {
+                PlayBack(run, "mi", "cvdb-mi.sql");
+
+                // Pools stay in megabytes as CommServ gives them; volumes and images are turned into bytes and milliseconds.
+                Assert.Equal(new[] { "SP-Disk|Disk Library|Disk|512000|2048000", "SP-Tape|Tape Library|Tape|0|0" },
+                    run.Query("SELECT poolname, typename, canonicaltype, bytecount, capacity FROM media_pool_inventory_record ORDER BY poolname"));
+                // Two volumes of one name are told apart by an ordinal.
+                Assert.Equal(new[]
+                {
+                    "Folder_01_01|SP-Disk|DiskLib01|cs01|536870912000|2147483648000|1704067200000",
+                    "Folder_01_01 (1)|SP-Disk|DiskLib01|cs01|0|1073741824000|1704153600000",
+                }, run.Query("SELECT volumename, poolname, libraryname, mediaservername, bytecount, capacity, creationdate FROM media_volume_inventory_record ORDER BY creationdate"));
+                Assert.Equal(new[] { "Tape0|TapeLib01|LTO-8|0", "Tape1|TapeLib01|LTO-8|1" },
+                    run.Query("SELECT devicename, libraryname, typename, status FROM media_device_inventory_record ORDER BY devicename"));
+                Assert.Equal(new[] { "fs03.corp|SP-Disk|1073741824|4200|1711882800000", "sql01.corp|SP-Disk|3221225472|12|1711875600000" },
+                    run.Query("SELECT clientname, mediagroupname, bytecount, filecount, expiration FROM media_image_inventory_record ORDER BY clientname"));
+            }
+        }
+
+        [Fact]
+        public void Sql_media_activity_plays_back_a_PelveVelSql_capture()
+        {
+            using (var run = new LocalRun())
+            {
+                PlayBack(run, "mo", "cvdb-mo.sql");
+
+                // The mount starts the time it took before it finished.
+                Assert.Equal(new[] { "A00001L8|Tape0|TapeLib01|cs01|1709258355000|1709258400000", "A00002L8|Tape1|TapeLib01|cs01|1709263740000|1709263800000" },
+                    run.Query("SELECT volumename, devicename, libraryname, mediaservername, mountdate, unmountdate FROM media_mount ORDER BY mountdate"));
+                Assert.Equal(new[] { "1709263800000" }, run.Query("SELECT value FROM misc WHERE name = 'mountlatestcompletiondate'"));
+            }
+        }
+
+        [Fact]
+        public void Sql_policy_plays_back_a_PelveVelSql_capture()
+        {
+            using (var run = new LocalRun())
+            {
+                PlayBack(run, "p", "cvdb-p.sql");
+
+                Assert.Equal(new[]
+                {
+                    "SP-Disk|SP-Disk|Storage Policy",
+                    "Server Plan Gold_11|Server Plan Gold - (Daily Full Daily 11)|Backup Full Daily at 01:00",
+                    "Server Plan Gold_12|Server Plan Gold - (Daily Incr Daily 12)|Backup Incremental Daily at 03:00",
+                }, run.Query("SELECT policy_id, policy_name, policy_type FROM policy_info ORDER BY policy_id"));
+                Assert.Equal(new[] { "Server Plan Gold_11|Full|Daily at 01:00", "Server Plan Gold_12|Incremental|Daily at 03:00" },
+                    run.Query("SELECT schedule_id, canonical_level, schedule_type FROM policy_schedule ORDER BY schedule_id"));
+                Assert.Equal(new[] { "SP-Disk|sql01.corp", "Server Plan Gold_11|sql01.corp", "Server Plan Gold_12|fs03.corp" },
+                    run.Query("SELECT policy_id, client_id FROM policy_client ORDER BY policy_id"));
+                Assert.Equal(new[] { "fs03.corp|File System\\fs03\\default", "sql01.corp|SQL Server\\sql01\\default" },
+                    run.Query("SELECT client_id, target_name FROM policy_target ORDER BY client_id"));
+            }
+        }
+
+        /// <summary>Runs the task on the SQL path in playback of a capture made from the cvdb.db3 template and the script.</summary>
+        private static void PlayBack(LocalRun run, string task, string script)
+        {
+            string playback = Path.Combine(Path.GetTempPath(), "pelvevel-playback-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(playback);
+            try
+            {
+                string capture = Path.Combine(playback, "cvdb-" + task + "-20240302-000000.db3");
+                File.Copy(Path.Combine(CliFolder, "cvdb.db3"), capture);
+                Sqlite(capture, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TestData", "PelveVel", script));
+
+                Assert.True(run.Cli("-" + task, "-s", "cs01", "-e", "pelvevel", "-from", From, "-to", To, "-properties",
+                    run.Properties(("DataSourceType", "SQLServer"), ("CaptureMode", "Playback"), ("PlaybackPathByUser", playback))) == 0, run.Output);
+            }
+            finally
+            {
+                Directory.Delete(playback, true);
             }
         }
 

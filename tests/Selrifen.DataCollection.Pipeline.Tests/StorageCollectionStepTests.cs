@@ -73,17 +73,19 @@ public class StorageCollectionStepTests
         Assert.StartsWith("beupdate-20260305-090709_", Path.GetFileName(configuration["SnapshotFilePath"]));
         Assert.StartsWith("capture-20260305-090709_", Path.GetFileName(configuration["CaptureFilePath"]));
         Assert.Equal((bool.TrueString, bool.FalseString), (configuration["Capture"], configuration["Playback"]));
+        Directory.Delete(Path.GetDirectoryName(root), true);
     }
 
     [Fact]
     public async Task AConnectorWithoutStorageCollectionIsRefused()
     {
-        var (step, factory, sent, _, _) = Step("NoSuchConnector");
+        var (step, factory, sent, _, root) = Step("NoSuchConnector");
 
         var error = await Assert.ThrowsAsync<InvalidOperationException>(() => step.Run([], CancellationToken.None));
 
         Assert.Equal("Connector NoSuchConnector does not implement IStorageCollector", error.Message);
         Assert.Null(factory.Made);
         Assert.Empty(sent.Requests);
+        Directory.Delete(Path.GetDirectoryName(root), true);
     }
 }

@@ -417,7 +417,7 @@ namespace DbCustomAction.DbUtils
 			{
 				try
 				{
-					string installGuid = InteropUtils.GetInstallationGuid();
+					string installGuid = RdcInstallation.GetInstallationGuid();
 					LogHelper.WriteToDbCustomActionLog("DatabaseUtil.GetInstallationGuidForRdc: " + installGuid);
 					return installGuid;
 				}

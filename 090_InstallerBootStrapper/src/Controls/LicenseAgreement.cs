@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
 using DbCustomAction;
-using InstallerBootStrapper.Forms;
 using InstallerBootStrapper.Helpers;
 using InstallerBootStrapper.Properties;
 namespace InstallerBootStrapper.Controls;

@@ -4,7 +4,6 @@ using System.Text;
 using DbCustomAction;
 using DbCustomAction.DbUtils;
 using System.Net.NetworkInformation;
-using AppUtils;
 using System.Data.SqlClient;
 using System.Data.Common;
 

@@ -1,4 +1,3 @@
-using AppUtils;
 using Microsoft.Win32;
 using System;
 

@@ -1,5 +1,4 @@
 using DbCustomAction;
-using static InstallerBootStrapper.Forms.GetServiceAccountForm;
 
 namespace InstallerBootStrapper.Helpers
 {

@@ -1,4 +1,3 @@
-using static InstallerBootStrapper.Properties.IisSiteOptionCheckForm;
 
 namespace InstallerBootStrapper.Helpers
 {

@@ -3,7 +3,6 @@ using DbCustomAction.DbUtils;
 using System;
 using System.IO;
 using System.Collections.Generic;
-using static DbCustomAction.DbUtils.PermissionsManager;
 using Common;
 
 namespace InstallerBootStrapper.Helpers

@@ -1,6 +1,5 @@
 using Common;
 using DbCustomAction;
-using static InstallerBootStrapper.Forms.GetServiceAccountForm;
 using System.Xml.XPath;
 
 namespace InstallerBootStrapper.Helpers
