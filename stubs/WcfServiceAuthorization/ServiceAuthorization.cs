@@ -152,14 +152,30 @@ namespace WcfServiceAuthorization
 
         public object Invoke(object instance, object[] inputs, out object[] outputs)
         {
-            _authorizer.BeforeCall(null, inputs);
+            Authorize(inputs);
             return _inner.Invoke(instance, inputs, out outputs);
         }
 
         public IAsyncResult InvokeBegin(object instance, object[] inputs, AsyncCallback callback, object state)
         {
-            _authorizer.BeforeCall(null, inputs);
+            Authorize(inputs);
             return _inner.InvokeBegin(instance, inputs, callback, state);
+        }
+
+        /// <summary>
+        /// A refusal reaches the dispatcher as the service method's own exceptions do (wrapped in a
+        /// TargetInvocationException), so that the service's error handlers turn it into a fault for the caller.
+        /// </summary>
+        private void Authorize(object[] inputs)
+        {
+            try
+            {
+                _authorizer.BeforeCall(null, inputs);
+            }
+            catch (Exception refusal)
+            {
+                throw new TargetInvocationException(refusal);
+            }
         }
 
         public object InvokeEnd(object instance, out object[] outputs, IAsyncResult result) => _inner.InvokeEnd(instance, out outputs, result);

@@ -14,7 +14,7 @@ namespace Installers.Tests
     /// </summary>
     public class DbCustomActionTests
     {
-        private const string Database = "Data Source=127.0.0.1,14374;Initial Catalog=Selrifen;User ID=sa;Password=Selrifen-1;Encrypt=False";
+        private const string Database = "Data Source=127.0.0.1,1433;Initial Catalog=Selrifen;User ID=sa;Password=Selrifen-1;Encrypt=False";
 
         private static string HostExe => Path.Combine(ProgramRun.Root, "stubs/WindowsInstallerHost/bin", ProgramRun.Configuration, "WindowsInstallerHost.exe");
         private static string CustomActionDll => Path.Combine(ProgramRun.Root, "074_DbCustomAction/bin", ProgramRun.Configuration, "DbCustomAction.dll");
@@ -87,7 +87,7 @@ namespace Installers.Tests
             Scalar("UPDATE zschemamods SET id = @value WHERE description LIKE 'Database is compatible with B_ version%'", "26.1.00");
             try
             {
-                var login = new[] { "IS_SQL_DB_AUTHENTICATION=1", "IS_SQLSERVER_SERVER=127.0.0.1,14374", "IS_SQLSERVER_DATABASE=Selrifen",
+                var login = new[] { "IS_SQL_DB_AUTHENTICATION=1", "IS_SQLSERVER_SERVER=127.0.0.1,1433", "IS_SQLSERVER_DATABASE=Selrifen",
                     "IS_SQLSERVER_USERNAME=sa", "IS_SQLSERVER_PASSWORD=Selrifen-1", "BE_LOCALFQDN=" + host };
 
                 // Database check (the wizard's "next" on the database page).
@@ -105,7 +105,7 @@ namespace Installers.Tests
                 // the install settings the later actions (and upgrades) read.
                 WriteRegistryKey(work, "software/dalneno/dcs/install", new Dictionary<string, string>
                 {
-                    ["Location"] = work, ["SqlAuthType"] = "1", ["DbAuthType"] = "1", ["ServerName"] = "127.0.0.1,14374",
+                    ["Location"] = work, ["SqlAuthType"] = "1", ["DbAuthType"] = "1", ["ServerName"] = "127.0.0.1,1433",
                     ["DatabaseName"] = "Selrifen", ["UserName"] = "sa", ["UserPassword"] = encryptedPassword, ["LocalHostName"] = host,
                 });
                 WriteRegistryKey(work, "software/dalneno/datacollection/install", new Dictionary<string, string>
@@ -116,11 +116,11 @@ namespace Installers.Tests
                 Assert.Equal("Success", result);
                 string settings = File.ReadAllText(Path.Combine(work, "registry/LocalMachine/software/dalneno/datacollection/install/values.xml"));
                 Assert.Contains("name=\"Settings\"", settings);
-                Assert.Contains("&quot;SqlServer&quot;:&quot;127.0.0.1,14374&quot;", settings);
+                Assert.Contains("&quot;SqlServer&quot;:&quot;127.0.0.1,1433&quot;", settings);
 
                 // Upgrade (the database exists): brupgrade.sql, then every metadata script, in one transaction.
                 (result, _) = Run(work, "RunDbSql", "MASTER_DCS=1", "BEDBEXISTS=1", "IS_SQLSERVER_AUTHENTICATION=1", "IS_SQL_DB_AUTHENTICATION=1",
-                    "BE_SQLSERVER_SERVER=127.0.0.1,14374", "IS_SQLSERVER_DATABASE=Selrifen", "IS_SQLSERVER_USERNAME=sa",
+                    "BE_SQLSERVER_SERVER=127.0.0.1,1433", "IS_SQLSERVER_DATABASE=Selrifen", "IS_SQLSERVER_USERNAME=sa",
                     "IS_ENCRYPTED_PASSWORD=" + encryptedPassword, "INSTALLDIR=" + work);
                 Assert.Equal("Success", result);
                 Assert.Equal("26.2.05", Scalar("SELECT id FROM zschemamods WHERE description LIKE 'Database is compatible with B_ version%' AND @value IS NOT NULL", "x"));
