@@ -23,11 +23,11 @@ namespace InstallerService
 
                 var prerequisite = x.Value switch
                 {
-                    PrerequisiteType.AspNetCoreRuntime => new AspNetCoreRuntimePrerequisite(logger, fileName),
-                    PrerequisiteType.DotNetCoreRuntime => new DotNetCoreRuntimePrerequisite(logger, fileName),
+                    PrerequisiteType.AspNet => new AspNetCoreRuntimePrerequisite(logger, fileName),
+                    PrerequisiteType.Dotnet => new DotNetCoreRuntimePrerequisite(logger, fileName),
                     PrerequisiteType.WebHosting => new WebHostingPrerequisite(logger, fileName),
                     PrerequisiteType.VCPP => new VCPPPrerequisite(logger, fileName),
-                    PrerequisiteType.Odbc => new OdbcPrerequisite(logger, fileName),
+                    PrerequisiteType.ODBC => new OdbcPrerequisite(logger, fileName),
                     _ => (Prerequisite?)null,
                 };
                 // A type the switch does not map produces a warning and is skipped, so one unknown

@@ -231,11 +231,11 @@ End";
             var successfulPackageUpgradeSql = string.Empty;
             if (failedExchangedPackageIds.Any())
             {
-                failedPackageUpgradeSql = string.Format(SET_PKG_UPGRADE_STATUS, failedStatusCode, string.Join(',', failedExchangedPackageIds));
+                failedPackageUpgradeSql = string.Format(SET_PKG_UPGRADE_STATUS, failedStatusCode, string.Join(",", failedExchangedPackageIds));
             }
             if (successfulExchangedPackageIds.Any())
             {
-                successfulPackageUpgradeSql = string.Format(SET_PKG_UPGRADE_STATUS, successStatusCode, string.Join(',', successfulExchangedPackageIds));
+                successfulPackageUpgradeSql = string.Format(SET_PKG_UPGRADE_STATUS, successStatusCode, string.Join(",", successfulExchangedPackageIds));
             }
 
 

@@ -124,6 +124,8 @@ namespace AppServer.Tests
                 }
             }
             catch (InvalidOperationException) { }
+            string log = Environment.GetEnvironmentVariable("APPSERVER_TEST_LOG");
+            if (!string.IsNullOrEmpty(log)) File.WriteAllText(log, Output);
             try { Directory.Delete(_folder, true); } catch (IOException) { }
         }
 

@@ -8,7 +8,8 @@ namespace Selrifen.DataCollection.CLI.Tests
 {
     /// <summary>
     /// The PelveVel plugin (004) by the legacy start. REST path: HttpStub serving TestData/PelveVel (login, server
-    /// version, storage, the Jobs search paged by totalRecordsWithoutPaging, job details). SQL path: the plugin
+    /// version, storage pools and libraries, plans and clients, the Jobs search paged by totalRecordsWithoutPaging,
+    /// job details). SQL path: the plugin
     /// starts PelveVelSql.exe (138), which sits beside the CLI and is found from the CLI's folder, against the SQL
     /// Server stand-in; the backup log, media inventory, media activity and policy through the plugin's own playback of
     /// PelveVelSql captures (cvdb-{b,mi,mo,p}-*.db3, made from the cvdb.db3 template beside the CLI and
@@ -83,6 +84,25 @@ namespace Selrifen.DataCollection.CLI.Tests
                 // A media agent once a library it serves; only a Ready one is up (0).
                 Assert.Equal(new[] { "ma01|DiskLib01|DiskStorage|0", "ma01|TapeLib01|TapeStorage|0", "ma02|TapeLib01|TapeStorage|1" },
                     run.Query("SELECT devicename, libraryname, typename, status FROM media_device_inventory_record ORDER BY devicename, libraryname"));
+            }
+        }
+
+        [Fact]
+        public void Rest_policy_holds_the_plans_with_their_rpo_schedule_and_the_clients_of_their_backup_destinations()
+        {
+            using (var run = new LegacyRun("PelveVel"))
+            {
+                Assert.True(run.Cli("-p", "-s", "cs01", "-e", "pelvevel", "-properties", Rest(run, "secret")) == 0, run.Output);
+
+                // A plan is enabled when its status flag is 0; an RPO of a day or a week names the schedule.
+                Assert.Equal(new[] { "Archive Weekly|Plan|0|", "Server Plan Gold|Plan|1|Daily to DiskPool01, 30 days" },
+                    run.Query("SELECT policy_id, policy_type, enabled, policy_description FROM policy_info ORDER BY policy_id"));
+                Assert.Equal(new[] { "Archive Weekly|Weekly", "Server Plan Gold|Daily" },
+                    run.Query("SELECT policy_id, schedule_type FROM policy_schedule ORDER BY policy_id"));
+                Assert.Equal(new[] { "Server Plan Gold|fs01", "Server Plan Gold|sql01" },
+                    run.Query("SELECT policy_id, client_id FROM policy_client ORDER BY client_id"));
+                // The console's clients, and a plan's client the console did not list.
+                Assert.Equal(new[] { "fs01", "fs02", "sql01" }, run.Query("SELECT clientname FROM client ORDER BY clientname"));
             }
         }
 
