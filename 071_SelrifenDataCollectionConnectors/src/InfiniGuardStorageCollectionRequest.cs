@@ -1,4 +1,5 @@
 using Selrifen.Capture;
+using CaptureMode = Selrifen.Capture.Capture;
 using Selrifen.DataCollection.Connectors.Abstractions.Requests;
 using Selrifen.DataCollection.TempContainer1.Domain;
 using InfiniGuard;

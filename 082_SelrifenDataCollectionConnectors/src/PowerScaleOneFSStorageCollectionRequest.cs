@@ -7,7 +7,6 @@ using Selrifen.DataCollection.TempContainer1.Domain;
 using MediatR;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
-using ManagedPlugins.Domain.Connector;
 using PowerScaleOneFS;
 using PowerScaleOneFS.Common;
 
@@ -60,7 +59,7 @@ public class PowerScaleOneFSStorageCollectionRequestHandler : IRequestHandler<Po
                     DatabaseContext = request.DatabaseContext,
                 }, cancellationToken);
                 break;
-            case CollectionMethod.RestApi:
+            case CollectionMethod.RestAPI:
             // Any method other than SSH, including values added to the enum later, falls through
             // to the REST API collector, so REST is the fallback.
             default:

@@ -28,7 +28,7 @@ using Renci.SshNet.Common;
 using Selrifen.DataCollection.Connectors.PowerScaleOneFS.Domain.Queries;
 using Selrifen.ManagedAPI;
 using StorageUnit = Selrifen.DataCollection.TempContainer1.Domain.Entities.StorageUnit;
-using Selrifen.DataCollection.TempContainer1.Domain.Queries.Storage;
+using Selrifen.DataCollection.TempContainer1.Domain.Queries;
 
 namespace Selrifen.DataCollection.Connectors.PowerScaleOneFS.Infra
 {
@@ -693,7 +693,7 @@ namespace Selrifen.DataCollection.Connectors.PowerScaleOneFS.Infra
         {
             // True when no connector is set, so a missing connector does not turn folder
             // collection off.
-            return _connector?.FolderDepthLevel != FolderDepthLevel.Disable;
+            return _connector?.FolderDepthLevel != FolderDepthLevel.Zero;
         }
 
         private async Task InitializeLocalPropsAndConfigs(PowerScaleOneFSStorageCollectionRequest request, CancellationToken cancellationToken)
@@ -712,7 +712,7 @@ namespace Selrifen.DataCollection.Connectors.PowerScaleOneFS.Infra
             _method = _connector.CollectionMethod;
             // Disable maps to depth 0; otherwise the enum's numeric value is the depth passed to
             // the folder query, which falls back to "1" only when no value is set.
-            _folderDepthLevel = _connector?.FolderDepthLevel == FolderDepthLevel.Disable ? 0 : Convert.ToInt32(_connector?.FolderDepthLevel);
+            _folderDepthLevel = _connector?.FolderDepthLevel == FolderDepthLevel.Zero ? 0 : Convert.ToInt32(_connector?.FolderDepthLevel);
         }
 
         private void PrepareSshRetryPolicy(PowerScaleOneFSStorageCollectionSshRequest request)

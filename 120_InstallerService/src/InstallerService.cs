@@ -57,7 +57,7 @@ namespace InstallerService
         {
             try
             {
-                var packageFolder = Path.Combine(restSqlExecuter.DownloadFolderPath, exchangedPackageId.ToString());
+                var packageFolder = Path.GetFullPath(Path.Combine(restSqlExecuter.DownloadFolderPath, exchangedPackageId.ToString()));
                 if (Directory.Exists(packageFolder))
                 {
                     Directory.Delete(packageFolder, true);

@@ -23,10 +23,10 @@ namespace Microsoft.Web.Administration
         internal static string SitesFile =>
             Environment.GetEnvironmentVariable("IIS_STANDIN_SITES") ?? Path.Combine(Path.GetTempPath(), "iis-standin-sites");
 
-        public IList<Site> Sites =>
-            File.Exists(SitesFile)
-                ? File.ReadAllLines(SitesFile).Where(l => l.Length > 0).Select(l => new Site(l.Split('\t'))).ToList()
-                : new List<Site>();
+        public SiteCollection Sites =>
+            new SiteCollection(File.Exists(SitesFile)
+                ? File.ReadAllLines(SitesFile).Where(l => l.Length > 0).Select(l => new Site(l.Split('\t')))
+                : Enumerable.Empty<Site>());
 
         public ApplicationPoolCollection ApplicationPools { get; } = new ApplicationPoolCollection();
 
@@ -61,6 +61,13 @@ namespace Microsoft.Web.Administration
         public ObjectState Start() => State = ObjectState.Started;
         public ObjectState Stop() => State = ObjectState.Stopped;
         public ObjectState Recycle() { RecycleCount++; return State; }
+    }
+
+    public sealed class SiteCollection : List<Site>
+    {
+        internal SiteCollection(IEnumerable<Site> sites) : base(sites) { }
+
+        public Site this[string name] => Find(s => string.Equals(s.Name, name, StringComparison.OrdinalIgnoreCase));
     }
 
     public sealed class Site
@@ -103,6 +110,8 @@ namespace Microsoft.Web.Administration
     {
         public string Protocol { get; set; }
         public IPEndPoint EndPoint { get; set; }
+        /// <summary>"address:port:host header", as IIS writes it ("*:80:").</summary>
+        public string BindingInformation => $"{(EndPoint.Address.Equals(IPAddress.Any) ? "*" : EndPoint.Address.ToString())}:{EndPoint.Port}:";
     }
 
     public sealed class Application

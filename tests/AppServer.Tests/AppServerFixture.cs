@@ -27,6 +27,7 @@ namespace AppServer.Tests
         public const string ReaderSid = "S-1-5-21-2000-2000-2000-1001";
 
         private readonly string _folder;
+        private readonly string _connectionString;
         private readonly Process _server;
         private readonly StringWriter _output = new StringWriter();
         public Uri Address { get; }
@@ -35,6 +36,7 @@ namespace AppServer.Tests
         {
             string sql = Environment.GetEnvironmentVariable("APPSERVER_TEST_SQL") ?? "127.0.0.1,1433;Selrifen";
             string dataSource = sql.Split(';')[0], database = sql.Split(';')[1];
+            _connectionString = "Data Source=" + dataSource + ";Initial Catalog=" + database + ";User ID=sa;Password=Selrifen-1;Encrypt=False";
             AddUser(dataSource, database, AdminSid, AdminName, "Administrator", 0);
             AddUser(dataSource, database, ReaderSid, ReaderName, "Restricted User", 3);
 
@@ -127,6 +129,21 @@ namespace AppServer.Tests
             string log = Environment.GetEnvironmentVariable("APPSERVER_TEST_LOG");
             if (!string.IsNullOrEmpty(log)) File.WriteAllText(log, Output);
             try { Directory.Delete(_folder, true); } catch (IOException) { }
+        }
+
+        /// <summary>
+        /// The id of a zone type, read from the database: the server's zone types carry no assignment type, which its
+        /// serializer can't send (EUserZoneAssignmentType has no 0).
+        /// </summary>
+        public int ZoneTypeId(string name)
+        {
+            using (var connection = new SqlConnection(_connectionString))
+            using (var command = new SqlCommand("SELECT zonetype_id FROM zonetypes WHERE zonetypename = @name", connection))
+            {
+                command.Parameters.AddWithValue("@name", name);
+                connection.Open();
+                return Convert.ToInt32(command.ExecuteScalar());
+            }
         }
 
         private static void AddUser(string dataSource, string database, string sid, string name, string group, int groupId)

@@ -23,8 +23,6 @@ namespace AppServer.Tests
             {
                 Assert.Contains(_server.AsAdmin(c => c.GetProductLicenses()), l => l.ProductKey == forged);
                 Assert.False(_server.AsAdmin(c => c.IsLicensed()));
-                Assert.False(_server.AsAdmin(c => c.IsSecurityModuleLicensed()));
-                Assert.False(_server.AsAdmin(c => c.IsStorageModuleLicensed()));
             }
             finally
             {

@@ -22,8 +22,8 @@ namespace AppServer.Tests
         {
             string typeName = "Site" + Guid.NewGuid().ToString("N").Substring(0, 8);
             _server.AsAdmin(c => c.AddZoneType(new ZoneType { Name = typeName, Description = "test sites", UserZoneAssignmentType = EUserZoneAssignmentType.InChargeOf }));
-            ZoneType type = _server.AsAdmin(c => c.GetZoneTypeByName(typeName));
-            var zone = new Zone { Name = "Paris", Description = "test", TypeId = type.ID, UserZoneAssignmentType = EUserZoneAssignmentType.InChargeOf };
+            int typeId = _server.ZoneTypeId(typeName);
+            var zone = new Zone { Name = "Paris", Description = "test", TypeId = typeId, UserZoneAssignmentType = EUserZoneAssignmentType.InChargeOf };
             Assert.Equal(EDBResult.Success, _server.AsAdmin(c => c.AddZone(ref zone)));
 
             _server.AsAdmin(c => c.UpdateUserZoneAssignment(AppServerFixture.ReaderSid, new List<int> { zone.ID }, EUserZoneAssignmentType.InChargeOf, true));

@@ -77,11 +77,12 @@ namespace Installers.Tests
             Directory.CreateDirectory(Path.Combine(work, "registry/LocalMachine/software/dalneno"));
             Directory.CreateDirectory(Path.Combine(work, "registry/LocalMachine/software/wow6432node"));
             Assert.Equal(0, Mono.Unix.Native.Syscall.symlink("../dalneno", Path.Combine(work, "registry/LocalMachine/software/wow6432node/dalneno")));
-            // The install media's upgrade scripts (run from the working folder): brupgrade.sql brings the schema to
-            // the installer's version, each metadata script leaves a row.
+            // The install media's scripts (run from the working folder): brschema.sql leaves a row, brupgrade.sql
+            // brings the schema to the installer's version and leaves a row, each metadata script leaves a row.
             File.WriteAllText(Path.Combine(work, "brupgrade.sql"),
                 "UPDATE zschemamods SET id = '26.2.05', description = 'Database is compatible with B_ version 26.2.05' WHERE description LIKE 'Database is compatible with B_ version%'\nGO\n" +
                 $"INSERT INTO zschemamods (id, description, time) VALUES ('{marker}', 'brupgrade.sql', 1)\nGO\n");
+            File.WriteAllText(Path.Combine(work, "brschema.sql"), $"INSERT INTO zschemamods (id, description, time) VALUES ('{marker}', 'brschema.sql', 1)\nGO\n");
             foreach (var script in MetadataScripts)
                 File.WriteAllText(Path.Combine(work, script + ".sql"), $"INSERT INTO zschemamods (id, description, time) VALUES ('{marker}', '{script}.sql', 1)\n");
             Scalar("UPDATE zschemamods SET id = @value WHERE description LIKE 'Database is compatible with B_ version%'", "26.1.00");
@@ -118,13 +119,19 @@ namespace Installers.Tests
                 Assert.Contains("name=\"Settings\"", settings);
                 Assert.Contains("&quot;SqlServer&quot;:&quot;127.0.0.1,1433&quot;", settings);
 
-                // Upgrade (the database exists): brupgrade.sql, then every metadata script, in one transaction.
-                (result, _) = Run(work, "RunDbSql", "MASTER_DCS=1", "BEDBEXISTS=1", "IS_SQLSERVER_AUTHENTICATION=1", "IS_SQL_DB_AUTHENTICATION=1",
+                // Create (BEDBEXISTS 0): brschema.sql, then every metadata script; upgrade (1): brupgrade.sql, then the
+                // same metadata scripts, in one transaction.
+                var install = new[] { "MASTER_DCS=1", "IS_SQLSERVER_AUTHENTICATION=1", "IS_SQL_DB_AUTHENTICATION=1",
                     "BE_SQLSERVER_SERVER=127.0.0.1,1433", "IS_SQLSERVER_DATABASE=Selrifen", "IS_SQLSERVER_USERNAME=sa",
-                    "IS_ENCRYPTED_PASSWORD=" + encryptedPassword, "INSTALLDIR=" + work);
+                    "IS_ENCRYPTED_PASSWORD=" + encryptedPassword, "INSTALLDIR=" + work };
+                (result, _) = Run(work, "RunDbSql", install.Concat(new[] { "BEDBEXISTS=0" }).ToArray());
+                Assert.Equal("Success", result);
+                Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM zschemamods WHERE id = @value AND description = 'brschema.sql'", marker)));
+                Assert.Equal("26.1.00", Scalar("SELECT id FROM zschemamods WHERE description LIKE 'Database is compatible with B_ version%' AND @value IS NOT NULL", "x"));
+                (result, _) = Run(work, "RunDbSql", install.Concat(new[] { "BEDBEXISTS=1" }).ToArray());
                 Assert.Equal("Success", result);
                 Assert.Equal("26.2.05", Scalar("SELECT id FROM zschemamods WHERE description LIKE 'Database is compatible with B_ version%' AND @value IS NOT NULL", "x"));
-                Assert.Equal(1 + MetadataScripts.Length, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM zschemamods WHERE id = @value", marker)));
+                Assert.Equal(2 + 2 * MetadataScripts.Length, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM zschemamods WHERE id = @value", marker)));
 
                 // Stamp: the host's zinstallations row, from the settings kept in the registry.
                 (result, _) = Run(work, "InstallStampDatabase");

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 
 namespace Tools.Tests
 {
@@ -22,7 +23,29 @@ namespace Tools.Tests
 
         public static string ToolFolder(string part) => Path.Combine(RepoRoot, part, "bin", Configuration);
 
-        public static (int ExitCode, string Output) Run(string part, string exe, string arguments, int timeoutMs = 120000)
+        // The central database as the tools' configs name it (the SQL Server stand-in), with the plain password.
+        public const string Database = "Data Source=127.0.0.1,1433;Initial Catalog=Selrifen;User ID=sa;Password=Selrifen-1;Encrypt=False";
+
+        public static string NewTempFolder()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "tools-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        // Writes a key of Mono's file-store registry under root (MONO_REGISTRY_PATH): values.xml in the key's
+        // folder, the key path in lower case.
+        public static void WriteRegistryKey(string root, string hklmPath, params (string Name, string Value)[] values)
+        {
+            string dir = Path.Combine(new[] { root, "LocalMachine" }.Concat(hklmPath.ToLowerInvariant().Split('\\')).ToArray());
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "values.xml"), new System.Xml.Linq.XElement("values",
+                values.Select(v => new System.Xml.Linq.XElement("value", new System.Xml.Linq.XAttribute("name", v.Name),
+                    new System.Xml.Linq.XAttribute("type", "string"), v.Value))).ToString());
+        }
+
+        public static (int ExitCode, string Output) Run(string part, string exe, string arguments, int timeoutMs = 120000,
+            params (string Name, string Value)[] environment)
         {
             var psi = new ProcessStartInfo("mono", "\"" + exe + "\" " + arguments)
             {
@@ -33,6 +56,7 @@ namespace Tools.Tests
                 RedirectStandardInput = true,
             };
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            foreach (var (name, value) in environment) psi.EnvironmentVariables[name] = value;
             using (var p = Process.Start(psi))
             {
                 p.StandardInput.Close();

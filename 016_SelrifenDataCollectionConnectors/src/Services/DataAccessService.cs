@@ -94,6 +94,7 @@ public class DataAccessService : IDataAccessService
 		{
 			ApiUrl = _apiUrl,
 			ApiPageSize = _connector.ApiPageSize,
+			SecurityProtocol = _connector.SecurityProtocol,
 			MTree = mtree
 		};
 
@@ -108,6 +109,7 @@ public class DataAccessService : IDataAccessService
 		{
 			ApiUrl = _apiUrl,
 			ApiPageSize = _connector.ApiPageSize,
+			SecurityProtocol = _connector.SecurityProtocol,
 			MTree = mtree
 		};
 

@@ -84,7 +84,7 @@ namespace Selrifen.DataCollection.Connectors.InfiniGuard.Infra.Collectors
                                   + ctx.Datasets.Result.Count(d => string.Equals(d.DatasetType, "VOLUME", StringComparison.OrdinalIgnoreCase));
                 }
 
-                Guid phyStorageUnitId = Helper.AddStorageUnit(storageUnits, ctx.ServerId, ctx.LastPulledDateUtc,
+                Helper.AddStorageUnit(storageUnits, ctx.ServerId, ctx.LastPulledDateUtc,
                     systemId, physicalTotal, physicalUsed, volumeCount);
 
                 long virtualTotal = capacity?.TotalVirtualCapacity ?? (pools?.Sum(p => p.TotalVirtualCapacity ?? 0) ?? 0);
@@ -352,7 +352,7 @@ namespace Selrifen.DataCollection.Connectors.InfiniGuard.Infra.Collectors
                     // A count of -1 marks a leaf record that has no child entities, unlike the
                     // counts given for the system and pools.
                     Helper.AddStorageUnit(storageUnits, ctx.ServerId, ctx.LastPulledDateUtc,
-                        datasetGuid, logicalTotal, logicalUsed, dataSetCount: -1);
+                        datasetGuid, logicalTotal, logicalUsed, objectCount: -1);
 
                     string totalCapacityHr = CapacityFormatter.ToHumanReadableSize(logicalTotal);
                     string usedCapacityHr = CapacityFormatter.ToHumanReadableSize(logicalUsed);

@@ -111,7 +111,7 @@ namespace Selrifen.DataCollection.Connectors.InfiniGuard.Infra.Collectors
                 var totalPhysicalCapacity  = CapacityFormatter.ToHumanReadableSize(totalCapacity);
                 // Only used capacity asks for two decimal places; the other sizes use the
                 // formatter's default precision.
-                var physicalUsedCapacity   = CapacityFormatter.ToHumanReadableSize(usedBytes, decimalPlaces: 2);
+                var physicalUsedCapacity   = CapacityFormatter.ToHumanReadableSize(usedBytes, decimals: 2);
                 var physicalFreeCapacity   = CapacityFormatter.ToHumanReadableSize(freeSpaceBytes);
 
                 var attributeData = new List<(string, string, bool, bool)>()
@@ -230,7 +230,7 @@ namespace Selrifen.DataCollection.Connectors.InfiniGuard.Infra.Collectors
                         ("After Reduction",            afterReductionSize,               false, true),
                         ("Reduction Ratio",            reductionRatio,                   false, true),
                         ("Snapshots Count",            nodeSnapshots.ToString(),         false, true),
-                        ("Snapshots Allocated",        (state.StateSnapshotsAllocated ?? 0).ToString(), false, true),
+                        ("Snapshots Allocated",        (node.StateSnapshotsAllocated ?? 0).ToString(), false, true),
                     };
 
                     Helper.AddStorageUnitAttributes(attributes, nodeStorageUnitId, 2, attributeData);

@@ -45,7 +45,7 @@ namespace Selrifen.DataCollection.Connectors.InfiniGuard.Infra.Common
 
                 if (_defaultXSource == null)
                 {
-                    _defaultXSource = Utils.GenerateInfinidatSource("InfiniSDK-{uuid}", logger);
+                    _defaultXSource = Utils.GenerateAlvizaSource("InfiniSDK-{uuid}", logger);
                 }
             }
         }

@@ -234,11 +234,11 @@ namespace Selrifen.DataCollection.Connectors.InfiniGuard.Infra.Services
             // non-positive value falls back to DefaultMaxRetry unchanged. For example, ApiMaxRetry
             // = 3 gives 4 retries (5 attempts), but no setting gives 3 retries (4 attempts).
             var maxRetries = request?.Connector?.ApiMaxRetry > 0
-                ? request.Connector.ApiMaxRetry.Value + 1
+                ? request.Connector.ApiMaxRetry + 1
                 : DefaultMaxRetry;
 
             var delaySeconds = request?.Connector?.ApiRetryTimeOutSeconds > 0
-                ? request.Connector.ApiRetryTimeOutSeconds.Value
+                ? request.Connector.ApiRetryTimeOutSeconds
                 : DefaultRetryDelaySeconds;
 
             // Passed to the jitter backoff as its median first delay, so actual waits are

@@ -22,14 +22,14 @@ namespace InstallerBootStrapper.Controls
     {
         private static AuthenticationSelection[] AllConnectionSelections = new[]
         {
-            new AuthenticationSelection(){DisplayName = "Windows Authentication", SelectedValue = AuthenticationType.Integrated},
-            new AuthenticationSelection(){DisplayName = "SQL Server Authentication", SelectedValue = AuthenticationType.SqlServer},
+            new AuthenticationSelection(){DisplayName = "Windows Authentication", SelectedValue = AuthenticationType.WindowsAuth},
+            new AuthenticationSelection(){DisplayName = "SQL Server Authentication", SelectedValue = AuthenticationType.SqlServerAuth},
             new AuthenticationSelection(){DisplayName = "Azure Active Directory Password", SelectedValue = AuthenticationType.AzureActiveDirectoryPassword}
         };
 
         private static AuthenticationSelection[] ConnectionSelectionsWithUserPassword = new[]
         {
-            new AuthenticationSelection(){DisplayName = "SQL Server Authentication", SelectedValue = AuthenticationType.SqlServer},
+            new AuthenticationSelection(){DisplayName = "SQL Server Authentication", SelectedValue = AuthenticationType.SqlServerAuth},
             new AuthenticationSelection(){DisplayName = "Azure Active Directory Password", SelectedValue = AuthenticationType.AzureActiveDirectoryPassword}
         };
 
@@ -119,7 +119,7 @@ namespace InstallerBootStrapper.Controls
 
             DbAuthCombo.DisplayMember = "DisplayName";
             DbAuthCombo.ValueMember = "SelectedValue";
-            DbAuthCombo.SelectedValue = AuthenticationType.Integrated;
+            DbAuthCombo.SelectedValue = AuthenticationType.WindowsAuth;
             DbAuthCombo.DataSource = AllConnectionSelections;
 
             this.Dock = DockStyle.Fill;
@@ -274,7 +274,7 @@ namespace InstallerBootStrapper.Controls
         private async Task<bool> CheckDatabaseSettings(ServiceAccountInstallProperties serviceAccountInstallProperties)
         {
             var authenticationType = (AuthenticationType)DbAuthCombo.SelectedValue;
-            var accountType = pelroRixUserRadio.Checked ? AccountType.Service : AccountType.Administrator;
+            var accountType = pelroRixUserRadio.Checked ? AccountType.ServiceAccount : AccountType.CurrentAccount;
 
             // A new token source for each test. The back button cancels it while the busy picture
             // is shown, so it must exist before the busy mode is turned on.
@@ -415,9 +415,9 @@ namespace InstallerBootStrapper.Controls
                 return false;
             }
 
-            if (masterDb.IsDbExisted(databaseInstallProperties.DatabaseName, ref errorMessage))
+            if (masterDb.IsDbExisted(databaseInstallProperties.DatabaseName, out errorMessage))
             {
-                isSuccess = masterDb.DropDatabase(databaseInstallProperties.DatabaseName, ref errorMessage);
+                isSuccess = masterDb.DropDatabase(databaseInstallProperties.DatabaseName, out errorMessage);
             }
 
             // This local masterDb hides the field of the same name. Only this connection is
@@ -502,13 +502,13 @@ namespace InstallerBootStrapper.Controls
                 }
             }
 
-            if (!this.masterDb.IsValidDbSchema(ref errorMessage))
+            if (!this.masterDb.IsValidDbSchema(out errorMessage))
             {
                 isError = true;
                 return false;
             }
 
-            var isDbExisted = this.masterDb.IsDbExisted(databaseName, ref errorMessage);
+            var isDbExisted = this.masterDb.IsDbExisted(databaseName, out errorMessage);
             // check if we want to auto create a database
             if (!isDbExisted)
             {
@@ -517,7 +517,7 @@ namespace InstallerBootStrapper.Controls
                     installerForm.InstallProperties.InstallOption == InstallOption.DataCollectorOnly)
                 {
                     // auto create
-                    if (this.masterDb.CreateDatabase(databaseName, ref errorMessage))
+                    if (this.masterDb.CreateDatabase(databaseName, out errorMessage))
                     {
                         isDbExisted = true;
                         databaseInstallProperties.CreatedDatabase = true;
@@ -570,7 +570,7 @@ namespace InstallerBootStrapper.Controls
             }
 
             DbVersion dbVersion = default;
-            if (!this.selrifenDb.GetDbVersion(ref dbVersion, ref errorMessage))
+            if (!this.selrifenDb.GetDbVersion(out dbVersion, out errorMessage))
             {
                 isError = true;
                 return false;
@@ -582,31 +582,31 @@ namespace InstallerBootStrapper.Controls
             if (installerForm.InstallProperties.InstallOption == InstallOption.Both ||
             installerForm.InstallProperties.InstallOption == InstallOption.DataCollectorOnly)
             {
-                if (!this.selrifenDb.IsValidSchemaMods(ref errorMessage))
+                if (!this.selrifenDb.IsValidSchemaMods(out errorMessage))
                 {
                     isError = true;
                     return false;
                 }
 
-                var versionStatus = CustomActions.GetVersionStatus(dbVersion, TypeOfInstallation.DataCollectorOnly);
+                var versionStatus = CustomActions.GetVersionStatus(dbVersion, TypeOfInstallation.DCS);
                 // Statuses other than NewerVersion and NotSupported fall through and the install
                 // continues, so an older supported version proceeds.
                 switch (versionStatus)
                 {
-                    case DbVersionStatus.UpToDate:
+                    case DbVersionStatus.same:
                         break;
-                    case DbVersionStatus.NewerVersion:
+                    case DbVersionStatus.newer:
                         errorMessage = string.Format("A newer version is already installed");
                         isError = true;
                         return false;
-                    case DbVersionStatus.NotSupported:
+                    case DbVersionStatus.oldernotok:
                         errorMessage = string.Format("Installed version is not supported");
                         isError = true;
                         return false;
                 }   
 
                 string dcsServer = null;
-                if (!this.selrifenDb.GetMasterDcs(ref dcsServer, ref errorMessage))
+                if (!this.selrifenDb.GetMasterDcs(out dcsServer, out errorMessage))
                 {
                     isError = true;
                     return false;
@@ -648,8 +648,8 @@ namespace InstallerBootStrapper.Controls
             }
             else
             {
-                var dbVersionStatus = CustomActions.GetVersionStatus(dbVersion, TypeOfInstallation.AppServerOnly);
-                if (dbVersionStatus != DbVersionStatus.UpToDate)
+                var dbVersionStatus = CustomActions.GetVersionStatus(dbVersion, TypeOfInstallation.AppServ);
+                if (dbVersionStatus != DbVersionStatus.same)
                 {
                     errorMessage = string.Format("Application Server version does not match installed version");
                     isError = true;
@@ -680,9 +680,9 @@ namespace InstallerBootStrapper.Controls
         private void RemoveIntegratedAuthFromCombo(DatabaseInstallProperties dbProperties)
         {
             var currentSelectedValue = (AuthenticationType)DbAuthCombo.SelectedValue;
-            if (currentSelectedValue == AuthenticationType.Integrated)
+            if (currentSelectedValue == AuthenticationType.WindowsAuth)
             {
-                currentSelectedValue = AuthenticationType.SqlServer;
+                currentSelectedValue = AuthenticationType.SqlServerAuth;
             }
 
             DbAuthCombo.DataSource = ConnectionSelectionsWithUserPassword;
@@ -704,7 +704,7 @@ namespace InstallerBootStrapper.Controls
 
             switch (dbAuthentication)
             {
-                case AuthenticationType.SqlServer:
+                case AuthenticationType.SqlServerAuth:
                 case AuthenticationType.AzureActiveDirectoryPassword:
                     return true;
             }
@@ -720,8 +720,8 @@ namespace InstallerBootStrapper.Controls
         {
            DbAuthCombo.SelectedValue = installerForm.InstallProperties.DatabaseProperties.DbAuthentication;
 
-            currentUserRadio.Checked = installerForm.InstallProperties.DatabaseProperties.DbAccountType == AccountType.Administrator;
-            pelroRixUserRadio.Checked = installerForm.InstallProperties.DatabaseProperties.DbAccountType == AccountType.Service;
+            currentUserRadio.Checked = installerForm.InstallProperties.DatabaseProperties.DbAccountType == AccountType.CurrentAccount;
+            pelroRixUserRadio.Checked = installerForm.InstallProperties.DatabaseProperties.DbAccountType == AccountType.ServiceAccount;
 
             serverNameText.Text = installerForm.InstallProperties.DatabaseProperties.SqlServerName;
             instanceNameText.Text = installerForm.InstallProperties.DatabaseProperties.SqlInstance;
@@ -861,7 +861,7 @@ namespace InstallerBootStrapper.Controls
             // is chosen so the cast below always has a value.
             if (DbAuthCombo?.SelectedValue == null)
             {
-                DbAuthCombo.SelectedValue = AuthenticationType.SqlServer;
+                DbAuthCombo.SelectedValue = AuthenticationType.SqlServerAuth;
             }
 
             var dbAuthentication = (AuthenticationType)DbAuthCombo.SelectedValue;
@@ -869,7 +869,7 @@ namespace InstallerBootStrapper.Controls
             // User and password are enabled for every non-integrated type. The account radios are
             // enabled only for plain Integrated.
             EnableDisableSqlUser(!DbAuthTypeHelper.IsIntegratedDbAuth(dbAuthentication));
-            EnableDisableServiceAndCurrentUser(dbAuthentication == AuthenticationType.Integrated);
+            EnableDisableServiceAndCurrentUser(dbAuthentication == AuthenticationType.WindowsAuth);
         }
 
         /// <summary>

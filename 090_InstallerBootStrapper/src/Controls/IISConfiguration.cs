@@ -199,7 +199,7 @@ namespace InstallerBootStrapper.Controls
                     // are both looked up on that port.
                     portNumber = 80;
 
-                    var parentSite = IISConfigurationHelper.FindParentSiteForVirtualDirectory(portNumber, ref errorMessage);
+                    var parentSite = IISConfigurationHelper.FindParentSiteForVirtualDirectory(portNumber, out errorMessage);
                     if (parentSite == null)
                     {
                         // This replaces any message set by the lookup, so the user only sees the
@@ -208,7 +208,7 @@ namespace InstallerBootStrapper.Controls
                         return false;
                     }
 
-                    var site = IISConfigurationHelper.FindWebSite(portNumber, virtualDirectoryText.Text, ref errorMessage);
+                    var site = IISConfigurationHelper.FindWebSite(portNumber, virtualDirectoryText.Text, out errorMessage);
                     if (site != null)
                     {
                         errorMessage = string.Format("Please provide a valid port number. Virtual directory ({0}) on port ({1}) is already used by another site.", virtualDirectoryText.Text, portNumber.ToString());

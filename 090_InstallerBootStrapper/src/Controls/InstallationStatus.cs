@@ -146,8 +146,8 @@ namespace InstallerBootStrapper.Controls
                     // is passed through to the helper unchanged.
                     if (WindowsServicesHelper.GetServiceStatus(null, 
                         Constants.SelrifenDataCollectionServiceName, 
-                        ref ctlServiceStatus, 
-                        ref errorMessage))
+                        out ctlServiceStatus, 
+                        out errorMessage))
                     {
                         // A null status after a successful query is treated like a stopped
                         // service, so the manual-start note is added in both cases. If the query

@@ -63,7 +63,7 @@ namespace InstallerBootStrapper.Controls
         /// </summary>
         private bool IsValidDatabaseSettings(bool checkDbForDcs, bool installingDCS, AuthenticationType authenticationType, AccountType accountType, string sqlServer, string sqlInstance, string databaseName, string domainName, string domainUser, string domainPassword, string sqlUser, string sqlPassword, out bool isMasterDcs, out string errorMessage, out bool isError)
         {
-            DbVersion dbVersion = null;
+            DbVersion dbVersion = default;
             string masterDcs = null;
             isMasterDcs = false;
             errorMessage = null;
@@ -106,7 +106,7 @@ namespace InstallerBootStrapper.Controls
                 return false;
             }
 
-            if (!dbHelper.IsDbExisted(databaseName, ref errorMessage))
+            if (!dbHelper.IsDbExisted(databaseName, out errorMessage))
             {
                 // The lookup's own message is discarded; the user sees only the database name.
                 errorMessage = $"{databaseName} database not found";
@@ -128,7 +128,7 @@ namespace InstallerBootStrapper.Controls
             }
 
             // check if version is valid
-            if (!dbHelper.GetDbVersion(ref dbVersion, ref errorMessage))
+            if (!dbHelper.GetDbVersion(out dbVersion, out errorMessage))
             {
                 return false;
             }
@@ -136,28 +136,28 @@ namespace InstallerBootStrapper.Controls
             // DCS
             if (installingDCS)
             {
-                if (!dbHelper.IsValidSchemaMods(ref errorMessage))
+                if (!dbHelper.IsValidSchemaMods(out errorMessage))
                 {
                     return false;
                 }
 
-                var dbStatus = CustomActions.GetVersionStatus(dbVersion, TypeOfInstallation.DataCollector);
+                var dbStatus = CustomActions.GetVersionStatus(dbVersion, TypeOfInstallation.DCS);
                 // Any status other than Work_In_Progress or Not_Supported falls through the switch
                 // and is treated like Compatible.
                 switch (dbStatus)
                 {
-                    case DbVersionStatus.Compatible:
+                    case DbVersionStatus.same:
                         break;
-                    case DbVersionStatus.Work_In_Progress:
+                    case DbVersionStatus.newer:
                         errorMessage = $"A newer version is already installed";
                         return false;
-                    case DbVersionStatus.Not_Supported:
+                    case DbVersionStatus.oldernotok:
                         errorMessage = $"Installed version is not supported";
                         return false;
                 }
 
                 // check if primary DCS
-                if (!dbHelper.GetMasterDcs(ref masterDcs, ref errorMessage))
+                if (!dbHelper.GetMasterDcs(out masterDcs, out errorMessage))
                 {
                     return false;
                 }
@@ -195,8 +195,8 @@ namespace InstallerBootStrapper.Controls
             // App Server
             if (!checkDbForDcs && !installingDCS)
             {
-                var dbStatus = CustomActions.GetVersionStatus(dbVersion, TypeOfInstallation.ApplicationServer);
-                if (dbStatus != DbVersionStatus.Compatible)
+                var dbStatus = CustomActions.GetVersionStatus(dbVersion, TypeOfInstallation.AppServ);
+                if (dbStatus != DbVersionStatus.same)
                 {
                     errorMessage = $"Application Server version does not match installed version";
                     isError = true;
@@ -318,7 +318,7 @@ namespace InstallerBootStrapper.Controls
                 }
                 if (installerForm.UpgradeDataCollection)
                 {
-                    WindowsServicesHelper.StopAllLocalSelrifenDcsServices(ref exceptionMessage);
+                    WindowsServicesHelper.StopAllLocalSelrifenDcsServices(out exceptionMessage);
                 }
                 installerForm.IsReviewInstallationSettings = true;
                 installerForm.LoadInitialSettings();

@@ -304,7 +304,7 @@ namespace InstallerBootStrapper.Controls
             {
                 --retryCount;
 
-                appPoolStopped = IISConfigurationHelper.StopAppPool(selrifenWebSite, ref errorMessage);
+                appPoolStopped = IISConfigurationHelper.StopAppPool(selrifenWebSite, out errorMessage);
 
                 if (appPoolStopped == false)
                 {

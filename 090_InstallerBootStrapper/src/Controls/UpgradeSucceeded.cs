@@ -91,8 +91,8 @@ namespace InstallerBootStrapper.Controls
                 serviceFound = WindowsServicesHelper.GetServiceStatus(
                     null, // local machine
                     DbCustomAction.Constants.SelrifenDataCollectionServiceName,
-                    ref serviceStatus,
-                    ref errorMsg);
+                    out serviceStatus,
+                    out errorMsg);
             }
 
             if (installerForm.InstallProperties.InstallResult.UpgradedAppServer)
@@ -153,8 +153,8 @@ namespace InstallerBootStrapper.Controls
                 WindowsServicesHelper.GetServiceStatus(
                     null, // local machine
                     DbCustomAction.Constants.SelrifenAppServiceName,
-                    ref appServerStatus,
-                    ref errorMsg);
+                    out appServerStatus,
+                    out errorMsg);
 
                 if (!appServerStatus.HasValue || appServerStatus.Value != ServiceControllerStatus.Running)
                 {

@@ -122,7 +122,7 @@ namespace InstallerBootStrapper.Helpers
                         // Connected means only that a helper instance was obtained. The version
                         // read below may still fail and leave dbVersion unset.
                         ConnectedToDB = true;
-                        if (dbHelper.GetDbVersion(ref dbVersion))
+                        if (dbHelper.GetDbVersion(out dbVersion))
                         {
                             if (dbHelper.GetMasterDcs(out masterDcs))
                             {

@@ -1,6 +1,6 @@
 namespace InstallerBootStrapper.Helpers
 {
-    static class Constants
+    static class InstallerConstants
     {
         /// <summary>
         /// No drive letter: callers must prepend one, for example "C" gives C:\Program Files

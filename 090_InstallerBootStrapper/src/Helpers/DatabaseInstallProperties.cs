@@ -32,7 +32,7 @@ namespace InstallerBootStrapper.Helpers
                     return RawAuthenticationType.Value;
                 }
 
-                RawAuthenticationType = IsWindowAuth ? AuthenticationType.Windows : AuthenticationType.Sql;
+                RawAuthenticationType = IsWindowAuth ? AuthenticationType.WindowsAuth : AuthenticationType.SqlServerAuth;
 
                 return RawAuthenticationType.Value;
             }
@@ -40,7 +40,7 @@ namespace InstallerBootStrapper.Helpers
         }
 
         /// <summary>
-        /// Falls back to WindowsIntegrated until a value is assigned. Unlike DbAuthentication, the
+        /// Falls back to CurrentAccount until a value is assigned. Unlike DbAuthentication, the
         /// fallback is not cached.
         /// </summary>
         public AccountType DbAccountType
@@ -52,7 +52,7 @@ namespace InstallerBootStrapper.Helpers
                     return RawAccountType.Value;
                 }
 
-                return AccountType.WindowsIntegrated;
+                return AccountType.CurrentAccount;
             }
             set => RawAccountType = value;
         }

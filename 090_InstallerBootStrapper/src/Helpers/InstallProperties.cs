@@ -211,12 +211,12 @@ namespace InstallerBootStrapper.Helpers
 
             if (string.IsNullOrWhiteSpace(this.FolderProperties.DataCollection) && firstNonC_DriveIndex != -1)
             {
-                this.FolderProperties.DataCollection = $"{drives[firstNonC_DriveIndex]}{Constants.DataCollectionDefaultFolder}";
+                this.FolderProperties.DataCollection = $"{drives[firstNonC_DriveIndex]}{InstallerConstants.DataCollectionDefaultFolder}";
             }
 
             if (string.IsNullOrWhiteSpace(this.FolderProperties.AppServer) && secondDriveIndex != -1)
             {
-                this.FolderProperties.AppServer = $"{drives[secondDriveIndex]}{Constants.AppServerDefaultFolder}";
+                this.FolderProperties.AppServer = $"{drives[secondDriveIndex]}{InstallerConstants.AppServerDefaultFolder}";
             }
         }
 
@@ -351,7 +351,7 @@ namespace InstallerBootStrapper.Helpers
             {
                 // Used only when DbAuth does not map to a type. SqlServerAuth "1" means a user and
                 // password; any other value, blank included, means integrated authentication.
-                dbAuthType = dataCollectionInstallSettings.SqlServerAuth == "1" ? AuthenticationType.UserPassword : AuthenticationType.Integrated;
+                dbAuthType = dataCollectionInstallSettings.SqlServerAuth == "1" ? AuthenticationType.SqlServerAuth : AuthenticationType.WindowsAuth;
             }
 
             AccountType accountType = DbAuthTypeHelper.GetAccountType(dataCollectionInstallSettings.DbAccountType);
@@ -472,7 +472,7 @@ namespace InstallerBootStrapper.Helpers
             {
                 // The same fallback as the data collection path: only SqlServerAuth "1" selects a
                 // user and password.
-                dbAuthType = appServerInstallSettings.SqlServerAuth == "1" ? AuthenticationType.UserPassword : AuthenticationType.Integrated;
+                dbAuthType = appServerInstallSettings.SqlServerAuth == "1" ? AuthenticationType.SqlServerAuth : AuthenticationType.WindowsAuth;
             }
 
             AccountType accountType = DbAuthTypeHelper.GetAccountType(appServerInstallSettings.DbAccountType);
@@ -596,7 +596,7 @@ namespace InstallerBootStrapper.Helpers
             {
                 // The defaults take the same fallback, using the SqlServerAuth default of
                 // whichever product is being installed.
-                dbAuthType = sqlSeverAuthValue == "1" ? AuthenticationType.UserPassword : AuthenticationType.Integrated;
+                dbAuthType = sqlSeverAuthValue == "1" ? AuthenticationType.SqlServerAuth : AuthenticationType.WindowsAuth;
             }
 
             AccountType accountType = DbAuthTypeHelper.GetAccountType(isDataCollectionInstall ? DataCollectionInstallerDefault.DbAccountType : AppServerInstallerDefault.DbAccountType);
@@ -892,7 +892,7 @@ namespace InstallerBootStrapper.Helpers
                 // errorMessage is passed by ref and still holds any text from the DbHelper call. A
                 // message left over from there also blocks the snapshot grant and gets logged a
                 // second time below.
-                string snapshotDirectory = dbHelper.GetConfigParamForDCS("SnapshotDirectory", FqHostName, ref errorMessage);
+                string snapshotDirectory = dbHelper.GetConfigParamForDCS("SnapshotDirectory", FqHostName, out errorMessage);
                 if (string.IsNullOrEmpty(errorMessage) && !string.IsNullOrEmpty(snapshotDirectory))
                 {
                     // A failed grant is logged and does not stop the rest of the save.

@@ -714,16 +714,16 @@ namespace InstallerBootStrapper.Helpers
 
 		public static int RunDcsUpgrade(InstallerForm installerForm)
 		{
-			CheckDomainUserLogonAsServices(installerForm, TypeOfInstallation.DataCollector);
+			CheckDomainUserLogonAsServices(installerForm, TypeOfInstallation.DCS);
 
-			return RunUpgradeByUninstallAndInstall(installerForm, TypeOfInstallation.DataCollector);
+			return RunUpgradeByUninstallAndInstall(installerForm, TypeOfInstallation.DCS);
 		}
 
 		public static int RunAppServerUpgrade(InstallerForm installerForm)
 		{
-			CheckDomainUserLogonAsServices(installerForm, TypeOfInstallation.ApplicationServer);
+			CheckDomainUserLogonAsServices(installerForm, TypeOfInstallation.AppServ);
 
-			return RunUpgradeByUninstallAndInstall(installerForm, TypeOfInstallation.ApplicationServer);
+			return RunUpgradeByUninstallAndInstall(installerForm, TypeOfInstallation.AppServ);
 		}
 
 		/// <summary>
@@ -743,7 +743,7 @@ namespace InstallerBootStrapper.Helpers
 			var userName = string.Empty;
 			var targetServiceName = string.Empty;
 
-			if (typeOfInstallation == TypeOfInstallation.ApplicationServer)
+			if (typeOfInstallation == TypeOfInstallation.AppServ)
 			{
 				if (!installerForm.InstallProperties.AppServerService.DomainAccountSelected)
 				{
@@ -755,7 +755,7 @@ namespace InstallerBootStrapper.Helpers
 				targetServiceName = "Selrifen AppServer";
 			}
 
-			if (typeOfInstallation == TypeOfInstallation.DataCollector)
+			if (typeOfInstallation == TypeOfInstallation.DCS)
 			{
 				if (!installerForm.InstallProperties.DataCollectionService.DomainAccountSelected)
 				{
@@ -937,7 +937,7 @@ namespace InstallerBootStrapper.Helpers
 			// settings do not overwrite them.
 			var dbInstallProperties = InstallProperties.GetInstance();
 
-			if (typeOfInstallation == TypeOfInstallation.ApplicationServer)
+			if (typeOfInstallation == TypeOfInstallation.AppServ)
 			{
 				UpdateInstallerPropertiesWithSelrifenDataMoverApiSiteBindingInformation(dbInstallProperties);
 				UpdateInstallerPropertiesWithSelrifenSiteBindingInformation(dbInstallProperties);
@@ -952,7 +952,7 @@ namespace InstallerBootStrapper.Helpers
 			unInstallMsiProcess.StartInfo.FileName = MsiInstaller;
 			// Removal is by product code with REMOVE=ALL and /qn, so it runs silently whatever MSI
 			// file is present.
-			unInstallMsiProcess.StartInfo.Arguments = string.Format("/x {0} /qn /norestart REMOVE=ALL", typeOfInstallation == TypeOfInstallation.DataCollector ? CheckInstallation.DataCollectionProductCode : CheckInstallation.ApplicationServerProductCode);
+			unInstallMsiProcess.StartInfo.Arguments = string.Format("/x {0} /qn /norestart REMOVE=ALL", typeOfInstallation == TypeOfInstallation.DCS ? CheckInstallation.DataCollectionProductCode : CheckInstallation.ApplicationServerProductCode);
 			if (installerForm.InstallProperties.UseVerboseLogsForMsiInstallers)
 			{
 				WriteLog(string.Format("{0} {1}", MsiInstaller, unInstallMsiProcess.StartInfo.Arguments));
@@ -963,7 +963,7 @@ namespace InstallerBootStrapper.Helpers
 			// failed.
 			WriteLog(string.Format("{0} uninstalling {1}", typeOfInstallation, unInstallMsiProcess.ExitCode == 0 ? "succeeded!" : string.Format("failed with code {0}", unInstallMsiProcess.ExitCode)));
 
-			if (typeOfInstallation == TypeOfInstallation.DataCollector)
+			if (typeOfInstallation == TypeOfInstallation.DCS)
 			{
 				// Uninstall Installer Service
 				WriteLog("Uninstalling " + InstallerServiceMsi + "...", false);
@@ -973,7 +973,7 @@ namespace InstallerBootStrapper.Helpers
 				WriteLog("Uninstalling " + InstallerServiceMsi + " finished.", false);
 			}
 
-			if (typeOfInstallation == TypeOfInstallation.ApplicationServer)
+			if (typeOfInstallation == TypeOfInstallation.AppServ)
 			{
 				// 52011
 				// Upgrade for Selrifen Web Api is uninstall and reinstall.
@@ -986,7 +986,7 @@ namespace InstallerBootStrapper.Helpers
 
 			switch (typeOfInstallation)
 			{
-				case TypeOfInstallation.DataCollector:
+				case TypeOfInstallation.DCS:
 					// Installs only if the product is now absent. If the uninstall left it in
 					// place, the method falls through and returns -1.
 					if (!checkInstallation.DataCollectionInstalled())
@@ -1005,7 +1005,7 @@ namespace InstallerBootStrapper.Helpers
 					}
 					break;
 
-				case TypeOfInstallation.ApplicationServer:
+				case TypeOfInstallation.AppServ:
 					if (!checkInstallation.ApplicationServerInstalled())
 					{
 						installerForm.StoreAppServerInstallSettings();

@@ -153,7 +153,7 @@ namespace InstallerBootStrapper.Helpers
         /// Determines if any of the DCS are running jobs.
         /// </summary>
         /// <returns>True is any are running jobs.</returns>
-        public bool AnyRunningDCS(string hostName)
+        public bool AnyRunningDCS(string hostName = null)
         {
             // With no database helper, false is returned, meaning nothing is known to be running.
             if (dbHelper != null)
@@ -183,7 +183,7 @@ namespace InstallerBootStrapper.Helpers
         /// Get a data adapter with the list of running DCS services.
         /// </summary>
         /// <returns>Data adapter.</returns>
-        public SqlDataAdapter GetRunningDCS(string hostName)
+        public SqlDataAdapter GetRunningDCS(string hostName = null)
         {
             SqlDataAdapter sqlDataAdapter = null;
 

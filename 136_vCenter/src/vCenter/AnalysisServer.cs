@@ -1,5 +1,4 @@
 using Selrifen.ManagedAPI;
-using Selrifen.Services;
 using DbLinq.Logging;
 using Newtonsoft.Json.Linq;
 using System;
@@ -12,7 +11,6 @@ using System.Net.Http.Headers;
 using System.Text;
 using System.Threading.Tasks;
 using vCenter;
-using vCenterPlugin;
 using vCenterService;
 
 

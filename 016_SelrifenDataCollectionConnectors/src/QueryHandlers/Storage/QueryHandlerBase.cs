@@ -12,7 +12,7 @@ namespace Selrifen.DataCollection.Connectors.DataDomain.Infra.QueryHandlers.Stor
 {
     public abstract class QueryHandlerBase<TRequest, TResponse> : IRequestHandler<TRequest, TResponse>
         where TRequest : GetQueryBase<TResponse>, IRequest<TResponse>
-        where TResponse : class, new()
+        where TResponse : class
     {
         protected readonly ILogger _logger;
         protected readonly IClientFactory _clientFactory;
@@ -67,7 +67,7 @@ namespace Selrifen.DataCollection.Connectors.DataDomain.Infra.QueryHandlers.Stor
         private async Task<TResponse> HandlePagingAsync(TRequest request, string endpoint, Dictionary<string, string> queryStrings
             , CancellationToken cancellationToken)
         {
-            TResponse accumulatedResponse = new TResponse();
+            TResponse accumulatedResponse = Activator.CreateInstance<TResponse>();
             int page = 0;
             do
             {

@@ -17,14 +17,13 @@ public interface IGetQueryBase
 }
 
 /// <summary>
-/// ApiUrl and ApiVersion are required, so every derived query must set them in its object
-/// initializer or it will not compile.
+/// ApiUrl and ApiVersion are set in every derived query's object initializer.
 /// </summary>
 public class GetQueryBase<T> : IGetQueryBase, IQuery<T>
 {
     public int Attempt { get; set; } = 0;
-    public required string ApiUrl { get; init; }
-    public required string ApiVersion { get; init; }
+    public string ApiUrl { get; init; }
+    public string ApiVersion { get; init; }
     /// <summary>
     /// Declared non-null but starts as null; it must be assigned before a handler reads it.
     /// </summary>

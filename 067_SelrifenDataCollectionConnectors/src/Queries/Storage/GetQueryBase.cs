@@ -1,5 +1,5 @@
 using Selrifen.DataCollection.Core.Domain;
-using DataDomain.Common.Constants;
+using static DataDomain.Common.Constants;
 using DataDomain.Dto;
 
 namespace Selrifen.DataCollection.Connectors.DataDomain.Domain.Queries.Storage;
@@ -40,16 +40,16 @@ public class GetQueryBase<T> : IGetQueryBase, IQuery<T>
     public int Attempt { get; set; }
 
     /// <inheritdoc />
-    public required string ApiUrl { get; init; }
+    public string ApiUrl { get; init; }
     
     /// <summary>
     /// API page size
     /// </summary>
-    public required int ApiPageSize { get; init; }
+    public int ApiPageSize { get; init; }
 
     /// <inheritdoc />
     public AuthResponse Auth { get; set; } = null!;
     
     /// <inheritdoc />
-    public required SecurityProtocolEnum SecurityProtocol { get; init; }
+    public SecurityProtocolEnum SecurityProtocol { get; init; }
 }

@@ -5,7 +5,7 @@ using Selrifen.DataCollection.Connectors.PowerScaleOneFS.Infra.Common;
 using MediatR;
 using Microsoft.Extensions.Logging;
 using PowerScaleOneFS.Common;
-using PowerScaleOneFS.Common.Constants;
+using static PowerScaleOneFS.Common.Constants;
 using PowerScaleOneFS.Dto;
 using RestSharp;
 using System;

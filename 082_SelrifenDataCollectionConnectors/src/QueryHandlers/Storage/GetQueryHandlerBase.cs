@@ -3,6 +3,7 @@ using Selrifen.DataCollection.Connectors.PowerScaleOneFS.Domain.Queries.Storage;
 using Selrifen.DataCollection.Connectors.PowerScaleOneFS.Infra.Common;
 using MediatR;
 using Microsoft.Extensions.Logging;
+using RestSharp;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;

@@ -9,12 +9,12 @@ namespace Selrifen.WebApi.Services;
 /// </summary>
 public static class AppServerClient
 {
-    public static EndpointAddress Address(EDBAppServerServiceClient.EndpointConfiguration config) =>
+    public static EndpointAddress Address(ServerClient.EndpointConfiguration config) =>
         config switch
         {
-            EDBAppServerServiceClient.EndpointConfiguration.WSHttpBinding_IEDBAppServerService
+            ServerClient.EndpointConfiguration.WSHttpBinding_Server
                 => new EndpointAddress("http://localhost:8015/SelrifenAppServer/EDBAppServerService"),
-            EDBAppServerServiceClient.EndpointConfiguration.NetTcpBinding_IEDBAppServerService
+            ServerClient.EndpointConfiguration.NetTcpBinding_Server
                 => new EndpointAddress("net.tcp://localhost:8115/SelrifenAppServer/EDBAppServerService"),
             _ => throw new ArgumentException("Invalid Endpoint configuration")
         };
@@ -60,17 +60,17 @@ public static class AppServerClient
         }
     };
 
-    public static System.ServiceModel.Channels.Binding GetBinding(EDBAppServerServiceClient.EndpointConfiguration config) =>
+    public static System.ServiceModel.Channels.Binding GetBinding(ServerClient.EndpointConfiguration config) =>
         config switch
         {
-            EDBAppServerServiceClient.EndpointConfiguration.WSHttpBinding_IEDBAppServerService
+            ServerClient.EndpointConfiguration.WSHttpBinding_Server
                 => HttpBinding,
-            EDBAppServerServiceClient.EndpointConfiguration.NetTcpBinding_IEDBAppServerService
+            ServerClient.EndpointConfiguration.NetTcpBinding_Server
                 => NetTcpBinding,
             _ => throw new ArgumentException("Invalid Endpoint configuration")
         };
 
     /// <summary>Creates a new client instance. Caller is responsible for disposal.</summary>
-    public static EDBAppServerServiceClient Create(EDBAppServerServiceClient.EndpointConfiguration config) =>
+    public static ServerClient Create(ServerClient.EndpointConfiguration config) =>
         new(GetBinding(config), Address(config));
 }

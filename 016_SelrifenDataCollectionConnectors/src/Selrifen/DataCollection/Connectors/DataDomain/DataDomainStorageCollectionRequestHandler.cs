@@ -10,7 +10,6 @@ using MediatR;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
 using System.Collections.Concurrent;
-using static Selrifen.ManagedPlugins.Host;
 
 namespace Selrifen.DataCollection.Connectors.DataDomain
 {

@@ -13,7 +13,6 @@ using System.Collections.Concurrent;
 using Selrifen.DataCollection.TempContainer1.Domain.Entities;
 
 using InfiniGuard;
-using Selrifen.DataCollection.Connectors.Abstractions.Services;
 using Selrifen.DataCollection.TempContainer1.Domain;
 using Selrifen.DataCollection.Connectors.Abstractions.Requests;
 

@@ -25,6 +25,7 @@ using System.Net;
 using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
+using PlatformLatestVersionResponse = Selrifen.DataCollection.Connectors.PowerScaleOneFS.Domain.Entities.PlatformLatestVersionResponse;
 
 #endregion
 

@@ -22,7 +22,7 @@ public class DUSRDCService : IDUSRDCService
     public async Task<DUSDto?> GetByIdAsync(int serverId)
     {
         using var client = AppServerClient.Create(
-            EDBAppServerServiceClient.EndpointConfiguration.NetTcpBinding_IEDBAppServerService);
+            ServerClient.EndpointConfiguration.NetTcpBinding_Server);
         var r = await client.GetDUSByServerIdAsync(serverId);
         return r.GetDUSByServerIdResult is null ? null : ToDto(r.GetDUSByServerIdResult);
     }
@@ -30,7 +30,7 @@ public class DUSRDCService : IDUSRDCService
     public async Task<EDBResultDto> AddDUSRDCAsync(DUSDto dto)
     {
         using var client = AppServerClient.Create(
-            EDBAppServerServiceClient.EndpointConfiguration.NetTcpBinding_IEDBAppServerService);
+            ServerClient.EndpointConfiguration.NetTcpBinding_Server);
         var r = await client.AddDUSRDCAsync(ToEntity(dto));
         return new EDBResultDto { Success = r.AddDUSRDCResult.Success, Message = r.AddDUSRDCResult.Message, Details = r.AddDUSRDCResult.Details };
     }
@@ -38,7 +38,7 @@ public class DUSRDCService : IDUSRDCService
     public async Task<EDBResultDto> UpdateDUSRDCAsync(DUSDto dto)
     {
         using var client = AppServerClient.Create(
-            EDBAppServerServiceClient.EndpointConfiguration.NetTcpBinding_IEDBAppServerService);
+            ServerClient.EndpointConfiguration.NetTcpBinding_Server);
         var r = await client.UpdateDUSRDCAsync(ToEntity(dto));
         return new EDBResultDto { Success = r.UpdateDUSRDCResult.Success, Message = r.UpdateDUSRDCResult.Message, Details = r.UpdateDUSRDCResult.Details };
     }
@@ -46,7 +46,7 @@ public class DUSRDCService : IDUSRDCService
     public async Task<EDBResultDto> ToggleRDCAsync(int serverId)
     {
         using var client = AppServerClient.Create(
-            EDBAppServerServiceClient.EndpointConfiguration.NetTcpBinding_IEDBAppServerService);
+            ServerClient.EndpointConfiguration.NetTcpBinding_Server);
         var r = await client.ToggleDUSRDCAsync(serverId);
         return new EDBResultDto { Success = r.ToggleDUSRDCResult.Success, Message = r.ToggleDUSRDCResult.Message, Details = r.ToggleDUSRDCResult.Details };
     }
@@ -54,7 +54,7 @@ public class DUSRDCService : IDUSRDCService
     public async Task<EDBResultDto> PushChangeRdcsStatusNotificationAsync(RdcStatusNotificationDto dto)
     {
         using var client = AppServerClient.Create(
-            EDBAppServerServiceClient.EndpointConfiguration.NetTcpBinding_IEDBAppServerService);
+            ServerClient.EndpointConfiguration.NetTcpBinding_Server);
         var r = await client.PushChangeRdcsStatusNotificationAsync(
             dto.DestinationHostNodeId, dto.RemoteDcsOperation, dto.UserSid);
         return new EDBResultDto { Success = r.PushChangeRdcsStatusNotificationResult.Success };

@@ -14,7 +14,7 @@ public class DUSService : IDUSService
     public async Task<DUSDto?> GetByHostIdAsync(int hostId)
     {
         using var client = AppServerClient.Create(
-            EDBAppServerServiceClient.EndpointConfiguration.NetTcpBinding_IEDBAppServerService);
+            ServerClient.EndpointConfiguration.NetTcpBinding_Server);
         var r = await client.GetDUSByHostIdAsync(hostId);
         return r.GetDUSByHostIdResult is null ? null : ToDto(r.GetDUSByHostIdResult);
     }
@@ -22,7 +22,7 @@ public class DUSService : IDUSService
     public async Task<DUSDto?> GetByServerIdAsync(int serverId)
     {
         using var client = AppServerClient.Create(
-            EDBAppServerServiceClient.EndpointConfiguration.NetTcpBinding_IEDBAppServerService);
+            ServerClient.EndpointConfiguration.NetTcpBinding_Server);
         var r = await client.GetDUSByServerIdAsync(serverId);
         return r.GetDUSByServerIdResult is null ? null : ToDto(r.GetDUSByServerIdResult);
     }

@@ -15,7 +15,7 @@ public class DcfuService : IDcfuService
     public async Task<DcfuPackageDto?> GetLatestDcfuPackageAsync()
     {
         using var client = AppServerClient.Create(
-            EDBAppServerServiceClient.EndpointConfiguration.NetTcpBinding_IEDBAppServerService);
+            ServerClient.EndpointConfiguration.NetTcpBinding_Server);
         var r = await client.GetLatestDcfuRdcPackageAsync();
         return r.GetLatestDcfuRdcPackageResult is null ? null : MapPkg(r.GetLatestDcfuRdcPackageResult);
     }
@@ -23,7 +23,7 @@ public class DcfuService : IDcfuService
     public async Task<IEnumerable<DcfuPackageDto>> GetUpgradeListAsync()
     {
         using var client = AppServerClient.Create(
-            EDBAppServerServiceClient.EndpointConfiguration.NetTcpBinding_IEDBAppServerService);
+            ServerClient.EndpointConfiguration.NetTcpBinding_Server);
         var r = await client.GetRdcUpgradePackageListAsync();
         return (r.GetRdcUpgradePackageListResult ?? []).Select(MapPkg);
     }
@@ -31,7 +31,7 @@ public class DcfuService : IDcfuService
     public async Task<IEnumerable<DcfuExchangePackageDto>> GetExchangePackagesListAsync()
     {
         using var client = AppServerClient.Create(
-            EDBAppServerServiceClient.EndpointConfiguration.NetTcpBinding_IEDBAppServerService);
+            ServerClient.EndpointConfiguration.NetTcpBinding_Server);
         var r = await client.GetDcfuExchangePackagesListAsync();
         return (r.GetDcfuExchangePackagesListResult ?? []).Select(p => new DcfuExchangePackageDto
         {

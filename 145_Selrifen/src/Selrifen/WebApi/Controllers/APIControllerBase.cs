@@ -1,0 +1,21 @@
+using AppServerReference;
+using Microsoft.AspNetCore.Mvc;
+using Selrifen.WebApi.Services;
+
+namespace Selrifen.WebApi.Controllers
+{
+    /// <summary>
+    /// Base of the /api controllers: the product user's SID the request carries, and a new application
+    /// server client per call.
+    /// </summary>
+    public abstract class APIControllerBase : ControllerBase
+    {
+        /// <summary>Request header carrying the SID of the product user the call is made for.</summary>
+        public const string ProductUserSIDHeader = "ProductUserSID";
+
+        protected string? ProductUserSIDValue => Request.Headers[ProductUserSIDHeader].FirstOrDefault();
+
+        protected ServerClient CreateAppServerClient() =>
+            AppServerClient.Create(ServerClient.EndpointConfiguration.NetTcpBinding_Server);
+    }
+}
