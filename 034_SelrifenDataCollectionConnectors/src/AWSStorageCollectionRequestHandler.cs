@@ -1,5 +1,4 @@
 using AwsNative;
-using AwsNative.Domain.Objects;
 using AwsNative.Utils;
 using Selrifen.Capture;
 using Selrifen.DataCollection.Connectors.Abstractions.Factories;

@@ -19,12 +19,12 @@ namespace Selrifen.DataCollection.Connectors.NetApp.Infra
         {
             // With no connector set, neither IsCapture nor IsPlayback returns true, since the null
             // comparison is false.
-            return Connector?.CaptureMode == Capture.Capture;
+            return Connector?.CaptureMode == Capture.Capture.Capture;
         }
 
         public bool IsPlayback()
         {
-            return Connector?.CaptureMode == Capture.Playback;
+            return Connector?.CaptureMode == Capture.Capture.Playback;
         }
     }
 }

@@ -87,13 +87,13 @@ namespace Selrifen.DataCollection.Connectors.GenericStorage.Infra
 							bucket.BucketName);
 
 						objectCount += response.S3Objects.LongCount();
-						bytesUsed += response.S3Objects.Sum(o => o.Size);
+						bytesUsed += response.S3Objects.Sum(o => o.Size ?? 0);
 						// The continuation token is copied into the same request object. The next
 						// page then resumes where this one ended, and the loop stops once
 						// IsTruncated is false.
 						request.ContinuationToken = response.NextContinuationToken;
 					}
-					while (response.IsTruncated);
+					while (response.IsTruncated == true);
 
 					try
 					{
@@ -157,7 +157,7 @@ namespace Selrifen.DataCollection.Connectors.GenericStorage.Infra
 					_s3BucketsResponse.Add(new BucketStorageData
 					{
                         BucketName = bucket.BucketName,
-                        BucketCreationDate = bucket.CreationDate.ToUniversalTime(),
+                        BucketCreationDate = bucket.CreationDate.GetValueOrDefault().ToUniversalTime(),
 						AccountId = plugin.AccountId,
 						Region = (await locationTask).Location.Value,
                         Size = bytesUsed,

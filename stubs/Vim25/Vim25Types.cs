@@ -338,6 +338,7 @@ namespace vCenterService
         public string ipPoolName;
     }
 
+    [XmlInclude(typeof(ClusterComputeResourceSummary))]
     [XmlType(Namespace = "urn:vim25")]
     public class ComputeResourceSummary
     {
@@ -352,11 +353,19 @@ namespace vCenterService
         public ManagedEntityStatus overallStatus;
     }
 
+    [XmlInclude(typeof(ClusterConfigInfoEx))]
     [XmlType(Namespace = "urn:vim25")]
     public class ComputeResourceConfigInfo
     {
         public string vmSwapPlacement;
     }
+
+    // What a vCenter sends for a cluster's "summary" and "configurationEx".
+    [XmlType(Namespace = "urn:vim25")]
+    public class ClusterComputeResourceSummary : ComputeResourceSummary { }
+
+    [XmlType(Namespace = "urn:vim25")]
+    public class ClusterConfigInfoEx : ComputeResourceConfigInfo { }
 
     [XmlType(Namespace = "urn:vim25")]
     public class HostCapability

@@ -88,7 +88,7 @@ namespace Selrifen.DataCollection.Connectors.NetApp.Infra.Common
         /// </summary>
         public static string PrepareApiUrl(global::NetApp.NetAppPlugin connector)
         {
-            var protocol = connector != null && connector.AccessMethod == global::NetApp.ENABLE_HTTPS.https ? "https://" : "http://";
+            var protocol = connector != null && connector.AccessMethod == global::NetApp.ENABLE_HTTPS.HTTPS ? "https://" : "http://";
             string baseUrl = !string.IsNullOrEmpty(connector?.ServerBaseEndpointUrl) ? connector?.ServerBaseEndpointUrl ?? "" : connector?.Server ?? "";
 
             // Ensure the base URL ends without a trailing slash

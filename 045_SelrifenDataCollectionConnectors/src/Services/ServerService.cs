@@ -1,4 +1,3 @@
-using Selrifen.DataCollection.Connectors.Common;
 using Selrifen.DataCollection.TempContainer1.Domain.Commands;
 using Selrifen.DataCollection.TempContainer1.Domain.Entities;
 using Selrifen.DataCollection.Connectors.NetApp.Domain.Entities;

@@ -6,6 +6,9 @@ public static class NetCoreTaskApis
 {
     extension(Parallel)
     {
+        public static Task ForEachAsync<TSource>(IEnumerable<TSource> source, Func<TSource, CancellationToken, ValueTask> body) =>
+            Parallel.ForEachAsync(source, new ParallelOptions(), body);
+
         /// <summary>Runs body for each item, at most MaxDegreeOfParallelism at once (the processor count when it is -1);
         /// the first failure cancels the rest and is rethrown.</summary>
         public static async Task ForEachAsync<TSource>(IEnumerable<TSource> source, ParallelOptions parallelOptions, Func<TSource, CancellationToken, ValueTask> body)

@@ -1,6 +1,8 @@
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using NetApp.RestApiCollections.Api.Dto.Aggregates;
+using NetApp.RestApiCollections.Api.Dto.Storage.Volumes.Snapshots;
 
 namespace Selrifen.DataCollection.Connectors.NetApp.Domain.Entities;
 

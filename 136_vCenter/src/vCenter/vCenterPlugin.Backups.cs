@@ -11,7 +11,7 @@ using vCenterService;
 
 namespace vCenter
 {
-    public partial class vCenterPlugin : ITestConnection, IPolicyCollector
+    public partial class vCenterPlugin : ITestConnection, IPolicyCollector, IBackupCollector
     {
         // #778017: Deprecated. Wasn't working as intended and we decided not to make enhancements
         private static bool _PULL_DEPRECATED_VEVENTS = false;

@@ -9,7 +9,7 @@ using vCenterService;
 
 namespace vCenter
 {
-    public partial class vCenterPlugin : ITestConnection, IPolicyCollector
+    public partial class vCenterPlugin : ITestConnection, IPolicyCollector, IMediaInventoryCollector
     {
         #region public methods
         public void CollectMediaInventory()

@@ -70,7 +70,6 @@ namespace AppServerReference {
     public partial class ExportUNCPathSettings { }
     public partial class FavoriteSavedReportDto { }
     public partial class FolderLinkResponse { }
-    public partial class Hashtable { }
     public partial class IncidentImpact { }
     public partial class IncidentResolutionCode { }
     public partial class IncidentState { }

@@ -7,7 +7,7 @@ namespace AppServerReference {
 
     [ServiceContract(Name = "Server1", Namespace = "")]
     [XmlSerializerFormat(SupportFaults = true)]
-    public interface Server1 {
+    public partial interface Server1 {
         [OperationContract(Action = "urn:Server1/ExportUNCPathSettingsUpdate", ReplyAction = "urn:Server1/ExportUNCPathSettingsUpdateResponse")]
         System.Threading.Tasks.Task<AppServerReference.ExportUNCPathSettingsUpdateResponse> ExportUNCPathSettingsUpdateAsync(AppServerReference.ExportUNCPathSettingsUpdateRequest request);
 
@@ -5505,7 +5505,7 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetServerPropertiesByServerIdsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetServerPropertiesByServerIdsResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
-        public Hashtable GetServerPropertiesByServerIdsResult;
+        public ArrayOfKeyValueOfanyTypeanyTypeKeyValueOfanyTypeanyType[] GetServerPropertiesByServerIdsResult;
     }
 
     [MessageContract(WrapperName = "GetServerScheduleResponse", WrapperNamespace = "", IsWrapped = true)]
@@ -5648,14 +5648,10 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetTimeZoneInfoByIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetTimeZoneInfoByIdResponse {
-        [MessageBodyMember(Namespace = "", Order = 0)]
-        public TimeZoneInfo GetTimeZoneInfoByIdResult;
     }
 
     [MessageContract(WrapperName = "GetTimeZoneListResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetTimeZoneListResponse {
-        [MessageBodyMember(Namespace = "", Order = 0)]
-        public TimeZone[] GetTimeZoneListResult;
     }
 
     [MessageContract(WrapperName = "GetTimeZoneListWithParamResponse", WrapperNamespace = "", IsWrapped = true)]
@@ -6340,21 +6336,5 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "UserProvidedFeedbackResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class UserProvidedFeedbackResponse {
-    }
-}
-
-namespace AppServerReference {
-    // The client's endpoint configurations; the bindings and addresses are the ones AppServerClient names.
-    public partial class ServerClient {
-        public enum EndpointConfiguration {
-            NetTcpBinding_Server,
-            WSHttpBinding_Server,
-        }
-
-        private static System.ServiceModel.Channels.Binding GetBindingForEndpoint(EndpointConfiguration endpointConfiguration) =>
-            Selrifen.WebApi.Services.AppServerClient.GetBinding(endpointConfiguration);
-
-        private static System.ServiceModel.EndpointAddress GetEndpointAddress(EndpointConfiguration endpointConfiguration) =>
-            Selrifen.WebApi.Services.AppServerClient.Address(endpointConfiguration);
     }
 }

@@ -32,13 +32,13 @@ public static class HttpHelper
     {
         switch (request?.Auth?.AuthType)
         {
-            case AuthenticationType.iris:
+            case AuthenticationType.Bearer:
                 req.AddHeader("Authorization", $"{request?.Auth?.AccessToken?.TokenType ?? ""} {request?.Auth?.AccessToken?.AccessToken ?? ""}");
                 break;
-            case AuthenticationType.apiKey:
+            case AuthenticationType.ApiKey:
                 req.AddHeader("apiKey", $"{request?.Auth?.ApiKey ?? ""}");
                 break;
-            case AuthenticationType.session:
+            case AuthenticationType.Session:
                 req.AddHeader("session-id", $"{request?.Auth.Session?.SessionId ?? ""}");
                 break;
         }

@@ -5,6 +5,7 @@ using Selrifen.DataCollection.Connectors.NetApp.Domain.Queries.Storage;
 using Selrifen.DataCollection.Connectors.NetApp.Infra.Common;
 using MediatR;
 using Microsoft.Extensions.Logging;
+using RestSharp;
 using System;
 using System.Collections.Generic;
 using System.Threading;

@@ -15,7 +15,7 @@ namespace Selrifen.DataCollection.Connectors.Cohesity.Domain.Queries.Storage
         public CohesityAuth(string apiKey)
         {
             ApiKey = apiKey;
-            AuthType = AuthenticationType.AccessKey;
+            AuthType = AuthenticationType.ApiKey;
         }
 
         /// <summary>
@@ -33,7 +33,7 @@ namespace Selrifen.DataCollection.Connectors.Cohesity.Domain.Queries.Storage
         public CohesityAuth(AccessTokenResponse accessToken)
         {
             AccessToken = accessToken;
-            AuthType = AuthenticationType.AccessToken;
+            AuthType = AuthenticationType.Bearer;
         }
 
         /// <summary>

@@ -3,6 +3,7 @@ using Cohesity;
 
 namespace Selrifen.DataCollection.Connectors.Cohesity.Domain.Queries.Storage
 {
+#if COHESITY_IGETQUERYBASE_REPEAT // a repeat of IGetQueryBase.cs (which holds the full interface), kept out of the build
     /// <summary>
     /// Lets retry logic raise Attempt on any GetQueryBase&lt;T&gt; without knowing T.
     /// </summary>
@@ -10,6 +11,7 @@ namespace Selrifen.DataCollection.Connectors.Cohesity.Domain.Queries.Storage
     {
         int Attempt { get; set; }
     }
+#endif
     public class GetQueryBase<T> : IQuery<T>, IGetQueryBase
     {
         /// <summary>

@@ -12,7 +12,7 @@ public class GetStorageAccountMetricsQuery : AuthenticatedRetriableQuery, IQuery
 	/// <summary>
 	/// Left unset, metrics are taken for blob services.
 	/// </summary>
-	public StorageAccountMetricResource Resource { get; init; } = StorageAccountMetricResource.BlobServices;
+	public StorageAccountMetricResource Resource { get; init; } = StorageAccountMetricResource.Blob;
 
 	public required string AzureManagementUrl { get; set; }
 }

@@ -17,5 +17,8 @@ namespace Selrifen.WebApi.Controllers
 
         protected ServerClient CreateAppServerClient() =>
             AppServerClient.Create(ServerClient.EndpointConfiguration.NetTcpBinding_Server);
+
+        protected void LogWarning(string source, string message) =>
+            Serilog.Log.Warning("{Source}: {Message}", source, message);
     }
 }

@@ -189,7 +189,7 @@ namespace Selrifen.WebApi.Controllers
         [Route("TestCreateIncidentFromStaticFields", Name = "TestCreateIncidentFromStaticFields_ValidateTicketing")]
         [APIProtocolAuthorizeAttribute(ReadOnlyAccessAllowed = true, RequiredPriviledges = "UserAdminReadOnly_CreateReport, TicketingAdmin_Determinator")]
         [ProducesResponseType(typeof(TestCreateIncidentResponse), StatusCodes.Status200OK)]
-        public async Task<TestCreateIncidentResponse> TestCreateIncidentFromStaticFields(TicketingInstanceApiConnection SnowInstance, TicketingIncidentCustomField[] staticCustomFields)
+        public async Task<TestCreateIncidentResponse> TestCreateIncidentFromStaticFields(TicketingInstanceApiConnection SnowInstance, [FromQuery] TicketingIncidentCustomField[] staticCustomFields)
         {
             // The static custom fields are sent with the connection so the test incident can be
             // filled with caller-chosen values instead of the saved mapping.

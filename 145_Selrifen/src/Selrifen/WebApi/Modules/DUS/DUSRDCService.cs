@@ -32,7 +32,7 @@ public class DUSRDCService : IDUSRDCService
         using var client = AppServerClient.Create(
             ServerClient.EndpointConfiguration.NetTcpBinding_Server);
         var r = await client.AddDUSRDCAsync(ToEntity(dto));
-        return new EDBResultDto { Success = r.AddDUSRDCResult.Success, Message = r.AddDUSRDCResult.Message, Details = r.AddDUSRDCResult.Details };
+        return new EDBResultDto { Success = r.AddDUSRDCResult == EDBResult.Success, Message = r.AddDUSRDCResult.ToString() };
     }
 
     public async Task<EDBResultDto> UpdateDUSRDCAsync(DUSDto dto)
@@ -40,15 +40,17 @@ public class DUSRDCService : IDUSRDCService
         using var client = AppServerClient.Create(
             ServerClient.EndpointConfiguration.NetTcpBinding_Server);
         var r = await client.UpdateDUSRDCAsync(ToEntity(dto));
-        return new EDBResultDto { Success = r.UpdateDUSRDCResult.Success, Message = r.UpdateDUSRDCResult.Message, Details = r.UpdateDUSRDCResult.Details };
+        return new EDBResultDto { Success = r.UpdateDUSRDCResult == EDBResult.Success, Message = r.UpdateDUSRDCResult.ToString() };
     }
 
     public async Task<EDBResultDto> ToggleRDCAsync(int serverId)
     {
         using var client = AppServerClient.Create(
             ServerClient.EndpointConfiguration.NetTcpBinding_Server);
-        var r = await client.ToggleDUSRDCAsync(serverId);
-        return new EDBResultDto { Success = r.ToggleDUSRDCResult.Success, Message = r.ToggleDUSRDCResult.Message, Details = r.ToggleDUSRDCResult.Details };
+        // The server's DUS/RDC is switched to the opposite of its current state.
+        var dus = (await client.GetDUSByServerIdAsync(serverId)).GetDUSByServerIdResult;
+        var r = await client.ToggleDUSRDCAsync(!dus.IsEnabled, [dus.Id]);
+        return new EDBResultDto { Success = r.ToggleDUSRDCResult == EDBResult.Success, Message = r.ToggleDUSRDCResult.ToString() };
     }
 
     public async Task<EDBResultDto> PushChangeRdcsStatusNotificationAsync(RdcStatusNotificationDto dto)
@@ -57,7 +59,7 @@ public class DUSRDCService : IDUSRDCService
             ServerClient.EndpointConfiguration.NetTcpBinding_Server);
         var r = await client.PushChangeRdcsStatusNotificationAsync(
             dto.DestinationHostNodeId, dto.RemoteDcsOperation, dto.UserSid);
-        return new EDBResultDto { Success = r.PushChangeRdcsStatusNotificationResult.Success };
+        return new EDBResultDto { Success = r.PushChangeRdcsStatusNotificationResult == EDBResult.Success };
     }
 
     private static DUSDto ToDto(AppServerReference.DUS e) => new()

@@ -79,7 +79,7 @@ namespace Selrifen.DataCollection.Connectors.AzureREST
             _tenantId = request.Connector.TenantId;
             _clientId = request.Connector.ClientId;
             _clientSecret = request.Connector.ClientSecret;
-            _silentFail = request.Connector.SkipFailedApiEndpointsWithWarnings == BoolWithDefaultNoEnum.yes;
+            _silentFail = request.Connector.SkipFailedApiEndpointsWithWarnings == BoolWithDefaultNoEnum.Yes;
             _serverId = request.ServerId;
             _loginUrl = request.Connector.LoginUrlValue;
             _blobUrl = request.Connector.BlobUrlValue;
@@ -151,7 +151,7 @@ namespace Selrifen.DataCollection.Connectors.AzureREST
                 TenantId = _tenantId,
                 AzureManagementUrl = request.Connector.AzureManagementUrlValue
             };
-            if (request.Connector.CollectionMode == CollectionMode.SpecificSubscription)
+            if (request.Connector.CollectionMode == CollectionMode.SingleSubscriptionCollection)
             {
                 discoverSubscriptionsToCollectRequest.SubscriptionId = request.Connector.SubscriptionId;
             }
