@@ -25,7 +25,7 @@ namespace AwsNative
         "<?xml version='1.0'?><!DOCTYPE RevisionDescriptor><RevisionDescriptor><MinSupportedRevision>55</MinSupportedRevision><MaxSupportedRevision>55</MaxSupportedRevision><EnumRevision>55</EnumRevision></RevisionDescriptor>"
         )]
 
-    public class Plugin : SelrifenPlugin, ITestConnection, IBackupCollector, IInProgressJobsCollector, IMediaInventoryCollector, IPolicyCollector
+    public partial class Plugin : SelrifenPlugin, ITestConnection, IBackupCollector, IInProgressJobsCollector, IMediaInventoryCollector, IPolicyCollector, IStorageCollector
     {
         public const string AWS_REGIONS = "af-south-1\n" +
 "ap-east-1\n" +

@@ -75,6 +75,9 @@ namespace Amazon.CloudWatch
 
         public Task<GetMetricStatisticsResponse> GetMetricStatisticsAsync(GetMetricStatisticsRequest request, CancellationToken cancellationToken = default) =>
             InvokeAsync<GetMetricStatisticsResponse>("GetMetricStatistics", request, cancellationToken);
+
+        public Task<GetMetricDataResponse> GetMetricDataAsync(GetMetricDataRequest request, CancellationToken cancellationToken = default) =>
+            InvokeAsync<GetMetricDataResponse>("GetMetricData", request, cancellationToken);
     }
 }
 
@@ -99,6 +102,38 @@ namespace Amazon.CloudWatch.Model
     {
         public List<Datapoint> Datapoints { get; set; } = new List<Datapoint>();
         public string Label { get; set; }
+    }
+
+    // GetMetricData: the members the AWS storage connector (034) uses.
+    public class GetMetricDataRequest : AmazonWebServiceRequest
+    {
+        public DateTime? EndTimeUtc { get; set; }
+        public List<MetricDataQuery> MetricDataQueries { get; set; } = new List<MetricDataQuery>();
+        public DateTime? StartTimeUtc { get; set; }
+    }
+
+    public class MetricDataQuery
+    {
+        public string Id { get; set; }
+        public MetricStat MetricStat { get; set; }
+    }
+
+    public class MetricStat
+    {
+        public Metric Metric { get; set; }
+        public int Period { get; set; }
+        public string Stat { get; set; }
+    }
+
+    public class GetMetricDataResponse : AmazonWebServiceResponse
+    {
+        public List<MetricDataResult> MetricDataResults { get; set; } = new List<MetricDataResult>();
+    }
+
+    public class MetricDataResult
+    {
+        public string Id { get; set; }
+        public List<double> Values { get; set; } = new List<double>();
     }
 
     public class Dimension

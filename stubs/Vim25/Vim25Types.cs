@@ -1,6 +1,7 @@
-// The vim25 data objects and enums 136 vCenter reads or sends (see VimService.cs): only the members it calls, in
-// the order of the vim25 schema; a type the plugin only tests with `is` is an empty class under its vim25 base.
-// XML names are vim25's: urn:vim25 elements, xsi:type for subclasses (XmlInclude).
+// The vim25 data objects and enums 136 vCenter reads or sends (see VimService.cs): only the members it calls; a type
+// the plugin only tests with `is` (or that a vCenter sends for a property it reads) is an empty class under its vim25
+// base. XML names are vim25's: urn:vim25 elements, xsi:type for subclasses (XmlInclude). The request types keep the
+// member order of the vim25 schema, which a vCenter checks; members of a response may come in any order.
 using System.Xml.Serialization;
 
 namespace vCenterService
@@ -24,11 +25,7 @@ namespace vCenterService
     }
 
     [XmlType(Namespace = "urn:vim25")]
-    public class UserSession
-    {
-        public string key;
-        public string userName;
-    }
+    public class UserSession { }
 
     [XmlInclude(typeof(TraversalSpec))]
     [XmlType(Namespace = "urn:vim25")]

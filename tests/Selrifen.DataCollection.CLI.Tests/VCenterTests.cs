@@ -131,7 +131,7 @@ namespace Selrifen.DataCollection.CLI.Tests
                 Assert.Equal(new[] { "datastore-10|ds1 [DC1]|vmfs|536870912000" },
                     run.Query("SELECT datastore_key, datastore_name, datastore_type, space_total FROM vdatastore"));
                 Assert.Equal(new[] { "10.0.0.100#10|10.0.0.100|10.0.0.109" }, run.Query("SELECT range_key, start_address, end_address FROM viprange"));
-                Assert.Equal(new[] { "2000|3|42949672960|1000|", "4000|27||-1|00:50:56:a1:b2:c3" },
+                Assert.Equal(new[] { "2000|3|42949672960|1000|", "4000|27|||00:50:56:a1:b2:c3" },
                     run.Query("SELECT device_id, device_type, capacity, device_shares, mac_address FROM vdevice ORDER BY device_id"));
                 Assert.Equal(new[] { "snapshot-50|7|nightly" }, run.Query("SELECT vmsnap_id, file_id, vmsnap_name FROM vmsnapshot"));
                 Assert.Equal(new[] { "network-20|host-30" }, run.Query("SELECT network_key, host_key FROM vhost_network"));

@@ -5,8 +5,8 @@ using Xunit;
 
 namespace Tools.Tests
 {
-    // 148 FennoVio with the msiexec.exe and sc.exe stand-ins (stubs/WindowsInstaller) first on PATH and its
-    // settings in Mono's file-store registry.
+    // 148 FennoVio with the msiexec.exe and sc.exe stand-ins (stubs/WindowsCommands) first on PATH and its
+    // settings in Mono's file-store registry; the install location holds its log folder, as an installed one does.
     public class FennoVioTests
     {
         private static (int, string) RunFennoVio(string folder)
@@ -16,9 +16,11 @@ namespace Tools.Tests
                 ("Location", location), ("ServiceAccount", "svc-installer"), ("Password", "AES-V2secret"));
             ToolRunner.WriteRegistryKey(registry, @"SOFTWARE\DalneNo\InstallerService\Options",
                 ("CentralDCSUrl", "http://127.0.0.1:7127"), ("PollDBIntervalSeconds", "5"));
+            Directory.CreateDirectory(Path.Combine(location, "log"));
             return ToolRunner.Run("148_FennoVio", "FennoVio.exe", "", 120000,
                 ("MONO_REGISTRY_PATH", registry), ("SC_STANDIN_DIR", Path.Combine(folder, "services")),
-                ("PATH", Path.Combine(ToolRunner.RepoRoot, "stubs", "WindowsInstaller") + ":" + Environment.GetEnvironmentVariable("PATH")));
+                ("WINDOWS_STANDIN_LOG", Path.Combine(folder, "windows-standins.log")),
+                ("PATH", Path.Combine(ToolRunner.RepoRoot, "stubs", "WindowsCommands") + ":" + Environment.GetEnvironmentVariable("PATH")));
         }
 
         [Fact]
@@ -35,8 +37,8 @@ namespace Tools.Tests
             Assert.Contains("Installer Service upgrade completed with exit code 0", output);
             Assert.DoesNotContain("AES-V2secret", output);
             string log = File.ReadAllText(Directory.GetFiles(Path.Combine(folder, "install", "log"), "InstallerServiceUpgrade.*.log").Single());
-            Assert.Contains("Package: " + package, log);
-            Assert.Contains("INSTALLER_SERVICE_POLL_DB_INTERVAL_SECONDS=5000", log);
+            Assert.Contains("Property: INSTALLER_SERVICE_POLL_DB_INTERVAL_SECONDS=5000", log);
+            Assert.Contains("msiexec /i " + package + " /passive", File.ReadAllText(Path.Combine(folder, "windows-standins.log")));
             Assert.Equal(new[] { "start=auto", "state=RUNNING" },
                 File.ReadAllLines(Path.Combine(folder, "services", "SelrifenInstallerService.state")));
         }
@@ -48,6 +50,7 @@ namespace Tools.Tests
             var (code, output) = RunFennoVio(folder);
             Assert.Equal(0, code);
             Assert.Contains("Could not find Installer Service packages folder: " + Path.Combine(folder, "install", "package"), output);
+            Assert.False(File.Exists(Path.Combine(folder, "windows-standins.log")));
             Assert.False(Directory.Exists(Path.Combine(folder, "services")));
         }
     }

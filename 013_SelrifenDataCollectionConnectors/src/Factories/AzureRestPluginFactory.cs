@@ -17,14 +17,14 @@ namespace Selrifen.DataCollection.Connectors.Factories
     {
         public object GetPluginInstance(IEnumerable<IServerModelProperty> properties)
         {
-            var plugin = new AzureREST.AzureRestPlugin();
+            var plugin = new global::AzureREST.AzureRestPlugin();
 
             SetPluginProperties(properties, plugin);
 
             return plugin;
         }
 
-        private void SetPluginProperties(IEnumerable<IServerModelProperty> properties, AzureREST.AzureRestPlugin plugin)
+        private void SetPluginProperties(IEnumerable<IServerModelProperty> properties, global::AzureREST.AzureRestPlugin plugin)
         {
             /// Required
             plugin.TenantId = ServerModelPropertyHelper.GetRequiredProperty(properties, "TenantId");

@@ -9,6 +9,8 @@ public static class NetCoreStringApis
     public static bool Contains(this string value, char c, StringComparison comparisonType) =>
         value.IndexOf(c.ToString(), comparisonType) >= 0;
 
+    public static bool StartsWith(this string value, char c) => value.Length != 0 && value[0] == c;
+
     extension(HttpStatusCode)
     {
         public static HttpStatusCode TooManyRequests => (HttpStatusCode)429;

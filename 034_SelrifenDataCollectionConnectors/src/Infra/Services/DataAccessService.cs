@@ -22,6 +22,7 @@ using Amazon.SecurityToken.Model;
 using AwsNative.Models;
 using System.Threading.Tasks;
 using Amazon.SecurityToken;
+using Metric = Amazon.CloudWatch.Model.Metric;
 
 namespace Selrifen.DataCollection.Connectors.AWS.Infra.Services
 {
@@ -246,7 +247,7 @@ namespace Selrifen.DataCollection.Connectors.AWS.Infra.Services
         private Tuple<GetCallerIdentityResponse, string> GetIdentityWithAlias()
         {
             string accountAlias = null;
-            var callerIdentity = AwsUtility.GetIdentity(_connector.AccessType, _credentials, ref accountAlias);
+            var callerIdentity = AwsUtility.GetIdentity(_connector.AccessType, _credentials, out accountAlias);
             return new Tuple<GetCallerIdentityResponse, string>(callerIdentity, accountAlias);
         }
 
@@ -268,7 +269,7 @@ namespace Selrifen.DataCollection.Connectors.AWS.Infra.Services
             try
             {
                 string accountAlias = null;
-                var callerIdentity = AwsUtility.GetIdentity(accessType, credentials, ref accountAlias);
+                var callerIdentity = AwsUtility.GetIdentity(accessType, credentials, out accountAlias);
                 if (!string.IsNullOrWhiteSpace(accountAlias))
                 {
                     return accountAlias;
@@ -332,7 +333,7 @@ namespace Selrifen.DataCollection.Connectors.AWS.Infra.Services
                 try
                 {
                     List<AwsUtility.RegionAccess> regionAccesses = null;
-                    accessVerified = AwsUtility.VerifyAccess(_credentials, _regionsEndpoint, ref regionAccesses, false);
+                    accessVerified = AwsUtility.VerifyAccess(_credentials, _regionsEndpoint, out regionAccesses, false);
                     _regionAccesses = regionAccesses;
 
                     // Record successful region enumeration for this account
@@ -430,7 +431,7 @@ namespace Selrifen.DataCollection.Connectors.AWS.Infra.Services
                     try
                     {
                         List<AwsUtility.RegionAccess> regionAccesses = null;
-                        accessVerified = AwsUtility.VerifyAccess(_credentials, _regionsEndpoint, ref regionAccesses, false);
+                        accessVerified = AwsUtility.VerifyAccess(_credentials, _regionsEndpoint, out regionAccesses, false);
                         _regionAccesses = regionAccesses;
 
                         // Record successful region enumeration for this role's account
@@ -724,7 +725,7 @@ namespace Selrifen.DataCollection.Connectors.AWS.Infra.Services
                         try
                         {
                             List<AwsUtility.RegionAccess> regionAccesses = null;
-                            accessVerified = AwsUtility.VerifyAccess(credentials, _regionsEndpoint, ref regionAccesses, false);
+                            accessVerified = AwsUtility.VerifyAccess(credentials, _regionsEndpoint, out regionAccesses, false);
                             _regionAccesses = regionAccesses;
 
                             // Record successful region enumeration for this role's account
@@ -1196,7 +1197,7 @@ namespace Selrifen.DataCollection.Connectors.AWS.Infra.Services
                                 buckets.Add(new S3BucketStorageData
                                 {
                                     BucketName = bucket.BucketName,
-                                    BucketCreationDate = bucket.CreationDate.ToUniversalTime(),
+                                    BucketCreationDate = bucket.CreationDate.GetValueOrDefault().ToUniversalTime(),
                                     AccountId = accountNumber,
                                     AccountName = string.IsNullOrWhiteSpace(accountDisplayName) ? null : accountDisplayName,
                                     Region = aregion.DisplayName,
@@ -1262,16 +1263,16 @@ namespace Selrifen.DataCollection.Connectors.AWS.Infra.Services
                     _cancellationToken.ThrowIfCancellationRequested();
 
                     var token = continuation;
-                    continuation = listResponse.IsTruncated ? listResponse.NextContinuationToken : null;
+                    continuation = listResponse.IsTruncated == true ? listResponse.NextContinuationToken : null;
                     // A truncated page that returns the same continuation token as before is only
                     // logged. The loop still continues with that token.
-                    if (listResponse.IsTruncated && string.Equals(token, continuation, StringComparison.Ordinal))
+                    if (listResponse.IsTruncated == true && string.Equals(token, continuation, StringComparison.Ordinal))
                         Logger.LogError($"Pagination stuck for {bucket.BucketName} in {aregion.SystemName} (token not advancing). prev='{token}'");
 
                     objectCount += listResponse.S3Objects.LongCount();
-                    bucketSize += listResponse.S3Objects.Sum(o => o.Size);
+                    bucketSize += listResponse.S3Objects.Sum(o => o.Size ?? 0);
 
-                    continuation = listResponse.IsTruncated ? listResponse.NextContinuationToken : null;
+                    continuation = listResponse.IsTruncated == true ? listResponse.NextContinuationToken : null;
                     pages++;
 
                     // light heartbeat every 100 pages (~100k objects if 1,000/page)
@@ -1441,12 +1442,12 @@ namespace Selrifen.DataCollection.Connectors.AWS.Infra.Services
                 case ACCESS_TYPE.InstanceProrfile:
                 case ACCESS_TYPE.DelegatedAdministrator:
                 case ACCESS_TYPE.Inherited:
-                    // Only a role ARN can be re-assumed. With forceNew the STS call is made again
-                    // rather than reusing a cached session.
+                    // Only a role ARN can be re-assumed. The STS call is made again each time
+                    // (AssumeRole keeps no cached session).
                     if (!string.IsNullOrEmpty(_currentRoleArn))
                     {
                         Logger.LogWarn($"Refreshing STS credentials for RoleArn: {_currentRoleArn} (#{_refreshCount})");
-                        _activeCreds = AwsAssumeRole.AssumeRole(_credentials, _currentRoleArn, forceNew: true, accessType: _connector.AccessType);
+                        _activeCreds = AwsAssumeRole.AssumeRole(_credentials, _currentRoleArn, accessType: _connector.AccessType);
                     }
                     else
                     {
