@@ -19,7 +19,8 @@ namespace Selrifen.DataCollection.CLI;
 /// connection) has no switch in the tree. What a run read from the central database is given here instead: the
 /// server's plugin properties as the XML the database keeps (&lt;PluginProperties&gt;&lt;Property propid="" value=""/&gt;,
 /// plus the entries TimeZoneName, TimeZoneDotNetName and StandardBias), and the snapshot folder (SnapshotDirectory).
-/// The snapshot is &lt;snapshot folder&gt;/&lt;plugin&gt;/&lt;server&gt;/&lt;task&gt;/beupdate-&lt;to:yyyyMMdd-HHmmss&gt;_&lt;guid&gt;.db.
+/// The snapshot is &lt;snapshot folder&gt;/&lt;plugin&gt;/&lt;server&gt;/&lt;task&gt;/beupdate-&lt;to:yyyyMMdd-HHmmss&gt;_&lt;guid&gt;.db,
+/// with the plugin and server names in lower case.
 /// </summary>
 public static class LegacyBeUpdateHelper
 {
@@ -80,7 +81,8 @@ public static class LegacyBeUpdateHelper
             plugin.EndDate = to;
             SetTimeZone(plugin, properties);
 
-            string folder = Path.Combine(snapshotDir, engine, server, task);
+            // Lower case, as the SDK's Repository.WorkingDir reads the snapshot's folder back.
+            string folder = Path.Combine(snapshotDir, engine.ToLowerInvariant(), server.ToLowerInvariant(), task);
             Directory.CreateDirectory(folder);
             string snapshot = Path.GetFullPath(Path.Combine(folder, $"beupdate-{to:yyyyMMdd-HHmmss}_{Guid.NewGuid()}.db"));
             Console.WriteLine($"Running {task} of {engine} for {server} from {from:u} to {to:u}; snapshot {snapshot}");

@@ -71,6 +71,8 @@ namespace AppServer.Tests
             {
                 if (e.Data == null) return;
                 lock (_output) _output.WriteLine(e.Data);
+                string log = Environment.GetEnvironmentVariable("APPSERVER_TEST_LOG");
+                if (!string.IsNullOrEmpty(log)) lock (_output) File.AppendAllText(log, e.Data + Environment.NewLine);
                 if (e.Data.Contains("Service is started as console") || e.Data.Contains("Failed to start PelroRix")) started.Set();
             };
             _server.ErrorDataReceived += (s, e) => { if (e.Data != null) lock (_output) _output.WriteLine(e.Data); };
@@ -126,8 +128,6 @@ namespace AppServer.Tests
                 }
             }
             catch (InvalidOperationException) { }
-            string log = Environment.GetEnvironmentVariable("APPSERVER_TEST_LOG");
-            if (!string.IsNullOrEmpty(log)) File.WriteAllText(log, Output);
             try { Directory.Delete(_folder, true); } catch (IOException) { }
         }
 

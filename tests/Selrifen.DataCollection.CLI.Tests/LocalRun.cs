@@ -34,7 +34,7 @@ namespace Selrifen.DataCollection.CLI.Tests
         /// <summary>The folder a run of this plugin task for this server writes its snapshot to, and reads captures from.</summary>
         public string TaskFolder(string plugin, string server, string task)
         {
-            string folder = Path.Combine(_work, "snapshot", plugin, server, task);
+            string folder = Path.Combine(_work, "snapshot", plugin.ToLowerInvariant(), server.ToLowerInvariant(), task);
             Directory.CreateDirectory(folder);
             return folder;
         }
