@@ -11,10 +11,10 @@ CREATE TABLE ztimezone (
 );
 
 -- The ids the code names: 0 the logical "Backup Server Time" (TimeZoneBLL), 76 the default report zone,
--- GMT (TimeZoneBLL.GMTTimeZoneId).
+-- GMT (TimeZoneBLL.GMTTimeZoneId; ServerPropertiesBLL looks it up by the name "GMT" for a server added without a time zone).
 INSERT INTO ztimezone (timezone_id, timezonename, zoneinfoname, timezonedotnetname, standardbias, daylightbias) VALUES
   (0, 'Backup Server Time', 'Backup Server Time', 'Backup Server Time', 0, 0),
-  (76, '(UTC) Coordinated Universal Time', 'UTC', 'UTC', 0, 0);
+  (76, 'GMT', 'UTC', 'UTC', 0, 0);
 
 DELIMITER //
 

@@ -12,6 +12,7 @@ public class Program : BaseProgram
 {
     private static async Task<int> Main(string[] args)
     {
+        ResolveRestSharpByVersion();
         // Check if this is being called as legacy data collection
         if (LegacyBeUpdateHelper.IsLegacyDataCollection())
         {

@@ -1,7 +1,7 @@
 using System.Data;
 using Selrifen.DataCollection.Core.Domain;
 using Dapper;
-using Microsoft.Data.SqlClient;
+using System.Data.SqlClient;
 using Microsoft.Extensions.Logging;
 
 namespace Selrifen.DataCollection.Core.Infra.Data;

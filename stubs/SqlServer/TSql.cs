@@ -672,7 +672,7 @@ static class TSql
 
     /// <summary>
     /// SQL Server's catalog names read from another database, as MariaDB's INFORMATION_SCHEMA gives them:
-    /// master..sysdatabases and sys.databases (name) and db.INFORMATION_SCHEMA.TABLES/COLUMNS, whose TABLE_CATALOG is the database
+    /// master..sysdatabases, sys.databases and master.sys.databases (name; MariaDB's own schemata left out) and db.INFORMATION_SCHEMA.TABLES/COLUMNS, whose TABLE_CATALOG is the database
     /// (MariaDB's TABLE_SCHEMA). Moves i to the name's last token; null for any other token.
     /// </summary>
     static string CatalogView(List<Tok> t, ref int i, int b)
@@ -680,11 +680,11 @@ static class TSql
         if (!(t[i].Kind is TK.Word or TK.QIdent) || !(i + 2 < b && t[i + 1].IsSym("."))) return null;
         int j = i + 2;
         if (t[j].IsSym(".")) j++;
-        else if (j + 1 < b && t[j].Text.Equals("dbo", StringComparison.OrdinalIgnoreCase) && t[j + 1].IsSym(".")) j += 2;
+        else if (j + 1 < b && (t[j].Text.Equals("dbo", StringComparison.OrdinalIgnoreCase) || t[j].Is("sys")) && t[j + 1].IsSym(".")) j += 2;
         string view = null;
-        if (j < b && t[i].Text.Equals("master", StringComparison.OrdinalIgnoreCase) && t[j].Is("sysdatabases")
+        if (j < b && t[i].Text.Equals("master", StringComparison.OrdinalIgnoreCase) && (t[j].Is("sysdatabases") || t[j - 2].Is("sys") && t[j].Is("databases"))
             || j == i + 2 && j < b && t[i].Is("sys") && t[j].Is("databases"))
-            view = "(SELECT SCHEMA_NAME AS name FROM INFORMATION_SCHEMA.SCHEMATA)";
+            view = "(SELECT SCHEMA_NAME AS name FROM INFORMATION_SCHEMA.SCHEMATA WHERE SCHEMA_NAME NOT IN ('information_schema', 'performance_schema', 'mysql', 'sys'))";
         else if (j == i + 2 && j + 2 < b && t[j].Is("INFORMATION_SCHEMA") && t[j + 1].IsSym(".") && (t[j + 2].Is("TABLES") || t[j + 2].Is("COLUMNS")))
         {
             j += 2;

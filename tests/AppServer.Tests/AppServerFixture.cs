@@ -146,6 +146,18 @@ namespace AppServer.Tests
             }
         }
 
+        /// <summary>Runs SQL on the database the server uses, to make data the server's jobs rest on (a backup product).</summary>
+        public void Execute(string sql, params SqlParameter[] parameters)
+        {
+            using (var connection = new SqlConnection(_connectionString))
+            using (var command = new SqlCommand(sql, connection))
+            {
+                command.Parameters.AddRange(parameters);
+                connection.Open();
+                command.ExecuteNonQuery();
+            }
+        }
+
         private static void AddUser(string dataSource, string database, string sid, string name, string group, int groupId)
         {
             using (var connection = new SqlConnection("Data Source=" + dataSource + ";Initial Catalog=" + database + ";User ID=sa;Password=Selrifen-1;Encrypt=False"))

@@ -3,7 +3,7 @@ using Selrifen.DataCollection.Container1.Domain;
 using Selrifen.DataCollection.Container1.Infra.ExtensionMethods;
 using Selrifen.DataCollection.Core.Domain;
 using Selrifen.DataCollection.Core.Infra.Data;
-using Microsoft.Data.SqlClient;
+using System.Data.SqlClient;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
 

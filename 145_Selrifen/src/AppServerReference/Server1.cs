@@ -1,6 +1,7 @@
 // Written from ServerClient (the svcutil client in this folder) and the application server's contract
 // (AppServer.BaseLayer.ISelrifenApplicationServer, 156): the Server1 contract, the message wrappers the client
-// builds and reads, and the endpoint configurations AppServerClient names.
+// builds and reads (a result member where the contract's return type is a type this client has; the members the
+// callers read besides are in Server1.Members.cs, with the endpoint configurations AppServerClient names).
 namespace AppServerReference {
     using System.ServiceModel;
     using System.Xml.Serialization;

@@ -1,6 +1,6 @@
 using Dapper;
 using MediatR;
-using Microsoft.Data.SqlClient;
+using System.Data.SqlClient;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
 using Selrifen.DataCollection.Container1.Domain;
@@ -132,7 +132,7 @@ namespace Selrifen.DataCollection.Container1.Infra.Data.CommandHandlers
 					sqlBulkCopy.ColumnMappings.Add("LastPulledDate", "LastPulledDate");
 					// WriteToServer is synchronous and does not observe the cancellation token.
 					sqlBulkCopy.WriteToServer(request.StorageUnits);
-					_logger.LogTrace("Inserted {rowsCopied} rows into {tempStorageUnitName}.", sqlBulkCopy.RowsCopied, tempStorageUnitName);
+					_logger.LogTrace("Inserted {rowsCopied} rows into {tempStorageUnitName}.", request.StorageUnits.Rows.Count, tempStorageUnitName);
 				}
 
 				_logger.LogTrace("Insert data into {tempStorageUnitAttributeName}", tempStorageUnitAttributeName);
@@ -149,7 +149,7 @@ namespace Selrifen.DataCollection.Container1.Infra.Data.CommandHandlers
 					// Attributes link to units only by StorageUnitKey; the copy does not check
 					// that each key exists in the unit table.
 					sqlBulkCopy.WriteToServer(request.StorageUnitAttributes);
-					_logger.LogTrace("Inserted {rowsCopied} rows into {tempStorageUnitAttributeName}.", sqlBulkCopy.RowsCopied, tempStorageUnitAttributeName);
+					_logger.LogTrace("Inserted {rowsCopied} rows into {tempStorageUnitAttributeName}.", request.StorageUnitAttributes.Rows.Count, tempStorageUnitAttributeName);
 				}
 
 				_logger.LogTrace("Commiting data into final tables");

@@ -1,5 +1,6 @@
 -- msdb of a SQL Server (052 MSSQLNative) as MariaDB tables for the SQL Server stand-in: backup sets, media, files,
--- restores, the error log xp_readerrorlog reads, and SERVERPROPERTY. The collector logs in as collector / sql-secret.
+-- restores, the error log xp_readerrorlog reads, and SERVERPROPERTY; beside it master, model, tempdb, Sales and HR, the
+-- databases sys.databases lists to the collector. The collector logs in as collector / sql-secret.
 DROP DATABASE IF EXISTS msdb;
 CREATE DATABASE msdb;
 USE msdb;
@@ -35,3 +36,9 @@ CREATE USER 'collector'@'localhost' IDENTIFIED BY 'sql-secret';
 CREATE USER 'collector'@'127.0.0.1' IDENTIFIED BY 'sql-secret';
 GRANT SELECT, EXECUTE ON msdb.* TO 'collector'@'localhost';
 GRANT SELECT, EXECUTE ON msdb.* TO 'collector'@'127.0.0.1';
+CREATE DATABASE IF NOT EXISTS master; CREATE DATABASE IF NOT EXISTS model; CREATE DATABASE IF NOT EXISTS tempdb; CREATE DATABASE IF NOT EXISTS Sales; CREATE DATABASE IF NOT EXISTS HR;
+GRANT SELECT ON master.* TO 'collector'@'localhost'; GRANT SELECT ON master.* TO 'collector'@'127.0.0.1';
+GRANT SELECT ON model.* TO 'collector'@'localhost'; GRANT SELECT ON model.* TO 'collector'@'127.0.0.1';
+GRANT SELECT ON tempdb.* TO 'collector'@'localhost'; GRANT SELECT ON tempdb.* TO 'collector'@'127.0.0.1';
+GRANT SELECT ON Sales.* TO 'collector'@'localhost'; GRANT SELECT ON Sales.* TO 'collector'@'127.0.0.1';
+GRANT SELECT ON HR.* TO 'collector'@'localhost'; GRANT SELECT ON HR.* TO 'collector'@'127.0.0.1';

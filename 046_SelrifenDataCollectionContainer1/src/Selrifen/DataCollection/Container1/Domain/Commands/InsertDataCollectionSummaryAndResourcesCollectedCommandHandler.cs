@@ -2,7 +2,7 @@ using Selrifen.DataCollection.Container1.Domain;
 using Selrifen.DataCollection.Core.Infra.Data;
 using Dapper;
 using MediatR;
-using Microsoft.Data.SqlClient;
+using System.Data.SqlClient;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
 using System.Data;
@@ -184,7 +184,7 @@ namespace Selrifen.DataCollection.Container1.Domain.Commands
             // Streaming from the DataTable avoids buffering the whole copy. Cancellation aborts
             // the copy and the caller rolls back.
             await bc.WriteToServerAsync(sourceTable, ct);
-            _logger.LogTrace("Bulk-copy finished → {Table} ({Rows} rows)", destTable, bc.RowsCopied);
+            _logger.LogTrace("Bulk-copy finished → {Table} ({Rows} rows)", destTable, sourceTable.Rows.Count);
         }
         #endregion
 

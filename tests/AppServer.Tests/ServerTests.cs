@@ -1,0 +1,58 @@
+using System;
+using System.Collections;
+using System.Data.SqlClient;
+using System.Linq;
+using Common.Enums;
+using Entities;
+using Xunit;
+
+namespace AppServer.Tests
+{
+    [Collection("AppServer")]
+    public class ServerTests
+    {
+        private readonly AppServerFixture _server;
+
+        public ServerTests(AppServerFixture server)
+        {
+            _server = server;
+        }
+
+        [Fact]
+        public void AdministratorAddsListsEditsRunsAndDeletesServer()
+        {
+            int productId = new Random().Next(100000, 1000000);
+            string productName = "TestBackup" + productId;
+            _server.Execute("INSERT INTO backupproducts (product_id, productname, displayname, plugin_descriptor, properties_definition) VALUES (@id, @name, @name, @descriptor, @schema)",
+                new SqlParameter("@id", productId), new SqlParameter("@name", productName),
+                new SqlParameter("@descriptor", "<Plugin><Capability name=\"BackupActivity\" value=\"yes\"/></Plugin>"),
+                new SqlParameter("@schema", "<Properties><Property propid=\"port\"/><Property propid=\"timezone\"/></Properties>"));
+
+            var properties = new Hashtable
+            {
+                ["hostnode_id"] = 1, ["updatedays"] = 7, ["servergroup_id"] = 0, ["debuglevel"] = 0,
+                ["run_in_progress_with_backup"] = 1, ["disable_all_collections"] = 0, ["servernotes"] = "first",
+                [productName] = new Hashtable { ["port"] = "1556", ["timezone"] = "" },
+            };
+            var added = _server.AsAdmin(c => c.AddServers(properties, new Server { FqName = "Backup01.Test", ProductId = productId }));
+            int id = added.Single().Id.Value;
+            Assert.Contains(_server.AsAdmin(c => c.GetServerList()), s => s.Id == id && s.FqName == "backup01.test");
+
+            // As the edit page sends it: -1 leaves a setting as it is.
+            var edit = new Hashtable
+            {
+                ["hostnode_id"] = -1, ["updatedays"] = -1, ["servergroup_id"] = -1, ["debuglevel"] = -1,
+                ["run_in_progress_with_backup"] = -1, ["disable_all_collections"] = -1, ["servernotes"] = "second", ["remediateurltemplate"] = "", ["enable_inventory_mapping"] = false,
+                ["hostnode_dict"] = new Hashtable { [productName] = -1 }, [productName] = new Hashtable { ["port"] = "1557" },
+            };
+            Assert.Equal(EDBResult.Success, _server.AsAdmin(c => c.EditServers(edit, id)));
+            Assert.Contains("1557", _server.AsAdmin(c => c.GetXMLServerPropertiesByServerId(id)));
+
+            Assert.Equal(EDBResult.Success, _server.AsAdmin(c => c.RunServerUpdate(id, "BackupActivity", null, null, null)));
+            Assert.Equal(EDBResult.ServerAlreadyInQueue, _server.AsAdmin(c => c.RunServerUpdate(id, "BackupActivity", null, null, null)));
+
+            Assert.Equal(EDBResult.Success, _server.AsAdmin(c => c.DeleteServers(id)));
+            Assert.DoesNotContain(_server.AsAdmin(c => c.GetServerList()), s => s.Id == id);
+        }
+    }
+}
