@@ -2,7 +2,7 @@
 -- user group may not run (report security), which AppServer.Security reads for every user who isn't an administrator,
 -- and the audit log of changes made through it, and the collection runs users request of a backup server.
 -- Callers: 122_DAL ReportSecurityDAL, AuditLogDAL, ServerDAL (RunUpdate, CheckServerConnectionStatus),
--- ScheduleGroupDAL (EnsureScheduleCommands), ServerScheduleDAL.
+-- ScheduleGroupDAL (EnsureScheduleCommands), ServerScheduleDAL, RuleGroupDAL, RuleDAL.
 
 -- usergroup: 0 Administrator, 1 Operator, 2 Standard User, 3 Restricted User (098 User's group mapping).
 CREATE TABLE zreportsecurity (
@@ -29,6 +29,28 @@ CREATE TABLE zauditlogchange (
   friendlycolumnname VARCHAR(255) NULL,
   value TEXT NULL,
   oldvalue TEXT NULL
+);
+
+-- Rule groups and the rules in them, each group and each rule within its group ranked by its evaluation order (1, 2,
+-- ...); a rule's client search pattern picks the clients it puts in its zones. Callers: 122_DAL RuleGroupDAL, RuleDAL.
+CREATE TABLE zrulegroup (
+  group_id INT AUTO_INCREMENT PRIMARY KEY,
+  groupname VARCHAR(255) NOT NULL,
+  group_evaluationorder INT NOT NULL
+);
+
+CREATE TABLE zrule (
+  rule_id INT AUTO_INCREMENT PRIMARY KEY,
+  group_id INT NOT NULL,
+  evaluationorder INT NOT NULL,
+  rulename VARCHAR(255) NOT NULL,
+  spclientsearchpattern TEXT NULL,
+  querycriteriaset_id INT NOT NULL DEFAULT 0,
+  owner_id INT NULL,
+  pricelist_id INT NULL,
+  slaprofile_id INT NULL,
+  timezone_id INT NULL,
+  search_filter TEXT NULL
 );
 
 -- Server groups and the group each backup server belongs to (none: "Unassigned"). Callers: 122_DAL ServerDAL,
@@ -86,8 +108,8 @@ BEGIN
 END //
 
 -- errorcode: 0 queued (its id in request_id), 5 the server has that run still pending, 7 no such server or update type.
-CREATE PROCEDURE UmpRunServerUpdate(IN p_server_id INT, IN p_username VARCHAR(255), IN p_commandtype VARCHAR(100), IN fromDate DATETIME(3),
-                                    IN toDate DATETIME(3), IN p_timeout VARCHAR(20), OUT p_request_id INT, OUT errorcode INT)
+CREATE PROCEDURE UmpRunServerUpdate(IN p_server_id INT, IN p_username VARCHAR(255), IN p_commandtype VARCHAR(100), IN p_fromDate DATETIME(3),
+                                    IN p_toDate DATETIME(3), IN p_timeout VARCHAR(20), OUT p_request_id INT, OUT errorcode INT)
 BEGIN
   DECLARE v_commandtype_id INT DEFAULT NULL;
   SET p_request_id = 0;
@@ -98,7 +120,7 @@ BEGIN
     SET errorcode = 5;
   ELSE
     INSERT INTO zrequests (server_id, commandtype_id, username, fromdate, todate, timeout)
-    VALUES (p_server_id, v_commandtype_id, p_username, fromDate, toDate, p_timeout);
+    VALUES (p_server_id, v_commandtype_id, p_username, p_fromDate, p_toDate, p_timeout);
     SET p_request_id = LAST_INSERT_ID();
     SET errorcode = 0;
   END IF;
@@ -124,6 +146,94 @@ BEGIN
   FROM zschedulecommand c JOIN zcommandtypes t ON t.commandtype_id = c.commandtype_id
   WHERE c.server_id = p_server_id AND (IFNULL(command_type, '') = '' OR t.commandtype = command_type)
   ORDER BY t.commandtype;
+END //
+
+-- errorcode: 0 added (its id in groupId), 5 a group of that name exists.
+CREATE PROCEDURE UmpAddRuleGroup(IN p_groupName VARCHAR(255), OUT groupId INT, OUT errorcode INT)
+BEGIN
+  SET groupId = 0;
+  IF EXISTS (SELECT 1 FROM zrulegroup WHERE groupname = p_groupName) THEN
+    SET errorcode = 5;
+  ELSE
+    INSERT INTO zrulegroup (groupname, group_evaluationorder)
+    SELECT p_groupName, IFNULL(MAX(group_evaluationorder), 0) + 1 FROM zrulegroup;
+    SET groupId = LAST_INSERT_ID();
+    SET errorcode = 0;
+  END IF;
+END //
+
+CREATE PROCEDURE UmpGetRuleGroups()
+BEGIN
+  SELECT group_id, groupname, group_evaluationorder FROM zrulegroup ORDER BY group_evaluationorder;
+END //
+
+CREATE PROCEDURE UmpGetRuleGroupById(IN groupId INT)
+BEGIN
+  SELECT group_id, groupname, group_evaluationorder FROM zrulegroup WHERE group_id = groupId;
+END //
+
+-- errorcode: 0 added last in its group (its id in ruleID), 5 the group has a rule of that name, 7 no such group.
+CREATE PROCEDURE UmpAddRule(IN p_ruleName VARCHAR(255), IN spClient TEXT, IN qcsID INT, IN ownerID INT, IN pricelistID INT,
+                            IN slaprofileID INT, IN groupID INT, IN timezoneID INT, IN searchFilter TEXT, OUT ruleID INT, OUT errorcode INT)
+BEGIN
+  SET ruleID = 0;
+  IF NOT EXISTS (SELECT 1 FROM zrulegroup WHERE group_id = groupID) THEN
+    SET errorcode = 7;
+  ELSEIF EXISTS (SELECT 1 FROM zrule WHERE group_id = groupID AND rulename = p_ruleName) THEN
+    SET errorcode = 5;
+  ELSE
+    INSERT INTO zrule (group_id, evaluationorder, rulename, spclientsearchpattern, querycriteriaset_id, owner_id, pricelist_id, slaprofile_id,
+                       timezone_id, search_filter)
+    SELECT groupID, IFNULL(MAX(evaluationorder), 0) + 1, p_ruleName, spClient, IFNULL(qcsID, 0), ownerID, pricelistID, slaprofileID,
+           timezoneID, searchFilter
+    FROM zrule WHERE group_id = groupID;
+    SET ruleID = LAST_INSERT_ID();
+    SET errorcode = 0;
+  END IF;
+END //
+
+-- errorcode: 0 saved, 5 another rule of the group has that name, 7 no such rule.
+CREATE PROCEDURE UmpUpdateRule(IN ruleID INT, IN evalOrder INT, IN p_ruleName VARCHAR(255), IN spClient TEXT, IN qcsID INT, IN ownerID INT,
+                               IN pricelistID INT, IN slaprofileID INT, IN groupID INT, IN timezoneID INT, IN searchFilter TEXT, OUT errorcode INT)
+BEGIN
+  IF NOT EXISTS (SELECT 1 FROM zrule WHERE rule_id = ruleID) THEN
+    SET errorcode = 7;
+  ELSEIF EXISTS (SELECT 1 FROM zrule WHERE group_id = groupID AND rulename = p_ruleName AND rule_id <> ruleID) THEN
+    SET errorcode = 5;
+  ELSE
+    UPDATE zrule SET evaluationorder = evalOrder, rulename = p_ruleName, spclientsearchpattern = spClient, querycriteriaset_id = IFNULL(qcsID, 0),
+           owner_id = ownerID, pricelist_id = pricelistID, slaprofile_id = slaprofileID, group_id = groupID, timezone_id = timezoneID,
+           search_filter = searchFilter
+    WHERE rule_id = ruleID;
+    SET errorcode = 0;
+  END IF;
+END //
+
+-- groupId: the group the rule was in, which the caller reranks.
+CREATE PROCEDURE UmpDeleteRule(IN ruleId INT, OUT groupId INT)
+BEGIN
+  SET groupId = (SELECT group_id FROM zrule WHERE rule_id = ruleId);
+  DELETE FROM zrule WHERE rule_id = ruleId;
+END //
+
+CREATE PROCEDURE UmpRerankRulesInGroup(IN groupId INT)
+BEGIN
+  SET @rank = 0;
+  UPDATE zrule SET evaluationorder = (@rank := @rank + 1) WHERE group_id = groupId ORDER BY evaluationorder, rule_id;
+END //
+
+CREATE PROCEDURE UmpGetRuleById(IN ruleId INT)
+BEGIN
+  SELECT rule_id, evaluationorder, rulename, spclientsearchpattern, querycriteriaset_id, owner_id, pricelist_id, slaprofile_id, timezone_id,
+         group_id, search_filter
+  FROM zrule WHERE rule_id = ruleId;
+END //
+
+CREATE PROCEDURE UmpGetRulesByGroupId(IN groupId INT)
+BEGIN
+  SELECT rule_id, evaluationorder, rulename, spclientsearchpattern, querycriteriaset_id, owner_id, pricelist_id, slaprofile_id, timezone_id,
+         group_id, search_filter
+  FROM zrule WHERE group_id = groupId ORDER BY evaluationorder;
 END //
 
 DELIMITER ;

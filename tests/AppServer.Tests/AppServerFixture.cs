@@ -8,6 +8,7 @@ using System.Net.Sockets;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.Threading;
+using System.Transactions;
 using AppServer.BaseLayer;
 
 namespace AppServer.Tests
@@ -146,9 +147,14 @@ namespace AppServer.Tests
             }
         }
 
-        /// <summary>Runs SQL on the database the server uses, to make data the server's jobs rest on (a backup product).</summary>
+        /// <summary>
+        /// Runs SQL on the database the server uses, to make data the server's jobs rest on (a backup product). Outside
+        /// any ambient transaction: after a call through Mono's WCF client the test thread holds one that is never
+        /// committed, and the row would go with it.
+        /// </summary>
         public void Execute(string sql, params SqlParameter[] parameters)
         {
+            using (new TransactionScope(TransactionScopeOption.Suppress))
             using (var connection = new SqlConnection(_connectionString))
             using (var command = new SqlCommand(sql, connection))
             {

@@ -17,7 +17,7 @@ namespace RunAIServices.ServiceReference1 {
         }
         
         public void AITrainingModels(int requestId, string serviceName) {
-            base.Channel.AITrainingModels(requestId, serviceName);
+            base.Channel.AITraining(requestId, serviceName);
         }
         
         public void AIPredictions(int requestId, string serviceName) {

@@ -1,0 +1,15 @@
+namespace VmClientMapping.ServiceReference1 {
+    
+    // The client of the application server's contract (AppServer.BaseLayer.ISelrifenApplicationServer, "Server1"),
+    // with the operation this tool calls.
+    public class Server1Client : System.ServiceModel.ClientBase<AppServer.BaseLayer.ISelrifenApplicationServer> {
+        
+        public Server1Client(string endpointConfigurationName, System.ServiceModel.EndpointAddress remoteAddress) : 
+                base(endpointConfigurationName, remoteAddress) {
+        }
+        
+        public int LaunchVmClientMapping(int requestId) {
+            return base.Channel.LaunchVmClientMapping(requestId);
+        }
+    }
+}
