@@ -44,14 +44,17 @@ public class BaseProgram
         new CommandLineBuilder(new RootDataCollectionCommand());
 
     /// <summary>
-    /// Settings come from the environment and appsettings.json; the raw arguments are not added as configuration
-    /// (single-dash options such as "-sc" are not configuration switches), they are parsed by the command line,
-    /// and the --db-* options given override the database settings.
+    /// Settings come from appsettings.json, the environment and the installation's registry key DCS\Install (the
+    /// database's ServerName, Instance, DatabaseName, DbAuthType, UserName, UserPassword and the DatabaseProvider the
+    /// installer writes there); the raw arguments are not added as configuration (single-dash options such as "-sc"
+    /// are not configuration switches), they are parsed by the command line, and the --db-* options given override
+    /// the database settings.
     /// </summary>
     protected static IHostBuilder CreateHostBuilder(HostBuilderConfig config) =>
         Host.CreateDefaultBuilder()
             .ConfigureAppConfiguration((context, builder) =>
-                builder.AddInMemoryCollection(DatabaseOptions(context.GetInvocationContext().ParseResult)))
+                builder.Add(new RegistryConfigurationSource(RegistryConfigurationSource.MakeRegistryKeyName("Install")))
+                    .AddInMemoryCollection(DatabaseOptions(context.GetInvocationContext().ParseResult)))
             .ConfigureServices((context, services) =>
             {
                 services.AddDataCollectionEnviromentConfig();

@@ -92,7 +92,8 @@ static class TSql
                 i++;
                 while (i < n) { if (sql[i] == close) { if (i + 1 < n && sql[i + 1] == close) { sb.Append(close); i += 2; } else break; } else sb.Append(sql[i++]); }
                 i++;
-                toks.Add(new Tok(TK.QIdent, sb.ToString()));
+                // [#t] is the temporary table #t, as in SQL Server.
+                toks.Add(new Tok(sb.Length > 0 && sb[0] == '#' ? TK.Temp : TK.QIdent, sb.ToString()));
                 continue;
             }
             if (c == '@' || c == '#')

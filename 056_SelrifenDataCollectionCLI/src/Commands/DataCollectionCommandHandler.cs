@@ -61,7 +61,7 @@ public abstract class DataCollectionCommandHandler : ICommandHandler
         {
             requestTimeoutInMinutes = int.Parse(_configuration["RequestTimeoutInMinutes"]);
         }
-        var watcher = new TimeoutWatcher(_logger, requestTimeoutInMinutes);
+        var watcher = new TimeoutWatcher(_logger, TimeSpan.FromMinutes(requestTimeoutInMinutes).TotalSeconds);
 
         // Starts as failure; only a complete run sets 0, so every caught exception leaves 1.
         var exitCode = 1;

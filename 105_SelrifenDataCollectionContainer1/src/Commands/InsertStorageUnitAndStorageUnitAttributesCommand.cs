@@ -16,8 +16,8 @@ namespace Selrifen.DataCollection.Container1.Domain.Commands
 
         public InsertStorageUnitAndStorageUnitAttributesCommand()
         {
-            // Table name keeps the dbo schema prefix ahead of the temporary table name.
-            const string TableNameStorageUnit = "dbo.#StorageUnit_Stg";
+            // A temporary table: the handler creates it under this name (one bracketed identifier) and bulk-copies into it.
+            const string TableNameStorageUnit = "#StorageUnit_Stg";
             StorageUnits = new DataTable(TableNameStorageUnit);
             // Most columns take their name and type from the entity properties, so renaming or
             // retyping a property changes the table layout.
@@ -29,7 +29,7 @@ namespace Selrifen.DataCollection.Container1.Domain.Commands
             // LastPulledDate has no matching entity property here, so its column is added by hand.
             StorageUnits.Columns.Add("LastPulledDate", typeof(DateTime));
 
-            const string TableNameStorageUnitAttribute = "dbo.#StorageUnitAttribute_Stg";
+            const string TableNameStorageUnitAttribute = "#StorageUnitAttribute_Stg";
             StorageUnitAttributes = new DataTable(TableNameStorageUnitAttribute);
             StorageUnitAttributes.AddColumnFromTypeProperty(typeof(StorageUnitAttribute), nameof(StorageUnitAttribute.StorageUnitKey));
             StorageUnitAttributes.AddColumnFromTypeProperty(typeof(StorageUnitAttribute), nameof(StorageUnitAttribute.Tier));
