@@ -76,6 +76,9 @@ CREATE TABLE zrequests (
   fromdate DATETIME(3) NULL,
   todate DATETIME(3) NULL,
   timeout VARCHAR(20) NULL,
+  hostnode_id INT NULL,
+  snapshotfile VARCHAR(1000) NULL,
+  parent_request_id INT NULL,
   statuscode TINYINT UNSIGNED NOT NULL DEFAULT 3,
   errormessagetext TEXT NULL,
   daterequested DATETIME(3) NOT NULL DEFAULT CURRENT_TIMESTAMP(3)
@@ -109,7 +112,8 @@ END //
 
 -- errorcode: 0 queued (its id in request_id), 5 the server has that run still pending, 7 no such server or update type.
 CREATE PROCEDURE UmpRunServerUpdate(IN p_server_id INT, IN p_username VARCHAR(255), IN p_commandtype VARCHAR(100), IN p_fromDate DATETIME(3),
-                                    IN p_toDate DATETIME(3), IN p_timeout VARCHAR(20), OUT p_request_id INT, OUT errorcode INT)
+                                    IN p_toDate DATETIME(3), IN p_timeout VARCHAR(20), IN p_hostnode_id INT, IN p_snapshotfile VARCHAR(1000),
+                                    IN p_parent_request_id INT, OUT p_request_id INT, OUT errorcode INT)
 BEGIN
   DECLARE v_commandtype_id INT DEFAULT NULL;
   SET p_request_id = 0;
@@ -119,8 +123,8 @@ BEGIN
   ELSEIF EXISTS (SELECT 1 FROM zrequests r WHERE r.server_id = p_server_id AND r.commandtype_id = v_commandtype_id AND r.statuscode IN (1, 3)) THEN
     SET errorcode = 5;
   ELSE
-    INSERT INTO zrequests (server_id, commandtype_id, username, fromdate, todate, timeout)
-    VALUES (p_server_id, v_commandtype_id, p_username, p_fromDate, p_toDate, p_timeout);
+    INSERT INTO zrequests (server_id, commandtype_id, username, fromdate, todate, timeout, hostnode_id, snapshotfile, parent_request_id)
+    VALUES (p_server_id, v_commandtype_id, p_username, p_fromDate, p_toDate, p_timeout, p_hostnode_id, p_snapshotfile, p_parent_request_id);
     SET p_request_id = LAST_INSERT_ID();
     SET errorcode = 0;
   END IF;

@@ -53,6 +53,9 @@ namespace Selrifen.DataCollection.CLI.Tests
                 Assert.Equal(new[] { $"800|500|{serverId}", $"1000|600|{serverId}" },
                     run.Sqlite(uploaded, "SELECT Capacity, Used, ServerId FROM StorageUnit ORDER BY Capacity"));
                 Assert.Single(run.Snapshots("upload"), f => Path.GetFileName(f) == Path.GetFileName(uploaded));
+                // The central collector is asked to load it: a Storage request naming the snapshot file.
+                Assert.EndsWith(Path.GetFileName(uploaded), run.Sql(
+                    "SELECT r.snapshotfile FROM zrequests r JOIN zcommandtypes t ON t.commandtype_id = r.commandtype_id WHERE t.commandtype = 'Storage'").Single());
             }
         }
 
