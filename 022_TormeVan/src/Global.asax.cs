@@ -10,7 +10,6 @@ using System.Threading;
 using System.Diagnostics;
 using System.Security.Principal;
 using System.Net.NetworkInformation;
-using LicenseLibrary;
 using TormeVan.Common.SessionHelper;
 using System.ServiceModel;
 using TormeVan.Security;
@@ -83,7 +82,7 @@ namespace TormeVan
             {
                 // Access denied during session setup signs the user out and ends the request with
                 // a redirect; the license bar flag is then left unset.
-                SessionHelper.InitializeSession(logErrors: false);
+                SessionHelper.InitializeSession(false);
             }
             catch (SecurityAccessDeniedException ex)
             {
@@ -187,7 +186,7 @@ namespace TormeVan
                 client.Open();
                 validation = client.ValidateDashboardExportToken(exportToken);
             }
-            catch (FaultException<UnauthorizedFault> fuEx)
+            catch (FaultException<AppServer.FaultContracts.UnauthorizedFault> fuEx)
             {
                 Log.Error("PostAuthenticateRequest: ValidateDashboardExportToken fault: " + fuEx.Message);
                 return false;

@@ -1,7 +1,6 @@
 using System.Linq;
 using System;
 using AppServer.DataContracts;
-using LicenseEnforcer;
 using Newtonsoft.Json.Linq;
 using TormeVan.CommonUI;
 using Common;

@@ -10,7 +10,6 @@ namespace TormeVan
     using TormeVan.Common.SessionHelper;
     using TormeVan.Security;
     using TormeVan.CommonUI;
-    using TormeVan.Resources;
 
     using System.Web.UI.WebControls;
     using System.Data;
@@ -282,7 +281,7 @@ namespace TormeVan
                 System.Diagnostics.Trace.WriteLine(DateTime.Now.ToString() + " - " + (string.IsNullOrEmpty(e.Exception.Message) ? "UNKNOWN" : e.Exception.Message) + " at:\n" + (string.IsNullOrEmpty(e.Exception.StackTrace) ? "UNKNOWN" : e.Exception.StackTrace));
             }
             else
-            { ScriptManager1.AsyncPostBackErrorMessage = Exceptions.UnknownException; }
+            { ScriptManager1.AsyncPostBackErrorMessage = Resources.Exceptions.UnknownException; }
         }
 
         protected override void OnPreRender(EventArgs e)
@@ -549,7 +548,7 @@ namespace TormeVan
                 ((MainPage)this.Page).LoadPage(null);
             }
 
-            SessionHelper.EnsureInitialized();
+            SessionHelper.EnsureInitialized(false);
             string userSid = SelrifenIdentity.GetUserSid();
             var container = SessionHelper.Container;
             // Feedback is requested only when both the session container and the service allow

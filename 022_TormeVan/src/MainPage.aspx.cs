@@ -7,11 +7,9 @@ using System.Web.UI.WebControls;
 using TormeVan.Factories;
 using TormeVan.CommonUI;
 using TormeVan.Base;
-using LicenseLibrary;
 using System.Text.RegularExpressions;
 using AppServer.DataContracts;
 using AppServer.FaultContracts;
-using TormeVan.Modules.AdministrationPanels;
 using System.Security;
 using TormeVan.Common.SessionHelper;
 

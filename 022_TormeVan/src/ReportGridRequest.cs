@@ -132,7 +132,7 @@ namespace TormeVan
             return bRet;
         }
 
-        public ReportStatus UpdatePageIndex(System.Data.SQLite.SQLiteConnection db, PelroRix.Report report)
+        public ReportStatus UpdatePageIndex(System.Data.SQLite.SQLiteConnection db, global::Entities.Reports.Report report)
         {
             ReportStatus cacheStatus = new ReportStatus(db);
             var oldCacheStatus = cacheStatus.LoadCacheStatus;

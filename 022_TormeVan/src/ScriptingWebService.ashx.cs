@@ -4,7 +4,6 @@ using System.Linq;
 using System.Web;
 using System.Web.Script.Serialization;
 using System.IO;
-using Common.Util;
 using System.Security.Principal;
 using System.Reflection;
 using System.Web.Services;

@@ -75,15 +75,14 @@ namespace TormeVan
                 {
                     // Removes null entries and entries whose text is empty or whitespace. For
                     // example, { 5, "", null, " " } becomes { 5 }.
-                    criteriaItem.Values = criteriaItem.Values.Where(value => value != null && !string.IsNullOrWhiteSpace(value.ToString())).ToArray();
-                    criteriaItem.ExtensionData = null;
+                    criteriaItem.Values = new List<object>(criteriaItem.Values.Where(value => value != null && !string.IsNullOrWhiteSpace(value.ToString())).ToArray());
                 }
             }
 
             // Entries left with no values after the blank-value filter are dropped, so a criterion
             // whose values are all null or whitespace counts as never stored and later falls back
             // to an empty QueryCriteriaItem.
-            storedCriteriaValues = storedCriteriaValues.Where(p => p.Value.Values.Length > 0).ToDictionary(p => p.Key, p => p.Value);
+            storedCriteriaValues = storedCriteriaValues.Where(p => p.Value.Values.Count > 0).ToDictionary(p => p.Key, p => p.Value);
 
             Report derivedReport = logger.TimeFunction($"GetReportByGUID{detailedCaption}", () =>
             {
@@ -182,7 +181,7 @@ namespace TormeVan
                                     // Values from later qualified keys are appended and duplicates
                                     // removed. For example, { 1, 2 } merged with { 2, 3 } gives {
                                     // 1, 2, 3 }.
-                                    storedCriteriaValues[multikeyCriteriaName].Values = newValues.Distinct().ToArray();
+                                    storedCriteriaValues[multikeyCriteriaName].Values = new List<object>(newValues.Distinct().ToArray());
                                 }
                                 if (storedCriteriaValues.ContainsKey(newStoredCriteriaKey))
                                 {
@@ -194,11 +193,11 @@ namespace TormeVan
                                         // the entries that follow.
                                         var newDisplayValues = storedCriteriaValues[multikeyCriteriaName].DisplayValues.ToList();
                                         newDisplayValues.AddRange(storedCriteriaValues[newStoredCriteriaKey].DisplayValues);
-                                        storedCriteriaValues[multikeyCriteriaName].DisplayValues = newDisplayValues.Distinct().ToArray();
+                                        storedCriteriaValues[multikeyCriteriaName].DisplayValues = new List<string>(newDisplayValues.Distinct().ToArray());
                                     }
                                     if (storedCriteriaValues[multikeyCriteriaName].DisplayValues == null)
                                     {
-                                        storedCriteriaValues[multikeyCriteriaName].DisplayValues = new string[] { };
+                                        storedCriteriaValues[multikeyCriteriaName].DisplayValues = new List<string> { };
                                     }
                                 }
                                 // The qualified key is removed once it is merged, so each value is

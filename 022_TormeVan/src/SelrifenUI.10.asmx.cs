@@ -1,16 +1,13 @@
 using Selrifen.Reporting;
 using TormeVan.PelroRix;
 using TormeVan.CommonUI;
-using TormeVan.Models;
 using TormeVan.Security;
-using TormeVan.ViewModels;
 using Common;
 using Common.Crypto;
 using log4net;
 using log4net.Appender;
 using log4net.Config;
 using log4net.Repository.Hierarchy;
-using Bellefen.MessageBroadcaster.WebApplication_CS.CommonUI;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -68,7 +65,7 @@ namespace TormeVan
         [WebMethod]
         public string GetWebServerLogPath()
         {
-            return LogConfigHelper.ReadLogPathFromFile(Server.MapPath("~/WebUILogger.config"), Server.MapPath("~/"));
+            return LogConfigHelper.ReadLogPathFromFile(HttpContext.Current.Server.MapPath("~/WebUILogger.config"), HttpContext.Current.Server.MapPath("~/"));
         }
 
         [WebMethod]
@@ -106,7 +103,7 @@ namespace TormeVan
 
         private void ReconfigureLogPath(string webServerLogPath)
         {
-            var configFile = Server.MapPath("~/WebUILogger.config");
+            var configFile = HttpContext.Current.Server.MapPath("~/WebUILogger.config");
 
             LogConfigHelper.RewriteLogPath(configFile, webServerLogPath);
 
@@ -254,7 +251,7 @@ namespace TormeVan
         /// <summary>
         /// Retrieves the Dashboard Settings
         /// </summary>
-        /// <returns>PelroRix.DashboardSettings containing all Dashboard settings</returns>
+        /// <returns>global::BLL.Dashboard.Config.DashboardSettings containing all Dashboard settings</returns>
         [WebMethod]
         public DashboardSettings DashboardSettingsRead()
         {
@@ -264,7 +261,7 @@ namespace TormeVan
         /// <summary>
         /// Updates rows in Dashboard Settings
         /// </summary>
-        /// <param name="settings">PelroRix.DashboardSettings containing all Dashboard settings</param>
+        /// <param name="settings">global::BLL.Dashboard.Config.DashboardSettings containing all Dashboard settings</param>
         [WebMethod]
         public void DashboardSettingsUpdate(DashboardSettings settings)
         {
@@ -274,7 +271,7 @@ namespace TormeVan
         /// <summary>
         /// Retrieves the Export Settings config settings.
         /// </summary>
-        /// <returns>TormeVan.PelroRix.ExportUNCPathSettings</returns>
+        /// <returns>global::BLL.Config.Settings.ExportUNCPath.ExportUNCPathSettings</returns>
         [WebMethod]
         public ExportUNCPathSettings GetExportSettings()
         {

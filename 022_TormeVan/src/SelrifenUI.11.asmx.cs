@@ -2,13 +2,9 @@ using AppServer.DataContracts;
 using AppServer.FaultContracts;
 using TormeVan.PelroRix;
 using TormeVan.CommonUI;
-using TormeVan.CommonUI.SummaryTrends.Charts.PieDonutGraph;
-using TormeVan.ReportBase;
-using TormeVan.ReportControl;
 using TormeVan.Security;
 using Common;
 using Entities;
-using LicenseLibrary;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
 using System;
@@ -24,7 +20,6 @@ using System.Web.UI.DataVisualization.Charting;
 using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Schema;
-using static LicenseLibrary.LicenseData;
 
 namespace TormeVan
 {

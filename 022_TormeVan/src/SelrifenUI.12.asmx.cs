@@ -7,15 +7,10 @@ using System.Runtime.Serialization.Json;
 using System.Web.Services;
 using System.Web.UI.DataVisualization.Charting;
 
-using LicenseLibrary;
 
 using TormeVan.PelroRix;
 using TormeVan.CommonUI;
-using TormeVan.CommonUI.Export;
-using TormeVan.DomainSpecific;
-using TormeVan.App_GlobalResources;
 
-using Selrifen.Common.Resources.Documentation.Functions;
 using System.Text.RegularExpressions;
 
 using log4net;
@@ -37,7 +32,7 @@ namespace TormeVan
         /// With no DCU package, the first package in the list is used. Returns null for a null or
         /// empty list, or when neither condition finds a package.
         /// </summary>
-        private static PelroRix.Package GetDefaultRdcUpgradePackage(List<PelroRix.Package> packageList, List<PelroRix.DUS> rdcItems)
+        private static global::Entities.Package GetDefaultRdcUpgradePackage(List<global::Entities.Package> packageList, List<global::Entities.DUS> rdcItems)
         {
             if (packageList == null || !packageList.Any())
             {
@@ -46,7 +41,7 @@ namespace TormeVan
 
             // Package types are matched case-insensitively, and only the first DCU entry in list
             // order is considered.
-            PelroRix.Package dcuPackage = packageList.FirstOrDefault(it => string.Equals(it.Type, "DCU", StringComparison.InvariantCultureIgnoreCase));
+            global::Entities.Package dcuPackage = packageList.FirstOrDefault(it => string.Equals(it.Type, "DCU", StringComparison.InvariantCultureIgnoreCase));
             if (dcuPackage == null)
             {
                 return packageList.FirstOrDefault();
@@ -70,11 +65,11 @@ namespace TormeVan
         /// Narrows the collectors to those the chosen package can upgrade. A null package or null
         /// list gives an empty list, so the page shows nothing when no default package exists.
         /// </summary>
-        private static List<PelroRix.DUS> GetPackageCompatibleRdcItems(PelroRix.Package package, List<PelroRix.DUS> rdcItems)
+        private static List<global::Entities.DUS> GetPackageCompatibleRdcItems(global::Entities.Package package, List<global::Entities.DUS> rdcItems)
         {
             if (package == null || rdcItems == null)
             {
-                return new List<PelroRix.DUS>();
+                return new List<global::Entities.DUS>();
             }
 
             string packageReleaseBase = GetPackageReleaseBase(package);
@@ -103,7 +98,7 @@ namespace TormeVan
             return rdcItems;
         }
 
-        private static string GetPackageReleaseBase(PelroRix.Package package)
+        private static string GetPackageReleaseBase(global::Entities.Package package)
         {
             // The release base from EnumBuild takes priority; the file name is consulted only when
             // EnumBuild is blank or has fewer than three dot parts.
@@ -174,8 +169,8 @@ namespace TormeVan
         {
             // Both lists come from the back-end client; the default package is chosen before
             // filtering because the filter depends on which package was picked.
-            List<PelroRix.DUS> upgradableRdcItems = ClientExecutorHolder.Holder.Client.GetUpgradableRdcItems();
-            PelroRix.Package defaultRdcUpgradePackage = GetDefaultRdcUpgradePackage(ClientExecutorHolder.Holder.Client.GetRdcUpgradePackageList(), upgradableRdcItems);
+            List<global::Entities.DUS> upgradableRdcItems = ClientExecutorHolder.Holder.Client.GetUpgradableRdcItems();
+            global::Entities.Package defaultRdcUpgradePackage = GetDefaultRdcUpgradePackage(ClientExecutorHolder.Holder.Client.GetRdcUpgradePackageList(), upgradableRdcItems);
             upgradableRdcItems = GetPackageCompatibleRdcItems(defaultRdcUpgradePackage, upgradableRdcItems);
             List<Object> result = new List<Object>();
 
@@ -189,7 +184,7 @@ namespace TormeVan
         }
 
         [WebMethod]
-        public PelroRix.Package GetLatestDcfuRdcPackage()
+        public global::Entities.Package GetLatestDcfuRdcPackage()
         {
             return ClientExecutorHolder.Holder.Client.GetLatestDcfuRdcPackage();
         }

@@ -1,9 +1,7 @@
 using Common;
-using Common.SelrifenWebServices;
 using Common.Extensions;
 using log4net.Repository.Hierarchy;
 using System.Linq;
-using LicenseLibrary;
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
@@ -18,12 +16,9 @@ using TormeVan.PelroRix;
 using TormeVan.Common;
 using TormeVan.Common.SessionHelper;
 using TormeVan.CommonUI;
-using TormeVan.ReportRepository;
-using System.MSChart;
-using TormeVan.Properties;
+using static System.MSChart;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using TormeVan.UserManagement;
 
 using SessionHelper = TormeVan.Common.SessionHelper.SessionHelper;
 using System.ServiceModel.Channels;
@@ -54,6 +49,8 @@ namespace TormeVan
 {
 	public partial class SelrifenUI : ScriptingWebService, System.Web.SessionState.IReadOnlySessionState
 	{
+#if ROWS_TO_READ_TWIN
+		// Twin of SelrifenUI.2.cs's RowsToReadBeforeRendering (appSetting RowsToReadBeforeRendering, default 200), which is built.
 		/// <summary>
 		/// The maximum rows to read before deciding sending content from local temporary database to the UI
 		/// </summary>
@@ -64,6 +61,7 @@ namespace TormeVan
 				return global::Common.Utils.DefaultRowsToReadBeforeRendering;
 			}
 		}
+#endif
 
 
 		[WebMethod]
@@ -120,8 +118,8 @@ namespace TormeVan
 								Qualifier = qualifiedName.Split('.')[1],
 								IsNegated = criteriaWithQualifier.Value.IsNegated,
 								IsTextFilter = criteriaWithQualifier.Value.IsTextFilter,
-								DisplayValues = new string[] { name },
-								Values = new object[] { id }
+								DisplayValues = new List<string> { name },
+								Values = new List<object> { id }
 							});
 						}
 						else
@@ -129,14 +127,14 @@ namespace TormeVan
 							// append to existing values
 							List<object> values2 = criteria[qualifiedName].Values.ToList();
 							values2.Add(id);
-							criteria[qualifiedName].Values = values2.ToArray();
+							criteria[qualifiedName].Values = new List<object>(values2.ToArray());
 
 							item = FindItemWithQualifiedNameAndId(qualifierValues, qualifiedName, id);
 							if (item != null)
 							{
 								List<string> disValues = criteria[qualifiedName].DisplayValues.ToList();
 								disValues.Add(item.Name);
-								criteria[qualifiedName].DisplayValues = disValues.ToArray();
+								criteria[qualifiedName].DisplayValues = new List<string>(disValues.ToArray());
 							}
 						}
 					}
@@ -154,7 +152,7 @@ namespace TormeVan
 			// Convert date criteria back to DateTime unless they are still in the serialized "/Date(" form.
 			foreach (var item in criteria.Where(criteriaItem => criteriaItem.Key == "FromDatetime" || criteriaItem.Key == "ToDatetime"))
 			{
-				if ((item.Value.Values != null && item.Value.Values.Length > 0))
+				if ((item.Value.Values != null && item.Value.Values.Count > 0))
 				{
 					// Values still in the serialized "/Date(" form are left as strings. Any other
 					// form is parsed into a DateTime and throws if it cannot be parsed.
@@ -173,7 +171,7 @@ namespace TormeVan
 
 				if (item.Value.Values != null)
 				{
-					for (int index = 0; index < item.Value.Values.Length; index++)
+					for (int index = 0; index < item.Value.Values.Count; index++)
 					{
 						var value = item.Value.Values[index];
 
@@ -404,7 +402,7 @@ namespace TormeVan
 					using (SQLiteCommand AddRec = sqliteConn.CreateCommand())
 					{
 						AddRec.CommandText = "UPDATE reportStatus SET status = @status, totalRecords = (SELECT COUNT(*) FROM reportData);";
-						AddRec.Parameters.Add(new SQLiteParameter("@status", (int)ReportStatus.Completed));
+						AddRec.Parameters.Add(new SQLiteParameter("@status", (int)global::Common.ReportStatus.LoadStatuses.Completed));
 						AddRec.ExecuteNonQuery();
 					}
 				}
@@ -420,7 +418,7 @@ namespace TormeVan
 							using (SQLiteCommand AddRec = sqliteConn.CreateCommand())
 							{
 								AddRec.CommandText = "UPDATE reportStatus SET status = @status, totalRecords = (SELECT COUNT(*) FROM reportData);";
-								AddRec.Parameters.Add(new SQLiteParameter("@status", (int)ReportStatus.Completed));
+								AddRec.Parameters.Add(new SQLiteParameter("@status", (int)global::Common.ReportStatus.LoadStatuses.Completed));
 								AddRec.ExecuteNonQuery();
 							}
 						}
@@ -470,7 +468,7 @@ namespace TormeVan
 					{
 						using (SQLiteCommand errorCommand = sqliteConn.CreateCommand())
 						{
-							errorCommand.CommandType = CommandType.Text;
+							errorCommand.CommandType = System.Data.CommandType.Text;
 							// Other failures are written into the cache as a one-column Error
 							// table with status Error, so the screen can show the message instead
 							// of data.
@@ -479,7 +477,7 @@ namespace TormeVan
                             UPDATE reportStatus SET status = @status, totalRecords = (SELECT COUNT(*) FROM reportData);
                         ";
 							errorCommand.Parameters.Add(new SQLiteParameter("@Message", ex.Message));
-							errorCommand.Parameters.Add(new SQLiteParameter("@status", (int)ReportStatus.Error));
+							errorCommand.Parameters.Add(new SQLiteParameter("@status", (int)global::Common.ReportStatus.LoadStatuses.Error));
 							errorCommand.ExecuteNonQuery();
 						}
 					}
@@ -616,7 +614,7 @@ namespace TormeVan
 								global::Common.Utils.ReadReportRecords(databaseStream, sqliteConn, colTypes, int.MaxValue);
 								SQLiteCommand AddRec = sqliteConn.CreateCommand();
 								AddRec.CommandText = "UPDATE reportStatus SET status = @status, totalRecords = (SELECT COUNT(*) FROM reportData);";
-								AddRec.Parameters.Add(new SQLiteParameter("@status", (int)ReportStatus.Completed));
+								AddRec.Parameters.Add(new SQLiteParameter("@status", (int)global::Common.ReportStatus.LoadStatuses.Completed));
 								AddRec.ExecuteNonQuery();
 							}
 							catch (InvalidOperationException)
@@ -695,7 +693,7 @@ namespace TormeVan
 				}
 			}
 
-			Chart chart = null;
+			MSChart chart = null;
 
 			var measurementUnit = GetMeasurementUnit(criteria);
 			// Chart rendering is serialized across all requests by a shared lock.

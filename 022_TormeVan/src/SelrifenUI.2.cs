@@ -20,7 +20,6 @@ using SharedCommon;
 using Common;
 using Common.Extensions;
 using System.Collections.Concurrent;
-using TormeVan.CommonUI.QueryExecution;
 
 namespace TormeVan
 {
@@ -183,14 +182,14 @@ namespace TormeVan
                     {
                         Name = "TextFilter",
                         IsTextFilter = true,
-                        Values = new[] { request.filter }
+                        Values = new List<object>(new[] { request.filter })
                     };
 
                     var qualifierFilter = new QueryCriteriaItem()
                     {
                         Name = "Qualifier",
                         IsTextFilter = false,
-                        Values = new[] { qual }
+                        Values = new List<object>(new[] { qual })
                     };
 
                     if (request.scopingCriteria == null)
@@ -316,7 +315,7 @@ namespace TormeVan
                     Name = idLookupCriteria.FilterName,
                     IsTextFilter = false,
                     IsNegated = false,
-                    Values = ids.Select(i => (object)i).Cast<object>().Select(i => i).ToArray()
+                    Values = new List<object>(ids.Select(i => (object)i).Cast<object>().Select(i => i).ToArray())
                 };
                 scopingCriteria.Add(idLookupCriteria.FilterName, idCriteriaItem);
 

@@ -23,25 +23,20 @@ using System.Xml;
 using System.Xml.Schema;
 using SharedCommon;
 using SharedCommon.Constants;
-using TormeVan.ServerManagerService;
 using TormeVan.DTO;
 using System.Text.RegularExpressions;
 using log4net;
-using TormeVan.SQLiteOperations;
 using Common;
 using Common.Extensions;
-using TormeVan.WebUtilities;
 using ChartType = System.MSChart.ChartType;
 
 namespace TormeVan
 {
-    [WebService(Namespace = "http://tempuri.org/")]
     [WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
-    [System.ComponentModel.ToolboxItem(false)]
     public partial class SelrifenUI : ScriptingWebService, IReadOnlySessionState, IRequiresSessionState
     {
         private static MSChart RenderChart(Guid windowGuid, string instanceID, Guid derivedReportGuid, SQLiteConnection sqliteConn,
-                                           Dictionary<string, PelroRix.QueryCriteriaItem> criteria,
+                                           Dictionary<string, global::Entities.QueryCriteriaItem> criteria,
                                            ChartType type, int height, int width,
                                            int dpi, String tooltipText, String yAxisFormat,
                                            String labelText, String colorMapping,
@@ -95,13 +90,13 @@ namespace TormeVan
             if (criteria != null && criteria.ContainsKey("BackupTrendsUnits"))
             {
                 TrendsGroupingUnits.ETrendsGroupingUnits formatter = (TrendsGroupingUnits.ETrendsGroupingUnits)criteria["BackupTrendsUnits"].Values.First();
-                if (formatter != TrendsGroupingUnits.ETrendsGroupingUnits.Day)
+                if (formatter != TrendsGroupingUnits.ETrendsGroupingUnits.Days)
                 {
-                    if (formatter == TrendsGroupingUnits.ETrendsGroupingUnits.Week)
+                    if (formatter == TrendsGroupingUnits.ETrendsGroupingUnits.Weeks)
                     {
                         chart.ChartAreas[0].AxisX.IntervalType = DateTimeIntervalType.Weeks;
                     }
-                    else if (formatter == TrendsGroupingUnits.ETrendsGroupingUnits.Month)
+                    else if (formatter == TrendsGroupingUnits.ETrendsGroupingUnits.Months)
                     {
                         chart.ChartAreas[0].AxisX.IntervalType = DateTimeIntervalType.Months;
 
@@ -176,13 +171,13 @@ namespace TormeVan
         }
         private static DataSet TransformBarDataSet(Guid windowGuid, DataSet unprocessedData,
                                                     Guid reportGuid, string instanceID,
-                                                    Dictionary<string, PelroRix.QueryCriteriaItem> criteria)
+                                                    Dictionary<string, global::Entities.QueryCriteriaItem> criteria)
         {
             var transformedDS = CommonUI.ClientExecutorHolder.Holder.Client.TransformBarDataSet(unprocessedData, reportGuid, criteria);
             return transformedDS;
         }
 
-        private static string GetMeasurementUnit(Dictionary<string, PelroRix.QueryCriteriaItem> criteria, XmlDocument sharedMetadataXML = null)
+        private static string GetMeasurementUnit(Dictionary<string, global::Entities.QueryCriteriaItem> criteria, XmlDocument sharedMetadataXML = null)
         {
             if (criteria.ContainsKey("DurationUnits"))
             {
@@ -223,8 +218,8 @@ namespace TormeVan
         [WebMethod(EnableSession = true)]
         public string GetSLAImpacts(Guid windowGuid, Guid reportGuid, string instanceID, Guid cacheGuid)
         {
-            Dictionary<string, TormeVan.PelroRix.QueryCriteriaItem> reportCriteria =
-                GetWindowReportCriteria(windowGuid, reportGuid, instanceID, suppressContainerLoad: false);
+            Dictionary<string, global::Entities.QueryCriteriaItem> reportCriteria =
+                GetWindowReportCriteria(windowGuid, reportGuid, instanceID, false);
             string[] savedReportInfo = new[] {"0", ""};
 
             var sqliteConn = ObtainReportDataSet(windowGuid, reportGuid, instanceID, cacheGuid, reportCriteria, false, savedReportInfo);
@@ -269,18 +264,18 @@ namespace TormeVan
         /// reports are on the workspace the chart queries such as "expired media" still aggregates
         /// assets properly (T8344)
         /// </summary>
-        private void AddAssetZoneModuleToCriteria(Dictionary<string, TormeVan.PelroRix.QueryCriteriaItem> criteria)
+        private void AddAssetZoneModuleToCriteria(Dictionary<string, global::Entities.QueryCriteriaItem> criteria)
         {
             if (criteria != null)
             {
                 string AssetModuleCriteriaName = "AssetZoneModule";
                 if (!criteria.ContainsKey(AssetModuleCriteriaName))
                 {
-                    TormeVan.PelroRix.QueryCriteriaItem criteriaItem = new TormeVan.PelroRix.QueryCriteriaItem
+                    global::Entities.QueryCriteriaItem criteriaItem = new global::Entities.QueryCriteriaItem
                     {
                         Name = AssetModuleCriteriaName,
                         IsNegated = false,
-                        Values = new object[] { 1 }
+                        Values = new List<object> { 1 }
                     };
                     criteria.Add(AssetModuleCriteriaName, criteriaItem);
                 }
@@ -288,7 +283,7 @@ namespace TormeVan
         }
 
         [WebMethod(EnableSession = true)]
-        public PelroRix.Report GetReport(Guid windowGuid, Guid derivedReportGuid, string instanceID, Guid cacheGuid, string lastQueued)
+        public global::Entities.Reports.Report GetReport(Guid windowGuid, Guid derivedReportGuid, string instanceID, Guid cacheGuid, string lastQueued)
         {
             CancelReport(windowGuid, derivedReportGuid, instanceID);
             var report = CommonUI.ClientExecutorHolder.Holder.Client.GetReportByGUID(derivedReportGuid, false);
@@ -317,15 +312,15 @@ namespace TormeVan
                     }
                 }
 
-                Dictionary<string, PelroRix.QueryCriteriaItem> reportCriteria;
+                Dictionary<string, global::Entities.QueryCriteriaItem> reportCriteria;
                 if (derivedReportGuid == new Guid("729AA741-FA31-4488-8A3A-5DB6FBA864C7"))  // annotated report
                     reportCriteria = CreatedAnnotatedReportCriteria(instanceID);
                 else
                     reportCriteria = GetWindowReportCriteria(windowGuid, derivedReportGuid, instanceID);
                 if (reportCriteria != null && lastQueued != null && lastQueued != "")
                 {
-                    var criteriaItem = new TormeVan.PelroRix.QueryCriteriaItem();
-                    criteriaItem.Values = new object[] { Convert.ToDateTime(lastQueued) };
+                    var criteriaItem = new global::Entities.QueryCriteriaItem();
+                    criteriaItem.Values = new List<object> { Convert.ToDateTime(lastQueued) };
                     reportCriteria.Add("LastQueuedDateTime", criteriaItem);
                 }
                 if (reportCriteria == null)
@@ -351,7 +346,7 @@ namespace TormeVan
                     return null;
                 }
 
-                var extendedReport = new PelroRix.Report
+                var extendedReport = new global::Entities.Reports.Report
                 {
                     FullViewMetadataXml = report.FullViewMetadataXml,
                     DashboardViewMetadataXml = report.DashboardViewMetadataXml,
@@ -428,7 +423,7 @@ namespace TormeVan
                 Common.SessionHelper.SessionHelper.Container.ClearRulesCriteriaContainer();
             }
 
-            Dictionary<string, TormeVan.PelroRix.QueryCriteriaItem> reportCriteria =
+            Dictionary<string, global::Entities.QueryCriteriaItem> reportCriteria =
                GetWindowReportCriteria(request.windowGuid, derivedReportGuid, request.instanceID);
 
             // if the current saved report has not been created, then create an empty one
@@ -475,7 +470,7 @@ namespace TormeVan
 
 
         private GridResult GetSqlLiteReportData(ReportGridRequest request, Guid derivedReportGuid,
-            Dictionary<string, PelroRix.QueryCriteriaItem> reportCriteria,
+            Dictionary<string, global::Entities.QueryCriteriaItem> reportCriteria,
             String[] savedReportInfo, Stopwatch timer = null)
         {            
             var sqliteConn = ObtainReportDataSet(request.windowGuid, derivedReportGuid, request.instanceID, request.cacheGuid, reportCriteria, false, savedReportInfo);
@@ -504,7 +499,7 @@ namespace TormeVan
                 {
                     //I am not sure why, but it is necessary to explicitly set the 
                     //configuration params here.
-                    queryCommand.CommandType = CommandType.Text;
+                    queryCommand.CommandType = System.Data.CommandType.Text;
                     queryCommand.CommandText = LoadStatus.SelectQuery;
                     queryCommand.Parameters.Add(new SQLiteParameter("@minRow", minrow));
                     queryCommand.Parameters.Add(new SQLiteParameter("@maxRow", maxrow));
@@ -516,7 +511,7 @@ namespace TormeVan
                     //a SQLiteException is thrown at this point.
                     queryCommand.Parameters.Clear();
 
-                    if (LoadStatus.LoadCacheStatus == ReportStatus.LoadStatuses.NoMatchRecords)
+                    if (LoadStatus.LoadCacheStatus == global::Common.ReportStatus.LoadStatuses.NoMatchRecords)
                     {
                         queryCommand.CommandText = "SELECT COUNT(*) FROM reportDataIndex";
                         returnSet.Records = Convert.ToInt64(queryCommand.ExecuteScalar());
@@ -669,7 +664,7 @@ namespace TormeVan
             }
 
             var queryCommand = sqliteConn.CreateCommand();
-            queryCommand.CommandType = CommandType.Text;
+            queryCommand.CommandType = System.Data.CommandType.Text;
 
             int selectVal = selectionRequest.selectAll ? 1 : 0;
             if (selectionRequest.selectAll)

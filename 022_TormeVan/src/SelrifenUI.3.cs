@@ -1,5 +1,3 @@
-using TormeVan.Model;
-using TormeVan.OperationLog;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -10,16 +8,10 @@ using System.Web.Services;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Xml.Linq;
-using static Selrifen.Common.UtilityCommon;
-using ServiceClients;
-using static Selrifen.Common.Route;
 using System.Configuration.Provider;
-using TormeVan.Profile;
-using Selrifen.FaultContracts;
 using TormeVan.PelroRix;
 using TormeVan.CommonUI;
 using System.ServiceModel.Security;
-using E = TormeVan.OperationLog.ESystemEvents;
 
 namespace TormeVan
 {
@@ -198,7 +190,7 @@ namespace TormeVan
                 });
             }
 
-            var scheduleGroupViewList = ClientExecutorHolder.Holder.Client.GetScheduleGroupViewList(PelroRix.EScheduleGroupType.RunCommand);
+            var scheduleGroupViewList = ClientExecutorHolder.Holder.Client.GetScheduleGroupViewList(global::Common.Enums.EScheduleGroupType.RunCommand);
 
             foreach (var item in scheduleGroupViewList)
             {
@@ -477,7 +469,7 @@ namespace TormeVan
         }
         private static List<LookupItem> GetDebugLevelLookupItems(int[] serverIds)
         {
-            IEnumerable<KeyValuePair<string, int>> pairs = UtilsWebUI.GetPairFromEnum(typeof(EDebugLevel));
+            IEnumerable<KeyValuePair<string, int>> pairs = UtilsWebUI.GetPairFromEnum(typeof(TormeVan.CommonUI.EDebugLevel));
 
             var lookups = new List<LookupItem>();
             if (serverIds != null && serverIds.Length > 1)
@@ -673,7 +665,7 @@ namespace TormeVan
                 FileTypes = result.FileTypes,
                 EmailEnabled = result.EmailEnabled,
                 ExportEnabled = result.ExportEnabled,
-                ExportProviderEnabled = result.ExportProviderEnabled ?? false,
+                ExportProviderEnabled = result.ExportProviderEnabled ?? 0,
                 UNCPath = result.UNCPath,
                 SaveOption = result.SaveOption,
                 IncludeCriteria = result.IncludeCriteria,

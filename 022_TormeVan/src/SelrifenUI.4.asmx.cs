@@ -164,7 +164,7 @@ namespace TormeVan
 		[WebMethod]
 		public Zone[] GetUserZoneAssignment(string userSid)
 		{
-			UserEntity userEntity = ClientExecutorHolder.Holder.Client.GetUserBySidNoCache(userSid);
+			AppServer.DataContracts.UserInfo userEntity = ClientExecutorHolder.Holder.Client.GetUserBySidNoCache(userSid);
 			// Null when the user or the user's zone list is absent.
 			return userEntity?.Zones?.ToArray();
 		}

@@ -18,14 +18,12 @@ using SharedCommon;
 using SharedCommon.Constants;
 using TormeVan.PelroRix;
 using AppServer.DataContracts;
-using ClientServerIntegrator;
-using IntegratorExtensibility;
 using Newtonsoft.Json;
-using static SharedCommon.Constants.Messages;
 using TormeVan.Common.SessionHelper;
 using TormeVan.DTO;
 using TormeVan.Security;
 using TormeVan.CommonUI;
+using TormeVan.Controls.CriteriaControls;
 
 namespace TormeVan
 {
@@ -131,7 +129,7 @@ namespace TormeVan
 
 			SQLiteCommand dataCommand = useSqlite ? dataset.GetResultViewCommand() : dataset.CreateCommand(); // connection fixed to cached report data
 
-            ReportStatus status = new ReportStatus(dataset);
+            global::Common.ReportStatus status = new global::Common.ReportStatus(dataset);
 
             if (useSqlite)
             {
@@ -139,7 +137,7 @@ namespace TormeVan
 			}
 			else
 			{ 
-	            dataCommand.CommandType = CommandType.Text;
+	            dataCommand.CommandType = System.Data.CommandType.Text;
 				dataCommand.CommandText = status.SelectQuery;
 				dataCommand.Parameters.Add(new SQLiteParameter("@minRow", null));
 				dataCommand.Parameters.Add(new SQLiteParameter("@maxRow", null));
@@ -300,7 +298,7 @@ namespace TormeVan
 
 			foreach (string key in detailValues.Keys)
 			{
-				detail[key] = new QueryCriteriaItem { Name = key, Values = detailValues[key].ToArray() };
+				detail[key] = new QueryCriteriaItem { Name = key, Values = new List<object>(detailValues[key].ToArray()) };
 			}
 
             if (parentRow != null && parentRow.Any() && criteria.ContainsKey("GroupBy"))
@@ -329,8 +327,8 @@ namespace TormeVan
                     if (z != null && z.ID != 0)
                     {
 						QueryCriteriaItem zoneItem = new QueryCriteriaItem();
-						zoneItem.DisplayValues = new string[] { zone }; //short zone name as display=title
-						zoneItem.Values = new object[] { z.ID };
+						zoneItem.DisplayValues = new List<string> { zone }; //short zone name as display=title
+						zoneItem.Values = new List<object> { z.ID };
 						zoneItem.Name = "Zones";
 						zoneItem.Qualifier = zoneTenant;
 
@@ -591,7 +589,7 @@ namespace TormeVan
 		{
 			int minRow = 0;
 			SQLiteCommand dataCommand = dataset.CreateCommand(); // connection fixed to cached report data
-			dataCommand.CommandType = CommandType.Text;
+			dataCommand.CommandType = System.Data.CommandType.Text;
 			dataCommand.CommandText = "SELECT min(index_id) [min] FROM reportDataIndex    ri JOIN reportData         rd ON rd.__reportdataId = ri.__reportdataId WHERE __sel = 1 ORDER BY index_id"; // get minRow for current dataset
 			using (SQLiteDataReader record = dataCommand.ExecuteReader())
 			{

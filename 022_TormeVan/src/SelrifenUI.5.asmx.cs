@@ -8,21 +8,15 @@ using System.Text;
 using System.Web;
 using System.Web.Services;
 using System.Web.SessionState;
-using Selrifen.Reporting.Design.WizardRecordsQueryBuilder;
-using TormeVan.App_GlobalResources;
 using TormeVan.PelroRix;
 using TormeVan.Common;
-using TormeVan.Common.ASP;
 using TormeVan.Common.SessionHelper;
 using TormeVan.CommonUI;
-using TormeVan.Html;
 using TormeVan.Reports;
 using TormeVan.Security;
 using Column = System.Data.DataColumn;
 using ColumnCollection = System.Data.DataColumnCollection;
-using ColumnList = System.Collections.Generic.List<TormeVan.PelroRix.GridColumn>;
 using Common;
-using Exceptions;
 using Row = System.Data.DataRow;
 using Table = System.Data.DataTable;
 using Xml = System.Xml.Linq;
@@ -90,7 +84,7 @@ namespace TormeVan
             if (sr.criteria.ContainsKey("DateRangeType"))
             {
                 currentDateRange = sr.criteria["DateRangeType"];
-                if (currentDateRange.Values != null && currentDateRange.Values.Length > 0)
+                if (currentDateRange.Values != null && currentDateRange.Values.Count > 0)
                 {
                     dateRangeType = currentDateRange.Values[0].ToString();
                 }
@@ -149,7 +143,7 @@ namespace TormeVan
         /// the source and are fixed here to null or empty: error messages, drill-down redirect,
         /// HighCharts path and license, data stream, and drill-down URL.
         /// </summary>
-        private Entities.Reports.AdditionalInfoExportReport parseToAdditionalInfoExportReportEntities(PelroRix.AdditionalInfoExportReport c)
+        private Entities.Reports.AdditionalInfoExportReport parseToAdditionalInfoExportReportEntities(global::Entities.Reports.AdditionalInfoExportReport c)
         {
             Entities.Reports.SavedReport sr = parseToSavedReportEntities(c.sr);
             string fdt = c.formatterDatetimeValue;
@@ -161,8 +155,8 @@ namespace TormeVan
             int? customFailureErrorCodeWithIcon = c.customFailureErrorCodeWithIcon;
             string critxml = c.criteriaXML;
             Entities.ProductMetrics.SavedReportCriteria savedReportCriteria = parseSavedReportCriteriaEntities(c.savedReportCriteria);
-            Dictionary<string, List<Entities.LookupItem>> _critItems = parseToListLookupItemEntities(c.critItems);
-            PelroRix.CriteriaMetadata[] _lstCrm = c.lstCrm;
+            Dictionary<string, List<Entities.LookupItem>> _critItems = parseToListLookupItemEntities(c.critItems?.ToDictionary(item => item.Key, item => item.Value?.ToArray()));
+            global::Entities.Reports.CriteriaMetadata[] _lstCrm = c.lstCrm.ToArray();
             // A null array is passed on as null, and the list parser then throws
             // ArgumentNullException from Select. The same applies to the report and report-type
             // lists.
@@ -183,15 +177,15 @@ namespace TormeVan
             bool use2020ReportExportPDF = c.Use2020ReportExportPDF;
             bool use2020ReportExportText = c.Use2020ReportExportText;
             string maxImagesInExportEmbeddedHtml = c.MaxImagesInExportEmbeddedHtml;
-            PelroRix.Report[] _repsSupportedList = c.reports;
+            global::Entities.Reports.Report[] _repsSupportedList = c.reports.ToArray();
             List<Entities.Reports.Report> repsSupportedList = parseToListReportEntities(_repsSupportedList != null ? _repsSupportedList.ToList() : null);
-            PelroRix.ReportBaseType[] _repTypes = c.repTypes;
+            global::Entities.Reports.ReportBaseType[] _repTypes = c.repTypes.ToArray();
             List<Entities.Reports.ReportBaseType> repTypes = parseToListReportBaseTypeEntities(_repTypes != null ? _repTypes.ToList() : null);
             System.IO.Stream reportDataStream = null;
-            System.IO.Stream reportStream = c.reportStream;
+            byte[] reportStream = c.reportStream;
             string outputFileName = c.outputFileName;
-            System.Data.DataTable reportData = c.reportData;
-            int? reportDataMetricsId = c.reportDataMetricsId;
+            AppServer.DataContracts.ReportData reportData = c.reportData;
+            int reportDataMetricsId = c.reportDataMetricsId;
             string logoBase64 = c.logoBase64;
             string drilldownWindowURL = null;
             bool UseNewLookInEmailAndExports = c.UseNewLookInEmailAndExports;
@@ -205,7 +199,7 @@ namespace TormeVan
 
 
 
-        private static Entities.ProductMetrics.SavedReportCriteria parseSavedReportCriteriaEntities(PelroRix.SavedReportCriteria src)
+        private static Entities.ProductMetrics.SavedReportCriteria parseSavedReportCriteriaEntities(global::Entities.ProductMetrics.SavedReportCriteria src)
         {
             return new Entities.ProductMetrics.SavedReportCriteria()
             {
@@ -217,7 +211,7 @@ namespace TormeVan
             };
         }
 
-        private static Entities.Reports.ReportBaseType parseReportBaseTypeEntities(PelroRix.ReportBaseType r)
+        private static Entities.Reports.ReportBaseType parseReportBaseTypeEntities(global::Entities.Reports.ReportBaseType r)
         {
             return new Entities.Reports.ReportBaseType()
             {
@@ -234,7 +228,7 @@ namespace TormeVan
         /// The input list must not be null, and each element is copied field by field into a new
         /// list.
         /// </summary>
-        private static List<Entities.Reports.CriteriaMetadata> parseToListCriteriaMetadataEntities(List<PelroRix.CriteriaMetadata> lstR)
+        private static List<Entities.Reports.CriteriaMetadata> parseToListCriteriaMetadataEntities(List<global::Entities.Reports.CriteriaMetadata> lstR)
         {
 
             List<Entities.Reports.CriteriaMetadata> lst = new List<Entities.Reports.CriteriaMetadata>();
@@ -252,7 +246,7 @@ namespace TormeVan
         /// A null value array maps to a null list, not an empty one. The input dictionary itself
         /// must not be null.
         /// </summary>
-        private static Dictionary<string, List<Entities.LookupItem>> parseToListLookupItemEntities(Dictionary<string, PelroRix.LookupItem[]> lstR)
+        private static Dictionary<string, List<Entities.LookupItem>> parseToListLookupItemEntities(Dictionary<string, global::Entities.LookupItem[]> lstR)
         {
             Dictionary<string, List<Entities.LookupItem>> lst = new Dictionary<string, List<Entities.LookupItem>>();
 
@@ -270,7 +264,7 @@ namespace TormeVan
         }
 
 
-        private static List<Entities.Reports.ReportBaseType> parseToListReportBaseTypeEntities(List<PelroRix.ReportBaseType> lstRB)
+        private static List<Entities.Reports.ReportBaseType> parseToListReportBaseTypeEntities(List<global::Entities.Reports.ReportBaseType> lstRB)
         {
             List<Entities.Reports.ReportBaseType> lst = new List<Entities.Reports.ReportBaseType>();
             lst.AddRange(lstRB.Select(r => new Entities.Reports.ReportBaseType
@@ -286,7 +280,7 @@ namespace TormeVan
         }
 
 
-        private static Entities.TimeZone parseToTimeZoneEntities(PelroRix.TimeZone tz)
+        private static Entities.TimeZone parseToTimeZoneEntities(global::Entities.TimeZone tz)
         {
             return new Entities.TimeZone()
             {
@@ -302,7 +296,7 @@ namespace TormeVan
         /// The criteria values are copied into new lists, so later edits to the entity do not
         /// change the service object's arrays.
         /// </summary>
-        private static Entities.Reports.SavedReport parseToSavedReportEntities(PelroRix.SavedReport sr)
+        private static Entities.Reports.SavedReport parseToSavedReportEntities(global::Entities.Reports.SavedReport sr)
         {
             Dictionary<string, Entities.QueryCriteriaItem> critItems = new Dictionary<string, Entities.QueryCriteriaItem>();
             critItems = sr.criteria.ToDictionary(item => item.Key, item => new Entities.QueryCriteriaItem
@@ -350,7 +344,7 @@ namespace TormeVan
             return res;
         }
 
-        private static Entities.Reports.Report parseToReportEntities(PelroRix.Report r)
+        private static Entities.Reports.Report parseToReportEntities(global::Entities.Reports.Report r)
         {
             return new Entities.Reports.Report()
             {
@@ -367,7 +361,7 @@ namespace TormeVan
                 ReportCacheInterface = r.ReportCacheInterface
             };
         }
-        private static List<Entities.Reports.Report> parseToListReportEntities(List<PelroRix.Report> lstR)
+        private static List<Entities.Reports.Report> parseToListReportEntities(List<global::Entities.Reports.Report> lstR)
         {
             List<Entities.Reports.Report> lst = new List<Entities.Reports.Report>();
             lst.AddRange(lstR.Select(r => new Entities.Reports.Report
@@ -391,7 +385,7 @@ namespace TormeVan
         /// SQL, annotation and email fields are left unset. includeReportDescription is true only
         /// when a description is present.
         /// </summary>
-        private Entities.Reports.SavedReport parseSavedReportWCFtoEntities(PelroRix.SavedReport sr)
+        private Entities.Reports.SavedReport parseSavedReportWCFtoEntities(global::Entities.Reports.SavedReport sr)
         {
             Dictionary<string, Entities.QueryCriteriaItem> critItems = new Dictionary<string, Entities.QueryCriteriaItem>();
             critItems = sr.criteria.ToDictionary(item => item.Key, item => new Entities.QueryCriteriaItem
@@ -661,13 +655,13 @@ namespace TormeVan
                 {
                     // A null Values array would throw NullReferenceException here. The value must
                     // unbox to int.
-                    if (savedReport.criteria["TimeZone"].Values.Length > 0)
+                    if (savedReport.criteria["TimeZone"].Values.Count > 0)
                         annotation.TimeZoneId = (int)savedReport.criteria["TimeZone"].Values[0];
                 }
                 else
                 {
                     savedReport = SessionHelper.Container.GetEmptyReport(derivedReportGuid);
-                    if (savedReport != null && savedReport.criteria.ContainsKey("TimeZone") && savedReport.criteria["TimeZone"].Values.Length > 0)
+                    if (savedReport != null && savedReport.criteria.ContainsKey("TimeZone") && savedReport.criteria["TimeZone"].Values.Count > 0)
                         annotation.TimeZoneId = (int)savedReport.criteria["TimeZone"].Values[0];
                 }
             }

@@ -13,8 +13,6 @@ using System.IO;
 using System.Xml.Linq;
 
 using Common;
-using Common.Types;
-using Common.SessionHelper;
 
 using System.Web.Script.Serialization;
 using System.Web.Caching;
@@ -25,15 +23,11 @@ using System.Windows.Forms;
 using Common.Enums;
 using Entities.Reports;
 using TormeVan.CommonUI;
-using Selrifen.Reporting.Types;
-using Selrifen.Reporting.SQLiteMigrators;
 using System.ServiceModel;
-using TormeVan.Resources;
 using TormeVan.PelroRix;
 using AppServer.FaultContracts;
-using TormeVan.Common.PageState;
 using Entities;
-using SavedReport = TormeVan.PelroRix.SavedReport;
+using SavedReport = global::Entities.Reports.SavedReport;
 
 namespace TormeVan
 {
@@ -355,7 +349,7 @@ namespace TormeVan
 		/// Calls directly into <see cref="GetLatestSavedReport(Guid, Guid, Guid, string)">GetLatestSavedReport(windowGuid, derivedReportGuid, derivedReportGuid, instanceID)</see>
 		/// </summary>
 		[System.Web.Services.WebMethod()]
-		public TormeVan.PelroRix.SavedReport GetCurrentSavedReport(Guid windowGuid, Guid derivedReportGuid, string instanceID)
+		public global::Entities.Reports.SavedReport GetCurrentSavedReport(Guid windowGuid, Guid derivedReportGuid, string instanceID)
 		{
 			// The derived report guid is passed twice, because the third argument is only used for
 			// logging.
@@ -366,7 +360,7 @@ namespace TormeVan
 		#region GetLatestSavedReport
 		///<summary>
 		///<para>
-		///	Gets the <see cref="TormeVan.PelroRix.SavedReport">savedReport</see> cached in the session for the window and the "derivedReportGuid",
+		///	Gets the <see cref="global::Entities.Reports.SavedReport">savedReport</see> cached in the session for the window and the "derivedReportGuid",
 		///	looked up by "instanceID" or, failing that, by the empty key. Its reportderivedtype_id is set to the id of the report matching "derivedReportGuid".
 		///	If no saved report is cached the returned result is <see langword="null"/>.
 		///</para>
@@ -375,9 +369,9 @@ namespace TormeVan
 		///<param name="derivedReportGuid">The report whose saved reports are looked up.</param>
 		///<param name="lastSavedDerivedReportGuid">Only used for logging.</param>
 		///<param name="instanceID">The key of the saved report within the cached saved reports.</param>
-		///<returns><see cref="TormeVan.PelroRix.SavedReport">Saved Report</see></returns>
+		///<returns><see cref="global::Entities.Reports.SavedReport">Saved Report</see></returns>
 		[System.Web.Services.WebMethod()]
-		public TormeVan.PelroRix.SavedReport GetLatestSavedReport(Guid windowGuid, Guid derivedReportGuid, Guid lastSavedDerivedReportGuid, string instanceID)
+		public global::Entities.Reports.SavedReport GetLatestSavedReport(Guid windowGuid, Guid derivedReportGuid, Guid lastSavedDerivedReportGuid, string instanceID)
 		{
 			var logger = global::Common.Logger.Instance;
 			string logStatement = string.Format("winGuid:{0} derRepGuid:{1} lastSaveRepGuid:{2} instance:{3}", windowGuid, derivedReportGuid, lastSavedDerivedReportGuid, instanceID);
@@ -427,7 +421,7 @@ namespace TormeVan
 			return $"{MostPrivilegedRoleCacheKeyPrefix}{sessionId}";
 		}
 
-		private static TormeVan.PelroRix.ERole GetCachedMostPrivilegedRole()
+		private static global::Common.Enums.ERole GetCachedMostPrivilegedRole()
 		{
 			HttpSessionState session = HttpContext.Current?.Session;
 			if (session == null || string.IsNullOrEmpty(session.SessionID))
@@ -440,12 +434,12 @@ namespace TormeVan
 			object cached = HttpRuntime.Cache.Get(key);
 			// Only a boxed ERole counts as a hit. A missing or expired entry gives null and falls
 			// through to the service call.
-			if (cached is TormeVan.PelroRix.ERole cachedRole)
+			if (cached is global::Common.Enums.ERole cachedRole)
 			{
 				return cachedRole;
 			}
 
-			TormeVan.PelroRix.ERole role = TormeVan.CommonUI.ClientExecutorHolder.Holder.Client.GetMostPrivilegedRoleForCurrentUser();
+			global::Common.Enums.ERole role = TormeVan.CommonUI.ClientExecutorHolder.Holder.Client.GetMostPrivilegedRoleForCurrentUser();
 			// Absolute 10-minute expiry with no sliding window. A changed role can therefore stay
 			// stale for up to 10 minutes per session, unless InvalidateMostPrivilegedRoleCache
 			// removes the entry sooner.
@@ -481,7 +475,7 @@ namespace TormeVan
 		/// HttpRuntime.Cache keyed on the ASP.NET session ID with a 10-minute absolute expiration.
 		/// Falls back to the service-proxy direct call if HttpContext.Session is unavailable.
 		/// </summary>
-		public TormeVan.PelroRix.ERole GetMostPriviledgedRoleForCurrentUser()
+		public global::Common.Enums.ERole GetMostPriviledgedRoleForCurrentUser()
 		{
 			return GetCachedMostPrivilegedRole();
 		}
@@ -495,7 +489,7 @@ namespace TormeVan
 			{
 				if (item.Values != null)
 				{
-					for (int i = 0; i < item.Values.Length; i++)
+					for (int i = 0; i < item.Values.Count; i++)
 					{
 						var val = item.Values[i];
 						if (val != null && val.ToString().StartsWith("/Date("))
@@ -538,7 +532,7 @@ namespace TormeVan
 		/// <param name="instanceID">The key of the saved report within the cached saved reports.</param>
 		/// <param name="overwrite">Indicates whether the report should be overwritten or a new report created.</param>
 		[System.Web.Services.WebMethod()]
-		public KeyValuePair<int, EDBResult> SaveReportWithWindowGuid(TormeVan.PelroRix.SavedReport savedReport, Guid windowGuid, string instanceID, bool overwrite)
+		public KeyValuePair<int, EDBResult> SaveReportWithWindowGuid(global::Entities.Reports.SavedReport savedReport, Guid windowGuid, string instanceID, bool overwrite)
 		{
 
 			Guid derivedReportGuid = savedReport.reportderivedtype_guid;
@@ -613,7 +607,7 @@ namespace TormeVan
 		/// <summary>
 		/// Calls directly into <see cref="SaveReportWithWindowGuid(SavedReport, Guid, string, bool)">SaveReportWithWindowGuid</see> passing <see cref="Guid.Empty"/> for the windowGuid and <see langword="null"/> for the instanceID
 		/// </summary>
-		public KeyValuePair<int, EDBResult> SaveReport(TormeVan.PelroRix.SavedReport savedReport, bool overwrite)
+		public KeyValuePair<int, EDBResult> SaveReport(global::Entities.Reports.SavedReport savedReport, bool overwrite)
 		{
 			return SaveReportWithWindowGuid(savedReport, Guid.Empty, null, overwrite);
 		}
@@ -623,9 +617,9 @@ namespace TormeVan
 		/// Brings back the saved report with the given guid.
 		/// </summary>
 		/// <param name="savedReportGuid">The guid of the saved report.</param>
-		/// <returns><see cref="PelroRix.SavedReport">SavedReport</see></returns>
+		/// <returns><see cref="global::Entities.Reports.SavedReport">SavedReport</see></returns>
 		[System.Web.Services.WebMethod()]
-		public TormeVan.PelroRix.SavedReport GetSavedReportByGuid(Guid savedReportGuid)
+		public global::Entities.Reports.SavedReport GetSavedReportByGuid(Guid savedReportGuid)
 		{
 			return TormeVan.CommonUI.ClientExecutorHolder.Holder.Client.GetSavedReportByGuid(savedReportGuid);
 		}
@@ -634,7 +628,7 @@ namespace TormeVan
 		/// Brings back the saved report with the given id.
 		/// </summary>
 		/// <param name="savedReportId">The id of the saved report.</param>
-		/// <returns><see cref="PelroRix.SavedReport">SavedReport</see></returns>
+		/// <returns><see cref="global::Entities.Reports.SavedReport">SavedReport</see></returns>
 		[System.Web.Services.WebMethod]
 		public SavedReport GetSavedReportById(int savedReportId)
 		{
@@ -901,7 +895,7 @@ namespace TormeVan
 				{
 					Name = incJobMessage,
 					IsNegated = false,
-					Values = new object[] { 1 }
+					Values = new List<object> { 1 }
 				};
 				criteriaDetail.Add(incJobMessage, includejobMessage);
 
@@ -912,7 +906,7 @@ namespace TormeVan
 					{
 						Name = backupIDKey,
 						IsNegated = false,
-						Values = new object[] { long.Parse(backupId) }
+						Values = new List<object> { long.Parse(backupId) }
 					};
 					criteriaDetail.Add(backupIDKey, backupIDmessage);
 				}
@@ -923,7 +917,7 @@ namespace TormeVan
 					{
 						Name = requestIDKey,
 						IsNegated = false,
-						Values = new object[] { long.Parse(requestId) }
+						Values = new List<object> { long.Parse(requestId) }
 					};
 					criteriaDetail.Add(requestIDKey, requestIdMessage);
 				}

@@ -242,7 +242,7 @@ namespace TormeVan
             }
             else
             {
-                var newRuleGroup = new PelroRix.RuleGroup() { Name = ruleGroupName};
+                var newRuleGroup = new global::Entities.RuleGroup() { Name = ruleGroupName};
 
                 return CommonUI.ClientExecutorHolder.Holder.Client.AddRuleGroup(newRuleGroup);
             }
@@ -525,7 +525,7 @@ namespace TormeVan
         }
 
         [WebMethod]
-        public PelroRix.SocksServer[] GetSocksServerList()
+        public global::Entities.SocksServer[] GetSocksServerList()
         {
             return CommonUI.ClientExecutorHolder.Holder.Client.GetSocksServerList();
         }
@@ -764,7 +764,7 @@ namespace TormeVan
             // Element 0 of the underscore-split instance ID is skipped; only later segments become
             // client IDs. For example, "x_12_34" yields Values {12, 34}. With no underscore,
             // Values is empty, and a non-numeric segment makes int.Parse throw.
-            backupClients.Values = new Object[instanceIDs.Length - 1];
+            backupClients.Values = new List<object>(new Object[instanceIDs.Length - 1]);
             for (int i = 1; i < instanceIDs.Length; i++)
             {
                 backupClients.Values[i - 1] = int.Parse(instanceIDs[i]);

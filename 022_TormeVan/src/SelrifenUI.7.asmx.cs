@@ -16,7 +16,6 @@ using Selrifen.Reporting;
 using TormeVan.CommonUI;
 using TormeVan.Common.SessionHelper;
 using TormeVan.PelroRix;
-using MyDb = TormeVan.Database.DatabaseUtils;
 
 namespace TormeVan
 {
@@ -375,10 +374,10 @@ namespace TormeVan
             bool has_valid_module = false;
             if (!is_licensed)
             {
-                PelroRix.License[] licenses = ClientExecutorHolder.Holder.Client.GetProductLicenses();
+                global::Entities.License[] licenses = ClientExecutorHolder.Holder.Client.GetProductLicenses();
 
                 ArrayList list = new ArrayList();
-                foreach(PelroRix.License license in licenses)
+                foreach(global::Entities.License license in licenses)
                 {
                     list.Add(license.ProductKey);
                 }

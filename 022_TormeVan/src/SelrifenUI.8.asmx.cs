@@ -37,7 +37,7 @@ namespace TormeVan
             // This goes through the enum name, so the value must be a defined SearchScopes member
             // or Enum.Parse throws.
             data.SearchScopeIndex = (int)Enum.Parse(typeof(RuleConstants.SearchScopes), rule.searchScope.ToString());
-            data.ZoneAssignment = new Dictionary<string, PelroRix.QueryCriteriaItem>();
+            data.ZoneAssignment = new Dictionary<string, global::Entities.QueryCriteriaItem>();
 
             if (rule.selectedZones.Count > 0)
             {
@@ -57,11 +57,11 @@ namespace TormeVan
                     // Dictionary.Add would throw ArgumentException on the duplicate key.
                     if (data.ZoneAssignment.Count(x => x.Key == entityDbName) == 0)
                     {
-                        data.ZoneAssignment.Add(entityDbName, new PelroRix.QueryCriteriaItem
+                        data.ZoneAssignment.Add(entityDbName, new global::Entities.QueryCriteriaItem
                         {
                             Name = RuleConstants.RuleCriteriaNames.ZonesNonVm,
                             Qualifier = selectedZoneKey,
-                            Values = selectedZoneIds.Cast<object>().ToArray()
+                            Values = new List<object>(selectedZoneIds.Cast<object>().ToArray())
                         });
                     }
                 }
@@ -81,16 +81,16 @@ namespace TormeVan
                 data.SearchFilter = rule.searchFilter.Trim();
             }
 
-            data.RuleCriteria = new Dictionary<string, PelroRix.QueryCriteriaItem>();
+            data.RuleCriteria = new Dictionary<string, global::Entities.QueryCriteriaItem>();
             // A Search criterion exists only when a non-empty filter was given, so a rule without
             // a filter carries no search term.
             if (data.SearchTerm != null && data.SearchTerm.Length > 0)
             {
-                data.RuleCriteria.Add(RuleConstants.RuleCriteriaNames.Search, new PelroRix.QueryCriteriaItem
+                data.RuleCriteria.Add(RuleConstants.RuleCriteriaNames.Search, new global::Entities.QueryCriteriaItem
                 {
                     Name = RuleConstants.RuleCriteriaNames.Search,
-                    DisplayValues = new[] { data.SearchTerm },
-                    Values = new object[] { data.SearchTerm }
+                    DisplayValues = new List<string>(new[] { data.SearchTerm }),
+                    Values = new List<object> { data.SearchTerm }
                 });
             }
 
@@ -102,9 +102,9 @@ namespace TormeVan
             return data;
         }
 
-        private void AddToChanges(List<PelroRix.AuditLogChange> changes, string dbColumnName, string friendlyName, string value, string oldValue)
+        private void AddToChanges(List<global::Entities.AuditLogChange> changes, string dbColumnName, string friendlyName, string value, string oldValue)
         {
-            changes.Add(new PelroRix.AuditLogChange
+            changes.Add(new global::Entities.AuditLogChange
             {
                 DbColumnName = dbColumnName,
                 FriendlyName = friendlyName,
@@ -117,15 +117,15 @@ namespace TormeVan
         /// This produces one RuleZone per value across all criteria items. Each value is unboxed as
         /// int, so a non-int value would throw InvalidCastException.
         /// </summary>
-        private void RuleZoneFromCriteria(int RuleId, ref List<PelroRix.RuleZone> ruleZones, ref Dictionary<string, PelroRix.QueryCriteriaItem> criteria)
+        private void RuleZoneFromCriteria(int RuleId, ref List<global::Entities.RuleZone> ruleZones, ref Dictionary<string, global::Entities.QueryCriteriaItem> criteria)
         {
-            foreach (KeyValuePair<string, PelroRix.QueryCriteriaItem> item in criteria)
+            foreach (KeyValuePair<string, global::Entities.QueryCriteriaItem> item in criteria)
             {
                 if (item.Value != null)
                 {
                     foreach (int value in item.Value.Values)
                     {
-                        ruleZones.Add(new PelroRix.RuleZone
+                        ruleZones.Add(new global::Entities.RuleZone
                         {
                             RuleID = RuleId,
                             ZoneID = value
@@ -137,7 +137,7 @@ namespace TormeVan
 
         [WebMethod]
         [RequestObject]
-        public PelroRix.ClientZone[] GetZonesAssignedToClients(int[] clientIds)
+        public global::Entities.ClientZone[] GetZonesAssignedToClients(int[] clientIds)
         {
             return ClientExecutorHolder.Holder.Client.GetZonesAssignedToClients(clientIds);
         }
@@ -165,7 +165,7 @@ namespace TormeVan
             string mode = ruleDTO.id > 0 ? "Edit" : "Add";
 
             // Add new query criteria set
-            PelroRix.Rule rule = new PelroRix.Rule();
+            global::Entities.Rule rule = new global::Entities.Rule();
             rule.GroupID = data.GroupIndex;
             rule.EvaluationOrder = data.EvaluationOrder;
             rule.Name = data.RuleName.Trim();
@@ -177,20 +177,20 @@ namespace TormeVan
             rule.TimeZoneID = data.TimeZoneIndex; // This field is to be used when the UI is done.
 
             // Result from add methods
-            PelroRix.EDBResult result = PelroRix.EDBResult.OK;
+            global::Common.Enums.EDBResult result = global::Common.Enums.EDBResult.OK;
 
             // Add rule criteria set
-            Dictionary<string, PelroRix.QueryCriteriaItem> ruleCriteria = data.RuleCriteria;
+            Dictionary<string, global::Entities.QueryCriteriaItem> ruleCriteria = data.RuleCriteria;
             // The scope goes into the same dictionary as the search criterion. GetRuleById returns
             // -1 when there is no scope, which this check skips.
             if (data.SearchScopeIndex >= 0)
             {
                 string search_scope = Enum.GetName(typeof(RuleConstants.SearchScopes), data.SearchScopeIndex);
-                ruleCriteria.Add(RuleConstants.RuleCriteriaNames.SearchScope, new PelroRix.QueryCriteriaItem
+                ruleCriteria.Add(RuleConstants.RuleCriteriaNames.SearchScope, new global::Entities.QueryCriteriaItem
                 {
                     Name = RuleConstants.RuleCriteriaNames.SearchScope,
-                    DisplayValues = new[] { SearchScopeMapping[search_scope] },
-                    Values = new object[] { data.SearchScopeIndex }
+                    DisplayValues = new List<string>(new[] { SearchScopeMapping[search_scope] }),
+                    Values = new List<object> { data.SearchScopeIndex }
                 });
             }
             // The old criteria XML is read before any new set is written, so the audit log can
@@ -201,15 +201,15 @@ namespace TormeVan
                 oldRulecriteriaXml = ClientExecutorHolder.Holder.Client.CriteriaToXml(ClientExecutorHolder.Holder.Client.GetRuleCriteria(rule.QcsID));
             }
             string rulecriteriaXml = ClientExecutorHolder.Holder.Client.CriteriaToXml(ruleCriteria);
-            var auditLogChanges = new List<PelroRix.AuditLogChange>();
+            var auditLogChanges = new List<global::Entities.AuditLogChange>();
             // Every save creates a new criteria set, including on edit. The rule is then pointed
             // at this new id.
             int rulecriteriaId = ClientExecutorHolder.Holder.Client.AddRuleCriteria(ruleCriteria);
 
             // Add zone assignements for query criteria
-            Dictionary<string, PelroRix.QueryCriteriaItem> zoneCriteria = data.ZoneAssignment;
+            Dictionary<string, global::Entities.QueryCriteriaItem> zoneCriteria = data.ZoneAssignment;
 
-            foreach (KeyValuePair<string, PelroRix.QueryCriteriaItem> criteria in zoneCriteria)
+            foreach (KeyValuePair<string, global::Entities.QueryCriteriaItem> criteria in zoneCriteria)
             {
                 // A zone type with cardinality 1 allows only one zone per qualifier in a rule.
                 if (ClientExecutorHolder.Holder.Client.GetZoneTypeByName(criteria.Value.Qualifier).Cardinality == 1 && criteria.Value.Values.Count() > 1)
@@ -235,7 +235,7 @@ namespace TormeVan
                 var ruleResult = ClientExecutorHolder.Holder.Client.AddRule(rule);
                 // AddRule returns a keyed result, and the "EDBResult" and "ruleID" keys must match
                 // what it produces.
-                result = (PelroRix.EDBResult)ruleResult["EDBResult"];
+                result = (global::Common.Enums.EDBResult)ruleResult["EDBResult"];
                 ruleId = (int)ruleResult["ruleID"]; // Get rule identity
 
                 // Need to creat a second query due to a potential bug in the API where it doesn't fill
@@ -244,7 +244,7 @@ namespace TormeVan
 
                 // For a new rule every field is logged with a null old value.
                 AddToChanges(auditLogChanges, "dbo.zrulecriteria.rulecriteria_id", "Rule Criteria ID", rulecriteriaId.ToString(), null);
-                AddToChanges(auditLogChanges, "dbo.zrulecriteria.rulecriteria_xml", "Rule Criteria XML", Common.Utils.FormatAuditLogXml(rulecriteriaXml), null);
+                AddToChanges(auditLogChanges, "dbo.zrulecriteria.rulecriteria_xml", "Rule Criteria XML", global::Common.Utils.FormatAuditLogXml(rulecriteriaXml), null);
 
                 AddToChanges(auditLogChanges, "dbo.zrule.rule_id", "Rule ID", ruleId.ToString(), null);
                 AddToChanges(auditLogChanges, "dbo.zrule.rulename", "Rule Name", rule.Name, null);
@@ -278,7 +278,7 @@ namespace TormeVan
                 // values, not the submitted ones.
                 if (rulecriteriaXml != oldRulecriteriaXml)
                 {
-                    AddToChanges(auditLogChanges, "dbo.zrulecriteria.rulecriteria_xml", "Rule Criteria XML", Common.Utils.FormatAuditLogXml(rulecriteriaXml), Common.Utils.FormatAuditLogXml(oldRulecriteriaXml));
+                    AddToChanges(auditLogChanges, "dbo.zrulecriteria.rulecriteria_xml", "Rule Criteria XML", global::Common.Utils.FormatAuditLogXml(rulecriteriaXml), global::Common.Utils.FormatAuditLogXml(oldRulecriteriaXml));
                 }
 
                 if (rule.Name != ruleOld.Name)
@@ -323,19 +323,19 @@ namespace TormeVan
             }
 
             // Process Results
-            if (result != PelroRix.EDBResult.OK)
+            if (result != global::Common.Enums.EDBResult.OK)
             {
                 // delete the criteria if there was an error
                 ClientExecutorHolder.Holder.Client.DeleteRuleCriteria(rulecriteriaId);
 
                 // Any non-OK result has already removed the new criteria set above, so no
                 // unreferenced set is left behind.
-                if (result == PelroRix.EDBResult.NameCollision)
+                if (result == global::Common.Enums.EDBResult.NameCollision)
                 {
                     // In Edit mode, rule.Name here comes from the reloaded rule.
                     throw new ApplicationException(string.Format("A rule with the name {0} already exists. Please enter a new name.", rule.Name));
                 }
-                else if (result == PelroRix.EDBResult.InsertFailed)
+                else if (result == global::Common.Enums.EDBResult.InsertFailed)
                 {
                     throw new ApplicationException("Failed to insert the rule. Please try again.");
                 }
@@ -345,7 +345,7 @@ namespace TormeVan
                 }
             }
 
-            List<PelroRix.RuleZone> ruleZones = new List<PelroRix.RuleZone>();
+            List<global::Entities.RuleZone> ruleZones = new List<global::Entities.RuleZone>();
             RuleZoneFromCriteria(ruleId, ref ruleZones, ref zoneCriteria);
 
             // Save zone criteria
@@ -365,11 +365,11 @@ namespace TormeVan
             if (mode == "Add" || mode == "Copy")
             {
                 AddToChanges(auditLogChanges, "dbo.zrulezonecriteria.rule_id", "Rule ID", ruleId.ToString(), null);
-                AddToChanges(auditLogChanges, "dbo.zrulezonecriteria.rulezonecriteria_xml", "Rule Zone Criteria XML", Common.Utils.FormatAuditLogXml(ruleZoneCriteriaXml), null);
+                AddToChanges(auditLogChanges, "dbo.zrulezonecriteria.rulezonecriteria_xml", "Rule Zone Criteria XML", global::Common.Utils.FormatAuditLogXml(ruleZoneCriteriaXml), null);
             }
             else if (mode == "Edit" && ruleZoneCriteriaXml != oldRuleZoneCriteriaXml)
             {
-                AddToChanges(auditLogChanges, "dbo.zrulezonecriteria.rulezonecriteria_xml", "Rule Zone Criteria XML", Common.Utils.FormatAuditLogXml(ruleZoneCriteriaXml), Common.Utils.FormatAuditLogXml(oldRuleZoneCriteriaXml));
+                AddToChanges(auditLogChanges, "dbo.zrulezonecriteria.rulezonecriteria_xml", "Rule Zone Criteria XML", global::Common.Utils.FormatAuditLogXml(ruleZoneCriteriaXml), global::Common.Utils.FormatAuditLogXml(oldRuleZoneCriteriaXml));
             }
 
             // Save rule zone
@@ -379,10 +379,10 @@ namespace TormeVan
 
             // && binds tighter than ||, so Add and Copy always log, while Edit logs only when the
             // zone ids differ.
-            if (mode == "Add" || mode == "Copy" || mode == "Edit" && Common.Utils.AreIdListsEqual(ruleZones.Select(it => it.ZoneID).ToList(), oldRuleZones.Select(it => it.ZoneID).ToList()) == false)
+            if (mode == "Add" || mode == "Copy" || mode == "Edit" && global::Common.Utils.AreIdListsEqual(ruleZones.Select(it => it.ZoneID).ToList(), oldRuleZones.Select(it => it.ZoneID).ToList()) == false)
             {
                 // Each zone is logged with a null old value, even in Edit mode.
-                foreach (PelroRix.RuleZone ruleZone in ruleZones)
+                foreach (global::Entities.RuleZone ruleZone in ruleZones)
                 {
                     AddToChanges(auditLogChanges, "dbo.zrulezone.rule_id", "Rule ID", ruleZone.RuleID.ToString(), null);
                     AddToChanges(auditLogChanges, "dbo.zrulezone.zone_id", "Zone ID", ruleZone.ZoneID.ToString(), null);
@@ -393,11 +393,11 @@ namespace TormeVan
             ClientExecutorHolder.Holder.Client.GenerateSearchClientPattern(ruleId);
 
             // Save audit log
-            var auditLogActionResult = (mode == "Add" || mode == "Copy") ? PelroRix.EAuditLogActionType.AddedEntity : PelroRix.EAuditLogActionType.UpdatedEntity;
+            var auditLogActionResult = (mode == "Add" || mode == "Copy") ? global::Common.Enums.EAuditLogActionType.AddedEntity : global::Common.Enums.EAuditLogActionType.UpdatedEntity;
             // An edit that changed nothing writes no audit entry.
             if (auditLogChanges.Any())
             {
-                ClientExecutorHolder.Holder.Client.AddAuditLogEntry(auditLogActionResult, PelroRix.EAuditLogEntityType.Rule, ruleId, auditLogChanges);
+                ClientExecutorHolder.Holder.Client.AddAuditLogEntry(auditLogActionResult, global::Common.Enums.EAuditLogEntityType.Rule, ruleId, auditLogChanges);
             }
         }        
 
@@ -418,7 +418,7 @@ namespace TormeVan
         }
 
         [WebMethod]
-        public List<PelroRix.RuleGroup> GetGroupsForRules()
+        public List<global::Entities.RuleGroup> GetGroupsForRules()
         {
             
             // Groups are returned ordered by evaluation order.
@@ -467,9 +467,10 @@ namespace TormeVan
 
         /// <summary>
         /// This builds a DTO listing every zone of the type. The second list is empty and the flag
-        /// is false.
+        /// is false. Private, so that the handler's lookup of the web method AddZoneType by name
+        /// (ScriptingWebService, public methods) finds SelrifenUI.4's one only.
         /// </summary>
-        public ZoneTypeDTO AddZoneType(AppServer.DataContracts.ZoneType zoneType)
+        private ZoneTypeDTO AddZoneType(AppServer.DataContracts.ZoneType zoneType)
         {
             List<ZoneDTO> zoneList = new List<ZoneDTO>();
             zoneList.AddRange(ClientExecutorHolder
@@ -534,7 +535,7 @@ namespace TormeVan
             string noPlusSignAppVersion = appVersion.Trim();
 
             // Resolve is user role
-            bool isAdminRole = GetCachedMostPrivilegedRole() == PelroRix.ERole.Administrator;
+            bool isAdminRole = GetCachedMostPrivilegedRole() == global::Common.Enums.ERole.Administrator;
 
             // Check dark mode flag for the logged user.
             var darkModeIsOn = ClientExecutorHolder.Holder.Client.GetDarkModeFlagForCurrentUser();

@@ -1,4 +1,5 @@
 using System;
+using Resources;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Reflection;
@@ -17,12 +18,8 @@ using Selrifen.Licensing;
 using TormeVan.CommonUI;
 using TormeVan.DTO;
 using log4net;
-using TormeVan.Resources;
-using TormeVan.CommonUI.Routing;
 using TormeVan.PelroRix;
 using Color = System.Drawing.Color;
-using TormeVan.WebMethodHelper;
-using TormeVan.CommonUI.StateKeyEnums;
 
 namespace TormeVan
 {
@@ -202,7 +199,7 @@ namespace TormeVan
         [WebMethod]
         public LicenseData GetLicenseData()
         {
-            if (GetCachedMostPrivilegedRole() != UserRoleType.Admin)
+            if (GetCachedMostPrivilegedRole() != ERole.Administrator)
             {
                 return new LicenseData();
             }

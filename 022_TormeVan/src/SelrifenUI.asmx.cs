@@ -1,34 +1,21 @@
 using System;
 using System.Web;
 using System.Web.Services;
-using Selrifen.BWWI.CFG;
 using System.Collections.Generic;
 using AppServer.DataContracts;
-using QueryDefinitionValidatorType = Entities.QueryDefinition.QueryDefinitionValidator;
-using Selrifen.Reporting.Common;
 using UserSecurity = AppServer.DataContracts.UserInfo;
 using Entities;
 using AppServerDataContracts = AppServer.DataContracts;
 using System.Xml.Linq;
 using TormeVan.CommonUI;
-using TormeVan.ReportDetails;
 using TormeVan.Common;
 using Common;
-using Reports;
 using SharedCommon.Constants;
-using Entities.Common.Attribute.ORM;
-using XUI.Infrastructure.Common;
 using System.Data;
 using System.Linq;
 using Common.Extensions;
 using TormeVan.PelroRix;
-using SharedCommon.FaultExceptions;
-using SharedCommon.Common.FilterableData;
 using System.ServiceModel;
-using Microsoft.AspNet.Identity;
-using Microsoft.AspNet.Identity.Owin;
-using SharedCommon.Common.Services;
-using TormeVan.DataAccessLayer.DAO;
 
 namespace TormeVan
 {
@@ -111,7 +98,7 @@ namespace TormeVan
             schedule.IncludeCriteria = request.IncludeCriteria;
             schedule.IncludeReportDescription = request.IncludeReportDescription;
             schedule.IncludeEmailBlocNameInSubject = request.IncludeEmailBlocNameInSubject;
-            schedule.EmailedObjectCommandobjectIds = commandObjectIdToSaveCollection.ToArray();
+            schedule.EmailedObjectCommandobjectIds = new List<int>(commandObjectIdToSaveCollection.ToArray());
             //saveoption config
             int uSaveOption = 0;
             // SaveOption is kept only when plain export is on, otherwise it is reset to 0, even
@@ -172,7 +159,7 @@ namespace TormeVan
                 schedule.AltaVexHtm = request.AltaVexHtm;
             }
             //bloc
-            schedule.EmailBlocIds = request.EmailBlocIds?.ToArray();
+            schedule.EmailBlocIds = new List<int>(request.EmailBlocIds?.ToArray());
 
             //zip
             schedule.ZipFilesWhenSizeOverMB = request.ZipFilesWhenSizeOverMB;
@@ -446,7 +433,7 @@ namespace TormeVan
             var reports = ClientExecutorHolder.Holder.Client.GetReportDerivedTypes();
             if (reports != null && reports.Length > 0)
             {
-                var disallowedReports = ReportSecurity.GetDisallowedReports();
+                var disallowedReports = SharedCommon.Constants.ReportSecurity.GetDisallowedReports();
 
                 // Disallowed report types are removed and the rest are sorted by their own Name.
                 // The title rewrite below does not change this order.
@@ -656,13 +643,13 @@ namespace TormeVan
         }
 
         [WebMethod]
-        public PelroRix.TimeZone[] GetTimeZoneListWithParam(bool includeBackupServerTime)
+        public global::Entities.TimeZone[] GetTimeZoneListWithParam(bool includeBackupServerTime)
         {
             return ClientExecutorHolder.Holder.Client.GetTimeZoneListWithParam(includeBackupServerTime);
         }
 
         [WebMethod]
-        public static string GetDefaultTimeZone(PelroRix.TimeZone[] timeZones)
+        public static string GetDefaultTimeZone(global::Entities.TimeZone[] timeZones)
         {
             return TormeVan.CommonUI.UtilsWebUI.GetDefaultTimeZone(timeZones);
         }

@@ -1,13 +1,6 @@
-using Selrifen.BLL;
-using Selrifen.Common;
-using Selrifen.DAL;
-using Selrifen.Entities;
 using Selrifen.Reporting;
 using Common;
 using Common.Extensions;
-using Common.ScriptUtils;
-using LicenseLibrary;
-using AppServer.WebServiceProtocol;
 using log4net;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;

@@ -21,11 +21,9 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.Web.Services;
 using System.Xml.Linq;
-using TormeVan.Code;
 using System.ServiceModel;
 using System.Linq.Expressions;
 using TormeVan.Controls;
-using Selrifen.Reporting.UserReport;
 
 
 namespace TormeVan
@@ -544,7 +542,7 @@ namespace TormeVan
         /// </summary>
         ModuleLicenseStatus BuildModuleLicenseStatusFromSource()
         {
-            License[] productLicenses = ClientExecutorHolder.Holder.Client.GetProductLicenses();
+            global::Entities.License[] productLicenses = ClientExecutorHolder.Holder.Client.GetProductLicenses();
             // Uses HttpContext.Current directly, so this throws outside a request;
             // GetModuleLicenseStatusInternal turns that into a failure result.
             LicenseModules licenseModules = ModuleLicenseUtil.GetLicenseModules(productLicenses, HttpContext.Current.Session, HttpContext.Current.Request);
@@ -578,7 +576,7 @@ namespace TormeVan
         /// only LicenseStatusLoadFailed set, so the caller can tell "no modules" apart from "lookup
         /// failed".
         /// </summary>
-        ModuleLicenseStatus GetModuleLicenseStatusInternal(bool allowLastKnownGood)
+        ModuleLicenseStatus GetModuleLicenseStatusInternal(bool allowLastKnownGood = false)
         {
             try
             {
@@ -626,8 +624,8 @@ namespace TormeVan
                 IsNegated = item.IsNegated,
                 IsTextFilter = item.IsTextFilter,
                 UseCsv = item.UseCsv,
-                Values = item.Values != null ? new List<object>(item.Values).ToArray() : new object[0],
-                DisplayValues = item.DisplayValues != null ? new List<string>(item.DisplayValues).ToArray() : new string[0]
+                Values = new List<object>(item.Values != null ? new List<object>(item.Values).ToArray() : new object[0]),
+                DisplayValues = new List<string>(item.DisplayValues != null ? new List<string>(item.DisplayValues).ToArray() : new string[0])
             };
         }
     }

@@ -96,7 +96,7 @@ namespace TormeVan
          if (derivedReportGuids.Length == 1 && tileInstanceIDs == null)
          {
             Guid derivedReportGuid = derivedReportGuids[0];
-            PelroRix.SavedReport savedReport = GetCurrentSavedReport(windowGuid, derivedReportGuid, instanceID);
+            global::Entities.Reports.SavedReport savedReport = GetCurrentSavedReport(windowGuid, derivedReportGuid, instanceID);
             var ticket = savedReport.savedreport_guid;
 
             // The saved report's GUID is appended to the segment before the first '|', and the
@@ -142,17 +142,17 @@ namespace TormeVan
          }
          else
          {
-            var dashboardInfo = new PelroRix.DashboardInfo();
-            dashboardInfo.Tiles = new PelroRix.DashboardTileInfo[derivedReportGuids.Length];
+            var dashboardInfo = new global::Entities.DashboardInfo();
+            dashboardInfo.Tiles = new List<Entities.DashboardTileInfo>(new global::Entities.DashboardTileInfo[derivedReportGuids.Length]);
             for (int i = 0; i < derivedReportGuids.Length; i++)
             {
-               var tileInfo = new PelroRix.DashboardTileInfo();
+               var tileInfo = new global::Entities.DashboardTileInfo();
 
                // Each tile is read from the session container by window, report GUID and tile
                // instance.
                var savedReport = TormeVan.Common.SessionHelper.SessionHelper.Container.GetSavedReport(windowGuid, derivedReportGuids[i], tileInstanceIDs[i]);
                tileInfo.Title = savedReport.savedreport_name;
-               tileInfo.Сriteria = new PelroRix.QueryCriteria { Items = savedReport.criteria };
+               tileInfo.Сriteria = new global::Entities.QueryCriteria { Items = savedReport.criteria };
                tileInfo.DerivedReportTypeGuid = savedReport.reportderivedtype_guid;
 
                dashboardInfo.Tiles[i] = tileInfo;
@@ -262,7 +262,7 @@ namespace TormeVan
                {
                   sql.Append(String.Format(
                      "('{0}', {1}, {2}, @start, @end, @user, @comment, @commit, {3}, @forever, '{4}', @fqname{5}), ",
-                     "No", newignore_id++, 0, PelroRix.EEditState.Added.GetHashCode(), Int32.Parse(clientIds[idx + 1]), idx));
+                     "No", newignore_id++, 0, global::Common.Enums.EEditState.Added.GetHashCode(), Int32.Parse(clientIds[idx + 1]), idx));
                   cmd.Parameters.AddWithValue("@fqname" + idx, knownFQName);
                   idx++;
                }
@@ -309,7 +309,7 @@ namespace TormeVan
       {
          // The ranges are sent to the server with CommitData set to 1. Ignore-forever is stored as
          // the end date 2079-01-01, and GetIgnoredClientRanges reads that date back as forever.
-         var clientIgnores = ignoredClientRanges.Select(x => new PelroRix.ClientIgnore
+         var clientIgnores = ignoredClientRanges.Select(x => new global::Entities.ClientIgnore
          {
             Id = x.Id,
             ClientId = x.ClientId,
@@ -346,7 +346,7 @@ namespace TormeVan
       [WebMethod(EnableSession = true)]
       public List<DTO.IgnoredClientRangeDTO> GetIgnoredClientRanges(int[] clientIds)
       {
-         PelroRix.ClientIgnore[] ignoredClients = ClientExecutorHolder.Holder.Client.GetIgnoredClientRanges(clientIds);
+         global::Entities.ClientIgnore[] ignoredClients = ClientExecutorHolder.Holder.Client.GetIgnoredClientRanges(clientIds);
 
          return ignoredClients.Select(x =>
          {
@@ -448,7 +448,7 @@ namespace TormeVan
 
          if (Int32.TryParse(sFQName, out sId))
          {
-            PelroRix.Server server = ClientExecutorHolder.Holder.Client.GetServerById(sId);
+            global::Entities.Server server = ClientExecutorHolder.Holder.Client.GetServerById(sId);
 
             serverId = sId;
             serverfqname = server.FqName;
@@ -477,7 +477,7 @@ namespace TormeVan
                                server_id, serverfqname, client_id, clientfqname, EditState, moveup, movedown) " +
                String.Format(
                   "VALUES({0}, {1}, @matchingtarget, @matchtype, @replacementtarget, @server_id, @serverfqname, @client_id, @clientfqname, {2}, {3}, {4})",
-                 DateTime.Now.Ticks, prec, PelroRix.EEditState.Added.GetHashCode(), 1, 1);
+                 DateTime.Now.Ticks, prec, global::Common.Enums.EEditState.Added.GetHashCode(), 1, 1);
                cmd.Parameters.AddWithValue("@matchingtarget", matchingtarget);
                cmd.Parameters.AddWithValue("@matchtype", matchtype);
                cmd.Parameters.AddWithValue("@replacementtarget", replacementtarget);
@@ -594,7 +594,7 @@ namespace TormeVan
 
          if (Int32.TryParse(sFQName, out sId))
          {
-            PelroRix.Server server = ClientExecutorHolder.Holder.Client.GetServerById(sId);
+            global::Entities.Server server = ClientExecutorHolder.Holder.Client.GetServerById(sId);
 
             serverId = sId;
             serverfqname = server.FqName;
@@ -648,11 +648,11 @@ namespace TormeVan
          var crit = GetWindowReportCriteria(windowGuid, reportGuid, instanceID, false);
          if (!string.IsNullOrEmpty(viewStateMaster))
             crit["ViewState"] = 
-               new PelroRix.QueryCriteriaItem() { Name = "ViewState", IsNegated = false, Values = new object[] { viewStateMaster } };
+               new global::Entities.QueryCriteriaItem() { Name = "ViewState", IsNegated = false, Values = new List<object> { viewStateMaster } };
 
          if(!string.IsNullOrEmpty(viewStateDetail))
             crit["ViewStateDetail"] =
-               new PelroRix.QueryCriteriaItem() { Name = "ViewStateDetail", IsNegated = false, Values = new object[] { viewStateDetail } };
+               new global::Entities.QueryCriteriaItem() { Name = "ViewStateDetail", IsNegated = false, Values = new List<object> { viewStateDetail } };
 
          // This records the last report GUID on the session container.
          TormeVan.Common.SessionHelper.SessionHelper.Container.DerivedReportGuid_NotWindowSafe = reportGuid; 
@@ -674,7 +674,7 @@ namespace TormeVan
          return result.ToString(ApplicationConfiguration.Instance.GetGeneralDateTimePatternLongTime());
       }
 
-      private static bool IsCriteriaGroupedByColumn(Dictionary<string, PelroRix.QueryCriteriaItem> criteria)
+      private static bool IsCriteriaGroupedByColumn(Dictionary<string, global::Entities.QueryCriteriaItem> criteria)
       {
          bool isGrouped = false;
          if (criteria.ContainsKey("ViewState"))
@@ -690,15 +690,15 @@ namespace TormeVan
       }
 
       [WebMethod(EnableSession = true)]
-      public PelroRix.EDBResult AddServerGroup(string serverGroupName, string serverGroupDesc)
+      public global::Common.Enums.EDBResult AddServerGroup(string serverGroupName, string serverGroupDesc)
       {
          // A blank name is rejected before the server is called.
          if (String.IsNullOrWhiteSpace(serverGroupName))
          {
-            return PelroRix.EDBResult.UpdateFailed;
+            return global::Common.Enums.EDBResult.UpdateFailed;
          }
 
-         PelroRix.ServerGroup sg = new PelroRix.ServerGroup
+         global::Entities.ServerGroup sg = new global::Entities.ServerGroup
          {
             Name = serverGroupName,
             Desc = serverGroupDesc
@@ -716,7 +716,7 @@ namespace TormeVan
              string[] responses = e.Message.Split('\n');
              if (responses.Length > 0)
              {
-                 return PelroRix.EDBResult.NameCollision;
+                 return global::Common.Enums.EDBResult.NameCollision;
              }
              else
              {
@@ -743,11 +743,11 @@ namespace TormeVan
       }
 
       [WebMethod(EnableSession = true)]
-      public PelroRix.EDBResult EditServerGroup(int serverGroupId, string serverGroupName, string serverGroupDesc)
+      public global::Common.Enums.EDBResult EditServerGroup(int serverGroupId, string serverGroupName, string serverGroupDesc)
       {
           if (String.IsNullOrWhiteSpace(serverGroupName))
           {
-              return PelroRix.EDBResult.UpdateFailed;
+              return global::Common.Enums.EDBResult.UpdateFailed;
           }
 
           // First() throws InvalidOperationException when no group has this id.
@@ -766,7 +766,7 @@ namespace TormeVan
               string[] responses = e.Message.Split('\n');
               if (responses.Length > 0)
               {
-                  return PelroRix.EDBResult.NameCollision;
+                  return global::Common.Enums.EDBResult.NameCollision;
               }
               else
               {
@@ -776,7 +776,7 @@ namespace TormeVan
       }
 
       [WebMethod(EnableSession = true)]
-      public PelroRix.ServerGroup GetServerGroupById(int serverGroupId)
+      public global::Entities.ServerGroup GetServerGroupById(int serverGroupId)
       {
           return ClientExecutorHolder.Holder.Client.GetServerGroupsByIds(new int[] { serverGroupId }).First();
       }

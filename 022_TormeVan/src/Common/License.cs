@@ -229,13 +229,13 @@ namespace TormeVan.Common
         {
             switch ( LicenseModules.GetAllLicenseStatus( licenses ) )
             {
-                case LicenseModules.LicenseStatus.None:
+                case LicenseModules.LicenseStatus.OK:
                     return ( "" );
 
                 case LicenseModules.LicenseStatus.NoLicense:
                     return Resources.Exceptions.NoLicense;
 
-                case LicenseModules.LicenseStatus.Expired:
+                case LicenseModules.LicenseStatus.AllExpiredLicenses:
                     return Resources.Exceptions.AllExpiredLicenses;
 
                 default:

@@ -10,8 +10,6 @@ using System.Web.UI;
 using Common;
 using System.Security.Principal;
 using SharedCommon.Constants;
-using SharedCommon.Extensions;
-using TormeVan.Models;
 using TormeVan.Common.SessionHelper;
 
 namespace TormeVan.CommonUI

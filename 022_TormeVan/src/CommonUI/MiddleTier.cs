@@ -4,8 +4,8 @@ namespace TormeVan.CommonUI
    using TormeVan.PelroRix;
    using global::AppServer.BaseLayer;
    using Common;
-   using TormeVan.CommonUI.CustomControl;
-   using TormeVan.Resources;
+   using global::Common;
+   using Resources;
    using System;
    using System.Collections;
    using System.Collections.Generic;
@@ -168,32 +168,32 @@ namespace TormeVan.CommonUI
 
       #region IMiddleTier Members
 
-      public TormeVan.PelroRix.ScheduleGroupView[] GetScheduleGroupViewList(TormeVan.PelroRix.EScheduleGroupType type)
+      public global::Entities.ScheduleGroupView[] GetScheduleGroupViewList(global::Common.Enums.EScheduleGroupType type)
       {
          return this.ServerClient.GetScheduleGroupViewList(type);
       }
 
-      public TormeVan.PelroRix.ScheduleGroupForDisplay[] GetScheduleGroupList(TormeVan.PelroRix.EScheduleGroupType type, bool showUnscheduled)
+      public global::Entities.ScheduleGroupForDisplay[] GetScheduleGroupList(global::Common.Enums.EScheduleGroupType type, bool showUnscheduled)
       {
          return this.ServerClient.GetScheduleGroupList(type, showUnscheduled);
       }
 
-      public TormeVan.PelroRix.ScheduleGroup GetScheduleGroupById(int groupId)
+      public global::Entities.ScheduleGroup GetScheduleGroupById(int groupId)
       {
          return this.ServerClient.GetScheduleGroupById(groupId);
       }
 
-      public TormeVan.PelroRix.ScheduleGroup GetScheduleGroupByName(string scheduleName)
+      public global::Entities.ScheduleGroup GetScheduleGroupByName(string scheduleName)
       {
          return this.ServerClient.GetScheduleGroupByName(scheduleName);
       }
 
-      public TormeVan.PelroRix.ServerSchedule[] GetServerSchedule(int serverId, string commandType)
+      public global::Entities.ServerSchedule[] GetServerSchedule(int serverId, string commandType)
       {
          return this.ServerClient.GetServerSchedule(serverId, commandType);
       }
 
-      public TormeVan.PelroRix.ServerSchedule[] GetServerSchedulesByServerIds(string commandType, int[] serverIds)
+      public global::Entities.ServerSchedule[] GetServerSchedulesByServerIds(string commandType, int[] serverIds)
       {
          return this.ServerClient.GetServerSchedulesByServerIds(commandType, serverIds);
       }
@@ -203,42 +203,42 @@ namespace TormeVan.CommonUI
          return this.ServerClient.GetDatabaseMaintenanceScheduleIds();
       }
 
-      public TormeVan.PelroRix.EDBResult AssignScheduleGroupToMultipleServers(int scheduleGroupId, Dictionary<string, int[]> servers)
+      public global::Common.Enums.EDBResult AssignScheduleGroupToMultipleServers(int scheduleGroupId, Dictionary<string, int[]> servers)
       {
          return this.ServerClient.AssignScheduleGroupToMultipleServers(scheduleGroupId, servers);
       }
 
-      public TormeVan.PelroRix.ServerWithScheduleGroupProperties[] GetServerWithScheduleGroupPropertiesList()
+      public global::Entities.ServerWithScheduleGroupProperties[] GetServerWithScheduleGroupPropertiesList()
       {
          return this.ServerClient.GetServerWithScheduleGroupPropertiesList();
       }
 
-      public TormeVan.PelroRix.EDBResult SaveScheduleGroup(ref TormeVan.PelroRix.ScheduleGroup sg)
+      public global::Common.Enums.EDBResult SaveScheduleGroup(ref global::Entities.ScheduleGroup sg)
       {
          return this.ServerClient.SaveScheduleGroup(ref sg);
       }
 
-      public TormeVan.PelroRix.EDBResult DeleteScheduleGroup(int groupId)
+      public global::Common.Enums.EDBResult DeleteScheduleGroup(int groupId)
       {
          return this.ServerClient.DeleteScheduleGroup(groupId);
       }
 
-      public TormeVan.PelroRix.PauseResumeScheduleResult PauseResumeAllSchedules()
+      public global::Common.PauseResumeScheduleResult PauseResumeAllSchedules()
       {
          return this.ServerClient.PauseResumeAllSchedules();
       }
 
-      public TormeVan.PelroRix.Activity[] GetActivitiesByRequestId(int requestId)
+      public global::Entities.Activity[] GetActivitiesByRequestId(int requestId)
       {
          return ServerClient.GetActivitiesByRequestId(requestId);
       }
 
-      public TormeVan.PelroRix.Request[] GetRequestsByServerIdAndCommandType(int serverId, String commandType)
+      public global::Entities.Request[] GetRequestsByServerIdAndCommandType(int serverId, String commandType)
       {
          return this.ServerClient.GetRequestsByServerIdAndCommandType(serverId, commandType);
       }
 
-      public TormeVan.PelroRix.Request GetRequestById(int requestId)
+      public global::Entities.Request GetRequestById(int requestId)
       {
          return this.ServerClient.GetRequestById(requestId);
       }
@@ -258,53 +258,53 @@ namespace TormeVan.CommonUI
          return this.ServerClient.GetTicketTemplateFiles();
       }
 
-      public TormeVan.PelroRix.AlertConfig SetTemplateUserStrings(TormeVan.PelroRix.AlertConfig config, KeyValuePair<string, string>[] userStrings)
+      public global::Entities.AlertConfig SetTemplateUserStrings(global::Entities.AlertConfig config, KeyValuePair<string, string>[] userStrings)
       {
          return this.ServerClient.SetTemplateUserStrings(config, userStrings);
       }
 
-      public KeyValuePair<string, string>[] GetTemplateUserStrings(TormeVan.PelroRix.AlertConfig config)
+      public KeyValuePair<string, string>[] GetTemplateUserStrings(global::Entities.AlertConfig config)
       {
          return this.ServerClient.GetTemplateUserStrings(config);
       }
 
-      public TormeVan.PelroRix.AlertConfig SetTemplateFileName(TormeVan.PelroRix.AlertConfig config, string fileName)
+      public global::Entities.AlertConfig SetTemplateFileName(global::Entities.AlertConfig config, string fileName)
       {
          return this.ServerClient.SetTemplateFileName(config, fileName);
       }
 
-      public string GetTemplateFileName(TormeVan.PelroRix.AlertConfig config)
+      public string GetTemplateFileName(global::Entities.AlertConfig config)
       {
          return this.ServerClient.GetTemplateFileName(config);
       }
 
-      public TormeVan.PelroRix.AlertConfigType[] GetAlertConfigTypes()
+      public global::Entities.AlertConfigType[] GetAlertConfigTypes()
       {
          return this.ServerClient.GetAlertConfigTypes();
       }
 
-      public int AddAlertConfig(TormeVan.PelroRix.AlertConfig config)
+      public int AddAlertConfig(global::Entities.AlertConfig config)
       {
          return this.ServerClient.AddAlertConfig(config);
       }
 
-      public TormeVan.PelroRix.AlertConfig UpdateAlertConfig(AlertConfig config)
+      public global::Entities.AlertConfig UpdateAlertConfig(AlertConfig config)
       {
          return ServerClient.UpdateAlertConfig(config);
       }
 
-      public List<TormeVan.PelroRix.AlertOutcomeType> GetAlertOutcomeTypes()
+      public List<global::Entities.AlertOutcomeType> GetAlertOutcomeTypes()
       {
          return this.ServerClient.GetAlertOutcomeTypes().ToList();
       }
 		
 
-      public TormeVan.PelroRix.AlertConfig GetAlertConfigById(int alertconfig_id)
+      public global::Entities.AlertConfig GetAlertConfigById(int alertconfig_id)
       {
          return this.ServerClient.GetAlertConfigById(alertconfig_id);
       }
 
-      public TormeVan.PelroRix.AlertConfig[] GetAlertDataForAllAlerts()
+      public global::Entities.AlertConfig[] GetAlertDataForAllAlerts()
       {
          return this.ServerClient.GetAlertDataForAllAlerts();
       }
@@ -319,17 +319,17 @@ namespace TormeVan.CommonUI
          return this.ServerClient.GetInUseLicenseCount();
       }
 
-      public TormeVan.PelroRix.Alert[] GetFiredAlertsByConfigId(int alertconfig_id)
+      public global::Entities.Alert[] GetFiredAlertsByConfigId(int alertconfig_id)
       {
          return this.ServerClient.GetFiredAlertsByConfigId(alertconfig_id);
       }
 
-      public TormeVan.PelroRix.Alert[] GetFiredAlerts()
+      public global::Entities.Alert[] GetFiredAlerts()
       {
          return this.ServerClient.GetFiredAlerts();
       }
 
-      public TormeVan.PelroRix.Alert AddAlert(TormeVan.PelroRix.Alert alert)
+      public global::Entities.Alert AddAlert(global::Entities.Alert alert)
       {
          return this.ServerClient.AddAlert(alert);
       }
@@ -339,7 +339,7 @@ namespace TormeVan.CommonUI
          this.ServerClient.LaunchAlertCalculation(requestId, commandType);
       }
 
-      public List<TicketingIncidentCustomField> GetCustomIncidentFieldsForAlertConfig(TormeVan.PelroRix.AlertConfig alertConfig)
+      public List<TicketingIncidentCustomField> GetCustomIncidentFieldsForAlertConfig(global::Entities.AlertConfig alertConfig)
       {
          return this.ServerClient.GetCustomIncidentFieldsForAlertConfig(alertConfig).ToList();
       }
@@ -354,7 +354,7 @@ namespace TormeVan.CommonUI
          this.ServerClient.UmpSetCustomFieldAssignmentsByAlertConfig(customFields.ToArray(), alertconfigId);
       }
 
-      public TormeVan.PelroRix.EDBResult RunServerUpdate(int nServerUID, string commandType, DateTime? fromDate, DateTime? toDate, string timeoutInMinutes)
+      public global::Common.Enums.EDBResult RunServerUpdate(int nServerUID, string commandType, DateTime? fromDate, DateTime? toDate, string timeoutInMinutes)
       {
          string timeoutInSeconds = ConvertToSeconds(timeoutInMinutes);
 
@@ -367,7 +367,7 @@ namespace TormeVan.CommonUI
          return this.ServerClient.RunUpdate(nServerUID, commandType, fromDate, toDate, timeoutInSeconds);
       }
 
-      public Dictionary<int, TormeVan.PelroRix.EDBResult> RunMultipleServerUpdates(String commandType, int[] serverIds, DateTime? fromDate, DateTime? toDate, string timeoutInMinutes)
+      public Dictionary<int, global::Common.Enums.EDBResult> RunMultipleServerUpdates(String commandType, int[] serverIds, DateTime? fromDate, DateTime? toDate, string timeoutInMinutes)
       {
          string timeoutInSeconds = ConvertToSeconds(timeoutInMinutes);
          return this.ServerClient.RunMultipleServerUpdates(commandType, serverIds, fromDate, toDate, timeoutInSeconds);
@@ -383,12 +383,12 @@ namespace TormeVan.CommonUI
          return ServerClient.GetXMLServerPropertiesByServerId(serverId);
       }
 
-      public TormeVan.PelroRix.Server GetServerById(int serverId)
+      public global::Entities.Server GetServerById(int serverId)
       {
          return ServerClient.GetServerById(serverId);
       }
 
-      public TormeVan.PelroRix.Server[] GetServersByIds(int[] serverIds)
+      public global::Entities.Server[] GetServersByIds(int[] serverIds)
       {
          return this.ServerClient.GetServersByIds(serverIds);
       }
@@ -398,17 +398,17 @@ namespace TormeVan.CommonUI
          return ServerClient.GetServerPropertiesByServerIds(list);
       }
 
-      public TormeVan.PelroRix.BackupServerZoningAssignment[] GetBackupServerZoneAssignments(int[] serverIds)
+      public global::Entities.BackupServerZoningAssignment[] GetBackupServerZoneAssignments(int[] serverIds)
       {
          return this.ServerClient.GetBackupServerZoneAssignments(serverIds);
       }
 
-      public TormeVan.PelroRix.EDBResult SetBackupServerZoneAssignments(BackupServerZoningAssignment[] zoningAssignment)
+      public global::Common.Enums.EDBResult SetBackupServerZoneAssignments(BackupServerZoningAssignment[] zoningAssignment)
       {
          return this.ServerClient.SetBackupServerZoneAssignments(zoningAssignment);
       }
 
-      public TormeVan.PelroRix.EDBResult DeleteServers(int[] serverIds)
+      public global::Common.Enums.EDBResult DeleteServers(int[] serverIds)
       {
          return this.ServerClient.DeleteServers(serverIds);
       }
@@ -418,12 +418,12 @@ namespace TormeVan.CommonUI
          return this.ServerClient.GetDuplicateServerNamesFromDB(productId, serverNames);
       }
 
-      public TormeVan.PelroRix.Server[] AddServers(Hashtable serverPropTable, TormeVan.PelroRix.Server[] servers)
+      public global::Entities.Server[] AddServers(Hashtable serverPropTable, global::Entities.Server[] servers)
       {
          return this.ServerClient.AddServers(serverPropTable, servers);
       }
 
-      public TormeVan.PelroRix.EDBResult EditServers(Hashtable serverPropTable, int[] servers)
+      public global::Common.Enums.EDBResult EditServers(Hashtable serverPropTable, int[] servers)
       {
          return this.ServerClient.EditServers(serverPropTable, servers);
       }
@@ -443,11 +443,11 @@ namespace TormeVan.CommonUI
          return ServerClient.CheckServerConnectionStatus(requestIds);
       }
 
-      public TormeVan.PelroRix.BackupProduct[] GetBackupProductList()
+      public global::Entities.BackupProduct[] GetBackupProductList()
       {
-         Dictionary<int, TormeVan.PelroRix.BackupProduct> list = System.Web.HttpContext.Current.Cache[SharedResources.CacheName_BackupProducts] as Dictionary<int, TormeVan.PelroRix.BackupProduct>;
+         Dictionary<int, global::Entities.BackupProduct> list = System.Web.HttpContext.Current.Cache[SharedResources.CacheName_BackupProducts] as Dictionary<int, global::Entities.BackupProduct>;
 
-         list = new Dictionary<int, TormeVan.PelroRix.BackupProduct>();
+         list = new Dictionary<int, global::Entities.BackupProduct>();
 
          foreach (var item in ServerClient.GetBackupProductList())
          {
@@ -464,14 +464,14 @@ namespace TormeVan.CommonUI
          return list.Values.ToArray();
       }
 
-      public TormeVan.PelroRix.BackupProduct GetBackupProductById(int productId)
+      public global::Entities.BackupProduct GetBackupProductById(int productId)
       {
-         Dictionary<int, TormeVan.PelroRix.BackupProduct> list = System.Web.HttpContext.Current.Cache[SharedResources.CacheName_BackupProducts] as Dictionary<int, TormeVan.PelroRix.BackupProduct>;
+         Dictionary<int, global::Entities.BackupProduct> list = System.Web.HttpContext.Current.Cache[SharedResources.CacheName_BackupProducts] as Dictionary<int, global::Entities.BackupProduct>;
 
          if (list == null)
          {
             GetBackupProductList();
-            list = System.Web.HttpContext.Current.Cache[SharedResources.CacheName_BackupProducts] as Dictionary<int, TormeVan.PelroRix.BackupProduct>;
+            list = System.Web.HttpContext.Current.Cache[SharedResources.CacheName_BackupProducts] as Dictionary<int, global::Entities.BackupProduct>;
          }
 
          if (!list.ContainsKey(productId))
@@ -482,7 +482,7 @@ namespace TormeVan.CommonUI
          return list[productId];
       }
 
-      public TormeVan.PelroRix.BackupProduct GetBackupProductByServerId(int serverId)
+      public global::Entities.BackupProduct GetBackupProductByServerId(int serverId)
       {
          return ServerClient.GetBackupProductByServerId(serverId);
       }
@@ -516,22 +516,22 @@ namespace TormeVan.CommonUI
          return list[productId];
       }
 
-      public TormeVan.PelroRix.BackupProduct[] GetBackupProductsByServerIds(int[] list)
+      public global::Entities.BackupProduct[] GetBackupProductsByServerIds(int[] list)
       {
          return ServerClient.GetBackupProductsByServerIds(list);
       }
 
-      public TormeVan.PelroRix.ServerView[] GetServerViewList()
+      public global::Entities.ServerView[] GetServerViewList()
       {
          return ServerClient.GetServerViewList();
       }
 
-      public TormeVan.PelroRix.ClientView[] GetClientViewList(int serverId)
+      public global::Entities.ClientView[] GetClientViewList(int serverId)
       {
          return ServerClient.GetClientViewList(serverId);
       }
 
-		public TormeVan.PelroRix.DatabaseOperation[] GetDatabaseOperationList(string commandType, EStatusCode statusCode, ESchedulingStatus isScheduled)
+		public global::Entities.DatabaseOperation[] GetDatabaseOperationList(string commandType, EStatusCode statusCode, ESchedulingStatus isScheduled)
       {
          return this.ServerClient.GetDatabaseOperationList(commandType, statusCode, isScheduled);
       }
@@ -547,7 +547,7 @@ namespace TormeVan.CommonUI
          return CommonUI.CacheManager.GetOrAddAutoKey(()=> { return ServerClient.GetUIXMLMetadata(); }, true);
 			}
 
-      public TormeVan.PelroRix.TimeZone[] GetTimeZoneListWithParam(bool includeBackupServerTime)
+      public global::Entities.TimeZone[] GetTimeZoneListWithParam(bool includeBackupServerTime)
       {
          // Need a separate cache for 'includeBackupServerTime' true and false
          string cacheName = includeBackupServerTime ? SharedResources.CacheName_TimeZones_WithLocal : SharedResources.CacheName_TimeZones;
@@ -558,21 +558,21 @@ namespace TormeVan.CommonUI
             HttpContext.Current.Cache[cacheName] = this.ServerClient.GetTimeZoneListWithParam(includeBackupServerTime);
          }
 
-         return System.Web.HttpContext.Current.Cache[cacheName] as TormeVan.PelroRix.TimeZone[];
+         return System.Web.HttpContext.Current.Cache[cacheName] as global::Entities.TimeZone[];
       }
 
-      public TormeVan.PelroRix.TimeZone[] GetTimeZoneList()
+      public global::Entities.TimeZone[] GetTimeZoneList()
       {
          return this.ServerClient.GetTimeZoneList();
       }
 
-      public TormeVan.PelroRix.CommandType GetCommandTypeByName(string name)
+      public global::Entities.CommandType GetCommandTypeByName(string name)
       {
-         Dictionary<string, TormeVan.PelroRix.CommandType> list = HttpContext.Current.Cache[SharedResources.CacheName_CommandTypeByName] as Dictionary<string, TormeVan.PelroRix.CommandType>;
+         Dictionary<string, global::Entities.CommandType> list = HttpContext.Current.Cache[SharedResources.CacheName_CommandTypeByName] as Dictionary<string, global::Entities.CommandType>;
 
          if (list == null)
          {
-            list = new Dictionary<string, TormeVan.PelroRix.CommandType>();
+            list = new Dictionary<string, global::Entities.CommandType>();
             System.Web.HttpContext.Current.Cache[SharedResources.CacheName_CommandTypeByName] = list;
          }
 
@@ -630,7 +630,7 @@ namespace TormeVan.CommonUI
          return System.Web.HttpContext.Current.Cache[SharedResources.CacheName_TypeUpdates] as string[];
       }
 
-      public TormeVan.PelroRix.DUS[] GetDUSList()
+      public global::Entities.DUS[] GetDUSList()
       {
          return ServerClient.GetDUSList();
       }
@@ -652,22 +652,22 @@ namespace TormeVan.CommonUI
          }
       }
 
-      public TormeVan.PelroRix.TimeZone GetTimeZoneByServerId(int serverId)
+      public global::Entities.TimeZone GetTimeZoneByServerId(int serverId)
       {
          return ServerClient.GetTimeZoneByServerId(serverId);
       }
 
-      public TormeVan.PelroRix.DUS GetDUSByServerId(int serverId)
+      public global::Entities.DUS GetDUSByServerId(int serverId)
       {
          return ServerClient.GetDUSByServerId(serverId);
       }
 
-      public TormeVan.PelroRix.Server[] GetServerList()
+      public global::Entities.Server[] GetServerList()
       {
          return ServerClient.GetServerList();
       }
 
-      public TormeVan.PelroRix.DUS[] GetDUSListForProducts(int[] productIds)
+      public global::Entities.DUS[] GetDUSListForProducts(int[] productIds)
       {
 			return ServerClient.GetDUSListForProducts(productIds);
       }
@@ -679,21 +679,21 @@ namespace TormeVan.CommonUI
          return guid;
       }
 
-      public Guid MailDashboardInfo(TormeVan.PelroRix.DashboardInfo dashboardInfo, string fileTypes, bool includeReportURL, string[] addressees)
+      public Guid MailDashboardInfo(global::Entities.DashboardInfo dashboardInfo, string fileTypes, bool includeReportURL, string[] addressees)
       {
          var guid = ServerClient.MailDashboardInfo(dashboardInfo, fileTypes, includeReportURL, addressees);
          RegisterCllback(guid);
          return guid;
       }
 
-      public Guid MailDashboardInfoDetailed(TormeVan.PelroRix.DashboardInfo dashboardInfo, string subject, string messageBody, string fileTypes, bool includeReportURL, string[] addressees)
+      public Guid MailDashboardInfoDetailed(global::Entities.DashboardInfo dashboardInfo, string subject, string messageBody, string fileTypes, bool includeReportURL, string[] addressees)
       {
          var guid = ServerClient.MailDashboardInfoDetailed(dashboardInfo, subject, messageBody, fileTypes, includeReportURL, addressees);
          RegisterCllback(guid);
          return guid;
       }
 
-      public TormeVan.PelroRix.DashboardEmailingSchedule GetDashboardEmailingSchedule(string dashboardName)
+      public global::Entities.DashboardEmailingSchedule GetDashboardEmailingSchedule(string dashboardName)
       {
          return ServerClient.GetDashboardEmailingSchedule(dashboardName);
       }
@@ -728,7 +728,7 @@ namespace TormeVan.CommonUI
          ServerClient.ExportProviderPathSettingsUpdate(settings);
       }
 
-      public TormeVan.PelroRix.ResponseDefault ExportProviderPathSettingsTest(TormeVan.PelroRix.ExportProviderPathSettings settings)
+      public global::Entities.ResponseDefault ExportProviderPathSettingsTest(global::BLL.Config.Settings.ExportProvider.ExportProviderPathSettings settings)
       {
          return ServerClient.ExportProviderPathSettingsTest(settings);
       }
@@ -737,7 +737,7 @@ namespace TormeVan.CommonUI
       {
          if (idEmailBloc != 0)
          {
-            zones = GetEmailBlocById(idEmailBloc).ZoneIds;
+            zones = GetEmailBlocById(idEmailBloc).ZoneIds.ToArray();
          }
 
          bool useZones = zones != null && zones.Length > 0;
@@ -757,7 +757,7 @@ namespace TormeVan.CommonUI
                var zoneFilter = new QueryCriteriaItem();
                zoneFilter.Name = "Zones";
                zoneFilter.Qualifier = "";
-               zoneFilter.Values = zones.Select(t => (object)t).ToArray();
+               zoneFilter.Values = new List<object>(zones.Select(t => (object)t).ToArray());
                savedreport.criteria.Add("Zones", zoneFilter);
             }
 
@@ -776,7 +776,7 @@ namespace TormeVan.CommonUI
          return ServerClient.GetDashboardCustomizationReportData(savedReport);
       }
 
-      public TormeVan.PelroRix.DashboardCustomization[] GetDashboardCustomizationListForCurrentUser()
+      public global::Entities.DashboardCustomization[] GetDashboardCustomizationListForCurrentUser()
       {
          var sid = TormeVan.Security.SelrifenIdentity.GetUserSid();
          var role = CommonUI.ClientExecutorHolder.Holder.Client.GetMostPrivilegedRoleForCurrentUser().ToString();
@@ -785,9 +785,9 @@ namespace TormeVan.CommonUI
          return GetDashboardCustomizationListAdapted(result);
       }
 
-      public TormeVan.PelroRix.DashboardCustomization[] GetDashboardCustomizationListAdapted(TormeVan.PelroRix.DashboardCustomization[] allDashboardCustomization)
+      public global::Entities.DashboardCustomization[] GetDashboardCustomizationListAdapted(global::Entities.DashboardCustomization[] allDashboardCustomization)
       {
-         List<TormeVan.PelroRix.DashboardCustomization> result = new List<TormeVan.PelroRix.DashboardCustomization>();
+         List<global::Entities.DashboardCustomization> result = new List<global::Entities.DashboardCustomization>();
 
          var dashboardToRemove = new[] { "HealthCheckDashboardView", "SLADashboardView" };
 
@@ -811,7 +811,7 @@ namespace TormeVan.CommonUI
          var sid = TormeVan.Security.SelrifenIdentity.GetUserSid();
          var role = CommonUI.ClientExecutorHolder.Holder.Client.GetMostPrivilegedRoleForCurrentUser().ToString();
          var result = ServerClient.GetAllDashboardsCustomizationWithDefaultDefinition(sid, role);
-         result.Dashboards = GetDashboardCustomizationListAdapted(result.Dashboards);
+         result.Dashboards = GetDashboardCustomizationListAdapted(result.Dashboards.ToArray()).ToList();
          return result;
       }
 
@@ -832,7 +832,7 @@ namespace TormeVan.CommonUI
          return ServerClient.GetDashboardCustomizationDefault();
       }
 
-      public TormeVan.PelroRix.ResponseDefault RemoveDashboardCustomization(int id)
+      public global::Entities.ResponseDefault RemoveDashboardCustomization(int id)
       {
          return ServerClient.RemoveDashboardCustomization(id);
       }
@@ -847,7 +847,7 @@ namespace TormeVan.CommonUI
          return ServerClient.SendEmailWithPdfInBase64Format(to, subject, messageBody, pdfFileName, pdfBase64, imageInBase64, idDashboard, SelrifenIdentity.GetUserSid());
       }
 
-      public TormeVan.PelroRix.ResponseDefault ScheduleDashboard(DashboardScheduleRequestDTO request)
+      public global::Entities.ResponseDefault ScheduleDashboard(DashboardScheduleRequestDTO request)
       {
          request.sid = SelrifenIdentity.GetUserSid();
          return ServerClient.ScheduleDashboard(request);
@@ -858,7 +858,7 @@ namespace TormeVan.CommonUI
          return ServerClient.GetScheduleInformation(idDashboard, SelrifenIdentity.GetUserSid());
       }
 
-      public TormeVan.PelroRix.SetDashboardCustomizationResponse SetDashboardCustomization(DashboardDTO dashboardDTO)
+      public global::Entities.Dashboards.SetDashboardCustomizationResponse SetDashboardCustomization(DashboardDTO dashboardDTO)
       {
          dashboardDTO.Sid = SelrifenIdentity.GetUserSid();
          dashboardDTO.Rolename = CommonUI.ClientExecutorHolder.Holder.Client.GetMostPrivilegedRoleForCurrentUser().ToString();
@@ -872,27 +872,27 @@ namespace TormeVan.CommonUI
          return ServerClient.GetDashboardCustomizationsReportTypesWithSavedReportsRelated(sid, role, idDashboard);
       }
 
-      public void SetDashboardEmailingSchedule(TormeVan.PelroRix.DashboardEmailingSchedule dashboardEmailingSchedule)
+      public void SetDashboardEmailingSchedule(global::Entities.DashboardEmailingSchedule dashboardEmailingSchedule)
       {
          ServerClient.SetDashboardEmailingSchedule(dashboardEmailingSchedule);
       }
 
-      public TormeVan.PelroRix.Report[] GetReportListByReportTypeId(int reportTypeId)
+      public global::Entities.Reports.Report[] GetReportListByReportTypeId(int reportTypeId)
       {
          return ServerClient.GetReportListByReportTypeId(reportTypeId);
       }
 
-      public TormeVan.PelroRix.Report[] GetReportDerivedTypes()
+      public global::Entities.Reports.Report[] GetReportDerivedTypes()
       {
          return ServerClient.GetReportDerivedTypes();
       }
 
-      public TormeVan.PelroRix.Report[] GetReportListByDashboardName(string name)
+      public global::Entities.Reports.Report[] GetReportListByDashboardName(string name)
       {
          return ServerClient.GetReportListByDashboardName(name);
       }
 
-      public TormeVan.PelroRix.Report GetReportByGUID(System.Guid reportGUID, bool forceCacheUpdate = false)
+      public global::Entities.Reports.Report GetReportByGUID(System.Guid reportGUID, bool forceCacheUpdate = false)
       {
          var key = "GetReportByGUID" + reportGUID.ToString("N");
 
@@ -910,7 +910,7 @@ namespace TormeVan.CommonUI
       }
 
 
-      public TormeVan.PelroRix.Report GetReportById(int reportId)
+      public global::Entities.Reports.Report GetReportById(int reportId)
       {
          return CommonUI.CacheManager.GetOrAdd("GetReportById" + reportId.ToString(), () =>
          {
@@ -918,12 +918,12 @@ namespace TormeVan.CommonUI
          });
       }
 
-      public TormeVan.PelroRix.ReportBaseType[] GetAllReportBaseTypes()
+      public global::Entities.Reports.ReportBaseType[] GetAllReportBaseTypes()
       {
          return ServerClient.GetAllReportBaseTypes();
       }
 
-      public TormeVan.PelroRix.ReportBaseType GetReportBaseTypeById(int reportBaseTypeId)
+      public global::Entities.Reports.ReportBaseType GetReportBaseTypeById(int reportBaseTypeId)
       {
          return CommonUI.CacheManager.GetOrAdd("GetReportBaseTypeById" + reportBaseTypeId.ToString(), () =>
          {
@@ -931,37 +931,37 @@ namespace TormeVan.CommonUI
          });
       }
 
-      public TormeVan.PelroRix.ReportBaseType GetReportBaseTypeByGUID(Guid reportGUID)
+      public global::Entities.Reports.ReportBaseType GetReportBaseTypeByGUID(Guid reportGUID)
       {
          return ServerClient.GetReportBaseTypeByGUID(reportGUID);
       }
 
-      public AppServer.DataContracts.ReportData GetReportData(Guid reportGUID, Dictionary<string, TormeVan.PelroRix.QueryCriteriaItem> criteria)
+      public AppServer.DataContracts.ReportData GetReportData(Guid reportGUID, Dictionary<string, global::Entities.QueryCriteriaItem> criteria)
       {
          return ServerClient.GetReportData(reportGUID, criteria);
       }
 
-      public Dictionary<string, QueryCriteriaItem> GetReportCriteriaDates(Guid reportGUID, Dictionary<string, TormeVan.PelroRix.QueryCriteriaItem> criteria)
+      public Dictionary<string, QueryCriteriaItem> GetReportCriteriaDates(Guid reportGUID, Dictionary<string, global::Entities.QueryCriteriaItem> criteria)
       {
          return ServerClient.GetReportCriteriaDates(reportGUID, criteria);
       }
 
-      public TormeVan.PelroRix.AdditionalInfoExportReport GetAdditionalInfoExportReport(TormeVan.PelroRix.SavedReport sr, bool loadReportData)
+      public global::Entities.Reports.AdditionalInfoExportReport GetAdditionalInfoExportReport(global::Entities.Reports.SavedReport sr, bool loadReportData)
       {
          return ServerClient.GetAdditionalInfoExportReport(sr, loadReportData);
       }
 
-      public String GetHighChartsData(TormeVan.PelroRix.SavedReport savedReport)
+      public String GetHighChartsData(global::Entities.Reports.SavedReport savedReport)
       {
          return ServerClient.GetHighChartsData(savedReport);
       }
 
-      public DataSet TransformBarDataSet(DataSet unprocessedData, Guid reportGuid, Dictionary<string, TormeVan.PelroRix.QueryCriteriaItem> criteria)
+      public DataSet TransformBarDataSet(DataSet unprocessedData, Guid reportGuid, Dictionary<string, global::Entities.QueryCriteriaItem> criteria)
       {
          return ServerClient.TransformBarDataSet(unprocessedData, reportGuid, criteria);
       }
 
-      public AppServer.DataContracts.ReportGroups GetReportGroups(Guid reportGUID, Dictionary<string, TormeVan.PelroRix.QueryCriteriaItem> criteria)
+      public AppServer.DataContracts.ReportGroups GetReportGroups(Guid reportGUID, Dictionary<string, global::Entities.QueryCriteriaItem> criteria)
       {
          return ServerClient.GetReportGroups(reportGUID, criteria);
       }
@@ -1029,72 +1029,72 @@ namespace TormeVan.CommonUI
          return ServerClient.IsSavedReportFavorite(savedReportId);
       }
 
-      public TormeVan.PelroRix.FavoriteSavedReportDto[] GetAllFavoritesSavedReports()
+      public global::Entities.Reports.FavoriteSavedReportDto[] GetAllFavoritesSavedReports()
       {
          return ServerClient.GetAllFavoritesSavedReports();
       }
 
-      public TormeVan.PelroRix.SavedReportRaw[] GetSavedReportsByTypeGUID(Guid reportderivedtype_guid)
+      public global::Entities.Reports.SavedReportRaw[] GetSavedReportsByTypeGUID(Guid reportderivedtype_guid)
       {
          return ServerClient.GetSavedReportsByTypeGUID(reportderivedtype_guid);
       }
 
-      public TormeVan.PelroRix.SavedReportRaw[] GetAllCustomTabularSavedReports()
+      public global::Entities.Reports.SavedReportRaw[] GetAllCustomTabularSavedReports()
       {
          return ServerClient.GetAllCustomTabularSavedReports();
       }
 
-      public TormeVan.PelroRix.SavedReportRaw[] GetAllSavedReports()
+      public global::Entities.Reports.SavedReportRaw[] GetAllSavedReports()
       {
          return ServerClient.GetAllSavedReports();
       }
 
-      public TormeVan.PelroRix.SavedReportRaw[] GetAllPublicSavedReports()
+      public global::Entities.Reports.SavedReportRaw[] GetAllPublicSavedReports()
       {
          return ServerClient.GetAllPublicSavedReports();
       }
 
-      public TormeVan.PelroRix.SavedReport[] GetAllV54SavedReports()
+      public global::Entities.Reports.SavedReport[] GetAllV54SavedReports()
       {
          return ServerClient.GetAllV54SavedReports();
       }
 
-      public void UpdateV54SavedReports(TormeVan.PelroRix.SavedReport[] savedReports)
+      public void UpdateV54SavedReports(global::Entities.Reports.SavedReport[] savedReports)
       {
          this.ServerClient.UpdateV54SavedReports(savedReports);
       }
 
-      public void UpdateSavedReports(TormeVan.PelroRix.SavedReportRaw[] savedReportsRaw)
+      public void UpdateSavedReports(global::Entities.Reports.SavedReportRaw[] savedReportsRaw)
       {
          this.ServerClient.UpdateSavedReports(savedReportsRaw);
       }
 
-      public TormeVan.PelroRix.SavedReport[] GetAllSavedReportsForZUser(int user_id)
+      public global::Entities.Reports.SavedReport[] GetAllSavedReportsForZUser(int user_id)
       {
          return ServerClient.GetAllSavedReportsForZUser(user_id);
       }
 
-      public TormeVan.PelroRix.SavedReport[] GetAllSavedReportsByReportSetId(int reportset_id)
+      public global::Entities.Reports.SavedReport[] GetAllSavedReportsByReportSetId(int reportset_id)
       {
          return ServerClient.GetAllSavedReportsByReportSetId(reportset_id);
       }
 
-      public TormeVan.PelroRix.SavedReport[] GetAllV54SavedReportsByReportSetId(int reportset_id)
+      public global::Entities.Reports.SavedReport[] GetAllV54SavedReportsByReportSetId(int reportset_id)
       {
          return ServerClient.GetAllV54SavedReportsByReportSetId(reportset_id);
       }
 
-      public TormeVan.PelroRix.ReportSet[] GetAllReportSetsForZUser(int user_id)
+      public global::Entities.Reports.ReportSet[] GetAllReportSetsForZUser(int user_id)
       {
          return ServerClient.GetAllReportSetsForZUser(user_id);
       }
 
-      public TormeVan.PelroRix.ReportSet GetReportSetById(int reportset_id)
+      public global::Entities.Reports.ReportSet GetReportSetById(int reportset_id)
       {
          return ServerClient.GetReportSetById(reportset_id);
       }
 
-      public TormeVan.PelroRix.CachedReport[] GetCachedReportInstances(int savedreport_id)
+      public global::Entities.Reports.CachedReport[] GetCachedReportInstances(int savedreport_id)
       {
          return ServerClient.GetCachedReportInstances(savedreport_id);
       }
@@ -1104,17 +1104,17 @@ namespace TormeVan.CommonUI
       }
 
 
-      public TormeVan.PelroRix.SavedReportRaw[] GetSavedReportsByType(int reportderivedtype_id)
+      public global::Entities.Reports.SavedReportRaw[] GetSavedReportsByType(int reportderivedtype_id)
       {
          return ServerClient.GetSavedReportsByType(reportderivedtype_id);
       }
 
-      public KeyValuePair<int, TormeVan.PelroRix.EDBResult> SaveReport(TormeVan.PelroRix.SavedReport newReport, bool overwrite)
+      public KeyValuePair<int, global::Common.Enums.EDBResult> SaveReport(global::Entities.Reports.SavedReport newReport, bool overwrite)
       {
          return ServerClient.SaveReport(newReport, overwrite);
       }
 
-      public TormeVan.PelroRix.EDBResult RenameReport(int savedReportId, string newReportName, string newReportDescription)
+      public global::Common.Enums.EDBResult RenameReport(int savedReportId, string newReportName, string newReportDescription)
       {
          return ServerClient.RenameSavedReport(savedReportId, newReportName, newReportDescription);
       }
@@ -1131,7 +1131,7 @@ namespace TormeVan.CommonUI
 
       #region Report Criteria
 
-      public LookupItem[] GetCriteriaLookupItems(string criteriaName, string qualifier, string filter, Dictionary<string, TormeVan.PelroRix.QueryCriteriaItem> scopingCriteria)
+      public LookupItem[] GetCriteriaLookupItems(string criteriaName, string qualifier, string filter, Dictionary<string, global::Entities.QueryCriteriaItem> scopingCriteria = null)
       {
          return ServerClient.GetCriteriaLookupItems(criteriaName, qualifier, filter, scopingCriteria);
       }
@@ -1143,47 +1143,47 @@ namespace TormeVan.CommonUI
 
       #endregion
 
-      public TormeVan.PelroRix.SavedReport GetSavedReportById(int savedreport_id)
+      public global::Entities.Reports.SavedReport GetSavedReportById(int savedreport_id)
       {
          return ServerClient.GetSavedReportById(savedreport_id);
       }
 
-      public TormeVan.PelroRix.SavedReport GetSavedReportByCommandObjectId(int commandobject_id)
+      public global::Entities.Reports.SavedReport GetSavedReportByCommandObjectId(int commandobject_id)
       {
          return ServerClient.GetSavedReportByCommandObjectId(commandobject_id);
       }    
 
-      public TormeVan.PelroRix.SavedReport GetSavedV54ReportById(int savedreport_id)
+      public global::Entities.Reports.SavedReport GetSavedV54ReportById(int savedreport_id)
       {
          return ServerClient.GetSavedReportById(savedreport_id);
       }
 
-      public TormeVan.PelroRix.SavedReportRaw GetSavedReportRawById(int savedreport_id)
+      public global::Entities.Reports.SavedReportRaw GetSavedReportRawById(int savedreport_id)
       {
          return ServerClient.GetSavedReportRawById(savedreport_id);
       }
 
-      public TormeVan.PelroRix.EDBResult DeleteSavedReports(params int[] savedreport_ids)
+      public global::Common.Enums.EDBResult DeleteSavedReports(params int[] savedreport_ids)
       {
          return ServerClient.DeleteSavedReports(savedreport_ids);
       }
 
-      public TormeVan.PelroRix.SavedReport GetSavedReportByName(string savedreport_name, int derivedreport_id)
+      public global::Entities.Reports.SavedReport GetSavedReportByName(string savedreport_name, int derivedreport_id)
       {
          return ServerClient.GetSavedReportByName(savedreport_name, derivedreport_id);
       }
 
-      public TormeVan.PelroRix.SavedReport GetLastSavedReportByTypeGUID(Guid reportderivedtype_guid)
+      public global::Entities.Reports.SavedReport GetLastSavedReportByTypeGUID(Guid reportderivedtype_guid)
       {
          return ServerClient.GetLastSavedReportByTypeGUID(reportderivedtype_guid);
       }
 
-      public TormeVan.PelroRix.CustomReportTypeRaw[] GetCustomReportTypesList()
+      public global::Entities.Reports.CustomReportTypeRaw[] GetCustomReportTypesList()
       {
          return ServerClient.GetCustomReportTypesList();
       }
 
-      public TormeVan.PelroRix.CustomReportType GetCustomReportTypeById(int customreporttype_id)
+      public global::Entities.Reports.CustomReportType GetCustomReportTypeById(int customreporttype_id)
       {
          var result = ServerClient.GetCustomReportTypeById(customreporttype_id);
          if (!string.IsNullOrEmpty(result.customreporttype_sum_columns))
@@ -1209,12 +1209,12 @@ namespace TormeVan.CommonUI
          return result;
       }
 
-      public TormeVan.PelroRix.EDBResult DeleteCustomReportTypes(params int[] customreporttype_ids)
+      public global::Common.Enums.EDBResult DeleteCustomReportTypes(params int[] customreporttype_ids)
       {
          return ServerClient.DeleteCustomReportTypes(customreporttype_ids);
       }
 
-      public KeyValuePair<int, TormeVan.PelroRix.EDBResult> SaveCustomReportType(TormeVan.PelroRix.CustomReportType newReport, bool overwrite)
+      public KeyValuePair<int, global::Common.Enums.EDBResult> SaveCustomReportType(global::Entities.Reports.CustomReportType newReport, bool overwrite)
       {
          return ServerClient.SaveCustomReportType(newReport, overwrite);
       }
@@ -1224,12 +1224,12 @@ namespace TormeVan.CommonUI
          return ServerClient.ReAssignSaveReportsOwner(savedReportIds, webUserId, accessSettings);
       }
 
-      public TormeVan.PelroRix.UserEntity[] GetUserList()
+      public global::Entities.Group.UserEntity[] GetUserList()
       {
          return this.ServerClient.GetUserList();
       }
 
-      public void MailReport(Guid reportGUID, Dictionary<string, TormeVan.PelroRix.QueryCriteriaItem> criteria, string fileTypes, bool includeCriteria, bool includeReportDescription, string reportDescription, bool includeReportURL, EZipEmailFileLimits zipFilesWhenSizeOver, params string[] addressees)
+      public void MailReport(Guid reportGUID, Dictionary<string, global::Entities.QueryCriteriaItem> criteria, string fileTypes, bool includeCriteria, bool includeReportDescription, string reportDescription, bool includeReportURL, EZipEmailFileLimits zipFilesWhenSizeOver, params string[] addressees)
       {
          ServerClient.MailReport(reportGUID, criteria, fileTypes, includeCriteria, includeReportDescription, reportDescription, includeReportURL, zipFilesWhenSizeOver, addressees);
       }
@@ -1239,7 +1239,7 @@ namespace TormeVan.CommonUI
          ServerClient.MailTestEmailMessage(mailServerName, subject, port, accountName, password, messageBody, fromEmail, fromName, requireSSL, startTLS, sendAnon, toAddress, authType, tenantId, clientId, clientSecret);
       }
 
-      public Guid MailReportDetailed(Guid reportGUID, Dictionary<string, TormeVan.PelroRix.QueryCriteriaItem> criteria, string reportName, string subject, string messageBody, string fileTypes, bool includeCriteria, bool includeReportDescription, string reportDescription, bool includeReportURL, EZipEmailFileLimits zipFilesWhenSizeOver, params string[] addressees)
+      public Guid MailReportDetailed(Guid reportGUID, Dictionary<string, global::Entities.QueryCriteriaItem> criteria, string reportName, string subject, string messageBody, string fileTypes, bool includeCriteria, bool includeReportDescription, string reportDescription, bool includeReportURL, EZipEmailFileLimits zipFilesWhenSizeOver, params string[] addressees)
       {
          var guid = ServerClient.MailReportDetailed(reportGUID, criteria, reportName, subject, messageBody, fileTypes, includeCriteria, includeReportDescription, reportDescription, includeReportURL, zipFilesWhenSizeOver, addressees);
          RegisterCllback(guid);
@@ -1277,7 +1277,7 @@ namespace TormeVan.CommonUI
          return ServerClient.GetSavedReportByGuid(savedreport_guid);
       }
 
-      public TormeVan.PelroRix.EnumExportProviderConfiguration GetConfigurationProvider(bool exportEnabled, bool exportProviderEnabled)
+      public global::BLL.ReportExp.EnumExportProviderConfiguration GetConfigurationProvider(bool exportEnabled, bool exportProviderEnabled)
       {
          return ServerClient.GetConfigurationProvider(exportEnabled, exportProviderEnabled);
       }
@@ -1437,12 +1437,12 @@ namespace TormeVan.CommonUI
          ServerClient.SetDataCollectorMaxChunkSizeHours(maxChunkValueInt);
       }
 
-      public TormeVan.PelroRix.SlaSettings GetSlaZParams()
+      public global::Entities.SlaSettings GetSlaZParams()
       {
 			return null;
       }
 
-      public void SetSlaZParams(TormeVan.PelroRix.SlaSettings settings)
+      public void SetSlaZParams(global::Entities.SlaSettings settings)
       {
       }
 
@@ -1652,22 +1652,22 @@ namespace TormeVan.CommonUI
          return ServerClient.IsPriceListAssigned(pricelistIds);
       }
 
-      public TormeVan.PelroRix.EDBResult DeletePriceList(int priceListId)
+      public global::Common.Enums.EDBResult DeletePriceList(int priceListId)
       {
          return ServerClient.DeletePriceList(priceListId);
       }
 
-      public TormeVan.PelroRix.EDBResult SavePriceList(TormeVan.PelroRix.PriceList pl)
+      public global::Common.Enums.EDBResult SavePriceList(global::Entities.PriceList pl)
       {
          return ServerClient.SavePriceList(pl);
       }
 
-      public TormeVan.PelroRix.PriceList GetPriceListById(int priceListId)
+      public global::Entities.PriceList GetPriceListById(int priceListId)
       {
          return ServerClient.GetPriceListById(priceListId);
       }
 
-      public TormeVan.PelroRix.PriceList[] GetAllPriceLists(string filter)
+      public global::Entities.PriceList[] GetAllPriceLists(string filter)
       {
          return ServerClient.GetAllPriceLists(filter);
       }
@@ -1687,7 +1687,7 @@ namespace TormeVan.CommonUI
          return ServerClient.GetClientsNotAssignedToSLA(clientNamePattern);
       }
 
-      public TormeVan.PelroRix.ClientZone[] GetZonesAssignedToClients(int[] clientIds)
+      public global::Entities.ClientZone[] GetZonesAssignedToClients(int[] clientIds)
       {
          return ServerClient.GetZonesAssignedToClients(clientIds);
       }
@@ -1752,7 +1752,7 @@ namespace TormeVan.CommonUI
          return ServerClient.IsAdmin();
       }
 
-      public TormeVan.PelroRix.GroupInfo[] GetAllGroups()
+      public global::Entities.Group.GroupInfo[] GetAllGroups()
       {
          return ServerClient.GetAllGroups();
       }
@@ -1817,7 +1817,7 @@ namespace TormeVan.CommonUI
          return this.GetUserBySID(TormeVan.Security.SelrifenIdentity.GetUserSid());
       }
 
-      public TormeVan.PelroRix.ERole GetMostPrivilegedRoleForCurrentUser()
+      public global::Common.Enums.ERole GetMostPrivilegedRoleForCurrentUser()
       {
          return ServerClient.GetMostPrivilegedRoleForCurrentUser();
       }
@@ -1982,7 +1982,7 @@ namespace TormeVan.CommonUI
 			return ServerClient.IsLicensedWithNonProductKey();
 		}
 
-      public TormeVan.PelroRix.Dashboard GetDashboardByName(string name)
+      public global::Entities.Dashboard GetDashboardByName(string name)
       {
          return ServerClient.GetDashboardByName(name);
       }
@@ -2041,22 +2041,22 @@ namespace TormeVan.CommonUI
 
       #region Rule engine
 
-      public TormeVan.PelroRix.Rule GetRuleById(int id)
+      public global::Entities.Rule GetRuleById(int id)
       {
          return ServerClient.GetRuleById(id);
       }
 
-      public TormeVan.PelroRix.Rule[] GetRulesByGroupId(int groupId)
+      public global::Entities.Rule[] GetRulesByGroupId(int groupId)
       {
          return ServerClient.GetRulesByGroupId(groupId);
       }
 
-      public Dictionary<string, object> AddRule(TormeVan.PelroRix.Rule rule)
+      public Dictionary<string, object> AddRule(global::Entities.Rule rule)
       {
          return ServerClient.AddRule(rule);
       }
 
-      public TormeVan.PelroRix.EDBResult UpdateRule(TormeVan.PelroRix.Rule rule)
+      public global::Common.Enums.EDBResult UpdateRule(global::Entities.Rule rule)
       {
          return ServerClient.UpdateRule(rule);
       }
@@ -2106,17 +2106,17 @@ namespace TormeVan.CommonUI
         return ServerClient.IsReportTabularType(reportGuid);
       }
 
-    public TormeVan.PelroRix.RuleGroup[] GetRuleGroups()
+    public global::Entities.RuleGroup[] GetRuleGroups()
       {
          return ServerClient.GetRuleGroups();
       }
 
-      public TormeVan.PelroRix.EDBResult AddRuleGroup(TormeVan.PelroRix.RuleGroup ruleGroup)
+      public global::Common.Enums.EDBResult AddRuleGroup(global::Entities.RuleGroup ruleGroup)
       {
          return ServerClient.AddRuleGroup(ruleGroup);
       }
 
-      public TormeVan.PelroRix.EDBResult UpdateRuleGroup(TormeVan.PelroRix.RuleGroup ruleGroup)
+      public global::Common.Enums.EDBResult UpdateRuleGroup(global::Entities.RuleGroup ruleGroup)
       {
          return ServerClient.UpdateRuleGroup(ruleGroup);
       }
@@ -2127,12 +2127,12 @@ namespace TormeVan.CommonUI
       }
 
 
-      public TormeVan.PelroRix.RuleGroup[] GetRuleGroupsByIds(int[] groupIds)
+      public global::Entities.RuleGroup[] GetRuleGroupsByIds(int[] groupIds)
       {
          return ServerClient.GetRuleGroupsByIds(groupIds);
       }
 
-      public TormeVan.PelroRix.RuleGroup GetRuleGroupByEval(int evalOrder)
+      public global::Entities.RuleGroup GetRuleGroupByEval(int evalOrder)
       {
          return ServerClient.GetRuleGroupByEval(evalOrder);
       }
@@ -2206,12 +2206,12 @@ namespace TormeVan.CommonUI
       return ServerClient.GetMaxZQueryCriteriaId();
       }
 
-      public int AddZQueryCriteria(TormeVan.PelroRix.ZQueryCriteria[] zqcs)
+      public int AddZQueryCriteria(global::Entities.ZQueryCriteria[] zqcs)
       {
          return ServerClient.AddZQueryCriteria(zqcs);
       }
 
-      public TormeVan.PelroRix.ZQueryCriteria[] GetZQueryCriteriaSetById(int zqcsId)
+      public global::Entities.ZQueryCriteria[] GetZQueryCriteriaSetById(int zqcsId)
       {
          return ServerClient.GetZQueryCriteriaSetById(zqcsId);
       }
@@ -2249,12 +2249,12 @@ namespace TormeVan.CommonUI
 
       #region Rule engine zone methods
 
-      public TormeVan.PelroRix.RuleZone[] GetRuleZones(int ruleId)
+      public global::Entities.RuleZone[] GetRuleZones(int ruleId)
       {
          return ServerClient.GetRuleZones(ruleId);
       }
 
-      public void AddRuleZones(TormeVan.PelroRix.RuleZone[] ruleZones)
+      public void AddRuleZones(global::Entities.RuleZone[] ruleZones)
       {
          ServerClient.AddRuleZones(ruleZones);
       }
@@ -2284,7 +2284,7 @@ namespace TormeVan.CommonUI
 
       #region Users and roles
 
-      public TormeVan.PelroRix.EDBResult AddNonDomainUser(TormeVan.PelroRix.ZUserEntity nonDomainUser)
+      public global::Common.Enums.EDBResult AddNonDomainUser(global::Entities.Group.ZUserEntity nonDomainUser)
       {
          return ServerClient.AddNonDomainUser(nonDomainUser);
       }
@@ -2299,7 +2299,7 @@ namespace TormeVan.CommonUI
          return ServerClient.FindNonDomainUserByUserId(user_id);
       }
 
-      public void UpdateNonDomainUser(TormeVan.PelroRix.ZUserEntity nonDomainUser)
+      public void UpdateNonDomainUser(global::Entities.Group.ZUserEntity nonDomainUser)
       {
          ServerClient.UpdateNonDomainUser(nonDomainUser);
       }
@@ -2335,27 +2335,27 @@ namespace TormeVan.CommonUI
       }
 
       // Sharepoint
-      public TormeVan.PelroRix.ResponseDefault SharepointApiBLLValidateLogin(TormeVan.PelroRix.LoginDTO dto)
+      public global::Entities.ResponseDefault SharepointApiBLLValidateLogin(global::BLL.ReportExp.API.DTO.LoginDTO dto)
       {
          return ServerClient.SharepointApiBLLValidateLogin(dto);
       }
 
-      public TormeVan.PelroRix.SiteDTO[] SharepointApiBLLGetSites(TormeVan.PelroRix.LoginDTO dto)
+      public global::BLL.ReportExp.API.DTO.SiteDTO[] SharepointApiBLLGetSites(global::BLL.ReportExp.API.DTO.LoginDTO dto)
       {
          return ServerClient.SharepointApiBLLGetSites(dto);
       }
 
-      public TormeVan.PelroRix.DriverDTO[] SharepointApiBLLGetDrivers(TormeVan.PelroRix.LoginDTO dto, string siteId)
+      public global::BLL.ReportExp.API.DTO.DriverDTO[] SharepointApiBLLGetDrivers(global::BLL.ReportExp.API.DTO.LoginDTO dto, string siteId)
       {
          return ServerClient.SharepointApiBLLGetDrivers(dto, siteId);
       }
 
-      public TormeVan.PelroRix.ItemDTO[] SharepointApiBLLGetDriverFolders(TormeVan.PelroRix.LoginDTO dto, string driverId, string folderPath)
+      public global::BLL.ReportExp.API.DTO.ItemDTO[] SharepointApiBLLGetDriverFolders(global::BLL.ReportExp.API.DTO.LoginDTO dto, string driverId, string folderPath)
       {
          return ServerClient.SharepointApiBLLGetDriverFolders(dto, driverId, folderPath);
       }
 
-      public TormeVan.PelroRix.FolderLinkResponse SharepointApiBLLGetFolderLink(TormeVan.PelroRix.LoginDTO dto, string driverId, string folderPath)
+      public global::BLL.ReportExp.API.DTO.FolderLinkResponse SharepointApiBLLGetFolderLink(global::BLL.ReportExp.API.DTO.LoginDTO dto, string driverId, string folderPath)
       {
          return ServerClient.SharepointApiBLLGetFolderLink(dto, driverId, folderPath);
       }
@@ -2365,106 +2365,106 @@ namespace TormeVan.CommonUI
          return ServerClient.IsUncPathLoginConfigured();
       }
 
-      public TormeVan.PelroRix.Owner GetOwnerById(int id)
+      public global::Entities.Owner GetOwnerById(int id)
       {
          return ServerClient.GetOwnerById(id);
       }
 
-      public TormeVan.PelroRix.Owner[] GetOwners()
+      public global::Entities.Owner[] GetOwners()
       {
          return ServerClient.GetOwners();
       }
 
-      public TormeVan.PelroRix.ZRoleEntity[] GetZRoles()
+      public global::Entities.Group.ZRoleEntity[] GetZRoles()
       {
          return ServerClient.GetZRoles();
       }
 
-      public TormeVan.PelroRix.ZRoleEntity[] GetZRolesAssignedToUser(int userId)
+      public global::Entities.Group.ZRoleEntity[] GetZRolesAssignedToUser(int userId)
       {
          return ServerClient.GetZRolesAssignedToUser(userId);
       }
-      public TormeVan.PelroRix.EDBResult AddZRole(TormeVan.PelroRix.ZRoleEntity zRole)
+      public global::Common.Enums.EDBResult AddZRole(global::Entities.Group.ZRoleEntity zRole)
       {
          return ServerClient.AddZRole(zRole);
       }
 
-      public TormeVan.PelroRix.EDBResult UpdateZRole(TormeVan.PelroRix.ZRoleEntity zRole)
+      public global::Common.Enums.EDBResult UpdateZRole(global::Entities.Group.ZRoleEntity zRole)
       {
          return ServerClient.UpdateZRole(zRole);
       }
 
-      public TormeVan.PelroRix.EDBResult DeleteZRole(int[] roleIds)
+      public global::Common.Enums.EDBResult DeleteZRole(int[] roleIds)
       {
          return ServerClient.DeleteZRole(roleIds);
       }
-      public TormeVan.PelroRix.EDBResult AssignReportSetsToRoles(int[] roleIds, int[] reportSetIds)
+      public global::Common.Enums.EDBResult AssignReportSetsToRoles(int[] roleIds, int[] reportSetIds)
       {
          return ServerClient.AssignReportSetsToRoles(roleIds, reportSetIds);
       }
 
-      public TormeVan.PelroRix.EDBResult AssignSavedReportToQualifiers(int[] qualifierIds, int[] savedReportIds)
+      public global::Common.Enums.EDBResult AssignSavedReportToQualifiers(int[] qualifierIds, int[] savedReportIds)
       {
          return EDBResult.OK;
       }
 
 
-      public TormeVan.PelroRix.EDBResult UnassignReportSetsFromRoles(int[] roleIds, int[] reportSetIds)
+      public global::Common.Enums.EDBResult UnassignReportSetsFromRoles(int[] roleIds, int[] reportSetIds)
       {
          return ServerClient.UnassignReportSetsFromRoles(roleIds, reportSetIds);
       }
 
-      public TormeVan.PelroRix.ZReportSetEntity[] GetZReportSets()
+      public global::Entities.Group.ZReportSetEntity[] GetZReportSets()
       {
          return ServerClient.GetZReportSets();
       }
 
-      public TormeVan.PelroRix.ZReportSetEntity[] GetZReportSetsAssignedToRole(int roleId)
+      public global::Entities.Group.ZReportSetEntity[] GetZReportSetsAssignedToRole(int roleId)
       {
          return ServerClient.GetZReportSetsAssignedToRole(roleId);
       }
 
-      public TormeVan.PelroRix.EDBResult AddZReportSet(TormeVan.PelroRix.ZReportSetEntity zReportSet)
+      public global::Common.Enums.EDBResult AddZReportSet(global::Entities.Group.ZReportSetEntity zReportSet)
       {
          return ServerClient.AddZReportSet(zReportSet);
       }
 
-      public TormeVan.PelroRix.EDBResult UpdateZReportSet(TormeVan.PelroRix.ZReportSetEntity zReportSet)
+      public global::Common.Enums.EDBResult UpdateZReportSet(global::Entities.Group.ZReportSetEntity zReportSet)
       {
          return ServerClient.UpdateZReportSet(zReportSet);
       }
 
-      public TormeVan.PelroRix.EDBResult DeleteZReportSet(int[] reportSetIds)
+      public global::Common.Enums.EDBResult DeleteZReportSet(int[] reportSetIds)
       {
          return ServerClient.DeleteZReportSet(reportSetIds);
       }
 
-      public TormeVan.PelroRix.EDBResult AssignSavedReportsToReportSets(int[] reportSetIds, int[] savedReportIds)
+      public global::Common.Enums.EDBResult AssignSavedReportsToReportSets(int[] reportSetIds, int[] savedReportIds)
       {
          return ServerClient.AssignSavedReportsToReportSets(reportSetIds, savedReportIds);
       }
 
-      public TormeVan.PelroRix.EDBResult AssignV54SavedReportsToReportSets(int[] reportSetIds, int[] savedReportIds)
+      public global::Common.Enums.EDBResult AssignV54SavedReportsToReportSets(int[] reportSetIds, int[] savedReportIds)
       {
          return ServerClient.AssignV54SavedReportsToReportSets(reportSetIds, savedReportIds);
       }
 
-      public TormeVan.PelroRix.EDBResult UnassignSavedReportsFromReportSets(int[] reportSetIds, int[] savedReportIds)
+      public global::Common.Enums.EDBResult UnassignSavedReportsFromReportSets(int[] reportSetIds, int[] savedReportIds)
       {
          return ServerClient.UnassignSavedReportsFromReportSets(reportSetIds, savedReportIds);
       }
 
-      public TormeVan.PelroRix.EDBResult UnassignV54SavedReportsFromReportSets(int[] reportSetIds, int[] savedReportIds)
+      public global::Common.Enums.EDBResult UnassignV54SavedReportsFromReportSets(int[] reportSetIds, int[] savedReportIds)
       {
          return ServerClient.UnassignV54SavedReportsFromReportSets(reportSetIds, savedReportIds);
       }
 
-      public TormeVan.PelroRix.EDBResult AssignV54SavedReportToQualifier(int qualifierId, int[] savedReportIds)
+      public global::Common.Enums.EDBResult AssignV54SavedReportToQualifier(int qualifierId, int[] savedReportIds)
       {
          return ServerClient.AssignV54SavedReportToQualifier(qualifierId, savedReportIds);
       }
 
-      public TormeVan.PelroRix.EDBResult AssignV20SavedReportToQualifier(int qualifierId, int[] savedReportIds)
+      public global::Common.Enums.EDBResult AssignV20SavedReportToQualifier(int qualifierId, int[] savedReportIds)
       {
          return ServerClient.AssignV20SavedReportToQualifier(qualifierId, savedReportIds);
       }
@@ -2477,17 +2477,17 @@ namespace TormeVan.CommonUI
 
       public string PopulateDynamicColumns(string sharedMetadataXml, string viewState, string groupBy, List<global::Common.ColumnInfo> columnList, Dictionary<string, QueryCriteriaItem> reportCriteria)
       {
-         List<TormeVan.PelroRix.ColumnInfo> bsColumnList = ConvertToPelroRixColumnInfo(columnList);
-         TormeVan.PelroRix.ColumnInfo[] bsColumnInfoArray = bsColumnList != null ? bsColumnList.ToArray() : null;
+         List<global::Common.ColumnInfo> bsColumnList = ConvertToPelroRixColumnInfo(columnList);
+         global::Common.ColumnInfo[] bsColumnInfoArray = bsColumnList != null ? bsColumnList.ToArray() : null;
          return ServerClient.PopulateDynamicColumns(sharedMetadataXml, viewState, groupBy, bsColumnInfoArray, reportCriteria);
       }
 
-      private List<TormeVan.PelroRix.ColumnInfo> ConvertToPelroRixColumnInfo(List<global::Common.ColumnInfo> columnList)
+      private List<global::Common.ColumnInfo> ConvertToPelroRixColumnInfo(List<global::Common.ColumnInfo> columnList)
       {
-         List<TormeVan.PelroRix.ColumnInfo> bsColumnList = new List<TormeVan.PelroRix.ColumnInfo>();
+         List<global::Common.ColumnInfo> bsColumnList = new List<global::Common.ColumnInfo>();
          foreach (global::Common.ColumnInfo column in columnList)
          {
-            TormeVan.PelroRix.ColumnInfo bsColumn = new TormeVan.PelroRix.ColumnInfo
+            global::Common.ColumnInfo bsColumn = new global::Common.ColumnInfo
             {
                DataType = column.DataType,
                Name = column.Name,
@@ -2549,22 +2549,22 @@ namespace TormeVan.CommonUI
 
       #region "Socks""
 
-      public TormeVan.PelroRix.EDBResult AddSocksServer(TormeVan.PelroRix.SocksServer socksServer)
+      public global::Common.Enums.EDBResult AddSocksServer(global::Entities.SocksServer socksServer)
       {
          return ServerClient.AddSocksServer(socksServer);
       }
 
-      public TormeVan.PelroRix.EDBResult UpdateSocksServer(TormeVan.PelroRix.SocksServer socksServer)
+      public global::Common.Enums.EDBResult UpdateSocksServer(global::Entities.SocksServer socksServer)
       {
          return ServerClient.UpdateSocksServer(socksServer);
       }
 
-      public TormeVan.PelroRix.SocksServer GetSocksServerById(int id)
+      public global::Entities.SocksServer GetSocksServerById(int id)
       {
          return ServerClient.GetSocksServerById(id);
       }
 
-      public TormeVan.PelroRix.SocksServer[] GetSocksServerList()
+      public global::Entities.SocksServer[] GetSocksServerList()
       {
          return ServerClient.GetSocksServerList();
       }
@@ -2574,56 +2574,56 @@ namespace TormeVan.CommonUI
          ServerClient.DeleteSocksServers(ids);
       }
 
-      public TormeVan.PelroRix.TypeIntegrationTicketingSystem GetTypeIntegrationTicketingSystemById(int typeIntegration_id)
+      public global::Entities.TypeIntegrationTicketingSystem GetTypeIntegrationTicketingSystemById(int typeIntegration_id)
       {
          return ServerClient.GetTypeIntegrationTicketingSystemById(typeIntegration_id);
       }
 
-      public TormeVan.PelroRix.TypeIntegrationTicketingSystem[] GetListTypeIntegrationTicketingSystem()
+      public global::Entities.TypeIntegrationTicketingSystem[] GetListTypeIntegrationTicketingSystem()
       {
          return ServerClient.GetListTypeIntegrationTicketingSystem();
       }
 
-      public TormeVan.PelroRix.IncidentImpact[] GetIncidentImpacts(TormeVan.PelroRix.TicketingInstanceApiConnection snowInstance)
+      public global::Entities.TicketingSystem.IncidentImpact[] GetIncidentImpacts(global::Entities.TicketingInstanceApiConnection snowInstance)
       {
          return ServerClient.GetIncidentImpacts(snowInstance);
 
       }
 
-      public TormeVan.PelroRix.IncidentUrgency[] GetIncidentUrgencies(TormeVan.PelroRix.TicketingInstanceApiConnection snowInstance)
+      public global::Entities.TicketingSystem.IncidentUrgency[] GetIncidentUrgencies(global::Entities.TicketingInstanceApiConnection snowInstance)
       {
          return ServerClient.GetIncidentUrgencies(snowInstance);
       } 
-      public TormeVan.PelroRix.IncidentState[] GetIncidentStates(TormeVan.PelroRix.TicketingInstanceApiConnection snowInstance)
+      public global::Entities.TicketingSystem.IncidentState[] GetIncidentStates(global::Entities.TicketingInstanceApiConnection snowInstance)
       {
          return ServerClient.GetIncidentStates(snowInstance);
       } 
-      public TormeVan.PelroRix.IncidentResolutionCode[] GetIncidentResolutionCodes(TormeVan.PelroRix.TicketingInstanceApiConnection snowInstance)
+      public global::Entities.TicketingSystem.IncidentResolutionCode[] GetIncidentResolutionCodes(global::Entities.TicketingInstanceApiConnection snowInstance)
       {
          return ServerClient.GetIncidentResolutionCodes(snowInstance);
       }
 
-      public string TestTicketingConnection(TormeVan.PelroRix.TicketingInstanceApiConnection SnowInstance)
+      public string TestTicketingConnection(global::Entities.TicketingInstanceApiConnection SnowInstance)
       {
          return ServerClient.TestTicketingConnection(SnowInstance);
       }
 
-      public string TestCreateIncident(TormeVan.PelroRix.TicketingInstanceApiConnection SnowInstance)
+      public string TestCreateIncident(global::Entities.TicketingInstanceApiConnection SnowInstance)
       {
          return ServerClient.TestCreateIncident(SnowInstance);
       }
 
-      public string TestCreateIncidentFromStaticFields(TormeVan.PelroRix.TicketingInstanceApiConnection SnowInstance, List<TormeVan.PelroRix.TicketingIncidentCustomField> staticCustomFields)
+      public string TestCreateIncidentFromStaticFields(global::Entities.TicketingInstanceApiConnection SnowInstance, List<global::Entities.TicketingIncidentCustomField> staticCustomFields)
       {
          return ServerClient.TestCreateIncidentFromStaticFields(SnowInstance, staticCustomFields.ToArray());
       }
 
-      public int AddTicketingInstance(TormeVan.PelroRix.TicketingInstanceApiConnection instance)
+      public int AddTicketingInstance(global::Entities.TicketingInstanceApiConnection instance)
       {
          return ServerClient.AddTicketingInstance(instance);
       }
 
-      public int UpdateTicketingInstance(TormeVan.PelroRix.TicketingInstanceApiConnection instance)
+      public int UpdateTicketingInstance(global::Entities.TicketingInstanceApiConnection instance)
       {
          return ServerClient.UpdateTicketingInstance(instance);
       }
@@ -2634,33 +2634,33 @@ namespace TormeVan.CommonUI
       }
 
 
-      public TormeVan.PelroRix.TicketingInstanceApiConnection GetTicketingInstanceById(int ticketingInstanceId)
+      public global::Entities.TicketingInstanceApiConnection GetTicketingInstanceById(int ticketingInstanceId)
       {
          return ServerClient.GetTicketingInstanceById(ticketingInstanceId);
       }
 
-      public TormeVan.PelroRix.TicketingInstanceApiConnection[] GetAllActiveTicketingInstances()
+      public global::Entities.TicketingInstanceApiConnection[] GetAllActiveTicketingInstances()
       {
          return ServerClient.GetAllActiveTicketingInstances();
       }
 
 
-      public TormeVan.PelroRix.CmdbPartialClient[] GetCurrentMappedCmdbClients(int client_id)
+      public global::Entities.CmdbPartialClient[] GetCurrentMappedCmdbClients(int client_id)
       {
          return ServerClient.GetCurrentMappedCmdbClients(client_id);
       }
 
-      public TormeVan.PelroRix.SelrifenPartialClient[] GetCurrentMappedSelrifenClients(int cmdb_client_id)
+      public global::Entities.SelrifenPartialClient[] GetCurrentMappedSelrifenClients(int cmdb_client_id)
       {
          return ServerClient.GetCurrentMappedSelrifenClients(cmdb_client_id);
       }
 
-      public TormeVan.PelroRix.CmdbPartialClient[] GetCmdbClientsNotMappedToSelrifenClientAndUnmapped(int client_id)
+      public global::Entities.CmdbPartialClient[] GetCmdbClientsNotMappedToSelrifenClientAndUnmapped(int client_id)
       {
          return ServerClient.GetCmdbClientsNotMappedToSelrifenClientAndUnmapped(client_id);
       }
 
-      public TormeVan.PelroRix.SelrifenPartialClient[] GetSelrifenClientsNotMappedToCmdbClientAndUnmapped(int client_id)
+      public global::Entities.SelrifenPartialClient[] GetSelrifenClientsNotMappedToCmdbClientAndUnmapped(int client_id)
       {
          return ServerClient.GetSelrifenClientsNotMappedToCmdbClientAndUnmapped(client_id);
       }
@@ -2686,17 +2686,17 @@ namespace TormeVan.CommonUI
 
 
 
-      public TormeVan.PelroRix.EDBResult AddSocksRule(TormeVan.PelroRix.SocksRule socksRule)
+      public global::Common.Enums.EDBResult AddSocksRule(global::Entities.SocksRule socksRule)
       {
          return ServerClient.AddSocksRule(socksRule);
       }
 
-      public TormeVan.PelroRix.EDBResult UpdateSocksRule(TormeVan.PelroRix.SocksRule socksRule)
+      public global::Common.Enums.EDBResult UpdateSocksRule(global::Entities.SocksRule socksRule)
       {
          return ServerClient.UpdateSocksRule(socksRule);
       }
 
-      public TormeVan.PelroRix.SocksRule GetSocksRuleById(int id)
+      public global::Entities.SocksRule GetSocksRuleById(int id)
       {
          return ServerClient.GetSocksRuleById(id);
       }
@@ -2706,22 +2706,22 @@ namespace TormeVan.CommonUI
          ServerClient.DeleteSocksRules(ids);
       }
 
-      public TormeVan.PelroRix.EDBResult AddSocksRuleGroup(TormeVan.PelroRix.SocksRuleGroup socksRuleGroup)
+      public global::Common.Enums.EDBResult AddSocksRuleGroup(global::Entities.SocksRuleGroup socksRuleGroup)
       {
          return ServerClient.AddSocksRuleGroup(socksRuleGroup);
       }
 
-      public TormeVan.PelroRix.EDBResult UpdateSocksRuleGroup(TormeVan.PelroRix.SocksRuleGroup socksRuleGroup)
+      public global::Common.Enums.EDBResult UpdateSocksRuleGroup(global::Entities.SocksRuleGroup socksRuleGroup)
       {
          return ServerClient.UpdateSocksRuleGroup(socksRuleGroup);
       }
 
-      public TormeVan.PelroRix.SocksRuleGroup GetSocksRuleGroupById(int id)
+      public global::Entities.SocksRuleGroup GetSocksRuleGroupById(int id)
       {
          return ServerClient.GetSocksRuleGroupById(id);
       }
 
-      public TormeVan.PelroRix.SocksRuleGroup[] GetSocksRuleGroupList()
+      public global::Entities.SocksRuleGroup[] GetSocksRuleGroupList()
       {
          return ServerClient.GetSocksRuleGroupList();
       }
@@ -2736,17 +2736,17 @@ namespace TormeVan.CommonUI
          ServerClient.ApplyAllSocksRules();
       }
 
-      public TormeVan.PelroRix.EDBResult SaveEmailBloc(TormeVan.PelroRix.EmailBloc emailBloc)
+      public global::Common.Enums.EDBResult SaveEmailBloc(global::Entities.EmailBloc emailBloc)
       {
          return ServerClient.SaveEmailBloc(emailBloc);
       }
 
-      public TormeVan.PelroRix.EmailBloc GetEmailBlocById(int id)
+      public global::Entities.EmailBloc GetEmailBlocById(int id)
       {
          return ServerClient.GetEmailBlocById(id);
       }
 
-      public List<TormeVan.PelroRix.EmailBloc> GetEmailBlocsList()
+      public List<global::Entities.EmailBloc> GetEmailBlocsList()
       {
          try
          {
@@ -2768,17 +2768,17 @@ namespace TormeVan.CommonUI
          ServerClient.DeleteEmailBlocs(ids.ToArray());
       }
 
-      public TormeVan.PelroRix.EDBResult AddDUSRDC(TormeVan.PelroRix.DUS dusRDC)
+      public global::Common.Enums.EDBResult AddDUSRDC(global::Entities.DUS dusRDC)
       {
          return ServerClient.AddDUSRDC(dusRDC);
       }
 
-      public TormeVan.PelroRix.EDBResult UpdateDUSRDC(TormeVan.PelroRix.DUS dusRDC)
+      public global::Common.Enums.EDBResult UpdateDUSRDC(global::Entities.DUS dusRDC)
       {
          return ServerClient.UpdateDUSRDC(dusRDC);
       }
 
-      public TormeVan.PelroRix.DUS GetDUSbyHostId(int id)
+      public global::Entities.DUS GetDUSbyHostId(int id)
       {
          return ServerClient.GetDUSByHostId(id);
       }
@@ -2807,7 +2807,7 @@ namespace TormeVan.CommonUI
       #endregion
 
       #region Salesforce
-         public TormeVan.PelroRix.SalesforceAccountUsersInfo GetAccountUsersInfo()
+         public global::Entities.SalesforceAccountUsersInfo GetAccountUsersInfo()
                 {
             return this.ServerClient.GetAccountUsersInfo();
                 }
@@ -2949,7 +2949,7 @@ namespace TormeVan.CommonUI
 
       #region ML Stuff
 
-      public void MLSaveUserFeedbacks(TormeVan.PelroRix.UserFeedbackEntity[] feedbacks, string type)
+      public void MLSaveUserFeedbacks(global::Entities.MachineLearning.UserFeedbackEntity[] feedbacks, string type)
       {
          ServerClient.MLSaveUserFeedbacks(feedbacks, type);
       }

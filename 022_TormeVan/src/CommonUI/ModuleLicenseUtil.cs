@@ -81,7 +81,7 @@ namespace TormeVan.CommonUI
                 var keys = new ArrayList();
                 if (licenses != null)
                 {
-                    foreach (PelroRix.License lic in licenses)
+                    foreach (global::Entities.License lic in licenses)
                         if (!string.IsNullOrEmpty(lic.ProductKey))
                             keys.Add(lic.ProductKey);
                 }
@@ -165,7 +165,7 @@ namespace TormeVan.CommonUI
 
             // Only an administrator writes these flags back to the service configuration; other
             // roles just use the cached values.
-            if (ClientExecutorHolder.Holder.Client.GetMostPrivilegedRoleForCurrentUser() == SharedCommon.Constants.UserRole.Administrator)
+            if (ClientExecutorHolder.Holder.Client.GetMostPrivilegedRoleForCurrentUser() == ERole.Administrator)
             {
                 ClientExecutorHolder.Holder.Client.UpdateConfigParam("XdmUpdateEnabled", XdmModuleEnabled ? "TRUE" : "FALSE", false);
                 ClientExecutorHolder.Holder.Client.UpdateConfigParam("BasicsLicense", SharedCommon.Constants.LicenseType.CachedIsBasics ? "TRUE" : "FALSE", false);

@@ -1,6 +1,5 @@
 using TormeVan.PelroRix;
 using TormeVan.DTO;
-using TormeVan.Resources;
 using SharedCommon.Constants;
 using System;
 using System.Collections;
@@ -504,7 +503,7 @@ namespace TormeVan.CommonUI
         private static void RunUpdates(List<Server> servers)
         {
             List<int> servId = new List<int>();
-            foreach (PelroRix.Server s in servers)
+            foreach (global::Entities.Server s in servers)
             {
                 if (s.Id != null)
                     servId.Add((int)s.Id);

@@ -145,7 +145,7 @@ namespace TormeVan.Controls
         private void SelectTimeZoneDropDownList()
         {
             //first find the default timezone
-            string description = UtilsWebUI.GetDefaultTimeZone(ddlTimezones.DataSource as PelroRix.TimeZone[]);
+            string description = UtilsWebUI.GetDefaultTimeZone(ddlTimezones.DataSource as global::Entities.TimeZone[]);
             if (String.IsNullOrEmpty(description))
             {
                 description = Resources.SharedResources.SharedNames_Default_ScheduleTimeZone;
@@ -227,7 +227,7 @@ namespace TormeVan.Controls
                     this.rDaily.Checked = true;
                     for (int i = 0; i < this.cblHours.Items.Count; ++i)
                     {
-                        // names[i + 1] skips the first enum name, which is taken to be Undefined,
+                        // names[i + 1] skips the first enum name, which is taken to be None,
                         // so checkbox i maps to the (i+1)th flag. An hour is selected when OR-ing
                         // its flag into Hourly leaves Hourly unchanged, which means the flag is
                         // already set.
@@ -323,7 +323,7 @@ namespace TormeVan.Controls
             else if (rDaily.Checked)
             {
                 string[] names = Enum.GetNames(typeof(EScheduleGroupHours));
-                newSchedule.Hourly = EScheduleGroupHours.Undefined;
+                newSchedule.Hourly = EScheduleGroupHours.None;
                 for (int i = 0; i < cblHours.Items.Count; ++i)
                 {
                     if (cblHours.Items[i].Selected)

@@ -4,10 +4,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using TormeVan.Common;
-using TormeVan.Common.Criteria;
 using TormeVan.Common.SessionHelper;
 using TormeVan.CommonUI;
-using TormeVan.CommonUI.Query;
 using TormeVan.PelroRix;
 
 namespace TormeVan.Parametrs

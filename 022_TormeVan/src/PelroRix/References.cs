@@ -4,11 +4,81 @@
 //  </auto-generated>
 // ------------------------------------------------------------------------------
 
+// The data types of the application server's contract (156 AppServer.BaseLayer), which the operations below carry.
+using AppServer.DataContracts;
+using AppServer.FaultContracts;
+using AppServer.Security;
+using AppServer.ServerLayer.Interfaces;
+using AppServer.ServerLayer.Properties;
+using BLL.Config.Settings.ExportProvider;
+using BLL.Config.Settings.ExportUNCPath;
+using BLL.Dashboard.Config;
+using BLL.Dashboard.ScheduleDashboard.ManageSetup;
+using BLL.Dashboard.ScheduleDashboard;
+using BLL.Dashboard;
+using BLL.Group;
+using BLL.MachineLearning;
+using BLL.Mailing;
+using BLL.Obladex.Role;
+using BLL.Obladex.User;
+using BLL.ProductMetrics;
+using BLL.ReportExp.API.DTO;
+using BLL.ReportExp;
+using BLL.Reports;
+using BLL.Security;
+using BLL;
+using Common.AsyncCallbackProcessor;
+using Common.Crypto;
+using Common.Enums;
+using Common.Security;
+using Common;
+using DAL;
+using Entities.AwsMetering;
+using Entities.Dashboards;
+using Entities.Enums;
+using Entities.Group;
+using Entities.MachineLearning;
+using Entities.Reports;
+using Entities.Tag;
+using Entities;
+using Selrifen.MachineLearning.Services;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.IdentityModel.Selectors;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Caching;
+using System.Security.Permissions;
+using System.Security.Principal;
+using System.ServiceModel.Activation;
+using System.ServiceModel.Channels;
+using System.ServiceModel.Description;
+using System.ServiceModel.Dispatcher;
+using System.ServiceModel.Security;
+using System.ServiceModel.Web;
+using System.ServiceModel;
+using System.Threading.Tasks;
+using System.Xml.Serialization;
+using System;
+using Rule = Entities.Rule;
+using Activity = Entities.Activity;
+using TicketingSystem = Entities.TicketingSystem;
+using TimeZone = Entities.TimeZone;
+using Entities.TicketingSystem;
+using CommandType = Entities.CommandType;
+using Package = Entities.Package;
+
 #pragma warning disable 1591
 
 namespace TormeVan.PelroRix {
     
     
+    // Copies of the contract's Entities.Server, serverPolicyPair and ServerWithScheduleGroupProperties: out of the build,
+    // the operations carry the contract's types.
+#if PROXY_OWN_SERVER_TYPES
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.8.3761.0")]
     [System.SerializableAttribute()]
@@ -204,6 +274,7 @@ namespace TormeVan.PelroRix {
         }
     }
 
+#endif
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.8.3761.0")]
     [System.SerializableAttribute()]

@@ -31,11 +31,11 @@ namespace TormeVan.PelroRix {
                 base(binding, remoteAddress) {
         }
         
-        public System.IO.Stream GetReportDataStream(System.Guid reportGuid, System.Collections.Generic.Dictionary<string, TormeVan.PelroRix.QueryCriteriaItem> criteria, System.Guid operationGuid, string[] savedReport) {
+        public System.IO.Stream GetReportDataStream(System.Guid reportGuid, System.Collections.Generic.Dictionary<string, global::Entities.QueryCriteriaItem> criteria, System.Guid operationGuid, string[] savedReport) {
             return base.Channel.GetReportDataStream(reportGuid, criteria, operationGuid, savedReport);
         }
         
-        public System.Threading.Tasks.Task<System.IO.Stream> GetReportDataStreamAsync(System.Guid reportGuid, System.Collections.Generic.Dictionary<string, TormeVan.PelroRix.QueryCriteriaItem> criteria, System.Guid operationGuid, string[] savedReport) {
+        public System.Threading.Tasks.Task<System.IO.Stream> GetReportDataStreamAsync(System.Guid reportGuid, System.Collections.Generic.Dictionary<string, global::Entities.QueryCriteriaItem> criteria, System.Guid operationGuid, string[] savedReport) {
             return base.Channel.GetReportDataStreamAsync(reportGuid, criteria, operationGuid, savedReport);
         }
         

@@ -28,17 +28,17 @@ namespace TormeVan.Reports {
         /// around.
         /// The _reportType is stored in view state as a Guid and not the object
         /// itself.
-        /// This is because PelroRix.Report has some special cases which don't serialize to
+        /// This is because global::Entities.Reports.Report has some special cases which don't serialize to
         /// view state very well like TimeSpan and Guid.
         /// </summary>
 
-        private PelroRix.Report _reportType = null;
+        private global::Entities.Reports.Report _reportType = null;
         /// <summary>
         /// Only the GUID survives postbacks; the report is fetched again whenever the cached one no
         /// longer matches CurrentDerivedTypeGUID. With an empty GUID, any earlier cached value, or
         /// null, is returned.
         /// </summary>
-        public PelroRix.Report ReportType {
+        public global::Entities.Reports.Report ReportType {
             get {
                 if (_reportType == null || !this.CurrentDerivedTypeGUID.Equals(_reportType.GUID)) {
                     if (!this.CurrentDerivedTypeGUID.Equals(Guid.Empty)) {
@@ -121,7 +121,7 @@ namespace TormeVan.Reports {
             LoadRelationsData(this.ReportType);
         }
 
-        private void LoadRelationsData(PelroRix.Report report) {
+        private void LoadRelationsData(global::Entities.Reports.Report report) {
 
             XmlDocument RelationXML = new XmlDocument();
             RelationXML.LoadXml(report.RelationsXml);
@@ -137,7 +137,7 @@ namespace TormeVan.Reports {
             }
         }
 
-        public void LoadSharedMetaData(PelroRix.Report report) {
+        public void LoadSharedMetaData(global::Entities.Reports.Report report) {
             XmlDocument metadata = new XmlDocument();
             metadata.LoadXml(report.SharedMetadataXml);
 
@@ -214,7 +214,7 @@ namespace TormeVan.Reports {
             SelrifenBaseReportControl reportControl = new SelrifenBaseReportControl();
             bool isDashboardReport = false;
 
-            Dashboard Host = DashboardFXHelper.FindDashboard(this);
+            TormeVan.Controls.DashboardFX.Dashboard Host = DashboardFXHelper.FindDashboard(this);
             if (Host != null) {
                 isDashboardReport = Host.CurrentViewIsDashboard;
             }

@@ -1,4 +1,3 @@
-using Selrifen.Entities.Client;
 using TormeVan.PelroRix;
 using System;
 using System.Collections.Generic;

@@ -5,17 +5,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using TormeVan.Common;
 using TormeVan.CommonUI;
-using TormeVan.Helpers.SecurityHelper;
 using TormeVan.PelroRix;
-using TormeVan.CommonUI.Validation;
-using TormeVan.CommonUI.Query;
-using TormeVan.Controls.Common.Helpers;
-using TormeVan.Controls.CriteriaFX.Criteria;
-using TormeVan.Controls.CriteriaFX.Criteria.Items;
-using TormeVan.Entities.BackupServers;
-using TormeVan.UC.ReportsFX.QueryFX;
-using TormeVan.Contracts;
-using TormeVan.CommonUI.Reporting;
 using Resources;
 
 namespace TormeVan.Reports

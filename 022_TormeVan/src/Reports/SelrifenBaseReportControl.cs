@@ -155,7 +155,7 @@ namespace TormeVan.Reports {
             int legendCount = 0;
 
             bool isDashboardReport = false;
-            Dashboard Host = DashboardFXHelper.FindDashboard(this);
+            TormeVan.Controls.DashboardFX.Dashboard Host = DashboardFXHelper.FindDashboard(this);
             if (Host != null) {
                 isDashboardReport = Host.CurrentViewIsDashboard;
             }

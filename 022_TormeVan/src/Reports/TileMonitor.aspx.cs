@@ -7,16 +7,10 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using TormeVan.CommonUI;
-using TormeVan.CommonUI.Query;
-using TormeVan.CommonUI.Reporting;
-using TormeVan.CommonUI.Validation;
 using TormeVan.Common;
 using TormeVan.Common.SessionHelper;
-using TormeVan.UC.ReportsFX.QueryFX;
 using TormeVan.Controls.CriteriaFX;
-using TormeVan.Helpers.SecurityHelper;
 using Resources;
-using UMP.Entities.Common;
 
 namespace TormeVan.Reports
 {

@@ -14,6 +14,11 @@ namespace Common
             _value = dt.Date;
         }
 
+        public Date(int year, int month, int day)
+        {
+            _value = new DateTime(year, month, day);
+        }
+
         /// <summary>
         /// Today in UTC.
         /// </summary>

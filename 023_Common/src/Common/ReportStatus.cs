@@ -15,6 +15,13 @@ namespace Common
             InProgress = 0,
             IsComplete = 1,
             HasFailed = 2,
+            /// <summary>Loaded, and no record matches the grid's filter.</summary>
+            NoMatchRecords = 3,
+
+            // The web UI's names of the same states.
+            Completed = IsComplete,
+            Ready = IsComplete,
+            Error = HasFailed,
         }
 
         private SQLiteConnection _db;

@@ -107,6 +107,38 @@ namespace Common
         /// <summary>
         /// Reads one record written with typeCodes; throws EndOfStreamException after the last one.
         /// </summary>
+        /// <summary>
+        /// A value typed in the grid (text) as the reportData column of the given SQLite type holds it; the text
+        /// itself when it doesn't parse.
+        /// </summary>
+        public static object ConvertValueForSqliteType(string dataType, string value)
+        {
+            if (value == null) return null;
+            var culture = System.Globalization.CultureInfo.InvariantCulture;
+            switch ((dataType ?? string.Empty).ToLowerInvariant())
+            {
+                case "tinyint":
+                case "smallint":
+                case "int":
+                case "integer":
+                case "bigint":
+                    long l; return long.TryParse(value, System.Globalization.NumberStyles.Integer, culture, out l) ? (object)l : value;
+                case "real":
+                case "double":
+                case "decimal":
+                    double d; return double.TryParse(value, System.Globalization.NumberStyles.Float, culture, out d) ? (object)d : value;
+                case "bit":
+                    bool b; if (bool.TryParse(value, out b)) return b;
+                    return value == "1" ? true : value == "0" ? (object)false : value;
+                case "datetime":
+                    DateTime t; return DateTime.TryParse(value, culture, System.Globalization.DateTimeStyles.None, out t) ? (object)t : value;
+                case "uniqueidentifier":
+                    Guid g; return Guid.TryParse(value, out g) ? (object)g : value;
+                default:
+                    return value;
+            }
+        }
+
         public static object[] ReadRecord(BinaryReader reader, byte[] typeCodes)
         {
             byte[] nulls = new byte[(typeCodes.Length + 7) / 8];

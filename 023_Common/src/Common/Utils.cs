@@ -10,7 +10,7 @@ namespace Common
     /// <summary>
     /// Shared helpers of the Common assembly.
     /// </summary>
-    public static class Utils
+    public static partial class Utils
     {
         private const string RemoteRegistryServiceName = "RemoteRegistry";
 

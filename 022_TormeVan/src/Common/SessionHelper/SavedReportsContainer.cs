@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
 using System;
-using Selrifen.Common.Logging;
-using Selrifen.Common;
 using TormeVan.PelroRix;
 using System.Linq;
 
@@ -145,7 +143,7 @@ namespace TormeVan.Common.SessionHelper
                 // set the default that Server interprets as "return nothing"
                 var defaultCriteria = new Dictionary<string, QueryCriteriaItem>();
                 var criteriaItem = new QueryCriteriaItem();
-                criteriaItem.Values = new System.Object[] { 0 };
+                criteriaItem.Values = new List<object>(new System.Object[] { 0 });
                 criteriaItem.Name = "Empty";
                 defaultCriteria[criteriaItem.Name] = criteriaItem; 
                 return defaultCriteria;

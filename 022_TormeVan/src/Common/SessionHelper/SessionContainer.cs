@@ -246,7 +246,7 @@ namespace TormeVan.Common.SessionHelper
 
         public ActionStack ReturnFromWizard;
 
-        public PelroRix.ScheduleGroup Schedule;
+        public global::Entities.ScheduleGroup Schedule;
 
         public string RoleName;
 

@@ -158,11 +158,11 @@ namespace TormeVan.Controls.CriteriaControls
             int n;
             if (int.TryParse(value, out n))
             {
-                queryCriteria.Values = new object[] { n };
+                queryCriteria.Values = new List<object> { n };
             }
             else
             {
-                queryCriteria.Values = new object[] { value };
+                queryCriteria.Values = new List<object> { value };
             }
             return queryCriteria;
         }

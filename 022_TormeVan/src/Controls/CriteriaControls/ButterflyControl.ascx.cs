@@ -27,7 +27,7 @@ namespace TormeVan.Controls.CriteriaControls
                     watchlist.Add(item.Value);
                 }
             }
-            criteriaItem.Values = watchlist.ToArray();
+            criteriaItem.Values = new List<object>(watchlist.ToArray());
             criteriaItem.Name = CriteriaName;
             CriteriaItems.Add(CriteriaName, criteriaItem);
         }
@@ -60,7 +60,7 @@ namespace TormeVan.Controls.CriteriaControls
         public override QueryCriteriaItem ConvertValueFromString(string value)
         {
             QueryCriteriaItem queryCriteria = new QueryCriteriaItem();
-            queryCriteria.Values = value.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
+            queryCriteria.Values = new List<object>(value.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries));
             return queryCriteria;
         }
 

@@ -1,6 +1,6 @@
 using System;
 using System.Web.UI.WebControls;
-using System.MSChart;
+using static System.MSChart;
 
 namespace TormeVan.Controls.CriteriaControls
 {

@@ -18,7 +18,7 @@ namespace TormeVan.Controls.CriteriaControls
         {
             CriteriaItems = new Dictionary<string, QueryCriteriaItem>();
             var criteriaItem = new QueryCriteriaItem();
-            criteriaItem.Values = new object[] { chbox.Checked };
+            criteriaItem.Values = new List<object> { chbox.Checked };
             criteriaItem.Name = CriteriaName;
             CriteriaItems.Add(CriteriaName, criteriaItem);
         }

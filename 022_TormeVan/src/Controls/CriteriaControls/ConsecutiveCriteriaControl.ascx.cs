@@ -24,7 +24,7 @@ namespace TormeVan.Controls.CriteriaControls
         {
             CriteriaItems = new Dictionary<string, QueryCriteriaItem>();
             QueryCriteriaItem criteriaItem = new QueryCriteriaItem();
-            criteriaItem.Values = new object[] { Int32.Parse(ConsecutiveCount.SelectedValue) };
+            criteriaItem.Values = new List<object> { Int32.Parse(ConsecutiveCount.SelectedValue) };
             criteriaItem.Name = "ConsecutiveCount";
             CriteriaItems.Add("ConsecutiveCount", criteriaItem);
         }
@@ -34,7 +34,7 @@ namespace TormeVan.Controls.CriteriaControls
             if (CriteriaItems != null && CriteriaItems.Count > 0
                 && CriteriaItems.ContainsKey("ConsecutiveCount")
                 && CriteriaItems["ConsecutiveCount"].Values != null
-                && CriteriaItems["ConsecutiveCount"].Values.Length > 0
+                && CriteriaItems["ConsecutiveCount"].Values.Count > 0
                 && CriteriaItems["ConsecutiveCount"].Values[0] != null)
             {
                 var selectedValue = CriteriaItems["ConsecutiveCount"].Values[0].ToString();

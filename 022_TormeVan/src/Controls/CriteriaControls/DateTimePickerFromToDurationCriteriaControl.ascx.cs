@@ -1,12 +1,10 @@
 using System;
 using System.Web.UI;
 using System.Collections.Generic;
-using TormeVan.Controls.Common;
 using Resources;
 using TormeVan.CommonUI;
 using System.Web.UI.WebControls;
 using TormeVan.PelroRix;
-using Selrifen.Reporting.Criteria;
 using TormeVan.Common;
 using System.Linq;
 using System.Web.UI.HtmlControls;
@@ -98,11 +96,11 @@ namespace TormeVan.Controls.CriteriaControls
             // value carries the choice.
             if (DateOptions.SelectedIndex >= 0 && DateOptions.SelectedIndex <= rangeStartIndex)
             {
-                fromDateCriteriaItem.Values = new object[] { DateTime.Now };
-                toDateCriteriaItem.Values = new object[] { DateTime.Now };
-                durationDays.Values = new object[] { durationDaysDefault };
-                durationHours.Values = new object[] { durationHoursDefault };
-                dateRangeTypeCriteriaItem.Values = new object[] { DateOptions.SelectedValue };
+                fromDateCriteriaItem.Values = new List<object> { DateTime.Now };
+                toDateCriteriaItem.Values = new List<object> { DateTime.Now };
+                durationDays.Values = new List<object> { durationDaysDefault };
+                durationHours.Values = new List<object> { durationHoursDefault };
+                dateRangeTypeCriteriaItem.Values = new List<object> { DateOptions.SelectedValue };
             }
             else if (rbFromTo.Checked)
             {
@@ -157,11 +155,11 @@ namespace TormeVan.Controls.CriteriaControls
                     throw new FormatException("The 'to' time format '" + endHourEdit.Text + "' is invalid. Please enter the time in HH:MM:SS format.");
                 }
 
-                fromDateCriteriaItem.Values = new object[] { fromDate };
-                toDateCriteriaItem.Values = new object[] { toDate };
-                durationDays.Values = new object[] { durationDaysDefault };
-                durationHours.Values = new object[] { durationHoursDefault };
-                dateRangeTypeCriteriaItem.Values = new object[] { "Custom" };
+                fromDateCriteriaItem.Values = new List<object> { fromDate };
+                toDateCriteriaItem.Values = new List<object> { toDate };
+                durationDays.Values = new List<object> { durationDaysDefault };
+                durationHours.Values = new List<object> { durationHoursDefault };
+                dateRangeTypeCriteriaItem.Values = new List<object> { "Custom" };
             }
             else if (rbLastDays.Checked)
             {
@@ -173,12 +171,12 @@ namespace TormeVan.Controls.CriteriaControls
                     lastNDays.CssClass += string.Format(" {0}", "ErrorStyle");
                 }
 
-                fromDateCriteriaItem.Values = new object[] { DateTime.Now };
-                toDateCriteriaItem.Values = new object[] { DateTime.Now };
+                fromDateCriteriaItem.Values = new List<object> { DateTime.Now };
+                toDateCriteriaItem.Values = new List<object> { DateTime.Now };
                 // Text that is not a whole number makes int.Parse throw a FormatException.
-                durationDays.Values = new object[] { int.Parse(lastNDays.Text) };
-                durationHours.Values = new object[] { durationHoursDefault };
-                dateRangeTypeCriteriaItem.Values = new object[] { "LastXDays" };
+                durationDays.Values = new List<object> { int.Parse(lastNDays.Text) };
+                durationHours.Values = new List<object> { durationHoursDefault };
+                dateRangeTypeCriteriaItem.Values = new List<object> { "LastXDays" };
             }
             else if (rbLastHours.Checked)
             {
@@ -188,11 +186,11 @@ namespace TormeVan.Controls.CriteriaControls
                     lastNHours.CssClass += string.Format(" {0}", "ErrorStyle");
                 }
 
-                fromDateCriteriaItem.Values = new object[] { DateTime.Now };
-                toDateCriteriaItem.Values = new object[] { DateTime.Now };
-                durationDays.Values = new object[] { durationDaysDefault };
-                durationHours.Values = new object[] { int.Parse(lastNHours.Text) };
-                dateRangeTypeCriteriaItem.Values = new object[] { "LastXHours" };
+                fromDateCriteriaItem.Values = new List<object> { DateTime.Now };
+                toDateCriteriaItem.Values = new List<object> { DateTime.Now };
+                durationDays.Values = new List<object> { durationDaysDefault };
+                durationHours.Values = new List<object> { int.Parse(lastNHours.Text) };
+                dateRangeTypeCriteriaItem.Values = new List<object> { "LastXHours" };
             }
             else
             {
@@ -219,7 +217,7 @@ namespace TormeVan.Controls.CriteriaControls
             {
                 QueryCriteriaItem timeZoneCriteriaItem = new QueryCriteriaItem();
                 // The time zone list must have a numeric selected value, or int.Parse throws.
-                timeZoneCriteriaItem.Values = new object[] { int.Parse(this.TimeZone.SelectedValue) };
+                timeZoneCriteriaItem.Values = new List<object> { int.Parse(this.TimeZone.SelectedValue) };
                 timeZoneCriteriaItem.Name = CriteriaKeyNamePairs["TimeZone"];
                 CriteriaItems.Add(CriteriaKeyNamePairs["TimeZone"], timeZoneCriteriaItem);
             }
@@ -229,7 +227,7 @@ namespace TormeVan.Controls.CriteriaControls
                 QueryCriteriaItem shiftBackupDayCriteriaItem = new QueryCriteriaItem();
                 // Whenever the key is configured the flag is always true; no control on this form
                 // changes it.
-                shiftBackupDayCriteriaItem.Values = new object[] { true };
+                shiftBackupDayCriteriaItem.Values = new List<object> { true };
                 shiftBackupDayCriteriaItem.Name = CriteriaKeyNamePairs["WithoutBackupDayShifting"];
                 CriteriaItems.Add(CriteriaKeyNamePairs["WithoutBackupDayShifting"], shiftBackupDayCriteriaItem);
             }
@@ -238,7 +236,7 @@ namespace TormeVan.Controls.CriteriaControls
             if (CriteriaKeyNamePairs.ContainsKey("BackupServerTimeDisplayProperty"))
             {
                 QueryCriteriaItem timeCrit = new QueryCriteriaItem();
-                timeCrit.Values = new object[] { this.cbDisplayInBackupServerTime.Checked };
+                timeCrit.Values = new List<object> { this.cbDisplayInBackupServerTime.Checked };
                 // This item uses a fixed name rather than the mapped one, and LoadCriteria reads
                 // it back by the same fixed name.
                 timeCrit.Name = "DisplayInBackupServerTime";
@@ -249,7 +247,7 @@ namespace TormeVan.Controls.CriteriaControls
             // TimeEnable is always added, even for presets, so a saved report can restore the time
             // checkbox.
             QueryCriteriaItem timeEnableCriteriaItem = new QueryCriteriaItem();
-            timeEnableCriteriaItem.Values = new object[] { cbTimeEnable.Checked };
+            timeEnableCriteriaItem.Values = new List<object> { cbTimeEnable.Checked };
             timeEnableCriteriaItem.Name = "TimeEnable";
             CriteriaItems.Add("TimeEnable", timeEnableCriteriaItem);
         }
@@ -358,38 +356,38 @@ namespace TormeVan.Controls.CriteriaControls
                 QueryCriteriaItem dateRangeTypeCriteriaItem;
                 QueryCriteriaItem timeEnableCriteriaItem;
 
-                if (this.CriteriaItems.TryGetValue(fromDateKey, out fromDateCriteriaItem) && fromDateCriteriaItem != null && fromDateCriteriaItem.Values != null && fromDateCriteriaItem.Values.Length > 0 && fromDateCriteriaItem.Values[0] != null)
+                if (this.CriteriaItems.TryGetValue(fromDateKey, out fromDateCriteriaItem) && fromDateCriteriaItem != null && fromDateCriteriaItem.Values != null && fromDateCriteriaItem.Values.Count > 0 && fromDateCriteriaItem.Values[0] != null)
                 {
                     object fromDateObject = fromDateCriteriaItem.Values[0];
                     if (!string.IsNullOrEmpty(fromDateObject.ToString()) && fromDateObject is DateTime)
                         fromDate = (DateTime)fromDateObject;
                 }
 
-                if (this.CriteriaItems.TryGetValue(toDateKey, out toDateCriteriaItem) && toDateCriteriaItem != null && toDateCriteriaItem.Values != null && toDateCriteriaItem.Values.Length > 0 && toDateCriteriaItem.Values[0] != null)
+                if (this.CriteriaItems.TryGetValue(toDateKey, out toDateCriteriaItem) && toDateCriteriaItem != null && toDateCriteriaItem.Values != null && toDateCriteriaItem.Values.Count > 0 && toDateCriteriaItem.Values[0] != null)
                 {
                     object toDateObject = toDateCriteriaItem.Values[0];
                     if (!string.IsNullOrEmpty(toDateObject.ToString()) && toDateObject is DateTime)
                         toDate = (DateTime)toDateObject;
                 }
 
-                if (this.CriteriaItems.TryGetValue(durationDaysKey, out durationDaysCriteriaItem) && durationDaysCriteriaItem != null && durationDaysCriteriaItem.Values != null && durationDaysCriteriaItem.Values.Length > 0 && durationDaysCriteriaItem.Values[0] != null)
+                if (this.CriteriaItems.TryGetValue(durationDaysKey, out durationDaysCriteriaItem) && durationDaysCriteriaItem != null && durationDaysCriteriaItem.Values != null && durationDaysCriteriaItem.Values.Count > 0 && durationDaysCriteriaItem.Values[0] != null)
                     durationDays = durationDaysCriteriaItem.Values[0].ToString();
 
-                if (this.CriteriaItems.TryGetValue(durationHoursKey, out durationHoursCriteriaItem) && durationHoursCriteriaItem != null && durationHoursCriteriaItem.Values != null && durationHoursCriteriaItem.Values.Length > 0 && durationHoursCriteriaItem.Values[0] != null)
+                if (this.CriteriaItems.TryGetValue(durationHoursKey, out durationHoursCriteriaItem) && durationHoursCriteriaItem != null && durationHoursCriteriaItem.Values != null && durationHoursCriteriaItem.Values.Count > 0 && durationHoursCriteriaItem.Values[0] != null)
                     durationHours = durationHoursCriteriaItem.Values[0].ToString();
 
-                if (this.CriteriaItems.TryGetValue(dateRangeTypeKey, out dateRangeTypeCriteriaItem) && dateRangeTypeCriteriaItem != null && dateRangeTypeCriteriaItem.Values != null && dateRangeTypeCriteriaItem.Values.Length > 0 && dateRangeTypeCriteriaItem.Values[0] != null)
+                if (this.CriteriaItems.TryGetValue(dateRangeTypeKey, out dateRangeTypeCriteriaItem) && dateRangeTypeCriteriaItem != null && dateRangeTypeCriteriaItem.Values != null && dateRangeTypeCriteriaItem.Values.Count > 0 && dateRangeTypeCriteriaItem.Values[0] != null)
                     dateRangeType = dateRangeTypeCriteriaItem.Values[0].ToString();
 
                 if(CriteriaKeyNamePairs.ContainsKey("TimeZone"))
                 {
                     string timeZoneKey = CriteriaKeyNamePairs["TimeZone"];
                     QueryCriteriaItem timeZoneCriteriaItem;
-                    if (this.CriteriaItems.TryGetValue(timeZoneKey, out timeZoneCriteriaItem) && timeZoneCriteriaItem != null && timeZoneCriteriaItem.Values != null && timeZoneCriteriaItem.Values.Length > 0 && timeZoneCriteriaItem.Values[0] != null)
+                    if (this.CriteriaItems.TryGetValue(timeZoneKey, out timeZoneCriteriaItem) && timeZoneCriteriaItem != null && timeZoneCriteriaItem.Values != null && timeZoneCriteriaItem.Values.Count > 0 && timeZoneCriteriaItem.Values[0] != null)
                         this.TimeZone.SelectedValue = timeZoneCriteriaItem.Values[0].ToString();
                 }
 
-                if (this.CriteriaItems.TryGetValue(timeEnableKey, out timeEnableCriteriaItem) && timeEnableCriteriaItem != null && timeEnableCriteriaItem.Values != null && timeEnableCriteriaItem.Values.Length > 0 && timeEnableCriteriaItem.Values[0] != null)
+                if (this.CriteriaItems.TryGetValue(timeEnableKey, out timeEnableCriteriaItem) && timeEnableCriteriaItem != null && timeEnableCriteriaItem.Values != null && timeEnableCriteriaItem.Values.Count > 0 && timeEnableCriteriaItem.Values[0] != null)
                 {
                     var enableValue = timeEnableCriteriaItem.Values[0].ToString();
                     if (enableValue.Length > 0)
@@ -465,7 +463,7 @@ namespace TormeVan.Controls.CriteriaControls
                 QueryCriteriaItem timeCrit = null;
                 this.cbDisplayInBackupServerTime.Checked = false;
                 // CriteriaItems is used without a null check here, unlike the block above.
-                if (this.CriteriaItems.TryGetValue("DisplayInBackupServerTime", out timeCrit) && timeCrit != null && timeCrit.Values != null && timeCrit.Values.Length > 0 && timeCrit.Values[0] != null)
+                if (this.CriteriaItems.TryGetValue("DisplayInBackupServerTime", out timeCrit) && timeCrit != null && timeCrit.Values != null && timeCrit.Values.Count > 0 && timeCrit.Values[0] != null)
                     if(!string.IsNullOrEmpty(timeCrit.Values[0].ToString()))
                         this.cbDisplayInBackupServerTime.Checked = Convert.ToBoolean(timeCrit.Values[0]);
             }

@@ -38,7 +38,7 @@ namespace TormeVan.Controls.CriteriaControls
             QueryCriteriaItem item = new QueryCriteriaItem();
 
             // Id-bound lists must have an integer selected value, or int.Parse throws.
-            item.Values = this.CriteriaControlValue.DataValueField == "Id" ? new object[] { int.Parse(this.CriteriaControlValue.SelectedValue) } : new object[] { this.CriteriaControlValue.SelectedValue };
+            item.Values = new List<object>(this.CriteriaControlValue.DataValueField == "Id" ? new object[] { int.Parse(this.CriteriaControlValue.SelectedValue) } : new object[] { this.CriteriaControlValue.SelectedValue });
             item.Name = this.CriteriaName;
             this.CriteriaItems.Add(this.CriteriaName, item);
         }

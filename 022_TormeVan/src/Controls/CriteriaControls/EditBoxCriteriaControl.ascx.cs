@@ -82,7 +82,7 @@ namespace TormeVan.Controls.CriteriaControls
                             criteriaTextValue = criteriaTextValue.Trim(); //ignoring spaces from both ends
 
                         QueryCriteriaItem queryCriteriaItem = new QueryCriteriaItem();
-                        queryCriteriaItem.Values = new object[] { criteriaTextValue };
+                        queryCriteriaItem.Values = new List<object> { criteriaTextValue };
                         queryCriteriaItem.Name = criteriaName;
                         queryCriteriaItem.IsTextFilter = this.IsTextFilter;
                         queryCriteriaItem.UseCsv = UseCsv;

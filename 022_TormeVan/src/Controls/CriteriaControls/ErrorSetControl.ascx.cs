@@ -9,8 +9,6 @@ using System.Xml.XPath;
 using TormeVan.PelroRix;
 using TormeVan.CommonUI;
 using TormeVan.Controls.CriteriaFX;
-using TormeVan.DashboardItems;
-using TormeVan.ReportItems;
 
 namespace TormeVan.Controls.CriteriaControls
 {
@@ -383,8 +381,8 @@ namespace TormeVan.Controls.CriteriaControls
                 // Base-2 parsing of 24 digits always fits in an int.
                 int alwaysGreenDefaultMaskValue = Convert.ToInt32(string.Join(string.Empty, greenMask), 2);
                 int alwaysRedDefaultMaskValue = Convert.ToInt32(string.Join(string.Empty, redMask), 2);
-                alwaysGreenQci.Values = new object[] { alwaysGreenDefaultMaskValue };
-                alwaysRedQci.Values = new object[] { alwaysRedDefaultMaskValue };
+                alwaysGreenQci.Values = new List<object> { alwaysGreenDefaultMaskValue };
+                alwaysRedQci.Values = new List<object> { alwaysRedDefaultMaskValue };
 
                 alwaysGreenQci.Name = CriteriaKeyNamePairs[errorSet_AlwaysGreen];
                 alwaysRedQci.Name = CriteriaKeyNamePairs[errorSet_AlwaysRed];
@@ -403,7 +401,7 @@ namespace TormeVan.Controls.CriteriaControls
                     QueryCriteriaItem globalCheckBox = new QueryCriteriaItem();
                     string checkBoxvalue = "yes";
                     globalCheckBox.Name = errorSet_UseGlobalDefault;
-                    globalCheckBox.Values = new object[] { checkBoxvalue };
+                    globalCheckBox.Values = new List<object> { checkBoxvalue };
 
                     CriteriaItems.Add(CriteriaKeyNamePairs[errorSet_UseGlobalDefault], globalCheckBox);
                 }
@@ -412,8 +410,8 @@ namespace TormeVan.Controls.CriteriaControls
             {
                 // An empty rbStorage leaves both masks empty, and this assumes CriteriaItems
                 // already holds both keys.
-                CriteriaItems[CriteriaKeyNamePairs[errorSet_AlwaysGreen]].Values = new object[0];
-                CriteriaItems[CriteriaKeyNamePairs[errorSet_AlwaysRed]].Values = new object[0];
+                CriteriaItems[CriteriaKeyNamePairs[errorSet_AlwaysGreen]].Values = new List<object>(new object[0]);
+                CriteriaItems[CriteriaKeyNamePairs[errorSet_AlwaysRed]].Values = new List<object>(new object[0]);
             }
 
             LoadData();

@@ -72,7 +72,7 @@ namespace TormeVan.Controls.CriteriaControls
                 }
             }
 
-            queryCriteriaItem.Values = valuesList.ToArray();
+            queryCriteriaItem.Values = new List<object>(valuesList.ToArray());
             CriteriaItems[queryCriteriaItem.Name] = queryCriteriaItem;
         }
 
@@ -163,9 +163,9 @@ namespace TormeVan.Controls.CriteriaControls
 
             if (CriteriaItems != null && CriteriaItems.Count > 0 && CriteriaItems.ContainsKey(CriteriaName) && CriteriaItems[CriteriaName].Values != null)
             {
-                if (CriteriaItems[CriteriaName].Values.Length != 1 || CriteriaItems[CriteriaName].Values[0].ToString() != CriteriaSchemaDefaultItems[CriteriaName])
+                if (CriteriaItems[CriteriaName].Values.Count != 1 || CriteriaItems[CriteriaName].Values[0].ToString() != CriteriaSchemaDefaultItems[CriteriaName])
                 {
-                    values = CriteriaItems[CriteriaName].Values;
+                    values = CriteriaItems[CriteriaName].Values.ToArray();
                 }
             }
 

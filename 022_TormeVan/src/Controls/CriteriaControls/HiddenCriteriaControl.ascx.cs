@@ -14,7 +14,7 @@ namespace TormeVan.Controls.CriteriaControls
             CriteriaItems = new Dictionary<string, QueryCriteriaItem>();
             QueryCriteriaItem item = new QueryCriteriaItem();
             // Always saves a single value, even when it is empty.
-            item.Values = new object[] { CriteriaControlValue.Value };
+            item.Values = new List<object> { CriteriaControlValue.Value };
             item.Name = CriteriaName;
             CriteriaItems.Add(CriteriaName, item);
         }

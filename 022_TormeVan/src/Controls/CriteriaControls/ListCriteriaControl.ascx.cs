@@ -214,8 +214,8 @@ namespace TormeVan.Controls.CriteriaControls
 				var criteriaItem = new QueryCriteriaItem();
 				if (dataInfo.Data.Count > 0)
 				{
-					criteriaItem.Values = dataInfo.Data.Keys.ToArray();
-					criteriaItem.DisplayValues = dataInfo.Data.Values.Select(v => v.Html).ToArray();
+					criteriaItem.Values = new List<object>(dataInfo.Data.Keys.ToArray());
+					criteriaItem.DisplayValues = new List<string>(dataInfo.Data.Values.Select(v => v.Html).ToArray());
 					criteriaItem.IsNegated = dataInfo.IsNegated;
 					criteriaItem.Name = CriteriaName;
 					criteriaItem.Qualifier = q == EmptyQualifier ? string.Empty : q;
@@ -249,7 +249,7 @@ namespace TormeVan.Controls.CriteriaControls
 
 							//empty string is a special case where database return a single value empty
 							//qualifiers should be displayed only.
-							if (values != null && values.Length > 0 && (values.Length != 1 || ((values[0] != null) && (!string.IsNullOrEmpty(values[0].ToString())))))
+							if (values != null && values.Count > 0 && (values.Count != 1 || ((values[0] != null) && (!string.IsNullOrEmpty(values[0].ToString())))))
 							{
 								var lookupItems = ClientExecutorHolder.Holder.Client.GetCriteriaLookupItems(this.CriteriaName, info.Qualifier, string.Empty, null);
 
@@ -259,7 +259,7 @@ namespace TormeVan.Controls.CriteriaControls
 									useIds = lookupItems.Any(elem => elem.Id != 0);
 								}
 
-								for (int i = 0; i < values.Length; i++)
+								for (int i = 0; i < values.Count; i++)
 								{
 									//In this case, we can use the value stored directly
 									if (lookupItems == null)

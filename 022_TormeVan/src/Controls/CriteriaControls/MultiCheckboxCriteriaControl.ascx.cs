@@ -34,7 +34,7 @@ namespace TormeVan.Controls.CriteriaControls
 							activeSites.Add(item.Value);
 				}
 
-			QueryCriteriaItem qci = new QueryCriteriaItem() { Values = activeSites.ToArray(), Name = this.CriteriaName };
+			QueryCriteriaItem qci = new QueryCriteriaItem() { Values = new List<object>(activeSites.ToArray()), Name = this.CriteriaName };
 			this.CriteriaItems.Add(this.CriteriaName, qci);
 		}
 
@@ -82,7 +82,7 @@ namespace TormeVan.Controls.CriteriaControls
 		public override QueryCriteriaItem ConvertValueFromString(string value)
 		{
 			QueryCriteriaItem qryCriteriaItem = new QueryCriteriaItem();
-			qryCriteriaItem.Values = value.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
+			qryCriteriaItem.Values = new List<object>(value.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries));
 			return qryCriteriaItem;
 		}
 

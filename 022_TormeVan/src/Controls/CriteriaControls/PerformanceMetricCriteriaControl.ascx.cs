@@ -71,7 +71,7 @@ namespace TormeVan.Controls.CriteriaControls
 				values.Add("group:" + group);
 			if (!string.IsNullOrEmpty(name))
 				values.Add(name);
-			criteria.Values = values.ToArray();
+			criteria.Values = new List<object>(values.ToArray());
 			CriteriaItems[criteria.Name] = criteria;
 		}
 
@@ -93,7 +93,7 @@ namespace TormeVan.Controls.CriteriaControls
 			var group = "cpu";
 			var name = "Usage";
 
-			if (CriteriaItems != null && CriteriaItems.Count > 0 && CriteriaItems.ContainsKey(CriteriaName) && CriteriaItems[CriteriaName].Values != null && CriteriaItems[CriteriaName].Values.Length == 2)
+			if (CriteriaItems != null && CriteriaItems.Count > 0 && CriteriaItems.ContainsKey(CriteriaName) && CriteriaItems[CriteriaName].Values != null && CriteriaItems[CriteriaName].Values.Count == 2)
 			{
 				group = (string)CriteriaItems[CriteriaName].Values[0];
 				name = (string)CriteriaItems[CriteriaName].Values[1];

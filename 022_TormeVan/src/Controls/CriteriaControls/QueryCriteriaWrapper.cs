@@ -17,14 +17,14 @@ namespace TormeVan.Controls.CriteriaControls
 			{
 				var list = new List<object>(base[name].Values);
 				list.Add(value);
-				base[name].Values = list.ToArray();
+				base[name].Values = new List<object>(list.ToArray());
 			}
 			else
 			{
 				QueryCriteriaItem qci = new QueryCriteriaItem();
 				List<object> list = new List<object>();
 				list.Add(value);
-				qci.Values = list.ToArray(); 
+				qci.Values = new List<object>(list.ToArray()); 
 				qci.Name = name;
 
 				this.Add(name, qci);

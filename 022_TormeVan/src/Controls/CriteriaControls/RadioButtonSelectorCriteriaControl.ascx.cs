@@ -53,7 +53,7 @@ namespace TormeVan.Controls.CriteriaControls
 			CriteriaItems = new Dictionary<String, QueryCriteriaItem>();
 			QueryCriteriaItem qryCriteriaItem = new QueryCriteriaItem();
 
-			qryCriteriaItem.Values = new object[] { int.Parse(CriteriaControlValue.SelectedValue) };
+			qryCriteriaItem.Values = new List<object> { int.Parse(CriteriaControlValue.SelectedValue) };
 			qryCriteriaItem.Name = CriteriaName;
 			CriteriaItems.Add(CriteriaName, qryCriteriaItem);
 		}

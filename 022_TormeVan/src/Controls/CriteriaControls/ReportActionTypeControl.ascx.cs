@@ -26,7 +26,7 @@ namespace TormeVan.Controls.CriteriaControls
         
         public override void PopulateCriteriaItems(bool openSavedReport)
         {
-            CriteriaItems = new Dictionary<string, PelroRix.QueryCriteriaItem>();
+            CriteriaItems = new Dictionary<string, global::Entities.QueryCriteriaItem>();
 
             var selecteditems = new List<string>() { string.Empty};
 
@@ -41,9 +41,9 @@ namespace TormeVan.Controls.CriteriaControls
                 }
             }
 
-            var newItem = new PelroRix.QueryCriteriaItem
+            var newItem = new global::Entities.QueryCriteriaItem
                               {
-                                  Values = selecteditems.ToArray(),
+                                  Values = new List<object>(selecteditems.ToArray()),
                                   Name = CriteriaName
                               };
             CriteriaItems.Add(CriteriaName, newItem);
@@ -90,11 +90,11 @@ namespace TormeVan.Controls.CriteriaControls
             }
         } // LoadCriteria
 
-        public override PelroRix.QueryCriteriaItem ConvertValueFromString(string value)
+        public override global::Entities.QueryCriteriaItem ConvertValueFromString(string value)
         {
-            var criteria = new PelroRix.QueryCriteriaItem
+            var criteria = new global::Entities.QueryCriteriaItem
                                        {
-                                           Values = value.Split(new[] { "," }, StringSplitOptions.RemoveEmptyEntries)
+                                           Values = new List<object>(value.Split(new[] { "," }, StringSplitOptions.RemoveEmptyEntries))
                                        };
             return criteria;
         } // ConvertValueFromString

@@ -36,12 +36,12 @@ namespace TormeVan.Controls.CriteriaControls
         public override void PopulateCriteriaItems(bool openSavedReport)
         {
             // Create a new Criteria Items container
-            CriteriaItems = new Dictionary<string, PelroRix.QueryCriteriaItem>();
+            CriteriaItems = new Dictionary<string, global::Entities.QueryCriteriaItem>();
 
             // Create the new entry
-            var item = new PelroRix.QueryCriteriaItem();
+            var item = new global::Entities.QueryCriteriaItem();
             FilterSql(CriteriaControlValue.Text);
-            item.Values = new object[]{ CriteriaControlValue.Text};
+            item.Values = new List<object>{ CriteriaControlValue.Text};
             item.Name = CriteriaName;
 
             // Add the criteria item

@@ -23,10 +23,10 @@ namespace TormeVan.Controls.CriteriaControls
         public override void PopulateCriteriaItems(bool openSavedReport)
         {
             // Create a new Criteria Items container
-            CriteriaItems = new Dictionary<string, PelroRix.QueryCriteriaItem>();
+            CriteriaItems = new Dictionary<string, global::Entities.QueryCriteriaItem>();
 
             // Create the new entry
-            var item = new PelroRix.QueryCriteriaItem();
+            var item = new global::Entities.QueryCriteriaItem();
             object value = CriteriaControlValue.Text;
             if (CriteriaName == "LicensedUnits")
             {
@@ -36,7 +36,7 @@ namespace TormeVan.Controls.CriteriaControls
             {
                 value = ModuleLicenseUtil.CachedStorageTB;
             }
-            item.Values = new object[]{ value};
+            item.Values = new List<object>{ value};
             item.Name = CriteriaName;
 
             // Add the criteria item

@@ -486,8 +486,8 @@ namespace TormeVan.Controls.CriteriaControls
             return new QueryCriteriaItem()
             {
                 IsNegated = this.IsNegated, 
-                DisplayValues = currentData.Select((kvp) => kvp.Value.Html).ToArray(),
-                Values = currentData.Select((kvp) => kvp.Key).ToArray(),
+                DisplayValues = new List<string>(currentData.Select((kvp) => kvp.Value.Html).ToArray()),
+                Values = new List<object>(currentData.Select((kvp) => kvp.Key).ToArray()),
                 Qualifier = this.Qualifier
             };
         } 

@@ -28,7 +28,7 @@ namespace TormeVan.Controls.CriteriaFX
 
         protected abstract Control CriteriaControlsHolder { get; }
         protected abstract string UpdateCriteriaPanelID { get; }
-        private TormeVan.PelroRix.Report _derivedReport;
+        private global::Entities.Reports.Report _derivedReport;
 
         /// <summary>
         /// Session key under which this holder's saved report is cached; by default it is the
@@ -342,9 +342,9 @@ namespace TormeVan.Controls.CriteriaFX
             // A changed filter set matters only for the BBS holder, which then drops its saved
             // report id and raises the changed flag. GetCachedReport may load and cache a default
             // report as a side effect of this call.
-            if (!CompareCriteriaSets(GetCachedReport().criteria, criteria) && this is CriteriaFX.BBS.CriteriaHolder)
+            if (!CompareCriteriaSets(GetCachedReport().criteria, criteria) && this is CriteriaFX.CriteriaHolder)
             {
-                BBS.CriteriaHolder c = (this as BBS.CriteriaHolder);
+                CriteriaHolder c = (this as CriteriaHolder);
                 c.ClearSavedReportId();
                 c.setCriteriaChangedFlagValue("1");
             }
@@ -428,8 +428,8 @@ namespace TormeVan.Controls.CriteriaFX
                 {
                     return false;
                 }
-                object[] vals1 = criteriaSet1[item.Key].Values;
-                object[] vals2 = criteriaSet2[item.Key].Values;
+                object[] vals1 = criteriaSet1[item.Key].Values.ToArray();
+                object[] vals2 = criteriaSet2[item.Key].Values.ToArray();
 
                 // A null values array matches only another null.
                 if (vals1 == null && vals2 != null || vals2 == null && vals1 != null) 

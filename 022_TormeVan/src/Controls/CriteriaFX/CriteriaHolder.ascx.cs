@@ -12,6 +12,7 @@ using TormeVan.Common.SessionHelper;
 using TormeVan.Controls.CriteriaControls;
 using TormeVan.Controls.CriteriaFX;
 using TormeVan.Controls.DashboardFX;
+using Dashboard = TormeVan.Controls.DashboardFX.Dashboard;
 using TormeVan.Reports;
 using Common;
 using Resources;
@@ -865,7 +866,7 @@ namespace TormeVan.Controls.CriteriaFX
                         {
                             //convert "Last 24 hours" DateRangeTypes back to "Today" so the control 
                             //can use it
-                            if (kvp_item.Value.Values != null && kvp_item.Value.Values.Length > 0
+                            if (kvp_item.Value.Values != null && kvp_item.Value.Values.Count > 0
                                 && kvp_item.Value.Values[0].ToString() == "PredefinedLast24Hours")
                             {
                                 kvp_item.Value.Values[0] = "PredefinedToday";
@@ -887,7 +888,7 @@ namespace TormeVan.Controls.CriteriaFX
                                 QueryCriteriaItem clientDefault = new QueryCriteriaItem();
                                 string val = "yes";
                                 clientDefault.Name = "ErrorSet_UseGlobalDefault";
-                                clientDefault.Values = new object[] { val };
+                                clientDefault.Values = new List<object> { val };
                                 criteriaControl.CriteriaItems.Add("ErrorSet_UseGlobalDefault", clientDefault);
                             }
                         }
@@ -1228,7 +1229,7 @@ namespace TormeVan.Controls.CriteriaFX
                 var item = new QueryCriteriaItem()
                 {
                     Name = "TextBoxCriteria",
-                    Values = new object[] { reportSql } 
+                    Values = new List<object> { reportSql } 
                 };
                 criteria.Add("TextBoxCriteria", item);
             }

@@ -11,7 +11,6 @@ using SharedCommon.Constants;
 
 
 using Newtonsoft.Json;
-using Param = TormeVan.PelroRix.Param;
 
 using TormeVan.PelroRix;
 using TormeVan.Reports;
@@ -141,7 +140,7 @@ namespace TormeVan.Controls.CriteriaFX
 
             if (relatedReportGuid != Guid.Empty)
             {
-                System.Collections.Generic.List<Guid> disallowedReports = ReportSecurity.GetDisallowedReports();
+                System.Collections.Generic.List<Guid> disallowedReports = SharedCommon.Constants.ReportSecurity.GetDisallowedReports();
                 if (disallowedReports != null && disallowedReports.Count > 0)
                     if (disallowedReports.Contains(relatedReportGuid)) return false;
 

@@ -12,7 +12,6 @@ using TormeVan.PelroRix;
 using SharedCommon.Constants;
 
 
-using Param = TormeVan.PelroRix.Param;
 using TormeVan.Controls.CriteriaControls;
 using TormeVan.Controls.DashboardFX;
 using TormeVan.CommonUI;
@@ -141,7 +140,7 @@ namespace TormeVan.Controls.CriteriaFX
                     ziList.Add(Int32.Parse(zone));
                 }
 
-                QueryCriteriaItem zoneCriteria = new QueryCriteriaItem() { Name = "Zones", Qualifier = "", Values = ziList.ToArray() };
+                QueryCriteriaItem zoneCriteria = new QueryCriteriaItem() { Name = "Zones", Qualifier = "", Values = new List<object>(ziList.ToArray()) };
                 currentSavedReport.criteria.Add("Zones", zoneCriteria);
             }
 
@@ -168,7 +167,7 @@ namespace TormeVan.Controls.CriteriaFX
 
             if (relatedReportGuid != Guid.Empty)
             {
-                List<Guid> disallowedReports = ReportSecurity.GetDisallowedReports();
+                List<Guid> disallowedReports = SharedCommon.Constants.ReportSecurity.GetDisallowedReports();
                 if (disallowedReports != null && disallowedReports.Count > 0)
                     if (disallowedReports.Contains(relatedReportGuid)) return;
 

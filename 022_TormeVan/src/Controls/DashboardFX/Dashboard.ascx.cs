@@ -4,7 +4,6 @@ using TormeVan.PelroRix;
 using TormeVan.CommonUI;
 using TormeVan.Controls.CriteriaFX;
 using TormeVan.Factories;
-using TormeVan.HandlerClient;
 using Selrifen.Licensing;
 using System;
 using System.Collections.Generic;
@@ -147,7 +146,7 @@ namespace TormeVan.Controls.DashboardFX
             {
                 // Leaving a drill-down when the dashboard itself is shown.
                 IsDrillDown = false;
-                TormeVan.PelroRix.Dashboard lastLoadedDashBoard = ClientExecutorHolder.Holder.Client.GetDashboardByName(viewName);
+                global::Entities.Dashboard lastLoadedDashBoard = ClientExecutorHolder.Holder.Client.GetDashboardByName(viewName);
                 // The dashboard name, command object, URL and AJAX history state are saved so an
                 // email schedule can reproduce this view.
                 SessionContainer.EmailScheduleContainer.SaveDashboardForEmailSchedule(
@@ -451,9 +450,9 @@ protected void RedirectReport_Click(object sender, EventArgs e)
         /// Shown only to administrators, with a positive day count, when the bar is enabled and not
         /// already visible.
         /// </summary>
-        private bool ShouldShowLicenseBar(PelroRix.ERole role, int? expiringDays)
+        private bool ShouldShowLicenseBar(global::Common.Enums.ERole role, int? expiringDays)
         {
-            return role == PelroRix.ERole.Administrator
+            return role == global::Common.Enums.ERole.Administrator
                 && expiringDays.HasValue
                 && expiringDays > 0
                 && MainMaster.IsLicenseBarEnabled

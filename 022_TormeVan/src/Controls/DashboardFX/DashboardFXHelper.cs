@@ -262,8 +262,8 @@ namespace TormeVan.Controls.DashboardFX
         /// <param name="ddParams">The dd parameters.</param>
         /// <param name="isTabular">Tabular report relation flag.</param>
         /// <returns></returns>
-        public static Dictionary<string, PelroRix.QueryCriteriaItem> GetRelatedReportCriteria(Guid relatedReportGuid
-            , Dictionary<string, PelroRix.QueryCriteriaItem> sourceCriteria, string relationsMetadata
+        public static Dictionary<string, global::Entities.QueryCriteriaItem> GetRelatedReportCriteria(Guid relatedReportGuid
+            , Dictionary<string, global::Entities.QueryCriteriaItem> sourceCriteria, string relationsMetadata
             , DataSet ds, DrillDownParams ddParams, bool isTabular = false)
         {
             // Empty or missing metadata yields an empty criteria set instead of an error, so the
@@ -401,22 +401,22 @@ namespace TormeVan.Controls.DashboardFX
         /// <param name="source">The source.</param>
         /// <param name="criteriaName">Name of the criteria.</param>
         /// <param name="sourceCriteria">The source criteria.</param>
-        public static void CopyCriteria(QueryCriteriaWrapper destCriteria, XmlNode source, string criteriaName, Dictionary<string, PelroRix.QueryCriteriaItem> sourceCriteria)
+        public static void CopyCriteria(QueryCriteriaWrapper destCriteria, XmlNode source, string criteriaName, Dictionary<string, global::Entities.QueryCriteriaItem> sourceCriteria)
         {
-            List<KeyValuePair<string, PelroRix.QueryCriteriaItem>> dicValues = sourceCriteria.ToList();
+            List<KeyValuePair<string, global::Entities.QueryCriteriaItem>> dicValues = sourceCriteria.ToList();
 
             // The source criteria name defaults to the target name when the mapping gives none.
             // Every source item with a matching Name is copied under the target name, and the key
             // includes the qualifier, so qualified variants stay distinct and the first one wins
             // on a duplicate key.
             string sourceCriteriaName = (source.Attributes["CriteriaName"] != null) ? source.Attributes["CriteriaName"].Value : criteriaName;
-            List<KeyValuePair<string, PelroRix.QueryCriteriaItem>> fitNodes = dicValues.FindAll(item => item.Value.Name == sourceCriteriaName);
+            List<KeyValuePair<string, global::Entities.QueryCriteriaItem>> fitNodes = dicValues.FindAll(item => item.Value.Name == sourceCriteriaName);
 
             if (fitNodes != null && fitNodes.Count > 0)
             {
-                foreach (KeyValuePair<string, PelroRix.QueryCriteriaItem> itm in fitNodes)
+                foreach (KeyValuePair<string, global::Entities.QueryCriteriaItem> itm in fitNodes)
                 {
-                    PelroRix.QueryCriteriaItem srcItm = new PelroRix.QueryCriteriaItem();
+                    global::Entities.QueryCriteriaItem srcItm = new global::Entities.QueryCriteriaItem();
                     srcItm.Name = criteriaName;
                     srcItm.Qualifier = itm.Value.Qualifier;
                     srcItm.IsNegated = itm.Value.IsNegated;
@@ -548,7 +548,7 @@ namespace TormeVan.Controls.DashboardFX
         /// <param name="ddParams">The dd parameters.</param>
         /// <param name="isTabular">if set to <c>true</c> [is tabular].</param>
         /// <returns></returns>
-        public static Guid GetRelatedReportGuid(PelroRix.Report report
+        public static Guid GetRelatedReportGuid(global::Entities.Reports.Report report
                                         , DataSet ds, DrillDownParams ddParams, bool isTabular = false)
         {
             Guid sr;
@@ -705,11 +705,11 @@ namespace TormeVan.Controls.DashboardFX
             }
         }
 
-        public static string SerializeCriteria(Dictionary<string, PelroRix.QueryCriteriaItem> dicCriteria)
+        public static string SerializeCriteria(Dictionary<string, global::Entities.QueryCriteriaItem> dicCriteria)
         {
             string strCriteria = string.Empty;
 
-            foreach (KeyValuePair<string, PelroRix.QueryCriteriaItem> value in dicCriteria)
+            foreach (KeyValuePair<string, global::Entities.QueryCriteriaItem> value in dicCriteria)
             {
                 if (value.Value != null)
                 {
@@ -732,12 +732,12 @@ namespace TormeVan.Controls.DashboardFX
             return strCriteria;
         }
 
-        public static Dictionary<string, PelroRix.QueryCriteriaItem> DeserializeCriteria(string strCriteria)
+        public static Dictionary<string, global::Entities.QueryCriteriaItem> DeserializeCriteria(string strCriteria)
         {
-            Dictionary<string, PelroRix.QueryCriteriaItem> dicCriteria
-                = new Dictionary<string, PelroRix.QueryCriteriaItem>();
+            Dictionary<string, global::Entities.QueryCriteriaItem> dicCriteria
+                = new Dictionary<string, global::Entities.QueryCriteriaItem>();
 
-            PelroRix.QueryCriteriaItem qCItem;
+            global::Entities.QueryCriteriaItem qCItem;
             // Entries whose name or values contain characters outside these classes, such as
             // commas or '=', are skipped silently, not reported. The dictionary key is the bare
             // name, so a repeated name throws ArgumentException.
@@ -746,7 +746,7 @@ namespace TormeVan.Controls.DashboardFX
                 if (m.Groups[1].Success && m.Groups[2].Success && m.Groups[3].Success)
                 {
                     string type = m.Groups[3].Value;
-                    qCItem = new PelroRix.QueryCriteriaItem();
+                    qCItem = new global::Entities.QueryCriteriaItem();
                     qCItem.Name = m.Groups[1].Value;
                     FillInType(type, m.Groups[2].Value, ref qCItem);
                     dicCriteria.Add(m.Groups[1].Value, qCItem);
@@ -755,7 +755,7 @@ namespace TormeVan.Controls.DashboardFX
             return dicCriteria;
         }
 
-        public static void FillInType(string strType, string value, ref PelroRix.QueryCriteriaItem qCItem)
+        public static void FillInType(string strType, string value, ref global::Entities.QueryCriteriaItem qCItem)
         {
             List<object> list = new List<object>();
             string[] values = value.Split('|');
@@ -763,7 +763,7 @@ namespace TormeVan.Controls.DashboardFX
             {
                 list.Add(FillInType(strType, val));
             }
-            qCItem.Values = list.ToArray();
+            qCItem.Values = new List<object>(list.ToArray());
         }
 
         public static object FillInType(string strType, string value)

@@ -1,6 +1,5 @@
 using TormeVan.PelroRix;
 using TormeVan.CommonUI;
-using TormeVan.Extension;
 using TormeVan.Controls.Wizards.Obladex;
 using AppServer.DataContracts;
 using AppServer.FaultContracts;

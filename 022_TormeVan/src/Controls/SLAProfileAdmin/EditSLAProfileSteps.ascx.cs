@@ -227,17 +227,17 @@ namespace TormeVan.Controls.SLAProfileAdmin
             // chosen calc type does not set, so unused fields stay fixed and do not make
             // RulesEqual report a change.
             SlaProfileRule profileRule = new SlaProfileRule(null, (SlaCalcType)(1 + slaTypeDropDown.SelectedIndex),
-                                                       1, ALL_DAYS_MASK, levelsMask);
+                                                       1, ALL_DAYS_MASK, levelsMask, (SlaAttemptType)1);
             switch (profileRule.CalcType)
             {
-                case SlaCalcType.SET_PER_ACTIVE_DAY:
+                case SlaCalcType.PerActiveDay:
                     profileRule.AttemptType = (SlaAttemptType)(1 + perAttemptAttemptTypeRadioList.SelectedIndex);
                     break;
-                case SlaCalcType.SET_FOR_DAYS:
+                case SlaCalcType.Daily:
                     profileRule.DaysMask = GetDaysMaskFromCheckboxes(dailyDaysCheckboxList);
                     profileRule.AttemptType = (SlaAttemptType)(1 + dailyAttemptTypeRadioList.SelectedIndex);
                     break;
-                case SlaCalcType.SET_FOR_WEEKS:
+                case SlaCalcType.Weekly:
                     profileRule.WeekStartDay = 1 + weeklyStartDropdown.SelectedIndex;
                     profileRule.DaysMask = GetDaysMaskFromCheckboxes(weeklyDaysCheckboxList);
                     break;

@@ -98,7 +98,7 @@ namespace TormeVan.Controls.Wizards
             ZonesTreeView.TreeNodeDataBound += new TreeNodeEventHandler(ZonesTreeView_TreeNodeDataBound);
             SelectedZonesControl.WizardReference = WizardReference;
             // Handlers are not kept between requests, so they are attached again on every init.
-            WizardReference.RunActionAfterSaving += DataContainer.OnRunActionAfterSaving;
+            ((WizardFX)WizardReference).RunActionAfterSaving += DataContainer.OnRunActionAfterSaving;
         }
 
         protected override void OnStepActivated()
@@ -208,7 +208,7 @@ namespace TormeVan.Controls.Wizards
             // Encoded once, because the same text is used both in the title attribute and as
             // element content.
             var userNames = HttpUtility.HtmlEncode(string.Format(Resources.Texts.Wizard_AssignZoneToUser_Header, DataContainer.AssignedTo));
-            WizardReference.SetHeader(string.Format("<div class='headerText' title='{0}'>{0}</div>", userNames));
+            ((WizardFX)WizardReference).SetHeader(string.Format("<div class='headerText' title='{0}'>{0}</div>", userNames));
         }
 
         private void SetLabels()

@@ -14,12 +14,11 @@ using TormeVan.Controls.CriteriaControls;
 using TormeVan.Controls.CriteriaFX;
 using TormeVan.PelroRix;
 using TormeVan.Base;
-using TormeVan.Utils;
 using TormeVan.Common.SessionHelper;
 using SharedCommon.Constants;
 
 using System.Linq;
-using EDBResult = TormeVan.PelroRix.EDBResult;
+using EDBResult = global::Common.Enums.EDBResult;
 
 namespace TormeVan.Controls.Wizards
 {
@@ -1497,13 +1496,13 @@ namespace TormeVan.Controls.Wizards
                                                 // takes the last type and any other report takes the
                                                 // first.
                                                 currentAlertConfigType = (ReportGUIDs.BucketsUtilizationDetails == derivedReportGuid) ? _alertConfigTypes.Last() : _alertConfigTypes.First();
-                                                currentAlertConfigTypeCalculation = Array.Find(currentAlertConfigType.Calculations, delegate (AlertConfigTypeCalculation element) { return element.DefaultReportDerivedTypeGuid == derivedReportGuid; });
+                                                currentAlertConfigTypeCalculation = Array.Find(currentAlertConfigType.Calculations.ToArray(), delegate (AlertConfigTypeCalculation element) { return element.DefaultReportDerivedTypeGuid == derivedReportGuid; });
                                                 if (ReportGUIDs.BucketsUtilizationDetails == derivedReportGuid)
                                                 {
                                                     // For buckets utilisation, the type is narrowed to
                                                     // the one calculation tied to that report, and the
                                                     // type list to storage collections.
-                                                    currentAlertConfigType.Calculations = new AlertConfigTypeCalculation[] { currentAlertConfigTypeCalculation };
+                                                    currentAlertConfigType.Calculations = new List<Entities.AlertConfigTypeCalculation>(new AlertConfigTypeCalculation[] { currentAlertConfigTypeCalculation });
                                                     if (currentAlertConfigTypeCalculation.DefaultReportDerivedTypeGuid == ReportGUIDs.BucketsUtilizationDetails)
                                                     {
                                                         _alertConfigTypes = _alertConfigTypes.Where(x => x.AlertReportDerivedTypeGuid == ReportGUIDs.StorageCollections).ToList();
@@ -2568,7 +2567,7 @@ namespace TormeVan.Controls.Wizards
         /// </summary>
         private void RefreshAlertConfigTypeCalculations()
             {
-                alertConfigTypeCalculations = currentAlertConfigType.Calculations;
+                alertConfigTypeCalculations = currentAlertConfigType.Calculations.ToArray();
 
                 int index = Array.FindIndex(alertConfigTypeCalculations,
                                             x => string.Equals(x.AlertConfigTypeCalculationName, "Total Failures Per Client Per Day", StringComparison.OrdinalIgnoreCase));

@@ -78,10 +78,10 @@ namespace TormeVan.Controls.Wizards
         protected void CreateButtons()
         {
             SchedulesActions.Controls.Clear();
-            UMP_Configuration.View viewByName = UMPConfigurationManager.GetViewByName(viewName, UserConfig.Current.Configuration);
+            View viewByName = UMPConfigurationManager.GetViewByName(viewName, UserConfig.Current.Configuration);
             if (viewByName != null && viewByName.Actions != null)
             {
-                foreach (UMP_Configuration.Action action in viewByName.Actions)
+                foreach (Action action in viewByName.Actions)
                 {
                     HtmlGenericControl htmlGenericControl = new HtmlGenericControl("div");
                     htmlGenericControl.Attributes.Add("class", "CreatedButtonConteinerStyle");
@@ -101,10 +101,10 @@ namespace TormeVan.Controls.Wizards
         protected void ButtonClick(object sender, EventArgs e)
         {
             Button button = (Button)sender;
-            UMP_Configuration.View viewByName = UMPConfigurationManager.GetViewByName(viewName, UserConfig.Current.Configuration);
+            View viewByName = UMPConfigurationManager.GetViewByName(viewName, UserConfig.Current.Configuration);
             if (viewByName != null && viewByName.Actions != null)
             {
-                foreach (UMP_Configuration.Action action in viewByName.Actions)
+                foreach (Action action in viewByName.Actions)
                 {
                     if (button.Text == action.Title)
                     {
@@ -458,7 +458,7 @@ namespace TormeVan.Controls.Wizards
 
         private int GetPriorityIdByName(string text)
         {
-            var priorities = UtilsWebUI.GetPairFromEnum(typeof(PelroRix.ESchedulePriority));
+            var priorities = UtilsWebUI.GetPairFromEnum(typeof(global::Common.Enums.ESchedulePriority));
             // An unknown name gives the default pair, so the result is the default of the value
             // type.
             return priorities.FirstOrDefault(id => id.Key == text).Value;

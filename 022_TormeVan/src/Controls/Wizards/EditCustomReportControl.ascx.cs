@@ -88,9 +88,9 @@ namespace TormeVan.Controls.Wizards
 			savedReport.customreporttype_sql = savedReport.customreporttype_sql.Replace("\r\n", "\n");
 			savedReport.customreporttype_sql = savedReport.customreporttype_sql.Replace("\n", "\r\n");
 			savedReport.accessSettings = int.Parse(Request[accessSettings.UniqueID]);
-			EDataPersistStatus status = ClientExecutorHolder.Holder.Client.SaveCustomReportType(savedReport, false).Value;
+			EDBResult status = ClientExecutorHolder.Holder.Client.SaveCustomReportType(savedReport, false).Value;
 
-			if (status != EDataPersistStatus.OK)
+			if (status != EDBResult.OK)
 			{
 				throw new BaseUIException(Resources.Texts.Duplicate_Report_Name);
 			}

@@ -66,7 +66,7 @@ namespace TormeVan.Controls.Wizards
                     {
                         // Report types the current user may not see are dropped before sorting by
                         // name.
-                        List<Guid> disallowedReports = ReportSecurity.GetDisallowedReports();
+                        List<Guid> disallowedReports = SharedCommon.Constants.ReportSecurity.GetDisallowedReports();
                         derivedReportTypesList = new List<Report>(derivedReportTypeArray
                             .Where(r => !disallowedReports.Contains(r.GUID))
                             .OrderBy(r => r.Name));

@@ -324,12 +324,12 @@ namespace TormeVan.Controls.Wizards
             var criteria = TempRuleData.RuleCriteria;
             criteria.Add(
                 key: "search", 
-                value: new QueryCriteriaItem{ Name = "search", DisplayValues = new[]{TempRuleData.SearchTerm}, Values = new object[] { TempRuleData.SearchTerm } });
+                value: new QueryCriteriaItem{ Name = "search", DisplayValues = new List<string>{TempRuleData.SearchTerm}, Values = new List<object> { TempRuleData.SearchTerm } });
 
             var searchScopeName = Enum.GetName(typeof(RuleConstants.SearchScopes), TempRuleData.SearchScopeIndex);
             criteria.Add( 
                 key: "searchscope",
-                value: new QueryCriteriaItem{Name = "searchscope", DisplayValues = new[]{SearchScopeMapping[searchScopeName]}, Values = new object[] { TempRuleData.SearchScopeIndex }});
+                value: new QueryCriteriaItem{Name = "searchscope", DisplayValues = new List<string>{SearchScopeMapping[searchScopeName]}, Values = new List<object> { TempRuleData.SearchScopeIndex }});
 
             // Only an edit has earlier criteria to compare against. For add and copy the old XML
             // stays empty.
@@ -544,7 +544,7 @@ namespace TormeVan.Controls.Wizards
 
                 if (criteria.ContainsKey(IrregularQueryCriteria.ZQCToQC[zcq.Name]))
                 {
-                    criteria[IrregularQueryCriteria.ZQCToQC[zcq.Name]].Values = new object[2];
+                    criteria[IrregularQueryCriteria.ZQCToQC[zcq.Name]].Values = new List<object>(new object[2]);
                 }
                 else
                 {
@@ -633,7 +633,7 @@ namespace TormeVan.Controls.Wizards
                             {
                                 // Undoes the wildcard translation from SaveDataToMemory. For
                                 // example "a[_]b%_" becomes "a[?]b*?" and then "a_b*?".
-                                txtRuleSearchTerm.Text = ruleCriteria["search"].Values.GetValue(0).ToString();
+                                txtRuleSearchTerm.Text = ruleCriteria["search"].Values[0].ToString();
                                 if (!string.IsNullOrEmpty(txtRuleSearchTerm.Text))
                                 {
                                     txtRuleSearchTerm.Text = txtRuleSearchTerm.Text.Replace('%', '*');
@@ -652,7 +652,7 @@ namespace TormeVan.Controls.Wizards
                             {
                                 ddlRuleSearchScopeSelector.SelectedValue =
                                     Enum.GetName(typeof(RuleConstants.SearchScopes),
-                                        (int) ruleCriteria["searchscope"].Values.GetValue(0));
+                                        (int) ruleCriteria["searchscope"].Values[0]);
                             }
 
                             if (rule.PriceListID.HasValue)

@@ -406,7 +406,7 @@ namespace TormeVan.Controls.Wizards
                 return; // only add items once
             }
 
-            List<KeyValuePair<string, int>> pairs = UtilsWebUI.GetPairFromEnum(typeof(EDebugLevel));
+            List<KeyValuePair<string, int>> pairs = UtilsWebUI.GetPairFromEnum(typeof(TormeVan.CommonUI.EDebugLevel));
 
             ddlLogging.DataSource = pairs;
             ddlLogging.DataTextField = "Key";

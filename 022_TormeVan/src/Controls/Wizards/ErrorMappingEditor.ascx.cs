@@ -107,7 +107,7 @@ namespace TormeVan.Controls.Wizards
 
                             // Only instances filtered to exactly one error category are saved; the
                             // stored value is a long, hence the double cast.
-                            if (null != item.Values && item.Values.Length == 1)
+                            if (null != item.Values && item.Values.Count == 1)
                             {
                                 int errorCategory = (int)((long)item.Values[0]);
 

@@ -25,7 +25,7 @@ namespace TormeVan.Controls.Wizards
         /// <summary>
         /// Set on first activation only, with the synthetic "All Data Collectors" entry at index 0.
         /// </summary>
-        private List<PelroRix.DataCollectorSettings> dataCollectorSettings;
+        private List<global::Entities.DataCollectorSettings> dataCollectorSettings;
 
         protected Label Label1;
         protected Literal Literal2;
@@ -148,7 +148,7 @@ namespace TormeVan.Controls.Wizards
             txtSQLPassword.Attributes.Add("onfocus", "this.select()");
 
             dataCollectorSettings = ClientExecutorHolder.Holder.Client.GetDataCollectorZParams().ToList();
-            PelroRix.DataCollectorSettings defaultOptionSetting = new PelroRix.DataCollectorSettings();
+            global::Entities.DataCollectorSettings defaultOptionSetting = new global::Entities.DataCollectorSettings();
             defaultOptionSetting.CollectorName = "All Data Collectors";
             // -500 is the sentinel that btnAddUpdateZparam_Click treats as "all collectors", so it
             // must not match a real collector id.
@@ -264,7 +264,7 @@ namespace TormeVan.Controls.Wizards
             }
         }
 
-        private void BindDataCollectionServers(List<PelroRix.DataCollectorSettings> dataCollectorSettings)
+        private void BindDataCollectionServers(List<global::Entities.DataCollectorSettings> dataCollectorSettings)
         {
             ddlDataCollectionServersZP.DataSource = dataCollectorSettings;
             ddlDataCollectionServersZP.DataTextField = "CollectorName";

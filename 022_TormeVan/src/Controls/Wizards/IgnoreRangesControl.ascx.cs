@@ -36,10 +36,10 @@ namespace TormeVan.Controls.Wizards
                     { "BackupClients", 
                         new QueryCriteriaItem() { 
                             Name = "BackupClients", 
-                            Values = WizardReference.Parameters
+                            Values = new List<object>(WizardReference.Parameters
                                     .Where(param => param.Parameters != null && param.Parameters.ContainsKey("client_id"))
                                     .Select(param => (object)Int32.Parse((string)param.Parameters["client_id"]))
-                                    .ToArray() 
+                                    .ToArray()) 
                         } 
                     }
                 }
@@ -105,10 +105,10 @@ namespace TormeVan.Controls.Wizards
                     { "BackupClients", 
                         new QueryCriteriaItem() { 
                             Name = "BackupClients", 
-                            Values = WizardReference.Parameters
+                            Values = new List<object>(WizardReference.Parameters
                                     .Where(param => param.Parameters != null && param.Parameters.ContainsKey("client_id"))
                                     .Select(param => (object)Int32.Parse((string)param.Parameters["client_id"]))
-                                    .ToArray() 
+                                    .ToArray()) 
                         } 
                     }
                 }
@@ -178,7 +178,7 @@ namespace TormeVan.Controls.Wizards
             }
             rdr.Close();
             SessionContainer.ClearReportCacheLite(windowGuid, IgnoreRangesReportGuid);
-            CommonUI.ClientExecutorHolder.Holder.Client.SetClientIgnores(ignoresDic.Values.ToArray<TormeVan.PelroRix.ClientIgnore>());
+            CommonUI.ClientExecutorHolder.Holder.Client.SetClientIgnores(ignoresDic.Values.ToArray<global::Entities.ClientIgnore>());
         }
     }
 }

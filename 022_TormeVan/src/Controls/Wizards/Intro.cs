@@ -1,4 +1,3 @@
-using Selrifen.Common.Reporting;
 using Common;
 using System;
 using System.Web;

@@ -7,7 +7,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
-using Entities = TormeVan.PelroRix;
 using Resources;
 using TormeVan.Base;
 using TormeVan.Controls.CriteriaControls;

@@ -1,4 +1,3 @@
-using TormeVan.APIs;
 using TormeVan.Base;
 using TormeVan.PelroRix;
 using TormeVan.CommonUI;
@@ -7,7 +6,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Web.UI.WebControls;
 using System.Xml;
-using static TormeVan.Common.Session;
 
 namespace TormeVan.Controls.Wizards
 {
@@ -259,7 +257,9 @@ namespace TormeVan.Controls.Wizards
         /// </summary>
         protected void SaveToSettings()
         {
-            Settings.PropertyChanged += Settings_PropertyChanged;
+            // The settings (the application server's PruneSettings) raise no PropertyChanged: a change is found by
+            // comparing them before and after the copies.
+            var settingsBefore = Newtonsoft.Json.JsonConvert.SerializeObject(Settings);
 
             Settings.BackupDataPurgeDays = BackupDataEditor.Data;
             Settings.BackupDataPurgeEnabled = BackupDataEditor.Active;
@@ -304,6 +304,8 @@ namespace TormeVan.Controls.Wizards
             Settings.MaxRowsToPurge = MaxRowsToPrunePerTryEditor.Data;
 
             Settings.AutoSavedReportsRetentionHours = AutoSavedReportEditor.Data;
+            if (Newtonsoft.Json.JsonConvert.SerializeObject(Settings) != settingsBefore)
+                Settings_PropertyChanged(Settings, new PropertyChangedEventArgs(null));
 
             int minutes;
             // Unparsable text stores the 300 minute default.

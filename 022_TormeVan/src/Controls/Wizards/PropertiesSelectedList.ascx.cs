@@ -5,7 +5,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Drawing;
-using Entities = TormeVan.PelroRix;
 using Resources;
 using TormeVan.Base;
 using TormeVan.Controls.CriteriaControls;
@@ -19,11 +18,11 @@ namespace TormeVan.Controls.Wizards
     {
         public SelectedItems()
         {
-            Items = new List<PelroRix.AssignedItem>(); 
+            Items = new List<global::Entities.AssignedItem>(); 
         }
 
         public string Header { get; set; }
-        public List<PelroRix.AssignedItem> Items { get; set; }
+        public List<global::Entities.AssignedItem> Items { get; set; }
     }
 
 
@@ -54,17 +53,17 @@ namespace TormeVan.Controls.Wizards
             }
         }
 
-        private Dictionary<string, PelroRix.AssignedItem[]> _assignedItems;
-        public Dictionary<string, PelroRix.AssignedItem[]> AssignedItems
+        private Dictionary<string, global::Entities.AssignedItem[]> _assignedItems;
+        public Dictionary<string, global::Entities.AssignedItem[]> AssignedItems
         {
             get
             { 
                 if (_assignedItems == null)
                 { 
-                    _assignedItems = WizardReference.GetDataFromDataContainer(AssignedStorageName) as Dictionary<string, PelroRix.AssignedItem[]>;
+                    _assignedItems = WizardReference.GetDataFromDataContainer(AssignedStorageName) as Dictionary<string, global::Entities.AssignedItem[]>;
                     if (_assignedItems == null)
                     {
-                        _assignedItems = new Dictionary<string, PelroRix.AssignedItem[]>();
+                        _assignedItems = new Dictionary<string, global::Entities.AssignedItem[]>();
                         WizardReference.SetDataToDataContainer(AssignedStorageName, _assignedItems );
                     }
                 }
@@ -73,17 +72,17 @@ namespace TormeVan.Controls.Wizards
             }
         }
 
-        private Dictionary<string, PelroRix.AssignedItem[]> _unAssignedItems;
-        public Dictionary<string, PelroRix.AssignedItem[]> UnAssignedItems
+        private Dictionary<string, global::Entities.AssignedItem[]> _unAssignedItems;
+        public Dictionary<string, global::Entities.AssignedItem[]> UnAssignedItems
         {
             get
             {
                 if (_unAssignedItems == null)
                 {
-                    _unAssignedItems = WizardReference.GetDataFromDataContainer(UnAssignedStorageName) as Dictionary<string, PelroRix.AssignedItem[]>;
+                    _unAssignedItems = WizardReference.GetDataFromDataContainer(UnAssignedStorageName) as Dictionary<string, global::Entities.AssignedItem[]>;
                     if (_unAssignedItems == null)
                     {
-                        _unAssignedItems = new Dictionary<string, PelroRix.AssignedItem[]>();
+                        _unAssignedItems = new Dictionary<string, global::Entities.AssignedItem[]>();
                         WizardReference.SetDataToDataContainer(UnAssignedStorageName, _unAssignedItems);
                     }
                 }
@@ -121,7 +120,7 @@ namespace TormeVan.Controls.Wizards
         }
 
         public void RefreshSelectedItems(string propertyName,
-            PelroRix.AssignedItem[] assignedItems, string storageName)
+            global::Entities.AssignedItem[] assignedItems, string storageName)
         {
             if (!SelectedItems.ContainsKey(storageName))
                 SelectedItems.Add(storageName, new SelectedItems());
@@ -133,12 +132,12 @@ namespace TormeVan.Controls.Wizards
             {
                 foreach (var item in assignedItems)
                 {
-                    SelectedItems[storageName].Items.Add(new PelroRix.AssignedItem { Name = item.Name });
+                    SelectedItems[storageName].Items.Add(new global::Entities.AssignedItem { Name = item.Name });
                 }
             }
             else
             {
-                SelectedItems[storageName].Items.Add(new PelroRix.AssignedItem { Name = "<i>Unassigned</i>" });
+                SelectedItems[storageName].Items.Add(new global::Entities.AssignedItem { Name = "<i>Unassigned</i>" });
             }
         }
 

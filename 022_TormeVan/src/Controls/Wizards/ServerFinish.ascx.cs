@@ -304,7 +304,7 @@ namespace TormeVan.Controls.Wizards
             {
                 criteria = new Dictionary<string, QueryCriteriaItem>()
                 {
-                    { "request_id", new QueryCriteriaItem() { Name = "request_id", IsNegated = false, Values = TestconnectionRequestIds.Cast<object>().ToArray() } }
+                    { "request_id", new QueryCriteriaItem() { Name = "request_id", IsNegated = false, Values = new List<object>(TestconnectionRequestIds.Cast<object>().ToArray()) } }
                 }
             };
 

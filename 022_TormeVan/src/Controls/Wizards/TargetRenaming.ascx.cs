@@ -45,7 +45,7 @@ namespace TormeVan.Controls.Wizards
             {
                 criteria = new Dictionary<string, QueryCriteriaItem>()
                 {
-                    { "BackupClients", new QueryCriteriaItem() { Name = "BackupClients", Values = WizardReference.Parameters.Where(param => param.Parameters != null && param.Parameters.ContainsKey("client_id")).Select(param => (object)int.Parse(param.Parameters["client_id"])).ToArray() }}
+                    { "BackupClients", new QueryCriteriaItem() { Name = "BackupClients", Values = new List<object>(WizardReference.Parameters.Where(param => param.Parameters != null && param.Parameters.ContainsKey("client_id")).Select(param => (object)int.Parse(param.Parameters["client_id"])).ToArray()) }}
                 }
             };
 

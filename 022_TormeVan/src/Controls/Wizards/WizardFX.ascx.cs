@@ -1,4 +1,5 @@
 using System;
+using Resources;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
@@ -10,7 +11,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using TormeVan.Common;
 using TormeVan.Factories;
-using TormeVan.Resources;
 using TormeVan.Base;
 
 namespace TormeVan.Controls.Wizards
@@ -284,7 +284,7 @@ namespace TormeVan.Controls.Wizards
             // The changed flag is cleared before the save call, so it stays false even if
             // SaveWizardChanges throws.
             IsDataContainerChanged = false;
-            return SaveChanges.SaveWizardChanges(this.UniqWizardName, this.TypeWizardControl, this.DataContainer);
+            return CommonUI.SaveChanges.SaveWizardChanges(this.UniqWizardName, this.TypeWizardControl, this.DataContainer);
         }
 
 
@@ -800,7 +800,7 @@ namespace TormeVan.Controls.Wizards
                 // current configuration. Any failure is rethrown wrapped as "Unable to update
                 // current session!".
                 string configString = ClientExecutorHolder.Holder.Client.GetUIXMLMetadata();
-                PelroRix.License[] licenses = ClientExecutorHolder.Holder.Client.GetProductLicenses();
+                global::Entities.License[] licenses = ClientExecutorHolder.Holder.Client.GetProductLicenses();
 
                 UMPConfig umpConfig = UMPConfigurationManager.DeserializeUMPConfig(configString, licenses, currentControl.Session, currentControl.Request);
 

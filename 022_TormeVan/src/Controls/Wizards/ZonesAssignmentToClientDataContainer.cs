@@ -85,7 +85,7 @@ namespace TormeVan.Controls.Wizards
             // all of their unassigned ancestors added as Checked items. The walk stops at the
             // first ancestor already assigned. GroupBy removes duplicates when siblings share
             // missing ancestors.
-            var missingParentZones = AssignedZones.Where(az => (az.ParentId != null && ZoneDataSource.Zones.ContainsKey(az.ParentId.Value) && !assignedZonesById.ContainsKey(az.ParentId.Value))).SelectMany(az => ZoneDataSource.Zones[az.Id].Ancestors(zone => (zone.ParentId != null && !assignedZonesById.ContainsKey(zone.ParentId.Value)) ? ZoneDataSource.Zones[zone.ParentId.Value] : null)).GroupBy(zone => zone.Id).Select(gz => gz.First()).Select(zone => new AssignedItem { Id = zone.Id, ParentId = zone.ParentId, Name = zone.FqName, checkedState = ECheckedState.Checked }).ToList();
+            var missingParentZones = AssignedZones.Where(az => (az.ParentId != null && ZoneDataSource.Zones.ContainsKey(az.ParentId.Value) && !assignedZonesById.ContainsKey(az.ParentId.Value))).SelectMany(az => ZoneDataSource.Zones[az.Id].Ancestors(zone => (zone.ParentId != null && !assignedZonesById.ContainsKey(zone.ParentId.Value)) ? ZoneDataSource.Zones[zone.ParentId.Value] : null)).GroupBy(zone => zone.ID).Select(gz => gz.First()).Select(zone => new AssignedItem { Id = zone.ID, ParentId = zone.ParentId, Name = zone.FqName, checkedState = ECheckedState.Checked }).ToList();
 
             if (missingParentZones.Any())
             {

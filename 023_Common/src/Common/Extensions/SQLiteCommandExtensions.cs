@@ -17,5 +17,13 @@ namespace Common.Extensions
 			}
 			return dt;
 		}
+
+		/// <summary>The command's result as a table of the given name.</summary>
+		public static DataTable ExecuteDataTable(this SQLiteCommand cmd, string tableName)
+		{
+			var dt = cmd.ExecuteDataTable();
+			dt.TableName = tableName;
+			return dt;
+		}
 	}
 }

@@ -45,5 +45,16 @@ namespace SharedCommon.Constants
             qsAssetName,
             qsContact,
         }
+
+        /// <summary>The criteria names a rule's own criteria are kept under.</summary>
+        public static class RuleCriteriaNames
+        {
+            /// <summary>The zones (other than VM zones) a rule assigns; a zone's item is "ZonesNonVm.&lt;zone&gt;".</summary>
+            public const string ZonesNonVm = "ZonesNonVm";
+            /// <summary>The search terms.</summary>
+            public const string Search = "Search";
+            /// <summary>What the search terms are matched against (SearchScopes).</summary>
+            public const string SearchScope = "SearchScope";
+        }
     }
 }

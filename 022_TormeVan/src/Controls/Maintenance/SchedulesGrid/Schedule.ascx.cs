@@ -3,7 +3,6 @@ using System.Web.UI.WebControls;
 using TormeVan.PelroRix;
 using AppServer.DataContracts;
 using TormeVan.CommonUI;
-using TormeVan.Extension;
 using TormeVan.Controls.Maintenance.SchedulesGrid;
 
 namespace TormeVan.Controls.Maintenance.SchedulesGrid

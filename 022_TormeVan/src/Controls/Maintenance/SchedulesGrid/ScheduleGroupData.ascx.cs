@@ -5,7 +5,6 @@ using AppServer.FaultContracts;
 using Common;
 using TormeVan.PelroRix;
 using TormeVan.CommonUI;
-using TormeVan.Extension;
 using TormeVan.Controls.Maintenance.SchedulesGrid;
 
 namespace TormeVan.Controls.Maintenance.SchedulesGrid

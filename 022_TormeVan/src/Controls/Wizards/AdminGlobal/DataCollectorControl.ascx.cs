@@ -11,7 +11,6 @@ using System.Web.Configuration;
 using log4net;
 using TormeVan.Common;
 using TormeVan.CommonUI;
-using TormeVan.DAO.SQLServer;
 using TormeVan.PelroRix;
 using TormeVan.Base;
 
@@ -102,7 +101,7 @@ namespace TormeVan.Controls.Wizards.AdminGlobal
             this.txtMaxConcurrency.Text = this.Settings.MaxConcurrentProcessesPerDcs.ToString();
             // An empty array leaves the concurrency boxes blank. Otherwise every named type must
             // appear exactly once, or Single throws.
-            if (this.Settings.CommandConcurrencySetting.Length > 0)
+            if (this.Settings.CommandConcurrencySetting.Count > 0)
             {
                 this.txtBackupJobConcurrency.Text = this.Settings.CommandConcurrencySetting.Single(s => s.CommandType.Name == "BackupActivity").ConcurrentRequests.ToString();
                 this.txtInProgressJobsConcurrency.Text = this.Settings.CommandConcurrencySetting.Single(s => s.CommandType.Name == "InProgressJobs").ConcurrentRequests.ToString();
@@ -296,11 +295,11 @@ namespace TormeVan.Controls.Wizards.AdminGlobal
         private DataCollectorSettings getDataCollectorSettingsFromRequest()
         {
             var dataCollector = new DataCollectorSettings();
-            dataCollector.CommandConcurrencySetting = new CommandConcurrencySetting[NUMBER_OF_CONCURRENCY_TYPES];
+            dataCollector.CommandConcurrencySetting = new List<Entities.CommandConcurrencySetting>(new CommandConcurrencySetting[NUMBER_OF_CONCURRENCY_TYPES]);
             for (int i = 0; i < NUMBER_OF_CONCURRENCY_TYPES; i++)
             {
                 CommandConcurrencySetting newSetting = new CommandConcurrencySetting();
-                newSetting.CommandType = new CommandType();
+                newSetting.CommandType = new global::Entities.CommandType();
                 newSetting.CommandType.Name = CONCURRENCY_SETTINGS_TYPE[i];
                 if (newSetting.CommandType.Name == "CustomUpdate")
                 {

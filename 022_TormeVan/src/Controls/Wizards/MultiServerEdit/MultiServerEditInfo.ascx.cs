@@ -6,7 +6,7 @@ using TormeVan.PelroRix;
 using TormeVan.CommonUI;
 using TormeVan.Base;
 using TormeVan.Controls.Wizards;
-using Server = TormeVan.PelroRix.Server;
+using Server = global::Entities.Server;
 using System.Web.UI;
 using TormeVan.Controls;
 using Resources;
@@ -34,7 +34,7 @@ namespace TormeVan.Controls.Wizards.MultiServerEdit
 
             get
             {
-                List<PelroRix.Server> serverList = WizardReference.GetDataFromDataContainer("ServerNames") as List<PelroRix.Server>;
+                List<global::Entities.Server> serverList = WizardReference.GetDataFromDataContainer("ServerNames") as List<global::Entities.Server>;
                 if (serverList != null && serverList.Count > 0)
                 {
                     // A server with an Id already exists on the backend, which marks the

@@ -5,16 +5,11 @@ using System.Linq;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using AppServer.BaseLayer.DataTransfer.ExpressionFramework.Filter;
 using AppServer.DataContracts;
-using AppServer.DataLayer.V20;
-using AppServer.Utilities;
 using TormeVan.Base;
 using TormeVan.PelroRix;
 using TormeVan.CommonUI;
-using TormeVan.Managers;
 using Common;
-using Common.DataTransfer.ExpressionFramework.Filter;
 using Zone = AppServer.DataContracts.Zone;
 using ZoneType = AppServer.DataContracts.ZoneType;
 

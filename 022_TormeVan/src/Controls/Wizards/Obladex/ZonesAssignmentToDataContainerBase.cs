@@ -342,7 +342,7 @@ namespace TormeVan.Controls.Wizards.Obladex
             }
 
             String failureMessage = string.Format("{0}Exceeded max tree depth for zone {1}", badZoneMessageText, zoneID.ToString());
-            Common.Log.Error(failureMessage);
+            global::Common.Log.Error(failureMessage);
             throw new ApplicationException(failureMessage);
         }
 
@@ -381,7 +381,7 @@ namespace TormeVan.Controls.Wizards.Obladex
                 if (currentZone.zoneLevel >= MAX_DEPTH)
                 {
                     string failureMessage = string.Format("{0}Exceeded max tree depth for zone {1}", badZoneMessageText, zoneID.ToString());
-                    Common.Log.Error(failureMessage);
+                    global::Common.Log.Error(failureMessage);
                     throw new ApplicationException(failureMessage);
                 }
 
