@@ -41,7 +41,7 @@ namespace Selrifen.DataCollection.Connectors.Factories
             plugin.ApiHostName = ServerModelPropertyHelper.GetRequiredProperty(properties, "ApiHostName");
             plugin.CaptureMode = Enum.Parse<Selrifen.Capture.Capture>(ServerModelPropertyHelper.GetRequiredProperty(properties, "CaptureMode"));
             plugin.ArchivePath = ServerModelPropertyHelper.GetRequiredProperty(properties, "ArchivePath");
-            plugin.SecurityProtocol = ParseEnumFromString(ServerModelPropertyHelper.GetRequiredProperty(properties, "Authentication"), SecurityProtocolEnum.DefaultTLS_1_2);
+            plugin.SecurityProtocol = ParseEnumFromString(ServerModelPropertyHelper.GetRequiredProperty(properties, "SecurityProtocol"), SecurityProtocolEnum.DefaultTLS_1_2);
             plugin.TimeZone = ServerModelPropertyHelper.GetTimezone(properties);
         }
 

@@ -10,11 +10,7 @@ using MediatR;
 
 namespace Selrifen.DataCollection.Connectors.Wrappers
 {
-    /// <summary>
-    /// Uses the generic Plugin type also wrapped for Cohesity and AWS, so support flags come from
-    /// that shared base.
-    /// </summary>
-    public class NetAppPluginWrapper : BasePluginWrapper<Plugin>
+    public class NetAppPluginWrapper : BasePluginWrapper<NetAppPlugin>
     {
         /// <summary>
         /// Exact match key in PluginWrapper, and a mismatch falls through to false.

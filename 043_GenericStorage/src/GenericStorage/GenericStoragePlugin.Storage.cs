@@ -8,6 +8,15 @@ namespace GenericStorage;
 /// </summary>
 public partial class GenericStoragePlugin
 {
+    /// <summary>
+    /// The plugin and the connector read the AWS SDK's lists as never null, an empty bucket's object list being
+    /// empty, as the SDK did before version 4; version 4 keeps that behind this switch.
+    /// </summary>
+    static GenericStoragePlugin()
+    {
+        Amazon.AWSConfigs.InitializeCollections = true;
+    }
+
     public void CollectStorage()
     {
         throw new NotSupportedException();
