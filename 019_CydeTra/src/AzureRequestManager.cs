@@ -65,7 +65,8 @@ namespace CydeTra
 
         public AzureRequestManager()
         {
-            BaseAddress = new Uri("https://marketplaceapi.microsoft.com/");
+            // The appSettings MarketplaceApiUrl and AzureTokenUrlFormat, when set, name other hosts (a stand-in).
+            BaseAddress = new Uri(System.Configuration.ConfigurationManager.AppSettings["MarketplaceApiUrl"] ?? "https://marketplaceapi.microsoft.com/");
             // Process-wide setting: it changes the allowed protocols for every HTTP connection in
             // the process, not just this class.
             System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls
@@ -98,7 +99,7 @@ namespace CydeTra
                 resource = Const.ApiResourceName
             };
 
-            string getTokenUrl = string.Format(Const.GetTokenUrlFormat, Const.TenantId);
+            string getTokenUrl = string.Format(System.Configuration.ConfigurationManager.AppSettings["AzureTokenUrlFormat"] ?? Const.GetTokenUrlFormat, Const.TenantId);
             // Posts without auth, because GetHttpClient would otherwise call Authenticate again
             // for a token that does not exist yet.
             _apiAccessTokenRsp = this.ExecutePostRequest<AccessAuthTokenRsp>(getTokenUrl, authReqParams, false);

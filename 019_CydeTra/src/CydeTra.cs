@@ -10,7 +10,7 @@ using Newtonsoft.Json;
 using Common.RemoteWcf;
 
 using DAL;
-using Common.MailServerGateway;
+using Entities.AwsMetering;
 using System.Security.Cryptography;
 using CydeTra.ServiceReference1;
 
@@ -281,8 +281,8 @@ namespace CydeTra
 
         private void DisableMeterSchedule()
         {
-            CydeTra.ServiceReference1.MeterStatusCode disable = this.serverClient.DisableAzureMeterSchedule();
-            if (disable != ServiceReference1.MeterStatusCode.Okay)
+            Common.Enums.EDBResult disable = this.serverClient.DisableAzureMeterSchedule();
+            if (disable != Common.Enums.EDBResult.Success)
             {
                 LogError("Failed to disable Azure Meter schedule");
             }

@@ -49,14 +49,14 @@ namespace AppServer.ServerLayer
         public bool IsSecurityModuleLicensed()
         {
             Log.Debug(String.Format("IsSecurityModuleLicensed called by {0}",
-                ServiceSecurityContext.Current.PrimaryIdentity.Name));
+                UserName));
             return LicenseBLL.IsSecurityModuleLicensed();
         }
 
         public bool IsStorageModuleLicensed()
         {
             Log.Debug(String.Format("IsStorageModuleLicensed called by {0}", 
-                ServiceSecurityContext.Current.PrimaryIdentity.Name));
+                UserName));
             return LicenseBLL.IsStorageModuleLicensed();
         }
 

@@ -7,6 +7,9 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 
+// Each runner points the database's WcfEndpointUri at its own server while it runs: the tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tools.Tests
 {
     // The application server as AppServer.Tests' fixture starts it (mono PelroRix.exe /console from a copy of 106's
@@ -36,6 +39,7 @@ namespace Tools.Tests
             int port = FreePort(), reportsPort = FreePort();
             string configPath = Path.Combine(server, "PelroRix.exe.config");
             File.WriteAllText(configPath, File.ReadAllText(configPath)
+                .Replace("Data Source=127.0.0.1,1433;Initial Catalog=Selrifen;", "Data Source=" + ToolRunner.DataSource + ";Initial Catalog=" + ToolRunner.DatabaseName + ";")
                 .Replace("net.tcp://127.0.0.1:8010/", "net.tcp://127.0.0.1:" + port + "/")
                 .Replace("net.tcp://127.0.0.1:8012/", "net.tcp://127.0.0.1:" + reportsPort + "/"));
             string storePath = Path.Combine(server, "PelroRixPolicyStore.xml");
@@ -43,10 +47,10 @@ namespace Tools.Tests
                 "<AzAccount Name=\"" + ToolUser + "\" Sid=\"" + ToolSid + "\" />\n  <AzApplication "));
 
             RegistryRoot = Path.Combine(_folder, "registry");
-            ToolRunner.WriteRegistryKey(RegistryRoot, @"SOFTWARE\DalneNo\DCS\Install", ("ServerName", "127.0.0.1"), ("Instance", ",1433"),
-                ("DatabaseName", "Selrifen"), ("DbAuthType", "1"), ("UserName", "sa"),
+            ToolRunner.WriteRegistryKey(RegistryRoot, @"SOFTWARE\DalneNo\DCS\Install", ("ServerName", ToolRunner.DataSource.Split(',')[0]),
+                ("Instance", "," + ToolRunner.DataSource.Split(',')[1]), ("DatabaseName", ToolRunner.DatabaseName), ("DbAuthType", "1"), ("UserName", "sa"),
                 ("UserPassword", Common.Crypto.AESEncryption.Encrypt("Selrifen-1", "ENCRYPTION_KEY_PLACEHOLDER")));
-            ToolRunner.WriteRegistryKey(RegistryRoot, @"SOFTWARE\DalneNo\DCS\Options", ("DatabaseName", "Selrifen"));
+            ToolRunner.WriteRegistryKey(RegistryRoot, @"SOFTWARE\DalneNo\DCS\Options", ("DatabaseName", ToolRunner.DatabaseName));
 
             _oldUri = Exec("SELECT paramvalue FROM zparams WHERE paramname = 'WcfEndpointUri'", CommandType.Text) as string;
             if (_oldUri == null) Exec("INSERT INTO zparams (paramname, paramvalue) VALUES ('WcfEndpointUri', '')", CommandType.Text);
@@ -108,7 +112,11 @@ namespace Tools.Tests
             }
         }
 
-        private static void CopyFolder(string from, string to)
+        // Inserts a row and returns its identity.
+        public static int Insert(string sql, params (string Name, object Value)[] parameters) =>
+            Convert.ToInt32(Exec(sql + "; SELECT SCOPE_IDENTITY()", CommandType.Text, parameters));
+
+        public static void CopyFolder(string from, string to)
         {
             Directory.CreateDirectory(to);
             foreach (string file in Directory.GetFiles(from)) File.Copy(file, Path.Combine(to, Path.GetFileName(file)));

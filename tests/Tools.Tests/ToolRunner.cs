@@ -23,8 +23,12 @@ namespace Tools.Tests
 
         public static string ToolFolder(string part) => Path.Combine(RepoRoot, part, "bin", Configuration);
 
-        // The central database as the tools' configs name it (the SQL Server stand-in), with the plain password.
-        public const string Database = "Data Source=127.0.0.1,1433;Initial Catalog=Selrifen;User ID=sa;Password=Selrifen-1;Encrypt=False";
+        // The central database as the tools' configs name it (the SQL Server stand-in), with the plain password;
+        // APPSERVER_TEST_SQL names another "host,port;database", as for AppServer.Tests (the application-server tools
+        // follow it through the registry; 101, which reads its .exe.config's SelrifenDB, does not).
+        public static readonly string DataSource = (Environment.GetEnvironmentVariable("APPSERVER_TEST_SQL") ?? "127.0.0.1,1433;Selrifen").Split(';')[0];
+        public static readonly string DatabaseName = (Environment.GetEnvironmentVariable("APPSERVER_TEST_SQL") ?? "127.0.0.1,1433;Selrifen").Split(';')[1];
+        public static readonly string Database = "Data Source=" + DataSource + ";Initial Catalog=" + DatabaseName + ";User ID=sa;Password=Selrifen-1;Encrypt=False";
 
         public static string NewTempFolder()
         {
@@ -45,11 +49,15 @@ namespace Tools.Tests
         }
 
         public static (int ExitCode, string Output) Run(string part, string exe, string arguments, int timeoutMs = 120000,
+            params (string Name, string Value)[] environment) => RunIn(ToolFolder(part), exe, arguments, timeoutMs, environment);
+
+        // The same from another folder (a copy of a tool's bin folder with its own .exe.config).
+        public static (int ExitCode, string Output) RunIn(string folder, string exe, string arguments, int timeoutMs = 120000,
             params (string Name, string Value)[] environment)
         {
             var psi = new ProcessStartInfo("mono", "\"" + exe + "\" " + arguments)
             {
-                WorkingDirectory = ToolFolder(part),
+                WorkingDirectory = folder,
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
                 RedirectStandardError = true,
