@@ -53,6 +53,7 @@ namespace AppServer.Tests
             Assert.Contains(_server.AsAdmin(c => c.GetAllSavedReports()), r => r.savedreport_id == saved.Key && r.savedreport_description == "Europe only");
             // A private report is its owner's alone.
             Assert.ThrowsAny<FaultException>(() => _server.Call(AppServerFixture.ReaderName, AppServerFixture.ReaderSid, c => c.GetSavedReportById(saved.Key)));
+            Assert.DoesNotContain(_server.Call(AppServerFixture.ReaderName, AppServerFixture.ReaderSid, c => c.GetAllSavedReports()), r => r.savedreport_id == saved.Key);
 
             Assert.Equal(EDBResult.Success, _server.AsAdmin(c => c.DeleteSavedReports(saved.Key)));
             Assert.DoesNotContain(_server.AsAdmin(c => c.GetAllSavedReports()), r => r.savedreport_id == saved.Key);
