@@ -337,6 +337,14 @@ namespace BLL
             }
         }
 
+        /// <summary>
+        /// Cancels the client mapping tasks that wait to run; with forceCancel the running one too.
+        /// </summary>
+        public static Common.Enums.EDBResult CancelClientMappingTask(bool forceCancel)
+        {
+            return SelrifenCmdbClientMappingDAL.Instance.CancelClientMappingTask(forceCancel);
+        }
+
         #endregion
 
         private static List<ServerSnapshotPair> GetServersToMap()

@@ -63,5 +63,19 @@ namespace DAL
                 command.Connection.Close();
             }
         }
+
+        /// <summary>
+        /// Cancels the client mapping tasks waiting to run (status 0); with forceCancel also the running one (status 1).
+        /// </summary>
+        public Common.Enums.EDBResult CancelClientMappingTask(bool forceCancel)
+        {
+            List<SqlParameter> sqlParams = new List<SqlParameter>();
+            sqlParams.AddInputParameter("@forceCancel", System.Data.SqlDbType.Bit, forceCancel);
+            sqlParams.AddOutputParameter("@errorcode", System.Data.SqlDbType.Int);
+
+            Execute_StoredProcedure("UmpCancelClientMappingTask", sqlParams);
+
+            return (Common.Enums.EDBResult)sqlParams[sqlParams.Count - 1].Value;
+        }
     }
 }

@@ -480,6 +480,13 @@ namespace AppServer.ServerLayer
 
             CmdbClientMappingBLL.RestoreClientMappings(clientIds, reportGuid);
         }
+
+        public EDBResult CancelClientMappingTask(bool forceCancel)
+        {
+            Common.Log.Debug(String.Format("CancelClientMappingTask({0}) called by {1}", forceCancel, UserName));
+
+            return CmdbClientMappingBLL.CancelClientMappingTask(forceCancel);
+        }
         #endregion
 
         #region Product Orientation

@@ -32,6 +32,7 @@ namespace AppServer.Tests
         private readonly Process _server;
         private readonly StringWriter _output = new StringWriter();
         public Uri Address { get; }
+        public Uri ReportsAddress { get; }
 
         public AppServerFixture()
         {
@@ -55,6 +56,7 @@ namespace AppServer.Tests
                 "<AzAccount Name=\"" + AdminName + "\" Sid=\"" + AdminSid + "\" />\n  <AzAccount Name=\"" + ReaderName + "\" Sid=\"" + ReaderSid + "\" />\n  <AzApplication ");
             File.WriteAllText(storePath, store);
             Address = new Uri("net.tcp://127.0.0.1:" + port + "/SelrifenServerService");
+            ReportsAddress = new Uri("net.tcp://127.0.0.1:" + reportsPort + "/SelrifenServerService/Reports");
 
             _server = new Process
             {
@@ -132,10 +134,7 @@ namespace AppServer.Tests
             try { Directory.Delete(_folder, true); } catch (IOException) { }
         }
 
-        /// <summary>
-        /// The id of a zone type, read from the database: the server's zone types carry no assignment type, which its
-        /// serializer can't send (EUserZoneAssignmentType has no 0).
-        /// </summary>
+        /// <summary>The id of a zone type, read from the database.</summary>
         public int ZoneTypeId(string name)
         {
             using (var connection = new SqlConnection(_connectionString))
@@ -161,6 +160,19 @@ namespace AppServer.Tests
                 command.Parameters.AddRange(parameters);
                 connection.Open();
                 command.ExecuteNonQuery();
+            }
+        }
+
+        /// <summary>Reads one value from the database the server uses (outside any ambient transaction, as Execute).</summary>
+        public object Scalar(string sql, params SqlParameter[] parameters)
+        {
+            using (new TransactionScope(TransactionScopeOption.Suppress))
+            using (var connection = new SqlConnection(_connectionString))
+            using (var command = new SqlCommand(sql, connection))
+            {
+                command.Parameters.AddRange(parameters);
+                connection.Open();
+                return command.ExecuteScalar();
             }
         }
 

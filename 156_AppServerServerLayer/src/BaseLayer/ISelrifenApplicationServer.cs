@@ -1877,6 +1877,12 @@ namespace AppServer.BaseLayer
         [FaultContract(typeof(UnsupportedVersionFault), Action = "urn:Server1/RestoreClientMappingsUnsupportedVersionFaultFault")]
         void RestoreClientMappings(int[] clientIds, string reportGuid);
 
+        [OperationContract(Action = "urn:Server1/CancelClientMappingTask", ReplyAction = "urn:Server1/CancelClientMappingTaskResponse")]
+        [FaultContract(typeof(UnauthorizedFault), Action = "urn:Server1/CancelClientMappingTaskUnauthorizedFaultFault")]
+        [FaultContract(typeof(SQLServerFault), Action = "urn:Server1/CancelClientMappingTaskSQLServerFaultFault")]
+        [FaultContract(typeof(UnsupportedVersionFault), Action = "urn:Server1/CancelClientMappingTaskUnsupportedVersionFaultFault")]
+        EDBResult CancelClientMappingTask(bool forceCancel);
+
         [OperationContract(Action = "urn:Server1/CanRequestFeedback", ReplyAction = "urn:Server1/CanRequestFeedbackResponse")]
         [FaultContract(typeof(UnauthorizedFault), Action = "urn:Server1/CanRequestFeedbackUnauthorizedFaultFault")]
         [FaultContract(typeof(SQLServerFault), Action = "urn:Server1/CanRequestFeedbackSQLServerFaultFault")]

@@ -1,0 +1,186 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using AppServer.DataContracts;
+using BLL.Config.Settings.ExportUNCPath;
+using Common.Enums;
+using Entities;
+using Entities.Reports;
+using Xunit;
+
+namespace AppServer.Tests
+{
+    [Collection("AppServer")]
+    public class MailExportTests
+    {
+        private const string ZonesReport = "db48690d-f2e1-437f-be3e-14db6c4cd379";
+
+        private readonly AppServerFixture _server;
+
+        public MailExportTests(AppServerFixture server)
+        {
+            _server = server;
+        }
+
+        /// <summary>A zone type of the test's own, which the zones report lists.</summary>
+        private string MakeZoneType()
+        {
+            string typeName = "Mail" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            _server.AsAdmin(c => c.AddZoneType(new ZoneType { Name = typeName, Description = "mail and export test" }));
+            return typeName;
+        }
+
+        /// <summary>
+        /// A report of the test's own over the zones administration report's data, with the column settings an export
+        /// lays its columns out by.
+        /// </summary>
+        private Guid MakeZoneListReport()
+        {
+            var guid = Guid.NewGuid();
+            _server.Execute("INSERT INTO zrfx_reportderivedtype (reportderivedtype_guid, reportdisplaytype, reportbasetype_id, reportinterface, " +
+                "reportinterface_metadata_xml, shared_metadata_xml) SELECT @guid, 'Zone list', reportbasetype_id, reportinterface, reportinterface_metadata_xml, @xml " +
+                "FROM zrfx_reportderivedtype WHERE reportderivedtype_guid = @zones",
+                new SqlParameter("@guid", guid.ToString()), new SqlParameter("@zones", ZonesReport),
+                new SqlParameter("@xml", "<root><ReportTitle Title=\"Zone list\" /><AdditionalSettings><ColumnsSettings sortname=\"fqzonename\" sortorder=\"asc\">" +
+                    "<Column name=\"zonetypename\" label=\"Zone type\" /><Column name=\"fqzonename\" label=\"Zone\" /></ColumnsSettings></AdditionalSettings></root>"));
+            return guid;
+        }
+
+        [Fact]
+        public void ReportIsMailedThroughServerInSettings()
+        {
+            string typeName = MakeZoneType();
+            using (var smtp = new SmtpReceiver())
+            {
+                foreach (var setting in new Dictionary<string, string>
+                {
+                    ["EmailServer"] = "127.0.0.1", ["EmailPort"] = smtp.Port.ToString(), ["EmailFromEmail"] = "selrifen@test.local",
+                    ["EmailFromName"] = "Selrifen", ["EmailSendAnon"] = "true", ["StartTLS"] = "false",
+                })
+                    _server.AsAdmin(c => c.UpdateConfigParam(setting.Key, setting.Value, false));
+
+                Guid report = MakeZoneListReport();
+                _server.AsAdmin(c => c.MailReport(report, new Dictionary<string, QueryCriteriaItem>(), "csv", false, false, "", false,
+                    EZipEmailFileLimits.Never, "ops@test.local"));
+
+                Assert.True(smtp.Received.Task.Wait(TimeSpan.FromSeconds(60)), "no message reached the SMTP server");
+                string message = smtp.Received.Task.Result;
+                Assert.Contains("RCPT TO:<ops@test.local>", message);
+                Assert.Contains("From: Selrifen <selrifen@test.local>", message);
+                Assert.Contains(typeName, SmtpReceiver.DecodedAttachments(message));
+            }
+        }
+
+        [Fact]
+        public void SavedReportIsExportedToUncFolder()
+        {
+            string typeName = MakeZoneType();
+            string folder = Path.Combine(Path.GetTempPath(), "unc-export-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                Guid report = MakeZoneListReport();
+                var saved = _server.AsAdmin(c => c.SaveReport(new SavedReport
+                {
+                    reportderivedtype_id = c.GetReportByGUID(report).Id,
+                    reportderivedtype_guid = report,
+                    savedreport_name = "Zones " + typeName,
+                    savedreport_guid = Guid.NewGuid(),
+                    AccessSettings = -1,
+                    SchedulePriority = ESchedulePriority.Normal,
+                    criteria = new Dictionary<string, QueryCriteriaItem>(),
+                }, false));
+                _server.AsAdmin(c => c.ExportUNCPathSettingsUpdate(new ExportUNCPathSettings { ExportPath = folder, UserName = "", Password = "", ExportPruneDays = 2 }));
+
+                string result = _server.AsAdmin(c => c.UNCExportSingleReport(saved.Key, "zones-" + typeName, "csv", "Default", 0, null));
+
+                Assert.StartsWith("SUCCESS", result);
+                Assert.Contains(typeName, File.ReadAllText(Path.Combine(folder, "zones-" + typeName + ".csv")));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        /// <summary>
+        /// A one-message SMTP receiver on 127.0.0.1 (a free port): answers the commands a client sends and hands over the
+        /// envelope and the message as received.
+        /// </summary>
+        private sealed class SmtpReceiver : IDisposable
+        {
+            private readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
+            public TaskCompletionSource<string> Received { get; } = new TaskCompletionSource<string>();
+            public int Port => ((IPEndPoint)_listener.LocalEndpoint).Port;
+
+            public SmtpReceiver()
+            {
+                _listener.Start();
+                Task.Run(() =>
+                {
+                    try
+                    {
+                        using (TcpClient client = _listener.AcceptTcpClient())
+                        using (var stream = client.GetStream())
+                        using (var reader = new StreamReader(stream, Encoding.ASCII))
+                        using (var writer = new StreamWriter(stream, Encoding.ASCII) { NewLine = "\r\n", AutoFlush = true })
+                        {
+                            var text = new StringBuilder();
+                            writer.WriteLine("220 localhost ESMTP");
+                            string line;
+                            while ((line = reader.ReadLine()) != null)
+                            {
+                                text.AppendLine(line);
+                                string command = line.ToUpperInvariant();
+                                if (command.StartsWith("EHLO")) { writer.WriteLine("250-localhost"); writer.WriteLine("250 8BITMIME"); }
+                                else if (command.StartsWith("DATA"))
+                                {
+                                    writer.WriteLine("354 end with .");
+                                    while ((line = reader.ReadLine()) != null && line != ".") text.AppendLine(line);
+                                    writer.WriteLine("250 queued");
+                                }
+                                else if (command.StartsWith("QUIT")) { writer.WriteLine("221 bye"); break; }
+                                else writer.WriteLine("250 ok");
+                            }
+                            Received.TrySetResult(text.ToString());
+                        }
+                    }
+                    catch (Exception e)
+                    {
+                        Received.TrySetException(e);
+                    }
+                });
+            }
+
+            /// <summary>The base64 parts of a MIME message, decoded.</summary>
+            public static string DecodedAttachments(string message)
+            {
+                var decoded = new StringBuilder();
+                var part = new StringBuilder();
+                int state = 0;   // 0 outside, 1 in a base64 part's headers, 2 in its body
+                foreach (string line in message.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None))
+                {
+                    if (state == 0 && line.StartsWith("Content-Transfer-Encoding: base64", StringComparison.OrdinalIgnoreCase)) { state = 1; part.Clear(); }
+                    else if (state == 1 && line.Length == 0) state = 2;
+                    else if (state == 2 && (line.StartsWith("--") || line.Length == 0))
+                    {
+                        decoded.Append(Encoding.UTF8.GetString(Convert.FromBase64String(part.ToString())));
+                        state = 0;
+                    }
+                    else if (state == 2) part.Append(line.Trim());
+                }
+                return decoded.ToString();
+            }
+
+            public void Dispose()
+            {
+                _listener.Stop();
+            }
+        }
+    }
+}
