@@ -335,13 +335,13 @@ namespace AlvaNix.BrData
             return this;
         }
 
-        public IBrOptionsItemNew SetIntegerOnly(int nMinValue, int nMaxValue)
+        public IBrOptionsItemNew SetIntegerOnly(int minVal, int maxVal)
         {
             if (!typeof(int).IsAssignableFrom(typeof(TStoreValue)))
                 throw new InvalidCastException();
             mv_intOnly = true;
-            mv_minIntValue = nMinValue;
-            mv_maxIntValue = nMaxValue;
+            mv_minIntValue = minVal;
+            mv_maxIntValue = maxVal;
             // Existing values are checked against the new range right away, so a default outside
             // the range throws here.
             if (mv_taggedValues == null)

@@ -39,7 +39,10 @@ namespace AlvaNix.BrData
 		querycriteriaset_id,
 		emailreportcontenttype,
 		[TypeCode(TypeCode.Boolean)]
-		emailreportzipyesno
+		emailreportzipyesno,
+		// Read by the report generator's history report form (121).
+		jobtypekeyword,
+		descending
 	}
 
 	public enum TBrSfDetailPageType

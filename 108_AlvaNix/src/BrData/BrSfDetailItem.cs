@@ -1,4 +1,5 @@
 using System;
+using AlvaNix.Common;
 using System.Collections.Generic;
 
 namespace AlvaNix.BrData

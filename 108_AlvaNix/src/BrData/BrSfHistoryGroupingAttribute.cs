@@ -8,6 +8,7 @@ using AlvaNix.BrData;
 
 namespace AlvaNix.BrData
 {
+#if ALVANIX_TWINS // twin of the enum in BrReportDefs.cs, which the callers use
     /// <summary>
     /// Grouping choices for the history view; each attribute gives the display text, the field to
     /// group on and an id field name.
@@ -48,6 +49,7 @@ namespace AlvaNix.BrData
 		ByZone
 		#endregion
 	}
+#endif
 
 	#region public class TBrSfHistoryGroupingAttribute
 	//https://stackoverflow.com/questions/3684356/set-additional-property-information-for-each-enumeration

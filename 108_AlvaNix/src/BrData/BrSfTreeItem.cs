@@ -138,6 +138,16 @@ namespace AlvaNix.BrData
             return mv_strHint;
         }
 
+        public string GetHint( int nDayIndex, TBrBackupStatus backupStatus )
+        {
+            return mv_strHint;
+        }
+
+        public void SetServerStatus( int nDayIndex, TBrBackupStatus backupStatus )
+        {
+            mv_aServerStatus[nDayIndex] = backupStatus;
+        }
+
         public int GetId()
         {
             return mv_nItemId;

@@ -11,7 +11,7 @@ IBrOptionsItemNew SetEncrypted();
 /// <summary>
 /// Limits the value to the given integer range.
 /// </summary>
-IBrOptionsItemNew SetIntegerOnly(int nMinValue, int nMaxValue);
+IBrOptionsItemNew SetIntegerOnly(int minVal, int maxVal);
 IBrOptionsItemNew SetMenuOnly<TEnum>(params TEnum[] values);
 IBrOptionsItemNew SetStringOnly();
 IBrOptionsItemNew SetTagged(bool bTagged);

@@ -7,7 +7,7 @@ namespace AlvaNix.BrData
 /// <summary>
 /// Backup history grid by day, grouped into up to three levels.
 /// </summary>
-public interface IBrSfHistoryData
+public interface IBrSfHistoryData : IBrWritableData
 {
 int CountDays();
 int CountJobsForLevel1Day(IBrSfLevel1Item level1Item, int nDayIndex);

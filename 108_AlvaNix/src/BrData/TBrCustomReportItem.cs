@@ -204,6 +204,14 @@ namespace AlvaNix.BrData
                     returnValue = bZipAttachment ? "Yes" : "No";
                     break;
 
+                case TBrCustomReportAttribute.jobtypekeyword:
+                    returnValue = string.Empty;
+                    break;
+
+                case TBrCustomReportAttribute.descending:
+                    returnValue = "No";
+                    break;
+
                 default:
                     // An enum value with no case here fails loudly rather than leaving the
                     // attribute unset.

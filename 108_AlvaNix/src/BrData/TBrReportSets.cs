@@ -8,5 +8,10 @@ namespace AlvaNix.BrData
 	/// </summary>
 	public class TBrReportSets : TBcIdListData, IBrReportSets
     {
+		private bool mv_bDirty;
+
+		public bool IsDirty() { return mv_bDirty; }
+
+		public void SetDirty(bool isDirty) { mv_bDirty = isDirty; }
 	}
 }

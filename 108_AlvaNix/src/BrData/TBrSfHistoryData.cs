@@ -526,6 +526,27 @@ namespace AlvaNix.BrData
 			return mv_aServerUpdates.CountItems();
 		}
 
+		public DateTime GetDateTime(int nDayIndex)
+		{
+			return mv_dateRange.FindIndexDateTime(nDayIndex);
+		}
+
+		public string GetServerUpdateName(int nItemIndex)
+		{
+			return ((IBrSfServerUpdateItem)mv_aServerUpdates.GetItems()[nItemIndex]).GetName();
+		}
+
+		public DateTime GetServerUpdateSuccessDate(int nItemIndex)
+		{
+			return ((IBrSfServerUpdateItem)mv_aServerUpdates.GetItems()[nItemIndex]).GetSuccessDateTime();
+		}
+
+		public DateTime GetUpdateSuccessDateForServer(int nServerId)
+		{
+			var sfItem = (IBrSfServerUpdateItem)mv_aServerUpdates.FindItem(nServerId.ToString());
+			return sfItem == null ? DateTime.MinValue : sfItem.GetSuccessDateTime();
+		}
+
 		/// <summary>
 		/// If the number of tree levels is reduced, the code will not automatically
 		/// add back just the amounts required for the number of levels. We need to

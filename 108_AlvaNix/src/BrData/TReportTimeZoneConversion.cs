@@ -5,12 +5,13 @@ using AlvaNix.BrDbo;
 namespace AlvaNix.BrData
 {
 	/// <summary>
-	/// Chooses whether report times are shifted to a time zone and custom day boundary or left
-	/// unconverted.
+	/// Chooses whether report times are shifted to a time zone and custom day boundary, left
+	/// unconverted, or kept in UTC.
 	/// </summary>
 	public enum TReportTimeZoneConversion
 	{
-		rtcTimeZoneAndCustomDay,
-		rtcNoTimeZoneNoCustomDay
+		ReportTimeZoneToDeviceTimeZone,
+		None,
+		UTCToUTC
 	} // TReportTimeZoneConversion
 }

@@ -4,6 +4,7 @@ using AlvaNix.Common;
 
 namespace AlvaNix.BrDbo
 {
+#if ALVANIX_TWINS // twin of IBrDbo in BrData/BrDbo.cs, the one the callers use (GetOutput, SetQueryCriteria)
     public interface IBrDbo : IBrModel
     {
         IBcError GetError();
@@ -24,6 +25,7 @@ namespace AlvaNix.BrDbo
         void SetSQL(string strSQL);
         void RequestSQL_deprecated(string strSQL);
     }
+#endif
 
     /// <summary>
     /// Base for data objects that keep either a result or an error, never both at once.

@@ -11,6 +11,11 @@ namespace AlvaNix.BrDbo
 
     public class TBrFlexHtmlDbo : TBrHtmlDbo, IFlexExport
     {
+        /// <summary>
+        /// Writes its page through its own methods; it is never updated as a model.
+        /// </summary>
+        public override bool WaitUpdate() { throw new System.NotSupportedException(); }
+
         #region Fields
 
         protected bool _isFileExport = false;

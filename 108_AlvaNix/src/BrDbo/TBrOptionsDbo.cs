@@ -231,7 +231,7 @@ namespace AlvaNix.BrDbo
                 if ( sqlQuery != null )
                 {
                     stateText = sqlQuery.State.ToString();
-                    sql = GetSQL();
+                    sql = GetSQL()?.SQL;
                     SetError( new TBrError( TBrErrorCodes.Query,
                         String.Format( "SQL error in state {0}: \"{1}\"\r\n{2}", stateText, sqlError.Message, sql ) ) );
                 }

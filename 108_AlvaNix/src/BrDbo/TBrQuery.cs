@@ -9,6 +9,7 @@ using AlvaNix.BrData;
 
 namespace AlvaNix.BrDbo
 {
+#if ALVANIX_TWINS // twin of IBrQuery in BrQueryProperties.cs, the one the callers use (State, ExecuteAsRecords)
     /// <summary>
     /// Contract for a query that can run a statement, hold its result rows and expose one current
     /// record at a time.
@@ -59,6 +60,7 @@ namespace AlvaNix.BrDbo
 
         TValue ExecuteAsScalar<TValue>(bool? useTransaction = null);
     }
+#endif
 
     /// <summary>
     /// Query over a single shared connection. Execute buffers every row of the first result set

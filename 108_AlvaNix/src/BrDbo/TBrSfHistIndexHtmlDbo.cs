@@ -12,6 +12,11 @@ namespace AlvaNix.BrDbo {
 	// relevant, while "Index" is because it supplements the statistics of a client with an index
 	// of the emails for that client. (It kind of had to be called something.)
 	public class TBrSfHistIndexHtmlDbo : TLegacyHtmlDbo {
+        /// <summary>
+        /// Writes its page through its own methods; it is never updated as a model.
+        /// </summary>
+        public override bool WaitUpdate() { throw new System.NotSupportedException(); }
+
 		private const string uc_strReportTitle = "<h2 class=\"reporttitle\">{0} ({1})</h2>";
 		private const string uc_strTableDiv = "\r\n<div style=\"letter-spacing: 0em; zoom=100%\">";
 		private const string uc_strTableInner = "\r\n<table class=\"sfgrid\">";

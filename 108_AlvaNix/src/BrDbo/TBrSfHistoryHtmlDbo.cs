@@ -7,6 +7,7 @@ using AlvaNix.BrData;
 using AlvaNix.BrGlobals;
 using AlvaNix.Common;
 using AlvaNix.Imports;
+using Logger = AlvaNix.Common.Logger;
 
 namespace AlvaNix.BrDbo {
   public partial class TBrSfHistoryHtmlDbo : TLegacyHtmlDbo {
@@ -1010,7 +1011,7 @@ namespace AlvaNix.BrDbo {
             // Server squares link only when server messages are shown and the first grouping is by
             // backup day. Otherwise the empty link data makes WriteSquare write an image with no
             // link.
-            if ( mv_bShowServerMsgs && mv_theData.GetGroupBy( 1 ).Grouping == TBrSortBy.BR_BACKUP_DAY ) {
+            if ( mv_bShowServerMsgs && mv_theData.GetGroupBy( 1 ).Grouping == TBrSfHistoryGrouping.ByServer ) {
               WriteSquare(
                 backupStatus,
                 FormatHtmlHint( level1Item, nDayIndex, backupStatus, mv_bIncludeUncertainBytes ),
@@ -1065,7 +1066,7 @@ namespace AlvaNix.BrDbo {
                 // When grouped by backup day, a client square uses the server-style link with a
                 // single backup id and its own id. Otherwise it uses the client link with a full
                 // backup id list.
-                if ( mv_theData.GetGroupBy( 2 ).Grouping == TBrSortBy.BR_BACKUP_DAY ) {
+                if ( mv_theData.GetGroupBy( 2 ).Grouping == TBrSfHistoryGrouping.ByServer ) {
                   WriteSquare(
                     backupStatus,
                     FormatHtmlHint( level2Item, nDayIndex, backupStatus, mv_bIncludeUncertainBytes ),
@@ -1117,7 +1118,7 @@ namespace AlvaNix.BrDbo {
                     // Level 3 row content
                     TBrBackupStatus backupStatus = mv_theData.GetBackupStatus( level1Item, level2Item, level3Item, nDayIndex );
                     // This follows the same rule as the client rows, applied to storage targets.
-                    if ( mv_theData.GetGroupBy( 3 ).Grouping == TBrSortBy.BR_BACKUP_DAY ) {
+                    if ( mv_theData.GetGroupBy( 3 ).Grouping == TBrSfHistoryGrouping.ByServer ) {
                       WriteSquare(
                         backupStatus,
                         FormatHtmlHint( level3Item, nDayIndex, backupStatus, mv_bIncludeUncertainBytes ),

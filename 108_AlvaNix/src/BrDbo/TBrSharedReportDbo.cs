@@ -129,6 +129,21 @@ namespace AlvaNix.BrDbo
         }
 
         /// <summary>
+        /// The e-mail address of the web user the shared report was made for; empty when there is
+        /// none.
+        /// </summary>
+        public string GetSharedReportViewerAddress(Int32 sharedReportId)
+        {
+            using (var query = WaitSqlQuery())
+            {
+                query.SQLPackage = new TSQLPackage(@"select u.useremail from zsharedreport sr join zwebusers u on sr.user_id = u.user_id where sr.sharedreport_id = @nSharedReportId");
+                query.SQLPackage.AddParameter("@nSharedReportId", sharedReportId);
+                query.Execute();
+                return query.EOF ? string.Empty : query.FieldByName("useremail").AsString(string.Empty) ?? string.Empty;
+            }
+        }
+
+        /// <summary>
         /// Return a new instance of TBrSharedReportDbo;
         /// </summary>
         /// <returns>Shared Report Database Object</returns>
@@ -171,11 +186,11 @@ namespace AlvaNix.BrDbo
 
                 // The existing criterion is deleted before the add so the shared values replace
                 // the saved selection rather than merge with it.
-                criteria.DeleteCriteria(qualifierType.ConvertToCriteriaCode());
+                criteria.DeleteCriteria(BrQualifierTypeData.ConvertToCriteriaCode(qualifierType));
 
                 // If no row holds an integer, the criterion is re-added with an empty list rather
                 // than left as saved.
-                criteria.AddCriteria(qualifierType.ConvertToCriteriaCode(), string.Join(",", lstNewQualifiers), false);
+                criteria.AddCriteria(BrQualifierTypeData.ConvertToCriteriaCode(qualifierType), string.Join(",", lstNewQualifiers), false);
             }
         }
 

@@ -167,9 +167,9 @@ namespace AlvaNix.BrDbo
             {
                 // A scope value that does not parse or map becomes None, and that reaches the
                 // default case and throws.
-                TBrSearchScopeCollectionItemType nType = ToInteger(qc.GetValue(TBrQueryCriteriaCode.SearchScope)).ToEnum(TBrSearchScopeCollectionItemType.None);
+                TBrSearchScopeCollectionItemType nType = qc.GetValue(TBrQueryCriteriaCode.SearchScope).ToInteger().ToEnum(TBrSearchScopeCollectionItemType.None);
 
-                if (nType == TBrSearchScopeCollectionItemType.OnMedia)
+                if (nType == TBrSearchScopeCollectionItemType.MediaServer)
                 {
                     strNewSql = AndParendCondition(strNewSql, string.Format(" bl.backup_id IN ( SELECT mlg.backup_id " +
                                                                                                 " FROM medialog mlg, mediaserver ms " +

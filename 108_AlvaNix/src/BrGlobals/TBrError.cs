@@ -27,19 +27,19 @@ namespace AlvaNix.BrGlobals
 
             switch (GetErrorCode())
             {
-                case (int)TBrErrorCodes.ConnectionError:
+                case (int)TBrErrorCodes.Connection:
                     strMessage = "Connection error";
                     break;
-                case (int)TBrErrorCodes.QueryError:
+                case (int)TBrErrorCodes.Query:
                     strMessage = "Query error";
                     break;
-                case (int)TBrErrorCodes.SerializationError:
+                case (int)TBrErrorCodes.Serialization:
                     strMessage = "Serialization error";
                     break;
                 case (int)TBrErrorCodes.Unexpected:
                     strMessage = "Unexpected error";
                     break;
-                case (int)TBrErrorCodes.ExceededMaxData:
+                case (int)TBrErrorCodes.TooMuchData:
                     strMessage = "Exceeded maximum data";
                     break;
                 // Codes not listed here, including ones added to the enum later, get the base

@@ -1796,7 +1796,7 @@ namespace AlvaNix.Common
         }
 
 
-        public static string SecsToTimeString(int nSeconds) 
+        public static string SecsToTimeString(this int nSeconds) 
         { 
             // The hh format shows hours within a day only, so 90000 seconds (25 hours) prints as
             // 01:00:00.

@@ -51,7 +51,7 @@ namespace PriveTec.BrGui
 
                     throw new NotImplementedException();
 
-                case TBrReportCode.FlexReport:
+                case TBrReportCode.CustomTabularReport:
 
                     result = new TBrReportRef<TFlexReportForm>();
                     break;
@@ -60,12 +60,12 @@ namespace PriveTec.BrGui
 
                     throw new NotImplementedException();
 
-                case TBrReportCode.SfDetailPages:
+                case TBrReportCode.SFDetailPages:
 
                     result = new TBrReportRef<TSfDetailPagesForm>();
                     break;
 
-                case TBrReportCode.SymFind:
+                case TBrReportCode.SFReport:
 
                     result = new TBrReportRef<TSfReportForm>();
                     break;

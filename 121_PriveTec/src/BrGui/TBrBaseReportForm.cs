@@ -78,6 +78,22 @@ namespace PriveTec.BrGui
         {
         }
 
+        /// <summary>
+        /// Every update here runs to its end before it returns.
+        /// </summary>
+        public void UpdateReportNoWait()
+        {
+            UpdateReport();
+        }
+
+        /// <summary>
+        /// Whether the report found a failure; a form that records none has none.
+        /// </summary>
+        public virtual bool HasFailure()
+        {
+            return false;
+        }
+
         public virtual TReportTimeZoneConversion GetReportTimeZoneConversion()
         {
             return TReportTimeZoneConversion.None;
@@ -86,7 +102,7 @@ namespace PriveTec.BrGui
         public TBrReportCode GetTemplateId()
         {
             return
-                mv_customReport.Attributes.GetAttributeValue<TBrReportCode>(TBrCustomReportAttribute.ReportCode);
+                mv_customReport.Attributes.GetAttributeValue<TBrReportCode>(TBrCustomReportAttribute.reporttype);
         }
 
         /// <summary>
@@ -96,7 +112,7 @@ namespace PriveTec.BrGui
         public void Initialize(TBrReportCode nReportCode, IBrScalarQueryCriteriaData qcInitial)
         {
             IBrCustomReportItem customReport = new TBrCustomReportItem(-1);
-            customReport.Attributes.SetAttributeValue(TBrCustomReportAttribute.ReportCode, nReportCode);
+            customReport.Attributes.SetAttributeValue(TBrCustomReportAttribute.reporttype, nReportCode);
 
             IStringHashMap daysMap = GetReportDayIntervals();
             // Throws if the report code has no integer value, because Value is read without a
@@ -154,7 +170,7 @@ namespace PriveTec.BrGui
 
         public virtual string GetReportDesc()
         {
-            return mv_customReport.Attributes.GetAttributeValue<string>(TBrCustomReportAttribute.Description);
+            return mv_customReport.Attributes.GetAttributeValue<string>(TBrCustomReportAttribute.reportdesc);
         }
 
         public int GetReportId()
@@ -164,7 +180,7 @@ namespace PriveTec.BrGui
 
         public virtual string GetReportName()
         {
-            return mv_customReport.Attributes.GetAttributeValue<string>(TBrCustomReportAttribute.CustomReportName);
+            return mv_customReport.Attributes.GetAttributeValue<string>(TBrCustomReportAttribute.reportname);
         }
 
         public void SetCustomReport(IBrCustomReportItem customReport)
@@ -178,14 +194,14 @@ namespace PriveTec.BrGui
         /// </summary>
         public void UpdateFromQueryCriteria(IBrScalarQueryCriteriaData qc)
         {
-            mv_bUseUncertainByteCounts = qc.HasValue(TBrQueryCriteriaCode.UseUncertainByteCounts);
+            mv_bUseUncertainByteCounts = qc.HasValue(TBrQueryCriteriaCode.IncludeUncertainBytes);
             TReportTimeZoneConversion conversion;
 
             // A conversion stored in the criteria wins over the form's default, so a report
             // reloads the way it was saved.
-            if (qc.HasValue(TBrQueryCriteriaCode.ReportTimeZoneConversion))
+            if (qc.HasValue(TBrQueryCriteriaCode.OriginalTimeZoneConvert))
             {
-                conversion = qc.GetValue(TBrQueryCriteriaCode.ReportTimeZoneConversion).
+                conversion = qc.GetValue(TBrQueryCriteriaCode.OriginalTimeZoneConvert).
                     ConvertValue(TReportTimeZoneConversion.None);
             }
             else
@@ -194,15 +210,15 @@ namespace PriveTec.BrGui
             }
 
             LoadDatePicker(GetFromDatePicker(), conversion,
-                qc.GetValue(TBrQueryCriteriaCode.ReportTimeSelectionStart), GetReportingTimeZone());
+                qc.GetValue(TBrQueryCriteriaCode.ReportFromDate), GetReportingTimeZone());
 
             LoadDatePicker(GetToDatePicker(), conversion,
-                qc.GetValue(TBrQueryCriteriaCode.ReportTimeSelectionEnd), GetReportingTimeZone());
+                qc.GetValue(TBrQueryCriteriaCode.ReportToDate), GetReportingTimeZone());
 
             // Hours are loaded separately because the date pickers only keep the date part when
             // read back by GetDateTime.
-            LoadHourPicker(GetFromHourCombo(), qc.GetValue(TBrQueryCriteriaCode.ReportTimeSelectionStart), GetReportingTimeZone());
-            LoadHourPicker(GetToHourCombo(), qc.GetValue(TBrQueryCriteriaCode.ReportTimeSelectionEnd), GetReportingTimeZone());
+            LoadHourPicker(GetFromHourCombo(), qc.GetValue(TBrQueryCriteriaCode.ReportFromDate), GetReportingTimeZone());
+            LoadHourPicker(GetToHourCombo(), qc.GetValue(TBrQueryCriteriaCode.ReportToDate), GetReportingTimeZone());
         }
 
         /// <summary>
@@ -212,30 +228,30 @@ namespace PriveTec.BrGui
         public virtual void UpdateQueryCriteria(IBrScalarQueryCriteriaData qc)
         {
             if (mv_bUseUncertainByteCounts && EnableUseUncertainByteCounts())
-                qc.AddCriteria(TBrQueryCriteriaCode.UseUncertainByteCounts, "Yes", false);
+                qc.AddCriteria(TBrQueryCriteriaCode.IncludeUncertainBytes, "Yes", false);
 
             IBcTimeZone reportingTimeZone = GetReportingTimeZone();
 
             // The picked date plus hour is taken as reporting-zone time and converted to UTC per
             // the form's conversion mode.
             DateTime resultUtc = GetReportTimeZoneConversion().ConvertTimeToUtc(reportingTimeZone, GetFromDate());
-            qc.AddCriteria(TBrQueryCriteriaCode.ReportTimeSelectionStart, resultUtc.UTCDateTimeToSQLString(), false);
+            qc.AddCriteria(TBrQueryCriteriaCode.ReportFromDate, resultUtc.UTCDateTimeToSQLString(), false);
 
             // new filter items
             qc.AddCriteria(TBrQueryCriteriaCode.ReportStartTime_UTC, GetFromDate().UTCDateTimeToSQLString(), false);
             // Passing no hour combo yields midnight of the picked date.
-            qc.AddCriteria(TBrQueryCriteriaCode.ReportStartTime_ReportLocal, GetDateTime(GetFromDatePicker(), null).UTCDateTimeToSQLString(), false);
+            qc.AddCriteria(TBrQueryCriteriaCode.ReportFromDateLocal, GetDateTime(GetFromDatePicker(), null).UTCDateTimeToSQLString(), false);
 
             DateTime resultToUtc = GetReportTimeZoneConversion().ConvertTimeToUtc(reportingTimeZone, GetToDate());
-            qc.AddCriteria(TBrQueryCriteriaCode.ReportTimeSelectionEnd, resultToUtc.UTCDateTimeToSQLString(), false);
+            qc.AddCriteria(TBrQueryCriteriaCode.ReportToDate, resultToUtc.UTCDateTimeToSQLString(), false);
             qc.AddCriteria(TBrQueryCriteriaCode.ReportEndTime_UTC, GetToDate().UTCDateTimeToSQLString(), false);
-            qc.AddCriteria(TBrQueryCriteriaCode.ReportEndTime_ReportLocal, GetDateTime(GetToDatePicker(), null).UTCDateTimeToSQLString(), false);
+            qc.AddCriteria(TBrQueryCriteriaCode.ReportToDateLocal, GetDateTime(GetToDatePicker(), null).UTCDateTimeToSQLString(), false);
 
             // Only the base offset is recorded, so daylight saving shifts are not reflected.
             if (reportingTimeZone.TimeZoneId == LocalTimeZoneId)
-                qc.AddCriteria(TBrQueryCriteriaCode.ReportTimeZoneOffset, TimeZoneInfo.Local.BaseUtcOffset.ToString(), false);
+                qc.AddCriteria(TBrQueryCriteriaCode.UtcOffset, TimeZoneInfo.Local.BaseUtcOffset.ToString(), false);
             else
-                qc.AddCriteria(TBrQueryCriteriaCode.ReportTimeZoneOffset, reportingTimeZone.TimeZoneInfo.BaseUtcOffset.ToString(), false);
+                qc.AddCriteria(TBrQueryCriteriaCode.UtcOffset, reportingTimeZone.TimeZoneInfo.BaseUtcOffset.ToString(), false);
         }
         /// <summary>
         /// With no arguments all three stages run, in order: form to criteria, model query, then
@@ -367,8 +383,8 @@ namespace PriveTec.BrGui
                 ZipFileName = "";
 
             // Get Snapsot folder and append EmailReport
-            ReportFolder = BrGlobalVariables.GetOptionsData().FindOptionValue<string, string>(TBrOptionCode.SnapshotFolder,
-                BrGlobalVariables.GetOptionValue<string>(TBrOptionCode.NWRootDir));
+            ReportFolder = BrGlobalVariables.GetOptionsData().FindOptionValue<string, string>(TBrOptionCode.SnapshotDirectory,
+                BrGlobalVariables.GetOptionValue<string>(TBrOptionCode.LocalHostName));
             // The value "disabled" sends temporary files to a snapshot folder under the software
             // directory instead.
             if (ReportFolder != "disabled")
@@ -378,7 +394,7 @@ namespace PriveTec.BrGui
             else
             {
                 ReportFolder = IncludeTrailingBackslash(BrGlobalVariables.GetOptionValue<string>(
-                    TBrOptionCode.SoftwareDir)) + "snapshot\\";
+                    TBrOptionCode.InstallPath)) + "snapshot\\";
             }
 
             tempFolder = ReportFolder + "EmailReports\\";
@@ -406,7 +422,7 @@ namespace PriveTec.BrGui
 
                 EmailUtils.SendEmailWithAttachement(
                     BrGlobalVariables.GetOptionValue<string>(
-                        TBrOptionCode.SmtpFrom),
+                        TBrOptionCode.EmailFrom),
                     ToAdderess, Subject, Body,
                     Directory.GetFiles(reportFolder), ZipFileName);
 
@@ -459,10 +475,10 @@ namespace PriveTec.BrGui
         /// </summary>
         protected void GetQueryHint(IBrScalarQueryCriteriaData qc, IStringList strings)
         {
-            if (qc.HasValue(TBrQueryCriteriaCode.EventSearchText) && qc.HasValue(TBrQueryCriteriaCode.SearchScopeType))
+            if (qc.HasValue(TBrQueryCriteriaCode.Search) && qc.HasValue(TBrQueryCriteriaCode.SearchScope))
             {
-                strings.Add($"{TBrSearchScopeCollectionItem.GetNameForSearchScope((TBrSearchScopeCollectionItemType)qc.GetValue(TBrQueryCriteriaCode.SearchScopeType).ToInteger(0))} " +
-                    $"search filter: {qc.GetValue(TBrQueryCriteriaCode.EventSearchText)}");
+                strings.Add($"{TBrSearchScopeCollectionItem.GetNameForSearchScope((TBrSearchScopeCollectionItemType)qc.GetValue(TBrQueryCriteriaCode.SearchScope).ToInteger(0))} " +
+                    $"search filter: {qc.GetValue(TBrQueryCriteriaCode.Search)}");
             }
 
             List<TBrQueryCriteriaCode> codes = new List<TBrQueryCriteriaCode>();
@@ -524,7 +540,7 @@ namespace PriveTec.BrGui
 
         protected bool IsCustomSqlUsed()
         {
-            return mv_customReport.Attributes.GetAttributeValue<bool>(TBrCustomReportAttribute.StoredCustomSql);
+            return mv_customReport.Attributes.GetAttributeValue<bool>(TBrCustomReportAttribute.usersqlyesnoflag);
         }
 
         /// <summary>
@@ -533,24 +549,24 @@ namespace PriveTec.BrGui
         /// </summary>
         protected void WriteReportObjectToForm(IBrCustomReportItem customReport, bool includeCriteria = true)
         {
-            string name = customReport.Attributes.GetAttributeValue<string>(TBrCustomReportAttribute.CustomReportName);
+            string name = customReport.Attributes.GetAttributeValue<string>(TBrCustomReportAttribute.reportname);
             if (!string.IsNullOrWhiteSpace(name)) {
                 this.Caption = name;
             } else {
-                this.Caption = customReport.Attributes.GetAttributeValue<string>(TBrCustomReportAttribute.ReportCode);
+                this.Caption = customReport.Attributes.GetAttributeValue<string>(TBrCustomReportAttribute.reporttype);
             }
             // Stored custom SQL is pushed into the criteria so the model runs it.
             if (IsCustomSqlUsed())
             {
-                string sql = customReport.Attributes.GetAttributeValue<string>(TBrCustomReportAttribute.CustomSQL);
+                string sql = customReport.Attributes.GetAttributeValue<string>(TBrCustomReportAttribute.usersql);
                 if (!string.IsNullOrWhiteSpace(sql))
-                    customReport.Criteria.AddCriteria(TBrQueryCriteriaCode.CustomQuerySQL, sql, false);
+                    customReport.Criteria.AddCriteria(TBrQueryCriteriaCode.ReportUserSQL, sql, false);
             }
             if (includeCriteria)
             {                
                 UpdateFromQueryCriteria(customReport.Criteria);
             }
-            DateRangeType = customReport.Attributes.GetAttributeValue<TDateRangeType>(TBrCustomReportAttribute.RelativeDateRange);
+            DateRangeType = customReport.Attributes.GetAttributeValue<TDateRangeType>(TBrCustomReportAttribute.daterangetype);
         }
 
         /// <summary>
@@ -573,13 +589,13 @@ namespace PriveTec.BrGui
             UpdateQueryCriteria(customReport.Criteria);
 
             //set report date range as criteria
-            customReport.Attributes.SetAttributeValue(TBrCustomReportAttribute.RelativeDateRange, DateRangeType.ToString());
+            customReport.Attributes.SetAttributeValue(TBrCustomReportAttribute.daterangetype, DateRangeType.ToString());
 
-            customReport.Criteria.AddCriteria(TBrQueryCriteriaCode.ReportDateRangeCode,
-                customReport.Attributes.GetAttributeValue<string>(TBrCustomReportAttribute.RelativeDateRange), false);
+            customReport.Criteria.AddCriteria(TBrQueryCriteriaCode.DateRangeType,
+                customReport.Attributes.GetAttributeValue<string>(TBrCustomReportAttribute.daterangetype), false);
 
             // update report object with the caption
-            customReport.Attributes.SetAttributeValue(TBrCustomReportAttribute.CustomReportName, Caption);
+            customReport.Attributes.SetAttributeValue(TBrCustomReportAttribute.reportname, Caption);
 
             // Without custom SQL the model builds the query and the generated SQL is saved; with
             // it, criteria and attribute are synced in whichever direction holds a value.
@@ -587,20 +603,20 @@ namespace PriveTec.BrGui
             {
                 var model = GetModel() as TBrStoppableModel;
                 model.SetQueryCriteria(customReport.Criteria);
-                customReport.Attributes.SetAttributeValue(TBrCustomReportAttribute.CustomSQL,
+                customReport.Attributes.SetAttributeValue(TBrCustomReportAttribute.usersql,
                          model.GetLastSQL());
             }
             else
             {
-                if (!customReport.Criteria.HasValue(TBrQueryCriteriaCode.CustomQuerySQL))
+                if (!customReport.Criteria.HasValue(TBrQueryCriteriaCode.ReportUserSQL))
                 {
-                    customReport.Criteria.AddCriteria(TBrQueryCriteriaCode.CustomQuerySQL,
-                        customReport.Attributes.GetAttributeValue<string>(TBrCustomReportAttribute.CustomSQL), false);
+                    customReport.Criteria.AddCriteria(TBrQueryCriteriaCode.ReportUserSQL,
+                        customReport.Attributes.GetAttributeValue<string>(TBrCustomReportAttribute.usersql), false);
                 }
                 else
                 {
-                    customReport.Attributes.SetAttributeValue(TBrCustomReportAttribute.CustomSQL,
-                        customReport.Criteria.GetValue(TBrQueryCriteriaCode.CustomQuerySQL));
+                    customReport.Attributes.SetAttributeValue(TBrCustomReportAttribute.usersql,
+                        customReport.Criteria.GetValue(TBrQueryCriteriaCode.ReportUserSQL));
                 }
             }
         }
@@ -610,7 +626,7 @@ namespace PriveTec.BrGui
         // Report code is the collection key.
         private IStringHashMap GetReportDayIntervals()
         {
-            return TStringHashMap.Hash(BrGlobalVariables.GetOptionValue<string>(TBrOptionCode.ReportDayInterval));
+            return TStringHashMap.Hash(BrGlobalVariables.GetOptionValue<string>(TBrOptionCode.ReportDayIntervals));
         }
 
         private void SetDateRangeType(TDateRangeType value)

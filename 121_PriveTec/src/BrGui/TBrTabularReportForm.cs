@@ -49,7 +49,7 @@ namespace PriveTec.BrGui
 
         public TExportTypeSet GetSupportedExportTypes()
         {
-            return new TExportTypeSet(TExportType.Csv, TExportType.Html);
+            return new TExportTypeSet(TExportType.csv, TExportType.html);
         }
 
         /// <summary>
@@ -80,9 +80,14 @@ namespace PriveTec.BrGui
             var exporter = new TBrFlexHtmlDbo();
             // Report name and criteria description are set on the exporter so they appear in the
             // HTML output.
-            exporter.SetReportName(mv_customReport.Attributes.GetAttributeValue<string>(TBrCustomReportAttribute.CustomReportName));
-            exporter.SetCriteriaDescription(mv_customReport.Attributes.GetAttributeValue<string>(TBrCustomReportAttribute.CriteriaDesc));
+            exporter.SetReportName(mv_customReport.Attributes.GetAttributeValue<string>(TBrCustomReportAttribute.reportname));
+            exporter.SetCriteriaDescription(mv_customReport.Attributes.GetAttributeValue<string>(TBrCustomReportAttribute.criteriadesc));
             return ExportToStrings(exporter, isFileExport);
+        }
+
+        public TGifImage ExportToGif()
+        {
+            throw new System.NotImplementedException(); // method or operation is not implemented;
         }
 
         private IStringList ExportToStrings(IFlexExport exporter, bool isFileExport)

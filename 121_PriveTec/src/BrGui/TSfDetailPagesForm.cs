@@ -40,7 +40,7 @@ namespace PriveTec.BrGui
 			if (fv_moSfDetail.SfDetail == null)
 				fv_moSfDetail.WaitUpdate();
 			fv_moSfDetail.SetWritableData(fv_moSfDetail.SfDetail);
-			fv_moSfDetail.SetHtmlFormat(true, mv_brQueryCriteria.HasValue(TBrQueryCriteriaCode.iHtmlAsTree));
+			fv_moSfDetail.SetHtmlFormat(true, mv_brQueryCriteria.HasValue(TBrQueryCriteriaCode.SfHtmlTree));
 			// A second wait is needed because the HTML format and writable data are set after the
 			// fetch; this pass writes the pages.
 			fv_moSfDetail.WaitUpdate();
@@ -49,6 +49,19 @@ namespace PriveTec.BrGui
 		public override TBrStoppableModel GetModel()
 		{
 			return fv_moSfDetail;
+		}
+
+		public override void ExportReport(string strReportPath, string strReportName)
+		{
+			throw new System.NotImplementedException(); // method or operation is not implemented;
+		}
+
+		protected override void ClearOldReport()
+		{
+		}
+
+		protected override void RefreshReport()
+		{
 		}
 	}
 }

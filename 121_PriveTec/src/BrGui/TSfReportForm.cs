@@ -48,34 +48,34 @@ namespace PriveTec.BrGui
 			mv_bNotifyOnlyOnError = false;
 			// Days-of-week masks are read once at construction, so option changes made later do
 			// not reach an existing form.
-			mv_nAlwaysRedMask = BrGlobalVariables.GetOptionValue<int>(TBrOptionCode.DaysOfWeek);
-			mv_nAlwaysGreenMask = BrGlobalVariables.GetOptionValue<int>(TBrOptionCode.IdDaysOfWeek);
-			mv_bIndicateOrangeStatus = BrGlobalVariables.GetOptionValue<bool>(TBrOptionCode.ShowStoredManJobStatus);
-			mv_strOrangeStatusName = BrGlobalVariables.GetOptionValue<string>(TBrOptionCode.StoredManJobName);
-			mv_nHtmlLinesPerPage = BrGlobalVariables.GetOptionValue<int>(TBrOptionCode.HtmLinesPerPageNew);
+			mv_nAlwaysRedMask = BrGlobalVariables.GetOptionValue<int>(TBrOptionCode.SfAlwaysRedDefaultMask);
+			mv_nAlwaysGreenMask = BrGlobalVariables.GetOptionValue<int>(TBrOptionCode.SfAlwaysGreenDefaultMask);
+			mv_bIndicateOrangeStatus = BrGlobalVariables.GetOptionValue<bool>(TBrOptionCode.SfIndicateOrangeStatus);
+			mv_strOrangeStatusName = BrGlobalVariables.GetOptionValue<string>(TBrOptionCode.SfOrangeStatusName);
+			mv_nHtmlLinesPerPage = BrGlobalVariables.GetOptionValue<int>(TBrOptionCode.HtmlMaxLinesPerPage);
 			mv_anGroupBy = new List<TBrSfHistoryGrouping>();
 			// Grouping levels start as none, then computer, then catalog.
-			mv_anGroupBy.AddRange(new TBrSfHistoryGrouping[] { TBrSfHistoryGrouping.none, TBrSfHistoryGrouping.computer, TBrSfHistoryGrouping.catalog });
+			mv_anGroupBy.AddRange(new TBrSfHistoryGrouping[] { TBrSfHistoryGrouping.ByNone, TBrSfHistoryGrouping.ByClient, TBrSfHistoryGrouping.ByTarget });
 			// True only when the job-date option selects the start of the group; any other value
 			// sorts and filters by the job's own time.
-			mv_bUseJobGroupDateTime = (BrGlobalVariables.GetOptionValue<TBrOptionValue>(TBrOptionCode.JobDateForSortAndFilter) == TBrOptionValue.startOfGroup);
-			mv_bIncludeInactive = BrGlobalVariables.GetOptionValue<bool>(TBrOptionCode.ShowInactiveServers);
-			mv_bConsiderServerErrors = BrGlobalVariables.GetOptionValue<bool>(TBrOptionCode.iUseLastSyncChecksum);
-			mv_bDatesDescending = BrGlobalVariables.GetOptionValue<bool>(TBrOptionCode.SortDirection);
-			mv_bOnlyShowLastRetry = BrGlobalVariables.GetOptionValue<bool>(TBrOptionCode.RetryJobsShowLast);
-			mv_bOnlyShowBestRetry = BrGlobalVariables.GetOptionValue<bool>(TBrOptionCode.RetryJobsShowBest);
-			mv_nTreatManualBackupAs = BrGlobalVariables.GetOptionValue<TBrOptionValue>(TBrOptionCode.ManualBackups);
-			mv_bOnlyShowErrors = BrGlobalVariables.GetOptionValue<bool>(TBrOptionCode.ShowNonZeroTerminationStatusOnly);
-			mv_nFailuresOnlyDays = BrGlobalVariables.GetOptionValue<int>(TBrOptionCode.DaysToIncludeInNonZeroTerminationReports);
-			mv_bShowServerUpdateAge = BrGlobalVariables.GetOptionValue<bool>(TBrOptionCode.ShowAgeOfLastServerUpdate);
-			mv_strZeroBytesOk = BrGlobalVariables.GetOptionValue<string>(TBrOptionCode.ZeroBytesAsWarning);
-			mv_bHtmlExportAsTree = BrGlobalVariables.GetOptionValue<bool>(TBrOptionCode.HtmlExportAsTree);
-			mv_bHtmlEmitDrillDown = BrGlobalVariables.GetOptionValue<bool>(TBrOptionCode.HtmlEmitDetailDrillDown);
-			mv_bHtmlDetailShowServerMsgs = BrGlobalVariables.GetOptionValue<bool>(TBrOptionCode.HtmlServerMessages);
-			mv_bHtmlHighlightVisited = BrGlobalVariables.GetOptionValue<bool>(TBrOptionCode.HtmlHighlightVisitedLinks);
-			mv_bHtmlShowFlyovers = BrGlobalVariables.GetOptionValue<bool>(TBrOptionCode.HtmlShowFlyovers);
-			mv_bHtmlRepeatDateHeading = BrGlobalVariables.GetOptionValue<bool>(TBrOptionCode.HtmlHeadingEachPage);
-			mv_nVolFinderDays = BrGlobalVariables.GetOptionValue<int>(TBrOptionCode.VolFinderDaysToSearch);
+			mv_bUseJobGroupDateTime = (BrGlobalVariables.GetOptionValue<TBrOptionValue>(TBrOptionCode.SfBackupStartTime) == TBrOptionValue.SFReportBackupDateTime);
+			mv_bIncludeInactive = BrGlobalVariables.GetOptionValue<bool>(TBrOptionCode.SfShowInactiveItems);
+			mv_bConsiderServerErrors = BrGlobalVariables.GetOptionValue<bool>(TBrOptionCode.SfConsiderServerErrors);
+			mv_bDatesDescending = BrGlobalVariables.GetOptionValue<bool>(TBrOptionCode.SfDateOrderDesc);
+			mv_bOnlyShowLastRetry = BrGlobalVariables.GetOptionValue<bool>(TBrOptionCode.SfOnlyShowLastRetry);
+			mv_bOnlyShowBestRetry = BrGlobalVariables.GetOptionValue<bool>(TBrOptionCode.SfOnlyShowBestRetry);
+			mv_nTreatManualBackupAs = BrGlobalVariables.GetOptionValue<TBrOptionValue>(TBrOptionCode.SfTreatManualBackupAs);
+			mv_bOnlyShowErrors = BrGlobalVariables.GetOptionValue<bool>(TBrOptionCode.SfOnlyShowErrors);
+			mv_nFailuresOnlyDays = BrGlobalVariables.GetOptionValue<int>(TBrOptionCode.SfFailuresOnlyDays);
+			mv_bShowServerUpdateAge = BrGlobalVariables.GetOptionValue<bool>(TBrOptionCode.SfShowServerUpdAge);
+			mv_strZeroBytesOk = BrGlobalVariables.GetOptionValue<string>(TBrOptionCode.SfZeroBytesGreen);
+			mv_bHtmlExportAsTree = BrGlobalVariables.GetOptionValue<bool>(TBrOptionCode.SfHtmlTree);
+			mv_bHtmlEmitDrillDown = BrGlobalVariables.GetOptionValue<bool>(TBrOptionCode.SfAllowDetailDrilldown);
+			mv_bHtmlDetailShowServerMsgs = BrGlobalVariables.GetOptionValue<bool>(TBrOptionCode.SfDetailShowServerMsgs);
+			mv_bHtmlHighlightVisited = BrGlobalVariables.GetOptionValue<bool>(TBrOptionCode.SfHighlightVisited);
+			mv_bHtmlShowFlyovers = BrGlobalVariables.GetOptionValue<bool>(TBrOptionCode.SfShowFlyovers);
+			mv_bHtmlRepeatDateHeading = BrGlobalVariables.GetOptionValue<bool>(TBrOptionCode.SfRepeatDateHeading);
+			mv_nVolFinderDays = BrGlobalVariables.GetOptionValue<int>(TBrOptionCode.SfVolFinderDays);
 			mv_stlVolFinderBackups = new TStringList();
 
 			// Plain format at first, so a data fetch before export builds no HTML output.
@@ -84,7 +84,7 @@ namespace PriveTec.BrGui
 
 		public TExportTypeSet GetSupportedExportTypes()
 		{
-			return new TExportTypeSet(TExportType.xHtml5);
+			return new TExportTypeSet(TExportType.html);
 		}
 
 		public IStringList ExportToHtml(bool isFileExport)
@@ -104,28 +104,28 @@ namespace PriveTec.BrGui
 			
 			// Add query criteria.
 			IBrScalarQueryCriteriaData qc = new TBrScalarQueryCriteriaData();
-			qc.AddCriteria(TBrQueryCriteriaCode.iSharedReportId, SharedReportId.ToString(), false);
-			qc.AddCriteria(TBrQueryCriteriaCode.iReportID, GetReportId().ToString(), false);
-			qc.AddCriteria(TBrQueryCriteriaCode.iPrefFileName, GetReportName(), false);
-			qc.AddCriteria(TBrQueryCriteriaCode.iJobType, mv_customReport.Attributes.GetAttributeValue<string>(TBrCustomReportAttribute.JobTypeKeyword), false);
-			qc.AddCriteria(TBrQueryCriteriaCode.iSortDirection, mv_customReport.Attributes.GetAttributeValue<string>(TBrCustomReportAttribute.Descending), false);
+			qc.AddCriteria(TBrQueryCriteriaCode.SharedReportId, SharedReportId.ToString(), false);
+			qc.AddCriteria(TBrQueryCriteriaCode.ReportId, GetReportId().ToString(), false);
+			qc.AddCriteria(TBrQueryCriteriaCode.ReportOutputFileName, GetReportName(), false);
+			qc.AddCriteria(TBrQueryCriteriaCode.iJobType, mv_customReport.Attributes.GetAttributeValue<string>(TBrCustomReportAttribute.jobtypekeyword), false);
+			qc.AddCriteria(TBrQueryCriteriaCode.iSortDirection, mv_customReport.Attributes.GetAttributeValue<string>(TBrCustomReportAttribute.descending), false);
 			// The iShowNonZero entry carries the report name, not a yes or no flag.
 			qc.AddCriteria(TBrQueryCriteriaCode.iShowNonZero, GetReportName(), false);
 			if (mv_bUseJobGroupDateTime)
-				qc.AddCriteria(TBrQueryCriteriaCode.iUseJobGroupDatetime, "Yes", false);
+				qc.AddCriteria(TBrQueryCriteriaCode.SfSelectByGroupDate, "Yes", false);
 			if (mv_bUseUncertainByteCounts)
-				qc.AddCriteria(TBrQueryCriteriaCode.bUncertainBytesAsW, "Yes", false);
+				qc.AddCriteria(TBrQueryCriteriaCode.IncludeUncertainBytes, "Yes", false);
 			if (mv_bDatesDescending)
-				qc.AddCriteria(TBrQueryCriteriaCode.sortDir, "Yes", false);
+				qc.AddCriteria(TBrQueryCriteriaCode.SfDateOrderDesc, "Yes", false);
 			if (mv_bShowServerUpdateAge)
-				qc.AddCriteria(TBrQueryCriteriaCode.bsUpdateAge, "Yes", false);
+				qc.AddCriteria(TBrQueryCriteriaCode.SfShowServerUpdateAge, "Yes", false);
 			if (mv_bOnlyShowErrors)
 			{
-				qc.AddCriteria(TBrQueryCriteriaCode.nonzeroReport, "Yes", false);
+				qc.AddCriteria(TBrQueryCriteriaCode.SfOnlyShowErrors, "Yes", false);
 				// The day limit is sent only with the errors-only flag and only when positive, so
 				// zero or a negative value leaves the range open.
 				if (mv_nFailuresOnlyDays > 0)
-					qc.AddCriteria(TBrQueryCriteriaCode.iMaxDaysNzOk, mv_nFailuresOnlyDays.ToString(), false);
+					qc.AddCriteria(TBrQueryCriteriaCode.SfFailuresOnlyDays, mv_nFailuresOnlyDays.ToString(), false);
 			}
 			// Display options are added after the filter criteria and go into the same criteria
 			// object, which is handed to the model next.
@@ -151,6 +151,21 @@ namespace PriveTec.BrGui
 			return fv_moSfHistory;
 		}
 
+		public IStringList ExportToCsv()
+		{
+			throw new System.NotImplementedException(); // method or operation is not implemented;
+		}
+
+		public TGifImage ExportToGif()
+		{
+			throw new System.NotImplementedException(); // method or operation is not implemented;
+		}
+
+		public override void ExportReport(string strReportPath, string strReportName)
+		{
+			throw new System.NotImplementedException(); // method or operation is not implemented;
+		}
+
 		protected override void ClearOldReport()
 		{
 		}
@@ -166,25 +181,25 @@ namespace PriveTec.BrGui
 		protected void GetQueryCriteriaFromReportProperties(IBrScalarQueryCriteriaData qc)
 		{
 			if (mv_bNotifyOnlyOnError)
-				qc.AddCriteria(TBrQueryCriteriaCode.bNotifyOnlyNz, "Yes", false);
+				qc.AddCriteria(TBrQueryCriteriaCode.SfOnlyNotifyOnError, "Yes", false);
 			if (mv_bHtmlExportAsTree)
-				qc.AddCriteria(TBrQueryCriteriaCode.uiHtmlAsTree, "Yes", false);
+				qc.AddCriteria(TBrQueryCriteriaCode.SfHtmlTree, "Yes", false);
 			// These two flags are added when the option is off, so "Yes" stands for the option
 			// being disabled.
 			if (!mv_bHtmlEmitDrillDown)
-				qc.AddCriteria(TBrQueryCriteriaCode.iLinkMessages, "Yes", false);
+				qc.AddCriteria(TBrQueryCriteriaCode.SfNoDrillDown, "Yes", false);
 			if (!mv_bHtmlDetailShowServerMsgs)
-				qc.AddCriteria(TBrQueryCriteriaCode.iServerLogAsLink, "Yes", false);
+				qc.AddCriteria(TBrQueryCriteriaCode.SfDetailOmitServerMsgs, "Yes", false);
 			if (mv_bHtmlHighlightVisited)
-				qc.AddCriteria(TBrQueryCriteriaCode.iUseSeenLink, "Yes", false);
+				qc.AddCriteria(TBrQueryCriteriaCode.SfHighlightVisited, "Yes", false);
 			// Flyovers turn on from either the user option or a non-empty flyover value in the
 			// form's existing criteria.
-			if (mv_bHtmlShowFlyovers || !string.IsNullOrEmpty(fv_queryCriteria.GetCriteria().GetValue(TBrQueryCriteriaCode.iFlyovers)))
-				qc.AddCriteria(TBrQueryCriteriaCode.iFlyovers, "Yes", false);
+			if (mv_bHtmlShowFlyovers || !string.IsNullOrEmpty(fv_queryCriteria.GetCriteria().GetValue(TBrQueryCriteriaCode.SfShowFlyovers)))
+				qc.AddCriteria(TBrQueryCriteriaCode.SfShowFlyovers, "Yes", false);
 			if (mv_bHtmlRepeatDateHeading)
-				qc.AddCriteria(TBrQueryCriteriaCode.BookheadingE, "Yes", false);
+				qc.AddCriteria(TBrQueryCriteriaCode.SfRepeatDateHeading, "Yes", false);
 			qc.AddCriteria(TBrQueryCriteriaCode.StyleSheet, fv_queryCriteria.GetCriteria().GetValue(TBrQueryCriteriaCode.StyleSheet), false);
-			qc.AddCriteria(TBrQueryCriteriaCode.iLinesPerPage, mv_nHtmlLinesPerPage.ToString(), false);
+			qc.AddCriteria(TBrQueryCriteriaCode.LinesPerPage, mv_nHtmlLinesPerPage.ToString(), false);
 		}
 	}
 }

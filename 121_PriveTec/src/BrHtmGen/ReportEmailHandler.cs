@@ -20,8 +20,8 @@ namespace PriveTec.BrHtmGen
                 return;
             }
 
-            String strSubject = customReport.Attributes.GetAttributeValue<String>(TBrCustomReportAttribute.Title);
-            String strReportName = customReport.Attributes.GetAttributeValue<String>(TBrCustomReportAttribute.Name);
+            String strSubject = customReport.Attributes.GetAttributeValue<String>(TBrCustomReportAttribute.notifysubject);
+            String strReportName = customReport.Attributes.GetAttributeValue<String>(TBrCustomReportAttribute.reportname);
 
             // The placeholder is replaced before the blank check, so a title holding only
             // "$report_name" still counts as set when the name is non-empty.
@@ -33,13 +33,13 @@ namespace PriveTec.BrHtmGen
                 strSubject = "Generated Report: " + strReportName;
             }
 
-            String strGreeting = BrGlobalVariables.GetOptionValue<String>(TBrOptionCode.m_number_mailGreeting);
-            String strBodyText = customReport.Attributes.GetAttributeValue<String>(TBrCustomReportAttribute.EmailBodyText);
+            String strGreeting = BrGlobalVariables.GetOptionValue<String>(TBrOptionCode.EmailBody);
+            String strBodyText = customReport.Attributes.GetAttributeValue<String>(TBrCustomReportAttribute.notifymessage);
 
             // Body lines are joined with CRLF, and lone LF in the greeting becomes CRLF. For
             // example "Hi\nTeam" becomes "Hi\r\nTeam".
             String strBody = BrReportRegistry.GetReportCaption
-                (customReport.Attributes.GetAttributeValue<TBrReportCode>(TBrCustomReportAttribute.ReportCode)) +
+                (customReport.Attributes.GetAttributeValue<TBrReportCode>(TBrCustomReportAttribute.reporttype)) +
                 ": " + strReportName + "\r\n" +
                 link.Replace(" ", "%20") + "\r\n" +
                 strGreeting.Replace("\n", "\r\n") + "\r\n" +
@@ -48,9 +48,9 @@ namespace PriveTec.BrHtmGen
             {
                 // A zero attachment setting, or no form to render from, sends a plain message that
                 // carries only the link.
-                if (customReport.Attributes.GetAttributeValue<int>(TBrCustomReportAttribute.EmailAttachment) == 0 || reportForm == null)
+                if (customReport.Attributes.GetAttributeValue<int>(TBrCustomReportAttribute.emailreportcontenttype) == 0 || reportForm == null)
                 {
-                    EmailUtils.SendEmail(BrGlobalVariables.GetOptionValue<String>(TBrOptionCode.m_number_mailHOST),
+                    EmailUtils.SendEmail(BrGlobalVariables.GetOptionValue<String>(TBrOptionCode.EmailFrom),
                         toAddress, strSubject, strBody);
                 }
                 else
@@ -59,17 +59,17 @@ namespace PriveTec.BrHtmGen
                     // are dropped. For example a setting of 7 gives 3.
                     int nExts = 0;
                     
-                    if ((customReport.Attributes.GetAttributeValue<int>(TBrCustomReportAttribute.EmailAttachment) & 1) != 0)
+                    if ((customReport.Attributes.GetAttributeValue<int>(TBrCustomReportAttribute.emailreportcontenttype) & 1) != 0)
                     {
                         nExts |= 1;
                     }
                     
-                    if ((customReport.Attributes.GetAttributeValue<int>(TBrCustomReportAttribute.EmailAttachment) & 2) != 0)
+                    if ((customReport.Attributes.GetAttributeValue<int>(TBrCustomReportAttribute.emailreportcontenttype) & 2) != 0)
                     {
                         nExts |= 2;
                     }
 
-                    reportForm.EmailReport(toAddress, strSubject, strBody, nExts, customReport.Attributes.GetAttributeValue<Boolean>(TBrCustomReportAttribute.EmailZipped));
+                    reportForm.EmailReport(toAddress, strSubject, strBody, nExts, customReport.Attributes.GetAttributeValue<Boolean>(TBrCustomReportAttribute.emailreportzipyesno));
                 }
             }
             catch (Exception)
@@ -95,30 +95,30 @@ namespace PriveTec.BrHtmGen
             String strFileType = "";
             String strReportURL = "";
 
-            if (customReport.Attributes.GetAttributeValue<Boolean>(TBrCustomReportAttribute.EmailNotify) == false) return;
+            if (customReport.Attributes.GetAttributeValue<Boolean>(TBrCustomReportAttribute.notifyyesno) == false) return;
             
             // An output type not listed here leaves the extension empty, so the link ends in
             // "name.".
-            switch (customReport.Attributes.GetAttributeValue<TExportType>(TBrCustomReportAttribute.ExportOutput))
+            switch (customReport.Attributes.GetAttributeValue<TExportType>(TBrCustomReportAttribute.exporttype))
             {
-                case TExportType.etText:
+                case TExportType.html:
                     strFileType = "html";
                     break;
-                case TExportType.etXLS:
+                case TExportType.csv:
                     strFileType = "csv";
                     break;
-                case TExportType.etMap:
+                case TExportType.image:
                     strFileType = "gif";
                     break;
             }
 
             // Without the hyperlink option an empty link is sent.
-            if (customReport.Attributes.GetAttributeValue<Boolean>(TBrCustomReportAttribute.IncludeHyperlink))
-                strReportURL = BrGlobalVariables.GetOptionsData().GetMappedWebPath(customReport.Attributes.GetAttributeValue<String>(TBrCustomReportAttribute.ExportPath)) + "/" +
-                   customReport.Attributes.GetAttributeValue<String>(TBrCustomReportAttribute.Name) + "." + strFileType;
+            if (customReport.Attributes.GetAttributeValue<Boolean>(TBrCustomReportAttribute.notifyurlyesno))
+                strReportURL = BrGlobalVariables.GetOptionsData().GetMappedWebPath(customReport.Attributes.GetAttributeValue<String>(TBrCustomReportAttribute.reportlocation)) + "/" +
+                   customReport.Attributes.GetAttributeValue<String>(TBrCustomReportAttribute.reportname) + "." + strFileType;
 
             ReportEmailHandler.EmailReportNotification(customReport, reportForm,
-                customReport.Attributes.GetAttributeValue<String>(TBrCustomReportAttribute.EmailAddress), strReportURL);
+                customReport.Attributes.GetAttributeValue<String>(TBrCustomReportAttribute.notifyaddress), strReportURL);
         }
 
     }

@@ -74,10 +74,10 @@ namespace PriveTec.BrHtmGen
          // The report model to init cell parameters
          IBrQueryCriteriaSet criteria = (IBrQueryCriteriaSet)customReport.Criteria;
 
-         customReportCriteria.AddCriteria( TBrQueryCriteriaCode.cPageUrl, uc_strDetailPhp, false );
-         customReportCriteria.AddCriteria( TBrQueryCriteriaCode.cContextReportId, sharedReportId.ToString(), false );
-         customReportCriteria.AddCriteria( TBrQueryCriteriaCode.cContextTextId, sfDetailPage.ToString(), false );
-         customReportCriteria.AddCriteria( TBrQueryCriteriaCode.cContextMoreData, pageCount, false );
+         customReportCriteria.AddCriteria( TBrQueryCriteriaCode.SfDetailAppUrl, uc_strDetailPhp, false );
+         customReportCriteria.AddCriteria( TBrQueryCriteriaCode.SharedReportId, sharedReportId.ToString(), false );
+         customReportCriteria.AddCriteria( TBrQueryCriteriaCode.SfDetailPageIndex, sfDetailPage.ToString(), false );
+         customReportCriteria.AddCriteria( TBrQueryCriteriaCode.SfDetailPageCount, pageCount, false );
          // These flags are checked on the criteria set before the additions below, so they only
          // reflect values the loaded report already held.
          if ( criteria.HasValue( TBrQueryCriteriaCode.cContextSiteData ) )
@@ -103,22 +103,22 @@ namespace PriveTec.BrHtmGen
 
          // End-time SLA is the default focus. A serverid argument switches it to server-target
          // focus.
-         TBrSfDetailPageType templateType = TBrSfDetailPageType.EndTimeSla;
+         TBrSfDetailPageType templateType = TBrSfDetailPageType.Details;
          if ( !string.IsNullOrEmpty( serverId ) ) // LEGACY_TEMPLATE FLAG SERVER
          {
             // Server target, host focused
-            customReportCriteria.AddCriteria( TBrQueryCriteriaCode.cOptionQueryServerId, serverId, false );
-            templateType = TBrSfDetailPageType.ServerTargetSla;
+            customReportCriteria.AddCriteria( TBrQueryCriteriaCode.DrillDownServer, serverId, false );
+            templateType = TBrSfDetailPageType.Server;
          }
 
-         TSfDetailLevel detailData = TSfDetailLevel.cHostLevel;
+         TSfDetailLevel detailData = TSfDetailLevel.Level1;
          string groupBy = details.GetValue(uc_strArgGroupBy, "");
          // A dot in groupby marks job-level detail, and only the part before the first dot is kept
          // as the group id. For example, "7.3" gives group "7" at job level.
          if ( groupBy.Contains(".") )
          {
             groupBy = groupBy.BeforeFirst(".");
-            detailData = TSfDetailLevel.cJobLevel;
+            detailData = TSfDetailLevel.Level3;
          }
 
          // Server target, target focused
@@ -127,11 +127,11 @@ namespace PriveTec.BrHtmGen
          if ( !string.IsNullOrEmpty( backupId ) ) // LEGACY_TEMPLATE FLAG BACKUPID
          {
             // Host target, job focused
-            customReportCriteria.AddCriteria( TBrQueryCriteriaCode.cOptionQueryBackupid, backupId, false );
+            customReportCriteria.AddCriteria( TBrQueryCriteriaCode.DetailBackupId, backupId, false );
          }
          if ( !string.IsNullOrEmpty( jobCount ) )
          {
-            customReportCriteria.AddCriteria( TBrQueryCriteriaCode.cOptionQueryJobCount, jobCount, false );
+            customReportCriteria.AddCriteria( TBrQueryCriteriaCode.SfDetailJobCount, jobCount, false );
          }
          if ( jobFocus )  // LEGACY_TEMPLATE FLAG MRJOBID   
          {
@@ -145,7 +145,7 @@ namespace PriveTec.BrHtmGen
             if ( !string.IsNullOrEmpty( targetId ) ) // LEGACY_TEMPLATE FLAG TARGETID
             {
                // Host target, target focused
-               customReportCriteria.AddCriteria( TBrQueryCriteriaCode.cOptionQueryTargetid, targetId, false ); // write targetids
+               customReportCriteria.AddCriteria( TBrQueryCriteriaCode.DetailTargetIds, targetId, false ); // write targetids
             }
             bool slaDetails = false;
             try
@@ -153,7 +153,7 @@ namespace PriveTec.BrHtmGen
                // Character 1 of issues is read for non-final SLA and character 2 for final SLA. A
                // string that is too short throws, the catch swallows it, and slaDetails stays
                // false.
-               slaDetails = ( detailData != TSfDetailLevel.cHostLevel ) && !string.IsNullOrEmpty( targetId ) && ( 
+               slaDetails = ( detailData != TSfDetailLevel.Level1 ) && !string.IsNullOrEmpty( targetId ) && ( 
                               ( finalSla != "y" && issues[ 1 ] == '1' ) || ( finalSla == "y" && issues[ 2 ] == '1' ) );
             }
             catch { }
@@ -170,13 +170,13 @@ namespace PriveTec.BrHtmGen
             // Avoid QueryBE focus data errors under server and host focus
             if ( pageCount == "1" )
             {
-               detailData = TSfDetailLevel.cHostLevel;
+               detailData = TSfDetailLevel.Level1;
             }
          }
          // Focus type and band level go out as the integer values of their enums, so any
          // renumbering of those enums changes what is stored.
-         customReportCriteria.AddCriteria( TBrQueryCriteriaCode.cContextFocusType, ((int)templateType).ToString(), false );
-         customReportCriteria.AddCriteria( TBrQueryCriteriaCode.cContextBandLevel, ((int)detailData).ToString(), false );
+         customReportCriteria.AddCriteria( TBrQueryCriteriaCode.SfDetailPageType, ((int)templateType).ToString(), false );
+         customReportCriteria.AddCriteria( TBrQueryCriteriaCode.SfDetailLevel, ((int)detailData).ToString(), false );
          // Now write the start/end times
          Date dateVal = Date.UtcNow;
          // The date is read as YYYYMMDD from the first eight characters. Any parse failure falls
@@ -195,7 +195,7 @@ namespace PriveTec.BrHtmGen
                dateVal = Date.UtcNow;
             }
          }
-         int dayStartsAt = BrGlobalVariables.GetOptionValue<int>( TBrOptionCode.cOptionMiscDayStartsAt );
+         int dayStartsAt = BrGlobalVariables.GetOptionValue<int>( TBrOptionCode.DateBoundaryHour );
          // Without issues, the window is exactly one calendar day from midnight of the date, and
          // the configured day start is ignored.
          if ( string.IsNullOrEmpty( issues ) ) // LEGACY_TEMPLATE FLAG issues.
@@ -203,8 +203,8 @@ namespace PriveTec.BrHtmGen
             // For server focus or host focus (show all data ignore any time selection in the date report)...
             DateTime startTime = dateVal.ToDateTime();
             DateTime endTime = dateVal.ToDateTime().AddDays( 1 );
-            customReportCriteria.AddCriteria( TBrQueryCriteriaCode.cContextStartDateTime, startTime.UTCDateTimeToSQLString(), false );
-            customReportCriteria.AddCriteria( TBrQueryCriteriaCode.cContextEndDateTime, endTime.UTCDateTimeToSQLString(), false );
+            customReportCriteria.AddCriteria( TBrQueryCriteriaCode.ReportFromDate, startTime.UTCDateTimeToSQLString(), false );
+            customReportCriteria.AddCriteria( TBrQueryCriteriaCode.ReportToDate, endTime.UTCDateTimeToSQLString(), false );
          }
          else
          {
@@ -250,30 +250,30 @@ namespace PriveTec.BrHtmGen
             IBcTimeZone timeZone = TBcTimeZones.GetInstance().Default;
             // A time-zone attribute of 0 keeps the default zone. Only a zone other than the
             // default causes the local start and end times to be converted to UTC.
-            int timeZoneId = customReport.Attributes.GetAttributeValue<int>(TBrCustomReportAttribute.TimeZone);
+            int timeZoneId = customReport.Attributes.GetAttributeValue<int>(TBrCustomReportAttribute.timezone_id);
             if (timeZoneId != 0)
             {
                timeZone = BrGlobalVariables.TimeZones.GetTimeZoneById(timeZoneId);
             }
             if (timeZone.Equals(TBcTimeZones.GetInstance().Default))
             {
-               customReportCriteria.AddCriteria(TBrQueryCriteriaCode.cContextStartDateTime,
+               customReportCriteria.AddCriteria(TBrQueryCriteriaCode.ReportFromDate,
                        startTime.UTCDateTimeToSQLString(), false);
-               customReportCriteria.AddCriteria(TBrQueryCriteriaCode.cContextEndDateTime,
+               customReportCriteria.AddCriteria(TBrQueryCriteriaCode.ReportToDate,
                        endTime.UTCDateTimeToSQLString(), false);
             }
             else
             {
                // Convert this time to UTC time.
-               customReportCriteria.AddCriteria(TBrQueryCriteriaCode.cContextStartDateTime,
+               customReportCriteria.AddCriteria(TBrQueryCriteriaCode.ReportFromDate,
                        timeZone.ConvertTimeToUtc(startTime).UTCDateTimeToSQLString(),
                        false);
-               customReportCriteria.AddCriteria(TBrQueryCriteriaCode.cContextEndDateTime,
+               customReportCriteria.AddCriteria(TBrQueryCriteriaCode.ReportToDate,
                        timeZone.ConvertTimeToUtc(endTime).UTCDateTimeToSQLString(),
                        false);
             }
          }
-         customReportCriteria.AddCriteria( TBrQueryCriteriaCode.cContextDayStartsAt, dayStartsAt.ToString(), false );
+         customReportCriteria.AddCriteria( TBrQueryCriteriaCode.SfDetailDateBoundary, dayStartsAt.ToString(), false );
       }
 
       /// <summary>
@@ -286,7 +286,7 @@ namespace PriveTec.BrHtmGen
 
          // Create the report form with the single-iteration report criteria
          TBrBaseReportForm legacyReportForm = TBcReportCreator.NewReport( owner,
-            TBrReportCode.LegacySfDetail, customReport );
+            TBrReportCode.SFDetailPages, customReport );
          legacyReportForm.SetCustomReport( customReport );
          // Initialize the report criteria
          legacyReportForm.UpdateQueryCriteria( customReport.Criteria );
@@ -297,7 +297,7 @@ namespace PriveTec.BrHtmGen
          legacyReportForm.UpdateReport(new TReportUpdate[] {TReportUpdate.quantitativedata});
 
          // Export the iteration report to the database
-         (legacyReportForm as ILegacyExportableReport).ExportReport(sharedReportId, customReport.Attributes.GetAttributeValue<string>(TBrCustomReportAttribute.ReportName));
+         (legacyReportForm as ILegacyExportableReport).ExportReport(sharedReportId, customReport.Attributes.GetAttributeValue<string>(TBrCustomReportAttribute.reportname));
          // Close is called only when the export returns. An exception here propagates without
          // closing the form.
          legacyReportForm.Close();

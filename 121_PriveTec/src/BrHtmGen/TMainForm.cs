@@ -31,7 +31,7 @@ namespace PriveTec.BrHtmGen
       private TBrBaseReportForm CreateReportForm( IBrCustomReportItem customReport )
       {
          // Create the report form with the single-iteration report criteria
-         TBrReportCode reportType = customReport.Attributes.GetAttributeValue<TBrReportCode>( TBrCustomReportAttribute.ReportType );
+         TBrReportCode reportType = customReport.Attributes.GetAttributeValue<TBrReportCode>( TBrCustomReportAttribute.reporttype );
          TBrBaseReportForm reportForm = TBcReportCreator.NewReport( this, reportType, customReport );
          if (reportForm == null)
          {
@@ -63,12 +63,12 @@ namespace PriveTec.BrHtmGen
          customReport = GetCustomReport(customReportName);
 
          // Determine if a custom report is set for export
-         if ( customReport.Attributes.GetAttributeValue<TExportType>( TBrCustomReportAttribute.ExportType ) != TExportType.None )
+         if ( customReport.Attributes.GetAttributeValue<TExportType>( TBrCustomReportAttribute.exporttype ) != TExportType.disabled )
          {
             try
             {
                Logger.LogInfo( string.Format( "Exporting report \"{0}\" to {1}", customReportName,
-                  customReport.Attributes.GetAttributeValue<string>( TBrCustomReportAttribute.ExportFile ) ) );
+                  customReport.Attributes.GetAttributeValue<string>( TBrCustomReportAttribute.reportlocation ) ) );
 
                reportForm = CreateReportForm( customReport );
                try
@@ -81,10 +81,10 @@ namespace PriveTec.BrHtmGen
                   // Report file export is not corresponding to emailing
                   // emailing is applicable to specific shared report id
                   // only report templates are considered here ommit building URL...
-                  if ( customReport.Attributes.GetAttributeValue<bool>( TBrCustomReportAttribute.Email ) )
+                  if ( customReport.Attributes.GetAttributeValue<bool>( TBrCustomReportAttribute.notifyyesno ) )
                   {
                      // Report generator manager will send email
-                     if ( ( !( customReport.Criteria as IBrQueryCriteriaSet ).HasValue( TBrQueryCriteriaCode.cOptionMiscEmailOnlyOnFailure ) ||
+                     if ( ( !( customReport.Criteria as IBrQueryCriteriaSet ).HasValue( TBrQueryCriteriaCode.SfOnlyNotifyOnError ) ||
                               customReportForm.HasFailure() ) )
                      {
                         Logger.LogInfo( string.Format( "Email notification for file export being sent for \"{0}\"", customReportName ) );
@@ -108,7 +108,7 @@ namespace PriveTec.BrHtmGen
          }
 
          // determine if number of days to generate iterations for 
-         int numDaysOfNoAccess = BrGlobalVariables.GetOptionValue<int>(TBrOptionCode.cOptionMiscNumberOfDaysOfNoAccessBeforeStopping);
+         int numDaysOfNoAccess = BrGlobalVariables.GetOptionValue<int>(TBrOptionCode.RetentionQualifiedIterationDays);
          Logger.LogInfo(string.Format("Allowing {0} days of non-access before stopping generation.", numDaysOfNoAccess));
 
          // Only iterations accessed within the configured number of days are regenerated.
@@ -116,7 +116,7 @@ namespace PriveTec.BrHtmGen
          if (sharedReportIds.Count() > 0)
          {
             // Check for optimization...
-            bool bOptimizeTemplateExport = BrGlobalVariables.GetOptionValue<bool>( TBrOptionCode.cOptionMiscOptimizeTemplateExport );
+            bool bOptimizeTemplateExport = BrGlobalVariables.GetOptionValue<bool>( TBrOptionCode.ReportGenEnableOptimization );
 
             DateTime startTime = DateTime.Now;
             // Allow the report to be generated
@@ -172,21 +172,21 @@ namespace PriveTec.BrHtmGen
                fTime = DateTime.Now;
                Logger.LogInfo(string.Format("Iteration (id {0}): Objects creating complete in {1}.", sharedReportId, ( fTime - cTime ).ToLoggingText()));
                Logger.LogInfo(string.Format("Generating web report (id: {0}, name: \"{1}\")", sharedReportId,
-                                            customReport.Attributes.GetAttributeValue<string>( TBrCustomReportAttribute.ReportName )));
+                                            customReport.Attributes.GetAttributeValue<string>( TBrCustomReportAttribute.reportname )));
 
                // Export the iteration report to the database
                TReportDatabaseExportHandler.ExportToDatabase( sharedReportId, customReportForm, customReport, true );
 
                Logger.LogInfo(string.Format("Successfully generated web report (id: {0}, name: \"{1}\")", sharedReportId,
-                                            customReport.Attributes.GetAttributeValue<string>( TBrCustomReportAttribute.ReportName )));
+                                            customReport.Attributes.GetAttributeValue<string>( TBrCustomReportAttribute.reportname )));
 
                // _generateWebViewEmails is set to false at startup, so this branch is not taken in
                // runs started through ModelReadyStartup.
-               if ( _generateWebViewEmails && customReport.Attributes.GetAttributeValue<bool>( TBrCustomReportAttribute.Email ) )
+               if ( _generateWebViewEmails && customReport.Attributes.GetAttributeValue<bool>( TBrCustomReportAttribute.notifyyesno ) )
                {
                   // Report generator manager will send email...
                   // Check criteria: reportgeneratormanager /EO(1): should email be sent only on errors ?? 
-                  if ( ( !( customReport.Criteria as IBrQueryCriteriaSet ).HasValue( TBrQueryCriteriaCode.cOptionMiscEmailOnlyOnFailure ) || customReportForm.HasFailure() ) )
+                  if ( ( !( customReport.Criteria as IBrQueryCriteriaSet ).HasValue( TBrQueryCriteriaCode.SfOnlyNotifyOnError ) || customReportForm.HasFailure() ) )
                   {
                      userEmailAddress = TBrSharedReportDbo.GetSharedReportDbo().GetSharedReportViewerAddress( sharedReportId );
                      // An empty viewer address skips the e-mail.
@@ -207,7 +207,7 @@ namespace PriveTec.BrHtmGen
          {
             // customReport stays null when loading it failed, so the log falls back to
             // "(unknown)".
-            string reportName = customReport == null ? "(unknown)" : customReport.Attributes.GetAttributeValue<string>( TBrCustomReportAttribute.ReportName );
+            string reportName = customReport == null ? "(unknown)" : customReport.Attributes.GetAttributeValue<string>( TBrCustomReportAttribute.reportname );
             Logger.LogError(
                string.Format( "Failed to generate web report (id: {0}, name: \"{1}\") - {2}", sharedReportId, reportName, error.Message ) );
             throw;
@@ -244,7 +244,7 @@ namespace PriveTec.BrHtmGen
          _generateWebViewEmails = false;
 
          // Check for optimization...
-         bool commandLineOptimizeTemplateExport = BrGlobalVariables.GetOptionValue<bool>( TBrOptionCode.cOptionMiscOptimizeTemplateExport );
+         bool commandLineOptimizeTemplateExport = BrGlobalVariables.GetOptionValue<bool>( TBrOptionCode.ReportGenEnableOptimization );
 
          // Progress notification is turned off whenever template export optimization is on.
          TBrModel.EnableProgressNotification = ! commandLineOptimizeTemplateExport;
@@ -253,8 +253,8 @@ namespace PriveTec.BrHtmGen
          {
             // Retrieve the max task count...
             int maxTaskCount = BrGlobalVariables.GetOptionValue< string, int >(
-                                 TBrOptionCode.cOptionMiscConcurrentIterationsAllowed,
-                                 BrGlobalVariables.GetOptionValue<string>(TBrOptionCode.cOptionThreadingMaxTaskPerCore) );
+                                 TBrOptionCode.ReportGenConcurIterationCount,
+                                 BrGlobalVariables.GetOptionValue<string>(TBrOptionCode.LocalHostName) );
 
             Logger.LogInfo( string.Format(
                               "Report generator is started\r\n  Optimization is turned ON\r\n  Concurrent iteration max count: {0}",
@@ -266,7 +266,7 @@ namespace PriveTec.BrHtmGen
          }
 
          // Disable modal dialogs for command-line options
-         if ( ! BrGlobalVariables.GetOptionValue<bool>(TBrOptionCode.cOptionMiscTesting) ) // avoid clobbering output with -mt
+         if ( ! BrGlobalVariables.GetOptionValue<bool>(TBrOptionCode.InteractiveMode) ) // avoid clobbering output with -mt
          {
             BrGlobalVariables.bDisableModalInput = true;
             BcWinGuiUtils.SetModalBypass( null );
@@ -274,7 +274,7 @@ namespace PriveTec.BrHtmGen
 
          // Read command line options related to a original target id (/OT)...
          // Command line option: reportname
-         string customReportName = BrGlobalVariables.GetOptionValue<string>(TBrOptionCode.cOptionQueryCustomReport);
+         string customReportName = BrGlobalVariables.GetOptionValue<string>(TBrOptionCode.ReportName);
          // The report-name, index and shared-report-id actions are independent, and several of
          // them can run in one invocation in this order.
          if (!string.IsNullOrEmpty(customReportName))
@@ -285,22 +285,22 @@ namespace PriveTec.BrHtmGen
 
 
          // Check if -cri will create report index
-         if ( BrGlobalVariables.GetOptionValue< bool >( TBrOptionCode.cOptionMiscCreateReportIndex ) )
+         if ( BrGlobalVariables.GetOptionValue< bool >( TBrOptionCode.ReportIndex ) )
          {
             Logger.LogInfo( "The purpose of running: to create report index" );
             CreateIndex( );
          }
 
          // Command line option: shared report id (sharedreportid)
-         int sharedReportId = BrGlobalVariables.GetOptionValue<int>( TBrOptionCode.cOptionMiscSharedReportId );
+         int sharedReportId = BrGlobalVariables.GetOptionValue<int>( TBrOptionCode.SharedReportId );
          // A value of -1 means no shared report id was given.
          if ( sharedReportId != -1 )
          {
             // Read command line options related to a regenerated report (/RG)...
             // Command line option: detail page id  (detailid)
-            int detailPageId = BrGlobalVariables.GetOptionValue< int >( TBrOptionCode.cOptionMiscDetailPageId );
+            int detailPageId = BrGlobalVariables.GetOptionValue< int >( TBrOptionCode.ReportDetailPage );
 
-            string userEmail = BrGlobalVariables.GetOptionValue< string >( TBrOptionCode.cOptionMiscUserEmail );
+            string userEmail = BrGlobalVariables.GetOptionValue< string >( TBrOptionCode.ReportNotifyAddress );
             // Any user e-mail other than "<administrator>" sends only a notification. The
             // drill-down and regenerate paths are reached only with "<administrator>".
             if ( userEmail != "<administrator>" )
@@ -313,7 +313,7 @@ namespace PriveTec.BrHtmGen
             else if ( detailPageId > -1 )
             {
                // Legacy drilldown
-               string drilldownString = BrGlobalVariables.GetOptionValue< string >( TBrOptionCode.cOptionMiscDrilldownString );
+               string drilldownString = BrGlobalVariables.GetOptionValue< string >( TBrOptionCode.ReportDetailParams );
                Logger.LogInfo( string.Format( "The purpose of running: to generate report detail page (drill down)\r\n  DetailPageId: {0}\r\n  DetailParams: {1}", detailPageId, drilldownString ) );
                GenerateDrilldown( sharedReportId, detailPageId, drilldownString );
             }

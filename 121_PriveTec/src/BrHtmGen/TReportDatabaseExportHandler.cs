@@ -24,7 +24,7 @@ namespace PriveTec.BrHtmGen
 
             setSupportedExports = exportableReport.GetSupportedExportTypes();
 
-            if (setSupportedExports.Contains(TExportType.etText))
+            if (setSupportedExports.Contains(TExportType.html))
             {
                 textStrings = exportableReport.ExportToHtml(false);
 
@@ -32,19 +32,19 @@ namespace PriveTec.BrHtmGen
                 // well.
                 if (textStrings == null) return;
 
-                TBrReportOutputDbo.SaveOutputText(_sharedReportId, TExportType.etText, textStrings);
+                TBrReportOutputDbo.SaveOutputText(_sharedReportId, TExportType.html, textStrings);
 
                 // The HTML copy is only written when there are lines and a web source path option
                 // is set. Each run writes to a new temp file name.
                 if (textStrings.Count > 0)
                 {
-                    String strOutputPath = BrGlobalVariables.GetOptionValue<String>(TBrOptionCode.m_number_webReportSrcPath);
+                    String strOutputPath = BrGlobalVariables.GetOptionValue<String>(TBrOptionCode.DebugFolder);
 
                     if (!String.IsNullOrWhiteSpace(strOutputPath))
                     {
-                        var reportName = customReport.Attributes.GetAttributeValue<String>(TBrCustomReportAttribute.Name);
+                        var reportName = customReport.Attributes.GetAttributeValue<String>(TBrCustomReportAttribute.reportname);
 
-                        using (StreamWriter streamWriter = new StreamWriter(Extensions.TempFileName(strOutputPath, "AltaVexReport", TExportType.etText.ToString()), false))
+                        using (StreamWriter streamWriter = new StreamWriter(Extensions.TempFileName(strOutputPath, "AltaVexReport", TExportType.html.ToString()), false))
                         {
                             streamWriter.WriteLine("<!DOCTYPE html>");
                             streamWriter.WriteLine("<html>");
@@ -65,14 +65,14 @@ namespace PriveTec.BrHtmGen
 
             }
 
-            if (setSupportedExports.Contains(TExportType.etXLS))
+            if (setSupportedExports.Contains(TExportType.csv))
             {
                 IStringList xlsStrings = exportableReport.ExportToCsv();
 
-                TBrReportOutputDbo.SaveOutputText(_sharedReportId, TExportType.etXLS, xlsStrings);
+                TBrReportOutputDbo.SaveOutputText(_sharedReportId, TExportType.csv, xlsStrings);
             }
 
-            if (setSupportedExports.Contains(TExportType.etMap))
+            if (setSupportedExports.Contains(TExportType.image))
             {
                 // The image is disposed even if saving it throws.
                 try

@@ -34,36 +34,36 @@ namespace PriveTec.BrHtmGen
 
         protected override void ExportReport(IBrExportableReport customReportForm, IBrCustomReportItem customReport)
         {
-            switch (customReport.Attributes.GetAttributeValue<TExportType>(TBrCustomReportAttribute.ExportOutput))
+            switch (customReport.Attributes.GetAttributeValue<TExportType>(TBrCustomReportAttribute.exporttype))
             {
-                case TExportType.etText:
+                case TExportType.html:
                     // true marks a file export, which the form can use to lift display limits.
                     SaveText(customReportForm.ExportToHtml(true));
                     break;
-                case TExportType.etXLS:
+                case TExportType.csv:
                     SaveText(customReportForm.ExportToCsv());
                     break;
                 // GIF has a file name in SetCustomReport but no writer here, so it throws.
                 default:
-                    throw new Exception(string.Format("ExporterTemplate.ExportReport: unknown type {0}", customReport.Attributes.GetAttributeValue<TExportType>(TBrCustomReportAttribute.ExportOutput)));
+                    throw new Exception(string.Format("ExporterTemplate.ExportReport: unknown type {0}", customReport.Attributes.GetAttributeValue<TExportType>(TBrCustomReportAttribute.exporttype)));
             }
         }
 
         public void SetCustomReport(IBrCustomReportItem customReport)
         {
-            _directoryLocation = customReport.Attributes.GetAttributeValue<String>(TBrCustomReportAttribute.ExportPath);
+            _directoryLocation = customReport.Attributes.GetAttributeValue<String>(TBrCustomReportAttribute.reportlocation);
 
-            StringBuilder strBuild = new StringBuilder(customReport.Attributes.GetAttributeValue<String>(TBrCustomReportAttribute.Name));
+            StringBuilder strBuild = new StringBuilder(customReport.Attributes.GetAttributeValue<String>(TBrCustomReportAttribute.reportname));
 
-            switch (customReport.Attributes.GetAttributeValue<TExportType>(TBrCustomReportAttribute.ExportOutput))
+            switch (customReport.Attributes.GetAttributeValue<TExportType>(TBrCustomReportAttribute.exporttype))
             {
-                case TExportType.etText:
+                case TExportType.html:
                     strBuild.Append(".html");
                     break;
-                case TExportType.etXLS:
+                case TExportType.csv:
                     strBuild.Append(".csv");
                     break;
-                case TExportType.etMap:
+                case TExportType.image:
                     strBuild.Append(".gif");
                     break;
             }

@@ -170,7 +170,7 @@ namespace PriveTec.BrHtmGen
 
                     Logger.LogInfo(string.Format("Successfully generated web report (id: {0}, name: \"{1}\")", 
                         moReportIteration.Id, 
-                        moReportIteration.CustomReport.Attributes.GetAttributeValue<string>(TBrCustomReportAttribute.Name)));
+                        moReportIteration.CustomReport.Attributes.GetAttributeValue<string>(TBrCustomReportAttribute.reportname)));
 
                     liReportIterationSet.RemoveAt(i);
                     moReportIteration = Extensions.DisposeObject(moReportIteration);
@@ -180,7 +180,7 @@ namespace PriveTec.BrHtmGen
 
             // The web report thread count falls back to the alarm notify thread count. A value of
             // 0 means nothing is ever added, so the loop never ends.
-            nReportIterationSetMaxSize = BrGlobalVariables.GetOptionsData().FindOptionValue<String, Int32>(TBrOptionCode.m_number_webReportThreads, BrGlobalVariables.GetOptionValue<String>(TBrOptionCode.m_number_alarmNotifyThreads));
+            nReportIterationSetMaxSize = BrGlobalVariables.GetOptionsData().FindOptionValue<String, Int32>(TBrOptionCode.MaxSchedReportThreads, BrGlobalVariables.GetOptionValue<String>(TBrOptionCode.LocalHostName));
 
             while (liReportIterationSet.Count > 0 || nIndex < FIterations.Count)
             {

@@ -1,0 +1,11 @@
+using AlvaNix.Common;
+
+namespace AlvaNix.BrData
+{
+/// <summary>
+/// The server messages a detail report has read.
+/// </summary>
+public interface IBrSfServerMessageCache : IUnknown
+{
+}
+}

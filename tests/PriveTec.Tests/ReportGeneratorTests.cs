@@ -1,0 +1,62 @@
+using System;
+using System.IO;
+using Xunit;
+
+namespace PriveTec.Tests
+{
+    public class ReportGeneratorTests
+    {
+        // The job: PriveTec.exe -ReportName:X reads the custom report from the database, runs its SQL,
+        // exports it to <reportlocation>/<name>.html, mails the notification, and regenerates the
+        // report's web iteration into zreportoutputtext.
+        [Fact]
+        public void GeneratesExportsAndMailsACustomReport()
+        {
+            string name = "Daily " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (var run = new ReportGeneratorRun())
+            {
+                int reportId = Convert.ToInt32(ReportGeneratorRun.Exec(
+                    "INSERT INTO zcustomreports (reportstartdatetime, reportenddatetime, reportname, reporttype, exporttype, reportlocation, " +
+                    "notifyaddress, notifysubject, notifyyesno, notifyurlyesno, usersqlyesnoflag, usersql, querycriteriaset_id, emailreportcontenttype, " +
+                    "emailreportzipyesno, timezone_id) VALUES ('2026-01-01', '2026-01-02', @name, 20, 'html', @location, 'ops@example.com', " +
+                    "'Report $report_name', 1, 0, 1, 'SELECT ''alpha'' AS name, 42 AS size', 0, 0, 0, 0); SELECT LAST_INSERT_ID();",
+                    ("@name", name), ("@location", run.ExportFolder + "/")));
+                int sharedReportId = Convert.ToInt32(ReportGeneratorRun.Exec(
+                    "INSERT INTO zsharedreport (report_id, reportstartdatetime, reportenddatetime, daterangetype, lastaccessdatetime) " +
+                    "VALUES (@report, '2026-01-01', '2026-01-02', 'Fixed', UTC_TIMESTAMP()); SELECT LAST_INSERT_ID();", ("@report", reportId)));
+                try
+                {
+                    var (exitCode, output) = run.Run("\"-ReportName:" + name + "\"");
+
+                    Assert.True(exitCode == 0, output);
+                    Assert.Contains("alpha", File.ReadAllText(Path.Combine(run.ExportFolder, name + ".html")));
+                    string mail = Assert.Single(run.Mails);
+                    Assert.Contains("To: ops@example.com", mail);
+                    Assert.Contains("Subject: Report " + name, mail);
+                    Assert.Contains("alpha", Convert.ToString(ReportGeneratorRun.Exec(
+                        "SELECT reporttext FROM zreportoutputtext WHERE sharedreport_id = @id AND filetype = 'html'", ("@id", sharedReportId))));
+                }
+                finally
+                {
+                    ReportGeneratorRun.Exec("DELETE FROM zreportoutputtext WHERE sharedreport_id = @id", ("@id", sharedReportId));
+                    ReportGeneratorRun.Exec("DELETE FROM zsharedreport WHERE sharedreport_id = @id", ("@id", sharedReportId));
+                    ReportGeneratorRun.Exec("DELETE FROM zcustomreports WHERE report_id = @id", ("@id", reportId));
+                }
+            }
+        }
+
+        // A report name the database does not hold ends the run with "###ERROR: ..." and exit code 1.
+        [Fact]
+        public void UnknownReportEndsWithExitCodeOne()
+        {
+            using (var run = new ReportGeneratorRun())
+            {
+                var (exitCode, output) = run.Run("-ReportName:NoSuchReport");
+
+                Assert.Equal(1, exitCode);
+                Assert.Contains("###ERROR: TBrCustomReportDbo.GetCustomReport: report NoSuchReport not in database", output);
+                Assert.Empty(run.Mails);
+            }
+        }
+    }
+}
