@@ -1,0 +1,1 @@
+<%@ Control Language="C#" AutoEventWireup="true" CodeBehind="EmptySpace.ascx.cs" Inherits="TormeVan.Controls.EmptySpace" %>

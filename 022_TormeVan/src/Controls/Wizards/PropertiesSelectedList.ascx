@@ -1,0 +1,2 @@
+<%@ Control Language="C#" AutoEventWireup="true" CodeBehind="PropertiesSelectedList.ascx.cs" Inherits="TormeVan.Controls.Wizards.PropertiesSelectedList" %>
+<asp:Table ID="SelectedItemsTable" runat="server" />

@@ -1,0 +1,8 @@
+<%@ Control Language="C#" AutoEventWireup="true" CodeBehind="SecuritySettings.cs" Inherits="TormeVan.Controls.Wizards.SecuritySettings" %>
+<div id="divEncryption" runat="server"></div>
+<asp:Label ID="lblEncryptionKeyTab" runat="server" />
+<asp:Literal ID="lblEncryptionKey" runat="server" />
+<asp:TextBox ID="txtEncryptionKey" runat="server" />
+<asp:Literal ID="lblConfirmEncryptionKey" runat="server" />
+<asp:TextBox ID="txtConfirmEncryptionKey" runat="server" />
+<asp:Label ID="lblEncryptionKeyError" runat="server" />

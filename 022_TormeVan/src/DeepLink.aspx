@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="DeepLink.aspx.cs" Inherits="TormeVan.DeepLink" %>

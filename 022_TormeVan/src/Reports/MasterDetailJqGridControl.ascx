@@ -1,0 +1,2 @@
+<%@ Control Language="C#" AutoEventWireup="true" CodeBehind="MasterDetailJqGridControl.ascx.cs" Inherits="TormeVan.Reports.MasterDetailJqGridControl" %>
+<div id="LoadReportOptions" runat="server"></div>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="SelrifenResolve.aspx.cs" Inherits="TormeVan.SelrifenResolve" %>
