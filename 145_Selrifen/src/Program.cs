@@ -44,6 +44,8 @@ builder.Services.AddScoped<ISqlServerSettingsRepository, SqlServerSettingsReposi
 
 var app = builder.Build();
 
+Selrifen.WebApi.Services.AppServerClient.Configure(app.Configuration);
+
 app.UseMiddleware<ErrorHandlingMiddleware>();
 app.UseMiddleware<HttpLoggingMiddleware>();
 app.UseTelemetryMiddleware();

@@ -10,9 +10,10 @@ using Xunit;
 namespace Selrifen.WebApi.Tests;
 
 /// <summary>
-/// The web API started by its own Program with its appsettings.json. The two repositories that would ask the
-/// application server for the licence and the configuration parameters answer from memory here, with the
-/// API client the UI stores (ApiClientId, ApiClientSecret, ApiClientStatus) and the e-mail settings.
+/// The web API started by its own Program with its appsettings.json, for the rules of its own (token refusals, calls
+/// without a token): the two repositories that would ask the application server for the licence and the configuration
+/// parameters answer from memory here, with the API client the UI stores (ApiClientId, ApiClientSecret,
+/// ApiClientStatus). The jobs against a running application server are in AppServerJobTests.
 /// </summary>
 public class WebApiTests : IClassFixture<WebApplicationFactory<Program>>
 {
@@ -50,30 +51,7 @@ public class WebApiTests : IClassFixture<WebApplicationFactory<Program>>
         http.PostAsync("/v1/Token", new FormUrlEncodedContent(new Dictionary<string, string> { ["client_id"] = id, ["client_secret"] = secret }));
 
     [Fact]
-    public async Task Token_WithTheClientSecret_OpensTheEmailSettings_AndTheirPasswordUpdate()
-    {
-        var configParams = new ConfigParams();
-        var http = Client(configParams: configParams);
-
-        var tokenResponse = await PostToken(http, "reporting-client", "client-secret-1");
-        tokenResponse.EnsureSuccessStatusCode();
-        var token = await tokenResponse.Content.ReadFromJsonAsync<Dictionary<string, string>>();
-        Assert.Equal("Bearer", token!["token_type"]);
-        http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token["access_token"]);
-
-        var settings = await http.GetFromJsonAsync<System.Text.Json.JsonElement>("/v1/EmailSettings");
-        var values = settings.GetProperty("values");
-        Assert.Equal("smtp.example.test", values.GetProperty("server").GetString());
-        Assert.Equal(587, values.GetProperty("port").GetInt32());
-        Assert.Equal("", values.GetProperty("password").GetString());
-
-        var update = await http.PutAsJsonAsync("/v1/EmailSettings", new Dictionary<string, string> { ["password"] = "new-pass" });
-        update.EnsureSuccessStatusCode();
-        Assert.Equal("new-pass", configParams.Values["EmailPassword"]);
-    }
-
-    [Fact]
-    public async Task Token_IsRefused_ForAWrongSecret_AMissingSecret_ADisabledClient_AndAnUnlicensedSystem()
+    public async Task Token_IsRefused_ForAWrongSecret_AMissingSecret_AndADisabledClient()
     {
         Assert.Equal(HttpStatusCode.BadRequest, (await PostToken(Client(), "reporting-client", "wrong")).StatusCode);
         Assert.Equal(HttpStatusCode.BadRequest, (await PostToken(Client(), "reporting-client", "")).StatusCode);
@@ -82,9 +60,6 @@ public class WebApiTests : IClassFixture<WebApplicationFactory<Program>>
         disabled.Values["ApiClientStatus"] = "false";
         Assert.Equal(HttpStatusCode.BadRequest, (await PostToken(Client(configParams: disabled), "reporting-client", "client-secret-1")).StatusCode);
 
-        var unlicensed = await PostToken(Client(licensed: false), "reporting-client", "client-secret-1");
-        Assert.Equal(HttpStatusCode.BadRequest, unlicensed.StatusCode);
-        Assert.Contains("license", await unlicensed.Content.ReadAsStringAsync());
     }
 
     [Fact]

@@ -1,36 +1,85 @@
 // Members of the Server1 data and message types that this project's callers read or set, written from those
-// callers (controllers, Bll, Dal, DUS module).
+// callers (controllers, Bll, Dal, DUS module). The server writes its types with the DataContractSerializer: each
+// in the namespace of its CLR namespace (http://schemas.datacontract.org/2004/07/<namespace>), members in it.
+#nullable disable
 namespace AppServerReference {
     using System.ServiceModel;
     using System.Xml.Linq;
 
+    [System.Xml.Serialization.XmlType(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
     public partial class Server {
         public int? Id { get; set; }
         public int? ProductId { get; set; }
         public string FqName { get; set; }
     }
 
+    [System.Xml.Serialization.XmlType(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
     public partial class BackupProduct {
         public int ProductId { get; set; }
         public string ProductName { get; set; }
         public string PropertiesSchema { get; set; }
     }
 
+    // Members in the order the server's serializer reads them (by name).
+    [System.Xml.Serialization.XmlType(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
+    public partial class SupportTicket {
+        [System.Xml.Serialization.XmlElement(IsNullable = true, Order = 0)] public string Description { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true, Order = 1)] public string FileList { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true, Order = 2)] public int? Id { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true, Order = 3)] public string IssueDateString { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true, Order = 4)] public System.DateTime? IssueDateTime { get; set; }
+        [System.Xml.Serialization.XmlElement(Order = 5)] public byte IssueSeverity { get; set; }
+        [System.Xml.Serialization.XmlElement(Order = 6)] public byte IssueStatus { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true, Order = 7)] public string IssueTimeString { get; set; }
+        [System.Xml.Serialization.XmlElement(Order = 8)] public byte IssueType { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true, Order = 9)] public string Subject { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true, Order = 10)] public string SupportTicketLink { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true, Order = 11)] public string SupportTicketNumber { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true, Order = 12)] public string SupportUserName { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true, Order = 13)] public string UserSid { get; set; }
+    }
+
+    [System.Xml.Serialization.XmlType(Namespace = "http://schemas.datacontract.org/2004/07/Entities.AwsMetering")]
+    public partial class AwsMeteringStatus {
+        [System.Xml.Serialization.XmlElement(IsNullable = true, Order = 0)] public int? ConsecutiveFailures { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true, Order = 1)] public string LicenseKey { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true, Order = 2)] public System.DateTime? StartDatetime { get; set; }
+    }
+
     public partial class Client {
         public int ID { get; set; }
     }
 
+    [System.Xml.Serialization.XmlType(Namespace = "http://schemas.datacontract.org/2004/07/AppServer.DataContracts")]
     public partial class ReportData {
         public ArrayOfXElement DataSet { get; set; }
     }
 
-    public partial class ArrayOfXElement {
+    /// <summary>The content of a DataSet as the server writes it (its schema, then its diffgram), element by element.</summary>
+    public partial class ArrayOfXElement : System.Xml.Serialization.IXmlSerializable {
         public System.Collections.Generic.List<XElement> Nodes { get; set; } = new();
+
+        public System.Xml.Schema.XmlSchema GetSchema() => null;
+
+        public void ReadXml(System.Xml.XmlReader reader) {
+            if (reader.IsEmptyElement) { reader.Read(); return; }
+            reader.ReadStartElement();
+            while (reader.NodeType != System.Xml.XmlNodeType.EndElement) {
+                if (reader.NodeType == System.Xml.XmlNodeType.Element) Nodes.Add((XElement)XNode.ReadFrom(reader));
+                else reader.Read();
+            }
+            reader.ReadEndElement();
+        }
+
+        public void WriteXml(System.Xml.XmlWriter writer) {
+            foreach (XElement node in Nodes) node.WriteTo(writer);
+        }
     }
 
+    [System.Xml.Serialization.XmlType(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
     public partial class ArrayOfKeyValueOfanyTypeanyTypeKeyValueOfanyTypeanyType {
-        public object Key { get; set; }
-        public object Value { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true, Order = 0)] public object Key { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true, Order = 1)] public object Value { get; set; }
     }
 
     public partial class ArrayOfKeyValueOfstringQueryCriteriaItemMIK_P8A7eKeyValueOfstringQueryCriteriaItemMIK_P8A7e {
@@ -126,5 +175,10 @@ namespace AppServerReference {
 
         private static System.ServiceModel.EndpointAddress GetEndpointAddress(EndpointConfiguration endpointConfiguration) =>
             Selrifen.WebApi.Services.AppServerClient.Address(endpointConfiguration);
+
+        static partial void ConfigureEndpoint(System.ServiceModel.Description.ServiceEndpoint serviceEndpoint, System.ServiceModel.Description.ClientCredentials clientCredentials);
+
+        static partial void ConfigureEndpoint(System.ServiceModel.Description.ServiceEndpoint serviceEndpoint, System.ServiceModel.Description.ClientCredentials clientCredentials) =>
+            serviceEndpoint.EndpointBehaviors.Add(new Selrifen.WebApi.Services.AppServerIdentity());
     }
 }

@@ -1507,8 +1507,10 @@ namespace AppServerReference {
     public partial class AddAnnotationRequest {
         [MessageBodyMember(Namespace = "", Order = 0)]
         public AppServerReference.Annotation annt;
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 1)]
         public int[] clientIds;
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 2)]
         public long[] backupIds;
     }
@@ -1617,8 +1619,10 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "AddServers", WrapperNamespace = "", IsWrapped = true)]
     public partial class AddServersRequest {
+        [XmlArrayItem("KeyValueOfanyTypeanyType", Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public ArrayOfKeyValueOfanyTypeanyTypeKeyValueOfanyTypeanyType[] serverPropTable;
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 1)]
         public Server[] servers;
     }
@@ -1675,6 +1679,7 @@ namespace AppServerReference {
     public partial class AddZonesRequest {
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int serverId;
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 1)]
         public string[] tenants;
     }
@@ -1685,6 +1690,7 @@ namespace AppServerReference {
         public int productId;
         [MessageBodyMember(Namespace = "", Order = 1)]
         public string serverName;
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 2)]
         public string[] tenants;
     }
@@ -1697,6 +1703,7 @@ namespace AppServerReference {
         public Zone[] zonesToInsert;
         [MessageBodyMember(Namespace = "", Order = 2)]
         public Zone[] zonesToUpdate;
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 3)]
         public int[] zonesToDelete;
     }
@@ -1705,6 +1712,7 @@ namespace AppServerReference {
     public partial class ApplyRulesOnClientsRequest {
         [MessageBodyMember(Namespace = "", Order = 0)]
         public string action;
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 1)]
         public int[] clientIds;
     }
@@ -1717,16 +1725,20 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "AssignReportSetsToRoles", WrapperNamespace = "", IsWrapped = true)]
     public partial class AssignReportSetsToRolesRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] roleIds;
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 1)]
         public int[] reportSetIds;
     }
 
     [MessageContract(WrapperName = "AssignSavedReportsToReportSets", WrapperNamespace = "", IsWrapped = true)]
     public partial class AssignSavedReportsToReportSetsRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] reportSetIds;
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 1)]
         public int[] savedReportIds;
     }
@@ -1743,6 +1755,7 @@ namespace AppServerReference {
     public partial class AssignUsersToRoleRequest {
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int roleId;
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 1)]
         public int[] userIds;
     }
@@ -1751,6 +1764,7 @@ namespace AppServerReference {
     public partial class AssignV20SavedReportToQualifierRequest {
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int qualifierId;
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 1)]
         public int[] savedReportIds;
     }
@@ -1759,14 +1773,17 @@ namespace AppServerReference {
     public partial class AssignV54SavedReportToQualifierRequest {
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int qualifierId;
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 1)]
         public int[] savedReportIds;
     }
 
     [MessageContract(WrapperName = "AssignV54SavedReportsToReportSets", WrapperNamespace = "", IsWrapped = true)]
     public partial class AssignV54SavedReportsToReportSetsRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] reportSetIds;
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 1)]
         public int[] savedReportIds;
     }
@@ -1807,12 +1824,14 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "CancelRequest", WrapperNamespace = "", IsWrapped = true)]
     public partial class CancelRequestRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] requestIds;
     }
 
     [MessageContract(WrapperName = "CheckServerConnectionStatus", WrapperNamespace = "", IsWrapped = true)]
     public partial class CheckServerConnectionStatusRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] requestIds;
     }
@@ -1821,6 +1840,7 @@ namespace AppServerReference {
     public partial class CollectLogCaptureRequest {
         [MessageBodyMember(Namespace = "", Order = 0)]
         public string commandType;
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 1)]
         public int[] serverIds;
     }
@@ -1851,18 +1871,21 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "DecommissionServer", WrapperNamespace = "", IsWrapped = true)]
     public partial class DecommissionServerRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] serverIds;
     }
 
     [MessageContract(WrapperName = "DeleteCustomReportTypes", WrapperNamespace = "", IsWrapped = true)]
     public partial class DeleteCustomReportTypesRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] customreporttype_ids;
     }
 
     [MessageContract(WrapperName = "DeleteEmailBlocs", WrapperNamespace = "", IsWrapped = true)]
     public partial class DeleteEmailBlocsRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] ids;
     }
@@ -1877,6 +1900,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "DeleteNonDomainUsers", WrapperNamespace = "", IsWrapped = true)]
     public partial class DeleteNonDomainUsersRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] userIds;
     }
@@ -1889,60 +1913,70 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "DeleteRuleGroup", WrapperNamespace = "", IsWrapped = true)]
     public partial class DeleteRuleGroupRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] groupIds;
     }
 
     [MessageContract(WrapperName = "DeleteRules", WrapperNamespace = "", IsWrapped = true)]
     public partial class DeleteRulesRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] ruleIds;
     }
 
     [MessageContract(WrapperName = "DeleteSavedReports", WrapperNamespace = "", IsWrapped = true)]
     public partial class DeleteSavedReportsRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] savedreport_ids;
     }
 
     [MessageContract(WrapperName = "DeleteServerGroups", WrapperNamespace = "", IsWrapped = true)]
     public partial class DeleteServerGroupsRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] groupIds;
     }
 
     [MessageContract(WrapperName = "DeleteServers", WrapperNamespace = "", IsWrapped = true)]
     public partial class DeleteServersRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] serverIds;
     }
 
     [MessageContract(WrapperName = "DeleteSocksRuleGroups", WrapperNamespace = "", IsWrapped = true)]
     public partial class DeleteSocksRuleGroupsRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] ids;
     }
 
     [MessageContract(WrapperName = "DeleteSocksRules", WrapperNamespace = "", IsWrapped = true)]
     public partial class DeleteSocksRulesRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] ids;
     }
 
     [MessageContract(WrapperName = "DeleteSocksServers", WrapperNamespace = "", IsWrapped = true)]
     public partial class DeleteSocksServersRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] id;
     }
 
     [MessageContract(WrapperName = "DeleteTags", WrapperNamespace = "", IsWrapped = true)]
     public partial class DeleteTagsRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] tagsToDelete;
     }
 
     [MessageContract(WrapperName = "DeleteTicketingInstances", WrapperNamespace = "", IsWrapped = true)]
     public partial class DeleteTicketingInstancesRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] ids;
     }
@@ -1959,20 +1993,24 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "DeleteZReportSet", WrapperNamespace = "", IsWrapped = true)]
     public partial class DeleteZReportSetRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] reportSetIds;
     }
 
     [MessageContract(WrapperName = "DeleteZRole", WrapperNamespace = "", IsWrapped = true)]
     public partial class DeleteZRoleRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] roleIds;
     }
 
     [MessageContract(WrapperName = "EditServers", WrapperNamespace = "", IsWrapped = true)]
     public partial class EditServersRequest {
+        [XmlArrayItem("KeyValueOfanyTypeanyType", Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public ArrayOfKeyValueOfanyTypeanyTypeKeyValueOfanyTypeanyType[] serverPropTable;
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 1)]
         public int[] servers;
     }
@@ -2225,6 +2263,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetAnnotationsByClientIdAndDateRange", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetAnnotationsByClientIdAndDateRangeRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] clientIds;
         [MessageBodyMember(Namespace = "", Order = 1)]
@@ -2267,12 +2306,14 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetBackupProductsByServerIds", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetBackupProductsByServerIdsRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] list;
     }
 
     [MessageContract(WrapperName = "GetBackupServerZoneAssignments", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetBackupServerZoneAssignmentsRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] serverIds;
     }
@@ -2303,12 +2344,14 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetClientsByClientIds", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetClientsByClientIdsRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public string[] clientIds;
     }
 
     [MessageContract(WrapperName = "GetClientsByClientNames", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetClientsByClientNamesRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public string[] clientNames;
     }
@@ -2395,6 +2438,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetConfigParams", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetConfigParamsRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public string[] paramNames;
         [MessageBodyMember(Namespace = "", Order = 1)]
@@ -2449,6 +2493,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetDUSListForProducts", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetDUSListForProductsRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] productIds;
     }
@@ -2551,6 +2596,7 @@ namespace AppServerReference {
     public partial class GetDuplicateServerNamesFromDBRequest {
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int productId;
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 1)]
         public string[] serverNames;
     }
@@ -2617,6 +2663,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetIgnoredClientRanges", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetIgnoredClientRangesRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] clientIds;
     }
@@ -2661,6 +2708,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetItemsAssignedToClients", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetItemsAssignedToClientsRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] clientIds;
     }
@@ -2821,6 +2869,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetRuleGroupsByIds", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetRuleGroupsByIdsRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] groupIds;
     }
@@ -2925,6 +2974,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetSelectedDebugFiles", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetSelectedDebugFilesRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public string[] debugFiles;
     }
@@ -2947,6 +2997,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetServerGroupsByIds", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetServerGroupsByIdsRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] groupIds;
     }
@@ -2957,6 +3008,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetServerPropertiesByServerIds", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetServerPropertiesByServerIdsRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] list;
     }
@@ -2973,6 +3025,7 @@ namespace AppServerReference {
     public partial class GetServerSchedulesByServerIdsRequest {
         [MessageBodyMember(Namespace = "", Order = 0)]
         public string commandType;
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 1)]
         public int[] serverIds;
     }
@@ -2993,6 +3046,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetServersByIds", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetServersByIdsRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] serverIds;
     }
@@ -3051,12 +3105,14 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetTargetRenamingRules", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetTargetRenamingRulesRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] clientIds;
     }
 
     [MessageContract(WrapperName = "GetTargetsByClientIds", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetTargetsByClientIdsRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] clientIds;
     }
@@ -3145,6 +3201,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetUsersBySIDS", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetUsersBySIDSRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public string[] sids;
     }
@@ -3221,6 +3278,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetZonesAssignedToClients", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetZonesAssignedToClientsRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] clientIds;
     }
@@ -3247,6 +3305,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "IgnoreClientMappings", WrapperNamespace = "", IsWrapped = true)]
     public partial class IgnoreClientMappingsRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] clientIds;
         [MessageBodyMember(Namespace = "", Order = 1)]
@@ -3255,6 +3314,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "IsPriceListAssigned", WrapperNamespace = "", IsWrapped = true)]
     public partial class IsPriceListAssignedRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] priceListIds;
     }
@@ -3343,6 +3403,7 @@ namespace AppServerReference {
         public string fileTypes;
         [MessageBodyMember(Namespace = "", Order = 4)]
         public bool includeReportURL;
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 5)]
         public string[] addressees;
     }
@@ -3355,6 +3416,7 @@ namespace AppServerReference {
         public string fileTypes;
         [MessageBodyMember(Namespace = "", Order = 2)]
         public bool includeReportURL;
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 3)]
         public string[] addresses;
     }
@@ -3369,6 +3431,7 @@ namespace AppServerReference {
         public string fileTypes;
         [MessageBodyMember(Namespace = "", Order = 3)]
         public bool includeReportURL;
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 4)]
         public string[] addresses;
     }
@@ -3397,6 +3460,7 @@ namespace AppServerReference {
         public bool includeReportURL;
         [MessageBodyMember(Namespace = "", Order = 10)]
         public AppServerReference.EZipEmailFileLimits zipFilesWhenSizeOver;
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 11)]
         public string[] addressees;
     }
@@ -3419,6 +3483,7 @@ namespace AppServerReference {
         public bool includeReportURL;
         [MessageBodyMember(Namespace = "", Order = 7)]
         public AppServerReference.EZipEmailFileLimits zipFilesWhenSizeOver;
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 8)]
         public string[] addressees;
     }
@@ -3453,18 +3518,21 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "MoveDownRuleGroup", WrapperNamespace = "", IsWrapped = true)]
     public partial class MoveDownRuleGroupRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] groupIds;
     }
 
     [MessageContract(WrapperName = "MoveDownRule", WrapperNamespace = "", IsWrapped = true)]
     public partial class MoveDownRuleRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] ruleIds;
     }
 
     [MessageContract(WrapperName = "MoveToRule", WrapperNamespace = "", IsWrapped = true)]
     public partial class MoveToRuleRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] ruleIds;
         [MessageBodyMember(Namespace = "", Order = 1)]
@@ -3477,12 +3545,14 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "MoveUpRuleGroup", WrapperNamespace = "", IsWrapped = true)]
     public partial class MoveUpRuleGroupRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] groupIds;
     }
 
     [MessageContract(WrapperName = "MoveUpRule", WrapperNamespace = "", IsWrapped = true)]
     public partial class MoveUpRuleRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] ruleIds;
     }
@@ -3523,6 +3593,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "ReAssignSaveReportsOwner", WrapperNamespace = "", IsWrapped = true)]
     public partial class ReAssignSaveReportsOwnerRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] saveReportIds;
         [MessageBodyMember(Namespace = "", Order = 1)]
@@ -3553,6 +3624,7 @@ namespace AppServerReference {
         public string action;
         [MessageBodyMember(Namespace = "", Order = 2)]
         public string groupName;
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 3)]
         public string[] sids;
     }
@@ -3569,6 +3641,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "RestoreClientMappings", WrapperNamespace = "", IsWrapped = true)]
     public partial class RestoreClientMappingsRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] clientIds;
         [MessageBodyMember(Namespace = "", Order = 1)]
@@ -3579,6 +3652,7 @@ namespace AppServerReference {
     public partial class RunMultipleServerUpdatesRequest {
         [MessageBodyMember(Namespace = "", Order = 0)]
         public string commandType;
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 1)]
         public int[] serverIds;
         [MessageBodyMember(Namespace = "", Order = 2)]
@@ -3651,6 +3725,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "SaveIgnoreDateForTargets", WrapperNamespace = "", IsWrapped = true)]
     public partial class SaveIgnoreDateForTargetsRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] targetIds;
         [MessageBodyMember(Namespace = "", Order = 1)]
@@ -3659,6 +3734,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "SaveItemsAssignedToClients", WrapperNamespace = "", IsWrapped = true)]
     public partial class SaveItemsAssignedToClientsRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] clientIds;
         [MessageBodyMember(Namespace = "", Order = 1)]
@@ -3737,6 +3813,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "SetCmdbToSelrifenClientMapping", WrapperNamespace = "", IsWrapped = true)]
     public partial class SetCmdbToSelrifenClientMappingRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] clientIds;
         [MessageBodyMember(Namespace = "", Order = 1)]
@@ -3805,6 +3882,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "SetSelrifenToCmdbClientMapping", WrapperNamespace = "", IsWrapped = true)]
     public partial class SetSelrifenToCmdbClientMappingRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] clientIds;
         [MessageBodyMember(Namespace = "", Order = 1)]
@@ -3893,6 +3971,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "TestServerConnection", WrapperNamespace = "", IsWrapped = true)]
     public partial class TestServerConnectionRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] serverIds;
     }
@@ -3901,6 +3980,7 @@ namespace AppServerReference {
     public partial class ToggleDUSRDCRequest {
         [MessageBodyMember(Namespace = "", Order = 0)]
         public bool enable;
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 1)]
         public int[] hostIds;
     }
@@ -3947,6 +4027,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "UmpSetCustomFieldAssignmentsByAlertConfig", WrapperNamespace = "", IsWrapped = true)]
     public partial class UmpSetCustomFieldAssignmentsByAlertConfigRequest {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public AppServerReference.TicketingIncidentCustomField[] customFields;
         [MessageBodyMember(Namespace = "", Order = 1)]
@@ -3955,16 +4036,20 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "UnassignReportSetsFromRoles", WrapperNamespace = "", IsWrapped = true)]
     public partial class UnassignReportSetsFromRolesRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] roleIds;
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 1)]
         public int[] reportSetIds;
     }
 
     [MessageContract(WrapperName = "UnassignSavedReportsFromReportSets", WrapperNamespace = "", IsWrapped = true)]
     public partial class UnassignSavedReportsFromReportSetsRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] reportSetIds;
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 1)]
         public int[] savedReportIds;
     }
@@ -3973,14 +4058,17 @@ namespace AppServerReference {
     public partial class UnassignUsersFromRoleRequest {
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int roleId;
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 1)]
         public int[] userIds;
     }
 
     [MessageContract(WrapperName = "UnassignV54SavedReportsFromReportSets", WrapperNamespace = "", IsWrapped = true)]
     public partial class UnassignV54SavedReportsFromReportSetsRequest {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] reportSetIds;
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 1)]
         public int[] savedReportIds;
     }
@@ -4053,6 +4141,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "UpdateSavedReports", WrapperNamespace = "", IsWrapped = true)]
     public partial class UpdateSavedReportsRequest {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities.Reports")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public AppServerReference.SavedReportRaw[] savedReportsRaw;
     }
@@ -4119,6 +4208,7 @@ namespace AppServerReference {
     public partial class UpdateUserZoneAssignmentRequest {
         [MessageBodyMember(Namespace = "", Order = 0)]
         public string sid;
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 1)]
         public int[] zonesIds;
         [MessageBodyMember(Namespace = "", Order = 2)]
@@ -4129,6 +4219,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "UpdateV54SavedReports", WrapperNamespace = "", IsWrapped = true)]
     public partial class UpdateV54SavedReportsRequest {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities.Reports")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public AppServerReference.SavedReport[] savedReports;
     }
@@ -4149,6 +4240,7 @@ namespace AppServerReference {
     public partial class UpdateZUserZoneAssignmentRequest {
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int user_id;
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 1)]
         public int[] zonesIds;
     }
@@ -4273,6 +4365,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "AddServersResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class AddServersResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public Server[] AddServersResult;
     }
@@ -4387,6 +4480,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "BatchAddRDCSResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class BatchAddRDCSResponse {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public string[] BatchAddRDCSResult;
     }
@@ -4399,12 +4493,14 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "BulkAddServersCsvFileResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class BulkAddServersCsvFileResponse {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public string[] BulkAddServersCsvFileResult;
     }
 
     [MessageContract(WrapperName = "BulkAddServersResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class BulkAddServersResponse {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public string[] BulkAddServersResult;
     }
@@ -4681,6 +4777,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetAllCustomTabularSavedReportsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetAllCustomTabularSavedReportsResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities.Reports")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public SavedReportRaw[] GetAllCustomTabularSavedReportsResult;
     }
@@ -4699,6 +4796,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetAllGroupsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetAllGroupsResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities.Group")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public GroupInfo[] GetAllGroupsResult;
     }
@@ -4715,6 +4813,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetAllPublicSavedReportsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetAllPublicSavedReportsResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities.Reports")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public SavedReportRaw[] GetAllPublicSavedReportsResult;
     }
@@ -4733,36 +4832,42 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetAllSLAProfilesResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetAllSLAProfilesResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/AppServer.DataContracts")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public SLAProfile[] GetAllSLAProfilesResult;
     }
 
     [MessageContract(WrapperName = "GetAllSavedReportsByReportSetIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetAllSavedReportsByReportSetIdResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities.Reports")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public SavedReport[] GetAllSavedReportsByReportSetIdResult;
     }
 
     [MessageContract(WrapperName = "GetAllSavedReportsForZUserResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetAllSavedReportsForZUserResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities.Reports")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public SavedReport[] GetAllSavedReportsForZUserResult;
     }
 
     [MessageContract(WrapperName = "GetAllSavedReportsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetAllSavedReportsResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities.Reports")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public SavedReportRaw[] GetAllSavedReportsResult;
     }
 
     [MessageContract(WrapperName = "GetAllV54SavedReportsByReportSetIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetAllV54SavedReportsByReportSetIdResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities.Reports")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public SavedReport[] GetAllV54SavedReportsByReportSetIdResult;
     }
 
     [MessageContract(WrapperName = "GetAllV54SavedReportsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetAllV54SavedReportsResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities.Reports")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public SavedReport[] GetAllV54SavedReportsResult;
     }
@@ -4811,12 +4916,14 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetBackupProductListResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetBackupProductListResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public BackupProduct[] GetBackupProductListResult;
     }
 
     [MessageContract(WrapperName = "GetBackupProductsByServerIdsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetBackupProductsByServerIdsResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public BackupProduct[] GetBackupProductsByServerIdsResult;
     }
@@ -4829,6 +4936,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetCachedReportInstancesResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetCachedReportInstancesResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities.Reports")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public CachedReport[] GetCachedReportInstancesResult;
     }
@@ -4945,6 +5053,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetCriteriaQualifiersResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetCriteriaQualifiersResponse {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public string[] GetCriteriaQualifiersResult;
     }
@@ -4963,6 +5072,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetCustomIncidentFieldsForAlertConfigResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetCustomIncidentFieldsForAlertConfigResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public TicketingIncidentCustomField[] GetCustomIncidentFieldsForAlertConfigResult;
     }
@@ -4981,12 +5091,14 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetDUSListForProductsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetDUSListForProductsResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public DUS[] GetDUSListForProductsResult;
     }
 
     [MessageContract(WrapperName = "GetDUSListResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetDUSListResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public DUS[] GetDUSListResult;
     }
@@ -5029,6 +5141,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetDashboardEmailingScheduleListResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetDashboardEmailingScheduleListResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public EmailingSchedule[] GetDashboardEmailingScheduleListResult;
     }
@@ -5053,6 +5166,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetDatabaseMaintenanceScheduleIdsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetDatabaseMaintenanceScheduleIdsResponse {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] GetDatabaseMaintenanceScheduleIdsResult;
     }
@@ -5065,6 +5179,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetDcfuExchangePackagesListResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetDcfuExchangePackagesListResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public DcfuExchangePackage[] GetDcfuExchangePackagesListResult;
     }
@@ -5087,6 +5202,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetDuplicateServerNamesFromDBResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetDuplicateServerNamesFromDBResponse {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public string[] GetDuplicateServerNamesFromDBResult;
     }
@@ -5105,12 +5221,14 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetEmailingScheduleDetailsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetEmailingScheduleDetailsResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public EmailingSchedule[] GetEmailingScheduleDetailsResult;
     }
 
     [MessageContract(WrapperName = "GetEmailingScheduleListResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetEmailingScheduleListResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public EmailingSchedule[] GetEmailingScheduleListResult;
     }
@@ -5219,6 +5337,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetNonArchivedSLAProfilesResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetNonArchivedSLAProfilesResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/AppServer.DataContracts")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public SLAProfile[] GetNonArchivedSLAProfilesResult;
     }
@@ -5249,12 +5368,14 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetRdcUpgradePackageListResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetRdcUpgradePackageListResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public Package[] GetRdcUpgradePackageListResult;
     }
 
     [MessageContract(WrapperName = "GetReportAnnotationsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetReportAnnotationsResponse {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] GetReportAnnotationsResult;
     }
@@ -5331,6 +5452,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetReportSlaImpactsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetReportSlaImpactsResponse {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public string[] GetReportSlaImpactsResult;
     }
@@ -5429,12 +5551,14 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetSavedReportsByTypeGUIDResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetSavedReportsByTypeGUIDResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities.Reports")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public SavedReportRaw[] GetSavedReportsByTypeGUIDResult;
     }
 
     [MessageContract(WrapperName = "GetSavedReportsByTypeResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetSavedReportsByTypeResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities.Reports")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public SavedReportRaw[] GetSavedReportsByTypeResult;
     }
@@ -5453,12 +5577,14 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetScheduleGroupListResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetScheduleGroupListResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public ScheduleGroupForDisplay[] GetScheduleGroupListResult;
     }
 
     [MessageContract(WrapperName = "GetScheduleGroupViewListResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetScheduleGroupViewListResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public ScheduleGroupView[] GetScheduleGroupViewListResult;
     }
@@ -5499,12 +5625,14 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetServerListResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetServerListResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public Server[] GetServerListResult;
     }
 
     [MessageContract(WrapperName = "GetServerPropertiesByServerIdsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetServerPropertiesByServerIdsResponse {
+        [XmlArrayItem("KeyValueOfanyTypeanyType", Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public ArrayOfKeyValueOfanyTypeanyTypeKeyValueOfanyTypeanyType[] GetServerPropertiesByServerIdsResult;
     }
@@ -5539,6 +5667,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetServersByIdsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetServersByIdsResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public Server[] GetServersByIdsResult;
     }
@@ -5627,6 +5756,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetTenantsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetTenantsResponse {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public string[] GetTenantsResult;
     }
@@ -5637,6 +5767,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetTicketTemplateFilesResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetTicketTemplateFilesResponse {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public string[] GetTicketTemplateFilesResult;
     }
@@ -5709,6 +5840,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetVersionsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetVersionsResponse {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public string[] GetVersionsResult;
     }
@@ -5929,6 +6061,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "QueryValueResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class QueryValueResponse {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public string[] QueryValueResult;
     }
@@ -6171,6 +6304,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "TestServerConnectionResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class TestServerConnectionResponse {
+        [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] TestServerConnectionResult;
     }

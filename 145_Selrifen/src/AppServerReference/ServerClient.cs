@@ -11,16 +11,19 @@ namespace AppServerReference {
         public ServerClient(ServerClient.EndpointConfiguration endpointConfiguration) : 
                 base(ServerClient.GetBindingForEndpoint(endpointConfiguration), ServerClient.GetEndpointAddress(endpointConfiguration)) {
             this.Endpoint.Name = endpointConfiguration.ToString();
+            ConfigureEndpoint(this.Endpoint, this.ClientCredentials);
         }
         
         public ServerClient(ServerClient.EndpointConfiguration endpointConfiguration, string remoteAddress) : 
                 base(ServerClient.GetBindingForEndpoint(endpointConfiguration), new System.ServiceModel.EndpointAddress(remoteAddress)) {
             this.Endpoint.Name = endpointConfiguration.ToString();
+            ConfigureEndpoint(this.Endpoint, this.ClientCredentials);
         }
         
         public ServerClient(ServerClient.EndpointConfiguration endpointConfiguration, System.ServiceModel.EndpointAddress remoteAddress) : 
                 base(ServerClient.GetBindingForEndpoint(endpointConfiguration), remoteAddress) {
             this.Endpoint.Name = endpointConfiguration.ToString();
+            ConfigureEndpoint(this.Endpoint, this.ClientCredentials);
         }
         
         public ServerClient(System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) : 

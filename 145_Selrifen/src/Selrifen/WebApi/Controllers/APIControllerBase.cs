@@ -15,8 +15,13 @@ namespace Selrifen.WebApi.Controllers
 
         protected string? ProductUserSIDValue => Request.Headers[ProductUserSIDHeader].FirstOrDefault();
 
-        protected ServerClient CreateAppServerClient() =>
-            AppServerClient.Create(ServerClient.EndpointConfiguration.NetTcpBinding_Server);
+        /// <summary>A new client, closed when the request ends (the server serves a limited number of sessions at a time).</summary>
+        protected ServerClient CreateAppServerClient()
+        {
+            var client = AppServerClient.Create(ServerClient.EndpointConfiguration.NetTcpBinding_Server);
+            HttpContext.Response.RegisterForDispose(client);
+            return client;
+        }
 
         protected void LogWarning(string source, string message) =>
             Serilog.Log.Warning("{Source}: {Message}", source, message);

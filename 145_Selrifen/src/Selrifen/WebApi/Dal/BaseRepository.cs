@@ -3,7 +3,7 @@ using System;
 
 namespace Selrifen.WebApi.Dal
 {
-    public class BaseRepository
+    public class BaseRepository : IDisposable
     {
         private ServerClient? _server;
         /// <summary>
@@ -27,6 +27,16 @@ namespace Selrifen.WebApi.Dal
 
                 return _server;
             }
+        }
+
+        /// <summary>
+        /// Ends the client's session with the application server when the request's scope ends: the server serves a
+        /// limited number of sessions at a time.
+        /// </summary>
+        public void Dispose()
+        {
+            if (_server?.State == System.ServiceModel.CommunicationState.Faulted) _server.Abort();
+            else (_server as IDisposable)?.Dispose();
         }
     }
 }

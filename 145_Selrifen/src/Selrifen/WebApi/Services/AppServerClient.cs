@@ -5,17 +5,25 @@ using AppServerReference;
 namespace Selrifen.WebApi.Services;
 
 /// <summary>
-/// Typed WCF client for SelrifenAppServer.
+/// Typed WCF client for SelrifenAppServer. The addresses are the settings AppServer:NetTcpAddress and
+/// AppServer:HttpAddress (Configure, called at start).
 /// </summary>
 public static class AppServerClient
 {
+    private static IConfiguration? _settings;
+
+    public static void Configure(IConfiguration settings) => _settings = settings.GetSection("AppServer");
+
+    /// <summary>A setting of the AppServer section (the account the calls are made as: User, Sid).</summary>
+    public static string? Setting(string name) => _settings?[name];
+
     public static EndpointAddress Address(ServerClient.EndpointConfiguration config) =>
         config switch
         {
             ServerClient.EndpointConfiguration.WSHttpBinding_Server
-                => new EndpointAddress("http://localhost:8015/SelrifenAppServer/EDBAppServerService"),
+                => new EndpointAddress(Setting("HttpAddress") ?? "http://127.0.0.1:8015/SelrifenServerService"),
             ServerClient.EndpointConfiguration.NetTcpBinding_Server
-                => new EndpointAddress("net.tcp://localhost:8115/SelrifenAppServer/EDBAppServerService"),
+                => new EndpointAddress(Setting("NetTcpAddress") ?? "net.tcp://127.0.0.1:8010/SelrifenServerService"),
             _ => throw new ArgumentException("Invalid Endpoint configuration")
         };
 
@@ -29,7 +37,7 @@ public static class AppServerClient
         CloseTimeout             = new TimeSpan(0, 10, 0),
         SendTimeout              = new TimeSpan(0, 50, 0),
         TransferMode             = TransferMode.Buffered,
-        ReliableSession          = { Enabled = true, Ordered = true, InactivityTimeout = new TimeSpan(0, 50, 0) },
+        Security                 = { Mode = SecurityMode.None },
         ReaderQuotas             = new XmlDictionaryReaderQuotas
         {
             MaxDepth               = 2147483647,
@@ -71,6 +79,28 @@ public static class AppServerClient
         };
 
     /// <summary>Creates a new client instance. Caller is responsible for disposal.</summary>
-    public static ServerClient Create(ServerClient.EndpointConfiguration config) =>
-        new(GetBinding(config), Address(config));
+    public static ServerClient Create(ServerClient.EndpointConfiguration config) => new(config);
+}
+
+/// <summary>
+/// The account the web API calls the application server as (on Windows the service account the transport's
+/// Windows security carries): the settings AppServer:User and AppServer:Sid, sent in every request's
+/// SelrifenUser/SelrifenSid headers (namespace urn:selrifen:auth), which the server turns into its principal.
+/// </summary>
+public class AppServerIdentity : System.ServiceModel.Description.IEndpointBehavior, System.ServiceModel.Dispatcher.IClientMessageInspector
+{
+    public object? BeforeSendRequest(ref System.ServiceModel.Channels.Message request, IClientChannel channel)
+    {
+        request.Headers.Add(System.ServiceModel.Channels.MessageHeader.CreateHeader("SelrifenUser", "urn:selrifen:auth", AppServerClient.Setting("User")));
+        request.Headers.Add(System.ServiceModel.Channels.MessageHeader.CreateHeader("SelrifenSid", "urn:selrifen:auth", AppServerClient.Setting("Sid")));
+        return null;
+    }
+
+    public void ApplyClientBehavior(System.ServiceModel.Description.ServiceEndpoint endpoint, System.ServiceModel.Dispatcher.ClientRuntime clientRuntime) =>
+        clientRuntime.ClientMessageInspectors.Add(this);
+
+    public void AfterReceiveReply(ref System.ServiceModel.Channels.Message reply, object correlationState) { }
+    public void AddBindingParameters(System.ServiceModel.Description.ServiceEndpoint endpoint, System.ServiceModel.Channels.BindingParameterCollection bindingParameters) { }
+    public void ApplyDispatchBehavior(System.ServiceModel.Description.ServiceEndpoint endpoint, System.ServiceModel.Dispatcher.EndpointDispatcher endpointDispatcher) { }
+    public void Validate(System.ServiceModel.Description.ServiceEndpoint endpoint) { }
 }
