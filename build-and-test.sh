@@ -5,6 +5,8 @@
 set -uo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
+# The ASP.NET Core programs the tests start (stand-ins, APIs) watch no config files: inotify instances run out.
+export DOTNET_hostBuilder__reloadConfigOnChange=false
 dotnet build Selrifen.sln -c Release -nologo -v q -clp:ErrorsOnly || exit 1
 # PostgreSQL for the collectors that read a product's PostgreSQL database (the tests make their own databases).
 if command -v pg_lsclusters >/dev/null; then
@@ -35,11 +37,14 @@ for dll in tests/*/bin/Release/*.Tests.dll; do
   [ -e "$dll" ] || continue
   name=$(basename "$dll" .dll)
   grep -q '<TargetFramework>net10.0' "tests/$name/$name.csproj" && continue
+  # Each test project starts from a fresh central database.
+  command -v mariadb >/dev/null && Database/create.sh >/dev/null
   $xvfb mono "$runner" "$dll" -noshadow -nocolor -xml "out/test-results/$name.xml"
 done
 for proj in tests/*/*.Tests.csproj; do
   grep -q '<TargetFramework>net10.0' "$proj" || continue
   name=$(basename "$proj" .csproj)
+  command -v mariadb >/dev/null && Database/create.sh >/dev/null
   dotnet test "$proj" -c Release --no-build --logger "trx;LogFileName=$PWD/out/test-results/$name.trx"
 done
 python3 - <<'PY'
