@@ -13,8 +13,10 @@ var builder = WebApplication.CreateBuilder(new WebApplicationOptions { Args = ar
 
 builder.Host.UseSerilog((context, configuration) => configuration.ReadFrom.Configuration(context.Configuration));
 
-// The app server's message types carry their values in public fields.
-builder.Services.AddControllers().AddJsonOptions(o => o.JsonSerializerOptions.IncludeFields = true);
+// The app server's message types carry their values in public fields, and their (generated) reference-typed members
+// are all optional: nullable annotations make no member required.
+builder.Services.AddControllers(o => o.SuppressImplicitRequiredAttributeForNonNullableReferenceTypes = true)
+    .AddJsonOptions(o => o.JsonSerializerOptions.IncludeFields = true);
 builder.Services.AddMemoryCache();
 
 var jwt = builder.Configuration.GetSection("Jwt");

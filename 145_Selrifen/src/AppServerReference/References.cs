@@ -110,7 +110,7 @@ namespace AppServerReference
         private string userSysIdField;
         private string userSysIdOpenIncidentField;
 
-        [XmlElementAttribute(IsNullable = true, Order = 0)]
+        [XmlElementAttribute(IsNullable = true)]
         public int? APIPortNumber
         {
             get
@@ -136,7 +136,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(Order = 1)]
+        [XmlElementAttribute()]
         public bool AllowCloseIncident
         {
             get
@@ -162,33 +162,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(IsNullable = true, Order = 2)]
-        public string SelrifenIdFieldName
-        {
-            get
-            {
-                return this.selrifenIdFieldNameField;
-            }
-            set
-            {
-                this.selrifenIdFieldNameField = value;
-            }
-        }
-
-        [XmlElementAttribute(IsNullable = true, Order = 3)]
-        public string SelrifenIdPrefix
-        {
-            get
-            {
-                return this.selrifenIdPrefixField;
-            }
-            set
-            {
-                this.selrifenIdPrefixField = value;
-            }
-        }
-
-        [XmlElementAttribute(IsNullable = true, Order = 4)]
+        [XmlElementAttribute(IsNullable = true)]
         public string ClientId
         {
             get
@@ -201,7 +175,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(IsNullable = true, Order = 5)]
+        [XmlElementAttribute(IsNullable = true)]
         public string CloseCodes
         {
             get
@@ -214,7 +188,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(IsNullable = true, Order = 6)]
+        [XmlElementAttribute(IsNullable = true)]
         public string CompanyId
         {
             get
@@ -227,7 +201,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(IsNullable = true, Order = 7)]
+        [XmlElementAttribute(IsNullable = true)]
         public string CompanyName
         {
             get
@@ -240,7 +214,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(IsNullable = true, Order = 8)]
+        [XmlElementAttribute(IsNullable = true)]
         public int? ConditionCloseIncident
         {
             get
@@ -266,7 +240,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(IsNullable = true, Order = 9)]
+        [XmlElementAttribute(IsNullable = true)]
         public string CustomEndLineCharacter
         {
             get
@@ -279,7 +253,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(IsNullable = true, Order = 10)]
+        [XmlElementAttribute(IsNullable = true)]
         public string CustomEndPoint
         {
             get
@@ -292,7 +266,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(IsNullable = true, Order = 11)]
+        [XmlElementAttribute(IsNullable = true)]
         public int? DefaultImpact
         {
             get
@@ -318,7 +292,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(IsNullable = true, Order = 12)]
+        [XmlElementAttribute(IsNullable = true)]
         public int? DefaultUrgency
         {
             get
@@ -344,7 +318,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(IsNullable = true, Order = 13)]
+        [XmlElementAttribute(IsNullable = true)]
         public string DescriptionFielName
         {
             get
@@ -357,7 +331,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(IsNullable = true, Order = 14)]
+        [XmlElementAttribute(IsNullable = true)]
         public string DisplayName
         {
             get
@@ -370,7 +344,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(IsNullable = true, Order = 15)]
+        [XmlElementAttribute(IsNullable = true)]
         public int? FailureThreshold
         {
             get
@@ -396,7 +370,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(IsNullable = true, Order = 16)]
+        [XmlElementAttribute(IsNullable = true)]
         public int? InstanceId
         {
             get
@@ -422,7 +396,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(IsNullable = true, Order = 17)]
+        [XmlElementAttribute(IsNullable = true)]
         public string InstanceName
         {
             get
@@ -435,7 +409,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(IsNullable = true, Order = 18)]
+        [XmlElementAttribute(IsNullable = true)]
         public string InstanceStatus
         {
             get
@@ -448,7 +422,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(Order = 19)]
+        [XmlElementAttribute()]
         public bool IsHTTPS
         {
             get
@@ -474,7 +448,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(Order = 20)]
+        [XmlElementAttribute()]
         public bool IsOAuth
         {
             get
@@ -500,7 +474,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(Order = 21)]
+        [XmlElementAttribute()]
         public System.DateTime LastCheckDateTime
         {
             get
@@ -526,7 +500,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(IsNullable = true, Order = 22)]
+        [XmlElementAttribute(IsNullable = true)]
         public int? MaxNumFailuresDetail
         {
             get
@@ -552,7 +526,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(IsNullable = true, Order = 23)]
+        [XmlElementAttribute(IsNullable = true)]
         public string Password
         {
             get
@@ -565,7 +539,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(IsNullable = true, Order = 24)]
+        [XmlElementAttribute(IsNullable = true)]
         public int? PortNumber
         {
             get
@@ -591,7 +565,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(IsNullable = true, Order = 25)]
+        [XmlElementAttribute(IsNullable = true)]
         public string PrimaryAffectedService
         {
             get
@@ -604,7 +578,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(IsNullable = true, Order = 26)]
+        [XmlElementAttribute(IsNullable = true)]
         public string PrivateKey
         {
             get
@@ -617,7 +591,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(IsNullable = true, Order = 27)]
+        [XmlElementAttribute(IsNullable = true)]
         public string PublicKey
         {
             get
@@ -630,7 +604,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(IsNullable = true, Order = 28)]
+        [XmlElementAttribute(IsNullable = true)]
         public string ResolutionCode
         {
             get
@@ -643,7 +617,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(IsNullable = true, Order = 29)]
+        [XmlElementAttribute(IsNullable = true)]
         public string ResolutionFields
         {
             get
@@ -656,7 +630,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(IsNullable = true, Order = 30)]
+        [XmlElementAttribute(IsNullable = true)]
         public string ResolutionNote
         {
             get
@@ -669,7 +643,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(Order = 31)]
+        [XmlElementAttribute()]
         public int RetryInterval
         {
             get
@@ -695,7 +669,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(Order = 32)]
+        [XmlElementAttribute()]
         public int RetryRequest
         {
             get
@@ -721,7 +695,33 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(IsNullable = true, Order = 33)]
+        [XmlElementAttribute(IsNullable = true)]
+        public string SelrifenIdFieldName
+        {
+            get
+            {
+                return this.selrifenIdFieldNameField;
+            }
+            set
+            {
+                this.selrifenIdFieldNameField = value;
+            }
+        }
+
+        [XmlElementAttribute(IsNullable = true)]
+        public string SelrifenIdPrefix
+        {
+            get
+            {
+                return this.selrifenIdPrefixField;
+            }
+            set
+            {
+                this.selrifenIdPrefixField = value;
+            }
+        }
+
+        [XmlElementAttribute(IsNullable = true)]
         public string StateCloseIncident
         {
             get
@@ -734,7 +734,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(IsNullable = true, Order = 34)]
+        [XmlElementAttribute(IsNullable = true)]
         public string StateOpenIncident
         {
             get
@@ -747,7 +747,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(IsNullable = true, Order = 35)]
+        [XmlElementAttribute(IsNullable = true)]
         public string StatesCodes
         {
             get
@@ -760,7 +760,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(IsNullable = true, Order = 36)]
+        [XmlElementAttribute(IsNullable = true)]
         public string StatesListAllowCloseIncident
         {
             get
@@ -773,7 +773,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(IsNullable = true, Order = 37)]
+        [XmlElementAttribute(IsNullable = true)]
         public int? SuccessBackupDaysCloseIncident
         {
             get
@@ -799,7 +799,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(IsNullable = true, Order = 38)]
+        [XmlElementAttribute(IsNullable = true)]
         public int? SuccessBackupHoursCloseIncident
         {
             get
@@ -825,7 +825,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(Order = 39)]
+        [XmlElementAttribute()]
         public int SyncWithIncidentSystem
         {
             get
@@ -851,7 +851,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(IsNullable = true, Order = 40)]
+        [XmlElementAttribute(IsNullable = true)]
         public string TableName
         {
             get
@@ -864,7 +864,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(IsNullable = true, Order = 41)]
+        [XmlElementAttribute(IsNullable = true)]
         public string TableNameSchema
         {
             get
@@ -877,7 +877,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(Order = 42)]
+        [XmlElementAttribute()]
         public int TypeIntegration
         {
             get
@@ -903,7 +903,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(Order = 43)]
+        [XmlElementAttribute()]
         public bool UTCTimeZone
         {
             get
@@ -929,7 +929,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(IsNullable = true, Order = 44)]
+        [XmlElementAttribute(IsNullable = true)]
         public string UserName
         {
             get
@@ -942,7 +942,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(IsNullable = true, Order = 45)]
+        [XmlElementAttribute(IsNullable = true)]
         public string UserNameOpenIncident
         {
             get
@@ -955,7 +955,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(IsNullable = true, Order = 46)]
+        [XmlElementAttribute(IsNullable = true)]
         public string UserSysId
         {
             get
@@ -968,7 +968,7 @@ namespace AppServerReference
             }
         }
 
-        [XmlElementAttribute(IsNullable = true, Order = 47)]
+        [XmlElementAttribute(IsNullable = true)]
         public string UserSysIdOpenIncident
         {
             get

@@ -82,15 +82,31 @@ namespace AppServerReference {
         [System.Xml.Serialization.XmlElement(IsNullable = true, Order = 1)] public object Value { get; set; }
     }
 
+    [System.Xml.Serialization.XmlType(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
     public partial class ArrayOfKeyValueOfstringQueryCriteriaItemMIK_P8A7eKeyValueOfstringQueryCriteriaItemMIK_P8A7e {
         public string Key { get; set; }
-        public QueryCriteriaItem Value { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public QueryCriteriaItem Value { get; set; }
     }
 
+    [System.Xml.Serialization.XmlType(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
     public partial class QueryCriteriaItem {
-        public string Name { get; set; }
-        public string Qualifier { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string Name { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string Qualifier { get; set; }
+        [System.Xml.Serialization.XmlArray(IsNullable = true)]
+        [System.Xml.Serialization.XmlArrayItem("anyType", Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         public object[] Values { get; set; }
+    }
+
+    [System.Xml.Serialization.XmlType(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
+    public partial class SalesforceAccountUsersInfo {
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string ErrorMessage { get; set; }
+        [System.Xml.Serialization.XmlArray(IsNullable = true)] public SalesforceUserInfo[] Users { get; set; }
+    }
+
+    [System.Xml.Serialization.XmlType(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
+    public partial class SalesforceUserInfo {
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string Id { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string Username { get; set; }
     }
 
     public partial class CanRequestFeedbackResponse {
