@@ -391,6 +391,11 @@ namespace TormeVan
                 if (!ok)
                     throw new Win32Exception(Marshal.GetLastWin32Error());
 
+                // Mono's WindowsIdentity takes the token for a Unix uid and has no SID (User throws): there the
+                // token's account is read as WindowsIdentity reads it on Windows.
+                if (Type.GetType("Mono.Runtime") != null)
+                    return TokenUserSid(token, out canonicalDomainBackslashUser);
+
                 WindowsIdentity id = new WindowsIdentity(token);
                 canonicalDomainBackslashUser = id.Name;
 
@@ -402,6 +407,48 @@ namespace TormeVan
                 // The token is closed even when WindowsIdentity throws. WindowsIdentity keeps its
                 // own duplicate of the token.
                 if (token != IntPtr.Zero) CloseHandle(token);
+            }
+        }
+
+        [DllImport("advapi32.dll", SetLastError = true)]
+        private static extern bool GetTokenInformation(IntPtr token, int infoClass, IntPtr buffer, int length, out int returned);
+
+        [DllImport("advapi32.dll", EntryPoint = "ConvertSidToStringSidW", SetLastError = true, CharSet = CharSet.Unicode)]
+        private static extern bool ConvertSidToStringSid(IntPtr sid, out IntPtr text);
+
+        [DllImport("advapi32.dll", EntryPoint = "LookupAccountSidW", SetLastError = true, CharSet = CharSet.Unicode)]
+        private static extern bool LookupAccountSid(string system, IntPtr sid, System.Text.StringBuilder name, ref int nameLength,
+            System.Text.StringBuilder domain, ref int domainLength, out int use);
+
+        [DllImport("kernel32.dll")]
+        private static extern IntPtr LocalFree(IntPtr memory);
+
+        /// <summary>The token's user (TokenUser): its SID as text and its DOMAIN\user name.</summary>
+        private static string TokenUserSid(IntPtr token, out string domainUser)
+        {
+            GetTokenInformation(token, 1, IntPtr.Zero, 0, out int size);
+            IntPtr buffer = Marshal.AllocHGlobal(Math.Max(size, 1));
+            try
+            {
+                if (!GetTokenInformation(token, 1, buffer, size, out size))
+                    throw new Win32Exception(Marshal.GetLastWin32Error());
+                IntPtr sid = Marshal.ReadIntPtr(buffer);
+
+                var name = new System.Text.StringBuilder(256);
+                var domain = new System.Text.StringBuilder(256);
+                int nameLength = name.Capacity, domainLength = domain.Capacity;
+                if (!LookupAccountSid(null, sid, name, ref nameLength, domain, ref domainLength, out _))
+                    throw new Win32Exception(Marshal.GetLastWin32Error());
+                domainUser = domain.Length > 0 ? domain + "\\" + name : name.ToString();
+
+                if (!ConvertSidToStringSid(sid, out IntPtr text))
+                    throw new Win32Exception(Marshal.GetLastWin32Error());
+                try { return Marshal.PtrToStringUni(text); }
+                finally { LocalFree(text); }
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(buffer);
             }
         }
 

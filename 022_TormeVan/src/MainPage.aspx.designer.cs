@@ -22,6 +22,7 @@ namespace TormeVan
 
         protected global::System.Web.UI.HtmlControls.HtmlGenericControl exceptionMessage;
 
-        protected global::System.Web.UI.HtmlControls.HtmlIframe ifPopup;
+        // Mono's System.Web has no HtmlIframe (it parses <iframe runat="server"> as HtmlGenericControl).
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl ifPopup;
     }
 }

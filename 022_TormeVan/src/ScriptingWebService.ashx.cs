@@ -125,7 +125,11 @@ namespace TormeVan
                                 savedReport["savedreport_end_datetime"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.FFF");
                         }
 
-                        paramVals.Add(gmi.Invoke(ser, new object[] { rdic[pi.Name] }));
+                        // Mono's serializer can't turn an object holding objects into a Hashtable and gives inner arrays as ArrayList:
+                        // the object is read again as .NET hands it over (inner objects as dictionaries, arrays as object[]).
+                        paramVals.Add(pi.ParameterType == typeof(System.Collections.Hashtable) && rdic[pi.Name] is System.Collections.IDictionary
+                            ? new System.Collections.Hashtable((System.Collections.IDictionary)ser.DeserializeObject(ser.Serialize(rdic[pi.Name])))
+                            : gmi.Invoke(ser, new object[] { rdic[pi.Name] }));
                     }
                 }
 

@@ -1281,15 +1281,15 @@ namespace BLL
       }
 
       // Notes, remediation template and inventory mapping are per-server fields and only apply
-      // when exactly one server is edited. Single quotes are doubled and the value is wrapped in
-      // quotes, so it goes out as a SQL string literal.
+      // when exactly one server is edited. The values go to the database as parameters
+      // (ServerPropertiesDAL binds @value), so they are passed as they are.
       if (serverIds.Length <= 1) //server notes should only be edited for "Single update" task
       {
-        string strQuotesServerNotes = string.Format("'{0}'", Convert.ToString(serverPropTable["servernotes"]).Replace("'", "''"));
+        string strQuotesServerNotes = Convert.ToString(serverPropTable["servernotes"]);
         MakeUpdatedObjectsRow(updatedServerSettingsTable, strQuotesServerNotes, "servernotes",
                 EServerUpdateObject.PROPERTIES, null, serverIds);
 
-        string strQuotesRemediate = string.Format("'{0}'", Convert.ToString(serverPropTable["remediateurltemplate"]).Replace("'", "''"));
+        string strQuotesRemediate = Convert.ToString(serverPropTable["remediateurltemplate"]);
         MakeUpdatedObjectsRow(updatedServerSettingsTable, strQuotesRemediate, "remediateurltemplate",
                 EServerUpdateObject.PROPERTIES, null, serverIds);
 

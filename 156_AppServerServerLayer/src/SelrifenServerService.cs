@@ -25,6 +25,12 @@ namespace AppServer.ServerLayer
 	[ErrorHandlerBehavior(typeof(SelrifenErrorHandler))]
 	public partial class SelrifenServerService : ISelrifenApplicationServer, IReportData
 	{
+		/// <summary>The contract's GetReportDataStream: waits for GetReportDataStreamAsync (see IReportData).</summary>
+		public Stream GetReportDataStream(Guid reportGuid, Dictionary<string, QueryCriteriaItem> criteria, Guid operationGuid, string[] savedReport)
+		{
+			return GetReportDataStreamAsync(reportGuid, criteria, operationGuid, savedReport).GetAwaiter().GetResult();
+		}
+
 		/// <summary>
 		/// GetReportDataStreamAsync web service method.
 		/// This method is used to retrieve report data as a stream

@@ -85,7 +85,10 @@ namespace TormeVan.Security {
             }
 
             // Both headers share one namespace; the service side is expected to read them by these
-            // exact names.
+            // exact names. They replace the site's own account, which the transport identity's stand-in
+            // (stubs/WcfClientIdentity) names for calls without a signed-in user.
+            request.Headers.RemoveAll("SelrifenUser", "urn:selrifen:auth");
+            request.Headers.RemoveAll("SelrifenSid", "urn:selrifen:auth");
             request.Headers.Add(
                 System.ServiceModel.Channels.MessageHeader.CreateHeader(
                     "SelrifenUser",

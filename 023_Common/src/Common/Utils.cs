@@ -216,7 +216,10 @@ namespace Common
 
             using (var command = db.CreateCommand())
             {
-                command.CommandText = "CREATE TABLE reportData (" + string.Join(", ", columns) + ")";
+                // The UI's own columns first (ReportData_SpecialColumns: the row id, the selection flag), and the grid's
+                // row order (reportDataIndex), which the grid queries join.
+                command.CommandText = "CREATE TABLE reportData (__reportdataId INTEGER PRIMARY KEY, __sel INTEGER NOT NULL DEFAULT 0, "
+                    + string.Join(", ", columns) + "); CREATE TABLE IF NOT EXISTS reportDataIndex (index_id INTEGER PRIMARY KEY AUTOINCREMENT, __reportdataId INTEGER NOT NULL)";
                 command.ExecuteNonQuery();
             }
             return ReadReportRecords(reader, db, colTypes, maxRows);
@@ -237,7 +240,7 @@ namespace Common
                     names[i] = "@p" + i;
                     command.Parameters.Add(new System.Data.SQLite.SQLiteParameter(names[i]));
                 }
-                command.CommandText = "INSERT INTO reportData VALUES (" + string.Join(", ", names) + ")";
+                command.CommandText = "INSERT INTO reportData VALUES (NULL, 0, " + string.Join(", ", names) + ")";
                 command.Transaction = transaction;
 
                 for (int row = 0; row < maxRows; row++)
@@ -285,7 +288,7 @@ namespace Common
         }
 
         /// <summary>
-        /// The columns of reportData (name, ordinal, SQLite type): those named in the metadata's
+        /// The columns of reportData (name, ordinal, SQLite type; each in use, as the data holds it): those named in the metadata's
         /// ColumnsSettings first, in that order, then the rest in table order.
         /// </summary>
         public static List<ColumnInfo> GetOrderedColumns(this System.Data.SQLite.SQLiteConnection db, string sharedMetadataXml)
@@ -297,7 +300,7 @@ namespace Common
                 using (var reader = command.ExecuteReader())
                 {
                     while (reader.Read())
-                        columns.Add(new ColumnInfo(reader["name"].ToString(), Convert.ToInt32(reader["cid"])) { DataType = reader["type"].ToString() });
+                        columns.Add(new ColumnInfo(reader["name"].ToString(), Convert.ToInt32(reader["cid"])) { DataType = reader["type"].ToString(), InUse = true });
                 }
             }
             if (string.IsNullOrEmpty(sharedMetadataXml)) return columns;

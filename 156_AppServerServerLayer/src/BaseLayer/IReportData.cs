@@ -97,7 +97,8 @@ namespace AppServer.BaseLayer
         [FaultContract(typeof(UnauthorizedFault), Action = "urn:Reports/GetReportDataStreamUnauthorizedFaultFault")]
         [FaultContract(typeof(SQLServerFault), Action = "urn:Reports/GetReportDataStreamSQLServerFaultFault")]
         [FaultContract(typeof(UnsupportedVersionFault), Action = "urn:Reports/GetReportDataStreamUnsupportedVersionFaultFault")]
-        Task<Stream> GetReportDataStreamAsync(Guid reportGuid, Dictionary<string, QueryCriteriaItem> criteria, Guid operationGuid, string[] savedReport);
+        // Synchronous: Mono's WCF can't dispatch a task-based operation (its reply comes back empty).
+        Stream GetReportDataStream(Guid reportGuid, Dictionary<string, QueryCriteriaItem> criteria, Guid operationGuid, string[] savedReport);
 
         [OperationContract(Action = "urn:Reports/CancelReport", ReplyAction = "urn:Reports/CancelReportResponse")]
         [FaultContract(typeof(UnauthorizedFault), Action = "urn:Reports/CancelReportUnauthorizedFaultFault")]

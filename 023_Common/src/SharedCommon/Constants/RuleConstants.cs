@@ -46,15 +46,15 @@ namespace SharedCommon.Constants
             qsContact,
         }
 
-        /// <summary>The criteria names a rule's own criteria are kept under.</summary>
+        /// <summary>The criteria names a rule's own criteria are kept under (as 097 RuleBLL reads them).</summary>
         public static class RuleCriteriaNames
         {
             /// <summary>The zones (other than VM zones) a rule assigns; a zone's item is "ZonesNonVm.&lt;zone&gt;".</summary>
             public const string ZonesNonVm = "ZonesNonVm";
             /// <summary>The search terms.</summary>
-            public const string Search = "Search";
+            public const string Search = "search";
             /// <summary>What the search terms are matched against (SearchScopes).</summary>
-            public const string SearchScope = "SearchScope";
+            public const string SearchScope = "searchscope";
         }
     }
 }
