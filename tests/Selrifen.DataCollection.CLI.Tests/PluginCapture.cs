@@ -11,14 +11,18 @@ namespace Selrifen.DataCollection.CLI.Tests
     {
         public static void Write(string folder, string plugin, string build, string captureName, params (string Tag, object Data)[] records)
         {
-            CaptureUtil.SetPluginVersion(plugin, build);
-            CaptureUtil.SetCaptureDirectory(folder);
-            CaptureUtil.SetCaptureFlag("capture");
-            using (var main = CaptureUtil.Get())
-            using (var capture = CaptureUtil.Get(captureName))
+            // The SDK keeps the capture folder and flag in static fields: test classes running side by side take turns.
+            lock (typeof(PluginCapture))
             {
-                foreach (var record in records)
-                    capture.WriteCapture(record.Tag, capture.DataContractSerializeObject(record.Data));
+                CaptureUtil.SetPluginVersion(plugin, build);
+                CaptureUtil.SetCaptureDirectory(folder);
+                CaptureUtil.SetCaptureFlag("capture");
+                using (var main = CaptureUtil.Get())
+                using (var capture = CaptureUtil.Get(captureName))
+                {
+                    foreach (var record in records)
+                        capture.WriteCapture(record.Tag, capture.DataContractSerializeObject(record.Data));
+                }
             }
         }
     }
