@@ -2,7 +2,6 @@ using System.Data;
 using System.Net;
 using System.Net.Http.Json;
 using System.Text.Json;
-using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.Extensions.DependencyInjection;
 using Selrifen.WebApi.IoC.Repositories;
 using Xunit;
