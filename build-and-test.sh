@@ -30,7 +30,7 @@ if command -v pg_lsclusters >/dev/null; then
 fi
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe"
 mkdir -p out/test-results
-rm -f out/test-results/*.xml
+rm -f out/test-results/*.xml out/test-results/*.trx out/test-results/expected
 xvfb=""
 command -v xvfb-run >/dev/null && xvfb="xvfb-run -a"
 for dll in tests/*/bin/Release/*.Tests.dll; do
@@ -39,24 +39,37 @@ for dll in tests/*/bin/Release/*.Tests.dll; do
   grep -q '<TargetFramework>net10.0' "tests/$name/$name.csproj" && continue
   # Each test project starts from a fresh central database.
   command -v mariadb >/dev/null && Database/create.sh >/dev/null
-  $xvfb mono "$runner" "$dll" -noshadow -nocolor -xml "out/test-results/$name.xml"
+  echo "$name" >> out/test-results/expected
+  timeout 1500 $xvfb mono "$runner" "$dll" -noshadow -nocolor -xml "out/test-results/$name.xml"
 done
 for proj in tests/*/*.Tests.csproj; do
   grep -q '<TargetFramework>net10.0' "$proj" || continue
   name=$(basename "$proj" .csproj)
   command -v mariadb >/dev/null && Database/create.sh >/dev/null
-  dotnet test "$proj" -c Release --no-build --logger "trx;LogFileName=$PWD/out/test-results/$name.trx"
+  echo "$name" >> out/test-results/expected
+  timeout 1500 dotnet test "$proj" -c Release --no-build --logger "trx;LogFileName=$PWD/out/test-results/$name.trx"
 done
 python3 - <<'PY'
 import glob, re, sys
 import xml.etree.ElementTree as ET
 passed = failed = 0
-for f in glob.glob("out/test-results/*.xml"):
+failures = []
+for f in sorted(glob.glob("out/test-results/*.xml")):
     for a in ET.parse(f).getroot().iter("assembly"):
         passed += int(a.get("passed", 0)); failed += int(a.get("failed", 0)) + int(a.get("errors", 0))
-for f in glob.glob("out/test-results/*.trx"):
-    c = ET.parse(f).getroot().find(".//{*}Counters")
+        print(f"{a.get('name', f).split('/')[-1]}: {a.get('passed')} passed, {a.get('failed')} failed, {a.get('time')} s")
+        failures += [(t.get("name"), (t.findtext("failure/message") or "").strip()[:300]) for t in a.iter("test") if t.get("result") == "Fail"]
+for f in sorted(glob.glob("out/test-results/*.trx")):
+    root = ET.parse(f).getroot()
+    c = root.find(".//{*}Counters")
     passed += int(c.get("passed", 0)); failed += int(c.get("failed", 0)) + int(c.get("error", 0))
+    print(f"{f.split('/')[-1]}: {c.get('passed')} passed, {c.get('failed')} failed")
+    failures += [(r.get("testName"), (r.findtext(".//{*}Message") or "").strip()[:300]) for r in root.iter("{*}UnitTestResult") if r.get("outcome") == "Failed"]
+for name in open("out/test-results/expected").read().split():
+    if not glob.glob(f"out/test-results/{name}.*"):
+        failed += 1; failures.append((name, "no result: the run crashed or ran past 25 minutes"))
+for name, message in failures:
+    print(f"FAILED {name}: {message}")
 print(f"{passed} passed, {failed} failed")
 sys.exit(1 if failed or not passed else 0)
 PY
