@@ -2,7 +2,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data.SqlClient;
+using System.Drawing;
+using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace TormeVan.Tests
@@ -13,6 +16,7 @@ namespace TormeVan.Tests
     public class ReportTests
     {
         private static readonly Guid ZonesReport = new Guid("db48690d-f2e1-437f-be3e-14db6c4cd379");
+        private static readonly Guid ZonesByTypeChart = new Guid("7e2c4b90-1f3a-4d6e-8a5b-c9d0e1f2a3b4");
         private readonly SiteFixture _site;
 
         public ReportTests(SiteFixture site)
@@ -40,6 +44,49 @@ namespace TormeVan.Tests
             var cells = ((IEnumerable)grid["Rows"]).Cast<Dictionary<string, object>>().Select(r => ((IEnumerable)r["Cell"]).Cast<object>().Select(c => c?.ToString()).ToList()).ToList();
             Assert.Contains(cells, c => c.Contains("Lyon") && c.Contains(type));
             Assert.DoesNotContain(cells, c => c.Contains("Nice"));
+        }
+
+        /// <summary>The chart of a report (GetChart): its rows drawn as an image, one bar a row, as tall as its value.</summary>
+        [Fact]
+        public void ChartReportDrawsABarForEachOfItsRows()
+        {
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+            var zones = new List<object>();
+            foreach (var (type, count) in new[] { ("A " + tag, 1), ("B " + tag, 3) })
+            {
+                _site.Server.Execute("INSERT INTO zonetypes (zonetypename, zonetypedesc) VALUES (@type, 'web UI chart test')", new SqlParameter("@type", type));
+                for (int i = 0; i < count; i++)
+                {
+                    _site.Server.Execute("INSERT INTO zones (zonename, zonedesc, fqzonename, zonetype_id) SELECT @zone, 'c', @zone, zonetype_id FROM zonetypes WHERE zonetypename = @type",
+                        new SqlParameter("@type", type), new SqlParameter("@zone", type + " " + i));
+                    zones.Add(Convert.ToInt32(_site.Server.Scalar("SELECT zone_id FROM zones WHERE zonename = @zone", new SqlParameter("@zone", type + " " + i))));
+                }
+            }
+            _site.SignInAsAdmin();
+            Guid window = Guid.NewGuid(), cache = Guid.NewGuid();
+            var criterion = new { Name = "Zones", Values = zones.ToArray(), DisplayValues = zones.Select(z => z.ToString()).ToArray() };
+            _site.Call("SetWindowReportCriteria", new { windowGuid = window, derivedReportGuid = ZonesByTypeChart, instanceID = "Chart", criteria = new Dictionary<string, object> { ["Zones"] = criterion } });
+
+            string html = (string)_site.Call("GetChart", new
+            {
+                windowGuid = window, derivedReportGuid = ZonesByTypeChart, instanceID = "Chart", cacheGuid = cache, readAllRowsBeforeRendering = true,
+                type = "Bar2DSide", height = 300, width = 400, dpi = 0, tooltipText = "#VALX: #VALY", yAxisFormat = "{F0}", labelText = "", colorMapping = "",
+                styleMapping = "", hasDrilldown = false, chartContainerID = "ChartContainer", isResizeEvent = false,
+            });
+            Match image = Regex.Match(html, "<img [^>]*src=\"data:image/png;base64,([^\"]+)\"");
+            Assert.True(image.Success, html);
+            using (var bitmap = new Bitmap(new MemoryStream(Convert.FromBase64String(image.Groups[1].Value))))
+            {
+                // The series' colour (the chart's first palette colour), column by column: the bars are the runs of columns
+                // where it stands taller than the legend's swatch.
+                int series = ColorTranslator.FromHtml("#418CF0").ToArgb();
+                var heights = Enumerable.Range(0, bitmap.Width).Select(x => Enumerable.Range(0, bitmap.Height).Count(y => bitmap.GetPixel(x, y).ToArgb() == series)).ToList();
+                var bars = new List<int>();
+                for (int x = 0; x < heights.Count; x++)
+                    if (heights[x] > 20 && (x == 0 || heights[x - 1] <= 20)) bars.Add(heights[x]);
+                Assert.Equal(2, bars.Count);
+                Assert.InRange((double)bars[1] / bars[0], 2.7, 3.3);
+            }
         }
     }
 }

@@ -162,19 +162,26 @@ namespace TormeVan.Tests
             try { response = (HttpWebResponse)request.GetResponse(); }
             catch (WebException e) when (e.Response != null) { response = (HttpWebResponse)e.Response; }
             using (response)
-            using (var reader = new StreamReader(response.GetResponseStream()))
-                return new Response(response.StatusCode, response.Headers["Location"], response.ContentType, reader.ReadToEnd());
+            using (var bytes = new MemoryStream())
+            {
+                response.GetResponseStream().CopyTo(bytes);
+                return new Response(response.StatusCode, response.Headers["Location"], response.ContentType, bytes.ToArray());
+            }
         }
 
         public sealed class Response
         {
-            public Response(HttpStatusCode status, string location, string contentType, string body)
+            public Response(HttpStatusCode status, string location, string contentType, byte[] bytes)
             {
                 Status = status;
                 Location = location;
                 ContentType = contentType;
-                Body = body;
+                Bytes = bytes;
+                using (var reader = new StreamReader(new MemoryStream(bytes))) Body = reader.ReadToEnd();
             }
+
+            /// <summary>The body as sent (a binary export).</summary>
+            public byte[] Bytes { get; }
 
             public HttpStatusCode Status { get; }
             public string Location { get; }

@@ -28,12 +28,13 @@ namespace Common
             return int.TryParse(value, out result) ? result : (int?)null;
         }
 
-        /// <summary>The reportData columns but the row id, quoted and comma-separated, each prefixed with alias when given.</summary>
+        /// <summary>The report's own reportData columns (not the UI's row id and selection flag), quoted and comma-separated,
+        /// each prefixed with alias when given: the chart's data, whose first column is the label.</summary>
         public static string GetCsvColumnsMinusPK(SQLiteConnection db, string alias)
         {
             var prefix = string.IsNullOrEmpty(alias) ? string.Empty : alias + ".";
             return db.GetOrderedColumns(null)
-                .Where(c => c.Name != ReportData_SpecialColumns[0])
+                .Where(c => !c.Name.IsOneOf(true, ReportData_SpecialColumns))
                 .Select(c => prefix + "[" + c.Name.Replace("]", "]]") + "]")
                 .ToSeries(", ");
         }
