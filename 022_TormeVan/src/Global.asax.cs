@@ -66,6 +66,7 @@ namespace TormeVan
             // The logging configuration is watched, so edits to WebUILogger.config apply without a
             // restart.
             XmlConfigurator.ConfigureAndWatch(new FileInfo(AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "WebUILogger.config"));
+            Log.Logger = new ILogAdapter(log4net.LogManager.GetLogger(typeof(Log)));
 
             var logger = new WebUITraceListener();
             Trace.Listeners.Add(logger);

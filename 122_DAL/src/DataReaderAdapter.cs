@@ -169,12 +169,21 @@ namespace DAL
         public T ReadObject<T>() where T : new()
         {
             T result = new T();
-            foreach (PropertyInfo property in typeof(T).GetProperties(BindingFlags.Instance | BindingFlags.Public))
+            PropertyInfo[] properties = typeof(T).GetProperties(BindingFlags.Instance | BindingFlags.Public);
+            // A column that a FieldNameAttribute names belongs to that property, not to another one of the column's name
+            // (EmailingSchedule's EmailBlocIdsCsv reads "EmailBlocIds" and fills the list EmailBlocIds from it).
+            var named = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+            foreach (PropertyInfo property in properties)
+            {
+                FieldNameAttribute attribute = (FieldNameAttribute)Attribute.GetCustomAttribute(property, typeof(FieldNameAttribute));
+                if (attribute != null && attribute.FieldName != null) named.Add(attribute.FieldName);
+            }
+            foreach (PropertyInfo property in properties)
             {
                 if (!property.CanWrite || property.GetIndexParameters().Length > 0) continue;
 
                 FieldNameAttribute attribute = (FieldNameAttribute)Attribute.GetCustomAttribute(property, typeof(FieldNameAttribute));
-                string column = attribute != null ? attribute.FieldName : property.Name;
+                string column = attribute != null ? attribute.FieldName : named.Contains(property.Name) ? null : property.Name;
 
                 int ordinal;
                 if (column == null || !Ordinals.TryGetValue(column, out ordinal) || reader.IsDBNull(ordinal)) continue;
