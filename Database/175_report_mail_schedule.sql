@@ -219,6 +219,15 @@ BEGIN
   END IF;
 END //
 
+-- The TimeZone criterion's choices (the report settings' time zones, a report's time zone criterion): each time zone by
+-- id and name, those whose name is like the filter (lower case, with its wildcards). Caller: 097
+-- CriteriaMetadataBLL.GetCriteriaLookupItems through the TimeZone criterion below (122_DAL CriteriaMetadataDAL).
+DROP PROCEDURE IF EXISTS UmpGetTimeZoneLookupItems //
+CREATE PROCEDURE UmpGetTimeZoneLookupItems(IN qualifier VARCHAR(255), IN filter VARCHAR(255))
+  SELECT timezone_id AS Id, timezonename AS Name FROM ztimezone
+  WHERE LOWER(timezonename) LIKE IFNULL(NULLIF(filter, ''), '%')
+  ORDER BY timezone_id //
+
 -- The view reports read their data through: "default" (the product's own) or a view of that name in the database.
 -- errorcode 0 accepted, 2 no such view. Caller: 122_DAL ReportDAL.SetCustomerViewForReporting.
 DROP PROCEDURE IF EXISTS UmpSetCustomViewForReporting //
@@ -255,3 +264,8 @@ INSERT INTO zrfx_savedreport (commandobject_id, reportderivedtype_id, savedrepor
                               is_template, is_global_default)
 SELECT LAST_INSERT_ID(), reportderivedtype_id, 'Scheduled Report Management', '3c2b9d41-6a0e-4f57-b8d2-7e1f5a9c0b63', '', 1, 1
 FROM zrfx_reportderivedtype WHERE reportderivedtype_guid = 'a7eaae8e-7f38-4b1f-b461-9b53fb186c3f';
+
+-- The TimeZone criterion: its choices come from UmpGetTimeZoneLookupItems.
+DELETE FROM zrfx_criteria WHERE criteria_name = 'TimeZone';
+INSERT INTO zrfx_criteria (criteria_name, criteria_type, criteria_xml) VALUES
+('TimeZone', 'int', '<Criteria Name="TimeZone"><Reference><DataInterface StoredProcName="UmpGetTimeZoneLookupItems" /></Reference></Criteria>');

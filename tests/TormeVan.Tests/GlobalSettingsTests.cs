@@ -1,9 +1,11 @@
+using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using Xunit;
 
 namespace TormeVan.Tests
 {
-    /// <summary>Global settings: the SQL connection and e-mail (SMTP) pages (SelrifenUI.asmx Get/Save...Settings).</summary>
+    /// <summary>Global settings: the SQL connection, e-mail (SMTP) and report pages (SelrifenUI.asmx Get/Save...Settings).</summary>
     [Collection("TormeVanSite")]
     public class GlobalSettingsTests
     {
@@ -43,6 +45,46 @@ namespace TormeVan.Tests
             Assert.Equal("selrifen@example.test", email["SenderEmail"]);
             // The password never comes back.
             Assert.Equal("**********", email["Password"]);
+        }
+
+        /// <summary>
+        /// Global Settings -> Reports: the settings saved are read back; the backup day's start is kept as the hour it
+        /// names (the sixth choice, 6 PM yesterday, is hour 18).
+        /// </summary>
+        [Fact]
+        public void ReportSettingsAreSavedAndReadBack()
+        {
+            _site.SignInAsAdmin();
+            var before = (Dictionary<string, object>)_site.Call("GetReportGeneralSettings");
+            // The time zones to choose from (TimeZone criterion), without the logical "Backup Server Time" (0).
+            var zones = ((IEnumerable)before["TimeZones"]).Cast<Dictionary<string, object>>().ToList();
+            Assert.Contains(zones, z => (string)z["Name"] == "GMT");
+            Assert.DoesNotContain(zones, z => Equals(z["Id"], 0));
+            object timeZone = zones.Last()["Id"];
+            try
+            {
+                var settings = new Dictionary<string, object>(before)
+                {
+                    ["TimeZoneId"] = timeZone, ["BackupDayIndex"] = 5, ["InactiveDays"] = 20, ["DateFormat"] = "DD/MM",
+                    ["AutoLoadReportEnabled"] = false, ["UseNewLookInEmailAndExports"] = false, ["CustomView"] = "",
+                };
+                _site.Call("SaveReportGeneralSettings", new { settings });
+
+                var after = (Dictionary<string, object>)_site.Call("GetReportGeneralSettings");
+                Assert.Equal(timeZone, after["TimeZoneId"]);
+                Assert.Equal(5, after["BackupDayIndex"]);
+                Assert.Equal("6 PM Yesterday", ((IEnumerable)after["BackupDayNames"]).Cast<object>().ElementAt(5));
+                Assert.Equal("18", _site.Server.Scalar("SELECT paramvalue FROM zparams WHERE paramname = 'DateBoundaryHour' AND hostnode_id IS NULL"));
+                Assert.Equal(20, after["InactiveDays"]);
+                Assert.Equal("DD/MM", after["DateFormat"]);
+                Assert.Equal(false, after["AutoLoadReportEnabled"]);
+                Assert.Equal(false, after["UseNewLookInEmailAndExports"]);
+                Assert.Equal("default", after["CustomView"]);
+            }
+            finally
+            {
+                _site.Call("SaveReportGeneralSettings", new { settings = before });
+            }
         }
     }
 }
