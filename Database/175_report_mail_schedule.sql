@@ -52,6 +52,16 @@ CREATE TABLE IF NOT EXISTS zrfx_emailingschedule_emailbloc (
   PRIMARY KEY (commandobject_id, emailbloc_id)
 );
 
+-- The dashboards mailed on a schedule: each dashboard's schedule command object (a schedule that is a dashboard's goes
+-- out through the dashboard sender). Callers: 122_DAL DashboardCustomizationScheduleDAL (097 MailingBLL.MailScheduledObject).
+CREATE TABLE IF NOT EXISTS zdashboardschedule (
+  dashboardschedule_id INT AUTO_INCREMENT PRIMARY KEY,
+  dashboardsettings_id INT NOT NULL,
+  user_id_creator INT NULL,
+  user_id_changer INT NULL,
+  commandobject_id INT NULL
+);
+
 -- A run of a command object's command requested now (a schedule's "run now") waits in zrequests with its command
 -- object; server_id 0: no backup server's.
 ALTER TABLE zrequests ADD COLUMN IF NOT EXISTS commandobject_id INT NULL;
@@ -191,6 +201,16 @@ CREATE PROCEDURE UmpGetDefaultSavedReportByTypeGUID(IN p_reportderivedtype_guid 
          OR (is_global_default = 1 AND SavedReportVisible(owner_sid, access_settings, p_user_sid, p_role)))
   ORDER BY is_private_default DESC, savedreport_id
   LIMIT 1 //
+
+DROP PROCEDURE IF EXISTS GetAllDashboardScheduled //
+CREATE PROCEDURE GetAllDashboardScheduled()
+  SELECT dashboardschedule_id, dashboardsettings_id, user_id_creator, user_id_changer, commandobject_id FROM zdashboardschedule //
+
+-- The saved report of a command object (the reports a schedule mails); the scheduled run asks with no user.
+-- Caller: 122_DAL SavedReportDAL.GetSavedReportByCommandObjectId (097 MailingBLL.MailScheduledObject).
+DROP PROCEDURE IF EXISTS UmpGetSavedReportByCommandObjectId //
+CREATE PROCEDURE UmpGetSavedReportByCommandObjectId(IN p_commandobject_id INT, IN p_user_sid VARCHAR(255))
+  SELECT * FROM v_zrfx_savedreport WHERE commandobject_id = p_commandobject_id //
 
 -- A schedule group by id, as UmpSelectScheduleGroupByName (140_tools.sql) reads one by name; the schedule dialog shows
 -- the group of the schedule it edits. Caller: 122_DAL ScheduleGroupDAL.GetScheduleGroupById.

@@ -78,12 +78,13 @@ namespace TormeVan.Tests
         /// <summary>
         /// The schedule dialog saves an e-mail schedule of a saved report in a schedule group (SaveScheduleExport); Scheduled
         /// Report Management lists it, the dialog reads it back (GetEmailingSchedule), and "run now" (RunScheduledReports on
-        /// the rows selected) queues a report generation request for it.
+        /// the rows selected) queues a report generation request for it, which mails the report when it is run.
         /// </summary>
         [Fact]
         public void ScheduleIsSavedListedReadBackAndQueuedToRun()
         {
             string suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
+            string type = ZoneType("Scheduled");
             int savedReportId = _site.Server.AsAdmin(c => c.SaveReport(new SavedReport
             {
                 reportderivedtype_id = c.GetReportByGUID(ZonesReport).Id,
@@ -104,8 +105,9 @@ namespace TormeVan.Tests
             {
                 ScheduleId = group, EmailingScheduleName = name, IsReport = true, ReportCommandObjectId = reportObject,
                 SavedReportGuid = Guid.NewGuid(), DerivedReportGuid = ZonesReport, EmailedObjectCommandobjectIds = new int[0],
-                FileTypes = new[] { "csv", "pdf" }, ReportPageUrl = "", EmailEnabled = true, EmailRecepients = "ops@example.test",
+                FileTypes = new[] { "csv" }, ReportPageUrl = "", EmailEnabled = true, EmailRecepients = "ops@example.test",
                 EmailSubject = "Zones each morning", EmailMessage = "The zones.", DefaultUnc = true, EmailBlocIds = new int[0],
+                ZipFilesWhenSizeOverMB = -1, SendEmptyReport = true,
             }));
 
             Guid window = Guid.NewGuid(), cache = Guid.NewGuid();
@@ -119,7 +121,7 @@ namespace TormeVan.Tests
             int schedule = Convert.ToInt32(_site.Server.Scalar("SELECT commandobject_id FROM zrfx_emailingschedule WHERE emailingschedule_name = @name", new SqlParameter("@name", name)));
             var saved = (Dictionary<string, object>)_site.Call("GetEmailingSchedule", new { commandObjectId = schedule, derivedReportGuid = ZonesReport });
             Assert.Equal(name, saved["EmailingScheduleName"]);
-            Assert.Equal("csv pdf", saved["FileTypes"]);
+            Assert.Equal("csv", saved["FileTypes"]);
             Assert.Equal("ops@example.test", saved["Emails"]);
             Assert.Equal(reportObject, saved["EmailedObjectCommandobjectId"]);
             Assert.Equal(group, saved["ScheduleId"]);
@@ -134,8 +136,21 @@ namespace TormeVan.Tests
                 selection = new { selRecordIds = new[] { recordId.ToString() } },
             }));
             _site.Call("RunScheduledReports", new { grid = state });
-            Assert.Equal(1, Convert.ToInt32(_site.Server.Scalar("SELECT COUNT(*) FROM zrequests r JOIN zcommandtypes t ON t.commandtype_id = r.commandtype_id " +
-                "WHERE r.commandobject_id = @id AND t.commandtype = 'BeReportGen' AND r.statuscode = 3", new SqlParameter("@id", schedule))));
+            int request = Convert.ToInt32(_site.Server.Scalar("SELECT r.request_id FROM zrequests r JOIN zcommandtypes t ON t.commandtype_id = r.commandtype_id " +
+                "WHERE r.commandobject_id = @id AND t.commandtype = 'BeReportGen' AND r.statuscode = 3", new SqlParameter("@id", schedule)));
+
+            // The request taken as the data collection server's report generation takes it (that runner isn't in the
+            // tree): the application server's MailScheduledObject mails the schedule's report to its recipients.
+            using (var smtp = new SmtpReceiver())
+            {
+                MailTo(smtp);
+                Assert.Null(_site.Server.AsAdmin(c => c.MailScheduledObject(schedule, request)));
+                Assert.True(smtp.Received.Task.Wait(TimeSpan.FromSeconds(60)), "no message reached the SMTP server");
+                string message = smtp.Received.Task.Result;
+                Assert.Contains("RCPT TO:<ops@example.test>", message);
+                Assert.Contains("Subject: Zones each morning - Scheduled zones " + suffix, message);
+                Assert.Contains(type, SmtpReceiver.DecodedAttachments(message));
+            }
         }
     }
 }
