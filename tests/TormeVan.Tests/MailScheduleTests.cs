@@ -136,8 +136,10 @@ namespace TormeVan.Tests
                 selection = new { selRecordIds = new[] { recordId.ToString() } },
             }));
             _site.Call("RunScheduledReports", new { grid = state });
-            int request = Convert.ToInt32(_site.Server.Scalar("SELECT r.request_id FROM zrequests r JOIN zcommandtypes t ON t.commandtype_id = r.commandtype_id " +
-                "WHERE r.commandobject_id = @id AND t.commandtype = 'BeReportGen' AND r.statuscode = 3", new SqlParameter("@id", schedule)));
+            object queued = _site.Server.Scalar("SELECT r.request_id FROM zrequests r JOIN zcommandtypes t ON t.commandtype_id = r.commandtype_id " +
+                "WHERE r.commandobject_id = @id AND t.commandtype = 'BeReportGen' AND r.statuscode = 3", new SqlParameter("@id", schedule));
+            Assert.NotNull(queued);
+            int request = Convert.ToInt32(queued);
 
             // The request taken as the data collection server's report generation takes it (that runner isn't in the
             // tree): the application server's MailScheduledObject mails the schedule's report to its recipients.
