@@ -12,7 +12,7 @@
 <asp:HiddenField ID="hfQcsId" runat="server" />
 <asp:HyperLink ID="aRuleCriteriaToggle" runat="server" />
 <asp:Button ID="btnHiddenCriteriaHolderClicker" runat="server" OnClick="btnHiddenCriteriaHolderClicker_OnClick" />
-<uc:DSCWizardCriteriaHolder ID="CriteriaHolder" runat="server" />
+<div id="ruleCriteria" runat="server"><uc:DSCWizardCriteriaHolder ID="CriteriaHolder" runat="server" /></div>
 <asp:Label ID="lbConfiguration" runat="server" />
 <asp:Label ID="lbAssignedZones" runat="server" />
 <div id="hiddenZoneHolder" runat="server"></div>
