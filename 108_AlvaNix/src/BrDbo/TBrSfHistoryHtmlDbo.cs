@@ -1009,7 +1009,7 @@ namespace AlvaNix.BrDbo {
             // Level 1 row content
             TBrBackupStatus backupStatus = mv_theData.GetBackupStatus( level1Item, nDayIndex );
             // Server squares link only when server messages are shown and the first grouping is by
-            // backup day. Otherwise the empty link data makes WriteSquare write an image with no
+            // backup server. Otherwise the empty link data makes WriteSquare write an image with no
             // link.
             if ( mv_bShowServerMsgs && mv_theData.GetGroupBy( 1 ).Grouping == TBrSfHistoryGrouping.ByServer ) {
               WriteSquare(
@@ -1063,7 +1063,7 @@ namespace AlvaNix.BrDbo {
 
                 // Level 2 row content
                 TBrBackupStatus backupStatus = mv_theData.GetBackupStatus( level1Item, level2Item, nDayIndex );
-                // When grouped by backup day, a client square uses the server-style link with a
+                // When grouped by backup server, a client square uses the server-style link with a
                 // single backup id and its own id. Otherwise it uses the client link with a full
                 // backup id list.
                 if ( mv_theData.GetGroupBy( 2 ).Grouping == TBrSfHistoryGrouping.ByServer ) {
