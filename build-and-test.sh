@@ -59,6 +59,8 @@ for f in sorted(glob.glob("out/test-results/*.xml")):
         passed += int(a.get("passed", 0)); failed += int(a.get("failed", 0)) + int(a.get("errors", 0))
         print(f"{a.get('name', f).split('/')[-1]}: {a.get('passed')} passed, {a.get('failed')} failed, {a.get('time')} s")
         failures += [(t.get("name"), (t.findtext("failure/message") or "").strip()[:300]) for t in a.iter("test") if t.get("result") == "Fail"]
+        for t in a.iter("test"):
+            if float(t.get("time", 0)) > 60: print(f"  slow: {t.get('name')} {t.get('time')} s")
 for f in sorted(glob.glob("out/test-results/*.trx")):
     root = ET.parse(f).getroot()
     c = root.find(".//{*}Counters")
