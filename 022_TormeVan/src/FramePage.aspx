@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="FramePage.aspx.cs" Inherits="TormeVan.FramePage" %>
+<%@ Page Language="C#" AutoEventWireup="true" ValidateRequest="false" CodeBehind="FramePage.aspx.cs" Inherits="TormeVan.FramePage" %>
 <!DOCTYPE html>
 <html>
 <head runat="server">

@@ -5,14 +5,15 @@ using System.Web;
 namespace TormeVan.CommonUI
 {
     /// <summary>
-    /// The action each window shows (UserConfig.Current.CurrentAction), by window GUID.
+    /// The action each window shows (UserConfig.Current.CurrentAction), by window GUID. A window that shows nothing
+    /// yet (its first history navigation) has an entry without an action: the callers read .Action straight away.
     /// </summary>
     public static class UserNavigationRegister
     {
         public static ActionStack GetAction(Guid windowGuid)
         {
             ActionStack action;
-            return UserConfig.Current.CurrentAction.TryGetValue(windowGuid, out action) ? action : null;
+            return UserConfig.Current.CurrentAction.TryGetValue(windowGuid, out action) ? action : new ActionStack(null, string.Empty);
         }
 
         public static void SetAction(Guid windowGuid, ActionStack action)
