@@ -94,10 +94,11 @@ namespace TormeVan.Tests
 
         public Response Get(string path) => Send("GET", path, null, null);
 
-        public Response PostForm(string path, IDictionary<string, string> fields)
+        /// <summary>A form posted back; headers, e.g. X-MicrosoftAjax: Delta=true for a partial (async) postback.</summary>
+        public Response PostForm(string path, IDictionary<string, string> fields, IDictionary<string, string> headers = null)
         {
             string body = string.Join("&", fields.Select(f => Uri.EscapeDataString(f.Key) + "=" + Uri.EscapeDataString(f.Value ?? "")));
-            return Send("POST", path, "application/x-www-form-urlencoded", body);
+            return Send("POST", path, "application/x-www-form-urlencoded", body, headers);
         }
 
         /// <summary>A web method of the JSON handler (SelrifenUI.asmx/Method), its arguments by name; returns "d".</summary>
@@ -145,10 +146,11 @@ namespace TormeVan.Tests
             return WebUtility.HtmlDecode(html.Substring(value, html.IndexOf('"', value) - value));
         }
 
-        private Response Send(string method, string path, string contentType, string body)
+        private Response Send(string method, string path, string contentType, string body, IDictionary<string, string> headers = null)
         {
             var request = (HttpWebRequest)WebRequest.Create(new Uri(Address, path));
             request.Method = method;
+            foreach (var header in headers ?? new Dictionary<string, string>()) request.Headers[header.Key] = header.Value;
             request.CookieContainer = Cookies;
             request.AllowAutoRedirect = false;
             request.Timeout = request.ReadWriteTimeout = 600000;

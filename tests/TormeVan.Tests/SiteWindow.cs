@@ -1,0 +1,132 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Text.RegularExpressions;
+
+namespace TormeVan.Tests
+{
+    /// <summary>
+    /// A browser window of the signed-in site as its client script drives it: the main page (Default.aspx) under one
+    /// window GUID, the views it opens by partial postbacks (history navigation, or an action posted back in hdnAction),
+    /// and a wizard in its pop-up frame (FramePage.aspx).
+    /// </summary>
+    public sealed class SiteWindow
+    {
+        private const string Panel = "ctl00$ContentPlaceHolder$updatePanel";
+        private readonly SiteFixture _site;
+        private string _viewState, _history = "";
+
+        public SiteWindow(SiteFixture site)
+        {
+            _site = site;
+            _viewState = Inputs(site.Get("Default.aspx").Body)["__VIEWSTATE"];
+        }
+
+        public Guid Guid { get; } = Guid.NewGuid();
+
+        /// <summary>The menu's dashboard, the view a sign-in opens (#&amp;&amp;TargetView=NewDashboard).</summary>
+        public const string DashboardAction = "<Action Name=\"NewDashboard\" Title=\"Dashboard\" Command=\"ShowView\" ViewName=\"NewDashboard\" Group=\"\">" +
+            "<Params><Param Name=\"DefaultReport\" Value=\"true\" /></Params></Action>";
+
+        /// <summary>The action of a wizard (a view of the menu's metadata) with its Intent (Add, Edit).</summary>
+        public static string WizardAction(string name, string view, string intent) =>
+            "<Action Name=\"" + name + "\" Title=\"" + name + "\" Command=\"ShowWizard\" ViewName=\"" + view + "\" Group=\"\">" +
+            "<Params><Param Name=\"Intent\" Value=\"" + intent + "\" /></Params></Action>";
+
+        /// <summary>A history navigation: the postback the client sends when the URL's fragment holds server state (#&amp;&amp;TargetView=...).</summary>
+        public Delta Navigate(string state) => PostBack("ctl00$ScriptManager1", state, "", "");
+
+        /// <summary>Opens an action's view: the serialized action posted back, with the selected rows (Rows XML) as its params.</summary>
+        public Delta Open(string action, string rows = "") => PostBack("", "", action, rows);
+
+        private Delta PostBack(string target, string argument, string action, string rows)
+        {
+            SiteFixture.Response response = _site.PostForm("Default.aspx", new Dictionary<string, string>
+            {
+                ["__VIEWSTATE"] = _viewState,
+                ["__EVENTTARGET"] = target,
+                ["__EVENTARGUMENT"] = argument,
+                ["__SCRIPTMANAGERHISTORY"] = _history,
+                ["ctl00$ScriptManager1"] = Panel + "|" + target,
+                ["ctl00$WindowGuidInputMaster"] = Guid.ToString(),
+                ["ctl00$ContentPlaceHolder$hdnAction"] = Uri.EscapeDataString(action),
+                ["ctl00$ContentPlaceHolder$hdnId"] = Uri.EscapeDataString(rows),
+                ["ctl00$ContentPlaceHolder$hdnActiveSpaceId"] = "",
+                ["ctl00$ContentPlaceHolder$hdnReference"] = "",
+                ["ctl00$ContentPlaceHolder$screenresolution"] = "1280x1024",
+            }, new Dictionary<string, string> { ["X-MicrosoftAjax"] = "Delta=true" });
+            if (response.Status != HttpStatusCode.OK) throw new InvalidOperationException("Default.aspx: HTTP " + (int)response.Status + " " + response.Body);
+            var delta = new Delta(response.Body);
+            _viewState = delta.Get("hiddenField", "__VIEWSTATE") ?? _viewState;
+            _history = delta.Get("hiddenField", "__SCRIPTMANAGERHISTORY") ?? _history;
+            return delta;
+        }
+
+        /// <summary>
+        /// The wizard of an action this window has opened, in its pop-up frame: the frame's first postback builds it, then its
+        /// step's text boxes (by control ID) are filled and Finish pressed. Returns the frame's last answer.
+        /// </summary>
+        public SiteFixture.Response FinishWizard(string action, string rows, IDictionary<string, string> step)
+        {
+            string path = "FramePage.aspx?action=" + Uri.EscapeDataString(Uri.EscapeDataString(action)) + "&params=" +
+                Uri.EscapeDataString(Uri.EscapeDataString(rows)) + "&reference=&windowGuid=" + Guid;
+            SiteFixture.Response frame = _site.Get(path);
+            Dictionary<string, string> form = Inputs(frame.Body);
+            form["__EVENTTARGET"] = "btSendRequest";
+            frame = _site.PostForm(path, form);
+            form = Inputs(frame.Body);
+            Match finish = Regex.Match(frame.Body, "name=\"([^\"]*\\$wibtnFinish)\"");
+            if (!finish.Success) throw new InvalidOperationException("The wizard did not open:\n" + frame.Body);
+            foreach (var field in step) form[form.Keys.Single(n => n.EndsWith("$" + field.Key))] = field.Value;
+            form[finish.Groups[1].Value] = "Finish";
+            return _site.PostForm(path, form);
+        }
+
+        /// <summary>The page's inputs by name with their values, buttons left out (a postback names only the one pressed).</summary>
+        private static Dictionary<string, string> Inputs(string html)
+        {
+            var inputs = new Dictionary<string, string>();
+            foreach (Match input in Regex.Matches(html, "<input[^>]*>"))
+            {
+                string name = Attribute(input.Value, "name");
+                if (name != null && Attribute(input.Value, "type") != "submit") inputs[name] = Attribute(input.Value, "value") ?? "";
+            }
+            return inputs;
+        }
+
+        private static string Attribute(string tag, string name)
+        {
+            Match match = Regex.Match(tag, "\\s" + name + "=\"([^\"]*)\"");
+            return match.Success ? WebUtility.HtmlDecode(match.Groups[1].Value) : null;
+        }
+
+        /// <summary>A partial postback's answer: length|type|id|content| entries.</summary>
+        public sealed class Delta
+        {
+            private readonly List<string[]> _entries = new List<string[]>();
+
+            public Delta(string body)
+            {
+                Body = body;
+                for (int at = 0; at < body.Length;)
+                {
+                    int bar = body.IndexOf('|', at);
+                    int length = int.Parse(body.Substring(at, bar - at));
+                    string[] typeAndId = body.Substring(bar + 1).Split(new[] { '|' }, 3);
+                    int content = bar + 1 + typeAndId[0].Length + 1 + typeAndId[1].Length + 1;
+                    _entries.Add(new[] { typeAndId[0], typeAndId[1], body.Substring(content, length) });
+                    at = content + length + 1;
+                }
+            }
+
+            public string Body { get; }
+
+            public string Get(string type, string id = "") => _entries.FirstOrDefault(e => e[0] == type && e[1] == id)?[2];
+
+            public string Error => Get("error", "500");
+
+            public string Title => Get("pageTitle");
+        }
+    }
+}
