@@ -92,6 +92,10 @@ namespace PelroRix
         {
             ServiceTrace.TraceLog("OnStart");
             serviceHost = new ServiceHost(typeof(SelrifenServerService));
+            // Mono's ServiceHost skips the error handler written as an attribute on the service class (.NET takes it), so
+            // errors reached the callers as Mono's own fault and not as the product's.
+            if (!serviceHost.Description.Behaviors.Contains(typeof(ErrorHandlerBehaviorAttribute)))
+                serviceHost.Description.Behaviors.Add((ErrorHandlerBehaviorAttribute)Attribute.GetCustomAttribute(typeof(SelrifenServerService), typeof(ErrorHandlerBehaviorAttribute)));
             String hostName = GetHostName();
             // Compared without regard to case against the fully qualified name built by
             // GetHostName.

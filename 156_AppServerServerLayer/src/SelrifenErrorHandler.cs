@@ -71,12 +71,18 @@ namespace AppServer.ServerLayer
                 }
                 else
                 {
-                    faultException = new FaultException(error.Message);
+                    // The code named, as .NET names it by itself: Mono leaves it empty, and a fault with an empty code
+                    // can't be written (the client would get Mono's own fault instead).
+                    faultException = new FaultException(error.Message, FaultCode.CreateSenderFaultCode(null));
                 }
             }
 
             MessageFault messageFault = faultException.CreateMessageFault();
             fault = Message.CreateMessage(version, messageFault, faultException.Action);
+            // Mono's dispatcher relates only a result to its request (RelatesTo), not a fault; a .NET client pairs
+            // each reply with its request by it and would wait out its timeout for an unrelated one.
+            if (version.Addressing != AddressingVersion.None)
+                fault.Headers.RelatesTo = OperationContext.Current?.IncomingMessageHeaders.MessageId;
         }
 
         private static string ResolveCurrentUserName()

@@ -333,7 +333,7 @@ namespace AppServer.ServerLayer
                 if (userContext == null || userContext.Token == IntPtr.Zero)
                 {
                     Common.Log.Error("GetUIXMLMetadata: unable to resolve Windows identity and no logical SID is present. Failing safely.");
-                    throw new FaultException("Cannot resolve caller identity for GetUIXMLMetadata.");
+                    throw new FaultException("Cannot resolve caller identity for GetUIXMLMetadata.", FaultCode.CreateSenderFaultCode(null));
                 }
 
                 ulong userToken = (ulong)userContext.Token.ToInt64();

@@ -118,6 +118,47 @@ public class AppServerReportAndTicketingTests
     }
 
     [Fact]
+    public async Task TicketingInstances_AreListed_AfterTheIncidentPullOfInstanceOne_AndAFailedPullIsAnErrorAtOnce()
+    {
+        // ServiceNow's table API: the account, its state labels, and the one open incident it lists (INC0010002 is gone).
+        var (stub, url) = StartStub("GET /table/sys_user | 200 | users.json\nGET /table/sys_choice | 200 | states.json\nGET /table/incident | 200 | incidents.json\n",
+            ("users.json", "{\"result\":[{\"sys_id\":\"6816f79cc0a8016401c5a33be04be441\",\"user_name\":\"selrifen\"}]}"),
+            ("states.json", "{\"result\":[{\"value\":\"2\",\"label\":\"Work in progress\"}]}"),
+            ("incidents.json", "{\"result\":[{\"sys_id\":\"a1\",\"number\":\"INC0010001\",\"state\":\"2\",\"active\":true,\"opened_at\":\"2026-12-01 10:00:00\",\"sys_updated_on\":\"2026-12-13 09:00:00\"}]}"));
+        try
+        {
+            // The pull always runs for instance 1.
+            string name = "Service desk " + Guid.NewGuid().ToString("N")[..8];
+            _host.Exec("DELETE FROM zticket_incident WHERE snow_instance_id = 1", CommandType.Text);
+            _host.Exec("DELETE FROM zticket_instance_api_connection WHERE snow_instance_api_connection_id = 1", CommandType.Text);
+            _host.Exec("INSERT INTO zticket_instance_api_connection (snow_instance_api_connection_id, instance_name, display_name, user_name, user_name_open_incident, " +
+                "typeintegration_id, sn_table_name, custom_endpoint, sync_withIncidentSystem, UTCTimeZone, retryRequest, retryInterval, last_check_datetime_utc) " +
+                "VALUES (1, '127.0.0.1', @name, 'selrifen', 'selrifen', 1, 'incident', @url, 1, 1, 2, 1, '2026-12-01')", CommandType.Text, ("@name", name), ("@url", url));
+            foreach (var (sysId, number) in new[] { ("a1", "INC0010001"), ("b2", "INC0010002") })
+                _host.Exec("INSERT INTO zticket_incident (snow_instance_id, sn_table_name, sys_id, number, state, active) VALUES (1, 'incident', @sys, @number, 'New', 'True')",
+                    CommandType.Text, ("@sys", sysId), ("@number", number));
+            var http = await ApiClient();
+
+            var listed = await http.GetFromJsonAsync<JsonElement>("/api/Ticketing/GetAllInstances");
+            Assert.Contains(name, listed.GetProperty("instances").EnumerateArray().Select(i => i.GetProperty("displayName").GetString()));
+            Assert.Equal("Work in progress", _host.Exec("SELECT state FROM zticket_incident WHERE snow_instance_id = 1 AND sys_id = 'a1'", CommandType.Text));
+            Assert.Null(_host.Exec("SELECT number FROM zticket_incident WHERE snow_instance_id = 1 AND sys_id = 'b2'", CommandType.Text));
+
+            // A pull that fails (nothing answers at the instance's address) is the server's own fault, which reaches the
+            // web API at once (the test host hands the request's unhandled error to its caller).
+            _host.Exec("UPDATE zticket_instance_api_connection SET custom_endpoint = 'http://127.0.0.1:9' WHERE snow_instance_api_connection_id = 1", CommandType.Text);
+            using var soon = new CancellationTokenSource(TimeSpan.FromSeconds(30));
+            var fault = await Assert.ThrowsAsync<System.ServiceModel.FaultException>(() => http.GetAsync("/api/Ticketing/GetAllInstances", soon.Token));
+            Assert.StartsWith("It was not possible to get the user_sys_id", fault.Message);
+        }
+        finally
+        {
+            stub.Kill();
+            stub.WaitForExit();
+        }
+    }
+
+    [Fact]
     public async Task AccountAdminCount_IsTheSupportAccountsUsersAtSalesforce()
     {
         // Salesforce's REST API, at the address the config param CustomerSupportBaseUrl names.
