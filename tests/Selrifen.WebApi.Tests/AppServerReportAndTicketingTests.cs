@@ -98,13 +98,14 @@ public class AppServerReportAndTicketingTests
             {
                 ["instanceId"] = id, ["instanceIdSpecified"] = true, ["typeIntegration"] = 1, ["typeIntegrationSpecified"] = true,
                 ["instanceName"] = "127.0.0.1", ["displayName"] = name + " (night)", ["userName"] = "selrifen", ["userNameOpenIncident"] = "selrifen",
-                ["customEndPoint"] = url, ["tableName"] = "incident", ["failureThreshold"] = 5, ["failureThresholdSpecified"] = true,
+                ["customEndPoint"] = url, ["tableName"] = "incident", ["descriptionFieldName"] = "comments", ["failureThreshold"] = 5, ["failureThresholdSpecified"] = true,
                 ["retryRequest"] = 2, ["retryRequestSpecified"] = true, ["retryInterval"] = 1, ["retryIntervalSpecified"] = true,
             };
             var updated = await (await http.PostAsJsonAsync("/api/Ticketing/UpdateTicketingInstance", instance)).Content.ReadFromJsonAsync<JsonElement>();
             Assert.True(updated.TryGetProperty("id", out var updatedId) && updatedId.GetInt32() == id, updated.ToString());
             string stored = (await http.GetFromJsonAsync<JsonElement>("/api/Ticketing/GetInstance?ticketingInstanceId=" + id)).ToString();
             Assert.Contains("(night)", stored);
+            Assert.Contains("\"descriptionFieldName\":\"comments\"", stored);
             Assert.Contains("\"userSysId\":\"6816f79cc0a8016401c5a33be04be441\"", stored);
 
             var tested = await (await http.PostAsJsonAsync("/api/Ticketing/TestTicketingConnection", instance)).Content.ReadFromJsonAsync<JsonElement>();

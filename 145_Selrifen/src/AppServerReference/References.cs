@@ -319,7 +319,7 @@ namespace AppServerReference
         }
 
         [XmlElementAttribute(IsNullable = true)]
-        public string DescriptionFielName
+        public string DescriptionFieldName
         {
             get
             {

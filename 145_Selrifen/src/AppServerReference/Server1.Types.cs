@@ -62,7 +62,7 @@ namespace AppServerReference {
     public enum ESchedulePriority { Low = 1, Normal = 2, High = 3 }
     public enum ESchedulingStatus { All = -1, NotScheduled = 0, Scheduled = 1 }
     public enum EStatusCode { Successful = 0, InProgress = 1, Failed = 2, Pending = 3, Unscheduled = 4, Aborting = 5, NeverProcessed = 6 }
-    public enum EUserZoneAssignmentType { InChargeOf = 1, InChargeOfZoneSubtree = 2, InChargeOfZoneOnly = 3, Include = InChargeOf, IncludeAll = InChargeOfZoneSubtree, Exclude = InChargeOfZoneOnly }
+    public enum EUserZoneAssignmentType { None = 0, InChargeOf = 1, InChargeOfZoneSubtree = 2, InChargeOfZoneOnly = 3, Include = InChargeOf, IncludeAll = InChargeOfZoneSubtree, Exclude = InChargeOfZoneOnly }
     public enum EZipEmailFileLimits { Always = 0, Over_500_MB = 500, Over_1000_MB = 1000, Over_2000_MB = 2000, Over_5000_MB = 5000, Never = -1 }
     public partial class EmailBloc { }
     public enum EnumExportProviderConfiguration { NONE, ONLY_UNC, ONLY_STORAGEPROVIDER, BOTH }
