@@ -5,6 +5,8 @@
 set -uo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
+# The tests' expected dates and times are written for a machine clock in UTC.
+export TZ=UTC
 # The ASP.NET Core programs the tests start (stand-ins, APIs) watch no config files: inotify instances run out.
 export DOTNET_hostBuilder__reloadConfigOnChange=false
 dotnet build Selrifen.sln -c Release -nologo -v q -clp:ErrorsOnly || exit 1

@@ -149,6 +149,7 @@ namespace PelroRix
 
             // Start the service to listen for incoming request
             serviceHost.Open();
+            MonoTcpAcceptWake.Start(serviceHost);
         }
 
         protected override void OnStop()
