@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Reflection;
 using System.ServiceModel;
 using System.Threading;
@@ -7,10 +8,14 @@ using System.Threading;
 namespace PelroRix
 {
     /// <summary>
-    /// Under Mono 6.8 the net.tcp channel listener can miss the wake-up for a connection accepted just as it starts to
-    /// wait (it checks its queue of accepted clients and registers its wait handle without a lock); that connection then
-    /// waits out the listener's receive timeout (10 minutes). Once a second this wakes a listener that waits while a
-    /// connection is queued. Nothing is done on .NET.
+    /// Two faults of Mono 6.8's net.tcp channel listener that left a caller waiting with its connection unserved:
+    /// it can miss the wake-up for a connection accepted just as it starts to wait (it checks its queue of accepted
+    /// clients and registers its wait handle without a lock), and the connection then waits out the listener's receive
+    /// timeout (10 minutes); and it drops a new connection when a channel it accepted earlier has closed its socket
+    /// (its list of accepted channels is checked for a channel with the same remote end point, and a closed socket throws
+    /// there). So the listener keeps no list of accepted channels (a new connection never shares its remote end point
+    /// with a live one), and once a second a listener that waits while a connection is queued is woken. Nothing is done
+    /// on .NET.
     /// </summary>
     internal static class MonoTcpAcceptWake
     {
@@ -21,16 +26,25 @@ namespace PelroRix
         {
             if (Type.GetType("Mono.Runtime") == null)
                 return;
+            var listeners = new List<object>();
+            foreach (var dispatcher in host.ChannelDispatchers)
+            {
+                object listener = dispatcher.Listener;
+                // The transport's listener, under the listeners that wrap it (transaction flow)
+                for (FieldInfo inner; listener != null && (inner = listener.GetType().GetField("inner_listener", Fields)) != null;)
+                    listener = inner.GetValue(listener);
+                FieldInfo channels = listener?.GetType().GetField("accepted_channels", Fields);
+                if (channels == null)
+                    continue;
+                channels.SetValue(listener, Activator.CreateInstance(typeof(UnkeptChannels<>).MakeGenericType(channels.FieldType.GetGenericArguments())));
+                listeners.Add(listener);
+            }
             timer = new Timer(delegate
             {
-                foreach (var dispatcher in host.ChannelDispatchers)
+                foreach (object listener in listeners)
                 {
-                    object listener = dispatcher.Listener;
-                    // The transport's listener, under the listeners that wrap it (transaction flow)
-                    for (FieldInfo inner; listener != null && (inner = listener.GetType().GetField("inner_listener", Fields)) != null;)
-                        listener = inner.GetValue(listener);
-                    var queued = listener?.GetType().GetField("accepted_clients", Fields)?.GetValue(listener) as ICollection;
-                    var waiting = listener?.GetType().GetField("accept_handles", Fields)?.GetValue(listener) as IList;
+                    var queued = listener.GetType().GetField("accepted_clients", Fields)?.GetValue(listener) as ICollection;
+                    var waiting = listener.GetType().GetField("accept_handles", Fields)?.GetValue(listener) as IList;
                     if (queued == null || waiting == null || queued.Count == 0)
                         continue;
                     try
@@ -43,6 +57,13 @@ namespace PelroRix
                     }
                 }
             }, null, 1000, 1000);
+        }
+
+        private sealed class UnkeptChannels<T> : SynchronizedCollection<T>
+        {
+            protected override void InsertItem(int index, T item)
+            {
+            }
         }
     }
 }
