@@ -485,7 +485,7 @@ namespace BLL
             {
                 try
                 {
-                    var configPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + @"\AppServerLogger.config";
+                    var configPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "AppServerLogger.config");
                     LogConfigHelper.RewriteLogPath(configPath, newLogPath);
                     Common.Log.Info(string.Format("Log Path updated to {0} by {1}", newLogPath, Common.Security.CallerIdentity.GetEffectiveUserName()));
                 }

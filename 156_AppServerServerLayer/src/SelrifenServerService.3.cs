@@ -317,7 +317,7 @@ namespace AppServer.ServerLayer
             string appServerDirectory = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             // The logger config file is found next to the executing assembly. The same path is
             // used by GetAppServerLogLevel and SetAppServerLogLevel.
-            return LogConfigHelper.ReadLogPathFromFile(appServerDirectory + @"\AppServerLogger.config", appServerDirectory);
+            return LogConfigHelper.ReadLogPathFromFile(Path.Combine(appServerDirectory, "AppServerLogger.config"), appServerDirectory);
         }
 
         [PrincipalPermission(SecurityAction.Demand, Authenticated = true, Role = "GetConfigParam")]
@@ -325,7 +325,7 @@ namespace AppServer.ServerLayer
         {
             Log.Debug(string.Format("GetAppServerLogLevel called by {0}", UserName));
             string appServerDirectory = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-            return LogConfigHelper.ReadLogLevelFromFile(appServerDirectory + @"\AppServerLogger.config", appServerDirectory);
+            return LogConfigHelper.ReadLogLevelFromFile(Path.Combine(appServerDirectory, "AppServerLogger.config"), appServerDirectory);
         }
 
         [PrincipalPermission(SecurityAction.Demand, Authenticated = true, Role = "UpdateConfigParam")]
@@ -377,7 +377,7 @@ namespace AppServer.ServerLayer
             try
             {
                 string appServerDirectory = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-                LogConfigHelper.RewriteLogLevel(appServerDirectory + @"\AppServerLogger.config", newLogLevel);
+                LogConfigHelper.RewriteLogLevel(Path.Combine(appServerDirectory, "AppServerLogger.config"), newLogLevel);
                 // An empty return value is the success signal that callers check.
                 return string.Empty;
             }

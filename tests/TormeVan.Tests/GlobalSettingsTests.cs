@@ -48,6 +48,33 @@ namespace TormeVan.Tests
         }
 
         /// <summary>
+        /// The Global Settings wizard (FramePage.aspx): its SQL step opens with the application server's log settings
+        /// (AppServerLogger.config beside the server) and Finish saves what the step holds.
+        /// </summary>
+        [Fact]
+        public void GlobalSettingsWizardSavesItsSqlStep()
+        {
+            string packages = "/tmp/selrifen-packages-" + System.Guid.NewGuid().ToString("N").Substring(0, 8);
+            object before = _site.Server.Scalar("SELECT paramvalue FROM zparams WHERE paramname = 'AutoDebugFilePath' AND hostnode_id IS NULL");
+            _site.SignInAsAdmin();
+            var window = new SiteWindow(_site);
+            Assert.Null(window.Open(SiteWindow.DashboardAction).Error);
+            string action = SiteWindow.WizardAction("AdminGeneralSettings", "AdminGeneralSettingsWizard", "Edit");
+            Assert.Null(window.Open(action).Error);
+            try
+            {
+                SiteFixture.Response finish = window.FinishWizard(action, "", new Dictionary<string, string> { ["txtPackagePath"] = packages });
+                Assert.Contains("ClosePopupDialogAndResetView", finish.Body);
+                Assert.Equal(packages, _site.Server.Scalar("SELECT paramvalue FROM zparams WHERE paramname = 'AutoDebugFilePath' AND hostnode_id IS NULL"));
+            }
+            finally
+            {
+                _site.Server.Execute("UPDATE zparams SET paramvalue = @value WHERE paramname = 'AutoDebugFilePath' AND hostnode_id IS NULL",
+                    new System.Data.SqlClient.SqlParameter("@value", before ?? System.DBNull.Value));
+            }
+        }
+
+        /// <summary>
         /// Global Settings -> Reports: the settings saved are read back; the backup day's start is kept as the hour it
         /// names (the sixth choice, 6 PM yesterday, is hour 18).
         /// </summary>

@@ -74,6 +74,9 @@ namespace TormeVan.Tests
             SiteFixture.Response frame = _site.Get(path);
             Dictionary<string, string> form = Inputs(frame.Body);
             form["__EVENTTARGET"] = "btSendRequest";
+            // The window's GUID in the wizard's WindowGuidInput (the wizard control's ID is the action's name), where the
+            // client script keeps it; a step may read it as it first opens.
+            form[Regex.Match(action, "Name=\"([^\"]*)\"").Groups[1].Value + "$WindowGuidInput"] = Guid.ToString();
             frame = _site.PostForm(path, form);
             form = Inputs(frame.Body);
             Match finish = Regex.Match(frame.Body, "name=\"([^\"]*\\$wibtnFinish)\"");
