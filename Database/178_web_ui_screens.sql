@@ -25,3 +25,4 @@ DROP PROCEDURE IF EXISTS UmpGetDataCollectorHostConcurrency;
 CREATE PROCEDURE UmpGetDataCollectorHostConcurrency()
   SELECT i.hostnode_id, i.hostname, c.commandtype_id, c.commandtype, c.description_short, 0 AS concurrent_requests
   FROM zinstallations i JOIN zcommandtypes c WHERE 1 = 0;
+
