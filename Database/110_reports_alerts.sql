@@ -48,7 +48,7 @@ INSERT INTO zrfx_reportdataschema (reportdataschema_guid, reportdataschema_name,
 ('5d0f3a52-8f0e-4c55-9a4e-2b1b9e0c7a10', 'Zones',
  '<ReportDataSchema><DataSet><DataTable Name="Zones"><Columns><Column Name="id" Type="string"/><Column Name="zone_id" Type="int"/><Column Name="leaf" Type="int"/><Column Name="level" Type="int"/><Column Name="zonename" Type="string"/><Column Name="fqzonename" Type="string"/><Column Name="zonedesc" Type="string"/><Column Name="zonetype_id" Type="int"/><Column Name="zonenamehide" Type="string"/><Column Name="zoneparent_id" Type="int"/><Column Name="zonetypename" Type="string"/><Column Name="sfqzonename" Type="string"/><Column Name="zonetypeCardinality" Type="int"/><Column Name="clientcount" Type="int"/><Column Name="expanded" Type="string"/><Column Name="loaded" Type="string"/><Column Name="parent" Type="string"/><Column Name="isLeaf" Type="string"/></Columns></DataTable></DataSet></ReportDataSchema>');
 INSERT INTO zrfx_reportbasetype (reportbasetype_guid, reportbasetype_name, reportdataschema_id)
-VALUES ('9a4e2b1b-0c7a-4d10-8f0e-5d0f3a524c55', 'Zones', LAST_INSERT_ID());
+VALUES ('9a4e2b1b-0c7a-4d10-8f0e-5d0f3a524c55', 'MasterDetailTabularReport', LAST_INSERT_ID());
 INSERT INTO zrfx_reportderivedtype (reportderivedtype_guid, reportdisplaytype, reportbasetype_id, reportinterface, reportinterface_metadata_xml,
                                     shared_metadata_xml)
 VALUES ('db48690d-f2e1-437f-be3e-14db6c4cd379', 'Zones Administration', LAST_INSERT_ID(), 'UmpGetReportDataForZones', '<ReportInterfaceMetadata/>',

@@ -16,6 +16,7 @@ namespace TormeVan.Tests
     public class ReportTests
     {
         private static readonly Guid ZonesReport = new Guid("db48690d-f2e1-437f-be3e-14db6c4cd379");
+        private static readonly Guid ZonesTemplate = new Guid("5b0c3c1e-7f43-4f4b-9a53-1f3d1c0b7a21");
         private static readonly Guid ZonesByTypeChart = new Guid("7e2c4b90-1f3a-4d6e-8a5b-c9d0e1f2a3b4");
         private readonly SiteFixture _site;
 
@@ -44,6 +45,41 @@ namespace TormeVan.Tests
             var cells = ((IEnumerable)grid["Rows"]).Cast<Dictionary<string, object>>().Select(r => ((IEnumerable)r["Cell"]).Cast<object>().Select(c => c?.ToString()).ToList()).ToList();
             Assert.Contains(cells, c => c.Contains("Lyon") && c.Contains(type));
             Assert.DoesNotContain(cells, c => c.Contains("Nice"));
+        }
+
+        /// <summary>
+        /// The report screen (opened by a saved report's link: a dashboard holding the report's monitor) shows the report's
+        /// criteria and its grid; the grid's client script then reads the report (GetReport) and its rows (GetReportData)
+        /// under the window, with the criteria the screen kept for it (the report's template: all zones).
+        /// </summary>
+        [Fact]
+        public void ReportScreenShowsItsCriteriaAndAGridOfTheReportsRows()
+        {
+            string zone = "Arles " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            _site.Server.Execute("INSERT INTO zonetypes (zonetypename, zonetypedesc) VALUES (@zone, 'web UI report screen test')", new SqlParameter("@zone", zone));
+            _site.Server.Execute("INSERT INTO zones (zonename, zonedesc, fqzonename, zonetype_id) SELECT @zone, 'a', @zone, zonetype_id FROM zonetypes WHERE zonetypename = @zone",
+                new SqlParameter("@zone", zone));
+            // The site's first showing of a report screen compiles its controls, after which Mono restarts the site
+            // (its sessions go): a first showing, then a new sign-in.
+            _site.SignInAsAdmin();
+            new SiteWindow(_site).Navigate("&&TargetView=CustomReportViewAction&&Ticket=" + ZonesTemplate);
+            System.Threading.Thread.Sleep(5000);
+            _site.SignInAsAdmin();
+            var window = new SiteWindow(_site);
+
+            // The report's link opens its screen (MainMaster.RedirectToCustomReport).
+            SiteWindow.Delta screen = window.Navigate("&&TargetView=CustomReportViewAction&&Ticket=" + ZonesTemplate);
+            Assert.Null(screen.Error);
+            Assert.StartsWith("Custom Report: Zones Administration - ", screen.Title);
+            Assert.Matches("CriteriaFXItemHeader\">Zones<", screen.Body);
+            Assert.Contains("Selrifen.MasterDetailJqGrid.StartupScript('" + ZonesReport + "'", screen.Body);
+
+            Guid cache = Guid.NewGuid();
+            var report = (Dictionary<string, object>)_site.Call("GetReport", new { windowGuid = window.Guid, derivedReportGuid = ZonesReport, instanceID = "MasterTable", cacheGuid = cache, lastQueued = "" });
+            Assert.Equal("Zones Administration", report["Name"]);
+            var grid = (Dictionary<string, object>)_site.Call("GetReportData", new { windowGuid = window.Guid, reportGuid = ZonesReport, instanceID = "MasterTable", cacheGuid = cache, page = 1, rows = 500 });
+            var cells = ((IEnumerable)grid["Rows"]).Cast<Dictionary<string, object>>().SelectMany(r => ((IEnumerable)r["Cell"]).Cast<object>().Select(c => c?.ToString()));
+            Assert.Contains(zone, cells);
         }
 
         /// <summary>The chart of a report (GetChart): its rows drawn as an image, one bar a row, as tall as its value.</summary>
