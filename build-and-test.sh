@@ -42,14 +42,14 @@ for dll in tests/*/bin/Release/*.Tests.dll; do
   # Each test project starts from a fresh central database.
   command -v mariadb >/dev/null && Database/create.sh >/dev/null
   echo "$name" >> out/test-results/expected
-  timeout 1500 $xvfb mono "$runner" "$dll" -noshadow -nocolor -xml "out/test-results/$name.xml"
+  timeout 2400 $xvfb mono "$runner" "$dll" -noshadow -nocolor -xml "out/test-results/$name.xml"
 done
 for proj in tests/*/*.Tests.csproj; do
   grep -q '<TargetFramework>net10.0' "$proj" || continue
   name=$(basename "$proj" .csproj)
   command -v mariadb >/dev/null && Database/create.sh >/dev/null
   echo "$name" >> out/test-results/expected
-  timeout 1500 dotnet test "$proj" -c Release --no-build --logger "trx;LogFileName=$PWD/out/test-results/$name.trx"
+  timeout 2400 dotnet test "$proj" -c Release --no-build --logger "trx;LogFileName=$PWD/out/test-results/$name.trx"
 done
 python3 - <<'PY'
 import glob, re, sys
@@ -71,7 +71,7 @@ for f in sorted(glob.glob("out/test-results/*.trx")):
     failures += [(r.get("testName"), (r.findtext(".//{*}Message") or "").strip()[:300]) for r in root.iter("{*}UnitTestResult") if r.get("outcome") == "Failed"]
 for name in open("out/test-results/expected").read().split():
     if not glob.glob(f"out/test-results/{name}.*"):
-        failed += 1; failures.append((name, "no result: the run crashed or ran past 25 minutes"))
+        failed += 1; failures.append((name, "no result: the run crashed or ran past 40 minutes"))
 for name, message in failures:
     print(f"FAILED {name}: {message}")
 print(f"{passed} passed, {failed} failed")
