@@ -38,6 +38,7 @@ namespace AlvaNix.BrDbo
 		IBrCustomReportItem DuplicateReport (int nReportId);
 		IBrCustomReportItem GetCustomReport (string reportName);
 		IBrCustomReportItem GetCustomReport (int reportId);
+		List<int> GetExportedReportIds ();
 		/// <summary>
 		/// Overloads taking an id list work on several reports at once, and the save method applies
 		/// one report's settings to every listed id.

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using AlvaNix.Common;
@@ -90,6 +91,26 @@ namespace AlvaNix.BrDbo
 			}
 
 			return retVal;
+		}
+
+		/// <summary>
+		/// Ids of the reports exported to a file (export type other than disabled), by name.
+		/// </summary>
+		public List<int> GetExportedReportIds()
+		{
+			List<int> reportIds = new List<int>();
+			using (var query = WaitSqlQuery())
+			{
+				TSQLPackage package = new TSQLPackage("select report_id from zcustomreports where exporttype <> @disabled order by reportname");
+				package.AddParameter("@disabled", TExportType.disabled.ToString());
+				query.Execute(package);
+				while (!query.EOF)
+				{
+					reportIds.Add(query.FieldByName("report_id").AsNullableInteger(0).Value);
+					query.Next();
+				}
+			}
+			return reportIds;
 		}
 
         public static IBrCustomReportDbo GetCustomReportDbo()

@@ -80,9 +80,28 @@ namespace PriveTec.BrHtmGen
         }
 
 
+        /// <summary>
+        /// Sends userAddress the notification of a web report. The link opens page textIndex of the
+        /// shared report in the web viewer under the PhpUrl option; no page given (-1) opens the first.
+        /// </summary>
         public static void EmailWebReportNotification(IBrCustomReportItem customReport, TBrBaseReportForm reportForm, int sharedReportId, int textIndex, string userAddress)
         {
-            throw new NotImplementedException(); // method or operation is not implemented; 
+            String strReportURL = "";
+
+            // Without the hyperlink option an empty link is sent.
+            if (customReport.Attributes.GetAttributeValue<Boolean>(TBrCustomReportAttribute.notifyurlyesno))
+                strReportURL = GetWebReportURL(sharedReportId, Math.Max(textIndex, 1));
+
+            ReportEmailHandler.EmailReportNotification(customReport, reportForm, userAddress, strReportURL);
+        }
+
+        /// <summary>
+        /// URL of page textIndex of a shared report in the web viewer.
+        /// </summary>
+        public static String GetWebReportURL(int sharedReportId, int textIndex)
+        {
+            return BrGlobalVariables.GetOptionValue<String>(TBrOptionCode.PhpUrl).TrimEnd('/') + "/" +
+                String.Format("report.php?reportid={0}&textid={1}", sharedReportId, textIndex);
         }
 
 
