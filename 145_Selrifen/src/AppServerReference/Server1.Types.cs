@@ -57,7 +57,7 @@ namespace AppServerReference {
     public enum EScheduleFrequency { eHourly = 0, eDaily = 1, eMonthly = 2, eQuarterly = 3, eInterval = 4, Daily = eHourly, Weekly = eDaily, Monthly = eMonthly, Quarterly = eQuarterly, Minutes = eInterval }
     public enum EScheduleGroupHours { None = 0, Zero = 1 << 0, One = 1 << 1, Two = 1 << 2, Three = 1 << 3, Four = 1 << 4, Five = 1 << 5, Six = 1 << 6, Seven = 1 << 7, Eight = 1 << 8, Nine = 1 << 9, Ten = 1 << 10, Eleven = 1 << 11, Twelve = 1 << 12, Thirteen = 1 << 13, Fourteen = 1 << 14, Fifteen = 1 << 15, Sixteen = 1 << 16, Seventeen = 1 << 17, Eighteen = 1 << 18, Nineteen = 1 << 19, Twenty = 1 << 20, TwentyOne = 1 << 21, TwentyTwo = 1 << 22, TwentyThree = 1 << 23 }
     public enum EScheduleGroupType { RunCommand = 0, Daily = 1 }
-    public enum EScheduleGroupWeekDayWeekOfMonth { First = 1 }
+    public enum EScheduleGroupWeekDayWeekOfMonth { Undefined = 0, First = 1, Second = 2, Third = 3, Fourth = 4, Last = 5 }
     public enum EScheduleGroupWeekDays { Undefined = 0, Monday = 1 << 0, Tuesday = 1 << 1, Wednesday = 1 << 2, Thursday = 1 << 3, Friday = 1 << 4, Saturday = 1 << 5, Sunday = 1 << 6, Alldays = Monday | Tuesday | Wednesday | Thursday | Friday | Saturday | Sunday }
     public enum ESchedulePriority { Low = 1, Normal = 2, High = 3 }
     public enum ESchedulingStatus { All = -1, NotScheduled = 0, Scheduled = 1 }
