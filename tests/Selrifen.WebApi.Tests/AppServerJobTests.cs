@@ -274,4 +274,21 @@ public class AppServerJobTests
         Assert.Equal(3, status.GetProperty("consecutiveFailures").GetInt32());
         Assert.Equal(new DateTime(2026, 12, 2, 2, 0, 0), status.GetProperty("startDatetime").GetDateTime());
     }
+
+    [Fact]
+    public async Task Metering_SchedulesAreDisabled_AndARunIsRequestedForTheInstallsCloud()
+    {
+        _host.Exec("UPDATE zschedulegroups SET enabledyesno = 1 WHERE groupname IN ('AWS Metering', 'Azure Metering')", CommandType.Text);
+        object? last = _host.Exec("SELECT MAX(request_id) FROM zrequests", CommandType.Text);
+        var http = await ApiClient(AppServerHost.ApiSid);
+
+        Assert.Equal(0, await (await http.PostAsync("/api/Vm/DisableAzureMeterSchedule", null)).EnsureSuccessStatusCode().Content.ReadFromJsonAsync<int>());
+        Assert.Equal(0, await (await http.PostAsync("/api/AWSMetering/DisableAwsMeterSchedule", null)).EnsureSuccessStatusCode().Content.ReadFromJsonAsync<int>());
+        Assert.Equal(0, Convert.ToInt32(_host.Exec("SELECT COUNT(*) FROM zschedulegroups WHERE groupname IN ('AWS Metering', 'Azure Metering') AND enabledyesno", CommandType.Text)));
+        // The server's registry names no AWS install (DalneNoCloud InstallType), so "run metering now" queues an Azure one.
+        Assert.True(await (await http.PostAsync("/api/AWSMetering/ScheduleAwsMeteringRequest", null)).EnsureSuccessStatusCode().Content.ReadFromJsonAsync<bool>());
+        Assert.Equal("AzureMetering 3", _host.Exec("SELECT CONCAT(t.commandtype, ' ', r.statuscode) FROM zrequests r JOIN zcommandtypes t ON t.commandtype_id = r.commandtype_id " +
+            "WHERE r.request_id > @last", CommandType.Text, ("@last", last is DBNull || last == null ? 0 : last)));
+        _host.Exec("UPDATE zschedulegroups SET enabledyesno = 1 WHERE groupname IN ('AWS Metering', 'Azure Metering')", CommandType.Text);
+    }
 }

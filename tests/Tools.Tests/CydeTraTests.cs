@@ -64,5 +64,28 @@ namespace Tools.Tests
                 Directory.Delete(folder, true);
             }
         }
+
+        // 019 on an install that isn't Azure's (no InstallType): it turns the Azure meter schedule off through the running
+        // server and ends 1.
+        [Fact]
+        public void CydeTra_disables_the_meter_schedule_on_an_install_not_metered_by_azure()
+        {
+            const string group = "UPDATE zschedulegroups SET enabledyesno = @on WHERE groupname = 'Azure Metering'";
+            AppServerRunner.Exec(group, CommandType.Text, ("@on", true));
+            using (var server = new AppServerRunner())
+            {
+                try
+                {
+                    var (code, output) = ToolRunner.Run("019_CydeTra", "CydeTra.exe", "-1", 120000, ("MONO_REGISTRY_PATH", server.RegistryRoot));
+                    Assert.True(code == 1, output + "\n--- server ---\n" + server.Output);
+                    Assert.Contains("Not set for cloud metering", output);
+                    Assert.Equal(false, AppServerRunner.Exec("SELECT enabledyesno FROM zschedulegroups WHERE groupname = 'Azure Metering'", CommandType.Text));
+                }
+                finally
+                {
+                    AppServerRunner.Exec(group, CommandType.Text, ("@on", true));
+                }
+            }
+        }
     }
 }
