@@ -60,8 +60,8 @@ CREATE TABLE IF NOT EXISTS pmbackupproductstatistics (
   PRIMARY KEY (rollupdate, product_id)
 );
 
--- The rollup reports the telemetry mails (UmpGetRollupReportsInfo: those whose procedure reads a rollup, pmGet...), one
--- a rollup: report runs and backup product statistics. The second's saved report is the one whose criteria the -b and
+-- The rollup reports the telemetry mails (UmpGetRollupReportsInfo: those whose procedure reads a rollup, pmGet...): the
+-- report runs and the backup product statistics. The second's saved report is the one whose criteria the -b and
 -- -d jobs run with (ProductMetricsMaintenanceBLL), which the product ships: no criteria, hidden, everyone sees it.
 DELETE c FROM zcommandobject c JOIN zrfx_savedreport r ON r.commandobject_id = c.commandobject_id
 WHERE r.savedreport_guid = '062eebb9-3e52-4502-a266-53a0ab5527fe';
