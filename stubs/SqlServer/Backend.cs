@@ -99,13 +99,21 @@ sealed partial class Backend : IAsyncDisposable
         if (statements.Count > 0 && statements[0] is SimpleStmt head && head.Toks[0].Kind == TK.Word && !TSql.IsStarter(head.Toks[0].Text)
             && (head.Toks.Count == 1 || await LookupAsync(head.Toks[0].Text) != null))
             head.Toks.Insert(0, new Tok(TK.Word, "EXEC"));
-        foreach (var stmt in statements)
+        for (int k = 0; k < statements.Count; k++)
         {
+            var stmt = statements[k];
             if (_cancelled) break;
             if (stmt is SimpleStmt set && set.Toks.Count == 3 && set.Toks[0].Is("SET") && set.Toks[1].Is("XACT_ABORT"))
                 xactAbort = set.Toks[2].Is("ON");
             try
             {
+                // EXEC (@sql): the batch the expression holds runs in its place, rewritten as any batch.
+                if (stmt is SimpleStmt dynamic && dynamic.Toks.Count > 2 && (dynamic.Toks[0].Is("EXEC") || dynamic.Toks[0].Is("EXECUTE")) && dynamic.Toks[1].IsSym("("))
+                {
+                    await using var value = new MySqlCommand("SELECT " + TSql.Render(dynamic.Toks, 2, dynamic.Toks.Count - 1), _conn);
+                    statements.InsertRange(k + 1, TSql.Parse(System.Convert.ToString(await value.ExecuteScalarAsync())));
+                    continue;
+                }
                 string text = await TSql.RewriteAsync(stmt, LookupAsync);
                 if (string.IsNullOrWhiteSpace(text)) continue;
                 Log(text);

@@ -644,6 +644,7 @@ static class TSql
                     "NEWID" => "UUID()",
                     "SCHEMA_NAME" or "SCHEMA_ID" => "'dbo'",   // every table of the stand-in is in dbo
                     "SCOPE_IDENTITY" => "LAST_INSERT_ID()",
+                    "OBJECT_ID" when t[args[0].Start].Kind == TK.Str => ObjectId(t[args[0].Start].Text),
                     "CHARINDEX" => args.Count > 2 ? $"LOCATE({R(args[0])}, {R(args[1])}, {R(args[2])})" : $"LOCATE({R(args[0])}, {R(args[1])})",
                     "DATEADD" => DateParts.TryGetValue(t[args[0].Start].Text, out var p1)
                         ? (p1 == "MICROSECOND" ? $"TIMESTAMPADD(MICROSECOND, 1000 * ({R(args[1])}), {R(args[2])})" : $"TIMESTAMPADD({p1}, {R(args[1])}, {R(args[2])})") : null,
@@ -697,6 +698,14 @@ static class TSql
         string name = t[j].Text;
         i = j;
         return aliased ? view : view + " AS `" + name + "`";
+    }
+
+    /// <summary>OBJECT_ID('[schema.]name'): 1 when MariaDB has that table or view (the schema as a database, dbo the current one), else NULL.</summary>
+    static string ObjectId(string literal)
+    {
+        var parts = literal.TrimStart('N', 'n').Trim('\'').Split('.').Select(p => p.Trim('[', ']')).ToArray();
+        string schema = parts.Length > 1 && parts[^2].Length > 0 && !parts[^2].Equals("dbo", StringComparison.OrdinalIgnoreCase) ? Quote(parts[^2]) : "DATABASE()";
+        return $"(SELECT MIN(1) FROM information_schema.TABLES WHERE TABLE_SCHEMA = {schema} AND TABLE_NAME = {Quote(parts[^1])})";
     }
 
     static string Convert(List<Tok> t, List<(int Start, int End)> args)

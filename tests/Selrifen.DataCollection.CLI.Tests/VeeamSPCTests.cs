@@ -8,9 +8,7 @@ namespace Selrifen.DataCollection.CLI.Tests
     /// <summary>
     /// The legacy start running VeeamSPC (057) against the SQL Server stand-in (stubs/SqlServer over the local
     /// MariaDB), which holds the VSPC database of a Service Provider Console 5 as TestData/VeeamSPC/vspc.sql makes it
-    /// (schema VeeamBR as a MariaDB database). Policy collection runs on a capture played back: its query selects the
-    /// company table through dynamic SQL (EXEC (@sql)), which the stand-in does not run. Snapshot dates are
-    /// milliseconds since 1970 (UTC).
+    /// (schema VeeamBR as a MariaDB database). Snapshot dates are milliseconds since 1970 (UTC).
     /// </summary>
     public class VeeamSPCTests
     {
@@ -78,6 +76,17 @@ namespace Selrifen.DataCollection.CLI.Tests
                 Assert.True(Run(run, port, "-b", tenants: "Contoso") == 0, run.Output);
                 Assert.Equal(new[] { "web01" }, run.Query("SELECT clientname FROM backupjob"));
                 Assert.Equal(new[] { "laptop01", "web01" }, run.Query("SELECT clientname FROM client ORDER BY clientname"));
+            }
+        }
+
+        /// <summary>The policy query picks the company table (no Organization table here) and selects it through EXEC (@execSql).</summary>
+        [Fact]
+        public void Policy_collection_lists_the_companies_of_the_database()
+        {
+            using (var run = Start(out int port))
+            {
+                Assert.True(Run(run, port, "-p") == 0, run.Output);
+                Assert.Equal(new[] { "1|Contoso", "2|Fabrikam" }, run.Query("SELECT option_name, option_value FROM policy_info_options ORDER BY option_name"));
             }
         }
 
