@@ -3,7 +3,7 @@
 // in the SelrifenUser/SelrifenSid headers (namespace urn:selrifen:auth) that the server turns into its principal.
 // Config: <behaviorExtensions><add name="clientIdentityStandIn" type="WcfClientIdentity.ClientIdentityElement,
 // WcfClientIdentity"/></behaviorExtensions>, then in an endpoint behaviour <clientIdentityStandIn user="DOMAIN\user"
-// sid="S-1-..."/>.
+// sid="S-1-..."/>. It also leaves Mono's transaction flow out of the endpoint's binding (see AddBindingParameters).
 using System;
 using System.Configuration;
 using System.ServiceModel;
@@ -47,7 +47,18 @@ namespace WcfClientIdentity
         }
 
         public void AfterReceiveReply(ref Message reply, object correlationState) { }
-        public void AddBindingParameters(ServiceEndpoint endpoint, BindingParameterCollection bindingParameters) { }
+        /// <summary>
+        /// Mono's NetTcpBinding always holds a TransactionFlowBindingElement (whatever transactionFlow says), whose channel
+        /// factory, as it opens, leaves a TransactionScope of its own, never completed, on the opening thread: the caller's
+        /// later database work (SqlClient enlists in it) would never be committed. The binding is used without it; the
+        /// factory is built from the binding only after this call.
+        /// </summary>
+        public void AddBindingParameters(ServiceEndpoint endpoint, BindingParameterCollection bindingParameters)
+        {
+            var binding = new CustomBinding(endpoint.Binding);
+            if (binding.Elements.Remove(binding.Elements.Find<TransactionFlowBindingElement>()))
+                endpoint.Binding = binding;
+        }
         public void ApplyDispatchBehavior(ServiceEndpoint endpoint, EndpointDispatcher endpointDispatcher) { }
         public void Validate(ServiceEndpoint endpoint) { }
     }
