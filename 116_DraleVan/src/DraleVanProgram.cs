@@ -113,6 +113,7 @@ namespace DraleVan
 					try
 					{
 						Directory.CreateDirectory(directoryPath);
+						verified = true;
 					}
 					catch (Exception ex)
 					{

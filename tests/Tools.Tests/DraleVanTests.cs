@@ -11,14 +11,15 @@ namespace Tools.Tests
         [Fact]
         public void Writes_drive_space_and_one_counter_per_core()
         {
-            string xml = Path.Combine(Path.GetTempPath(), "dralevan-" + Guid.NewGuid().ToString("N") + ".xml");
+            // The output's folder doesn't exist yet: the tool makes it.
+            string folder = Path.Combine(Path.GetTempPath(), "dralevan-" + Guid.NewGuid().ToString("N")), xml = Path.Combine(folder, "out.xml");
             var (code, output) = ToolRunner.Run("116_DraleVan", "DraleVan.exe", xml + " " + Path.GetTempPath());
             Assert.True(code == 0, output);
             var root = XDocument.Load(xml).Root;
             Assert.True(long.Parse(root.Element("logDrive").Attribute("total").Value) > 0);
             Assert.Equal("", root.Element("snapshotDrive").Attribute("total").Value);
             Assert.Equal(Environment.ProcessorCount, root.Elements("core").Count());
-            File.Delete(xml);
+            Directory.Delete(folder, true);
         }
 
         [Fact]
