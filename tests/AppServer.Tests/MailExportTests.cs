@@ -72,6 +72,55 @@ namespace AppServer.Tests
             }
         }
 
+        /// <summary>
+        /// E-mail schedules with "send empty report" off (SetEmailingSchedule), each mailing one saved report of the zones
+        /// report, run as the report generation runs them (MailScheduledObject): the one whose report has no rows (a zone
+        /// that doesn't exist) sends nothing, the one whose report has rows is mailed. One receiver takes one message.
+        /// </summary>
+        [Fact]
+        public void ScheduleWithoutEmptyReportsMailsOnlyAReportWithRows()
+        {
+            string typeName = MakeZoneType(), suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
+            _server.Execute("INSERT INTO zschedulegroups (groupname, frequency, startminute) VALUES (@name, 1, 390)", new SqlParameter("@name", "Daily " + suffix));
+            int group = Convert.ToInt32(_server.Scalar("SELECT schedule_id FROM zschedulegroups WHERE groupname = @name", new SqlParameter("@name", "Daily " + suffix)));
+            int Schedule(string name, object zone)
+            {
+                int saved = _server.AsAdmin(c => c.SaveReport(new SavedReport
+                {
+                    reportderivedtype_id = c.GetReportByGUID(new Guid(ZonesReport)).Id, reportderivedtype_guid = new Guid(ZonesReport),
+                    savedreport_name = name, savedreport_guid = Guid.NewGuid(), AccessSettings = -1, SchedulePriority = ESchedulePriority.Normal,
+                    criteria = zone == null ? new Dictionary<string, QueryCriteriaItem>()
+                        : new Dictionary<string, QueryCriteriaItem> { ["Zones"] = new QueryCriteriaItem { Name = "Zones", Values = new List<object> { zone } } },
+                }, false)).Key;
+                int report = Convert.ToInt32(_server.Scalar("SELECT commandobject_id FROM zrfx_savedreport WHERE savedreport_id = @id", new SqlParameter("@id", saved)));
+                _server.AsAdmin(c => c.SetEmailingSchedule(new EmailingSchedule
+                {
+                    EmailingScheduleName = name, ScheduleId = group, FileTypes = "csv", EmailEnabled = 1, SendEmptyReport = false,
+                    EmailedObjectCommandobjectId = report, EmailedObjectCommandobjectIds = new List<int> { report }, EmailBlocIds = new List<int>(),
+                    Emails = "ops@test.local", EmailsSubject = name, EmailsMessage = "The zones.", AbsoluteURI = "", UNCPath = "", ZipFilesWhenSizeOverMB = -1,
+                }));
+                return Convert.ToInt32(_server.Scalar("SELECT commandobject_id FROM zrfx_emailingschedule WHERE emailingschedule_name = @name", new SqlParameter("@name", name)));
+            }
+            int empty = Schedule("No zones " + suffix, -1), full = Schedule("All zones " + suffix, null);
+            using (var smtp = new SmtpReceiver())
+            {
+                foreach (var setting in new Dictionary<string, string>
+                {
+                    ["EmailServer"] = "127.0.0.1", ["EmailPort"] = smtp.Port.ToString(), ["EmailFromEmail"] = "selrifen@test.local",
+                    ["EmailFromName"] = "Selrifen", ["EmailSendAnon"] = "true", ["StartTLS"] = "false",
+                })
+                    _server.AsAdmin(c => c.UpdateConfigParam(setting.Key, setting.Value, false));
+
+                Assert.Null(_server.AsAdmin(c => c.MailScheduledObject(empty, -1)));
+                Assert.Null(_server.AsAdmin(c => c.MailScheduledObject(full, -1)));
+
+                Assert.True(smtp.Received.Task.Wait(TimeSpan.FromSeconds(60)), "no message reached the SMTP server");
+                string message = smtp.Received.Task.Result;
+                Assert.Contains("Subject: All zones " + suffix, message);
+                Assert.Contains(typeName, SmtpReceiver.DecodedAttachments(message));
+            }
+        }
+
         [Fact]
         public void SavedReportIsExportedToUncFolder()
         {

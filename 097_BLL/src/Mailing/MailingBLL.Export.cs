@@ -67,7 +67,7 @@ namespace BLL.Mailing
                         FileType = fileType,
                         FileName = fileName + extension,
                         FileStream = stream,
-                        TotalRows = exporter.GetTotalRows()
+                        GetTotalRows = exporter.GetTotalRows
                     });
                 }
             } finally {

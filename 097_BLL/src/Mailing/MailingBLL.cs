@@ -626,7 +626,7 @@ namespace BLL.Mailing {
                     var copy = new MemoryStream();
                     stream.CopyTo(copy);
                     totalSizeBytes += copy.Length;
-                    var totalRows = exportedMailFile.TotalRows;
+                    var totalRows = exportedMailFile.GetTotalRows?.Invoke() ?? exportedMailFile.TotalRows;
 
                     if (exportedMailFile.FileType == "html_a" && emailingSchedule != null && emailingSchedule.CombineHtmFiles) {
                         // The anchor id is taken from the object's hash code. It is unique enough
