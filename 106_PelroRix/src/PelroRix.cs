@@ -91,6 +91,9 @@ namespace PelroRix
         protected override void OnStart(string[] args)
         {
             ServiceTrace.TraceLog("OnStart");
+            // The server's log (Common.Log) goes to log4net as AppServerLogger.config beside the server sets it, as the web UI's start does.
+            log4net.Config.XmlConfigurator.ConfigureAndWatch(new System.IO.FileInfo(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "AppServerLogger.config")));
+            Common.Log.Logger = new Common.ILogAdapter(log4net.LogManager.GetLogger(typeof(Common.Log)));
             serviceHost = new ServiceHost(typeof(SelrifenServerService));
             // Mono's ServiceHost skips the error handler written as an attribute on the service class (.NET takes it), so
             // errors reached the callers as Mono's own fault and not as the product's.

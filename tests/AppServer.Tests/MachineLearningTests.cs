@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Data.SqlClient;
 using System.Linq;
 using System.ServiceModel;
@@ -51,6 +52,9 @@ namespace AppServer.Tests
             Assert.ThrowsAny<FaultException>(() => _server.AsAdmin(c => c.AITraining(requestId, "AIBackupTraining")));
 
             Assert.Equal(1, Count("SELECT COUNT(*) FROM zactivitylog WHERE request_id = @r AND messagetext LIKE 'AITraining Error%'", new SqlParameter("@r", requestId)));
+            // The details are in the server's log, the file its logger config names (as Global Settings shows it).
+            using (var log = new StreamReader(new FileStream(_server.AsAdmin(c => c.GetAppServerLogPath()), FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                Assert.Contains("AITraining ERROR: ", log.ReadToEnd());
         }
     }
 }
