@@ -29,8 +29,8 @@ CREATE TABLE zrdcfx_packages_history (
 );
 
 -- The installed version of each data collection server (PackageDAL reads enum_build of the hosts not
--- decommissioned, and of the master).
-ALTER TABLE zinstallations ADD COLUMN IF NOT EXISTS enum_build VARCHAR(255) NULL,
+-- decommissioned, and of the master, as a string: '' until a version is known, for rows added without one).
+ALTER TABLE zinstallations ADD COLUMN IF NOT EXISTS enum_build VARCHAR(255) NOT NULL DEFAULT '',
                            ADD COLUMN IF NOT EXISTS decommissioned BOOLEAN NOT NULL DEFAULT 0;
 
 DELIMITER //

@@ -57,10 +57,13 @@ namespace Installers.Tests
                 "INSERT INTO zwebusers (sid, username) VALUES (@sid, 'packages') " +
                 "DELETE FROM backupproducts WHERE product_id = @product " +
                 "INSERT INTO backupproducts (product_id, productname) VALUES (@product, @productName) " +
-                "DELETE FROM zinstallations WHERE hostname = 'package-service-dcs' " +
+                "DELETE FROM zinstallations WHERE hostname IN ('package-service-dcs', 'package-service-rdc') " +
                 "INSERT INTO zinstallations (hostname, enum_build) VALUES ('package-service-dcs', '10.2.0.1 build 12a100')",
                 new SqlParameter("@folder", folder), new SqlParameter("@sid", ownerSid),
                 new SqlParameter("@product", ProductId), new SqlParameter("@productName", ProductName));
+            // A collector added as the web API's /api/dus-rdc adds it: no version known yet.
+            Assert.Equal(Common.Enums.EDBResult.SUCCESS, DusDAL.Instance.AddDUSRDC(new Entities.DUS
+                { DUSName = "package-service-rdc", Name = "rdc", InstallationId = Guid.NewGuid().ToString(), IsRdcHostnode = true }));
 
             using (var service = new ProgramRun(PackageServiceExe, ""))
             {
