@@ -30,22 +30,8 @@ CREATE TABLE mlmodeltypes (
 INSERT INTO mlmodeltypes (model_type, service_id) VALUES
   ('Anomaly_jobduration', 1), ('Anomaly_bytecount', 1), ('MissedBackups', 2), ('StorageUnit_size', 3), ('StorageUnit_anomaly', 4);
 
--- Backup job history: one row a job of a client's target (backup level, policy). jobstatus: 1 success,
--- 0.5 partial (warnings), 0 failed; errorset: the job's error bits.
-CREATE TABLE backupjobs (
-  backup_id BIGINT AUTO_INCREMENT PRIMARY KEY,
-  server_id INT NOT NULL,
-  client_id INT NOT NULL,
-  target_id INT NOT NULL,
-  level_id INT NOT NULL,
-  backuppolicy_id INT NOT NULL DEFAULT 0,
-  joblocaldatetime DATETIME NOT NULL,
-  bytecount DOUBLE NULL,
-  jobdurationseconds INT NULL,
-  jobstatus DOUBLE NOT NULL DEFAULT 1,
-  errorset INT NOT NULL DEFAULT 0,
-  KEY ix_backupjobs_client (client_id, joblocaldatetime)
-);
+-- Backup job history (backupjobs): the backup log as these services read it, a view over backuplog made in
+-- 187_backup_log.sql. jobstatus: 1 success, 0.5 partial (warnings), 0 failed; errorset: the job's error bits.
 
 -- Storage units and their used size (bytes) at each collection.
 CREATE TABLE storageunits (
