@@ -147,6 +147,12 @@ namespace AlvaNix.BrDbo
                         // continue from that sub file's base index.
                         TBrReportOutputDbo.SaveOutputText(mv_nSharedReportId, TExportType.html, mv_stlOutput, GetSubPageIndex(mv_nSubFileId, mv_nPageIndex));
                     }
+                    else if (mv_bCaptureOutput)
+                    {
+                        // Captured pages are handed back (GetOutput) for the caller to save.
+                        mv_resultOutput = mv_resultOutput ?? new TStringList();
+                        mv_resultOutput.AddStrings(mv_stlOutput);
+                    }
                     else if (!String.IsNullOrEmpty(mv_strHtmlOutputFile))
                     {
                         Logger.LogInfo(String.Format("SaveToFile: {0}", mv_strHtmlOutputFile));
