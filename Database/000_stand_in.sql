@@ -13,6 +13,8 @@
 --   variables) as int when they fit.
 -- * Table names are case-sensitive in MariaDB on Linux (procedure and column names are not): write them
 --   in lower case, as the DAL's SQL does.
+-- * T-SQL text a procedure reads from a table and runs (EXEC (@sql) in SQL Server; e.g. a rule's saved statement) goes
+--   through tsql_text() below: the stand-in's rewrites that such statements need.
 -- * Errors: SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT = '...' arrives as error 50000 (RAISERROR);
 --   with MYSQL_ERRNO = n (n >= 50000) as error n.
 
@@ -21,5 +23,13 @@ DELIMITER //
 -- CAST(x AS BIT): MariaDB casts to no boolean type, so the stand-in's rewrite calls this.
 CREATE FUNCTION tsql_bit(v DOUBLE) RETURNS BOOLEAN DETERMINISTIC
 RETURN v <> 0 //
+
+-- Saved T-SQL text as the stand-in rewrites a batch: table hints (WITH (NOLOCK)) dropped, GETUTCDATE()/GETDATE() as
+-- UTC_TIMESTAMP(3)/NOW(3), #t as the temporary table `#t`, backslashes literal (T-SQL strings have no escapes); and
+-- LIKE's [_] (a literal underscore, as the rule wizard writes it) as \_.
+CREATE FUNCTION tsql_text(t LONGTEXT) RETURNS LONGTEXT DETERMINISTIC
+RETURN REGEXP_REPLACE(REGEXP_REPLACE(REGEXP_REPLACE(REGEXP_REPLACE(REPLACE(REPLACE(t, '\\', '\\\\'), '[_]', '\\_'),
+  '(?i)WITH\\s*\\(\\s*NOLOCK\\s*\\)', ''), '(?i)GETUTCDATE\\s*\\(\\s*\\)', 'UTC_TIMESTAMP(3)'),
+  '(?i)GETDATE\\s*\\(\\s*\\)', 'NOW(3)'), '#(\\w+)', '`#\\1`') //
 
 DELIMITER ;

@@ -99,34 +99,57 @@ BEGIN
   ORDER BY c.clientfqname;
 END //
 
--- Runs the rules on the new clients and those chosen (all clients with p_all): in each zone type where a client is
--- in no zone, the first rule (by group, then rule evaluation order) whose client search pattern (a LIKE pattern on
--- the client's name) picks it puts it in its zone of that type. p_reapply first takes the clients out of the zones
--- rules put them in. Afterwards the clients count as processed and the choice is cleared.
+-- Runs the rules on the new clients and those chosen (all clients with p_all): each rule with zones runs its saved
+-- statement (spclientsearchpattern: the T-SQL 097 RuleBLL.GenerateSearchClientPattern builds, INSERT INTO
+-- #selectedclient ... FROM #zclientruletoprocess_withbackup, through tsql_text) to pick its clients; in each zone type
+-- where a client is in no zone, the first rule (by group, then rule evaluation order) that picks it puts it in its
+-- zone of that type. p_reapply first takes the clients out of the zones rules put them in. Afterwards the clients
+-- count as processed and the choice is cleared.
 DROP PROCEDURE IF EXISTS applyclientrules_run //
 CREATE PROCEDURE applyclientrules_run(IN p_all BOOLEAN, IN p_reapply BOOLEAN)
 BEGIN
-  CREATE OR REPLACE TEMPORARY TABLE ruleclients AS
-    SELECT c.client_id, c.clientfqname FROM clients c
+  DECLARE v_done BOOLEAN DEFAULT 0;
+  DECLARE v_rule INT;
+  DECLARE v_sql LONGTEXT;
+  DECLARE rules CURSOR FOR
+    SELECT r.rule_id, r.spclientsearchpattern FROM zrule r
+    WHERE r.spclientsearchpattern <> '' AND EXISTS (SELECT 1 FROM zrulezone rz WHERE rz.rule_id = r.rule_id);
+  DECLARE CONTINUE HANDLER FOR NOT FOUND SET v_done = 1;
+  CREATE OR REPLACE TEMPORARY TABLE `#zclientruletoprocess_withbackup` AS
+    SELECT c.client_id FROM clients c
     WHERE p_all OR c.rulesapplied = 0 OR c.client_id IN (SELECT client_id FROM zselectedclientruletoprocess);
+  CREATE OR REPLACE TEMPORARY TABLE `#selectedclient` (client_id INT);
+  CREATE OR REPLACE TEMPORARY TABLE ruleclients (rule_id INT, client_id INT);
   IF p_reapply THEN
-    DELETE FROM clientzones WHERE rule_id IS NOT NULL AND client_id IN (SELECT client_id FROM ruleclients);
+    DELETE FROM clientzones WHERE rule_id IS NOT NULL AND client_id IN (SELECT client_id FROM `#zclientruletoprocess_withbackup`);
   END IF;
+  OPEN rules;
+  run_rules: LOOP
+    FETCH rules INTO v_rule, v_sql;
+    IF v_done THEN LEAVE run_rules; END IF;
+    DELETE FROM `#selectedclient`;
+    SET @applyclientrules_sql = tsql_text(v_sql);
+    PREPARE applyclientrules_stmt FROM @applyclientrules_sql;
+    EXECUTE applyclientrules_stmt;
+    DEALLOCATE PREPARE applyclientrules_stmt;
+    INSERT INTO ruleclients SELECT DISTINCT v_rule, client_id FROM `#selectedclient`;
+  END LOOP;
+  CLOSE rules;
   INSERT INTO clientzones (client_id, zone_id, zonetype_id, rule_id)
   SELECT client_id, zone_id, zonetype_id, rule_id FROM (
     SELECT rc.client_id, z.zone_id, z.zonetype_id, r.rule_id,
            ROW_NUMBER() OVER (PARTITION BY rc.client_id, z.zonetype_id ORDER BY g.group_evaluationorder, r.evaluationorder, z.zone_id) AS rn
     FROM ruleclients rc
-    JOIN zrule r ON rc.clientfqname LIKE r.spclientsearchpattern
+    JOIN zrule r ON r.rule_id = rc.rule_id
     JOIN zrulegroup g ON g.group_id = r.group_id
     JOIN zrulezone rz ON rz.rule_id = r.rule_id
     JOIN zones z ON z.zone_id = rz.zone_id
     WHERE NOT EXISTS (SELECT 1 FROM clientzones cz WHERE cz.client_id = rc.client_id AND cz.zonetype_id = z.zonetype_id)
   ) picked
   WHERE rn = 1;
-  UPDATE clients SET rulesapplied = 1 WHERE client_id IN (SELECT client_id FROM ruleclients);
-  DELETE FROM zselectedclientruletoprocess WHERE client_id IN (SELECT client_id FROM ruleclients);
-  DROP TEMPORARY TABLE ruleclients;
+  UPDATE clients SET rulesapplied = 1 WHERE client_id IN (SELECT client_id FROM `#zclientruletoprocess_withbackup`);
+  DELETE FROM zselectedclientruletoprocess WHERE client_id IN (SELECT client_id FROM `#zclientruletoprocess_withbackup`);
+  DROP TEMPORARY TABLE `#zclientruletoprocess_withbackup`, `#selectedclient`, ruleclients;
 END //
 
 -- Rules.exe -incr, -incrAll, -reapply and -reapplyAll (RuleDAL through LaunchRulesForExe).

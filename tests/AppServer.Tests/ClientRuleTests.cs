@@ -5,6 +5,7 @@ using System.Linq;
 using AppServer.DataContracts;
 using Common.Enums;
 using Entities;
+using SharedCommon.Constants;
 using Xunit;
 
 namespace AppServer.Tests
@@ -20,13 +21,18 @@ namespace AppServer.Tests
         }
 
         /// <summary>
-        /// Clients as data collection leaves them, a zone type with Paris and Lyon, and two rules: Paris clients first,
+        /// Clients as data collection leaves them (on a backup server), a zone type with Paris and Lyon, and two rules saved
+        /// as the rule wizard saves them (criteria, rule, zone, then the statement the server builds): Paris clients first,
         /// then every client of the test into Lyon. Returns the type's name and the Paris rule.
         /// </summary>
         private (string TypeName, Rule Paris) MakeClientsZonesAndRules(string tag)
         {
+            _server.Execute("INSERT IGNORE INTO backupproducts (product_id, productname) VALUES (9999, 'RuleTests')");
+            int serverId = Convert.ToInt32(_server.Scalar("INSERT INTO servers (serverfqname, product_id) VALUES (@name, 9999); SELECT LAST_INSERT_ID()",
+                new SqlParameter("@name", "bk-" + tag)));
             foreach (string name in new[] { "paris-" + tag + "-01.corp", "paris-" + tag + "-02.corp", "lyon-" + tag + "-01.corp" })
-                _server.Execute("INSERT INTO clients (server_id, clientfqname) VALUES (0, @name)", new SqlParameter("@name", name));
+                _server.Execute("INSERT INTO clients (server_id, product_id, clientfqname) VALUES (@server, 9999, @name)",
+                    new SqlParameter("@server", serverId), new SqlParameter("@name", name));
 
             string typeName = "Site" + tag;
             _server.AsAdmin(c => c.AddZoneType(new ZoneType { Name = typeName, Description = "test sites" }));
@@ -38,10 +44,22 @@ namespace AppServer.Tests
 
             _server.AsAdmin(c => c.AddRuleGroup(new RuleGroup { Name = "Sites" + tag }));
             int groupId = _server.AsAdmin(c => c.GetRuleGroups()).Single(g => g.Name == "Sites" + tag).ID;
-            int parisRule = (int)_server.AsAdmin(c => c.AddRule(new Rule { Name = "Paris", ClientSQL = "paris-" + tag + "%", GroupID = groupId, TimeZoneID = -1 }))["ruleID"];
-            int lyonRule = (int)_server.AsAdmin(c => c.AddRule(new Rule { Name = "Others", ClientSQL = "%-" + tag + "-%", GroupID = groupId, TimeZoneID = -1 }))["ruleID"];
-            _server.AsAdmin(c => c.AddRuleZones(new List<RuleZone> { new RuleZone { RuleID = parisRule, ZoneID = paris.ID }, new RuleZone { RuleID = lyonRule, ZoneID = lyon.ID } }));
+            int parisRule = AddRule(groupId, "Paris", "paris-" + tag + "%", paris.ID);
+            AddRule(groupId, "Others", "%-" + tag + "-%", lyon.ID);
             return (typeName, _server.AsAdmin(c => c.GetRuleById(parisRule)));
+        }
+
+        private int AddRule(int groupId, string name, string clientPattern, int zoneId)
+        {
+            int criteria = _server.AsAdmin(c => c.AddRuleCriteria(new Dictionary<string, QueryCriteriaItem>
+            {
+                ["search"] = new QueryCriteriaItem { Name = "search", Values = new List<object> { clientPattern } },
+                ["searchscope"] = new QueryCriteriaItem { Name = "searchscope", Values = new List<object> { (int)RuleConstants.SearchScopes.qsClient } },
+            }));
+            int rule = (int)_server.AsAdmin(c => c.AddRule(new Rule { Name = name, GroupID = groupId, QcsID = criteria, TimeZoneID = -1 }))["ruleID"];
+            _server.AsAdmin(c => c.AddRuleZones(new List<RuleZone> { new RuleZone { RuleID = rule, ZoneID = zoneId } }));
+            _server.AsAdmin(c => c.GenerateSearchClientPattern(rule));
+            return rule;
         }
 
         private string[] ClientsByZone(string typeName) =>
@@ -65,7 +83,7 @@ namespace AppServer.Tests
             string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
             var (typeName, paris) = MakeClientsZonesAndRules(tag);
             _server.AsAdmin(c => c.LaunchRulesForExe("-incr", -1));
-            paris.ClientSQL = "nobody%";
+            paris.ClientSQL = paris.ClientSQL.Replace("'paris-", "'nobody-");
             Assert.Equal(EDBResult.Success, _server.AsAdmin(c => c.UpdateRule(paris)));
 
             _server.AsAdmin(c => c.LaunchRulesForExe("-incrAll", -1));

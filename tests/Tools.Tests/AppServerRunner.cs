@@ -5,7 +5,10 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.ServiceModel;
+using System.ServiceModel.Channels;
 using System.Threading;
+using AppServer.BaseLayer;
 
 // Each runner points the database's WcfEndpointUri at its own server while it runs: the tests run one at a time.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -25,6 +28,7 @@ namespace Tools.Tests
         private readonly string _folder;
         private readonly Process _server;
         private readonly string _oldUri;
+        private readonly string _uri;
         private readonly StringWriter _output = new StringWriter();
         public string RegistryRoot { get; }
 
@@ -54,8 +58,8 @@ namespace Tools.Tests
 
             _oldUri = Exec("SELECT paramvalue FROM zparams WHERE paramname = 'WcfEndpointUri'", CommandType.Text) as string;
             if (_oldUri == null) Exec("INSERT INTO zparams (paramname, paramvalue) VALUES ('WcfEndpointUri', '')", CommandType.Text);
-            Exec("UPDATE zparams SET paramvalue = @uri WHERE paramname = 'WcfEndpointUri'", CommandType.Text,
-                ("@uri", "net.tcp://127.0.0.1:" + port + "/SelrifenServerService"));
+            _uri = "net.tcp://127.0.0.1:" + port + "/SelrifenServerService";
+            Exec("UPDATE zparams SET paramvalue = @uri WHERE paramname = 'WcfEndpointUri'", CommandType.Text, ("@uri", _uri));
 
             _server = new Process
             {
@@ -84,6 +88,26 @@ namespace Tools.Tests
         }
 
         public string Output { get { lock (_output) return _output.ToString(); } }
+
+        // Calls the server as the tools' account, its identity in the headers a gateway sends (AppServer.Tests' fixture).
+        public T Call<T>(Func<ISelrifenApplicationServer, T> call)
+        {
+            var factory = new ChannelFactory<ISelrifenApplicationServer>(new NetTcpBinding(SecurityMode.None), new EndpointAddress(_uri));
+            try
+            {
+                ISelrifenApplicationServer channel = factory.CreateChannel();
+                using (new OperationContextScope((IContextChannel)channel))
+                {
+                    OperationContext.Current.OutgoingMessageHeaders.Add(MessageHeader.CreateHeader("SelrifenUser", "urn:selrifen:auth", ToolUser));
+                    OperationContext.Current.OutgoingMessageHeaders.Add(MessageHeader.CreateHeader("SelrifenSid", "urn:selrifen:auth", ToolSid));
+                    return call(channel);
+                }
+            }
+            finally
+            {
+                factory.Abort();
+            }
+        }
 
         public void Dispose()
         {

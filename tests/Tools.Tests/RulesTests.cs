@@ -1,38 +1,58 @@
+using System;
+using System.Collections.Generic;
 using System.Data;
+using QueryCriteriaItem = Entities.QueryCriteriaItem;
+using Rule = Entities.Rule;
+using RuleZone = Entities.RuleZone;
+using SharedCommon.Constants;
 using Xunit;
 
 namespace Tools.Tests
 {
     public class RulesTests
     {
-        // 107 -incr through the running server: a new client whose name a rule's search pattern picks is put in the
-        // rule's zone; one the pattern doesn't pick stays in none.
+        // 107 -reapplyAll through the running server, on a rule saved as the web UI's rule wizard saves it (its criteria:
+        // a client name pattern, as the wizard writes "par_*", and one backup server; the rule; its zone; then the
+        // statement the server builds from them): the clients the rule picks, and only those, are put in its zone.
         [Fact]
-        public void Rules_puts_new_clients_in_the_zones_of_the_rules_that_pick_them()
+        public void Rules_puts_the_clients_a_rule_saved_by_the_wizard_picks_in_its_zone()
         {
             using (var server = new AppServerRunner())
             {
-                int type = AppServerRunner.Insert("INSERT INTO zonetypes (zonetypename) VALUES ('ToolsRulesSite')");
-                int zone = AppServerRunner.Insert("INSERT INTO zones (zonename, fqzonename, zonetype_id) VALUES ('Paris', 'ToolsRulesSite\\Paris', @t)", ("@t", type));
-                int group = AppServerRunner.Insert("INSERT INTO zrulegroup (groupname, group_evaluationorder) VALUES ('ToolsRules', 1)");
-                int rule = AppServerRunner.Insert("INSERT INTO zrule (group_id, evaluationorder, rulename, spclientsearchpattern) VALUES (@g, 1, 'Paris hosts', 'toolsrules-par-%')", ("@g", group));
-                AppServerRunner.Exec("INSERT INTO zrulezone (rule_id, zone_id) VALUES (@r, @z)", CommandType.Text, ("@r", rule), ("@z", zone));
-                int paris = AppServerRunner.Insert("INSERT INTO clients (server_id, clientfqname) VALUES (0, 'toolsrules-par-web01')");
-                int london = AppServerRunner.Insert("INSERT INTO clients (server_id, clientfqname) VALUES (0, 'toolsrules-lon-web01')");
+                string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+                int product = 9000 + new Random().Next(900);
+                AppServerRunner.Exec("INSERT INTO backupproducts (product_id, productname) VALUES (@p, 'RulesProduct')", CommandType.Text, ("@p", product));
+                int paris = AppServerRunner.Insert("INSERT INTO servers (serverfqname, product_id) VALUES (@n, @p)", ("@n", "bk-par-" + tag), ("@p", product));
+                int london = AppServerRunner.Insert("INSERT INTO servers (serverfqname, product_id) VALUES (@n, @p)", ("@n", "bk-lon-" + tag), ("@p", product));
+                Func<int, string, int> client = (serverId, name) => AppServerRunner.Insert("INSERT INTO clients (server_id, product_id, clientfqname) VALUES (@s, @p, @n)",
+                    ("@s", serverId), ("@p", product), ("@n", name + "-" + tag));
+                int picked = client(paris, "par_web01"), otherServer = client(london, "par_web02"), otherName = client(paris, "parweb03");
+                int type = AppServerRunner.Insert("INSERT INTO zonetypes (zonetypename) VALUES (@n)", ("@n", "ToolsRules" + tag));
+                int zone = AppServerRunner.Insert("INSERT INTO zones (zonename, fqzonename, zonetype_id) VALUES ('Paris', @f, @t)", ("@f", "ToolsRules" + tag + "\\Paris"), ("@t", type));
+                int group = AppServerRunner.Insert("INSERT INTO zrulegroup (groupname, group_evaluationorder) VALUES (@n, 1)", ("@n", "ToolsRules" + tag));
+
+                int criteria = server.Call(c => c.AddRuleCriteria(new Dictionary<string, QueryCriteriaItem>
+                {
+                    ["search"] = new QueryCriteriaItem { Name = "search", Values = new List<object> { "par[_]%-" + tag } },
+                    ["searchscope"] = new QueryCriteriaItem { Name = "searchscope", Values = new List<object> { (int)RuleConstants.SearchScopes.qsClient } },
+                    ["BackupServers"] = new QueryCriteriaItem { Name = "BackupServers", Values = new List<object> { paris } },
+                }));
+                int rule = (int)server.Call(c => c.AddRule(new Rule { Name = "Paris " + tag, GroupID = group, QcsID = criteria, TimeZoneID = -1 }))["ruleID"];
+                server.Call(c => { c.AddRuleZones(new List<RuleZone> { new RuleZone { RuleID = rule, ZoneID = zone } }); c.GenerateSearchClientPattern(rule); return 0; });
                 try
                 {
-                    var (code, output) = ToolRunner.Run("107_Rules", "Rules.exe", "-incr -1", 120000, ("MONO_REGISTRY_PATH", server.RegistryRoot));
+                    var (code, output) = ToolRunner.Run("107_Rules", "Rules.exe", "-reapplyAll -1", 120000, ("MONO_REGISTRY_PATH", server.RegistryRoot));
                     Assert.True(code == 0, output + "\n--- server ---\n" + server.Output);
                     Assert.Contains("Launch Rules completed for requestId = -1", output);
-                    Assert.Equal(zone, AppServerRunner.Exec("SELECT zone_id FROM clientzones WHERE client_id = @c", CommandType.Text, ("@c", paris)));
-                    Assert.Null(AppServerRunner.Exec("SELECT zone_id FROM clientzones WHERE client_id = @c", CommandType.Text, ("@c", london)));
+                    Func<int, object> zoneOf = id => AppServerRunner.Exec("SELECT zone_id FROM clientzones WHERE client_id = @c", CommandType.Text, ("@c", id));
+                    Assert.Equal(new object[] { zone, null, null }, new[] { zoneOf(picked), zoneOf(otherServer), zoneOf(otherName) });
                 }
                 finally
                 {
-                    AppServerRunner.Exec("DELETE FROM clientzones WHERE client_id IN (@p, @l); DELETE FROM clients WHERE client_id IN (@p, @l); " +
-                        "DELETE FROM zrulezone WHERE rule_id = @r; DELETE FROM zrule WHERE rule_id = @r; DELETE FROM zrulegroup WHERE group_id = @g; " +
-                        "DELETE FROM zones WHERE zone_id = @z; DELETE FROM zonetypes WHERE zonetype_id = @t", CommandType.Text,
-                        ("@p", paris), ("@l", london), ("@r", rule), ("@g", group), ("@z", zone), ("@t", type));
+                    AppServerRunner.Exec("DELETE FROM clientzones WHERE zonetype_id = @t; DELETE FROM clients WHERE product_id = @p; DELETE FROM servers WHERE product_id = @p; " +
+                        "DELETE FROM backupproducts WHERE product_id = @p; DELETE FROM zrulezone WHERE rule_id = @r; DELETE FROM zrule WHERE rule_id = @r; " +
+                        "DELETE FROM zrulegroup WHERE group_id = @g; DELETE FROM zones WHERE zone_id = @z; DELETE FROM zonetypes WHERE zonetype_id = @t", CommandType.Text,
+                        ("@p", product), ("@r", rule), ("@g", group), ("@z", zone), ("@t", type));
                 }
             }
         }
