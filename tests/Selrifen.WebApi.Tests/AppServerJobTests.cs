@@ -95,6 +95,8 @@ public class AppServerJobTests
 
             var refused = await http.PutAsJsonAsync("/v1/BackupServers/" + serverId, new Dictionary<string, string> { ["UserName"] = "x" });
             Assert.Equal(HttpStatusCode.BadRequest, refused.StatusCode);
+            // An unknown server (the server's null result) is refused too.
+            Assert.Equal(HttpStatusCode.BadRequest, (await http.PutAsJsonAsync("/v1/BackupServers/987654321", new Dictionary<string, string> { ["Password"] = "x" })).StatusCode);
             (await http.PutAsJsonAsync("/v1/BackupServers/" + serverId, new Dictionary<string, string> { ["Password"] = "new-secret" })).EnsureSuccessStatusCode();
             string stored = (string)_host.Exec("SELECT pluginproperties FROM servers WHERE server_id = @id", CommandType.Text, ("@id", serverId))!;
             Assert.DoesNotContain("old-secret", stored);

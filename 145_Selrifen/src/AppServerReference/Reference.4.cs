@@ -127,13 +127,13 @@ namespace AppServerReference {
         [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
         public string fileTypes;
         
-        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="", Order=3)]
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="includeReportURL", Namespace="", Order=3)]
         public bool includeReportUrl;
         
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="", Order=4)]
         public AppServerReference.EZipEmailFileLimits zipFilesWhenSizeOver;
         
-        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="", Order=5)]
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="addresses", Namespace="", Order=5)]
         [System.Xml.Serialization.XmlArrayAttribute(IsNullable=true)]
         [System.Xml.Serialization.XmlArrayItemAttribute(Namespace="http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         public string[] addressees;
@@ -199,13 +199,13 @@ namespace AppServerReference {
         [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
         public string fileTypes;
         
-        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="", Order=5)]
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="includeReportURL", Namespace="", Order=5)]
         public bool includeReportUrl;
         
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="", Order=6)]
         public AppServerReference.EZipEmailFileLimits zipFilesWhenSizeOver;
         
-        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="", Order=7)]
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="addresses", Namespace="", Order=7)]
         [System.Xml.Serialization.XmlArrayAttribute(IsNullable=true)]
         [System.Xml.Serialization.XmlArrayItemAttribute(Namespace="http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         public string[] addressees;

@@ -232,7 +232,7 @@ public class PushChangeRdcsStatusNotificationRequest
     [MessageBodyMember(Namespace = "", Order = 0)]
     public int destinationHostNodeId;
 
-    [MessageBodyMember(Namespace = "", Order = 1)]
+    [MessageBodyMember(Name = "remoteDcsActionType", Namespace = "", Order = 1)]
     public ERemoteDcsActionType remoteDcsOperation;
 
     [MessageBodyMember(Namespace = "", Order = 2)]

@@ -592,6 +592,12 @@ namespace AppServerReference
         }
 
         [XmlElementAttribute(IsNullable = true)]
+        public string ProxyServerHost { get; set; }
+
+        [XmlElementAttribute(IsNullable = true)]
+        public string ProxyServerPort { get; set; }
+
+        [XmlElementAttribute(IsNullable = true)]
         public string PublicKey
         {
             get
@@ -694,6 +700,9 @@ namespace AppServerReference
                 this.retryRequestFieldSpecified = value;
             }
         }
+
+        [XmlElementAttribute()]
+        public int SecurityProtocol { get; set; }
 
         [XmlElementAttribute(IsNullable = true)]
         public string SelrifenIdFieldName
@@ -928,6 +937,9 @@ namespace AppServerReference
                 this.uTCTimeZoneFieldSpecified = value;
             }
         }
+
+        [XmlElementAttribute()]
+        public int UseProxyServer { get; set; }
 
         [XmlElementAttribute(IsNullable = true)]
         public string UserName

@@ -8,9 +8,9 @@ namespace AppServerReference {
 
     [System.Xml.Serialization.XmlType(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
     public partial class Server {
+        public string FqName { get; set; }
         public int? Id { get; set; }
         public int? ProductId { get; set; }
-        public string FqName { get; set; }
     }
 
     [System.Xml.Serialization.XmlType(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
@@ -46,6 +46,7 @@ namespace AppServerReference {
         [System.Xml.Serialization.XmlElement(IsNullable = true, Order = 2)] public System.DateTime? StartDatetime { get; set; }
     }
 
+    [System.Xml.Serialization.XmlType(Namespace = "http://schemas.datacontract.org/2004/07/AppServer.DataContracts")]
     public partial class Client {
         public int ID { get; set; }
     }
@@ -88,13 +89,131 @@ namespace AppServerReference {
         [System.Xml.Serialization.XmlElement(IsNullable = true)] public QueryCriteriaItem Value { get; set; }
     }
 
+    [System.Xml.Serialization.XmlType(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
+    public partial class ArrayOfKeyValueOfguidstringKeyValueOfguidstring {
+        public System.Guid Key { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string Value { get; set; }
+    }
+
+    [System.Xml.Serialization.XmlType(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
+    public partial class ArrayOfKeyValueOfstringArrayOfintty7Ep6D1KeyValueOfstringArrayOfintty7Ep6D1 {
+        public string Key { get; set; }
+        [System.Xml.Serialization.XmlArray(IsNullable = true)]
+        [System.Xml.Serialization.XmlArrayItem("int")]
+        public int[] Value { get; set; }
+    }
+
+    [System.Xml.Serialization.XmlType(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
+    public partial class ArrayOfKeyValueOfstringArrayOfAssignedItemMIK_P8A7eKeyValueOfstringArrayOfAssignedItemMIK_P8A7e {
+        public string Key { get; set; }
+        [System.Xml.Serialization.XmlArray(IsNullable = true)]
+        [System.Xml.Serialization.XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
+        public AssignedItem[] Value { get; set; }
+    }
+
+    // checkedState: the name of the server's Common.Enums.ECheckedState value.
+    [System.Xml.Serialization.XmlType(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
+    public partial class AssignedItem {
+        public int Id { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string Name { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public int? ParentId { get; set; }
+        public string checkedState { get; set; }
+    }
+
+    [System.Xml.Serialization.XmlType(Namespace = "http://schemas.datacontract.org/2004/07/System.Collections.Generic")]
+    public partial class KeyValuePairOfstringstring {
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string key { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string value { get; set; }
+    }
+
     [System.Xml.Serialization.XmlType(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
     public partial class QueryCriteriaItem {
+        [System.Xml.Serialization.XmlArray(IsNullable = true)]
+        [System.Xml.Serialization.XmlArrayItem("string", Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
+        public string[] DisplayValues { get; set; }
+        public bool IsNegated { get; set; }
+        public bool IsTextFilter { get; set; }
         [System.Xml.Serialization.XmlElement(IsNullable = true)] public string Name { get; set; }
         [System.Xml.Serialization.XmlElement(IsNullable = true)] public string Qualifier { get; set; }
+        public bool UseCsv { get; set; }
         [System.Xml.Serialization.XmlArray(IsNullable = true)]
         [System.Xml.Serialization.XmlArrayItem("anyType", Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         public object[] Values { get; set; }
+    }
+
+    [System.Xml.Serialization.XmlType(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
+    public partial class TypeIntegrationTicketingSystem {
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string APIURL { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string Description_Ticketingsystem { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string HyperlinkSystem { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string SchemaURL { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public int? Typeintegration_id { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string Typeintegration_name { get; set; }
+    }
+
+    [System.Xml.Serialization.XmlType(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
+    public partial class TicketingTableFieldLabelName {
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string FieldLabel { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string FieldName { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string JsonDateFormat { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string OperationType { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string SelrifenFieldName { get; set; }
+    }
+
+    // The ticketing system's choices (Entities.TicketingSystem): an id and its label.
+    [System.Xml.Serialization.XmlType(Namespace = "http://schemas.datacontract.org/2004/07/Entities.TicketingSystem")]
+    public partial class IncidentImpact {
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string Description { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string Id { get; set; }
+    }
+
+    [System.Xml.Serialization.XmlType(Namespace = "http://schemas.datacontract.org/2004/07/Entities.TicketingSystem")]
+    public partial class IncidentUrgency {
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string Description { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string Id { get; set; }
+    }
+
+    [System.Xml.Serialization.XmlType(Namespace = "http://schemas.datacontract.org/2004/07/Entities.TicketingSystem")]
+    public partial class IncidentState {
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string Description { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string Id { get; set; }
+    }
+
+    [System.Xml.Serialization.XmlType(Namespace = "http://schemas.datacontract.org/2004/07/Entities.TicketingSystem")]
+    public partial class IncidentResolutionCode {
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string Description { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string Id { get; set; }
+    }
+
+    [System.Xml.Serialization.XmlType(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
+    public partial class AlertConfig {
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string AbsoluteURI { get; set; }
+        public int AlertConfigId { get; set; }
+        public int AlertConfigTypeId { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string AlertEmailMessage { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string AlertEmails { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string AlertName { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string AlertPropertiesXml { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string CalculationType { get; set; }
+        public System.DateTime DateCreated { get; set; }
+        public System.DateTime DateUpdated { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public int? DefaultImpact { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public int? DefaultUrgency { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string DetailsForWorknotes { get; set; }
+        public bool EmailWhenOpenTicketFails { get; set; }
+        public bool Enabled { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string FileTypes { get; set; }
+        public System.DateTime LatestCompletiondateUtc { get; set; }
+        public bool OnlyAlertNoData { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public int? OutcomeTypeId { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string RunAsUser { get; set; }
+        public int SavedReportId { get; set; }
+        public int SignalIfLessThanCount { get; set; }
+        public int SignalIfMoreThanCount { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public int? SnowInstanceId { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string TicketTemplatesXml { get; set; }
+        [System.Xml.Serialization.XmlElement(IsNullable = true)] public string UserName { get; set; }
+        public bool WriteToEventViewer { get; set; }
     }
 
     [System.Xml.Serialization.XmlType(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
@@ -114,9 +233,10 @@ namespace AppServerReference {
         [MessageBodyMember(Namespace = "", Order = 2)] public bool IsTimeToPrompt { get; set; }
         public bool Result { get => CanRequestFeedbackResult; set => CanRequestFeedbackResult = value; }
     }
-    public partial class UserProvidedFeedbackResponse { [MessageBodyMember(Namespace = "", Order = 0)] public bool Result { get; set; } }
-    public partial class UserDismissedFeedbackResponse { [MessageBodyMember(Namespace = "", Order = 0)] public bool Result { get; set; } }
-    public partial class LogHelpButtonClickResponse { [MessageBodyMember(Namespace = "", Order = 0)] public bool Result { get; set; } }
+    // The server's operations of these replies are void: a reply (not a fault) is their success.
+    public partial class UserProvidedFeedbackResponse { public bool Result { get; set; } = true; }
+    public partial class UserDismissedFeedbackResponse { public bool Result { get; set; } = true; }
+    public partial class LogHelpButtonClickResponse { public bool Result { get; set; } = true; }
 
     public partial class AddAwsMeteringStatusResponse { public EDBResult Result { get => AddAwsMeteringStatusResult; set => AddAwsMeteringStatusResult = value; } }
     public partial class GetLastestAwsMeteringStatusResponse {
@@ -128,7 +248,8 @@ namespace AppServerReference {
         public int Result { get => LaunchRenraVoForExeResult; set => LaunchRenraVoForExeResult = value; }
         [MessageBodyMember(Namespace = "", Order = 1)] public string Error { get; set; }
     }
-    public partial class GetSelectedDebugFilesResponse { [MessageBodyMember(Namespace = "", Order = 0)] public string[] DebugFiles { get; set; } }
+    // The server returns the files as one zip stream, which crosses the wire as base64 in the result element.
+    public partial class GetSelectedDebugFilesResponse { [MessageBodyMember(Name = "GetSelectedDebugFilesResult", Namespace = "", Order = 0)] public byte[] DebugFiles { get; set; } }
     public partial class GetConfigParamForSupportResponse { public string Param { get => GetConfigParamForSupportResult; set => GetConfigParamForSupportResult = value; } }
     public partial class SaveSupportTicketResponse { public int Result { get => SaveSupportTicketResult; set => SaveSupportTicketResult = value; } }
     public partial class GetSupportTicketByIdResponse { public SupportTicket supportTicket { get => GetSupportTicketByIdResult; set => GetSupportTicketByIdResult = value; } }
@@ -138,7 +259,7 @@ namespace AppServerReference {
         [MessageBodyMember(Namespace = "", Order = 1)] public bool Result { get; set; }
         public int Id { get => UpdateTicketingInstanceResult; set => UpdateTicketingInstanceResult = value; }
     }
-    public partial class DeleteTicketingInstancesResponse { [MessageBodyMember(Namespace = "", Order = 0)] public bool Result { get; set; } }
+    public partial class DeleteTicketingInstancesResponse { public bool Result { get; set; } = true; }
     public partial class TestTicketingConnectionResponse {
         public string Result { get => TestTicketingConnectionResult; set => TestTicketingConnectionResult = value; }
         [MessageBodyMember(Namespace = "", Order = 1)] public string Message { get; set; }
@@ -163,7 +284,7 @@ namespace AppServerReference {
         public IncidentState[] states { get => GetIncidentStatesResult; set => GetIncidentStatesResult = value; }
         [MessageBodyMember(Namespace = "", Order = 1)] public string closedStateName { get; set; }
     }
-    public partial class UmpSetCustomFieldAssignmentsByAlertConfigResponse { [MessageBodyMember(Namespace = "", Order = 0)] public bool Result { get; set; } }
+    public partial class UmpSetCustomFieldAssignmentsByAlertConfigResponse { public bool Result { get; set; } = true; }
 
     public partial interface Server1 {
         [OperationContract(Action = "urn:Server1/CancelClientMappingTask", ReplyAction = "urn:Server1/CancelClientMappingTaskResponse")]

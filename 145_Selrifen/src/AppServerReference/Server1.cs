@@ -784,7 +784,7 @@ namespace AppServerReference {
         System.Threading.Tasks.Task<AppServerReference.SetSlaZParamsResponse> SetSlaZParamsAsync(AppServerReference.SetSlaZParamsRequest request);
 
         [OperationContract(Action = "urn:Server1/SetDataCollectorUpdateMinutesBeforeTimeout", ReplyAction = "urn:Server1/SetDataCollectorUpdateMinutesBeforeTimeoutResponse")]
-        System.Threading.Tasks.Task SetDataCollectorUpdateMinutesBeforeTimeoutAsync(int minutesBeforeTimeout);
+        System.Threading.Tasks.Task SetDataCollectorUpdateMinutesBeforeTimeoutAsync(int updateMinutesBeforeTimeout);
 
         [OperationContract(Action = "urn:Server1/SetDataCollectorMaxChunkSizeHours", ReplyAction = "urn:Server1/SetDataCollectorMaxChunkSizeHoursResponse")]
         System.Threading.Tasks.Task SetDataCollectorMaxChunkSizeHoursAsync(int maxChunkValueInt);
@@ -1523,6 +1523,7 @@ namespace AppServerReference {
         public EAuditLogEntityType entityType;
         [MessageBodyMember(Namespace = "", Order = 2)]
         public System.Nullable<int> entityId;
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 3)]
         public AuditLogChange[] auditLogChanges;
     }
@@ -1565,6 +1566,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "AddRuleCriteria", WrapperNamespace = "", IsWrapped = true)]
     public partial class AddRuleCriteriaRequest {
+        [XmlArrayItem("KeyValueOfstringQueryCriteriaItemMIK_P8A7e", Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public ArrayOfKeyValueOfstringQueryCriteriaItemMIK_P8A7eKeyValueOfstringQueryCriteriaItemMIK_P8A7e[] criteria;
     }
@@ -1599,12 +1601,14 @@ namespace AppServerReference {
     public partial class AddRuleZoneCriteriaRequest {
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int ruleId;
+        [XmlArrayItem("KeyValueOfstringQueryCriteriaItemMIK_P8A7e", Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 1)]
         public ArrayOfKeyValueOfstringQueryCriteriaItemMIK_P8A7eKeyValueOfstringQueryCriteriaItemMIK_P8A7e[] criteria;
     }
 
     [MessageContract(WrapperName = "AddRuleZones", WrapperNamespace = "", IsWrapped = true)]
     public partial class AddRuleZonesRequest {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public RuleZone[] ruleZones;
     }
@@ -1653,6 +1657,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "AddZQueryCriteria", WrapperNamespace = "", IsWrapped = true)]
     public partial class AddZQueryCriteriaRequest {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public ZQueryCriteria[] zqcs;
     }
@@ -1699,8 +1704,10 @@ namespace AppServerReference {
     public partial class AddorUpdateAllZoneTypeRequest {
         [MessageBodyMember(Namespace = "", Order = 0)]
         public ZoneType type;
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/AppServer.DataContracts")]
         [MessageBodyMember(Namespace = "", Order = 1)]
         public Zone[] zonesToInsert;
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/AppServer.DataContracts")]
         [MessageBodyMember(Namespace = "", Order = 2)]
         public Zone[] zonesToUpdate;
         [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
@@ -1747,6 +1754,7 @@ namespace AppServerReference {
     public partial class AssignScheduleGroupToMultipleServersRequest {
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int scheduleGroupId;
+        [XmlArrayItem("KeyValueOfstringArrayOfintty7Ep6D1", Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 1)]
         public AppServerReference.ArrayOfKeyValueOfstringArrayOfintty7Ep6D1KeyValueOfstringArrayOfintty7Ep6D1[] servers;
     }
@@ -1855,6 +1863,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "CriteriaToXML", WrapperNamespace = "", IsWrapped = true)]
     public partial class CriteriaToXMLRequest {
+        [XmlArrayItem("KeyValueOfstringQueryCriteriaItemMIK_P8A7e", Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public ArrayOfKeyValueOfstringQueryCriteriaItemMIK_P8A7eKeyValueOfstringQueryCriteriaItemMIK_P8A7e[] criteria;
     }
@@ -1963,7 +1972,7 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "DeleteSocksServers", WrapperNamespace = "", IsWrapped = true)]
     public partial class DeleteSocksServersRequest {
         [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
-        [MessageBodyMember(Namespace = "", Order = 0)]
+        [MessageBodyMember(Name = "ids", Namespace = "", Order = 0)]
         public int[] id;
     }
 
@@ -2284,7 +2293,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetAssignedClientsBySLAProfile", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetAssignedClientsBySLAProfileRequest {
-        [MessageBodyMember(Namespace = "", Order = 0)]
+        [MessageBodyMember(Name = "nSLAProfileId", Namespace = "", Order = 0)]
         public int id;
     }
 
@@ -2414,7 +2423,7 @@ namespace AppServerReference {
         public string name;
         [MessageBodyMember(Namespace = "", Order = 1)]
         public bool isEncrypted;
-        [MessageBodyMember(Namespace = "", Order = 2)]
+        [MessageBodyMember(Name = "hostNodeId", Namespace = "", Order = 2)]
         public int hostnodeId;
     }
 
@@ -2453,13 +2462,14 @@ namespace AppServerReference {
         public string qualifier;
         [MessageBodyMember(Namespace = "", Order = 2)]
         public string filter;
+        [XmlArrayItem("KeyValueOfstringQueryCriteriaItemMIK_P8A7e", Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 3)]
         public ArrayOfKeyValueOfstringQueryCriteriaItemMIK_P8A7eKeyValueOfstringQueryCriteriaItemMIK_P8A7e[] scopingCriteria;
     }
 
     [MessageContract(WrapperName = "GetCriteriaQualifiers", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetCriteriaQualifiersRequest {
-        [MessageBodyMember(Namespace = "", Order = 0)]
+        [MessageBodyMember(Name = "criteriaName", Namespace = "", Order = 0)]
         public string qualifierProcName;
     }
 
@@ -2761,7 +2771,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetReportBaseTypeById", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetReportBaseTypeByIdRequest {
-        [MessageBodyMember(Namespace = "", Order = 0)]
+        [MessageBodyMember(Name = "reportTypeId", Namespace = "", Order = 0)]
         public int reportBaseTypeId;
     }
 
@@ -2781,6 +2791,7 @@ namespace AppServerReference {
     public partial class GetReportCriteriaDatesRequest {
         [MessageBodyMember(Namespace = "", Order = 0)]
         public string reportGUID;
+        [XmlArrayItem("KeyValueOfstringQueryCriteriaItemMIK_P8A7e", Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 1)]
         public AppServerReference.ArrayOfKeyValueOfstringQueryCriteriaItemMIK_P8A7eKeyValueOfstringQueryCriteriaItemMIK_P8A7e[] criteria;
     }
@@ -2795,6 +2806,7 @@ namespace AppServerReference {
     public partial class GetReportDataRequest {
         [MessageBodyMember(Namespace = "", Order = 0)]
         public string reportGUID;
+        [XmlArrayItem("KeyValueOfstringQueryCriteriaItemMIK_P8A7e", Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 1)]
         public AppServerReference.ArrayOfKeyValueOfstringQueryCriteriaItemMIK_P8A7eKeyValueOfstringQueryCriteriaItemMIK_P8A7e[] criteria;
     }
@@ -2807,6 +2819,7 @@ namespace AppServerReference {
     public partial class GetReportGroupsRequest {
         [MessageBodyMember(Namespace = "", Order = 0)]
         public string reportGUID;
+        [XmlArrayItem("KeyValueOfstringQueryCriteriaItemMIK_P8A7e", Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 1)]
         public AppServerReference.ArrayOfKeyValueOfstringQueryCriteriaItemMIK_P8A7eKeyValueOfstringQueryCriteriaItemMIK_P8A7e[] criteria;
     }
@@ -3137,7 +3150,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetTextKeysAndDefaults", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetTextKeysAndDefaultsRequest {
-        [MessageBodyMember(Namespace = "", Order = 0)]
+        [MessageBodyMember(Name = "templateFileText", Namespace = "", Order = 0)]
         public string fileText;
     }
 
@@ -3315,7 +3328,7 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "IsPriceListAssigned", WrapperNamespace = "", IsWrapped = true)]
     public partial class IsPriceListAssignedRequest {
         [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
-        [MessageBodyMember(Namespace = "", Order = 0)]
+        [MessageBodyMember(Name = "pricelistIds", Namespace = "", Order = 0)]
         public int[] priceListIds;
     }
 
@@ -3385,6 +3398,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "MLSaveUserFeedbacks", WrapperNamespace = "", IsWrapped = true)]
     public partial class MLSaveUserFeedbacksRequest {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities.MachineLearning")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public UserFeedbackEntity[] feedbacks;
         [MessageBodyMember(Namespace = "", Order = 1)]
@@ -3404,7 +3418,7 @@ namespace AppServerReference {
         [MessageBodyMember(Namespace = "", Order = 4)]
         public bool includeReportURL;
         [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
-        [MessageBodyMember(Namespace = "", Order = 5)]
+        [MessageBodyMember(Name = "addresses", Namespace = "", Order = 5)]
         public string[] addressees;
     }
 
@@ -3440,6 +3454,7 @@ namespace AppServerReference {
     public partial class MailReportDetailedRequest {
         [MessageBodyMember(Namespace = "", Order = 0)]
         public string reportGUID;
+        [XmlArrayItem("KeyValueOfstringQueryCriteriaItemMIK_P8A7e", Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 1)]
         public AppServerReference.ArrayOfKeyValueOfstringQueryCriteriaItemMIK_P8A7eKeyValueOfstringQueryCriteriaItemMIK_P8A7e[] criteria;
         [MessageBodyMember(Namespace = "", Order = 2)]
@@ -3461,7 +3476,7 @@ namespace AppServerReference {
         [MessageBodyMember(Namespace = "", Order = 10)]
         public AppServerReference.EZipEmailFileLimits zipFilesWhenSizeOver;
         [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
-        [MessageBodyMember(Namespace = "", Order = 11)]
+        [MessageBodyMember(Name = "addresses", Namespace = "", Order = 11)]
         public string[] addressees;
     }
 
@@ -3469,6 +3484,7 @@ namespace AppServerReference {
     public partial class MailReportRequest {
         [MessageBodyMember(Namespace = "", Order = 0)]
         public string reportGUID;
+        [XmlArrayItem("KeyValueOfstringQueryCriteriaItemMIK_P8A7e", Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 1)]
         public AppServerReference.ArrayOfKeyValueOfstringQueryCriteriaItemMIK_P8A7eKeyValueOfstringQueryCriteriaItemMIK_P8A7e[] criteria;
         [MessageBodyMember(Namespace = "", Order = 2)]
@@ -3484,7 +3500,7 @@ namespace AppServerReference {
         [MessageBodyMember(Namespace = "", Order = 7)]
         public AppServerReference.EZipEmailFileLimits zipFilesWhenSizeOver;
         [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
-        [MessageBodyMember(Namespace = "", Order = 8)]
+        [MessageBodyMember(Name = "addresses", Namespace = "", Order = 8)]
         public string[] addressees;
     }
 
@@ -3569,8 +3585,10 @@ namespace AppServerReference {
         public string viewState;
         [MessageBodyMember(Namespace = "", Order = 2)]
         public string groupBy;
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Common")]
         [MessageBodyMember(Namespace = "", Order = 3)]
         public ColumnInfo[] columnList;
+        [XmlArrayItem("KeyValueOfstringQueryCriteriaItemMIK_P8A7e", Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 4)]
         public ArrayOfKeyValueOfstringQueryCriteriaItemMIK_P8A7eKeyValueOfstringQueryCriteriaItemMIK_P8A7e[] reportCriteria;
     }
@@ -3579,6 +3597,7 @@ namespace AppServerReference {
     public partial class ProcessCriteriaRequest {
         [MessageBodyMember(Namespace = "", Order = 0)]
         public string reportGuid;
+        [XmlArrayItem("KeyValueOfstringQueryCriteriaItemMIK_P8A7e", Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 1)]
         public AppServerReference.ArrayOfKeyValueOfstringQueryCriteriaItemMIK_P8A7eKeyValueOfstringQueryCriteriaItemMIK_P8A7e[] criteria;
     }
@@ -3594,7 +3613,7 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "ReAssignSaveReportsOwner", WrapperNamespace = "", IsWrapped = true)]
     public partial class ReAssignSaveReportsOwnerRequest {
         [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
-        [MessageBodyMember(Namespace = "", Order = 0)]
+        [MessageBodyMember(Name = "savedReportIds", Namespace = "", Order = 0)]
         public int[] saveReportIds;
         [MessageBodyMember(Namespace = "", Order = 1)]
         public int webUserId;
@@ -3719,7 +3738,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "SaveEmailBloc", WrapperNamespace = "", IsWrapped = true)]
     public partial class SaveEmailBlocRequest {
-        [MessageBodyMember(Namespace = "", Order = 0)]
+        [MessageBodyMember(Name = "emailBloc", Namespace = "", Order = 0)]
         public EmailBloc email;
     }
 
@@ -3737,8 +3756,10 @@ namespace AppServerReference {
         [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int[] clientIds;
+        [XmlArrayItem("KeyValueOfstringArrayOfAssignedItemMIK_P8A7e", Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 1)]
         public AppServerReference.ArrayOfKeyValueOfstringArrayOfAssignedItemMIK_P8A7eKeyValueOfstringArrayOfAssignedItemMIK_P8A7e[] assignedItems;
+        [XmlArrayItem("KeyValueOfstringArrayOfAssignedItemMIK_P8A7e", Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 2)]
         public AppServerReference.ArrayOfKeyValueOfstringArrayOfAssignedItemMIK_P8A7eKeyValueOfstringArrayOfAssignedItemMIK_P8A7e[] unassignedItems;
     }
@@ -3801,12 +3822,14 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "SetBackupServerZoneAssignments", WrapperNamespace = "", IsWrapped = true)]
     public partial class SetBackupServerZoneAssignmentsRequest {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public BackupServerZoningAssignment[] zoningAssignment;
     }
 
     [MessageContract(WrapperName = "SetClientIgnores", WrapperNamespace = "", IsWrapped = true)]
     public partial class SetClientIgnoresRequest {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public AppServerReference.ClientIgnore[] ignores;
     }
@@ -3834,12 +3857,13 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "SetDashboardEmailingSchedule", WrapperNamespace = "", IsWrapped = true)]
     public partial class SetDashboardEmailingScheduleRequest {
-        [MessageBodyMember(Namespace = "", Order = 0)]
+        [MessageBodyMember(Name = "dashboardEmailingSchedule", Namespace = "", Order = 0)]
         public AppServerReference.DashboardEmailingSchedule reportEmailingSchedule;
     }
 
     [MessageContract(WrapperName = "SetDataCollectorZParams", WrapperNamespace = "", IsWrapped = true)]
     public partial class SetDataCollectorZParamsRequest {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public AppServerReference.DataCollectorSettings[] settings;
     }
@@ -3848,12 +3872,14 @@ namespace AppServerReference {
     public partial class SetDisallowedReportsRequest {
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int userGroup;
+        [XmlArrayItem("KeyValueOfguidstring", Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 1)]
         public AppServerReference.ArrayOfKeyValueOfguidstringKeyValueOfguidstring[] disallowedReports;
     }
 
     [MessageContract(WrapperName = "SetEffectiveDDDate", WrapperNamespace = "", IsWrapped = true)]
     public partial class SetEffectiveDDDateRequest {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public serverPolicyPair[] serverPolicyPairs;
         [MessageBodyMember(Namespace = "", Order = 1)]
@@ -3897,6 +3923,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "SetTargetRenamingRules", WrapperNamespace = "", IsWrapped = true)]
     public partial class SetTargetRenamingRulesRequest {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public AppServerReference.TargetRenamingRule[] rules;
     }
@@ -3913,6 +3940,7 @@ namespace AppServerReference {
     public partial class SetTemplateUserStringsRequest {
         [MessageBodyMember(Namespace = "", Order = 0)]
         public AppServerReference.AlertConfig config;
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/System.Collections.Generic")]
         [MessageBodyMember(Namespace = "", Order = 1)]
         public AppServerReference.KeyValuePairOfstringstring[] userStrings;
     }
@@ -3991,6 +4019,7 @@ namespace AppServerReference {
         public AppServerReference.ArrayOfXElement unprocessedData;
         [MessageBodyMember(Namespace = "", Order = 1)]
         public string reportGUID;
+        [XmlArrayItem("KeyValueOfstringQueryCriteriaItemMIK_P8A7e", Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 2)]
         public AppServerReference.ArrayOfKeyValueOfstringQueryCriteriaItemMIK_P8A7eKeyValueOfstringQueryCriteriaItemMIK_P8A7e[] criteria;
     }
@@ -4117,6 +4146,7 @@ namespace AppServerReference {
     public partial class UpdateRuleCriteriaRequest {
         [MessageBodyMember(Namespace = "", Order = 0)]
         public int id;
+        [XmlArrayItem("KeyValueOfstringQueryCriteriaItemMIK_P8A7e", Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")]
         [MessageBodyMember(Namespace = "", Order = 1)]
         public ArrayOfKeyValueOfstringQueryCriteriaItemMIK_P8A7eKeyValueOfstringQueryCriteriaItemMIK_P8A7e[] criteria;
     }
@@ -4294,6 +4324,7 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "AddAlertResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class AddAlertResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public Alert AddAlertResult;
     }
 
@@ -4488,6 +4519,7 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "BuildCSVTemplateForBulkAddServersResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class BuildCSVTemplateForBulkAddServersResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public string BuildCSVTemplateForBulkAddServersResult;
     }
 
@@ -4530,12 +4562,14 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "CriteriaToXMLResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class CriteriaToXMLResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public string CriteriaToXMLResult;
     }
 
     [MessageContract(WrapperName = "DashboardSettingsReadResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class DashboardSettingsReadResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public DashboardSettings DashboardSettingsReadResult;
     }
 
@@ -4654,6 +4688,7 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "ExportProviderPathSettingsReadResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class ExportProviderPathSettingsReadResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public ExportProviderPathSettings ExportProviderPathSettingsReadResult;
     }
 
@@ -4668,30 +4703,35 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "ExportSavedReportAltaVexResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class ExportSavedReportAltaVexResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public string ExportSavedReportAltaVexResult;
     }
 
     [MessageContract(WrapperName = "ExportSavedReportDetailsAltaVexResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class ExportSavedReportDetailsAltaVexResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public string ExportSavedReportDetailsAltaVexResult;
     }
 
     [MessageContract(WrapperName = "ExportScheduleObjectAltaVexResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class ExportScheduleObjectAltaVexResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public string ExportScheduleObjectAltaVexResult;
     }
 
     [MessageContract(WrapperName = "ExportScheduleObjectResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class ExportScheduleObjectResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public string ExportScheduleObjectResult;
     }
 
     [MessageContract(WrapperName = "ExportUNCPathSettingsReadResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class ExportUNCPathSettingsReadResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public ExportUNCPathSettings ExportUNCPathSettingsReadResult;
     }
 
@@ -4702,17 +4742,20 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "FindNonDomainUserByUserIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class FindNonDomainUserByUserIdResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public ZUserInfo FindNonDomainUserByUserIdResult;
     }
 
     [MessageContract(WrapperName = "FindNonDomainUserResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class FindNonDomainUserResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public ZUserInfo FindNonDomainUserResult;
     }
 
     [MessageContract(WrapperName = "FindUsersResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class FindUsersResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/AppServer.DataContracts")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public UserInfo[] FindUsersResult;
     }
@@ -4720,11 +4763,13 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetAccountUsersInfoResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetAccountUsersInfoResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public SalesforceAccountUsersInfo GetAccountUsersInfoResult;
     }
 
     [MessageContract(WrapperName = "GetActivitiesByRequestIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetActivitiesByRequestIdResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public Activity[] GetActivitiesByRequestIdResult;
     }
@@ -4732,41 +4777,48 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetAdditionalInfoExportReportResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetAdditionalInfoExportReportResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public AdditionalInfoExportReport GetAdditionalInfoExportReportResult;
     }
 
     [MessageContract(WrapperName = "GetAdminCustomSqlSettingsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetAdminCustomSqlSettingsResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public AdminCustomSqlSettings GetAdminCustomSqlSettingsResult;
     }
 
     [MessageContract(WrapperName = "GetAdminTagReportResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetAdminTagReportResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public AdminTagReportEntity GetAdminTagReportResult;
     }
 
     [MessageContract(WrapperName = "GetAlertConfigByIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetAlertConfigByIdResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public AlertConfig GetAlertConfigByIdResult;
     }
 
     [MessageContract(WrapperName = "GetAlertConfigTypesResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetAlertConfigTypesResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public AlertConfigType[] GetAlertConfigTypesResult;
     }
 
     [MessageContract(WrapperName = "GetAlertDataForAllAlertsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetAlertDataForAllAlertsResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public AlertConfig[] GetAlertDataForAllAlertsResult;
     }
 
     [MessageContract(WrapperName = "GetAlertOutcomeTypesResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetAlertOutcomeTypesResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public AlertOutcomeType[] GetAlertOutcomeTypesResult;
     }
@@ -4785,11 +4837,13 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetAllDashboardsCustomizationWithDefaultDefinitionResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetAllDashboardsCustomizationWithDefaultDefinitionResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public DashboardListResponse GetAllDashboardsCustomizationWithDefaultDefinitionResult;
     }
 
     [MessageContract(WrapperName = "GetAllFavoritesSavedReportsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetAllFavoritesSavedReportsResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities.Reports")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public FavoriteSavedReportDto[] GetAllFavoritesSavedReportsResult;
     }
@@ -4807,6 +4861,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetAllPriceListsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetAllPriceListsResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public PriceList[] GetAllPriceListsResult;
     }
@@ -4820,12 +4875,14 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetAllReportBaseTypesResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetAllReportBaseTypesResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities.Reports")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public ReportBaseType[] GetAllReportBaseTypesResult;
     }
 
     [MessageContract(WrapperName = "GetAllReportSetsForZUserResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetAllReportSetsForZUserResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities.Reports")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public ReportSet[] GetAllReportSetsForZUserResult;
     }
@@ -4875,11 +4932,13 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetAnnotationByIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetAnnotationByIdResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public Annotation GetAnnotationByIdResult;
     }
 
     [MessageContract(WrapperName = "GetAnnotationsByClientIdAndDateRangeResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetAnnotationsByClientIdAndDateRangeResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public Annotation[] GetAnnotationsByClientIdAndDateRangeResult;
     }
@@ -4887,17 +4946,20 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetAppServerLogLevelResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetAppServerLogLevelResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public string GetAppServerLogLevelResult;
     }
 
     [MessageContract(WrapperName = "GetAppServerLogPathResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetAppServerLogPathResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public string GetAppServerLogPathResult;
     }
 
     [MessageContract(WrapperName = "GetAssignedClientsBySLAProfileResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetAssignedClientsBySLAProfileResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/AppServer.DataContracts")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public Client[] GetAssignedClientsBySLAProfileResult;
     }
@@ -4905,12 +4967,14 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetBackupProductByIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetBackupProductByIdResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public BackupProduct GetBackupProductByIdResult;
     }
 
     [MessageContract(WrapperName = "GetBackupProductByServerIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetBackupProductByServerIdResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public BackupProduct GetBackupProductByServerIdResult;
     }
 
@@ -4930,6 +4994,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetBackupServerZoneAssignmentsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetBackupServerZoneAssignmentsResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public BackupServerZoningAssignment[] GetBackupServerZoneAssignmentsResult;
     }
@@ -4944,12 +5009,14 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetCallbackInfoResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetCallbackInfoResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public CallbackInfo GetCallbackInfoResult;
     }
 
     [MessageContract(WrapperName = "GetClientByIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetClientByIdResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public Client GetClientByIdResult;
     }
 
@@ -4959,18 +5026,21 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetClientViewListResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetClientViewListResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public ClientView[] GetClientViewListResult;
     }
 
     [MessageContract(WrapperName = "GetClientsByClientIdsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetClientsByClientIdsResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/AppServer.DataContracts")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public Client[] GetClientsByClientIdsResult;
     }
 
     [MessageContract(WrapperName = "GetClientsByClientNamesResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetClientsByClientNamesResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/AppServer.DataContracts")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public Client[] GetClientsByClientNamesResult;
     }
@@ -4978,41 +5048,48 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetClientsByFqZoneResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetClientsByFqZoneResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public ClientListSerialized GetClientsByFqZoneResult;
     }
 
     [MessageContract(WrapperName = "GetClientsByNamePatternAndZoneResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetClientsByNamePatternAndZoneResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/AppServer.DataContracts")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public Client[] GetClientsByNamePatternAndZoneResult;
     }
 
     [MessageContract(WrapperName = "GetClientsByPriceListIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetClientsByPriceListIdResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/AppServer.DataContracts")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public Client[] GetClientsByPriceListIdResult;
     }
 
     [MessageContract(WrapperName = "GetClientsByZoneTypeResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetClientsByZoneTypeResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/AppServer.DataContracts")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public Client[] GetClientsByZoneTypeResult;
     }
 
     [MessageContract(WrapperName = "GetClientsNotAssignedToPriceListsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetClientsNotAssignedToPriceListsResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/AppServer.DataContracts")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public Client[] GetClientsNotAssignedToPriceListsResult;
     }
 
     [MessageContract(WrapperName = "GetClientsNotAssignedToSLAResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetClientsNotAssignedToSLAResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/AppServer.DataContracts")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public Client[] GetClientsNotAssignedToSLAResult;
     }
 
     [MessageContract(WrapperName = "GetCmdbClientsNotMappedToSelrifenClientAndUnmappedResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetCmdbClientsNotMappedToSelrifenClientAndUnmappedResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public CmdbPartialClient[] GetCmdbClientsNotMappedToSelrifenClientAndUnmappedResult;
     }
@@ -5020,24 +5097,28 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetCommandTypeByNameResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetCommandTypeByNameResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public CommandType GetCommandTypeByNameResult;
     }
 
     [MessageContract(WrapperName = "GetConfigParamForHostResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetConfigParamForHostResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public string GetConfigParamForHostResult;
     }
 
     [MessageContract(WrapperName = "GetConfigParamForSupportResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetConfigParamForSupportResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public string GetConfigParamForSupportResult;
     }
 
     [MessageContract(WrapperName = "GetConfigParamResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetConfigParamResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public string GetConfigParamResult;
     }
 
@@ -5047,6 +5128,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetCriteriaLookupItemsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetCriteriaLookupItemsResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public LookupItem[] GetCriteriaLookupItemsResult;
     }
@@ -5060,12 +5142,14 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetCurrentMappedCmdbClientsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetCurrentMappedCmdbClientsResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public CmdbPartialClient[] GetCurrentMappedCmdbClientsResult;
     }
 
     [MessageContract(WrapperName = "GetCurrentMappedSelrifenClientsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetCurrentMappedSelrifenClientsResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public SelrifenPartialClient[] GetCurrentMappedSelrifenClientsResult;
     }
@@ -5080,11 +5164,13 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetCustomReportTypeByIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetCustomReportTypeByIdResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public CustomReportType GetCustomReportTypeByIdResult;
     }
 
     [MessageContract(WrapperName = "GetCustomReportTypesListResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetCustomReportTypesListResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities.Reports")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public CustomReportTypeRaw[] GetCustomReportTypesListResult;
     }
@@ -5106,23 +5192,27 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetDashboardByNameResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetDashboardByNameResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public Dashboard GetDashboardByNameResult;
     }
 
     [MessageContract(WrapperName = "GetDashboardCustomizationDTOResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetDashboardCustomizationDTOResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public DashboardDTO GetDashboardCustomizationDTOResult;
     }
 
     [MessageContract(WrapperName = "GetDashboardCustomizationDefaultResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetDashboardCustomizationDefaultResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public DashboardCustomizationDefault[] GetDashboardCustomizationDefaultResult;
     }
 
     [MessageContract(WrapperName = "GetDashboardCustomizationListResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetDashboardCustomizationListResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public DashboardCustomization[] GetDashboardCustomizationListResult;
     }
@@ -5130,11 +5220,13 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetDashboardCustomizationReportDataResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetDashboardCustomizationReportDataResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public string GetDashboardCustomizationReportDataResult;
     }
 
     [MessageContract(WrapperName = "GetDashboardCustomizationsReportTypesWithSavedReportsRelatedResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetDashboardCustomizationsReportTypesWithSavedReportsRelatedResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities.Dashboards")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public ReportTypeDTO[] GetDashboardCustomizationsReportTypesWithSavedReportsRelatedResult;
     }
@@ -5149,11 +5241,13 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetDashboardEmailingScheduleResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetDashboardEmailingScheduleResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public DashboardEmailingSchedule GetDashboardEmailingScheduleResult;
     }
 
     [MessageContract(WrapperName = "GetDataCollectorZParamsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetDataCollectorZParamsResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public DataCollectorSettings[] GetDataCollectorZParamsResult;
     }
@@ -5161,6 +5255,7 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetDatabaseBuildLabelStringResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetDatabaseBuildLabelStringResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public string GetDatabaseBuildLabelStringResult;
     }
 
@@ -5173,6 +5268,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetDatabaseOperationListResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetDatabaseOperationListResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public DatabaseOperation[] GetDatabaseOperationListResult;
     }
@@ -5187,12 +5283,14 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetDefaultSavedReportByTypeGUIDResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetDefaultSavedReportByTypeGUIDResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public SavedReport GetDefaultSavedReportByTypeGUIDResult;
     }
 
     [MessageContract(WrapperName = "GetDefaultTemplateByDerivedTypeGUIDResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetDefaultTemplateByDerivedTypeGUIDResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public SavedReport GetDefaultTemplateByDerivedTypeGUIDResult;
     }
 
@@ -5210,11 +5308,13 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetEmailBlocByIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetEmailBlocByIdResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public EmailBloc GetEmailBlocByIdResult;
     }
 
     [MessageContract(WrapperName = "GetEmailBlocsListResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetEmailBlocsListResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public EmailBloc[] GetEmailBlocsListResult;
     }
@@ -5236,12 +5336,14 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetEmailingScheduleResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetEmailingScheduleResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public EmailingSchedule GetEmailingScheduleResult;
     }
 
     [MessageContract(WrapperName = "GetEncryptionKeyResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetEncryptionKeyResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public string GetEncryptionKeyResult;
     }
 
@@ -5255,12 +5357,14 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetFiredAlertsByConfigIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetFiredAlertsByConfigIdResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public Alert[] GetFiredAlertsByConfigIdResult;
     }
 
     [MessageContract(WrapperName = "GetFiredAlertsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetFiredAlertsResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public Alert[] GetFiredAlertsResult;
     }
@@ -5268,11 +5372,13 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetHighChartsDataResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetHighChartsDataResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public string GetHighChartsDataResult;
     }
 
     [MessageContract(WrapperName = "GetIgnoredClientRangesResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetIgnoredClientRangesResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public ClientIgnore[] GetIgnoredClientRangesResult;
     }
@@ -5280,35 +5386,41 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetImageResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetImageResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public string GetImageResult;
     }
 
     [MessageContract(WrapperName = "GetIncidentFieldsForInstanceResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetIncidentFieldsForInstanceResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public TicketingTableFieldLabelName[] GetIncidentFieldsForInstanceResult;
     }
 
     [MessageContract(WrapperName = "GetIncidentImpactsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetIncidentImpactsResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities.TicketingSystem")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public IncidentImpact[] GetIncidentImpactsResult;
     }
 
     [MessageContract(WrapperName = "GetIncidentResolutionCodesResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetIncidentResolutionCodesResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities.TicketingSystem")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public IncidentResolutionCode[] GetIncidentResolutionCodesResult;
     }
 
     [MessageContract(WrapperName = "GetIncidentStatesResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetIncidentStatesResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities.TicketingSystem")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public IncidentState[] GetIncidentStatesResult;
     }
 
     [MessageContract(WrapperName = "GetIncidentUrgenciesResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetIncidentUrgenciesResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities.TicketingSystem")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public IncidentUrgency[] GetIncidentUrgenciesResult;
     }
@@ -5320,17 +5432,20 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetLastSavedReportByTypeGUIDResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetLastSavedReportByTypeGUIDResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public SavedReport GetLastSavedReportByTypeGUIDResult;
     }
 
     [MessageContract(WrapperName = "GetLastestAwsMeteringStatusResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetLastestAwsMeteringStatusResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public AwsMeteringStatus GetLastestAwsMeteringStatusResult;
     }
 
     [MessageContract(WrapperName = "GetListTypeIntegrationTicketingSystemResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetListTypeIntegrationTicketingSystemResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public TypeIntegrationTicketingSystem[] GetListTypeIntegrationTicketingSystemResult;
     }
@@ -5345,11 +5460,13 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetOwnerByIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetOwnerByIdResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public Owner GetOwnerByIdResult;
     }
 
     [MessageContract(WrapperName = "GetOwnersResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetOwnersResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public Owner[] GetOwnersResult;
     }
@@ -5357,11 +5474,13 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetPriceListByIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetPriceListByIdResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public PriceList GetPriceListByIdResult;
     }
 
     [MessageContract(WrapperName = "GetProductLicensesResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetProductLicensesResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public License[] GetProductLicensesResult;
     }
@@ -5383,24 +5502,28 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetReportBaseTypeByGUIDResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetReportBaseTypeByGUIDResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public ReportBaseType GetReportBaseTypeByGUIDResult;
     }
 
     [MessageContract(WrapperName = "GetReportBaseTypeByIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetReportBaseTypeByIdResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public ReportBaseType GetReportBaseTypeByIdResult;
     }
 
     [MessageContract(WrapperName = "GetReportByGUIDResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetReportByGUIDResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public Report GetReportByGUIDResult;
     }
 
     [MessageContract(WrapperName = "GetReportByIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetReportByIdResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public Report GetReportByIdResult;
     }
 
@@ -5411,17 +5534,20 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetReportCriteriaHTMLStringResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetReportCriteriaHTMLStringResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public string GetReportCriteriaHTMLStringResult;
     }
 
     [MessageContract(WrapperName = "GetReportDataResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetReportDataResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public ReportData GetReportDataResult;
     }
 
     [MessageContract(WrapperName = "GetReportDerivedTypesResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetReportDerivedTypesResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities.Reports")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public Report[] GetReportDerivedTypesResult;
     }
@@ -5429,17 +5555,20 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetReportGroupsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetReportGroupsResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public ReportGroups GetReportGroupsResult;
     }
 
     [MessageContract(WrapperName = "GetReportListByDashboardNameResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetReportListByDashboardNameResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities.Reports")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public Report[] GetReportListByDashboardNameResult;
     }
 
     [MessageContract(WrapperName = "GetReportListByReportTypeIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetReportListByReportTypeIdResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities.Reports")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public Report[] GetReportListByReportTypeIdResult;
     }
@@ -5447,6 +5576,7 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetReportSetByIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetReportSetByIdResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public ReportSet GetReportSetByIdResult;
     }
 
@@ -5460,11 +5590,13 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetRequestByIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetRequestByIdResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public Request GetRequestByIdResult;
     }
 
     [MessageContract(WrapperName = "GetRequestsByServerIdAndCommandTypeResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetRequestsByServerIdAndCommandTypeResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public Request[] GetRequestsByServerIdAndCommandTypeResult;
     }
@@ -5472,6 +5604,7 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetRuleByIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetRuleByIdResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public Rule GetRuleByIdResult;
     }
 
@@ -5482,17 +5615,20 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetRuleGroupByEvalResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetRuleGroupByEvalResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public RuleGroup GetRuleGroupByEvalResult;
     }
 
     [MessageContract(WrapperName = "GetRuleGroupsByIdsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetRuleGroupsByIdsResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public RuleGroup[] GetRuleGroupsByIdsResult;
     }
 
     [MessageContract(WrapperName = "GetRuleGroupsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetRuleGroupsResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public RuleGroup[] GetRuleGroupsResult;
     }
@@ -5503,12 +5639,14 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetRuleZonesResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetRuleZonesResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public RuleZone[] GetRuleZonesResult;
     }
 
     [MessageContract(WrapperName = "GetRulesByGroupIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetRulesByGroupIdResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public Rule[] GetRulesByGroupIdResult;
     }
@@ -5516,36 +5654,42 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetSQLServerSettingsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetSQLServerSettingsResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public string GetSQLServerSettingsResult;
     }
 
     [MessageContract(WrapperName = "GetSavedReportByCommandObjectIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetSavedReportByCommandObjectIdResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public SavedReport GetSavedReportByCommandObjectIdResult;
     }
 
     [MessageContract(WrapperName = "GetSavedReportByGuidResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetSavedReportByGuidResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public SavedReport GetSavedReportByGuidResult;
     }
 
     [MessageContract(WrapperName = "GetSavedReportByIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetSavedReportByIdResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public SavedReport GetSavedReportByIdResult;
     }
 
     [MessageContract(WrapperName = "GetSavedReportByNameResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetSavedReportByNameResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public SavedReport GetSavedReportByNameResult;
     }
 
     [MessageContract(WrapperName = "GetSavedReportRawByIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetSavedReportRawByIdResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public SavedReportRaw GetSavedReportRawByIdResult;
     }
 
@@ -5566,12 +5710,14 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetScheduleGroupByIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetScheduleGroupByIdResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public ScheduleGroup GetScheduleGroupByIdResult;
     }
 
     [MessageContract(WrapperName = "GetScheduleGroupByNameResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetScheduleGroupByNameResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public ScheduleGroup GetScheduleGroupByNameResult;
     }
 
@@ -5592,6 +5738,7 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetScheduleInformationResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetScheduleInformationResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public DashboardScheduleRequestDTO GetScheduleInformationResult;
     }
 
@@ -5601,6 +5748,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetSelrifenClientsNotMappedToCmdbClientAndUnmappedResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetSelrifenClientsNotMappedToCmdbClientAndUnmappedResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public SelrifenPartialClient[] GetSelrifenClientsNotMappedToCmdbClientAndUnmappedResult;
     }
@@ -5608,17 +5756,20 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetServerByIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetServerByIdResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public Server GetServerByIdResult;
     }
 
     [MessageContract(WrapperName = "GetServerGroupListResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetServerGroupListResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public ServerGroup[] GetServerGroupListResult;
     }
 
     [MessageContract(WrapperName = "GetServerGroupsByIdsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetServerGroupsByIdsResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public ServerGroup[] GetServerGroupsByIdsResult;
     }
@@ -5639,12 +5790,14 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetServerScheduleResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetServerScheduleResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public ServerSchedule[] GetServerScheduleResult;
     }
 
     [MessageContract(WrapperName = "GetServerSchedulesByServerIdsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetServerSchedulesByServerIdsResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public ServerSchedule[] GetServerSchedulesByServerIdsResult;
     }
@@ -5655,12 +5808,14 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetServerViewListResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetServerViewListResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public ServerView[] GetServerViewListResult;
     }
 
     [MessageContract(WrapperName = "GetServerWithScheduleGroupPropertiesListResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetServerWithScheduleGroupPropertiesListResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public ServerWithScheduleGroupProperties[] GetServerWithScheduleGroupPropertiesListResult;
     }
@@ -5674,6 +5829,7 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetSharedReportsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetSharedReportsResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities.Reports")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public SharedReportRaw[] GetSharedReportsResult;
     }
@@ -5681,23 +5837,27 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetSlaZParamsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetSlaZParamsResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public SlaSettings GetSlaZParamsResult;
     }
 
     [MessageContract(WrapperName = "GetSocksRuleByIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetSocksRuleByIdResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public SocksRule GetSocksRuleByIdResult;
     }
 
     [MessageContract(WrapperName = "GetSocksRuleGroupByIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetSocksRuleGroupByIdResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public SocksRuleGroup GetSocksRuleGroupByIdResult;
     }
 
     [MessageContract(WrapperName = "GetSocksRuleGroupListResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetSocksRuleGroupListResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public SocksRuleGroup[] GetSocksRuleGroupListResult;
     }
@@ -5705,11 +5865,13 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetSocksServerByIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetSocksServerByIdResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public SocksServer GetSocksServerByIdResult;
     }
 
     [MessageContract(WrapperName = "GetSocksServerListResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetSocksServerListResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public SocksServer[] GetSocksServerListResult;
     }
@@ -5717,29 +5879,34 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetSupportTicketByIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetSupportTicketByIdResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public SupportTicket GetSupportTicketByIdResult;
     }
 
     [MessageContract(WrapperName = "GetTagByIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetTagByIdResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public Tag GetTagByIdResult;
     }
 
     [MessageContract(WrapperName = "GetTagByKeyResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetTagByKeyResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public Tag GetTagByKeyResult;
     }
 
     [MessageContract(WrapperName = "GetTargetRenamingRulesResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetTargetRenamingRulesResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public TargetRenamingRule[] GetTargetRenamingRulesResult;
     }
 
     [MessageContract(WrapperName = "GetTargetsByClientIdsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetTargetsByClientIdsResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public TargetWithIgnoreDate[] GetTargetsByClientIdsResult;
     }
@@ -5747,6 +5914,7 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetTemplateFileNameResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetTemplateFileNameResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public string GetTemplateFileNameResult;
     }
 
@@ -5775,6 +5943,7 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetTicketingInstanceByIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetTicketingInstanceByIdResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public TicketingInstanceApiConnection GetTicketingInstanceByIdResult;
     }
 
@@ -5793,6 +5962,7 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetTypeIntegrationTicketingSystemByIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetTypeIntegrationTicketingSystemByIdResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public TypeIntegrationTicketingSystem GetTypeIntegrationTicketingSystemByIdResult;
     }
 
@@ -5803,12 +5973,14 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetUserBySidNoCacheResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetUserBySidNoCacheResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public UserInfo GetUserBySidNoCacheResult;
     }
 
     [MessageContract(WrapperName = "GetUserEmailFromActiveDirectoryResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetUserEmailFromActiveDirectoryResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public string GetUserEmailFromActiveDirectoryResult;
     }
 
@@ -5822,18 +5994,21 @@ namespace AppServerReference {
 
     [MessageContract(WrapperName = "GetUserListResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetUserListResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities.Group")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public UserEntity[] GetUserListResult;
     }
 
     [MessageContract(WrapperName = "GetUsersByGroupNameResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetUsersByGroupNameResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/AppServer.DataContracts")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public UserInfo[] GetUsersByGroupNameResult;
     }
 
     [MessageContract(WrapperName = "GetUsersBySIDSResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetUsersBySIDSResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/AppServer.DataContracts")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public UserInfo[] GetUsersBySIDSResult;
     }
@@ -5848,41 +6023,48 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetXMLPropertiesDefinitionByProductIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetXMLPropertiesDefinitionByProductIdResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public string GetXMLPropertiesDefinitionByProductIdResult;
     }
 
     [MessageContract(WrapperName = "GetXMLServerPropertiesByServerIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetXMLServerPropertiesByServerIdResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public string GetXMLServerPropertiesByServerIdResult;
     }
 
     [MessageContract(WrapperName = "GetZQueryCriteriaSetByIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetZQueryCriteriaSetByIdResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public ZQueryCriteria[] GetZQueryCriteriaSetByIdResult;
     }
 
     [MessageContract(WrapperName = "GetZReportSetsAssignedToRoleResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetZReportSetsAssignedToRoleResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities.Group")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public ZReportSetEntity[] GetZReportSetsAssignedToRoleResult;
     }
 
     [MessageContract(WrapperName = "GetZReportSetsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetZReportSetsResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities.Group")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public ZReportSetEntity[] GetZReportSetsResult;
     }
 
     [MessageContract(WrapperName = "GetZRolesAssignedToUserResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetZRolesAssignedToUserResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities.Group")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public ZRoleEntity[] GetZRolesAssignedToUserResult;
     }
 
     [MessageContract(WrapperName = "GetZRolesResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetZRolesResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities.Group")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public ZRoleEntity[] GetZRolesResult;
     }
@@ -5890,53 +6072,62 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "GetZoneByIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetZoneByIdResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public Zone GetZoneByIdResult;
     }
 
     [MessageContract(WrapperName = "GetZoneByNameResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetZoneByNameResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public Zone GetZoneByNameResult;
     }
 
     [MessageContract(WrapperName = "GetZoneTypeByIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetZoneTypeByIdResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public ZoneType GetZoneTypeByIdResult;
     }
 
     [MessageContract(WrapperName = "GetZoneTypeByNameResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetZoneTypeByNameResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public ZoneType GetZoneTypeByNameResult;
     }
 
     [MessageContract(WrapperName = "GetZoneTypesResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetZoneTypesResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/AppServer.DataContracts")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public ZoneType[] GetZoneTypesResult;
     }
 
     [MessageContract(WrapperName = "GetZonesAssignedToClientsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetZonesAssignedToClientsResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/Entities")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public ClientZone[] GetZonesAssignedToClientsResult;
     }
 
     [MessageContract(WrapperName = "GetZonesByParentResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetZonesByParentResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/AppServer.DataContracts")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public Zone[] GetZonesByParentResult;
     }
 
     [MessageContract(WrapperName = "GetZonesByRuleIdResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetZonesByRuleIdResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/AppServer.DataContracts")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public Zone[] GetZonesByRuleIdResult;
     }
 
     [MessageContract(WrapperName = "GetZonesByZoneTypeResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class GetZonesByZoneTypeResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/AppServer.DataContracts")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public Zone[] GetZonesByZoneTypeResult;
     }
@@ -5970,6 +6161,7 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "LoadTemplateFileTextResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class LoadTemplateFileTextResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public string LoadTemplateFileTextResult;
     }
 
@@ -6046,12 +6238,14 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "PauseResumeAllSchedulesResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class PauseResumeAllSchedulesResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public PauseResumeScheduleResult PauseResumeAllSchedulesResult;
     }
 
     [MessageContract(WrapperName = "PopulateDynamicColumnsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class PopulateDynamicColumnsResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public string PopulateDynamicColumnsResult;
     }
 
@@ -6075,6 +6269,7 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "RemoveDashboardCustomizationResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class RemoveDashboardCustomizationResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public ResponseDefault RemoveDashboardCustomizationResult;
     }
 
@@ -6159,11 +6354,13 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "ScheduleDashboardResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class ScheduleDashboardResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public ResponseDefault ScheduleDashboardResult;
     }
 
     [MessageContract(WrapperName = "SearchZonesResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class SearchZonesResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/AppServer.DataContracts")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public Zone[] SearchZonesResult;
     }
@@ -6171,12 +6368,14 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "SetAppServerLogLevelResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class SetAppServerLogLevelResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public string SetAppServerLogLevelResult;
     }
 
     [MessageContract(WrapperName = "SetAppServerLogPathResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class SetAppServerLogPathResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public string SetAppServerLogPathResult;
     }
 
@@ -6201,6 +6400,7 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "SetDashboardCustomizationResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class SetDashboardCustomizationResponse1 {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public SetDashboardCustomizationResponse SetDashboardCustomizationResult;
     }
 
@@ -6231,6 +6431,7 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "SetEncryptionKeyResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class SetEncryptionKeyResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public string SetEncryptionKeyResult;
     }
 
@@ -6257,23 +6458,27 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "SetTemplateFileNameResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class SetTemplateFileNameResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public AlertConfig SetTemplateFileNameResult;
     }
 
     [MessageContract(WrapperName = "SetTemplateUserStringsResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class SetTemplateUserStringsResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public AlertConfig SetTemplateUserStringsResult;
     }
 
     [MessageContract(WrapperName = "SharepointApiBLLGetDriverFoldersResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class SharepointApiBLLGetDriverFoldersResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/BLL.ReportExp.API.DTO")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public ItemDTO[] SharepointApiBLLGetDriverFoldersResult;
     }
 
     [MessageContract(WrapperName = "SharepointApiBLLGetDriversResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class SharepointApiBLLGetDriversResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/BLL.ReportExp.API.DTO")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public DriverDTO[] SharepointApiBLLGetDriversResult;
     }
@@ -6281,11 +6486,13 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "SharepointApiBLLGetFolderLinkResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class SharepointApiBLLGetFolderLinkResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public FolderLinkResponse SharepointApiBLLGetFolderLinkResult;
     }
 
     [MessageContract(WrapperName = "SharepointApiBLLGetSitesResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class SharepointApiBLLGetSitesResponse {
+        [XmlArrayItem(Namespace = "http://schemas.datacontract.org/2004/07/BLL.ReportExp.API.DTO")]
         [MessageBodyMember(Namespace = "", Order = 0)]
         public SiteDTO[] SharepointApiBLLGetSitesResult;
     }
@@ -6293,12 +6500,14 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "SharepointApiBLLValidateLoginResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class SharepointApiBLLValidateLoginResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public ResponseDefault SharepointApiBLLValidateLoginResult;
     }
 
     [MessageContract(WrapperName = "TestExportResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class TestExportResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public string TestExportResult;
     }
 
@@ -6316,12 +6525,14 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "UNCExportDashboardResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class UNCExportDashboardResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public string UNCExportDashboardResult;
     }
 
     [MessageContract(WrapperName = "UNCExportSingleReportResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class UNCExportSingleReportResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public string UNCExportSingleReportResult;
     }
 
@@ -6356,6 +6567,7 @@ namespace AppServerReference {
     [MessageContract(WrapperName = "UpdateAlertConfigResponse", WrapperNamespace = "", IsWrapped = true)]
     public partial class UpdateAlertConfigResponse {
         [MessageBodyMember(Namespace = "", Order = 0)]
+        [XmlElement(IsNullable = true)]
         public AlertConfig UpdateAlertConfigResult;
     }
 
