@@ -59,5 +59,61 @@ namespace PriveTec.Tests
                 }
             }
         }
+
+        // The job: with the option SfHtmlTree (here on the command line) the export is the tree form: an index
+        // of the backup servers (each linked to its own pages) and their clients, then each server's pages of
+        // day squares: the server, its client and its target, under "Server: <name>" and linked back.
+        [Fact]
+        public void ExportsTheTreeFormWithAnIndexOfTheServers()
+        {
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8), name = "Tree " + tag;
+            int product = 9000 + new Random().Next(900), criteria = 900000 + new Random().Next(90000);
+            using (var run = new ReportGeneratorRun())
+            {
+                ReportGeneratorRun.Exec("INSERT INTO backupproducts (product_id, productname) VALUES (@p, 'TreeProduct')", ("@p", product));
+                int full = Insert("INSERT INTO levels (canonicallevelname) VALUES ('Full')");
+                var servers = new int[2];
+                foreach (int i in new[] { 0, 1 })
+                {
+                    servers[i] = Insert("INSERT INTO servers (serverfqname, product_id) VALUES (@p0, @p1)", "bk" + i + "-" + tag, product);
+                    int client = Insert("INSERT INTO clients (server_id, product_id, clientfqname) VALUES (@p0, @p1, @p2)", servers[i], product, "cl" + i + "-" + tag);
+                    int volume = Insert("INSERT INTO backuptargets (targetname) VALUES (@p0)", "vol" + i + "-" + tag);
+                    Insert("INSERT INTO backuplog (server_id, client_id, target_id, level_id, jobdatetime, jobdatetimelocal, groupdatetime, " +
+                        "groupdatetimelocal, bytecount, filecount, errorset) VALUES (@p0, @p1, @p2, @p3, '2026-01-01 02:00', '2026-01-01 02:00', " +
+                        "'2026-01-01 02:00', '2026-01-01 02:00', 1024, 3, 0)", servers[i], client, volume, full);
+                }
+                Insert("INSERT INTO zquerycriteria (querycriteriaset_id, criterianame, criteriaqualifier, criteriavalue) VALUES " +
+                    "(@p0, 'ReportFromDate', 0, '2026-01-01 00:00:00'), (@p0, 'ReportToDate', 0, '2026-01-03 00:00:00'), (@p0, 'TimeZone', 0, 'GMT')", criteria);
+                int reportId = Insert("INSERT INTO zcustomreports (reportstartdatetime, reportenddatetime, reportname, reporttype, exporttype, " +
+                    "reportlocation, notifyyesno, notifyurlyesno, usersqlyesnoflag, querycriteriaset_id, emailreportcontenttype, emailreportzipyesno, " +
+                    "timezone_id) VALUES ('2026-01-01', '2026-01-03', @p0, 1, 'html', @p1, 0, 0, 0, @p2, 0, 0, 0)", name, run.ExportFolder + "/", criteria);
+                try
+                {
+                    var (exitCode, output) = run.Run("\"-ReportName:" + name + "\" -SfHtmlTree:Yes");
+
+                    string file = Path.Combine(run.ExportFolder, name + ".html");
+                    Assert.True(exitCode == 0 && File.Exists(file), output);
+                    string html = File.ReadAllText(file), firstPage = html.IndexOf("<!DOCTYPE") is int p && p >= 0 ? html.Substring(0, p) : html;
+                    foreach (int i in new[] { 0, 1 })
+                    {
+                        string page = Uri.EscapeDataString(name) + "_G" + servers[i].ToString("X8") + ".html";
+                        Assert.Contains("<a href=\"" + page + "\">bk" + i + "-" + tag + "</a>", firstPage);
+                        Assert.Contains("<a href=\"" + page + "#cl" + i + "-" + tag + "\">cl" + i + "-" + tag + "</a>", firstPage);
+                        int serverPage = html.IndexOf(": bk" + i + "-" + tag + " -", firstPage.Length);
+                        Assert.True(serverPage > 0 && html.IndexOf(">cl" + i + "-" + tag, serverPage) > serverPage
+                            && html.IndexOf("vol" + i + "-" + tag, serverPage) > serverPage && html.IndexOf("alt=\"Success\"", serverPage) > serverPage, html);
+                    }
+                    Assert.Contains("Return to index", html);
+                }
+                finally
+                {
+                    foreach (int server in servers)
+                        ReportGeneratorRun.Exec("DELETE FROM backuplog WHERE server_id = @s; DELETE FROM clients WHERE server_id = @s; DELETE FROM servers WHERE server_id = @s",
+                            ("@s", server));
+                    ReportGeneratorRun.Exec("DELETE FROM backupproducts WHERE product_id = @p; DELETE FROM zcustomreports WHERE report_id = @r; " +
+                        "DELETE FROM zquerycriteria WHERE querycriteriaset_id = @c", ("@p", product), ("@r", reportId), ("@c", criteria));
+                }
+            }
+        }
     }
 }

@@ -12,11 +12,6 @@ namespace AlvaNix.BrDbo {
 	// relevant, while "Index" is because it supplements the statistics of a client with an index
 	// of the emails for that client. (It kind of had to be called something.)
 	public class TBrSfHistIndexHtmlDbo : TLegacyHtmlDbo {
-        /// <summary>
-        /// Writes its page through its own methods; it is never updated as a model.
-        /// </summary>
-        public override bool WaitUpdate() { throw new System.NotSupportedException(); }
-
 		private const string uc_strReportTitle = "<h2 class=\"reporttitle\">{0} ({1})</h2>";
 		private const string uc_strTableDiv = "\r\n<div style=\"letter-spacing: 0em; zoom=100%\">";
 		private const string uc_strTableInner = "\r\n<table class=\"sfgrid\">";
@@ -71,7 +66,7 @@ namespace AlvaNix.BrDbo {
 		}
 		//////
 		// Index the page (for now, nothing need be done at the start)
-		private void StartIndexPage() {
+		public void StartIndexPage() {
 			if (OpenOutput()) {
 				// Not needed and would discomfit if added to the HTML, so don't if embedded.
 				if (!IsSharedReport())
@@ -88,6 +83,20 @@ namespace AlvaNix.BrDbo {
 			// Client rows read this URL when they are written, so it must be set before
 			// WriteClientRow. Rows formatted while it is null get an empty URL part.
 			mv_strServerFileURL = strServerFileURL;
+		}
+		//////
+		// Close the last page of the index and save it (the rows are written by the report's pages)
+		public override bool WaitUpdate() {
+			CloseIndexPage();
+			CloseOutput();
+			return true;
+		}
+		//////
+		// Write server file summary: a link to the server's first page
+		public void WriteServerRow(string strServerName) {
+			WriteIndexRow(
+				String.Format(uc_strServerFmt, mv_strServerFileURL, WebUtility.HtmlEncode(strServerName)),
+				uc_strClassLevel1);
 		}
 		//////
 		// Write client file summary
