@@ -46,6 +46,32 @@ namespace PriveTec.Tests
             }
         }
 
+        // The job: the options the database holds (zparams) are read at the start, over the registry's: the
+        // notification's link is under the PhpUrl saved there.
+        [Fact]
+        public void ReadsItsOptionsFromTheDatabase()
+        {
+            string phpUrl = "http://db-" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".example.com/Selrifen";
+            using (var run = new ReportGeneratorRun())
+            using (var report = new SharedReport(run))
+            {
+                ReportGeneratorRun.Exec("INSERT INTO zparams (paramname, paramvalue) VALUES ('PhpUrl', @url)", ("@url", phpUrl));
+                try
+                {
+                    var (exitCode, output) = run.Run("-SharedReportId:" + report.SharedReportId + " -ReportNotifyAddress:viewer@example.com");
+
+                    Assert.True(exitCode == 0, output);
+                    string body = Assert.Single(run.Mails).Replace("\r", "").Split(new[] { "\n\n" }, 2, StringSplitOptions.None)[1];
+                    Assert.Contains(phpUrl + "/report.php?reportid=" + report.SharedReportId + "&textid=1",
+                        Encoding.UTF8.GetString(Convert.FromBase64String(body.Replace("\n", ""))));
+                }
+                finally
+                {
+                    ReportGeneratorRun.Exec("DELETE FROM zparams WHERE paramname = 'PhpUrl' AND paramvalue = @url", ("@url", phpUrl));
+                }
+            }
+        }
+
         // A custom report exported (html) to the run's export folder, with one web iteration.
         private sealed class SharedReport : IDisposable
         {

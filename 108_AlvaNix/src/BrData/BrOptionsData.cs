@@ -208,7 +208,7 @@ namespace AlvaNix.BrData
             {
                 // Dirty means the current value differs from the value saved by the last
                 // ClearDirty.
-                isDirty = !mv_varOldValue.Equals(mv_varValue);
+                isDirty = !Equals(mv_varOldValue, mv_varValue);
             }
             else
             {
@@ -217,7 +217,7 @@ namespace AlvaNix.BrData
                 // this check for tagged items.
                 foreach (var v in mv_taggedValues.Values)
                 {
-                    if (!mv_varOldValue.Equals(v))
+                    if (!Equals(mv_varOldValue, v))
                     {
                         isDirty = true;
                         break;

@@ -279,7 +279,8 @@ namespace AlvaNix.BrDbo
         public static void ReadDbOptions( IBrOptionsData rv_optionsData, IBrQuery rv_sqlQuery )
         {
             // The join yields a NULL hostname both when hostnode_id is NULL and when it points at
-            // no zinstallations row, so both cases are treated alike below.
+            // no zinstallations row, so both cases are treated alike below. A NULL is read as
+            // DBNull, which IBrField.IsNull does not count, and as an empty string.
             string sql =
                 "SELECT RTRIM(zp.paramname) AS paramname, " +
                 "RTRIM(zp.paramvalue) AS paramvalue, " +
@@ -308,7 +309,7 @@ namespace AlvaNix.BrDbo
                     paramValue = rv_sqlQuery.FieldByName( "paramvalue" ).AsString();
                     if ( brOption.IsTagged() )
                     {
-                        if ( rv_sqlQuery.FieldByName( "hostname" ).IsNull )
+                        if ( string.IsNullOrEmpty( rv_sqlQuery.FieldByName( "hostname" ).AsString() ) )
                         {
                             throw new Exception( string.Format( "Invalid database content:  zparams table contains a row\r\nwith a NULL hostnode_id for option {0}",
                                 brOption.GetOptionName() ) );
@@ -319,7 +320,7 @@ namespace AlvaNix.BrDbo
                     }
                     else
                     {
-                        if ( rv_sqlQuery.FieldByName( "hostname" ).IsNull )
+                        if ( string.IsNullOrEmpty( rv_sqlQuery.FieldByName( "hostname" ).AsString() ) )
                         {
                             brOption.SetPersistentString( paramValue );
                         }

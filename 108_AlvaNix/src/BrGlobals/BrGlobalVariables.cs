@@ -7,8 +7,9 @@ namespace AlvaNix.BrGlobals
 {
     /// <summary>
     /// The process-wide state of the report engine: the startup options (factory defaults, then the
-    /// registry, then the command line), the product, the database session, and the time zones and
-    /// zone types read from the database on first use.
+    /// registry, then the command line, then the options the database holds: zbigparams, zparams,
+    /// zinstallations, error categories, zwebpathmap), the product, the database session, and the
+    /// time zones and zone types read from the database on first use.
     /// </summary>
     public static class BrGlobalVariables
     {
@@ -35,6 +36,13 @@ namespace AlvaNix.BrGlobals
             _product = new TBrProductInfo();
             _database = null;
             _zoneTypeData = null;
+
+            // TBrOptionsDbo rereads the startup options with those the database holds and sets them here.
+            IBrScalarQueryCriteriaData qc = new TBrScalarQueryCriteriaData();
+            qc.AddCriteria(TBrQueryCriteriaCode.RereadStartupOptions, "Yes", false);
+            var optionsDbo = new TBrOptionsDbo();
+            optionsDbo.SetQueryCriteria(qc);
+            optionsDbo.WaitUpdate();
         }
 
         public static IBrOptionsData GetOptionsData()
