@@ -51,7 +51,7 @@ namespace AlvaNix.BrDbo {
         }
 
         mv_dboIndex.WaitUpdate();
-        if ( mv_bCaptureOutput ) {
+        if ( mv_bCaptureOutput && !IsSharedReport() ) {
           TStringList output = new TStringList();
           output.AddStrings( mv_dboIndex.GetOutput() );
           output.AddStrings( mv_resultOutput );
