@@ -14,6 +14,10 @@ using Microsoft.Extensions.DependencyInjection;
 using Selrifen.WebApi.IoC.Repositories;
 using Xunit;
 
+// Each web API the tests start points the process-wide WCF client settings at its own configuration
+// (AppServerClient.Configure): test classes run one after another, so none takes another's settings.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Selrifen.WebApi.Tests;
 
 [CollectionDefinition("AppServer")]
