@@ -5,10 +5,13 @@
 // state; a HistoryScriptManager (the page's <asp:ScriptManager> with EnableHistory) raises Navigate for it, and
 // IsNavigating is true for that request. The state a page adds with AddHistoryPoint travels with the page's next
 // postbacks in a hidden field (__SCRIPTMANAGERHISTORY); GetStateString returns it as ASP.NET does without secure
-// history state: the pairs URL-encoded, key=value joined with '&'.
+// history state: the pairs URL-encoded, key=value joined with '&'. The client half (ScriptManagerHistory.js, a web resource
+// the HistoryScriptManager registers on the page) sends those postbacks and keeps the URL fragment.
 using System.Collections.Specialized;
 using System.Linq;
 using System.Web;
+
+[assembly: System.Web.UI.WebResource("ScriptManagerHistory.js", "text/javascript")]
 
 namespace System.Web.UI
 {
@@ -28,6 +31,17 @@ namespace System.Web.UI
         public bool EnableHistory { get; set; }
 
         public event EventHandler<HistoryEventArgs> Navigate;
+
+        protected override void OnPreRender(EventArgs e)
+        {
+            base.OnPreRender(e);
+            if (EnableHistory && !IsInAsyncPostBack)
+            {
+                Page.ClientScript.RegisterClientScriptResource(typeof(HistoryScriptManager), "ScriptManagerHistory.js");
+                Page.ClientScript.RegisterStartupScript(typeof(HistoryScriptManager), "History",
+                    "ScriptManagerHistory.start('" + UniqueID + "');", true);
+            }
+        }
 
         void IPostBackEventHandler.RaisePostBackEvent(string eventArgument)
         {

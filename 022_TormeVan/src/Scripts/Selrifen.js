@@ -1,0 +1,370 @@
+// The web UI's own client script: what the pages and controls call from their code-behind (startup scripts, onload and
+// onclick attributes), over the site's web methods (SelrifenUI.asmx/<method>) and its postbacks. Libraries from npm
+// (package.json): jQuery ($), Vue (SelrifenApp's containers), free-jqgrid (report grids), Highcharts, jQuery UI.
+// The main page (Default.aspx) shows one view at a time in its update panel; a wizard opens in a pop-up frame
+// (FramePage.aspx) over it and returns to that view when it closes.
+var Selrifen = window.Selrifen || {};
+var SelrifenJS = Selrifen;
+
+$.xhrPool = {
+    // A browser window's GUID: the server keeps each window's views and report criteria under it; a wizard's frame
+    // shares its opener's.
+    windowGuid: new URLSearchParams(location.search).get('windowGuid') ||
+        'xxxxxxxx-xxxx-4xxx-yxxx-xxxxxxxxxxxx'.replace(/[xy]/g, function (c) {
+            var r = Math.random() * 16 | 0;
+            return (c === 'x' ? r : (r & 3 | 8)).toString(16);
+        })
+};
+
+/** A web method of the site: its arguments by name; a promise of its result. */
+Selrifen.Call = function (method, args) {
+    return $.ajax({
+        type: 'POST', url: 'SelrifenUI.asmx/' + method, contentType: 'application/json; charset=utf-8',
+        data: JSON.stringify(args || {}), dataType: 'json'
+    }).then(function (response) { return response.d; });
+};
+
+// ---- Vue containers: SelrifenApp('<container client ID>') mounts the app named by the container's server ID ----
+
+Selrifen.Apps = {};
+
+function SelrifenApp(containerId) {
+    var element = document.getElementById(containerId);
+    if (!element || $(element).data('vue')) return;
+    var name = containerId.split('_').pop(), app = Selrifen.Apps[name];
+    $(element).attr('data-id', name);
+    if (app) $(element).data('vue', Vue.createApp(app).mount(element));
+}
+
+Selrifen.Apps.LeftNavContainer = {
+    data: function () { return { spaces: [] }; },
+    mounted: function () { var vm = this; Selrifen.Call('GetNavigationMenu').then(function (menu) { vm.spaces = menu; }); },
+    template: '<nav class="selrifen-menu"><div v-for="space in spaces"><b>{{ space.Title }}</b><ul>' +
+        '<li v-for="link in space.Links"><a :href="link.Url" :title="link.Description">{{ link.Title }}</a></li></ul></div></nav>'
+};
+
+Selrifen.Apps.TopRightMenuContainer = {
+    data: function () { return { menu: {} }; },
+    mounted: function () { var vm = this; Selrifen.Call('GetTopRightMenuData').then(function (menu) { vm.menu = menu; }); },
+    components: { 'licenses-modal': {
+        data: function () { return { shown: false, key: '', rows: [], status: '', error: '' }; },
+        methods: {
+            open: function () { this.shown = true; this.load(); },
+            load: function () {
+                var vm = this;
+                Selrifen.Call('GetLicenseData').then(function (data) { vm.rows = data.LicenseGridRows; vm.status = data.LicenseStatusMessage; });
+            },
+            add: function () {
+                var vm = this;
+                Selrifen.Call('AddProductKey', { key: vm.key }).then(function (result) {
+                    vm.error = result.ErrorMessage || result.WarningMessage;
+                    if (!result.ErrorMessage) vm.key = '';
+                    vm.load();
+                });
+            }
+        },
+        template: '<div v-if="shown" class="selrifen-modal licenses"><h3>Licenses</h3><p class="status">{{ status }}</p>' +
+            '<table><tr v-for="row in rows"><td>{{ row.Key }}</td><td>{{ row.Status }}</td><td>{{ row.Units }}</td><td>{{ row.Expiration }}</td></tr></table>' +
+            '<input v-model="key" class="license-key" placeholder="Product key" /> <button type="button" class="add-key" @click="add">Add</button>' +
+            '<p class="error">{{ error }}</p><button type="button" @click="shown = false">Close</button></div>'
+    } },
+    template: '<div class="selrifen-top-menu">{{ menu.UserName }} <a href="#" class="manage-licenses" ' +
+        '@click.prevent="$refs.selrifenManageLicensesModal.open()">Licenses</a> <a href="Logout.aspx">Log out</a>' +
+        '<licenses-modal ref="selrifenManageLicensesModal"></licenses-modal></div>'
+};
+
+Selrifen.Apps.FavoritesStarDiv = {
+    data: function () { return { favorite: false, id: 0 }; },
+    mounted: function () {
+        var vm = this, saved = $(vm.$el).closest('[id$=_DFXItem]').parent().find('[id$=_CurrentSavedReport]').text();
+        vm.id = saved ? JSON.parse(saved).savedreport_id || 0 : 0;
+        if (vm.id) Selrifen.Call('IsSavedReportFavorite', { savedReportId: vm.id }).then(function (f) { vm.favorite = f; });
+    },
+    methods: {
+        toggle: function () {
+            this.favorite = !this.favorite;
+            Selrifen.Call(this.favorite ? 'AddSavedReportToFavorites' : 'RemoveSavedReportFromFavorites', { savedReportId: this.id });
+        }
+    },
+    template: '<a v-if="id" href="#" class="favorite" @click.prevent="toggle">{{ favorite ? "\u2605" : "\u2606" }}</a>'
+};
+
+// ---- the main page: views, history and actions ----
+
+Selrifen.Actions = {
+    lastView: '',
+
+    /** Body onload: opens the view the URL's fragment names, else the user's start view. */
+    LoadMainMaster: function () {
+        Sys.WebForms.PageRequestManager.getInstance().add_endRequest(Selrifen.Actions.ViewLoaded);
+        if (!location.hash.replace(/[#&]/g, '') && window.DefaultViewName) location.hash = '&&TargetView=' + window.DefaultViewName;
+    },
+
+    /** After each partial postback: a wizard's action opens its frame; another view is the one a wizard returns to. */
+    ViewLoaded: function (sender, args) {
+        var field = $('[id$=_hdnAction]'), action = decodeURIComponent((field.val() || '').replace(/\+/g, ' '));
+        if (args.get_error()) return;
+        if (/Command="ShowWizard"/.test(action)) Selrifen.Popup.Open(field.val(), $('[id$=_hdnId]').val());
+        else if (action) Selrifen.Actions.lastView = field.val();
+    },
+
+    /** Opens an action (serialized, URL-encoded) on the main page, with the selected rows (Rows XML) as its params. */
+    Open: function (action, rows) {
+        $('[id$=_hdnAction]').val(action);
+        $('[id$=_hdnId]').val(encodeURIComponent(rows || ''));
+        __doPostBack($('[id$=_hdnAction]').attr('name'), '');
+    }
+};
+
+/** A toolbar or criteria button (ToolbarButton, ListCriteriaControl): opens its action on the main page. */
+function ToolbarButtonClick(gridId, actionName, action, selection, isCriteria, renameAutosave) {
+    Selrifen.Actions.Open(action, selection);
+}
+
+Selrifen.NavigationButtons = {
+    names: [],
+    /** The wizard's buttons (server IDs) the pop-up's own buttons press in its frame. */
+    Initialize: function () { Selrifen.NavigationButtons.names = [].slice.call(arguments); },
+    /** The frame's wizard buttons' state (NavigationButtonsSection): shown only while the wizard shows its buttons. */
+    LoadState: function (state) { $('#SelrifenPopup .wizard-buttons').toggle(state.Visible !== false); },
+    Press: function (name) { $('#SelrifenPopup iframe')[0].contentWindow.$('[id$=_' + name + ']').click(); }
+};
+
+Selrifen.Popup = {
+    /** Shows the wizard of an action (serialized, URL-encoded) in the pop-up frame (FramePage.aspx). */
+    Open: function (action, rows) {
+        var popup = $('#SelrifenPopup');
+        if (!popup.length) {
+            popup = $('<div id="SelrifenPopup" class="selrifen-popup"><div class="wizard-buttons"></div></div>').appendTo('body');
+            popup.prepend($('[id$=_ifPopup]').css({ width: '100%', height: '480px' }));
+            $.each(Selrifen.NavigationButtons.names, function (i, name) {
+                $('<button type="button">').text(name.replace('wibtn', '')).attr('data-button', name)
+                    .on('click', function () { Selrifen.NavigationButtons.Press(name); }).appendTo(popup.find('.wizard-buttons'));
+            });
+        }
+        popup.find('iframe').attr('src', 'FramePage.aspx?action=' + encodeURIComponent(action) + '&params=' + encodeURIComponent(rows || '') +
+            '&reference=&windowGuid=' + $.xhrPool.windowGuid).on('load', function () {
+                // The frame's buttons: the pop-up shows those the wizard has.
+                var frame = this.contentWindow.$;
+                popup.find('[data-button]').each(function () { $(this).toggle(frame && frame('[id$=_' + $(this).attr('data-button') + ']').length > 0); });
+            });
+        popup.show();
+    },
+    Close: function () { $('#SelrifenPopup').hide().find('iframe').attr('src', 'about:blank'); }
+};
+
+/** The wizard closed; with updateView its window's view is shown again. */
+function ClosePopupDialog(updateView) {
+    Selrifen.Popup.Close();
+    if (String(updateView).split(',')[0] === 'true') ClosePopupDialogAndResetView('');
+}
+
+/** The wizard saved: the view it was opened from is shown again. */
+function ClosePopupDialogAndResetView(updatePanelId) {
+    Selrifen.Popup.Close();
+    if (Selrifen.Actions.lastView) Selrifen.Actions.Open(Selrifen.Actions.lastView, '');
+}
+
+function EnableFinishButton(enabled) {
+    $('#SelrifenPopup [data-button=wibtnFinish]').prop('disabled', !enabled);
+}
+
+// ---- the wizard's frame (FramePage.aspx) ----
+
+/** The frame's first postback, which builds the wizard (FramePage's btSendRequest). */
+function SendRequestFrame() {
+    var button = $('#btSendRequest');
+    Sys.WebForms.PageRequestManager.getInstance().add_endRequest(function (sender, args) {
+        var items = args.get_dataItems(), reset = items.btResetView, state = items.__Page;
+        if (state) window.parent.SelrifenJS.NavigationButtons.LoadState(Sys.Serialization.JavaScriptSerializer.deserialize(state));
+        if (reset === 'CloseWindow' || reset === 'CloseWindowAndUpadateView') window.parent.ClosePopupDialog(reset !== 'CloseWindow');
+        else if (reset) window.parent.ClosePopupDialogAndResetView(reset.split('|')[1]);
+        if (window.frameElement) $(window.frameElement).trigger('load');
+    });
+    eval(button.attr('clientFunction'));
+}
+
+/** Before a criteria button in a wizard opens another: the step's values go with the postback as they are. */
+function SaveControlValues() { }
+
+// ---- reports: grids, charts, criteria ----
+
+Selrifen.MasterDetailJqGrid = {
+    /**
+     * A report's grid: the report is run for this window (GetReport, with the criteria the screen keeps for it) and its
+     * rows read page by page (GetReportData) into the table masterId (made inside the area areaId when missing).
+     */
+    StartupScript: function (reportGuid, masterId, detailId, areaId, options) {
+        var area = $('#' + areaId).length ? $('#' + areaId) : $('[id$=_' + areaId + ']').first();
+        var table = $('#' + masterId).length ? $('#' + masterId) : $('<table>').attr('id', masterId).appendTo(area);
+        var cacheGuid = (options && options.cacheGuid) || $.xhrPool.windowGuid, instanceID = 'MasterTable';
+        Selrifen.Call('GetReport', { windowGuid: $.xhrPool.windowGuid, derivedReportGuid: reportGuid, instanceID: instanceID, cacheGuid: cacheGuid, lastQueued: '' })
+            .then(function () {
+                return Selrifen.Call('GetReportData', { windowGuid: $.xhrPool.windowGuid, reportGuid: reportGuid, instanceID: instanceID, cacheGuid: cacheGuid, page: 1, rows: 1 });
+            })
+            .then(function (first) {
+                var columns = first.Rows.length ? first.Rows[0].Cell.length : 1;
+                table.jqGrid({
+                    url: 'SelrifenUI.asmx/GetReportData', mtype: 'POST', datatype: 'json', rowNum: 50, viewrecords: true, autowidth: true, height: 'auto',
+                    ajaxGridOptions: { contentType: 'application/json; charset=utf-8' },
+                    serializeGridData: function (data) {
+                        return JSON.stringify({ windowGuid: $.xhrPool.windowGuid, reportGuid: reportGuid, instanceID: instanceID, cacheGuid: cacheGuid, page: data.page, rows: data.rows });
+                    },
+                    jsonReader: { root: 'd.Rows', page: 'd.Page', total: 'd.Total', records: 'd.Records', cell: 'Cell', id: 'd.Id', repeatitems: true },
+                    colModel: Array.apply(null, Array(columns)).map(function (x, i) { return { name: 'c' + i, label: ' ', sortable: false }; })
+                });
+            });
+    }
+};
+
+Selrifen.ReportEvents = {
+    /** A chart control's chart: drawn on the server from the report's rows (GetChart) into its container. */
+    ChartStartupScript: function (reportGuid, cacheGuid, parentId, updateButtonId, containerId, type, height, width, dpi, tooltip, yAxisFormat, labelFormat, colorMapping, styleMapping, hasDrilldown) {
+        Selrifen.Call('GetChart', {
+            windowGuid: $.xhrPool.windowGuid, derivedReportGuid: reportGuid, instanceID: 'Chart', cacheGuid: cacheGuid, readAllRowsBeforeRendering: true,
+            type: type, height: +height, width: +width, dpi: +dpi, tooltipText: tooltip, yAxisFormat: yAxisFormat, labelText: labelFormat,
+            colorMapping: colorMapping, styleMapping: styleMapping || '', hasDrilldown: hasDrilldown === 'True', chartContainerID: containerId, isResizeEvent: false
+        }).then(function (html) { $('#' + containerId).html(html); });
+    }
+};
+
+Selrifen.HighCharts = {
+    /** A chart drawn in the browser: Highcharts options for the report (GetHighChartsData) drawn into selector. */
+    StartupScript: function (reportGuid, a, b, selector) {
+        Selrifen.Call('GetHighChartsData', { windowGuid: $.xhrPool.windowGuid, derivedReportGuid: reportGuid, instanceID: 'Chart' })
+            .then(function (options) { $(selector).each(function () { Highcharts.chart(this, JSON.parse(options)); }); });
+    }
+};
+
+/** A chart's drill-down (GetChart's image): the chart's report opens with the criteria of the part clicked. */
+function DoGotoDrillDown(containerId) { $('#' + containerId).closest('form').find('[id$=_NewDrilldownExecute]').click(); }
+
+/** Shows (hide false) or hides a report's criteria; the link shows which. */
+function ShowHideCriteria(hide, link) {
+    $('.CriteriaFXItemContainer').toggle(!hide);
+    if (link) $(link).text(hide ? 'Show criteria' : 'Hide criteria');
+}
+
+function ExpandWidget(link) { ShowHideCriteria(false, link && link[0]); }
+
+/** A performance metric criterion needs a metric: Run is enabled only when one is chosen. */
+function MetricValidation() { return GroupValidation('[id*=PerformanceMetric]'); }
+
+/** A group-by criterion needs a column to group by. */
+function GroupByValidation() { return GroupValidation('[id*=GroupBy]'); }
+
+function GroupValidation(selector) {
+    var valid = $(selector).find('input:checked, option:selected').filter(function () { return this.value; }).length > 0 || !$(selector).length;
+    $('[id$=_RunReportButton]').prop('disabled', !valid);
+    return valid;
+}
+
+/** The date range criterion: the from/to dates are typed only with "from-to" chosen, the day and hour counts with theirs. */
+function InitDateOptions() {
+    var update = function () {
+        $('[id$=startDate], [id$=endDate]').prop('disabled', !$('[id$=rbFromTo]').is(':checked'));
+        $('[id$=tbLastDays]').prop('disabled', !$('[id$=rbLastDays]').is(':checked'));
+        $('[id$=tbLastHours]').prop('disabled', !$('[id$=rbLastHours]').is(':checked'));
+    };
+    $('[id$=rbFromTo], [id$=rbLastDays], [id$=rbLastHours]').on('change', update);
+    update();
+}
+
+// ---- wizards' steps ----
+
+/** A schedule's frequency: its panel (Minutes, Daily, Weekly, Monthly) shows, the others hide. */
+function ChangeView(frequency) {
+    $.each(['Minutes', 'Daily', 'Weekly', 'Monthly'], function (i, name) {
+        $('[id$=_' + name + ']').toggleClass('Unvisible', name !== frequency).toggle(name === frequency);
+    });
+}
+
+/** A zones tree's check boxes post back when clicked, so the assignment follows them. */
+function Role_ZoneAttachPostbackHandlerToCheckboxes(treeId) {
+    $('#' + treeId + ' input[type=checkbox]').on('click', function () { __doPostBack(this.name, ''); });
+}
+
+function DashboardCustomization_ClickRadioButton(radioId) { $('#' + radioId).prop('checked', true); }
+
+function DropDownListSelect(list) { $(list).addClass('changed'); }
+
+function SetCheckBoxListSingleSelection(box) {
+    $(box).closest('table').find('input[type=checkbox]').not(box).prop('checked', false);
+}
+
+function ToggleScheduleProperties() { $('[id$=_ScheduleProperties]').toggle(); }
+
+/** The alert wizard: Finish only with a name and, when e-mail is chosen, recipients. */
+function ValidateAlertingWizard() {
+    EnableFinishButton($.trim($('[id$=_txtAlertName]').val() || '') !== '');
+}
+
+Selrifen.Wizard = {
+    DataCollectorSettings: {
+        /** A data collector that is enabled can't be decommissioned, and the other way round. */
+        chkEnabledOnClick: function () {
+            var enabled = $('[id$=_chkEnabled]'), decommission = $('[id$=_chkDecommission]');
+            enabled.off('click.dcs').on('click.dcs', Selrifen.Wizard.DataCollectorSettings.chkEnabledOnClick);
+            decommission.prop('disabled', enabled.is(':checked'));
+            if (enabled.is(':checked')) decommission.prop('checked', false);
+        },
+        chkDecommissionOnClick: function () {
+            var enabled = $('[id$=_chkEnabled]'), decommission = $('[id$=_chkDecommission]');
+            decommission.off('click.dcs').on('click.dcs', Selrifen.Wizard.DataCollectorSettings.chkDecommissionOnClick);
+            if (decommission.is(':checked')) enabled.prop('checked', false);
+        }
+    }
+};
+
+// ---- the application's other calls ----
+
+/** Polls a server task (GetAsyncCallbacksInfo) every interval ms until it ends; onError gets one that failed. */
+function RegisterAsyncCallback(id, onError, interval) {
+    var guid = id.replace(/(.{8})(.{4})(.{4})(.{4})(.{12})/, '$1-$2-$3-$4-$5');
+    Selrifen.Call('GetAsyncCallbacksInfo', { guids: [guid] }).then(function (infos) {
+        var info = infos && (infos[guid] || infos[id]);
+        if (!info || info.State === 0) setTimeout(function () { RegisterAsyncCallback(id, onError, interval); }, interval);
+        else if (info.ErrorMessage) onError(info);
+    });
+}
+
+function ShowAsyncCallbacksInfoError(info) { alert(info.ErrorMessage); }
+
+Selrifen.AwsMeterLicense = {
+    /** The metering licence's expiry page: back to the site once the licence holds again. */
+    CheckAwsMeterLicense: function () {
+        Selrifen.Call('IsLicensed').then(function (licensed) {
+            if (licensed) location.href = 'Default.aspx';
+            else setTimeout(Selrifen.AwsMeterLicense.CheckAwsMeterLicense, 60000);
+        });
+    }
+};
+
+Selrifen.Utils = {
+    /** The main page's panes: the pop-up frame stays hidden until a wizard opens. */
+    CreateMainLayout: function () { $('[id$=_ifPopup]').not('#SelrifenPopup iframe').hide(); },
+    /** Internet Explorer isn't supported: its users are told so. */
+    ShowIENotificationBar: function () {
+        if (document.documentMode) $('[id$=_unsupportedMsg]').text('This browser is not supported.').show();
+    },
+    /** Asks the user to rate the product (UserProvidedFeedback), or records that they declined (UserDismissedFeedback). */
+    PromptUserFeedback: function () {
+        var score = prompt('How likely are you to recommend Selrifen (0-10)?');
+        if (score === null || score === '') Selrifen.Call('UserDismissedFeedback', { delayNextPrompt: true });
+        else Selrifen.Call('UserProvidedFeedback', { score: parseInt(score, 10) || 0, feedback: '', delayNextPrompt: false });
+    },
+    /** A rule's criteria are kept before a criteria button opens its selector (the step's values post with it). */
+    RulesDivClicked: function () { },
+    SendCursorToEnd: function (selector) {
+        var box = $(selector)[0];
+        if (box) { box.focus(); box.setSelectionRange(box.value.length, box.value.length); }
+    },
+    /** A list's scroll position is kept in hidden fields across its postbacks. */
+    SetScrollPosition: function (element, positionId, elementId) {
+        $('#' + positionId).val(element.scrollTop);
+        $('#' + elementId).val(element.id);
+    },
+    ScrollToPosition: function (positionId, elementId) {
+        $(function () { $('#' + $('#' + elementId).val()).scrollTop(+$('#' + positionId).val() || 0); });
+    }
+};
