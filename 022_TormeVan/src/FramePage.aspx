@@ -8,13 +8,13 @@
     <form id="framePageForm" runat="server">
         <asp:ScriptManager ID="ScriptManager1" runat="server">
             <Scripts>
-                <asp:ScriptReference Path="~/node_modules/jquery/dist/jquery.min.js" />
-                <asp:ScriptReference Path="~/node_modules/jquery-ui/dist/jquery-ui.min.js" />
-                <asp:ScriptReference Path="~/node_modules/layout-jquery3/dist/jquery.layout_and_plugins.min.js" />
-                <asp:ScriptReference Path="~/node_modules/vue/dist/vue.global.prod.js" />
-                <asp:ScriptReference Path="~/node_modules/free-jqgrid/dist/jquery.jqgrid.min.js" />
-                <asp:ScriptReference Path="~/node_modules/highcharts/highcharts.js" />
-                <asp:ScriptReference Path="~/Scripts/Selrifen.js" />
+                <asp:ScriptReference Path="node_modules/jquery/dist/jquery.min.js" />
+                <asp:ScriptReference Path="node_modules/jquery-ui/dist/jquery-ui.min.js" />
+                <asp:ScriptReference Path="node_modules/layout-jquery3/dist/jquery.layout_and_plugins.min.js" />
+                <asp:ScriptReference Path="node_modules/vue/dist/vue.global.prod.js" />
+                <asp:ScriptReference Path="node_modules/free-jqgrid/dist/jquery.jqgrid.min.js" />
+                <asp:ScriptReference Path="node_modules/highcharts/highcharts.js" />
+                <asp:ScriptReference Path="Scripts/Selrifen.js" />
             </Scripts>
         </asp:ScriptManager>
         <asp:UpdatePanel ID="updatePanel" runat="server" UpdateMode="Conditional">

@@ -135,22 +135,24 @@ Selrifen.Popup = {
     Open: function (action, rows) {
         var popup = $('#SelrifenPopup');
         if (!popup.length) {
-            popup = $('<div id="SelrifenPopup" class="selrifen-popup"><div class="wizard-buttons"></div></div>').appendTo('body');
-            popup.prepend($('[id$=_ifPopup]').css({ width: '100%', height: '480px' }));
+            popup = $('<div id="SelrifenPopup" class="selrifen-popup"><div class="wizard-buttons"></div></div>').appendTo('body')
+                .css({ position: 'fixed', top: '5%', left: '10%', width: '80%', background: '#fff', border: '1px solid #888', zIndex: 1000 });
+            popup.prepend($('[id$=_ifPopup]').css({ width: '100%', height: '480px', border: 0 }).show());
             $.each(Selrifen.NavigationButtons.names, function (i, name) {
                 $('<button type="button">').text(name.replace('wibtn', '')).attr('data-button', name)
                     .on('click', function () { Selrifen.NavigationButtons.Press(name); }).appendTo(popup.find('.wizard-buttons'));
             });
         }
         popup.find('iframe').attr('src', 'FramePage.aspx?action=' + encodeURIComponent(action) + '&params=' + encodeURIComponent(rows || '') +
-            '&reference=&windowGuid=' + $.xhrPool.windowGuid).on('load', function () {
-                // The frame's buttons: the pop-up shows those the wizard has.
-                var frame = this.contentWindow.$;
-                popup.find('[data-button]').each(function () { $(this).toggle(frame && frame('[id$=_' + $(this).attr('data-button') + ']').length > 0); });
-            });
+            '&reference=&windowGuid=' + $.xhrPool.windowGuid);
         popup.show();
     },
-    Close: function () { $('#SelrifenPopup').hide().find('iframe').attr('src', 'about:blank'); }
+    Close: function () { $('#SelrifenPopup').hide().find('iframe').attr('src', 'about:blank'); },
+    /** After each answer of the frame: the pop-up shows the buttons its wizard has. */
+    Refresh: function () {
+        var frame = $('#SelrifenPopup iframe')[0].contentWindow.$;
+        $('#SelrifenPopup [data-button]').each(function () { $(this).toggle(!!frame && frame('[id$=_' + $(this).attr('data-button') + ']').length > 0); });
+    }
 };
 
 /** The wizard closed; with updateView its window's view is shown again. */
@@ -171,15 +173,20 @@ function EnableFinishButton(enabled) {
 
 // ---- the wizard's frame (FramePage.aspx) ----
 
-/** The frame's first postback, which builds the wizard (FramePage's btSendRequest). */
+/**
+ * The frame's first postback, which builds the wizard (FramePage's btSendRequest); the window's GUID goes with it in the
+ * wizard's WindowGuidInput (the wizard control's ID is its action's name), where a step may read it as it first opens.
+ */
 function SendRequestFrame() {
-    var button = $('#btSendRequest');
+    var button = $('#btSendRequest'), name = /Name="([^"]*)"/.exec($('#hdnAction').val());
+    var guid = $('<input type="hidden">').attr('name', (name ? name[1].replace(/ /g, '_') : '') + '$WindowGuidInput').val($.xhrPool.windowGuid).appendTo(theForm);
     Sys.WebForms.PageRequestManager.getInstance().add_endRequest(function (sender, args) {
+        guid.remove();
         var items = args.get_dataItems(), reset = items.btResetView, state = items.__Page;
         if (state) window.parent.SelrifenJS.NavigationButtons.LoadState(Sys.Serialization.JavaScriptSerializer.deserialize(state));
         if (reset === 'CloseWindow' || reset === 'CloseWindowAndUpadateView') window.parent.ClosePopupDialog(reset !== 'CloseWindow');
         else if (reset) window.parent.ClosePopupDialogAndResetView(reset.split('|')[1]);
-        if (window.frameElement) $(window.frameElement).trigger('load');
+        window.parent.SelrifenJS.Popup.Refresh();
     });
     eval(button.attr('clientFunction'));
 }
