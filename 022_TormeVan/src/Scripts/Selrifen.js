@@ -73,6 +73,32 @@ Selrifen.Apps.TopRightMenuContainer = {
         '<licenses-modal ref="selrifenManageLicensesModal"></licenses-modal></div>'
 };
 
+/** A dashboard: the user's default customized dashboard, each tile its saved report's chart (Highcharts options). */
+Selrifen.Apps.NewDashboardContainer = {
+    data: function () { return { dashboard: null }; },
+    mounted: function () {
+        var vm = this;
+        Selrifen.Call('GetAllDashboardsCustomizationWithDefaultDefinition').then(function (list) {
+            var id = list.IdDashboardDefault || (list.Dashboards[0] || {}).DashboardSettingsId;
+            return id ? Selrifen.Call('GetDashboardCustomizationDTO', { id: id }) : null;
+        }).then(function (dashboard) {
+            vm.dashboard = dashboard;
+            vm.$nextTick(function () {
+                $.each(dashboard ? dashboard.Reports : [], function (i, tile) {
+                    Selrifen.Call('GetDashboardCustomizationReportData', { savedReportId: tile.SavedreportId, allowCache: true, zones: [], idEmailBloc: 0 })
+                        .then(function (options) {
+                            var chart = new Function('return ' + options)(), element = vm.$el.querySelector('[data-tile="' + tile.TileNum + '"]');
+                            if (chart.success === false) $(element).text(chart.message);
+                            else Highcharts.chart(element, chart);
+                        });
+                });
+            });
+        });
+    },
+    template: '<div v-if="dashboard" class="selrifen-dashboard"><h2>{{ dashboard.Dashboard.DashboardName }}</h2>' +
+        '<div v-for="tile in dashboard.Reports" class="tile"><h3>{{ tile.Name }}</h3><div :data-tile="tile.TileNum"></div></div></div>'
+};
+
 Selrifen.Apps.FavoritesStarDiv = {
     data: function () { return { favorite: false, id: 0 }; },
     mounted: function () {
