@@ -6,6 +6,9 @@
 var Selrifen = window.Selrifen || {};
 var SelrifenJS = Selrifen;
 
+// The views' layout calls ($(...).layout) find no panes in the site's plain markup: they lay nothing out, without an alert.
+$.layout.defaults.showErrorMessages = false;
+
 $.xhrPool = {
     // A browser window's GUID: the server keeps each window's views and report criteria under it; a wizard's frame
     // shares its opener's.
@@ -126,12 +129,12 @@ Selrifen.Actions = {
         if (!location.hash.replace(/[#&]/g, '') && window.DefaultViewName) location.hash = '&&TargetView=' + window.DefaultViewName;
     },
 
-    /** After each partial postback: a wizard's action opens its frame; another view is the one a wizard returns to. */
+    /** After each partial postback: a wizard (a view with a Finish button) opens in its frame; another view is the one a wizard returns to. */
     ViewLoaded: function (sender, args) {
-        var field = $('[id$=_hdnAction]'), action = decodeURIComponent((field.val() || '').replace(/\+/g, ' '));
-        if (args.get_error()) return;
-        if (/Command="ShowWizard"/.test(action)) Selrifen.Popup.Open(field.val(), $('[id$=_hdnId]').val());
-        else if (action) Selrifen.Actions.lastView = field.val();
+        var field = $('[id$=_hdnAction]');
+        if (args.get_error() || !field.val()) return;
+        if (field.closest('[id$=_updatePanel]').find('[id$=_wibtnFinish]').length) Selrifen.Popup.Open(field.val(), $('[id$=_hdnId]').val());
+        else Selrifen.Actions.lastView = field.val();
     },
 
     /** Opens an action (serialized, URL-encoded) on the main page, with the selected rows (Rows XML) as its params. */
@@ -222,32 +225,100 @@ function SaveControlValues() { }
 
 // ---- reports: grids, charts, criteria ----
 
+Selrifen.NewGuid = function () {
+    return 'xxxxxxxx-xxxx-4xxx-yxxx-xxxxxxxxxxxx'.replace(/[xy]/g, function (c) {
+        var r = Math.random() * 16 | 0;
+        return (c === 'x' ? r : (r & 3 | 8)).toString(16);
+    });
+};
+
 Selrifen.MasterDetailJqGrid = {
+    grids: {},
+
     /**
      * A report's grid: the report is run for this window (GetReport, with the criteria the screen keeps for it) and its
-     * rows read page by page (GetReportData) into the table masterId (made inside the area areaId when missing).
+     * rows read page by page (GetReportData) into the table masterId (made inside the area areaId when missing); the
+     * columns are those the report's select names, labelled and hidden as its ColumnsSettings say.
      */
     StartupScript: function (reportGuid, masterId, detailId, areaId, options) {
-        var area = $('#' + areaId).length ? $('#' + areaId) : $('[id$=_' + areaId + ']').first();
-        var table = $('#' + masterId).length ? $('#' + masterId) : $('<table>').attr('id', masterId).appendTo(area);
-        var cacheGuid = (options && options.cacheGuid) || $.xhrPool.windowGuid, instanceID = 'MasterTable';
-        Selrifen.Call('GetReport', { windowGuid: $.xhrPool.windowGuid, derivedReportGuid: reportGuid, instanceID: instanceID, cacheGuid: cacheGuid, lastQueued: '' })
-            .then(function () {
-                return Selrifen.Call('GetReportData', { windowGuid: $.xhrPool.windowGuid, reportGuid: reportGuid, instanceID: instanceID, cacheGuid: cacheGuid, page: 1, rows: 1 });
-            })
-            .then(function (first) {
-                var columns = first.Rows.length ? first.Rows[0].Cell.length : 1;
-                table.jqGrid({
-                    url: 'SelrifenUI.asmx/GetReportData', mtype: 'POST', datatype: 'json', rowNum: 50, viewrecords: true, autowidth: true, height: 'auto',
-                    ajaxGridOptions: { contentType: 'application/json; charset=utf-8' },
-                    serializeGridData: function (data) {
-                        return JSON.stringify({ windowGuid: $.xhrPool.windowGuid, reportGuid: reportGuid, instanceID: instanceID, cacheGuid: cacheGuid, page: data.page, rows: data.rows });
-                    },
-                    jsonReader: { root: 'd.Rows', page: 'd.Page', total: 'd.Total', records: 'd.Records', cell: 'Cell', id: 'd.Id', repeatitems: true },
-                    colModel: Array.apply(null, Array(columns)).map(function (x, i) { return { name: 'c' + i, label: ' ', sortable: false }; })
+        var table = $('#' + masterId).length ? $('#' + masterId) : $('<table>').attr('id', masterId).appendTo('#' + areaId);
+        var grid = Selrifen.MasterDetailJqGrid.grids[reportGuid] = { table: table, cacheGuid: (options && options.cacheGuid) || Selrifen.NewGuid() };
+        var request = function (page, rows) {
+            return { windowGuid: $.xhrPool.windowGuid, reportGuid: reportGuid, instanceID: 'MasterTable', cacheGuid: grid.cacheGuid, page: page, rows: rows };
+        }, settings;
+        Selrifen.MasterDetailJqGrid.Run(reportGuid).then(function (report) {
+            settings = $($.parseXML(report.SharedMetadataXml || '<x/>')).find('ColumnsSettings > Column');
+            return Selrifen.Call('GetReportData', request(1, 1));
+        }).then(function (first) {
+            var names = ((first.UserData.__selectQuery || '').match(/AS \[[^\]]+\]/g) || []).map(function (name) { return name.slice(4, -1); });
+            table.jqGrid({
+                url: 'SelrifenUI.asmx/GetReportData', mtype: 'POST', datatype: 'json', rowNum: 50, viewrecords: true, autowidth: true, height: 'auto',
+                ajaxGridOptions: { contentType: 'application/json; charset=utf-8' },
+                serializeGridData: function (data) { return JSON.stringify(request(data.page, data.rows)); },
+                jsonReader: {
+                    root: function (data) { return data.d.Rows; }, page: function (data) { return data.d.Page; },
+                    total: function (data) { return data.d.Total; }, records: function (data) { return data.d.Records; }, cell: 'Cell', id: 'Id', repeatitems: true
+                },
+                // A report still being read (status 0) is asked for again.
+                loadComplete: function (data) {
+                    if (data && data.d && data.d.UserData.__reportStatus === 0) setTimeout(function () { table.trigger('reloadGrid'); }, 1000);
+                },
+                colModel: (names.length ? names : [' ']).map(function (name) {
+                    var column = settings.filter(function () { return $(this).attr('name') === name; });
+                    return { name: name, label: column.attr('label') || name, hidden: column.attr('hidden') === 'true', sortable: false };
+                })
+            });
+        });
+    },
+
+    /** Runs the report again under a new cache (its criteria as the window now holds them); resolves to the report. */
+    Run: function (reportGuid) {
+        var grid = Selrifen.MasterDetailJqGrid.grids[reportGuid];
+        grid.cacheGuid = Selrifen.NewGuid();
+        return Selrifen.Call('GetReport', { windowGuid: $.xhrPool.windowGuid, derivedReportGuid: reportGuid, instanceID: 'MasterTable', cacheGuid: grid.cacheGuid, lastQueued: '' });
+    },
+
+    Refresh: function (reportGuid) {
+        Selrifen.MasterDetailJqGrid.Run(reportGuid).then(function () { Selrifen.MasterDetailJqGrid.grids[reportGuid].table.trigger('reloadGrid'); });
+    }
+};
+
+/**
+ * A report's criteria panel (the criteria holder's new design): each list criterion of the report's CriteriaShema with
+ * its choices (GetCriteriaLookupItems); Apply keeps the ones ticked as the window's criteria for the report's grid
+ * (SetWindowReportCriteria) and runs it again.
+ */
+Selrifen.Apps.SelrifenAppFeature = {
+    data: function () { return { report: null, lists: [] }; },
+    mounted: function () {
+        var vm = this, saved = $('#' + vm.$el.parentNode.id.replace(/SelrifenAppFeature$/, 'CurrentSavedReport')).text();
+        vm.report = saved ? JSON.parse(saved).reportderivedtype_guid : null;
+        if (!vm.report) return;
+        Selrifen.Call('GetReport', { windowGuid: $.xhrPool.windowGuid, derivedReportGuid: vm.report, instanceID: 'Criteria', cacheGuid: '00000000-0000-0000-0000-000000000000', lastQueued: '' })
+            .then(function (report) {
+                $($.parseXML(report.SharedMetadataXml)).find('CriteriaShema > CriteriaControl[ControlName=ListCriteriaControl]').each(function () {
+                    vm.lists.push({ title: $(this).attr('Title'), name: $(this).find('Criteria').attr('CriteriaName'), items: [] });
+                    var list = vm.lists[vm.lists.length - 1];
+                    Selrifen.Call('GetCriteriaLookupItems', { criteriaName: list.name, qualifier: '', filter: '', scopingCriteria: {} }).then(function (items) {
+                        list.items = items.map(function (item) { return { key: item.Key, value: item.Value, checked: false }; });
+                    });
                 });
             });
-    }
+    },
+    methods: {
+        apply: function () {
+            var vm = this, criteria = {};
+            $.each(vm.lists, function (i, list) {
+                var chosen = list.items.filter(function (item) { return item.checked; });
+                if (chosen.length) criteria[list.name] = { Name: list.name, Values: chosen.map(function (item) { return item.key; }), DisplayValues: chosen.map(function (item) { return item.value; }) };
+            });
+            Selrifen.Call('SetWindowReportCriteria', { windowGuid: $.xhrPool.windowGuid, derivedReportGuid: vm.report, instanceID: 'MasterTable', criteria: criteria })
+                .then(function () { Selrifen.MasterDetailJqGrid.Refresh(vm.report); });
+        }
+    },
+    template: '<div class="criteria-panel"><fieldset v-for="list in lists" :data-criteria="list.name"><legend>{{ list.title }}</legend>' +
+        '<label v-for="item in list.items"><input type="checkbox" v-model="item.checked" :value="item.key" /> {{ item.value }}</label></fieldset>' +
+        '<button type="button" class="apply-criteria" v-if="lists.length" @click="apply">Apply</button></div>'
 };
 
 Selrifen.ReportEvents = {
@@ -272,10 +343,11 @@ Selrifen.HighCharts = {
 /** A chart's drill-down (GetChart's image): the chart's report opens with the criteria of the part clicked. */
 function DoGotoDrillDown(containerId) { $('#' + containerId).closest('form').find('[id$=_NewDrilldownExecute]').click(); }
 
-/** Shows (hide false) or hides a report's criteria; the link shows which. */
+/** Shows (hide false) or hides a report's criteria behind their link (ShowHideLink); without the link they stay shown. */
 function ShowHideCriteria(hide, link) {
+    if (!link) return;
     $('.CriteriaFXItemContainer').toggle(!hide);
-    if (link) $(link).text(hide ? 'Show criteria' : 'Hide criteria');
+    $(link).text(hide ? 'Show criteria' : 'Hide criteria');
 }
 
 function ExpandWidget(link) { ShowHideCriteria(false, link && link[0]); }
