@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
 using AppServer.Tests;
@@ -38,21 +39,114 @@ namespace TormeVan.Tests
         [Fact]
         public void SignInMenuGlobalSettingsLicenceKeyDashboardReportAndRoleWizard()
         {
-            // Sign in: the main page's menu (drawn from GetNavigationMenu) holds Global Settings.
+            // The data: a zone type with two zones, and the user's dashboard with a tile of the Zones by Zone Type chart.
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8), type = "Regions " + tag, lyon = "Lyon " + tag, nice = "Nice " + tag;
+            _site.Server.Execute("INSERT INTO zonetypes (zonetypename, zonetypedesc) VALUES (@type, 'browser test')", new SqlParameter("@type", type));
+            foreach (string zone in new[] { lyon, nice })
+                _site.Server.Execute("INSERT INTO zones (zonename, zonedesc, fqzonename, zonetype_id) SELECT @zone, 'z', @zone, zonetype_id FROM zonetypes WHERE zonetypename = @type",
+                    new SqlParameter("@zone", zone), new SqlParameter("@type", type));
+            int chart = Convert.ToInt32(_site.Server.Scalar("SELECT MIN(s.savedreport_id) FROM zrfx_savedreport s JOIN zrfx_reportderivedtype d ON d.reportderivedtype_id = s.reportderivedtype_id WHERE d.reportderivedtype_guid = '7e2c4b90-1f3a-4d6e-8a5b-c9d0e1f2a3b4'"));
+            _site.SignInAsAdmin();
+            _site.Call("SetDashboardCustomization", new
+            {
+                dashboardDTO = new
+                {
+                    Sid = AppServerFixture.AdminSid, Rolename = "Administrator", AccessType = "ONLYME", DefaultForMe = true,
+                    Dashboard = new { DashboardSettingsId = 0, DashboardName = "Browser " + tag, type_dashboard = "STANDARD" },
+                    Reports = new[] { new { SavedreportId = chart, TileNum = 1, TileControl = 0, WidgetType = "ChartBar" } },
+                },
+            });
+            // The dashboard of customized tiles (Dashboard: the feature switch DashboardNewVue).
+            bool vueDashboard = _site.Server.Scalar("SELECT paramvalue FROM zparams WHERE paramname = 'DashboardNewVue' AND hostnode_id IS NULL") == null;
+            if (vueDashboard) _site.Server.Execute("INSERT INTO zparams (paramname, paramvalue) VALUES ('DashboardNewVue', 'TRUE')");
+            object packages = _site.Server.Scalar("SELECT paramvalue FROM zparams WHERE paramname = 'AutoDebugFilePath' AND hostnode_id IS NULL");
+            try
+            {
+                // Sign in: the main page's menu (drawn from GetNavigationMenu) holds Global Settings.
+                SignIn();
+                IWebElement settings = _wait.Until(b => b.FindElements(By.CssSelector("[data-id=LeftNavContainer] a")).FirstOrDefault());
+                Assert.Equal("Global Settings", settings.Text);
+
+                // The licence keys: a key that doesn't verify is refused and licenses nothing.
+                _browser.FindElement(By.CssSelector("[data-id=TopRightMenuContainer] .manage-licenses")).Click();
+                _wait.Until(b => b.FindElement(By.CssSelector(".licenses .license-key"))).SendKeys("NOT-A-VALID-KEY-4567");
+                _browser.FindElement(By.CssSelector(".licenses .add-key")).Click();
+                _wait.Until(b => b.FindElement(By.CssSelector(".licenses .error")).Text == "Invalid key");
+                Assert.Equal("This function requires a valid license.", _browser.FindElement(By.CssSelector(".licenses .status")).Text);
+                Assert.Equal(0, Convert.ToInt32(_site.Server.Scalar("SELECT COUNT(*) FROM zproductlicenses WHERE productlicense = 'NOT-A-VALID-KEY-4567'")));
+
+                // The dashboard (without a licence the menu holds none: opened by its action, as a toolbar button does): its
+                // tile draws the chart of its report's rows, one bar a zone type.
+                OpenAction(SiteWindow.DashboardAction);
+                _wait.Until(b => b.FindElements(By.CssSelector(".selrifen-dashboard [data-tile] .highcharts-root")).Any(tile => tile.Text.Contains(type)));
+
+                // The roles wizard over the dashboard (its action, as the roles view's Add button opens it): the role added is
+                // listed, and the wizard returns to the dashboard.
+                OpenAction(SiteWindow.WizardAction("AddRole", "ObladexRoleWizard", "Add"));
+                FinishWizard(new Dictionary<string, string> { ["txtRoleName"] = "Auditors " + tag, ["txtRoleDescription"] = "Reads audits" });
+                Assert.Contains(_site.Server.AsAdmin(c => c.GetZRoles()), r => r.Name == "Auditors " + tag && r.Description == "Reads audits");
+                _wait.Until(b => b.Title.StartsWith("Dashboard - "));
+
+                // The Zones Administration report from its link. The site's first showing of a report screen ends its sessions
+                // (README: known fault), so a first showing, then a new sign-in. Its criteria panel (the new design, asked for by
+                // the page's request) lists the zones; ticking one leaves the grid with that zone's rows.
+                string link = "#&&TargetView=CustomReportViewAction&&Ticket=5b0c3c1e-7f43-4f4b-9a53-1f3d1c0b7a21";
+                _browser.Navigate().GoToUrl(new Uri(_site.Address, "Default.aspx" + link));
+                _wait.Until(b => b.Title.StartsWith("Custom Report: Zones Administration"));
+                System.Threading.Thread.Sleep(5000);
+                SignIn();
+                _wait.Until(b => b.Url.Contains("Default.aspx"));
+                _browser.Navigate().GoToUrl(new Uri(_site.Address, "Default.aspx?CriteriaPanelNewDesign=1" + link));
+                _wait.Until(b => Rows().Contains(lyon) && Rows().Contains(nice));
+                _wait.Until(b => b.FindElements(By.CssSelector("[data-criteria=Zones] label")).FirstOrDefault(l => l.Text == lyon)).FindElement(By.TagName("input")).Click();
+                _browser.FindElement(By.CssSelector(".apply-criteria")).Click();
+                _wait.Until(b => !Rows().Contains(nice));
+                Assert.Contains(lyon, Rows());
+
+                // Global Settings from the menu: its wizard opens in the pop-up and Finish saves its step. (Opened by a history
+                // navigation, the wizard has no earlier view of the window to return to: the server's Finish then ends in
+                // "Viewing this information is not allowed" after saving, and the pop-up stays open.)
+                _browser.FindElement(By.CssSelector("[data-id=LeftNavContainer] a")).Click();
+                FinishWizard(new Dictionary<string, string> { ["txtPackagePath"] = "/tmp/browser-packages-" + tag }, false);
+                _wait.Until(b => Equals("/tmp/browser-packages-" + tag, _site.Server.Scalar("SELECT paramvalue FROM zparams WHERE paramname = 'AutoDebugFilePath' AND hostnode_id IS NULL")));
+            }
+            finally
+            {
+                if (vueDashboard) _site.Server.Execute("DELETE FROM zparams WHERE paramname = 'DashboardNewVue' AND hostnode_id IS NULL");
+                _site.Server.Execute("UPDATE zparams SET paramvalue = @value WHERE paramname = 'AutoDebugFilePath' AND hostnode_id IS NULL",
+                    new SqlParameter("@value", packages ?? DBNull.Value));
+            }
+        }
+
+        private void SignIn()
+        {
             _browser.Navigate().GoToUrl(new Uri(_site.Address, "Login.aspx"));
             _browser.FindElement(By.Id("TxtUser")).SendKeys(AppServerFixture.AdminName);
             _browser.FindElement(By.Id("TxtPassword")).SendKeys(SiteFixture.Password);
             _browser.FindElement(By.Id("BtnLogin")).Click();
-            IWebElement settings = _wait.Until(b => b.FindElements(By.CssSelector("[data-id=LeftNavContainer] a")).FirstOrDefault());
-            Assert.Equal("Global Settings", settings.Text);
-
-            // The licence keys: a key that doesn't verify is refused and licenses nothing.
-            _browser.FindElement(By.CssSelector("[data-id=TopRightMenuContainer] .manage-licenses")).Click();
-            _wait.Until(b => b.FindElement(By.CssSelector(".licenses .license-key"))).SendKeys("NOT-A-VALID-KEY-4567");
-            _browser.FindElement(By.CssSelector(".licenses .add-key")).Click();
-            _wait.Until(b => b.FindElement(By.CssSelector(".licenses .error")).Text == "Invalid key");
-            Assert.Equal("This function requires a valid license.", _browser.FindElement(By.CssSelector(".licenses .status")).Text);
-            Assert.Equal(0, Convert.ToInt32(_site.Server.Scalar("SELECT COUNT(*) FROM zproductlicenses WHERE productlicense = 'NOT-A-VALID-KEY-4567'")));
         }
+
+        /// <summary>Opens an action on the main page as the client script's toolbar buttons do (ToolbarButtonClick).</summary>
+        private void OpenAction(string action) =>
+            ((IJavaScriptExecutor)_browser).ExecuteScript("ToolbarButtonClick('', '', arguments[0], null, 'False', 'False');", Uri.EscapeDataString(action));
+
+        /// <summary>The wizard the pop-up shows: its step's text boxes (by control ID) filled, then its Finish pressed (and it closes).</summary>
+        private void FinishWizard(IDictionary<string, string> step, bool closes = true)
+        {
+            _browser.SwitchTo().Frame(_wait.Until(b => b.FindElements(By.CssSelector("#SelrifenPopup iframe")).FirstOrDefault(f => f.Displayed)));
+            foreach (var field in step)
+            {
+                IWebElement box = _wait.Until(b => b.FindElements(By.CssSelector("[id$=_" + field.Key + "]")).FirstOrDefault());
+                box.Clear();
+                box.SendKeys(field.Value);
+            }
+            _browser.SwitchTo().DefaultContent();
+            _browser.FindElement(By.CssSelector("#SelrifenPopup [data-button=wibtnFinish]")).Click();
+            if (closes) _wait.Until(b => !b.FindElement(By.Id("SelrifenPopup")).Displayed);
+        }
+
+        /// <summary>The report grid's rows' text.</summary>
+        private string Rows() =>
+            string.Join("\n", _browser.FindElements(By.CssSelector("#MasterTable tr.jqgrow")).Select(r => r.Text));
     }
 }

@@ -164,9 +164,10 @@ Selrifen.Popup = {
     Open: function (action, rows) {
         var popup = $('#SelrifenPopup');
         if (!popup.length) {
-            popup = $('<div id="SelrifenPopup" class="selrifen-popup"><div class="wizard-buttons"></div></div>').appendTo('body')
+            popup = $('<div id="SelrifenPopup" class="selrifen-popup"><div class="wizard-buttons"></div><button type="button" class="close-popup">Close</button></div>').appendTo('body')
                 .css({ position: 'fixed', top: '5%', left: '10%', width: '80%', background: '#fff', border: '1px solid #888', zIndex: 1000 });
             popup.prepend($('[id$=_ifPopup]').css({ width: '100%', height: '480px', border: 0 }).show());
+            popup.find('.close-popup').on('click', Selrifen.Popup.Close);
             $.each(Selrifen.NavigationButtons.names, function (i, name) {
                 $('<button type="button">').text(name.replace('wibtn', '')).attr('data-button', name)
                     .on('click', function () { Selrifen.NavigationButtons.Press(name); }).appendTo(popup.find('.wizard-buttons'));
