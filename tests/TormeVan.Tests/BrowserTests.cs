@@ -32,6 +32,8 @@ namespace TormeVan.Tests
             service.HideCommandPromptWindow = true;
             _browser = new ChromeDriver(service, options, TimeSpan.FromMinutes(5));
             _wait = new WebDriverWait(_browser, TimeSpan.FromMinutes(3));
+            // A view's elements are replaced as its partial postbacks and grids redraw it.
+            _wait.IgnoreExceptionTypes(typeof(StaleElementReferenceException));
         }
 
         public void Dispose() => _browser.Quit();
