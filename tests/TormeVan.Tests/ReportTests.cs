@@ -59,11 +59,6 @@ namespace TormeVan.Tests
             _site.Server.Execute("INSERT INTO zonetypes (zonetypename, zonetypedesc) VALUES (@zone, 'web UI report screen test')", new SqlParameter("@zone", zone));
             _site.Server.Execute("INSERT INTO zones (zonename, zonedesc, fqzonename, zonetype_id) SELECT @zone, 'a', @zone, zonetype_id FROM zonetypes WHERE zonetypename = @zone",
                 new SqlParameter("@zone", zone));
-            // The site's first showing of a report screen compiles its controls, after which Mono restarts the site
-            // (its sessions go): a first showing, then a new sign-in.
-            _site.SignInAsAdmin();
-            new SiteWindow(_site).Navigate("&&TargetView=CustomReportViewAction&&Ticket=" + ZonesTemplate);
-            System.Threading.Thread.Sleep(5000);
             _site.SignInAsAdmin();
             var window = new SiteWindow(_site);
 

@@ -255,10 +255,13 @@ namespace TormeVan.Base
             this.Controls.Add(clientDataContainer);
             string requestedClientData = Page.Request.Params[clientDataContainer.UniqueID];
 
+            // Signed and encrypted with the machine key (MachineKey), not by a LosFormatter key modifier: Mono's
+            // LosFormatter(true, modifier) writes the modifier into the application's machineKey section, after which
+            // every forms ticket and session the site issued is refused.
             if (! String.IsNullOrEmpty(requestedClientData))
             {
-                LosFormatter os = new LosFormatter(true, "clientData");
-                this.clientData = os.Deserialize(requestedClientData) as System.Collections.Generic.Dictionary<string, object>;
+                LosFormatter os = new LosFormatter();
+                this.clientData = os.Deserialize(System.Text.Encoding.UTF8.GetString(System.Web.Security.MachineKey.Decode(requestedClientData, System.Web.Security.MachineKeyProtection.All))) as System.Collections.Generic.Dictionary<string, object>;
             }
             base.OnInit(e);
         }
@@ -268,11 +271,11 @@ namespace TormeVan.Base
         {
             if (this.clientData.Count > 0)
             {
-                LosFormatter os = new LosFormatter(true, "clientData");
+                LosFormatter os = new LosFormatter();
                 using (StringWriter writer = new StringWriter())
                 {
                     os.Serialize(writer, this.clientData);
-                    this.clientDataContainer.Value = writer.ToString();
+                    this.clientDataContainer.Value = System.Web.Security.MachineKey.Encode(System.Text.Encoding.UTF8.GetBytes(writer.ToString()), System.Web.Security.MachineKeyProtection.All);
                 }
             }
             base.OnPreRender(e);
