@@ -1239,11 +1239,11 @@ namespace BLL
       int? _chunkSizeHours = -1;
       if (serverPropTable.Contains("backup_collect_chunksize_hours"))
       {
-        // A null chunk size is sent as the literal "null" so the stored value is cleared.
-        // _chunkSizeHours stays -1 when the key is absent, which the audit check reads as "not
-        // edited".
+        // A null chunk size is sent as a database NULL (ServerPropertiesDAL binds it as @value) so
+        // the stored value is cleared. _chunkSizeHours stays -1 when the key is absent, which the
+        // audit check reads as "not edited".
         if (serverPropTable["backup_collect_chunksize_hours"] == null)
-          serverPropTable["backup_collect_chunksize_hours"] = "null";
+          serverPropTable["backup_collect_chunksize_hours"] = DBNull.Value;
         else
           _chunkSizeHours = (int?)serverPropTable["backup_collect_chunksize_hours"];
       }
@@ -1326,11 +1326,13 @@ namespace BLL
             = serverProducts.First(elem => elem.ProductId
                                                 == servers[i].ProductId);
 
-        // Servers of products without an entry, or with -1, keep their host node.
+        // Servers of products without an entry, or with -1, keep their host node; a single
+        // hostnode_id (the server settings step's choice) was set above for all of them already.
         int newHostNodeId =
           hmChanges.ContainsKey(product.ProductName) ? Convert.ToInt32(hmChanges[product.ProductName]) : -1;
 
-        if (hmChanges.ContainsKey(product.ProductName) && newHostNodeId != -1)
+        if (hmChanges.ContainsKey(product.ProductName) && newHostNodeId != -1
+            && !(serverPropTable.Contains("hostnode_id") && (int)serverPropTable["hostnode_id"] != -1))
         {
           DataRow props = updatedServerSettingsTable.NewRow();
           props["paramName"] = "hostnode_id";
