@@ -80,3 +80,87 @@ WHERE metadata NOT LIKE '%"AddServerWizard"%';
 DROP PROCEDURE IF EXISTS UmpSelectServerGroupList;
 CREATE PROCEDURE UmpSelectServerGroupList()
   SELECT servergroup_id, servergroupname, servergroupdesc FROM servergroup ORDER BY servergroupname;
+
+-- The price lists, SLA profiles and owners a rule gives its clients (the rule step's lists), by name; the tables are
+-- those of 187_backup_log.sql, made here too where that file isn't there yet. Callers: 122_DAL PriceListDAL.
+-- GetAllPriceLists (filter: a LIKE pattern), SLAProfileDAL.GetAllSLAProfiles, OwnerDAL.GetOwners.
+CREATE TABLE IF NOT EXISTS pricelist (
+  pricelist_id INT AUTO_INCREMENT PRIMARY KEY,
+  pricelistname VARCHAR(255) NOT NULL,
+  pricelistdesc VARCHAR(1024) NULL
+);
+CREATE TABLE IF NOT EXISTS slaprofile (
+  slaprofile_id INT AUTO_INCREMENT PRIMARY KEY,
+  slaprofilename VARCHAR(255) NOT NULL,
+  slaprofiledesc VARCHAR(1024) NULL
+);
+CREATE TABLE IF NOT EXISTS owners (
+  owner_id INT AUTO_INCREMENT PRIMARY KEY,
+  ownername VARCHAR(255) NOT NULL,
+  ownerdesc VARCHAR(1024) NULL
+);
+SET SESSION sql_mode = CONCAT(@@sql_mode, ',NO_AUTO_VALUE_ON_ZERO');
+INSERT IGNORE INTO pricelist (pricelist_id, pricelistname) VALUES (0, 'Unassigned');
+INSERT IGNORE INTO slaprofile (slaprofile_id, slaprofilename) VALUES (0, 'Unassigned');
+INSERT IGNORE INTO owners (owner_id, ownername) VALUES (0, 'Unassigned');
+
+DROP PROCEDURE IF EXISTS UmpGetAllPriceLists;
+CREATE PROCEDURE UmpGetAllPriceLists(IN filter VARCHAR(255))
+  SELECT pricelist_id, pricelistname, pricelistdesc FROM pricelist
+  WHERE pricelistname LIKE IFNULL(NULLIF(filter, ''), '%') ORDER BY pricelistname;
+
+DROP PROCEDURE IF EXISTS UmpGetAllSLAProfiles;
+CREATE PROCEDURE UmpGetAllSLAProfiles()
+  SELECT slaprofile_id, slaprofilename, slaprofiledesc FROM slaprofile ORDER BY slaprofilename;
+
+DROP PROCEDURE IF EXISTS UmpGetOwners;
+CREATE PROCEDURE UmpGetOwners()
+  SELECT owner_id, ownername, ownerdesc FROM owners ORDER BY ownername;
+
+-- An SLA profile by its name (each profile of the list is read whole by it). Caller: 122_DAL SLAProfileDAL.
+DROP PROCEDURE IF EXISTS UmpGetSLAProfileByName;
+CREATE PROCEDURE UmpGetSLAProfileByName(IN p_slaprofilename VARCHAR(255))
+  SELECT p.slaprofile_id, p.slaprofilename, p.slaprofiledesc FROM slaprofile p WHERE p.slaprofilename = p_slaprofilename;
+
+-- An SLA profile's rules (what counts towards it: the calculation, the week's first day, the days and backup levels
+-- as bit masks, the attempts). Caller: 122_DAL SlaProfileRuleDAL.GetSlaProfileRules.
+CREATE TABLE IF NOT EXISTS slaprofile_rule (
+  slaprofile_rule_id INT AUTO_INCREMENT PRIMARY KEY,
+  slaprofile_id INT NOT NULL,
+  calc_type INT NOT NULL DEFAULT 0,
+  week_start_day INT NOT NULL DEFAULT 0,
+  days_mask INT NOT NULL DEFAULT 0,
+  levels_mask INT NOT NULL DEFAULT 0,
+  attempt_type INT NOT NULL DEFAULT 0
+);
+
+DROP PROCEDURE IF EXISTS UmpGetSlaProfileRules;
+CREATE PROCEDURE UmpGetSlaProfileRules(IN p_slaprofile_id INT)
+  SELECT slaprofile_rule_id, calc_type, week_start_day, days_mask, levels_mask, attempt_type
+  FROM slaprofile_rule WHERE slaprofile_id = p_slaprofile_id ORDER BY slaprofile_rule_id;
+
+-- ---- the rule step's criteria ----
+-- A rule's backup servers and the zones it assigns (022 EditRule: the BackupServers and ZonesNonVm list criteria):
+-- their choices, each server or zone by id and name, those whose name is like the filter (lower case, with its
+-- wildcards), as the Zones criterion's (179_report_view.sql); the zones by zone type, each zone type a qualifier (the
+-- rule checks its cardinality by it). Callers: 097 CriteriaMetadataBLL.GetCriteriaLookupItems, GetCriteriaQualifiers.
+DROP PROCEDURE IF EXISTS UmpGetBackupServerLookupItems;
+CREATE PROCEDURE UmpGetBackupServerLookupItems(IN qualifier VARCHAR(255), IN filter VARCHAR(255))
+  SELECT server_id AS Id, serverfqname AS Name FROM servers
+  WHERE LOWER(serverfqname) LIKE IFNULL(NULLIF(filter, ''), '%')
+  ORDER BY serverfqname;
+
+DROP PROCEDURE IF EXISTS UmpGetZoneTypeQualifiers;
+CREATE PROCEDURE UmpGetZoneTypeQualifiers()
+  SELECT zonetypename AS Name FROM zonetypes ORDER BY zonetypename;
+
+DROP PROCEDURE IF EXISTS UmpGetZoneLookupItemsByType;
+CREATE PROCEDURE UmpGetZoneLookupItemsByType(IN qualifier VARCHAR(255), IN filter VARCHAR(255))
+  SELECT z.zone_id AS Id, z.zonename AS Name FROM zones z JOIN zonetypes t ON t.zonetype_id = z.zonetype_id
+  WHERE t.zonetypename = qualifier AND LOWER(z.zonename) LIKE IFNULL(NULLIF(filter, ''), '%')
+  ORDER BY z.zonename;
+
+DELETE FROM zrfx_criteria WHERE criteria_name IN ('BackupServers', 'ZonesNonVm');
+INSERT INTO zrfx_criteria (criteria_name, criteria_type, criteria_xml) VALUES
+('BackupServers', 'int', '<Criteria Name="BackupServers"><Reference><DataInterface StoredProcName="UmpGetBackupServerLookupItems" /></Reference></Criteria>'),
+('ZonesNonVm', 'int', '<Criteria Name="ZonesNonVm"><Reference><Qualifiers StoredProcName="UmpGetZoneTypeQualifiers" /><DataInterface StoredProcName="UmpGetZoneLookupItemsByType" /></Reference></Criteria>');

@@ -34,7 +34,8 @@ namespace TormeVan
         public Action[] Actions { get; set; }
     }
 
-    [XmlRoot("Action")]
+    // Serializable: a list criteria control of a wizard keeps its action in the frame's view state.
+    [XmlRoot("Action"), System.Serializable]
     public class Action
     {
         public Action()
@@ -117,6 +118,7 @@ namespace TormeVan
         [XmlAttribute] public string Module { get; set; }
     }
 
+    [System.Serializable]
     public class Param
     {
         [XmlAttribute] public string Name { get; set; }

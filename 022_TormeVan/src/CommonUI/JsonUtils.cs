@@ -16,9 +16,13 @@ namespace TormeVan.CommonUI
             return JsonConvert.SerializeObject(value, settings);
         }
 
+        /// <summary>
+        /// Read with the page scripts' serializer, which gives whole numbers as int (a list criterion's ids, which its
+        /// callers read as int) where Json.NET gives long.
+        /// </summary>
         public static T FromJSON<T>(string json)
         {
-            return JsonConvert.DeserializeObject<T>(json);
+            return new System.Web.Script.Serialization.JavaScriptSerializer { MaxJsonLength = int.MaxValue }.Deserialize<T>(json);
         }
     }
 }
