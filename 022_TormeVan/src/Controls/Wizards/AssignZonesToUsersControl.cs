@@ -15,6 +15,7 @@ namespace TormeVan.Controls.Wizards
     {
         protected const string PropertyName = "Zones";
         private IZonesAssignmentDataContainer _dataContainer;
+        private bool _binding;
 
         #region Controls
         protected Label DescriptionLabel;
@@ -171,6 +172,9 @@ namespace TormeVan.Controls.Wizards
         /// <param name="e"></param>
         protected void ZonesTreeView_TreeNodeCheckChanged(object sender, TreeNodeEventArgs e)
         {
+            // Mono's TreeView raises this for every Checked set, also those the binding below makes: only a user's
+            // check counts.
+            if (_binding) return;
             if (DataContainer.TreeNodeCheckChanged(e))
             {
                 BindZonesTree();
@@ -225,10 +229,12 @@ namespace TormeVan.Controls.Wizards
             // Disabled zones must be set before DataBind so the data source can apply them while
             // binding.
             SetCheckedState();
+            _binding = true;
             ZonesTreeView.DataSource = DataContainer.ZoneDataSource;
             ZonesTreeView.DataBind();
             // Runs after binding so every node, at any depth, reflects AssignedZones.
             SetCheckedZones(ZonesTreeView.Nodes);
+            _binding = false;
         }
 
         private void SetCheckedState()
