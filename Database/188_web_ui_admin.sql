@@ -164,3 +164,54 @@ DELETE FROM zrfx_criteria WHERE criteria_name IN ('BackupServers', 'ZonesNonVm')
 INSERT INTO zrfx_criteria (criteria_name, criteria_type, criteria_xml) VALUES
 ('BackupServers', 'int', '<Criteria Name="BackupServers"><Reference><DataInterface StoredProcName="UmpGetBackupServerLookupItems" /></Reference></Criteria>'),
 ('ZonesNonVm', 'int', '<Criteria Name="ZonesNonVm"><Reference><Qualifiers StoredProcName="UmpGetZoneTypeQualifiers" /><DataInterface StoredProcName="UmpGetZoneLookupItemsByType" /></Reference></Criteria>');
+
+-- ---- alert types ----
+-- What an alert can watch (022 EditAlertControl's type list): an alert type, its report (the saved reports the alert
+-- chooses from are this report's) and count to signal at, with its calculations (by alias, the alert's
+-- calculation_type, each over its default report). This database holds one: the rows of the Zones Administration
+-- report, counted. Callers: 122_DAL AlertConfigTypeDAL, AlertConfigTypeCalculationDAL (097 AlertConfigBLL joins them).
+CREATE TABLE IF NOT EXISTS zrfx_alertconfig_type (
+  alertconfig_type_id INT PRIMARY KEY,
+  alert_type_name VARCHAR(255) NOT NULL,
+  support_write_to_event_viewer BOOLEAN NOT NULL DEFAULT 0,
+  alert_report_derivedtype_guid CHAR(36) NOT NULL,
+  default_signal_more_than_count INT NOT NULL DEFAULT 0,
+  active BOOLEAN NOT NULL DEFAULT 1
+);
+CREATE TABLE IF NOT EXISTS zrfx_alertconfig_type_calculation (
+  alertconfig_type_calculation_id INT PRIMARY KEY,
+  alertconfig_type_id INT NOT NULL,
+  alertconfig_type_calculation_name VARCHAR(255) NOT NULL,
+  alertconfig_type_calculation_alias VARCHAR(100) NOT NULL,
+  alertconfig_type_calculation_order INT NOT NULL DEFAULT 0,
+  default_reportderived_type_guid CHAR(36) NOT NULL
+);
+INSERT IGNORE INTO zrfx_alertconfig_type (alertconfig_type_id, alert_type_name, alert_report_derivedtype_guid, default_signal_more_than_count)
+VALUES (1, 'Zones', 'db48690d-f2e1-437f-be3e-14db6c4cd379', 0);
+INSERT IGNORE INTO zrfx_alertconfig_type_calculation (alertconfig_type_calculation_id, alertconfig_type_id, alertconfig_type_calculation_name,
+                                                      alertconfig_type_calculation_alias, alertconfig_type_calculation_order, default_reportderived_type_guid)
+VALUES (1, 1, 'Total', 'total', 1, 'db48690d-f2e1-437f-be3e-14db6c4cd379');
+
+DROP PROCEDURE IF EXISTS UmpGetAllAlertConfigType;
+CREATE PROCEDURE UmpGetAllAlertConfigType()
+  SELECT alertconfig_type_id, alert_type_name, support_write_to_event_viewer, alert_report_derivedtype_guid,
+         default_signal_more_than_count, active
+  FROM zrfx_alertconfig_type ORDER BY alertconfig_type_id;
+
+DROP PROCEDURE IF EXISTS UmpGetAllAlertConfigTypeCalculation;
+CREATE PROCEDURE UmpGetAllAlertConfigTypeCalculation()
+  SELECT alertconfig_type_calculation_id, alertconfig_type_id, alertconfig_type_calculation_name, alertconfig_type_calculation_alias,
+         alertconfig_type_calculation_order, default_reportderived_type_guid
+  FROM zrfx_alertconfig_type_calculation ORDER BY alertconfig_type_id, alertconfig_type_calculation_order;
+
+-- The Zones Administration report's default saved report (not a template: global default, seen by everyone), which
+-- an alert of its type copies into its own hidden saved report (022 EditAlertControl.CreateAlertNewSavedReport, 097
+-- SavedReportBLL.GetDefaultSavedReportByTypeGUID), with its command object (type 2, a report).
+DELETE c FROM zcommandobject c JOIN zrfx_savedreport r ON r.commandobject_id = c.commandobject_id
+WHERE r.savedreport_guid = '0d6a4e1b-3c2f-4a8e-9b7d-5e1f2a3c4b6d';
+DELETE FROM zrfx_savedreport WHERE savedreport_guid = '0d6a4e1b-3c2f-4a8e-9b7d-5e1f2a3c4b6d';
+INSERT INTO zcommandobject (commandobjecttype_id) VALUES (2);
+INSERT INTO zrfx_savedreport (commandobject_id, reportderivedtype_id, savedreport_name, savedreport_guid, savedreport_xml,
+                              access_settings, is_template, is_global_default)
+SELECT LAST_INSERT_ID(), reportderivedtype_id, 'Zones Administration', '0d6a4e1b-3c2f-4a8e-9b7d-5e1f2a3c4b6d', '', 3, 0, 1
+FROM zrfx_reportderivedtype WHERE reportderivedtype_guid = 'db48690d-f2e1-437f-be3e-14db6c4cd379';

@@ -125,9 +125,8 @@ namespace BLL
             changes.Add(new AuditLogChange("dbo.zrfx_alertconfig.default_urgency", "Default Urgency", config.DefaultUrgency.GetAuditNullableValue(), null));
             changes.Add(new AuditLogChange("dbo.zrfx_alertconfig.details_for_worknotes", "Details for worknotes", config.DetailsForWorknotes, null));
             changes.Add(new AuditLogChange("dbo.zrfx_alertconfig.email_WhenOpenTicketFails","Email when open ticket fails", config.EmailWhenOpenTicketFails.ToString(), null));
-            // AlertPropertiesXml is dereferenced with no null check, so a null value throws here
-            // after the row has already been inserted.
-            changes.Add(new AuditLogChange("dbo.zrfx_alertconfig.alert_properties_xml", "Some properties to trigger the alert", config.AlertPropertiesXml.ToString(), null));
+            // The alert wizard sets no AlertPropertiesXml: logged as null then.
+            changes.Add(new AuditLogChange("dbo.zrfx_alertconfig.alert_properties_xml", "Some properties to trigger the alert", config.AlertPropertiesXml, null));
             AuditLogBLL.AddAuditLogEntry(userSid, EAuditLogActionType.Add, EAuditLogEntityType.AlertConfig, alertconfig_id, changes);
 
             return (alertconfig_id);
@@ -202,7 +201,7 @@ namespace BLL
             // Only the previous value uses ?.; a null current value throws here after the update
             // has been saved.
             if (config.AlertPropertiesXml != originalAlertConfig.AlertPropertiesXml)
-                changes.Add(new AuditLogChange("dbo.zrfx_alertconfig.alert_properties_xml", "Some properties to trigger the alert", config.AlertPropertiesXml.ToString(), originalAlertConfig.AlertPropertiesXml?.ToString()));
+                changes.Add(new AuditLogChange("dbo.zrfx_alertconfig.alert_properties_xml", "Some properties to trigger the alert", config.AlertPropertiesXml, originalAlertConfig.AlertPropertiesXml));
             // An update that changed nothing writes no audit entry.
             if (changes.Any())
                 AuditLogBLL.AddAuditLogEntry(userSid, EAuditLogActionType.Update, EAuditLogEntityType.AlertConfig, config.AlertConfigId, changes);

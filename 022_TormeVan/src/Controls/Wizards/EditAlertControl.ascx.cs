@@ -315,7 +315,8 @@ namespace TormeVan.Controls.Wizards
 
                     foreach (var propInfo in elementType.GetProperties())
                     {
-                        t.Columns.Add(propInfo.Name, propInfo.PropertyType);
+                        // A DataColumn takes no Nullable<> type (a zone type's SuccessThreshold): its underlying type.
+                        t.Columns.Add(propInfo.Name, Nullable.GetUnderlyingType(propInfo.PropertyType) ?? propInfo.PropertyType);
                     }
 
                     foreach (T item in list)
@@ -323,7 +324,7 @@ namespace TormeVan.Controls.Wizards
                         DataRow row = t.NewRow();
                         foreach (var propInfo in elementType.GetProperties())
                         {
-                            row[propInfo.Name] = propInfo.GetValue(item, null);
+                            row[propInfo.Name] = propInfo.GetValue(item, null) ?? DBNull.Value;
                         }
                         t.Rows.Add(row);
                     }
