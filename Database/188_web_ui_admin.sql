@@ -215,3 +215,90 @@ INSERT INTO zrfx_savedreport (commandobject_id, reportderivedtype_id, savedrepor
                               access_settings, is_template, is_global_default)
 SELECT LAST_INSERT_ID(), reportderivedtype_id, 'Zones Administration', '0d6a4e1b-3c2f-4a8e-9b7d-5e1f2a3c4b6d', '', 3, 0, 1
 FROM zrfx_reportderivedtype WHERE reportderivedtype_guid = 'db48690d-f2e1-437f-be3e-14db6c4cd379';
+
+-- ---- the backup servers' screen ----
+-- The Backup Server Properties report (SharedCommon ReportGUIDs.OperationsBackupServers): one row a backup server (its
+-- id, the edit wizard's ServerId, hidden), with its backup product and data collector; with its template (the grid
+-- starts from it, 150_web_ui.sql). Re-runnable. Callers: as the Zones Administration report's (110_reports_alerts.sql).
+DELETE c FROM zcommandobject c JOIN zrfx_savedreport r ON r.commandobject_id = c.commandobject_id
+WHERE r.savedreport_guid = '6f3e2a1d-9c8b-4e7f-a5d4-3b2c1e0f9a8d';
+DELETE FROM zrfx_savedreport WHERE savedreport_guid = '6f3e2a1d-9c8b-4e7f-a5d4-3b2c1e0f9a8d';
+DELETE FROM zrfx_reportderivedtype WHERE reportderivedtype_guid = 'de6fb675-8b19-4143-bbe4-60d7ae7ea64c';
+DELETE b, s FROM zrfx_reportbasetype b JOIN zrfx_reportdataschema s ON s.reportdataschema_id = b.reportdataschema_id
+WHERE b.reportbasetype_guid = '2c8d4e6f-1a3b-4c5d-8e9f-0a1b2c3d4e5f';
+
+INSERT INTO zrfx_reportdataschema (reportdataschema_guid, reportdataschema_name, reportdataschema_xml) VALUES
+('8a7b6c5d-4e3f-4a1b-9c8d-7e6f5a4b3c2d', 'BackupServers',
+ '<ReportDataSchema><DataSet><DataTable Name="BackupServers"><Columns><Column Name="server_id" Type="int"/><Column Name="serverfqname" Type="string"/><Column Name="productname" Type="string"/><Column Name="hostname" Type="string"/><Column Name="servernotes" Type="string"/></Columns></DataTable></DataSet></ReportDataSchema>');
+INSERT INTO zrfx_reportbasetype (reportbasetype_guid, reportbasetype_name, reportdataschema_id)
+VALUES ('2c8d4e6f-1a3b-4c5d-8e9f-0a1b2c3d4e5f', 'MasterDetailTabularReport', LAST_INSERT_ID());
+INSERT INTO zrfx_reportderivedtype (reportderivedtype_guid, reportdisplaytype, reportbasetype_id, reportinterface, reportinterface_metadata_xml,
+                                    shared_metadata_xml, relations_metadata_xml)
+VALUES ('de6fb675-8b19-4143-bbe4-60d7ae7ea64c', 'Backup Server Properties', LAST_INSERT_ID(), 'UmpGetReportDataForBackupServers', '<ReportInterfaceMetadata/>',
+        '<SharedMetadata><ReportTitle Title="Backup Server Properties" /><AdditionalSettings><ColumnsSettings sortname="serverfqname" sortorder="asc">
+  <Column name="serverfqname" label="Backup Server" /><Column name="productname" label="Backup Product" /><Column name="hostname" label="Data Collector" />
+  <Column name="servernotes" label="Notes" /><Column name="server_id" hidden="true" />
+</ColumnsSettings></AdditionalSettings></SharedMetadata>', '<Relations/>');
+INSERT INTO zcommandobject (commandobjecttype_id) VALUES (2);
+INSERT INTO zrfx_savedreport (commandobject_id, reportderivedtype_id, savedreport_name, savedreport_guid, savedreport_xml, is_template, is_global_default)
+SELECT LAST_INSERT_ID(), reportderivedtype_id, 'Backup Server Properties', '6f3e2a1d-9c8b-4e7f-a5d4-3b2c1e0f9a8d', '', 1, 1
+FROM zrfx_reportderivedtype WHERE reportderivedtype_guid = 'de6fb675-8b19-4143-bbe4-60d7ae7ea64c';
+
+DROP PROCEDURE IF EXISTS UmpGetReportDataForBackupServers;
+CREATE PROCEDURE UmpGetReportDataForBackupServers()
+  SELECT s.server_id, s.serverfqname, IFNULL(p.displayname, p.productname) AS productname, i.hostname, s.servernotes
+  FROM servers s JOIN backupproducts p ON p.product_id = s.product_id LEFT JOIN zinstallations i ON i.hostnode_id = s.hostnode_id
+  WHERE s.serverstatus <> 'delete'
+  ORDER BY s.serverfqname;
+
+-- ---- the menu ----
+-- Where the product's menu and licence rules (022 LicenseFeatureRules: the names of spaces and actions) place the
+-- screens above; licensed ones stay off the menu without a licence. Global Settings (AdminGeneralSettings, the one
+-- action no licence holds back) shows the general settings view (022 ProductRegistration: the container of the new
+-- settings design, with the product registration; its switch, GeneralSettingsNewDesign, on here), whose toolbar
+-- opens the Global Settings wizard. Operations (licensed) holds the backup servers' screen (OperationsBackupServers: a dashboard
+-- holding the Backup Server Properties report, which the action names, as 179_report_view.sql's report screen), whose
+-- toolbar adds servers (after the add dialog saved them) and edits those selected; the report screen's toolbar adds an
+-- alert on the report it shows (022 FramePage reference: the report's GUID); EditSavedReport (Reports, licensed) is
+-- the action a report's link passes through (022 MainMaster.ScriptManager1_Navigate). Re-runnable.
+INSERT INTO zparams (paramname, paramvalue)
+SELECT 'GeneralSettingsNewDesign', 'TRUE' FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM zparams WHERE paramname = 'GeneralSettingsNewDesign');
+UPDATE zuimetadata SET metadata = REPLACE(metadata,
+  '<Action Name="AdminGeneralSettings" Title="Global Settings" Command="ShowWizard" ViewName="AdminGeneralSettingsWizard" Product="" Group="" />',
+  '<Action Name="AdminGeneralSettings" Title="Global Settings" Command="ShowView" ViewName="AdminGeneralSettingsView" Product="" Group="" />');
+UPDATE zuimetadata SET metadata = REPLACE(metadata,
+  '<Action Name="ReportBackupJobs" Title="Backup Jobs" Command="ShowView" ViewName="ReportBackupJobs" Product="" Group="" />\n',
+  '<Action Name="ReportBackupJobs" Title="Backup Jobs" Command="ShowView" ViewName="ReportBackupJobs" Product="" Group="" />
+        <Action Name="EditSavedReport" Title="Edit Saved Report" Command="Edit" ViewName="EditSavedReportWizard" Product="" Group="" />\n')
+WHERE metadata NOT LIKE '%"EditSavedReport"%';
+UPDATE zuimetadata SET metadata = REPLACE(metadata, '  </Spaces>', '    <Space Name="Operations" Title="Operations">
+      <Actions>
+        <Action Name="OperationsBackupServers" Title="Backup Servers" Command="ShowView" ViewName="OperationsBackupServers" Product="" Group="">
+          <Params><Param Name="ReportGUID" Value="de6fb675-8b19-4143-bbe4-60d7ae7ea64c" /></Params>
+        </Action>
+      </Actions>
+    </Space>
+  </Spaces>')
+WHERE metadata NOT LIKE '%"OperationsBackupServers"%';
+UPDATE zuimetadata SET metadata = REPLACE(metadata, '<View Name="CustomReportView" Title="Report" Control="Dashboard">\n      <Actions />',
+  '<View Name="CustomReportView" Title="Report" Control="Dashboard">
+      <Actions>
+        <Action Name="AddNewAlert" Title="Add Alert" Command="Add" ViewName="EditAlertWizardView" Group=""><Params><Param Name="Intent" Value="Add" /></Params></Action>
+      </Actions>');
+UPDATE zuimetadata SET metadata = REPLACE(metadata, '</Views>\n</UMPConfig>', '  <View Name="AdminGeneralSettingsView" Title="Global Settings" Control="ProductRegistration">
+      <Actions>
+        <Action Name="EditGeneralSettings" Title="Edit" Command="ShowWizard" ViewName="AdminGeneralSettingsWizard" Group="" />
+      </Actions>
+      <Params />
+    </View>
+    <View Name="OperationsBackupServers" Title="Backup Servers" Control="Dashboard">
+      <Actions>
+        <Action Name="AddServer" Title="Add" Command="Add" ViewName="AddServerWizard" Group=""><Params><Param Name="ServerId" ViewField="server_id" /></Params></Action>
+        <Action Name="EditServer" Title="Edit" Command="Edit" ViewName="EditServerWizard" Group=""><Params><Param Name="ServerId" ViewField="server_id" /></Params></Action>
+      </Actions>
+      <Views>
+        <View Name="BackupServersMonitor" Title="Backup Servers" Control="ReportMonitorControl" PreferedWidth="2" PreferedHeight="2" />
+      </Views>
+    </View>
+  </Views>\n</UMPConfig>')
+WHERE metadata NOT LIKE '%<View Name="AdminGeneralSettingsView"%';

@@ -8,7 +8,7 @@ namespace TormeVan.CommonUI
     /// The toolbar button of a view's server action: a link that hands the serialized action to the page's
     /// ToolbarButtonClick script (as ListCriteriaControl's edit link does). Shared actions go to the common
     /// holder, actions that need a selection (a Group condition) to the context holder, the others to the
-    /// view's own actions.
+    /// view's own actions, each as the holder's HTML (the views read and copy a holder's InnerHtml).
     /// </summary>
     public static class ToolbarButton
     {
@@ -27,7 +27,7 @@ namespace TormeVan.CommonUI
             if (!action.Enabled)
                 link.Attributes["disabled"] = "disabled";
             if (!string.IsNullOrEmpty(action.ImageNameNewDesign))
-                link.Controls.Add(new HtmlImage { Src = "~/images/" + action.ImageNameNewDesign, Alt = action.Title });
+                link.Controls.Add(new HtmlImage { Src = page.ResolveUrl("~/images/" + action.ImageNameNewDesign), Alt = action.Title });
             link.Controls.Add(new LiteralControl(HttpUtility.HtmlEncode(!string.IsNullOrEmpty(action.TabLabel) ? action.TabLabel : action.Title)));
 
             HtmlGenericControl holder = actionsHolder;
@@ -35,7 +35,11 @@ namespace TormeVan.CommonUI
                 holder = commonActionsHolder;
             else if (!string.IsNullOrEmpty(action.Group) && contextActionsHolder != null)
                 holder = contextActionsHolder;
-            holder.Controls.Add(link);
+            using (var writer = new System.IO.StringWriter())
+            {
+                link.RenderControl(new HtmlTextWriter(writer));
+                holder.InnerHtml += writer.ToString();
+            }
         }
 
         /// <summary>The script that runs the action as its button does.</summary>
