@@ -67,33 +67,60 @@ namespace TormeVan.Tests
         /// The wizard of an action this window has opened, in its pop-up frame: the frame's first postback builds it, then its
         /// step's text boxes (by control ID) are filled and Finish pressed. Returns the frame's last answer.
         /// </summary>
-        public SiteFixture.Response FinishWizard(string action, string rows, IDictionary<string, string> step)
+        public SiteFixture.Response FinishWizard(string action, string rows, IDictionary<string, string> step, string reference = "")
         {
-            string path = "FramePage.aspx?action=" + Uri.EscapeDataString(Uri.EscapeDataString(action)) + "&params=" +
-                Uri.EscapeDataString(Uri.EscapeDataString(rows)) + "&reference=&windowGuid=" + Guid;
-            SiteFixture.Response frame = _site.Get(path);
-            Dictionary<string, string> form = Inputs(frame.Body);
+            string path = FramePath(action, rows, reference);
+            return PostWizard(path, OpenWizard(path, action), step, "wibtnFinish");
+        }
+
+        /// <summary>The pop-up frame of an action's wizard; reference: the reports the wizard opens on (",report GUID").</summary>
+        public string FramePath(string action, string rows, string reference = "") =>
+            "FramePage.aspx?action=" + Uri.EscapeDataString(Uri.EscapeDataString(action)) + "&params=" +
+            Uri.EscapeDataString(Uri.EscapeDataString(rows)) + "&reference=" + Uri.EscapeDataString(Uri.EscapeDataString(reference)) + "&windowGuid=" + Guid;
+
+        /// <summary>The frame's first postback, which builds the wizard.</summary>
+        public SiteFixture.Response OpenWizard(string path, string action)
+        {
+            Dictionary<string, string> form = Inputs(_site.Get(path).Body);
             form["__EVENTTARGET"] = "btSendRequest";
             // The window's GUID in the wizard's WindowGuidInput (the wizard control's ID is the action's name), where the
             // client script keeps it; a step may read it as it first opens.
             form[Regex.Match(action, "Name=\"([^\"]*)\"").Groups[1].Value + "$WindowGuidInput"] = Guid.ToString();
-            frame = _site.PostForm(path, form);
-            form = Inputs(frame.Body);
-            Match finish = Regex.Match(frame.Body, "name=\"([^\"]*\\$wibtnFinish)\"");
-            if (!finish.Success) throw new InvalidOperationException("The wizard did not open:\n" + frame.Body);
-            foreach (var field in step) form[form.Keys.Single(n => n.EndsWith("$" + field.Key))] = field.Value;
-            form[finish.Groups[1].Value] = "Finish";
+            SiteFixture.Response frame = _site.PostForm(path, form);
+            if (!Regex.IsMatch(frame.Body, "name=\"([^\"]*\\$wibtnFinish)\"")) throw new InvalidOperationException("The wizard did not open:\n" + frame.Body);
+            return frame;
+        }
+
+        /// <summary>
+        /// The wizard's frame posted back as its last answer shows it, the given fields changed (by control ID, or a full
+        /// name such as a checkbox's) and a button (by control ID) pressed.
+        /// </summary>
+        public SiteFixture.Response PostWizard(string path, SiteFixture.Response frame, IDictionary<string, string> fields, string button)
+        {
+            Dictionary<string, string> form = Inputs(frame.Body);
+            foreach (var field in fields) form[form.Keys.SingleOrDefault(n => n.EndsWith("$" + field.Key)) ?? field.Key] = field.Value;
+            form[Regex.Match(frame.Body, "name=\"([^\"]*\\$" + button + ")\"").Groups[1].Value] = button;
             return _site.PostForm(path, form);
         }
 
-        /// <summary>The page's inputs by name with their values, buttons left out (a postback names only the one pressed).</summary>
+        /// <summary>
+        /// The page's inputs by name with their values as a browser posts them: buttons and unchecked boxes left out (a checked one without a value "on") (a
+        /// postback names only the button pressed), a list's selected option (else its first).
+        /// </summary>
         private static Dictionary<string, string> Inputs(string html)
         {
             var inputs = new Dictionary<string, string>();
             foreach (Match input in Regex.Matches(html, "<input[^>]*>"))
             {
-                string name = Attribute(input.Value, "name");
-                if (name != null && Attribute(input.Value, "type") != "submit") inputs[name] = Attribute(input.Value, "value") ?? "";
+                string name = Attribute(input.Value, "name"), type = Attribute(input.Value, "type");
+                bool box = type == "checkbox" || type == "radio";
+                if (name != null && type != "submit" && (!box || input.Value.Contains("checked"))) inputs[name] = Attribute(input.Value, "value") ?? (box ? "on" : "");
+            }
+            foreach (Match list in Regex.Matches(html, "<select[^>]*>.*?</select>", RegexOptions.Singleline))
+            {
+                var options = Regex.Matches(list.Value, "<option[^>]*>").Cast<Match>().Select(o => o.Value).ToList();
+                string option = options.FirstOrDefault(o => o.Contains("selected")) ?? options.FirstOrDefault();
+                if (option != null) inputs[Attribute(list.Value, "name")] = Attribute(option, "value");
             }
             return inputs;
         }
