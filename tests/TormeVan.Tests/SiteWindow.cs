@@ -114,7 +114,7 @@ namespace TormeVan.Tests
             {
                 string name = Attribute(input.Value, "name"), type = Attribute(input.Value, "type");
                 bool box = type == "checkbox" || type == "radio";
-                if (name != null && type != "submit" && (!box || input.Value.Contains("checked"))) inputs[name] = Attribute(input.Value, "value") ?? (box ? "on" : "");
+                if (name != null && type != "submit" && (!box || Attribute(input.Value, "checked") != null)) inputs[name] = Attribute(input.Value, "value") ?? (box ? "on" : "");
             }
             foreach (Match list in Regex.Matches(html, "<select[^>]*>.*?</select>", RegexOptions.Singleline))
             {

@@ -1,3 +1,5 @@
-<%@ Control Language="C#" AutoEventWireup="true" CodeBehind="ProductRegistration.ascx.cs" Inherits="TormeVan.Controls.ProductRegistration" %>
+<%@ Control Language="C#" AutoEventWireup="true" CodeBehind="ProductRegistration.ascx.cs" Inherits="TormeVan.Controls.ProductRegistration" EnableViewState="false" %>
+<%-- No view state: the page sets which container shows on each request, and the next view (a dashboard) takes this
+     view's place in the page and would get its state. --%>
 <div id="NewGeneralSettingsContainer" runat="server"></div>
 <div id="TagAdminContainer" runat="server"></div>
