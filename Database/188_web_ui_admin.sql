@@ -82,28 +82,8 @@ CREATE PROCEDURE UmpSelectServerGroupList()
   SELECT servergroup_id, servergroupname, servergroupdesc FROM servergroup ORDER BY servergroupname;
 
 -- The price lists, SLA profiles and owners a rule gives its clients (the rule step's lists), by name; the tables are
--- those of 187_backup_log.sql, made here too where that file isn't there yet. Callers: 122_DAL PriceListDAL.
+-- those of 187_backup_log.sql. Callers: 122_DAL PriceListDAL.
 -- GetAllPriceLists (filter: a LIKE pattern), SLAProfileDAL.GetAllSLAProfiles, OwnerDAL.GetOwners.
-CREATE TABLE IF NOT EXISTS pricelist (
-  pricelist_id INT AUTO_INCREMENT PRIMARY KEY,
-  pricelistname VARCHAR(255) NOT NULL,
-  pricelistdesc VARCHAR(1024) NULL
-);
-CREATE TABLE IF NOT EXISTS slaprofile (
-  slaprofile_id INT AUTO_INCREMENT PRIMARY KEY,
-  slaprofilename VARCHAR(255) NOT NULL,
-  slaprofiledesc VARCHAR(1024) NULL
-);
-CREATE TABLE IF NOT EXISTS owners (
-  owner_id INT AUTO_INCREMENT PRIMARY KEY,
-  ownername VARCHAR(255) NOT NULL,
-  ownerdesc VARCHAR(1024) NULL
-);
-SET SESSION sql_mode = CONCAT(@@sql_mode, ',NO_AUTO_VALUE_ON_ZERO');
-INSERT IGNORE INTO pricelist (pricelist_id, pricelistname) VALUES (0, 'Unassigned');
-INSERT IGNORE INTO slaprofile (slaprofile_id, slaprofilename) VALUES (0, 'Unassigned');
-INSERT IGNORE INTO owners (owner_id, ownername) VALUES (0, 'Unassigned');
-
 DROP PROCEDURE IF EXISTS UmpGetAllPriceLists;
 CREATE PROCEDURE UmpGetAllPriceLists(IN filter VARCHAR(255))
   SELECT pricelist_id, pricelistname, pricelistdesc FROM pricelist
