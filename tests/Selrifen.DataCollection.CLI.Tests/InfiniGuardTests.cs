@@ -66,7 +66,9 @@ namespace Selrifen.DataCollection.CLI.Tests
                     };
                     Assert.Equal(InfiniGuard.SystemType.InfiniBox, plugin.SystemType);
                     plugin.TestConnection();
+                    // Waited for, so the finally block doesn't kill a process that is already gone.
                     stub.Kill();
+                    stub.WaitForExit();
                     Assert.Contains("GET /api/rest/system?fields=name,serial_number,version -> 200", stub.StandardOutput.ReadToEnd());
                 }
                 finally
