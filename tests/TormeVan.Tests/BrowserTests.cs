@@ -89,27 +89,19 @@ namespace TormeVan.Tests
                 Assert.Contains(_site.Server.AsAdmin(c => c.GetZRoles()), r => r.Name == "Auditors " + tag && r.Description == "Reads audits");
                 _wait.Until(b => b.Title.StartsWith("Dashboard - "));
 
-                // The Zones Administration report from its link. The site's first showing of a report screen ends its sessions
-                // (README: known fault), so a first showing, then a new sign-in. Its criteria panel (the new design, asked for by
-                // the page's request) lists the zones; ticking one leaves the grid with that zone's rows.
-                string link = "#&&TargetView=CustomReportViewAction&&Ticket=5b0c3c1e-7f43-4f4b-9a53-1f3d1c0b7a21";
-                _browser.Navigate().GoToUrl(new Uri(_site.Address, "Default.aspx" + link));
-                _wait.Until(b => b.Title.StartsWith("Custom Report: Zones Administration"));
-                System.Threading.Thread.Sleep(5000);
-                SignIn();
-                _wait.Until(b => b.Url.Contains("Default.aspx"));
-                _browser.Navigate().GoToUrl(new Uri(_site.Address, "Default.aspx?CriteriaPanelNewDesign=1" + link));
+                // The Zones Administration report from its link. Its criteria panel (the new design, asked for by the page's
+                // request) lists the zones; ticking one leaves the grid with that zone's rows.
+                _browser.Navigate().GoToUrl(new Uri(_site.Address, "Default.aspx?CriteriaPanelNewDesign=1#&&TargetView=CustomReportViewAction&&Ticket=5b0c3c1e-7f43-4f4b-9a53-1f3d1c0b7a21"));
                 _wait.Until(b => Rows().Contains(lyon) && Rows().Contains(nice));
                 _wait.Until(b => b.FindElements(By.CssSelector("[data-criteria=Zones] label")).FirstOrDefault(l => l.Text == lyon)).FindElement(By.TagName("input")).Click();
                 _browser.FindElement(By.CssSelector(".apply-criteria")).Click();
                 _wait.Until(b => !Rows().Contains(nice));
                 Assert.Contains(lyon, Rows());
 
-                // Global Settings from the menu: its wizard opens in the pop-up and Finish saves its step. (Opened by a history
-                // navigation, the wizard has no earlier view of the window to return to: the server's Finish then ends in
-                // "Viewing this information is not allowed" after saving, and the pop-up stays open.)
+                // Global Settings from the menu: its view's Edit opens its wizard in the pop-up, and Finish saves its step.
                 _browser.FindElement(By.CssSelector("[data-id=LeftNavContainer] a")).Click();
-                FinishWizard(new Dictionary<string, string> { ["txtPackagePath"] = "/tmp/browser-packages-" + tag }, false);
+                _wait.Until(b => b.FindElements(By.CssSelector("a[data-action=EditGeneralSettings]")).FirstOrDefault(a => a.Displayed)).Click();
+                FinishWizard(new Dictionary<string, string> { ["txtPackagePath"] = "/tmp/browser-packages-" + tag });
                 _wait.Until(b => Equals("/tmp/browser-packages-" + tag, _site.Server.Scalar("SELECT paramvalue FROM zparams WHERE paramname = 'AutoDebugFilePath' AND hostnode_id IS NULL")));
             }
             finally
@@ -133,7 +125,7 @@ namespace TormeVan.Tests
             ((IJavaScriptExecutor)_browser).ExecuteScript("ToolbarButtonClick('', '', arguments[0], null, 'False', 'False');", Uri.EscapeDataString(action));
 
         /// <summary>The wizard the pop-up shows: its step's text boxes (by control ID) filled, then its Finish pressed (and it closes).</summary>
-        private void FinishWizard(IDictionary<string, string> step, bool closes = true)
+        private void FinishWizard(IDictionary<string, string> step)
         {
             _browser.SwitchTo().Frame(_wait.Until(b => b.FindElements(By.CssSelector("#SelrifenPopup iframe")).FirstOrDefault(f => f.Displayed)));
             foreach (var field in step)
@@ -144,7 +136,7 @@ namespace TormeVan.Tests
             }
             _browser.SwitchTo().DefaultContent();
             _browser.FindElement(By.CssSelector("#SelrifenPopup [data-button=wibtnFinish]")).Click();
-            if (closes) _wait.Until(b => !b.FindElement(By.Id("SelrifenPopup")).Displayed);
+            _wait.Until(b => !b.FindElement(By.Id("SelrifenPopup")).Displayed);
         }
 
         /// <summary>The report grid's rows' text.</summary>
