@@ -6,14 +6,15 @@ namespace TormeVan.CommonUI
 {
     /// <summary>
     /// The action each window shows (UserConfig.Current.CurrentAction), by window GUID. A window that shows nothing
-    /// yet (its first history navigation) has an entry without an action: the callers read .Action straight away.
+    /// (its first history navigation, or a wizard's Finish that found no earlier view on its stack and set none) has an
+    /// entry without an action: the callers read .Action straight away.
     /// </summary>
     public static class UserNavigationRegister
     {
         public static ActionStack GetAction(Guid windowGuid)
         {
             ActionStack action;
-            return UserConfig.Current.CurrentAction.TryGetValue(windowGuid, out action) ? action : new ActionStack(null, string.Empty);
+            return UserConfig.Current.CurrentAction.TryGetValue(windowGuid, out action) && action != null ? action : new ActionStack(null, string.Empty);
         }
 
         public static void SetAction(Guid windowGuid, ActionStack action)
@@ -26,7 +27,7 @@ namespace TormeVan.CommonUI
 
     /// <summary>
     /// The actions a window came from (for going back from a drill-down or wizard), by window GUID, kept in
-    /// the session.
+    /// the session. A window that showed nothing (an entry without an action) is no view to go back to.
     /// </summary>
     public static class UserNavigationStack
     {
@@ -49,6 +50,7 @@ namespace TormeVan.CommonUI
 
         public static void PushActionIntoStack(Guid windowGuid, ActionStack action)
         {
+            if (action.Action == null) return;
             Stack<ActionStack> stack;
             if (!Stacks.TryGetValue(windowGuid, out stack))
             {
