@@ -11,7 +11,9 @@
 <asp:Label ID="applyRemindMessage" runat="server" />
 <input type="hidden" id="ScrollPos" runat="server" />
 <input type="hidden" id="ScrollElem" runat="server" />
-<asp:GridView ID="CriteriaListGridView" runat="server" OnPageIndexChanging="CriteriaListGridView_PageIndexChanging" />
+<asp:GridView ID="CriteriaListGridView" runat="server" AutoGenerateColumns="false" AllowPaging="true" OnPageIndexChanging="CriteriaListGridView_PageIndexChanging">
+    <Columns><asp:TemplateField><ItemTemplate><asp:CheckBox ID="CriteriaCheckBox" runat="server" Text='<%# Eval("Value") %>' /></ItemTemplate></asp:TemplateField></Columns>
+</asp:GridView>
 <asp:Button ID="ApplySelectionButton" runat="server" OnClick="ApplySelectionButton_Click" />
 <tv:SelectedValuesList ID="SelectedValuesList" runat="server" />
 <asp:Label ID="WarningMsgLabel" runat="server" />
