@@ -52,7 +52,7 @@ VALUES ('9a4e2b1b-0c7a-4d10-8f0e-5d0f3a524c55', 'MasterDetailTabularReport', LAS
 INSERT INTO zrfx_reportderivedtype (reportderivedtype_guid, reportdisplaytype, reportbasetype_id, reportinterface, reportinterface_metadata_xml,
                                     shared_metadata_xml)
 VALUES ('db48690d-f2e1-437f-be3e-14db6c4cd379', 'Zones Administration', LAST_INSERT_ID(), 'UmpGetReportDataForZones', '<ReportInterfaceMetadata/>',
-        '<SharedMetadata><Criteria CriteriaName="Zones"/></SharedMetadata>');
+        '<root><Criteria CriteriaName="Zones"/></root>');
 
 -- ---- saved reports ----
 -- A saved report: a report with its criteria (savedreport_xml), owned by a web user (user_id). access_settings: who

@@ -141,14 +141,14 @@ CREATE PROCEDURE UmpSelectCriteriaByName(IN p_criteria_name VARCHAR(255))
 
 -- The columns the Zones Administration report (110_reports_alerts.sql) shows and exports (022's grid and 044's
 -- exporters read //AdditionalSettings/ColumnsSettings/Column: name, label, hidden); the others stay hidden.
-UPDATE zrfx_reportderivedtype SET shared_metadata_xml = '<SharedMetadata><Criteria CriteriaName="Zones"/><AdditionalSettings><ColumnsSettings>
+UPDATE zrfx_reportderivedtype SET shared_metadata_xml = '<root><Criteria CriteriaName="Zones"/><AdditionalSettings><ColumnsSettings>
   <Column name="zonename" label="Zone" /><Column name="zonetypename" label="Zone type" /><Column name="fqzonename" label="Full name" />
   <Column name="zonedesc" label="Description" /><Column name="id" hidden="true" /><Column name="zone_id" hidden="true" />
   <Column name="leaf" hidden="true" /><Column name="level" hidden="true" /><Column name="zonetype_id" hidden="true" />
   <Column name="zonenamehide" hidden="true" /><Column name="zoneparent_id" hidden="true" /><Column name="sfqzonename" hidden="true" />
   <Column name="zonetypeCardinality" hidden="true" /><Column name="clientcount" hidden="true" /><Column name="expanded" hidden="true" />
   <Column name="loaded" hidden="true" /><Column name="parent" hidden="true" /><Column name="isLeaf" hidden="true" />
-</ColumnsSettings></AdditionalSettings></SharedMetadata>'
+</ColumnsSettings></AdditionalSettings></root>'
 WHERE reportderivedtype_guid = 'db48690d-f2e1-437f-be3e-14db6c4cd379';
 
 -- ---- images ----

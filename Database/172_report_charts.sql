@@ -25,7 +25,7 @@ VALUES ('0b6f3d2e-8c1a-4e5b-9d7f-a1b2c3d4e5f6', 'MSBarChart', LAST_INSERT_ID());
 INSERT INTO zrfx_reportderivedtype (reportderivedtype_guid, reportdisplaytype, reportbasetype_id, reportinterface, reportinterface_metadata_xml,
                                     shared_metadata_xml, relations_metadata_xml)
 VALUES ('7e2c4b90-1f3a-4d6e-8a5b-c9d0e1f2a3b4', 'Zones by Zone Type', LAST_INSERT_ID(), 'UmpGetReportDataForZonesByType', '<ReportInterfaceMetadata/>',
-        '<SharedMetadata><Criteria CriteriaName="Zones"/><RenderOptions><Height>300</Height><Width>600</Width><YLabelFormat>{F0}</YLabelFormat><ToolTipFormat>#VALX: #VALY</ToolTipFormat><YAxisTitle>Zones</YAxisTitle><HcXAxisIsCategory>true</HcXAxisIsCategory></RenderOptions></SharedMetadata>',
+        '<root><Criteria CriteriaName="Zones"/><RenderOptions><Height>300</Height><Width>600</Width><YLabelFormat>{F0}</YLabelFormat><ToolTipFormat>#VALX: #VALY</ToolTipFormat><YAxisTitle>Zones</YAxisTitle><HcXAxisIsCategory>true</HcXAxisIsCategory></RenderOptions></root>',
         '<Relations/>');
 INSERT INTO zcommandobject (commandobjecttype_id) VALUES (2);
 INSERT INTO zrfx_savedreport (commandobject_id, reportderivedtype_id, savedreport_name, savedreport_guid, savedreport_xml,

@@ -274,11 +274,11 @@ VALUES ('5f9a2c7e-1d84-4b3b-a6e0-c93d7b2e8f14', 'Scheduled Report Configurations
 INSERT INTO zrfx_reportderivedtype (reportderivedtype_guid, reportdisplaytype, reportbasetype_id, reportinterface, reportinterface_metadata_xml,
                                     shared_metadata_xml)
 VALUES ('a7eaae8e-7f38-4b1f-b461-9b53fb186c3f', 'Scheduled Report Management', LAST_INSERT_ID(), 'UmpGetScheduledReportConfigurationList',
-        '<ReportInterfaceMetadata/>', '<SharedMetadata><AdditionalSettings><ColumnsSettings sortname="emailingschedule_name" sortorder="asc">
+        '<ReportInterfaceMetadata/>', '<root><AdditionalSettings><ColumnsSettings sortname="emailingschedule_name" sortorder="asc">
   <Column name="emailingschedule_name" label="Name" /><Column name="savedreport_name" label="Reports" /><Column name="schedule_name" label="Schedule" />
   <Column name="emails" label="Recipients" /><Column name="filetypes" label="Formats" /><Column name="username" label="Owner" />
   <Column name="commandobject_id" hidden="true" /><Column name="email_enable" hidden="true" /><Column name="export_enable" hidden="true" />
-</ColumnsSettings></AdditionalSettings></SharedMetadata>');
+</ColumnsSettings></AdditionalSettings></root>');
 INSERT INTO zcommandobject (commandobjecttype_id) VALUES (2);
 INSERT INTO zrfx_savedreport (commandobject_id, reportderivedtype_id, savedreport_name, savedreport_guid, savedreport_xml,
                               is_template, is_global_default)

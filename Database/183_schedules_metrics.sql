@@ -77,8 +77,8 @@ INSERT INTO zrfx_reportbasetype (reportbasetype_guid, reportbasetype_name, repor
 VALUES ('8f1c5a3e-2d7b-4e90-a6c4-1b3e5d7f9a02', 'Report Usage Rollup', LAST_INSERT_ID());
 INSERT INTO zrfx_reportderivedtype (reportderivedtype_guid, reportdisplaytype, reportbasetype_id, reportinterface, reportinterface_metadata_xml, shared_metadata_xml)
 VALUES ('c3a9e1d7-4b62-4f0a-8d15-7e2b9f6a0c34', 'Report Usage Rollup', LAST_INSERT_ID(), 'pmGetReportDataRollup', '<ReportInterfaceMetadata/>',
-        '<SharedMetadata><AdditionalSettings><ColumnsSettings><Column name="rollupdate" label="Date" /><Column name="reportdisplaytype" label="Report" />
-  <Column name="runcount" label="Runs" /><Column name="usercount" label="Users" /></ColumnsSettings></AdditionalSettings></SharedMetadata>');
+        '<root><AdditionalSettings><ColumnsSettings><Column name="rollupdate" label="Date" /><Column name="reportdisplaytype" label="Report" />
+  <Column name="runcount" label="Runs" /><Column name="usercount" label="Users" /></ColumnsSettings></AdditionalSettings></root>');
 INSERT INTO zrfx_reportdataschema (reportdataschema_guid, reportdataschema_name, reportdataschema_xml) VALUES
 ('a4d2f6b8-1e3c-4a57-9b0d-6c8e2f4a1b93', 'Backup Product Statistics',
  '<ReportDataSchema><DataSet><DataTable Name="BackupProductStatistics"><Columns><Column Name="rollupdate" Type="datetime"/><Column Name="productname" Type="string"/><Column Name="servercount" Type="int"/><Column Name="clientcount" Type="int"/><Column Name="jobcount" Type="int"/><Column Name="bytecount" Type="double"/></Columns></DataTable></DataSet></ReportDataSchema>');
@@ -86,9 +86,9 @@ INSERT INTO zrfx_reportbasetype (reportbasetype_guid, reportbasetype_name, repor
 VALUES ('e7b3c9a1-5f2d-4c86-8a0e-3d9b1f7c5e24', 'Backup Product Statistics', LAST_INSERT_ID());
 INSERT INTO zrfx_reportderivedtype (reportderivedtype_guid, reportdisplaytype, reportbasetype_id, reportinterface, reportinterface_metadata_xml, shared_metadata_xml)
 VALUES ('5d0e6a4b-8c21-4f7a-9e3d-b1c4a7f20e58', 'Backup Product Statistics', LAST_INSERT_ID(), 'pmGetBackupProductStatistics', '<ReportInterfaceMetadata/>',
-        '<SharedMetadata><AdditionalSettings><ColumnsSettings><Column name="rollupdate" label="Date" /><Column name="productname" label="Backup Product" />
+        '<root><AdditionalSettings><ColumnsSettings><Column name="rollupdate" label="Date" /><Column name="productname" label="Backup Product" />
   <Column name="servercount" label="Servers" /><Column name="clientcount" label="Clients" /><Column name="jobcount" label="Jobs" />
-  <Column name="bytecount" label="Bytes" /></ColumnsSettings></AdditionalSettings></SharedMetadata>');
+  <Column name="bytecount" label="Bytes" /></ColumnsSettings></AdditionalSettings></root>');
 INSERT INTO zcommandobject (commandobjecttype_id) VALUES (2);
 INSERT INTO zrfx_savedreport (commandobject_id, reportderivedtype_id, savedreport_name, savedreport_guid, savedreport_xml, access_settings, is_hidden)
 SELECT LAST_INSERT_ID(), reportderivedtype_id, 'Backup Product Statistics', '062eebb9-3e52-4502-a266-53a0ab5527fe', '', 3, 1

@@ -4,8 +4,8 @@
 -- (044 RendererBase/OldRenderer.Initialize), as the report screen's criteria panel does (022 CriteriaHolder). Each
 -- report without one gets its display name. Re-runnable.
 UPDATE zrfx_reportderivedtype
-SET shared_metadata_xml = REPLACE(shared_metadata_xml, '<SharedMetadata>', CONCAT('<SharedMetadata><ReportTitle Title="', reportdisplaytype, '" />'))
-WHERE shared_metadata_xml LIKE '<SharedMetadata>%' AND shared_metadata_xml NOT LIKE '%<ReportTitle%';
+SET shared_metadata_xml = REPLACE(shared_metadata_xml, '<root>', CONCAT('<root><ReportTitle Title="', reportdisplaytype, '" />'))
+WHERE shared_metadata_xml LIKE '<root>%' AND shared_metadata_xml NOT LIKE '%<ReportTitle%';
 
 -- ---- the admin screens' wizards ----
 -- The web UI's (022 TormeVan) wizards that open on FramePage.aspx over a view of the menu (150_web_ui.sql), each with
@@ -215,10 +215,10 @@ VALUES ('2c8d4e6f-1a3b-4c5d-8e9f-0a1b2c3d4e5f', 'MasterDetailTabularReport', LAS
 INSERT INTO zrfx_reportderivedtype (reportderivedtype_guid, reportdisplaytype, reportbasetype_id, reportinterface, reportinterface_metadata_xml,
                                     shared_metadata_xml, relations_metadata_xml)
 VALUES ('de6fb675-8b19-4143-bbe4-60d7ae7ea64c', 'Backup Server Properties', LAST_INSERT_ID(), 'UmpGetReportDataForBackupServers', '<ReportInterfaceMetadata/>',
-        '<SharedMetadata><ReportTitle Title="Backup Server Properties" /><AdditionalSettings><ColumnsSettings sortname="serverfqname" sortorder="asc">
+        '<root><ReportTitle Title="Backup Server Properties" /><AdditionalSettings><ColumnsSettings sortname="serverfqname" sortorder="asc">
   <Column name="serverfqname" label="Backup Server" /><Column name="productname" label="Backup Product" /><Column name="hostname" label="Data Collector" />
   <Column name="servernotes" label="Notes" /><Column name="server_id" hidden="true" />
-</ColumnsSettings></AdditionalSettings></SharedMetadata>', '<Relations/>');
+</ColumnsSettings></AdditionalSettings></root>', '<Relations/>');
 INSERT INTO zcommandobject (commandobjecttype_id) VALUES (2);
 INSERT INTO zrfx_savedreport (commandobject_id, reportderivedtype_id, savedreport_name, savedreport_guid, savedreport_xml, is_template, is_global_default)
 SELECT LAST_INSERT_ID(), reportderivedtype_id, 'Backup Server Properties', '6f3e2a1d-9c8b-4e7f-a5d4-3b2c1e0f9a8d', '', 1, 1
