@@ -103,6 +103,9 @@ namespace TormeVan.Tests
                 _wait.Until(b => b.FindElements(By.CssSelector("a[data-action=EditGeneralSettings]")).FirstOrDefault(a => a.Displayed)).Click();
                 FinishWizard(new Dictionary<string, string> { ["txtPackagePath"] = "/tmp/browser-packages-" + tag });
                 _wait.Until(b => Equals("/tmp/browser-packages-" + tag, _site.Server.Scalar("SELECT paramvalue FROM zparams WHERE paramname = 'AutoDebugFilePath' AND hostnode_id IS NULL")));
+                // The save refreshed the session's configuration (WizardFX.RefreshView), so the window is opened again on Global
+                // Settings (the master page's ForceRedirect).
+                _wait.Until(b => b.Title.StartsWith("Global Settings - "));
             }
             finally
             {
@@ -124,7 +127,10 @@ namespace TormeVan.Tests
         private void OpenAction(string action) =>
             ((IJavaScriptExecutor)_browser).ExecuteScript("ToolbarButtonClick('', '', arguments[0], null, 'False', 'False');", Uri.EscapeDataString(action));
 
-        /// <summary>The wizard the pop-up shows: its step's text boxes (by control ID) filled, then its Finish pressed (and it closes).</summary>
+        /// <summary>
+        /// The wizard the pop-up shows: its step's text boxes (by control ID) filled, then its Finish pressed (and it closes,
+        /// or the page that held it is opened again).
+        /// </summary>
         private void FinishWizard(IDictionary<string, string> step)
         {
             _browser.SwitchTo().Frame(_wait.Until(b => b.FindElements(By.CssSelector("#SelrifenPopup iframe")).FirstOrDefault(f => f.Displayed)));
@@ -136,7 +142,7 @@ namespace TormeVan.Tests
             }
             _browser.SwitchTo().DefaultContent();
             _browser.FindElement(By.CssSelector("#SelrifenPopup [data-button=wibtnFinish]")).Click();
-            _wait.Until(b => !b.FindElement(By.Id("SelrifenPopup")).Displayed);
+            _wait.Until(b => !b.FindElements(By.Id("SelrifenPopup")).Any(p => p.Displayed));
         }
 
         /// <summary>The report grid's rows' text.</summary>
