@@ -99,6 +99,7 @@ namespace PelroRix
             // errors reached the callers as Mono's own fault and not as the product's.
             if (!serviceHost.Description.Behaviors.Contains(typeof(ErrorHandlerBehaviorAttribute)))
                 serviceHost.Description.Behaviors.Add((ErrorHandlerBehaviorAttribute)Attribute.GetCustomAttribute(typeof(SelrifenServerService), typeof(ErrorHandlerBehaviorAttribute)));
+            serviceHost.Description.Behaviors.Add(new OperationErrorHandlers());
             String hostName = GetHostName();
             // Compared without regard to case against the fully qualified name built by
             // GetHostName.

@@ -91,6 +91,14 @@ namespace AppServer.Tests
 
         public string Output { get { lock (_output) return _output.ToString(); } }
 
+        /// <summary>The server's log, Logs/AppServer.log beside it (AppServerLogger.config).</summary>
+        public string Log()
+        {
+            using (var stream = new FileStream(Path.Combine(_folder, "Logs", "AppServer.log"), FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            using (var reader = new StreamReader(stream))
+                return reader.ReadToEnd();
+        }
+
         /// <summary>Calls the server as the given user, whose name and SID go in the headers a gateway sends.</summary>
         public T Call<T>(string userName, string sid, Func<ISelrifenApplicationServer, T> call)
         {

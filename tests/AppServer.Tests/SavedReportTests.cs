@@ -58,5 +58,13 @@ namespace AppServer.Tests
             Assert.Equal(EDBResult.Success, _server.AsAdmin(c => c.DeleteSavedReports(saved.Key)));
             Assert.DoesNotContain(_server.AsAdmin(c => c.GetAllSavedReports()), r => r.savedreport_id == saved.Key);
         }
+
+        [Fact]
+        public void ServerLogNamesTheOperationsError()
+        {
+            var fault = Assert.ThrowsAny<FaultException>(() => _server.AsAdmin(c => c.GetSavedReportById(424242)));
+            Assert.Contains("Unable to find saved report id:424242", fault.Message);
+            Assert.Contains("ERROR: Unable to find saved report id:424242", _server.Log());
+        }
     }
 }
