@@ -198,6 +198,15 @@ namespace DAL
                         column, typeof(T).Name, property.Name, property.PropertyType.Name), ex);
                 }
             }
+            // A field a FieldNameAttribute names is filled as such a property is (Rule's timeZoneID, behind a setter
+            // that takes -1 for none).
+            foreach (FieldInfo field in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                FieldNameAttribute attribute = (FieldNameAttribute)Attribute.GetCustomAttribute(field, typeof(FieldNameAttribute));
+                int ordinal;
+                if (attribute == null || attribute.FieldName == null || !Ordinals.TryGetValue(attribute.FieldName, out ordinal) || reader.IsDBNull(ordinal)) continue;
+                field.SetValue(result, ConvertValue(reader.GetValue(ordinal), field.FieldType));
+            }
             return result;
         }
 
