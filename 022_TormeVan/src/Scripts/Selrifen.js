@@ -118,6 +118,104 @@ Selrifen.Apps.FavoritesStarDiv = {
     template: '<a v-if="id" href="#" class="favorite" @click.prevent="toggle">{{ favorite ? "\u2605" : "\u2606" }}</a>'
 };
 
+/** The report a criteria holder's CurrentSavedReport element holds (its JSON: reportderivedtype_guid, savedreport_id...). */
+Selrifen.ShownReport = function (element) {
+    var saved = $(element).text();
+    return saved ? JSON.parse(saved) : {};
+};
+
+/**
+ * The report screen's toolbar: the view's action menu (GetActionMenuVueItems, with its ActionMenu-<view> parameter on),
+ * Standalone actions as buttons, a Menu/Menu2 group as a button listing its actions. An action whose view is a toolbar
+ * dialog (Selrifen.ToolbarDialogs) opens it on the report shown; any other opens as its toolbar button does.
+ */
+Selrifen.Apps.TopToolbarContainer = {
+    data: function () { return { items: [], open: null, report: '' }; },
+    mounted: function () {
+        var vm = this, action = Selrifen.DecodeAction($('[id$=_hdnAction]').val());
+        vm.report = Selrifen.ShownReport(document.getElementById(vm.$el.parentNode.id.replace(/TopToolbarContainer$/, 'CurrentSavedReport'))).reportderivedtype_guid;
+        if (vm.report) Selrifen.Call('GetActionMenuVueItems', { viewName: (/ViewName="([^"]*)"/.exec(action) || [])[1], derivedReportGuid: vm.report })
+            .then(function (items) { vm.items = items; });
+    },
+    methods: {
+        run: function (item) {
+            var view = (/ViewName="([^"]*)"/.exec(Selrifen.DecodeAction(item.Function[2])) || [])[1];
+            this.open = null;
+            if (Selrifen.ToolbarDialogs[view]) Selrifen.ToolbarDialogsHolder.show(view, this.report);
+            else ToolbarButtonClick('', item.Function[1], item.Function[2], null, item.Function[4], item.Function[5]);
+        }
+    },
+    template: '<div class="selrifen-toolbar"><span v-for="item in items" class="toolbar-item">' +
+        '<button type="button" :data-action="item.Name || item.Title" @click="item.SubMenus ? (open = open === item ? null : item) : run(item)">{{ item.Title }}</button>' +
+        '<ul v-if="open === item"><li v-for="sub in item.SubMenus"><a href="#" :data-action="sub.Name" @click.prevent="run(sub)">{{ sub.Title }}</a></li></ul>' +
+        '</span></div>'
+};
+
+/** A serialized action (UMPConfigurationManager.SerializeAnAction: URL-encoded XML) as its XML. */
+Selrifen.DecodeAction = function (action) { return decodeURIComponent((action || '').replace(/\+/g, ' ')); };
+
+/** The date range of a report's tile (the criteria holder's TileDateRange text). */
+Selrifen.Apps.TileDateRangeContainer = {
+    data: function () { return { text: '' }; },
+    mounted: function () { this.text = $('#' + this.$el.parentNode.id.replace(/TileDateRangeContainer$/, 'TileDateRange')).hide().text(); },
+    template: '<span class="tile-date-range">{{ text }}</span>'
+};
+
+/**
+ * The toolbar's dialogs, by the view name of the action that opens them: each gets the GUID of the report shown (report)
+ * and closes by emitting close. The report is the one the window's grid shows (its criteria and its cache).
+ */
+Selrifen.ToolbarDialogs = {
+    /** Export (ExportReport): the report shown, as a file of the type chosen, downloaded. */
+    ExportReportDialog: {
+        props: ['report'],
+        data: function () { return { fileType: 'csv' }; },
+        methods: {
+            exportReport: function () {
+                var form = $('<form method="post" action="SelrifenUI.asmx/ExportReport">').appendTo('body'), vm = this;
+                $.each({ windowGuid: $.xhrPool.windowGuid, derivedReportGuid: vm.report, cacheGuid: Selrifen.MasterDetailJqGrid.grids[vm.report].cacheGuid, instanceID: 'MasterTable', fileType: vm.fileType },
+                    function (name, value) { $('<input type="hidden">').attr('name', name).val(value).appendTo(form); });
+                form.submit().remove();
+                vm.$emit('close');
+            }
+        },
+        template: '<div class="selrifen-modal export-report"><h3>Export</h3><select v-model="fileType" class="file-type">' +
+            '<option value="csv">CSV</option><option value="xlsx">XLSX</option><option value="pdf">PDF</option></select> ' +
+            '<button type="button" class="export" @click="exportReport">Export</button> <button type="button" @click="$emit(\'close\')">Cancel</button></div>'
+    },
+    /** E-mail (SendReportByMail): the report shown, attached as the file type chosen, to the addresses typed. */
+    EmailReportDialog: {
+        props: ['report'],
+        data: function () { return { addresses: '', subject: '', message: '', fileType: 'pdf', error: '' }; },
+        methods: {
+            send: function () {
+                var vm = this;
+                Selrifen.Call('SendReportByMail', {
+                    windowGuid: $.xhrPool.windowGuid, derivedReportGuids: [vm.report], instanceID: 'MasterTable', includeCriteria: false,
+                    includeReportDescription: false, fileTypes: vm.fileType, subject: vm.subject,
+                    messageBody: location.href.split('#')[0] + '#&&TargetView=CustomReportViewAction|' + vm.message, addresses: vm.addresses,
+                    tileInstanceIDs: null, reportDetailGuid: '00000000-0000-0000-0000-000000000000', includeDetailReport: 0, zipFilesWhenSizeOver: 'Never'
+                }).then(function () { vm.$emit('close'); }, function (xhr) { vm.error = (xhr.responseJSON || {}).Message || xhr.statusText; });
+            }
+        },
+        template: '<div class="selrifen-modal email-report"><h3>E-mail</h3>' +
+            '<label>To <input v-model="addresses" class="addresses" /></label> <label>Subject <input v-model="subject" class="subject" /></label>' +
+            '<label>Message <textarea v-model="message" class="message"></textarea></label> <select v-model="fileType" class="file-type">' +
+            '<option value="csv">CSV</option><option value="xlsx">XLSX</option><option value="pdf">PDF</option></select> ' +
+            '<button type="button" class="send" @click="send">Send</button> <button type="button" @click="$emit(\'close\')">Cancel</button>' +
+            '<p class="error">{{ error }}</p></div>'
+    }
+};
+
+/** The dashboard's holder of the toolbar's dialogs: shows one (show(view, report)) at a time. */
+Selrifen.Apps.ToolbarDialogsHolder = {
+    data: function () { return { dialog: null, report: '' }; },
+    mounted: function () { Selrifen.ToolbarDialogsHolder = this; },
+    methods: { show: function (dialog, report) { this.report = report; this.dialog = dialog; } },
+    components: Selrifen.ToolbarDialogs,
+    template: '<div class="toolbar-dialogs"><component v-if="dialog" :is="dialog" :report="report" @close="dialog = null"></component></div>'
+};
+
 // ---- the main page: views, history and actions ----
 
 Selrifen.Actions = {
@@ -134,8 +232,14 @@ Selrifen.Actions = {
         var field = $('[id$=_hdnAction]');
         if (args.get_error() || !field.val()) return;
         if (field.closest('[id$=_updatePanel]').find('[id$=_wibtnFinish]').length) Selrifen.Popup.Open(field.val(), $('[id$=_hdnId]').val());
-        else Selrifen.Actions.lastView = field.val();
+        else {
+            Selrifen.Actions.lastView = field.val();
+            Selrifen.Actions.reference = ',' + (Selrifen.ShownReport($('[id$=_CurrentSavedReport]')[0]).reportderivedtype_guid || '');
+        }
     },
+
+    /** The reports the view shows, as a wizard opened over it takes them (FramePage's reference: ",<report GUID>"). */
+    reference: '',
 
     /** Opens an action (serialized, URL-encoded) on the main page, with the selected rows (Rows XML) as its params. */
     Open: function (action, rows) {
@@ -174,7 +278,7 @@ Selrifen.Popup = {
             });
         }
         popup.find('iframe').attr('src', 'FramePage.aspx?action=' + encodeURIComponent(action) + '&params=' + encodeURIComponent(rows || '') +
-            '&reference=&windowGuid=' + $.xhrPool.windowGuid);
+            '&reference=' + encodeURIComponent(Selrifen.Actions.reference) + '&windowGuid=' + $.xhrPool.windowGuid);
         popup.show();
     },
     Close: function () { $('#SelrifenPopup').hide().find('iframe').attr('src', 'about:blank'); },
