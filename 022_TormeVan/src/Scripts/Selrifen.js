@@ -260,7 +260,19 @@ Selrifen.NavigationButtons = {
     Initialize: function () { Selrifen.NavigationButtons.names = [].slice.call(arguments); },
     /** The frame's wizard buttons' state (NavigationButtonsSection): shown only while the wizard shows its buttons. */
     LoadState: function (state) { $('#SelrifenPopup .wizard-buttons').toggle(state.Visible !== false); },
-    Press: function (name) { $('#SelrifenPopup iframe')[0].contentWindow.$('[id$=_' + name + ']').click(); }
+    /**
+     * The user's last change in the frame posts back first: the pop-up's button taking the focus ends the frame's field
+     * with its change event, which queues that field's postback in the frame (setTimeout), and a postback started after
+     * it would be aborted by it. So the press is queued behind it in the frame, and waits for the frame's postback to end.
+     */
+    Press: function (name) {
+        var frame = $('#SelrifenPopup iframe')[0].contentWindow;
+        frame.setTimeout(function () {
+            var manager = frame.Sys.WebForms.PageRequestManager.getInstance(), press = function () { frame.$('[id$=_' + name + ']').click(); };
+            if (!manager.get_isInAsyncPostBack()) press();
+            else manager.add_endRequest(function ended() { manager.remove_endRequest(ended); press(); });
+        }, 0);
+    }
 };
 
 Selrifen.Popup = {
