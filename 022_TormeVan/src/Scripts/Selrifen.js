@@ -183,7 +183,10 @@ Selrifen.ToolbarDialogs = {
             '<option value="csv">CSV</option><option value="xlsx">XLSX</option><option value="pdf">PDF</option></select> ' +
             '<button type="button" class="export" @click="exportReport">Export</button> <button type="button" @click="$emit(\'close\')">Cancel</button></div>'
     },
-    /** E-mail (SendReportByMail): the report shown, attached as the file type chosen, to the addresses typed. */
+    /**
+     * E-mail (SendReportByMail): the report shown, attached as the file type chosen, to the addresses typed; the message
+     * body is "<link>|<text>", the server adding the saved report's ticket to the link (DeepLink.aspx opens it).
+     */
     EmailReportDialog: {
         props: ['report'],
         data: function () { return { addresses: '', subject: '', message: '', fileType: 'pdf', error: '' }; },
@@ -193,7 +196,7 @@ Selrifen.ToolbarDialogs = {
                 Selrifen.Call('SendReportByMail', {
                     windowGuid: $.xhrPool.windowGuid, derivedReportGuids: [vm.report], instanceID: 'MasterTable', includeCriteria: false,
                     includeReportDescription: false, fileTypes: vm.fileType, subject: vm.subject,
-                    messageBody: location.href.split('#')[0] + '#&&TargetView=CustomReportViewAction|' + vm.message, addresses: vm.addresses,
+                    messageBody: location.href.split(/[?#]/)[0].replace(/[^\/]*$/, 'DeepLink.aspx?TargetView=CustomReportViewAction|') + vm.message, addresses: vm.addresses,
                     tileInstanceIDs: null, reportDetailGuid: '00000000-0000-0000-0000-000000000000', includeDetailReport: 0, zipFilesWhenSizeOver: 'Never'
                 }).then(function () { vm.$emit('close'); }, function (xhr) { vm.error = (xhr.responseJSON || {}).Message || xhr.statusText; });
             }
@@ -207,7 +210,7 @@ Selrifen.ToolbarDialogs = {
     }
 };
 
-/** The dashboard's holder of the toolbar's dialogs: shows one (show(view, report)) at a time. */
+/** The dashboard's holder of the toolbar's dialogs (Selrifen.ToolbarDialogsHolder, once mounted): shows one at a time. */
 Selrifen.Apps.ToolbarDialogsHolder = {
     data: function () { return { dialog: null, report: '' }; },
     mounted: function () { Selrifen.ToolbarDialogsHolder = this; },
