@@ -4,14 +4,19 @@
 
 DELIMITER //
 
--- Pauses or resumes every schedule, going by the PauseAllSchedules parameter the caller sets just before
--- (022 ModuleLicenseUtil: TRUE before a resume, FALSE before a pause): pauses when it isn't TRUE, resumes when it
--- is. Returns whether the schedules are paused now. Caller: 122_DAL ScheduleGroupDAL.PauseResumeAllSchedules.
+-- Pauses every schedule when they run, resumes them when they are paused (the PauseAllSchedules parameter, which the
+-- site reads as their state: 022 IsSchedulesPaused, ShowHidePauseAllSchedulesMessage). Returns whether the schedules
+-- are paused now. Caller: 122_DAL ScheduleGroupDAL.PauseResumeAllSchedules (Scheduled Report Management's Pause/Resume,
+-- 022 ModuleLicenseUtil.PauseAllSchedules).
 DROP PROCEDURE IF EXISTS UmpPauseResumeSchedules //
 CREATE PROCEDURE UmpPauseResumeSchedules(OUT pauseScheduleFlag BOOLEAN, OUT errorcode INT)
 BEGIN
   SET pauseScheduleFlag = NOT EXISTS (SELECT 1 FROM zparams WHERE paramname = 'PauseAllSchedules' AND hostnode_id IS NULL
                                       AND UPPER(paramvalue) = 'TRUE');
+  UPDATE zparams SET paramvalue = IF(pauseScheduleFlag, 'TRUE', 'FALSE') WHERE paramname = 'PauseAllSchedules' AND hostnode_id IS NULL;
+  IF ROW_COUNT() = 0 AND NOT EXISTS (SELECT 1 FROM zparams WHERE paramname = 'PauseAllSchedules' AND hostnode_id IS NULL) THEN
+    INSERT INTO zparams (paramname, paramvalue) VALUES ('PauseAllSchedules', IF(pauseScheduleFlag, 'TRUE', 'FALSE'));
+  END IF;
   SET errorcode = 0;
 END //
 

@@ -147,7 +147,8 @@ Selrifen.Actions = {
 
 /** A toolbar or criteria button (ToolbarButton, ListCriteriaControl): opens its action on the main page. */
 function ToolbarButtonClick(gridId, actionName, action, selection, isCriteria, renameAutosave) {
-    Selrifen.Actions.Open(action, selection);
+    if (Selrifen.Schedules.Run(actionName, action)) return;
+    Selrifen.Actions.Open(action, selection || Selrifen.MasterDetailJqGrid.Selection(action));
 }
 
 Selrifen.NavigationButtons = {
@@ -251,19 +252,25 @@ Selrifen.MasterDetailJqGrid = {
             settings = $($.parseXML(report.SharedMetadataXml || '<x/>')).find('ColumnsSettings > Column');
             return Selrifen.Call('GetReportData', request(1, 1));
         }).then(function (first) {
+            grid.selectQuery = first.UserData.__selectQuery;
             var names = ((first.UserData.__selectQuery || '').match(/AS \[[^\]]+\]/g) || []).map(function (name) { return name.slice(4, -1); });
             table.jqGrid({
                 url: 'SelrifenUI.asmx/GetReportData', mtype: 'POST', datatype: 'json', rowNum: 50, viewrecords: true, autowidth: true, height: 'auto',
                 ajaxGridOptions: { contentType: 'application/json; charset=utf-8' },
                 serializeGridData: function (data) { return JSON.stringify(request(data.page, data.rows)); },
                 jsonReader: {
-                    root: function (data) { return data.d.Rows; }, page: function (data) { return data.d.Page; },
+                    root: function (data) { return $.map(data.d.Rows, function (row) { return { Id: row.d.Id, Cell: row.Cell }; }); },
+                    page: function (data) { return data.d.Page; },
                     total: function (data) { return data.d.Total; }, records: function (data) { return data.d.Records; }, cell: 'Cell', id: 'Id', repeatitems: true
                 },
                 // A report still being read (status 0) is asked for again.
                 loadComplete: function (data) {
                     if (data && data.d && data.d.UserData.__reportStatus === 0) setTimeout(function () { table.trigger('reloadGrid'); }, 1000);
                 },
+                // Rows chosen are kept as the window's selection of the report (SetSelection), which its toolbar's actions read.
+                multiselect: true,
+                onSelectRow: function (id, selected) { Selrifen.MasterDetailJqGrid.Select(reportGuid, selected ? { selRecordIds: [id] } : { unselRecordIds: [id] }); },
+                onSelectAll: function (ids, selected) { Selrifen.MasterDetailJqGrid.Select(reportGuid, selected ? { selectAll: true } : { deSelectAll: true }); },
                 colModel: (names.length ? names : [' ']).map(function (name) {
                     var column = settings.filter(function () { return $(this).attr('name') === name; });
                     return { name: name, label: column.attr('label') || name, hidden: column.attr('hidden') === 'true', sortable: false };
@@ -277,6 +284,30 @@ Selrifen.MasterDetailJqGrid = {
         var grid = Selrifen.MasterDetailJqGrid.grids[reportGuid];
         grid.cacheGuid = Selrifen.NewGuid();
         return Selrifen.Call('GetReport', { windowGuid: $.xhrPool.windowGuid, derivedReportGuid: reportGuid, instanceID: 'MasterTable', cacheGuid: grid.cacheGuid, lastQueued: '' });
+    },
+
+    /** The grid's state as the web methods over its selected rows take it (GridState), for the grid the page shows. */
+    State: function () {
+        var found = null;
+        $.each(Selrifen.MasterDetailJqGrid.grids, function (reportGuid, grid) {
+            if ($.contains(document, grid.table[0])) found = { windowGuid: $.xhrPool.windowGuid, reportGuid: reportGuid, instanceID: 'MasterTable', cacheGuid: grid.cacheGuid };
+        });
+        return found;
+    },
+
+    /** An action whose params are the selected rows' fields (ViewField) gets the grid's state: the server reads the rows. */
+    Selection: function (action) {
+        var state = Selrifen.MasterDetailJqGrid.State();
+        return state && /ViewField=/.test(Selrifen.ParseAction(action).prop('outerHTML')) ? JSON.stringify(state) : '';
+    },
+
+    /** Marks rows chosen or no longer chosen (SetSelection); the grid's actions wait for it. */
+    Select: function (reportGuid, selection) {
+        var grid = Selrifen.MasterDetailJqGrid.grids[reportGuid];
+        grid.selecting = $.when(grid.selecting).then(function () {
+            return Selrifen.Call('SetSelection', { windowGuid: $.xhrPool.windowGuid, reportGuid: reportGuid, instanceID: 'MasterTable', cacheGuid: grid.cacheGuid,
+                selectQuery: grid.selectQuery, selection: selection });
+        });
     },
 
     Refresh: function (reportGuid) {
@@ -418,6 +449,103 @@ Selrifen.Wizard = {
             var enabled = $('[id$=_chkEnabled]'), decommission = $('[id$=_chkDecommission]');
             decommission.off('click.dcs').on('click.dcs', Selrifen.Wizard.DataCollectorSettings.chkDecommissionOnClick);
             if (decommission.is(':checked')) enabled.prop('checked', false);
+        }
+    }
+};
+
+// ---- schedules: the e-mail schedule dialog and Scheduled Report Management's toolbar ----
+
+/** An action as the server serializes it (URL-encoded XML): its Action element. */
+Selrifen.ParseAction = function (action) {
+    return $($.parseXML(decodeURIComponent(String(action).replace(/\+/g, ' ')))).find('Action').first();
+};
+
+Selrifen.Schedules = {
+    /**
+     * A toolbar action the client runs itself: the e-mail schedule "wizard" (EmailScheduleWizard has no steps on the
+     * server: its dialog here), and the web methods over Scheduled Report Management's selected rows. False for others.
+     */
+    Run: function (actionName, action) {
+        var parsed = Selrifen.ParseAction(action), command = parsed.attr('Command'), state = Selrifen.MasterDetailJqGrid.State();
+        if (parsed.attr('ViewName') === 'EmailScheduleWizard') {
+            if (command !== 'Edit') Selrifen.Schedules.Dialog.OpenForReport();
+            else if (state) Selrifen.Schedules.Selected(state, function (row) { Selrifen.Schedules.Dialog.OpenSchedule(+row.commandobject_id); });
+            return true;
+        }
+        if (command === 'PauseResumeAllSchedules') {
+            Selrifen.Call('PauseResumeAllSchedules').then(function (result) {
+                $('[data-action="' + actionName + '"]').attr('data-paused', result.SchedulePaused)
+                    .contents().last().replaceWith(result.SchedulePaused ? 'Resume All Schedules' : 'Pause All Schedules');
+            });
+            return true;
+        }
+        if (command !== 'RunScheduledReports' && command !== 'DeleteScheduledReports') return false;
+        if (state) $.when(Selrifen.MasterDetailJqGrid.grids[state.reportGuid].selecting).then(function () {
+            return Selrifen.Call(command, { grid: state });
+        }).then(function () { Selrifen.MasterDetailJqGrid.Refresh(state.reportGuid); });
+        return true;
+    },
+
+    /** The first row chosen in the grid, as its columns name its cells. */
+    Selected: function (state, then) {
+        var table = Selrifen.MasterDetailJqGrid.grids[state.reportGuid].table, id = table.jqGrid('getGridParam', 'selarrrow')[0];
+        if (id !== undefined) then(table.jqGrid('getRowData', id));
+    },
+
+    /**
+     * The e-mail schedule dialog: a schedule of the report shown (its saved report's command object) or one edited, its
+     * name, schedule group, recipients, subject, message and formats; Save stores it (SaveScheduleExport).
+     */
+    Dialog: {
+        OpenForReport: function () {
+            var shown = JSON.parse($('[id$=_CurrentSavedReport]').last().text() || '{}');
+            Selrifen.Call('GetSavedReportByGuid', { savedReportGuid: shown.savedreport_guid }).then(function (report) {
+                Selrifen.Schedules.Dialog.Show({ ReportCommandObjectId: report.commandobject_id, SavedReportGuid: report.savedreport_guid,
+                    DerivedReportGuid: report.reportderivedtype_guid, EmailingScheduleName: report.savedreport_name, FileTypes: 'csv' });
+            });
+        },
+        OpenSchedule: function (commandObjectId) {
+            Selrifen.Call('GetEmailingSchedule', { commandObjectId: commandObjectId }).then(function (schedule) {
+                Selrifen.Schedules.Dialog.Show({ ConfigCommandObjectId: schedule.CommandObjectId, ReportCommandObjectId: schedule.EmailedObjectCommandobjectId,
+                    SavedReportGuid: (schedule.ReportDerivedTypeDetails || {}).SavedReportGuid, DerivedReportGuid: schedule.ReportDerivedTypeGuid,
+                    EmailingScheduleName: schedule.EmailingScheduleName, ScheduleId: schedule.ScheduleId, EmailRecepients: schedule.Emails,
+                    EmailSubject: schedule.EmailsSubject, EmailMessage: schedule.EmailsMessage, FileTypes: schedule.FileTypes });
+            });
+        },
+        Show: function (schedule) {
+            $('#SelrifenScheduleDialog').remove();
+            var dialog = $('<div id="SelrifenScheduleDialog" class="selrifen-modal schedule-dialog"><h3>E-mail Schedule</h3>' +
+                '<label>Name <input class="schedule-name" /></label><label>Schedule <select class="schedule-group"></select></label>' +
+                '<label>Recipients <input class="schedule-recipients" /></label><label>Subject <input class="schedule-subject" /></label>' +
+                '<label>Message <textarea class="schedule-message"></textarea></label><span class="schedule-formats"></span>' +
+                '<p class="schedule-error"></p><button type="button" class="save-schedule">Save</button> <button type="button" class="close-schedule">Close</button></div>')
+                .appendTo('body').css({ position: 'fixed', top: '10%', left: '20%', background: '#fff', border: '1px solid #888', padding: '1em', zIndex: 1001 });
+            dialog.find('label').css('display', 'block');
+            $.each(['csv', 'xlsx', 'pdf'], function (i, type) {
+                $('<label>').append($('<input type="checkbox" class="schedule-format">').val(type)
+                    .prop('checked', (' ' + (schedule.FileTypes || '') + ' ').indexOf(' ' + type + ' ') >= 0), ' ' + type.toUpperCase()).appendTo(dialog.find('.schedule-formats'));
+            });
+            dialog.find('.schedule-name').val(schedule.EmailingScheduleName || '');
+            dialog.find('.schedule-recipients').val(schedule.EmailRecepients || '');
+            dialog.find('.schedule-subject').val(schedule.EmailSubject || '');
+            dialog.find('.schedule-message').val(schedule.EmailMessage || '');
+            Selrifen.Call('GetScheduleGroupListForEmailingSchedule').then(function (groups) {
+                $.each(groups, function (i, group) { $('<option>').val(group.Key).text(group.Value).appendTo(dialog.find('.schedule-group')); });
+                if (schedule.ScheduleId) dialog.find('.schedule-group').val(schedule.ScheduleId);
+                dialog.attr('data-loaded', 'true');
+            });
+            dialog.find('.close-schedule').on('click', function () { dialog.remove(); });
+            dialog.find('.save-schedule').on('click', function () {
+                Selrifen.Call('SaveScheduleExport', $.extend({}, schedule, {
+                    IsReport: true, ScheduleId: +dialog.find('.schedule-group').val() || null, EmailingScheduleName: dialog.find('.schedule-name').val(),
+                    EmailRecepients: dialog.find('.schedule-recipients').val(), EmailSubject: dialog.find('.schedule-subject').val(),
+                    EmailMessage: dialog.find('.schedule-message').val(), EmailEnabled: true, DefaultUnc: true, SendEmptyReport: true,
+                    FileTypes: dialog.find('.schedule-format:checked').map(function () { return this.value; }).get(),
+                    EmailedObjectCommandobjectIds: [], EmailBlocIds: [], ZipFilesWhenSizeOverMB: -1, ReportPageUrl: location.href
+                })).then(function () { dialog.remove(); }, function (xhr) {
+                    dialog.find('.schedule-error').text((xhr.responseJSON || {}).Message || xhr.statusText);
+                });
+            });
         }
     }
 };

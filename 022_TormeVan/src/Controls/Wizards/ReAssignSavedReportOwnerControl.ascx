@@ -8,5 +8,5 @@
 <asp:ListItem Value="3" Text="Everyone" />
 <asp:ListItem Value="-1" Text="Private" />
 </asp:RadioButtonList>
-<asp:ListBox ID="OwnerList" runat="server" />
+<asp:ListBox ID="OwnerList" runat="server" DataTextField="Name" DataValueField="ID" />
 <asp:TextBox ID="ErrorMessage" runat="server" />
