@@ -270,15 +270,15 @@ INSERT INTO zrfx_reportdataschema (reportdataschema_guid, reportdataschema_name,
 ('8e41c7d2-5b3a-4f06-9c1d-2a7b6e0f4d95', 'Scheduled Report Configurations',
  '<ReportDataSchema><DataSet><DataTable Name="ScheduledReports"><Columns><Column Name="commandobject_id" Type="int"/><Column Name="emailingschedule_name" Type="string"/><Column Name="savedreport_name" Type="string"/><Column Name="schedule_name" Type="string"/><Column Name="emails" Type="string"/><Column Name="filetypes" Type="string"/><Column Name="username" Type="string"/><Column Name="email_enable" Type="int"/><Column Name="export_enable" Type="int"/></Columns></DataTable></DataSet></ReportDataSchema>');
 INSERT INTO zrfx_reportbasetype (reportbasetype_guid, reportbasetype_name, reportdataschema_id)
-VALUES ('5f9a2c7e-1d84-4b3b-a6e0-c93d7b2e8f14', 'Scheduled Report Configurations', LAST_INSERT_ID());
+VALUES ('5f9a2c7e-1d84-4b3b-a6e0-c93d7b2e8f14', 'MasterDetailTabularReport', LAST_INSERT_ID());
 INSERT INTO zrfx_reportderivedtype (reportderivedtype_guid, reportdisplaytype, reportbasetype_id, reportinterface, reportinterface_metadata_xml,
-                                    shared_metadata_xml)
+                                    shared_metadata_xml, relations_metadata_xml)
 VALUES ('a7eaae8e-7f38-4b1f-b461-9b53fb186c3f', 'Scheduled Report Management', LAST_INSERT_ID(), 'UmpGetScheduledReportConfigurationList',
         '<ReportInterfaceMetadata/>', '<root><AdditionalSettings><ColumnsSettings sortname="emailingschedule_name" sortorder="asc">
   <Column name="emailingschedule_name" label="Name" /><Column name="savedreport_name" label="Reports" /><Column name="schedule_name" label="Schedule" />
   <Column name="emails" label="Recipients" /><Column name="filetypes" label="Formats" /><Column name="username" label="Owner" />
   <Column name="commandobject_id" hidden="true" /><Column name="email_enable" hidden="true" /><Column name="export_enable" hidden="true" />
-</ColumnsSettings></AdditionalSettings></root>');
+</ColumnsSettings></AdditionalSettings></root>', '<Relations/>');
 INSERT INTO zcommandobject (commandobjecttype_id) VALUES (2);
 INSERT INTO zrfx_savedreport (commandobject_id, reportderivedtype_id, savedreport_name, savedreport_guid, savedreport_xml,
                               is_template, is_global_default)

@@ -179,6 +179,10 @@ namespace TormeVan
             if (sm != null && sm.IsInAsyncPostBack && !sm.IsNavigating)
             {
                 var newAction = UserNavigationRegister.GetAction(WindowGuid).Action;
+                // A view opened from another (an action posted back) is no report link's: the link's ticket, which
+                // names the saved report its own view shows, goes with the view it came with.
+                if (System.Web.HttpUtility.ParseQueryString(sm.GetStateString())["TargetView"] != newAction.Name)
+                    sm.AddHistoryPoint("Ticket", null, null);
                 sm.AddHistoryPoint("TargetView", newAction.Name,
                                     String.Format("{0} - {1}", newAction.Title, ModuleLicenseUtil.GetProductName
                                     ()));
@@ -374,6 +378,10 @@ namespace TormeVan
 
                     // Only one view at a time lives in the placeholder; the ID drops spaces so it
                     // is a valid control ID.
+                    // A view that takes the place of the window's last one (an action the client posted) starts without
+                    // that one's state, which the page keeps for this place: a stand-in added first takes it.
+                    if (!CompareActions(actionLoadData.Action, UserNavigationRegister.GetAction(WindowGuid).Action))
+                        MainPlaceHolder.Controls.Add(new PlaceHolder());
                     MainPlaceHolder.Controls.Clear();
                     bctrl.ID = actionLoadData.Action.Name.Replace(" ", "_");
                     MainPlaceHolder.Controls.Add(bctrl);
