@@ -35,7 +35,7 @@ namespace TormeVan.Tests
             var service = ChromeDriverService.CreateDefaultService("/usr/bin", "chromedriver");
             service.HideCommandPromptWindow = true;
             _browser = new ChromeDriver(service, options, TimeSpan.FromMinutes(5));
-            _wait = new WebDriverWait(_browser, TimeSpan.FromMinutes(1)); // DEBUG
+            _wait = new WebDriverWait(_browser, TimeSpan.FromMinutes(3));
             _wait.IgnoreExceptionTypes(typeof(StaleElementReferenceException));
         }
 
@@ -80,7 +80,6 @@ namespace TormeVan.Tests
                 // chosen, Run Now queues a request for it; Pause/Resume pauses all schedules, then resumes them.
                 OpenAction("<Action Name=\"OperationsScheduledReportManagement\" Title=\"Scheduled Report Management\" Command=\"ShowView\" ViewName=\"OperationsScheduledReportManagement\" Group=\"\">" +
                     "<Params><Param Name=\"ReportGUID\" Value=\"a7eaae8e-7f38-4b1f-b461-9b53fb186c3f\" /></Params></Action>");
-                Click("[id*=_OperationsScheduledReportManagement_][id$=_RunReportButton]");
                 ClickRow(name);
                 Click("a[data-action=RunScheduledReports]");
                 _wait.Until(b => _site.Server.Scalar("SELECT r.request_id FROM zrequests r JOIN zcommandtypes t ON t.commandtype_id = r.commandtype_id " +
@@ -96,7 +95,6 @@ namespace TormeVan.Tests
                 // gives it to another user.
                 OpenAction("<Action Name=\"SavedReports\" Title=\"Saved Reports\" Command=\"ShowView\" ViewName=\"SavedReports\" Group=\"\">" +
                     "<Params><Param Name=\"ReportGUID\" Value=\"791d651f-70da-419a-9f7e-ffa7f2926296\" /></Params></Action>");
-                Click("[id*=_SavedReports_][id$=_RunReportButton]");
                 ClickRow(saved);
                 Click("a[data-action=ReAssignSavedReportOwner]");
                 _browser.SwitchTo().Frame(_wait.Until(b => b.FindElements(By.CssSelector("#SelrifenPopup iframe")).FirstOrDefault(f => f.Displayed)));
@@ -106,13 +104,6 @@ namespace TormeVan.Tests
                 _wait.Until(b => !b.FindElement(By.Id("SelrifenPopup")).Displayed);
                 Assert.Equal(AppServerFixture.ReaderSid, _site.Server.Scalar("SELECT u.sid FROM zrfx_savedreport r JOIN zwebusers u ON u.user_id = r.user_id WHERE r.savedreport_name = @name",
                     new SqlParameter("@name", saved)));
-            }
-            catch
-            {
-                System.IO.File.WriteAllText("/tmp/sched_fail.html", _browser.PageSource);
-                System.IO.File.WriteAllText("/tmp/sched_fail.log", string.Join("\n", _browser.Manage().Logs.GetLog("browser").Select(l => l.ToString())));
-                ((ITakesScreenshot)_browser).GetScreenshot().SaveAsFile("/tmp/sched_fail.png");
-                throw;
             }
             finally
             {
