@@ -89,7 +89,7 @@ WHERE metadata NOT LIKE '%"AddScheduleWizard"%';
 -- report), its toolbar edits one (the e-mail schedule dialog), runs the selected ones now (a request each in
 -- zrequests), deletes them, and pauses or resumes all schedules; Saved Reports (Reports, SavedReports) lists the
 -- saved reports, its toolbar reassigns the owner of those selected. The report screen's toolbar schedules the report
--- shown (the e-mail schedule dialog). Both screens are licensed: without a licence they stay off the menu.
+-- shown (the e-mail schedule dialog; an action of its menu, 192_report_toolbar.sql). Both screens are licensed: without a licence they stay off the menu.
 UPDATE zuimetadata SET metadata = REPLACE(metadata,
   '<Params><Param Name="ReportGUID" Value="de6fb675-8b19-4143-bbe4-60d7ae7ea64c" /></Params>
         </Action>',
@@ -107,9 +107,9 @@ UPDATE zuimetadata SET metadata = REPLACE(metadata,
         </Action>\n')
 WHERE metadata NOT LIKE '%<Action Name="SavedReports"%';
 UPDATE zuimetadata SET metadata = REPLACE(metadata,
-  '<Action Name="AddNewAlert" Title="Add Alert" Command="Add" ViewName="EditAlertWizardView" Group=""><Params><Param Name="Intent" Value="Add" /></Params></Action>\n',
-  '<Action Name="AddNewAlert" Title="Add Alert" Command="Add" ViewName="EditAlertWizardView" Group=""><Params><Param Name="Intent" Value="Add" /></Params></Action>
-        <Action Name="ScheduleReport" Title="Schedule" Command="ShowWizard" ViewName="EmailScheduleWizard" Group="" />\n')
+  '<Action Name="AddNewAlert" Title="Add Alert" Command="Add" ViewName="EditAlertWizardView" Type="Standalone" Group=""><Params><Param Name="Intent" Value="Add" /></Params></Action>\n',
+  '<Action Name="AddNewAlert" Title="Add Alert" Command="Add" ViewName="EditAlertWizardView" Type="Standalone" Group=""><Params><Param Name="Intent" Value="Add" /></Params></Action>
+        <Action Name="ScheduleReport" Title="Schedule" Command="ShowWizard" ViewName="EmailScheduleWizard" Type="Standalone" Group="" />\n')
 WHERE metadata NOT LIKE '%<Action Name="ScheduleReport"%';
 
 -- ---- the Saved Reports report ----

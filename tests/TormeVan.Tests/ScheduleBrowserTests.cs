@@ -64,7 +64,7 @@ namespace TormeVan.Tests
 
                 // The Zones Administration report's toolbar: Schedule opens the e-mail schedule dialog, Save stores the schedule.
                 _browser.Navigate().GoToUrl(new Uri(_site.Address, "Default.aspx#&&TargetView=CustomReportViewAction&&Ticket=5b0c3c1e-7f43-4f4b-9a53-1f3d1c0b7a21"));
-                Click("a[data-action=ScheduleReport]");
+                Click("[data-id=TopToolbarContainer] [data-action=ScheduleReport]");
                 _wait.Until(b => b.FindElement(By.CssSelector("#SelrifenScheduleDialog[data-loaded=true]")));
                 Type(".schedule-name", name);
                 Click(".schedule-group option[value='" + _site.Server.Scalar("SELECT schedule_id FROM zschedulegroups WHERE groupname = @name", new SqlParameter("@name", group)) + "']");

@@ -575,9 +575,7 @@ Selrifen.Wizard = {
 // ---- schedules: the e-mail schedule dialog and Scheduled Report Management's toolbar ----
 
 /** An action as the server serializes it (URL-encoded XML): its Action element. */
-Selrifen.ParseAction = function (action) {
-    return $($.parseXML(decodeURIComponent(String(action).replace(/\+/g, ' ')))).find('Action').first();
-};
+Selrifen.ParseAction = function (action) { return $($.parseXML(Selrifen.DecodeAction(action))).find('Action').first(); };
 
 Selrifen.Schedules = {
     /**
@@ -617,7 +615,7 @@ Selrifen.Schedules = {
      */
     Dialog: {
         OpenForReport: function () {
-            var shown = JSON.parse($('[id$=_CurrentSavedReport]').last().text() || '{}');
+            var shown = Selrifen.ShownReport($('[id$=_CurrentSavedReport]')[0]);
             Selrifen.Call('GetSavedReportByGuid', { savedReportGuid: shown.savedreport_guid }).then(function (report) {
                 Selrifen.Schedules.Dialog.Show({ ReportCommandObjectId: report.commandobject_id, SavedReportGuid: report.savedreport_guid,
                     DerivedReportGuid: report.reportderivedtype_guid, EmailingScheduleName: report.savedreport_name, FileTypes: 'csv' });
