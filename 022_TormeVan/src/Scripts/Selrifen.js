@@ -76,30 +76,62 @@ Selrifen.Apps.TopRightMenuContainer = {
         '<licenses-modal ref="selrifenManageLicensesModal"></licenses-modal></div>'
 };
 
-/** A dashboard: the user's default customized dashboard, each tile its saved report's chart (Highcharts options). */
+/**
+ * A dashboard: the user's default customized dashboard, each tile its saved report's chart (Highcharts options).
+ * Customize lists its tiles, each to be removed, and the saved reports it may add as tiles (those its report types
+ * offer); Save stores the tiles (SetDashboardCustomization) and the dashboard is drawn again.
+ */
 Selrifen.Apps.NewDashboardContainer = {
-    data: function () { return { dashboard: null }; },
-    mounted: function () {
-        var vm = this;
-        Selrifen.Call('GetAllDashboardsCustomizationWithDefaultDefinition').then(function (list) {
-            var id = list.IdDashboardDefault || (list.Dashboards[0] || {}).DashboardSettingsId;
-            return id ? Selrifen.Call('GetDashboardCustomizationDTO', { id: id }) : null;
-        }).then(function (dashboard) {
-            vm.dashboard = dashboard;
-            vm.$nextTick(function () {
-                $.each(dashboard ? dashboard.Reports : [], function (i, tile) {
-                    Selrifen.Call('GetDashboardCustomizationReportData', { savedReportId: tile.SavedreportId, allowCache: true, zones: [], idEmailBloc: 0 })
-                        .then(function (options) {
-                            var chart = new Function('return ' + options)(), element = vm.$el.querySelector('[data-tile="' + tile.TileNum + '"]');
-                            if (chart.success === false) $(element).text(chart.message);
-                            else Highcharts.chart(element, chart);
-                        });
+    data: function () { return { dashboard: null, reportTypes: null, added: '' }; },
+    mounted: function () { this.load(); },
+    methods: {
+        load: function () {
+            var vm = this;
+            Selrifen.Call('GetAllDashboardsCustomizationWithDefaultDefinition').then(function (list) {
+                var id = list.IdDashboardDefault || (list.Dashboards[0] || {}).DashboardSettingsId;
+                return id ? Selrifen.Call('GetDashboardCustomizationDTO', { id: id }) : null;
+            }).then(function (dashboard) {
+                vm.dashboard = dashboard;
+                vm.$nextTick(function () {
+                    $.each(dashboard ? dashboard.Reports : [], function (i, tile) {
+                        Selrifen.Call('GetDashboardCustomizationReportData', { savedReportId: tile.SavedreportId, allowCache: true, zones: [], idEmailBloc: 0 })
+                            .then(function (options) {
+                                var chart = new Function('return ' + options)(), element = vm.$el.querySelector('[data-tile="' + tile.TileNum + '"]');
+                                if (chart.success === false) $(element).text(chart.message);
+                                else Highcharts.chart(element, chart);
+                            });
+                    });
                 });
             });
-        });
+        },
+        customize: function () {
+            var vm = this;
+            Selrifen.Call('GetDashboardCustomizationsReportTypesWithSavedReportsRelated', { idDashboard: vm.dashboard.Dashboard.DashboardSettingsId })
+                .then(function (types) { vm.reportTypes = types; });
+        },
+        addTile: function () {
+            var vm = this;
+            $.each(vm.reportTypes, function (i, type) {
+                $.each(type.SavedReports, function (j, saved) {
+                    if (saved.SavedReportId === +vm.added)
+                        vm.dashboard.Reports.push({ SavedreportId: saved.SavedReportId, Name: saved.SavedReportName, TileControl: 0, IsStorageReport: type.IsStorageReport });
+                });
+            });
+        },
+        save: function () {
+            var vm = this;
+            $.each(vm.dashboard.Reports, function (i, tile) { tile.TileNum = i + 1; });
+            Selrifen.Call('SetDashboardCustomization', { dashboardDTO: vm.dashboard }).then(function () { vm.reportTypes = null; vm.load(); });
+        }
     },
     template: '<div v-if="dashboard" class="selrifen-dashboard"><h2>{{ dashboard.Dashboard.DashboardName }}</h2>' +
-        '<div v-for="tile in dashboard.Reports" class="tile"><h3>{{ tile.Name }}</h3><div :data-tile="tile.TileNum"></div></div></div>'
+        '<button type="button" class="customize-dashboard" v-if="!reportTypes" @click="customize">Customize</button>' +
+        '<div v-if="reportTypes" class="dashboard-customization"><ul><li v-for="(tile, i) in dashboard.Reports" :data-tile-name="tile.Name">{{ tile.Name }} ' +
+        '<button type="button" class="remove-tile" @click="dashboard.Reports.splice(i, 1)">Remove</button></li></ul>' +
+        '<select v-model="added" class="tile-report"><optgroup v-for="type in reportTypes" :label="type.ReportName">' +
+        '<option v-for="saved in type.SavedReports" :value="saved.SavedReportId">{{ saved.SavedReportName }}</option></optgroup></select> ' +
+        '<button type="button" class="add-tile" @click="addTile">Add tile</button> <button type="button" class="save-dashboard" @click="save">Save</button></div>' +
+        '<div v-for="tile in (reportTypes ? [] : dashboard.Reports)" class="tile"><h3>{{ tile.Name }}</h3><div :data-tile="tile.TileNum"></div></div></div>'
 };
 
 Selrifen.Apps.FavoritesStarDiv = {
@@ -116,6 +148,82 @@ Selrifen.Apps.FavoritesStarDiv = {
         }
     },
     template: '<a v-if="id" href="#" class="favorite" @click.prevent="toggle">{{ favorite ? "\u2605" : "\u2606" }}</a>'
+};
+
+/**
+ * Global Settings in the new design (ProductRegistration's NewGeneralSettingsContainer): the e-mail settings (a test
+ * message sent with them as typed) and the report settings, each read and saved through its web methods.
+ */
+Selrifen.Apps.NewGeneralSettingsContainer = {
+    data: function () {
+        return {
+            email: null, report: null, emailStatus: '', reportStatus: '',
+            emailFields: [['Server', 'SMTP server'], ['Port', 'Port', 'number'], ['SendAnon', 'Send anonymously', 'checkbox'],
+                ['AccountName', 'Account name'], ['Password', 'Password', 'password'], ['SenderEmail', 'Sender e-mail'], ['SenderName', 'Sender name'],
+                ['RequireSSL', 'Require SSL', 'checkbox'], ['UseStartTLS', 'Use STARTTLS', 'checkbox'], ['UseReportUrl', 'Link to the report', 'checkbox'],
+                ['ReportUrl', 'Report URL'], ['TestEmailRecipient', 'Test e-mail recipient']]
+        };
+    },
+    mounted: function () {
+        var vm = this;
+        Selrifen.Call('GetEmailGeneralSettings').then(function (settings) { vm.email = settings; });
+        Selrifen.Call('GetReportGeneralSettings').then(function (settings) { vm.report = settings; });
+    },
+    methods: {
+        saveEmail: function () {
+            var vm = this;
+            Selrifen.Call('SaveEmailGeneralSettings', { settings: vm.email }).then(function () { vm.emailStatus = 'Saved.'; });
+        },
+        testEmail: function () {
+            var vm = this;
+            Selrifen.Call('SendTestEmailMessage', { settings: vm.email }).then(function (result) { vm.emailStatus = result.Message; });
+        },
+        saveReport: function () {
+            var vm = this;
+            Selrifen.Call('SaveReportGeneralSettings', { settings: vm.report }).then(function () { vm.reportStatus = 'Saved.'; });
+        }
+    },
+    template: '<div class="general-settings">' +
+        '<fieldset v-if="email" class="email-settings"><legend>E-mail</legend>' +
+        '<label v-for="field in emailFields" style="display:block">{{ field[1] }} <input :type="field[2] || \'text\'" :name="field[0]" v-model="email[field[0]]" /></label>' +
+        '<button type="button" class="save-email" @click="saveEmail">Save</button> <button type="button" class="test-email" @click="testEmail">Send test e-mail</button>' +
+        '<p class="status">{{ emailStatus }}</p></fieldset>' +
+        '<fieldset v-if="report" class="report-settings"><legend>Reports</legend>' +
+        '<label style="display:block">Time zone <select name="TimeZoneId" v-model="report.TimeZoneId"><option v-for="zone in report.TimeZones" :value="zone.Id">{{ zone.Name }}</option></select></label>' +
+        '<label style="display:block">Backup day starts <select name="BackupDayIndex" v-model="report.BackupDayIndex"><option v-for="(day, i) in report.BackupDayNames" :value="i">{{ day }}</option></select></label>' +
+        '<label style="display:block">Inactive after (days) <input type="number" name="InactiveDays" v-model="report.InactiveDays" /></label>' +
+        '<label style="display:block">Zone enforcement <select name="ZoneEnforcementLevel" v-model="report.ZoneEnforcementLevel"><option v-for="level in report.ZoneEnforcementLevels" :value="level">{{ level }}</option></select></label>' +
+        '<label style="display:block">Date format <select name="DateFormat" v-model="report.DateFormat"><option v-for="format in report.DateFormats" :value="format">{{ format }}</option></select></label>' +
+        '<label style="display:block">Zone by time zone <input type="checkbox" name="TimeZoneAutoZoningEnabled" v-model="report.TimeZoneAutoZoningEnabled" /></label>' +
+        '<label style="display:block">Load reports at once <input type="checkbox" name="AutoLoadReportEnabled" v-model="report.AutoLoadReportEnabled" /></label>' +
+        '<label style="display:block">Reporting view <input name="CustomView" v-model="report.CustomView" /></label>' +
+        '<label style="display:block">New look in e-mails and exports <input type="checkbox" name="UseNewLookInEmailAndExports" v-model="report.UseNewLookInEmailAndExports" /></label>' +
+        '<button type="button" class="save-report" @click="saveReport">Save</button><p class="status">{{ reportStatus }}</p></fieldset></div>'
+};
+
+/** Tag management (ProductRegistration's TagAdminContainer, the view TagAdmin): the tag keys; one typed in is added, those ticked deleted. */
+Selrifen.Apps.TagAdminContainer = {
+    data: function () { return { tags: [], key: '', chosen: [] }; },
+    mounted: function () { this.load(); },
+    methods: {
+        load: function () {
+            var vm = this;
+            Selrifen.Call('GetAdminTagReport').then(function (report) { vm.tags = report.tagKeys; vm.chosen = []; });
+        },
+        add: function () {
+            var vm = this;
+            Selrifen.Call('AddManualTag', { tag: { TagKey: vm.key } }).then(function () { vm.key = ''; vm.load(); });
+        },
+        remove: function () {
+            var vm = this;
+            Selrifen.Call('DeleteTags', { tagsToDelete: vm.chosen }).then(function () { vm.load(); });
+        }
+    },
+    template: '<div class="tag-admin"><table class="tags"><tr><th></th><th>Tag</th><th>Zone type</th><th>Source</th></tr>' +
+        '<tr v-for="tag in tags" :data-tag="tag.TagKey"><td><input type="checkbox" :value="tag.TagKeyID" v-model="chosen" /></td>' +
+        '<td>{{ tag.TagKey }}</td><td>{{ tag.ZoneType_Name }}</td><td>{{ tag.Source }}</td></tr></table>' +
+        '<input v-model="key" class="tag-key" placeholder="Tag key" /> <button type="button" class="add-tag" @click="add">Add</button> ' +
+        '<button type="button" class="delete-tags" :disabled="!chosen.length" @click="remove">Delete</button></div>'
 };
 
 // ---- the main page: views, history and actions ----

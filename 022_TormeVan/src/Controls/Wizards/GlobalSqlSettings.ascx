@@ -11,7 +11,7 @@
 <asp:Literal ID="Literal5" runat="server" />
 <asp:TextBox ID="txtSQLlogin" runat="server" />
 <asp:Literal ID="Literal6" runat="server" />
-<asp:TextBox ID="txtSQLPassword" runat="server" />
+<asp:TextBox ID="txtSQLPassword" runat="server" TextMode="Password" />
 <asp:Literal ID="Literal7" runat="server" />
 <asp:TextBox ID="txtSQLTimeout" runat="server" />
 <asp:Label ID="lblSQLTimeoutError" runat="server" />
@@ -21,7 +21,9 @@
 <asp:Label ID="lbUpdatesTitle" runat="server" />
 <asp:Label ID="lblAppServerName" runat="server" />
 <asp:TextBox ID="txtLogPath" runat="server" />
-<asp:DropDownList ID="ddlLogLevel" runat="server" />
+<asp:DropDownList ID="ddlLogLevel" runat="server">
+    <asp:ListItem Value="OFF" /><asp:ListItem Value="INFO" /><asp:ListItem Value="DEBUG" /><asp:ListItem Value="WARN" /><asp:ListItem Value="ERROR" />
+</asp:DropDownList>
 <asp:TextBox ID="txtPackagePath" runat="server" />
 <tv:SpinEditControl ID="txtPackageRetention" runat="server" />
 <asp:Label ID="lblError" runat="server" />
