@@ -483,7 +483,7 @@ CREATE PROCEDURE UmpSelectReportDerivedTypesByDashboardName(IN p_dashboard_name 
 BEGIN
   SELECT d.reportderivedtype_id, d.reportderivedtype_guid, d.reportdisplaytype, d.reportbasetype_id, d.reportinterface,
          d.reportinterface_metadata_xml, d.shared_metadata_xml, d.fullview_metadata_xml, d.dashview_metadata_xml, d.relations_metadata_xml,
-         d.reportcacheinterface, IFNULL(d.shared_metadata_xml LIKE '%CriteriaName="Zones"%', 0) AS hasZoneCriteria,
+         d.reportcacheinterface, tsql_bit(IFNULL(d.shared_metadata_xml LIKE '%CriteriaName="Zones"%', 0)) AS hasZoneCriteria,
          d.isstoragereport AS isStorageReport
   FROM zrfx_dashboardreporttype t JOIN zrfx_reportderivedtype d ON d.reportderivedtype_id = t.reportderivedtype_id
   WHERE t.dashboard_name = p_dashboard_name

@@ -78,20 +78,22 @@ Selrifen.Apps.TopRightMenuContainer = {
 
 /**
  * A dashboard: the user's default customized dashboard, each tile its saved report's chart (Highcharts options).
- * Customize lists its tiles, each to be removed, and the saved reports it may add as tiles (those its report types
- * offer); Save stores the tiles (SetDashboardCustomization) and the dashboard is drawn again.
+ * Customize (once the dashboard is read) lists its tiles, each to be removed, and the saved reports it may add as tiles
+ * (those its report types offer); Save stores the tiles (SetDashboardCustomization) and the dashboard is read and drawn again.
  */
 Selrifen.Apps.NewDashboardContainer = {
-    data: function () { return { dashboard: null, reportTypes: null, added: '' }; },
+    data: function () { return { dashboard: null, loading: false, reportTypes: null, added: '' }; },
     mounted: function () { this.load(); },
     methods: {
         load: function () {
             var vm = this;
+            vm.loading = true;
             Selrifen.Call('GetAllDashboardsCustomizationWithDefaultDefinition').then(function (list) {
                 var id = list.IdDashboardDefault || (list.Dashboards[0] || {}).DashboardSettingsId;
                 return id ? Selrifen.Call('GetDashboardCustomizationDTO', { id: id }) : null;
             }).then(function (dashboard) {
                 vm.dashboard = dashboard;
+                vm.loading = false;
                 vm.$nextTick(function () {
                     $.each(dashboard ? dashboard.Reports : [], function (i, tile) {
                         Selrifen.Call('GetDashboardCustomizationReportData', { savedReportId: tile.SavedreportId, allowCache: true, zones: [], idEmailBloc: 0 })
@@ -125,7 +127,7 @@ Selrifen.Apps.NewDashboardContainer = {
         }
     },
     template: '<div v-if="dashboard" class="selrifen-dashboard"><h2>{{ dashboard.Dashboard.DashboardName }}</h2>' +
-        '<button type="button" class="customize-dashboard" v-if="!reportTypes" @click="customize">Customize</button>' +
+        '<button type="button" class="customize-dashboard" v-if="!reportTypes && !loading" @click="customize">Customize</button>' +
         '<div v-if="reportTypes" class="dashboard-customization"><ul><li v-for="(tile, i) in dashboard.Reports" :data-tile-name="tile.Name">{{ tile.Name }} ' +
         '<button type="button" class="remove-tile" @click="dashboard.Reports.splice(i, 1)">Remove</button></li></ul>' +
         '<select v-model="added" class="tile-report"><optgroup v-for="type in reportTypes" :label="type.ReportName">' +

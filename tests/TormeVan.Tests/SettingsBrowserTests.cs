@@ -1,0 +1,148 @@
+using System;
+using System.Data.SqlClient;
+using System.Linq;
+using AppServer.Tests;
+using OpenQA.Selenium;
+using OpenQA.Selenium.Chrome;
+using OpenQA.Selenium.Support.UI;
+using Xunit;
+
+namespace TormeVan.Tests
+{
+    /// <summary>
+    /// Global Settings, tags and the dashboard's tiles in a browser (headless Chromium), as an administrator works them:
+    /// the new design's settings (e-mail, reports), the Global Settings wizard's log level, the tag management view and
+    /// the dashboard's Customize.
+    /// </summary>
+    [Collection("TormeVanSite")]
+    public sealed class SettingsBrowserTests : IDisposable
+    {
+        private readonly SiteFixture _site;
+        private readonly ChromeDriver _browser;
+        private readonly WebDriverWait _wait;
+
+        public SettingsBrowserTests(SiteFixture site)
+        {
+            _site = site;
+            var options = new ChromeOptions { BinaryLocation = "/usr/bin/chromium" };
+            options.AddArguments("--headless", "--no-sandbox", "--disable-gpu", "--disable-quic", "--no-first-run", "--disable-background-networking",
+                "--disable-component-update", "--disable-sync", "--window-size=1280,1000",
+                "--user-data-dir=" + System.IO.Path.Combine(System.IO.Path.GetTempPath(), "tormevan-browser-" + Guid.NewGuid().ToString("N")));
+            var service = ChromeDriverService.CreateDefaultService("/usr/bin", "chromedriver");
+            service.HideCommandPromptWindow = true;
+            _browser = new ChromeDriver(service, options, TimeSpan.FromMinutes(5));
+            _wait = new WebDriverWait(_browser, TimeSpan.FromMinutes(3));
+            _wait.IgnoreExceptionTypes(typeof(StaleElementReferenceException), typeof(NoSuchElementException));
+        }
+
+        public void Dispose() => _browser.Quit();
+
+        [Fact]
+        public void GlobalSettingsLogLevelTagsAndDashboardTiles()
+        {
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+            // The data: a saved report of the chart a dashboard offers for its tiles (194_web_ui_tags_tiles.sql).
+            _site.Server.Execute("INSERT INTO zcommandobject (commandobjecttype_id) VALUES (2)");
+            _site.Server.Execute("INSERT INTO zrfx_savedreport (commandobject_id, reportderivedtype_id, savedreport_name, savedreport_guid, savedreport_xml) " +
+                "SELECT MAX(c.commandobject_id), d.reportderivedtype_id, @name, UUID(), '' FROM zcommandobject c, zrfx_reportderivedtype d " +
+                "WHERE d.reportderivedtype_guid = '7e2c4b90-1f3a-4d6e-8a5b-c9d0e1f2a3b4' GROUP BY d.reportderivedtype_id", new SqlParameter("@name", "Zone chart " + tag));
+            bool vueDashboard = _site.Server.Scalar("SELECT paramvalue FROM zparams WHERE paramname = 'DashboardNewVue' AND hostnode_id IS NULL") == null;
+            if (vueDashboard) _site.Server.Execute("INSERT INTO zparams (paramname, paramvalue) VALUES ('DashboardNewVue', 'TRUE')");
+            string level = _site.Server.AsAdmin(c => c.GetAppServerLogLevel());
+            try
+            {
+                SignIn();
+
+                // Global Settings from the menu: the e-mail and report settings; a change to each is saved.
+                _wait.Until(b => b.FindElements(By.CssSelector("[data-id=LeftNavContainer] a")).FirstOrDefault(a => a.Text == "Global Settings")).Click();
+                IWebElement sender = _wait.Until(b => b.FindElement(By.CssSelector(".email-settings [name=SenderName]")));
+                Assert.Equal(Param("EmailServer") ?? "", _browser.FindElement(By.CssSelector(".email-settings [name=Server]")).GetAttribute("value"));
+                sender.Clear();
+                sender.SendKeys("Backups " + tag);
+                _browser.FindElement(By.CssSelector(".save-email")).Click();
+                _wait.Until(b => Param("EmailFromName") == "Backups " + tag);
+                Choose(_browser.FindElement(By.CssSelector(".report-settings [name=DateFormat]")), "DD/MM");
+                _browser.FindElement(By.CssSelector(".save-report")).Click();
+                _wait.Until(b => Param("DateFormat") == "dd/MM");
+
+                // Tags (licensed, so off the menu: opened by its action, as a toolbar button does): a tag typed in is listed
+                // and stored; ticked and deleted, it is gone.
+                OpenAction("<Action Name=\"AdminTags\" Title=\"Tags\" Command=\"ShowView\" ViewName=\"TagAdmin\" Group=\"\" />");
+                _wait.Until(b => b.FindElement(By.CssSelector(".tag-admin .tag-key"))).SendKeys("Owner " + tag);
+                _browser.FindElement(By.CssSelector(".tag-admin .add-tag")).Click();
+                _wait.Until(b => b.FindElement(By.CssSelector(".tag-admin [data-tag='Owner " + tag + "'] input"))).Click();
+                Assert.Equal(1, Tags(tag));
+                _browser.FindElement(By.CssSelector(".tag-admin .delete-tags")).Click();
+                _wait.Until(b => !b.FindElements(By.CssSelector(".tag-admin [data-tag='Owner " + tag + "']")).Any());
+                Assert.Equal(0, Tags(tag));
+
+                // The dashboard (licensed: opened by its action): Customize adds the saved report as a tile, which the
+                // dashboard then shows; customized again, the tile removed, it shows none.
+                OpenAction(SiteWindow.DashboardAction);
+                _wait.Until(b => b.FindElement(By.CssSelector(".selrifen-dashboard .customize-dashboard"))).Click();
+                Choose(_wait.Until(b => b.FindElement(By.CssSelector(".dashboard-customization .tile-report"))), "Zone chart " + tag);
+                _browser.FindElement(By.CssSelector(".dashboard-customization .add-tile")).Click();
+                _browser.FindElement(By.CssSelector(".dashboard-customization .save-dashboard")).Click();
+                _wait.Until(b => b.FindElements(By.CssSelector(".selrifen-dashboard .tile h3")).Any(h => h.Text == "Zone chart " + tag));
+                _wait.Until(b => Tiles(tag) == 1);
+                _wait.Until(b => b.FindElement(By.CssSelector(".selrifen-dashboard .customize-dashboard"))).Click();
+                _wait.Until(b => b.FindElement(By.CssSelector(".dashboard-customization [data-tile-name='Zone chart " + tag + "'] .remove-tile"))).Click();
+                _browser.FindElement(By.CssSelector(".dashboard-customization .save-dashboard")).Click();
+                _wait.Until(b => Tiles(tag) == 0);
+                // Customize shows once the dashboard is read again.
+                _wait.Until(b => b.FindElements(By.CssSelector(".selrifen-dashboard .customize-dashboard")).Any());
+                Assert.DoesNotContain(_browser.FindElements(By.CssSelector(".selrifen-dashboard .tile h3")), h => h.Text == "Zone chart " + tag);
+
+                // Global Settings again from the menu: its toolbar's Edit opens the wizard, whose SQL step shows the server's log
+                // level among its levels and the password masked; Finish sets the level chosen in the server's AppServerLogger.config.
+                _browser.FindElements(By.CssSelector("[data-id=LeftNavContainer] a")).First(a => a.Text == "Global Settings").Click();
+                _wait.Until(b => b.FindElements(By.CssSelector("a[data-action=EditGeneralSettings]")).FirstOrDefault(a => a.Displayed)).Click();
+                _browser.SwitchTo().Frame(_wait.Until(b => b.FindElements(By.CssSelector("#SelrifenPopup iframe")).FirstOrDefault(f => f.Displayed)));
+                IWebElement levels = _wait.Until(b => b.FindElement(By.CssSelector("[id$=_ddlLogLevel]")));
+                Assert.Equal(level, levels.GetAttribute("value"));
+                Assert.Equal("password", _browser.FindElement(By.CssSelector("[id$=_txtSQLPassword]")).GetAttribute("type"));
+                string other = level == "DEBUG" ? "WARN" : "DEBUG";
+                Choose(levels, other);
+                _browser.SwitchTo().DefaultContent();
+                _browser.FindElement(By.CssSelector("#SelrifenPopup [data-button=wibtnFinish]")).Click();
+                _wait.Until(b => !b.FindElement(By.Id("SelrifenPopup")).Displayed);
+                Assert.Equal(other, _site.Server.AsAdmin(c => c.GetAppServerLogLevel()));
+            }
+            finally
+            {
+                if (vueDashboard) _site.Server.Execute("DELETE FROM zparams WHERE paramname = 'DashboardNewVue' AND hostnode_id IS NULL");
+                _site.Server.AsAdmin(c => c.SetAppServerLogLevel(level));
+            }
+        }
+
+        private string Param(string name) =>
+            (string)_site.Server.Scalar("SELECT paramvalue FROM zparams WHERE paramname = @name AND hostnode_id IS NULL", new SqlParameter("@name", name));
+
+        private int Tags(string tag) =>
+            Convert.ToInt32(_site.Server.Scalar("SELECT COUNT(*) FROM tag WHERE tag_key = @key", new SqlParameter("@key", "Owner " + tag)));
+
+        /// <summary>The dashboards' tiles of the test's saved report.</summary>
+        private int Tiles(string tag) =>
+            Convert.ToInt32(_site.Server.Scalar("SELECT COUNT(*) FROM zdashboardsettingsreport t JOIN zrfx_savedreport r ON r.savedreport_id = t.savedreport_id WHERE r.savedreport_name = @name",
+                new SqlParameter("@name", "Zone chart " + tag)));
+
+        /// <summary>A list's choice by its text, clicked as a user picks it.</summary>
+        private static void Choose(IWebElement list, string text)
+        {
+            list.Click();
+            list.FindElements(By.TagName("option")).First(o => o.Text == text).Click();
+        }
+
+        private void SignIn()
+        {
+            _browser.Navigate().GoToUrl(new Uri(_site.Address, "Login.aspx"));
+            _browser.FindElement(By.Id("TxtUser")).SendKeys(AppServerFixture.AdminName);
+            _browser.FindElement(By.Id("TxtPassword")).SendKeys(SiteFixture.Password);
+            _browser.FindElement(By.Id("BtnLogin")).Click();
+        }
+
+        /// <summary>Opens an action on the main page as the client script's toolbar buttons do (ToolbarButtonClick).</summary>
+        private void OpenAction(string action) =>
+            ((IJavaScriptExecutor)_browser).ExecuteScript("ToolbarButtonClick('', '', arguments[0], null, 'False', 'False');", Uri.EscapeDataString(action));
+    }
+}
