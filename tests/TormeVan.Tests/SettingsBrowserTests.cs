@@ -46,6 +46,12 @@ namespace TormeVan.Tests
             _site.Server.Execute("INSERT INTO zrfx_savedreport (commandobject_id, reportderivedtype_id, savedreport_name, savedreport_guid, savedreport_xml) " +
                 "SELECT MAX(c.commandobject_id), d.reportderivedtype_id, @name, UUID(), '' FROM zcommandobject c, zrfx_reportderivedtype d " +
                 "WHERE d.reportderivedtype_guid = '7e2c4b90-1f3a-4d6e-8a5b-c9d0e1f2a3b4' GROUP BY d.reportderivedtype_id", new SqlParameter("@name", "Zone chart " + tag));
+            // A dashboard of the user's own, the default shown (the tile report types a dashboard offers are cached by dashboard).
+            _site.Server.Execute("INSERT INTO zdashboardsettings (dashboardname, user_id_owner, type_dashboard) SELECT @name, user_id, 'NORMAL' FROM zwebusers WHERE sid = @sid",
+                new SqlParameter("@name", "Tiles " + tag), new SqlParameter("@sid", AppServerFixture.AdminSid));
+            _site.Server.Execute("DELETE FROM zdashboarddefault WHERE user_id = (SELECT user_id FROM zwebusers WHERE sid = @sid)", new SqlParameter("@sid", AppServerFixture.AdminSid));
+            _site.Server.Execute("INSERT INTO zdashboarddefault (dashboardsettings_id, user_id) SELECT d.dashboardsettings_id, u.user_id FROM zdashboardsettings d JOIN zwebusers u ON u.sid = @sid WHERE d.dashboardname = @name",
+                new SqlParameter("@name", "Tiles " + tag), new SqlParameter("@sid", AppServerFixture.AdminSid));
             bool vueDashboard = _site.Server.Scalar("SELECT paramvalue FROM zparams WHERE paramname = 'DashboardNewVue' AND hostnode_id IS NULL") == null;
             if (vueDashboard) _site.Server.Execute("INSERT INTO zparams (paramname, paramvalue) VALUES ('DashboardNewVue', 'TRUE')");
             string level = _site.Server.AsAdmin(c => c.GetAppServerLogLevel());

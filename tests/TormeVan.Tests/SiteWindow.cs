@@ -127,7 +127,8 @@ namespace TormeVan.Tests
 
         private static string Attribute(string tag, string name)
         {
-            Match match = Regex.Match(tag, "\\s" + name + "=\"([^\"]*)\"");
+            // Attribute names are case-insensitive, as a browser reads them (a password box's mask is rendered as Value).
+            Match match = Regex.Match(tag, "\\s" + name + "=\"([^\"]*)\"", RegexOptions.IgnoreCase);
             return match.Success ? WebUtility.HtmlDecode(match.Groups[1].Value) : null;
         }
 
