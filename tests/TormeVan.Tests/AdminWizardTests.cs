@@ -108,7 +108,7 @@ namespace TormeVan.Tests
 
             // The criteria lists' choices as their selectors leave them in each list's buffer (JSON).
             var json = new JavaScriptSerializer();
-            string add = Action("AddRule", "ShowWizard", "AddRuleWizard", "Add");
+            string add = Action("RuleAdd", "Add", "AddRuleWizard", "Add");
             Assert.Null(window.Open(add).Error);
             AssertSaved(window.FinishWizard(add, "", new Dictionary<string, string>
             {

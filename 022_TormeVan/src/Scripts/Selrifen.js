@@ -137,8 +137,19 @@ Selrifen.Actions = {
         else Selrifen.Actions.lastView = field.val();
     },
 
-    /** Opens an action (serialized, URL-encoded) on the main page, with the selected rows (Rows XML) as its params. */
+    /**
+     * Opens an action (serialized, URL-encoded) on the main page, with the selected rows (Rows XML) as its params; after
+     * the open pop-up's frame's own postback, when one is under way (a criteria button's step posting its values).
+     */
     Open: function (action, rows) {
+        var frame = $('#SelrifenPopup:visible iframe')[0], manager = frame && frame.contentWindow && frame.contentWindow.Sys &&
+            frame.contentWindow.Sys.WebForms && frame.contentWindow.Sys.WebForms.PageRequestManager.getInstance();
+        if (manager && manager.get_isInAsyncPostBack()) {
+            var then = function () { manager.remove_endRequest(then); Selrifen.Actions.Open(action, rows); };
+            return manager.add_endRequest(then);
+        }
+        // An action already being opened isn't posted again (a second postback would abort the first).
+        if (Sys.WebForms.PageRequestManager.getInstance().get_isInAsyncPostBack() && $('[id$=_hdnAction]').val() === action) return;
         $('[id$=_hdnAction]').val(action);
         $('[id$=_hdnId]').val(encodeURIComponent(rows || ''));
         __doPostBack($('[id$=_hdnAction]').attr('name'), '');
@@ -164,31 +175,48 @@ Selrifen.Popup = {
     Open: function (action, rows) {
         var popup = $('#SelrifenPopup');
         if (!popup.length) {
-            popup = $('<div id="SelrifenPopup" class="selrifen-popup"><div class="wizard-buttons"></div><button type="button" class="close-popup">Close</button></div>').appendTo('body')
+            popup = $('<div id="SelrifenPopup" class="selrifen-popup"><ul class="wizard-steps"></ul><div class="wizard-buttons"></div><button type="button" class="close-popup">Close</button></div>').appendTo('body')
                 .css({ position: 'fixed', top: '5%', left: '10%', width: '80%', background: '#fff', border: '1px solid #888', zIndex: 1000 });
             popup.prepend($('[id$=_ifPopup]').css({ width: '100%', height: '480px', border: 0 }).show());
-            popup.find('.close-popup').on('click', Selrifen.Popup.Close);
+            popup.find('.close-popup').on('click', Selrifen.Popup.CloseWizard);
             $.each(Selrifen.NavigationButtons.names, function (i, name) {
                 $('<button type="button">').text(name.replace('wibtn', '')).attr('data-button', name)
                     .on('click', function () { Selrifen.NavigationButtons.Press(name); }).appendTo(popup.find('.wizard-buttons'));
             });
         }
+        popup.find('.wizard-steps').empty();
         popup.find('iframe').attr('src', 'FramePage.aspx?action=' + encodeURIComponent(action) + '&params=' + encodeURIComponent(rows || '') +
             '&reference=&windowGuid=' + $.xhrPool.windowGuid);
         popup.show();
     },
     Close: function () { $('#SelrifenPopup').hide().find('iframe').attr('src', 'about:blank'); },
+    /** The pop-up's Close: a wizard is cancelled (its Cancel drops what it holds, then closes it), anything else closes. */
+    CloseWizard: function () {
+        var frame = $('#SelrifenPopup iframe')[0].contentWindow.$;
+        if (frame && frame('[id$=_wibtnCancel]').length) Selrifen.NavigationButtons.Press('wibtnCancel');
+        else Selrifen.Popup.Close();
+    },
     /** After each answer of the frame: the pop-up shows the buttons its wizard has. */
     Refresh: function () {
         var frame = $('#SelrifenPopup iframe')[0].contentWindow.$;
         $('#SelrifenPopup [data-button]').each(function () { $(this).toggle(!!frame && frame('[id$=_' + $(this).attr('data-button') + ']').length > 0); });
+        // The wizard's steps (the frame's hdnSteps, shown when hdnStepsVisible), each a link to its step (GoToStep).
+        $('#SelrifenPopup .wizard-steps').html(frame && frame('#hdnStepsVisible').val() === 'true' ? frame('#hdnSteps').val() : '')
+            .find('a').on('click', function (e) { e.preventDefault(); });
     }
 };
 
-/** The wizard closed; with updateView its window's view is shown again. */
+/** A wizard's step link in the pop-up: the frame's wizard goes to that step (its hdnGotoStep, then its wibtnGotoStep). */
+function GoToStep(index) {
+    var frame = $('#SelrifenPopup iframe')[0].contentWindow.$;
+    frame('[id$=_hdnGotoStep]').val(index);
+    frame('[id$=_wibtnGotoStep]').click();
+}
+
+/** The wizard closed; with updateView, or when the window holds only the wizard's place (it took the view's), its window's view is shown again. */
 function ClosePopupDialog(updateView) {
     Selrifen.Popup.Close();
-    if (String(updateView).split(',')[0] === 'true') ClosePopupDialogAndResetView('');
+    if (String(updateView).split(',')[0] === 'true' || $('[id$=_updatePanel] [id$=_wibtnFinish]').length) ClosePopupDialogAndResetView('');
 }
 
 /** The wizard saved: the view it was opened from is shown again. */
@@ -246,11 +274,13 @@ Selrifen.MasterDetailJqGrid = {
         var grid = Selrifen.MasterDetailJqGrid.grids[reportGuid] = { table: table, cacheGuid: (options && options.cacheGuid) || Selrifen.NewGuid() };
         var request = function (page, rows) {
             return { windowGuid: $.xhrPool.windowGuid, reportGuid: reportGuid, instanceID: 'MasterTable', cacheGuid: grid.cacheGuid, page: page, rows: rows };
-        }, settings;
+        }, settings, inPage = function () { return $.contains(document.documentElement, table[0]); };
+        // Its rows are read only while the grid is in the page (see loadComplete).
         Selrifen.MasterDetailJqGrid.Run(reportGuid).then(function (report) {
             settings = $($.parseXML(report.SharedMetadataXml || '<x/>')).find('ColumnsSettings > Column');
-            return Selrifen.Call('GetReportData', request(1, 1));
+            return inPage() ? Selrifen.Call('GetReportData', request(1, 1)) : $.Deferred().promise();
         }).then(function (first) {
+            if (!inPage()) return;
             var names = ((first.UserData.__selectQuery || '').match(/AS \[[^\]]+\]/g) || []).map(function (name) { return name.slice(4, -1); });
             table.jqGrid({
                 url: 'SelrifenUI.asmx/GetReportData', mtype: 'POST', datatype: 'json', rowNum: 50, viewrecords: true, autowidth: true, height: 'auto',
@@ -260,9 +290,10 @@ Selrifen.MasterDetailJqGrid = {
                     root: function (data) { return data.d.Rows; }, page: function (data) { return data.d.Page; },
                     total: function (data) { return data.d.Total; }, records: function (data) { return data.d.Records; }, cell: 'Cell', id: 'Id', repeatitems: true
                 },
-                // A report still being read (status 0) is asked for again.
+                // A report still being read (status 0) is asked for again while its grid is in the page (a view that
+                // took its place, such as a wizard's, doesn't read it: the Rules report's read drops the rule wizards' criteria).
                 loadComplete: function (data) {
-                    if (data && data.d && data.d.UserData.__reportStatus === 0) setTimeout(function () { table.trigger('reloadGrid'); }, 1000);
+                    if (data && data.d && data.d.UserData.__reportStatus === 0) setTimeout(function () { if (inPage()) table.trigger('reloadGrid'); }, 1000);
                 },
                 colModel: (names.length ? names : [' ']).map(function (name) {
                     var column = settings.filter(function () { return $(this).attr('name') === name; });
@@ -460,7 +491,7 @@ Selrifen.Utils = {
         else Selrifen.Call('UserProvidedFeedback', { score: parseInt(score, 10) || 0, feedback: '', delayNextPrompt: false });
     },
     /** A rule's criteria are kept before a criteria button opens its selector (the step's values post with it). */
-    RulesDivClicked: function () { },
+    RulesDivClicked: function () { $('[id$=_btnHiddenCriteriaHolderClicker]').click(); },
     SendCursorToEnd: function (selector) {
         var box = $(selector)[0];
         if (box) { box.focus(); box.setSelectionRange(box.value.length, box.value.length); }
@@ -471,6 +502,6 @@ Selrifen.Utils = {
         $('#' + elementId).val(element.id);
     },
     ScrollToPosition: function (positionId, elementId) {
-        $(function () { $('#' + $('#' + elementId).val()).scrollTop(+$('#' + positionId).val() || 0); });
+        $(function () { var id = $('#' + elementId).val(); if (id) $('#' + id).scrollTop(+$('#' + positionId).val() || 0); });
     }
 };

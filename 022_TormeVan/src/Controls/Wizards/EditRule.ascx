@@ -10,7 +10,7 @@
 <asp:TextBox ID="txtRuleSearchTerm" runat="server" />
 <asp:Label ID="lblRuleSearchTermExceedLimit" runat="server" />
 <asp:HiddenField ID="hfQcsId" runat="server" />
-<asp:HyperLink ID="aRuleCriteriaToggle" runat="server" />
+<asp:HyperLink ID="aRuleCriteriaToggle" runat="server" Text="Criteria" />
 <asp:Button ID="btnHiddenCriteriaHolderClicker" runat="server" OnClick="btnHiddenCriteriaHolderClicker_OnClick" />
 <div id="ruleCriteria" runat="server"><uc:DSCWizardCriteriaHolder ID="CriteriaHolder" runat="server" /></div>
 <asp:Label ID="lbConfiguration" runat="server" />

@@ -366,8 +366,8 @@ namespace TormeVan.Controls.Wizards
                 result = (EDBResult)output["EDBResult"];
                 RuleId = (int) output["ruleID"];
                 // The evaluation order is read back because the server assigns it when the rule is
-                // added.
-                var evaluationOrder = ClientExecutorHolder.Holder.Client.GetRuleById(RuleId).EvaluationOrder;
+                // added (a rule not added has none: its criteria set is rolled back below).
+                var evaluationOrder = result == EDBResult.OK ? ClientExecutorHolder.Holder.Client.GetRuleById(RuleId).EvaluationOrder : 0;
 
                 AddToChanges(auditLogChanges, "dbo.zrulecriteria.rulecriteria_id", "Rule Criteria ID", ruleCriteriaIdOut.ToString(), null);
                 AddToChanges(auditLogChanges, "dbo.zrulecriteria.rulecriteria_xml", "Rule Criteria XML", Utils.FormatAuditLogXml(updatedRuleCriteriaXml), null);
