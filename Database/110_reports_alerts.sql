@@ -357,7 +357,8 @@ RETURN p_role = 'Administrator' OR owner_sid <=> p_user_sid OR access_settings >
 
 -- errorcode: 0 saved (its id in savedreport_id, its command object in commandobject_id), 5 the user has a report of
 -- that name for that report type (and doesn't overwrite it), 3 the report to overwrite isn't the user's, 7 no such
--- report to overwrite.
+-- report to overwrite. A report given by its id (an overwrite save, SavedReportBLL), or with overwrite by its name, is
+-- updated.
 CREATE PROCEDURE UmpSaveReport(IN p_reportderivedtype_id INT, IN p_savedreport_name VARCHAR(255), IN p_savedreport_xml LONGTEXT,
                                IN p_savedreport_guid CHAR(36), IN p_is_hidden BOOLEAN, IN p_access_settings INT, IN p_role VARCHAR(255),
                                IN p_user_sid VARCHAR(255), IN p_is_newtemplate BOOLEAN, IN p_savedreport_description VARCHAR(4000),
@@ -371,7 +372,7 @@ BEGIN
   IF p_overwrite AND IFNULL(p_savedreport_id, 0) = 0 THEN
     SET p_savedreport_id = v_existing;
   END IF;
-  IF p_overwrite AND p_savedreport_id IS NOT NULL AND p_savedreport_id > 0 THEN
+  IF p_savedreport_id > 0 THEN
     IF NOT EXISTS (SELECT 1 FROM zrfx_savedreport WHERE savedreport_id = p_savedreport_id) THEN
       SET errorcode = 7;
     ELSEIF NOT EXISTS (SELECT 1 FROM v_zrfx_savedreport WHERE savedreport_id = p_savedreport_id AND (owner_sid <=> p_user_sid OR p_role = 'Administrator')) THEN

@@ -86,6 +86,9 @@ namespace TormeVan.Controls.Wizards
             _reportDerivedTypeGuid = reportSchema.GUID;
             SetHeader(savedReport.savedreport_name);
             _editReportCriteriaHolder = new EditReportCriteriaHolder(CriteriaControlContainer) { Page = Page, DerivedReport = reportSchema };
+            // In the step, around the container: its criteria controls' naming container (ListWizardGenerator's holder).
+            _editReportCriteriaHolder.Controls.Add(CriteriaControlContainer);
+            Controls.Add(_editReportCriteriaHolder);
             _editReportCriteriaHolder.LoadCriteriaControlsByCriteriaSchema(savedReport.criteria);
             // Set last, so a report whose schema lookup failed leaves _savedReport null and
             // StoreDataToContainer skips the save.
