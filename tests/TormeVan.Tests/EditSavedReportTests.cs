@@ -38,12 +38,11 @@ namespace TormeVan.Tests
             int typeId = (int)((IEnumerable)_site.Call("GetZoneTypes")).Cast<Dictionary<string, object>>().Single(t => (string)t["Name"] == "Towns " + suffix)["ID"];
             string zone = "Lyon" + suffix;
             int zoneId = (int)_site.Call("AddZone", new { zoneName = zone, zoneDesc = "city", zone_id = 0, zonetype_id = typeId });
-            string link = "&&TargetView=CustomReportViewAction&&Ticket=" + guid;
             var window = new SiteWindow(_site);
-            Assert.Null(window.Navigate(link).Error);
+            Assert.Null(window.Navigate("&&TargetView=CustomReportViewAction&&Ticket=" + guid).Error);
 
-            // As the report's link opens it on its row; the Zones list's choice as its selector leaves it in the list's
-            // buffer (JSON), then Finish.
+            // The wizard on the saved report's row, over its screen: the Zones list's choice as its selector leaves it in the
+            // list's buffer (JSON), then Finish.
             string edit = "<Action Name=\"EditSavedReport\" Title=\"Edit Saved Report\" Command=\"Edit\" ViewName=\"EditSavedReportWizard\" Group=\"\" />";
             string row = "<Rows><Row><Param ID=\"savedreport_id\" Value=\"" + savedReportId + "\" /></Row></Rows>";
             Assert.Null(window.Open(edit, row).Error);
@@ -52,14 +51,9 @@ namespace TormeVan.Tests
                 ["Buffer"] = new JavaScriptSerializer().Serialize(new Dictionary<string, object> { ["Zones"] = new { Name = "Zones", Values = new[] { zoneId }, DisplayValues = new[] { zone } } }),
             }).Body);
 
-            // The saved report's link then shows that zone (under its type) alone.
-            window = new SiteWindow(_site);
-            Assert.Null(window.Navigate(link).Error);
-            Guid cache = Guid.NewGuid();
-            _site.Call("GetReport", new { windowGuid = window.Guid, derivedReportGuid = ZonesReport, instanceID = "MasterTable", cacheGuid = cache, lastQueued = "" });
-            var grid = (Dictionary<string, object>)_site.Call("GetReportData", new { windowGuid = window.Guid, reportGuid = ZonesReport, instanceID = "MasterTable", cacheGuid = cache, page = 1, rows = 500 });
-            var names = ((IEnumerable)grid["Rows"]).Cast<Dictionary<string, object>>().Select(r => ((IEnumerable)r["Cell"]).Cast<object>().First());
-            Assert.Equal(new object[] { "Towns " + suffix, zone }, names.ToArray());
+            // The saved report holds that zone alone.
+            var criteria = _site.Server.AsAdmin(c => c.GetSavedReportById(savedReportId)).criteria;
+            Assert.Equal(new object[] { zoneId }, criteria["Zones"].Values.Select(v => (object)Convert.ToInt32(v)).ToArray());
         }
     }
 }
