@@ -112,6 +112,37 @@ namespace TormeVan.Tests
             }
         }
 
+        [Fact]
+        public void ClassicCriteriaEditorLeavesTheChosenZones()
+        {
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8), type = "Rivers " + tag, loire = "Loire " + tag, rhone = "Rhone " + tag;
+            _site.Server.Execute("INSERT INTO zonetypes (zonetypename, zonetypedesc) VALUES (@type, 'browser test')", new SqlParameter("@type", type));
+            foreach (string zone in new[] { loire, rhone })
+                _site.Server.Execute("INSERT INTO zones (zonename, zonedesc, fqzonename, zonetype_id) SELECT @zone, 'z', @zone, zonetype_id FROM zonetypes WHERE zonetypename = @type",
+                    new SqlParameter("@zone", zone), new SqlParameter("@type", type));
+            SignIn();
+            _wait.Until(b => b.FindElements(By.CssSelector("[data-id=LeftNavContainer] a")).Any());
+
+            // The Zones Administration report from its link, its criteria in the classic editor: the Zones criterion's edit
+            // link opens its selector in the pop-up; the zone found by its filter is ticked, then OK.
+            _browser.Navigate().GoToUrl(new Uri(_site.Address, "Default.aspx#&&TargetView=CustomReportViewAction&&Ticket=5b0c3c1e-7f43-4f4b-9a53-1f3d1c0b7a21"));
+            _wait.Until(b => Rows().Contains(loire) && Rows().Contains(rhone));
+            _wait.Until(b => b.FindElements(By.CssSelector("a[id$=_btEdit]")).FirstOrDefault(a => a.Displayed)).Click();
+            _browser.SwitchTo().Frame(_wait.Until(b => b.FindElements(By.CssSelector("#SelrifenPopup iframe")).FirstOrDefault(f => f.Displayed)));
+            _wait.Until(b => b.FindElements(By.CssSelector("[id$=_FilterTextBox]")).FirstOrDefault()).SendKeys(loire);
+            _browser.FindElement(By.CssSelector("[id$=_FilterButton]")).Click();
+            _wait.Until(b => b.FindElements(By.TagName("label")).All(l => l.Text != rhone) ? b.FindElements(By.TagName("label")).FirstOrDefault(l => l.Text == loire) : null).Click();
+            _browser.SwitchTo().DefaultContent();
+            _browser.FindElement(By.CssSelector("#SelrifenPopup [data-button=wibtnFinish]")).Click();
+            _wait.Until(b => !b.FindElement(By.Id("SelrifenPopup")).Displayed);
+
+            // The criteria show that zone; Run then leaves the grid with its rows alone.
+            _wait.Until(b => b.FindElements(By.CssSelector("[id$=_CriteriaControlValueContainer]")).Any(c => c.Text == loire));
+            _browser.FindElement(By.CssSelector("[id$=_RunReportButton]")).Click();
+            _wait.Until(b => Rows() != "" && !Rows().Contains(rhone));
+            Assert.Contains(loire, Rows());
+        }
+
         private void SignIn()
         {
             _browser.Navigate().GoToUrl(new Uri(_site.Address, "Login.aspx"));

@@ -137,11 +137,15 @@ Selrifen.Actions = {
         else Selrifen.Actions.lastView = field.val();
     },
 
-    /** Opens an action (serialized, URL-encoded) on the main page, with the selected rows (Rows XML) as its params. */
-    Open: function (action, rows) {
+    /**
+     * Opens an action (serialized, URL-encoded) on the main page, with the selected rows (Rows XML) as its params. The
+     * postback's target is the action's field, a partial postback; an update panel of the view (its client ID) is named
+     * after it, where the view's controls read the target (it holds no control of its own).
+     */
+    Open: function (action, rows, updatePanelId) {
         $('[id$=_hdnAction]').val(action);
         $('[id$=_hdnId]').val(encodeURIComponent(rows || ''));
-        __doPostBack($('[id$=_hdnAction]').attr('name'), '');
+        __doPostBack($('[id$=_hdnAction]').attr('name') + (updatePanelId ? '$' + updatePanelId : ''), '');
     }
 };
 
@@ -191,10 +195,10 @@ function ClosePopupDialog(updateView) {
     if (String(updateView).split(',')[0] === 'true') ClosePopupDialogAndResetView('');
 }
 
-/** The wizard saved: the view it was opened from is shown again. */
+/** The wizard saved: the view it was opened from is shown again, the update panel it names (a criteria holder's, which then collects its criteria) as the postback's target. */
 function ClosePopupDialogAndResetView(updatePanelId) {
     Selrifen.Popup.Close();
-    if (Selrifen.Actions.lastView) Selrifen.Actions.Open(Selrifen.Actions.lastView, '');
+    if (Selrifen.Actions.lastView) Selrifen.Actions.Open(Selrifen.Actions.lastView, '', updatePanelId);
 }
 
 function EnableFinishButton(enabled) {
@@ -471,6 +475,6 @@ Selrifen.Utils = {
         $('#' + elementId).val(element.id);
     },
     ScrollToPosition: function (positionId, elementId) {
-        $(function () { $('#' + $('#' + elementId).val()).scrollTop(+$('#' + positionId).val() || 0); });
+        $(function () { $('#' + ($('#' + elementId).val() || elementId)).scrollTop(+$('#' + positionId).val() || 0); });
     }
 };

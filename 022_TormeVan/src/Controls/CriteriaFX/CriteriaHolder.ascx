@@ -21,7 +21,7 @@
 <asp:HiddenField ID="criteriaChangedFlag" runat="server" />
 <asp:UpdatePanel ID="UpdateSaveReportPanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Button ID="SaveReportButton" runat="server" OnClick="SaveReportButton_Click" />
-<asp:Button ID="RunReportButton" runat="server" OnClick="RunReportButton_Click" />
+<asp:Button ID="RunReportButton" runat="server" Text="Run" UseSubmitBehavior="false" OnClick="RunReportButton_Click" />
 <asp:Button ID="ClearCriteriaButton" runat="server" OnClick="ClearCriteriaButton_Click" />
 <asp:UpdatePanel ID="updateCriteriaPanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <div id="WidgetPlace" runat="server"></div>

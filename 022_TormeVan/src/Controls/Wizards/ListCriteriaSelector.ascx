@@ -1,6 +1,6 @@
 <%@ Control Language="C#" AutoEventWireup="true" CodeBehind="ListCriteriaSelector.ascx.cs" Inherits="TormeVan.Controls.Wizards.ListCriteriaSelector" %>
 <asp:TextBox ID="FilterTextBox" runat="server" />
-<asp:Button ID="FilterButton" runat="server" OnClick="FilterButton_Click" />
+<asp:Button ID="FilterButton" runat="server" Text="Filter" OnClick="FilterButton_Click" />
 <asp:TextBox ID="NamesTextBox" runat="server" />
 <asp:Button ID="ManualAddButton" runat="server" OnClick="ManualAddButton_Click" />
 <table><tr><td id="trInNotIn" runat="server"></td></tr></table>
