@@ -64,6 +64,8 @@ namespace AppServer.ServerLayer
             Log.Debug(string.Format("AddZone called by {0}", userName));
             var sid = CallerIdentity.GetEffectiveUserSid();
             var returnValue = ZoneBLL.Add(ref zone, sid);
+            // The zone joins the Zones criterion's choices: its cached lookup goes, as AddorUpdateAllZoneType drops it.
+            _cacheHelper.RemoveFromCache("Criteria__Zones_");
             return returnValue;
         }
 
