@@ -356,20 +356,22 @@ Selrifen.Actions = {
 
     /**
      * Opens an action (serialized, URL-encoded) on the main page, with the selected rows (Rows XML) as its params; after
-     * the open pop-up's frame's own postback, when one is under way (a criteria button's step posting its values).
+     * the open pop-up's frame's own postback, when one is under way (a criteria button's step posting its values). The
+     * postback's target is the action's field, a partial postback; an update panel of the view (its client ID) is named
+     * after it, where the view's controls read the target (it holds no control of its own).
      */
-    Open: function (action, rows) {
+    Open: function (action, rows, updatePanelId) {
         var frame = $('#SelrifenPopup:visible iframe')[0], manager = frame && frame.contentWindow && frame.contentWindow.Sys &&
             frame.contentWindow.Sys.WebForms && frame.contentWindow.Sys.WebForms.PageRequestManager.getInstance();
         if (manager && manager.get_isInAsyncPostBack()) {
-            var then = function () { manager.remove_endRequest(then); Selrifen.Actions.Open(action, rows); };
+            var then = function () { manager.remove_endRequest(then); Selrifen.Actions.Open(action, rows, updatePanelId); };
             return manager.add_endRequest(then);
         }
         // An action already being opened isn't posted again (a second postback would abort the first).
         if (Sys.WebForms.PageRequestManager.getInstance().get_isInAsyncPostBack() && $('[id$=_hdnAction]').val() === action) return;
         $('[id$=_hdnAction]').val(action);
         $('[id$=_hdnId]').val(encodeURIComponent(rows || ''));
-        __doPostBack($('[id$=_hdnAction]').attr('name'), '');
+        __doPostBack($('[id$=_hdnAction]').attr('name') + (updatePanelId ? '$' + updatePanelId : ''), '');
     }
 };
 
@@ -459,10 +461,10 @@ function ClosePopupDialog(updateView) {
     if (String(updateView).split(',')[0] === 'true' || $('[id$=_updatePanel] [id$=_wibtnFinish]').length) ClosePopupDialogAndResetView('');
 }
 
-/** The wizard saved: the view it was opened from is shown again. */
+/** The wizard saved: the view it was opened from is shown again, the update panel it names (a criteria holder's, which then collects its criteria) as the postback's target. */
 function ClosePopupDialogAndResetView(updatePanelId) {
     Selrifen.Popup.Close();
-    if (Selrifen.Actions.lastView) Selrifen.Actions.Open(Selrifen.Actions.lastView, '');
+    if (Selrifen.Actions.lastView) Selrifen.Actions.Open(Selrifen.Actions.lastView, '', updatePanelId);
 }
 
 function EnableFinishButton(enabled) {
@@ -868,6 +870,6 @@ Selrifen.Utils = {
         $('#' + elementId).val(element.id);
     },
     ScrollToPosition: function (positionId, elementId) {
-        $(function () { var id = $('#' + elementId).val(); if (id) $('#' + id).scrollTop(+$('#' + positionId).val() || 0); });
+        $(function () { $('#' + ($('#' + elementId).val() || elementId)).scrollTop(+$('#' + positionId).val() || 0); });
     }
 };
