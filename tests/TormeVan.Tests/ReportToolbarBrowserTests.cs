@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.IO;
 using System.IO.Compression;
@@ -54,14 +56,15 @@ namespace TormeVan.Tests
             // Four zones of the test's own; two of them are chosen in the report's criteria.
             string tag = Guid.NewGuid().ToString("N").Substring(0, 8), type = "Toolbar " + tag;
             string[] zones = { "Lyon " + tag, "Nice " + tag, "Brest " + tag, "Metz " + tag };
-            _site.Server.Execute("INSERT INTO zonetypes (zonetypename, zonetypedesc) VALUES (@type, 'toolbar test')", new SqlParameter("@type", type));
-            foreach (string zone in zones)
-                _site.Server.Execute("INSERT INTO zones (zonename, zonedesc, fqzonename, zonetype_id) SELECT @zone, 'z', @zone, zonetype_id FROM zonetypes WHERE zonetypename = @type",
-                    new SqlParameter("@zone", zone), new SqlParameter("@type", type));
             using (var smtp = new SmtpReceiver())
             {
-                // The server's mail settings point at the receiver.
+                // Added through the server, which drops the Zones criterion's cached choices (an earlier test may have read them).
                 _site.SignInAsAdmin();
+                _site.Call("AddZoneType", new { zoneTypeName = type, zoneTypeDesc = "toolbar test", cardinality = 0 });
+                int typeId = (int)((IEnumerable)_site.Call("GetZoneTypes")).Cast<Dictionary<string, object>>().Single(t => (string)t["Name"] == type)["ID"];
+                foreach (string zone in zones)
+                    _site.Call("AddZone", new { zoneName = zone, zoneDesc = "z", zone_id = 0, zonetype_id = typeId });
+                // The server's mail settings point at the receiver.
                 _site.Call("SaveEmailGeneralSettings", new
                 {
                     settings = new
