@@ -177,7 +177,17 @@ Selrifen.Popup = {
             '&reference=&windowGuid=' + $.xhrPool.windowGuid);
         popup.show();
     },
-    Close: function () { $('#SelrifenPopup').hide().find('iframe').attr('src', 'about:blank'); },
+    /**
+     * Hides the pop-up and empties its frame. A wizard's Finish closes it from its answer's startup script, while the
+     * frame's postback still runs the answer's other scripts and, last, its endRequest (which returns the window to
+     * its view): the frame is emptied once that postback has ended, or its end would never come.
+     */
+    Close: function () {
+        var frame = $('#SelrifenPopup').hide().find('iframe'), sys = frame.length && frame[0].contentWindow.Sys;
+        var empty = function () { frame.attr('src', 'about:blank'); }, manager = sys && sys.WebForms && sys.WebForms.PageRequestManager.getInstance();
+        if (manager && manager.get_isInAsyncPostBack()) manager.add_endRequest(function ended() { manager.remove_endRequest(ended); empty(); });
+        else empty();
+    },
     /** After each answer of the frame: the pop-up shows the buttons its wizard has. */
     Refresh: function () {
         var frame = $('#SelrifenPopup iframe')[0].contentWindow.$;
