@@ -42,10 +42,10 @@ namespace TormeVan.CommonUI
             }
         }
 
-        /// <summary>The script that runs the action as its button does.</summary>
+        /// <summary>The script that runs the action as its button does, on the rows chosen in the view's report grid (MasterDetailJqGridControl's MasterTable).</summary>
         public static string GetClientReferenceFromServerButton(Page page, UMPConfig config, Action action)
         {
-            return string.Format("window.top.ToolbarButtonClick(\"\", \"{0}\", \"{1}\", null, \"False\", \"False\")",
+            return string.Format("window.top.ToolbarButtonClick(\"MasterTable\", \"{0}\", \"{1}\", null, \"False\", \"False\")",
                 HttpUtility.JavaScriptStringEncode(action.Name), UMPConfigurationManager.SerializeAnAction(action));
         }
     }

@@ -118,6 +118,53 @@ Selrifen.Apps.FavoritesStarDiv = {
     template: '<a v-if="id" href="#" class="favorite" @click.prevent="toggle">{{ favorite ? "\u2605" : "\u2606" }}</a>'
 };
 
+/**
+ * A view's toolbar dialogs (Dashboard's ToolbarDialogsHolder), each opened by its action's button (Selrifen.ToolbarDialogs).
+ * Add Backup Servers: the names typed in (one a line) with the chosen product's properties are saved (SaveServerProperties),
+ * then the action's wizard (AddServerWizard) opens on the servers saved, one ServerId row each, to finish adding them.
+ */
+Selrifen.Apps.ToolbarDialogsHolder = {
+    components: { 'add-servers-dialog': {
+        data: function () { return { shown: false, action: '', products: [], productId: null, properties: null, names: '', error: '' }; },
+        methods: {
+            open: function (action) {
+                var vm = this;
+                $.extend(vm, { shown: true, action: action, productId: null, properties: null, names: '', error: '' });
+                Selrifen.Call('GetBackupProductList').then(function (products) { vm.products = products; });
+            },
+            choose: function () {
+                var vm = this;
+                Selrifen.Call('GetServerPropertiesByProductId', { productId: vm.productId }).then(function (properties) { vm.properties = properties; });
+            },
+            save: function () {
+                var vm = this, properties = vm.properties;
+                properties.Servers.serverNames = vm.names;
+                // A new server's settings as the wizard's settings step starts them (EditServerSettings), which it then changes.
+                $.extend(properties, { hostnode_id: properties.hostnode_dict.Servers, updatedays: 3, servergroup_id: 0, debuglevel: 0,
+                    run_in_progress_with_backup: 1, disable_all_collections: 0 });
+                Selrifen.Call('SaveServerProperties', { serverProperties: properties }).then(function (ids) {
+                    vm.shown = false;
+                    Selrifen.Actions.Open(vm.action, '<Rows>' + $.map(ids, function (id) { return '<Row><Param ID="ServerId" Value="' + id + '" /></Row>'; }).join('') + '</Rows>');
+                }, function (response) { vm.error = (response.responseJSON || {}).Message || response.statusText; });
+            }
+        },
+        template: '<div v-if="shown" class="selrifen-modal add-servers"><h3>Add Backup Servers</h3>' +
+            '<select v-model="productId" class="backup-product" @change="choose"><option v-for="product in products" :value="product.ProductId">{{ product.DisplayName }}</option></select>' +
+            '<textarea v-model="names" class="server-names" rows="5"></textarea>' +
+            '<table v-if="properties"><tr v-for="control in properties.Servers.serverPropertyControls" :data-property="control.PropertyId"><td>{{ control.PropertyName }}</td><td>' +
+            '<select v-if="control.ControlType === \'DropDown\'" v-model="control.Value"><option v-for="item in control.DropDownItems">{{ item }}</option></select>' +
+            '<textarea v-else-if="control.ControlType === \'TextArea\'" v-model="control.Value"></textarea>' +
+            '<input v-else :type="control.IsPassword ? \'password\' : \'text\'" v-model="control.Value" /></td></tr></table>' +
+            '<p class="error">{{ error }}</p><button type="button" class="save-servers" :disabled="!properties" @click="save">Save</button> ' +
+            '<button type="button" @click="shown = false">Cancel</button></div>'
+    } },
+    template: '<div class="toolbar-dialogs"><add-servers-dialog ref="AddServer"></add-servers-dialog></div>'
+};
+
+Selrifen.ToolbarDialogs = {
+    AddServer: function (action) { $('[data-id=ToolbarDialogsHolder]').data('vue').$refs.AddServer.open(action); }
+};
+
 // ---- the main page: views, history and actions ----
 
 Selrifen.Actions = {
@@ -145,9 +192,13 @@ Selrifen.Actions = {
     }
 };
 
-/** A toolbar or criteria button (ToolbarButton, ListCriteriaControl): opens its action on the main page. */
+/**
+ * A toolbar or criteria button (ToolbarButton, ListCriteriaControl): opens its action on the main page with the rows chosen
+ * in its grid (gridId); an action that has a dialog (Selrifen.ToolbarDialogs) opens it instead.
+ */
 function ToolbarButtonClick(gridId, actionName, action, selection, isCriteria, renameAutosave) {
-    Selrifen.Actions.Open(action, selection);
+    if (Selrifen.ToolbarDialogs[actionName]) Selrifen.ToolbarDialogs[actionName](action);
+    else Selrifen.Actions.Open(action, selection || Selrifen.MasterDetailJqGrid.Selection(gridId, action));
 }
 
 Selrifen.NavigationButtons = {
@@ -263,7 +314,7 @@ Selrifen.MasterDetailJqGrid = {
         }).then(function (first) {
             var names = ((first.UserData.__selectQuery || '').match(/AS \[[^\]]+\]/g) || []).map(function (name) { return name.slice(4, -1); });
             table.jqGrid({
-                url: 'SelrifenUI.asmx/GetReportData', mtype: 'POST', datatype: 'json', rowNum: 50, viewrecords: true, autowidth: true, height: 'auto',
+                url: 'SelrifenUI.asmx/GetReportData', mtype: 'POST', datatype: 'json', rowNum: 50, viewrecords: true, autowidth: true, height: 'auto', multiselect: true,
                 ajaxGridOptions: { contentType: 'application/json; charset=utf-8' },
                 serializeGridData: function (data) { return JSON.stringify(request(data.page, data.rows)); },
                 jsonReader: {
@@ -291,6 +342,23 @@ Selrifen.MasterDetailJqGrid = {
 
     Refresh: function (reportGuid) {
         Selrifen.MasterDetailJqGrid.Run(reportGuid).then(function () { Selrifen.MasterDetailJqGrid.grids[reportGuid].table.trigger('reloadGrid'); });
+    },
+
+    /**
+     * The rows chosen in a grid as an action's params (Rows XML): each row a Row of the action's params, a param with a
+     * ViewField taking the row's value of that column, the others their Value; none for an action without ViewField params.
+     */
+    Selection: function (gridId, action) {
+        var table = $(gridId ? '#' + gridId : []), params = $($.parseXML(decodeURIComponent(action.replace(/\+/g, ' ')))).find('Action > Params > Param');
+        if (!table.length || !table[0].grid || !params.filter('[ViewField]').length) return '';
+        var xml = function (text) { return String(text).replace(/&/g, '&amp;').replace(/</g, '&lt;').replace(/"/g, '&quot;'); };
+        return '<Rows>' + $.map(table.jqGrid('getGridParam', 'selarrrow'), function (id) {
+            var row = table.jqGrid('getRowData', id);
+            return '<Row>' + params.map(function () {
+                var field = $(this).attr('ViewField');
+                return '<Param ID="' + xml($(this).attr('Name')) + '" Value="' + xml(field ? row[field] : $(this).attr('Value')) + '" />';
+            }).get().join('') + '</Row>';
+        }).join('') + '</Rows>';
     }
 };
 
@@ -403,6 +471,9 @@ function Role_ZoneAttachPostbackHandlerToCheckboxes(treeId) {
 function DashboardCustomization_ClickRadioButton(radioId) { $('#' + radioId).prop('checked', true); }
 
 function DropDownListSelect(list) { $(list).addClass('changed'); }
+
+/** A server property's box typed in (BackupProductSpecificEdit): marked as changed, as the step marks the ones it saved. */
+function TextBoxChangeText(eventObject) { $(eventObject.target).addClass('Changed'); }
 
 function SetCheckBoxListSingleSelection(box) {
     $(box).closest('table').find('input[type=checkbox]').not(box).prop('checked', false);

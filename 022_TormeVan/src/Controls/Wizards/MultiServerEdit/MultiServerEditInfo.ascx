@@ -1,6 +1,6 @@
 <%@ Control Language="C#" AutoEventWireup="true" CodeBehind="MultiServerEditInfo.ascx.cs" Inherits="TormeVan.Controls.Wizards.MultiServerEdit.EditMultiServerInfo" %>
 <asp:Label ID="lblServerNames" runat="server" />
-<asp:TextBox ID="tbServerNames" runat="server" />
+<asp:TextBox ID="tbServerNames" runat="server" TextMode="MultiLine" Rows="5" />
 <asp:RequiredFieldValidator ID="vServerNames" runat="server" ControlToValidate="tbServerNames" />
 <asp:CustomValidator ID="vServerName" runat="server" />
 <div id="DuplicateNamesErrorMessage" runat="server"></div>
