@@ -6,6 +6,6 @@
 <asp:Label ID="lblDescription" runat="server" />
 <textarea id="txtDescription" runat="server"></textarea>
 <asp:Label ID="lblChargePerBackupJob" runat="server" />
-<tv:SpinEditControl ID="wceChargePerBackupJob" runat="server" />
+<tv:SpinEditControl ID="wceChargePerBackupJob" runat="server" NumberFormat="C" />
 <asp:Label ID="lblChargePerBackupGB" runat="server" />
-<tv:SpinEditControl ID="wceChargePerBackupGB" runat="server" />
+<tv:SpinEditControl ID="wceChargePerBackupGB" runat="server" NumberFormat="C" />

@@ -1,0 +1,141 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Linq;
+using AppServer.Tests;
+using OpenQA.Selenium;
+using OpenQA.Selenium.Chrome;
+using OpenQA.Selenium.Support.UI;
+using Xunit;
+
+namespace TormeVan.Tests
+{
+    /// <summary>
+    /// The backup servers' and price lists' screens in a browser (headless Chromium), as a user works them:
+    /// rows chosen in a screen's grid, its toolbar's dialogs and wizards.
+    /// </summary>
+    [Collection("TormeVanSite")]
+    public sealed class ServersBrowserTests : IDisposable
+    {
+        private const string BackupServersScreen = "<Action Name=\"OperationsBackupServers\" Title=\"Backup Servers\" Command=\"ShowView\" ViewName=\"OperationsBackupServers\" Group=\"\">" +
+            "<Params><Param Name=\"ReportGUID\" Value=\"de6fb675-8b19-4143-bbe4-60d7ae7ea64c\" /></Params></Action>";
+        private readonly SiteFixture _site;
+        private readonly ChromeDriver _browser;
+        private readonly WebDriverWait _wait;
+
+        public ServersBrowserTests(SiteFixture site)
+        {
+            _site = site;
+            var options = new ChromeOptions { BinaryLocation = "/usr/bin/chromium" };
+            options.AddArguments("--headless", "--no-sandbox", "--disable-gpu", "--disable-quic", "--no-first-run", "--disable-background-networking",
+                "--disable-component-update", "--disable-sync", "--window-size=1280,1000",
+                "--user-data-dir=" + System.IO.Path.Combine(System.IO.Path.GetTempPath(), "tormevan-browser-" + Guid.NewGuid().ToString("N")));
+            var service = ChromeDriverService.CreateDefaultService("/usr/bin", "chromedriver");
+            service.HideCommandPromptWindow = true;
+            _browser = new ChromeDriver(service, options, TimeSpan.FromMinutes(5));
+            _wait = new WebDriverWait(_browser, TimeSpan.FromMinutes(3));
+            _wait.IgnoreExceptionTypes(typeof(StaleElementReferenceException));
+        }
+
+        public void Dispose() => _browser.Quit();
+
+        [Fact]
+        public void ServersAddedInTheDialogAreEditedTogetherAndUpdated()
+        {
+            // A backup product whose plugin the data collection server (host node 1) holds.
+            int productId = new Random().Next(100000, 1000000);
+            string product = "BrowserBackup" + productId, first = "alpha." + productId, second = "beta." + productId;
+            _site.Server.Execute("INSERT INTO backupproducts (product_id, productname, displayname, plugin_descriptor, properties_definition) VALUES (@id, @name, @name, @descriptor, @schema)",
+                new SqlParameter("@id", productId), new SqlParameter("@name", product),
+                new SqlParameter("@descriptor", "<Plugin><Capability name=\"BackupActivity\" value=\"yes\"/></Plugin>"),
+                new SqlParameter("@schema", "<Properties><Property propid=\"port\" name=\"Port\" default=\"1556\"/></Properties>"));
+            _site.Server.Execute("INSERT INTO zinstalledplugins (hostnode_id, product_id) VALUES (1, @id)", new SqlParameter("@id", productId));
+            _site.Server.Execute("IF NOT EXISTS (SELECT 1 FROM zinstallations WHERE hostnode_id = 1) INSERT INTO zinstallations (hostnode_id, hostname, name, dusstatus, is_enabled) VALUES (1, 'dcs.example.test', 'dcs.example.test', 'master', 1)");
+            SignIn();
+            OpenAction(BackupServersScreen);
+
+            // Add: the dialog takes the product and two names, then its wizard finishes the add; both are listed.
+            ToolbarButton("AddServer").Click();
+            _wait.Until(b => b.FindElements(By.CssSelector(".add-servers .backup-product option")).FirstOrDefault(o => o.Text == product)).Click();
+            _wait.Until(b => b.FindElement(By.CssSelector(".add-servers [data-property=port] input")));
+            _browser.FindElement(By.CssSelector(".add-servers .server-names")).SendKeys(first + "\n" + second);
+            _browser.FindElement(By.CssSelector(".add-servers .save-servers")).Click();
+            FinishWizard(new Dictionary<string, string>());
+            _wait.Until(b => Row(first) != null && Row(second) != null);
+
+            // Edit both at once: chosen in the grid, a new port typed in once.
+            Row(first).FindElement(By.CssSelector("input.cbox")).Click();
+            Row(second).FindElement(By.CssSelector("input.cbox")).Click();
+            ToolbarButton("EditServer").Click();
+            FinishWizard(new Dictionary<string, string> { ["port"] = "1557" });
+            Assert.Equal(2, Convert.ToInt32(_site.Server.Scalar("SELECT COUNT(*) FROM servers WHERE product_id = @id AND pluginproperties LIKE '%\"1557\"%'",
+                new SqlParameter("@id", productId))));
+
+            // Run one's backup update: a request is queued for it.
+            _wait.Until(b => Row(first) != null);
+            Row(first).FindElement(By.CssSelector("input.cbox")).Click();
+            ToolbarButton("RunServerManualUpdates").Click();
+            FinishWizard(new Dictionary<string, string>());
+            Assert.Equal(1, Convert.ToInt32(_site.Server.Scalar("SELECT COUNT(*) FROM zrequests r JOIN servers s ON s.server_id = r.server_id WHERE s.serverfqname = @name",
+                new SqlParameter("@name", first))));
+        }
+
+        [Fact]
+        public void PriceListIsAddedThenEdited()
+        {
+            string name = "Gold " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            SignIn();
+            OpenAction("<Action Name=\"AdminPriceLists\" Title=\"Price Lists\" Command=\"ShowView\" ViewName=\"AdminPriceLists\" Group=\"\">" +
+                "<Params><Param Name=\"ReportGUID\" Value=\"61e2b070-7e42-4009-8bb3-755d46f00dfc\" /></Params></Action>");
+
+            // Add: named and charged per job; it is listed.
+            ToolbarButton("AddPrice").Click();
+            FinishWizard(new Dictionary<string, string> { ["txtPriceName"] = name, ["wceChargePerBackupJob"] = "2.5" });
+            _wait.Until(b => Row(name) != null);
+            Assert.Equal(2.5m, Convert.ToDecimal(_site.Server.Scalar("SELECT chargeperbackupjob FROM pricelist WHERE pricelistname = @name", new SqlParameter("@name", name))));
+
+            // Edit it: chosen in the grid, renamed.
+            Row(name).FindElement(By.CssSelector("input.cbox")).Click();
+            ToolbarButton("EditPrice").Click();
+            FinishWizard(new Dictionary<string, string> { ["txtPriceName"] = name + " Plus" });
+            _wait.Until(b => Row(name + " Plus") != null);
+            Assert.Equal(1, Convert.ToInt32(_site.Server.Scalar("SELECT COUNT(*) FROM pricelist WHERE pricelistname LIKE @name", new SqlParameter("@name", name + "%"))));
+        }
+
+        private void SignIn()
+        {
+            _browser.Navigate().GoToUrl(new Uri(_site.Address, "Login.aspx"));
+            _browser.FindElement(By.Id("TxtUser")).SendKeys(AppServerFixture.AdminName);
+            _browser.FindElement(By.Id("TxtPassword")).SendKeys(SiteFixture.Password);
+            _browser.FindElement(By.Id("BtnLogin")).Click();
+            _wait.Until(b => b.FindElements(By.CssSelector("[data-id=LeftNavContainer] a")).Any());
+        }
+
+        /// <summary>Opens a screen behind the licence by its action, as its menu link's toolbar button does (ToolbarButtonClick).</summary>
+        private void OpenAction(string action) =>
+            ((IJavaScriptExecutor)_browser).ExecuteScript("ToolbarButtonClick('', '', arguments[0], null, 'False', 'False');", Uri.EscapeDataString(action));
+
+        private IWebElement ToolbarButton(string action) =>
+            _wait.Until(b => b.FindElements(By.CssSelector("a[data-action=" + action + "]")).FirstOrDefault(a => a.Displayed));
+
+        /// <summary>The grid's row that holds a text.</summary>
+        private IWebElement Row(string text) =>
+            _browser.FindElements(By.CssSelector("#MasterTable tr.jqgrow")).FirstOrDefault(r => r.Text.Contains(text));
+
+        /// <summary>The wizard the pop-up shows: its step's boxes (by control ID) filled, then its Finish pressed (and it closes).</summary>
+        private void FinishWizard(IDictionary<string, string> step)
+        {
+            _browser.SwitchTo().Frame(_wait.Until(b => b.FindElements(By.CssSelector("#SelrifenPopup iframe")).FirstOrDefault(f => f.Displayed)));
+            _wait.Until(b => b.FindElements(By.CssSelector("[id$=_wibtnFinish]")).Any());
+            foreach (var field in step)
+            {
+                IWebElement box = _wait.Until(b => b.FindElements(By.CssSelector("[id$=_" + field.Key + "]")).FirstOrDefault());
+                box.Clear();
+                box.SendKeys(field.Value);
+            }
+            _browser.SwitchTo().DefaultContent();
+            _browser.FindElement(By.CssSelector("#SelrifenPopup [data-button=wibtnFinish]")).Click();
+            _wait.Until(b => !b.FindElement(By.Id("SelrifenPopup")).Displayed);
+        }
+    }
+}
