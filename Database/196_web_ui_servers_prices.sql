@@ -2,7 +2,10 @@
 -- Those whose step controls are in the tree (XML/Common.xml), with the actions that open them on their screens' toolbars
 -- (the rows chosen in a screen's grid are their params, a row's column by its ViewField):
 -- - RunServerManualUpdatesWizardView (RunServerManualUpdatesControl): the chosen servers' updates run now, a row's
---   ServerId with the update type (CommandType) its action names; from the backup servers' screen (188_web_ui_admin.sql).
+--   ServerId with the update type (CommandType) its action names; from the backup servers' screen (188_web_ui_admin.sql);
+-- - AddPriceWizard and EditPriceWizard (EditPriceList), on the price lists' screen (below).
+-- ClientPropertiesWizard and IgnoreRangesToClientsStep are not defined here: what their steps read and save isn't in
+-- the database yet (README).
 -- Re-runnable: the views are added to each menu that doesn't hold them yet.
 SET @views = '  <View Name="RunServerManualUpdatesWizardView" Title="Run Updates" Control="WizardFXControl">
       <Params />
