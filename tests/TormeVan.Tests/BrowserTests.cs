@@ -115,11 +115,13 @@ namespace TormeVan.Tests
         [Fact]
         public void ClassicCriteriaEditorLeavesTheChosenZones()
         {
+            // The zones added as the site adds them (AddZone drops the server's cached Zones choices, which earlier tests read).
             string tag = Guid.NewGuid().ToString("N").Substring(0, 8), type = "Rivers " + tag, loire = "Loire " + tag, rhone = "Rhone " + tag;
-            _site.Server.Execute("INSERT INTO zonetypes (zonetypename, zonetypedesc) VALUES (@type, 'browser test')", new SqlParameter("@type", type));
+            _site.SignInAsAdmin();
+            _site.Call("AddZoneType", new { zoneTypeName = type, zoneTypeDesc = "browser test", cardinality = 0 });
+            int typeId = ((System.Collections.IEnumerable)_site.Call("GetZoneTypes")).Cast<Dictionary<string, object>>().Where(t => (string)t["Name"] == type).Select(t => (int)t["ID"]).Single();
             foreach (string zone in new[] { loire, rhone })
-                _site.Server.Execute("INSERT INTO zones (zonename, zonedesc, fqzonename, zonetype_id) SELECT @zone, 'z', @zone, zonetype_id FROM zonetypes WHERE zonetypename = @type",
-                    new SqlParameter("@zone", zone), new SqlParameter("@type", type));
+                _site.Call("AddZone", new { zoneName = zone, zoneDesc = "z", zone_id = 0, zonetype_id = typeId });
             SignIn();
             _wait.Until(b => b.FindElements(By.CssSelector("[data-id=LeftNavContainer] a")).Any());
 
