@@ -76,30 +76,64 @@ Selrifen.Apps.TopRightMenuContainer = {
         '<licenses-modal ref="selrifenManageLicensesModal"></licenses-modal></div>'
 };
 
-/** A dashboard: the user's default customized dashboard, each tile its saved report's chart (Highcharts options). */
+/**
+ * A dashboard: the user's default customized dashboard, each tile its saved report's chart (Highcharts options).
+ * Customize (once the dashboard is read) lists its tiles, each to be removed, and the saved reports it may add as tiles
+ * (those its report types offer); Save stores the tiles (SetDashboardCustomization) and the dashboard is read and drawn again.
+ */
 Selrifen.Apps.NewDashboardContainer = {
-    data: function () { return { dashboard: null }; },
-    mounted: function () {
-        var vm = this;
-        Selrifen.Call('GetAllDashboardsCustomizationWithDefaultDefinition').then(function (list) {
-            var id = list.IdDashboardDefault || (list.Dashboards[0] || {}).DashboardSettingsId;
-            return id ? Selrifen.Call('GetDashboardCustomizationDTO', { id: id }) : null;
-        }).then(function (dashboard) {
-            vm.dashboard = dashboard;
-            vm.$nextTick(function () {
-                $.each(dashboard ? dashboard.Reports : [], function (i, tile) {
-                    Selrifen.Call('GetDashboardCustomizationReportData', { savedReportId: tile.SavedreportId, allowCache: true, zones: [], idEmailBloc: 0 })
-                        .then(function (options) {
-                            var chart = new Function('return ' + options)(), element = vm.$el.querySelector('[data-tile="' + tile.TileNum + '"]');
-                            if (chart.success === false) $(element).text(chart.message);
-                            else Highcharts.chart(element, chart);
-                        });
+    data: function () { return { dashboard: null, loading: false, reportTypes: null, added: '' }; },
+    mounted: function () { this.load(); },
+    methods: {
+        load: function () {
+            var vm = this;
+            vm.loading = true;
+            Selrifen.Call('GetAllDashboardsCustomizationWithDefaultDefinition').then(function (list) {
+                var id = list.IdDashboardDefault || (list.Dashboards[0] || {}).DashboardSettingsId;
+                return id ? Selrifen.Call('GetDashboardCustomizationDTO', { id: id }) : null;
+            }).then(function (dashboard) {
+                vm.dashboard = dashboard;
+                vm.loading = false;
+                vm.$nextTick(function () {
+                    $.each(dashboard ? dashboard.Reports : [], function (i, tile) {
+                        Selrifen.Call('GetDashboardCustomizationReportData', { savedReportId: tile.SavedreportId, allowCache: true, zones: [], idEmailBloc: 0 })
+                            .then(function (options) {
+                                var chart = new Function('return ' + options)(), element = vm.$el.querySelector('[data-tile="' + tile.TileNum + '"]');
+                                if (chart.success === false) $(element).text(chart.message);
+                                else Highcharts.chart(element, chart);
+                            });
+                    });
                 });
             });
-        });
+        },
+        customize: function () {
+            var vm = this;
+            Selrifen.Call('GetDashboardCustomizationsReportTypesWithSavedReportsRelated', { idDashboard: vm.dashboard.Dashboard.DashboardSettingsId })
+                .then(function (types) { vm.reportTypes = types; });
+        },
+        addTile: function () {
+            var vm = this;
+            $.each(vm.reportTypes, function (i, type) {
+                $.each(type.SavedReports, function (j, saved) {
+                    if (saved.SavedReportId === +vm.added)
+                        vm.dashboard.Reports.push({ SavedreportId: saved.SavedReportId, Name: saved.SavedReportName, TileControl: 0, IsStorageReport: type.IsStorageReport });
+                });
+            });
+        },
+        save: function () {
+            var vm = this;
+            $.each(vm.dashboard.Reports, function (i, tile) { tile.TileNum = i + 1; });
+            Selrifen.Call('SetDashboardCustomization', { dashboardDTO: vm.dashboard }).then(function () { vm.reportTypes = null; vm.load(); });
+        }
     },
     template: '<div v-if="dashboard" class="selrifen-dashboard"><h2>{{ dashboard.Dashboard.DashboardName }}</h2>' +
-        '<div v-for="tile in dashboard.Reports" class="tile"><h3>{{ tile.Name }}</h3><div :data-tile="tile.TileNum"></div></div></div>'
+        '<button type="button" class="customize-dashboard" v-if="!reportTypes && !loading" @click="customize">Customize</button>' +
+        '<div v-if="reportTypes" class="dashboard-customization"><ul><li v-for="(tile, i) in dashboard.Reports" :data-tile-name="tile.Name">{{ tile.Name }} ' +
+        '<button type="button" class="remove-tile" @click="dashboard.Reports.splice(i, 1)">Remove</button></li></ul>' +
+        '<select v-model="added" class="tile-report"><optgroup v-for="type in reportTypes" :label="type.ReportName">' +
+        '<option v-for="saved in type.SavedReports" :value="saved.SavedReportId">{{ saved.SavedReportName }}</option></optgroup></select> ' +
+        '<button type="button" class="add-tile" @click="addTile">Add tile</button> <button type="button" class="save-dashboard" @click="save">Save</button></div>' +
+        '<div v-for="tile in (reportTypes ? [] : dashboard.Reports)" class="tile"><h3>{{ tile.Name }}</h3><div :data-tile="tile.TileNum"></div></div></div>'
 };
 
 Selrifen.Apps.FavoritesStarDiv = {
@@ -118,6 +152,183 @@ Selrifen.Apps.FavoritesStarDiv = {
     template: '<a v-if="id" href="#" class="favorite" @click.prevent="toggle">{{ favorite ? "\u2605" : "\u2606" }}</a>'
 };
 
+/** The report a criteria holder's CurrentSavedReport element holds (its JSON: reportderivedtype_guid, savedreport_id...). */
+Selrifen.ShownReport = function (element) {
+    var saved = $(element).text();
+    return saved ? JSON.parse(saved) : {};
+};
+
+/**
+ * The report screen's toolbar: the view's action menu (GetActionMenuVueItems, with its ActionMenu-<view> parameter on),
+ * Standalone actions as buttons, a Menu/Menu2 group as a button listing its actions. An action whose view is a toolbar
+ * dialog (Selrifen.ToolbarDialogs) opens it on the report shown; any other opens as its toolbar button does.
+ */
+Selrifen.Apps.TopToolbarContainer = {
+    data: function () { return { items: [], open: null, report: '' }; },
+    mounted: function () {
+        var vm = this, action = Selrifen.DecodeAction($('[id$=_hdnAction]').val());
+        vm.report = Selrifen.ShownReport(document.getElementById(vm.$el.parentNode.id.replace(/TopToolbarContainer$/, 'CurrentSavedReport'))).reportderivedtype_guid;
+        if (vm.report) Selrifen.Call('GetActionMenuVueItems', { viewName: (/ViewName="([^"]*)"/.exec(action) || [])[1], derivedReportGuid: vm.report })
+            .then(function (items) { vm.items = items; });
+    },
+    methods: {
+        run: function (item) {
+            var view = (/ViewName="([^"]*)"/.exec(Selrifen.DecodeAction(item.Function[2])) || [])[1];
+            this.open = null;
+            if (Selrifen.ToolbarDialogs[view]) Selrifen.ToolbarDialogsHolder.show(view, this.report);
+            else ToolbarButtonClick('', item.Function[1], item.Function[2], null, item.Function[4], item.Function[5]);
+        }
+    },
+    template: '<div class="selrifen-toolbar"><span v-for="item in items" class="toolbar-item">' +
+        '<button type="button" :data-action="item.Name || item.Title" @click="item.SubMenus ? (open = open === item ? null : item) : run(item)">{{ item.Title }}</button>' +
+        '<ul v-if="open === item"><li v-for="sub in item.SubMenus"><a href="#" :data-action="sub.Name" @click.prevent="run(sub)">{{ sub.Title }}</a></li></ul>' +
+        '</span></div>'
+};
+
+/** A serialized action (UMPConfigurationManager.SerializeAnAction: URL-encoded XML) as its XML. */
+Selrifen.DecodeAction = function (action) { return decodeURIComponent((action || '').replace(/\+/g, ' ')); };
+
+/** The date range of a report's tile (the criteria holder's TileDateRange text). */
+Selrifen.Apps.TileDateRangeContainer = {
+    data: function () { return { text: '' }; },
+    mounted: function () { this.text = $('#' + this.$el.parentNode.id.replace(/TileDateRangeContainer$/, 'TileDateRange')).hide().text(); },
+    template: '<span class="tile-date-range">{{ text }}</span>'
+};
+
+/**
+ * The toolbar's dialogs, by the view name of the action that opens them: each gets the GUID of the report shown (report)
+ * and closes by emitting close. The report is the one the window's grid shows (its criteria and its cache).
+ */
+Selrifen.ToolbarDialogs = {
+    /** Export (ExportReport): the report shown, as a file of the type chosen, downloaded. */
+    ExportReportDialog: {
+        props: ['report'],
+        data: function () { return { fileType: 'csv' }; },
+        methods: {
+            exportReport: function () {
+                var form = $('<form method="post" action="SelrifenUI.asmx/ExportReport">').appendTo('body'), vm = this;
+                $.each({ windowGuid: $.xhrPool.windowGuid, derivedReportGuid: vm.report, cacheGuid: Selrifen.MasterDetailJqGrid.grids[vm.report].cacheGuid, instanceID: 'MasterTable', fileType: vm.fileType },
+                    function (name, value) { $('<input type="hidden">').attr('name', name).val(value).appendTo(form); });
+                form.submit().remove();
+                vm.$emit('close');
+            }
+        },
+        template: '<div class="selrifen-modal export-report"><h3>Export</h3><select v-model="fileType" class="file-type">' +
+            '<option value="csv">CSV</option><option value="xlsx">XLSX</option><option value="pdf">PDF</option></select> ' +
+            '<button type="button" class="export" @click="exportReport">Export</button> <button type="button" @click="$emit(\'close\')">Cancel</button></div>'
+    },
+    /**
+     * E-mail (SendReportByMail): the report shown, attached as the file type chosen, to the addresses typed; the message
+     * body is "<link>|<text>", the server adding the saved report's ticket to the link (DeepLink.aspx opens it).
+     */
+    EmailReportDialog: {
+        props: ['report'],
+        data: function () { return { addresses: '', subject: '', message: '', fileType: 'pdf', error: '' }; },
+        methods: {
+            send: function () {
+                var vm = this;
+                Selrifen.Call('SendReportByMail', {
+                    windowGuid: $.xhrPool.windowGuid, derivedReportGuids: [vm.report], instanceID: 'MasterTable', includeCriteria: false,
+                    includeReportDescription: false, fileTypes: vm.fileType, subject: vm.subject,
+                    messageBody: location.href.split(/[?#]/)[0].replace(/[^\/]*$/, 'DeepLink.aspx?TargetView=CustomReportViewAction|') + vm.message, addresses: vm.addresses,
+                    tileInstanceIDs: null, reportDetailGuid: '00000000-0000-0000-0000-000000000000', includeDetailReport: 0, zipFilesWhenSizeOver: 'Never'
+                }).then(function () { vm.$emit('close'); }, function (xhr) { vm.error = (xhr.responseJSON || {}).Message || xhr.statusText; });
+            }
+        },
+        template: '<div class="selrifen-modal email-report"><h3>E-mail</h3>' +
+            '<label>To <input v-model="addresses" class="addresses" /></label> <label>Subject <input v-model="subject" class="subject" /></label>' +
+            '<label>Message <textarea v-model="message" class="message"></textarea></label> <select v-model="fileType" class="file-type">' +
+            '<option value="csv">CSV</option><option value="xlsx">XLSX</option><option value="pdf">PDF</option></select> ' +
+            '<button type="button" class="send" @click="send">Send</button> <button type="button" @click="$emit(\'close\')">Cancel</button>' +
+            '<p class="error">{{ error }}</p></div>'
+    }
+};
+
+/** The dashboard's holder of the toolbar's dialogs (Selrifen.ToolbarDialogsHolder, once mounted): shows one at a time. */
+Selrifen.Apps.ToolbarDialogsHolder = {
+    data: function () { return { dialog: null, report: '' }; },
+    mounted: function () { Selrifen.ToolbarDialogsHolder = this; },
+    methods: { show: function (dialog, report) { this.report = report; this.dialog = dialog; } },
+    components: Selrifen.ToolbarDialogs,
+    template: '<div class="toolbar-dialogs"><component v-if="dialog" :is="dialog" :report="report" @close="dialog = null"></component></div>'
+};
+
+/**
+ * Global Settings in the new design (ProductRegistration's NewGeneralSettingsContainer): the e-mail settings (a test
+ * message sent with them as typed) and the report settings, each read and saved through its web methods.
+ */
+Selrifen.Apps.NewGeneralSettingsContainer = {
+    data: function () {
+        return {
+            email: null, report: null, emailStatus: '', reportStatus: '',
+            emailFields: [['Server', 'SMTP server'], ['Port', 'Port', 'number'], ['SendAnon', 'Send anonymously', 'checkbox'],
+                ['AccountName', 'Account name'], ['Password', 'Password', 'password'], ['SenderEmail', 'Sender e-mail'], ['SenderName', 'Sender name'],
+                ['RequireSSL', 'Require SSL', 'checkbox'], ['UseStartTLS', 'Use STARTTLS', 'checkbox'], ['UseReportUrl', 'Link to the report', 'checkbox'],
+                ['ReportUrl', 'Report URL'], ['TestEmailRecipient', 'Test e-mail recipient']]
+        };
+    },
+    mounted: function () {
+        var vm = this;
+        Selrifen.Call('GetEmailGeneralSettings').then(function (settings) { vm.email = settings; });
+        Selrifen.Call('GetReportGeneralSettings').then(function (settings) { vm.report = settings; });
+    },
+    methods: {
+        saveEmail: function () {
+            var vm = this;
+            Selrifen.Call('SaveEmailGeneralSettings', { settings: vm.email }).then(function () { vm.emailStatus = 'Saved.'; });
+        },
+        testEmail: function () {
+            var vm = this;
+            Selrifen.Call('SendTestEmailMessage', { settings: vm.email }).then(function (result) { vm.emailStatus = result.Message; });
+        },
+        saveReport: function () {
+            var vm = this;
+            Selrifen.Call('SaveReportGeneralSettings', { settings: vm.report }).then(function () { vm.reportStatus = 'Saved.'; });
+        }
+    },
+    template: '<div class="general-settings">' +
+        '<fieldset v-if="email" class="email-settings"><legend>E-mail</legend>' +
+        '<label v-for="field in emailFields" style="display:block">{{ field[1] }} <input :type="field[2] || \'text\'" :name="field[0]" v-model="email[field[0]]" /></label>' +
+        '<button type="button" class="save-email" @click="saveEmail">Save</button> <button type="button" class="test-email" @click="testEmail">Send test e-mail</button>' +
+        '<p class="status">{{ emailStatus }}</p></fieldset>' +
+        '<fieldset v-if="report" class="report-settings"><legend>Reports</legend>' +
+        '<label style="display:block">Time zone <select name="TimeZoneId" v-model="report.TimeZoneId"><option v-for="zone in report.TimeZones" :value="zone.Id">{{ zone.Name }}</option></select></label>' +
+        '<label style="display:block">Backup day starts <select name="BackupDayIndex" v-model="report.BackupDayIndex"><option v-for="(day, i) in report.BackupDayNames" :value="i">{{ day }}</option></select></label>' +
+        '<label style="display:block">Inactive after (days) <input type="number" name="InactiveDays" v-model="report.InactiveDays" /></label>' +
+        '<label style="display:block">Zone enforcement <select name="ZoneEnforcementLevel" v-model="report.ZoneEnforcementLevel"><option v-for="level in report.ZoneEnforcementLevels" :value="level">{{ level }}</option></select></label>' +
+        '<label style="display:block">Date format <select name="DateFormat" v-model="report.DateFormat"><option v-for="format in report.DateFormats" :value="format">{{ format }}</option></select></label>' +
+        '<label style="display:block">Zone by time zone <input type="checkbox" name="TimeZoneAutoZoningEnabled" v-model="report.TimeZoneAutoZoningEnabled" /></label>' +
+        '<label style="display:block">Load reports at once <input type="checkbox" name="AutoLoadReportEnabled" v-model="report.AutoLoadReportEnabled" /></label>' +
+        '<label style="display:block">Reporting view <input name="CustomView" v-model="report.CustomView" /></label>' +
+        '<label style="display:block">New look in e-mails and exports <input type="checkbox" name="UseNewLookInEmailAndExports" v-model="report.UseNewLookInEmailAndExports" /></label>' +
+        '<button type="button" class="save-report" @click="saveReport">Save</button><p class="status">{{ reportStatus }}</p></fieldset></div>'
+};
+
+/** Tag management (ProductRegistration's TagAdminContainer, the view TagAdmin): the tag keys; one typed in is added, those ticked deleted. */
+Selrifen.Apps.TagAdminContainer = {
+    data: function () { return { tags: [], key: '', chosen: [] }; },
+    mounted: function () { this.load(); },
+    methods: {
+        load: function () {
+            var vm = this;
+            Selrifen.Call('GetAdminTagReport').then(function (report) { vm.tags = report.tagKeys; vm.chosen = []; });
+        },
+        add: function () {
+            var vm = this;
+            Selrifen.Call('AddManualTag', { tag: { TagKey: vm.key } }).then(function () { vm.key = ''; vm.load(); });
+        },
+        remove: function () {
+            var vm = this;
+            Selrifen.Call('DeleteTags', { tagsToDelete: vm.chosen }).then(function () { vm.load(); });
+        }
+    },
+    template: '<div class="tag-admin"><table class="tags"><tr><th></th><th>Tag</th><th>Zone type</th><th>Source</th></tr>' +
+        '<tr v-for="tag in tags" :data-tag="tag.TagKey"><td><input type="checkbox" :value="tag.TagKeyID" v-model="chosen" /></td>' +
+        '<td>{{ tag.TagKey }}</td><td>{{ tag.ZoneType_Name }}</td><td>{{ tag.Source }}</td></tr></table>' +
+        '<input v-model="key" class="tag-key" placeholder="Tag key" /> <button type="button" class="add-tag" @click="add">Add</button> ' +
+        '<button type="button" class="delete-tags" :disabled="!chosen.length" @click="remove">Delete</button></div>'
+};
+
 // ---- the main page: views, history and actions ----
 
 Selrifen.Actions = {
@@ -134,15 +345,30 @@ Selrifen.Actions = {
         var field = $('[id$=_hdnAction]');
         if (args.get_error() || !field.val()) return;
         if (field.closest('[id$=_updatePanel]').find('[id$=_wibtnFinish]').length) Selrifen.Popup.Open(field.val(), $('[id$=_hdnId]').val());
-        else Selrifen.Actions.lastView = field.val();
+        else {
+            Selrifen.Actions.lastView = field.val();
+            Selrifen.Actions.reference = ',' + (Selrifen.ShownReport($('[id$=_CurrentSavedReport]')[0]).reportderivedtype_guid || '');
+        }
     },
 
+    /** The reports the view shows, as a wizard opened over it takes them (FramePage's reference: ",<report GUID>"). */
+    reference: '',
+
     /**
-     * Opens an action (serialized, URL-encoded) on the main page, with the selected rows (Rows XML) as its params. The
+     * Opens an action (serialized, URL-encoded) on the main page, with the selected rows (Rows XML) as its params; after
+     * the open pop-up's frame's own postback, when one is under way (a criteria button's step posting its values). The
      * postback's target is the action's field, a partial postback; an update panel of the view (its client ID) is named
      * after it, where the view's controls read the target (it holds no control of its own).
      */
     Open: function (action, rows, updatePanelId) {
+        var frame = $('#SelrifenPopup:visible iframe')[0], manager = frame && frame.contentWindow && frame.contentWindow.Sys &&
+            frame.contentWindow.Sys.WebForms && frame.contentWindow.Sys.WebForms.PageRequestManager.getInstance();
+        if (manager && manager.get_isInAsyncPostBack()) {
+            var then = function () { manager.remove_endRequest(then); Selrifen.Actions.Open(action, rows, updatePanelId); };
+            return manager.add_endRequest(then);
+        }
+        // An action already being opened isn't posted again (a second postback would abort the first).
+        if (Sys.WebForms.PageRequestManager.getInstance().get_isInAsyncPostBack() && $('[id$=_hdnAction]').val() === action) return;
         $('[id$=_hdnAction]').val(action);
         $('[id$=_hdnId]').val(encodeURIComponent(rows || ''));
         __doPostBack($('[id$=_hdnAction]').attr('name') + (updatePanelId ? '$' + updatePanelId : ''), '');
@@ -151,7 +377,8 @@ Selrifen.Actions = {
 
 /** A toolbar or criteria button (ToolbarButton, ListCriteriaControl): opens its action on the main page. */
 function ToolbarButtonClick(gridId, actionName, action, selection, isCriteria, renameAutosave) {
-    Selrifen.Actions.Open(action, selection);
+    if (Selrifen.Schedules.Run(actionName, action)) return;
+    Selrifen.Actions.Open(action, selection || Selrifen.MasterDetailJqGrid.Selection(action));
 }
 
 Selrifen.NavigationButtons = {
@@ -160,7 +387,19 @@ Selrifen.NavigationButtons = {
     Initialize: function () { Selrifen.NavigationButtons.names = [].slice.call(arguments); },
     /** The frame's wizard buttons' state (NavigationButtonsSection): shown only while the wizard shows its buttons. */
     LoadState: function (state) { $('#SelrifenPopup .wizard-buttons').toggle(state.Visible !== false); },
-    Press: function (name) { $('#SelrifenPopup iframe')[0].contentWindow.$('[id$=_' + name + ']').click(); }
+    /**
+     * The user's last change in the frame posts back first: the pop-up's button taking the focus ends the frame's field
+     * with its change event, which queues that field's postback in the frame (setTimeout), and a postback started after
+     * it would be aborted by it. So the press is queued behind it in the frame, and waits for the frame's postback to end.
+     */
+    Press: function (name) {
+        var frame = $('#SelrifenPopup iframe')[0].contentWindow;
+        frame.setTimeout(function () {
+            var manager = frame.Sys.WebForms.PageRequestManager.getInstance(), press = function () { frame.$('[id$=_' + name + ']').click(); };
+            if (!manager.get_isInAsyncPostBack()) press();
+            else manager.add_endRequest(function ended() { manager.remove_endRequest(ended); press(); });
+        }, 0);
+    }
 };
 
 Selrifen.Popup = {
@@ -168,31 +407,58 @@ Selrifen.Popup = {
     Open: function (action, rows) {
         var popup = $('#SelrifenPopup');
         if (!popup.length) {
-            popup = $('<div id="SelrifenPopup" class="selrifen-popup"><div class="wizard-buttons"></div><button type="button" class="close-popup">Close</button></div>').appendTo('body')
+            popup = $('<div id="SelrifenPopup" class="selrifen-popup"><ul class="wizard-steps"></ul><div class="wizard-buttons"></div><button type="button" class="close-popup">Close</button></div>').appendTo('body')
                 .css({ position: 'fixed', top: '5%', left: '10%', width: '80%', background: '#fff', border: '1px solid #888', zIndex: 1000 });
             popup.prepend($('[id$=_ifPopup]').css({ width: '100%', height: '480px', border: 0 }).show());
-            popup.find('.close-popup').on('click', Selrifen.Popup.Close);
+            popup.find('.close-popup').on('click', Selrifen.Popup.CloseWizard);
             $.each(Selrifen.NavigationButtons.names, function (i, name) {
                 $('<button type="button">').text(name.replace('wibtn', '')).attr('data-button', name)
                     .on('click', function () { Selrifen.NavigationButtons.Press(name); }).appendTo(popup.find('.wizard-buttons'));
             });
         }
+        popup.find('.wizard-steps').empty();
         popup.find('iframe').attr('src', 'FramePage.aspx?action=' + encodeURIComponent(action) + '&params=' + encodeURIComponent(rows || '') +
-            '&reference=&windowGuid=' + $.xhrPool.windowGuid);
+            '&reference=' + encodeURIComponent(Selrifen.Actions.reference) + '&windowGuid=' + $.xhrPool.windowGuid);
         popup.show();
     },
-    Close: function () { $('#SelrifenPopup').hide().find('iframe').attr('src', 'about:blank'); },
+    /**
+     * Hides the pop-up and empties its frame. A wizard's Finish closes it from its answer's startup script, while the
+     * frame's postback still runs the answer's other scripts and, last, its endRequest (which returns the window to
+     * its view): the frame is emptied once that postback has ended, or its end would never come.
+     */
+    Close: function () {
+        var frame = $('#SelrifenPopup').hide().find('iframe'), sys = frame.length && frame[0].contentWindow.Sys;
+        var empty = function () { frame.attr('src', 'about:blank'); }, manager = sys && sys.WebForms && sys.WebForms.PageRequestManager.getInstance();
+        if (manager && manager.get_isInAsyncPostBack()) manager.add_endRequest(function ended() { manager.remove_endRequest(ended); empty(); });
+        else empty();
+    },
+    /** The pop-up's Close: a wizard is cancelled (its Cancel drops what it holds, then closes it), anything else closes. */
+    CloseWizard: function () {
+        var frame = $('#SelrifenPopup iframe')[0].contentWindow.$;
+        if (frame && frame('[id$=_wibtnCancel]').length) Selrifen.NavigationButtons.Press('wibtnCancel');
+        else Selrifen.Popup.Close();
+    },
     /** After each answer of the frame: the pop-up shows the buttons its wizard has. */
     Refresh: function () {
         var frame = $('#SelrifenPopup iframe')[0].contentWindow.$;
         $('#SelrifenPopup [data-button]').each(function () { $(this).toggle(!!frame && frame('[id$=_' + $(this).attr('data-button') + ']').length > 0); });
+        // The wizard's steps (the frame's hdnSteps, shown when hdnStepsVisible), each a link to its step (GoToStep).
+        $('#SelrifenPopup .wizard-steps').html(frame && frame('#hdnStepsVisible').val() === 'true' ? frame('#hdnSteps').val() : '')
+            .find('a').on('click', function (e) { e.preventDefault(); });
     }
 };
 
-/** The wizard closed; with updateView its window's view is shown again. */
+/** A wizard's step link in the pop-up: the frame's wizard goes to that step (its hdnGotoStep, then its wibtnGotoStep). */
+function GoToStep(index) {
+    var frame = $('#SelrifenPopup iframe')[0].contentWindow.$;
+    frame('[id$=_hdnGotoStep]').val(index);
+    frame('[id$=_wibtnGotoStep]').click();
+}
+
+/** The wizard closed; with updateView, or when the window holds only the wizard's place (it took the view's), its window's view is shown again. */
 function ClosePopupDialog(updateView) {
     Selrifen.Popup.Close();
-    if (String(updateView).split(',')[0] === 'true') ClosePopupDialogAndResetView('');
+    if (String(updateView).split(',')[0] === 'true' || $('[id$=_updatePanel] [id$=_wibtnFinish]').length) ClosePopupDialogAndResetView('');
 }
 
 /** The wizard saved: the view it was opened from is shown again, the update panel it names (a criteria holder's, which then collects its criteria) as the postback's target. */
@@ -250,24 +516,34 @@ Selrifen.MasterDetailJqGrid = {
         var grid = Selrifen.MasterDetailJqGrid.grids[reportGuid] = { table: table, cacheGuid: (options && options.cacheGuid) || Selrifen.NewGuid() };
         var request = function (page, rows) {
             return { windowGuid: $.xhrPool.windowGuid, reportGuid: reportGuid, instanceID: 'MasterTable', cacheGuid: grid.cacheGuid, page: page, rows: rows };
-        }, settings;
+        }, settings, inPage = function () { return $.contains(document.documentElement, table[0]); };
+        // Its rows are read only while the grid is in the page (see loadComplete).
         Selrifen.MasterDetailJqGrid.Run(reportGuid).then(function (report) {
             settings = $($.parseXML(report.SharedMetadataXml || '<x/>')).find('ColumnsSettings > Column');
-            return Selrifen.Call('GetReportData', request(1, 1));
+            return inPage() ? Selrifen.Call('GetReportData', request(1, 1)) : $.Deferred().promise();
         }).then(function (first) {
+            grid.selectQuery = first.UserData.__selectQuery;
+
+            if (!inPage()) return;
             var names = ((first.UserData.__selectQuery || '').match(/AS \[[^\]]+\]/g) || []).map(function (name) { return name.slice(4, -1); });
             table.jqGrid({
                 url: 'SelrifenUI.asmx/GetReportData', mtype: 'POST', datatype: 'json', rowNum: 50, viewrecords: true, autowidth: true, height: 'auto',
                 ajaxGridOptions: { contentType: 'application/json; charset=utf-8' },
                 serializeGridData: function (data) { return JSON.stringify(request(data.page, data.rows)); },
                 jsonReader: {
-                    root: function (data) { return data.d.Rows; }, page: function (data) { return data.d.Page; },
+                    root: function (data) { return $.map(data.d.Rows, function (row) { return { Id: row.d.Id, Cell: row.Cell }; }); },
+                    page: function (data) { return data.d.Page; },
                     total: function (data) { return data.d.Total; }, records: function (data) { return data.d.Records; }, cell: 'Cell', id: 'Id', repeatitems: true
                 },
-                // A report still being read (status 0) is asked for again.
+                // A report still being read (status 0) is asked for again while its grid is in the page (a view that
+                // took its place, such as a wizard's, doesn't read it: the Rules report's read drops the rule wizards' criteria).
                 loadComplete: function (data) {
-                    if (data && data.d && data.d.UserData.__reportStatus === 0) setTimeout(function () { table.trigger('reloadGrid'); }, 1000);
+                    if (data && data.d && data.d.UserData.__reportStatus === 0) setTimeout(function () { if (inPage()) table.trigger('reloadGrid'); }, 1000);
                 },
+                // Rows chosen are kept as the window's selection of the report (SetSelection), which its toolbar's actions read.
+                multiselect: true,
+                onSelectRow: function (id, selected) { Selrifen.MasterDetailJqGrid.Select(reportGuid, selected ? { selRecordIds: [id] } : { unselRecordIds: [id] }); },
+                onSelectAll: function (ids, selected) { Selrifen.MasterDetailJqGrid.Select(reportGuid, selected ? { selectAll: true } : { deSelectAll: true }); },
                 colModel: (names.length ? names : [' ']).map(function (name) {
                     var column = settings.filter(function () { return $(this).attr('name') === name; });
                     return { name: name, label: column.attr('label') || name, hidden: column.attr('hidden') === 'true', sortable: false };
@@ -281,6 +557,30 @@ Selrifen.MasterDetailJqGrid = {
         var grid = Selrifen.MasterDetailJqGrid.grids[reportGuid];
         grid.cacheGuid = Selrifen.NewGuid();
         return Selrifen.Call('GetReport', { windowGuid: $.xhrPool.windowGuid, derivedReportGuid: reportGuid, instanceID: 'MasterTable', cacheGuid: grid.cacheGuid, lastQueued: '' });
+    },
+
+    /** The grid's state as the web methods over its selected rows take it (GridState), for the grid the page shows. */
+    State: function () {
+        var found = null;
+        $.each(Selrifen.MasterDetailJqGrid.grids, function (reportGuid, grid) {
+            if ($.contains(document, grid.table[0])) found = { windowGuid: $.xhrPool.windowGuid, reportGuid: reportGuid, instanceID: 'MasterTable', cacheGuid: grid.cacheGuid };
+        });
+        return found;
+    },
+
+    /** An action whose params are the selected rows' fields (ViewField) gets the grid's state: the server reads the rows. */
+    Selection: function (action) {
+        var state = Selrifen.MasterDetailJqGrid.State();
+        return state && /ViewField=/.test(Selrifen.ParseAction(action).prop('outerHTML')) ? JSON.stringify(state) : '';
+    },
+
+    /** Marks rows chosen or no longer chosen (SetSelection); the grid's actions wait for it. */
+    Select: function (reportGuid, selection) {
+        var grid = Selrifen.MasterDetailJqGrid.grids[reportGuid];
+        grid.selecting = $.when(grid.selecting).then(function () {
+            return Selrifen.Call('SetSelection', { windowGuid: $.xhrPool.windowGuid, reportGuid: reportGuid, instanceID: 'MasterTable', cacheGuid: grid.cacheGuid,
+                selectQuery: grid.selectQuery, selection: selection });
+        });
     },
 
     Refresh: function (reportGuid) {
@@ -426,6 +726,101 @@ Selrifen.Wizard = {
     }
 };
 
+// ---- schedules: the e-mail schedule dialog and Scheduled Report Management's toolbar ----
+
+/** An action as the server serializes it (URL-encoded XML): its Action element. */
+Selrifen.ParseAction = function (action) { return $($.parseXML(Selrifen.DecodeAction(action))).find('Action').first(); };
+
+Selrifen.Schedules = {
+    /**
+     * A toolbar action the client runs itself: the e-mail schedule "wizard" (EmailScheduleWizard has no steps on the
+     * server: its dialog here), and the web methods over Scheduled Report Management's selected rows. False for others.
+     */
+    Run: function (actionName, action) {
+        var parsed = Selrifen.ParseAction(action), command = parsed.attr('Command'), state = Selrifen.MasterDetailJqGrid.State();
+        if (parsed.attr('ViewName') === 'EmailScheduleWizard') {
+            if (command !== 'Edit') Selrifen.Schedules.Dialog.OpenForReport();
+            else if (state) Selrifen.Schedules.Selected(state, function (row) { Selrifen.Schedules.Dialog.OpenSchedule(+row.commandobject_id); });
+            return true;
+        }
+        if (command === 'PauseResumeAllSchedules') {
+            Selrifen.Call('PauseResumeAllSchedules').then(function (result) {
+                $('[data-action="' + actionName + '"]').attr('data-paused', result.SchedulePaused)
+                    .contents().last().replaceWith(result.SchedulePaused ? 'Resume All Schedules' : 'Pause All Schedules');
+            });
+            return true;
+        }
+        if (command !== 'RunScheduledReports' && command !== 'DeleteScheduledReports') return false;
+        if (state) $.when(Selrifen.MasterDetailJqGrid.grids[state.reportGuid].selecting).then(function () {
+            return Selrifen.Call(command, { grid: state });
+        }).then(function () { Selrifen.MasterDetailJqGrid.Refresh(state.reportGuid); });
+        return true;
+    },
+
+    /** The first row chosen in the grid, as its columns name its cells. */
+    Selected: function (state, then) {
+        var table = Selrifen.MasterDetailJqGrid.grids[state.reportGuid].table, id = table.jqGrid('getGridParam', 'selarrrow')[0];
+        if (id !== undefined) then(table.jqGrid('getRowData', id));
+    },
+
+    /**
+     * The e-mail schedule dialog: a schedule of the report shown (its saved report's command object) or one edited, its
+     * name, schedule group, recipients, subject, message and formats; Save stores it (SaveScheduleExport).
+     */
+    Dialog: {
+        OpenForReport: function () {
+            var shown = Selrifen.ShownReport($('[id$=_CurrentSavedReport]')[0]);
+            Selrifen.Call('GetSavedReportByGuid', { savedReportGuid: shown.savedreport_guid }).then(function (report) {
+                Selrifen.Schedules.Dialog.Show({ ReportCommandObjectId: report.commandobject_id, SavedReportGuid: report.savedreport_guid,
+                    DerivedReportGuid: report.reportderivedtype_guid, EmailingScheduleName: report.savedreport_name, FileTypes: 'csv' });
+            });
+        },
+        OpenSchedule: function (commandObjectId) {
+            Selrifen.Call('GetEmailingSchedule', { commandObjectId: commandObjectId }).then(function (schedule) {
+                Selrifen.Schedules.Dialog.Show({ ConfigCommandObjectId: schedule.CommandObjectId, ReportCommandObjectId: schedule.EmailedObjectCommandobjectId,
+                    SavedReportGuid: (schedule.ReportDerivedTypeDetails || {}).SavedReportGuid, DerivedReportGuid: schedule.ReportDerivedTypeGuid,
+                    EmailingScheduleName: schedule.EmailingScheduleName, ScheduleId: schedule.ScheduleId, EmailRecepients: schedule.Emails,
+                    EmailSubject: schedule.EmailsSubject, EmailMessage: schedule.EmailsMessage, FileTypes: schedule.FileTypes });
+            });
+        },
+        Show: function (schedule) {
+            $('#SelrifenScheduleDialog').remove();
+            var dialog = $('<div id="SelrifenScheduleDialog" class="selrifen-modal schedule-dialog"><h3>E-mail Schedule</h3>' +
+                '<label>Name <input class="schedule-name" /></label><label>Schedule <select class="schedule-group"></select></label>' +
+                '<label>Recipients <input class="schedule-recipients" /></label><label>Subject <input class="schedule-subject" /></label>' +
+                '<label>Message <textarea class="schedule-message"></textarea></label><span class="schedule-formats"></span>' +
+                '<p class="schedule-error"></p><button type="button" class="save-schedule">Save</button> <button type="button" class="close-schedule">Close</button></div>')
+                .appendTo('body').css({ position: 'fixed', top: '10%', left: '20%', background: '#fff', border: '1px solid #888', padding: '1em', zIndex: 1001 });
+            dialog.find('label').css('display', 'block');
+            $.each(['csv', 'xlsx', 'pdf'], function (i, type) {
+                $('<label>').append($('<input type="checkbox" class="schedule-format">').val(type)
+                    .prop('checked', (' ' + (schedule.FileTypes || '') + ' ').indexOf(' ' + type + ' ') >= 0), ' ' + type.toUpperCase()).appendTo(dialog.find('.schedule-formats'));
+            });
+            dialog.find('.schedule-name').val(schedule.EmailingScheduleName || '');
+            dialog.find('.schedule-recipients').val(schedule.EmailRecepients || '');
+            dialog.find('.schedule-subject').val(schedule.EmailSubject || '');
+            dialog.find('.schedule-message').val(schedule.EmailMessage || '');
+            Selrifen.Call('GetScheduleGroupListForEmailingSchedule').then(function (groups) {
+                $.each(groups, function (i, group) { $('<option>').val(group.Key).text(group.Value).appendTo(dialog.find('.schedule-group')); });
+                if (schedule.ScheduleId) dialog.find('.schedule-group').val(schedule.ScheduleId);
+                dialog.attr('data-loaded', 'true');
+            });
+            dialog.find('.close-schedule').on('click', function () { dialog.remove(); });
+            dialog.find('.save-schedule').on('click', function () {
+                Selrifen.Call('SaveScheduleExport', $.extend({}, schedule, {
+                    IsReport: true, ScheduleId: +dialog.find('.schedule-group').val() || null, EmailingScheduleName: dialog.find('.schedule-name').val(),
+                    EmailRecepients: dialog.find('.schedule-recipients').val(), EmailSubject: dialog.find('.schedule-subject').val(),
+                    EmailMessage: dialog.find('.schedule-message').val(), EmailEnabled: true, DefaultUnc: true, SendEmptyReport: true,
+                    FileTypes: dialog.find('.schedule-format:checked').map(function () { return this.value; }).get(),
+                    EmailedObjectCommandobjectIds: [], EmailBlocIds: [], ZipFilesWhenSizeOverMB: -1, ReportPageUrl: location.href
+                })).then(function () { dialog.remove(); }, function (xhr) {
+                    dialog.find('.schedule-error').text((xhr.responseJSON || {}).Message || xhr.statusText);
+                });
+            });
+        }
+    }
+};
+
 // ---- the application's other calls ----
 
 /** Polls a server task (GetAsyncCallbacksInfo) every interval ms until it ends; onError gets one that failed. */
@@ -464,7 +859,7 @@ Selrifen.Utils = {
         else Selrifen.Call('UserProvidedFeedback', { score: parseInt(score, 10) || 0, feedback: '', delayNextPrompt: false });
     },
     /** A rule's criteria are kept before a criteria button opens its selector (the step's values post with it). */
-    RulesDivClicked: function () { },
+    RulesDivClicked: function () { $('[id$=_btnHiddenCriteriaHolderClicker]').click(); },
     SendCursorToEnd: function (selector) {
         var box = $(selector)[0];
         if (box) { box.focus(); box.setSelectionRange(box.value.length, box.value.length); }
