@@ -43,12 +43,13 @@ namespace TormeVan.Tests
         {
             // The data: a zone type with two zones, and the user's dashboard with a tile of the Zones by Zone Type chart.
             string tag = Guid.NewGuid().ToString("N").Substring(0, 8), type = "Regions " + tag, lyon = "Lyon " + tag, nice = "Nice " + tag;
-            _site.Server.Execute("INSERT INTO zonetypes (zonetypename, zonetypedesc) VALUES (@type, 'browser test')", new SqlParameter("@type", type));
-            foreach (string zone in new[] { lyon, nice })
-                _site.Server.Execute("INSERT INTO zones (zonename, zonedesc, fqzonename, zonetype_id) SELECT @zone, 'z', @zone, zonetype_id FROM zonetypes WHERE zonetypename = @type",
-                    new SqlParameter("@zone", zone), new SqlParameter("@type", type));
+            // The zones added as the site adds them (AddZone drops the server's cached Zones choices, which earlier tests read).
             int chart = Convert.ToInt32(_site.Server.Scalar("SELECT MIN(s.savedreport_id) FROM zrfx_savedreport s JOIN zrfx_reportderivedtype d ON d.reportderivedtype_id = s.reportderivedtype_id WHERE d.reportderivedtype_guid = '7e2c4b90-1f3a-4d6e-8a5b-c9d0e1f2a3b4'"));
             _site.SignInAsAdmin();
+            _site.Call("AddZoneType", new { zoneTypeName = type, zoneTypeDesc = "browser test", cardinality = 0 });
+            int typeId = ((System.Collections.IEnumerable)_site.Call("GetZoneTypes")).Cast<Dictionary<string, object>>().Where(t => (string)t["Name"] == type).Select(t => (int)t["ID"]).Single();
+            foreach (string zone in new[] { lyon, nice })
+                _site.Call("AddZone", new { zoneName = zone, zoneDesc = "z", zone_id = 0, zonetype_id = typeId });
             _site.Call("SetDashboardCustomization", new
             {
                 dashboardDTO = new

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
+using System.Linq;
 using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -26,10 +26,11 @@ namespace TormeVan.Tests
         public void ListCriterionsSelectorSetsTheZoneChosen()
         {
             string tag = Guid.NewGuid().ToString("N").Substring(0, 8), type = "Coasts " + tag, zone = "Brest " + tag;
-            _site.Server.Execute("INSERT INTO zonetypes (zonetypename, zonetypedesc) VALUES (@type, 'criteria selector test')", new SqlParameter("@type", type));
-            _site.Server.Execute("INSERT INTO zones (zonename, zonedesc, fqzonename, zonetype_id) SELECT @zone, 'z', @zone, zonetype_id FROM zonetypes WHERE zonetypename = @type",
-                new SqlParameter("@zone", zone), new SqlParameter("@type", type));
+            // The zone added as the site adds it (AddZone drops the server's cached Zones choices, which earlier tests read).
             _site.SignInAsAdmin();
+            _site.Call("AddZoneType", new { zoneTypeName = type, zoneTypeDesc = "criteria selector test", cardinality = 0 });
+            int typeId = ((System.Collections.IEnumerable)_site.Call("GetZoneTypes")).Cast<Dictionary<string, object>>().Where(t => (string)t["Name"] == type).Select(t => (int)t["ID"]).Single();
+            _site.Call("AddZone", new { zoneName = zone, zoneDesc = "z", zone_id = 0, zonetype_id = typeId });
             var window = new SiteWindow(_site);
             SiteWindow.Delta report = window.Navigate("&&TargetView=CustomReportViewAction&&Ticket=5b0c3c1e-7f43-4f4b-9a53-1f3d1c0b7a21");
             Assert.Null(report.Error);
