@@ -44,7 +44,7 @@ namespace TormeVan.CommonUI
                 {
                     int thread = System.Threading.Thread.CurrentThread.ManagedThreadId;
                     if (!_clients.TryGetValue(thread, out MiddleTier client))
-                        _clients[thread] = client = new MiddleTier();
+                        _clients[thread] = client = new MiddleTier(System.Linq.Enumerable.FirstOrDefault(_clients.Values));
                     return client;
                 }
             }

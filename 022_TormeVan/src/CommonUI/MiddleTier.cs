@@ -43,11 +43,13 @@ namespace TormeVan.CommonUI
       #endregion
 
       #region Constrctor
-      public MiddleTier()
+      /// <param name="sibling">Another request thread's client of the session (ClientExecutorHolder): its config param cache is
+      /// shared, so a parameter set on one thread is read back on the others; each thread reads through its own connection.</param>
+      public MiddleTier(MiddleTier sibling = null)
       {
          _serverClientLock = new object();
          this._endpointConfigurationName = System.Configuration.ConfigurationManager.AppSettings["EndpointConfigurationName"];
-			ConfigParamCache = DataCache.Instance(new RefreshMethod<ZParam, string>(GetConfigParam), 60);
+			ConfigParamCache = sibling?.ConfigParamCache ?? DataCache.Instance(new RefreshMethod<ZParam, string>(zparam => (ClientExecutorHolder.Holder?.Client ?? this).GetConfigParam(zparam)), 60);
          PermissiveCertificatePolicy.Enact(string.Empty);
       }
       #endregion
