@@ -85,11 +85,14 @@ namespace TormeVan.Controls.Wizards
 
             _reportDerivedTypeGuid = reportSchema.GUID;
             SetHeader(savedReport.savedreport_name);
-            _editReportCriteriaHolder = new EditReportCriteriaHolder(CriteriaControlContainer) { Page = Page, DerivedReport = reportSchema };
+            _editReportCriteriaHolder = new EditReportCriteriaHolder(CriteriaControlContainer) { Page = Page, DerivedReport = reportSchema, DerivedReportGUID = reportSchema.GUID };
             // In the step, around the container: its criteria controls' naming container (ListWizardGenerator's holder).
             _editReportCriteriaHolder.Controls.Add(CriteriaControlContainer);
             Controls.Add(_editReportCriteriaHolder);
             _editReportCriteriaHolder.LoadCriteriaControlsByCriteriaSchema(savedReport.criteria);
+            // Once the holder's PreRender stored its lists' choices under the window and report, the criteria selector
+            // their Edit links open (on the main page) finds them in the window's selector data.
+            Page.PreRenderComplete += (sender, e) => SelrifenUI.CopyCriteriaSelectorData(CurrentWindowGuid, _reportDerivedTypeGuid);
             // Set last, so a report whose schema lookup failed leaves _savedReport null and
             // StoreDataToContainer skips the save.
             _savedReport = savedReport;
