@@ -102,6 +102,11 @@ namespace TormeVan
         {
         }
 
+        protected void Application_EndRequest(object sender, EventArgs e)
+        {
+            ClientExecutorHolder.CloseRequestConnection();
+        }
+
         protected void Application_AuthenticateRequest(object sender, EventArgs e)
         {
             // A missing, undecryptable or expired ticket leaves the request anonymous without

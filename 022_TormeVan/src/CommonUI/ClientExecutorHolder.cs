@@ -3,17 +3,20 @@ using System.Web;
 namespace TormeVan.CommonUI
 {
     /// <summary>
-    /// Holds the signed-in user's connection to the application server (MiddleTier) for the life of the
-    /// session; CloseConnection drops it so the next call opens a new one (sign-in, sign-out). A request thread
-    /// has its own: Mono's WCF client doesn't match a net.tcp channel's replies to its requests, so the
-    /// session's requests running at once (the page's web methods) took each other's replies on a shared one.
+    /// Holds the signed-in user's connection to the application server (MiddleTier); CloseConnection drops it so
+    /// the next call opens a new one (sign-in, sign-out), and the request's end closes it (Global.asax). A request
+    /// has its own: Mono's WCF client doesn't match a net.tcp channel's replies to its requests, so the session's
+    /// requests running at once (the page's web methods) took each other's replies on a shared one; and one closed
+    /// only by another request closed the connections of the session's requests still using them, and left those
+    /// of its web methods' requests open on the application server (whose Mono dispatcher accepts no connection
+    /// while 64 are open, so the next sign-in waited until one idled out).
     /// </summary>
     public class ClientExecutorHolder
     {
         private const string SessionKey = "ClientExecutorHolder";
         private static readonly object _lock = new object();
 
-        private readonly System.Collections.Generic.Dictionary<int, MiddleTier> _clients = new System.Collections.Generic.Dictionary<int, MiddleTier>();
+        private const string RequestKey = "ClientExecutorHolder.Client";
 
         /// <summary>The session's holder, created on first use; null outside a request with a session.</summary>
         public static ClientExecutorHolder Holder
@@ -40,27 +43,24 @@ namespace TormeVan.CommonUI
         {
             get
             {
-                lock (this)
-                {
-                    int thread = System.Threading.Thread.CurrentThread.ManagedThreadId;
-                    if (!_clients.TryGetValue(thread, out MiddleTier client))
-                        _clients[thread] = client = new MiddleTier();
-                    return client;
-                }
+                var items = HttpContext.Current.Items;
+                if (!(items[RequestKey] is MiddleTier client))
+                    items[RequestKey] = client = new MiddleTier();
+                return client;
             }
         }
 
-        public void CloseConnection()
+        public void CloseConnection() => CloseRequestConnection();
+
+        /// <summary>Closes the current request's connection, if it opened one.</summary>
+        public static void CloseRequestConnection()
         {
-            MiddleTier[] clients;
-            lock (this)
-            {
-                clients = new MiddleTier[_clients.Count];
-                _clients.Values.CopyTo(clients, 0);
-                _clients.Clear();
-            }
-            foreach (MiddleTier client in clients)
-                client.Dispose();
+            var items = HttpContext.Current?.Items;
+            var client = items?[RequestKey] as MiddleTier;
+            if (client == null)
+                return;
+            items.Remove(RequestKey);
+            client.Dispose();
         }
     }
 }
