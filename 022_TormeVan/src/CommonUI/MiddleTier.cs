@@ -642,11 +642,12 @@ namespace TormeVan.CommonUI
 
       public void Dispose()
       {
-         if (ServerClient != null && (ServerClient.State == CommunicationState.Opened))
+         // The client this one opened, if any (ServerClient would open a new one only to close it)
+         if (_serverClient != null && (_serverClient.State == CommunicationState.Opened))
          {
-            ServerClient.Close();
+            _serverClient.Close();
          }
-         else if (ServerClient.State == CommunicationState.Faulted)
+         else if (_serverClient?.State == CommunicationState.Faulted)
          {
             System.Diagnostics.Trace.WriteLine(DateTime.Now.ToString() + " - " + SharedResources.ErrorMessage_Connection_IsInFaultState);
          }
