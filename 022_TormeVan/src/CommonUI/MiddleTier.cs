@@ -43,13 +43,11 @@ namespace TormeVan.CommonUI
       #endregion
 
       #region Constrctor
-      /// <param name="sibling">Another request thread's client of the session (ClientExecutorHolder): its config param cache is
-      /// shared, so a parameter set on one thread is read back on the others; each thread reads through its own connection.</param>
-      public MiddleTier(MiddleTier sibling = null)
+      public MiddleTier()
       {
          _serverClientLock = new object();
          this._endpointConfigurationName = System.Configuration.ConfigurationManager.AppSettings["EndpointConfigurationName"];
-			ConfigParamCache = sibling?.ConfigParamCache ?? DataCache.Instance(new RefreshMethod<ZParam, string>(zparam => (ClientExecutorHolder.Holder?.Client ?? this).GetConfigParam(zparam)), 60);
+			ConfigParamCache = DataCache.Instance(new RefreshMethod<ZParam, string>(GetConfigParam), 60);
          PermissiveCertificatePolicy.Enact(string.Empty);
       }
       #endregion
@@ -644,11 +642,12 @@ namespace TormeVan.CommonUI
 
       public void Dispose()
       {
-         if (ServerClient != null && (ServerClient.State == CommunicationState.Opened))
+         // The client this one opened, if any (ServerClient would open a new one only to close it)
+         if (_serverClient != null && (_serverClient.State == CommunicationState.Opened))
          {
-            ServerClient.Close();
+            _serverClient.Close();
          }
-         else if (ServerClient.State == CommunicationState.Faulted)
+         else if (_serverClient?.State == CommunicationState.Faulted)
          {
             System.Diagnostics.Trace.WriteLine(DateTime.Now.ToString() + " - " + SharedResources.ErrorMessage_Connection_IsInFaultState);
          }
