@@ -100,6 +100,7 @@ namespace TormeVan.Tests
             FinishWizard(new Dictionary<string, string> { ["txtPriceName"] = name + " Plus" });
             _wait.Until(b => Row(name + " Plus") != null);
             Assert.Equal(1, Convert.ToInt32(_site.Server.Scalar("SELECT COUNT(*) FROM pricelist WHERE pricelistname LIKE @name", new SqlParameter("@name", name + "%"))));
+            Assert.Equal(2.5m, Convert.ToDecimal(_site.Server.Scalar("SELECT chargeperbackupjob FROM pricelist WHERE pricelistname = @name", new SqlParameter("@name", name + " Plus"))));
         }
 
         private void SignIn()

@@ -2,7 +2,7 @@
 <asp:Label ID="lblPriceName" runat="server" />
 <asp:TextBox ID="txtPriceName" runat="server" />
 <asp:RequiredFieldValidator ID="vPriceName" runat="server" ControlToValidate="txtPriceName" />
-<asp:Label ID="NameCollisionMessage" runat="server" />
+<asp:Label ID="NameCollisionMessage" runat="server" Visible="false" />
 <asp:Label ID="lblDescription" runat="server" />
 <textarea id="txtDescription" runat="server"></textarea>
 <asp:Label ID="lblChargePerBackupJob" runat="server" />
