@@ -32,13 +32,35 @@ if command -v pg_lsclusters >/dev/null; then
 fi
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe"
 mkdir -p out/test-results
-rm -f out/test-results/*.xml out/test-results/*.trx out/test-results/expected
+rm -f out/test-results/*.xml out/test-results/*.trx out/test-results/*.log out/test-results/expected
 xvfb=""
 command -v xvfb-run >/dev/null && xvfb="xvfb-run -a"
 for dll in tests/*/bin/Release/*.Tests.dll; do
   [ -e "$dll" ] || continue
   name=$(basename "$dll" .dll)
   grep -q '<TargetFramework>net10.0' "tests/$name/$name.csproj" && continue
+  if [ "$name" = TormeVan.Tests ]; then
+    # The web UI's tests wait mostly on the site (an unlicensed main page waits 9 s for its licences before it answers):
+    # they run as three parts side by side, each with its own database, application server, site and browser.
+    browser=$(grep -l ChromeDriver tests/TormeVan.Tests/*.cs | xargs -n1 basename | sed 's/\.cs$//')
+    admin="AdminWizardTests ReportTests RolesAndReportSetsTests GlobalSettingsTests"
+    parts=""
+    for part in 1 2 3; do
+      case $part in
+        1) filter=$(for c in $browser; do printf -- ' -class TormeVan.Tests.%s' "$c"; done) ;;
+        2) filter=$(for c in $admin; do printf -- ' -class TormeVan.Tests.%s' "$c"; done) ;;
+        3) filter=$(for c in $browser $admin; do printf -- ' -noclass TormeVan.Tests.%s' "$c"; done) ;;
+      esac
+      command -v mariadb >/dev/null && SELRIFEN_DB="Selrifen_web$part" Database/create.sh >/dev/null
+      echo "$name.$part" >> out/test-results/expected
+      APPSERVER_TEST_SQL="127.0.0.1,1433;Selrifen_web$part" timeout 2400 ${xvfb:+$xvfb -n $((90 + part))} mono "$runner" "$dll" \
+        -noshadow -nocolor -xml "out/test-results/$name.$part.xml" $filter > "out/test-results/$name.$part.log" 2>&1 &
+      parts="$parts $!"
+    done
+    wait $parts
+    cat out/test-results/$name.*.log
+    continue
+  fi
   # Each test project starts from a fresh central database.
   command -v mariadb >/dev/null && Database/create.sh >/dev/null
   echo "$name" >> out/test-results/expected

@@ -452,7 +452,7 @@ Selrifen.Popup = {
         var popup = $('#SelrifenPopup');
         if (!popup.length) {
             popup = $('<div id="SelrifenPopup" class="selrifen-popup"><ul class="wizard-steps"></ul><div class="wizard-buttons"></div><button type="button" class="close-popup">Close</button></div>').appendTo('body')
-                .css({ position: 'fixed', top: '5%', left: '10%', width: '80%', background: '#fff', border: '1px solid #888', zIndex: 1000 });
+                .css({ position: 'fixed', top: '5%', left: '10%', width: '80%', maxHeight: '90%', overflowY: 'auto', background: '#fff', border: '1px solid #888', zIndex: 1000 });
             popup.prepend($('[id$=_ifPopup]').css({ width: '100%', height: '480px', border: 0 }).show());
             popup.find('.close-popup').on('click', Selrifen.Popup.CloseWizard);
             $.each(Selrifen.NavigationButtons.names, function (i, name) {
