@@ -111,8 +111,10 @@ namespace TormeVan.Tests
                 Choose(levels, other);
                 _browser.SwitchTo().DefaultContent();
                 _browser.FindElement(By.CssSelector("#SelrifenPopup [data-button=wibtnFinish]")).Click();
-                _wait.Until(b => !b.FindElement(By.Id("SelrifenPopup")).Displayed);
-                Assert.Equal(other, _site.Server.AsAdmin(c => c.GetAppServerLogLevel()));
+                // Finish reads the session's configuration again, so the window is opened again (the master page's
+                // ForceRedirect) and the pop-up goes with the page it was in.
+                _wait.Until(b => !b.FindElements(By.Id("SelrifenPopup")).Any(p => p.Displayed));
+                _wait.Until(b => other == _site.Server.AsAdmin(c => c.GetAppServerLogLevel()));
             }
             finally
             {
