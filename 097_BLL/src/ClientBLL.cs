@@ -171,7 +171,7 @@ namespace BLL
                 {
                     switch (itemType)
                     {
-                        case nameof(EAssignItemType.Zones):
+                        case nameof(EAssignItemType.Zone):
                             var changesAdd = new List<AuditLogChange>();
                             var oldItemIds = oldItemsAssignedToClient[itemType].Select(it => it.Id).ToList();
                             foreach (var item in assignedItems[itemType])

@@ -46,13 +46,13 @@ namespace DAL
             // name.
             switch (itemType)
             {
-                case EAssignItemType.Zones:
+                case EAssignItemType.Zone:
                     storeProc = "UmpGetZonesAssignedToClients";
                     break;
-                case EAssignItemType.SLAProfiles:
+                case EAssignItemType.SLAProfile:
                     storeProc = "UmpGetSLAProfilesAssignedToClients";
                     break;
-                case EAssignItemType.PriceLists:
+                case EAssignItemType.PriceList:
                     storeProc = "UmpGetPriceListsAssignedToClients";
                     break;
             }

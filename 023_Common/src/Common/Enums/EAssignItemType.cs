@@ -6,8 +6,8 @@ namespace Common.Enums
 	/// </summary>
 	public enum EAssignItemType
 	{
-		Zones,
-		SLAProfiles,
-		PriceLists,
+		Zone,
+		SLAProfile,
+		PriceList,
 	}
 }
