@@ -44,6 +44,8 @@ var ScriptManagerHistory = (function () {
     }
 
     function dropNestedPanels(executor) {
+        // A request aborted (a postback started while another was under way) or timed out has no response to read.
+        if (!executor.get_responseAvailable()) return;
         var data = executor.get_responseData(), out = '', at = 0;
         if (executor.get_webRequest().get_headers()['X-MicrosoftAjax'] !== 'Delta=true' || data.indexOf('|panelsToRefreshIDs|') < 0) return;
         while (at < data.length) {

@@ -407,14 +407,8 @@ Selrifen.Actions = {
             var then = function () { manager.remove_endRequest(then); Selrifen.Actions.Open(action, rows, updatePanelId); };
             return manager.add_endRequest(then);
         }
-        // An action already being opened isn't posted again, and another is posted once the postback under way has ended
-        // (a second postback would abort the first).
-        var main = Sys.WebForms.PageRequestManager.getInstance();
-        if (main.get_isInAsyncPostBack()) {
-            if ($('[id$=_hdnAction]').val() === action) return;
-            var next = function () { main.remove_endRequest(next); Selrifen.Actions.Open(action, rows, updatePanelId); };
-            return main.add_endRequest(next);
-        }
+        // An action already being opened isn't posted again (a second postback would abort the first).
+        if (Sys.WebForms.PageRequestManager.getInstance().get_isInAsyncPostBack() && $('[id$=_hdnAction]').val() === action) return;
         $('[id$=_hdnAction]').val(action);
         $('[id$=_hdnId]').val(encodeURIComponent(rows || ''));
         __doPostBack($('[id$=_hdnAction]').attr('name') + (updatePanelId ? '$' + updatePanelId : ''), '');
