@@ -4,8 +4,7 @@
 -- - RunServerManualUpdatesWizardView (RunServerManualUpdatesControl): the chosen servers' updates run now, a row's
 --   ServerId with the update type (CommandType) its action names; from the backup servers' screen (188_web_ui_admin.sql);
 -- - AddPriceWizard and EditPriceWizard (EditPriceList), on the price lists' screen (below).
--- ClientPropertiesWizard and IgnoreRangesToClientsStep are not defined here: what their steps read and save isn't in
--- the database yet (README).
+-- ClientPropertiesWizard and IgnoreRangesToClientsStep are defined in 198_web_ui_clients.sql.
 -- Re-runnable: the views are added to each menu that doesn't hold them yet.
 SET @views = '  <View Name="RunServerManualUpdatesWizardView" Title="Run Updates" Control="WizardFXControl">
       <Params />

@@ -171,7 +171,7 @@ namespace BLL
                 {
                     switch (itemType)
                     {
-                        case nameof(EAssignItemType.Zone):
+                        case nameof(EAssignItemType.Zones):
                             var changesAdd = new List<AuditLogChange>();
                             var oldItemIds = oldItemsAssignedToClient[itemType].Select(it => it.Id).ToList();
                             foreach (var item in assignedItems[itemType])

@@ -46,13 +46,13 @@ namespace DAL
             // name.
             switch (itemType)
             {
-                case EAssignItemType.Zone:
+                case EAssignItemType.Zones:
                     storeProc = "UmpGetZonesAssignedToClients";
                     break;
-                case EAssignItemType.SLAProfile:
+                case EAssignItemType.SLAProfiles:
                     storeProc = "UmpGetSLAProfilesAssignedToClients";
                     break;
-                case EAssignItemType.PriceList:
+                case EAssignItemType.PriceLists:
                     storeProc = "UmpGetPriceListsAssignedToClients";
                     break;
             }

@@ -553,25 +553,32 @@ Selrifen.MasterDetailJqGrid = {
     /**
      * A report's grid: the report is run for this window (GetReport, with the criteria the screen keeps for it) and its
      * rows read page by page (GetReportData) into the table masterId (made inside the area areaId when missing); the
-     * columns are those the report's select names, labelled and hidden as its ColumnsSettings say.
+     * columns are those the report's select names, labelled and hidden as its ColumnsSettings say. masterId is the
+     * grid's instance of the report (its rows cached for the window under it). A report whose ColumnsSettings name an
+     * editurl (a web method over the cached rows, such as ProcessIgnoreRanges) gets an Add button: a form of its
+     * editable columns (a checkbox column takes Yes/No), posted with the row's id and oper and the grid's window, report
+     * and instance; the grid is read again after it.
      */
     StartupScript: function (reportGuid, masterId, detailId, areaId, options) {
         var table = $('#' + masterId).length ? $('#' + masterId) : $('<table>').attr('id', masterId).appendTo('#' + areaId);
-        var grid = Selrifen.MasterDetailJqGrid.grids[reportGuid] = { table: table, cacheGuid: (options && options.cacheGuid) || Selrifen.NewGuid() };
+        var grid = Selrifen.MasterDetailJqGrid.grids[reportGuid] = { table: table, instanceID: masterId, cacheGuid: (options && options.cacheGuid) || Selrifen.NewGuid() };
         var request = function (page, rows) {
-            return { windowGuid: $.xhrPool.windowGuid, reportGuid: reportGuid, instanceID: 'MasterTable', cacheGuid: grid.cacheGuid, page: page, rows: rows };
-        }, settings, inPage = function () { return $.contains(document.documentElement, table[0]); };
+            return { windowGuid: $.xhrPool.windowGuid, reportGuid: reportGuid, instanceID: masterId, cacheGuid: grid.cacheGuid, page: page, rows: rows };
+        }, settings, editurl, inPage = function () { return $.contains(document.documentElement, table[0]); };
         // Its rows are read only while the grid is in the page (see loadComplete).
         Selrifen.MasterDetailJqGrid.Run(reportGuid).then(function (report) {
             settings = $($.parseXML(report.SharedMetadataXml || '<x/>')).find('ColumnsSettings > Column');
+            editurl = $($.parseXML(report.SharedMetadataXml || '<x/>')).find('ColumnsSettings').attr('editurl');
             return inPage() ? Selrifen.Call('GetReportData', request(1, 1)) : $.Deferred().promise();
         }).then(function (first) {
             grid.selectQuery = first.UserData.__selectQuery;
 
             if (!inPage()) return;
             var names = ((first.UserData.__selectQuery || '').match(/AS \[[^\]]+\]/g) || []).map(function (name) { return name.slice(4, -1); });
+            var pager = editurl ? $('<div>').attr('id', masterId + '_pager').insertAfter(table) : $();
             table.jqGrid({
                 url: 'SelrifenUI.asmx/GetReportData', mtype: 'POST', datatype: 'json', rowNum: 50, viewrecords: true, autowidth: true, height: 'auto',
+                pager: pager.length ? '#' + pager.attr('id') : '', editurl: editurl,
                 ajaxGridOptions: { contentType: 'application/json; charset=utf-8' },
                 serializeGridData: function (data) { return JSON.stringify(request(data.page, data.rows)); },
                 jsonReader: {
@@ -590,8 +597,19 @@ Selrifen.MasterDetailJqGrid = {
                 onSelectAll: function (ids, selected) { Selrifen.MasterDetailJqGrid.Select(reportGuid, selected ? { selectAll: true } : { deSelectAll: true }); },
                 colModel: (names.length ? names : [' ']).map(function (name) {
                     var column = settings.filter(function () { return $(this).attr('name') === name; });
-                    return { name: name, label: column.attr('label') || name, hidden: column.attr('hidden') === 'true', sortable: false };
+                    return { name: name, label: column.attr('label') || name, hidden: column.attr('hidden') === 'true', sortable: false,
+                        editable: column.attr('editable') === 'true', edittype: column.attr('edittype') || 'text',
+                        editoptions: column.attr('edittype') === 'checkbox' ? { value: 'Yes:No' } : {} };
                 })
+            });
+            if (editurl) table.jqGrid('navGrid', '#' + pager.attr('id'), { add: true, addtext: 'Add', edit: false, del: false, search: false, refresh: false }, {}, {
+                closeAfterAdd: true, reloadAfterSubmit: true, overlay: 0,
+                ajaxEditOptions: { contentType: 'application/json; charset=utf-8' },
+                serializeEditData: function (data) {
+                    var posted = { id: data.id, oper: data.oper, windowGuid: $.xhrPool.windowGuid, reportGuid: reportGuid, instanceID: masterId };
+                    settings.filter('[editable=true]').each(function () { posted[$(this).attr('name')] = data[$(this).attr('name')]; });
+                    return JSON.stringify(posted);
+                }
             });
         });
     },
@@ -600,14 +618,14 @@ Selrifen.MasterDetailJqGrid = {
     Run: function (reportGuid) {
         var grid = Selrifen.MasterDetailJqGrid.grids[reportGuid];
         grid.cacheGuid = Selrifen.NewGuid();
-        return Selrifen.Call('GetReport', { windowGuid: $.xhrPool.windowGuid, derivedReportGuid: reportGuid, instanceID: 'MasterTable', cacheGuid: grid.cacheGuid, lastQueued: '' });
+        return Selrifen.Call('GetReport', { windowGuid: $.xhrPool.windowGuid, derivedReportGuid: reportGuid, instanceID: grid.instanceID, cacheGuid: grid.cacheGuid, lastQueued: '' });
     },
 
     /** The grid's state as the web methods over its selected rows take it (GridState), for the grid the page shows. */
     State: function () {
         var found = null;
         $.each(Selrifen.MasterDetailJqGrid.grids, function (reportGuid, grid) {
-            if ($.contains(document, grid.table[0])) found = { windowGuid: $.xhrPool.windowGuid, reportGuid: reportGuid, instanceID: 'MasterTable', cacheGuid: grid.cacheGuid };
+            if ($.contains(document, grid.table[0])) found = { windowGuid: $.xhrPool.windowGuid, reportGuid: reportGuid, instanceID: grid.instanceID, cacheGuid: grid.cacheGuid };
         });
         return found;
     },
@@ -622,7 +640,7 @@ Selrifen.MasterDetailJqGrid = {
     Select: function (reportGuid, selection) {
         var grid = Selrifen.MasterDetailJqGrid.grids[reportGuid];
         grid.selecting = $.when(grid.selecting).then(function () {
-            return Selrifen.Call('SetSelection', { windowGuid: $.xhrPool.windowGuid, reportGuid: reportGuid, instanceID: 'MasterTable', cacheGuid: grid.cacheGuid,
+            return Selrifen.Call('SetSelection', { windowGuid: $.xhrPool.windowGuid, reportGuid: reportGuid, instanceID: grid.instanceID, cacheGuid: grid.cacheGuid,
                 selectQuery: grid.selectQuery, selection: selection });
         });
     },

@@ -7,5 +7,5 @@
 <asp:LinkButton ID="ClearButton" runat="server" OnClick="ClearButton_Click" />
 <asp:Literal ID="ltHeader" runat="server" />
 <div id="ListCriteriaSelector_ScrollContainer" runat="server"></div>
-<asp:CheckBoxList ID="SourceListBox" runat="server" />
+<asp:CheckBoxList ID="SourceListBox" runat="server" AutoPostBack="true" />
 <uc:PropertiesSelectedList ID="SelectedPropertiesControl" runat="server" />

@@ -6,8 +6,8 @@ namespace Common.Enums
 	/// </summary>
 	public enum EAssignItemType
 	{
-		Zone,
-		SLAProfile,
-		PriceList,
+		Zones,
+		SLAProfiles,
+		PriceLists,
 	}
 }

@@ -1,0 +1,116 @@
+using System;
+using System.Data.SqlClient;
+using System.Linq;
+using AppServer.Tests;
+using OpenQA.Selenium;
+using OpenQA.Selenium.Chrome;
+using OpenQA.Selenium.Support.UI;
+using Xunit;
+
+namespace TormeVan.Tests
+{
+    /// <summary>
+    /// The backup clients' screen in a browser (headless Chromium), as a user works it: a client chosen in its grid, its
+    /// properties wizard (price list, ignore ranges).
+    /// </summary>
+    [Collection("TormeVanSite")]
+    public sealed class ClientsBrowserTests : IDisposable
+    {
+        private readonly SiteFixture _site;
+        private readonly ChromeDriver _browser;
+        private readonly WebDriverWait _wait;
+
+        public ClientsBrowserTests(SiteFixture site)
+        {
+            _site = site;
+            var options = new ChromeOptions { BinaryLocation = "/usr/bin/chromium" };
+            options.AddArguments("--headless", "--no-sandbox", "--disable-gpu", "--disable-quic", "--no-first-run", "--disable-background-networking",
+                "--disable-component-update", "--disable-sync", "--window-size=1280,1000",
+                "--user-data-dir=" + System.IO.Path.Combine(System.IO.Path.GetTempPath(), "tormevan-browser-" + Guid.NewGuid().ToString("N")));
+            var service = ChromeDriverService.CreateDefaultService("/usr/bin", "chromedriver");
+            service.HideCommandPromptWindow = true;
+            _browser = new ChromeDriver(service, options, TimeSpan.FromMinutes(5));
+            _wait = new WebDriverWait(_browser, TimeSpan.FromMinutes(3));
+            _wait.IgnoreExceptionTypes(typeof(StaleElementReferenceException), typeof(NoSuchElementException), typeof(NoSuchFrameException));
+        }
+
+        public void Dispose() => _browser.Quit();
+
+        [Fact]
+        public void ClientsPriceListIsChangedAndAnIgnoreRangeAdded()
+        {
+            // A backup server with a client, a price list and a zone type.
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8), client = "web-" + tag, priceList = "Gold " + tag;
+            int product = new Random().Next(100000, 1000000);
+            _site.Server.Execute("INSERT INTO backupproducts (product_id, productname, displayname) VALUES (@id, @name, @name)", new SqlParameter("@id", product), new SqlParameter("@name", "Clients" + product));
+            _site.Server.Execute("INSERT INTO servers (serverfqname, product_id) VALUES (@name, @id)", new SqlParameter("@name", "srv-" + tag), new SqlParameter("@id", product));
+            _site.Server.Execute("INSERT INTO clients (server_id, clientfqname) SELECT server_id, @client FROM servers WHERE serverfqname = @name",
+                new SqlParameter("@name", "srv-" + tag), new SqlParameter("@client", client));
+            _site.Server.Execute("INSERT INTO pricelist (pricelistname) VALUES (@name)", new SqlParameter("@name", priceList));
+            _site.Server.Execute("INSERT INTO zonetypes (zonetypename, zonetypedesc, cardinality) VALUES (@type, 'clients test', 0)", new SqlParameter("@type", "Sites " + tag));
+
+            SignIn();
+            // The clients' screen is licensed (LicenseFeatureRules): opened by its action, as a toolbar button opens one.
+            ((IJavaScriptExecutor)_browser).ExecuteScript("ToolbarButtonClick('', '', arguments[0], null, 'False', 'False');", Uri.EscapeDataString(
+                "<Action Name=\"OperationsBackupClients\" Title=\"Backup Clients\" Command=\"ShowView\" ViewName=\"OperationsBackupClients\" Group=\"\">" +
+                "<Params><Param Name=\"ReportGUID\" Value=\"5395db6d-df41-473c-b0bf-d0d89e08f963\" /></Params></Action>"));
+            _wait.Until(b => Row(client) != null);
+            Row(client).FindElement(By.CssSelector("input.cbox")).Click();
+            _wait.Until(b => b.FindElements(By.CssSelector("a[data-action=ClientProperties]")).FirstOrDefault(a => a.Displayed)).Click();
+
+            // Its price list: the step's list, the new one ticked (the step drawn again).
+            Step("Price List");
+            InFrame(() =>
+            {
+                IWebElement label = _wait.Until(b => b.FindElements(By.XPath("//div[@class='Visible']//label[text()='" + priceList + "']")).FirstOrDefault());
+                label.Click();
+                return _wait.Until(b => { try { return !label.Displayed && false; } catch (StaleElementReferenceException) { return true; } });
+            });
+
+            // An ignore range: the step's grid's Add, its form typed in and submitted; the grid lists it.
+            Step("Ignore Ranges");
+            InFrame(() =>
+            {
+                _wait.Until(b => b.FindElements(By.CssSelector("[id^=add_IgnoreRangesGridTable_]")).FirstOrDefault(a => a.Displayed)).Click();
+                _wait.Until(b => b.FindElements(By.CssSelector("form.FormGrid #ignorestartdatetime")).FirstOrDefault(e => e.Displayed)).SendKeys("2026-12-20 08:00");
+                _browser.FindElement(By.CssSelector("form.FormGrid #ignoreenddatetime")).SendKeys("2026-12-21 08:00");
+                _browser.FindElement(By.CssSelector("form.FormGrid #comment")).SendKeys("maintenance " + tag);
+                _browser.FindElement(By.Id("sData")).Click();
+                return _wait.Until(b => b.FindElements(By.CssSelector("[id^=IgnoreRangesGridTable_] tr.jqgrow")).Any(r => r.Text.Contains("maintenance " + tag)));
+            });
+
+            _wait.Until(b => b.FindElements(By.CssSelector("#SelrifenPopup [data-button=wibtnFinish]")).FirstOrDefault(e => e.Displayed)).Click();
+            _wait.Until(b => !b.FindElement(By.Id("SelrifenPopup")).Displayed);
+            Assert.Equal(priceList, _site.Server.Scalar("SELECT p.pricelistname FROM clients c JOIN pricelist p ON p.pricelist_id = c.pricelist_id WHERE c.clientfqname = @client",
+                new SqlParameter("@client", client)));
+            Assert.Equal(1, Convert.ToInt32(_site.Server.Scalar("SELECT COUNT(*) FROM backupclientignore i JOIN clients c ON c.client_id = i.client_id " +
+                "WHERE c.clientfqname = @client AND i.comment = @comment AND i.backupstartdatetime = '2026-12-20 08:00' AND i.isdeleted = 0",
+                new SqlParameter("@client", client), new SqlParameter("@comment", "maintenance " + tag))));
+        }
+
+        private void SignIn()
+        {
+            _browser.Navigate().GoToUrl(new Uri(_site.Address, "Login.aspx"));
+            _browser.FindElement(By.Id("TxtUser")).SendKeys(AppServerFixture.AdminName);
+            _browser.FindElement(By.Id("TxtPassword")).SendKeys(SiteFixture.Password);
+            _browser.FindElement(By.Id("BtnLogin")).Click();
+            _wait.Until(b => b.FindElements(By.CssSelector("[data-id=LeftNavContainer] a")).Any());
+        }
+
+        /// <summary>The grid's row that holds a text.</summary>
+        private IWebElement Row(string text) =>
+            _browser.FindElements(By.CssSelector("#MasterTable tr.jqgrow")).FirstOrDefault(r => r.Text.Contains(text));
+
+        /// <summary>Runs in the pop-up's frame (once it shows), then back on the main page.</summary>
+        private T InFrame<T>(Func<T> action)
+        {
+            _browser.SwitchTo().Frame(_wait.Until(b => b.FindElements(By.CssSelector("#SelrifenPopup iframe")).FirstOrDefault(f => f.Displayed)));
+            try { return action(); }
+            finally { _browser.SwitchTo().DefaultContent(); }
+        }
+
+        /// <summary>The wizard's step by its link above the pop-up.</summary>
+        private void Step(string title) =>
+            _wait.Until(b => b.FindElements(By.CssSelector("#SelrifenPopup .wizard-steps a")).FirstOrDefault(a => a.Text == title)).Click();
+    }
+}
