@@ -102,12 +102,13 @@ BEGIN
   ORDER BY moddate DESC LIMIT 1;
 END //
 
--- A request with its command type and its server's data collection host.
+-- A request with its command type and its data collection host (the request's own, as a SOCKS rules run's, else its
+-- server's).
 DROP PROCEDURE IF EXISTS UmpSelectRequestById //
 CREATE PROCEDURE UmpSelectRequestById(IN p_request_id INT)
 BEGIN
   SELECT r.request_id, r.statuscode, r.daterequested AS queueddatetime, r.username AS requestorname, t.commandtype,
-         t.description_short, r.server_id, IFNULL(s.hostnode_id, 0) AS hostnode_id
+         t.description_short, r.server_id, COALESCE(r.hostnode_id, s.hostnode_id, 0) AS hostnode_id
   FROM zrequests r
   JOIN zcommandtypes t ON t.commandtype_id = r.commandtype_id
   LEFT JOIN servers s ON s.server_id = r.server_id

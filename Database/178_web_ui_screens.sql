@@ -19,10 +19,12 @@ CREATE PROCEDURE UmpGetDataCollectorZParams()
   ORDER BY i.hostnode_id, p.paramname;
 
 -- The command types' concurrency a collector sets for itself (hostnode_id, hostname, commandtype_id, commandtype,
--- description_short, concurrent_requests). This database keeps none per collector, so no row.
+-- description_short, concurrent_requests): zcommandhostconcurrency (263_settings_installer_handlers.sql).
 -- Caller: 122_DAL ConfigParamDAL.GetDataCollectorZParams.
 DROP PROCEDURE IF EXISTS UmpGetDataCollectorHostConcurrency;
 CREATE PROCEDURE UmpGetDataCollectorHostConcurrency()
-  SELECT i.hostnode_id, i.hostname, c.commandtype_id, c.commandtype, c.description_short, 0 AS concurrent_requests
-  FROM zinstallations i JOIN zcommandtypes c WHERE 1 = 0;
+  SELECT i.hostnode_id, i.hostname, c.commandtype_id, c.commandtype, c.description_short, MAX(hc.concurrent_requests) AS concurrent_requests
+  FROM zcommandhostconcurrency hc JOIN zinstallations i ON i.hostnode_id = hc.hostnode_id JOIN zcommandtypes c ON c.commandtype_id = hc.commandtype_id
+  GROUP BY i.hostnode_id, i.hostname, c.commandtype_id, c.commandtype, c.description_short
+  ORDER BY i.hostnode_id, c.commandtype;
 
