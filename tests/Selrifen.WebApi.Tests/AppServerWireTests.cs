@@ -9,7 +9,8 @@ using Xunit;
 namespace Selrifen.WebApi.Tests;
 
 /// <summary>
-/// Web API jobs whose values cross the WCF wire in the proxy's form of the server's contract (saved report criteria,
+/// Web API jobs whose values cross the WCF wire in the proxy's form of the server's contract (saved report criteria, clients
+/// by name,
 /// ticketing types, the debug files' zip) and deleting a ticketing instance, against a running
 /// application server (AppServerHost).
 /// </summary>
@@ -17,6 +18,7 @@ namespace Selrifen.WebApi.Tests;
 public class AppServerWireTests
 {
     private static readonly Guid ZonesReport = new("db48690d-f2e1-437f-be3e-14db6c4cd379");
+    private static readonly Guid IgnoreRangesReport = new("729aa741-fa31-4488-8a3a-5db6fba864c7");
 
     private readonly AppServerHost _host;
 
@@ -61,6 +63,40 @@ public class AppServerWireTests
         Assert.Contains(rows, r => r.Contains(type + "\\\\Lyon"));
         Assert.Contains(rows, r => r.Contains(type + "\\\\Lille"));
         Assert.DoesNotContain(rows, r => r.Contains(type + "\\\\Nantes") || r.Contains(type + "\\\\Brest"));
+    }
+
+    [Fact]
+    public async Task SavedReport_ForTwoClientNames_AnswersThoseClientsRows()
+    {
+        string suffix = Guid.NewGuid().ToString("N")[..8];
+        foreach (string client in new[] { "alpha", "beta", "gamma" })
+        {
+            _host.Exec("INSERT INTO clients (server_id, clientfqname) VALUES (0, @name)", CommandType.Text, ("@name", client + "." + suffix));
+            _host.Exec("INSERT INTO backupclientignore (client_id, ignorerange_id, backupstartdatetime, backupenddatetime, comment) " +
+                "SELECT client_id, 0, '2024-03-01', '2024-03-02', @comment FROM clients WHERE clientfqname = @name", CommandType.Text,
+                ("@name", client + "." + suffix), ("@comment", "range of " + client + " " + suffix));
+        }
+        // The Ignore Ranges report saved with no clients of its own: the names given pick its rows.
+        var guid = Guid.NewGuid();
+        using (var server = new ServerClient(ServerClient.EndpointConfiguration.NetTcpBinding_Server))
+            await server.SaveReportAsync(new SavedReport
+            {
+                reportderivedtype_id = Convert.ToInt32(_host.Exec("SELECT reportderivedtype_id FROM zrfx_reportderivedtype WHERE reportderivedtype_guid = @g", CommandType.Text, ("@g", IgnoreRangesReport.ToString()))),
+                reportderivedtype_idSpecified = true,
+                reportderivedtype_guid = IgnoreRangesReport.ToString(),
+                savedreport_name = "Ranges by name " + suffix,
+                savedreport_guid = guid.ToString(),
+                AccessSettings = -1, AccessSettingsSpecified = true,
+                criteria = [],
+            }, false);
+        var http = await _host.ClientWithToken();
+
+        var rows = (await http.GetFromJsonAsync<JsonElement>($"/v1/SavedReports/{guid}?backupClientNames=alpha.{suffix}&backupClientNames=GAMMA.{suffix}"))
+            .GetProperty("data").EnumerateArray().Select(r => r.ToString()).ToList();
+
+        Assert.Equal(2, rows.Count);
+        Assert.Contains(rows, r => r.Contains("range of alpha " + suffix));
+        Assert.Contains(rows, r => r.Contains("range of gamma " + suffix));
     }
 
     [Fact]
