@@ -10,9 +10,8 @@ namespace Selrifen.WebApi.Tests;
 
 /// <summary>
 /// Web API jobs whose values cross the WCF wire in the proxy's form of the server's contract (saved report criteria, clients
-/// by name,
-/// ticketing types, the debug files' zip) and deleting a ticketing instance, against a running
-/// application server (AppServerHost).
+/// by name, ticketing types, the debug files' zip) and deleting a ticketing instance, against a running application server
+/// (AppServerHost).
 /// </summary>
 [Collection("AppServer")]
 public class AppServerWireTests
