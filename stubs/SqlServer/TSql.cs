@@ -331,6 +331,13 @@ static class TSql
                 if (t.Count > 1 && !t[1].Is("FROM") && !t[1].Is("TOP")) return "DELETE FROM " + Render(t, 1, t.Count);
                 break;
             case "SELECT": return RewriteSelect(t);
+            case "INSERT":
+                // T-SQL converts the strings 'true' and 'false' to a bit; MariaDB's BOOLEAN takes only numbers. A batch's
+                // temporary tables are the ones given such values (the stand-in doesn't track their columns' types).
+                if (t.Count > 2 && t.Skip(1).Take(2).Any(k => k.Kind == TK.Temp) && t.Any(k => k.Is("VALUES")))
+                    t = t.Select(k => k.Kind != TK.Str ? k : k.Text.Equals("'true'", StringComparison.OrdinalIgnoreCase) ? new Tok(TK.Num, "1")
+                        : k.Text.Equals("'false'", StringComparison.OrdinalIgnoreCase) ? new Tok(TK.Num, "0") : k).ToList();
+                break;
         }
         return RenderWithTop(t, 0, t.Count);
     }
