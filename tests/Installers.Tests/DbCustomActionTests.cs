@@ -145,5 +145,32 @@ namespace Installers.Tests
                 Scalar("DELETE FROM zinstallations WHERE hostname = @value", host);
             }
         }
+
+        [Fact]
+        public void Before_an_upgrade_the_setup_tells_the_collectors_to_stop_through_the_database()
+        {
+            string marker = "stop-" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            string master = marker + "-a.test", other = marker + "-b.test";
+            foreach (string host in new[] { master, other })
+                Scalar("INSERT INTO zinstallations (hostname, dusstatus, dusnotification) VALUES (@value, 'enabled', '0')", host);
+            try
+            {
+                // As the setup's step that stops the collectors (090 UpgradeMasterDcs) calls 074's helper.
+                var settings = DbCustomAction.DbUtils.DatabaseConnectionSettings.GetInstance("1", "1", null, "127.0.0.1,1433", "", "Selrifen", null, null, null, "sa", "Selrifen-1");
+                var helper = DbCustomAction.DbUtils.DbHelper.GetInstance(settings, false, out string error);
+                Assert.True(helper != null, error);
+
+                Assert.True(helper.ShutdownDCS(master.ToUpperInvariant(), true));
+                Assert.Equal("ShutdownForUpgrade", Scalar("SELECT dusnotification FROM zinstallations WHERE hostname = @value", master));
+                Assert.Equal("0", Scalar("SELECT dusnotification FROM zinstallations WHERE hostname = @value", other));
+                // No host named: every collector.
+                Assert.True(helper.ShutdownDCS(null, false));
+                Assert.Equal("Shutdown", Scalar("SELECT dusnotification FROM zinstallations WHERE hostname = @value", other));
+            }
+            finally
+            {
+                Scalar("DELETE FROM zinstallations WHERE hostname LIKE @value", marker + "%");
+            }
+        }
     }
 }
