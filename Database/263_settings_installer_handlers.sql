@@ -155,8 +155,8 @@ END //
 -- Each table-valued parameter holds (id, the password or secret encrypted with the new key): non-domain users' passwords
 -- (user_id), SOCKS proxy servers' (socks_proxy_server_id), backup servers' plugin properties (server_id), ticketing
 -- instances' passwords (snow_instance_api_connection_id), metering licence keys (start_datetime, as 121 writes it) and
--- encrypted config params (zparam_id). All are saved, the new key's version added (its GUID) and the hosts that hold it
--- (this one, p_localhost) stamped with it, or nothing is.
+-- encrypted config params (paramname). All are saved, the configurable key switched on (ConfigurableEncryptionKey), the new
+-- key's version added (its GUID) and the host that holds it (this one, p_localhost) stamped with it, or nothing is.
 DROP PROCEDURE IF EXISTS TorrirenSaveAllEncryptedPasswords //
 CREATE PROCEDURE TorrirenSaveAllEncryptedPasswords(IN encryptionkey_guid CHAR(36), IN p_localhost VARCHAR(255))
 BEGIN
@@ -170,7 +170,8 @@ BEGIN
   SET t.password = p.c2;
   UPDATE license_metering l JOIN `@licenseMeteringStatusKeys` p ON LEFT(p.c1, 23) = LEFT(DATE_FORMAT(l.start_datetime, '%Y-%m-%d %H:%i:%s.%f'), 23)
   SET l.license_key = p.c2;
-  UPDATE zparams z JOIN `@passwordsInZparams` p ON p.c1 = CAST(z.zparam_id AS CHAR) SET z.paramvalue = p.c2;
+  UPDATE zparams z JOIN `@passwordsInZparams` p ON p.c1 = z.paramname SET z.paramvalue = p.c2;
+  CALL UmpUpdateConfigParam('ConfigurableEncryptionKey', 'TRUE', NULL, NULL);
   INSERT INTO encryptionkey_version (encryptionkey_guid) VALUES (encryptionkey_guid);
   SET v_id = LAST_INSERT_ID();
   UPDATE zinstallations SET encryptionkey_id = v_id WHERE LOWER(TRIM(hostname)) = LOWER(TRIM(p_localhost));

@@ -67,6 +67,8 @@ namespace Tools.Tests
                 {
                     WorkingDirectory = server, UseShellExecute = false,
                     RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
+                    // The server's registry (the encryption key it writes and reads) is the runner's, not this machine's.
+                    EnvironmentVariables = { ["MONO_REGISTRY_PATH"] = RegistryRoot },
                 },
             };
             var started = new ManualResetEventSlim();
