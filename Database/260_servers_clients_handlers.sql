@@ -281,3 +281,20 @@ CALL AddTabularReport('5b7e2c41-9d3a-4f6e-8a21-c4d5e6f70a11', '5b7e2c41-9d3a-4f6
   '<Column Name="servergroup_id" Type="int"/><Column Name="Name" Type="string"/><Column Name="Description" Type="string"/><Column Name="Servers" Type="string"/>',
   'UmpGetReportDataForServerGroups',
   '<ColumnsSettings sortname="Name" sortorder="asc"><Column name="Name" label="Server Group" /><Column name="Description" label="Description" /><Column name="Servers" label="Servers" /><Column name="servergroup_id" hidden="true" /></ColumnsSettings>');
+
+-- The backup server wizards' test connection (022 ServerFinish, its grid of the report 3E883013-...): the requests its
+-- #criteria request_id names, each with its server, status (Common.Enums.EStatusCode) and the run's message.
+DROP PROCEDURE IF EXISTS UmpGetReportDataForTestConnection;
+CREATE PROCEDURE UmpGetReportDataForTestConnection()
+  SELECT r.request_id, s.serverfqname,
+         ELT(r.statuscode + 1, 'Successful', 'InProgress', 'Failed', 'Pending', 'Unscheduled', 'Aborting', 'NeverProcessed') AS Status,
+         IFNULL(r.errormessagetext, '') AS Message
+  FROM zrequests r JOIN servers s ON s.server_id = r.server_id
+  WHERE r.request_id IN (SELECT value_bigint FROM `#criteria` WHERE criterianame = 'request_id')
+  ORDER BY s.serverfqname;
+
+CALL AddTabularReport('3e883013-c50e-4d04-a653-c6de39aad253', '5b7e2c41-9d3a-4f6e-8a21-c4d5e6f70a21', '5b7e2c41-9d3a-4f6e-8a21-c4d5e6f70a22',
+  '5b7e2c41-9d3a-4f6e-8a21-c4d5e6f70a23', 'Test Connection',
+  '<Column Name="request_id" Type="int"/><Column Name="serverfqname" Type="string"/><Column Name="Status" Type="string"/><Column Name="Message" Type="string"/>',
+  'UmpGetReportDataForTestConnection',
+  '<ColumnsSettings sortname="serverfqname" sortorder="asc"><Column name="serverfqname" label="Backup Server" /><Column name="Status" label="Status" /><Column name="Message" label="Message" /><Column name="request_id" hidden="true" /></ColumnsSettings>');

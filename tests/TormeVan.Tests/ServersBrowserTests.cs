@@ -81,6 +81,64 @@ namespace TormeVan.Tests
         }
 
         [Fact]
+        public void AddWizardsTestConnectionIsRefusedForAServerThatDoesNotAnswer()
+        {
+            // A VAST server (the CLI's VAST plugin) on a port nothing listens on, tested by host node 1's data collection
+            // service (its stand-in, running the CLI's test connection).
+            int productId = new Random().Next(100000, 1000000), port;
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            string display = "VAST " + productId, name = "127.0.0.1:" + port;
+            _site.Server.Execute("INSERT INTO backupproducts (product_id, productname, displayname, plugin_descriptor, properties_definition) VALUES (@id, 'VAST', @display, @descriptor, @schema)",
+                new SqlParameter("@id", productId), new SqlParameter("@display", display),
+                new SqlParameter("@descriptor", "<Plugin><Capability name=\"BackupActivity\" value=\"yes\"/></Plugin>"),
+                new SqlParameter("@schema", "<Properties><Property propid=\"UserName\" name=\"User Name\"/><Property propid=\"Password\" name=\"Password\" password=\"yes\"/></Properties>"));
+            _site.Server.Execute("INSERT INTO zinstalledplugins (hostnode_id, product_id) VALUES (1, @id)", new SqlParameter("@id", productId));
+            _site.Server.Execute("IF NOT EXISTS (SELECT 1 FROM zinstallations WHERE hostnode_id = 1) INSERT INTO zinstallations (hostnode_id, hostname, name, dusstatus, is_enabled) VALUES (1, 'dcs.example.test', 'dcs.example.test', 'master', 1)");
+            string root = System.IO.Path.GetFullPath(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", ".."));
+            string sql = Environment.GetEnvironmentVariable("APPSERVER_TEST_SQL") ?? "127.0.0.1,1433;Selrifen";
+            var service = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mono",
+                "\"" + System.IO.Path.Combine(root, "stubs/DataCollectionService/bin/Release/DataCollectionService.exe") + "\" --cli \"" +
+                System.IO.Path.Combine(root, "003_SelrifenDataCollectionCLI/bin/Release/Selrifen.DataCollection.CLI.exe") + "\" --database \"Data Source=" +
+                sql.Split(';')[0] + ";Initial Catalog=" + sql.Split(';')[1] + ";User ID=sa;Password=Selrifen-1;Encrypt=False\" --hostnode 1")
+            { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true });
+            try
+            {
+                SignIn();
+                OpenAction(BackupServersScreen);
+                ToolbarButton("AddServer").Click();
+                _wait.Until(b => b.FindElements(By.CssSelector(".add-servers .backup-product option")).FirstOrDefault(o => o.Text == display)).Click();
+                _wait.Until(b => b.FindElement(By.CssSelector(".add-servers [data-property=UserName] input"))).SendKeys("admin");
+                _browser.FindElement(By.CssSelector(".add-servers [data-property=Password] input")).SendKeys("Vast-Pass-1");
+                _browser.FindElement(By.CssSelector(".add-servers .server-names")).SendKeys(name);
+                _browser.FindElement(By.CssSelector(".add-servers .save-servers")).Click();
+
+                // The add wizard's last step: its test connection, then the result in its grid.
+                _browser.SwitchTo().Frame(_wait.Until(b => b.FindElements(By.CssSelector("#SelrifenPopup iframe")).FirstOrDefault(f => f.Displayed)));
+                _wait.Until(b => b.FindElements(By.CssSelector("[id$=_wibtnFinish]")).Any());
+                while (!_browser.FindElements(By.CssSelector("[id$=_lbTestConnection]")).Any())
+                {
+                    _browser.SwitchTo().DefaultContent();
+                    _browser.FindElement(By.CssSelector("#SelrifenPopup [data-button=wibtnNext]")).Click();
+                    _browser.SwitchTo().Frame(_wait.Until(b => b.FindElements(By.CssSelector("#SelrifenPopup iframe")).FirstOrDefault(f => f.Displayed)));
+                    _wait.Until(b => b.FindElements(By.CssSelector("[id$=_wibtnFinish]")).Any());
+                }
+                _browser.FindElement(By.CssSelector("[id$=_lbTestConnection]")).Click();
+                var row = _wait.Until(b => b.FindElements(By.CssSelector("#testConnectionTable tr.jqgrow")).FirstOrDefault(r => r.Text.Contains("Failed")));
+                Assert.Contains(name, row.Text);
+                Assert.Contains("Could not connect to backup server. Check network and credentials.", row.Text);
+                _browser.SwitchTo().DefaultContent();
+            }
+            finally
+            {
+                service.StandardInput.Close();
+                if (!service.WaitForExit(10000)) service.Kill();
+            }
+        }
+
+        [Fact]
         public void PriceListIsAddedThenEdited()
         {
             string name = "Gold " + Guid.NewGuid().ToString("N").Substring(0, 8);

@@ -590,6 +590,10 @@ Selrifen.MasterDetailJqGrid = {
                 // took its place, such as a wizard's, doesn't read it: the Rules report's read drops the rule wizards' criteria).
                 loadComplete: function (data) {
                     if (data && data.d && data.d.UserData.__reportStatus === 0) setTimeout(function () { if (inPage()) table.trigger('reloadGrid'); }, 1000);
+                    // A grid of queued requests (a server wizard's test connection) is run again while one waits or runs.
+                    else if (data && data.d && names.indexOf('request_id') >= 0 && $.grep(data.d.Rows, function (row) {
+                        return /^(Pending|InProgress)$/.test(row.Cell[names.indexOf('Status')]); }).length)
+                        setTimeout(function () { if (inPage()) Selrifen.MasterDetailJqGrid.Refresh(reportGuid); }, 2000);
                 },
                 // Rows chosen are kept as the window's selection of the report (SetSelection), which its toolbar's actions read.
                 multiselect: true,
