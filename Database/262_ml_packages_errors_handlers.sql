@@ -38,11 +38,12 @@ CREATE PROCEDURE MlSaveUserFeedbacks(IN p_type VARCHAR(50), IN p_user_sid VARCHA
   SELECT c1, p_type, c2, UTC_TIMESTAMP(3), p_user_sid FROM `@data`
   ON DUPLICATE KEY UPDATE confidence_level = VALUES(confidence_level), feedback_date = VALUES(feedback_date), user_sid = VALUES(user_sid) //
 
--- A missed backup confirmed at that date, or its confirmation taken back (DateTime.MinValue: no date).
+-- A missed backup a user confirmed at that date, or its confirmation taken back (the system's, with no user: 156
+-- MLUpdateMissedBackupPrediction for DateTime.MinValue).
 DROP PROCEDURE IF EXISTS MlUpdateMissedBackupPrediction //
 CREATE PROCEDURE MlUpdateMissedBackupPrediction(IN p_prediction_id BIGINT, IN feedbackdatetime DATETIME(3), IN p_user_sid VARCHAR(255))
   UPDATE mlresults_missedbackupjob
-  SET feedback_date = IF(feedbackdatetime < '1753-01-01', NULL, feedbackdatetime), user_sid = IF(feedbackdatetime < '1753-01-01', NULL, p_user_sid)
+  SET feedback_date = IF(IFNULL(p_user_sid, '') = '', NULL, feedbackdatetime), user_sid = NULLIF(p_user_sid, '')
   WHERE prediction_id = p_prediction_id //
 
 -- A user's verdict on a storage unit's size reading of that date (confidence_level 1: an anomaly).

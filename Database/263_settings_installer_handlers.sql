@@ -95,8 +95,8 @@ CREATE PROCEDURE ShutdownHostDcs(IN dcsHostname VARCHAR(255), IN upgradeDB BOOLE
 -- Whether a disaster recovery collection has succeeded.
 DROP PROCEDURE IF EXISTS zdr_have_disaster_recovery_data //
 CREATE PROCEDURE zdr_have_disaster_recovery_data()
-  SELECT EXISTS (SELECT 1 FROM zrequests r JOIN zcommandtypes t ON t.commandtype_id = r.commandtype_id
-                 WHERE t.commandtype = 'DisasterRecovery' AND r.statuscode = 0) AS dr_data_present //
+  SELECT tsql_bit(EXISTS (SELECT 1 FROM zrequests r JOIN zcommandtypes t ON t.commandtype_id = r.commandtype_id
+                          WHERE t.commandtype = 'DisasterRecovery' AND r.statuscode = 0)) AS dr_data_present //
 
 -- A support log capture (a BoSup<update type> request) of a server, as UmpRunServerUpdate queues it.
 DROP PROCEDURE IF EXISTS UmpRunLogCaptureCollection //
