@@ -33,6 +33,8 @@ namespace AppServer.Tests
         private readonly StringWriter _output = new StringWriter();
         public Uri Address { get; }
         public Uri ReportsAddress { get; }
+        /// <summary>The server's own store of Mono's file registry (MONO_REGISTRY_PATH), empty at start.</summary>
+        public string RegistryRoot { get; }
 
         public AppServerFixture()
         {
@@ -55,6 +57,7 @@ namespace AppServer.Tests
             string store = File.ReadAllText(storePath).Replace("<AzApplication ",
                 "<AzAccount Name=\"" + AdminName + "\" Sid=\"" + AdminSid + "\" />\n  <AzAccount Name=\"" + ReaderName + "\" Sid=\"" + ReaderSid + "\" />\n  <AzApplication ");
             File.WriteAllText(storePath, store);
+            RegistryRoot = Path.Combine(_folder, "registry");
             Address = new Uri("net.tcp://127.0.0.1:" + port + "/SelrifenServerService");
             ReportsAddress = new Uri("net.tcp://127.0.0.1:" + reportsPort + "/SelrifenServerService/Reports");
 
@@ -67,6 +70,7 @@ namespace AppServer.Tests
                     RedirectStandardInput = true,
                     RedirectStandardOutput = true,
                     RedirectStandardError = true,
+                    EnvironmentVariables = { ["MONO_REGISTRY_PATH"] = RegistryRoot },
                 },
             };
             var started = new ManualResetEventSlim();
