@@ -28,6 +28,10 @@ CREATE TABLE IF NOT EXISTS zdashboardemailbloc (
   PRIMARY KEY (dashboardsettings_id, emailbloc_id)
 );
 
+-- A menu dashboard's recipients are text, empty when there are none (MailingBLL splits them).
+UPDATE zdashboard SET email_addresses = '' WHERE email_addresses IS NULL;
+ALTER TABLE zdashboard MODIFY email_addresses TEXT NOT NULL DEFAULT '';
+
 ALTER TABLE zdashboardschedule ADD COLUMN IF NOT EXISTS addEmailBlocNameToTheSubject BOOLEAN NOT NULL DEFAULT 0,
   ADD COLUMN IF NOT EXISTS exportProviderEnabled BOOLEAN NOT NULL DEFAULT 0;
 
@@ -100,17 +104,20 @@ DROP PROCEDURE IF EXISTS UmpSelectDashboardById //
 CREATE PROCEDURE UmpSelectDashboardById(IN p_commandobject_id INT)
   SELECT commandobject_id, dashboardname, email_addresses FROM zdashboard WHERE commandobject_id = p_commandobject_id //
 
--- Adds a dashboard (commandobject_id 0: a new dashboard command object, its id back) or updates its name and recipients.
+-- Adds a dashboard (commandobject_id 0: a new dashboard command object, its id back) or updates its name and recipients;
+-- a dashboard has its mailing's schedule row (BeReportGen, not scheduled until set), which MailingBLL then updates.
 DROP PROCEDURE IF EXISTS UmpUpdateDashboard //
 CREATE PROCEDURE UmpUpdateDashboard(INOUT p_commandobject_id INT, IN p_dashboardname VARCHAR(255), IN p_email_addresses TEXT)
 BEGIN
   IF IFNULL(p_commandobject_id, 0) = 0 THEN
     INSERT INTO zcommandobject (commandobjecttype_id) VALUES (3);
     SET p_commandobject_id = LAST_INSERT_ID();
-    INSERT INTO zdashboard (commandobject_id, dashboardname, email_addresses) VALUES (p_commandobject_id, p_dashboardname, p_email_addresses);
+    INSERT INTO zdashboard (commandobject_id, dashboardname, email_addresses) VALUES (p_commandobject_id, p_dashboardname, IFNULL(p_email_addresses, ''));
   ELSE
-    UPDATE zdashboard SET dashboardname = p_dashboardname, email_addresses = p_email_addresses WHERE commandobject_id = p_commandobject_id;
+    UPDATE zdashboard SET dashboardname = p_dashboardname, email_addresses = IFNULL(p_email_addresses, '') WHERE commandobject_id = p_commandobject_id;
   END IF;
+  INSERT IGNORE INTO zcommandobjectschedule (commandobject_id, commandtype_id, schedule_id, scheduledyesno)
+  SELECT p_commandobject_id, commandtype_id, NULL, 'N' FROM zcommandtypes WHERE commandtype = 'BeReportGen';
   SELECT commandobject_id, dashboardname, email_addresses FROM zdashboard WHERE commandobject_id = p_commandobject_id;
 END //
 
