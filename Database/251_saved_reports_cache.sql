@@ -66,6 +66,15 @@ BEGIN
   END IF;
 END //
 
+-- Saves a report template (is_template 1) as UmpSaveReport (110) saves a report: added, or updated by its id.
+DROP PROCEDURE IF EXISTS UmpSaveTemplate //
+CREATE PROCEDURE UmpSaveTemplate(IN p_reportderivedtype_id INT, IN p_savedreport_name VARCHAR(255), IN p_savedreport_xml LONGTEXT,
+                                 IN p_savedreport_guid CHAR(36), IN p_is_hidden BOOLEAN, IN p_access_settings INT, IN p_role VARCHAR(255),
+                                 IN p_user_sid VARCHAR(255), IN p_is_newtemplate BOOLEAN, INOUT p_savedreport_id INT,
+                                 OUT p_commandobject_id INT, OUT errorcode INT)
+  CALL UmpSaveReport(p_reportderivedtype_id, p_savedreport_name, p_savedreport_xml, p_savedreport_guid, p_is_hidden, p_access_settings, p_role,
+                     p_user_sid, IFNULL(p_is_newtemplate, 1), NULL, 0, 0, p_savedreport_id, p_commandobject_id, errorcode) //
+
 DROP PROCEDURE IF EXISTS UmpGetSavedReportsByType //
 CREATE PROCEDURE UmpGetSavedReportsByType(IN p_reportderivedtype_id INT, IN p_role VARCHAR(255), IN p_user_sid VARCHAR(255))
   SELECT * FROM v_zrfx_savedreport
