@@ -33,18 +33,6 @@ CREATE TABLE IF NOT EXISTS license_metering (
   license_key VARCHAR(1024) NULL
 );
 
--- The non-domain users (their passwords encrypted, encryptionversion 2 with the configurable key).
-CREATE TABLE IF NOT EXISTS zuser (
-  user_id INT AUTO_INCREMENT PRIMARY KEY,
-  username VARCHAR(255) NOT NULL,
-  password VARCHAR(1024) NULL,
-  encryptionversion INT NOT NULL DEFAULT 2,
-  defclientname VARCHAR(255) NULL,
-  emailaddress VARCHAR(255) NULL,
-  lastlogintime DATETIME(3) NULL,
-  authenticationtype INT NOT NULL DEFAULT 0
-);
-
 DELIMITER //
 
 -- A collector's settings (Global Settings' data collection): its folders and process limit (its own zparams), enabled
