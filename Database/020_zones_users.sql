@@ -254,11 +254,11 @@ BEGIN
   UPDATE zwebusers SET lastaccessedreport_guid = lastAccessedReportGuid WHERE sid = p_sid;
 END //
 
--- The local system account (S-1-5-18) as an administrator.
+-- The local system account (S-1-5-18) as an administrator, under the DOMAIN\user name the server finds users by.
 CREATE PROCEDURE WebUserEnsureUserSystemAsAdministrator()
 BEGIN
   IF NOT EXISTS (SELECT 1 FROM zwebusers WHERE sid = 'S-1-5-18' AND isdeleted = 0) THEN
-    CALL UmpAddWebUser('S-1-5-18', 'SYSTEM', 'Administrator', NULL, NULL, NULL, NULL);
+    CALL UmpAddWebUser('S-1-5-18', 'NT AUTHORITY\\SYSTEM', 'Administrator', NULL, NULL, NULL, NULL);
   END IF;
 END //
 

@@ -175,8 +175,9 @@ namespace BLL
                 var generatedSecret = Convert.ToBase64String(secretBytes);
 
                 // When there is no current Windows user SID, the creator is recorded as the local
-                // system SID.
-                var createdBySid = WindowsIdentity.GetCurrent()?.User?.Value ?? "S-1-5-18";
+                // system SID; so is the system account (root under Mono, which has no SID for an account).
+                var current = WindowsIdentity.GetCurrent();
+                var createdBySid = (current.IsSystem ? null : current.User?.Value) ?? "S-1-5-18";
                 var encryptionVersion = string.Equals(
                     DAL.ConfigParamDAL.GetConfigParam("EnableSHA256Encryption"),
                     "TRUE",

@@ -80,23 +80,25 @@ Selrifen.Apps.TopRightMenuContainer = {
  * A dashboard: the user's default customized dashboard, each tile its saved report's chart (Highcharts options).
  * Customize (once the dashboard is read) lists its tiles, each to be removed, and the saved reports it may add as tiles
  * (those its report types offer); Save stores the tiles (SetDashboardCustomization) and the dashboard is read and drawn again.
+ * The page's address may name the dashboard (idDashboard) and an e-mail bloc whose zones the tiles show (idEmailBloc);
+ * with export=yes (the server's export of a scheduled dashboard) its buttons put it, as a PDF and an image, into text boxes.
  */
 Selrifen.Apps.NewDashboardContainer = {
-    data: function () { return { dashboard: null, loading: false, reportTypes: null, added: '' }; },
+    data: function () { return { dashboard: null, loading: false, reportTypes: null, added: '', state: Selrifen.DashboardExport.State(), pdf: '', image: '' }; },
     mounted: function () { this.load(); },
     methods: {
         load: function () {
             var vm = this;
             vm.loading = true;
             Selrifen.Call('GetAllDashboardsCustomizationWithDefaultDefinition').then(function (list) {
-                var id = list.IdDashboardDefault || (list.Dashboards[0] || {}).DashboardSettingsId;
+                var id = +vm.state.idDashboard || list.IdDashboardDefault || (list.Dashboards[0] || {}).DashboardSettingsId;
                 return id ? Selrifen.Call('GetDashboardCustomizationDTO', { id: id }) : null;
             }).then(function (dashboard) {
                 vm.dashboard = dashboard;
                 vm.loading = false;
                 vm.$nextTick(function () {
                     $.each(dashboard ? dashboard.Reports : [], function (i, tile) {
-                        Selrifen.Call('GetDashboardCustomizationReportData', { savedReportId: tile.SavedreportId, allowCache: true, zones: [], idEmailBloc: 0 })
+                        Selrifen.Call('GetDashboardCustomizationReportData', { savedReportId: tile.SavedreportId, allowCache: true, zones: [], idEmailBloc: +vm.state.idEmailBloc || 0 })
                             .then(function (options) {
                                 var chart = new Function('return ' + options)(), element = vm.$el.querySelector('[data-tile="' + tile.TileNum + '"]');
                                 if (chart.success === false) $(element).text(chart.message);
@@ -120,6 +122,10 @@ Selrifen.Apps.NewDashboardContainer = {
                 });
             });
         },
+        exportAs: function (kind) {
+            var vm = this;
+            Selrifen.DashboardExport(vm.$el).then(function (exported) { vm[kind] = exported[kind]; });
+        },
         save: function () {
             var vm = this;
             $.each(vm.dashboard.Reports, function (i, tile) { tile.TileNum = i + 1; });
@@ -133,6 +139,9 @@ Selrifen.Apps.NewDashboardContainer = {
         '<select v-model="added" class="tile-report"><optgroup v-for="type in reportTypes" :label="type.ReportName">' +
         '<option v-for="saved in type.SavedReports" :value="saved.SavedReportId">{{ saved.SavedReportName }}</option></optgroup></select> ' +
         '<button type="button" class="add-tile" @click="addTile">Add tile</button> <button type="button" class="save-dashboard" @click="save">Save</button></div>' +
+        '<div v-if="state.export === \'yes\'" class="dashboard-export"><button type="button" id="pdf_button" @click="exportAs(\'pdf\')">PDF</button>' +
+        '<input id="pdf_textbox" :value="pdf" readonly /> <button type="button" id="image_button" @click="exportAs(\'image\')">Image</button>' +
+        '<input id="image_textbox" :value="image" readonly /></div>' +
         '<div v-for="tile in (reportTypes ? [] : dashboard.Reports)" class="tile"><h3>{{ tile.Name }}</h3><div :data-tile="tile.TileNum"></div></div></div>'
 };
 

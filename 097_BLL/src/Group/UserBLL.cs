@@ -14,6 +14,8 @@ namespace BLL.Group
         {
             // Add the Local administrator account first
             DAL.UserDAL.Instance.EnsureLocalAccountIsAddedAsAdminUser();
+            // then into the authorization store's groups, as adding a user does
+            AppServer.Security.SecurityManager.Instance.UpdateUsers();
         }
 
         // Copy zones

@@ -138,6 +138,9 @@ namespace BLL.Dashboard.ExportDashboard
                 return result;
             }
             options.AddArgument("--headless");
+            // Chromium on Linux won't start its sandbox as root, the account the server runs as there.
+            if (Environment.OSVersion.Platform == PlatformID.Unix && WindowsIdentity.GetCurrent().IsSystem)
+                options.AddArgument("--no-sandbox");
             Common.Log.Info("ChromeDriver - Checking");
             Entities.ResponseDefault responseChromeDriver = ManageChromeDriverBLL.EnsuresTheRightVersionOfChromeDrivers();
             if (!responseChromeDriver.Success)
@@ -264,8 +267,11 @@ namespace BLL.Dashboard.ExportDashboard
             var secret = ConfigParamBLL.GetOrCreateDashboardExportTokenSecret();
             using (var identity = WindowsIdentity.GetCurrent())
             {
-                var sid = identity?.User?.Value;
-                var userName = identity?.Name;
+                // The system account (root under Mono, which has no SID for an account and names it by its Unix name) is
+                // Windows' LocalSystem.
+                var system = identity != null && identity.IsSystem ? new SecurityIdentifier(WellKnownSidType.LocalSystemSid, null) : null;
+                var sid = system != null ? system.Value : identity?.User?.Value;
+                var userName = system != null ? system.Translate(typeof(NTAccount)).Value : identity?.Name;
                 if (string.IsNullOrWhiteSpace(sid) || string.IsNullOrWhiteSpace(userName))
                 {
                     // Throwing here makes the caller return a failed result before any browser is
