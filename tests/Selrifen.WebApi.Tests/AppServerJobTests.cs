@@ -83,6 +83,10 @@ public class AppServerJobTests
             ("@name", serverName), ("@id", productId),
             ("@properties", "<PluginProperties><Property propid=\"UserName\" value=\"admin\"/><Property propid=\"Password\" value=\"old-secret\"/></PluginProperties>"));
         int serverId = Convert.ToInt32(_host.Exec("SELECT server_id FROM servers WHERE serverfqname = @name", CommandType.Text, ("@name", serverName)));
+        // A second server of the product, with its own user: each server lists its own values.
+        _host.Exec("INSERT INTO servers (serverfqname, product_id, hostnode_id, pluginproperties) VALUES (@name, @id, 1, @properties)", CommandType.Text,
+            ("@name", "second." + serverName), ("@id", productId),
+            ("@properties", "<PluginProperties><Property propid=\"UserName\" value=\"operator\"/><Property propid=\"Password\" value=\"other\"/></PluginProperties>"));
         var http = await _host.ClientWithToken();
         try
         {
@@ -92,6 +96,8 @@ public class AppServerJobTests
             Assert.Equal(productName, server.GetProperty("backupProductName").GetString());
             Assert.Equal("admin", server.GetProperty("fields").GetProperty("UserName").GetString());
             Assert.Equal(["Password"], server.GetProperty("passwordFields").EnumerateArray().Select(p => p.GetString()));
+            Assert.Equal("operator", servers.Single(s => s.GetProperty("backupServerName").GetString() == "second." + serverName)
+                .GetProperty("fields").GetProperty("UserName").GetString());
 
             var refused = await http.PutAsJsonAsync("/v1/BackupServers/" + serverId, new Dictionary<string, string> { ["UserName"] = "x" });
             Assert.Equal(HttpStatusCode.BadRequest, refused.StatusCode);
@@ -106,7 +112,7 @@ public class AppServerJobTests
         }
         finally
         {
-            _host.Exec("DELETE FROM servers WHERE server_id = @id", CommandType.Text, ("@id", serverId));
+            _host.Exec("DELETE FROM servers WHERE product_id = @id", CommandType.Text, ("@id", productId));
         }
     }
 

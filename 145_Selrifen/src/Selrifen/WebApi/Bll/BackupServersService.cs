@@ -21,12 +21,14 @@ public class BackupServersService(IBackupServersRepository backupServersReposito
     /// </summary>
     public async Task<BackupServerResponse[]> GetBackupServers(bool showAllFields)
     {
-        (Server[] backupServers, ArrayOfKeyValueOfanyTypeanyTypeKeyValueOfanyTypeanyType[] productsConn, BackupProduct[] backupProduct) = await _backupServersRepository.GetBackupServers();
+        (Server[] backupServers, ArrayOfKeyValueOfanyTypeanyTypeKeyValueOfanyTypeanyType[][] serversConn, BackupProduct[] backupProduct) = await _backupServersRepository.GetBackupServers();
 
         List<BackupServerResponse> response_l = [];
 
-        foreach (Server backupServer in backupServers)
+        for (int i = 0; i < backupServers.Length; i++)
         {
+            Server backupServer = backupServers[i];
+            ArrayOfKeyValueOfanyTypeanyTypeKeyValueOfanyTypeanyType[] productsConn = serversConn[i];
             // A null Id compares false here, so zero, negative and null Ids are skipped and the
             // Id!.Value below cannot throw.
             if (backupServer.Id > 0)

@@ -16,20 +16,23 @@ namespace Selrifen.WebApi.Dal
         /// The product list is fetched in parallel with the server calls and awaited last. Its
         /// result may come from the cache.
         /// </summary>
-        public async Task<(Server[], ArrayOfKeyValueOfanyTypeanyTypeKeyValueOfanyTypeanyType[], BackupProduct[])> GetBackupServers()
+        public async Task<(Server[], ArrayOfKeyValueOfanyTypeanyTypeKeyValueOfanyTypeanyType[][], BackupProduct[])> GetBackupServers()
         {
             Task<BackupProduct[]?> tBackupProductList = GetBackupProducts();
 
             GetServerListResponse backupServerListResponse = await Server.GetServerListAsync();
             Server[] backupServerList = backupServerListResponse.GetServerListResult!;
 
-            // A server without an Id is sent as 0.
-            GetServerPropertiesByServerIdsResponse? propertiesResposne = await Server.GetServerPropertiesByServerIdsAsync(
-                    backupServerList.Select(bs => bs.Id.GetValueOrDefault()).ToArray());
+            // Each server's properties are asked for alone: for several servers the application server merges those of
+            // one product into one set (as the multi-server edit shows them). A server without an Id is sent as 0.
+            var backupServerFields = new ArrayOfKeyValueOfanyTypeanyTypeKeyValueOfanyTypeanyType[backupServerList.Length][];
+            for (int i = 0; i < backupServerList.Length; i++)
+            {
+                GetServerPropertiesByServerIdsResponse propertiesResposne = await Server.GetServerPropertiesByServerIdsAsync([ backupServerList[i].Id.GetValueOrDefault() ]);
+                backupServerFields[i] = propertiesResposne.GetServerPropertiesByServerIdsResult;
+            }
 
-            ArrayOfKeyValueOfanyTypeanyTypeKeyValueOfanyTypeanyType[] backupServerField = propertiesResposne.GetServerPropertiesByServerIdsResult;
-
-            return (backupServerList!, backupServerField!, (await tBackupProductList)!);
+            return (backupServerList!, backupServerFields, (await tBackupProductList)!);
         }
         
         /// <summary>
