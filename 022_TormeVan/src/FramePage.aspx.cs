@@ -1,6 +1,9 @@
 using Common;
 
 using System;
+using System.Collections;
+using System.Collections.Specialized;
+using System.Reflection;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
@@ -350,6 +353,45 @@ namespace TormeVan
                 ClientScript.RegisterStartupScript(GetType(), "startscript", "SendRequestFrame();", true);
                 ClientScript.RegisterStartupScript(GetType(), "DisableContextMenu", "_isContextMenuEnabled = false;", true);
             }
+        }
+
+        /// <summary>
+        /// A partial update sends only what was registered with the ScriptManager, while Mono's controls (its TreeView
+        /// among them) register their scripts, script files, hidden fields and arrays with the page's ClientScript, which
+        /// only a full page writes. Those are handed to the ScriptManager, so each partial update of the frame brings its
+        /// controls their scripts as a full page would.
+        /// </summary>
+        protected override void OnPreRenderComplete(EventArgs e)
+        {
+            base.OnPreRenderComplete(e);
+            if (!ScriptManager1.IsInAsyncPostBack) return;
+
+            // ClientScriptManager keeps them in private fields; its script lists are chains of entries (Type, Key,
+            // Script, Format: 0 script, 1 script to put in tags, 2 file; Next).
+            Func<object, string, object> field = (owner, name) =>
+                owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(owner);
+            foreach (string list in new[] { "clientScriptBlocks", "startupScriptBlocks", "submitStatements" })
+            {
+                for (object entry = field(ClientScript, list); entry != null; entry = field(entry, "Next"))
+                {
+                    Type type = (Type)field(entry, "Type");
+                    string key = (string)field(entry, "Key"), script = (string)field(entry, "Script");
+                    int format = Convert.ToInt32(field(entry, "Format"));
+                    if (list == "submitStatements") ScriptManager.RegisterOnSubmitStatement(updatePanel, type, key, script);
+                    else if (format == 2) ScriptManager.RegisterClientScriptInclude(updatePanel, type, key, script);
+                    else if (list == "clientScriptBlocks") ScriptManager.RegisterClientScriptBlock(updatePanel, type, key, script, format == 1);
+                    else ScriptManager.RegisterStartupScript(updatePanel, type, key, script, format == 1);
+                }
+            }
+            foreach (DictionaryEntry hidden in (Hashtable)field(ClientScript, "hiddenFields") ?? new Hashtable())
+                ScriptManager.RegisterHiddenField(updatePanel, (string)hidden.Key, (string)hidden.Value);
+            foreach (DictionaryEntry array in (Hashtable)field(ClientScript, "registeredArrayDeclares") ?? new Hashtable())
+                foreach (string value in (ArrayList)array.Value)
+                    ScriptManager.RegisterArrayDeclaration(updatePanel, (string)array.Key, value);
+            // Expando attributes are kept as registered (escaped when asked).
+            foreach (DictionaryEntry control in (Hashtable)field(ClientScript, "expandoAttributes") ?? new Hashtable())
+                foreach (DictionaryEntry attribute in (ListDictionary)control.Value)
+                    ScriptManager.RegisterExpandoAttribute(updatePanel, (string)control.Key, (string)attribute.Key, (string)attribute.Value, false);
         }
 
         protected override void OnLoad(EventArgs e)

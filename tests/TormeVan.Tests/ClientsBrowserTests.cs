@@ -11,7 +11,7 @@ namespace TormeVan.Tests
 {
     /// <summary>
     /// The backup clients' screen in a browser (headless Chromium), as a user works it: a client chosen in its grid, its
-    /// properties wizard (price list, ignore ranges).
+    /// properties wizard (zones, price list, ignore ranges).
     /// </summary>
     [Collection("TormeVanSite")]
     public sealed class ClientsBrowserTests : IDisposable
@@ -37,9 +37,9 @@ namespace TormeVan.Tests
         public void Dispose() => _browser.Quit();
 
         [Fact]
-        public void ClientsPriceListIsChangedAndAnIgnoreRangeAdded()
+        public void ClientsZonePriceListAndAnIgnoreRangeAreSet()
         {
-            // A backup server with a client, a price list and a zone type.
+            // A backup server with a client, a price list and a zone type with two zones.
             string tag = Guid.NewGuid().ToString("N").Substring(0, 8), client = "web-" + tag, priceList = "Gold " + tag;
             int product = new Random().Next(100000, 1000000);
             _site.Server.Execute("INSERT INTO backupproducts (product_id, productname, displayname) VALUES (@id, @name, @name)", new SqlParameter("@id", product), new SqlParameter("@name", "Clients" + product));
@@ -48,6 +48,9 @@ namespace TormeVan.Tests
                 new SqlParameter("@name", "srv-" + tag), new SqlParameter("@client", client));
             _site.Server.Execute("INSERT INTO pricelist (pricelistname) VALUES (@name)", new SqlParameter("@name", priceList));
             _site.Server.Execute("INSERT INTO zonetypes (zonetypename, zonetypedesc, cardinality) VALUES (@type, 'clients test', 0)", new SqlParameter("@type", "Sites " + tag));
+            foreach (string zone in new[] { "Lyon " + tag, "Nice " + tag })
+                _site.Server.Execute("INSERT INTO zones (zonename, fqzonename, zonetype_id) SELECT @zone, @fq, zonetype_id FROM zonetypes WHERE zonetypename = @type",
+                    new SqlParameter("@zone", zone), new SqlParameter("@fq", "Sites " + tag + "\\" + zone), new SqlParameter("@type", "Sites " + tag));
 
             SignIn();
             // The clients' screen is licensed (LicenseFeatureRules): opened by its action, as a toolbar button opens one.
@@ -57,6 +60,17 @@ namespace TormeVan.Tests
             _wait.Until(b => Row(client) != null);
             Row(client).FindElement(By.CssSelector("input.cbox")).Click();
             _wait.Until(b => b.FindElements(By.CssSelector("a[data-action=ClientProperties]")).FirstOrDefault(a => a.Displayed)).Click();
+
+            // Its zones (the first step): the zone type chosen and filtered, its node opened in the tree, one zone ticked.
+            InFrame(() =>
+            {
+                _wait.Until(b => b.FindElements(By.CssSelector("[id$=_ZoneTypes] option")).FirstOrDefault(o => o.Text == "Sites " + tag)).Click();
+                Redrawn(_browser.FindElement(By.CssSelector("div.Visible [id$=_FilterButton]")));
+                _wait.Until(b => b.FindElements(By.XPath("//a[text()='Sites " + tag + "']/ancestor::tr[1]//a[contains(@href, 'TreeView_ToggleExpand')]")).FirstOrDefault()).Click();
+                By nice = By.XPath("//a[text()='Nice " + tag + "']/preceding-sibling::input[@type='checkbox']");
+                Redrawn(_wait.Until(b => b.FindElements(nice).FirstOrDefault(c => c.Displayed)));
+                return _wait.Until(b => b.FindElements(nice).FirstOrDefault(c => c.Selected));
+            });
 
             // Its price list: the step's list, the new one ticked (the step drawn again).
             Step("Price List");
@@ -83,6 +97,8 @@ namespace TormeVan.Tests
             _wait.Until(b => !b.FindElement(By.Id("SelrifenPopup")).Displayed);
             Assert.Equal(priceList, _site.Server.Scalar("SELECT p.pricelistname FROM clients c JOIN pricelist p ON p.pricelist_id = c.pricelist_id WHERE c.clientfqname = @client",
                 new SqlParameter("@client", client)));
+            Assert.Equal("Nice " + tag, _site.Server.Scalar("SELECT GROUP_CONCAT(z.zonename) FROM clientzones cz JOIN clients c ON c.client_id = cz.client_id " +
+                "JOIN zones z ON z.zone_id = cz.zone_id WHERE c.clientfqname = @client", new SqlParameter("@client", client)));
             Assert.Equal(1, Convert.ToInt32(_site.Server.Scalar("SELECT COUNT(*) FROM backupclientignore i JOIN clients c ON c.client_id = i.client_id " +
                 "WHERE c.clientfqname = @client AND i.comment = @comment AND i.backupstartdatetime = '2026-12-20 08:00' AND i.isdeleted = 0",
                 new SqlParameter("@client", client), new SqlParameter("@comment", "maintenance " + tag))));
@@ -107,6 +123,13 @@ namespace TormeVan.Tests
             _browser.SwitchTo().Frame(_wait.Until(b => b.FindElements(By.CssSelector("#SelrifenPopup iframe")).FirstOrDefault(f => f.Displayed)));
             try { return action(); }
             finally { _browser.SwitchTo().DefaultContent(); }
+        }
+
+        /// <summary>Clicks an element whose postback draws the step again, and waits until it has.</summary>
+        private void Redrawn(IWebElement element)
+        {
+            element.Click();
+            _wait.Until(b => { try { return !element.Enabled && false; } catch (StaleElementReferenceException) { return true; } });
         }
 
         /// <summary>The wizard's step by its link above the pop-up.</summary>

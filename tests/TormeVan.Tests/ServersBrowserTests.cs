@@ -88,8 +88,17 @@ namespace TormeVan.Tests
             OpenAction("<Action Name=\"AdminPriceLists\" Title=\"Price Lists\" Command=\"ShowView\" ViewName=\"AdminPriceLists\" Group=\"\">" +
                 "<Params><Param Name=\"ReportGUID\" Value=\"61e2b070-7e42-4009-8bb3-755d46f00dfc\" /></Params></Action>");
 
-            // Add: named and charged per job; it is listed.
+            // Add: without a name its Finish shows the name's validator and saves nothing; named and charged per job, it is listed.
+            int priceLists = Convert.ToInt32(_site.Server.Scalar("SELECT COUNT(*) FROM pricelist"));
             ToolbarButton("AddPrice").Click();
+            _browser.SwitchTo().Frame(_wait.Until(b => b.FindElements(By.CssSelector("#SelrifenPopup iframe")).FirstOrDefault(f => f.Displayed)));
+            _wait.Until(b => b.FindElements(By.CssSelector("[id$=_txtPriceName]")).Any());
+            _browser.SwitchTo().DefaultContent();
+            _browser.FindElement(By.CssSelector("#SelrifenPopup [data-button=wibtnFinish]")).Click();
+            _browser.SwitchTo().Frame(_browser.FindElement(By.CssSelector("#SelrifenPopup iframe")));
+            Assert.Equal("A price list needs a name.", _wait.Until(b => b.FindElements(By.CssSelector("[id$=_vPriceName]")).FirstOrDefault(v => v.Displayed && v.Text != ""))?.Text);
+            _browser.SwitchTo().DefaultContent();
+            Assert.Equal(priceLists, Convert.ToInt32(_site.Server.Scalar("SELECT COUNT(*) FROM pricelist")));
             FinishWizard(new Dictionary<string, string> { ["txtPriceName"] = name, ["wceChargePerBackupJob"] = "2.5" });
             _wait.Until(b => Row(name) != null);
             Assert.Equal(2.5m, Convert.ToDecimal(_site.Server.Scalar("SELECT chargeperbackupjob FROM pricelist WHERE pricelistname = @name", new SqlParameter("@name", name))));

@@ -9,6 +9,21 @@ var SelrifenJS = Selrifen;
 // The views' layout calls ($(...).layout) find no panes in the site's plain markup: they lay nothing out, without an alert.
 $.layout.defaults.showErrorMessages = false;
 
+// Microsoft Ajax's script loader (the one Mono serves), which loads the script files a partial update names, takes
+// Chromium for Safari: a file that reports itself loaded (ScriptResource.axd, notifyScriptLoaded) was then handled twice,
+// from that report and from its element's load event, and the second found the loader's task gone ("Cannot read
+// properties of null (reading '_notified')"); a file that doesn't report itself (WebResource.axd) counted as failed. Its
+// load event now counts once, unless the file's report came first.
+Sys._ScriptLoaderTask.prototype._scriptLoadHandler = function () {
+    var task = this, element = this.get_scriptElement();
+    if (this._disposed || (element.readyState !== 'loaded' && element.readyState !== 'complete')) return;
+    window.setTimeout(function () {
+        if (task._disposed) return;
+        task._notified = task._notified || 1;
+        task._completedCallback(element, true);
+    }, 0);
+};
+
 $.xhrPool = {
     // A browser window's GUID: the server keeps each window's views and report criteria under it; a wizard's frame
     // shares its opener's.
@@ -534,6 +549,14 @@ function SendRequestFrame() {
     });
     eval(button.attr('clientFunction'));
 }
+
+/**
+ * Whether the page's validators all hold (Microsoft's validation script keeps it as Page_IsValid, which the steps' scripts
+ * read); Mono's keeps each validator's state only.
+ */
+if (!('Page_IsValid' in window)) Object.defineProperty(window, 'Page_IsValid', {
+    get: function () { return !window.Page_Validators || Page_Validators.every(function (validator) { return validator._isvalid !== false; }); }
+});
 
 /** Before a criteria button in a wizard opens another: the step's values go with the postback as they are. */
 function SaveControlValues() { }

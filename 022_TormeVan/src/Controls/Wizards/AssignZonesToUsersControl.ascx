@@ -8,6 +8,9 @@
 <asp:Label ID="lblAssignedZonesHeader" runat="server" />
 <asp:LinkButton ID="ClearButton" runat="server" OnClick="ClearButton_Click" />
 <asp:TreeView ID="ZonesTreeView" runat="server" ShowCheckBoxes="All">
-  <DataBindings><asp:TreeNodeBinding TextField="Name" ValueField="ID" /></DataBindings>
+  <DataBindings>
+    <asp:TreeNodeBinding DataMember="ZoneType" TextField="Name" Value="0" ShowCheckBox="false" />
+    <asp:TreeNodeBinding DataMember="Zone" TextField="Name" ValueField="ID" />
+  </DataBindings>
 </asp:TreeView>
 <uc:PropertiesSelectedList ID="SelectedZonesControl" runat="server" />

@@ -1,7 +1,7 @@
 <%@ Control Language="C#" AutoEventWireup="true" CodeBehind="EditPriceList.cs" Inherits="TormeVan.Controls.Wizards.EditPriceList" %>
 <asp:Label ID="lblPriceName" runat="server" />
 <asp:TextBox ID="txtPriceName" runat="server" />
-<asp:RequiredFieldValidator ID="vPriceName" runat="server" ControlToValidate="txtPriceName" />
+<asp:RequiredFieldValidator ID="vPriceName" runat="server" ControlToValidate="txtPriceName" ErrorMessage="A price list needs a name." />
 <asp:Label ID="NameCollisionMessage" runat="server" Visible="false" />
 <asp:Label ID="lblDescription" runat="server" />
 <textarea id="txtDescription" runat="server"></textarea>
