@@ -6,7 +6,7 @@
 <div id="ReportNameHolder" runat="server"></div>
 <div id="ReportTypeHolderContainer" runat="server"></div>
 <div id="ReportTypeHolder" runat="server"></div>
-<div id="CurrentSavedReport" runat="server"></div>
+<div id="CurrentSavedReport" runat="server" style="display:none"></div>
 <asp:DropDownList ID="RelatedReportsDropDown" runat="server" />
 <div id="ReportAnnotationHolderContainer" runat="server"></div>
 <div id="ReportAnnotationHolder" runat="server"></div>
