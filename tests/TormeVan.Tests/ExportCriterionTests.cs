@@ -79,6 +79,8 @@ namespace TormeVan.Tests
                 Assert.True(export.Value.Contains("North" + tag) && export.Value.Contains("South" + tag), export.Key + ": " + export.Value);
                 Assert.False(export.Value.Contains("East" + tag) || export.Value.Contains("West" + tag), export.Key + ": " + export.Value);
             }
+            // The criterion's names were looked up for the exports and the mail (a failed lookup is only logged).
+            Assert.DoesNotContain("failed to get GetCriteriaLookupItems for Zones", _site.Server.Log());
         }
 
         private static string SharedStrings(byte[] xlsx)

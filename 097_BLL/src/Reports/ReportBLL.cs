@@ -462,7 +462,7 @@ namespace BLL.Reports
                     // list.
                     if (kvp.Key != "ErrorSet_AlwaysGreen" && kvp.Key != "ErrorSet_AlwaysRed")
                     {
-                        lookupItemsList.Add(kvp.Key, CriteriaMetadataBLL.GetCriteriaLookupItems(kvp.Key, kvp.Value.Qualifier, null, null, null, true));
+                        lookupItemsList.Add(kvp.Key, CriteriaMetadataBLL.GetCriteriaLookupItems(kvp.Key, kvp.Value.Qualifier, string.Empty, null, null, true));
                     }
                 }
                 catch (Exception exc)
