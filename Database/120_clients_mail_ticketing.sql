@@ -89,7 +89,7 @@ DROP PROCEDURE IF EXISTS UmpGetClientsByZoneType //
 CREATE PROCEDURE UmpGetClientsByZoneType(IN p_zoneTypeName VARCHAR(255))
 BEGIN
   SELECT c.client_id, c.clientfqname, z.fqzonename, s.serverfqname, c.server_id, c.lastjobdatetime,
-         IFNULL(c.pricelist_id, 0) AS pricelist_id, IFNULL(c.slaprofile_id, 0) AS slaprofile_id
+         IFNULL(c.pricelist_id, 1) AS pricelist_id, IFNULL(c.slaprofile_id, 0) AS slaprofile_id
   FROM clients c
   JOIN clientzones cz ON cz.client_id = c.client_id
   JOIN zones z ON z.zone_id = cz.zone_id
@@ -104,10 +104,10 @@ END //
 -- RuleBLL.GenerateSearchClientPattern builds, INSERT INTO #selectedclient ... FROM #zclientruletoprocess_withbackup,
 -- through tsql_text) to pick its clients; in each zone type where a client is in no zone, the first rule (by group,
 -- then rule evaluation order) that picks it puts it in its zone of that type. Likewise the first rule that picks a
--- client and names an owner, a price list, an SLA profile (0, Unassigned, names none) or a time zone (NULL names none)
--- gives it that one where it has none (owner, price list, SLA profile 0, time zone NULL). p_reapply first takes the
--- clients out of the zones rules put them in, and replaces what they have with what the rules give. Afterwards the
--- clients count as processed and the choice is cleared.
+-- client and names an owner, a price list, an SLA profile (0, Unassigned, names none; the price list's is 1) or a time
+-- zone (NULL names none) gives it that one where it has none (owner, SLA profile 0, price list 1, time zone NULL).
+-- p_reapply first takes the clients out of the zones rules put them in, and replaces what they have with what the rules
+-- give. Afterwards the clients count as processed and the choice is cleared.
 DROP PROCEDURE IF EXISTS applyclientrules_run //
 CREATE PROCEDURE applyclientrules_run(IN p_all BOOLEAN, IN p_reapply BOOLEAN)
 BEGIN
@@ -117,7 +117,7 @@ BEGIN
   DECLARE rules CURSOR FOR
     SELECT r.rule_id, r.spclientsearchpattern FROM zrule r
     WHERE r.spclientsearchpattern <> '' AND (EXISTS (SELECT 1 FROM zrulezone rz WHERE rz.rule_id = r.rule_id)
-      OR IFNULL(r.owner_id, 0) <> 0 OR IFNULL(r.pricelist_id, 0) <> 0 OR IFNULL(r.slaprofile_id, 0) <> 0 OR r.timezone_id IS NOT NULL);
+      OR IFNULL(r.owner_id, 0) <> 0 OR IFNULL(r.pricelist_id, 1) <> 1 OR IFNULL(r.slaprofile_id, 0) <> 0 OR r.timezone_id IS NOT NULL);
   DECLARE CONTINUE HANDLER FOR NOT FOUND SET v_done = 1;
   CREATE OR REPLACE TEMPORARY TABLE `#zclientruletoprocess_withbackup` AS
     SELECT c.client_id FROM clients c
@@ -154,7 +154,7 @@ BEGIN
   UPDATE clients c JOIN (
     SELECT DISTINCT rc.client_id,
       FIRST_VALUE(NULLIF(r.owner_id, 0)) OVER (PARTITION BY rc.client_id ORDER BY NULLIF(r.owner_id, 0) IS NULL, g.group_evaluationorder, r.evaluationorder) AS owner_id,
-      FIRST_VALUE(NULLIF(r.pricelist_id, 0)) OVER (PARTITION BY rc.client_id ORDER BY NULLIF(r.pricelist_id, 0) IS NULL, g.group_evaluationorder, r.evaluationorder) AS pricelist_id,
+      FIRST_VALUE(NULLIF(r.pricelist_id, 1)) OVER (PARTITION BY rc.client_id ORDER BY NULLIF(r.pricelist_id, 1) IS NULL, g.group_evaluationorder, r.evaluationorder) AS pricelist_id,
       FIRST_VALUE(NULLIF(r.slaprofile_id, 0)) OVER (PARTITION BY rc.client_id ORDER BY NULLIF(r.slaprofile_id, 0) IS NULL, g.group_evaluationorder, r.evaluationorder) AS slaprofile_id,
       FIRST_VALUE(r.timezone_id) OVER (PARTITION BY rc.client_id ORDER BY r.timezone_id IS NULL, g.group_evaluationorder, r.evaluationorder) AS timezone_id
     FROM ruleclients rc
@@ -162,7 +162,7 @@ BEGIN
     JOIN zrulegroup g ON g.group_id = r.group_id
   ) given ON given.client_id = c.client_id
   SET c.owner_id = IF(p_reapply OR IFNULL(c.owner_id, 0) = 0, IFNULL(given.owner_id, c.owner_id), c.owner_id),
-      c.pricelist_id = IF(p_reapply OR IFNULL(c.pricelist_id, 0) = 0, IFNULL(given.pricelist_id, c.pricelist_id), c.pricelist_id),
+      c.pricelist_id = IF(p_reapply OR IFNULL(c.pricelist_id, 1) = 1, IFNULL(given.pricelist_id, c.pricelist_id), c.pricelist_id),
       c.slaprofile_id = IF(p_reapply OR IFNULL(c.slaprofile_id, 0) = 0, IFNULL(given.slaprofile_id, c.slaprofile_id), c.slaprofile_id),
       c.timezone_id = IF(p_reapply OR c.timezone_id IS NULL, IFNULL(given.timezone_id, c.timezone_id), c.timezone_id);
   UPDATE clients SET rulesapplied = 1 WHERE client_id IN (SELECT client_id FROM `#zclientruletoprocess_withbackup`);

@@ -26,11 +26,12 @@ CREATE TABLE owners (
 );
 
 SET SESSION sql_mode = CONCAT(@@sql_mode, ',NO_AUTO_VALUE_ON_ZERO');
-INSERT INTO pricelist (pricelist_id, pricelistname) VALUES (0, 'Unassigned');
+-- The price list a client without one has is 1, Unassigned, the value the rule wizard (EditRule) gives it.
+INSERT INTO pricelist (pricelist_id, pricelistname) VALUES (1, 'Unassigned');
 INSERT INTO slaprofile (slaprofile_id, slaprofilename) VALUES (0, 'Unassigned');
 INSERT INTO owners (owner_id, ownername) VALUES (0, 'Unassigned');
 
-ALTER TABLE clients MODIFY pricelist_id INT NOT NULL DEFAULT 0, MODIFY slaprofile_id INT NOT NULL DEFAULT 0,
+ALTER TABLE clients MODIFY pricelist_id INT NOT NULL DEFAULT 1, MODIFY slaprofile_id INT NOT NULL DEFAULT 0,
   MODIFY owner_id INT NOT NULL DEFAULT 0, ADD COLUMN nickname VARCHAR(255) NULL, ADD COLUMN contact VARCHAR(255) NULL,
   ADD COLUMN timezone_id INT NULL;
 
@@ -60,7 +61,7 @@ CREATE TABLE asset (
   client_id INT NOT NULL,
   target_id INT NOT NULL,
   preferredassetname VARCHAR(1024) NULL,
-  pricelist_id INT NOT NULL DEFAULT 0,
+  pricelist_id INT NOT NULL DEFAULT 1,
   slaprofile_id INT NOT NULL DEFAULT 0,
   ignoreuntildatetime DATETIME(3) NULL,
   UNIQUE KEY ux_asset (client_id, target_id)

@@ -83,11 +83,12 @@ CREATE PROCEDURE UmpSelectServerGroupList()
 
 -- The price lists, SLA profiles and owners a rule gives its clients (the rule step's lists), by name; the tables are
 -- those of 187_backup_log.sql. Callers: 122_DAL PriceListDAL.
--- GetAllPriceLists (filter: a LIKE pattern), SLAProfileDAL.GetAllSLAProfiles, OwnerDAL.GetOwners.
+-- GetAllPriceLists (filter: a LIKE pattern), SLAProfileDAL.GetAllSLAProfiles, OwnerDAL.GetOwners. The price lists leave
+-- out Unassigned (1), which the rule step lists itself.
 DROP PROCEDURE IF EXISTS UmpGetAllPriceLists;
 CREATE PROCEDURE UmpGetAllPriceLists(IN filter VARCHAR(255))
   SELECT pricelist_id, pricelistname, pricelistdesc FROM pricelist
-  WHERE pricelistname LIKE IFNULL(NULLIF(filter, ''), '%') ORDER BY pricelistname;
+  WHERE pricelistname LIKE IFNULL(NULLIF(filter, ''), '%') AND pricelist_id <> 1 ORDER BY pricelistname;
 
 DROP PROCEDURE IF EXISTS UmpGetAllSLAProfiles;
 CREATE PROCEDURE UmpGetAllSLAProfiles()

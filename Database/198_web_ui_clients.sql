@@ -74,7 +74,7 @@ BEGIN
   WHERE client_id IN (SELECT client_id FROM `#criteria_clients`)
     AND EXISTS (SELECT 1 FROM `#criteria` WHERE criterianame = 'Assign_SLAProfiles');
 
-  UPDATE clients SET pricelist_id = 0 WHERE client_id IN (SELECT client_id FROM `#criteria_clients`)
+  UPDATE clients SET pricelist_id = 1 WHERE client_id IN (SELECT client_id FROM `#criteria_clients`)
     AND pricelist_id IN (SELECT value_bigint FROM `#criteria` WHERE criterianame = 'Unassign_PriceLists');
   UPDATE clients SET pricelist_id = (SELECT MAX(value_bigint) FROM `#criteria` WHERE criterianame = 'Assign_PriceLists')
   WHERE client_id IN (SELECT client_id FROM `#criteria_clients`)

@@ -51,7 +51,7 @@ namespace Tools.Tests
                     Func<int, object> zoneOf = id => AppServerRunner.Exec("SELECT zone_id FROM clientzones WHERE client_id = @c", CommandType.Text, ("@c", id));
                     Assert.Equal(new object[] { zone, null, null }, new[] { zoneOf(picked), zoneOf(otherServer), zoneOf(otherName) });
                     Func<int, object> givenTo = id => AppServerRunner.Exec("SELECT CONCAT_WS(',', owner_id, pricelist_id, slaprofile_id, COALESCE(timezone_id, 'none')) FROM clients WHERE client_id = @c", CommandType.Text, ("@c", id));
-                    Assert.Equal(new object[] { $"{owner},{priceList},{sla},76", "0,0,0,none", "0,0,0,none" }, new[] { givenTo(picked), givenTo(otherServer), givenTo(otherName) });
+                    Assert.Equal(new object[] { $"{owner},{priceList},{sla},76", "0,1,0,none", "0,1,0,none" }, new[] { givenTo(picked), givenTo(otherServer), givenTo(otherName) });
                     Assert.Equal(76, server.Call(c => c.GetRuleById(rule)).TimeZoneID);   // as the rule wizard shows it to edit
                 }
                 finally

@@ -75,9 +75,11 @@ namespace TormeVan.Tests
             _browser.FindElement(By.CssSelector("#SelrifenPopup .close-popup")).Click();
             _wait.Until(b => !b.FindElement(By.Id("SelrifenPopup")).Displayed);
 
-            // The rule: its name, group and search term typed, a backup server and a zone chosen through their selectors.
+            // The rule: its name, group and search term typed, a backup server and a zone chosen through their selectors. Its
+            // price lists hold Unassigned once, the database's (1), which it takes.
             Add();
             Assert.Equal("", InFrame(() => Box("txtRuleName").GetAttribute("value")));
+            Assert.Equal(new[] { "1" }, InFrame(() => Box("ddlPriceList").FindElements(By.TagName("option")).Where(o => o.Text == "Unassigned").Select(o => o.GetAttribute("value")).ToArray()));
             Type("txtRuleName", "Geneva " + tag);
             InFrame(() => Option("ddlRuleGroupSelector", group));
             InFrame(() => Option("ddlRuleSearchScopeSelector", "Client Name"));
@@ -89,6 +91,8 @@ namespace TormeVan.Tests
             Choose("Assign to Zone(s)", type, "Geneva " + tag);
             Finish();
             _wait.Until(b => b.FindElements(By.CssSelector("#MasterTable tr.jqgrow")).Any(r => r.Text.Contains(group) && r.Text.Contains("Geneva " + tag)));
+            Assert.Equal("Unassigned", _site.Server.Scalar("SELECT p.pricelistname FROM zrule r JOIN pricelist p ON p.pricelist_id = r.pricelist_id WHERE r.rulename = @rule",
+                new SqlParameter("@rule", "Geneva " + tag)));
 
             // A second rule keeps none of the first's choices; under the first's name it isn't added, and leaves no criteria.
             int criteriaSets = Convert.ToInt32(_site.Server.Scalar("SELECT COUNT(*) FROM zrulecriteria"));
