@@ -63,8 +63,13 @@ namespace TormeVan.Tests
             FinishWizard(new Dictionary<string, string>());
             _wait.Until(b => Row(first) != null && Row(second) != null);
 
-            // Edit both at once: chosen in the grid, a new port typed in once.
+            // Edit takes the chosen servers: disabled, and opening nothing, until one is ticked. Then both are edited at once,
+            // chosen in the grid, a new port typed in once.
+            Assert.Equal("disabled", ToolbarButton("EditServer").GetDomAttribute("disabled"));
+            ToolbarButton("EditServer").Click();
+            Assert.False((bool)((IJavaScriptExecutor)_browser).ExecuteScript("return Sys.WebForms.PageRequestManager.getInstance().get_isInAsyncPostBack();"));
             Row(first).FindElement(By.CssSelector("input.cbox")).Click();
+            Assert.Null(ToolbarButton("EditServer").GetDomAttribute("disabled"));
             Row(second).FindElement(By.CssSelector("input.cbox")).Click();
             ToolbarButton("EditServer").Click();
             FinishWizard(new Dictionary<string, string> { ["port"] = "1557" });

@@ -172,16 +172,21 @@ Selrifen.Apps.TopToolbarContainer = {
             .then(function (items) { vm.items = items; });
     },
     methods: {
-        run: function (item) {
+        /** The grid whose chosen rows the action takes (Function[0]: its params' ViewFields), if any. */
+        rows: function (item) { return /[^,]/.test((item.Function || [])[0] || '') ? 'MasterTable' : null; },
+        run: function (item, event) {
             var view = (/ViewName="([^"]*)"/.exec(Selrifen.DecodeAction(item.Function[2])) || [])[1];
+            if (event && $(event.currentTarget).is('[disabled]')) return;
             this.open = null;
             if (Selrifen.ToolbarDialogs[view]) Selrifen.ToolbarDialogsHolder.show(view, this.report);
             else ToolbarButtonClick('', item.Function[1], item.Function[2], null, item.Function[4], item.Function[5]);
         }
     },
+    // An action whose params take the grid's rows (Function[0]: their ViewFields) is enabled while rows are ticked.
+    updated: function () { Selrifen.MasterDetailJqGrid.EnableActions(); },
     template: '<div class="selrifen-toolbar"><span v-for="item in items" class="toolbar-item">' +
-        '<button type="button" :data-action="item.Name || item.Title" @click="item.SubMenus ? (open = open === item ? null : item) : run(item)">{{ item.Title }}</button>' +
-        '<ul v-if="open === item"><li v-for="sub in item.SubMenus"><a href="#" :data-action="sub.Name" @click.prevent="run(sub)">{{ sub.Title }}</a></li></ul>' +
+        '<button type="button" :data-action="item.Name || item.Title" :data-rows="rows(item)" @click="item.SubMenus ? (open = open === item ? null : item) : run(item)">{{ item.Title }}</button>' +
+        '<ul v-if="open === item"><li v-for="sub in item.SubMenus"><a href="#" :data-action="sub.Name" :data-rows="rows(sub)" @click.prevent="run(sub, $event)">{{ sub.Title }}</a></li></ul>' +
         '</span></div>'
 };
 
@@ -417,12 +422,15 @@ Selrifen.Actions = {
 
 /**
  * A toolbar or criteria button (ToolbarButton, ListCriteriaControl): opens its action on the main page with the rows chosen
- * in its grid (gridId); an action that has a dialog (Selrifen.ToolbarDialogs) opens it instead.
+ * in its grid (gridId); an action that has a dialog (Selrifen.ToolbarDialogs) opens it instead. An action on the grid's
+ * rows with none chosen (its button disabled) isn't opened.
  */
 function ToolbarButtonClick(gridId, actionName, action, selection, isCriteria, renameAutosave) {
     if (Selrifen.Schedules.Run(actionName, action)) return;
+    var rows = selection || Selrifen.MasterDetailJqGrid.Selection(gridId, action);
+    if (rows === '<Rows></Rows>') return;
     if (Selrifen.ToolbarDialogs[actionName]) Selrifen.ToolbarDialogsHolder.show(actionName, '', action);
-    else Selrifen.Actions.Open(action, selection || Selrifen.MasterDetailJqGrid.Selection(gridId, action) || Selrifen.MasterDetailJqGrid.SelectionState(action));
+    else Selrifen.Actions.Open(action, rows || Selrifen.MasterDetailJqGrid.SelectionState(action));
 }
 
 Selrifen.NavigationButtons = {
@@ -590,11 +598,18 @@ Selrifen.MasterDetailJqGrid = {
                 // took its place, such as a wizard's, doesn't read it: the Rules report's read drops the rule wizards' criteria).
                 loadComplete: function (data) {
                     if (data && data.d && data.d.UserData.__reportStatus === 0) setTimeout(function () { if (inPage()) table.trigger('reloadGrid'); }, 1000);
+                    Selrifen.MasterDetailJqGrid.EnableActions();
                 },
                 // Rows chosen are kept as the window's selection of the report (SetSelection), which its toolbar's actions read.
                 multiselect: true,
-                onSelectRow: function (id, selected) { Selrifen.MasterDetailJqGrid.Select(reportGuid, selected ? { selRecordIds: [id] } : { unselRecordIds: [id] }); },
-                onSelectAll: function (ids, selected) { Selrifen.MasterDetailJqGrid.Select(reportGuid, selected ? { selectAll: true } : { deSelectAll: true }); },
+                onSelectRow: function (id, selected) {
+                    Selrifen.MasterDetailJqGrid.Select(reportGuid, selected ? { selRecordIds: [id] } : { unselRecordIds: [id] });
+                    Selrifen.MasterDetailJqGrid.EnableActions();
+                },
+                onSelectAll: function (ids, selected) {
+                    Selrifen.MasterDetailJqGrid.Select(reportGuid, selected ? { selectAll: true } : { deSelectAll: true });
+                    Selrifen.MasterDetailJqGrid.EnableActions();
+                },
                 colModel: (names.length ? names : [' ']).map(function (name) {
                     var column = settings.filter(function () { return $(this).attr('name') === name; });
                     return { name: name, label: column.attr('label') || name, hidden: column.attr('hidden') === 'true', sortable: false,
@@ -650,14 +665,26 @@ Selrifen.MasterDetailJqGrid = {
     },
 
     /**
+     * The toolbar's actions on a grid's chosen rows (data-rows: the grid's ID, ToolbarButton) are enabled only while rows
+     * of that grid are ticked, as Tags' Delete is.
+     */
+    EnableActions: function () {
+        $('[data-rows]').each(function () {
+            var table = $('#' + $(this).attr('data-rows'));
+            $(this).attr('disabled', table.length && table[0].grid && table.jqGrid('getGridParam', 'selarrrow').length ? null : 'disabled');
+        });
+    },
+
+    /**
      * The rows chosen in a grid as an action's params (Rows XML): each row a Row of the action's params, a param with a
-     * ViewField taking the row's value of that column, the others their Value; none for an action without ViewField params.
+     * ViewField taking the row's value of that column, the others their Value; none for an action without ViewField params
+     * (no Row while the grid isn't drawn yet).
      */
     Selection: function (gridId, action) {
         var table = $(gridId ? '#' + gridId : []), params = $($.parseXML(decodeURIComponent(action.replace(/\+/g, ' ')))).find('Action > Params > Param');
-        if (!table.length || !table[0].grid || !params.filter('[ViewField]').length) return '';
+        if (!table.length || !params.filter('[ViewField]').length) return '';
         var xml = function (text) { return String(text).replace(/&/g, '&amp;').replace(/</g, '&lt;').replace(/"/g, '&quot;'); };
-        return '<Rows>' + $.map(table.jqGrid('getGridParam', 'selarrrow'), function (id) {
+        return '<Rows>' + $.map(table[0].grid ? table.jqGrid('getGridParam', 'selarrrow') : [], function (id) {
             var row = table.jqGrid('getRowData', id);
             return '<Row>' + params.map(function () {
                 var field = $(this).attr('ViewField');
