@@ -1,12 +1,10 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using AppServer.Tests;
-using Common.Enums;
-using Entities;
-using Entities.Reports;
 using OpenQA.Selenium;
 using OpenQA.Selenium.Chrome;
 using OpenQA.Selenium.Support.UI;
@@ -14,11 +12,15 @@ using Xunit;
 
 namespace TormeVan.Tests
 {
-    /// <summary>A saved report's Zones criterion edited in its wizard (EditSavedReportWizard) in headless Chromium.</summary>
+    /// <summary>
+    /// A report saved with its criterion from the report screen's Save, opened from the Saved Reports screen, and its
+    /// Zones criterion edited in its wizard (EditSavedReportWizard) from that screen's Edit, in headless Chromium.
+    /// </summary>
     [Collection("TormeVanSite")]
     public sealed class EditSavedReportBrowserTests : IDisposable
     {
-        private static readonly Guid ZonesReport = new Guid("db48690d-f2e1-437f-be3e-14db6c4cd379");
+        private const string SavedReportsScreen = "<Action Name=\"SavedReports\" Title=\"Saved Reports\" Command=\"ShowView\" ViewName=\"SavedReports\" Group=\"\">" +
+            "<Params><Param Name=\"ReportGUID\" Value=\"791d651f-70da-419a-9f7e-ffa7f2926296\" /></Params></Action>";
         private readonly SiteFixture _site;
         private readonly ChromeDriver _browser;
         private readonly WebDriverWait _wait;
@@ -40,57 +42,84 @@ namespace TormeVan.Tests
         public void Dispose() => _browser.Quit();
 
         [Fact]
-        public void SavedReportsZonesCriterionEditedInItsWizardIsStoredAndShown()
+        public void ReportSavedWithTwoZonesOpensFromSavedReportsAndItsCriterionIsEdited()
         {
-            // A saved Zones report without criteria; a zone added as the site adds it.
-            string tag = Guid.NewGuid().ToString("N").Substring(0, 8), zone = "Arles " + tag;
-            Guid guid = Guid.NewGuid();
-            int id = _site.Server.AsAdmin(c => c.SaveReport(new SavedReport
-            {
-                reportderivedtype_id = c.GetReportByGUID(ZonesReport).Id, reportderivedtype_guid = ZonesReport, savedreport_name = "Edited " + tag,
-                savedreport_guid = guid, AccessSettings = -1, SchedulePriority = ESchedulePriority.Normal, criteria = new Dictionary<string, QueryCriteriaItem>(),
-            }, false)).Key;
+            // Four zones of a type, added as the site adds them, their names starting with the tag (the selector filters by its wildcard, *).
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8), name = "Two towns " + tag;
+            string[] zones = { tag + " Arles", tag + " Nimes", tag + " Sete", tag + " Agde" };
             _site.SignInAsAdmin();
             _site.Call("AddZoneType", new { zoneTypeName = "Towns " + tag, zoneTypeDesc = "z", cardinality = 0 });
             int typeId = (int)((IEnumerable)_site.Call("GetZoneTypes")).Cast<Dictionary<string, object>>().Single(t => (string)t["Name"] == "Towns " + tag)["ID"];
-            int zoneId = (int)_site.Call("AddZone", new { zoneName = zone, zoneDesc = "z", zone_id = 0, zonetype_id = typeId });
+            int[] ids = zones.Select(zone => (int)_site.Call("AddZone", new { zoneName = zone, zoneDesc = "z", zone_id = 0, zonetype_id = typeId })).ToArray();
 
             _browser.Navigate().GoToUrl(new Uri(_site.Address, "Login.aspx"));
             _browser.FindElement(By.Id("TxtUser")).SendKeys(AppServerFixture.AdminName);
             _browser.FindElement(By.Id("TxtPassword")).SendKeys(SiteFixture.Password);
             _browser.FindElement(By.Id("BtnLogin")).Click();
             _wait.Until(b => b.FindElements(By.CssSelector("[data-id=LeftNavContainer] a")).Any());
-            _browser.Navigate().GoToUrl(new Uri(_site.Address, "Default.aspx#&&TargetView=CustomReportViewAction&&Ticket=" + guid));
-            _wait.Until(b => b.FindElements(By.CssSelector("#MasterTable tr.jqgrow")).Any(r => r.Text.Contains(zone)));
 
-            // The wizard on the saved report's row; the Zones criterion's Edit opens its selector in the pop-up, the zone
-            // found by its filter is ticked, OK returns to the wizard showing it, Finish.
-            Edit(id);
-            InFrame(() => _wait.Until(b => b.FindElements(By.XPath("//*[normalize-space(text())='Zones']/following::a[text()='Edit'][1]")).FirstOrDefault(a => a.Displayed)).Click());
-            InFrame(() =>
-            {
-                _wait.Until(b => b.FindElements(By.CssSelector("[id$=_FilterTextBox]")).FirstOrDefault(e => e.Displayed)).SendKeys(zone);
-                IWebElement filter = _wait.Until(b => b.FindElements(By.CssSelector("[id$=_FilterButton]")).FirstOrDefault(e => e.Displayed));
-                filter.Click();
-                _wait.Until(b => { try { return !filter.Enabled && false; } catch (StaleElementReferenceException) { return true; } });
-                _wait.Until(b => b.FindElements(By.XPath("//label[text()='" + zone + "']")).FirstOrDefault(l => l.Displayed)).Click();
-            });
-            Press();
-            InFrame(() => _wait.Until(b => b.FindElements(By.CssSelector("[id$=_CriteriaControlValueContainer]")).Any(c => c.Text == zone)));
+            // The Zones Administration report: its Zones criterion's Edit opens the selector, where two zones are ticked; Run.
+            _browser.Navigate().GoToUrl(new Uri(_site.Address, "Default.aspx#&&TargetView=CustomReportViewAction&&Ticket=5b0c3c1e-7f43-4f4b-9a53-1f3d1c0b7a21"));
+            _wait.Until(b => zones.All(Rows().Contains));
+            _wait.Until(b => b.FindElements(By.CssSelector("a[id$=_btEdit]")).FirstOrDefault(a => a.Displayed)).Click();
+            InFrame(() => Filter(tag + "*"));
+            InFrame(() => { foreach (string zone in zones.Take(2)) Label(zone).Click(); });
             Press();
             _wait.Until(b => !b.FindElement(By.Id("SelrifenPopup")).Displayed);
+            _wait.Until(b => b.FindElements(By.CssSelector("[id$=_CriteriaControlValueContainer]")).Any(c => c.Text.Contains(zones[0]) && c.Text.Contains(zones[1])));
+            _browser.FindElement(By.CssSelector("[id$=_RunReportButton]")).Click();
+            _wait.Until(b => Rows().Contains(zones[0]) && !Rows().Contains(zones[2]));
 
-            // Stored: the saved report holds that zone alone; shown: its wizard opened again shows it.
-            Assert.Equal(new[] { zoneId }, _site.Server.AsAdmin(c => c.GetSavedReportById(id)).criteria["Zones"].Values.Select(v => Convert.ToInt32(v)).ToArray());
-            Edit(id);
-            InFrame(() => _wait.Until(b => b.FindElements(By.CssSelector("[id$=_CriteriaControlValueContainer]")).Any(c => c.Text == zone)));
+            // Save: its dialog takes the name and the sharing; the window then shows the saved report.
+            _browser.FindElement(By.CssSelector("[id$=_SaveReportButton]")).Click();
+            IWebElement box = _wait.Until(b => b.FindElements(By.CssSelector("#SelrifenSaveReportDialog .report-name")).FirstOrDefault(e => e.Displayed));
+            box.Clear();
+            box.SendKeys(name);
+            _browser.FindElement(By.CssSelector("#SelrifenSaveReportDialog .report-sharing option[value='3']")).Click();
+            _browser.FindElement(By.CssSelector("#SelrifenSaveReportDialog .save-report")).Click();
+            _wait.Until(b => b.FindElements(By.CssSelector("[id$=_ReportNameHolder]")).Any(e => e.Text == name));
+            int id = Convert.ToInt32(_site.Server.Scalar("SELECT savedreport_id FROM zrfx_savedreport WHERE savedreport_name = @name AND access_settings = 3", new SqlParameter("@name", name)));
+            Assert.Equal(ids.Take(2), Zones(id));
+
+            // Saved Reports (licensed: opened by its action, as a toolbar button does): its name's link opens it, its criterion kept.
+            OpenAction(SavedReportsScreen);
+            _wait.Until(b => b.FindElements(By.LinkText(name)).FirstOrDefault(a => a.Displayed)).Click();
+            _wait.Until(b => Rows().Contains(zones[0]) && Rows().Contains(zones[1]) && !Rows().Contains(zones[2]) && !Rows().Contains(zones[3]));
+            Assert.Contains(_browser.FindElements(By.CssSelector("[id$=_CriteriaControlValueContainer]")), c => c.Text.Contains(zones[0]) && c.Text.Contains(zones[1]));
+
+            // Saved Reports' Edit on its row: the wizard shows the criterion; in its selector one zone is taken off, OK, Finish.
+            OpenAction(SavedReportsScreen);
+            _wait.Until(b => b.FindElements(By.CssSelector("#MasterTable tr.jqgrow")).FirstOrDefault(r => r.Text.Contains(name))).FindElement(By.CssSelector("input.cbox")).Click();
+            _wait.Until(b => b.FindElements(By.CssSelector("a[data-action=EditSavedReport]")).FirstOrDefault(a => a.Displayed && a.GetDomAttribute("disabled") == null)).Click();
+            InFrame(() => _wait.Until(b => b.FindElements(By.CssSelector("[id$=_CriteriaControlValueContainer]")).Any(c => c.Text.Contains(zones[0]) && c.Text.Contains(zones[1]))));
+            InFrame(() => _wait.Until(b => b.FindElements(By.XPath("//*[normalize-space(text())='Zones']/following::a[text()='Edit'][1]")).FirstOrDefault(a => a.Displayed)).Click());
+            InFrame(() => Filter(tag + "*"));
+            InFrame(() => Label(zones[1]).Click());
+            Press();
+            InFrame(() => _wait.Until(b => b.FindElements(By.CssSelector("[id$=_CriteriaControlValueContainer]")).Any(c => c.Text == zones[0])));
+            Press();
+            _wait.Until(b => !b.FindElement(By.Id("SelrifenPopup")).Displayed);
+            Assert.Equal(ids.Take(1), Zones(id));
         }
 
-        /// <summary>The Edit Saved Report action on the report's row, as a toolbar button opens it (ToolbarButtonClick), once the page's postback ended.</summary>
-        private void Edit(int id) => _wait.Until(b => (bool)((IJavaScriptExecutor)b).ExecuteScript("if (Sys.WebForms.PageRequestManager.getInstance().get_isInAsyncPostBack()) return false; " +
-            "ToolbarButtonClick('', '', arguments[0], arguments[1], 'False', 'False'); return true;",
-            Uri.EscapeDataString("<Action Name=\"EditSavedReport\" Title=\"Edit Saved Report\" Command=\"Edit\" ViewName=\"EditSavedReportWizard\" Group=\"\" />"),
-            "<Rows><Row><Param ID=\"savedreport_id\" Value=\"" + id + "\" /></Row></Rows>"));
+        /// <summary>The Zones criterion's values of a saved report, as stored.</summary>
+        private IEnumerable<int> Zones(int id) =>
+            _site.Server.AsAdmin(c => c.GetSavedReportById(id)).criteria["Zones"].Values.Select(v => Convert.ToInt32(v)).OrderBy(v => v).ToArray();
+
+        /// <summary>Opens a screen behind the licence by its action, as its menu link's toolbar button does (ToolbarButtonClick).</summary>
+        private void OpenAction(string action) =>
+            ((IJavaScriptExecutor)_browser).ExecuteScript("ToolbarButtonClick('', '', arguments[0], null, 'False', 'False');", Uri.EscapeDataString(action));
+
+        /// <summary>The criteria selector's list filtered by a text (its Filter drawing the list again).</summary>
+        private void Filter(string text)
+        {
+            _wait.Until(b => b.FindElements(By.CssSelector("[id$=_FilterTextBox]")).FirstOrDefault(e => e.Displayed)).SendKeys(text);
+            IWebElement filter = _wait.Until(b => b.FindElements(By.CssSelector("[id$=_FilterButton]")).FirstOrDefault(e => e.Displayed));
+            filter.Click();
+            _wait.Until(b => { try { return !filter.Enabled && false; } catch (StaleElementReferenceException) { return true; } });
+        }
+
+        private IWebElement Label(string text) => _wait.Until(b => b.FindElements(By.XPath("//label[text()='" + text + "']")).FirstOrDefault(l => l.Displayed));
 
         private void InFrame(System.Action action)
         {
@@ -100,5 +129,9 @@ namespace TormeVan.Tests
         }
 
         private void Press() => _wait.Until(b => b.FindElements(By.CssSelector("#SelrifenPopup [data-button=wibtnFinish]")).FirstOrDefault(e => e.Displayed)).Click();
+
+        /// <summary>The report grid's rows' text.</summary>
+        private string Rows() =>
+            string.Join("\n", _browser.FindElements(By.CssSelector("#MasterTable tr.jqgrow")).Select(r => r.Text));
     }
 }

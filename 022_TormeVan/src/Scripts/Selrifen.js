@@ -614,7 +614,13 @@ Selrifen.MasterDetailJqGrid = {
                     var column = settings.filter(function () { return $(this).attr('name') === name; });
                     return { name: name, label: column.attr('label') || name, hidden: column.attr('hidden') === 'true', sortable: false,
                         editable: column.attr('editable') === 'true', edittype: column.attr('edittype') || 'text',
-                        editoptions: column.attr('edittype') === 'checkbox' ? { value: 'Yes:No' } : {} };
+                        editoptions: column.attr('edittype') === 'checkbox' ? { value: 'Yes:No' } : {},
+                        // A column with a link (its row's fields in braces, e.g. a saved report's ticket) shows its text as that link.
+                        formatter: column.attr('link') ? function (value, options, row) {
+                            var cells = row.Cell || row;
+                            return $('<a>').attr('href', column.attr('link').replace(/\{(\w+)\}/g, function (all, field) { return cells[names.indexOf(field)]; }))
+                                .text(value).prop('outerHTML');
+                        } : undefined };
                 })
             });
             if (editurl) table.jqGrid('navGrid', '#' + pager.attr('id'), { add: true, addtext: 'Add', edit: false, del: false, search: false, refresh: false }, {}, {

@@ -20,7 +20,7 @@
 <div id="DisplayedCriteriaHolder" runat="server"></div>
 <asp:HiddenField ID="criteriaChangedFlag" runat="server" />
 <asp:UpdatePanel ID="UpdateSaveReportPanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Button ID="SaveReportButton" runat="server" OnClick="SaveReportButton_Click" />
+<asp:Button ID="SaveReportButton" runat="server" Text="Save" UseSubmitBehavior="false" OnClientClick="Selrifen.SaveReport.Open();" OnClick="SaveReportButton_Click" />
 <asp:Button ID="RunReportButton" runat="server" Text="Run" UseSubmitBehavior="false" OnClick="RunReportButton_Click" />
 <asp:Button ID="ClearCriteriaButton" runat="server" OnClick="ClearCriteriaButton_Click" />
 <asp:UpdatePanel ID="updateCriteriaPanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
