@@ -65,7 +65,7 @@ namespace TormeVan.Tests
 
             // Edit takes the chosen servers: disabled, and opening nothing, until one is ticked. Then both are edited at once,
             // chosen in the grid, a new port typed in once.
-            Assert.Equal("disabled", ToolbarButton("EditServer").GetDomAttribute("disabled"));
+            Assert.NotNull(ToolbarButton("EditServer").GetDomAttribute("disabled"));
             ToolbarButton("EditServer").Click();
             Assert.False((bool)((IJavaScriptExecutor)_browser).ExecuteScript("return Sys.WebForms.PageRequestManager.getInstance().get_isInAsyncPostBack();"));
             Row(first).FindElement(By.CssSelector("input.cbox")).Click();

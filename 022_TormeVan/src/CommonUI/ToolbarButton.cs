@@ -26,13 +26,10 @@ namespace TormeVan.CommonUI
             link.Attributes["onclick"] = GetClientReferenceFromServerButton(page, config, action) + "; return false;";
             if (!action.Enabled)
                 link.Attributes["disabled"] = "disabled";
-            // An action on the grid's chosen rows (its params' ViewField) starts disabled: none is chosen yet (the client
-            // script enables it while rows of the grid are ticked).
+            // An action on the grid's chosen rows (its params' ViewField): the client script enables it only while rows of
+            // the grid are ticked.
             else if (UMPConfigurationManager.IsActionContextDependent(action))
-            {
                 link.Attributes["data-rows"] = "MasterTable";
-                link.Attributes["disabled"] = "disabled";
-            }
             if (!string.IsNullOrEmpty(action.ImageNameNewDesign))
                 link.Controls.Add(new HtmlImage { Src = page.ResolveUrl("~/images/" + action.ImageNameNewDesign), Alt = action.Title });
             link.Controls.Add(new LiteralControl(HttpUtility.HtmlEncode(!string.IsNullOrEmpty(action.TabLabel) ? action.TabLabel : action.Title)));

@@ -427,10 +427,9 @@ Selrifen.Actions = {
  */
 function ToolbarButtonClick(gridId, actionName, action, selection, isCriteria, renameAutosave) {
     if (Selrifen.Schedules.Run(actionName, action)) return;
+    if (Selrifen.ToolbarDialogs[actionName]) return Selrifen.ToolbarDialogsHolder.show(actionName, '', action);
     var rows = selection || Selrifen.MasterDetailJqGrid.Selection(gridId, action);
-    if (rows === '<Rows></Rows>') return;
-    if (Selrifen.ToolbarDialogs[actionName]) Selrifen.ToolbarDialogsHolder.show(actionName, '', action);
-    else Selrifen.Actions.Open(action, rows || Selrifen.MasterDetailJqGrid.SelectionState(action));
+    if (rows !== '<Rows></Rows>') Selrifen.Actions.Open(action, rows || Selrifen.MasterDetailJqGrid.SelectionState(action));
 }
 
 Selrifen.NavigationButtons = {
@@ -672,10 +671,10 @@ Selrifen.MasterDetailJqGrid = {
 
     /**
      * The toolbar's actions on a grid's chosen rows (data-rows: the grid's ID, ToolbarButton) are enabled only while rows
-     * of that grid are ticked, as Tags' Delete is.
+     * of that grid are ticked, as Tags' Delete is; one that opens a dialog (Selrifen.ToolbarDialogs) takes no rows.
      */
     EnableActions: function () {
-        $('[data-rows]').each(function () {
+        $('[data-rows]').not(function () { return !!Selrifen.ToolbarDialogs[$(this).attr('data-action')]; }).each(function () {
             var table = $('#' + $(this).attr('data-rows'));
             $(this).attr('disabled', table.length && table[0].grid && table.jqGrid('getGridParam', 'selarrrow').length ? null : 'disabled');
         });
