@@ -26,6 +26,10 @@ namespace TormeVan.CommonUI
             link.Attributes["onclick"] = GetClientReferenceFromServerButton(page, config, action) + "; return false;";
             if (!action.Enabled)
                 link.Attributes["disabled"] = "disabled";
+            // An action on the grid's chosen rows (its params' ViewField): the client script enables it only while rows of
+            // the grid are ticked.
+            else if (UMPConfigurationManager.IsActionContextDependent(action))
+                link.Attributes["data-rows"] = "MasterTable";
             if (!string.IsNullOrEmpty(action.ImageNameNewDesign))
                 link.Controls.Add(new HtmlImage { Src = page.ResolveUrl("~/images/" + action.ImageNameNewDesign), Alt = action.Title });
             link.Controls.Add(new LiteralControl(HttpUtility.HtmlEncode(!string.IsNullOrEmpty(action.TabLabel) ? action.TabLabel : action.Title)));
