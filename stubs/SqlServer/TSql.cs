@@ -17,6 +17,7 @@ abstract class Stmt { }
 sealed class SimpleStmt : Stmt { public List<Tok> Toks = new(); }
 sealed class IfStmt : Stmt { public List<Tok> Cond = new(); public Stmt Then, Else; }
 sealed class BlockStmt : Stmt { public List<Stmt> Body = new(); }
+sealed class TryStmt : Stmt { public BlockStmt Body, Catch = new(); }
 
 /// <summary>A procedure as MariaDB declares it: its parameters in order.</summary>
 sealed class ProcInfo
@@ -47,7 +48,7 @@ static class TSql
     static readonly HashSet<string> Starters = new(StringComparer.OrdinalIgnoreCase)
     {
         "SELECT", "INSERT", "UPDATE", "DELETE", "CREATE", "DROP", "ALTER", "EXEC", "EXECUTE", "DECLARE", "SET",
-        "IF", "TRUNCATE", "PRINT", "RETURN", "BEGIN", "COMMIT", "ROLLBACK", "WHILE", "USE",
+        "IF", "TRUNCATE", "PRINT", "RETURN", "BEGIN", "COMMIT", "ROLLBACK", "WHILE", "USE", "THROW",
     };
 
     public static bool IsStarter(string word) => Starters.Contains(word);
@@ -125,7 +126,7 @@ static class TSql
             toks.Add(new Tok(TK.Sym, c.ToString()));
             i++;
         }
-        return RemoveTableHints(toks);
+        return Concatenations(RemoveTableHints(toks));
     }
 
     static bool IsWordChar(char c) => char.IsLetterOrDigit(c) || c == '_' || c == '$';
@@ -145,6 +146,82 @@ static class TSql
         }
         return result;
     }
+
+    /// <summary>
+    /// a + 'text' + b: T-SQL's + joins strings; MariaDB's adds numbers. A chain of + with a string literal among its
+    /// operands becomes CONCAT(a, 'text', b), which is NULL where an operand is, as in T-SQL.
+    /// </summary>
+    static List<Tok> Concatenations(List<Tok> t)
+    {
+        for (int i = 1; i + 1 < t.Count; i++)
+        {
+            if (!t[i].IsSym("+") || (t[i - 1].Kind != TK.Str && t[i + 1].Kind != TK.Str)) continue;
+            int start = OperandStart(t, i - 1);
+            var terms = new List<(int Start, int End)> { (start, i) };
+            while (start > 1 && t[start - 1].IsSym("+")) { int plus = start - 1; start = OperandStart(t, plus - 1); terms.Insert(0, (start, plus)); }
+            int end = OperandEnd(t, i + 1);
+            terms.Add((i + 1, end));
+            while (end + 1 < t.Count && t[end].IsSym("+")) { int next = OperandEnd(t, end + 1); terms.Add((end + 1, next)); end = next; }
+            var concat = new List<Tok> { new(TK.Word, "CONCAT"), new(TK.Sym, "(") };
+            foreach (var (a, b) in terms)
+            {
+                if (concat.Count > 2) concat.Add(new Tok(TK.Sym, ","));
+                concat.AddRange(t.GetRange(a, b - a));
+            }
+            concat.Add(new Tok(TK.Sym, ")"));
+            t.RemoveRange(start, end - start);
+            t.InsertRange(start, concat);
+            i = start + concat.Count - 1;
+        }
+        return t;
+    }
+
+    /// <summary>Where the operand that ends at t[last] starts: a name (a.b), a call f(...), a (...), CASE ... END or one token.</summary>
+    static int OperandStart(List<Tok> t, int last)
+    {
+        int i = last;
+        if (t[i].Is("END"))
+        {
+            for (int depth = 0; i >= 0; i--)
+            {
+                if (t[i].Is("END")) depth++;
+                else if (t[i].Is("CASE") && --depth == 0) break;
+            }
+        }
+        else if (t[i].IsSym(")"))
+        {
+            for (int depth = 0; i >= 0; i--)
+            {
+                if (t[i].IsSym(")")) depth++;
+                else if (t[i].IsSym("(") && --depth == 0) break;
+            }
+            if (i > 0 && t[i - 1].Kind == TK.Word && !IsStarter(t[i - 1].Text) && !IsOperatorWord(t[i - 1])) i--;
+        }
+        i = Math.Max(i, 0);
+        while (i > 1 && t[i - 1].IsSym(".") && t[i - 2].Kind is TK.Word or TK.QIdent) i -= 2;
+        return i;
+    }
+
+    /// <summary>Where the operand that starts at t[first] ends (exclusive).</summary>
+    static int OperandEnd(List<Tok> t, int first)
+    {
+        int i = first;
+        while (i + 2 < t.Count && t[i].Kind is TK.Word or TK.QIdent && t[i + 1].IsSym(".")) i += 2;
+        if (i + 1 < t.Count && t[i].Kind == TK.Word && t[i + 1].IsSym("(")) i++;
+        if (t[i].Is("CASE"))
+        {
+            for (int depth = 0; i < t.Count; i++)
+            {
+                if (t[i].Is("CASE")) depth++;
+                else if (t[i].Is("END") && --depth == 0) break;
+            }
+            return Math.Min(i + 1, t.Count);
+        }
+        return (t[i].IsSym("(") ? MatchParen(t, i) : i) + 1;
+    }
+
+    static bool IsOperatorWord(Tok tok) => tok.Is("AND") || tok.Is("OR") || tok.Is("NOT") || tok.Is("IN") || tok.Is("EXISTS") || tok.Is("THEN")
+        || tok.Is("ELSE") || tok.Is("WHEN") || tok.Is("AS") || tok.Is("ON") || tok.Is("WHERE") || tok.Is("IS") || tok.Is("LIKE");
 
     static int MatchParen(List<Tok> t, int open)
     {
@@ -212,19 +289,19 @@ static class TSql
             if (pos < t.Count && t[pos].Is("ELSE")) { pos++; ifs.Else = ParseStatement(t, ref pos); }
             return ifs;
         }
+        if (first.Is("BEGIN") && pos + 1 < t.Count && t[pos + 1].Is("TRY"))
+        {
+            // BEGIN TRY ... END TRY BEGIN CATCH ... END CATCH
+            pos += 2;
+            var tryStmt = new TryStmt { Body = ParseBlock(t, ref pos, "TRY") };
+            while (pos < t.Count && t[pos].IsSym(";")) pos++;
+            if (pos + 1 < t.Count && t[pos].Is("BEGIN") && t[pos + 1].Is("CATCH")) { pos += 2; tryStmt.Catch = ParseBlock(t, ref pos, "CATCH"); }
+            return tryStmt;
+        }
         if (first.Is("BEGIN") && !(pos + 1 < t.Count && (t[pos + 1].Is("TRAN") || t[pos + 1].Is("TRANSACTION"))))
         {
-            var block = new BlockStmt();
             pos++;
-            while (pos < t.Count)
-            {
-                while (pos < t.Count && t[pos].IsSym(";")) pos++;
-                if (pos >= t.Count) break;
-                if (t[pos].Is("END")) { pos++; break; }
-                var s = ParseStatement(t, ref pos);
-                if (s != null) block.Body.Add(s);
-            }
-            return block;
+            return ParseBlock(t, ref pos, null);
         }
         var simple = new SimpleStmt();
         simple.Toks.Add(first);
@@ -249,6 +326,26 @@ static class TSql
             pos++;
         }
         return simple;
+    }
+
+    /// <summary>The statements up to END (and END TRY / END CATCH: the word after it).</summary>
+    static BlockStmt ParseBlock(List<Tok> t, ref int pos, string endWord)
+    {
+        var block = new BlockStmt();
+        while (pos < t.Count)
+        {
+            while (pos < t.Count && t[pos].IsSym(";")) pos++;
+            if (pos >= t.Count) break;
+            if (t[pos].Is("END"))
+            {
+                pos++;
+                if (endWord != null && pos < t.Count && t[pos].Is(endWord)) pos++;
+                break;
+            }
+            var s = ParseStatement(t, ref pos);
+            if (s != null) block.Body.Add(s);
+        }
+        return block;
     }
 
     /// <summary>Whether a statement keyword at the top level still belongs to the statement being read.</summary>
@@ -286,6 +383,14 @@ static class TSql
                 string body = await BodyAsync(block, lookup);
                 return nested ? body : "BEGIN NOT ATOMIC " + body + " END";
             }
+            case TryStmt tryStmt:
+            {
+                // An error in the TRY block ends it and runs the CATCH block, in a handler that keeps the error for
+                // ERROR_NUMBER() and ERROR_MESSAGE(); the batch goes on after it, with no error to the client.
+                string handler = "DECLARE EXIT HANDLER FOR SQLEXCEPTION BEGIN GET DIAGNOSTICS CONDITION 1 @__error_number = MYSQL_ERRNO, "
+                    + "@__error_message = MESSAGE_TEXT; " + await BodyAsync(tryStmt.Catch, lookup) + " END; ";
+                return (nested ? "BEGIN " : "BEGIN NOT ATOMIC ") + handler + await BodyAsync(tryStmt.Body, lookup) + " END";
+            }
             default:
                 return await RewriteSimpleAsync(((SimpleStmt)stmt).Toks, lookup);
         }
@@ -310,6 +415,14 @@ static class TSql
             case "EXEC": case "EXECUTE": return await RewriteExecAsync(t, lookup);
             case "DECLARE": return RewriteDeclare(t);
             case "PRINT": case "RETURN": return null;
+            case "THROW":
+            {
+                // THROW number, message, state raises error number (>= 50000; severity 16); a bare THROW in a CATCH
+                // block raises again the error it caught.
+                var args = SplitTop(t, 1, t.Count);
+                return args.Count < 2 ? "RESIGNAL"
+                    : $"SIGNAL SQLSTATE '45000' SET MYSQL_ERRNO = {Render(t, args[0].Start, args[0].End)}, MESSAGE_TEXT = {Render(t, args[1].Start, args[1].End)}";
+            }
             case "SET":
                 if (t.Count > 1 && t[1].Kind == TK.Word && !t[1].Is("TRANSACTION")) return null;   // SET NOCOUNT ON and the like
                 break;
@@ -651,6 +764,14 @@ static class TSql
                     "NEWID" => "UUID()",
                     "SCHEMA_NAME" or "SCHEMA_ID" => "'dbo'",   // every table of the stand-in is in dbo
                     "SCOPE_IDENTITY" => "LAST_INSERT_ID()",
+                    // The error a CATCH block handles (see TryStmt); its severity and state aren't kept: 16 and 1.
+                    "ERROR_NUMBER" => "@__error_number",
+                    "ERROR_MESSAGE" => "@__error_message",
+                    "ERROR_SEVERITY" => "16",
+                    "ERROR_STATE" => "1",
+                    "ERROR_LINE" or "ERROR_PROCEDURE" => "NULL",
+                    // 1 in an open transaction, else 0: MariaDB has no uncommittable (-1) transactions.
+                    "XACT_STATE" => "@@in_transaction",
                     "OBJECT_ID" when t[args[0].Start].Kind == TK.Str => ObjectId(t[args[0].Start].Text),
                     "CHARINDEX" => args.Count > 2 ? $"LOCATE({R(args[0])}, {R(args[1])}, {R(args[2])})" : $"LOCATE({R(args[0])}, {R(args[1])})",
                     "DATEADD" => DateParts.TryGetValue(t[args[0].Start].Text, out var p1)

@@ -3,7 +3,7 @@
 // with a Session holding the properties given. Usage:
 //   mono WindowsInstallerHost.exe <custom action dll> <entry> [PROPERTY=value ...]
 // Prints the session's log, then "ActionResult=<result>" and every property as "PROPERTY=value" (one a line);
-// exits 0 for Success, 1 otherwise.
+// exits 0 for Success, 1 otherwise (an action that throws fails).
 using System;
 using System.Linq;
 using System.Reflection;
@@ -34,7 +34,17 @@ namespace WindowsInstallerHost
                 int at = property.IndexOf('=');
                 session[property.Substring(0, at)] = property.Substring(at + 1);
             }
-            var result = (ActionResult)entry.Invoke(null, new object[] { session });
+            ActionResult result;
+            try
+            {
+                result = (ActionResult)entry.Invoke(null, new object[] { session });
+            }
+            catch (TargetInvocationException ex)
+            {
+                // An action that throws has failed: the installer logs the exception and goes on as for Failure.
+                session.Log(ex.InnerException.ToString());
+                result = ActionResult.Failure;
+            }
             foreach (var line in session.LogLines) Console.WriteLine(line);
             Console.WriteLine("ActionResult=" + result);
             foreach (var pair in session.Properties) Console.WriteLine(pair.Key + "=" + pair.Value);
