@@ -555,7 +555,10 @@ namespace AppServer.ServerLayer
             Common.Log.Debug(String.Format("CreateIncident() called by {0}", UserName));
 
             CheckProductVersion(true);
-            return BLL.TicketingIncidentBLL.CreateIncident(instance, entityType, alertState, entityName, null, -1, null, description);
+            // The incident is the alert's whose state is given: its configuration, state and (no) backup errors.
+            Entities.AlertConfig alertConfig = AlertConfigBLL.GetAlertConfigById(alertState.AlertConfigId, CallerIdentity.GetEffectiveUserSid());
+            return BLL.TicketingIncidentBLL.CreateIncident(instance, entityType, alertState, entityName, alertConfig, alertState.AlertStateId,
+                new List<DAL.AlertCalculationDAL.BackupErrorMessageAndCodeDAL.BackupJobErrorInfo>(), description);
         }
 
         public void PullAllIncidentUpdateInfo(int instanceId)
