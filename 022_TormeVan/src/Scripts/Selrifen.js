@@ -816,7 +816,8 @@ Selrifen.ParseAction = function (action) { return $($.parseXML(Selrifen.DecodeAc
 Selrifen.Schedules = {
     /**
      * A toolbar action the client runs itself: the e-mail schedule "wizard" (EmailScheduleWizard has no steps on the
-     * server: its dialog here), and the web methods over Scheduled Report Management's selected rows. False for others.
+     * server: its dialog here), and the web methods over Scheduled Report Management's (and the Alerts screen's) selected
+     * rows. False for others.
      */
     Run: function (actionName, action) {
         var parsed = Selrifen.ParseAction(action), command = parsed.attr('Command'), state = Selrifen.MasterDetailJqGrid.State();
@@ -832,7 +833,7 @@ Selrifen.Schedules = {
             });
             return true;
         }
-        if (command !== 'RunScheduledReports' && command !== 'DeleteScheduledReports') return false;
+        if (command !== 'RunScheduledReports' && command !== 'DeleteScheduledReports' && command !== 'DeleteAlerts') return false;
         if (state) $.when(Selrifen.MasterDetailJqGrid.grids[state.reportGuid].selecting).then(function () {
             return Selrifen.Call(command, { grid: state });
         }).then(function () { Selrifen.MasterDetailJqGrid.Refresh(state.reportGuid); });
