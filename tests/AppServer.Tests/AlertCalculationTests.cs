@@ -44,12 +44,24 @@ namespace AppServer.Tests
             int alpha = AddClient(serverId, "alpha-" + _tag), beta = AddClient(serverId, "beta-" + _tag);
             long[] alphaJobs = AddJobs(serverId, alpha, 0, 0, 0);
             AddJobs(serverId, beta, 0, 1);
-            // Three consecutive failures meet an alert at three, not one at four.
-            int atThree = AddAlert(BackupFailures, "consecutive_per_client", 3, BackupActivity, serverId);
+            // Three consecutive failures meet an alert at three (mailed), not one at four.
+            int atThree = AddAlert(BackupFailures, "consecutive_per_client", 3, BackupActivity, serverId, emails: "ops@test.local");
             int atFour = AddAlert(BackupFailures, "consecutive_per_client", 4, BackupActivity, serverId);
             try
             {
-                _server.AsAdmin(c => c.LaunchAlertCalculation(0, ""));
+                using (var smtp = new SmtpReceiver())
+                {
+                    foreach (var setting in new Dictionary<string, string> { ["EmailServer"] = "127.0.0.1", ["EmailPort"] = smtp.Port.ToString(),
+                        ["EmailFromEmail"] = "selrifen@test.local", ["EmailFromName"] = "Selrifen", ["EmailSendAnon"] = "true", ["StartTLS"] = "false" })
+                        _server.AsAdmin(c => c.UpdateConfigParam(setting.Key, setting.Value, false));
+                    _server.AsAdmin(c => c.LaunchAlertCalculation(0, ""));
+
+                    // The mail names the alert's server and client, its report (csv) the failed backups the alert was fired for.
+                    Assert.True(smtp.Received.Task.Wait(TimeSpan.FromSeconds(60)), "no message reached the SMTP server");
+                    Assert.Contains("Subject: Alert (bkp-" + _tag + ", alpha-" + _tag + "): consecutive_per_client 3 " + _tag,
+                        System.Text.RegularExpressions.Regex.Replace(smtp.Received.Task.Result, "\r?\n[ \t]", " "));
+                    Assert.Equal(3, SmtpReceiver.DecodedAttachments(smtp.Received.Task.Result).Split('\n').Count(l => l.Contains("alpha-" + _tag)));
+                }
 
                 Alert fired = Assert.Single(_server.AsAdmin(c => c.GetFiredAlertsByConfigId(atThree)));
                 Assert.Equal(3, fired.ResultCount);
@@ -201,10 +213,10 @@ namespace AppServer.Tests
 
         /// <summary>
         /// An alert of a type and calculation on a saved report of its report with one backup server (and client) chosen, as the
-        /// administrator; with an instance, it raises incidents there.
+        /// administrator; with an instance, it raises incidents there, with addresses it mails.
         /// </summary>
         private int AddAlert(int type, string calculation, int moreThan, Guid report, int serverId, string name = null, int? instance = null,
-            int? clientId = null, int lessThan = 0)
+            int? clientId = null, int lessThan = 0, string emails = null)
         {
             var criteria = new Dictionary<string, QueryCriteriaItem> { ["BackupServers"] = new QueryCriteriaItem { Name = "BackupServers", Values = new List<object> { serverId } } };
             if (clientId != null)
@@ -218,8 +230,8 @@ namespace AppServer.Tests
             return _server.AsAdmin(c => c.AddAlertConfig(new AlertConfig
             {
                 AlertName = name, AlertConfigTypeId = type, CalculationType = calculation, SavedReportId = savedReportId, SignalIfMoreThanCount = moreThan,
-                SignalIfLessThanCount = lessThan, Enabled = true, FileTypes = "csv", AlertPropertiesXml = "<Properties/>",
-                OutcomeTypeId = instance == null ? (int?)null : (int)AlertTypes.GENERATEINCIDENTS, SnowInstanceId = instance,
+                SignalIfLessThanCount = lessThan, Enabled = true, FileTypes = "csv", AlertPropertiesXml = "<Properties/>", AlertEmails = emails,
+                OutcomeTypeId = instance != null ? (int)AlertTypes.GENERATEINCIDENTS : emails != null ? (int)AlertTypes.EMAIL : (int?)null, SnowInstanceId = instance,
             }));
         }
 
