@@ -67,20 +67,6 @@ CREATE TABLE IF NOT EXISTS zrfx_alertbackup (
   KEY ix_zrfx_alertbackup_alert (alert_id)
 );
 
--- A backup job's own messages (what the backup product logged for it; errorset its error bits), which an incident
--- quotes as the errors of the jobs it was opened for.
-CREATE TABLE IF NOT EXISTS jobmessagelog (
-  backup_id BIGINT NOT NULL,
-  messagedatetime DATETIME(3) NOT NULL,
-  messagedatetimelocal DATETIME(3) NULL,
-  messageordinal INT NOT NULL DEFAULT 0,
-  errorset INT NOT NULL DEFAULT 0,
-  errorcount INT NOT NULL DEFAULT 0,
-  proprietaryerrorcode VARCHAR(255) NULL,
-  messagetext TEXT NULL,
-  KEY ix_jobmessagelog_backup (backup_id)
-);
-
 -- ---- data collection and storage alerts ----
 -- A fired data collection alert and the failed collection runs (zrequests) it was fired for.
 CREATE TABLE IF NOT EXISTS alerts_data_collection (
@@ -273,7 +259,7 @@ BEGIN
   SELECT alert_id, alertconfig_id, alertstate_id, alertdate, result_count FROM zrfx_alert ORDER BY alertdate DESC, alert_id DESC;
 END //
 
--- The error messages of the backups in #tempbackups (their jobs' messages that carry errors).
+-- The error messages of the backups in #tempbackups (their jobs' messages that carry errors: jobmessagelog, 253).
 DROP PROCEDURE IF EXISTS UmpGetErrorMessagesAndCodesForBackups //
 CREATE PROCEDURE UmpGetErrorMessagesAndCodesForBackups()
 BEGIN
