@@ -9,6 +9,21 @@ var SelrifenJS = Selrifen;
 // The views' layout calls ($(...).layout) find no panes in the site's plain markup: they lay nothing out, without an alert.
 $.layout.defaults.showErrorMessages = false;
 
+// Microsoft Ajax's script loader (the one Mono serves), which loads the script files a partial update names, takes
+// Chromium for Safari: a file that reports itself loaded (ScriptResource.axd, notifyScriptLoaded) was then handled twice,
+// from that report and from its element's load event, and the second found the loader's task gone ("Cannot read
+// properties of null (reading '_notified')"); a file that doesn't report itself (WebResource.axd) counted as failed. Its
+// load event now counts once, unless the file's report came first.
+Sys._ScriptLoaderTask.prototype._scriptLoadHandler = function () {
+    var task = this, element = this.get_scriptElement();
+    if (this._disposed || (element.readyState !== 'loaded' && element.readyState !== 'complete')) return;
+    window.setTimeout(function () {
+        if (task._disposed) return;
+        task._notified = task._notified || 1;
+        task._completedCallback(element, true);
+    }, 0);
+};
+
 $.xhrPool = {
     // A browser window's GUID: the server keeps each window's views and report criteria under it; a wizard's frame
     // shares its opener's.
@@ -172,16 +187,21 @@ Selrifen.Apps.TopToolbarContainer = {
             .then(function (items) { vm.items = items; });
     },
     methods: {
-        run: function (item) {
+        /** The grid whose chosen rows the action takes (Function[0]: its params' ViewFields), if any. */
+        rows: function (item) { return /[^,]/.test((item.Function || [])[0] || '') ? 'MasterTable' : null; },
+        run: function (item, event) {
             var view = (/ViewName="([^"]*)"/.exec(Selrifen.DecodeAction(item.Function[2])) || [])[1];
+            if (event && $(event.currentTarget).is('[disabled]')) return;
             this.open = null;
             if (Selrifen.ToolbarDialogs[view]) Selrifen.ToolbarDialogsHolder.show(view, this.report);
             else ToolbarButtonClick('', item.Function[1], item.Function[2], null, item.Function[4], item.Function[5]);
         }
     },
+    // An action whose params take the grid's rows (Function[0]: their ViewFields) is enabled while rows are ticked.
+    updated: function () { Selrifen.MasterDetailJqGrid.EnableActions(); },
     template: '<div class="selrifen-toolbar"><span v-for="item in items" class="toolbar-item">' +
-        '<button type="button" :data-action="item.Name || item.Title" @click="item.SubMenus ? (open = open === item ? null : item) : run(item)">{{ item.Title }}</button>' +
-        '<ul v-if="open === item"><li v-for="sub in item.SubMenus"><a href="#" :data-action="sub.Name" @click.prevent="run(sub)">{{ sub.Title }}</a></li></ul>' +
+        '<button type="button" :data-action="item.Name || item.Title" :data-rows="rows(item)" @click="item.SubMenus ? (open = open === item ? null : item) : run(item)">{{ item.Title }}</button>' +
+        '<ul v-if="open === item"><li v-for="sub in item.SubMenus"><a href="#" :data-action="sub.Name" :data-rows="rows(sub)" @click.prevent="run(sub, $event)">{{ sub.Title }}</a></li></ul>' +
         '</span></div>'
 };
 
@@ -417,12 +437,14 @@ Selrifen.Actions = {
 
 /**
  * A toolbar or criteria button (ToolbarButton, ListCriteriaControl): opens its action on the main page with the rows chosen
- * in its grid (gridId); an action that has a dialog (Selrifen.ToolbarDialogs) opens it instead.
+ * in its grid (gridId); an action that has a dialog (Selrifen.ToolbarDialogs) opens it instead. An action on the grid's
+ * rows with none chosen (its button disabled) isn't opened.
  */
 function ToolbarButtonClick(gridId, actionName, action, selection, isCriteria, renameAutosave) {
     if (Selrifen.Schedules.Run(actionName, action)) return;
-    if (Selrifen.ToolbarDialogs[actionName]) Selrifen.ToolbarDialogsHolder.show(actionName, '', action);
-    else Selrifen.Actions.Open(action, selection || Selrifen.MasterDetailJqGrid.Selection(gridId, action) || Selrifen.MasterDetailJqGrid.SelectionState(action));
+    if (Selrifen.ToolbarDialogs[actionName]) return Selrifen.ToolbarDialogsHolder.show(actionName, '', action);
+    var rows = selection || Selrifen.MasterDetailJqGrid.Selection(gridId, action);
+    if (rows !== '<Rows></Rows>') Selrifen.Actions.Open(action, rows || Selrifen.MasterDetailJqGrid.SelectionState(action));
 }
 
 Selrifen.NavigationButtons = {
@@ -535,6 +557,14 @@ function SendRequestFrame() {
     eval(button.attr('clientFunction'));
 }
 
+/**
+ * Whether the page's validators all hold (Microsoft's validation script keeps it as Page_IsValid, which the steps' scripts
+ * read); Mono's keeps each validator's state only.
+ */
+if (!('Page_IsValid' in window)) Object.defineProperty(window, 'Page_IsValid', {
+    get: function () { return !window.Page_Validators || Page_Validators.every(function (validator) { return validator._isvalid !== false; }); }
+});
+
 /** Before a criteria button in a wizard opens another: the step's values go with the postback as they are. */
 function SaveControlValues() { }
 
@@ -594,16 +624,29 @@ Selrifen.MasterDetailJqGrid = {
                     else if (data && data.d && names.indexOf('request_id') >= 0 && $.grep(data.d.Rows, function (row) {
                         return /^(Pending|InProgress)$/.test(row.Cell[names.indexOf('Status')]); }).length)
                         setTimeout(function () { if (inPage()) Selrifen.MasterDetailJqGrid.Refresh(reportGuid); }, 2000);
+                    Selrifen.MasterDetailJqGrid.EnableActions();
                 },
                 // Rows chosen are kept as the window's selection of the report (SetSelection), which its toolbar's actions read.
                 multiselect: true,
-                onSelectRow: function (id, selected) { Selrifen.MasterDetailJqGrid.Select(reportGuid, selected ? { selRecordIds: [id] } : { unselRecordIds: [id] }); },
-                onSelectAll: function (ids, selected) { Selrifen.MasterDetailJqGrid.Select(reportGuid, selected ? { selectAll: true } : { deSelectAll: true }); },
+                onSelectRow: function (id, selected) {
+                    Selrifen.MasterDetailJqGrid.Select(reportGuid, selected ? { selRecordIds: [id] } : { unselRecordIds: [id] });
+                    Selrifen.MasterDetailJqGrid.EnableActions();
+                },
+                onSelectAll: function (ids, selected) {
+                    Selrifen.MasterDetailJqGrid.Select(reportGuid, selected ? { selectAll: true } : { deSelectAll: true });
+                    Selrifen.MasterDetailJqGrid.EnableActions();
+                },
                 colModel: (names.length ? names : [' ']).map(function (name) {
                     var column = settings.filter(function () { return $(this).attr('name') === name; });
                     return { name: name, label: column.attr('label') || name, hidden: column.attr('hidden') === 'true', sortable: false,
                         editable: column.attr('editable') === 'true', edittype: column.attr('edittype') || 'text',
-                        editoptions: column.attr('edittype') === 'checkbox' ? { value: 'Yes:No' } : {} };
+                        editoptions: column.attr('edittype') === 'checkbox' ? { value: 'Yes:No' } : {},
+                        // A column with a link (its row's fields in braces, e.g. a saved report's ticket) shows its text as that link.
+                        formatter: column.attr('link') ? function (value, options, row) {
+                            var cells = row.Cell || row;
+                            return $('<a>').attr('href', column.attr('link').replace(/\{(\w+)\}/g, function (all, field) { return cells[names.indexOf(field)]; }))
+                                .text(value).prop('outerHTML');
+                        } : undefined };
                 })
             });
             if (editurl) table.jqGrid('navGrid', '#' + pager.attr('id'), { add: true, addtext: 'Add', edit: false, del: false, search: false, refresh: false }, {}, {
@@ -654,14 +697,26 @@ Selrifen.MasterDetailJqGrid = {
     },
 
     /**
+     * The toolbar's actions on a grid's chosen rows (data-rows: the grid's ID, ToolbarButton) are enabled only while rows
+     * of that grid are ticked, as Tags' Delete is; one that opens a dialog (Selrifen.ToolbarDialogs) takes no rows.
+     */
+    EnableActions: function () {
+        $('[data-rows]').not(function () { return !!Selrifen.ToolbarDialogs[$(this).attr('data-action')]; }).each(function () {
+            var table = $('#' + $(this).attr('data-rows'));
+            $(this).attr('disabled', table.length && table[0].grid && table.jqGrid('getGridParam', 'selarrrow').length ? null : 'disabled');
+        });
+    },
+
+    /**
      * The rows chosen in a grid as an action's params (Rows XML): each row a Row of the action's params, a param with a
-     * ViewField taking the row's value of that column, the others their Value; none for an action without ViewField params.
+     * ViewField taking the row's value of that column, the others their Value; none for an action without ViewField params
+     * (no Row while the grid isn't drawn yet).
      */
     Selection: function (gridId, action) {
         var table = $(gridId ? '#' + gridId : []), params = $($.parseXML(decodeURIComponent(action.replace(/\+/g, ' ')))).find('Action > Params > Param');
-        if (!table.length || !table[0].grid || !params.filter('[ViewField]').length) return '';
+        if (!table.length || !params.filter('[ViewField]').length) return '';
         var xml = function (text) { return String(text).replace(/&/g, '&amp;').replace(/</g, '&lt;').replace(/"/g, '&quot;'); };
-        return '<Rows>' + $.map(table.jqGrid('getGridParam', 'selarrrow'), function (id) {
+        return '<Rows>' + $.map(table[0].grid ? table.jqGrid('getGridParam', 'selarrrow') : [], function (id) {
             var row = table.jqGrid('getRowData', id);
             return '<Row>' + params.map(function () {
                 var field = $(this).attr('ViewField');
