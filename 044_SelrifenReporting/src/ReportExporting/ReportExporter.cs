@@ -414,8 +414,8 @@ namespace Selrifen.Reporting.ReportExporting
                     Dictionary<int, string> lkp = new Dictionary<int, string>();
                     try
                     {
-                        if (additionalInfo.critItems.ContainsKey(key))
-                            lkpResults = additionalInfo.critItems[key];
+                        if (additionalInfo.critItems.ContainsKey(isOrigKey))
+                            lkpResults = additionalInfo.critItems[isOrigKey];
                         // Duplicate ids are collapsed to their first entry, because ToDictionary
                         // would throw on a repeated key.
                         lkp = lkpResults?.GroupBy(x => x.Id).Select(g => g.First()).ToDictionary(x => x.Id, x => x.Name);
