@@ -31,7 +31,7 @@ SET @menu = '<UMPConfig>
     </Space>
     <Space Name="Administration" Title="Administration">
       <Actions>
-        <Action Name="AdminGeneralSettings" Title="Global Settings" Command="ShowWizard" ViewName="AdminGeneralSettingsWizard" Product="" Group="" />
+        <Action Name="AdminGeneralSettings" Title="Global Settings" Command="ShowWizard" ViewName="EditGeneralSettingsWizard" Product="" Group="" />
         <Action Name="DashboardCustomization" Title="Customize Dashboard" Command="ShowWizard" ViewName="DashboardCustomizationWizard" Product="" Group="" />
       </Actions>
     </Space>
@@ -47,7 +47,7 @@ SET @menu = '<UMPConfig>
         <ViewRef Name="step3" Title="Confirm" ViewName="DashboardCustomizationConfirmStep" />
       </Views>
     </View>
-    <View Name="AdminGeneralSettingsWizard" Title="Global Settings" Control="WizardFXControl">
+    <View Name="EditGeneralSettingsWizard" Title="Global Settings" Control="WizardFXControl">
       <Views>
         <ViewRef Name="step1" Title="SQL Server" ViewName="GlobalSqlSettingsStep" Optional="true" />
         <ViewRef Name="step2" Title="E-mail" ViewName="GeneralEmailSettingsStep" Optional="true" />

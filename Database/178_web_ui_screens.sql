@@ -2,8 +2,8 @@
 -- FramePage.aspx: a wizard view holds Params, even none, since the wizard (WizardFX) looks its parameters up there
 -- (see 170_web_ui_views.sql). Re-runnable: a view that holds its Params already is left as it is.
 UPDATE zuimetadata SET metadata = REPLACE(metadata,
-  '<View Name="AdminGeneralSettingsWizard" Title="Global Settings" Control="WizardFXControl">\n      <Views>',
-  '<View Name="AdminGeneralSettingsWizard" Title="Global Settings" Control="WizardFXControl">\n      <Params />\n      <Views>');
+  '<View Name="EditGeneralSettingsWizard" Title="Global Settings" Control="WizardFXControl">\n      <Views>',
+  '<View Name="EditGeneralSettingsWizard" Title="Global Settings" Control="WizardFXControl">\n      <Params />\n      <Views>');
 UPDATE zuimetadata SET metadata = REPLACE(metadata,
   '<View Name="DashboardCustomizationWizard" Title="Customize Dashboard" Control="WizardFXControl">\n      <Views>',
   '<View Name="DashboardCustomizationWizard" Title="Customize Dashboard" Control="WizardFXControl">\n      <Params />\n      <Views>');
@@ -17,12 +17,4 @@ CREATE PROCEDURE UmpGetDataCollectorZParams()
   SELECT i.hostnode_id, i.hostname, i.dusstatus, i.decommissioned, p.paramname, p.paramvalue
   FROM zinstallations i LEFT JOIN zparams p ON p.hostnode_id = i.hostnode_id
   ORDER BY i.hostnode_id, p.paramname;
-
--- The command types' concurrency a collector sets for itself (hostnode_id, hostname, commandtype_id, commandtype,
--- description_short, concurrent_requests). This database keeps none per collector, so no row.
--- Caller: 122_DAL ConfigParamDAL.GetDataCollectorZParams.
-DROP PROCEDURE IF EXISTS UmpGetDataCollectorHostConcurrency;
-CREATE PROCEDURE UmpGetDataCollectorHostConcurrency()
-  SELECT i.hostnode_id, i.hostname, c.commandtype_id, c.commandtype, c.description_short, 0 AS concurrent_requests
-  FROM zinstallations i JOIN zcommandtypes c WHERE 1 = 0;
 

@@ -244,7 +244,7 @@ CREATE PROCEDURE UmpGetReportDataForBackupServers()
 INSERT INTO zparams (paramname, paramvalue)
 SELECT 'GeneralSettingsNewDesign', 'TRUE' FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM zparams WHERE paramname = 'GeneralSettingsNewDesign');
 UPDATE zuimetadata SET metadata = REPLACE(metadata,
-  '<Action Name="AdminGeneralSettings" Title="Global Settings" Command="ShowWizard" ViewName="AdminGeneralSettingsWizard" Product="" Group="" />',
+  '<Action Name="AdminGeneralSettings" Title="Global Settings" Command="ShowWizard" ViewName="EditGeneralSettingsWizard" Product="" Group="" />',
   '<Action Name="AdminGeneralSettings" Title="Global Settings" Command="ShowView" ViewName="AdminGeneralSettingsView" Product="" Group="" />');
 UPDATE zuimetadata SET metadata = REPLACE(metadata,
   '<Action Name="ReportBackupJobs" Title="Backup Jobs" Command="ShowView" ViewName="ReportBackupJobs" Product="" Group="" />\n',
@@ -267,7 +267,7 @@ UPDATE zuimetadata SET metadata = REPLACE(metadata, '<View Name="CustomReportVie
       </Actions>');
 UPDATE zuimetadata SET metadata = REPLACE(metadata, '</Views>\n</UMPConfig>', '  <View Name="AdminGeneralSettingsView" Title="Global Settings" Control="ProductRegistration">
       <Actions>
-        <Action Name="EditGeneralSettings" Title="Edit" Command="ShowWizard" ViewName="AdminGeneralSettingsWizard" Group="" />
+        <Action Name="EditGeneralSettings" Title="Edit" Command="ShowWizard" ViewName="EditGeneralSettingsWizard" Group="" />
       </Actions>
       <Params />
     </View>

@@ -59,7 +59,7 @@ namespace TormeVan.Tests
             _site.SignInAsAdmin();
             var window = new SiteWindow(_site);
             Assert.Null(window.Open(SiteWindow.DashboardAction).Error);
-            string action = SiteWindow.WizardAction("AdminGeneralSettings", "AdminGeneralSettingsWizard", "Edit");
+            string action = SiteWindow.WizardAction("AdminGeneralSettings", "EditGeneralSettingsWizard", "Edit");
             Assert.Null(window.Open(action).Error);
             try
             {

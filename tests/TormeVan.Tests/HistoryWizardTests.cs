@@ -24,7 +24,7 @@ namespace TormeVan.Tests
         {
             // Global Settings' menu link as 178 left it, the wizard itself (188 shows a view with the wizard on its toolbar).
             const string view = "<Action Name=\"AdminGeneralSettings\" Title=\"Global Settings\" Command=\"ShowView\" ViewName=\"AdminGeneralSettingsView\"";
-            const string wizard = "<Action Name=\"AdminGeneralSettings\" Title=\"Global Settings\" Command=\"ShowWizard\" ViewName=\"AdminGeneralSettingsWizard\"";
+            const string wizard = "<Action Name=\"AdminGeneralSettings\" Title=\"Global Settings\" Command=\"ShowWizard\" ViewName=\"EditGeneralSettingsWizard\"";
             string packages = "/tmp/history-packages-" + Guid.NewGuid().ToString("N").Substring(0, 8);
             object before = _site.Server.Scalar("SELECT paramvalue FROM zparams WHERE paramname = 'AutoDebugFilePath' AND hostnode_id IS NULL");
             _site.Server.Execute("UPDATE zuimetadata SET metadata = REPLACE(metadata, @view, @wizard)", new SqlParameter("@view", view), new SqlParameter("@wizard", wizard));

@@ -11,8 +11,9 @@ namespace TormeVan.Tests
 {
     /// <summary>
     /// Global Settings, tags and the dashboard's tiles in a browser (headless Chromium), as an administrator works them:
-    /// the new design's settings (e-mail, reports), the Global Settings wizard's log level, the tag management view and
-    /// the dashboard's Customize.
+    /// the new design's settings (e-mail, reports), the Global Settings wizard's steps (the server's log level, the web
+    /// log, a data collector, the encryption key, SLA, database maintenance), the tag management view and the
+    /// dashboard's Customize.
     /// </summary>
     [Collection("TormeVanSite")]
     public sealed class SettingsBrowserTests : IDisposable
@@ -55,6 +56,14 @@ namespace TormeVan.Tests
             bool vueDashboard = _site.Server.Scalar("SELECT paramvalue FROM zparams WHERE paramname = 'DashboardNewVue' AND hostnode_id IS NULL") == null;
             if (vueDashboard) _site.Server.Execute("INSERT INTO zparams (paramname, paramvalue) VALUES ('DashboardNewVue', 'TRUE')");
             string level = _site.Server.AsAdmin(c => c.GetAppServerLogLevel());
+            // A data collector, and the encryption key made configurable (the security step's key shows only then).
+            string collector = "dcs-" + tag;
+            _site.Server.Execute("INSERT INTO zinstallations (hostname, dusstatus) VALUES (@name, 'enabled')", new SqlParameter("@name", collector));
+            _site.Server.Execute("INSERT INTO zparams (paramname, paramvalue, hostnode_id) SELECT 'SnapshotDirectory', @dir, hostnode_id FROM zinstallations WHERE hostname = @name",
+                new SqlParameter("@name", collector), new SqlParameter("@dir", "/snap/" + tag));
+            bool keyConfigurable = Param("ConfigurableEncryptionKey") == null;
+            if (keyConfigurable) _site.Server.Execute("INSERT INTO zparams (paramname, paramvalue) VALUES ('ConfigurableEncryptionKey', 'TRUE')");
+            int days = new Random().Next(100, 900);
             try
             {
                 SignIn();
@@ -100,7 +109,9 @@ namespace TormeVan.Tests
                 Assert.DoesNotContain(_browser.FindElements(By.CssSelector(".selrifen-dashboard .tile h3")), h => h.Text == "Zone chart " + tag);
 
                 // Global Settings again from the menu: its toolbar's Edit opens the wizard, whose SQL step shows the server's log
-                // level among its levels and the password masked; Finish sets the level chosen in the server's AppServerLogger.config.
+                // level among its levels and the password masked, and each other step what it reads; Finish saves each change:
+                // the level chosen in the server's AppServerLogger.config, the web log in the site's WebUILogger.config, the
+                // others in the database.
                 _browser.FindElements(By.CssSelector("[data-id=LeftNavContainer] a")).First(a => a.Text == "Global Settings").Click();
                 _wait.Until(b => b.FindElements(By.CssSelector("a[data-action=EditGeneralSettings]")).FirstOrDefault(a => a.Displayed)).Click();
                 _browser.SwitchTo().Frame(_wait.Until(b => b.FindElements(By.CssSelector("#SelrifenPopup iframe")).FirstOrDefault(f => f.Displayed)));
@@ -109,15 +120,56 @@ namespace TormeVan.Tests
                 Assert.Equal("password", _browser.FindElement(By.CssSelector("[id$=_txtSQLPassword]")).GetAttribute("type"));
                 string other = level == "DEBUG" ? "WARN" : "DEBUG";
                 Choose(levels, other);
+
+                Step("Web");
+                IWebElement webLog = _browser.FindElement(By.CssSelector("[id$=_step_2] [id$=_txtLogPath]"));
+                string shownLog = webLog.GetAttribute("value"), site = shownLog.Substring(0, shownLog.Length - "App_Data/Logs/WebUI.log".Length);
+                Assert.Equal(System.IO.Path.Combine(site, "App_Data/Logs/WebUI.log"), shownLog);
+                Type(webLog, site + "App_Data/Logs/WebUI-" + tag + ".log");
+
+                Step("Data Collectors");
+                Choose(_browser.FindElement(By.CssSelector("[id$=_ddlDataCollectors]")), collector);
+                _wait.Until(b => b.FindElement(By.CssSelector("[id$=_lblHostName]")).Text.StartsWith(collector));
+                IWebElement snapshots = _browser.FindElement(By.CssSelector("[id$=_txtCacheLocation]"));
+                Assert.Equal("/snap/" + tag, snapshots.GetAttribute("value"));
+                Type(snapshots, "/snapshots/" + tag);
+
+                // The key typed twice is refused by the application server, whose message the step shows; cleared, the step passes.
+                Step("Security");
+                Type(_browser.FindElement(By.CssSelector("[id$=_txtEncryptionKey]")), "Key-" + tag);
+                Type(_browser.FindElement(By.CssSelector("[id$=_txtConfirmEncryptionKey]")), "Key-" + tag);
+                _browser.SwitchTo().DefaultContent();
+                _browser.FindElements(By.CssSelector("#SelrifenPopup .wizard-steps a")).First(a => a.Text == "SLA").Click();
+                _browser.SwitchTo().Frame(_browser.FindElement(By.CssSelector("#SelrifenPopup iframe")));
+                Assert.Equal("Changing the encryption key is not available on this application server.",
+                    _wait.Until(b => b.FindElements(By.CssSelector("[id$=_lblEncryptionKeyError]")).FirstOrDefault(e => e.Text != ""))?.Text);
+                _browser.FindElement(By.CssSelector("[id$=_txtEncryptionKey]")).Clear();
+                _browser.FindElement(By.CssSelector("[id$=_txtConfirmEncryptionKey]")).Clear();
+
+                Step("SLA");
+                IWebElement daysBack = _browser.FindElement(By.CssSelector("[id$=_txtMaxDays]"));
+                Assert.Equal(Param("SlaMaxDaysBack") ?? "31", daysBack.GetAttribute("value"));
+                Type(daysBack, days.ToString());
+
+                Step("Database Maintenance");
+                IWebElement backupDays = _browser.FindElement(By.CssSelector("[id$=_BackupDataEditor_tbData]"));
+                Assert.Equal(Param("DailyLogRetentionDays") ?? "365", backupDays.GetAttribute("value"));
+                Type(backupDays, days.ToString());
                 _browser.SwitchTo().DefaultContent();
                 _browser.FindElement(By.CssSelector("#SelrifenPopup [data-button=wibtnFinish]")).Click();
                 // Finish reads the session's configuration again, so the window is opened again (the master page's
                 // ForceRedirect) and the pop-up goes with the page it was in.
                 _wait.Until(b => !b.FindElements(By.Id("SelrifenPopup")).Any(p => p.Displayed));
                 _wait.Until(b => other == _site.Server.AsAdmin(c => c.GetAppServerLogLevel()));
+                Assert.Contains("value=\"" + site + "App_Data/Logs/WebUI-" + tag + ".log\"", System.IO.File.ReadAllText(site + "WebUILogger.config"));
+                Assert.Equal("/snapshots/" + tag, _site.Server.Scalar("SELECT p.paramvalue FROM zparams p JOIN zinstallations i ON i.hostnode_id = p.hostnode_id " +
+                    "WHERE i.hostname = @name AND p.paramname = 'SnapshotDirectory'", new SqlParameter("@name", collector)));
+                Assert.Equal(days.ToString(), Param("SlaMaxDaysBack"));
+                Assert.Equal(days.ToString(), Param("DailyLogRetentionDays"));
             }
             finally
             {
+                if (keyConfigurable) _site.Server.Execute("DELETE FROM zparams WHERE paramname = 'ConfigurableEncryptionKey' AND hostnode_id IS NULL");
                 if (vueDashboard) _site.Server.Execute("DELETE FROM zparams WHERE paramname = 'DashboardNewVue' AND hostnode_id IS NULL");
                 _site.Server.AsAdmin(c => c.SetAppServerLogLevel(level));
             }
@@ -133,6 +185,22 @@ namespace TormeVan.Tests
         private int Tiles(string tag) =>
             Convert.ToInt32(_site.Server.Scalar("SELECT COUNT(*) FROM zdashboardsettingsreport t JOIN zrfx_savedreport r ON r.savedreport_id = t.savedreport_id WHERE r.savedreport_name = @name",
                 new SqlParameter("@name", "Zone chart " + tag)));
+
+        /// <summary>In the wizard's frame: the wizard's step by its link above the pop-up, then back in the frame once it shows.</summary>
+        private void Step(string title)
+        {
+            _browser.SwitchTo().DefaultContent();
+            _wait.Until(b => b.FindElements(By.CssSelector("#SelrifenPopup .wizard-steps a")).FirstOrDefault(a => a.Text == title)).Click();
+            _browser.SwitchTo().Frame(_browser.FindElement(By.CssSelector("#SelrifenPopup iframe")));
+            _wait.Until(b => b.FindElement(By.CssSelector("[id$=_lblActiveStep]")).Text == title);
+        }
+
+        /// <summary>A box's text replaced by what is typed.</summary>
+        private static void Type(IWebElement box, string text)
+        {
+            box.Clear();
+            box.SendKeys(text);
+        }
 
         /// <summary>A list's choice by its text, clicked as a user picks it.</summary>
         private static void Choose(IWebElement list, string text)

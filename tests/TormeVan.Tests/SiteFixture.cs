@@ -48,7 +48,9 @@ namespace TormeVan.Tests
                 {
                     string name = Path.GetFileName(entry);
                     if (name == "web.config" || name == "App_Data" || name == "obj") continue;
-                    Symlink(entry, Path.Combine(site, name));
+                    // The web log's settings are the site's own: Global Settings rewrites them.
+                    if (name == "WebUILogger.config") File.Copy(entry, Path.Combine(site, name));
+                    else Symlink(entry, Path.Combine(site, name));
                 }
                 Directory.CreateDirectory(Path.Combine(site, "App_Data"));
                 string webConfig = File.ReadAllText(Path.Combine(root, "022_TormeVan", "src", "web.config"))

@@ -816,7 +816,8 @@ Selrifen.ParseAction = function (action) { return $($.parseXML(Selrifen.DecodeAc
 Selrifen.Schedules = {
     /**
      * A toolbar action the client runs itself: the e-mail schedule "wizard" (EmailScheduleWizard has no steps on the
-     * server: its dialog here), and the web methods over Scheduled Report Management's selected rows. False for others.
+     * server: its dialog here), and the web methods over the selected rows of Scheduled Report Management, Schedules and
+     * Scheduled Actions. False for others.
      */
     Run: function (actionName, action) {
         var parsed = Selrifen.ParseAction(action), command = parsed.attr('Command'), state = Selrifen.MasterDetailJqGrid.State();
@@ -832,7 +833,17 @@ Selrifen.Schedules = {
             });
             return true;
         }
-        if (command !== 'RunScheduledReports' && command !== 'DeleteScheduledReports') return false;
+        if (command === 'RunScheduledActionNow') {
+            // Scheduled Actions: each chosen action queued again, with its row's last request, command and collector.
+            var table = state && Selrifen.MasterDetailJqGrid.grids[state.reportGuid].table;
+            if (table) $.when.apply($, $.map(table.jqGrid('getGridParam', 'selarrrow'), function (id) {
+                var row = table.jqGrid('getRowData', id);
+                return Selrifen.Call(command, { lastRequestId: +row.lastrequest_id, commandType: row.commandtype, commandtype_id: +row.commandtype_id,
+                    opType: row.optype, serviceCode: +row.servicecode, schedulegroup_id: +row.schedule_id, dcs_name: row.dcs_name });
+            })).then(function () { Selrifen.MasterDetailJqGrid.Refresh(state.reportGuid); });
+            return true;
+        }
+        if (command !== 'RunScheduledReports' && command !== 'DeleteScheduledReports' && command !== 'DeleteSchedules') return false;
         if (state) $.when(Selrifen.MasterDetailJqGrid.grids[state.reportGuid].selecting).then(function () {
             return Selrifen.Call(command, { grid: state });
         }).then(function () { Selrifen.MasterDetailJqGrid.Refresh(state.reportGuid); });

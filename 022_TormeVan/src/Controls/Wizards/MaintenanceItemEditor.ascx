@@ -1,7 +1,7 @@
 <%@ Control Language="C#" AutoEventWireup="true" CodeBehind="MaintenanceItemEditor.ascx.cs" Inherits="TormeVan.Controls.Wizards.MaintenanceItemEditor" %>
-<table id="EditorPanel" runat="server"></table>
-<table><tr><td id="tdActive" runat="server"></td></tr></table>
-<asp:CheckBox ID="cbActive" runat="server" />
-<asp:Label ID="lbDescription" runat="server" />
-<tv:SpinEditControl ID="tbData" runat="server" />
-<asp:Label ID="lbMeasureTitle" runat="server" />
+<table id="EditorPanel" runat="server"><tr>
+<td id="tdActive" runat="server"><asp:CheckBox ID="cbActive" runat="server" /></td>
+<td><asp:Label ID="lbDescription" runat="server" AssociatedControlID="tbData" /></td>
+<td><tv:SpinEditControl ID="tbData" runat="server" /></td>
+<td><asp:Label ID="lbMeasureTitle" runat="server" /></td>
+</tr></table>

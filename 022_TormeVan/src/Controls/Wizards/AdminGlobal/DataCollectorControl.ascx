@@ -26,18 +26,12 @@
 <tv:SpinEditControl ID="txtXdmUpdateConcurrency" runat="server" />
 <asp:Label ID="lblMaxConcurrency" runat="server" />
 <tv:SpinEditControl ID="txtMaxConcurrency" runat="server" />
-<table id="loggedServices" runat="server"></table>
-<table><tr><td id="chkLogDUSRow" runat="server"></td></tr></table>
-<asp:CheckBox ID="chkLogDUS" runat="server" />
-<table><tr><td id="chkPruneRow" runat="server"></td></tr></table>
-<asp:CheckBox ID="chkPrune" runat="server" />
-<table><tr><td id="chkReportGenRow" runat="server"></td></tr></table>
-<asp:CheckBox ID="chkReportGen" runat="server" />
-<table><tr><td id="chkSlaCompRow" runat="server"></td></tr></table>
-<asp:CheckBox ID="chkSlaComp" runat="server" />
-<table><tr><td id="chkApplyRulesRow" runat="server"></td></tr></table>
-<asp:CheckBox ID="chkApplyRules" runat="server" />
-<table><tr><td id="chkClientIgnoreUpdateRow" runat="server"></td></tr></table>
-<asp:CheckBox ID="chkClientIgnoreUpdate" runat="server" />
-<table><tr><td id="chkLogExtInfoRow" runat="server"></td></tr></table>
-<asp:CheckBox ID="chkLogExtInfo" runat="server" />
+<table id="loggedServices" runat="server">
+<tr><td id="chkLogDUSRow" runat="server"><asp:CheckBox ID="chkLogDUS" runat="server" /></td></tr>
+<tr><td id="chkPruneRow" runat="server"><asp:CheckBox ID="chkPrune" runat="server" /></td></tr>
+<tr><td id="chkReportGenRow" runat="server"><asp:CheckBox ID="chkReportGen" runat="server" /></td></tr>
+<tr><td id="chkSlaCompRow" runat="server"><asp:CheckBox ID="chkSlaComp" runat="server" /></td></tr>
+<tr><td id="chkApplyRulesRow" runat="server"><asp:CheckBox ID="chkApplyRules" runat="server" /></td></tr>
+<tr><td id="chkClientIgnoreUpdateRow" runat="server"><asp:CheckBox ID="chkClientIgnoreUpdate" runat="server" /></td></tr>
+<tr><td id="chkLogExtInfoRow" runat="server"><asp:CheckBox ID="chkLogExtInfo" runat="server" /></td></tr>
+</table>
