@@ -18,3 +18,11 @@ CREATE PROCEDURE UmpGetDataCollectorZParams()
   FROM zinstallations i LEFT JOIN zparams p ON p.hostnode_id = i.hostnode_id
   ORDER BY i.hostnode_id, p.paramname;
 
+-- The command types' concurrency a collector sets for itself (hostnode_id, hostname, commandtype_id, commandtype,
+-- description_short, concurrent_requests). This database keeps none per collector, so no row.
+-- Caller: 122_DAL ConfigParamDAL.GetDataCollectorZParams.
+DROP PROCEDURE IF EXISTS UmpGetDataCollectorHostConcurrency;
+CREATE PROCEDURE UmpGetDataCollectorHostConcurrency()
+  SELECT i.hostnode_id, i.hostname, c.commandtype_id, c.commandtype, c.description_short, 0 AS concurrent_requests
+  FROM zinstallations i JOIN zcommandtypes c WHERE 1 = 0;
+

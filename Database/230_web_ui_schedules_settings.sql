@@ -1,8 +1,9 @@
 -- ---- schedules, scheduled actions and Global Settings' other steps (022 TormeVan) ----
 -- The schedule groups' screen (Operations -> OperationsSchedules, licensed: 022 LicenseFeatureRules; a dashboard
 -- holding the Schedules report, SharedCommon ReportGUIDs.OperationsSchedules, one row a group), whose toolbar adds a
--- group (AddScheduleWizard), edits the one chosen (EditScheduleWizard, its row's schedule_id) and deletes those chosen
--- (the web method DeleteSchedules over the grid's chosen rows); the scheduled actions' screen (OperationsScheduledActions,
+-- group (NewScheduleWizard, as 022 SelrifenMenu lists the screens' wizards), edits the one chosen (EditScheduleWizard,
+-- its row's schedule_id) and deletes those chosen (the web method DeleteSchedules over the grid's chosen rows); the
+-- scheduled actions' screen (OperationsScheduledActions,
 -- ReportGUIDs.OperationsScheduledActions: one row a server's update that runs on a schedule group, with its last
 -- request), whose Run Now queues each chosen one again (RunScheduledActionNow: QueueClonedRequest). The Global Settings
 -- wizard (EditGeneralSettingsWizard, as 022 WizardFX names it) gets the steps whose controls are in the tree: the web
@@ -26,8 +27,9 @@ CREATE TABLE IF NOT EXISTS zcommandhostconcurrency (
   PRIMARY KEY (hostnode_id, commandtype_id)
 );
 
--- The concurrency of each collector and command type; a type the collector holds none of is 1, as the save sends a
--- type it lacks (122_DAL ConfigParamDAL.SetDataCollectorZParams). Caller: ConfigParamDAL.GetDataCollectorZParams.
+-- The concurrency of each collector and command type (in place of 178's, which gave none: 022 DataCollectorControl
+-- edits each of its command types); a type the collector holds none of is 1, as the save sends a type it lacks
+-- (122_DAL ConfigParamDAL.SetDataCollectorZParams). Caller: ConfigParamDAL.GetDataCollectorZParams.
 DROP PROCEDURE IF EXISTS UmpGetDataCollectorHostConcurrency;
 CREATE PROCEDURE UmpGetDataCollectorHostConcurrency()
   SELECT i.hostnode_id, i.hostname, c.commandtype_id, c.commandtype, c.description_short, IFNULL(h.concurrent_requests, 1) AS concurrent_requests
@@ -153,7 +155,7 @@ CREATE PROCEDURE QueueClonedRequest(IN p_request_id INT, IN requestorname VARCHA
 -- ---- the views and the menu ----
 SET @views = '  <View Name="OperationsSchedules" Title="Schedules" Control="Dashboard">
       <Actions>
-        <Action Name="AddSchedule" Title="Add" Command="Add" ViewName="AddScheduleWizard" Group="" />
+        <Action Name="AddSchedule" Title="Add" Command="Add" ViewName="NewScheduleWizard" Group="" />
         <Action Name="EditSchedule" Title="Edit" Command="Edit" ViewName="EditScheduleWizard" Group=""><Params><Param Name="ScheduleId" ViewField="schedule_id" /></Params></Action>
         <Action Name="DeleteSchedules" Title="Delete" Command="DeleteSchedules" Group="" />
       </Actions>

@@ -56,9 +56,11 @@ namespace TormeVan.Tests
             bool vueDashboard = _site.Server.Scalar("SELECT paramvalue FROM zparams WHERE paramname = 'DashboardNewVue' AND hostnode_id IS NULL") == null;
             if (vueDashboard) _site.Server.Execute("INSERT INTO zparams (paramname, paramvalue) VALUES ('DashboardNewVue', 'TRUE')");
             string level = _site.Server.AsAdmin(c => c.GetAppServerLogLevel());
-            // A data collector, and the encryption key made configurable (the security step's key shows only then).
+            // A data collector (not host node 1, which other tests' servers take), and the encryption key made configurable (the
+            // security step's key shows only then).
             string collector = "dcs-" + tag;
-            _site.Server.Execute("INSERT INTO zinstallations (hostname, dusstatus) VALUES (@name, 'enabled')", new SqlParameter("@name", collector));
+            _site.Server.Execute("INSERT INTO zinstallations (hostnode_id, hostname, dusstatus) VALUES (@id, @name, 'enabled')",
+                new SqlParameter("@id", new Random().Next(1000, 1000000)), new SqlParameter("@name", collector));
             _site.Server.Execute("INSERT INTO zparams (paramname, paramvalue, hostnode_id) SELECT 'SnapshotDirectory', @dir, hostnode_id FROM zinstallations WHERE hostname = @name",
                 new SqlParameter("@name", collector), new SqlParameter("@dir", "/snap/" + tag));
             bool keyConfigurable = Param("ConfigurableEncryptionKey") == null;
@@ -134,14 +136,14 @@ namespace TormeVan.Tests
                 Assert.Equal("/snap/" + tag, snapshots.GetAttribute("value"));
                 Type(snapshots, "/snapshots/" + tag);
 
-                // The key typed twice is refused by the application server, whose message the step shows; cleared, the step passes.
+                // A key whose confirmation differs keeps the wizard on the step, which says so; cleared, the step passes.
                 Step("Security");
                 Type(_browser.FindElement(By.CssSelector("[id$=_txtEncryptionKey]")), "Key-" + tag);
-                Type(_browser.FindElement(By.CssSelector("[id$=_txtConfirmEncryptionKey]")), "Key-" + tag);
+                Type(_browser.FindElement(By.CssSelector("[id$=_txtConfirmEncryptionKey]")), "Other-" + tag);
                 _browser.SwitchTo().DefaultContent();
                 _browser.FindElements(By.CssSelector("#SelrifenPopup .wizard-steps a")).First(a => a.Text == "SLA").Click();
                 _browser.SwitchTo().Frame(_browser.FindElement(By.CssSelector("#SelrifenPopup iframe")));
-                Assert.Equal("Changing the encryption key is not available on this application server.",
+                Assert.Equal("Encrption key does not match confirm encryption key.",
                     _wait.Until(b => b.FindElements(By.CssSelector("[id$=_lblEncryptionKeyError]")).FirstOrDefault(e => e.Text != ""))?.Text);
                 _browser.FindElement(By.CssSelector("[id$=_txtEncryptionKey]")).Clear();
                 _browser.FindElement(By.CssSelector("[id$=_txtConfirmEncryptionKey]")).Clear();
