@@ -3,12 +3,13 @@
 -- holding the Schedules report, SharedCommon ReportGUIDs.OperationsSchedules, one row a group), whose toolbar adds a
 -- group (NewScheduleWizard, as 022 SelrifenMenu lists the screens' wizards), edits the one chosen (EditScheduleWizard,
 -- its row's schedule_id) and deletes those chosen (the web method DeleteSchedules over the grid's chosen rows); the
--- scheduled actions' screen (OperationsScheduledActions,
--- ReportGUIDs.OperationsScheduledActions: one row a server's update that runs on a schedule group, with its last
--- request), whose Run Now queues each chosen one again (RunScheduledActionNow: QueueClonedRequest). The Global Settings
--- wizard (EditGeneralSettingsWizard, as 022 WizardFX names it) gets the steps whose controls are in the tree: the web
--- server's log (WebSettings), the data collectors (DataCollectorsControl: the chosen collector in a DataCollectorControl),
--- security (SecuritySettings), SLA (SlaSettings) and database maintenance (193_web_ui_schedules.sql's MaintenanceStep).
+-- scheduled actions' screen (OperationsScheduledActions, ReportGUIDs.OperationsScheduledActions: one row a server's
+-- update that runs on a schedule group, with its last request), whose Run Now queues each chosen one again
+-- (RunScheduledActionNow: QueueClonedRequest). The Global Settings wizard (EditGeneralSettingsWizard, as 022 WizardFX
+-- names it) gets the steps whose controls are in the tree: the web server's log (WebSettings), the data collectors
+-- (DataCollectorsControl: the chosen collector in a DataCollectorControl; their settings' procedures are in 178 and
+-- 263_settings_installer_handlers.sql), security (SecuritySettings), SLA (SlaSettings) and database maintenance
+-- (193_web_ui_schedules.sql's MaintenanceStep).
 -- Re-runnable.
 
 -- ---- the database maintenance schedule ----
@@ -16,56 +17,6 @@
 -- 022 MaintenanceControl): daily at 02:00 GMT.
 INSERT IGNORE INTO zschedulegroups (groupname, description, timezone_id, frequency, hourly, startminute)
 VALUES ('Update Summary', 'Database maintenance', 76, 0, 4, 0);
-
--- ---- the data collectors' settings ----
--- Each collector's concurrency per command type, as the installer adds it (074 CustomActions
--- _insertCommandHostConcurrencyFormatter).
-CREATE TABLE IF NOT EXISTS zcommandhostconcurrency (
-  hostnode_id INT NOT NULL,
-  commandtype_id INT NOT NULL,
-  concurrent_requests INT NOT NULL,
-  PRIMARY KEY (hostnode_id, commandtype_id)
-);
-
--- The concurrency of each collector and command type (in place of 178's, which gave none: 022 DataCollectorControl
--- edits each of its command types); a type the collector holds none of is 1, as the save sends a type it lacks
--- (122_DAL ConfigParamDAL.SetDataCollectorZParams). Caller: ConfigParamDAL.GetDataCollectorZParams.
-DROP PROCEDURE IF EXISTS UmpGetDataCollectorHostConcurrency;
-CREATE PROCEDURE UmpGetDataCollectorHostConcurrency()
-  SELECT i.hostnode_id, i.hostname, c.commandtype_id, c.commandtype, c.description_short, IFNULL(h.concurrent_requests, 1) AS concurrent_requests
-  FROM zinstallations i JOIN zcommandtypes c
-    LEFT JOIN zcommandhostconcurrency h ON h.hostnode_id = i.hostnode_id AND h.commandtype_id = c.commandtype_id
-  ORDER BY i.hostnode_id, c.commandtype_id;
-
--- Saves one collector's settings (ConfigParamDAL.SetDataCollectorZParams; also the web method SaveDataCollectionSettings,
--- 022 SelrifenUI.10): enabled (a master stays master) and decommissioned, its snapshot and trace folders and process
--- limit (its own zparams) and its concurrency per command type (CustomUpdate's -1: not licensed, left as it is).
-DROP PROCEDURE IF EXISTS UmpUpdateDataCollectorHostConcurrency;
-DELIMITER //
-CREATE PROCEDURE UmpUpdateDataCollectorHostConcurrency(IN p_hostnode_id INT, IN customTracePath VARCHAR(1024), IN snapshotDirectory VARCHAR(1024),
-  IN enabledStatus BOOLEAN, IN p_decommissioned BOOLEAN, IN maxConcurrentProcessesPerDcs INT, IN backupActivityConcurrency INT,
-  IN inProgressJobsConcurrency INT, IN mediaInventoryConcurrency INT, IN disasterRecoveryConcurrency INT, IN systemEventsConcurrency INT,
-  IN mediaActivityConcurrency INT, IN policyUpdateConcurrency INT, IN beReportGenConcurrency INT, IN storageConcurrency INT,
-  IN xdmUpdateConcurrency INT)
-BEGIN
-  UPDATE zinstallations i
-  SET i.dusstatus = IF(i.dusstatus = 'MASTER', i.dusstatus, IF(enabledStatus, 'enabled', 'DISABLED')), i.decommissioned = IFNULL(p_decommissioned, 0)
-  WHERE i.hostnode_id = p_hostnode_id;
-  CALL UmpUpdateConfigParam('SnapshotDirectory', snapshotDirectory, NULL, p_hostnode_id);
-  CALL UmpUpdateConfigParam('CustomTracePath', customTracePath, NULL, p_hostnode_id);
-  CALL UmpUpdateConfigParam('MaxConcurrentProcessesPerDcs', maxConcurrentProcessesPerDcs, NULL, p_hostnode_id);
-  INSERT INTO zcommandhostconcurrency (hostnode_id, commandtype_id, concurrent_requests)
-  SELECT p_hostnode_id, c.commandtype_id, v.n
-  FROM zcommandtypes c JOIN (
-    SELECT 'BackupActivity' AS t, backupActivityConcurrency AS n UNION ALL SELECT 'InProgressJobs', inProgressJobsConcurrency
-    UNION ALL SELECT 'MediaInventory', mediaInventoryConcurrency UNION ALL SELECT 'DisasterRecovery', disasterRecoveryConcurrency
-    UNION ALL SELECT 'SystemEvents', systemEventsConcurrency UNION ALL SELECT 'MediaActivity', mediaActivityConcurrency
-    UNION ALL SELECT 'PolicyUpdate', policyUpdateConcurrency UNION ALL SELECT 'BeReportGen', beReportGenConcurrency
-    UNION ALL SELECT 'Storage', storageConcurrency UNION ALL SELECT 'CustomUpdate', xdmUpdateConcurrency) v ON v.t = c.commandtype
-  WHERE v.n IS NOT NULL AND v.n >= 0
-  ON DUPLICATE KEY UPDATE concurrent_requests = VALUES(concurrent_requests);
-END //
-DELIMITER ;
 
 -- ---- the Schedules report ----
 -- One row a schedule group: its name, whether it runs, when (EScheduleFrequency: 0 daily at the hours ticked, 1 weekly

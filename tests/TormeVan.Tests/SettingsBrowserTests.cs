@@ -56,11 +56,14 @@ namespace TormeVan.Tests
             bool vueDashboard = _site.Server.Scalar("SELECT paramvalue FROM zparams WHERE paramname = 'DashboardNewVue' AND hostnode_id IS NULL") == null;
             if (vueDashboard) _site.Server.Execute("INSERT INTO zparams (paramname, paramvalue) VALUES ('DashboardNewVue', 'TRUE')");
             string level = _site.Server.AsAdmin(c => c.GetAppServerLogLevel());
-            // A data collector (not host node 1, which other tests' servers take), and the encryption key made configurable (the
-            // security step's key shows only then).
+            // A data collector (not host node 1, which other tests' servers take) with its concurrency per command type, as the
+            // installer adds them, and the encryption key made configurable (the security step's key shows only then).
             string collector = "dcs-" + tag;
+            int hostNode = new Random().Next(1000, 1000000);
             _site.Server.Execute("INSERT INTO zinstallations (hostnode_id, hostname, dusstatus) VALUES (@id, @name, 'enabled')",
-                new SqlParameter("@id", new Random().Next(1000, 1000000)), new SqlParameter("@name", collector));
+                new SqlParameter("@id", hostNode), new SqlParameter("@name", collector));
+            _site.Server.Execute("INSERT INTO zcommandhostconcurrency (hostnode_id, commandtype_id, concurrent_requests) SELECT @id, commandtype_id, 1 FROM zcommandtypes",
+                new SqlParameter("@id", hostNode));
             _site.Server.Execute("INSERT INTO zparams (paramname, paramvalue, hostnode_id) SELECT 'SnapshotDirectory', @dir, hostnode_id FROM zinstallations WHERE hostname = @name",
                 new SqlParameter("@name", collector), new SqlParameter("@dir", "/snap/" + tag));
             bool keyConfigurable = Param("ConfigurableEncryptionKey") == null;
