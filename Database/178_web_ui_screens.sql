@@ -19,12 +19,14 @@ CREATE PROCEDURE UmpGetDataCollectorZParams()
   ORDER BY i.hostnode_id, p.paramname;
 
 -- The command types' concurrency a collector sets for itself (hostnode_id, hostname, commandtype_id, commandtype,
--- description_short, concurrent_requests): zcommandhostconcurrency (263_settings_installer_handlers.sql).
--- Caller: 122_DAL ConfigParamDAL.GetDataCollectorZParams.
+-- description_short, concurrent_requests): zcommandhostconcurrency (263_settings_installer_handlers.sql), each command
+-- type of each collector, 1 for a type it holds none of (as ConfigParamDAL.SetDataCollectorZParams sends one; Global
+-- Settings' DataCollectorControl edits every one of its types). Caller: 122_DAL ConfigParamDAL.GetDataCollectorZParams.
 DROP PROCEDURE IF EXISTS UmpGetDataCollectorHostConcurrency;
 CREATE PROCEDURE UmpGetDataCollectorHostConcurrency()
-  SELECT i.hostnode_id, i.hostname, c.commandtype_id, c.commandtype, c.description_short, MAX(hc.concurrent_requests) AS concurrent_requests
-  FROM zcommandhostconcurrency hc JOIN zinstallations i ON i.hostnode_id = hc.hostnode_id JOIN zcommandtypes c ON c.commandtype_id = hc.commandtype_id
+  SELECT i.hostnode_id, i.hostname, c.commandtype_id, c.commandtype, c.description_short, IFNULL(MAX(hc.concurrent_requests), 1) AS concurrent_requests
+  FROM zinstallations i JOIN zcommandtypes c
+    LEFT JOIN zcommandhostconcurrency hc ON hc.hostnode_id = i.hostnode_id AND hc.commandtype_id = c.commandtype_id
   GROUP BY i.hostnode_id, i.hostname, c.commandtype_id, c.commandtype, c.description_short
   ORDER BY i.hostnode_id, c.commandtype;
 
