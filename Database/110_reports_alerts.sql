@@ -52,7 +52,13 @@ VALUES ('9a4e2b1b-0c7a-4d10-8f0e-5d0f3a524c55', 'MasterDetailTabularReport', LAS
 INSERT INTO zrfx_reportderivedtype (reportderivedtype_guid, reportdisplaytype, reportbasetype_id, reportinterface, reportinterface_metadata_xml,
                                     shared_metadata_xml)
 VALUES ('db48690d-f2e1-437f-be3e-14db6c4cd379', 'Zones Administration', LAST_INSERT_ID(), 'UmpGetReportDataForZones', '<ReportInterfaceMetadata/>',
-        '<root><Criteria CriteriaName="Zones"/></root>');
+        '<root><Criteria CriteriaName="Zones"/><AdditionalSettings><ColumnsSettings>
+  <Column name="fqzonename" label="Zone" /><Column name="zonedesc" label="Description" /><Column name="zonetypename" label="Zone Type" />
+  <Column name="clientcount" label="Clients" /><Column name="id" hidden="true" /><Column name="zone_id" hidden="true" /><Column name="leaf" hidden="true" />
+  <Column name="level" hidden="true" /><Column name="zonename" hidden="true" /><Column name="zonetype_id" hidden="true" /><Column name="zonenamehide" hidden="true" />
+  <Column name="zoneparent_id" hidden="true" /><Column name="sfqzonename" hidden="true" /><Column name="zonetypeCardinality" hidden="true" />
+  <Column name="expanded" hidden="true" /><Column name="loaded" hidden="true" /><Column name="parent" hidden="true" /><Column name="isLeaf" hidden="true" />
+</ColumnsSettings></AdditionalSettings></root>');
 
 -- ---- saved reports ----
 -- A saved report: a report with its criteria (savedreport_xml), owned by a web user (user_id). access_settings: who
@@ -313,8 +319,10 @@ BEGIN
 END //
 
 -- The zones administration report: zone types (zone_id 0), then their zones, each zone under its parent (or its type).
--- A Zones criterion (zone ids; negated: all but those) keeps those zones and their types. No client is counted in a
--- zone yet (clientcount 0): the schema has no client-to-zone table.
+-- A Zones criterion (zone ids; negated: all but those) keeps those zones and their types. Under zone enforcement (a
+-- UserSid criterion: the viewer's SID and its groups', 097 ReportDataProcessor) only the zones the viewer is in charge
+-- of (zwebuserzone; with InChargeOfZoneSubtree, 2, the zones under them too) and their types. clientcount: the clients
+-- in the zone (clientzones).
 CREATE PROCEDURE UmpGetReportDataForZones()
 BEGIN
   DROP TEMPORARY TABLE IF EXISTS zones_shown;
@@ -324,18 +332,24 @@ BEGIN
   WHERE NOT EXISTS (SELECT 1 FROM `#criteria` c WHERE c.criterianame = 'Zones' AND c.isnegated = 0)
      OR z.zone_id IN (SELECT c.value_bigint FROM `#criteria` c WHERE c.criterianame = 'Zones' AND c.isnegated = 0);
   DELETE FROM zones_shown WHERE zone_id IN (SELECT c.value_bigint FROM `#criteria` c WHERE c.criterianame = 'Zones' AND c.isnegated = 1);
+  DELETE FROM zones_shown WHERE EXISTS (SELECT 1 FROM `#criteria` c WHERE c.criterianame = 'UserSid') AND zone_id NOT IN (
+    SELECT z.zone_id FROM zones z JOIN zones a ON a.zonetype_id = z.zonetype_id
+    JOIN zwebuserzone uz ON uz.zone_id = a.zone_id JOIN zwebusers u ON u.user_id = uz.user_id AND u.isdeleted = 0
+    WHERE u.sid IN (SELECT c.value_string FROM `#criteria` c WHERE c.criterianame = 'UserSid')
+      AND (a.zone_id = z.zone_id OR (uz.assignment_type = 2 AND LEFT(z.fqzonename, CHAR_LENGTH(a.fqzonename) + 1) = CONCAT(a.fqzonename, '\\'))));
 
   SELECT CONCAT('t', t.zonetype_id) AS id, 0 AS zone_id, 0 AS leaf, 0 AS level, t.zonetypename AS zonename, t.zonetypename AS fqzonename,
          t.zonetypedesc AS zonedesc, t.zonetype_id, t.zonetypename AS zonenamehide, NULL AS zoneparent_id, t.zonetypename,
          t.zonetypename AS sfqzonename, t.cardinality AS zonetypeCardinality, 0 AS clientcount, 'false' AS expanded, 'true' AS loaded,
          NULL AS parent, IF(EXISTS (SELECT 1 FROM zones z WHERE z.zonetype_id = t.zonetype_id), 'false', 'true') AS isLeaf
   FROM zonetypes t
-  WHERE NOT EXISTS (SELECT 1 FROM `#criteria` c WHERE c.criterianame = 'Zones')
+  WHERE NOT EXISTS (SELECT 1 FROM `#criteria` c WHERE c.criterianame IN ('Zones', 'UserSid'))
      OR EXISTS (SELECT 1 FROM zones z JOIN zones_shown s ON s.zone_id = z.zone_id WHERE z.zonetype_id = t.zonetype_id)
   UNION ALL
   SELECT CONCAT('z', z.zone_id), z.zone_id, IF(EXISTS (SELECT 1 FROM zones c WHERE c.zoneparent_id = z.zone_id), 0, 1),
          CHAR_LENGTH(z.fqzonename) - CHAR_LENGTH(REPLACE(z.fqzonename, '\\', '')), z.zonename, z.fqzonename, z.zonedesc, z.zonetype_id,
-         z.zonename, z.zoneparent_id, t.zonetypename, z.fqzonename, t.cardinality, 0, 'false', 'true',
+         z.zonename, z.zoneparent_id, t.zonetypename, z.fqzonename, t.cardinality,
+         (SELECT COUNT(*) FROM clientzones cz WHERE cz.zone_id = z.zone_id), 'false', 'true',
          IF(z.zoneparent_id IS NULL, CONCAT('t', z.zonetype_id), CONCAT('z', z.zoneparent_id)),
          IF(EXISTS (SELECT 1 FROM zones c WHERE c.zoneparent_id = z.zone_id), 'false', 'true')
   FROM zones z JOIN zonetypes t ON t.zonetype_id = z.zonetype_id JOIN zones_shown s ON s.zone_id = z.zone_id

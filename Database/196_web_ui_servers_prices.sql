@@ -27,7 +27,7 @@ WHERE metadata NOT LIKE '%"RunServerManualUpdates"%';
 -- AddPriceWizard and EditPriceWizard (EditPriceList; IdentifyName is the save the wizard runs, 022
 -- SaveChanges.SaveWizardChanges: SavePriceList; a row's PriceId the list edited) and their screen, AdminPriceLists (022
 -- LicenseFeatureRules; a dashboard holding the Price Lists report, SharedCommon ReportGUIDs.PriceLists, one row a price
--- list, its id hidden), in the Administration space. Callers: 122_DAL PriceListDAL.GetPriceListById, SavePriceList
+-- list, its id hidden, twice: pricelist_id for the wizards, Id for 022 SelrifenUI DeletePriceLists), in the Administration space. Callers: 122_DAL PriceListDAL.GetPriceListById, SavePriceList
 -- (a name another list holds: NameCollision, 5).
 ALTER TABLE pricelist ADD COLUMN IF NOT EXISTS chargeperbackupjob DECIMAL(19,4) NOT NULL DEFAULT 0,
   ADD COLUMN IF NOT EXISTS chargeperbackupjobmegabyte DECIMAL(19,4) NOT NULL DEFAULT 0,
@@ -68,7 +68,7 @@ WHERE b.reportbasetype_guid = '5e7f9a1b-3c5d-4e6f-8a9b-1c2d3e4f5a6b';
 
 INSERT INTO zrfx_reportdataschema (reportdataschema_guid, reportdataschema_name, reportdataschema_xml) VALUES
 ('7b9d1f3a-5c7e-4a9b-8d1f-3a5c7e9b1d2f', 'PriceLists',
- '<ReportDataSchema><DataSet><DataTable Name="PriceLists"><Columns><Column Name="pricelist_id" Type="int"/><Column Name="pricelistname" Type="string"/><Column Name="pricelistdesc" Type="string"/><Column Name="chargeperbackupjob" Type="decimal"/><Column Name="chargeperbackupjobmegabyte" Type="decimal"/></Columns></DataTable></DataSet></ReportDataSchema>');
+ '<ReportDataSchema><DataSet><DataTable Name="PriceLists"><Columns><Column Name="pricelist_id" Type="int"/><Column Name="pricelistname" Type="string"/><Column Name="pricelistdesc" Type="string"/><Column Name="chargeperbackupjob" Type="decimal"/><Column Name="chargeperbackupjobmegabyte" Type="decimal"/><Column Name="Id" Type="int"/></Columns></DataTable></DataSet></ReportDataSchema>');
 INSERT INTO zrfx_reportbasetype (reportbasetype_guid, reportbasetype_name, reportdataschema_id)
 VALUES ('5e7f9a1b-3c5d-4e6f-8a9b-1c2d3e4f5a6b', 'MasterDetailTabularReport', LAST_INSERT_ID());
 INSERT INTO zrfx_reportderivedtype (reportderivedtype_guid, reportdisplaytype, reportbasetype_id, reportinterface, reportinterface_metadata_xml,
@@ -76,7 +76,7 @@ INSERT INTO zrfx_reportderivedtype (reportderivedtype_guid, reportdisplaytype, r
 VALUES ('61e2b070-7e42-4009-8bb3-755d46f00dfc', 'Price Lists', LAST_INSERT_ID(), 'UmpGetReportDataForPriceLists', '<ReportInterfaceMetadata/>',
         '<root><ReportTitle Title="Price Lists" /><AdditionalSettings><ColumnsSettings sortname="pricelistname" sortorder="asc">
   <Column name="pricelistname" label="Price List" /><Column name="pricelistdesc" label="Description" /><Column name="chargeperbackupjob" label="Charge per Backup Job" />
-  <Column name="chargeperbackupjobmegabyte" label="Charge per Backup GB" /><Column name="pricelist_id" hidden="true" />
+  <Column name="chargeperbackupjobmegabyte" label="Charge per Backup GB" /><Column name="pricelist_id" hidden="true" /><Column name="Id" hidden="true" />
 </ColumnsSettings></AdditionalSettings></root>', '<Relations/>');
 INSERT INTO zcommandobject (commandobjecttype_id) VALUES (2);
 INSERT INTO zrfx_savedreport (commandobject_id, reportderivedtype_id, savedreport_name, savedreport_guid, savedreport_xml, is_template, is_global_default)
@@ -85,7 +85,7 @@ FROM zrfx_reportderivedtype WHERE reportderivedtype_guid = '61e2b070-7e42-4009-8
 
 DROP PROCEDURE IF EXISTS UmpGetReportDataForPriceLists;
 CREATE PROCEDURE UmpGetReportDataForPriceLists()
-  SELECT pricelist_id, pricelistname, pricelistdesc, chargeperbackupjob, chargeperbackupjobmegabyte FROM pricelist ORDER BY pricelistname;
+  SELECT pricelist_id, pricelistname, pricelistdesc, chargeperbackupjob, chargeperbackupjobmegabyte, pricelist_id AS Id FROM pricelist ORDER BY pricelistname;
 
 SET @views = '  <View Name="AddPriceWizard" Title="Add Price List" Control="WizardFXControl">
       <Params><Param Name="IdentifyName" Value="AddPriceWizard" /></Params>
@@ -115,4 +115,4 @@ UPDATE zuimetadata SET metadata = REPLACE(metadata,
         <Action Name="AdminPriceLists" Title="Price Lists" Command="ShowView" ViewName="AdminPriceLists" Product="" Group="">
           <Params><Param Name="ReportGUID" Value="61e2b070-7e42-4009-8bb3-755d46f00dfc" /></Params>
         </Action>')
-WHERE metadata NOT LIKE '%"AdminPriceLists"%';
+WHERE metadata NOT LIKE '%<Action Name="AdminPriceLists"%';

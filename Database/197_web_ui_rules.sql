@@ -2,7 +2,7 @@
 -- The Rules report (SharedCommon ReportGUIDs.Rules: reading its grid drops the rule wizards' criteria, 022
 -- SelrifenUI.GetReportData): one row a rule (its id, the wizards' RuleId, hidden), in its group, in the order the
 -- groups and rules are evaluated; with its template (the grid starts from it). Re-runnable. Callers: as the Backup
--- Server Properties report's (188_web_ui_admin.sql).
+-- Server Properties report's (188_web_ui_admin.sql). Its id again as "Rule ID": 022 SelrifenUI's rule web methods read it.
 DELETE c FROM zcommandobject c JOIN zrfx_savedreport r ON r.commandobject_id = c.commandobject_id
 WHERE r.savedreport_guid = '4e8b2d6a-7c1f-4b3e-9a5d-2f6c8e1b3a7d';
 DELETE FROM zrfx_savedreport WHERE savedreport_guid = '4e8b2d6a-7c1f-4b3e-9a5d-2f6c8e1b3a7d';
@@ -12,7 +12,7 @@ WHERE b.reportbasetype_guid = '5d2f8a1c-3e6b-4f9d-8c7a-1b4e6d2f9a3c';
 
 INSERT INTO zrfx_reportdataschema (reportdataschema_guid, reportdataschema_name, reportdataschema_xml) VALUES
 ('9c3e5a7b-2d4f-4e6a-8b1c-3f5d7e9a2b4c', 'Rules',
- '<ReportDataSchema><DataSet><DataTable Name="Rules"><Columns><Column Name="rule_id" Type="int"/><Column Name="groupname" Type="string"/><Column Name="rulename" Type="string"/><Column Name="evaluationorder" Type="int"/><Column Name="search_filter" Type="string"/></Columns></DataTable></DataSet></ReportDataSchema>');
+ '<ReportDataSchema><DataSet><DataTable Name="Rules"><Columns><Column Name="rule_id" Type="int"/><Column Name="groupname" Type="string"/><Column Name="rulename" Type="string"/><Column Name="evaluationorder" Type="int"/><Column Name="search_filter" Type="string"/><Column Name="Rule ID" Type="int"/></Columns></DataTable></DataSet></ReportDataSchema>');
 INSERT INTO zrfx_reportbasetype (reportbasetype_guid, reportbasetype_name, reportdataschema_id)
 VALUES ('5d2f8a1c-3e6b-4f9d-8c7a-1b4e6d2f9a3c', 'MasterDetailTabularReport', LAST_INSERT_ID());
 INSERT INTO zrfx_reportderivedtype (reportderivedtype_guid, reportdisplaytype, reportbasetype_id, reportinterface, reportinterface_metadata_xml,
@@ -20,7 +20,7 @@ INSERT INTO zrfx_reportderivedtype (reportderivedtype_guid, reportdisplaytype, r
 VALUES ('7a5d658e-4bb4-462b-9ffa-f97882346b11', 'Rules', LAST_INSERT_ID(), 'UmpGetReportDataForRules', '<ReportInterfaceMetadata/>',
         '<root><ReportTitle Title="Rules" /><AdditionalSettings><ColumnsSettings sortname="groupname" sortorder="asc">
   <Column name="groupname" label="Group" /><Column name="rulename" label="Rule" /><Column name="evaluationorder" label="Order" />
-  <Column name="search_filter" label="Search Term" /><Column name="rule_id" hidden="true" />
+  <Column name="search_filter" label="Search Term" /><Column name="rule_id" hidden="true" /><Column name="Rule ID" hidden="true" />
 </ColumnsSettings></AdditionalSettings></root>', '<Relations/>');
 INSERT INTO zcommandobject (commandobjecttype_id) VALUES (2);
 INSERT INTO zrfx_savedreport (commandobject_id, reportderivedtype_id, savedreport_name, savedreport_guid, savedreport_xml, is_template, is_global_default)
@@ -29,7 +29,7 @@ FROM zrfx_reportderivedtype WHERE reportderivedtype_guid = '7a5d658e-4bb4-462b-9
 
 DROP PROCEDURE IF EXISTS UmpGetReportDataForRules;
 CREATE PROCEDURE UmpGetReportDataForRules()
-  SELECT r.rule_id, g.groupname, r.rulename, r.evaluationorder, r.search_filter
+  SELECT r.rule_id, g.groupname, r.rulename, r.evaluationorder, r.search_filter, r.rule_id AS `Rule ID`
   FROM zrule r JOIN zrulegroup g ON g.group_id = r.group_id
   ORDER BY g.group_evaluationorder, r.evaluationorder;
 
