@@ -2,7 +2,9 @@
    Linux lacks; used by the web UI's Login.aspx (022_TormeVan, WinLogon) through P/Invoke, CharSet.Unicode.
    Mono maps "advapi32.dll" (and kernel32's CloseHandle/LocalFree) to this library with a dllmap in
    TormeVan.dll.config. Instead of a domain it checks a user list: the file named by SELRIFEN_LOGON_USERS, one
-   account a line, "DOMAIN\user:password:SID" (# starts a comment). A user given as "user", "DOMAIN\user" or
+   account a line, "DOMAIN\user:password:SID", optionally ":DOMAIN\group,..." the groups it is a member of (# starts
+   a comment); a line with no password is a group, which can't sign in (the directory stand-in,
+   stubs/System.DirectoryServices, reads the same list). A user given as "user", "DOMAIN\user" or
    "user@DOMAIN" matches the line's DOMAIN\user (case-insensitive). On success the token is a handle to the
    account; GetTokenInformation(TokenUser), ConvertSidToStringSidW and LookupAccountSidW read its SID and name as
    Windows does. On failure LogonUserW returns FALSE with last error 1326 (ERROR_LOGON_FAILURE). */
@@ -90,9 +92,10 @@ int LogonUserW(const uint16_t *user, const uint16_t *domain, const uint16_t *pas
     while (f && !ok && fgets(line, sizeof line, f)) {
         char *c1, *c2;
         line[strcspn(line, "\r\n")] = 0;
-        if (line[0] == '#' || !(c1 = strchr(line, ':')) || !(c2 = strrchr(line, ':')) || c1 == c2) continue;
+        if (line[0] == '#' || !(c1 = strchr(line, ':')) || !(c2 = strchr(c1 + 1, ':'))) continue;
         *c1 = 0; *c2 = 0;
-        if (account_matches(line, u, d) && strcmp(c1 + 1, p) == 0) {
+        if (strchr(c2 + 1, ':')) *strchr(c2 + 1, ':') = 0;
+        if (account_matches(line, u, d) && c1[1] && strcmp(c1 + 1, p) == 0) {
             token_t *t = calloc(1, sizeof *t);
             t->magic = TOKEN_MAGIC;
             snprintf(t->account, sizeof t->account, "%s", line);
@@ -168,8 +171,9 @@ int LookupAccountSidW(const uint16_t *system, const uint8_t *sid, uint16_t *name
     while (f && !found && fgets(line, sizeof line, f)) {
         char *c1, *c2;
         line[strcspn(line, "\r\n")] = 0;
-        if (line[0] == '#' || !(c1 = strchr(line, ':')) || !(c2 = strrchr(line, ':')) || c1 == c2) continue;
+        if (line[0] == '#' || !(c1 = strchr(line, ':')) || !(c2 = strchr(c1 + 1, ':'))) continue;
         *c1 = 0;
+        if (strchr(c2 + 1, ':')) *strchr(c2 + 1, ':') = 0;
         uint32_t n = parse_sid(c2 + 1, bin);
         if (n && n == (uint32_t)(8 + 4 * sid[1]) && memcmp(bin, sid, n) == 0) found = 1;
     }

@@ -845,6 +845,7 @@ namespace BLL.Group
                 searcher.PropertiesToLoad.Add("objectSid");
                 searcher.PropertiesToLoad.Add("mail");
                 searcher.PropertiesToLoad.Add("memberOf");
+                searcher.PropertiesToLoad.Add("msDS-PrincipalName");
                 searcher.CacheResults = false; // default is true after throws an error in win8
                 searcher.ReferralChasing = ReferralChasingOption.None; // Avoid errors of type "taking too long to respond" by avoiding to lookup in every child domain                
                 searcher.Sort = new SortOption("name", SortDirection.Ascending); // Sort by name need to consider the domain as well.
@@ -900,7 +901,10 @@ namespace BLL.Group
             }
             catch (IdentityNotMappedException)
             {
-                return null;
+                // Where the runtime can't map the SID (Mono maps only well-known SIDs), the account name the directory holds.
+                if (!userItem.Properties.Contains("msDS-PrincipalName"))
+                    return null;
+                objUser = new NTAccount((string)userItem.Properties["msDS-PrincipalName"][0]);
             }
 
             info.Name = objUser.ToString();
