@@ -3,5 +3,6 @@
      view's place in the page and would get its state. --%>
 <div id="NewGeneralSettingsContainer" runat="server"></div>
 <div id="TagAdminContainer" runat="server"></div>
+<div id="FavoritesContainer" runat="server"></div>
 <%-- The view's toolbar: the base view's actionsHolder (its actions' buttons, ReloadActions). --%>
 <div id="actionsHolder" runat="server"></div>

@@ -16,10 +16,11 @@ namespace TormeVan.Controls
       private static class TargetViews {
         public const string AdminSettings = "AdminGeneralSettingsView";
         public const string AdminTags = "TagAdmin";
+        public const string Favorites = "FavoritesReport";
       }
 
       /// <summary>
-      /// Only the two known view names are valid. Any other view name throws. Each view shows its
+      /// Only the known view names are valid. Any other view name throws. Each view shows its
       /// own container only when its feature switch is on.
       /// </summary>
       private void Page_Load(object sender, EventArgs e)
@@ -33,6 +34,9 @@ namespace TormeVan.Controls
           case TargetViews.AdminTags:
             NewGeneralSettingsContainer.Visible = false;
             TagAdminContainer.Visible = TormeVan.CommonUI.FeatureSwitchHelper.IsFeatureSwitchEnabled("EnableNewTagManagmentOption");
+            break;
+          case TargetViews.Favorites:
+            NewGeneralSettingsContainer.Visible = TagAdminContainer.Visible = false;
             break;
           default:
             throw new Exception("No container defined");
@@ -55,6 +59,9 @@ namespace TormeVan.Controls
             break;
           case TargetViews.AdminTags:
             containerId = TagAdminContainer.ClientID;
+            break;
+          case TargetViews.Favorites:
+            containerId = FavoritesContainer.ClientID;
             break;
           default:
             throw new Exception("No container defined");

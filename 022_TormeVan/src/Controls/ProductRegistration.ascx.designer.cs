@@ -4,5 +4,6 @@ namespace TormeVan.Controls
   {
     protected global::System.Web.UI.HtmlControls.HtmlGenericControl NewGeneralSettingsContainer;
     protected global::System.Web.UI.HtmlControls.HtmlGenericControl TagAdminContainer;
+    protected global::System.Web.UI.HtmlControls.HtmlGenericControl FavoritesContainer;
   }
 }

@@ -139,7 +139,7 @@ Selrifen.Apps.NewDashboardContainer = {
 Selrifen.Apps.FavoritesStarDiv = {
     data: function () { return { favorite: false, id: 0 }; },
     mounted: function () {
-        var vm = this, saved = $(vm.$el).closest('[id$=_DFXItem]').parent().find('[id$=_CurrentSavedReport]').text();
+        var vm = this, saved = $('#' + vm.$el.parentNode.id.replace(/FavoritesStarDiv$/, 'CurrentSavedReport')).text();
         vm.id = saved ? JSON.parse(saved).savedreport_id || 0 : 0;
         if (vm.id) Selrifen.Call('IsSavedReportFavorite', { savedReportId: vm.id }).then(function (f) { vm.favorite = f; });
     },

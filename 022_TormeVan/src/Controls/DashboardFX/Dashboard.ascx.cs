@@ -537,7 +537,8 @@ protected void RedirectReport_Click(object sender, EventArgs e)
       var currentUserRole = instance.TimeFunction<int>(loadDashboard + " => GetMostPrivilegedRoleForCurrentUser", (System.Func<int>) (() => (int)ClientExecutorHolder.Holder.Client.GetMostPrivilegedRoleForCurrentUser()));
       // The disallowed list must load before ConstructLayout, because AddLayout filters widgets
       // against it.
-      this.disallowedReportDictionary = instance.TimeFunction<Dictionary<Guid, string>>(loadDashboard + " => GetDisallowedReports", (System.Func<Dictionary<Guid, string>>) (() => ClientExecutorHolder.Holder.Client.GetDisallowedReports(currentUserRole)));
+      // The report security counts roles from Administrator 0 (RolesConstants.GroupMappings), ERole from None 0.
+      this.disallowedReportDictionary = instance.TimeFunction<Dictionary<Guid, string>>(loadDashboard + " => GetDisallowedReports", (System.Func<Dictionary<Guid, string>>) (() => ClientExecutorHolder.Holder.Client.GetDisallowedReports(currentUserRole - 1)));
       var currentView = instance.TimeFunction<View>(loadDashboard + " => UMPConfigurationManager.GetViewByName", (System.Func<View>) (() => UMPConfigurationManager.GetViewByName(this.action.ViewName, this.aUMPConfig)));
       if (currentView != null)
         this.Layout = instance.TimeFunction<HtmlControl>(loadDashboard + " => ConstructLayout", (System.Func<HtmlControl>) (() => this.ConstructLayout(currentView)));
