@@ -26,6 +26,9 @@ namespace AppServer.Tests
         public const string AdminSid = "S-1-5-21-2000-2000-2000-500";
         public const string ReaderName = @"TEST\appreader";
         public const string ReaderSid = "S-1-5-21-2000-2000-2000-1001";
+        /// <summary>An account the web UI's tests add to a role themselves (not in zwebusers at first), named in the policy store.</summary>
+        public const string OperatorName = @"TEST\appoperator";
+        public const string OperatorSid = "S-1-5-21-2000-2000-2000-1002";
 
         private readonly string _folder;
         private readonly string _connectionString;
@@ -53,7 +56,7 @@ namespace AppServer.Tests
             File.WriteAllText(configPath, config);
             string storePath = Path.Combine(_folder, "PelroRixPolicyStore.xml");
             string store = File.ReadAllText(storePath).Replace("<AzApplication ",
-                "<AzAccount Name=\"" + AdminName + "\" Sid=\"" + AdminSid + "\" />\n  <AzAccount Name=\"" + ReaderName + "\" Sid=\"" + ReaderSid + "\" />\n  <AzApplication ");
+                "<AzAccount Name=\"" + AdminName + "\" Sid=\"" + AdminSid + "\" />\n  <AzAccount Name=\"" + ReaderName + "\" Sid=\"" + ReaderSid + "\" />\n  <AzAccount Name=\"" + OperatorName + "\" Sid=\"" + OperatorSid + "\" />\n  <AzApplication ");
             File.WriteAllText(storePath, store);
             Address = new Uri("net.tcp://127.0.0.1:" + port + "/SelrifenServerService");
             ReportsAddress = new Uri("net.tcp://127.0.0.1:" + reportsPort + "/SelrifenServerService/Reports");

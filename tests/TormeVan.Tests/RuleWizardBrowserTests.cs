@@ -113,7 +113,7 @@ namespace TormeVan.Tests
 
             // Rules.exe -reapplyAll (run as README says, against the site's server, as its administrator) puts the client of
             // the server chosen, and only that one, in the rule's zone.
-            Assert.Contains("Launch Rules completed", RunRules());
+            Assert.Contains("Launch Rules completed", RunRules(_site, "-reapplyAll -1"));
             Assert.Equal("Geneva " + tag, _site.Server.Scalar("SELECT z.zonename FROM clientzones cz JOIN clients c ON c.client_id = cz.client_id JOIN zones z ON z.zone_id = cz.zone_id WHERE c.clientfqname = @c",
                 new SqlParameter("@c", "web-gva-" + tag)));
             Assert.Null(_site.Server.Scalar("SELECT cz.zone_id FROM clientzones cz JOIN clients c ON c.client_id = cz.client_id WHERE c.clientfqname = @c", new SqlParameter("@c", "web-zrh-" + tag)));
@@ -202,10 +202,11 @@ namespace TormeVan.Tests
         }
 
         /// <summary>
-        /// Rules.exe -reapplyAll from a copy of 107's output whose account is the site's administrator (in zwebusers and the
-        /// server's policy store), finding the site's server through WcfEndpointUri and the database through the registry.
+        /// Rules.exe with the arguments given, from a copy of 107's output whose account is the site's administrator (in
+        /// zwebusers and the server's policy store), finding the site's server through WcfEndpointUri and the database
+        /// through the registry.
         /// </summary>
-        private string RunRules()
+        internal static string RunRules(SiteFixture site, string arguments)
         {
             string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", ".."));
             string folder = Path.Combine(Path.GetTempPath(), "rules-" + Guid.NewGuid().ToString("N")), registry = Path.Combine(folder, "registry");
@@ -219,12 +220,12 @@ namespace TormeVan.Tests
             Key(registry, "software/dalneno/dcs/install", ("ServerName", host.Split(',')[0]), ("Instance", "," + host.Split(',')[1]), ("DatabaseName", database),
                 ("DbAuthType", "1"), ("UserName", "sa"), ("UserPassword", global::Common.Crypto.AESEncryption.Encrypt("Selrifen-1", "ENCRYPTION_KEY_PLACEHOLDER")));
             Key(registry, "software/dalneno/dcs/options", new[] { ("DatabaseName", database) });
-            object old = _site.Server.Scalar("SELECT paramvalue FROM zparams WHERE paramname = 'WcfEndpointUri' AND hostnode_id IS NULL");
-            _site.Server.Execute(old == null ? "INSERT INTO zparams (paramname, paramvalue) VALUES ('WcfEndpointUri', @uri)" : "UPDATE zparams SET paramvalue = @uri WHERE paramname = 'WcfEndpointUri' AND hostnode_id IS NULL",
-                new SqlParameter("@uri", _site.Server.Address.ToString()));
+            object old = site.Server.Scalar("SELECT paramvalue FROM zparams WHERE paramname = 'WcfEndpointUri' AND hostnode_id IS NULL");
+            site.Server.Execute(old == null ? "INSERT INTO zparams (paramname, paramvalue) VALUES ('WcfEndpointUri', @uri)" : "UPDATE zparams SET paramvalue = @uri WHERE paramname = 'WcfEndpointUri' AND hostnode_id IS NULL",
+                new SqlParameter("@uri", site.Server.Address.ToString()));
             try
             {
-                var start = new ProcessStartInfo("mono", "Rules.exe -reapplyAll -1") { WorkingDirectory = folder, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+                var start = new ProcessStartInfo("mono", "Rules.exe " + arguments) { WorkingDirectory = folder, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
                 start.EnvironmentVariables["MONO_IOMAP"] = "all";
                 start.EnvironmentVariables["MONO_REGISTRY_PATH"] = registry;
                 using (Process rules = Process.Start(start))
@@ -237,7 +238,7 @@ namespace TormeVan.Tests
             }
             finally
             {
-                _site.Server.Execute(old == null ? "DELETE FROM zparams WHERE paramname = 'WcfEndpointUri' AND hostnode_id IS NULL" : "UPDATE zparams SET paramvalue = @uri WHERE paramname = 'WcfEndpointUri' AND hostnode_id IS NULL",
+                site.Server.Execute(old == null ? "DELETE FROM zparams WHERE paramname = 'WcfEndpointUri' AND hostnode_id IS NULL" : "UPDATE zparams SET paramvalue = @uri WHERE paramname = 'WcfEndpointUri' AND hostnode_id IS NULL",
                     new SqlParameter("@uri", old ?? DBNull.Value));
                 Directory.Delete(folder, true);
             }

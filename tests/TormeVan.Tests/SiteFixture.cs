@@ -20,11 +20,15 @@ namespace TormeVan.Tests
     /// The web UI started as README says (022_TormeVan/run-site.sh start: nginx + fastcgi-mono-server4) on free
     /// 127.0.0.1 ports, in front of its own application server (AppServerFixture, against APPSERVER_TEST_SQL). The site
     /// runs from a copy of 022_TormeVan/src (SITE) whose web.config points at that server; every other entry of the
-    /// copy links to the checkout. The sign-in stand-in (stubs/AdvApi32Logon) accepts the fixture's administrator.
+    /// copy links to the checkout. The sign-in stand-in (stubs/AdvApi32Logon) accepts the fixture's administrator and two
+    /// accounts no role holds yet (AppServerFixture.OperatorName, ColleagueName), which the server's directory stand-in
+    /// (stubs/System.DirectoryServices, through the same list) finds.
     /// </summary>
     public sealed class SiteFixture : IDisposable
     {
         public const string Password = "Web-Test-1";
+        public const string ColleagueName = @"TEST\appcolleague";
+        public const string ColleagueSid = "S-1-5-21-2000-2000-2000-1003";
 
         private readonly string _folder, _script;
         private readonly Dictionary<string, string> _environment;
@@ -33,6 +37,13 @@ namespace TormeVan.Tests
 
         public SiteFixture()
         {
+            _folder = Path.Combine(Path.GetTempPath(), "tormevan-site-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(_folder);
+            string users = Path.Combine(_folder, "users.txt");
+            File.WriteAllText(users, AppServerFixture.AdminName + ":" + Password + ":" + AppServerFixture.AdminSid + "\n" +
+                AppServerFixture.OperatorName + ":" + Password + ":" + AppServerFixture.OperatorSid + "\n" + ColleagueName + ":" + Password + ":" + ColleagueSid + "\n");
+            // The application server's directory reads the same accounts.
+            Environment.SetEnvironmentVariable("SELRIFEN_LOGON_USERS", users);
             Server = new AppServerFixture();
             try
             {
@@ -41,7 +52,6 @@ namespace TormeVan.Tests
                 Server.Execute("UPDATE zwebusers SET usergroup_id = NULL WHERE sid = @sid", new SqlParameter("@sid", AppServerFixture.AdminSid));
 
                 string root = RepositoryRoot();
-                _folder = Path.Combine(Path.GetTempPath(), "tormevan-site-" + Guid.NewGuid().ToString("N"));
                 string site = Path.Combine(_folder, "src");
                 Directory.CreateDirectory(site);
                 foreach (string entry in Directory.GetFileSystemEntries(Path.Combine(root, "022_TormeVan", "src")))
@@ -55,9 +65,6 @@ namespace TormeVan.Tests
                     .Replace("net.tcp://127.0.0.1:8010/SelrifenServerService", Server.Address.ToString())
                     .Replace("net.tcp://127.0.0.1:8012/SelrifenServerService/Reports", Server.ReportsAddress.ToString());
                 File.WriteAllText(Path.Combine(site, "web.config"), webConfig);
-                string users = Path.Combine(_folder, "users.txt");
-                File.WriteAllText(users, AppServerFixture.AdminName + ":" + Password + ":" + AppServerFixture.AdminSid + "\n");
-
                 int port = FreePort();
                 Address = new Uri("http://127.0.0.1:" + port + "/");
                 string temp = Path.Combine(_folder, "tmp");
