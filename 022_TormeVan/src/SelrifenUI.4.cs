@@ -40,7 +40,9 @@ namespace TormeVan
 			if(query.Contains("reportDataIndex"))
 			{
 				IEnumerable<string> numericRowIds = rowIds.Where(id => { long rowId; return long.TryParse(id, out rowId); });
-				where = String.Format("WHERE {1} index_id in ({0})\n ORDER ", String.Join(", ", numericRowIds), where);
+				// The grid's row ids are the rows' __reportdataId (GetGridRows); an index_id is a row's place in an index
+				// that each sort fills again, counting on.
+				where = String.Format("WHERE {1} rd.__reportdataId in ({0})\n ORDER ", String.Join(", ", numericRowIds), where);
 			} else
 			{
 				where = "ORDER ";

@@ -149,7 +149,7 @@ namespace TormeVan.Tests
             ((IJavaScriptExecutor)_browser).ExecuteScript("ToolbarButtonClick('', '', arguments[0], null, 'False', 'False');", Uri.EscapeDataString(
                 "<Action Name=\"" + action + "\" Title=\"\" Command=\"ShowView\" ViewName=\"" + action + "\" Group=\"\">" +
                 (report == null ? "" : "<Params><Param Name=\"ReportGUID\" Value=\"" + report + "\" /></Params>") + "</Action>"));
-            _wait.Until(b => b.FindElements(By.CssSelector(shown)).Any(e => e.Displayed));
+            _wait.Until(b => b.FindElements(By.CssSelector(shown)).Any(e => e.Displayed) && Idle());
         }
 
         /// <summary>The favourites list (once the star's change is stored), once it shows what is waited for.</summary>
@@ -164,13 +164,20 @@ namespace TormeVan.Tests
         /// <summary>The report screen's favourite star, once it reads as given.</summary>
         private IWebElement Star(string text) => _wait.Until(b => b.FindElements(By.CssSelector("a.favorite")).FirstOrDefault(a => a.Displayed && a.Text == text));
 
-        /// <summary>Waits for the dialog's work to show; the dialog's error, if it shows one instead, fails the test.</summary>
+        /// <summary>
+        /// Waits for the dialog's work to show (the dialog closed, the grid read again); the dialog's error, if it shows one
+        /// instead, fails the test.
+        /// </summary>
         private void Done(Func<bool> shown)
         {
             string error = null;
-            _wait.Until(b => shown() || (error = b.FindElements(By.CssSelector(".toolbar-dialogs .error")).Select(e => e.Text).FirstOrDefault(t => t != "")) != null);
+            _wait.Until(b => Idle() && shown() || (error = b.FindElements(By.CssSelector(".toolbar-dialogs .error")).Select(e => e.Text).FirstOrDefault(t => t != "")) != null);
             Assert.Null(error);
         }
+
+        /// <summary>No toolbar dialog open, and the grid (if the screen has one) not loading.</summary>
+        private bool Idle() => (bool)((IJavaScriptExecutor)_browser).ExecuteScript(
+            "var t = $('#MasterTable')[0]; return !$('.toolbar-dialogs').children().length && (!t || !!(t.grid && !t.grid.hDiv.loading));");
 
         private void Button(string action) => _wait.Until(b => b.FindElements(By.CssSelector("a[data-action=" + action + "]")).FirstOrDefault(a => a.Displayed)).Click();
 

@@ -59,13 +59,14 @@ namespace TormeVan.Tests
 
                 // The Operator role's users: the two accounts found in the directory and added to it.
                 Button("UsersOperator");
+                _wait.Until(b => Idle());
                 Button("AddUsers");
                 Dialog(".user-filter").SendKeys("app");
                 Dialog(".find-users").Click();
                 foreach (string user in new[] { AppServerFixture.OperatorName, SiteFixture.ColleagueName })
                     _wait.Until(b => b.FindElements(By.CssSelector(".toolbar-dialogs [data-user] label")).FirstOrDefault(l => l.Text == user)).Click();
                 Dialog("button.add-users").Click();
-                _wait.Until(b => Rows().Contains(AppServerFixture.OperatorName) && Rows().Contains(SiteFixture.ColleagueName));
+                _wait.Until(b => Idle() && Rows().Contains(AppServerFixture.OperatorName) && Rows().Contains(SiteFixture.ColleagueName));
 
                 // The operator's zones: two of the type's three, ticked in the zones wizard.
                 Choose(AppServerFixture.OperatorName);
@@ -104,7 +105,7 @@ namespace TormeVan.Tests
                 Choose(SiteFixture.ColleagueName);
                 Button("DeleteUsers");
                 Dialog(".confirm").Click();
-                _wait.Until(b => !Rows().Contains(SiteFixture.ColleagueName));
+                _wait.Until(b => Idle() && !Rows().Contains(SiteFixture.ColleagueName));
                 Assert.Equal(0, Convert.ToInt32(_site.Server.Scalar("SELECT COUNT(*) FROM zrfx_savedreport WHERE savedreport_name = @name", new SqlParameter("@name", "Colleague's " + tag))));
 
                 // The operator signs in: the zones shown are its two; the Price Lists screen shows no report.
@@ -139,8 +140,12 @@ namespace TormeVan.Tests
             ((IJavaScriptExecutor)_browser).ExecuteScript("ToolbarButtonClick('', '', arguments[0], null, 'False', 'False');", Uri.EscapeDataString(
                 "<Action Name=\"" + action + "\" Title=\"\" Command=\"ShowView\" ViewName=\"" + action + "\" Group=\"\">" +
                 "<Params><Param Name=\"ReportGUID\" Value=\"" + report + "\" /></Params></Action>"));
-            _wait.Until(b => b.FindElements(By.CssSelector("a[data-action=" + button + "]")).Any(a => a.Displayed));
+            _wait.Until(b => b.FindElements(By.CssSelector("a[data-action=" + button + "]")).Any(a => a.Displayed) && Idle());
         }
+
+        /// <summary>No toolbar dialog open, and the grid (if the screen has one) not loading.</summary>
+        private bool Idle() => (bool)((IJavaScriptExecutor)_browser).ExecuteScript(
+            "var t = $('#MasterTable')[0]; return !$('.toolbar-dialogs').children().length && (!t || !!(t.grid && !t.grid.hDiv.loading));");
 
         private void Button(string action) => _wait.Until(b => b.FindElements(By.CssSelector("a[data-action=" + action + "]")).FirstOrDefault(a => a.Displayed)).Click();
 

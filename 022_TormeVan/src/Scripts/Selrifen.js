@@ -581,10 +581,11 @@ Selrifen.MasterDetailJqGrid = {
                 pager: pager.length ? '#' + pager.attr('id') : '', editurl: editurl,
                 ajaxGridOptions: { contentType: 'application/json; charset=utf-8' },
                 serializeGridData: function (data) { return JSON.stringify(request(data.page, data.rows)); },
+                // A row's id under a name no report's column has (jqGrid takes a column of the id's name as the id).
                 jsonReader: {
-                    root: function (data) { return $.map(data.d.Rows, function (row) { return { Id: row.d.Id, Cell: row.Cell }; }); },
+                    root: function (data) { return $.map(data.d.Rows, function (row) { return { __rowId: row.d.Id, Cell: row.Cell }; }); },
                     page: function (data) { return data.d.Page; },
-                    total: function (data) { return data.d.Total; }, records: function (data) { return data.d.Records; }, cell: 'Cell', id: 'Id', repeatitems: true
+                    total: function (data) { return data.d.Total; }, records: function (data) { return data.d.Records; }, cell: 'Cell', id: '__rowId', repeatitems: true
                 },
                 // A report still being read (status 0) is asked for again while its grid is in the page (a view that
                 // took its place, such as a wizard's, doesn't read it: the Rules report's read drops the rule wizards' criteria).
@@ -645,8 +646,19 @@ Selrifen.MasterDetailJqGrid = {
         });
     },
 
+    /**
+     * The grid read again under a new cache, after a load under way (jqGrid drops a reload asked for meanwhile); resolves
+     * once it shows the new cache's rows.
+     */
     Refresh: function (reportGuid) {
-        Selrifen.MasterDetailJqGrid.Run(reportGuid).then(function () { Selrifen.MasterDetailJqGrid.grids[reportGuid].table.trigger('reloadGrid'); });
+        return Selrifen.MasterDetailJqGrid.Run(reportGuid).then(function () {
+            var table = Selrifen.MasterDetailJqGrid.grids[reportGuid].table, loaded = $.Deferred(), reload = function () {
+                table.one('jqGridAfterLoadComplete', function () { loaded.resolve(); }).trigger('reloadGrid');
+            };
+            if (table[0].grid && table[0].grid.hDiv.loading) table.one('jqGridAfterLoadComplete', function () { setTimeout(reload, 0); });
+            else reload();
+            return loaded;
+        });
     },
 
     /**

@@ -13,11 +13,13 @@ Selrifen.Admin = {
         var state = Selrifen.MasterDetailJqGrid.State(), table = state && Selrifen.MasterDetailJqGrid.grids[state.reportGuid].table;
         return table ? $.map(table.jqGrid('getGridParam', 'selarrrow'), function (id) { return table.jqGrid('getRowData', id); }) : [];
     },
-    /** The grid shown, read again. */
+    /** The grid shown, read again; resolves once it shows the rows read. */
     refresh: function () {
         var state = Selrifen.MasterDetailJqGrid.State();
-        if (state) Selrifen.MasterDetailJqGrid.Refresh(state.reportGuid);
+        return state && Selrifen.MasterDetailJqGrid.Refresh(state.reportGuid);
     },
+    /** The dialog closed once the grid shows the rows read again. */
+    done: function (vm) { return $.when(Selrifen.Admin.refresh()).then(function () { vm.$emit('close'); }); },
     /** A failed call's message. */
     error: function (xhr) { return (xhr.responseJSON || {}).Message || xhr.statusText; },
     /** The value of an action's (serialized) param. */
@@ -37,7 +39,7 @@ Selrifen.Admin = {
                 run: function () {
                     var vm = this;
                     Selrifen.Admin.grid().then(function (grid) { return Selrifen.Call(method, { grid: grid }); })
-                        .then(function () { Selrifen.Admin.refresh(); vm.$emit('close'); }, function (xhr) { vm.error = Selrifen.Admin.error(xhr); });
+                        .then(function () { return Selrifen.Admin.done(vm); }, function (xhr) { vm.error = Selrifen.Admin.error(xhr); });
                 }
             },
             template: '<div class="selrifen-modal grid-command"><p>{{ question }}</p><p class="error">{{ error }}</p>' +
@@ -55,7 +57,7 @@ Selrifen.Admin = {
                     var vm = this;
                     $.when(save(vm.name, vm.description, Selrifen.Admin.rows()[0] || {})).then(function (error) {
                         if (error) vm.error = error;
-                        else { Selrifen.Admin.refresh(); vm.$emit('close'); }
+                        else Selrifen.Admin.done(vm);
                     }, function (xhr) { vm.error = Selrifen.Admin.error(xhr); });
                 }
             },
@@ -94,8 +96,7 @@ Selrifen.Admin.SelectUserGroup = {
         Selrifen.Call('SetWindowReportCriteria', { windowGuid: state.windowGuid, derivedReportGuid: state.reportGuid, instanceID: state.instanceID,
             criteria: { UserGroup: { Name: 'UserGroup', Values: [role], DisplayValues: [role] } } }).then(function () {
             Selrifen.Admin.role = role;
-            Selrifen.Admin.refresh();
-            vm.$emit('close');
+            Selrifen.Admin.done(vm);
         });
     },
     template: '<span></span>'
@@ -116,7 +117,7 @@ Selrifen.ToolbarDialogs.AddUsers = {
         add: function () {
             var vm = this;
             Selrifen.Call('AddUsersToGroup', { groupName: vm.role, users: $.map(vm.chosen, function (i) { return { SID: vm.found[i].SID, Name: vm.found[i].Name, EMail: vm.found[i].EMail }; }) })
-                .then(function () { Selrifen.Admin.refresh(); vm.$emit('close'); }, function (xhr) { vm.error = Selrifen.Admin.error(xhr); });
+                .then(function () { return Selrifen.Admin.done(vm); }, function (xhr) { vm.error = Selrifen.Admin.error(xhr); });
         }
     },
     template: '<div class="selrifen-modal add-users"><h3>Add Users</h3><input v-model="filter" class="user-filter" /> <button type="button" class="find-users" @click="find">Find</button>' +
@@ -133,7 +134,7 @@ Selrifen.ToolbarDialogs.DeleteUsers = {
         run: function () {
             var vm = this;
             Selrifen.Admin.grid().then(function (grid) { return Selrifen.Call('DeleteUsers', { grid: grid, action: vm.reports }); })
-                .then(function () { Selrifen.Admin.refresh(); vm.$emit('close'); }, function (xhr) { vm.error = Selrifen.Admin.error(xhr); });
+                .then(function () { return Selrifen.Admin.done(vm); }, function (xhr) { vm.error = Selrifen.Admin.error(xhr); });
         }
     },
     template: '<div class="selrifen-modal delete-users"><h3>Delete Users</h3><p>Their saved reports:</p>' +
@@ -153,7 +154,7 @@ Selrifen.ToolbarDialogs.AddZoneType = {
             var vm = this, zones = $.map(vm.zones.split('\n'), function (zone) { return $.trim(zone) ? { ID: 0, Name: $.trim(zone), Description: '', TypeId: 0 } : null; });
             Selrifen.Call('AddorUpdateAllZoneType', { zoneType: { ID: 0, Name: vm.name, Description: vm.description, MaxDepth: 25, Cardinality: 0 },
                 zonesToInsert: zones, zonesToUpdate: [], zonesToDelete: [] })
-                .then(function () { Selrifen.Admin.refresh(); vm.$emit('close'); }, function (xhr) { vm.error = Selrifen.Admin.error(xhr); });
+                .then(function () { return Selrifen.Admin.done(vm); }, function (xhr) { vm.error = Selrifen.Admin.error(xhr); });
         }
     },
     template: '<div class="selrifen-modal add-zone-type"><h3>Add Zone Type</h3><label>Name <input v-model="name" class="zone-type-name" /></label> ' +
@@ -219,7 +220,7 @@ Selrifen.ToolbarDialogs.MoveRulesToGroup = {
         move: function () {
             var vm = this;
             Selrifen.Admin.grid().then(function (grid) { return Selrifen.Call('MoveRulesToGroup', { groupId: vm.groupId, grid: grid }); })
-                .then(function () { Selrifen.Admin.refresh(); vm.$emit('close'); }, function (xhr) { vm.error = Selrifen.Admin.error(xhr); });
+                .then(function () { return Selrifen.Admin.done(vm); }, function (xhr) { vm.error = Selrifen.Admin.error(xhr); });
         }
     },
     template: '<div class="selrifen-modal move-rules"><h3>Move to Group</h3><select v-model="groupId" class="rule-group"><option v-for="group in groups" :value="group.ID">{{ group.Name }}</option></select>' +
