@@ -179,7 +179,8 @@ namespace TormeVan.Tests
         private bool Idle() => (bool)((IJavaScriptExecutor)_browser).ExecuteScript(
             "var t = $('#MasterTable')[0]; return !$('.toolbar-dialogs').children().length && (!t || !!(t.grid && !t.grid.hDiv.loading));");
 
-        private void Button(string action) => _wait.Until(b => b.FindElements(By.CssSelector("a[data-action=" + action + "]")).FirstOrDefault(a => a.Displayed)).Click();
+        private void Button(string action) =>
+            _wait.Until(b => b.FindElements(By.CssSelector("a[data-action=" + action + "]")).FirstOrDefault(a => a.Displayed && a.GetAttribute("disabled") == null)).Click();
 
         /// <summary>An element of the toolbar's dialog shown.</summary>
         private IWebElement Dialog(string selector) => _wait.Until(b => b.FindElements(By.CssSelector(".toolbar-dialogs " + selector)).FirstOrDefault(e => e.Displayed));

@@ -49,9 +49,9 @@ namespace TormeVan.Tests
             _site.Server.Execute("UPDATE zwebusers SET isdeleted = 1 WHERE sid IN (@operator, @colleague)",
                 new SqlParameter("@operator", AppServerFixture.OperatorSid), new SqlParameter("@colleague", SiteFixture.ColleagueSid));
             _site.Server.Execute("DELETE FROM zreportsecurity WHERE usergroup = 1");
-            object level = _site.Server.Scalar("SELECT paramvalue FROM zparams WHERE paramname = 'ZoneEnforcementLevel' AND hostnode_id IS NULL");
-            _site.Server.Execute(level == null ? "INSERT INTO zparams (paramname, paramvalue) VALUES ('ZoneEnforcementLevel', 'Operators and Standard Users')"
-                : "UPDATE zparams SET paramvalue = 'Operators and Standard Users' WHERE paramname = 'ZoneEnforcementLevel' AND hostnode_id IS NULL");
+            object level = _site.Server.Scalar("SELECT paramvalue FROM zparams WHERE paramname = 'ZoneEnforcement' AND hostnode_id IS NULL");
+            _site.Server.Execute(level == null ? "INSERT INTO zparams (paramname, paramvalue) VALUES ('ZoneEnforcement', 'Operators and Standard Users')"
+                : "UPDATE zparams SET paramvalue = 'Operators and Standard Users' WHERE paramname = 'ZoneEnforcement' AND hostnode_id IS NULL");
             try
             {
                 SignIn(AppServerFixture.AdminName);
@@ -75,14 +75,18 @@ namespace TormeVan.Tests
                 {
                     _wait.Until(b => b.FindElements(By.CssSelector("[id$=_ZoneTypes] option")).FirstOrDefault(o => o.Text == type)).Click();
                     _browser.FindElement(By.CssSelector("[id$=_FilterButton]")).Click();
-                    _wait.Until(b => b.FindElements(By.CssSelector("a[href*=TreeView_ToggleExpand]")).FirstOrDefault(a => a.Displayed)).Click();
+                    // The type's node, opened unless it shows its zones.
+                    IWebElement node = _wait.Until(b => b.FindElements(By.XPath("//a[text()='" + type + "']")).FirstOrDefault(a => a.Displayed));
+                    if (!_browser.FindElements(By.XPath("//a[text()='Alpha " + tag + "']")).Any(a => a.Displayed))
+                        node.FindElement(By.XPath("preceding::a[contains(@href, 'TreeView_ToggleExpand')][1]")).Click();
                     Tick("Alpha " + tag);
                     Tick("Beta " + tag);
                     return 0;
                 });
                 Finish();
-                Assert.Equal(2, Convert.ToInt32(_site.Server.Scalar("SELECT COUNT(*) FROM zwebuserzone uz JOIN zwebusers u ON u.user_id = uz.user_id WHERE u.sid = @sid",
-                    new SqlParameter("@sid", AppServerFixture.OperatorSid))));
+                Assert.Equal(2, Convert.ToInt32(_site.Server.Scalar("SELECT COUNT(*) FROM zwebuserzone uz JOIN zwebusers u ON u.user_id = uz.user_id " +
+                    "JOIN zones z ON z.zone_id = uz.zone_id JOIN zonetypes t ON t.zonetype_id = z.zonetype_id WHERE u.sid = @sid AND t.zonetypename = @type",
+                    new SqlParameter("@sid", AppServerFixture.OperatorSid), new SqlParameter("@type", type))));
 
                 // The operators barred from the Price Lists report, in the reports wizard of the operator's role.
                 Choose(AppServerFixture.OperatorName);
@@ -120,8 +124,8 @@ namespace TormeVan.Tests
             finally
             {
                 _site.Server.Execute("DELETE FROM zreportsecurity WHERE usergroup = 1");
-                _site.Server.Execute(level == null ? "DELETE FROM zparams WHERE paramname = 'ZoneEnforcementLevel' AND hostnode_id IS NULL"
-                    : "UPDATE zparams SET paramvalue = @level WHERE paramname = 'ZoneEnforcementLevel' AND hostnode_id IS NULL", new SqlParameter("@level", level ?? DBNull.Value));
+                _site.Server.Execute(level == null ? "DELETE FROM zparams WHERE paramname = 'ZoneEnforcement' AND hostnode_id IS NULL"
+                    : "UPDATE zparams SET paramvalue = @level WHERE paramname = 'ZoneEnforcement' AND hostnode_id IS NULL", new SqlParameter("@level", level ?? DBNull.Value));
             }
         }
 
@@ -147,7 +151,8 @@ namespace TormeVan.Tests
         private bool Idle() => (bool)((IJavaScriptExecutor)_browser).ExecuteScript(
             "var t = $('#MasterTable')[0]; return !$('.toolbar-dialogs').children().length && (!t || !!(t.grid && !t.grid.hDiv.loading));");
 
-        private void Button(string action) => _wait.Until(b => b.FindElements(By.CssSelector("a[data-action=" + action + "]")).FirstOrDefault(a => a.Displayed)).Click();
+        private void Button(string action) =>
+            _wait.Until(b => b.FindElements(By.CssSelector("a[data-action=" + action + "]")).FirstOrDefault(a => a.Displayed && a.GetAttribute("disabled") == null)).Click();
 
         private IWebElement Dialog(string selector) => _wait.Until(b => b.FindElements(By.CssSelector(".toolbar-dialogs " + selector)).FirstOrDefault(e => e.Displayed));
 
