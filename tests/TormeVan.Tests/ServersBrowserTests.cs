@@ -63,8 +63,13 @@ namespace TormeVan.Tests
             FinishWizard(new Dictionary<string, string>());
             _wait.Until(b => Row(first) != null && Row(second) != null);
 
-            // Edit both at once: chosen in the grid, a new port typed in once.
+            // Edit takes the chosen servers: disabled, and opening nothing, until one is ticked. Then both are edited at once,
+            // chosen in the grid, a new port typed in once.
+            Assert.NotNull(ToolbarButton("EditServer").GetDomAttribute("disabled"));
+            ToolbarButton("EditServer").Click();
+            Assert.False((bool)((IJavaScriptExecutor)_browser).ExecuteScript("return Sys.WebForms.PageRequestManager.getInstance().get_isInAsyncPostBack();"));
             Row(first).FindElement(By.CssSelector("input.cbox")).Click();
+            Assert.Null(ToolbarButton("EditServer").GetDomAttribute("disabled"));
             Row(second).FindElement(By.CssSelector("input.cbox")).Click();
             ToolbarButton("EditServer").Click();
             FinishWizard(new Dictionary<string, string> { ["port"] = "1557" });
@@ -146,8 +151,17 @@ namespace TormeVan.Tests
             OpenAction("<Action Name=\"AdminPriceLists\" Title=\"Price Lists\" Command=\"ShowView\" ViewName=\"AdminPriceLists\" Group=\"\">" +
                 "<Params><Param Name=\"ReportGUID\" Value=\"61e2b070-7e42-4009-8bb3-755d46f00dfc\" /></Params></Action>");
 
-            // Add: named and charged per job; it is listed.
+            // Add: without a name its Finish shows the name's validator and saves nothing; named and charged per job, it is listed.
+            int priceLists = Convert.ToInt32(_site.Server.Scalar("SELECT COUNT(*) FROM pricelist"));
             ToolbarButton("AddPrice").Click();
+            _browser.SwitchTo().Frame(_wait.Until(b => b.FindElements(By.CssSelector("#SelrifenPopup iframe")).FirstOrDefault(f => f.Displayed)));
+            _wait.Until(b => b.FindElements(By.CssSelector("[id$=_txtPriceName]")).Any());
+            _browser.SwitchTo().DefaultContent();
+            _browser.FindElement(By.CssSelector("#SelrifenPopup [data-button=wibtnFinish]")).Click();
+            _browser.SwitchTo().Frame(_browser.FindElement(By.CssSelector("#SelrifenPopup iframe")));
+            Assert.Equal("A price list needs a name.", _wait.Until(b => b.FindElements(By.CssSelector("[id$=_vPriceName]")).FirstOrDefault(v => v.Displayed && v.Text != ""))?.Text);
+            _browser.SwitchTo().DefaultContent();
+            Assert.Equal(priceLists, Convert.ToInt32(_site.Server.Scalar("SELECT COUNT(*) FROM pricelist")));
             FinishWizard(new Dictionary<string, string> { ["txtPriceName"] = name, ["wceChargePerBackupJob"] = "2.5" });
             _wait.Until(b => Row(name) != null);
             Assert.Equal(2.5m, Convert.ToDecimal(_site.Server.Scalar("SELECT chargeperbackupjob FROM pricelist WHERE pricelistname = @name", new SqlParameter("@name", name))));
