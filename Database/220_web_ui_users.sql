@@ -142,7 +142,7 @@ UPDATE zuimetadata SET metadata = REPLACE(metadata, '</Views>\n</UMPConfig>', ' 
         <Action Name="UsersStandardUser" Title="Standard User" Command="SelectUserGroup" Group=""><Params><Param Name="GroupName" Value="Standard User" /></Params></Action>
         <Action Name="UsersRestrictedUser" Title="Restricted User" Command="SelectUserGroup" Group=""><Params><Param Name="GroupName" Value="Restricted User" /></Params></Action>
         <Action Name="AddUsers" Title="Add Users" Command="AddUsers" Group="" />
-        <Action Name="DeleteUsers" Title="Delete" Command="DeleteUsers" Group="" />
+        <Action Name="DeleteUsers" Title="Delete" Command="DeleteUsers" Group=""><Params><Param Name="SIDS" ViewField="usersid" /></Params></Action>
         <Action Name="AssignZoneToUsers" Title="Zones" Command="Edit" ViewName="AssignZoneToUsersWizard" Group=""><Params><Param Name="SIDS" ViewField="usersid" /></Params></Action>
         <Action Name="AssignReportsToRoles" Title="Reports" Command="Edit" ViewName="AssignReportsToRolesWizard" Group=""><Params><Param Name="GroupName" ViewField="groupname" /></Params></Action>
       </Actions>

@@ -82,9 +82,9 @@ WHERE metadata NOT LIKE '%<Action Name="AdminZones"%';
 UPDATE zuimetadata SET metadata = REPLACE(metadata, '</Views>\n</UMPConfig>', '  <View Name="AdminZones" Title="Zones" Control="Dashboard">
       <Actions>
         <Action Name="AddZoneType" Title="Add Zone Type" Command="AddZoneType" Group="" />
-        <Action Name="AddZone" Title="Add Zone" Command="AddZone" Group="" />
-        <Action Name="EditZone" Title="Edit" Command="EditZone" Group="" />
-        <Action Name="DeleteZones" Title="Delete" Command="DeleteZones" Group="" />
+        <Action Name="AddZone" Title="Add Zone" Command="AddZone" Group=""><Params><Param Name="ZoneTypeId" ViewField="zonetype_id" /></Params></Action>
+        <Action Name="EditZone" Title="Edit" Command="EditZone" Group=""><Params><Param Name="ZoneId" ViewField="zone_id" /></Params></Action>
+        <Action Name="DeleteZones" Title="Delete" Command="DeleteZones" Group=""><Params><Param Name="ZoneId" ViewField="zone_id" /></Params></Action>
       </Actions>
       <Views>
         <View Name="ZonesMonitor" Title="Zones" Control="ReportMonitorControl" PreferedWidth="2" PreferedHeight="2" />
@@ -190,10 +190,10 @@ WHERE metadata NOT LIKE '%<Action Name="AdminRuleGroups"%';
 UPDATE zuimetadata SET metadata = REPLACE(metadata, '</Views>\n</UMPConfig>', '  <View Name="AdminRuleGroups" Title="Rule Groups" Control="Dashboard">
       <Actions>
         <Action Name="AddRuleGroup" Title="Add" Command="AddRuleGroup" Group="" />
-        <Action Name="EditRuleGroup" Title="Edit" Command="EditRuleGroup" Group="" />
-        <Action Name="DeleteRuleGroup" Title="Delete" Command="DeleteRuleGroup" Group="" />
-        <Action Name="MoveUpRuleGroup" Title="Move Up" Command="MoveUpRuleGroup" Group="" />
-        <Action Name="MoveDownRuleGroup" Title="Move Down" Command="MoveDownRuleGroup" Group="" />
+        <Action Name="EditRuleGroup" Title="Edit" Command="EditRuleGroup" Group=""><Params><Param Name="GroupId" ViewField="Group ID" /></Params></Action>
+        <Action Name="DeleteRuleGroup" Title="Delete" Command="DeleteRuleGroup" Group=""><Params><Param Name="GroupId" ViewField="Group ID" /></Params></Action>
+        <Action Name="MoveUpRuleGroup" Title="Move Up" Command="MoveUpRuleGroup" Group=""><Params><Param Name="GroupId" ViewField="Group ID" /></Params></Action>
+        <Action Name="MoveDownRuleGroup" Title="Move Down" Command="MoveDownRuleGroup" Group=""><Params><Param Name="GroupId" ViewField="Group ID" /></Params></Action>
       </Actions>
       <Views>
         <View Name="RuleGroupsMonitor" Title="Rule Groups" Control="ReportMonitorControl" PreferedWidth="2" PreferedHeight="2" />
@@ -204,10 +204,10 @@ WHERE metadata NOT LIKE '%<View Name="AdminRuleGroups"%';
 UPDATE zuimetadata SET metadata = REPLACE(metadata,
   '<Action Name="RuleCopy" Title="Copy" Command="Add" ViewName="CopyRuleWizard" Group=""><Params><Param Name="Intent" Value="Copy" /><Param Name="RuleId" ViewField="rule_id" /></Params></Action>\n',
   '<Action Name="RuleCopy" Title="Copy" Command="Add" ViewName="CopyRuleWizard" Group=""><Params><Param Name="Intent" Value="Copy" /><Param Name="RuleId" ViewField="rule_id" /></Params></Action>
-        <Action Name="DeleteRules" Title="Delete" Command="DeleteRules" Group="" />
-        <Action Name="MoveUpRules" Title="Move Up" Command="MoveUpRules" Group="" />
-        <Action Name="MoveDownRules" Title="Move Down" Command="MoveDownRules" Group="" />
-        <Action Name="MoveRulesToGroup" Title="Move to Group" Command="MoveRulesToGroup" Group="" />
+        <Action Name="DeleteRules" Title="Delete" Command="DeleteRules" Group=""><Params><Param Name="RuleId" ViewField="rule_id" /></Params></Action>
+        <Action Name="MoveUpRules" Title="Move Up" Command="MoveUpRules" Group=""><Params><Param Name="RuleId" ViewField="rule_id" /></Params></Action>
+        <Action Name="MoveDownRules" Title="Move Down" Command="MoveDownRules" Group=""><Params><Param Name="RuleId" ViewField="rule_id" /></Params></Action>
+        <Action Name="MoveRulesToGroup" Title="Move to Group" Command="MoveRulesToGroup" Group=""><Params><Param Name="RuleId" ViewField="rule_id" /></Params></Action>
         <Action Name="ApplyRules" Title="Apply Rules" Command="ApplyRules" Group="" />\n')
 WHERE metadata NOT LIKE '%<Action Name="ApplyRules"%';
 
@@ -267,5 +267,5 @@ DELIMITER ;
 UPDATE zuimetadata SET metadata = REPLACE(metadata,
   '<Action Name="EditPrice" Title="Edit" Command="Edit" ViewName="EditPriceWizard" Group=""><Params><Param Name="PriceId" ViewField="pricelist_id" /></Params></Action>\n',
   '<Action Name="EditPrice" Title="Edit" Command="Edit" ViewName="EditPriceWizard" Group=""><Params><Param Name="PriceId" ViewField="pricelist_id" /></Params></Action>
-        <Action Name="DeletePriceLists" Title="Delete" Command="DeletePriceLists" Group="" />\n')
+        <Action Name="DeletePriceLists" Title="Delete" Command="DeletePriceLists" Group=""><Params><Param Name="PriceId" ViewField="pricelist_id" /></Params></Action>\n')
 WHERE metadata NOT LIKE '%<Action Name="DeletePriceLists"%';

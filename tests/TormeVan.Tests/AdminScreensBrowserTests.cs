@@ -96,9 +96,12 @@ namespace TormeVan.Tests
             Button("MoveUpRuleGroup");
             Done(() => Convert.ToInt32(_site.Server.Scalar("SELECT group_evaluationorder FROM zrulegroup WHERE groupname = @group", new SqlParameter("@group", "New " + tag))) == order - 1);
 
-            // Rules: one moved into the new group, the other deleted; then a run of the rules applied, which Rules.exe takes by its
-            // switch and request id.
+            // Rules: the second moved up over the first, which is then moved into the new group, the other deleted; then a run of
+            // the rules applied, which Rules.exe takes by its switch and request id.
             Open("AdminRules", "7a5d658e-4bb4-462b-9ffa-f97882346b11", "a[data-action=ApplyRules]");
+            Choose("Dropped " + tag);
+            Button("MoveUpRules");
+            Done(() => Convert.ToInt32(_site.Server.Scalar("SELECT evaluationorder FROM zrule WHERE rulename = @rule", new SqlParameter("@rule", "Dropped " + tag))) == 1);
             Choose("Moved " + tag);
             Button("MoveRulesToGroup");
             _wait.Until(b => b.FindElements(By.CssSelector(".toolbar-dialogs .rule-group option")).FirstOrDefault(o => o.Text == "New " + tag)).Click();

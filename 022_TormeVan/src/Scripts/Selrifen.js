@@ -355,6 +355,8 @@ Selrifen.Apps.TagAdminContainer = {
  * ServerId row each, to finish adding them.
  */
 Selrifen.ToolbarDialogs.AddServer = {
+    // The dialog saves new servers: its action's ServerId rows are those it saves, not the grid's.
+    rows: false,
     props: ['report', 'action'],
     data: function () { return { products: [], productId: null, properties: null, names: '', error: '' }; },
     mounted: function () {
@@ -438,13 +440,14 @@ Selrifen.Actions = {
 /**
  * A toolbar or criteria button (ToolbarButton, ListCriteriaControl): opens its action on the main page with the rows chosen
  * in its grid (gridId); an action that has a dialog (Selrifen.ToolbarDialogs) opens it instead. An action on the grid's
- * rows with none chosen (its button disabled) isn't opened.
+ * rows with none chosen (its button disabled) isn't opened, nor its dialog, unless that takes no rows (rows: false).
  */
 function ToolbarButtonClick(gridId, actionName, action, selection, isCriteria, renameAutosave) {
     if (Selrifen.Schedules.Run(actionName, action)) return;
-    if (Selrifen.ToolbarDialogs[actionName]) return Selrifen.ToolbarDialogsHolder.show(actionName, '', action);
-    var rows = selection || Selrifen.MasterDetailJqGrid.Selection(gridId, action);
-    if (rows !== '<Rows></Rows>') Selrifen.Actions.Open(action, rows || Selrifen.MasterDetailJqGrid.SelectionState(action));
+    var dialog = Selrifen.ToolbarDialogs[actionName], rows = selection || Selrifen.MasterDetailJqGrid.Selection(gridId, action);
+    if (rows === '<Rows></Rows>' && !(dialog && dialog.rows === false)) return;
+    if (dialog) Selrifen.ToolbarDialogsHolder.show(actionName, '', action);
+    else Selrifen.Actions.Open(action, rows || Selrifen.MasterDetailJqGrid.SelectionState(action));
 }
 
 Selrifen.NavigationButtons = {
@@ -710,10 +713,10 @@ Selrifen.MasterDetailJqGrid = {
 
     /**
      * The toolbar's actions on a grid's chosen rows (data-rows: the grid's ID, ToolbarButton) are enabled only while rows
-     * of that grid are ticked, as Tags' Delete is; one that opens a dialog (Selrifen.ToolbarDialogs) takes no rows.
+     * of that grid are ticked, as Tags' Delete is, a dialog's too (Selrifen.ToolbarDialogs), unless it takes none (rows: false).
      */
     EnableActions: function () {
-        $('[data-rows]').not(function () { return !!Selrifen.ToolbarDialogs[$(this).attr('data-action')]; }).each(function () {
+        $('[data-rows]').not(function () { return (Selrifen.ToolbarDialogs[$(this).attr('data-action')] || {}).rows === false; }).each(function () {
             var table = $('#' + $(this).attr('data-rows'));
             $(this).attr('disabled', table.length && table[0].grid && table.jqGrid('getGridParam', 'selarrrow').length ? null : 'disabled');
         });
