@@ -70,14 +70,15 @@ namespace TormeVan.Tests
             _browser.FindElement(By.CssSelector("[id$=_RunReportButton]")).Click();
             _wait.Until(b => Rows().Contains(zones[0]) && !Rows().Contains(zones[2]));
 
-            // Save: its dialog takes the name and the sharing; the window then shows the saved report.
+            // Save: its dialog takes the name and the sharing; the window then shows the saved report (its name after its menu
+            // space's, "Administration : ", where the menu holds the report: RelatedReportsNavigation).
             _browser.FindElement(By.CssSelector("[id$=_SaveReportButton]")).Click();
             IWebElement box = _wait.Until(b => b.FindElements(By.CssSelector("#SelrifenSaveReportDialog .report-name")).FirstOrDefault(e => e.Displayed));
             box.Clear();
             box.SendKeys(name);
             _browser.FindElement(By.CssSelector("#SelrifenSaveReportDialog .report-sharing option[value='3']")).Click();
             _browser.FindElement(By.CssSelector("#SelrifenSaveReportDialog .save-report")).Click();
-            _wait.Until(b => b.FindElements(By.CssSelector("[id$=_ReportNameHolder]")).Any(e => e.Text == name));
+            _wait.Until(b => b.FindElements(By.CssSelector("[id$=_ReportNameHolder]")).Any(e => e.Text == name || e.Text.EndsWith(" : " + name)));
             int id = Convert.ToInt32(_site.Server.Scalar("SELECT savedreport_id FROM zrfx_savedreport WHERE savedreport_name = @name AND access_settings = 3", new SqlParameter("@name", name)));
             Assert.Equal(ids.Take(2), Zones(id));
 
