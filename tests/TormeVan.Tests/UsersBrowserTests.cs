@@ -161,13 +161,17 @@ namespace TormeVan.Tests
 
         private string Rows() => string.Join("\n", _browser.FindElements(By.CssSelector("#MasterTable tr.jqgrow")).Select(r => r.Text));
 
-        /// <summary>A zone of the wizard's tree ticked (the tick posts back, and the tree comes back with it ticked).</summary>
+        /// <summary>
+        /// A zone of the wizard's tree ticked (the tick posts back, and the tree comes back with it ticked: once the postback
+        /// has ended, the next tick isn't on a box about to go).
+        /// </summary>
         private void Tick(string zone)
         {
             Func<IWebDriver, IWebElement> box = b => b.FindElements(By.CssSelector("input[type=checkbox]"))
                 .FirstOrDefault(c => c.FindElements(By.XPath("following-sibling::a[1]")).Any(a => a.Text == zone));
             _wait.Until(b => box(b)?.Displayed == true ? box(b) : null).Click();
-            _wait.Until(b => box(b)?.Selected == true);
+            _wait.Until(b => !(bool)((IJavaScriptExecutor)b).ExecuteScript(
+                "return !!window.Sys && Sys.WebForms.PageRequestManager.getInstance().get_isInAsyncPostBack();") && box(b)?.Selected == true);
         }
 
         /// <summary>Runs in the pop-up's frame (once it shows), then back on the main page.</summary>
