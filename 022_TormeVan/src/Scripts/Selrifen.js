@@ -163,7 +163,7 @@ Selrifen.Apps.NewDashboardContainer = {
 Selrifen.Apps.FavoritesStarDiv = {
     data: function () { return { favorite: false, id: 0 }; },
     mounted: function () {
-        var vm = this, saved = $(vm.$el).closest('[id$=_DFXItem]').parent().find('[id$=_CurrentSavedReport]').text();
+        var vm = this, saved = $('#' + vm.$el.parentNode.id.replace(/FavoritesStarDiv$/, 'CurrentSavedReport')).text();
         vm.id = saved ? JSON.parse(saved).savedreport_id || 0 : 0;
         if (vm.id) Selrifen.Call('IsSavedReportFavorite', { savedReportId: vm.id }).then(function (f) { vm.favorite = f; });
     },
@@ -364,6 +364,8 @@ Selrifen.Apps.TagAdminContainer = {
  * ServerId row each, to finish adding them.
  */
 Selrifen.ToolbarDialogs.AddServer = {
+    // The dialog saves new servers: its action's ServerId rows are those it saves, not the grid's.
+    rows: false,
     props: ['report', 'action'],
     data: function () { return { products: [], productId: null, properties: null, names: '', error: '' }; },
     mounted: function () {
@@ -447,13 +449,14 @@ Selrifen.Actions = {
 /**
  * A toolbar or criteria button (ToolbarButton, ListCriteriaControl): opens its action on the main page with the rows chosen
  * in its grid (gridId); an action that has a dialog (Selrifen.ToolbarDialogs) opens it instead. An action on the grid's
- * rows with none chosen (its button disabled) isn't opened.
+ * rows with none chosen (its button disabled) isn't opened, nor its dialog, unless that takes no rows (rows: false).
  */
 function ToolbarButtonClick(gridId, actionName, action, selection, isCriteria, renameAutosave) {
     if (Selrifen.Schedules.Run(actionName, action)) return;
-    if (Selrifen.ToolbarDialogs[actionName]) return Selrifen.ToolbarDialogsHolder.show(actionName, '', action);
-    var rows = selection || Selrifen.MasterDetailJqGrid.Selection(gridId, action);
-    if (rows !== '<Rows></Rows>') Selrifen.Actions.Open(action, rows || Selrifen.MasterDetailJqGrid.SelectionState(action));
+    var dialog = Selrifen.ToolbarDialogs[actionName], rows = selection || Selrifen.MasterDetailJqGrid.Selection(gridId, action);
+    if (rows === '<Rows></Rows>' && !(dialog && dialog.rows === false)) return;
+    if (dialog) Selrifen.ToolbarDialogsHolder.show(actionName, '', action);
+    else Selrifen.Actions.Open(action, rows || Selrifen.MasterDetailJqGrid.SelectionState(action));
 }
 
 Selrifen.NavigationButtons = {
@@ -620,10 +623,11 @@ Selrifen.MasterDetailJqGrid = {
                 pager: pager.length ? '#' + pager.attr('id') : '', editurl: editurl,
                 ajaxGridOptions: { contentType: 'application/json; charset=utf-8' },
                 serializeGridData: function (data) { return JSON.stringify(request(data.page, data.rows)); },
+                // A row's id under a name no report's column has (jqGrid takes a column of the id's name as the id).
                 jsonReader: {
-                    root: function (data) { return $.map(data.d.Rows, function (row) { return { Id: row.d.Id, Cell: row.Cell }; }); },
+                    root: function (data) { return $.map(data.d.Rows, function (row) { return { __rowId: row.d.Id, Cell: row.Cell }; }); },
                     page: function (data) { return data.d.Page; },
-                    total: function (data) { return data.d.Total; }, records: function (data) { return data.d.Records; }, cell: 'Cell', id: 'Id', repeatitems: true
+                    total: function (data) { return data.d.Total; }, records: function (data) { return data.d.Records; }, cell: 'Cell', id: '__rowId', repeatitems: true
                 },
                 // A report still being read (status 0) is asked for again while its grid is in the page (a view that
                 // took its place, such as a wizard's, doesn't read it: the Rules report's read drops the rule wizards' criteria).
@@ -701,16 +705,27 @@ Selrifen.MasterDetailJqGrid = {
         });
     },
 
+    /**
+     * The grid read again under a new cache, after a load under way (jqGrid drops a reload asked for meanwhile); resolves
+     * once it shows the new cache's rows.
+     */
     Refresh: function (reportGuid) {
-        Selrifen.MasterDetailJqGrid.Run(reportGuid).then(function () { Selrifen.MasterDetailJqGrid.grids[reportGuid].table.trigger('reloadGrid'); });
+        return Selrifen.MasterDetailJqGrid.Run(reportGuid).then(function () {
+            var table = Selrifen.MasterDetailJqGrid.grids[reportGuid].table, loaded = $.Deferred(), reload = function () {
+                table.one('jqGridAfterLoadComplete', function () { loaded.resolve(); }).trigger('reloadGrid');
+            };
+            if (table[0].grid && table[0].grid.hDiv.loading) table.one('jqGridAfterLoadComplete', function () { setTimeout(reload, 0); });
+            else reload();
+            return loaded;
+        });
     },
 
     /**
      * The toolbar's actions on a grid's chosen rows (data-rows: the grid's ID, ToolbarButton) are enabled only while rows
-     * of that grid are ticked, as Tags' Delete is; one that opens a dialog (Selrifen.ToolbarDialogs) takes no rows.
+     * of that grid are ticked, as Tags' Delete is, a dialog's too (Selrifen.ToolbarDialogs), unless it takes none (rows: false).
      */
     EnableActions: function () {
-        $('[data-rows]').not(function () { return !!Selrifen.ToolbarDialogs[$(this).attr('data-action')]; }).each(function () {
+        $('[data-rows]').not(function () { return (Selrifen.ToolbarDialogs[$(this).attr('data-action')] || {}).rows === false; }).each(function () {
             var table = $('#' + $(this).attr('data-rows'));
             $(this).attr('disabled', table.length && table[0].grid && table.jqGrid('getGridParam', 'selarrrow').length ? null : 'disabled');
         });
