@@ -39,11 +39,12 @@ CREATE TABLE zrfx_reportderivedtype (
   isstoragereport BOOLEAN NOT NULL DEFAULT 0
 );
 
--- The custom report base type (its reports carry their own SQL), which ReportBaseTypeDAL looks up by this GUID, and the
+-- The custom report base type (its reports carry their own SQL; CustomTabular: 022 BaseMonitor shows them as grids),
+-- which ReportBaseTypeDAL looks up by this GUID, and the
 -- zones administration report (the web API reads the zones from it by its GUID): one row a zone type (zone_id 0) and
 -- one a zone, as a tree (id, parent, level, isLeaf); it takes the Zones criterion (shared metadata, as ReportBLL.HasCriteria
 -- reads it).
-INSERT INTO zrfx_reportbasetype (reportbasetype_guid, reportbasetype_name) VALUES ('70990690-3b50-478e-af4c-dd7e5e390e3b', 'Custom');
+INSERT INTO zrfx_reportbasetype (reportbasetype_guid, reportbasetype_name) VALUES ('70990690-3b50-478e-af4c-dd7e5e390e3b', 'CustomTabular');
 INSERT INTO zrfx_reportdataschema (reportdataschema_guid, reportdataschema_name, reportdataschema_xml) VALUES
 ('5d0f3a52-8f0e-4c55-9a4e-2b1b9e0c7a10', 'Zones',
  '<ReportDataSchema><DataSet><DataTable Name="Zones"><Columns><Column Name="id" Type="string"/><Column Name="zone_id" Type="int"/><Column Name="leaf" Type="int"/><Column Name="level" Type="int"/><Column Name="zonename" Type="string"/><Column Name="fqzonename" Type="string"/><Column Name="zonedesc" Type="string"/><Column Name="zonetype_id" Type="int"/><Column Name="zonenamehide" Type="string"/><Column Name="zoneparent_id" Type="int"/><Column Name="zonetypename" Type="string"/><Column Name="sfqzonename" Type="string"/><Column Name="zonetypeCardinality" Type="int"/><Column Name="clientcount" Type="int"/><Column Name="expanded" Type="string"/><Column Name="loaded" Type="string"/><Column Name="parent" Type="string"/><Column Name="isLeaf" Type="string"/></Columns></DataTable></DataSet></ReportDataSchema>');

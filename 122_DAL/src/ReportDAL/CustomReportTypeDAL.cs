@@ -61,6 +61,7 @@ namespace DAL.ReportDAL
             }
             EDBResult result = EDBResult.dbFailure;
             SqlCommand cmd = DbHelper.CreateSqlCommand(DbHelper.GetConnection(null, "DeleteCustomReportTypes"), "UmpDeleteCustomReportTypeById");
+            cmd.CommandType = System.Data.CommandType.StoredProcedure;
             // The connection is opened before the try, so a failure to open skips the finally and
             // nothing is closed.
             cmd.Connection.Open();

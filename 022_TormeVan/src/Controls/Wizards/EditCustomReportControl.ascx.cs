@@ -78,7 +78,8 @@ namespace TormeVan.Controls.Wizards
 
 		private void SaveReport(CustomReportType savedReport)
 		{
-			savedReport.customreporttype_name = Request[ReportName.UniqueID];
+			// An edited report's name box is disabled, so it isn't posted: the report keeps its name.
+			savedReport.customreporttype_name = Request[ReportName.UniqueID] ?? savedReport.customreporttype_name;
 			savedReport.customreporttype_sql = Request[ReportSQL.UniqueID];
 			savedReport.customreporttype_sum_columns = Request[ReportColumns.UniqueID];
 
