@@ -547,6 +547,9 @@ Selrifen.NewGuid = function () {
     });
 };
 
+/** A grid's column model by its name (the object the grid edits with): its edit form can be changed through it. */
+$.jgrid.extend({ getColByName: function (name) { return $.grep(this.jqGrid('getGridParam', 'colModel'), function (c) { return c.name === name; })[0]; } });
+
 Selrifen.MasterDetailJqGrid = {
     grids: {},
 
@@ -557,18 +560,20 @@ Selrifen.MasterDetailJqGrid = {
      * grid's instance of the report (its rows cached for the window under it). A report whose ColumnsSettings name an
      * editurl (a web method over the cached rows, such as ProcessIgnoreRanges) gets an Add button: a form of its
      * editable columns (a checkbox column takes Yes/No), posted with the row's id and oper and the grid's window, report
-     * and instance; the grid is read again after it.
+     * and instance (as JSON, or as form fields where the ColumnsSettings say editform="true": an HtmlMethod such as
+     * ProcessTargetRenaming); the grid is read again after it.
      */
     StartupScript: function (reportGuid, masterId, detailId, areaId, options) {
         var table = $('#' + masterId).length ? $('#' + masterId) : $('<table>').attr('id', masterId).appendTo('#' + areaId);
         var grid = Selrifen.MasterDetailJqGrid.grids[reportGuid] = { table: table, instanceID: masterId, cacheGuid: (options && options.cacheGuid) || Selrifen.NewGuid() };
         var request = function (page, rows) {
             return { windowGuid: $.xhrPool.windowGuid, reportGuid: reportGuid, instanceID: masterId, cacheGuid: grid.cacheGuid, page: page, rows: rows };
-        }, settings, editurl, inPage = function () { return $.contains(document.documentElement, table[0]); };
+        }, settings, editurl, editform, inPage = function () { return $.contains(document.documentElement, table[0]); };
         // Its rows are read only while the grid is in the page (see loadComplete).
         Selrifen.MasterDetailJqGrid.Run(reportGuid).then(function (report) {
             settings = $($.parseXML(report.SharedMetadataXml || '<x/>')).find('ColumnsSettings > Column');
             editurl = $($.parseXML(report.SharedMetadataXml || '<x/>')).find('ColumnsSettings').attr('editurl');
+            editform = $($.parseXML(report.SharedMetadataXml || '<x/>')).find('ColumnsSettings').attr('editform') === 'true';
             return inPage() ? Selrifen.Call('GetReportData', request(1, 1)) : $.Deferred().promise();
         }).then(function (first) {
             grid.selectQuery = first.UserData.__selectQuery;
@@ -602,13 +607,15 @@ Selrifen.MasterDetailJqGrid = {
                         editoptions: column.attr('edittype') === 'checkbox' ? { value: 'Yes:No' } : {} };
                 })
             });
+            // The step that draws the grid may set its columns' edit forms (options.gridCreate, e.g. TargetRenaming's selects).
+            if (options && options.gridCreate) options.gridCreate(masterId);
             if (editurl) table.jqGrid('navGrid', '#' + pager.attr('id'), { add: true, addtext: 'Add', edit: false, del: false, search: false, refresh: false }, {}, {
                 closeAfterAdd: true, reloadAfterSubmit: true, overlay: 0,
-                ajaxEditOptions: { contentType: 'application/json; charset=utf-8' },
+                ajaxEditOptions: editform ? {} : { contentType: 'application/json; charset=utf-8' },
                 serializeEditData: function (data) {
                     var posted = { id: data.id, oper: data.oper, windowGuid: $.xhrPool.windowGuid, reportGuid: reportGuid, instanceID: masterId };
                     settings.filter('[editable=true]').each(function () { posted[$(this).attr('name')] = data[$(this).attr('name')]; });
-                    return JSON.stringify(posted);
+                    return editform ? $.param(posted) : JSON.stringify(posted);
                 }
             });
         });
@@ -816,7 +823,8 @@ Selrifen.ParseAction = function (action) { return $($.parseXML(Selrifen.DecodeAc
 Selrifen.Schedules = {
     /**
      * A toolbar action the client runs itself: the e-mail schedule "wizard" (EmailScheduleWizard has no steps on the
-     * server: its dialog here), and the web methods over Scheduled Report Management's selected rows. False for others.
+     * server: its dialog here), the web methods over Scheduled Report Management's and the custom SQL reports' selected rows,
+     * and the SLA profiles' recalculation request. False for others.
      */
     Run: function (actionName, action) {
         var parsed = Selrifen.ParseAction(action), command = parsed.attr('Command'), state = Selrifen.MasterDetailJqGrid.State();
@@ -832,7 +840,8 @@ Selrifen.Schedules = {
             });
             return true;
         }
-        if (command !== 'RunScheduledReports' && command !== 'DeleteScheduledReports') return false;
+        if (command === 'RunSLACalculation') { Selrifen.Call(command); return true; }
+        if (command !== 'RunScheduledReports' && command !== 'DeleteScheduledReports' && command !== 'DeleteCustomReports') return false;
         if (state) $.when(Selrifen.MasterDetailJqGrid.grids[state.reportGuid].selecting).then(function () {
             return Selrifen.Call(command, { grid: state });
         }).then(function () { Selrifen.MasterDetailJqGrid.Refresh(state.reportGuid); });

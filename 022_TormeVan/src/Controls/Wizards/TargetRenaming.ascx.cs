@@ -34,7 +34,9 @@ namespace TormeVan.Controls.Wizards
             base.OnInit(e);
 
             string js = "$('#" + WindowGuid.ClientID + "').val($.xhrPool.windowGuid);";
-            ScriptManager.RegisterStartupScript(this, this.GetType(), "WindowGuidStartupScript", js, true);
+            // Mono's ScriptManager writes one startup script a key into a partial answer, whatever its type, and the
+            // ignore ranges step beside this one registers "WindowGuidStartupScript" too: this step's key is its own.
+            ScriptManager.RegisterStartupScript(this, this.GetType(), "TargetRenamingWindowGuidStartupScript", js, true);
 
             ((WizardFX)WizardReference).RunActionAfterSaving += new EventHandler<RunActionAfterSavingEventArgs>(TargetRenamingControl_RunActionAfterSaving);
         }
