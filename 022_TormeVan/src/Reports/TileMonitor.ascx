@@ -3,6 +3,7 @@
 <asp:TextBox ID="TileInstanceID" runat="server" />
 <div id="DFXItem" runat="server"></div>
 <div id="WidgetTitle" runat="server"></div>
+<a id="EditSettings" runat="server" href="#">Criteria</a>
 <table id="TileCriteria" runat="server"></table>
 <asp:Label ID="TileDateRange" runat="server" />
 <asp:Label ID="TileTimeZone" runat="server" />

@@ -33,6 +33,7 @@ namespace TormeVan.Reports
         protected Label TileTimeZone;
         protected Panel WidgetPlace;
         protected HtmlGenericControl CriteriaControlContainer;
+        protected HtmlAnchor EditSettings;
 
         public bool HaveCriteria { get; private set; }
 
@@ -96,7 +97,9 @@ namespace TormeVan.Reports
                 new Param() {Name = "EventSource", Value = ClientID}
             };
             action.Name = "EditSettings";
-            UMPConfigurationManager.SerializeAnAction(action);
+            // The tile's criteria link opens the action, as a toolbar button opens its own.
+            EditSettings.Attributes["onclick"] = string.Format("ToolbarButtonClick(\"\", \"{0}\", \"{1}\", null, \"False\", \"False\"); return false;",
+                action.Name, UMPConfigurationManager.SerializeAnAction(action));
 
             // Must follow the ID change above so the stored client ID matches the rendered one.
             TileInstanceID.Text = ClientID;

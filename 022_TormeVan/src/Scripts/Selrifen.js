@@ -782,6 +782,11 @@ function Role_ZoneAttachPostbackHandlerToCheckboxes(treeId) {
 
 function DashboardCustomization_ClickRadioButton(radioId) { $('#' + radioId).prop('checked', true); }
 
+/** A dashboard tile's step: choosing its report type posts back, so the step lists that type's saved reports. */
+function DashboardCustomization_AddWDDRelations(reportTypesId, savedReportsId) {
+    $('#' + reportTypesId).off('change.wdd').on('change.wdd', function () { __doPostBack(this.name, ''); });
+}
+
 function DropDownListSelect(list) { $(list).addClass('changed'); }
 
 /** A server property's box typed in (BackupProductSpecificEdit): marked as changed, as the step marks the ones it saved. */

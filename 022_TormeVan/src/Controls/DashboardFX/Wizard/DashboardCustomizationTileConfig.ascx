@@ -5,7 +5,7 @@
 <asp:RequiredFieldValidator ID="vReportType" runat="server" ControlToValidate="wddReportTypes" />
 <div id="RadioButtonsPanel" runat="server"></div>
 <asp:Label ID="SelectReport" runat="server" />
-<asp:DropDownList ID="wddSavedReports" runat="server" />
+<asp:DropDownList ID="wddSavedReports" runat="server" DataTextField="Value" DataValueField="Key" />
 <asp:RequiredFieldValidator ID="vSavedReports" runat="server" ControlToValidate="wddSavedReports" />
 <asp:Panel ID="accessPanel" runat="server" />
 <asp:RadioButtonList ID="accessibility" runat="server" />
