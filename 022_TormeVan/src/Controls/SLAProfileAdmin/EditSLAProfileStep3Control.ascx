@@ -8,12 +8,12 @@
     <asp:ListItem Text="Monthly" />
     <asp:ListItem Text="No requirement" />
 </asp:DropDownList>
-<asp:Panel ID="FullPerActiveDayPanel" runat="server">
+<asp:Panel ID="FullPerActiveDayPanel" runat="server" ScrollBars="Auto">
   <asp:RadioButtonList ID="FullPerActiveDayAttemptTypeRadioList" runat="server">
     <asp:ListItem Text="Any attempt" Selected="True" /><asp:ListItem Text="Last attempt" /><asp:ListItem Text="All attempts" />
   </asp:RadioButtonList>
 </asp:Panel>
-<asp:Panel ID="FullDailyPanel" runat="server">
+<asp:Panel ID="FullDailyPanel" runat="server" ScrollBars="Auto">
   <asp:RadioButtonList ID="FullDailyAttemptTypeRadioList" runat="server">
     <asp:ListItem Text="Any attempt" Selected="True" /><asp:ListItem Text="Last attempt" /><asp:ListItem Text="All attempts" />
   </asp:RadioButtonList>
@@ -27,7 +27,7 @@
     <asp:ListItem Text="Saturday" />
   </asp:CheckBoxList>
 </asp:Panel>
-<asp:Panel ID="FullWeeklyPanel" runat="server">
+<asp:Panel ID="FullWeeklyPanel" runat="server" ScrollBars="Auto">
   <asp:DropDownList ID="FullWeeklyStartDropdown" runat="server">
     <asp:ListItem Text="Sunday" />
     <asp:ListItem Text="Monday" />
@@ -47,8 +47,8 @@
     <asp:ListItem Text="Saturday" />
   </asp:CheckBoxList>
 </asp:Panel>
-<asp:Panel ID="FullMonthlyPanel" runat="server">Once a month.</asp:Panel>
-<asp:Panel ID="FullNoRequirementPanel" runat="server">No requirement.</asp:Panel>
+<asp:Panel ID="FullMonthlyPanel" runat="server" ScrollBars="Auto">Once a month.</asp:Panel>
+<asp:Panel ID="FullNoRequirementPanel" runat="server" ScrollBars="Auto">No requirement.</asp:Panel>
 <h4>Any backups</h4>
 <asp:DropDownList ID="AnySlaTypeDropDown" runat="server" AutoPostBack="true" OnSelectedIndexChanged="AnySlaTypeDropDown_SelectedIndexChanged">
     <asp:ListItem Text="Each day with activity" />
@@ -57,12 +57,12 @@
     <asp:ListItem Text="Monthly" />
     <asp:ListItem Text="No requirement" />
 </asp:DropDownList>
-<asp:Panel ID="AnyPerActiveDayPanel" runat="server">
+<asp:Panel ID="AnyPerActiveDayPanel" runat="server" ScrollBars="Auto">
   <asp:RadioButtonList ID="AnyPerActiveDayAttemptTypeRadioList" runat="server">
     <asp:ListItem Text="Any attempt" Selected="True" /><asp:ListItem Text="Last attempt" /><asp:ListItem Text="All attempts" />
   </asp:RadioButtonList>
 </asp:Panel>
-<asp:Panel ID="AnyDailyPanel" runat="server">
+<asp:Panel ID="AnyDailyPanel" runat="server" ScrollBars="Auto">
   <asp:RadioButtonList ID="AnyDailyAttemptTypeRadioList" runat="server">
     <asp:ListItem Text="Any attempt" Selected="True" /><asp:ListItem Text="Last attempt" /><asp:ListItem Text="All attempts" />
   </asp:RadioButtonList>
@@ -76,7 +76,7 @@
     <asp:ListItem Text="Saturday" />
   </asp:CheckBoxList>
 </asp:Panel>
-<asp:Panel ID="AnyWeeklyPanel" runat="server">
+<asp:Panel ID="AnyWeeklyPanel" runat="server" ScrollBars="Auto">
   <asp:DropDownList ID="AnyWeeklyStartDropdown" runat="server">
     <asp:ListItem Text="Sunday" />
     <asp:ListItem Text="Monday" />
@@ -96,8 +96,8 @@
     <asp:ListItem Text="Saturday" />
   </asp:CheckBoxList>
 </asp:Panel>
-<asp:Panel ID="AnyMonthlyPanel" runat="server">Once a month.</asp:Panel>
-<asp:Panel ID="AnyNoRequirementPanel" runat="server">No requirement.</asp:Panel>
+<asp:Panel ID="AnyMonthlyPanel" runat="server" ScrollBars="Auto">Once a month.</asp:Panel>
+<asp:Panel ID="AnyNoRequirementPanel" runat="server" ScrollBars="Auto">No requirement.</asp:Panel>
 <asp:CheckBox ID="EnableBackupWindowCheckbox" runat="server" Text="Backup window" />
 <asp:DropDownList ID="BackupWindowStartDropdown" runat="server" />
 <asp:DropDownList ID="BackupWindowEndDropdown" runat="server" />
