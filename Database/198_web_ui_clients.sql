@@ -6,8 +6,7 @@
 -- ignore ranges (IgnoreRangesToClientsStep: IgnoreRangesControl, a grid of the Ignore Ranges report,
 -- ReportGUIDs.IgnoredClientsDrilldown, whose rows the user adds and which its Finish saves: SetClientIgnores). Finish
 -- saves the zones and price list (IdentifyName: 022 SaveChanges.SaveWizardChanges, SaveItemsAssignedToClients).
--- No SLA profile step: its list's procedure (UmpGetNonArchivedSLAProfiles) isn't in the database (the Basics
--- edition drops the step too, 022 ModuleLicenseUtil). Re-runnable.
+-- Its SLA profile and target renaming steps are 235_sla_profiles.sql's and 237_wizard_steps.sql's. Re-runnable.
 
 -- Callers: 122_DAL ClientDAL.GetClientById (@clientId), GetClientsByClientIds (#criteria_clients); ClientEntity's
 -- columns.
