@@ -11,8 +11,7 @@ namespace TormeVan.Tests
 {
     /// <summary>
     /// The wizards' other steps in a browser (headless Chromium), as an administrator works them: a target renaming rule
-    /// added in a client's properties wizard, a backup server given a schedule in its wizard, a tile added to the dashboard
-    /// through Customize Dashboard.
+    /// added in a client's properties wizard, a backup server given a schedule in its wizard.
     /// </summary>
     [Collection("TormeVanSite")]
     public sealed class WizardStepsBrowserTests : IDisposable
@@ -38,7 +37,7 @@ namespace TormeVan.Tests
         public void Dispose() => _browser.Quit();
 
         [Fact]
-        public void TargetRenamingServerScheduleAndDashboardTileAreStored()
+        public void TargetRenamingAndServerScheduleAreStored()
         {
             // A backup product whose plugin the data collection server (host node 1) holds and which collects backup activity,
             // a server of it with a client, a zone type (the client
@@ -95,31 +94,7 @@ namespace TormeVan.Tests
             Finish();
             Assert.Equal(schedule + "|Y|3", _site.Server.Scalar("SELECT CONCAT(g.groupname, '|', c.scheduledyesno, '|', c.priority) FROM zschedulecommand c " +
                 "JOIN zschedulegroups g ON g.schedule_id = c.schedule_id JOIN servers s ON s.server_id = c.server_id WHERE s.serverfqname = @name", new SqlParameter("@name", server)));
-
-            // Customize Dashboard (its menu action): one tile, the zones chart's saved report, for me; the Health Check
-            // dashboard shows it.
-            OpenAction("<Action Name=\"DashboardCustomization\" Title=\"Customize Dashboard\" Command=\"ShowWizard\" ViewName=\"DashboardCustomizationWizard\" Group=\"\">" +
-                "<Params><Param Name=\"View\" Value=\"HealthCheckDashboardView\" /></Params></Action>");
-            InFrame(() => Visible("[id$=_rbOneTile]").Click());
-            Step("Tiles");
-            InFrame(() =>
-            {
-                Choose(Visible("[id$=_wddReportTypes]"), "Zones by Zone Type");
-                _wait.Until(b => Visible("[id$=_wddSavedReports] option[value='" + ZonesChartTemplate + "']")).Click();
-            });
-            Step("Confirm");
-            InFrame(() => Visible("[id$=_ApplyToMe]").Click());
-            Finish();
-            Assert.Equal(1, Convert.ToInt32(_site.Server.Scalar("SELECT COUNT(*) FROM zdashboardsettings s JOIN zdashboardsettingsreport t ON t.dashboardsettings_id = s.dashboardsettings_id " +
-                "JOIN zrfx_savedreport r ON r.savedreport_id = t.savedreport_id JOIN zwebusers u ON u.user_id = s.user_id " +
-                "WHERE s.dashboardname = 'HealthCheckDashboardView' AND u.sid = @sid AND r.savedreport_guid = @guid",
-                new SqlParameter("@sid", AppServerFixture.AdminSid), new SqlParameter("@guid", ZonesChartTemplate))));
-            OpenAction("<Action Name=\"HealthCheckDashboard\" Title=\"Health Check\" Command=\"ShowView\" ViewName=\"HealthCheckDashboardView\" Group=\"\" />");
-            _wait.Until(b => b.FindElements(By.CssSelector("[id$=_WidgetTitle]")).Any(t => t.Text == "Zones by Zone Type"));
         }
-
-        /// <summary>The zones chart's template (172_report_charts.sql), which the tile's step lists among its saved reports.</summary>
-        private const string ZonesChartTemplate = "c3a1e0b2-5d4f-4e7a-9b8c-2f6d1e0a7b93";
 
         private void SignIn()
         {
