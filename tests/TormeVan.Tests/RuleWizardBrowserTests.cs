@@ -14,7 +14,7 @@ namespace TormeVan.Tests
     /// <summary>
     /// The rules' screen (Administration → Rules, 197_web_ui_rules.sql) in headless Chromium: its Add opens the rule wizard
     /// in the pop-up, whose criteria lists' edit links open their selectors in its place and return to it; Rules.exe
-    /// then applies the rule made.
+    /// then applies the rules made (by backup server; by backup clients and media server).
     /// </summary>
     [Collection("TormeVanSite")]
     public sealed class RuleWizardBrowserTests : IDisposable
@@ -57,6 +57,15 @@ namespace TormeVan.Tests
             foreach (string zone in new[] { "Geneva", "Zurich" })
                 _site.Server.Execute("INSERT INTO zones (zonename, zonedesc, fqzonename, zonetype_id) SELECT @zone, 'z', @fq, zonetype_id FROM zonetypes WHERE zonetypename = @type",
                     new SqlParameter("@zone", zone + " " + tag), new SqlParameter("@fq", type + "\\" + zone + " " + tag), new SqlParameter("@type", type));
+            // Two more clients of zrh01, and two media servers: web-zrh and db-gva wrote to ms-a, db-zrh to ms-b.
+            foreach (string client in new[] { "db-zrh", "db-gva" })
+                _site.Server.Execute("INSERT INTO clients (server_id, product_id, clientfqname) SELECT server_id, @id, @client FROM servers WHERE serverfqname = @name",
+                    new SqlParameter("@name", client.Replace("db-", "") + "01-" + tag), new SqlParameter("@id", product), new SqlParameter("@client", client + "-" + tag));
+            foreach (string media in new[] { "ms-a", "ms-b" })
+                _site.Server.Execute("INSERT INTO mediaserver (mediaservername) VALUES (@media)", new SqlParameter("@media", media + "-" + tag));
+            foreach (var (client, media) in new[] { ("web-zrh", "ms-a"), ("db-gva", "ms-a"), ("db-zrh", "ms-b") })
+                _site.Server.Execute("INSERT INTO medialog (backup_id, client_id, mediaserver_id) SELECT 0, c.client_id, m.mediaserver_id FROM clients c, mediaserver m WHERE c.clientfqname = @client AND m.mediaservername = @media",
+                    new SqlParameter("@client", client + "-" + tag), new SqlParameter("@media", media + "-" + tag));
             _site.Server.Execute("INSERT INTO zrulegroup (groupname, group_evaluationorder) VALUES (@group, 99)", new SqlParameter("@group", group));
             _site.Server.Execute("INSERT INTO zrule (group_id, evaluationorder, rulename) SELECT group_id, 1, @rule FROM zrulegroup WHERE groupname = @group",
                 new SqlParameter("@rule", "Existing " + tag), new SqlParameter("@group", group));
@@ -90,6 +99,18 @@ namespace TormeVan.Tests
             Finish();
             _wait.Until(b => b.FindElements(By.CssSelector("#MasterTable tr.jqgrow")).Any(r => r.Text.Contains(group) && r.Text.Contains("Geneva " + tag)));
 
+            // A rule of backup clients (two ticked) and a media server (its list those the clients wrote to), chosen in their selectors.
+            Add();
+            Type("txtRuleName", "Media " + tag);
+            InFrame(() => Option("ddlRuleGroupSelector", group));
+            InFrame(() => { _wait.Until(b => b.FindElements(By.LinkText("Criteria")).FirstOrDefault()).Click(); return 0; });
+            Choose("Backup Clients", null, "*-zrh-" + tag, "web-zrh-" + tag, "db-zrh-" + tag);
+            InFrame(() => { _wait.Until(b => b.FindElements(By.LinkText("Criteria")).FirstOrDefault()).Click(); return 0; });
+            Choose("Media Servers", null, "ms-*-" + tag, "ms-a-" + tag);
+            Choose("Assign to Zone(s)", type, "Zurich " + tag);
+            Finish();
+            _wait.Until(b => b.FindElements(By.CssSelector("#MasterTable tr.jqgrow")).Any(r => r.Text.Contains("Media " + tag)));
+
             // A second rule keeps none of the first's choices; under the first's name it isn't added, and leaves no criteria.
             int criteriaSets = Convert.ToInt32(_site.Server.Scalar("SELECT COUNT(*) FROM zrulecriteria"));
             Add();
@@ -112,11 +133,15 @@ namespace TormeVan.Tests
                 new SqlParameter("@rule", "Empty " + tag)));
 
             // Rules.exe -reapplyAll (run as README says, against the site's server, as its administrator) puts the client of
-            // the server chosen, and only that one, in the rule's zone.
+            // the server chosen, and only that one, in the first rule's zone; and of the clients chosen, the one that wrote to
+            // the media server chosen in the second's.
             Assert.Contains("Launch Rules completed", RunRules());
-            Assert.Equal("Geneva " + tag, _site.Server.Scalar("SELECT z.zonename FROM clientzones cz JOIN clients c ON c.client_id = cz.client_id JOIN zones z ON z.zone_id = cz.zone_id WHERE c.clientfqname = @c",
-                new SqlParameter("@c", "web-gva-" + tag)));
-            Assert.Null(_site.Server.Scalar("SELECT cz.zone_id FROM clientzones cz JOIN clients c ON c.client_id = cz.client_id WHERE c.clientfqname = @c", new SqlParameter("@c", "web-zrh-" + tag)));
+            string ZonesOf(string client) => _site.Server.Scalar("SELECT COUNT(*) FROM clientzones cz JOIN clients c ON c.client_id = cz.client_id WHERE c.clientfqname = @c", new SqlParameter("@c", client + "-" + tag)) + " " +
+                _site.Server.Scalar("SELECT MIN(z.zonename) FROM clientzones cz JOIN clients c ON c.client_id = cz.client_id JOIN zones z ON z.zone_id = cz.zone_id WHERE c.clientfqname = @c", new SqlParameter("@c", client + "-" + tag));
+            Assert.Equal("1 Geneva " + tag, ZonesOf("web-gva"));
+            Assert.Equal("1 Zurich " + tag, ZonesOf("web-zrh"));
+            Assert.Equal("0 ", ZonesOf("db-zrh"));
+            Assert.Equal("0 ", ZonesOf("db-gva"));
         }
 
         private void SignIn()
@@ -165,7 +190,10 @@ namespace TormeVan.Tests
         });
 
         /// <summary>A criteria list's Edit (by its title, or a zone type's): its selector in the pop-up, the item ticked, OK; then the rule wizard again.</summary>
-        private void Choose(string title, string qualifier, string item)
+        private void Choose(string title, string qualifier, string item) => Choose(title, qualifier, item, item);
+
+        /// <summary>As above, the list filtered by filter and the items ticked.</summary>
+        private void Choose(string title, string qualifier, string filter, params string[] items)
         {
             InFrame(() =>
             {
@@ -181,16 +209,17 @@ namespace TormeVan.Tests
             InFrame(() =>
             {
                 // The selector's step shown (its panel's class; the site has no style sheet to hide the others).
-                _wait.Until(b => b.FindElements(By.CssSelector("div.Visible [id$=_FilterTextBox]")).FirstOrDefault()).SendKeys(item);
+                _wait.Until(b => b.FindElements(By.CssSelector("div.Visible [id$=_FilterTextBox]")).FirstOrDefault()).SendKeys(filter);
                 IWebElement filterButton = _wait.Until(b => b.FindElements(By.CssSelector("div.Visible [id$=_FilterButton]")).FirstOrDefault());
                 filterButton.Click();
                 // The list filtered: the step drawn again.
                 _wait.Until(b => { try { return !filterButton.Enabled && false; } catch (StaleElementReferenceException) { return true; } });
-                _wait.Until(b => b.FindElements(By.XPath("//div[@class='Visible']//label[text()='" + item + "']")).FirstOrDefault()).Click();
+                foreach (string item in items)
+                    _wait.Until(b => b.FindElements(By.XPath("//div[@class='Visible']//label[text()='" + item + "']")).FirstOrDefault()).Click();
                 return 0;
             });
             Press("wibtnFinish");
-            InFrame(() => _wait.Until(b => b.FindElements(By.XPath("//*[contains(text(), '" + item + "')]")).Any() && b.FindElements(By.CssSelector("[id$=_txtRuleName]")).Any()));
+            InFrame(() => _wait.Until(b => items.All(item => b.FindElements(By.XPath("//*[contains(text(), '" + item + "')]")).Any()) && b.FindElements(By.CssSelector("[id$=_txtRuleName]")).Any()));
         }
 
         private void Press(string button) => _wait.Until(b => b.FindElements(By.CssSelector("#SelrifenPopup [data-button=" + button + "]")).FirstOrDefault(e => e.Displayed)).Click();
