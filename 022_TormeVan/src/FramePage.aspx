@@ -15,6 +15,7 @@
                 <asp:ScriptReference Path="node_modules/free-jqgrid/dist/jquery.jqgrid.min.js" />
                 <asp:ScriptReference Path="node_modules/highcharts/highcharts.js" />
                 <asp:ScriptReference Path="Scripts/Selrifen.js" />
+                <asp:ScriptReference Path="Scripts/CriteriaControls.js" />
             </Scripts>
         </asp:ScriptManager>
         <asp:UpdatePanel ID="updatePanel" runat="server" UpdateMode="Conditional">

@@ -78,7 +78,7 @@ namespace TormeVan.Reports
                     yAxisFormat = HttpUtility.JavaScriptStringEncode(yAxisFormat);
 
                     // Only the first value of the style criterion is read. Any style other than
-                    // the two 2D names falls back to 3D stacked.
+                    // the two 2D names or a chart type's name falls back to 3D stacked.
                     if (Criteria.ContainsKey("BarReportStyles"))
                     {
                         barType = Criteria["BarReportStyles"].Values[0].ToString();
@@ -91,6 +91,11 @@ namespace TormeVan.Reports
                     else if (barType == "2D Side-by-side")
                     {
                         chartType = MSChart.ChartType.Bar2DSide;
+                    }
+                    // A chart type chosen by its name (the chart type criterion, ChartTypeCriteriaControl).
+                    else if (Enum.IsDefined(typeof(MSChart.ChartType), barType))
+                    {
+                        chartType = (MSChart.ChartType)Enum.Parse(typeof(MSChart.ChartType), barType);
                     }
                     else
                     {

@@ -736,8 +736,8 @@ function ShowHideCriteria(hide, link) {
 
 function ExpandWidget(link) { ShowHideCriteria(false, link && link[0]); }
 
-/** A performance metric criterion needs a metric: Run is enabled only when one is chosen. */
-function MetricValidation() { return GroupValidation('[id*=PerformanceMetric]'); }
+/** A performance metric criterion needs a metric: Run is enabled only when one is chosen (its names those of its group). */
+function MetricValidation() { MetricNames(); return GroupValidation('[id*=PerformanceMetric]'); }
 
 /** A group-by criterion needs a column to group by. */
 function GroupByValidation() { return GroupValidation('[id*=GroupBy]'); }

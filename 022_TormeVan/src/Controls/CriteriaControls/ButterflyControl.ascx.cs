@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web.UI.WebControls;
 using TormeVan.PelroRix;
+using TormeVan.CommonUI;
 
 namespace TormeVan.Controls.CriteriaControls
 {
@@ -37,7 +38,18 @@ namespace TormeVan.Controls.CriteriaControls
         /// </summary>
         public void LoadDirectory()
         {
-
+            // The directory (the criterion's lookup items, by name) on the left; the watchlist on the right holds every item
+            // too, those watched selected, so that one moved to it (selected there, Scripts/CriteriaControls.js) is one the
+            // post selects.
+            var watched = CriteriaItems != null && CriteriaItems.ContainsKey(CriteriaName) && CriteriaItems[CriteriaName].Values != null
+                ? CriteriaItems[CriteriaName].Values.Select(v => v.ToString()).ToList() : new List<string>();
+            sourceList.Items.Clear();
+            destList.Items.Clear();
+            foreach (string name in ClientExecutorHolder.Holder.Client.GetCriteriaLookupItems(CriteriaName, string.Empty, string.Empty, null).Select(i => i.Name).Distinct())
+            {
+                sourceList.Items.Add(new ListItem(name, name));
+                destList.Items.Add(new ListItem(name, name) { Selected = watched.Contains(name) });
+            }
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Web.UI.WebControls;
+using TormeVan.PelroRix;
 using static System.MSChart;
 
 namespace TormeVan.Controls.CriteriaControls
@@ -37,6 +38,8 @@ namespace TormeVan.Controls.CriteriaControls
         }
         public override void PopulateCriteriaItems(bool openSavedReport)
         {
+            CriteriaItems = new System.Collections.Generic.Dictionary<string, QueryCriteriaItem>();
+            CriteriaItems.Add(CriteriaName, new QueryCriteriaItem { Name = CriteriaName, Values = new System.Collections.Generic.List<object> { SelectedValue } });
         }
         private void SetDefaultValue()
         {
@@ -55,9 +58,14 @@ namespace TormeVan.Controls.CriteriaControls
         }
         public override void LoadCriteria()
         {
+            // Set before the list is bound (OnInit), the value is selected once it is.
+            if (CriteriaItems != null && CriteriaItems.ContainsKey(CriteriaName) && CriteriaItems[CriteriaName].Values != null
+                && CriteriaItems[CriteriaName].Values.Count > 0 && Enum.IsDefined(typeof(ChartType), CriteriaItems[CriteriaName].Values[0].ToString()))
+                SelectedValue = CriteriaItems[CriteriaName].Values[0].ToString();
         }
         public override void BindCriteria()
         {
+            LoadCriteria();
         }
     }
 }

@@ -60,13 +60,20 @@ namespace TormeVan.Controls.CriteriaControls
         /// </summary>
         public override void PopulateCriteriaItems(bool openSavedReport)
         {
+            this.CriteriaItems = new System.Collections.Generic.Dictionary<string, QueryCriteriaItem>();
+            int dusId;
+            if (int.TryParse(this.sourceList.SelectedValue, out dusId))
+                this.CriteriaItems.Add(this.CriteriaName, new QueryCriteriaItem { Name = this.CriteriaName, Values = new System.Collections.Generic.List<object> { dusId } });
         }
 
         /// <summary>
-        /// Loads the criteria.
+        /// Loads the criteria: the data collector chosen, selected once the list is bound (OnInit).
         /// </summary>
         public override void LoadCriteria()
         {
+            if (this.CriteriaItems != null && this.CriteriaItems.ContainsKey(this.CriteriaName) && this.CriteriaItems[this.CriteriaName].Values != null
+                && this.CriteriaItems[this.CriteriaName].Values.Count > 0 && this.CriteriaItems[this.CriteriaName].Values[0] is int)
+                this.sourceList.SelectedValue = this.CriteriaItems[this.CriteriaName].Values[0].ToString();
         }
 
         /// <summary>
@@ -74,6 +81,7 @@ namespace TormeVan.Controls.CriteriaControls
         /// </summary>
         public override void BindCriteria()
         {
+            this.LoadCriteria();
         }
 
         #endregion |     Public Methods     |

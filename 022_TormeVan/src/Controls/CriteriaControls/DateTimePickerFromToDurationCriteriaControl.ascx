@@ -1,8 +1,8 @@
 <%@ Control Language="C#" AutoEventWireup="true" CodeBehind="DateTimePickerFromToDurationCriteriaControl.ascx.cs" Inherits="TormeVan.Controls.CriteriaControls.DateTimePickerFromToDurationCriteriaControl" %>
 <asp:DropDownList ID="DateOptions" runat="server" />
-<asp:RadioButton ID="rbFromTo" runat="server" />
-<asp:RadioButton ID="rbLastDays" runat="server" />
-<asp:RadioButton ID="rbLastHours" runat="server" />
+<asp:RadioButton ID="rbFromTo" runat="server" GroupName="DateRange" Text="From - to" />
+<asp:RadioButton ID="rbLastDays" runat="server" GroupName="DateRange" Text="Last days" />
+<asp:RadioButton ID="rbLastHours" runat="server" GroupName="DateRange" Text="Last hours" />
 <tv:DatePickerControl ID="startDatePicker" runat="server" />
 <tv:DatePickerControl ID="endDatePicker" runat="server" />
 <tv:SpinEditControl ID="lastNDays" runat="server" />
