@@ -8,10 +8,11 @@
 -- RuleSearchPatternConstants names them.
 
 -- The media devices (libraries) and media groups jobs and clients name (medialog.mediadevice_id,
--- groupclientpoolinventory.mediagroup_id; 108 TBrSqlDbo reads mediadevice).
+-- groupclientpoolinventory.mediagroup_id; 108 TBrSqlDbo reads mediadevice with the library it is part of).
 CREATE TABLE IF NOT EXISTS mediadevice (
   mediadevice_id INT AUTO_INCREMENT PRIMARY KEY,
-  mediadevicename VARCHAR(255) NOT NULL
+  mediadevicename VARCHAR(255) NOT NULL,
+  medialibrary_id INT NULL
 );
 
 CREATE TABLE IF NOT EXISTS mediagroup (

@@ -724,6 +724,9 @@ Selrifen.HighCharts = {
     }
 };
 
+/** The screen's size, which the main page keeps (its field screenresolution) to size the reports' charts by. */
+$(function () { $('[id$=screenresolution]').val(screen.width + 'x' + screen.height); });
+
 /** A chart's drill-down (GetChart's image): the chart's report opens with the criteria of the part clicked. */
 function DoGotoDrillDown(containerId) { $('#' + containerId).closest('form').find('[id$=_NewDrilldownExecute]').click(); }
 
