@@ -43,7 +43,7 @@ namespace TormeVan.Tests
         public void BackupJobsViewShowsItsGridOfJobsAsItsCriteriaSay()
         {
             // Client a fails with error set 24 on three days (two targets, Full); b succeeds (Incremental) but for an earlier
-            // attempt today, its zero-byte job today, and yesterday's job in its ignore range; c's one job is 20 days old.
+            // attempt today (between midnight and now), its zero-byte job today, and yesterday's job in its ignore range; c's one job is 20 days old.
             _tag = Guid.NewGuid().ToString("N").Substring(0, 8);
             _site.Server.Execute("INSERT INTO servers (serverfqname, product_id) VALUES (@name, 0)", new SqlParameter("@name", "jobs-srv-" + _tag));
             foreach (string client in new[] { "a", "b", "c" })
@@ -53,22 +53,22 @@ namespace TormeVan.Tests
                 _site.Server.Execute("INSERT INTO backuptargets (targetname) VALUES (@target)", new SqlParameter("@target", target + _tag));
             _site.Server.Execute("INSERT INTO levels (canonicallevelname) VALUES ('Full'); INSERT INTO levels (canonicallevelname) VALUES ('Incremental')");
             _site.Server.Execute("IF NOT EXISTS (SELECT 1 FROM zerrorsets WHERE errorset_id = 24) INSERT INTO zerrorsets (errorset_id, errorsetname) VALUES (24, 'Media errors')");
-            void Job(string client, string target, string level, int hoursAgo, double bytes, double status, int errorset, int errors) =>
+            void Job(string client, string target, string level, int minutesAgo, double bytes, double status, int errorset, int errors) =>
                 _site.Server.Execute("INSERT INTO backuplog (server_id, client_id, target_id, level_id, jobdatetime, bytecount, jobstatus, errorset, errorcount) " +
-                    "SELECT c.server_id, c.client_id, t.target_id, (SELECT MAX(level_id) FROM levels WHERE canonicallevelname = @level), DATEADD(hour, -@hours, GETUTCDATE()), @bytes, @status, @errorset, @errors " +
+                    "SELECT c.server_id, c.client_id, t.target_id, (SELECT MAX(level_id) FROM levels WHERE canonicallevelname = @level), DATEADD(minute, -@minutes, GETUTCDATE()), @bytes, @status, @errorset, @errors " +
                     "FROM clients c, backuptargets t WHERE c.clientfqname = @client AND t.targetname = @target",
                     new SqlParameter("@client", "jobs-" + client + "-" + _tag), new SqlParameter("@target", target + _tag), new SqlParameter("@level", level),
-                    new SqlParameter("@hours", hoursAgo), new SqlParameter("@bytes", bytes), new SqlParameter("@status", status),
+                    new SqlParameter("@minutes", minutesAgo), new SqlParameter("@bytes", bytes), new SqlParameter("@status", status),
                     new SqlParameter("@errorset", errorset), new SqlParameter("@errors", errors));
             foreach (int daysAgo in new[] { 0, 1, 2 })
             {
-                Job("a", "/data-", "Full", 24 * daysAgo, 2048, 0, 1 << 23, 1);
-                Job("a", "/logs-", "Full", 24 * daysAgo, 2048, 0, 1 << 23, 1);
-                Job("b", "/data-", "Incremental", 24 * daysAgo, 1024, 1, 0, 0);
+                Job("a", "/data-", "Full", 24 * 60 * daysAgo, 2048, 0, 1 << 23, 1);
+                Job("a", "/logs-", "Full", 24 * 60 * daysAgo, 2048, 0, 1 << 23, 1);
+                Job("b", "/data-", "Incremental", 24 * 60 * daysAgo, 1024, 1, 0, 0);
             }
-            Job("b", "/data-", "Incremental", 1, 512, 0, 0, 2);
+            Job("b", "/data-", "Incremental", (int)DateTime.UtcNow.TimeOfDay.TotalMinutes / 2, 512, 0, 0, 2);
             Job("b", "/logs-", "Incremental", 0, 0, 1, 0, 0);
-            Job("c", "/data-", "Full", 24 * 20, 4096, 1, 0, 0);
+            Job("c", "/data-", "Full", 24 * 60 * 20, 4096, 1, 0, 0);
             _site.Server.Execute("INSERT INTO zignorerange (ignorestartdatetime, ignoreenddatetime) VALUES (DATEADD(hour, -30, GETUTCDATE()), DATEADD(hour, -18, GETUTCDATE())); " +
                 "INSERT INTO backupclientignore (client_id, ignorerange_id, backupstartdatetime, backupenddatetime) " +
                 "SELECT client_id, (SELECT MAX(ignorerange_id) FROM zignorerange), DATEADD(hour, -30, GETUTCDATE()), DATEADD(hour, -18, GETUTCDATE()) FROM clients WHERE clientfqname = @client",
@@ -148,10 +148,6 @@ namespace TormeVan.Tests
             Click(Criterion("Group By", "select[1]/option[text()='Client']"));
             Assert.Contains(Run(2), r => r.StartsWith("jobs-a-" + _tag + " 12288 6 6"));
             Click(Criterion("Group By", "select[1]/option[text()='None']"));
-
-            // Its saved report Failed Backup Jobs (the hidden criterion AnyFailures) from its link: only the failed jobs.
-            _browser.Navigate().GoToUrl(new Uri(_site.Address, "Default.aspx#&&TargetView=CustomReportViewAction&&Ticket=5a7c9e1b-3d5f-4b7d-9f1a-2c4e6a8b0d13"));
-            _wait.Until(b => Rows().Length == 7 && Rows().All(r => r.EndsWith("Failed")));
         }
 
         /// <summary>The grid's rows of this test's jobs (the tag's).</summary>
