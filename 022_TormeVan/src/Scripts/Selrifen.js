@@ -814,6 +814,9 @@ Selrifen.HighCharts = {
     }
 };
 
+/** The screen's size, which the main page keeps (its field screenresolution) to size the reports' charts by. */
+$(function () { $('[id$=screenresolution]').val(screen.width + 'x' + screen.height); });
+
 /** A chart's drill-down (GetChart's image): the chart's report opens with the criteria of the part clicked. */
 function DoGotoDrillDown(containerId) { $('#' + containerId).closest('form').find('[id$=_NewDrilldownExecute]').click(); }
 
@@ -826,8 +829,8 @@ function ShowHideCriteria(hide, link) {
 
 function ExpandWidget(link) { ShowHideCriteria(false, link && link[0]); }
 
-/** A performance metric criterion needs a metric: Run is enabled only when one is chosen. */
-function MetricValidation() { return GroupValidation('[id*=PerformanceMetric]'); }
+/** A performance metric criterion needs a metric: Run is enabled only when one is chosen (its names those of its group). */
+function MetricValidation() { MetricNames(); return GroupValidation('[id*=PerformanceMetric]'); }
 
 /** A group-by criterion needs a column to group by. */
 function GroupByValidation() { return GroupValidation('[id*=GroupBy]'); }
