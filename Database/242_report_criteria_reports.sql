@@ -9,10 +9,10 @@
 -- the Administration space's AdminSQLQueries, licensed, as 022 LicenseFeatureRules names it: TextBoxCriteriaControl's
 -- query, which the control checks against the custom SQL settings, run as typed). Re-runnable.
 
--- ---- the chart type on Zones by Zone Type ----
-UPDATE zrfx_reportderivedtype SET shared_metadata_xml = REPLACE(shared_metadata_xml, '<Criteria CriteriaName="Zones"/>',
-  '<Criteria CriteriaName="Zones"/><CriteriaShema><CriteriaControl ControlName="ChartTypeCriteriaControl" Title="Chart Type"><Criteria ControlPropertyName="Value" CriteriaName="BarReportStyles" DefaultValue="Bar3DStacked" /></CriteriaControl></CriteriaShema>')
-WHERE reportderivedtype_guid = '7e2c4b90-1f3a-4d6e-8a5b-c9d0e1f2a3b4' AND shared_metadata_xml NOT LIKE '%<CriteriaShema>%';
+-- ---- the chart type on Zones by Zone Type (after 238's Zones criterion, in the same CriteriaShema) ----
+UPDATE zrfx_reportderivedtype SET shared_metadata_xml = REPLACE(shared_metadata_xml, '</CriteriaShema>',
+  '<CriteriaControl ControlName="ChartTypeCriteriaControl" Title="Chart Type"><Criteria ControlPropertyName="Value" CriteriaName="BarReportStyles" DefaultValue="Bar3DStacked" /></CriteriaControl></CriteriaShema>')
+WHERE reportderivedtype_guid = '7e2c4b90-1f3a-4d6e-8a5b-c9d0e1f2a3b4' AND shared_metadata_xml NOT LIKE '%ChartTypeCriteriaControl%';
 
 -- ---- the data collector on Backup Server Properties ----
 UPDATE zrfx_reportderivedtype SET shared_metadata_xml = REPLACE(shared_metadata_xml, '<root><ReportTitle Title="Backup Server Properties" />',
