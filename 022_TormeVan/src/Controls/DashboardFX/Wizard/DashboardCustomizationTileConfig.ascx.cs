@@ -291,6 +291,7 @@ namespace TormeVan.Controls.DashboardFX.Wizard
             else
             {
                 wddSavedReports.DataSource = new Dictionary<Guid, string>();
+                wddSavedReports.DataBind();
             }
 
         }
