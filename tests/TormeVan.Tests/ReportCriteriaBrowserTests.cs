@@ -109,11 +109,9 @@ namespace TormeVan.Tests
             }
         }
 
-        /// <summary>A report's screen from its link (its saved report's) opened as a new page, once its criterion (css) shows.
-        /// (In the same window, a link that changes only the address's # part isn't always followed: README.)</summary>
+        /// <summary>A report's screen from its link (its saved report's), once its criterion (css) shows.</summary>
         private void OpenLink(string savedReport, string criterion)
         {
-            _browser.Navigate().GoToUrl("about:blank");
             _browser.Navigate().GoToUrl(new Uri(_site.Address, "Default.aspx#&&TargetView=CustomReportViewAction&&Ticket=" + savedReport));
             _wait.Until(b => b.FindElements(By.CssSelector(criterion)).Any());
         }
