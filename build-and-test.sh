@@ -41,16 +41,16 @@ for dll in tests/*/bin/Release/*.Tests.dll; do
   grep -q '<TargetFramework>net10.0' "tests/$name/$name.csproj" && continue
   if [ "$name" = TormeVan.Tests ]; then
     # The web UI's tests wait mostly on the site (an unlicensed main page waits 9 s for its licences before it answers):
-    # they run as five parts side by side, each with its own database, application server, site and browser: the
-    # browser classes dealt out over three parts, the admin wizards' classes, the rest.
+    # they run as six parts side by side, each with its own database, application server, site and browser: the
+    # browser classes dealt out over four parts, the admin wizards' classes, the rest.
     browser=$(grep -l ChromeDriver tests/TormeVan.Tests/*.cs | xargs -n1 basename | sed 's/\.cs$//' | sort)
     admin="AdminWizardTests ReportTests RolesAndReportSetsTests GlobalSettingsTests"
     parts=""
-    for part in 1 2 3 4 5; do
+    for part in 1 2 3 4 5 6; do
       case $part in
-        [123]) filter=$(echo "$browser" | awk -v p=$part 'NR % 3 == p % 3 { printf " -class TormeVan.Tests.%s", $0 }') ;;
-        4) filter=$(for c in $admin; do printf -- ' -class TormeVan.Tests.%s' "$c"; done) ;;
-        5) filter=$(for c in $browser $admin; do printf -- ' -noclass TormeVan.Tests.%s' "$c"; done) ;;
+        [1234]) filter=$(echo "$browser" | awk -v p=$part 'NR % 4 == p % 4 { printf " -class TormeVan.Tests.%s", $0 }') ;;
+        5) filter=$(for c in $admin; do printf -- ' -class TormeVan.Tests.%s' "$c"; done) ;;
+        6) filter=$(for c in $browser $admin; do printf -- ' -noclass TormeVan.Tests.%s' "$c"; done) ;;
       esac
       command -v mariadb >/dev/null && SELRIFEN_DB="Selrifen_web$part" Database/create.sh >/dev/null
       echo "$name.$part" >> out/test-results/expected

@@ -49,7 +49,7 @@ namespace TormeVan.Tests
                 new SqlParameter("@descriptor", "<Plugin><Capability name=\"BackupActivity\" value=\"yes\"/></Plugin>"));
             _site.Server.Execute("INSERT INTO zinstalledplugins (hostnode_id, product_id) VALUES (1, @id)", new SqlParameter("@id", product));
             _site.Server.Execute("IF NOT EXISTS (SELECT 1 FROM zinstallations WHERE hostnode_id = 1) INSERT INTO zinstallations (hostnode_id, hostname, name, dusstatus, is_enabled) VALUES (1, 'dcs.example.test', 'dcs.example.test', 'master', 1)");
-            _site.Server.Execute("INSERT INTO servers (serverfqname, product_id, pluginproperties) VALUES (@name, @id, '<Properties/>')", new SqlParameter("@name", server), new SqlParameter("@id", product));
+            _site.Server.Execute("INSERT INTO servers (serverfqname, product_id, pluginproperties, hostnode_id) VALUES (@name, @id, '<Properties/>', 1)", new SqlParameter("@name", server), new SqlParameter("@id", product));
             _site.Server.Execute("INSERT INTO clients (server_id, clientfqname) SELECT server_id, @client FROM servers WHERE serverfqname = @name",
                 new SqlParameter("@name", server), new SqlParameter("@client", client));
             _site.Server.Execute("INSERT INTO zonetypes (zonetypename, zonetypedesc, cardinality) VALUES (@type, 'steps test', 0)", new SqlParameter("@type", "Sites " + tag));
@@ -82,7 +82,11 @@ namespace TormeVan.Tests
             // high priority, Finish.
             OpenAction("<Action Name=\"OperationsBackupServers\" Title=\"Backup Servers\" Command=\"ShowView\" ViewName=\"OperationsBackupServers\" Group=\"\">" +
                 "<Params><Param Name=\"ReportGUID\" Value=\"de6fb675-8b19-4143-bbe4-60d7ae7ea64c\" /></Params></Action>");
-            ToolbarButton("EditServer");
+            // The screen lists one data collector's servers (other tests' collectors may come first): the server's chosen, Run.
+            _wait.Until(b => b.FindElements(By.CssSelector("[id$=_sourceList] option[value='1']")).FirstOrDefault()).Click();
+            IWebElement grid = _wait.Until(b => b.FindElement(By.CssSelector("#MasterTable")));
+            _browser.FindElement(By.CssSelector("[id$=_RunReportButton]")).Click();
+            _wait.Until(b => { try { return !grid.Displayed && false; } catch (StaleElementReferenceException) { return true; } });
             _wait.Until(b => Row(server)).FindElement(By.CssSelector("input.cbox")).Click();
             ToolbarButton("EditServer").Click();
             Step("Schedules");
