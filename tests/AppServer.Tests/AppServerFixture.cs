@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Diagnostics;
@@ -189,6 +190,27 @@ namespace AppServer.Tests
                 connection.Open();
                 return command.ExecuteScalar();
             }
+        }
+
+        /// <summary>Reads rows from the database the server uses (outside any ambient transaction, as Execute), each its values.</summary>
+        public List<object[]> Rows(string sql, params SqlParameter[] parameters)
+        {
+            var rows = new List<object[]>();
+            using (new TransactionScope(TransactionScopeOption.Suppress))
+            using (var connection = new SqlConnection(_connectionString))
+            using (var command = new SqlCommand(sql, connection))
+            {
+                command.Parameters.AddRange(parameters);
+                connection.Open();
+                using (var reader = command.ExecuteReader())
+                    while (reader.Read())
+                    {
+                        var values = new object[reader.FieldCount];
+                        reader.GetValues(values);
+                        rows.Add(values);
+                    }
+            }
+            return rows;
         }
 
         private static void AddUser(string dataSource, string database, string sid, string name, string group, int groupId)

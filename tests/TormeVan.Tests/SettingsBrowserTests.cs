@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
 using AppServer.Tests;
@@ -11,8 +12,8 @@ namespace TormeVan.Tests
 {
     /// <summary>
     /// Global Settings, tags and the dashboard's tiles in a browser (headless Chromium), as an administrator works them:
-    /// the new design's settings (e-mail, reports), the Global Settings wizard's steps (the server's log level, the web
-    /// log, a data collector, the encryption key, SLA, database maintenance), the tag management view and the
+    /// the new design's settings (e-mail, reports), the Global Settings wizard's steps (the server's log level, e-mail, the
+    /// web log, a data collector, the encryption key saved, SLA, database maintenance), the tag management view and the
     /// dashboard's Customize.
     /// </summary>
     [Collection("TormeVanSite")]
@@ -68,7 +69,8 @@ namespace TormeVan.Tests
                 new SqlParameter("@name", collector), new SqlParameter("@dir", "/snap/" + tag));
             bool keyConfigurable = Param("ConfigurableEncryptionKey") == null;
             if (keyConfigurable) _site.Server.Execute("INSERT INTO zparams (paramname, paramvalue) VALUES ('ConfigurableEncryptionKey', 'TRUE')");
-            int days = new Random().Next(100, 900);
+            int days = new Random().Next(100, 900), lastKey = Convert.ToInt32(_site.Server.Scalar("SELECT COALESCE(MAX(encryptionkey_id), 0) FROM encryptionkey_version"));
+            List<(string Table, int Id, string Value)> kept = null;
             try
             {
                 SignIn();
@@ -126,6 +128,11 @@ namespace TormeVan.Tests
                 string other = level == "DEBUG" ? "WARN" : "DEBUG";
                 Choose(levels, other);
 
+                // The E-mail step shows the sender saved above; its report link changed is saved at Finish.
+                Step("E-mail");
+                Assert.Equal("Backups " + tag, _browser.FindElement(By.CssSelector("[id$=_step_1] [id$=_txtSenderName]")).GetAttribute("value"));
+                Type(_browser.FindElement(By.CssSelector("[id$=_step_1] [id$=_txtReportURL]")), "http://reports-" + tag + "/");
+
                 Step("Web");
                 IWebElement webLog = _browser.FindElement(By.CssSelector("[id$=_step_2] [id$=_txtLogPath]"));
                 string shownLog = webLog.GetAttribute("value"), site = shownLog.Substring(0, shownLog.Length - "App_Data/Logs/WebUI.log".Length);
@@ -148,10 +155,19 @@ namespace TormeVan.Tests
                 _browser.SwitchTo().Frame(_browser.FindElement(By.CssSelector("#SelrifenPopup iframe")));
                 Assert.Equal("Encrption key does not match confirm encryption key.",
                     _wait.Until(b => b.FindElements(By.CssSelector("[id$=_lblEncryptionKeyError]")).FirstOrDefault(e => e.Text != ""))?.Text);
-                _browser.FindElement(By.CssSelector("[id$=_txtEncryptionKey]")).Clear();
-                _browser.FindElement(By.CssSelector("[id$=_txtConfirmEncryptionKey]")).Clear();
+                // The same key in both: leaving the step saves it through the server, which writes it to the registry of each
+                // installed host (this machine alone, the others disabled: its registry the test server's own store) and
+                // re-encrypts the stored secrets with it (both put back after).
+                Type(_browser.FindElement(By.CssSelector("[id$=_txtEncryptionKey]")), "Key-" + tag);
+                Type(_browser.FindElement(By.CssSelector("[id$=_txtConfirmEncryptionKey]")), "Key-" + tag);
+                System.IO.Directory.CreateDirectory(System.IO.Path.Combine(_site.Server.RegistryRoot, "LocalMachine", "software", "dalneno"));
+                kept = Kept();
+                _site.Server.Execute("UPDATE zinstallations SET dusstatus = 'disabled'");
+                _site.Server.Execute("UPDATE zapplicationservers SET dusstatus = 'disabled'");
+                _site.Server.Execute("INSERT INTO zapplicationservers (hostname, dusstatus) VALUES (@host, 'key-host')", new SqlParameter("@host", global::Common.Utils.GetFullyQualifiedLocalhostName()));
 
                 Step("SLA");
+                Assert.Equal("Key-" + tag, _site.Server.AsAdmin(c => c.GetEncryptionKey("911rem")));
                 IWebElement daysBack = _browser.FindElement(By.CssSelector("[id$=_txtMaxDays]"));
                 Assert.Equal(Param("SlaMaxDaysBack") ?? "31", daysBack.GetAttribute("value"));
                 Type(daysBack, days.ToString());
@@ -169,16 +185,44 @@ namespace TormeVan.Tests
                 Assert.Contains("value=\"" + site + "App_Data/Logs/WebUI-" + tag + ".log\"", System.IO.File.ReadAllText(site + "WebUILogger.config"));
                 Assert.Equal("/snapshots/" + tag, _site.Server.Scalar("SELECT p.paramvalue FROM zparams p JOIN zinstallations i ON i.hostnode_id = p.hostnode_id " +
                     "WHERE i.hostname = @name AND p.paramname = 'SnapshotDirectory'", new SqlParameter("@name", collector)));
+                Assert.Equal("http://reports-" + tag + "/", Param("EmailReportURL"));
                 Assert.Equal(days.ToString(), Param("SlaMaxDaysBack"));
                 Assert.Equal(days.ToString(), Param("DailyLogRetentionDays"));
             }
             finally
             {
+                if (kept != null)
+                {
+                    foreach (var (table, id, value) in kept)
+                        _site.Server.Execute("UPDATE " + table + " SET " + KeptColumns[table] + " = @id", new SqlParameter("@value", (object)value ?? DBNull.Value), new SqlParameter("@id", id));
+                    _site.Server.Execute("DELETE FROM encryptionkey_version WHERE encryptionkey_id > @id", new SqlParameter("@id", lastKey));
+                    _site.Server.Execute("DELETE FROM zapplicationservers WHERE dusstatus = 'key-host'");
+                }
                 if (keyConfigurable) _site.Server.Execute("DELETE FROM zparams WHERE paramname = 'ConfigurableEncryptionKey' AND hostnode_id IS NULL");
                 if (vueDashboard) _site.Server.Execute("DELETE FROM zparams WHERE paramname = 'DashboardNewVue' AND hostnode_id IS NULL");
                 _site.Server.AsAdmin(c => c.SetAppServerLogLevel(level));
             }
         }
+
+        /// <summary>
+        /// Each stored secret a key change re-encrypts (as Tools.Tests' TalbeLixTests reads them) and each installed host's
+        /// status, by its table's key.
+        /// </summary>
+        private List<(string Table, int Id, string Value)> Kept() =>
+            _site.Server.Rows("SELECT 'socks_proxy_servers', socks_proxy_server_id, password FROM socks_proxy_servers UNION ALL " +
+                "SELECT 'servers', server_id, pluginproperties FROM servers UNION ALL SELECT 'zticket_instance_api_connection', snow_instance_api_connection_id, password FROM zticket_instance_api_connection UNION ALL " +
+                "SELECT 'zparams', zparam_id, paramvalue FROM zparams WHERE paramvalue LIKE 'AES%' UNION ALL SELECT 'zuser', user_id, password FROM zuser UNION ALL " +
+                "SELECT 'license_metering', license_metering_id, license_key FROM license_metering UNION ALL SELECT 'zinstallations', hostnode_id, dusstatus FROM zinstallations UNION ALL " +
+                "SELECT 'zapplicationservers', applicationserver_id, dusstatus FROM zapplicationservers")
+            .Select(r => ((string)r[0], Convert.ToInt32(r[1]), r[2] as string)).ToList();
+
+        private static readonly Dictionary<string, string> KeptColumns = new Dictionary<string, string>
+        {
+            ["socks_proxy_servers"] = "password = @value WHERE socks_proxy_server_id", ["servers"] = "pluginproperties = @value WHERE server_id",
+            ["zticket_instance_api_connection"] = "password = @value WHERE snow_instance_api_connection_id", ["zparams"] = "paramvalue = @value WHERE zparam_id",
+            ["zuser"] = "password = @value WHERE user_id", ["license_metering"] = "license_key = @value WHERE license_metering_id",
+            ["zinstallations"] = "dusstatus = @value WHERE hostnode_id", ["zapplicationservers"] = "dusstatus = @value WHERE applicationserver_id",
+        };
 
         private string Param(string name) =>
             (string)_site.Server.Scalar("SELECT paramvalue FROM zparams WHERE paramname = @name AND hostnode_id IS NULL", new SqlParameter("@name", name));
