@@ -18,6 +18,9 @@ namespace Common
     {
         private readonly int _expirationWindow;
         protected readonly RefreshMethod<K, V> RefreshMethod;
+        // Concurrent calls read one cache (e.g. the application server's static config params): the dictionary is read and
+        // written under this lock, which a refresh (a database call) doesn't hold.
+        private readonly object _lock = new object();
 
         public int ExpirationWindow { get { return this._expirationWindow; } }
         /// <summary>
@@ -40,19 +43,21 @@ namespace Common
         {
             get
             {
-                // Add/renew an entry if the key does not exist or the timestamp has expired
-                if (!this.ContainsKey(key) || base[key].Item2 < DateTime.Now)
-                {
-                    // The refresh runs on the reading thread with no locking. Any exception from
-                    // it reaches the caller and leaves the old entry in place.
-                    this[key] = RefreshMethod.Invoke(key);
-                }
+                Tuple<V, DateTime> entry;
+                lock (_lock)
+                    if (TryGetValue(key, out entry) && entry.Item2 >= DateTime.Now)
+                        return entry.Item1;
 
-                return base[key].Item1;
+                // Add/renew an entry if the key does not exist or the timestamp has expired. The refresh runs on the
+                // reading thread; any exception from it reaches the caller and leaves the old entry in place.
+                V value = RefreshMethod.Invoke(key);
+                this[key] = value;
+                return value;
             }
             set
             {
-                base[key] = new Tuple<V, DateTime>(value, Timestamp);
+                lock (_lock)
+                    base[key] = new Tuple<V, DateTime>(value, Timestamp);
             }
 
         }
