@@ -96,9 +96,10 @@ SET @views = '  <View Name="HealthCheckDashboardView" Title="Health Check" Contr
 
 UPDATE zuimetadata SET metadata = REPLACE(metadata, '</Views>\n</UMPConfig>', CONCAT(@views, '  </Views>\n</UMPConfig>'))
 WHERE metadata NOT LIKE '%"HealthCheckDashboardView"%';
+-- Its param names a view, not a report: Protected, as the reports-per-role lists read it (022 EditReportRoleAssignment).
 UPDATE zuimetadata SET metadata = REPLACE(metadata,
   '<Action Name="DashboardCustomization" Title="Customize Dashboard" Command="ShowWizard" ViewName="DashboardCustomizationWizard" Product="" Group="" />',
-  '<Action Name="DashboardCustomization" Title="Customize Dashboard" Command="ShowWizard" ViewName="DashboardCustomizationWizard" Product="" Group="">
+  '<Action Name="DashboardCustomization" Title="Customize Dashboard" Command="ShowWizard" ViewName="DashboardCustomizationWizard" Product="" Group="" Role="Protected">
           <Params><Param Name="View" Value="HealthCheckDashboardView" /></Params>
         </Action>')
 WHERE metadata NOT LIKE '%<Param Name="View" Value="HealthCheckDashboardView" />%';

@@ -75,7 +75,8 @@ namespace TormeVan.Tests
                 {
                     _wait.Until(b => b.FindElements(By.CssSelector("[id$=_ZoneTypes] option")).FirstOrDefault(o => o.Text == type)).Click();
                     _browser.FindElement(By.CssSelector("[id$=_FilterButton]")).Click();
-                    // The type's node, opened unless it shows its zones.
+                    // The type's node of the filtered tree (the tree shown before the filter may hold it too), opened unless it shows its zones.
+                    _wait.Until(b => !PostingBack(b));
                     IWebElement node = _wait.Until(b => b.FindElements(By.XPath("//a[text()='" + type + "']")).FirstOrDefault(a => a.Displayed));
                     if (!_browser.FindElements(By.XPath("//a[text()='Alpha " + tag + "']")).Any(a => a.Displayed))
                         node.FindElement(By.XPath("preceding::a[contains(@href, 'TreeView_ToggleExpand')][1]")).Click();
@@ -170,9 +171,11 @@ namespace TormeVan.Tests
             Func<IWebDriver, IWebElement> box = b => b.FindElements(By.CssSelector("input[type=checkbox]"))
                 .FirstOrDefault(c => c.FindElements(By.XPath("following-sibling::a[1]")).Any(a => a.Text == zone));
             _wait.Until(b => box(b)?.Displayed == true ? box(b) : null).Click();
-            _wait.Until(b => !(bool)((IJavaScriptExecutor)b).ExecuteScript(
-                "return !!window.Sys && Sys.WebForms.PageRequestManager.getInstance().get_isInAsyncPostBack();") && box(b)?.Selected == true);
+            _wait.Until(b => !PostingBack(b) && box(b)?.Selected == true);
         }
+
+        private static bool PostingBack(IWebDriver browser) => (bool)((IJavaScriptExecutor)browser).ExecuteScript(
+            "return !!window.Sys && Sys.WebForms.PageRequestManager.getInstance().get_isInAsyncPostBack();");
 
         /// <summary>Runs in the pop-up's frame (once it shows), then back on the main page.</summary>
         private T InFrame<T>(Func<T> action)
