@@ -445,12 +445,38 @@ static class TSql
                 break;
             case "SELECT": return RewriteSelect(t);
             case "INSERT":
-                // T-SQL converts the strings 'true' and 'false' to a bit; MariaDB's BOOLEAN takes only numbers. A batch's
-                // temporary tables are the ones given such values (the stand-in doesn't track their columns' types).
-                if (t.Count > 2 && t.Skip(1).Take(2).Any(k => k.Kind == TK.Temp) && t.Any(k => k.Is("VALUES")))
-                    t = t.Select(k => k.Kind != TK.Str ? k : k.Text.Equals("'true'", StringComparison.OrdinalIgnoreCase) ? new Tok(TK.Num, "1")
-                        : k.Text.Equals("'false'", StringComparison.OrdinalIgnoreCase) ? new Tok(TK.Num, "0") : k).ToList();
+            {
+                // T-SQL converts the strings 'true' and 'false' to a bit; MariaDB's BOOLEAN takes only numbers. In the BIT
+                // columns of a batch's temporary table (as it was created) each row of VALUES gets 1 or 0; other columns keep the string.
+                int at = t.Count > 1 && t[1].Is("INTO") ? 2 : 1;
+                if (at < t.Count && t[at].Kind == TK.Temp && TempColumns.TryGetValue(t[at].Text, out var created))
+                {
+                    int values = at + 1;
+                    var columns = created.Select(c => c.Name).ToList();
+                    if (values < t.Count && t[values].IsSym("("))
+                    {
+                        int close = MatchParen(t, values);
+                        columns = SplitTop(t, values + 1, close).Select(c => t[c.Start].Text).ToList();
+                        values = close + 1;
+                    }
+                    if (values < t.Count && t[values].Is("VALUES"))
+                    {
+                        t = new List<Tok>(t);
+                        for (int row = values + 1; row < t.Count && t[row].IsSym("("); row = MatchParen(t, row) + 2)
+                        {
+                            var items = SplitTop(t, row + 1, MatchParen(t, row));
+                            for (int k = 0; k < items.Count && k < columns.Count; k++)
+                            {
+                                var v = t[items[k].Start];
+                                if (items[k].End - items[k].Start == 1 && v.Kind == TK.Str && created.Any(c => c.Bit && c.Name.Equals(columns[k], StringComparison.OrdinalIgnoreCase))
+                                    && (v.Text.Equals("'true'", StringComparison.OrdinalIgnoreCase) || v.Text.Equals("'false'", StringComparison.OrdinalIgnoreCase)))
+                                    t[items[k].Start] = new Tok(TK.Num, v.Text.Equals("'true'", StringComparison.OrdinalIgnoreCase) ? "1" : "0");
+                            }
+                        }
+                    }
+                }
                 break;
+            }
         }
         return RenderWithTop(t, 0, t.Count);
     }
@@ -479,6 +505,9 @@ static class TSql
         return "SET " + string.Join(", ", sets);
     }
 
+    /// <summary>The columns of each temporary table created (by its name), in order, and whether each is a BIT.</summary>
+    static readonly System.Collections.Concurrent.ConcurrentDictionary<string, List<(string Name, bool Bit)>> TempColumns = new(StringComparer.OrdinalIgnoreCase);
+
     static string RewriteCreate(List<Tok> t)
     {
         int i = 1;
@@ -498,6 +527,8 @@ static class TSql
                 int close = MatchParen(t, open);
                 sb.Append(" (");
                 var defs = SplitTop(t, open + 1, close);
+                if (t[2].Kind == TK.Temp)
+                    TempColumns[t[2].Text] = defs.Select(d => (t[d.Start].Text, d.End - d.Start > 1 && t[d.Start + 1].Is("BIT"))).ToList();
                 sb.Append(string.Join(", ", defs.Select(d => ColumnDef(t, d.Start, d.End))));
                 sb.Append(')');
                 if (close + 1 < t.Count) sb.Append(' ').Append(Render(t, close + 1, t.Count));

@@ -79,6 +79,15 @@ namespace TormeVan.Tests
             _browser.FindElement(By.Id("TxtPassword")).SendKeys(SiteFixture.Password);
             _browser.FindElement(By.Id("BtnLogin")).Click();
             _wait.Until(b => b.FindElements(By.CssSelector("[data-id=LeftNavContainer] a")).Any());
+            // Failed Backup Jobs (its saved report's link): its hidden criterion AnyFailures, the last 7 days' failed jobs only.
+            _browser.Navigate().GoToUrl(new Uri(_site.Address, "Default.aspx#&&TargetView=CustomReportViewAction&&Ticket=5a7c9e1b-3d5f-4b7d-9f1a-2c4e6a8b0d13"));
+            _wait.Until(b => Rows().Any());
+            Assert.All(Rows(), r => Assert.EndsWith("Failed", r));
+            Assert.Equal(7, Rows().Length);
+            // The view in a new window (a window keeps the criteria of each report it showed).
+            _browser.Navigate().GoToUrl(new Uri(_site.Address, "Default.aspx"));
+            _wait.Until(b => b.FindElements(By.CssSelector("[data-id=LeftNavContainer] a")).Any());
+
             ((IJavaScriptExecutor)_browser).ExecuteScript("ToolbarButtonClick('', '', arguments[0], null, 'False', 'False');", Uri.EscapeDataString(
                 "<Action Name=\"ReportBackupJobs\" Title=\"Backup Jobs\" Command=\"ShowView\" ViewName=\"ReportBackupJobs\" Group=\"\">" +
                 "<Params><Param Name=\"ReportGUID\" Value=\"900149b2-d52a-48b3-a648-9a7010109999\" /></Params></Action>"));
