@@ -11,7 +11,8 @@ namespace TormeVan.Tests
 {
     /// <summary>
     /// The wizards' other steps in a browser (headless Chromium), as an administrator works them: a target renaming rule
-    /// added in a client's properties wizard, a backup server given a schedule in its wizard.
+    /// added in a client's properties wizard, a backup server given a schedule in its wizard, a tile added to the Health Check
+    /// dashboard through Customize Dashboard.
     /// </summary>
     [Collection("TormeVanSite")]
     public sealed class WizardStepsBrowserTests : IDisposable
@@ -37,7 +38,7 @@ namespace TormeVan.Tests
         public void Dispose() => _browser.Quit();
 
         [Fact]
-        public void TargetRenamingAndServerScheduleAreStored()
+        public void TargetRenamingServerScheduleAndDashboardTile()
         {
             // A backup product whose plugin the data collection server (host node 1) holds and which collects backup activity,
             // a server of it with a client, a zone type (the client
@@ -54,6 +55,20 @@ namespace TormeVan.Tests
                 new SqlParameter("@name", server), new SqlParameter("@client", client));
             _site.Server.Execute("INSERT INTO zonetypes (zonetypename, zonetypedesc, cardinality) VALUES (@type, 'steps test', 0)", new SqlParameter("@type", "Sites " + tag));
             _site.Server.Execute("INSERT INTO zschedulegroups (groupname) VALUES (@name)", new SqlParameter("@name", schedule));
+            // Two zones of a zone type, added as the site adds them (AddZone drops the server's cached Zones choices), and a
+            // saved report of the Zones Administration grid (the template's copy), which the dashboard's tiles offer.
+            string tile = "Zones tile " + tag, brest = "Brest " + tag, sete = "Sete " + tag;
+            _site.SignInAsAdmin();
+            _site.Call("AddZoneType", new { zoneTypeName = "Coasts " + tag, zoneTypeDesc = "steps test", cardinality = 0 });
+            int zoneType = ((System.Collections.IEnumerable)_site.Call("GetZoneTypes")).Cast<System.Collections.Generic.Dictionary<string, object>>()
+                .Where(t => (string)t["Name"] == "Coasts " + tag).Select(t => (int)t["ID"]).Single();
+            foreach (string zone in new[] { brest, sete })
+                _site.Call("AddZone", new { zoneName = zone, zoneDesc = "z", zone_id = 0, zonetype_id = zoneType });
+            _site.Server.Execute("INSERT INTO zcommandobject (commandobjecttype_id) VALUES (2)");
+            _site.Server.Execute("INSERT INTO zrfx_savedreport (commandobject_id, reportderivedtype_id, savedreport_name, savedreport_guid, savedreport_xml) " +
+                "SELECT (SELECT MAX(commandobject_id) FROM zcommandobject), reportderivedtype_id, @name, UUID(), savedreport_xml FROM zrfx_savedreport " +
+                "WHERE savedreport_guid = '5b0c3c1e-7f43-4f4b-9a53-1f3d1c0b7a21'", new SqlParameter("@name", tile));
+            string tileGuid = _site.Server.Scalar("SELECT savedreport_guid FROM zrfx_savedreport WHERE savedreport_name = @name", new SqlParameter("@name", tile)).ToString();
 
             SignIn();
 
@@ -98,6 +113,29 @@ namespace TormeVan.Tests
             Finish();
             Assert.Equal(schedule + "|Y|3", _site.Server.Scalar("SELECT CONCAT(g.groupname, '|', c.scheduledyesno, '|', c.priority) FROM zschedulecommand c " +
                 "JOIN zschedulegroups g ON g.schedule_id = c.schedule_id JOIN servers s ON s.server_id = c.server_id WHERE s.serverfqname = @name", new SqlParameter("@name", server)));
+
+            // Customize Dashboard (its menu action): one tile, the Zones Administration report saved above, for me.
+            OpenAction("<Action Name=\"DashboardCustomization\" Title=\"Customize Dashboard\" Command=\"ShowWizard\" ViewName=\"DashboardCustomizationWizard\" Group=\"\">" +
+                "<Params><Param Name=\"View\" Value=\"HealthCheckDashboardView\" /></Params></Action>");
+            InFrame(() => Visible("[id$=_rbOneTile]").Click());
+            Step("Tiles");
+            InFrame(() =>
+            {
+                Choose(Visible("[id$=_wddReportTypes]"), "Zones Administration");
+                _wait.Until(b => Visible("[id$=_wddSavedReports] option[value='" + tileGuid + "']")).Click();
+            });
+            Step("Confirm");
+            InFrame(() => Visible("[id$=_ApplyToMe]").Click());
+            Finish();
+            Assert.Equal(1, Convert.ToInt32(_site.Server.Scalar("SELECT COUNT(*) FROM zdashboardsettings s JOIN zdashboardsettingsreport t ON t.dashboardsettings_id = s.dashboardsettings_id " +
+                "JOIN zrfx_savedreport r ON r.savedreport_id = t.savedreport_id JOIN zwebusers u ON u.user_id = s.user_id " +
+                "WHERE s.dashboardname = 'HealthCheckDashboardView' AND u.sid = @sid AND r.savedreport_guid = @guid",
+                new SqlParameter("@sid", AppServerFixture.AdminSid), new SqlParameter("@guid", tileGuid))));
+
+            // The Health Check dashboard shows the tile: its saved report's grid, both zones.
+            OpenAction("<Action Name=\"HealthCheckDashboard\" Title=\"Health Check\" Command=\"ShowView\" ViewName=\"HealthCheckDashboardView\" Group=\"\" />");
+            _wait.Until(b => b.FindElements(By.CssSelector("[id$=_WidgetTitle]")).Any(t => t.Text == tile));
+            _wait.Until(b => Row(brest) != null && Row(sete) != null);
         }
 
         private void SignIn()

@@ -85,7 +85,10 @@ namespace TormeVan.Reports {
             //handle details reports
             if (this is TileMonitor) {
                 controlID = this.ClientID;
-                SessionContainer.AddUpdateSavedReport(this.CurrentWindowGuid, this.CurrentDerivedTypeGUID, GetSavedReport(), controlID);
+                // The tile's saved report comes from the service on its first load and after the dashboard's customization
+                // (TileMonitor.LoadData); otherwise the session keeps it, with the criteria its Criteria wizard changed.
+                if (Session["DashboardSettings"] != null || SessionContainer.GetSavedReport(this.CurrentWindowGuid, this.CurrentDerivedTypeGUID, controlID) == null)
+                    SessionContainer.AddUpdateSavedReport(this.CurrentWindowGuid, this.CurrentDerivedTypeGUID, GetSavedReport(), controlID);
             }
 
             SavedReport sr = SessionContainer.GetSavedReport(this.CurrentWindowGuid, this.CurrentDerivedTypeGUID, controlID);

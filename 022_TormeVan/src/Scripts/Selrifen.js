@@ -607,9 +607,11 @@ Selrifen.MasterDetailJqGrid = {
      */
     StartupScript: function (reportGuid, masterId, detailId, areaId, options) {
         var table = $('#' + masterId).length ? $('#' + masterId) : $('<table>').attr('id', masterId).appendTo('#' + areaId);
-        var grid = Selrifen.MasterDetailJqGrid.grids[reportGuid] = { table: table, instanceID: masterId, cacheGuid: (options && options.cacheGuid) || Selrifen.NewGuid() };
+        // A dashboard tile's grid is its tile's instance (TileMonitor's TileInstanceID), under which the tile keeps its report.
+        var instanceID = table.closest('.DashboardItemContainer').find('[id$=_TileInstanceID]').val() || masterId;
+        var grid = Selrifen.MasterDetailJqGrid.grids[reportGuid] = { table: table, instanceID: instanceID, cacheGuid: (options && options.cacheGuid) || Selrifen.NewGuid() };
         var request = function (page, rows) {
-            return { windowGuid: $.xhrPool.windowGuid, reportGuid: reportGuid, instanceID: masterId, cacheGuid: grid.cacheGuid, page: page, rows: rows };
+            return { windowGuid: $.xhrPool.windowGuid, reportGuid: reportGuid, instanceID: instanceID, cacheGuid: grid.cacheGuid, page: page, rows: rows };
         }, settings, editurl, editform, inPage = function () { return $.contains(document.documentElement, table[0]); };
         // Its rows are read only while the grid is in the page (see loadComplete).
         Selrifen.MasterDetailJqGrid.Run(reportGuid).then(function (report) {
@@ -673,7 +675,7 @@ Selrifen.MasterDetailJqGrid = {
                 closeAfterAdd: true, reloadAfterSubmit: true, overlay: 0,
                 ajaxEditOptions: editform ? {} : { contentType: 'application/json; charset=utf-8' },
                 serializeEditData: function (data) {
-                    var posted = { id: data.id, oper: data.oper, windowGuid: $.xhrPool.windowGuid, reportGuid: reportGuid, instanceID: masterId };
+                    var posted = { id: data.id, oper: data.oper, windowGuid: $.xhrPool.windowGuid, reportGuid: reportGuid, instanceID: instanceID };
                     settings.filter('[editable=true]').each(function () { posted[$(this).attr('name')] = data[$(this).attr('name')]; });
                     return editform ? $.param(posted) : JSON.stringify(posted);
                 }

@@ -236,6 +236,9 @@ namespace TormeVan.Controls.DashboardFX.Wizard
                     ClientExecutorHolder.Holder.Client.SetDashboardCustomizationSettings(dc, tiles,
                         applyToMe, roles, resetUserSettings, overwriteAllPersonalSettings);
 
+                    // The UI metadata and the configurations made from it are cached (CacheManager), each session's for
+                    // CacheExpirationInMinutes: dropped, as a licence change drops them, the dashboards' new tiles show.
+                    CacheManager.Clear();
                     string uiMeta = ClientExecutorHolder.Holder.Client.GetUIXMLMetadata();
                     License[] licenses = ClientExecutorHolder.Holder.Client.GetProductLicenses();
 

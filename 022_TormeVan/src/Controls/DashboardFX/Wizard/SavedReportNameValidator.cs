@@ -20,6 +20,9 @@ namespace TormeVan.Controls.DashboardFX.Wizard
         {
             base.OnInit(e);
             ErrorMessage = "* " + Resources.Texts.Duplicate_Report_Name;
+            // It validates on the server alone: it has no client evaluation function, which Mono's validation script calls
+            // for every validator of the page, so the wizard's Next and step links would never post back.
+            EnableClientScript = false;
         }
 
         protected override bool EvaluateIsValid()
