@@ -136,6 +136,21 @@ namespace TormeVan.Tests
             OpenAction("<Action Name=\"HealthCheckDashboard\" Title=\"Health Check\" Command=\"ShowView\" ViewName=\"HealthCheckDashboardView\" Group=\"\" />");
             _wait.Until(b => b.FindElements(By.CssSelector("[id$=_WidgetTitle]")).Any(t => t.Text == tile));
             _wait.Until(b => Row(brest) != null && Row(sete) != null);
+
+            // The tile's Criteria: its Zones criterion's Edit opens the zones' selector, Sete ticked, OK, then Finish; the
+            // tile's grid shows only Sete.
+            _wait.Until(b => b.FindElements(By.CssSelector("a[id$=_EditSettings]")).FirstOrDefault(a => a.Displayed)).Click();
+            InFrame(() => _wait.Until(b => b.FindElements(By.CssSelector("div.Visible a[id$=_btEdit]")).FirstOrDefault(a => a.Displayed)).Click());
+            InFrame(() =>
+            {
+                _wait.Until(b => b.FindElements(By.CssSelector("[id$=_FilterTextBox]")).FirstOrDefault(e => e.Displayed)).SendKeys(sete);
+                _browser.FindElement(By.CssSelector("[id$=_FilterButton]")).Click();
+                _wait.Until(b => b.FindElements(By.TagName("label")).All(l => l.Text != brest) ? b.FindElements(By.TagName("label")).FirstOrDefault(l => l.Text == sete) : null).Click();
+            });
+            _browser.FindElement(By.CssSelector("#SelrifenPopup [data-button=wibtnFinish]")).Click();
+            InFrame(() => _wait.Until(b => b.FindElements(By.CssSelector("div.Visible [id$=_CriteriaControlValueContainer]")).Any(c => c.Text == sete)));
+            Finish();
+            _wait.Until(b => Row(sete) != null && Row(brest) == null);
         }
 
         private void SignIn()

@@ -203,7 +203,8 @@ namespace TormeVan.Reports
                 WidgetTitle.InnerText = TileTitle = savedReport.savedreport_name;
                 this.HaveCriteria = savedReport != null && savedReport.criteria != null && savedReport.criteria.Count > 0;
 
-                if (HaveCriteria)
+                // A report without a date range (the Zones Administration grid) has none to show.
+                if (HaveCriteria && savedReport.criteria.ContainsKey("DateRangeType"))
                 {
                     LoadReportDateInformation(savedReport.criteria);
                     TileCriteria.Visible = true;

@@ -67,6 +67,9 @@ namespace TormeVan.Controls.DashboardFX.Wizard
             SavedReport savedReport = SessionContainer.GetSavedReport(CurrentWindowGuid, savedReportGuid, instanceId);
 
             DashboardCriteriaHolder.CreateCriteriaControls(report, savedReport.criteria);
+            // Once the holder's PreRender stored its lists' choices under the window and its report, the criteria selector
+            // their Edit links open finds them in the window's selector data.
+            Page.PreRenderComplete += (sender, e) => SelrifenUI.CopyCriteriaSelectorData(CurrentWindowGuid, DashboardCriteriaHolder.DerivedReportGUID);
         }
 
         /// <summary>
