@@ -65,6 +65,30 @@ namespace AppServer.Tests
         private string[] ClientsByZone(string typeName) =>
             _server.AsAdmin(c => c.GetClientsByZoneType(typeName)).Select(c => c.Name + " " + c.FqZoneName.Split('\\').Last()).ToArray();
 
+        /// <summary>
+        /// A client's target ignored until a date (the ignored targets' service calls, whose caller is outside the tree):
+        /// stored as UTC in its server's time zone and read back in it with the client's targets; a null date clears it.
+        /// </summary>
+        [Fact]
+        public void TargetIgnoredUntilADateIsReadBackWithItsClientAndCleared()
+        {
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+            _server.Execute("INSERT INTO servers (serverfqname, product_id, timezone_id) VALUES (@name, 0, 76)", new SqlParameter("@name", "ign-" + tag));
+            _server.Execute("INSERT INTO clients (server_id, clientfqname) SELECT server_id, @client FROM servers WHERE serverfqname = @name",
+                new SqlParameter("@client", "ign-" + tag + ".corp"), new SqlParameter("@name", "ign-" + tag));
+            _server.Execute("INSERT INTO backuptargets (targetname) VALUES (@target)", new SqlParameter("@target", "/data-" + tag));
+            _server.Execute("INSERT INTO asset (client_id, target_id) SELECT c.client_id, t.target_id FROM clients c, backuptargets t WHERE c.clientfqname = @client AND t.targetname = @target",
+                new SqlParameter("@client", "ign-" + tag + ".corp"), new SqlParameter("@target", "/data-" + tag));
+            int client = Convert.ToInt32(_server.Scalar("SELECT client_id FROM clients WHERE clientfqname = @client", new SqlParameter("@client", "ign-" + tag + ".corp")));
+            var until = new DateTime(2027, 1, 15, 8, 30, 0);
+
+            int asset = _server.AsAdmin(c => c.GetTargetsByClientIds(new[] { client })).Single(t => t.Name == "/data-" + tag).Id;
+            Assert.Equal(EDBResult.Success, _server.AsAdmin(c => c.SaveIgnoreDateForTargets(new[] { asset }, until)));
+            Assert.Equal(until, _server.AsAdmin(c => c.GetTargetsByClientIds(new[] { client })).Single().IgnoreUntilDate);
+            Assert.Equal(EDBResult.Success, _server.AsAdmin(c => c.SaveIgnoreDateForTargets(new[] { asset }, null)));
+            Assert.Null(_server.AsAdmin(c => c.GetTargetsByClientIds(new[] { client })).Single().IgnoreUntilDate);
+        }
+
         [Fact]
         public void RulesPutNewClientsInTheirZones()
         {
