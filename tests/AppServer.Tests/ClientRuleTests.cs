@@ -117,6 +117,51 @@ namespace AppServer.Tests
             Assert.All(ClientsByZone(typeName), c => Assert.EndsWith(" Lyon", c));
         }
 
+        /// <summary>
+        /// A price list's and an SLA profile's clients, and the clients on none (by a name pattern), through the
+        /// application server's calls whose caller is outside the tree.
+        /// </summary>
+        [Fact]
+        public void PriceListAndSlaProfileListTheirClientsAndTheOthersAreOnNone()
+        {
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+            int priceList = Convert.ToInt32(_server.Scalar("INSERT INTO pricelist (pricelistname) VALUES (@name); SELECT LAST_INSERT_ID()",
+                new SqlParameter("@name", "Gold " + tag)));
+            int sla = Convert.ToInt32(_server.Scalar("INSERT INTO slaprofile (slaprofilename) VALUES (@name); SELECT LAST_INSERT_ID()",
+                new SqlParameter("@name", "Daily " + tag)));
+            foreach (string name in new[] { "a-" + tag, "b-" + tag })
+                _server.Execute("INSERT INTO clients (server_id, clientfqname, pricelist_id, slaprofile_id) VALUES (0, @name, @pl, @sla)",
+                    new SqlParameter("@name", name), new SqlParameter("@pl", priceList), new SqlParameter("@sla", sla));
+            _server.Execute("INSERT INTO clients (server_id, clientfqname) VALUES (0, @name)", new SqlParameter("@name", "c-" + tag));
+
+            List<Client> onPriceList = _server.AsAdmin(c => c.GetClientsByPriceListId(priceList));
+            Assert.Equal(new[] { "a-" + tag, "b-" + tag }, onPriceList.Select(c => c.Name).ToArray());
+            Assert.All(onPriceList, c => Assert.Equal("Gold " + tag, c.PriceListName));
+            Assert.Equal(new[] { "c-" + tag }, _server.AsAdmin(c => c.GetClientsNotAssignedToPriceLists("*" + tag)).Select(c => c.Name).ToArray());
+
+            List<Client> onSla = _server.AsAdmin(c => c.GetAssignedClientsBySLAProfile(sla));
+            Assert.Equal(new[] { "a-" + tag, "b-" + tag }, onSla.Select(c => c.Name).ToArray());
+            Assert.All(onSla, c => Assert.Equal("Daily " + tag, c.SlaProfileName));
+            Assert.Equal(new[] { "c-" + tag }, _server.AsAdmin(c => c.GetClientsNotAssignedToSLA("*" + tag)).Select(c => c.Name).ToArray());
+        }
+
+        /// <summary>A query criteria set of two criteria added, read back by its id and deleted (callers outside the tree).</summary>
+        [Fact]
+        public void QueryCriteriaSetIsAddedReadBackAndDeleted()
+        {
+            int set = _server.AsAdmin(c => c.AddZQueryCriteria(new List<ZQueryCriteria>
+            {
+                new ZQueryCriteria { Name = "search", Qualifier = -1, Value = "paris-%" },
+                new ZQueryCriteria { Name = "searchscope", Qualifier = 2, Value = "0" },
+            }));
+
+            Assert.Equal(new[] { set + " search -1 paris-%", set + " searchscope 2 0" },
+                _server.AsAdmin(c => c.GetZQueryCriteriaSetById(set)).Select(q => q.ID + " " + q.Name + " " + q.Qualifier + " " + q.Value).ToArray());
+
+            _server.AsAdmin(c => c.DeleteZQueryCriteriaSet(set));
+            Assert.Empty(_server.AsAdmin(c => c.GetZQueryCriteriaSetById(set)));
+        }
+
         [Fact]
         public void CancelClientMappingTaskStopsRunningTaskOnlyWhenForced()
         {
