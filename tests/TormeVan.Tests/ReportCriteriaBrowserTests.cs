@@ -11,7 +11,7 @@ namespace TormeVan.Tests
 {
     /// <summary>
     /// The criteria controls of the reports 242_report_criteria_reports.sql gives them in headless Chromium, each report
-    /// on its screen: its criterion set and Run, the grid (or chart) the value calls for.
+    /// on its screen: its criterion set and Run, the grid (or chart) the value calls for, or the server's refusal of it.
     /// </summary>
     [Collection("TormeVanSite")]
     public sealed class ReportCriteriaBrowserTests : IDisposable
@@ -87,6 +87,9 @@ namespace TormeVan.Tests
                 Assert.NotEqual(bars, Chart());
                 Click(By.XPath("//select[contains(@id, '_CurrentChartType')]/option[text()='Bar3DStacked']"));
                 Assert.Equal(bars, Chart());
+                // Sized by the screen's size (the report's large chart area), not the 10x10 placeholder of a postback without it.
+                Assert.Equal(((IJavaScriptExecutor)_browser).ExecuteScript("return Math.floor(screen.width / 1.125) + 'x' + Math.floor(screen.height / 1.25);"),
+                    ((IJavaScriptExecutor)_browser).ExecuteScript("var chart = $('[id$=_ChartContainer] img')[0]; return chart.naturalWidth + 'x' + chart.naturalHeight;"));
 
                 // The backup servers' screen (its action): the data collector chosen, its server only.
                 OpenAction("<Action Name=\"OperationsBackupServers\" Title=\"Backup Servers\" Command=\"ShowView\" ViewName=\"OperationsBackupServers\" Group=\"\">" +
@@ -100,6 +103,19 @@ namespace TormeVan.Tests
                 IWebElement query = _wait.Until(b => b.FindElement(By.CssSelector("[id*=TextBoxCriteriaControl][id$=_CriteriaControlValue]")));
                 query.SendKeys("SELECT s.serverfqname, i.hostname FROM servers s JOIN zinstallations i ON i.hostnode_id = s.hostnode_id WHERE s.product_id = " + product + " ORDER BY s.serverfqname");
                 Assert.Equal(new[] { "zz-srv-a-" + tag + " zz-dcs-a-" + tag, "zz-srv-b-" + tag + " zz-dcs-b-" + tag }, Run(tag, 2));
+
+                // Backup Details (the Backup Jobs view, by its action): a date range that ends before it starts, the server's message.
+                OpenAction("<Action Name=\"ReportBackupJobs\" Title=\"Backup Jobs\" Command=\"ShowView\" ViewName=\"ReportBackupJobs\" Group=\"\">" +
+                    "<Params><Param Name=\"ReportGUID\" Value=\"900149b2-d52a-48b3-a648-9a7010109999\" /></Params></Action>", "[id$=_rbFromTo]");
+                Click(By.XPath("//select[contains(@id, '_DateOptions')]/option[text()='From - to']"));
+                Click(By.CssSelector("[id$=_rbFromTo]"));
+                foreach (var (picker, day) in new[] { ("start", "2026-12-14"), ("end", "2026-12-10") })
+                {
+                    _browser.FindElement(By.CssSelector("[id$=_" + picker + "DatePicker]")).Clear();
+                    _browser.FindElement(By.CssSelector("[id$=_" + picker + "DatePicker]")).SendKeys(day);
+                }
+                Click(By.CssSelector("[id$=_RunReportButton]"));
+                _wait.Until(b => b.FindElement(By.CssSelector("[id$=_exceptionMessage]")).Text == "ERROR: Invalid date range. Please enter date range in yyyy-mm-dd format.");
             }
             finally
             {

@@ -408,6 +408,13 @@ Selrifen.Actions = {
     /** Body onload: opens the view the URL's fragment names, else the user's start view. */
     LoadMainMaster: function () {
         Sys.WebForms.PageRequestManager.getInstance().add_endRequest(Selrifen.Actions.ViewLoaded);
+        // A partial postback's error (the server's message, MainMaster's AsyncPostBackErrorMessage) shows where the page shows its errors.
+        Sys.WebForms.PageRequestManager.getInstance().add_endRequest(function (sender, args) {
+            var error = args.get_error();
+            if (!error) return;
+            $('[id$=_exceptionHolder]').addClass('Enabled').children().text('ERROR: ' + error.message.replace(error.name + ': ', ''));
+            args.set_errorHandled(true);
+        });
         if (!location.hash.replace(/[#&]/g, '') && window.DefaultViewName) location.hash = '&&TargetView=' + window.DefaultViewName;
     },
 
@@ -816,8 +823,11 @@ Selrifen.HighCharts = {
     }
 };
 
-/** The screen's size, which the main page keeps (its field screenresolution) to size the reports' charts by. */
-$(function () { $('[id$=screenresolution]').val(screen.width + 'x' + screen.height); });
+/**
+ * The screen's size, which the main page keeps (its field screenresolution) to size the reports' charts by: filled as the
+ * page loads, before its first (history) postback, and again after each partial postback, whose answer draws the field anew.
+ */
+Sys.Application.add_load(function () { $('[id$=screenresolution]').val(screen.width + 'x' + screen.height); });
 
 /** A chart's drill-down (GetChart's image): the chart's report opens with the criteria of the part clicked. */
 function DoGotoDrillDown(containerId) { $('#' + containerId).closest('form').find('[id$=_NewDrilldownExecute]').click(); }
