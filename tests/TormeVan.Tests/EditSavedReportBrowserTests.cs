@@ -21,6 +21,8 @@ namespace TormeVan.Tests
     {
         private const string SavedReportsScreen = "<Action Name=\"SavedReports\" Title=\"Saved Reports\" Command=\"ShowView\" ViewName=\"SavedReports\" Group=\"\">" +
             "<Params><Param Name=\"ReportGUID\" Value=\"791d651f-70da-419a-9f7e-ffa7f2926296\" /></Params></Action>";
+        private const string BackupServersScreen = "<Action Name=\"OperationsBackupServers\" Title=\"Backup Servers\" Command=\"ShowView\" ViewName=\"OperationsBackupServers\" Group=\"\">" +
+            "<Params><Param Name=\"ReportGUID\" Value=\"de6fb675-8b19-4143-bbe4-60d7ae7ea64c\" /></Params></Action>";
         private readonly SiteFixture _site;
         private readonly ChromeDriver _browser;
         private readonly WebDriverWait _wait;
@@ -101,6 +103,13 @@ namespace TormeVan.Tests
             Press();
             _wait.Until(b => !b.FindElement(By.Id("SelrifenPopup")).Displayed);
             Assert.Equal(ids.Take(1), Zones(id));
+
+            // Backup Servers, opened by its action as the wizard closes (the window still going back to Saved Reports), shows on the
+            // window, with no pop-up over it.
+            OpenAction(BackupServersScreen);
+            _wait.Until(b => b.FindElements(By.CssSelector("a[data-action=AddServer]")).Any(a => a.Displayed) &&
+                !(bool)((IJavaScriptExecutor)b).ExecuteScript("return Sys.WebForms.PageRequestManager.getInstance().get_isInAsyncPostBack();"));
+            Assert.False(_browser.FindElement(By.Id("SelrifenPopup")).Displayed);
         }
 
         /// <summary>The Zones criterion's values of a saved report, as stored.</summary>

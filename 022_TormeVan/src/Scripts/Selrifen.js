@@ -411,10 +411,14 @@ Selrifen.Actions = {
         if (!location.hash.replace(/[#&]/g, '') && window.DefaultViewName) location.hash = '&&TargetView=' + window.DefaultViewName;
     },
 
-    /** After each partial postback: a wizard (a view with a Finish button) opens in its frame; another view is the one a wizard returns to. */
+    /**
+     * After each partial postback: a wizard (a view with a Finish button) opens in its frame; another view is the one a wizard
+     * returns to. A postback aborted by the next one (an action opened while a view loads) loaded no view: its field holds
+     * the next action, its panel the last view.
+     */
     ViewLoaded: function (sender, args) {
         var field = $('[id$=_hdnAction]');
-        if (args.get_error() || !field.val()) return;
+        if (args.get_error() || args.get_response().get_aborted() || !field.val()) return;
         if (field.closest('[id$=_updatePanel]').find('[id$=_wibtnFinish]').length) Selrifen.Popup.Open(field.val(), $('[id$=_hdnId]').val());
         else {
             Selrifen.Actions.lastView = field.val();
