@@ -7,4 +7,4 @@
 <input type="hidden" id="hdnGotoStep" runat="server" />
 <asp:Button ID="wibtnGotoStep" runat="server" />
 <asp:Button ID="wibtnFinish" runat="server" />
-<asp:Button ID="wibtnCancel" runat="server" />
+<asp:Button ID="wibtnCancel" runat="server" CausesValidation="false" />
