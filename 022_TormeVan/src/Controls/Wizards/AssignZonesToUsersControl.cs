@@ -137,7 +137,7 @@ namespace TormeVan.Controls.Wizards
 
             // The tree is re-rendered on each postback, so the client-side checkbox handlers must
             // be attached again each time.
-            ScriptManager.RegisterStartupScript(this, GetType(), "attachHandlers", string.Format("Role_ZoneAttachPostbackHandlerToCheckboxes('{0}')", ZonesTreeView.ClientID), true);
+            ScriptManager.RegisterStartupScript(this, GetType(), "attachHandlers", string.Format("Role_ZoneAttachPostbackHandlerToCheckboxes('{0}');", ZonesTreeView.ClientID), true);
         }
 
         protected void FilterButton_Click(object sender, EventArgs e)
