@@ -100,6 +100,10 @@ namespace TormeVan.Controls.CriteriaFX
 
             SavedReport cachedSavedReport = GetCachedReport();
             LoadCriteriaControlsByCriteriaSchema(cachedSavedReport.criteria);
+            // The tile's lists show its report's criteria, which its Criteria wizard changes, as an opened saved report's
+            // lists do: not the choices they last posted and stored for the window.
+            foreach (var list in CriteriaControlsList.OfType<ListCriteriaControl>())
+                list.PopulateCriteriaItems(true);
 
             SavedReport emptySr = CreateEmptySavedReport(null);
             if (emptySr.criteria == null)
