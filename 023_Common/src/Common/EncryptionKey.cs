@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Text;
 using System.Security;
 using System.ServiceProcess;
@@ -18,8 +19,10 @@ namespace Common
         /// Looks on each host, local host first, for a value whose name starts with the GUID.
         /// Returns the decrypted key, or null when none is found and explicitlyThrowException is
         /// false. hosts is rewritten: it stays empty unless the key was found remotely, and then
-        /// holds the hosts the save reached.
+        /// holds the hosts the save reached. Synchronized: concurrent reads each re-stored and deleted the one value, and a
+        /// read then deleted a value another had already deleted (and failed) or deleted another's new one.
         /// </summary>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static string GetEncryptionKeyFromRegistry(ref List<string> hosts, Guid encryptionkey_guid, bool isSHA256EncryptionEnabled, bool explicitlyThrowException)
         {
             // Copied before hosts is cleared, since hosts is reused for the result.
@@ -89,9 +92,10 @@ namespace Common
                             else
                             {
                                 //if found on current host, backup it before delete
-                                softwareSubKey.SetValue(encryptionkey_guid.ToString() + " " + DateTime.UtcNow.ToString("yyyy-MM-dd'T'HH:mm:ss.fffK", System.Globalization.CultureInfo.InvariantCulture), rawKey);
-                                //delete the encryption key on current host
-                                softwareSubKey.DeleteValue(valueName);
+                                string backupName = encryptionkey_guid.ToString() + " " + DateTime.UtcNow.ToString("yyyy-MM-dd'T'HH:mm:ss.fffK", System.Globalization.CultureInfo.InvariantCulture);
+                                softwareSubKey.SetValue(backupName, rawKey);
+                                //delete the encryption key on current host, unless the backup took its name (stored within the same millisecond)
+                                if (backupName != valueName) softwareSubKey.DeleteValue(valueName);
                             }
                             //break out
                             return encrypedKey;
