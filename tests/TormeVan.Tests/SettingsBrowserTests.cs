@@ -13,8 +13,8 @@ namespace TormeVan.Tests
     /// <summary>
     /// Global Settings, tags and the dashboard's tiles in a browser (headless Chromium), as an administrator works them:
     /// the new design's settings (e-mail, reports), the Global Settings wizard's steps (the server's log level, e-mail, the
-    /// web log, a data collector, the encryption key saved, SLA, database maintenance), the tag management view and the
-    /// dashboard's Customize.
+    /// web log, a data collector, the encryption key saved, SLA, database maintenance; a backup server then saved through its
+    /// wizard keeps its properties and the key), the tag management view and the dashboard's Customize.
     /// </summary>
     [Collection("TormeVanSite")]
     public sealed class SettingsBrowserTests : IDisposable
@@ -67,6 +67,19 @@ namespace TormeVan.Tests
                 new SqlParameter("@id", hostNode));
             _site.Server.Execute("INSERT INTO zparams (paramname, paramvalue, hostnode_id) SELECT 'SnapshotDirectory', @dir, hostnode_id FROM zinstallations WHERE hostname = @name",
                 new SqlParameter("@name", collector), new SqlParameter("@dir", "/snap/" + tag));
+            // A backup server of that collector with secrets (password properties) the key encrypts, stored, as before a key
+            // is set, with the default key.
+            string server = "keyed-" + tag;
+            string[] secrets = { "Password", "ApiKey", "ClientSecret", "Token" };
+            int product = new Random().Next(100000, 1000000);
+            _site.Server.Execute("INSERT INTO backupproducts (product_id, productname, displayname, plugin_descriptor, properties_definition) VALUES (@id, @name, @name, @descriptor, @schema)",
+                new SqlParameter("@id", product), new SqlParameter("@name", "Keyed" + product), new SqlParameter("@descriptor", "<Plugin><Capability name=\"BackupActivity\" value=\"yes\"/></Plugin>"),
+                new SqlParameter("@schema", "<Properties><Property propid=\"port\" name=\"Port\"/>" + string.Concat(secrets.Select(p => "<Property propid=\"" + p + "\" name=\"" + p + "\" password=\"yes\"/>")) + "</Properties>"));
+            _site.Server.Execute("INSERT INTO zinstalledplugins (hostnode_id, product_id) VALUES (@node, @id)", new SqlParameter("@node", hostNode), new SqlParameter("@id", product));
+            _site.Server.Execute("INSERT INTO servers (serverfqname, product_id, pluginproperties, hostnode_id) VALUES (@name, @id, @properties, @node)",
+                new SqlParameter("@name", server), new SqlParameter("@id", product), new SqlParameter("@node", hostNode), new SqlParameter("@properties",
+                    "<PluginProperties><Property propid=\"port\" value=\"1556\"/>" + string.Concat(secrets.Select(p => "<Property propid=\"" + p + "\" value=\"" +
+                    global::Common.Crypto.AESEncryption.Encrypt(p + "-" + tag, "unknown", false) + "\"/>")) + "</PluginProperties>"));
             bool keyConfigurable = Param("ConfigurableEncryptionKey") == null;
             if (keyConfigurable) _site.Server.Execute("INSERT INTO zparams (paramname, paramvalue) VALUES ('ConfigurableEncryptionKey', 'TRUE')");
             int days = new Random().Next(100, 900), lastKey = Convert.ToInt32(_site.Server.Scalar("SELECT COALESCE(MAX(encryptionkey_id), 0) FROM encryptionkey_version"));
@@ -188,6 +201,29 @@ namespace TormeVan.Tests
                 Assert.Equal("http://reports-" + tag + "/", Param("EmailReportURL"));
                 Assert.Equal(days.ToString(), Param("SlaMaxDaysBack"));
                 Assert.Equal(days.ToString(), Param("DailyLogRetentionDays"));
+
+                // The key kept: the server, edited in its wizard from the Backup Servers screen (its collector listed again, chosen,
+                // Run), a new port typed in, keeps its properties, its secrets read and written again with the key, one after
+                // another; the key reads back.
+                _site.Server.Execute("UPDATE zinstallations SET dusstatus = 'enabled' WHERE hostnode_id = @id", new SqlParameter("@id", hostNode));
+                OpenAction("<Action Name=\"OperationsBackupServers\" Title=\"Backup Servers\" Command=\"ShowView\" ViewName=\"OperationsBackupServers\" Group=\"\">" +
+                    "<Params><Param Name=\"ReportGUID\" Value=\"de6fb675-8b19-4143-bbe4-60d7ae7ea64c\" /></Params></Action>");
+                _wait.Until(b => b.FindElements(By.CssSelector("[id$=_sourceList] option[value='" + hostNode + "']")).FirstOrDefault()).Click();
+                IWebElement grid = _wait.Until(b => b.FindElement(By.CssSelector("#MasterTable")));
+                _browser.FindElement(By.CssSelector("[id$=_RunReportButton]")).Click();
+                _wait.Until(b => { try { return !grid.Displayed && false; } catch (StaleElementReferenceException) { return true; } });
+                _wait.Until(b => b.FindElements(By.CssSelector("#MasterTable tr.jqgrow")).FirstOrDefault(r => r.Text.Contains(server))).FindElement(By.CssSelector("input.cbox")).Click();
+                _wait.Until(b => b.FindElements(By.CssSelector("a[data-action=EditServer]")).FirstOrDefault(a => a.Displayed)).Click();
+                _browser.SwitchTo().Frame(_wait.Until(b => b.FindElements(By.CssSelector("#SelrifenPopup iframe")).FirstOrDefault(f => f.Displayed)));
+                Type(_wait.Until(b => b.FindElement(By.CssSelector("[id$=_port]"))), "1557");
+                _browser.SwitchTo().DefaultContent();
+                _browser.FindElement(By.CssSelector("#SelrifenPopup [data-button=wibtnFinish]")).Click();
+                _wait.Until(b => !b.FindElement(By.Id("SelrifenPopup")).Displayed);
+                var properties = System.Xml.Linq.XElement.Parse((string)_site.Server.Scalar("SELECT pluginproperties FROM servers WHERE serverfqname = @name", new SqlParameter("@name", server)));
+                Assert.Equal("1557", properties.Elements("Property").Single(p => (string)p.Attribute("propid") == "port").Attribute("value").Value);
+                foreach (string secret in secrets)
+                    Assert.Equal(secret + "-" + tag, global::Common.Crypto.AESEncryption.Decrypt(properties.Elements("Property").Single(p => (string)p.Attribute("propid") == secret).Attribute("value").Value, "Key-" + tag, false));
+                Assert.Equal("Key-" + tag, _site.Server.AsAdmin(c => c.GetEncryptionKey("911rem")));
             }
             finally
             {
@@ -266,8 +302,9 @@ namespace TormeVan.Tests
             _browser.FindElement(By.Id("BtnLogin")).Click();
         }
 
-        /// <summary>Opens an action on the main page as the client script's toolbar buttons do (ToolbarButtonClick).</summary>
-        private void OpenAction(string action) =>
-            ((IJavaScriptExecutor)_browser).ExecuteScript("ToolbarButtonClick('', '', arguments[0], null, 'False', 'False');", Uri.EscapeDataString(action));
+        /// <summary>Opens an action on the main page as the client script's toolbar buttons do (ToolbarButtonClick), once the page's postback ended.</summary>
+        private void OpenAction(string action) => _wait.Until(b => (bool)((IJavaScriptExecutor)b).ExecuteScript(
+            "if (typeof ToolbarButtonClick != 'function' || Sys.WebForms.PageRequestManager.getInstance().get_isInAsyncPostBack()) return false; " +
+            "ToolbarButtonClick('', '', arguments[0], null, 'False', 'False'); return true;", Uri.EscapeDataString(action)));
     }
 }
