@@ -161,7 +161,7 @@ DROP PROCEDURE IF EXISTS UmpAddRole //
 CREATE PROCEDURE UmpAddRole(OUT roleId INT, IN p_roleName VARCHAR(255), IN p_description VARCHAR(1024), OUT error_code INT)
 BEGIN
   IF EXISTS (SELECT 1 FROM zroles WHERE rolename = p_roleName) THEN
-    SET roleId = 0, error_code = 5;
+    SET roleId = 0, error_code = 6;
   ELSE
     INSERT INTO zroles (rolename, description) VALUES (p_roleName, p_description);
     SET roleId = LAST_INSERT_ID(), error_code = 0;
@@ -172,7 +172,7 @@ DROP PROCEDURE IF EXISTS UmpUpdateRole //
 CREATE PROCEDURE UmpUpdateRole(IN roleId INT, IN p_roleName VARCHAR(255), IN p_description VARCHAR(1024), OUT error_code INT)
 BEGIN
   IF EXISTS (SELECT 1 FROM zroles WHERE rolename = p_roleName AND role_id <> roleId) THEN
-    SET error_code = 5;
+    SET error_code = 6;
   ELSE
     UPDATE zroles SET rolename = p_roleName, description = p_description WHERE role_id = roleId;
     SET error_code = 0;
@@ -190,7 +190,7 @@ CREATE PROCEDURE UmpAddReportSet(OUT reportSetId INT, IN p_reportSetName VARCHAR
                                  IN p_reportSetTag VARCHAR(255), OUT error_code INT)
 BEGIN
   IF EXISTS (SELECT 1 FROM zreportsets WHERE reportsetname = p_reportSetName) THEN
-    SET reportSetId = 0, error_code = 5;
+    SET reportSetId = 0, error_code = 6;
   ELSE
     INSERT INTO zreportsets (reportsetname, reportsettag, reportsetdesc) VALUES (p_reportSetName, p_reportSetTag, p_description);
     SET reportSetId = LAST_INSERT_ID(), error_code = 0;
@@ -202,7 +202,7 @@ CREATE PROCEDURE UmpUpdateReportSet(IN reportSetId INT, IN p_reportSetName VARCH
                                     IN p_reportSetTag VARCHAR(255), OUT error_code INT)
 BEGIN
   IF EXISTS (SELECT 1 FROM zreportsets WHERE reportsetname = p_reportSetName AND reportset_id <> reportSetId) THEN
-    SET error_code = 5;
+    SET error_code = 6;
   ELSE
     UPDATE zreportsets SET reportsetname = p_reportSetName, reportsettag = p_reportSetTag, reportsetdesc = p_description
     WHERE reportset_id = reportSetId;

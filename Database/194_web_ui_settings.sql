@@ -5,6 +5,10 @@
 -- (022 GetEmailGeneralSettings; 097 MailingBLL refuses to mail without one).
 INSERT INTO zparams (paramname, paramvalue)
 SELECT 'EmailPort', '25' FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM zparams WHERE paramname = 'EmailPort');
+-- Whether mails link to the report they hold (the E-mail step's check box), off until an administrator sets it: the step
+-- reads it as a bool (022 GeneralEmailSettings), the site's mails take a missing one as off (022 WebService).
+INSERT INTO zparams (paramname, paramvalue)
+SELECT 'LinkToSavedReport', 'False' FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM zparams WHERE paramname = 'LinkToSavedReport');
 
 -- ---- tags ----
 -- The tag management: the view TagAdmin (022 ProductRegistration: its TagAdminContainer, with

@@ -91,6 +91,12 @@ BEGIN
   DELETE FROM zrfx_emailbloc WHERE emailbloc_id IN (SELECT c1 FROM `@emailbloc_ids`);
 END //
 
+-- The criterion EmailBlocs' choices: the blocs by id and name, those whose name is like the filter, as 240_criteria.sql's
+-- lookups. Callers: 022 SelrifenUI.GetEmailBlocsList (097 CriteriaMetadataBLL.GetCriteriaLookupItems).
+DROP PROCEDURE IF EXISTS UmpGetEmailBlocLookupItems //
+CREATE PROCEDURE UmpGetEmailBlocLookupItems(IN qualifier VARCHAR(255), IN filter VARCHAR(255))
+  SELECT emailbloc_id AS Id, name AS Name FROM zrfx_emailbloc WHERE LOWER(name) LIKE IFNULL(NULLIF(filter, ''), '%') ORDER BY name //
+
 -- ---- command objects and the menu's dashboards ----
 
 DROP PROCEDURE IF EXISTS CreateCommandObject //
@@ -243,3 +249,7 @@ CREATE PROCEDURE GetDashboardsScheduleInformation(IN p_commandObjectId INT)
   WHERE d.commandobject_id = p_commandObjectId //
 
 DELIMITER ;
+
+DELETE FROM zrfx_criteria WHERE criteria_name = 'EmailBlocs';
+INSERT INTO zrfx_criteria (criteria_name, criteria_type, criteria_xml) VALUES
+('EmailBlocs', 'int', '<Criteria Name="EmailBlocs"><Reference><DataInterface StoredProcName="UmpGetEmailBlocLookupItems" /></Reference></Criteria>');

@@ -73,6 +73,12 @@ namespace TormeVan.Tests
             Dialog(".zone-names").SendKeys("North " + tag + "\nSouth " + tag);
             Dialog(".save").Click();
             Done(() => Rows().Contains("Regions " + tag + "\\North " + tag) && Rows().Contains("Regions " + tag + "\\South " + tag));
+            // A second zone type of that name is refused: the dialog shows the code's message.
+            Button("AddZoneType");
+            Dialog(".zone-type-name").SendKeys("Regions " + tag);
+            Dialog(".save").Click();
+            Assert.StartsWith("A zone type of that name exists.", _wait.Until(b => b.FindElements(By.CssSelector(".toolbar-dialogs .error")).FirstOrDefault(e => e.Text != "")).Text);
+            _wait.Until(b => b.FindElements(By.CssSelector(".toolbar-dialogs button")).FirstOrDefault(e => e.Text == "Cancel")).Click();
             Choose("\\North " + tag);
             Button("EditZone");
             Dialog(".dialog-name").Clear();

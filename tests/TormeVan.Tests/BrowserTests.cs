@@ -102,6 +102,9 @@ namespace TormeVan.Tests
                 // Global Settings from the menu: its view's Edit opens its wizard in the pop-up, and Finish saves its step.
                 _browser.FindElement(By.CssSelector("[data-id=LeftNavContainer] a")).Click();
                 _wait.Until(b => b.FindElements(By.CssSelector("a[data-action=EditGeneralSettings]")).FirstOrDefault(a => a.Displayed)).Click();
+                // On the fresh database the wizard leaves its SQL Server step for its E-mail step.
+                Step("E-mail");
+                Step("SQL Server");
                 FinishWizard(new Dictionary<string, string> { ["txtPackagePath"] = "/tmp/browser-packages-" + tag });
                 _wait.Until(b => Equals("/tmp/browser-packages-" + tag, _site.Server.Scalar("SELECT paramvalue FROM zparams WHERE paramname = 'AutoDebugFilePath' AND hostnode_id IS NULL")));
                 // The save refreshed the session's configuration (WizardFX.RefreshView), so the window is opened again on Global
@@ -155,6 +158,16 @@ namespace TormeVan.Tests
             _browser.FindElement(By.Id("TxtUser")).SendKeys(AppServerFixture.AdminName);
             _browser.FindElement(By.Id("TxtPassword")).SendKeys(SiteFixture.Password);
             _browser.FindElement(By.Id("BtnLogin")).Click();
+        }
+
+        /// <summary>The pop-up wizard's step of a title, from its step link (the wizard's own check first), once the frame shows it.</summary>
+        private void Step(string title)
+        {
+            _browser.SwitchTo().DefaultContent();
+            _wait.Until(b => b.FindElements(By.CssSelector("#SelrifenPopup .wizard-steps a")).FirstOrDefault(a => a.Text == title)).Click();
+            _browser.SwitchTo().Frame(_browser.FindElement(By.CssSelector("#SelrifenPopup iframe")));
+            _wait.Until(b => b.FindElement(By.CssSelector("[id$=_lblActiveStep]")).Text == title);
+            _browser.SwitchTo().DefaultContent();
         }
 
         /// <summary>Opens an action on the main page as the client script's toolbar buttons do (ToolbarButtonClick).</summary>

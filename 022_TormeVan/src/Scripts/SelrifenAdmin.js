@@ -20,8 +20,8 @@ Selrifen.Admin = {
     },
     /** The dialog closed once the grid shows the rows read again. */
     done: function (vm) { return $.when(Selrifen.Admin.refresh()).then(function () { vm.$emit('close'); }); },
-    /** A failed call's message. */
-    error: function (xhr) { return (xhr.responseJSON || {}).Message || xhr.statusText; },
+    /** A failed call's message: the web methods (ScriptingWebService) answer an error with its message as the body. */
+    error: function (xhr) { return (xhr.responseJSON || {}).Message || xhr.responseText || xhr.statusText; },
     /** The value of an action's (serialized) param. */
     param: function (action, name) { return Selrifen.ParseAction(action).find('Param[Name="' + name + '"]').attr('Value'); },
     roles: ['Administrator', 'Operator', 'Standard User', 'Restricted User'],

@@ -5,7 +5,7 @@
 <asp:DropDownList ID="wddAlertType" runat="server" />
 <asp:TextBox ID="txtAlertName" runat="server" />
 <asp:RequiredFieldValidator ID="vAlertName" runat="server" ControlToValidate="txtAlertName" />
-<asp:Label ID="AlertNameCollisionMessage" runat="server" />
+<asp:Label ID="AlertNameCollisionMessage" runat="server" Visible="false" />
 <table><tr id="snowInstancetr" runat="server"></tr></table>
 <asp:DropDownList ID="wddSnowInstance" runat="server" />
 <table><tr id="enabledtr" runat="server"></tr></table>

@@ -13,7 +13,7 @@
 <asp:TextBox ID="txtMailPassword" runat="server" />
 <asp:Literal ID="Literal12" runat="server" />
 <asp:TextBox ID="txtSenderEmail" runat="server" />
-<asp:Label ID="txtSenderEmailError" runat="server" />
+<asp:Label ID="txtSenderEmailError" runat="server" Text="A sender e-mail address is needed with a mail server." Visible="false" />
 <asp:Literal ID="Literal13" runat="server" />
 <asp:TextBox ID="txtSenderName" runat="server" />
 <asp:CheckBox ID="cbRequireSSL" runat="server" />
