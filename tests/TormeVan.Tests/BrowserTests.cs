@@ -160,11 +160,19 @@ namespace TormeVan.Tests
             _browser.FindElement(By.Id("BtnLogin")).Click();
         }
 
-        /// <summary>The pop-up wizard's step of a title, from its step link (the wizard's own check first), once the frame shows it.</summary>
+        /// <summary>
+        /// The pop-up wizard's step of a title, from its step link (the wizard's own check first), once the frame shows it. The
+        /// pop-up draws its step links again after each answer of the frame, so a link found may be gone before its click.
+        /// </summary>
         private void Step(string title)
         {
             _browser.SwitchTo().DefaultContent();
-            _wait.Until(b => b.FindElements(By.CssSelector("#SelrifenPopup .wizard-steps a")).FirstOrDefault(a => a.Text == title)).Click();
+            _wait.Until(b =>
+            {
+                IWebElement link = b.FindElements(By.CssSelector("#SelrifenPopup .wizard-steps a")).FirstOrDefault(a => a.Text == title);
+                link?.Click();
+                return link != null;
+            });
             _browser.SwitchTo().Frame(_browser.FindElement(By.CssSelector("#SelrifenPopup iframe")));
             _wait.Until(b => b.FindElement(By.CssSelector("[id$=_lblActiveStep]")).Text == title);
             _browser.SwitchTo().DefaultContent();
