@@ -244,15 +244,15 @@ namespace DAL.Tests
         [Fact]
         public void MissingProcedureFailsWithSqlServersErrorWrappedByTheDal()
         {
-            // UmpGetClientsByPriceListId has no caller but the web API's unused client, so the schema leaves it out.
-            var error = Assert.Throws<Exception>(() => ClientDAL.Instance.GetClientsByPriceListId(1));
+            // UmpMoveRuleTo (the rules' move, an operation no script calls) isn't in the schema yet.
+            var error = Assert.Throws<Exception>(() => RuleDAL.Instance.MoveRuleTo(new List<int> { 1 }, 1, 0));
 
             var sqlError = Assert.IsType<SqlException>(error.InnerException);
             Assert.Equal(2812, sqlError.Number);
-            Assert.Equal("Could not find stored procedure 'UmpGetClientsByPriceListId'.", sqlError.Errors[0].Message);
+            Assert.Equal("Could not find stored procedure 'UmpMoveRuleTo'.", sqlError.Errors[0].Message);
             // ItemDAO appends the procedure to the server's message (Mono's SqlException.Message
             // repeats that message once more).
-            Assert.Equal(sqlError.Message + "Failure to execute procedure: UmpGetClientsByPriceListId", error.Message);
+            Assert.Equal(sqlError.Message + "Failure to execute procedure: UmpMoveRuleTo", error.Message);
         }
 
         [Fact]
