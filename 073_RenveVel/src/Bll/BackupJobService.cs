@@ -24,8 +24,7 @@ namespace RenveVel.Bll
         private string ServerName;
 
         /// <summary>
-        /// Shared by parallel job processing in a full capture; List&lt;T&gt; is not thread-safe,
-        /// so concurrent adds depend on how the semaphore limits the work.
+        /// Shared by parallel job processing in a full capture; each add takes its lock.
         /// </summary>
         private readonly List<BackupJob> _backupJobs = new List<BackupJob>();
         
@@ -182,7 +181,8 @@ namespace RenveVel.Bll
             // add messages
             BackupJobServiceHelper.AddJobMessages(backupJob, job, eventLogs);
 
-            _backupJobs.Add(backupJob);
+            lock (_backupJobs)
+                _backupJobs.Add(backupJob);
         }
     }
 }
