@@ -38,8 +38,10 @@ public class FileSystemService : IFileSystemService
         };
 
         // The async callbacks are started and not awaited, so callback exceptions do not reach the
-        // watcher; each callback has to catch its own.
-        FsWatcher.Changed += (s, e) => { onFileChanged.Invoke(e); };
+        // watcher; each callback has to catch its own. Mono's polling watcher gives the full path as
+        // the event's Name, so the file is taken by its name as the watched folder's.
+        FsWatcher.Created += (s, e) => { onFileCreated.Invoke(new FileSystemEventArgs(e.ChangeType, directoryPath, Path.GetFileName(e.Name))); };
+        FsWatcher.Changed += (s, e) => { onFileChanged.Invoke(new FileSystemEventArgs(e.ChangeType, directoryPath, Path.GetFileName(e.Name))); };
         FsWatcher.Deleted += (s, e) => { onFileDeleted.Invoke(e); };
         FsWatcher.Renamed += (s, e) => { onFileRenamed.Invoke(e); };
         FsWatcher.Error += (s, e) => { _logger.Error("Filesystem Watcher error", e.GetException()); };
