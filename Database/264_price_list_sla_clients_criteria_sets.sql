@@ -82,6 +82,6 @@ END //
 
 DROP PROCEDURE IF EXISTS UmpGetMaxZQueryCriteriaSetId //
 CREATE PROCEDURE UmpGetMaxZQueryCriteriaSetId()
-  SELECT MAX(querycriteriaset_id) AS querycriteriaset_id FROM zquerycriteriaset //
+  SELECT COALESCE(MAX(querycriteriaset_id), 0) AS querycriteriaset_id FROM zquerycriteriaset //
 
 DELIMITER ;

@@ -81,9 +81,8 @@ namespace DAL
         public int GetMaxId()
         {
             Log.Info("Getting max ZQueryCriteria ID");
-            // Returns the value produced by Execute_StoredProcedure itself; no parameters are
-            // passed.
-            return Execute_StoredProcedure("UmpGetMaxZQueryCriteriaSetId", null);
+            // The id the procedure selects; no parameters are passed.
+            return Execute_ScalarStoredProcedure<int>("UmpGetMaxZQueryCriteriaSetId", null);
         }
 
         /// <summary>

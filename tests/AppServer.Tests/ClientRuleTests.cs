@@ -154,6 +154,7 @@ namespace AppServer.Tests
                 new ZQueryCriteria { Name = "search", Qualifier = -1, Value = "paris-%" },
                 new ZQueryCriteria { Name = "searchscope", Qualifier = 2, Value = "0" },
             }));
+            Assert.Equal(set, _server.AsAdmin(c => c.GetMaxZQueryCriteriaId()));
 
             Assert.Equal(new[] { set + " search -1 paris-%", set + " searchscope 2 0" },
                 _server.AsAdmin(c => c.GetZQueryCriteriaSetById(set)).Select(q => q.ID + " " + q.Name + " " + q.Qualifier + " " + q.Value).ToArray());

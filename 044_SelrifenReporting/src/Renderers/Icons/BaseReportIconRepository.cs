@@ -108,6 +108,9 @@ namespace Selrifen.Reporting.Renderers.Icons
 
             Trace.TraceLog("ReportExport - Looking for custom image at: " + customerImage);
 
+            // One export at a time: another could read the copy while this one writes it. Both
+            // repositories (each T) seed the same file, so the lock is the open type's.
+            lock (typeof(BaseReportIconRepository<>))
             try
             {
                 if (!File.Exists(customerImage))
