@@ -42,7 +42,7 @@ public class FileSystemService : IFileSystemService
         // the event's Name, so the file is taken by its name as the watched folder's.
         FsWatcher.Created += (s, e) => { onFileCreated.Invoke(new FileSystemEventArgs(e.ChangeType, directoryPath, Path.GetFileName(e.Name))); };
         FsWatcher.Changed += (s, e) => { onFileChanged.Invoke(new FileSystemEventArgs(e.ChangeType, directoryPath, Path.GetFileName(e.Name))); };
-        FsWatcher.Deleted += (s, e) => { onFileDeleted.Invoke(e); };
+        FsWatcher.Deleted += (s, e) => { onFileDeleted.Invoke(new FileSystemEventArgs(e.ChangeType, directoryPath, Path.GetFileName(e.Name))); };
         FsWatcher.Renamed += (s, e) => { onFileRenamed.Invoke(e); };
         FsWatcher.Error += (s, e) => { _logger.Error("Filesystem Watcher error", e.GetException()); };
 
