@@ -116,6 +116,11 @@ namespace TormeVan.Tests
                 }
                 Click(By.CssSelector("[id$=_RunReportButton]"));
                 _wait.Until(b => b.FindElement(By.CssSelector("[id$=_exceptionMessage]")).Text == "ERROR: Invalid date range. Please enter date range in yyyy-mm-dd format.");
+                // The range corrected (the end after the start) and Run: the report runs (its grid drawn again), the message goes.
+                _browser.FindElement(By.CssSelector("[id$=_endDatePicker]")).Clear();
+                _browser.FindElement(By.CssSelector("[id$=_endDatePicker]")).SendKeys("2026-12-20");
+                Run(tag, 0);
+                _wait.Until(b => b.FindElement(By.CssSelector("[id$=_exceptionMessage]")).Text == "");
             }
             finally
             {

@@ -408,12 +408,12 @@ Selrifen.Actions = {
     /** Body onload: opens the view the URL's fragment names, else the user's start view. */
     LoadMainMaster: function () {
         Sys.WebForms.PageRequestManager.getInstance().add_endRequest(Selrifen.Actions.ViewLoaded);
-        // A partial postback's error (the server's message, MainMaster's AsyncPostBackErrorMessage) shows where the page shows its errors.
+        // A partial postback's error (the server's message, MainMaster's AsyncPostBackErrorMessage) shows where the page shows its
+        // errors; one that ends without error clears it.
         Sys.WebForms.PageRequestManager.getInstance().add_endRequest(function (sender, args) {
             var error = args.get_error();
-            if (!error) return;
-            $('[id$=_exceptionHolder]').addClass('Enabled').children().text('ERROR: ' + error.message.replace(error.name + ': ', ''));
-            args.set_errorHandled(true);
+            $('[id$=_exceptionHolder]').toggleClass('Enabled', !!error).children().text(error ? 'ERROR: ' + error.message.replace(error.name + ': ', '') : '');
+            if (error) args.set_errorHandled(true);
         });
         if (!location.hash.replace(/[#&]/g, '') && window.DefaultViewName) location.hash = '&&TargetView=' + window.DefaultViewName;
     },
