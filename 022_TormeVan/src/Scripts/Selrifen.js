@@ -409,10 +409,12 @@ Selrifen.Actions = {
     LoadMainMaster: function () {
         Sys.WebForms.PageRequestManager.getInstance().add_endRequest(Selrifen.Actions.ViewLoaded);
         // A partial postback's error (the server's message, MainMaster's AsyncPostBackErrorMessage) shows where the page shows its
-        // errors; one that ends without error clears it.
+        // errors; one that ends without error clears it (a message the page itself loaded with stays).
+        var shown = false;
         Sys.WebForms.PageRequestManager.getInstance().add_endRequest(function (sender, args) {
             var error = args.get_error();
-            $('[id$=_exceptionHolder]').toggleClass('Enabled', !!error).children().text(error ? 'ERROR: ' + error.message.replace(error.name + ': ', '') : '');
+            if (error || shown) $('[id$=_exceptionHolder]').toggleClass('Enabled', !!error).children().text(error ? 'ERROR: ' + error.message.replace(error.name + ': ', '') : '');
+            shown = !!error;
             if (error) args.set_errorHandled(true);
         });
         if (!location.hash.replace(/[#&]/g, '') && window.DefaultViewName) location.hash = '&&TargetView=' + window.DefaultViewName;
