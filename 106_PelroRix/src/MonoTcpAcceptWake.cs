@@ -3,19 +3,23 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using System.ServiceModel;
+using System.ServiceModel.Channels;
 using System.Threading;
 
 namespace PelroRix
 {
     /// <summary>
-    /// Two faults of Mono 6.8's net.tcp channel listener that left a caller waiting with its connection unserved:
+    /// Three faults of Mono 6.8's net.tcp channel listener. Two left a caller waiting with its connection unserved:
     /// it can miss the wake-up for a connection accepted just as it starts to wait (it checks its queue of accepted
     /// clients and registers its wait handle without a lock), and the connection then waits out the listener's receive
     /// timeout (10 minutes); and it drops a new connection when a channel it accepted earlier has closed its socket
     /// (its list of accepted channels is checked for a channel with the same remote end point, and a closed socket throws
     /// there). So the listener keeps no list of accepted channels (a new connection never shares its remote end point
-    /// with a live one), and once a second a listener that waits while a connection is queued is woken. Nothing is done
-    /// on .NET.
+    /// with a live one), and once a second a listener that waits while a connection is queued is woken. The third wrote
+    /// replies with another connection's dictionary: the listener gives all the channels it accepts one binary encoder,
+    /// on which each connection sets its own session just before writing, without a lock, so two replies written at once
+    /// could take each other's (the caller then fails with "XmlDictionaryString ID n not defined"). So each accepted
+    /// channel gets its own encoder before it opens. Nothing is done on .NET.
     /// </summary>
     internal static class MonoTcpAcceptWake
     {
@@ -63,6 +67,14 @@ namespace PelroRix
         {
             protected override void InsertItem(int index, T item)
             {
+                // A session channel's own copy of the listener's TcpChannelInfo, with a session encoder of its own (a reply
+                // channel's encoder keeps no session)
+                FieldInfo field = item.GetType().GetField("info", Fields);
+                object info = item is IDuplexSessionChannel ? field?.GetValue(item) : null;
+                object encoder = info?.GetType().GetProperty("MessageEncoder").GetValue(info);
+                if (encoder?.GetType().GetField("owner", Fields)?.GetValue(encoder) is MessageEncoderFactory factory)
+                    field.SetValue(item, Activator.CreateInstance(info.GetType(), info.GetType().GetProperty("BindingElement").GetValue(info),
+                        factory.CreateSessionEncoder(), info.GetType().GetProperty("ReaderQuotas").GetValue(info)));
             }
         }
     }
