@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
+using System.Threading;
 using Common.Enums;
 using Entities;
 using Entities.Reports;
@@ -64,6 +65,8 @@ namespace AppServer.Tests
         {
             var fault = Assert.ThrowsAny<FaultException>(() => _server.AsAdmin(c => c.GetSavedReportById(424242)));
             Assert.Contains("Unable to find saved report id:424242", fault.Message);
+            // The dispatcher runs the error handlers (which log) after it has sent the fault.
+            SpinWait.SpinUntil(() => _server.Log().Contains("ERROR: Unable to find saved report id:424242"), 10000);
             Assert.Contains("ERROR: Unable to find saved report id:424242", _server.Log());
         }
     }
