@@ -75,7 +75,7 @@ for proj in tests/*/*.Tests.csproj; do
   timeout 2400 dotnet test "$proj" -c Release --no-build --logger "trx;LogFileName=$PWD/out/test-results/$name.trx"
 done
 python3 - <<'PY'
-import glob, re, sys
+import glob, os, re, sys
 import xml.etree.ElementTree as ET
 passed = failed = 0
 failures = []
@@ -93,7 +93,7 @@ for f in sorted(glob.glob("out/test-results/*.trx")):
     print(f"{f.split('/')[-1]}: {c.get('passed')} passed, {c.get('failed')} failed")
     failures += [(r.get("testName"), (r.findtext(".//{*}Message") or "").strip()[:300]) for r in root.iter("{*}UnitTestResult") if r.get("outcome") == "Failed"]
 for name in open("out/test-results/expected").read().split():
-    if not glob.glob(f"out/test-results/{name}.*"):
+    if not any(os.path.exists(f"out/test-results/{name}.{ext}") for ext in ("xml", "trx")):
         failed += 1; failures.append((name, "no result: the run crashed or ran past 40 minutes"))
 for name, message in failures:
     print(f"FAILED {name}: {message}")
