@@ -162,6 +162,9 @@ namespace TormeVan.Tests
             foreach (var header in headers ?? new Dictionary<string, string>()) request.Headers[header.Key] = header.Value;
             request.CookieContainer = Cookies;
             request.AllowAutoRedirect = false;
+            // A connection of its own: Mono times a kept-alive connection's idle wait with a timer of 100 s that nothing
+            // stops, and such timers firing as the runner unloads the tests' AppDomain can hang the runner there.
+            request.KeepAlive = false;
             request.Timeout = request.ReadWriteTimeout = 600000;
             if (body != null)
             {
