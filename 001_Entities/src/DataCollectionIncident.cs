@@ -39,22 +39,22 @@ namespace Entities
         public int Warnings { get; set; }
 
         /// <summary>
-        /// Only StatusCode 0 counts as success. Warnings must be exactly 1 for the warning label,
-        /// so 0 with 2 warnings reads "Failed".
+        /// Only StatusCode 0 counts as success. Warnings must be at least 1 for the warning label,
+        /// so 0 with 2 warnings reads "Successful with Warnings".
         /// </summary>
         private string Status()
         {
             if (StatusCode == 0 && Warnings == 0)
                 return "Successful";
-            else if (StatusCode == 0 && Warnings == 1)
+            else if (StatusCode == 0 && Warnings > 0)
                 return "Successful with Warnings";
             else
                 return "Failed";
         }
 
         /// <summary>
-        /// Looks only at StatusCode and ignores Warnings, so it can be true while Status() says
-        /// "Failed".
+        /// Looks only at StatusCode, in line with Status(), which reads StatusCode 0 with warnings
+        /// as a success.
         /// </summary>
         public bool DataCollectionSuccess() => StatusCode == 0;
 

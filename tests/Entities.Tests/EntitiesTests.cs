@@ -44,5 +44,15 @@ namespace Entities.Tests
             Assert.Equal("Operator", back.rolename);
             Assert.Equal(7, bll.GetAccessTypeStructure("ONLYME", 7, null).user_id);
         }
+
+        // Closing a data collection incident puts this description on the ticket.
+        [Fact]
+        public void DataCollectionIncident_CloseDescriptionReadsAnyWarningsAsSuccess()
+        {
+            var incident = new DataCollectionIncident { StatusCode = 0, Warnings = 2 };
+
+            Assert.StartsWith("Data Collection Status: Successful with Warnings ", incident.CloseDescription());
+        }
+
     }
 }
