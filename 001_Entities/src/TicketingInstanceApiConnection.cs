@@ -251,8 +251,8 @@ namespace Entities
 
             if (!string.IsNullOrEmpty(TableNameSchema))
             {
-                // Location defaults to "Body". OperationType reads an element named "Post", not
-                // "operationType", so any field without that element is treated as Post.
+                // Location defaults to "Body". OperationType defaults to "Post" when the
+                // operationType element is absent.
                 result = XDocument.Parse("<root>" + TableNameSchema + "</root>")
                                     .FirstNode
                                     .Document
@@ -260,7 +260,7 @@ namespace Entities
                                     .Select(field => new TicketingInstance_CustomField
                                     {
                                         Location = field.Element("location")?.Value.Trim() ?? "Body",
-                                        OperationType = field.Element("Post") != null ? field.Element("Post").Value.Trim() : "Post",
+                                        OperationType = field.Element("operationType") != null ? field.Element("operationType").Value.Trim() : "Post",
                                         FieldLabel = field.Element("jsonFieldLabel") != null ? field.Element("jsonFieldLabel").Value.Trim() : string.Empty,
                                         FieldName = field.Element("jsonFieldName").Value.Trim().ToLower(),
                                         SelrifenFieldName = field.Element("selrifenFieldName") != null ? field.Element("selrifenFieldName").Value.Trim().ToLower() : string.Empty,

@@ -54,5 +54,18 @@ namespace Entities.Tests
             Assert.StartsWith("Data Collection Status: Successful with Warnings ", incident.CloseDescription());
         }
 
+        // A custom integration maps report columns onto the body fields it posts, never onto response fields.
+        [Fact]
+        public void GetCustomFields_KeepsOnlyPostFieldsOfTheBody()
+        {
+            var instance = new TicketingInstanceApiConnection
+            {
+                TableNameSchema =
+                    "<field><jsonFieldName>short_description</jsonFieldName><selrifenFieldName>shortdescription</selrifenFieldName></field>" +
+                    "<field><operationType>Response</operationType><jsonFieldName>ticketNumber</jsonFieldName><selrifenFieldName>number</selrifenFieldName></field>",
+            };
+
+            Assert.Equal(new[] { "shortdescription" }, instance.GetCustomFields().Keys);
+        }
     }
 }
