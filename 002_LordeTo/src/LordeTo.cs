@@ -68,6 +68,7 @@ namespace LordeTo
             Log.Info(rgx.Replace(cmd, replacement));
 
             process.Start();
+            var plinkErrorTask = process.StandardError.ReadToEndAsync();
 
             if (rk == null || !isRegistryKeyExists)
             {                
@@ -91,8 +92,12 @@ namespace LordeTo
                     }
                 }
             }
+            else
+            {
+                process.StandardOutput.ReadToEnd();
+            }
 
-            string plinkOutput = process.StandardError.ReadToEnd();
+            string plinkOutput = plinkErrorTask.Result;
 
             process.WaitForExit();
             process.Close();
