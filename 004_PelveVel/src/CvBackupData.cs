@@ -812,13 +812,15 @@ namespace PelveVel
 			{
 				return this._targetNameV2;
 			}
-			// This setter assigns the field only when the value differs. Unlike the other setters,
-			// it raises no change events.
+			// This setter assigns the field only when the value differs, and raises the change
+			// events like the other setters.
 			set
 			{
 				if ((this._targetNameV2 != value))
 				{
+					this.SendPropertyChanging();
 					this._targetNameV2 = value;
+					this.SendPropertyChanged("TargetNameV2");
 				}
 			}
 		}
