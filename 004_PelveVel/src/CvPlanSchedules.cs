@@ -110,7 +110,7 @@ namespace PelveVel
 			}
 		}
 
-		[Column(Storage = "_attrname", Name = "AttrName", DbType = "text", AutoSync = AutoSync.Never, CanBeNull = false)]
+		[Column(Storage = "_attrName", Name = "AttrName", DbType = "text", AutoSync = AutoSync.Never, CanBeNull = false)]
 		[DebuggerNonUserCode]
 		public string Attrname
 		{
