@@ -549,8 +549,8 @@ namespace PelveVel
         }
 
         /// <summary>
-        /// This setter raises no change notifications, unlike the other properties of this class.
-        /// An edit made only here is not reported to listeners.
+        /// This setter raises change notifications, like the other properties of this class.
+        /// An edit made here is reported to listeners.
         /// </summary>
         [global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_targetNameV2", Name="targetnameV2", AutoSync=AutoSync.Never, DbType="text", CanBeNull=false)]
         [global::System.Diagnostics.DebuggerNonUserCode()]
@@ -564,7 +564,9 @@ namespace PelveVel
             {
                 if ((this._targetNameV2 != value))
                 {
+                    this.SendPropertyChanging();
                     this._targetNameV2 = value;
+                    this.SendPropertyChanged("TargetNameV2");
                 }
             }
         }
