@@ -1,3 +1,4 @@
+using System;
 using System.Linq.Expressions;
 using System.Data;
 using System.Data.Common;
@@ -25,15 +26,20 @@ namespace PelveVel
 
         /// <summary>
         /// Copies each public property from the reader column of the same name. There is no
-        /// IsDBNull check, so a NULL in any column makes SetValue throw on DBNull. There is no
-        /// conversion, so an integer column returned as Int64 cannot fill the int properties. A
-        /// missing column makes GetOrdinal throw.
+        /// IsDBNull check, so a NULL in any column makes SetValue throw on DBNull. Non-NULL values
+        /// are converted to the property type, so an integer column returned as Int64 fills the int
+        /// properties. A missing column makes GetOrdinal throw.
         /// </summary>
         public CvServerMessage(DbDataReader r)
     {
             foreach (PropertyInfo item in GetType().GetProperties())
             {
-                item.SetValue(this, r.GetValue(r.GetOrdinal(item.Name)), null);
+                object value = r.GetValue(r.GetOrdinal(item.Name));
+                if (!(value is DBNull))
+                {
+                    value = Convert.ChangeType(value, item.PropertyType);
+                }
+                item.SetValue(this, value, null);
             }
         }
 

@@ -30,10 +30,14 @@ namespace PelveVel
       foreach (var prop in this.GetType().GetProperties())
       {
         // A null column arrives as DBNull.Value, which can't be assigned to an int or string
-        // property, so the constructor throws. The value must already be the property's type or
-        // widen to it: a boxed long stored into an int property throws, while an int into a long
-        // is accepted.
-        prop.SetValue(this, r.GetValue(r.GetOrdinal(prop.Name)));
+        // property, so the constructor throws. Other values are converted to the property's type,
+        // so a job id read as a long fills the int property.
+        object value = r.GetValue(r.GetOrdinal(prop.Name));
+        if (!(value is DBNull))
+        {
+          value = Convert.ChangeType(value, prop.PropertyType);
+        }
+        prop.SetValue(this, value);
       }
     }
     /// <summary>
