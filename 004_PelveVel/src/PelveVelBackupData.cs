@@ -245,6 +245,10 @@ namespace PelveVel
 		/// </summary>
 		public bool IsJobSuccess()
 		{
+			if (jobstatus == null)
+			{
+				return false;
+			}
 			if (jobstatus == "1" || jobstatus.Contains("Success"))
 			{
 				if (!jobstatus.Contains("PartialSuccess"))
