@@ -1692,10 +1692,13 @@ namespace PelveVel
             // The success-override and 318768157 checks depend on that, so codes are rewritten to
             // "subsystem:message" ids only after this point.
             int retValue = FetchBackupData(CvRep);
+            AddMissingErrorJobs();
 
-            foreach(KeyValuePair<string, List<BackupEvent>> jobEvent in jobEvents)
+            // The client-error jobs carry copies of the disk-open events, so their codes are
+            // rewritten too.
+            foreach(List<BackupEvent> events in jobEvents.Values.Concat(jobWithError.Values.SelectMany(x => x.ClientEvents.Values)))
             {
-                foreach(BackupEvent be in jobEvent.Value)
+                foreach(BackupEvent be in events)
                 {
                     if(this.messageIdToCode.ContainsKey(be.ProprietaryErrorCode))
                     {
@@ -1898,7 +1901,6 @@ namespace PelveVel
                         sourceAndMessage.Append(info.Message);
                     }
                     cvbd.PostProcess(sourceAndMessage.ToString());
-                    backupJobs.Add(cvbd);
                 }
             }
 
@@ -2011,7 +2013,7 @@ namespace PelveVel
         /// <summary>
         /// This returns true when the message names a VM that does not appear in the job key, so
         /// the event is left off this job. Keys that contain "_P_" never skip. A VM marker without
-        /// a following "]" throws.
+        /// a following "]" does not skip.
         /// </summary>
         private static bool IsDifferentVMandContinue(string key, string messageText, string matchVM)
         {
@@ -2025,6 +2027,10 @@ namespace PelveVel
             if (clientIndex >= 0)
             {
                 int count = messageText.IndexOf("]", clientIndex);
+                if (count < 0)
+                {
+                    return false;
+                }
                 string vmname = messageText.Substring(clientIndex + matchVM.Length, (count - clientIndex - matchVM.Length));
 
                 if (key.IndexOf(vmname) < 0)
@@ -2137,8 +2143,8 @@ namespace PelveVel
                     string clientName = row.ClientName.ToLower();
                     string slotKey = string.Format(dictionaryTagKey, clientName, tagkey);
                     // Repeated "Pelvevel_Group" tags for one client get numbered keys. Other
-                    // repeated tags keep their first value. Client names are lower-cased, but the
-                    // client-list match below is case-sensitive.
+                    // repeated tags keep their first value. Client names are lower-cased, and the
+                    // client-list match below ignores case.
                     if (returnList.ContainsKey(slotKey) && tagkey == "Pelvevel_Group")
                     {
                         int newKey = returnList.Values.ToList().Where(x => x.ClientName == clientName && x.TagKey.StartsWith("Pelvevel_Group")).ToList().Count + 1;
@@ -2162,7 +2168,7 @@ namespace PelveVel
 
                 // Only tags for clients seen in jobs are returned. A client with an empty name
                 // would be excluded, because Any over no characters is false.
-                return returnList.Values.Where(x => x.ClientName.Any(c => clientlist.Contains(x.ClientName))).ToList();
+                return returnList.Values.Where(x => x.ClientName.Any(c => clientlist.Contains(x.ClientName, StringComparer.OrdinalIgnoreCase))).ToList();
             }
             else
             {
