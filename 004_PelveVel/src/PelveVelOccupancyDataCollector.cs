@@ -185,7 +185,7 @@ namespace PelveVel
                   {
                       InventoryDate = SelrifenUtils.ToSelrifenDate(DateTime.Now.ToUniversalTime()),
                       InventoryID = 1,
-                      ServerName = Server
+                      ServerName = plugin.Server
                   },
             });
 
@@ -195,7 +195,7 @@ namespace PelveVel
                   {
                       InventoryDate = SelrifenUtils.ToSelrifenDate(DateTime.Now.ToUniversalTime()),
                       InventoryID = 1,
-                      ServerName = Server
+                      ServerName = plugin.Server
                   },
             });
 
@@ -205,7 +205,7 @@ namespace PelveVel
                   {
                       InventoryDate = SelrifenUtils.ToSelrifenDate(DateTime.Now.ToUniversalTime()),
                       InventoryID = 1,
-                      ServerName = Server
+                      ServerName = plugin.Server
                   }
             });
 
@@ -215,7 +215,7 @@ namespace PelveVel
                   {
                       InventoryDate = SelrifenUtils.ToSelrifenDate(DateTime.Now.ToUniversalTime()),
                       InventoryID = 1,
-                      ServerName = Server
+                      ServerName = plugin.Server
                   }
             });
 
