@@ -732,7 +732,7 @@ namespace PelveVel
         /// </summary>
         internal static long ConvertToSecondsSinceEpoch(DateTime date)
         {
-            var timespan = date.ToUniversalTime() - new DateTime(1970, 1, 1).ToUniversalTime();
+            var timespan = date.ToUniversalTime() - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).ToUniversalTime();
             return Convert.ToInt64(timespan.TotalSeconds);
         }
     }
