@@ -396,6 +396,7 @@ namespace PelveVel
                 };
 
                 AddClientToPolicy(selrifenPolicyClient, ref policyClientDictionary);
+                selrifenPolicyClient = policyClientDictionary[selrifenPolicyClient.PolicyID].Find(c => c.ClientName == selrifenPolicyClient.ClientName);
 
                 #endregion
 
