@@ -40,9 +40,9 @@ namespace PelveVel.RestApi.Api.Dto
         /// <returns></returns>
         private bool ExistVMStatus()
         {
-            // Only checks that the array exists. An empty array still returns true, and callers
-            // then index element 0.
-            return JobDetail?.ClientStatusInfo?.VMStatus != null;
+            // Checks that the array exists and has at least one element, since callers index
+            // element 0.
+            return JobDetail?.ClientStatusInfo?.VMStatus != null && JobDetail.ClientStatusInfo.VMStatus.Any();
         }
 
         /// <summary>
@@ -56,14 +56,14 @@ namespace PelveVel.RestApi.Api.Dto
         public string GetGroupSession()
         {
             // Validate if the is virtual server
-            if (!JobSummary.IsVirtualServer() || JobDetail?.DetailInfo?.XmlJobInfo?.BkpJobInfo?.ClientGroups == null)
+            if (!JobSummary.IsVirtualServer() || JobDetail?.DetailInfo?.XmlJobInfo?.BkpJobInfo?.ClientGroups == null || !JobDetail.DetailInfo.XmlJobInfo.BkpJobInfo.ClientGroups.Any())
             {
                 // The job id is the fallback when the job is not a virtual-server job or has no
                 // client groups. JobSummary must not be null here.
                 return JobSummary.JobId.ToString();
             }
 
-            // Uses only the first client group. An empty ClientGroups list throws here. Example
+            // Uses only the first client group. An empty ClientGroups list falls back above. Example
             // result: parent id 1234 with group "VMs" gives "1234_VMs".
             return string.Format("{0}_{1}", JobSummary.ParentJobId(), JobDetail.DetailInfo.XmlJobInfo.BkpJobInfo.ClientGroups[0].ClientGroupName);
         }
@@ -300,7 +300,7 @@ namespace PelveVel.RestApi.Api.Dto
             {
                 // For an aux copy job, the first copied item's source copy name is used as the
                 // target. If there is none, the normal path below is taken.
-                if (JobDetail?.ProgressInfo?.DataCopiedInfo != null)
+                if (JobDetail?.ProgressInfo?.DataCopiedInfo != null && JobDetail.ProgressInfo.DataCopiedInfo.Any())
                 {
                     if (!string.IsNullOrEmpty(JobDetail?.ProgressInfo?.DataCopiedInfo[0].SrcCopy?.CopyName))
                     {
