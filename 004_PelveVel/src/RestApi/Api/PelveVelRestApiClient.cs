@@ -457,21 +457,20 @@ namespace PelveVel.RestApi.Api
                     // Update the plan with server plan information
                     if (planSummaryServerPlanRsp?.BackupDestinationsRsp?.Any() == true)
                     {
+                        plan.Clients = new List<ClientNameRsp>();
                         foreach (var backupDestination in planSummary.ServerPlanRsp.BackupDestinationsRsp)
                         {
                             // Collect the clients for each Plan & Backup Destination
                             if (backupDestination?.PlanBackupDestination?.Id is not null)
                             {
-                                // Clients is reset for every backup destination that has an ID, so
-                                // after the loop it holds only the clients of the last such
-                                // destination.
-                                plan.Clients = new List<ClientNameRsp>();
+                                // Clients is reset once before the loop, so after the loop it
+                                // holds the clients of every destination that has an ID, each once.
 
                                 var planClientsPerBackupDestination = await GetClientsPerBackupDestination(backupDestination.PlanBackupDestination.Id);
 
                                 if (planClientsPerBackupDestination != null && planClientsPerBackupDestination.Any())
                                 {
-                                    plan.Clients.AddRange(planClientsPerBackupDestination);
+                                    plan.Clients.AddRange(planClientsPerBackupDestination.Where(c => !plan.Clients.Exists(x => x.Name == c.Name)).ToList());
                                 }
                             }
                         }
@@ -614,9 +613,9 @@ namespace PelveVel.RestApi.Api
             // Step 2: Trigger  MediaAgentURL  request passing library.Id as the request parameter
             var libraryRsp = await _requestManager.ExecuteGetRequest<LibraryRsp>(url: LibraryURL());
             var mediaAgents = new List<MediaAgentDto>();
-            // Unlike the other getters, a null library response is not guarded here and throws
-            // before the loop starts.
-            var mediaAgentsPerLib = libraryRsp.Libraries ?? new List<LibraryDto>();
+            // A null library response yields an empty library list, so no media agents are
+            // requested.
+            var mediaAgentsPerLib = libraryRsp?.Libraries ?? new List<LibraryDto>();
 
             foreach (var library in mediaAgentsPerLib)
             {
@@ -637,7 +636,7 @@ namespace PelveVel.RestApi.Api
                     Logger.LogError($"Request {endPoint} Failed. {ex?.Message}", ex);
                 }
 
-                if (mediaAgentRsp.MediaAgents != null && mediaAgentRsp.MediaAgents.Any())
+                if (mediaAgentRsp?.MediaAgents != null && mediaAgentRsp.MediaAgents.Any())
                 {
                     // Enrich the MA info with Library information
                     foreach (var mediaAgent in mediaAgentRsp.MediaAgents)
@@ -725,7 +724,7 @@ namespace PelveVel.RestApi.Api
 
                 // This reads the total by reflection on the response type. The property must be an
                 // int, or the total becomes 0 and only the first page is kept.
-                totalRecordsWithoutPaging = response.GetType().GetProperty("TotalRecordsWithoutPaging")?.GetValue(response) as int? ?? 0;
+                totalRecordsWithoutPaging = response?.GetType().GetProperty("TotalRecordsWithoutPaging")?.GetValue(response) as int? ?? 0;
                 // The offset is advanced in place inside the dictionary already stored in
                 // requestParams, so the next post carries the new page position without rebuilding
                 // the request.
