@@ -43,7 +43,7 @@ namespace PelveVel.RestApi.Mappers
         /// </summary>
         public int GetHashCode(BackupJobKey jobKey)
         {
-            return String.Format(jobKey.Client + ":" + jobKey.Target + ":" + jobKey.Group).GetHashCode();
+            return String.Format("{0}:{1}:{2}", jobKey.Client, jobKey.Target, jobKey.Group).GetHashCode();
         }
     }
 }
