@@ -66,6 +66,8 @@ namespace Selrifen.DataCollection.CLI.Tests
 
                 Assert.Equal(new[] { "fs01|Running|1709334000000|262144" },
                     run.Query("SELECT clientname, status, startdatetime, bytecount FROM backupjob_inprogress"));
+                // Its elapsed time is backup time, not time in the queue.
+                Assert.Equal(new[] { "0" }, run.Query("SELECT queueddurationseconds FROM backupjob_inprogress"));
             }
         }
 

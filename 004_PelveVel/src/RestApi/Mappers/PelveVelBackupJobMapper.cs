@@ -200,7 +200,7 @@ namespace PelveVel.RestApi.Mappers
                             PolicyName = backupJob.PolicyName,
                             StartDateTime = backupJob.StartDate,
                             QueuedDateTime = backupStatus != BackupStatus.Running ? backupJob.StartDate : new long?(),
-                            QueuedDurationSeconds = backupStatus == BackupStatus.Running ? durationSeconds : 0,
+                            QueuedDurationSeconds = backupStatus != BackupStatus.Running ? durationSeconds : 0,
                             BackupDurationSeconds = durationSeconds,
                             GroupDateTime = backupJob.StartDate,
                             GroupDuration = durationSeconds,
