@@ -74,12 +74,12 @@ namespace Veeam.MessageHandler
                     code = $"{_selrifenMessageCodePrefix}E" + code;
                 }
 
-                string.Format("\"{0}\";\"{1}\";\"{2}\";\"{3}\";\"{4}\"",
+                Logger.LogDebug(string.Format("\"{0}\";\"{1}\";\"{2}\";\"{3}\";\"{4}\"",
                     item.GetErrorSet(WarningMessagesHandling.DefaultOff), // Use default
                     code,
                     item.Pattern,
                     item.PatternType,
-                    specificMessageStatus);
+                    specificMessageStatus));
             }
         }
 
