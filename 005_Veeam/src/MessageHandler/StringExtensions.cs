@@ -20,11 +20,11 @@ namespace Veeam.MessageHandler
             // everything.
             if (string.IsNullOrEmpty(source) || string.IsNullOrEmpty(like)) return false;
 
-            // CRLF becomes a space so ".*" can span lines; a lone "\n" still blocks it. Escape
+            // CRLF becomes a space so ".*" can span lines; Singleline lets it span a lone "\n" too. Escape
             // leaves "%" alone, so "%%" survives and becomes ".*". Anchoring with "^.*" and ".*$"
             // makes this a case-sensitive substring test. Example: "Media %% has" matches "Tape
             // Media 7 has".
-            return Regex.IsMatch(source.Replace("\r\n", " "), "^.*" + Regex.Escape(like).Replace("%%", ".*") + ".*$");
+            return Regex.IsMatch(source.Replace("\r\n", " "), "^.*" + Regex.Escape(like).Replace("%%", ".*") + ".*$", RegexOptions.Singleline);
         }
 
     }
