@@ -803,7 +803,7 @@ function MFirstEpochPath([object]$o, [string[]]$paths) {
             if ($null -ne $v) {
                 $d = [datetime]$v
                 if ($d -gt [datetime]::MinValue) {
-                    return [string][long]((($d.ToUniversalTime()) - [datetime]'1970-01-01T00:00:00Z').TotalSeconds)
+                    return [string][long]((($d.ToUniversalTime()) - [datetime]::new(1970, 1, 1, 0, 0, 0, [System.DateTimeKind]::Utc)).TotalSeconds)
                 }
             }
         } catch {}
