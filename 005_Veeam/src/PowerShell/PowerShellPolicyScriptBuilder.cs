@@ -367,14 +367,14 @@ function ResolveTargetNames($job, $repositoryNameMap) {
         if (-not [string]::IsNullOrWhiteSpace($name)) { $targets.Add($name) }
     }
     $candidateIds = @(
-        GetPropertyValue $job @('BackupTargetOptions', 'RepositoryId'),
-        GetPropertyValue $job @('DestinationOptions', 'BackupRepository', 'Id'),
-        GetPropertyValue $job @('StorageOptions', 'BackupRepositoryId'),
-        GetPropertyValue $job @('BackupRepositoryId'),
-        GetPropertyValue $job @('TargetRepositoryId'),
-        GetPropertyValue $job @('MediaPoolId'),
-        GetPropertyValue $job @('FullBackupMediaPoolId'),
-        GetPropertyValue $job @('IncrementalBackupMediaPoolId')
+        (GetPropertyValue $job @('BackupTargetOptions', 'RepositoryId')),
+        (GetPropertyValue $job @('DestinationOptions', 'BackupRepository', 'Id')),
+        (GetPropertyValue $job @('StorageOptions', 'BackupRepositoryId')),
+        (GetPropertyValue $job @('BackupRepositoryId')),
+        (GetPropertyValue $job @('TargetRepositoryId')),
+        (GetPropertyValue $job @('MediaPoolId')),
+        (GetPropertyValue $job @('FullBackupMediaPoolId')),
+        (GetPropertyValue $job @('IncrementalBackupMediaPoolId'))
     )
     foreach ($candidateId in $candidateIds) {
         $id = PSafe $candidateId
@@ -383,17 +383,17 @@ function ResolveTargetNames($job, $repositoryNameMap) {
         }
     }
     $stringFallbacks = @(
-        GetPropertyValue $job @('TargetDir'),
-        GetPropertyValue $job @('DestinationOptions', 'BackupRepository', 'FriendlyPath'),
-        GetPropertyValue $job @('DestinationOptions', 'BackupRepository', 'Name'),
-        GetPropertyValue $job @('DestinationOptions', 'LocalPath'),
-        GetPropertyValue $job @('DestinationOptions', 'NetworkFolderPath'),
-        GetPropertyValue $job @('Path'),
-        GetPropertyValue $job @('DirPath'),
-        GetPropertyValue $job @('Directory'),
-        GetPropertyValue $job @('ShareName'),
-        GetPropertyValue $job @('TargetFolder'),
-        GetPropertyValue $job @('TargetPath')
+        (GetPropertyValue $job @('TargetDir')),
+        (GetPropertyValue $job @('DestinationOptions', 'BackupRepository', 'FriendlyPath')),
+        (GetPropertyValue $job @('DestinationOptions', 'BackupRepository', 'Name')),
+        (GetPropertyValue $job @('DestinationOptions', 'LocalPath')),
+        (GetPropertyValue $job @('DestinationOptions', 'NetworkFolderPath')),
+        (GetPropertyValue $job @('Path')),
+        (GetPropertyValue $job @('DirPath')),
+        (GetPropertyValue $job @('Directory')),
+        (GetPropertyValue $job @('ShareName')),
+        (GetPropertyValue $job @('TargetFolder')),
+        (GetPropertyValue $job @('TargetPath'))
     )
     foreach ($value in $stringFallbacks) {
         $text = PSafe $value
