@@ -467,6 +467,17 @@ Write-Output ('DIAG|rp_bytes_done|fallback=' + $_fallbackUsed + '|matched_backup
 ";
         }
 
+        private static string PsQuote(string v)
+        {
+            var sb = new StringBuilder("'");
+            foreach (var c in v)
+            {
+                sb.Append(c);
+                if (c == '\'' || c == '\u2018' || c == '\u2019' || c == '\u201A' || c == '\u201B') sb.Append(c);
+            }
+            return sb.Append('\'').ToString();
+        }
+
         internal static string BuildRpLookupSeedScript(
             IEnumerable<string> jobIds,
             IEnumerable<string> structuredNames,
@@ -492,9 +503,9 @@ Write-Output ('DIAG|rp_bytes_done|fallback=' + $_fallbackUsed + '|matched_backup
             // Each value is wrapped as a single-quoted PowerShell literal with embedded quotes
             // doubled. For example, O'Brien becomes 'O''Brien', so names cannot break out of the
             // literal.
-            var jobIdLiteral = string.Join(",", normalizedJobIds.Select(v => "'" + v.Replace("'", "''") + "'"));
-            var structuredNamesLiteral = string.Join(",", normalizedStructuredNames.Select(v => "'" + v.Replace("'", "''") + "'"));
-            var unstructuredNamesLiteral = string.Join(",", normalizedUnstructuredNames.Select(v => "'" + v.Replace("'", "''") + "'"));
+            var jobIdLiteral = string.Join(",", normalizedJobIds.Select(PsQuote));
+            var structuredNamesLiteral = string.Join(",", normalizedStructuredNames.Select(PsQuote));
+            var unstructuredNamesLiteral = string.Join(",", normalizedUnstructuredNames.Select(PsQuote));
 
             return @"$script:_needsRpLookup = @{}
 $script:_candidateStructuredJobNames = @{}
