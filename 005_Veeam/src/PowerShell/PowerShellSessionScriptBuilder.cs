@@ -417,7 +417,6 @@ Write-Output ('DIAG|specialized_methods|replica=' + ($null -ne $getReplicaMethod
         { $s.BackupStats.DataSize }
     )
     $infoTr = FirstNonZeroLong @(
-        { $s.ReadSize },
         { $s.TransferedSize },
         { $s.Progress.TransferedSize },
         { $s.Info.Progress.TransferedSize }
@@ -455,7 +454,7 @@ Write-Output ('DIAG|specialized_methods|replica=' + ($null -ne $getReplicaMethod
                 if ($jid -and $script:_needsRpLookup.ContainsKey($jid)) { $script:_candidateStructuredJobNames[$jname] = $true }
             }
         }
-    } catch { LogErr 'EmitSession.JobNameTracking' ($s.Id + ':' + $_.Exception.Message) }
+    } catch { LogErr 'EmitSession.JobNameTracking' ([string]$s.Id + ':' + $_.Exception.Message) }
     $jtNum = TryInt $s.JobType
     $isEpAgentTiming = (($jtNum -ge 12000 -and $jtNum -le 12010) -or $jtNum -eq 12100 -or $jtNum -eq 12101)
     $sStartIso = if ($isEpAgentTiming) {
@@ -498,7 +497,7 @@ Write-Output ('DIAG|specialized_methods|replica=' + ($null -ne $getReplicaMethod
                 }
             }
         }
-    } catch { LogErr 'EmitSession.Logs' ($s.Id + ':' + $_.Exception.Message) }
+    } catch { LogErr 'EmitSession.Logs' ([string]$s.Id + ':' + $_.Exception.Message) }
     try {
         @(Get-VBRTaskSession -Session $s) | ForEach-Object {
             $t = $_
@@ -582,7 +581,7 @@ Write-Output ('DIAG|specialized_methods|replica=' + ($null -ne $getReplicaMethod
 "
 + (extendedDebugLogging ? "                EmitTaskDebug $s $t $jid $jname $sessRepoId $tObj $tHost $tStart $tStop $tPr $tTotal\n" : string.Empty)
 + @"            }
-        } catch { LogErr 'EmitSession.Tasks' ($s.Id + ':' + $_.Exception.Message) }
+        } catch { LogErr 'EmitSession.Tasks' ([string]$s.Id + ':' + $_.Exception.Message) }
     }
 }
 ";
