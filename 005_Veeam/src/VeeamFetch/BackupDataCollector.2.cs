@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.Data.SqlClient;
 using System.Diagnostics;
+using System.Globalization;
 using System.Linq;
 using System.Xml.XPath;
 using Selrifen.Capture;
@@ -416,9 +417,9 @@ namespace Veeam.VeeamFetch
                     dotIndex = productVersion.Length;
                 }
 
-                // double.TryParse uses the current culture. On a culture whose decimal separator
-                // is a comma, "9.5" may not parse as 9.5.
-                double.TryParse(productVersion.Substring(0, dotIndex), out productVersionInDouble);
+                // double.TryParse uses the invariant culture, so "9.5" parses as 9.5 whatever the
+                // machine's decimal separator is.
+                double.TryParse(productVersion.Substring(0, dotIndex), NumberStyles.Float, CultureInfo.InvariantCulture, out productVersionInDouble);
 
                 Logger.LogInfo($"Veeam: Server version after parsing: {productVersionInDouble}");
             }
