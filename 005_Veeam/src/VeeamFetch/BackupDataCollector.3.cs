@@ -689,8 +689,8 @@ namespace Veeam.VeeamFetch
                             reasonEvent.ErrorSet = (int)backupData.ErrorSet;
                             // if template is error but not handled by error as result, i.e. RESULT SUCCESS
                             reasonEvent.ProprietaryErrorCode = template.GetProprietaryCode() + "_JG";
+                            reasonEvent.ErrorCount = backupData.ErrorCount;
                         }
-                        reasonEvent.ErrorCount = backupData.ErrorCount;
                     }
                     else
                     {
