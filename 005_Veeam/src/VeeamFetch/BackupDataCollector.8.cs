@@ -856,12 +856,13 @@ namespace Veeam.VeeamFetch
                           ,j.id as root_job_id
                           ,coalesce(bri.immutability_enabled, false) immutability_enabled
                           ,vc.vendor_client as vendor_client
-                          ,coalesce(br.name, mdpf.name) as vendor_target
+                          ,coalesce(br.name, mdpf.name, rba.name) as vendor_target
                       from ""backup.model.jobsessions"" js {2} 
                           join ""backup.model.backupjobsessions"" bjs {2} on bjs.id = js.id
                           left join ""backup.model.backups"" b {2} on b.job_id = js.job_id
                           left join backuprepositories br {2} on b.repository_id = br.id
                           left join ""backuprepositories.immutabilitysettings"" bri {2} on br.id = bri.repository_id
+                          left join backuprepositories rba {2} on js.job_name = rba.name || ' Archiving'
                           left join ""backup.model.backuptasksessions"" bts {2} on js.id= bts.session_id 
                           left join bjobs j {2} on j.id = js.job_id
                           left join bjobs parentj {2} on parentj.id = j.parent_job_id
