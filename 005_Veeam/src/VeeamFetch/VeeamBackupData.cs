@@ -991,9 +991,9 @@ namespace Veeam.VeeamFetch
                 }
 
                 int weekShift = weekDay - (int)lastDateOfTheInterval.DayOfWeek;
-                // Moving forward from the last day can leave the period; a negative shift goes
-                // forward 7 days minus the gap, so the result may fall in the next period.
-                result = weekShift >= 0 ? lastDateOfTheInterval.AddDays(weekShift) : lastDateOfTheInterval.AddDays(weekShift + 7);
+                // Moves back from the last day to the last chosen weekday in the period; a positive
+                // shift goes back 7 days minus the shift, so the result stays in the period.
+                result = weekShift <= 0 ? lastDateOfTheInterval.AddDays(weekShift) : lastDateOfTheInterval.AddDays(weekShift - 7);
             }
             return result;
         }
@@ -1008,7 +1008,7 @@ namespace Veeam.VeeamFetch
 
             DateTime retention = fullBackupTapeRetention;
             // MaxValue means no date, so it is never taken as the later retention.
-            if (incrementalBackupTapeRetention < DateTime.MaxValue && incrementalBackupTapeRetention > retention) {
+            if (incrementalBackupTapeRetention < DateTime.MaxValue && (retention == DateTime.MaxValue || incrementalBackupTapeRetention > retention)) {
                 retention = incrementalBackupTapeRetention;
             }
 
@@ -2692,7 +2692,7 @@ namespace Veeam.VeeamFetch
                 if (String.Compare(proprietaryLevel, type) == 0)
                 {
                     // Example: "srv01" becomes "srv01_Copy".
-                    return string.Format( targetName + "_Copy");
+                    return targetName + "_Copy";
                 }
             }
 
