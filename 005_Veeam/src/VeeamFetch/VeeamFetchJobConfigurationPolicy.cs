@@ -769,7 +769,7 @@ namespace Veeam.VeeamFetch
                 }
 
                 var difference = weekDay - (int)lastDayOfGivenInterval.DayOfWeek;
-                dateMonthly = difference >= 0 ? lastDayOfGivenInterval.AddDays(difference) : lastDayOfGivenInterval.AddDays(difference + 7);
+                dateMonthly = difference <= 0 ? lastDayOfGivenInterval.AddDays(difference) : lastDayOfGivenInterval.AddDays(difference - 7);
             }
 
             return dateMonthly;
@@ -786,7 +786,7 @@ namespace Veeam.VeeamFetch
             var dateTimeIncrementalBackup = ParseTapeJobRetentionDateHelpter(incremental_backup_tape_options);
 
             var nextBackupCreationDate = dateTimeFullBackup;
-            if (dateTimeIncrementalBackup < DateTime.MaxValue && dateTimeIncrementalBackup > nextBackupCreationDate)
+            if (dateTimeIncrementalBackup < DateTime.MaxValue && (nextBackupCreationDate == DateTime.MaxValue || dateTimeIncrementalBackup > nextBackupCreationDate))
             {
                 nextBackupCreationDate = dateTimeIncrementalBackup;
             }
