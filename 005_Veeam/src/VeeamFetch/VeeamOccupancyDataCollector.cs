@@ -853,7 +853,7 @@ namespace Veeam.VeeamFetch
             // Prefix tests on the version string. For example, "10.0.1" is prior to 11 and "11.0"
             // is not. An empty or whitespace version counts as prior to 8, and so as prior to
             // every later threshold too.
-            if (ProductVersionPriorTo8(version) || version.StartsWith("9.") || version.StartsWith("10."))
+            if (ProductVersionPriorTo8(version) || version.StartsWith("8.") || version.StartsWith("9.") || version.StartsWith("10."))
             {
                 return true;
             }
