@@ -688,10 +688,11 @@ namespace NetbackupREST
 					if (namedGroups.ContainsKey("epochtime"))
 					{
 						long epochTime = long.Parse(namedGroups["epochtime"]);
-						// This needs TimeZone to be set. The constructor leaves it null when none
-						// is given.
-						DateTime time = TimeZoneInfo.ConvertTimeFromUtc(SelrifenUtils.FromSelrifenDate(epochTime * 1000), TimeZone);
-						string message = $"Original backup done at {epochTime} epoch time which is {time} {TimeZone}";
+						// The constructor leaves TimeZone null when none is given; UTC is used
+						// in that case.
+						TimeZoneInfo timeZone = TimeZone ?? TimeZoneInfo.Utc;
+						DateTime time = TimeZoneInfo.ConvertTimeFromUtc(SelrifenUtils.FromSelrifenDate(epochTime * 1000), timeZone);
+						string message = $"Original backup done at {epochTime} epoch time which is {time} {timeZone}";
 
 						EventMessageHelper.AddMessage(backupJob, message, backupJob.StartDate.Value);
 					}
