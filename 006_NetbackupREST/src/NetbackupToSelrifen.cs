@@ -269,7 +269,7 @@ namespace NetbackupREST
             }
 
             // Get distinct records
-            mediaVolumeInventoryRecords = mediaVolumeInventoryRecords.DistinctBy((x) => x.PoolName).ToList();
+            mediaVolumeInventoryRecords = mediaVolumeInventoryRecords.DistinctBy((x) => new { x.PoolName, x.VolumeName }).ToList();
             return mediaVolumeInventoryRecords;
 
         }

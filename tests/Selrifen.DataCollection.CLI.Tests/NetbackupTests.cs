@@ -98,8 +98,9 @@ namespace Selrifen.DataCollection.CLI.Tests
             {
                 Assert.Equal(new[] { "dp-msdp1|PureDisk|Disk|5497558138880|1099511627776", "stu-dd1|DataDomain|Data Domain|10995116277760|2199023255552" },
                     run.Query("SELECT poolname, typename, canonicaltype, capacity, bytecount FROM media_pool_inventory_record ORDER BY poolname"));
-                Assert.Equal(new[] { "dp-msdp1|@aaaab|5497558138880|1099511627776", "stu-dd1|stu-dd1|10995116277760|2199023255552" },
-                    run.Query("SELECT poolname, volumename, capacity, bytecount FROM media_volume_inventory_record ORDER BY poolname"));
+                // Each volume of a disk pool is kept.
+                Assert.Equal(new[] { "dp-msdp1|@aaaab|5497558138880|1099511627776", "dp-msdp1|@aaaad|1099511627776|549755813888", "stu-dd1|stu-dd1|10995116277760|2199023255552" },
+                    run.Query("SELECT poolname, volumename, capacity, bytecount FROM media_volume_inventory_record ORDER BY poolname, volumename"));
                 Assert.Equal(new[] { "client01.corp.local|fs-daily|dp-msdp1|1073741824", "vm-web01|vm-weekly|dp-msdp1|2147483648", "vm-web01|vm-weekly|stu-dd1|1048576" },
                     run.Query("SELECT clientname, mediagroupname, poolname, bytecount FROM media_image_inventory_record ORDER BY clientname, bytecount DESC"));
             }
