@@ -140,7 +140,7 @@ namespace Avamar
                                   "             ac.bytes_modified_not_sent AS av_bytes_modified_not_sent, " +
                                   "             ac.bytes_scanned AS av_bytes_scanned, " +
                                   "             ac.bytes_new AS av_bytes_new, " +
-                                  "             ac.bytes_modified_not_sent + bytes_modified_not_sent AS av_bytes_modified, " +
+                                  "             ac.bytes_modified_sent + ac.bytes_modified_not_sent AS av_bytes_modified, " +
 
                                   "             CASE " +
                                   "               WHEN g.schedule_domain = '/' THEN g.schedule_domain || g.schedule_name " +
@@ -254,7 +254,7 @@ namespace Avamar
                                   "             ac.bytes_modified_not_sent AS av_bytes_modified_not_sent, " +
                                   "             ac.bytes_scanned AS av_bytes_scanned, " +
                                   "             ac.bytes_new AS av_bytes_new, " +
-                                  "             ac.bytes_modified_not_sent + bytes_modified_not_sent AS av_bytes_modified, " +
+                                  "             ac.bytes_modified_sent + ac.bytes_modified_not_sent AS av_bytes_modified, " +
 
                                   "             CASE " +
                                   "               WHEN g.schedule_domain = '/' THEN g.schedule_domain || g.schedule_name " +
