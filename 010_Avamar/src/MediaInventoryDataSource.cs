@@ -46,8 +46,8 @@ namespace Avamar
             string expirationDateString = DateTimeToUTCString(expirationDate);
 
             // x1 sums bytes sent per client and destination from backups that sent data. x2 sums
-            // bytes scanned from backups that have not yet expired, joined by client and
-            // destination. COALESCE turns clients with no match into 0 bytes or the 'Unknown'
+            // bytes scanned from backups that have not yet expired, joined by client, destination,
+            // client OS, client version and cid. COALESCE turns clients with no match into 0 bytes or the 'Unknown'
             // type.
             return "SELECT x1.client_name, x1.destination, COALESCE(x1.bytes_modified_sent, 0) bytes_modified_sent, COALESCE(x2.bytes_scanned, 0) bytes_scanned, x1.client_os, x1.client_ver, COALESCE(vc.client_type, 'Unknown') client_type " +
                 "FROM( --query for byte count (per client, destination)\n" +
@@ -62,6 +62,7 @@ namespace Avamar
                 "AND  type IN('On-Demand Backup', 'Scheduled Backup') " +
                 $"GROUP BY {GetClientColumnName()}, destination, client_os, client_ver, cid " +
                 ") x2 on x2.client_name = x1.client_name and x2.destination = x1.destination " +
+                "and x2.client_os IS NOT DISTINCT FROM x1.client_os and x2.client_ver IS NOT DISTINCT FROM x1.client_ver and x2.cid IS NOT DISTINCT FROM x1.cid " +
                 "LEFT JOIN v_clients_2 vc ON x1.cid = vc.cid";
         }
 

@@ -98,8 +98,9 @@ namespace Selrifen.DataCollection.CLI.Tests
 
                 Assert.Equal(new[] { "NODE_0|Avamar Node|4294967296000|1717986918400", "dd01.corp|Data Domain|1073741824000|536870912000" },
                     run.Query("SELECT poolname, typename, capacity, bytecount FROM media_pool_inventory_record ORDER BY poolname"));
-                Assert.Equal(new[] { "web01.corp|NODE_0|1052672" },
-                    run.Query("SELECT clientname, poolname, bytecount FROM media_image_inventory_record"));
+                // One record a client version: web01's older agent doesn't multiply the rows.
+                Assert.Equal(new[] { "web01.corp|NODE_0|2048", "web01.corp|NODE_0|1052672" },
+                    run.Query("SELECT clientname, poolname, bytecount FROM media_image_inventory_record ORDER BY bytecount"));
             }
         }
 

@@ -27,6 +27,9 @@ INSERT INTO v_activities_2 VALUES
   ('9170925300003', 'c1', 'web01', 'web01.corp', 'On-Demand Backup', 30000, 0, '2024-02-20 10:00:00', '2024-02-20 10:00:00', '2024-02-20 10:10:00',
    10, 1073741824, 4096, 4096, 4096, 0, '/var/www', 'Nightly', 'Daily-Nightly-1708423200000', '/Linux Dataset', 'Linux File System',
    'Avamar', NULL, 'Linux', '19.4.0-124', 1711000000, '2024-03-20 10:00:00'),
+  ('9170925300005', 'c1', 'web01', 'web01.corp', 'On-Demand Backup', 30000, 0, '2024-02-10 10:00:00', '2024-02-10 10:00:00', '2024-02-10 10:10:00',
+   10, 1073741824, 2048, 2048, 2048, 0, '/var/www', 'Nightly', 'Daily-Nightly-1707559200000', '/Linux Dataset', 'Linux File System',
+   'Avamar', NULL, 'Linux', '19.3.0-100', 1711000000, '2099-01-01 00:00:00'),
   ('9170925300004', 'c0', 'avamar01', 'avamar01', 'Capacity Report', 30000, 0, '2024-03-01 07:00:00', '2024-03-01 07:00:00', '2024-03-01 07:01:00',
    0, 0, 0, 0, 0, 0, '/', 'Nightly', 'x', NULL, NULL, 'Avamar', NULL, 'Linux', '19.4.0-124', NULL, NULL);
 
