@@ -51,10 +51,10 @@ namespace Nutanix.Mappers
         /// <returns></returns>
         public int GetHashCode(BackupJobKey jobKey)
         {
-            // StartTime is left out of the hash, so keys that are equal on the fallback fields
-            // still share a hash code. Keys equal only through their task id but with different
-            // client, target or group may land in different buckets and never be compared.
-            return String.Format(jobKey.TaskId + ":" + jobKey.Client + ":" + jobKey.Target + ":" + jobKey.Group).GetHashCode();
+            // Keys can be equal through their task id alone or through the other fields alone,
+            // so no single field is shared by all equal keys; a constant hash keeps every
+            // candidate in the same bucket so Equals decides.
+            return 0;
         }
     }
 }
