@@ -53,6 +53,9 @@ namespace Selrifen.DataCollection.CLI.Tests
                     "e.errorcount, e.messagetext FROM backupjob b JOIN backupevent e ON e.jobkey = b.key ORDER BY b.startdate, b.clientname"));
                 Assert.Equal(new[] { "app01|Virtual Machine", "db01|Virtual Machine", "vg-data|Volume Group", "web01|Virtual Machine" },
                     run.Query("SELECT clientname, proprietary_client_type FROM client ORDER BY clientname"));
+                // pd-silver's alert, read after pd-gold's event, takes its own domain's (empty) schedule.
+                Assert.Equal(new[] { "app01|", "db01|Every 1 DAILY", "vg-data|Every 1 DAILY", "web01|Every 1 DAILY" },
+                    run.Query("SELECT clientname, schedulename FROM backupjob ORDER BY clientname"));
             }
         }
 

@@ -167,10 +167,9 @@ namespace Nutanix.Mappers
 
                     AddUniqueClient(tmpUniqueBackupClients, singleClient);
 
-                    // The event id is the dedup task id, so each client's record under one event
-                    // shares that id. Since a matching task id alone makes keys equal, only the
-                    // first client's record of an event is kept.
-                    AddUniqueJob(backupJobHashTable, backupEvent, eventDto.Id);
+                    // The event id combined with the client name is the dedup task id, so each
+                    // client's record under one event gets its own id and is kept.
+                    AddUniqueJob(backupJobHashTable, backupEvent, eventDto.Id + "_" + singleClient.ClientName);
                 }
             }
 
@@ -192,6 +191,9 @@ namespace Nutanix.Mappers
                 // Unlike the event branch, this has no null check, so an alert without a
                 // protection domain throws here.
                 protectedDomainName = singleAlert.ProtectionDomainDto.Name;
+
+                // The schedule is computed from this alert's own protection domain.
+                scheduleInfo = string.Join("|", singleAlert.ProtectionDomainDto.CronSchedules?.Select(c => $"Every {c.EveryNth} {c.Type}") ?? Enumerable.Empty<string>());
 
                 string jobId = string.Empty;
                 string message = string.Empty;
@@ -223,8 +225,8 @@ namespace Nutanix.Mappers
                 //Iterate thru all clients and return that client records
                 foreach (Client singleClient in clients)
                 {
-                    // ScheduleName reuses whatever scheduleInfo the last processed event left
-                    // behind, because alerts never recompute it.
+                    // ScheduleName uses the scheduleInfo computed for this alert's protection
+                    // domain.
                     BackupJob singleBackupJob = new BackupJob
                     {
                         Key = Guid.NewGuid().ToString(),
@@ -256,9 +258,9 @@ namespace Nutanix.Mappers
 
                     AddUniqueClient(tmpUniqueBackupClients, singleClient);
 
-                    // With the alert id as the task id, only the first client of each alert is
-                    // kept, and the same applies to any earlier key with the same id.
-                    AddUniqueJob(backupJobHashTable, singleBackupJob, singleAlert.Id);
+                    // The alert id combined with the client name is the task id, so each client
+                    // of an alert is kept unless an earlier key with the same id exists.
+                    AddUniqueJob(backupJobHashTable, singleBackupJob, singleAlert.Id + "_" + singleClient.ClientName);
                 }
             }
 
