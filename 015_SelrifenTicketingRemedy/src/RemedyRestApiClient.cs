@@ -177,12 +177,13 @@ namespace Selrifen.Ticketing.Remedy
 
             Log.Info("Executing POST request through REMEDY REST API with the next URL: " + requestURL);
 
-            var response = await client.PostAsync(requestURL, content);
+            var response = await client.PostAsync(requestURL, content).ConfigureAwait(false);
             Log.Info(string.Format("REMEDY RESTAPI HTTP POST response status code: {0}", response.StatusCode));
 
             var headersResponse = GetHeaderResponse(response);
 
             string resultJSON = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
+            client.Dispose();
             var msgError = string.Empty;
             var errorRsp = new ErrorsRsp();
             // Non-success statuses are not thrown; the message and parsed error are carried in the
@@ -216,12 +217,13 @@ namespace Selrifen.Ticketing.Remedy
 
             Log.Info("Executing PUT request through REMEDY REST API with the next URL: " + requestURL);
 
-            var response = await client.PutAsync(requestURL, content);
+            var response = await client.PutAsync(requestURL, content).ConfigureAwait(false);
             Log.Info(string.Format("REMEDY RESTAPI HTTP PUT response status code: {0}", response.StatusCode));
 
             var headersResponse = GetHeaderResponse(response);
 
             string resultJSON = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
+            client.Dispose();
             var msgError = string.Empty;
             var errorRsp = new ErrorsRsp();
             if (!response.IsSuccessStatusCode)
@@ -252,6 +254,7 @@ namespace Selrifen.Ticketing.Remedy
             var headersResponse = GetHeaderResponse(response);
 
             string resultJSON = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
+            client.Dispose();
             var msgError = string.Empty;
             var errorRsp = new ErrorsRsp();
             if (!response.IsSuccessStatusCode)
