@@ -63,5 +63,16 @@ namespace Selrifen.Ticketing.Tests
                 Assert.Equal("Test failed with error: ERROR - Authentication failed - Selrifen", result);
             }
         }
+
+        [Fact]
+        public void RejectedLoginWithoutAppendedTextStillGivesTheServiceAnswer()
+        {
+            using (var stub = new TicketingStub("Remedy"))
+            {
+                string result = TicketingIncidentBLL.TestCreateIncident(Instance(stub, "Remedy-old"));
+
+                Assert.Equal("Test failed with error: ERROR - Password expired - ", result);
+            }
+        }
     }
 }

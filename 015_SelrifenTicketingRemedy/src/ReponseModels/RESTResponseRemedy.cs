@@ -40,7 +40,7 @@ namespace Selrifen.Ticketing.Remedy.ReponseModels
             {
                 return $"{errorDetail.messageType}\n{errorDetail.messageAppendedText}";
             }
-            else if (errorDetail.messageAppendedText.Contains(matchString))
+            else if (errorDetail.messageAppendedText != null && errorDetail.messageAppendedText.Contains(matchString))
             {
                 // Keeps the text after the first '<' and removes every '>'. For example,
                 // "…_Create: <Impact>" yields "Impact".
