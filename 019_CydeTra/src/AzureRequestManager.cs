@@ -178,11 +178,17 @@ namespace CydeTra
             //Make the request
             using (HttpClient Client = new HttpClient() { BaseAddress = BaseAddress })
             {
-                // Uses the cached token as is; unlike the POST path this does not call
-                // Authenticate, so the token must already be present and unexpired.
+                // Fetches or renews the token only when it is missing or expired, as the POST
+                // path does.
+                if (!this.IsAuthenticated)
+                    Authenticate();
                 Client.DefaultRequestHeaders.Add("Authorization", "Bearer " + _apiAccessTokenRsp.access_token);
 
-                using (Task<HttpResponseMessage> msg = Client.GetAsync(methodUrl))
+                string requestUrl = methodUrl;
+                if (requestParams != null && requestParams.Any())
+                    requestUrl += (methodUrl.Contains("?") ? "&" : "?") + string.Join("&", requestParams.Select(p => Uri.EscapeDataString(p.Key) + "=" + Uri.EscapeDataString(p.Value ?? string.Empty)));
+
+                using (Task<HttpResponseMessage> msg = Client.GetAsync(requestUrl))
                 {
                     // msg.Result blocks until the GET completes.
                     var headerHash = msg.Result.Headers.ToDictionary(h => h.Key, h => h.Value);
