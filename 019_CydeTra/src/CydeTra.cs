@@ -236,7 +236,18 @@ namespace CydeTra
         {
             if (serverProxy != null)
             {
-                serverProxy.Close();
+                try
+                {
+                    serverProxy.Close();
+                }
+                catch (CommunicationException)
+                {
+                    serverProxy.Abort();
+                }
+                catch (TimeoutException)
+                {
+                    serverProxy.Abort();
+                }
                 serverProxy = null;
             }
         }
