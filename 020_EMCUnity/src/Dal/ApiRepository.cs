@@ -28,20 +28,17 @@ namespace EMCUnity.Dal
 
             _options = options;
 
-            EnsureServerCertificateValidationBypass();
+            SetSecurityProtocols();
         }
 
-        private static void EnsureServerCertificateValidationBypass()
+        private static void SetSecurityProtocols()
         {
-            // Disable .NET Framework HTTPS validation GLOBALLY
-            // Collector calls could not validate a custom certificate - TOOL-3136 - SSL connection with self-signed certificates
+            // Certificates are checked by the handler of the injected client, which accepts any
+            // certificate only when the SSL certificate installed property is off; a global
+            // callback here would override that check for every server of the process.
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls |
                                                    SecurityProtocolType.Tls11 |
                                                    SecurityProtocolType.Tls12;
-
-            // Bypass SSL validation for all servers
-            ServicePointManager.ServerCertificateValidationCallback += 
-               (sender, certificate, chain, sslPolicyErrors) => true;
         }
 
         #region Api Calls
@@ -63,7 +60,7 @@ namespace EMCUnity.Dal
 
         private async Task<T> ExecuteGetRequestAsync<T>(string requestUri, CancellationToken cancelToken) where T : class, new()
         {
-            EnsureServerCertificateValidationBypass();
+            SetSecurityProtocols();
 
             Utils.Log(Utils.LogType.Info, $"Executing API GET request with the URL: {_httpClient.BaseAddress}{requestUri}.{Environment.NewLine}");
 
