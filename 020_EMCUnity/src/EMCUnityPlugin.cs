@@ -117,7 +117,8 @@ namespace EMCUnity
 
         private HttpClient CreateHttpClient()
         {
-            // Disable HTTPS validation for TOOL-3136 - SSL connection with self-signed certificates
+            // Any certificate is accepted only when the SSL certificate installed property is off
+            // (TOOL-3136: self-signed certificates); otherwise the server's certificate is validated.
             if (CaptureMode == Capture.Playback)
             {
                 return new HttpClient();
@@ -125,7 +126,7 @@ namespace EMCUnity
 
             HttpClientHandler handler = new HttpClientHandler()
             {
-                ServerCertificateCustomValidationCallback =
+                ServerCertificateCustomValidationCallback = SSLCertificateInstalled ? null :
                        HttpClientHandler.DangerousAcceptAnyServerCertificateValidator,
                 AllowAutoRedirect = false,
             };
