@@ -204,7 +204,7 @@ namespace Selrifen.Ticketing.ConnectWise
                     }
                     if (response.MustRetry() && i < MaxRetriesAttempt - 1) //wait until is last attempt to return the error.
                     {
-                        Task.Delay(RetryInterval).Wait();
+                        Task.Delay(TimeSpan.FromSeconds(RetryInterval)).Wait();
                     }
                     else
                     {
@@ -215,7 +215,7 @@ namespace Selrifen.Ticketing.ConnectWise
                 {
                     if (aggEx.InnerException is TaskCanceledException)
                     {
-                        Task.Delay(RetryInterval).Wait();
+                        Task.Delay(TimeSpan.FromSeconds(RetryInterval)).Wait();
                         if (i == MaxRetriesAttempt - 1)
                             return new TokenResponse(false, aggEx.Message, methodUrl);
                     }
