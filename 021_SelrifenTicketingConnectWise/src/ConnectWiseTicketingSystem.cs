@@ -73,7 +73,7 @@ namespace Selrifen.Ticketing.ConnectWise
         private static string GetQueryByDate(Entities.TicketingInstanceApiConnection instance)
         {
             var previousDay = instance.LastCheckDateTime.AddDays(-1);
-            var dayAsString = previousDay.ToString("yyyy/MM/dd");
+            var dayAsString = previousDay.ToString("yyyy/MM/dd", System.Globalization.CultureInfo.InvariantCulture);
             return $"enteredBy={quote}{instance.UserName}{quote} and _info/lastUpdated >=[{dayAsString}]";
         }
 
