@@ -67,9 +67,9 @@ namespace TormeVan.Common
             get
             {
                 DateTime dateTime = MinValue;
-                // Parses with the current culture, not ServerDateFormat. Unparsable or empty text
+                // Parses with ServerDateFormat and the invariant culture. Unparsable or empty text
                 // falls back to MinValue.
-                if( DateTime.TryParse( Text,  out dateTime ) )
+                if( DateTime.TryParseExact( Text, ServerDateFormat, CultureInfo.InvariantCulture, DateTimeStyles.None, out dateTime ) )
                 {
                     return dateTime;
                 }
