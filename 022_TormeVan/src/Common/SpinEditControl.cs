@@ -29,7 +29,7 @@ namespace TormeVan.Common
             get
             {
                 // allow integer inputs to also have a 'currency' format
-                NumberStyles numberStyle = NumberStyles.None;
+                NumberStyles numberStyle = NumberStyles.Integer;
                 if (NumberFormat == "C")
                     numberStyle |= NumberStyles.Currency;
 
@@ -55,7 +55,7 @@ namespace TormeVan.Common
             get
             {
                 // allow integer inputs to also have a 'currency' format
-                NumberStyles numberStyle = NumberStyles.None;
+                NumberStyles numberStyle = NumberStyles.Number;
                 if (NumberFormat == "C")
                     numberStyle |= NumberStyles.Currency;
 
@@ -78,7 +78,7 @@ namespace TormeVan.Common
             get
             {
                 // allow integer inputs to also have a 'currency' format
-                NumberStyles numberStyle = NumberStyles.None;
+                NumberStyles numberStyle = NumberStyles.Number;
                 if (NumberFormat == "C")
                     numberStyle |= NumberStyles.Currency;
 
