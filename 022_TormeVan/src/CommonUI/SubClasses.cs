@@ -128,13 +128,19 @@ namespace TormeVan.CommonUI
             // A cached value type equal to default (for example false or 0) is not null, so it
             // counts as a hit. A factory that returns null is called again on every request.
             T value = Get<T>(key, isPrivate);
-            if (value == null)
+            if (value == null || !IsCached<T>(key, isPrivate))
             {
                 value = valueFactory();
                 if (value != null)
                     Insert(key, value, isPrivate);
             }
             return value;
+        }
+
+        private static bool IsCached<T>(string key, bool isPrivate)
+        {
+            return HttpContext.Current != null
+                && HttpContext.Current.Cache[GetScopedKey(key, isPrivate).ToLower()] is T;
         }
 
         /// <summary>
@@ -390,7 +396,8 @@ namespace TormeVan.CommonUI
                 {
                     for (int i = 0; i < servers.Count; i++)
                     {
-                        servers[i] = ClientExecutorHolder.Holder.Client.GetServerById((int)servers[i].Id);
+                        if (servers[i].Id != null)
+                            servers[i] = ClientExecutorHolder.Holder.Client.GetServerById((int)servers[i].Id);
                     }
                 }
                 return servers;
