@@ -396,7 +396,8 @@ namespace TormeVan.CommonUI
 
         public static String GetViewParameterByParameterName(Action action, String paramName, UMPConfig config)
         {
-            Param param = GetViewByName(action.ViewName, config).Params.SingleOrDefault(par => par.Name == paramName);
+            View view = GetViewByName(action.ViewName, config);
+            Param param = (view.Params != null ? view.Params.SingleOrDefault(par => par.Name == paramName) : null);
             if (param != null)
                 return param.Value;
             else
