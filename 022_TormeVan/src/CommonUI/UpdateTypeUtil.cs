@@ -161,8 +161,8 @@ namespace TormeVan.CommonUI
             StringBuilder errMsg = new StringBuilder();
             if (failedRunServerById.Count > 0)
             {
-                // Only DUSNotEnabled and InsertFailed produce text; other failure codes are
-                // collected but yield no message.
+                // DUSNotEnabled and InsertFailed have their own text; any other failure code
+                // yields a general message naming the code.
                 foreach (EDBResult result in failedRunServerById.Keys)
                 {
                     if (result == EDBResult.DUSNotEnabled)
@@ -170,10 +170,15 @@ namespace TormeVan.CommonUI
                         errMsg.Append(String.Format("Updates could not be started.  Data Collection Server is either not running or not assigned for server IDs: {0}\n\n",
                             String.Join(", ", failedRunServerById[result])));
                     }
-                    if (result == EDBResult.InsertFailed)
+                    else if (result == EDBResult.InsertFailed)
                     {
                         errMsg.Append(String.Format("Failed to insert requests in database for the following Server IDs: {0}\n\n",
                             String.Join(", ", failedRunServerById[result])));
+                    }
+                    else
+                    {
+                        errMsg.Append(String.Format("Updates could not be started ({0}) for the following Server IDs: {1}\n\n",
+                            result, String.Join(", ", failedRunServerById[result])));
                     }
                 }
 
