@@ -630,11 +630,26 @@ namespace TormeVan.Controls
                 }
             }
 
-            // Advanced editors get no password handling, so their masked values are stored as they
-            // are.
+            // Advanced editors get the same password handling, so their masked values never
+            // overwrite a real password.
             foreach (var advancedControl in advancedWebControls)
             {
                 var value = GetValueFromControl(advancedControl);
+                if (advancedControl.HasAttributes && false == string.IsNullOrEmpty(advancedControl.Attributes["type"]) && advancedControl.Attributes["type"] == "password")
+                {
+                  if (value != "**********")
+                  {
+                    passwordStore[advancedControl.ClientID] = value;
+                  }
+                  else if (passwordStore.ContainsKey(advancedControl.ClientID))
+                  {
+                    value = passwordStore[advancedControl.ClientID].ToString();
+                  }
+                  else
+                  {
+                    continue;
+                  }
+                }
 
                 if (pluginData.ContainsKey(advancedControl.ID))
                 {
