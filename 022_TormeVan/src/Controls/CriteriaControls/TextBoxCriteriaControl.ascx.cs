@@ -81,7 +81,7 @@ namespace TormeVan.Controls.CriteriaControls
                     }
                 }
 
-                if (parsed_chars[count] == '-' && !inside_comment && count != parsed_chars.Count() - 1)
+                if (parsed_chars[count] == '-' && !inside_comment && !inside_quote && count != parsed_chars.Count() - 1)
                 {
                     if (parsed_chars[count + 1] == '-')
                     {
@@ -106,7 +106,7 @@ namespace TormeVan.Controls.CriteriaControls
             }
 
             string filteredSql = new string(parsed_chars);
-            char[] delimiterChars = { ' ', ';', '\t', '\r', '\n', '(', ')', '\"', '\'' };
+            char[] delimiterChars = { ' ', ';', '\t', '\r', '\n', '(', ')', '\"', '\'', '/', '*' };
 
             string[] words = filteredSql.Split(delimiterChars);
             AdminCustomSqlSettings customSqlSettings = GetAdminCustomSqlSettings();
