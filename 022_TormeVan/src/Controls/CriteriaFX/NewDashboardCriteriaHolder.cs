@@ -137,11 +137,13 @@ namespace TormeVan.Controls.CriteriaFX
                 List<object> ziList = new List<object>();
                 foreach (string zone in zones)
                 {
-                    ziList.Add(Int32.Parse(zone));
+                    int zoneId;
+                    if (Int32.TryParse(zone, out zoneId))
+                        ziList.Add(zoneId);
                 }
 
                 QueryCriteriaItem zoneCriteria = new QueryCriteriaItem() { Name = "Zones", Qualifier = "", Values = new List<object>(ziList.ToArray()) };
-                currentSavedReport.criteria.Add("Zones", zoneCriteria);
+                currentSavedReport.criteria["Zones"] = zoneCriteria;
             }
 
 
