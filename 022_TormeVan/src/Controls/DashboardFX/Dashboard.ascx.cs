@@ -116,9 +116,8 @@ namespace TormeVan.Controls.DashboardFX
                     baseType = ClientExecutorHolder.Holder.Client.GetReportBaseTypeById(reportByGUID.ReportBaseTypeId);
                 }
 
-                // reportByGUID is dereferenced here even though the null check above guards only
-                // the base type lookup.
-                var additionalSettingsPrefsXml = XElement.Parse(reportByGUID.SharedMetadataXml).Element(XName.Get("AdditionalSettings"));
+                // Without a matching report there are no additional settings to read.
+                var additionalSettingsPrefsXml = reportByGUID == null ? null : XElement.Parse(reportByGUID.SharedMetadataXml).Element(XName.Get("AdditionalSettings"));
                 if (additionalSettingsPrefsXml != null)
                 {
                     var attribute = additionalSettingsPrefsXml.Attribute(XName.Get("ViewName"));
