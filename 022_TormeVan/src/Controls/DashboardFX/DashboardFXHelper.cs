@@ -610,10 +610,14 @@ namespace TormeVan.Controls.DashboardFX
             bool isSuitable = false;
             foreach (XmlNode condNode in parNode.ChildNodes)
             {
-                // The comparison is a lowercase, culture-sensitive string comparison, so numbers
-                // compare as text, for example "10" < "9". Only the last child condition decides
-                // the result, and an operator other than >, < or = leaves it false.
-                int res = value.ToLower().CompareTo(condNode.Attributes["Value"].Value.ToLower());
+                // When both sides parse as numbers they are compared numerically; otherwise the
+                // comparison is a lowercase, culture-sensitive string comparison. Only the last child
+                // condition decides the result, and an operator other than >, < or = leaves it false.
+                double numValue, numCond;
+                int res = double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out numValue)
+                    && double.TryParse(condNode.Attributes["Value"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out numCond)
+                    ? numValue.CompareTo(numCond)
+                    : value.ToLower().CompareTo(condNode.Attributes["Value"].Value.ToLower());
                 switch (voperator)
                 {
                     case ">":
@@ -797,13 +801,13 @@ namespace TormeVan.Controls.DashboardFX
                         //WCF .NET 3.0 JSON serializer specific format for DatTimes
                         if (value.StartsWith("/Date("))
                         {
-                            // The number inside "/Date(n)/" is read as a Windows file time (100 ns
-                            // ticks since 1601 UTC), not as milliseconds.
+                            // The number inside "/Date(n)/" is read as milliseconds since
+                            // 1970-01-01 UTC.
                             value = value.Replace("/Date(", "").Replace(")/", "");
                             long ftValue;
                             if (long.TryParse(value, out ftValue))
                             {
-                                DateTime jsonDtResult = DateTime.FromFileTimeUtc(ftValue);
+                                DateTime jsonDtResult = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddMilliseconds(ftValue);
                                 return jsonDtResult;
                             }
                         }
