@@ -50,9 +50,9 @@ namespace TormeVan.Controls.DashboardFX.Wizard
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            // Items start disabled on each load; ApplyToRole_CheckedChanged re-enables them after
-            // load when the box is checked, because that event runs after OnLoad.
-            foreach (ListItem item in Roles.Items) { item.Attributes.Add("disabled", "disabled"); }
+            // Items start disabled on each load unless the box is already checked; ApplyToRole_CheckedChanged
+            // updates them after load when the box changes, because that event runs after OnLoad.
+            if (!ApplyToRole.Checked) { foreach (ListItem item in Roles.Items) { item.Attributes.Add("disabled", "disabled"); } }
         }
 
         public override bool ValidateValues()
