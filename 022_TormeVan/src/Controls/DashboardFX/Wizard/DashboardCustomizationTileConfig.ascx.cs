@@ -167,9 +167,9 @@ namespace TormeVan.Controls.DashboardFX.Wizard
                 TileSettings tileSettings = new TileSettings();
                 tileSettings.DerivedReportTypeGUID = new Guid(wddReportTypes.SelectedItem.Value);
 
-                // Assumes a saved report is selected; with an empty saved-report list SelectedItem
-                // is null and this throws.
-                tileSettings.SavedReportGUID = new Guid(wddSavedReports.SelectedItem.Value);
+                // With an empty saved-report list SelectedItem is null and Guid.Empty is stored.
+                tileSettings.SavedReportGUID = wddSavedReports.SelectedItem != null ?
+                    new Guid(wddSavedReports.SelectedItem.Value) : Guid.Empty;
                 tileSettings.Criteria = CriteriaHolder.CollectCriteria();
 
                 if (Settings.TilesSettings.ContainsKey(TileIndex))
