@@ -159,13 +159,13 @@ namespace TormeVan.Controls.DashboardFX.Wizard
                 
                 for (int loop = 0; loop < TilesCount; loop++)
                 {
-                    // Missing tiles reuse tile 0's settings object; if tile 0 is missing too, the
+                    // Missing tiles copy tile 0's report GUIDs; if tile 0 is missing too, the
                     // indexer below throws KeyNotFoundException.
                     if (!TilesSettings.ContainsKey(loop) && TilesSettings.ContainsKey(0))
                     {
                         //currently if something wrong with settings defualt to just first simple settings
                         //maybe need to be rethinked
-                        TilesSettings.Add(loop, TilesSettings[0]);
+                        TilesSettings.Add(loop, new TileSettings { DerivedReportTypeGUID = TilesSettings[0].DerivedReportTypeGUID, SavedReportGUID = TilesSettings[0].SavedReportGUID });
                     }
                     tiles[loop] = new DashboardMetadata();
                     tiles[loop].DerivedTypeGuid = TilesSettings[loop].DerivedReportTypeGUID;
