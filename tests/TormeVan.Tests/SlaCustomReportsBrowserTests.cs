@@ -70,9 +70,14 @@ namespace TormeVan.Tests
                 var days = _wait.Until(b => b.FindElements(By.CssSelector("div.Visible [id$=_FullDailyDaysCheckboxList] input")).Where(e => e.Displayed).ToList() is var l && l.Count == 7 ? l : null);
                 foreach (IWebElement day in days.Skip(1).Take(5))
                     day.Click();
+                // The backup window turned on: its hour lists open, the start chosen two hours after the end.
+                Visible("[id$=_EnableBackupWindowCheckbox]").Click();
+                _wait.Until(b => Visible("[id$=_BackupWindowStartDropdown]").Enabled);
+                Visible("[id$=_BackupWindowStartDropdown]").FindElements(By.TagName("option"))[2].Click();
             });
             Finish();
             _wait.Until(b => Row(profile) != null);
+            Assert.Equal(2, Convert.ToInt32(_site.Server.Scalar("SELECT (windowstarthour - windowendhour + 24) % 24 FROM slaprofile WHERE slaprofilename = @name", new SqlParameter("@name", profile))));
             Assert.Equal(16, Convert.ToInt32(_site.Server.Scalar("SELECT errormask FROM slaprofile WHERE slaprofilename = @name", new SqlParameter("@name", profile))));
             Assert.Equal("2,62,1", _site.Server.Scalar("SELECT CONCAT(r.calc_type, ',', r.days_mask, ',', r.levels_mask) FROM slaprofile_rule r " +
                 "JOIN slaprofile p ON p.slaprofile_id = r.slaprofile_id WHERE p.slaprofilename = @name", new SqlParameter("@name", profile)));

@@ -98,7 +98,7 @@
 </asp:Panel>
 <asp:Panel ID="AnyMonthlyPanel" runat="server" ScrollBars="Auto">Once a month.</asp:Panel>
 <asp:Panel ID="AnyNoRequirementPanel" runat="server" ScrollBars="Auto">No requirement.</asp:Panel>
-<asp:CheckBox ID="EnableBackupWindowCheckbox" runat="server" Text="Backup window" />
+<asp:CheckBox ID="EnableBackupWindowCheckbox" runat="server" AutoPostBack="true" Text="Backup window" />
 <asp:DropDownList ID="BackupWindowStartDropdown" runat="server" />
 <asp:DropDownList ID="BackupWindowEndDropdown" runat="server" />
 <asp:Label ID="BackupDayBeginsAtLabel" runat="server" />

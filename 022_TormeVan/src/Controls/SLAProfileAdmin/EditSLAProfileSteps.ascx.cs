@@ -70,6 +70,7 @@ namespace TormeVan.Controls.SLAProfileAdmin
         {
             EqualizePanelHeights(fullPanels);
             EqualizePanelHeights(anyPanels);
+            this.ServerSide_EnableDisableBackupWindowControls();
         }
 
         private SlaProfileRule GetRule(SLAProfile profile, int levelsMask)
@@ -348,12 +349,19 @@ namespace TormeVan.Controls.SLAProfileAdmin
 
         private void ServerSide_EnableDisableBackupWindowControls()
         {
-            // Only disables; the controls are not re-enabled here when the box is checked.
+            // Disables the controls in the browser when the box is unchecked and re-enables them
+            // when it is checked; the server keeps them enabled so posted selections are read.
             if (!this.EnableBackupWindowCheckbox.Checked)
             {
-                this.BackupWindowStartDropdown.Enabled = false;
-                this.BackupWindowEndDropdown.Enabled = false;
+                this.BackupWindowStartDropdown.Attributes.Add("disabled", "disabled");
+                this.BackupWindowEndDropdown.Attributes.Add("disabled", "disabled");
                 this.IgnoreWindowOnWeekendsCheckbox.InputAttributes.Add("disabled", "disabled");
+            }
+            else
+            {
+                this.BackupWindowStartDropdown.Attributes.Remove("disabled");
+                this.BackupWindowEndDropdown.Attributes.Remove("disabled");
+                this.IgnoreWindowOnWeekendsCheckbox.InputAttributes.Remove("disabled");
             }
         }
 
