@@ -221,12 +221,14 @@ namespace TormeVan.Controls.Wizards.AdminGlobal
 
             retVal.LogLocation = dataCollectorToUpdate.LogLocation;
             retVal.SnapshotLocation = dataCollectorToUpdate.SnapshotLocation;
-            retVal.Enabled = dataCollectorToUpdate.Enabled;
+            if (!retVal.Master)
+                retVal.Enabled = dataCollectorToUpdate.Enabled;
             retVal.Decommissioned = dataCollectorToUpdate.Decommissioned;
             retVal.MaxConcurrentProcessesPerDcs = dataCollectorToUpdate.MaxConcurrentProcessesPerDcs;
 
-            // Both arrays must hold exactly one entry per name in CONCURRENCY_SETTINGS_TYPE;
-            // otherwise Single throws.
+            // Unless the stored array is empty, both arrays must hold exactly one entry per name
+            // in CONCURRENCY_SETTINGS_TYPE; otherwise Single throws.
+            if (retVal.CommandConcurrencySetting.Count > 0)
             foreach (var concSettingType in CONCURRENCY_SETTINGS_TYPE)
             {
                 retVal.CommandConcurrencySetting.Single(s => s.CommandType.Name == concSettingType).ConcurrentRequests
