@@ -116,7 +116,23 @@ namespace TormeVan.Controls.Wizards.AdminGlobal
 
         private bool ValidateNewPath(string webLogPath)
         {
-            FileInfo fi = new FileInfo(webLogPath);
+            FileInfo fi;
+            try
+            {
+                fi = new FileInfo(webLogPath);
+            }
+            catch (Exception excp)
+            {
+                global::Common.Log.Error(String.Format("Cannot update web log path to {0}. Exception = {1}", webLogPath, excp.Message));
+                return false;
+            }
+
+            if (fi.Directory == null)
+            {
+                global::Common.Log.Error(String.Format("Cannot update web log path to {0}. Path has no directory.", webLogPath));
+                return false;
+            }
+
             if (!fi.Directory.Exists)
             {
                 try
