@@ -1596,6 +1596,7 @@ namespace TormeVan.Controls.Wizards
                 if (currentAlertConfigTypeCalculation == null)
                 {
                     currentAlertConfigSavedReports = null;
+                    return;
                 }
 
                 // The list is fetched fresh on every call, so the default markers added below are
@@ -1636,7 +1637,7 @@ namespace TormeVan.Controls.Wizards
                 {
                     // Precedence: the container, then the report GUID passed in, then the first
                     // global default, then the first report.
-                    if (currentAlertConfigSavedReports.Count == 0)
+                    if (currentAlertConfigSavedReports == null || currentAlertConfigSavedReports.Count == 0)
                     {
                         currentAlertConfigSavedReport = null;
                         currentAlertCreateNewSavedReport = true;
