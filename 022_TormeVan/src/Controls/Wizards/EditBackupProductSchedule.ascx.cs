@@ -133,8 +133,7 @@ namespace TormeVan.Controls.Wizards
         {
             string[] updateTypes = null;
             var selectedProducts = (int[])WizardReference.GetDataFromDataContainer("ProductId");
-            // With no "ProductId" data, updateTypes stays null and the Contains checks below
-            // throw.
+            // With no "ProductId" data, updateTypes stays null and null is returned below.
             if (selectedProducts != null && selectedProducts.Length > 0)
             {
                 // The Add wizard uses only the first selected product; the Edit wizard merges
@@ -168,6 +167,9 @@ namespace TormeVan.Controls.Wizards
                     updateTypes = updateTypesList.ToArray();
                 }
             }
+
+            if (updateTypes == null)
+                return null;
 
             List<string> supportedUpdateTypes = new List<string>();
 
