@@ -135,9 +135,9 @@ namespace TormeVan.Controls.Wizards
 
                     wddReportTypes.SelectedIndex = index == -1 ? 0 : index;
 
-                    // Saved reports load only for a restored type; with the fallback to item 0 the
-                    // saved report list stays empty until the selection changes.
-                    if (index != -1)
+                    // Saved reports load for the selected type, whether restored or the fallback
+                    // to item 0.
+                    if (SelectedReportType != null)
                     {
                         LoadDataToWDDSavedReports(SelectedReportType);                        
                     }
@@ -152,6 +152,7 @@ namespace TormeVan.Controls.Wizards
                 {
                     foreach (KeyValuePair<String, String> _kv in _lstDictReport)
                     {
+                        if (lbAssignedReportsListBox.Items.FindByValue(_kv.Key) == null)
                         lbAssignedReportsListBox.Items.Add(new System.Web.UI.WebControls.ListItem()
                         {
                             Text = _kv.Value,
@@ -378,8 +379,8 @@ namespace TormeVan.Controls.Wizards
             // "no prior selection".
             DerivedReportTypeGUID = WizardReference.GetDataFromDataContainer("ReportTypeId") != null ? (Guid)WizardReference.GetDataFromDataContainer("ReportTypeId") : Guid.Empty;
             SavedReportGUID = WizardReference.GetDataFromDataContainer("SavedReportTypeGuid") != null ? (Guid)WizardReference.GetDataFromDataContainer("SavedReportTypeGuid") : Guid.Empty;
-            // Items are added here and again in LoadData on first activation, so both paths put
-            // the same stored entries into the list box.
+            // Items are added here; LoadData on first activation skips entries already in the
+            // list box.
             foreach (KeyValuePair<String, String> _kv in _lstReport)
             {
                 lbAssignedReportsListBox.Items.Add(new System.Web.UI.WebControls.ListItem()
