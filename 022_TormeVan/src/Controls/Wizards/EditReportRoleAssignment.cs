@@ -28,7 +28,11 @@ namespace TormeVan.Controls.Wizards
         /// <summary>
         /// User group associated with the selected wizard parameter
         /// </summary>
-        private static string userGroupName { get; set; }
+        private string userGroupName
+        {
+            get { return (string)ViewState["userGroupName"]; }
+            set { ViewState["userGroupName"] = value; }
+        }
         /// <summary>
         /// All reports currently accessible by the user group.
         /// </summary>
@@ -48,31 +52,32 @@ namespace TormeVan.Controls.Wizards
         {
             if (IsFirstActivation)
             {
-                // Only the first value of the "GroupName" parameter is used; the static field is
-                // shared by every instance of this control.
+                // Only the first value of the "GroupName" parameter is used; it is kept in this
+                // control's view state.
                 userGroupName = GetIdsFromParameters("GroupName")[0];
                 lbAssigningFor.Text = "Assign Reports for " + userGroupName + " role";
 
-                // Static map, so it is cleared and rebuilt on each first activation, and one
+                // Static map, so it is rebuilt on each first activation and swapped in whole, and one
                 // rebuild is seen by all users.
-                UmpMetadataDefaults.Clear();
+                var metadataDefaults = new Dictionary<Guid, string>();
                 var count = UMPConfigurationManager.SpacesCount(aUMPConfig);
                 for (var spacesIndex = 0; spacesIndex < count; spacesIndex++)
                 {
                     foreach (var action in UMPConfigurationManager.GetSpaceByIndex(spacesIndex, aUMPConfig).Actions)
                     {
                         //Populate Dictionary that maps the Guid used in the association to the Title.
-                        if (action.Role != "Protected" && action.Params != null && !UmpMetadataDefaults.ContainsKey(Guid.Parse(action.Params[0].Value)))
+                        if (action.Role != "Protected" && action.Params != null && !metadataDefaults.ContainsKey(Guid.Parse(action.Params[0].Value)))
                         {
-                            UmpMetadataDefaults.Add(Guid.Parse(action.Params[0].Value), action.Name);
+                            metadataDefaults.Add(Guid.Parse(action.Params[0].Value), action.Name);
                         }
                         //Include reports with the following
                         //1. Visible to role, should be included in list to a fault if the role
                         //2. Not protected, this is present if the role UI:Reports node is missing, must be excluded.
-                        if (UmpMetadataDefaults.ContainsValue(action.Name) && groupFilter(userGroupName).Contains(action.Role) && action.Role != "Protected")
+                        if (metadataDefaults.ContainsValue(action.Name) && groupFilter(userGroupName).Contains(action.Role) && action.Role != "Protected")
                             availableReports.Add(action);
                     }
                 }
+                UmpMetadataDefaults = metadataDefaults;
                 // GroupMappings must contain the group name, or the indexer throws.
                 disallowedReportDictionary = ClientExecutorHolder.Holder.Client.GetDisallowedReports(RolesConstants.GroupMappings[userGroupName]);
 
@@ -189,13 +194,30 @@ namespace TormeVan.Controls.Wizards
             foreach (var item in listBoxDisabled.Items)
             {
                 var guid = Guid.Parse(((ListItem)item).Value);
-                // Throws on a Guid missing from the static map, e.g. after another user's
-                // activation rebuilt it.
-                disallowedReportDictionary.Add(guid, UmpMetadataDefaults[guid]);
+                // Falls back to the configuration when the Guid is missing from the static map.
+                disallowedReportDictionary.Add(guid, findReportName(guid));
             }
 
             ClientExecutorHolder.Holder.Client.SetDisallowedReports(SharedCommon.Constants.RolesConstants.GroupMappings[userGroupName], disallowedReportDictionary);
 
+        }
+
+        private string findReportName(Guid guid)
+        {
+            string name;
+            var map = UmpMetadataDefaults;
+            if (map.TryGetValue(guid, out name))
+                return name;
+            var count = UMPConfigurationManager.SpacesCount(aUMPConfig);
+            for (var spacesIndex = 0; spacesIndex < count; spacesIndex++)
+            {
+                foreach (var action in UMPConfigurationManager.GetSpaceByIndex(spacesIndex, aUMPConfig).Actions)
+                {
+                    if (action.Role != "Protected" && action.Params != null && Guid.Parse(action.Params[0].Value) == guid)
+                        return action.Name;
+                }
+            }
+            return null;
         }
 
 
