@@ -126,6 +126,15 @@ namespace TormeVan.Tests
             Assert.Equal(zoneId, Rows(rule["selectedZones"]).Single()["id"]);
             var criteria = _site.Server.AsAdmin(c => c.GetRuleCriteria((int)rule["qcsId"]));
             Assert.Equal(new object[] { serverId }, criteria["BackupServers"].Values.Select(v => (object)Convert.ToInt32(v)).ToArray());
+
+            // Edited under the name of another rule of its group: not saved, and the rule keeps its criteria.
+            _site.Server.Execute("INSERT INTO zrule (group_id, evaluationorder, rulename) VALUES (@group, 2, @name)", new SqlParameter("@group", groupId), new SqlParameter("@name", "Basel " + suffix));
+            string edit = Action("RuleEdit", "Edit", "EditRuleWizard", "Edit"), row = Row("RuleId", rules.Single()["ID"]);
+            Assert.Null(window.Open(edit, row).Error);
+            window.FinishWizard(edit, row, new Dictionary<string, string> { ["txtRuleName"] = "Basel " + suffix });
+            Assert.Equal("Bern " + suffix, ((Dictionary<string, object>)_site.Call("GetRuleById", new { ruleId = (int)rules.Single()["ID"] }))["name"]);
+            criteria = _site.Server.AsAdmin(c => c.GetRuleCriteria((int)rule["qcsId"]));
+            Assert.Equal(new object[] { serverId }, criteria["BackupServers"].Values.Select(v => (object)Convert.ToInt32(v)).ToArray());
         }
 
         [Fact]

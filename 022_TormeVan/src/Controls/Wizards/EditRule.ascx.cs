@@ -412,7 +412,7 @@ namespace TormeVan.Controls.Wizards
             if (result != EDBResult.OK)
             {
                 // roll back the inserted rule criteria
-                ClientExecutorHolder.Holder.Client.DeleteRuleCriteria(rule.QcsID);
+                ClientExecutorHolder.Holder.Client.DeleteRuleCriteria(ruleCriteriaIdOut);
                 ((WizardFX)this.WizardReference).CloseWizard = false;
                 if (result == EDBResult.NameCollision)
                 {
