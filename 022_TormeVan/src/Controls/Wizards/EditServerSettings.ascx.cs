@@ -543,7 +543,7 @@ namespace TormeVan.Controls.Wizards
             else if (savedServerData.ContainsKey("backup_collect_chunksize_hours"))
             {
                 int dcsValue;
-                if (int.TryParse(savedServerData["backup_collect_chunksize_hours"].ToString(), out dcsValue) && dcsValue > 0)
+                if (int.TryParse(Convert.ToString(savedServerData["backup_collect_chunksize_hours"]), out dcsValue) && dcsValue > 0)
                 {
                     selectedItem = ddlChunkSize.Items.FindByValue(dcsValue.ToString());
                 }
