@@ -142,19 +142,19 @@ namespace TormeVan.Controls.Wizards
                                     string originalErrorCode = reader.IsDBNull(originalErrorCodeOrdinal) ? null : reader.GetString(originalErrorCodeOrdinal);
 
                                     // A row whose code and product were both cleared but that had
-                                    // originals is a deletion; every other changed row is an
-                                    // update.
+                                    // originals is a deletion; every other changed row that has a
+                                    // product is an update.
                                     if ((proprietaryErrorCode == null) && (productId == null) &&
                                          (originalErrorCode != null) && (originalProductId != null))
                                     {
                                         remove[cnt] = instanceID;
                                         ClientExecutorHolder.Holder.Client.DeleteUserErrorMapping(errorCategory, (int)originalProductId, originalErrorCode);
                                     }
-                                    else
+                                    else if (productId != null)
                                     {
                                         remove[cnt] = instanceID;
-                                        // The cast to int throws if the product id is null, for
-                                        // example on a row where only the code was cleared.
+                                        // Rows without a product id are skipped, since the update
+                                        // needs one.
                                         ClientExecutorHolder.Holder.Client.UpdateUserErrorMapping(errorCategory, (int)productId, originalProductId, proprietaryErrorCode, originalErrorCode);
                                     }
                                 }
