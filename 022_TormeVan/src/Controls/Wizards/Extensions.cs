@@ -26,7 +26,7 @@ namespace TormeVan.Controls.Wizards
 
         public static TValue GetOrDefault<TKey, TValue>(this Dictionary<TKey, TValue> self, TKey key, TValue defaultValue)
         {
-            TValue result = defaultValue; self.TryGetValue(key, out result); return result;
+            TValue result; return self.TryGetValue(key, out result) ? result : defaultValue;
         }
     }
 }
