@@ -102,6 +102,8 @@ namespace TormeVan.Controls.Wizards
         {
             if (IsFirstActivation)
             {
+                // A password held by an earlier opening of the wizard in this window is dropped.
+                SessionContainer.PasswordStore((WizardReference as WizardFX).WindowGuid).Remove(txtMailPassword.ID);
                 LoadEmailSettingsFromConfig();
                 // Marks the step as changed so the defaults loaded from config get saved even if
                 // the user edits nothing.
@@ -143,6 +145,7 @@ namespace TormeVan.Controls.Wizards
         {
             var storePassword = SessionContainer.PasswordStore((WizardReference as WizardFX).WindowGuid);
             storePassword.Remove(this.GetType().ToString());
+            storePassword.Remove(txtMailPassword.ID);
         }
 
         private bool DataChanged
@@ -215,9 +218,9 @@ namespace TormeVan.Controls.Wizards
             {
                 return;
             }
-            // Clearing the view state entry makes GetEmailSettingsFromControls read the posted
+            // Clearing the held password entry makes GetEmailSettingsFromControls read the posted
             // text box value again.
-            ViewState[txtMailPassword.ID] = null;
+            storePassword.Remove(txtMailPassword.ID);
             // The staged password becomes the one used for saving or testing while the box shows
             // the mask.
             storePassword[this.GetType().ToString()] = dataContainer["EmailPassword"];
@@ -327,9 +330,10 @@ namespace TormeVan.Controls.Wizards
 
         private Dictionary<string, string> GetEmailSettingsFromControls()
         {
-            //Save the viewstate to the container. We need such a hacky way - because we need to clear the viewstate, so we won't save it to the container on reload page
-            string emailPassword = (ViewState[txtMailPassword.ID] == null) ? txtMailPassword.Text : (string)ViewState[txtMailPassword.ID];
-            ViewState[txtMailPassword.ID] = emailPassword; //If we are clearning the viewstate, lets set the viewstate with old password
+            //Hold the password in the server-side password store. We need such a hacky way - because we need to clear it, so we won't save it to the container on reload page
+            var storePassword = SessionContainer.PasswordStore((WizardReference as WizardFX).WindowGuid);
+            string emailPassword = storePassword.ContainsKey(txtMailPassword.ID) ? storePassword[txtMailPassword.ID] : txtMailPassword.Text;
+            storePassword[txtMailPassword.ID] = emailPassword; //If we are clearing the held entry, lets set it with old password
             return new Dictionary<string, string> {
                 {"TestEmailRecipient", txtTestEmailRecipient.Text},
                 {"EmailServer", txtMailServer.Text},
