@@ -290,10 +290,10 @@ namespace TormeVan.Controls.Wizards
 
             ClientExecutorHolder.Holder.Client.SaveSQLServerSettings(
                                 txtSQLserver.Text,
-                                HttpUtility.HtmlEncode(txtSQLDBname.Text),
+                                txtSQLDBname.Text,
                                 cbSQLWindowsAuth.Checked,
-                                HttpUtility.HtmlEncode(txtSQLlogin.Text),
-                                HttpUtility.HtmlEncode(md5Pass),
+                                txtSQLlogin.Text,
+                                md5Pass,
                                 int.Parse(txtSQLTimeout.Text),
                                 connectionSpinner.ValueInt);
         }
