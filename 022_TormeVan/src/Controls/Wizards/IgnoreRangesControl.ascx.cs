@@ -160,7 +160,7 @@ namespace TormeVan.Controls.Wizards
                         cig.EditState = ig.EditState;
                         cig.CommitData = ig.CommitData;
                         cig.ClientId = (int)clientid;
-                        dicKey = ig.Id.ToString()+clientid.ToString();
+                        dicKey = ig.Id.ToString()+"_"+clientid.ToString();
                         if (!ignoresDic.ContainsKey(dicKey))
                         {
                             ignoresDic.Add(dicKey, cig);
@@ -169,7 +169,7 @@ namespace TormeVan.Controls.Wizards
                 }
 				else
 				{
-                    dicKey = ig.Id.ToString()+ig.ClientId.ToString();
+                    dicKey = ig.Id.ToString()+"_"+ig.ClientId.ToString();
                     if (!ignoresDic.ContainsKey(dicKey))
                     {
                         ignoresDic.Add(dicKey, ig);
