@@ -76,7 +76,7 @@ namespace TormeVan.Controls.Wizards
             CriteriaListGridView.DataBind();
             CriteriaListGridView.Visible = true;
 
-            var stateKey = CONST_CRITERIA_GRID_VIEW_CS + infoKey;
+            var stateKey = CONST_CRITERIA_GRID_VIEW_CS + InfoKey;
 
             // Set session - state on the Datasource change.
             HttpContext.Current.Session[stateKey] = new bool[data.Count];
@@ -149,7 +149,7 @@ namespace TormeVan.Controls.Wizards
 
         protected void CriteriaListGridView_PageIndexChanging(object sender, GridViewPageEventArgs e)
         {
-            var stateKey = CONST_CRITERIA_GRID_VIEW_CS + infoKey;
+            var stateKey = CONST_CRITERIA_GRID_VIEW_CS + InfoKey;
             bool[] checkedStates = (bool[])(HttpContext.Current.Session[stateKey]);
 
             var data = new Dictionary<object, string>(DataItem._sourceData);
@@ -436,7 +436,7 @@ namespace TormeVan.Controls.Wizards
                     }
 
                     bool[] checkedStates =
-                        ((bool[])(HttpContext.Current.Session[CONST_CRITERIA_GRID_VIEW_CS + infoKey]));
+                        ((bool[])(HttpContext.Current.Session[CONST_CRITERIA_GRID_VIEW_CS + InfoKey]));
 
                     foreach (var name in nameArr)
                     {
@@ -563,7 +563,7 @@ namespace TormeVan.Controls.Wizards
             }
 
             // save states of the checkboxes on pages
-            var stateKey = CONST_CRITERIA_GRID_VIEW_CS + infoKey;
+            var stateKey = CONST_CRITERIA_GRID_VIEW_CS + InfoKey;
             bool[] checkedStates = (bool[])(HttpContext.Current.Session[stateKey]);
             for (int i = 0; i <= (endRecord - startRecord); i++)
             {
