@@ -85,6 +85,7 @@ namespace TormeVan.Controls.Wizards
         {
             int[] serverIds = this.GetIdsFromParameters();
             serverList = new List<Server>();
+            productsList = new List<BackupProduct>();
 
             //check in order to not fail with a NRE
             if (serverIds != null)
