@@ -9,8 +9,8 @@ namespace TormeVan.Controls.Wizards.Obladex
 {
     public partial class ObladexReportSetDeleteWizardControl : SelrifenBaseWizardStepPageControl
     {
-        private static Dictionary<int, string> _selectedReportSets;
-        private static List<int> _selectedReportSetIds;
+        private Dictionary<int, string> _selectedReportSets;
+        private List<int> _selectedReportSetIds;
 
         private Dictionary<int, string> GetSelectedReportSets()
         {
@@ -57,7 +57,16 @@ namespace TormeVan.Controls.Wizards.Obladex
 
         public override void StoreDataToContainer()
         {
-            ClientExecutorHolder.Holder.Client.DeleteZReportSet(_selectedReportSetIds.ToArray());
+            var reportSetIds = new List<int>();
+            foreach (var id in GetIdsFromParameters("reportset_id"))
+            {
+                var reportSetId = 0;
+                if (Int32.TryParse(id, out reportSetId))
+                {
+                    reportSetIds.Add(reportSetId);
+                }
+            }
+            ClientExecutorHolder.Holder.Client.DeleteZReportSet(reportSetIds.ToArray());
         }
     }
 }
