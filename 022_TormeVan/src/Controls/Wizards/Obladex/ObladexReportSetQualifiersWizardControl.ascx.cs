@@ -15,16 +15,25 @@ namespace TormeVan.Controls.Wizards.Obladex
         #region Fields (7)
 
         /// <summary>
-        /// These fields are static and so shared by every user and request of the application;
+        /// These fields are kept in the session of the current user across requests;
         /// first activation clears and refills them.
         /// </summary>
-        private static Dictionary<int, string> _selectedReportSets = new Dictionary<int, string>();
-        private static List<int> _selectedReportSetIds = new List<int>();
+        private Dictionary<int, string> _selectedReportSets = SessionState<Dictionary<int, string>>("_selectedReportSets");
+        private List<int> _selectedReportSetIds = SessionState<List<int>>("_selectedReportSetIds");
 
-        private static Dictionary<int, string> assignedReportsQualifiers = new Dictionary<int, string>();
-        private static Dictionary<int, string> assignedReportsV54Qualifiers = new Dictionary<int, string>();
-        private static Dictionary<int, List<ListItem>> assignedReports = new Dictionary<int, List<ListItem>>();
-        private static Dictionary<int, List<ListItem>> assignedV54Reports = new Dictionary<int, List<ListItem>>();
+        private Dictionary<int, string> assignedReportsQualifiers = SessionState<Dictionary<int, string>>("assignedReportsQualifiers");
+        private Dictionary<int, string> assignedReportsV54Qualifiers = SessionState<Dictionary<int, string>>("assignedReportsV54Qualifiers");
+        private Dictionary<int, List<ListItem>> assignedReports = SessionState<Dictionary<int, List<ListItem>>>("assignedReports");
+        private Dictionary<int, List<ListItem>> assignedV54Reports = SessionState<Dictionary<int, List<ListItem>>>("assignedV54Reports");
+
+        private static T SessionState<T>(string name) where T : new()
+        {
+            var session = HttpContext.Current.Session;
+            string key = typeof(ObladexReportSetQualifiersWizardControl).FullName + "." + name;
+            if (!(session[key] is T))
+                session[key] = new T();
+            return (T)session[key];
+        }
         /// <summary>
         /// Ids shown in the qualifier list; a stored qualifier outside these keys is shown as
         /// "None".
