@@ -7,8 +7,17 @@ namespace TormeVan.Controls.Wizards.Obladex
 {
     public partial class ObladexReportSetWizardControl : SelrifenBaseWizardStepPageControl
     {
-        private static int _ReportSetId { get; set; }
-        private static string _Intent { get; set; }
+        private int _ReportSetId
+        {
+            get { return ViewState["ReportSetId"] as int? ?? 0; }
+            set { ViewState["ReportSetId"] = value; }
+        }
+
+        private string _Intent
+        {
+            get { return ViewState["Intent"] as string; }
+            set { ViewState["Intent"] = value; }
+        }
 
         protected void Page_Load(object sender, EventArgs e)
         {
