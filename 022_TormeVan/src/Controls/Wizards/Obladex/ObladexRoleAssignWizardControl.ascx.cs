@@ -9,12 +9,35 @@ namespace TormeVan.Controls.Wizards.Obladex
 {
     public partial class ObladexRoleAssignWizardControl : SelrifenBaseWizardStepPageControl
     {
-        private static Dictionary<int, string> _selectedRoles;
-        private static List<int> _selectedRoleIds;
+        private Dictionary<int, string> _selectedRoles
+        {
+            get { return (Dictionary<int, string>)Page.Session[UniqueID + "_selectedRoles"]; }
+            set { Page.Session[UniqueID + "_selectedRoles"] = value; }
+        }
 
-        private static Dictionary<int, List<ListItem>> availableReportsets;
-        private static Dictionary<int, List<ListItem>> assignedReportsets;
-        private static Dictionary<int, List<ListItem>> originalAssignedReportsets;
+        private List<int> _selectedRoleIds
+        {
+            get { return (List<int>)Page.Session[UniqueID + "_selectedRoleIds"]; }
+            set { Page.Session[UniqueID + "_selectedRoleIds"] = value; }
+        }
+
+        private Dictionary<int, List<ListItem>> availableReportsets
+        {
+            get { return (Dictionary<int, List<ListItem>>)Page.Session[UniqueID + "_availableReportsets"]; }
+            set { Page.Session[UniqueID + "_availableReportsets"] = value; }
+        }
+
+        private Dictionary<int, List<ListItem>> assignedReportsets
+        {
+            get { return (Dictionary<int, List<ListItem>>)Page.Session[UniqueID + "_assignedReportsets"]; }
+            set { Page.Session[UniqueID + "_assignedReportsets"] = value; }
+        }
+
+        private Dictionary<int, List<ListItem>> originalAssignedReportsets
+        {
+            get { return (Dictionary<int, List<ListItem>>)Page.Session[UniqueID + "_originalAssignedReportsets"]; }
+            set { Page.Session[UniqueID + "_originalAssignedReportsets"] = value; }
+        }
 
         protected override void OnStepActivated()
         {
