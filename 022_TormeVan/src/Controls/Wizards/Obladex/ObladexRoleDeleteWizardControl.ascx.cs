@@ -9,8 +9,22 @@ namespace TormeVan.Controls.Wizards.Obladex
 {
     public partial class ObladexRoleDeleteWizardControl : SelrifenBaseWizardStepPageControl
     {
-        private static Dictionary<int, string> _selectedRoles;
-        private static List<int> _selectedRoleIds;
+        private Dictionary<int, string> _selectedRoles;
+        private List<int> _selectedRoleIds;
+
+        private List<int> ReadSelectedRoleIds()
+        {
+            var ids = new List<int>();
+            foreach (var id in GetIdsFromParameters("role_id"))
+            {
+                var roleId = 0;
+                if (Int32.TryParse(id, out roleId))
+                {
+                    ids.Add(roleId);
+                }
+            }
+            return ids;
+        }
 
         private Dictionary<int, string> GetSelectedRoles()
         {
@@ -56,6 +70,10 @@ namespace TormeVan.Controls.Wizards.Obladex
 
         public override void StoreDataToContainer()
         {
+            if (_selectedRoleIds == null)
+            {
+                _selectedRoleIds = ReadSelectedRoleIds();
+            }
             ClientExecutorHolder.Holder.Client.DeleteZRole(_selectedRoleIds.ToArray());
         }
     }
