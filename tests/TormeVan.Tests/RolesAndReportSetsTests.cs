@@ -42,6 +42,33 @@ namespace TormeVan.Tests
         }
 
         [Fact]
+        public void RoleEditIsSavedWhileAnotherWindowAddsARole()
+        {
+            string name = "Auditors " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            _site.SignInAsAdmin();
+            _site.Server.AsAdmin(c => c.AddZRole(new ZRoleEntity { Name = name, Description = "Reads audits" }));
+            ZRoleEntity role = _site.Server.AsAdmin(c => c.GetZRoles()).Single(r => r.Name == name);
+            var window = new SiteWindow(_site);
+            var other = new SiteWindow(_site);
+            Assert.Null(window.Open(SiteWindow.DashboardAction).Error);
+            Assert.Null(other.Open(SiteWindow.DashboardAction).Error);
+
+            // The edit opens on the role's row, then the other window opens an add before the edit is finished.
+            string edit = SiteWindow.WizardAction("EditRole", "ObladexRoleWizard", "Edit");
+            string row = "<Rows><Row><Param ID=\"role_id\" Value=\"" + role.Id + "\" /><Param ID=\"RoleName\" Value=\"" + name +
+                "\" /><Param ID=\"RoleDescription\" Value=\"Reads audits\" /></Row></Rows>";
+            Assert.Null(window.Open(edit, row).Error);
+            string editPath = window.FramePath(edit, row);
+            SiteFixture.Response editFrame = window.OpenWizard(editPath, edit);
+            string add = SiteWindow.WizardAction("AddRole", "ObladexRoleWizard", "Add");
+            Assert.Null(other.Open(add).Error);
+            other.OpenWizard(other.FramePath(add, ""), add);
+
+            AssertSaved(window.PostWizard(editPath, editFrame, new Dictionary<string, string> { ["txtRoleDescription"] = "Reads and exports audits" }, "wibtnFinish"));
+            Assert.Equal("Reads and exports audits", Assert.Single(_site.Server.AsAdmin(c => c.GetZRoles()), r => r.Name == name).Description);
+        }
+
+        [Fact]
         public void ReportSetIsAddedThroughItsWizard()
         {
             string name = "Audit set " + Guid.NewGuid().ToString("N").Substring(0, 8);

@@ -7,8 +7,16 @@ namespace TormeVan.Controls.Wizards.Obladex
 {
     public partial class ObladexRoleWizardControl : SelrifenBaseWizardStepPageControl
     {
-        private static int _RoleId { get; set; }
-        private static string _Intent { get; set; }
+        private int _RoleId
+        {
+            get { return ViewState["_RoleId"] is int ? (int)ViewState["_RoleId"] : 0; }
+            set { ViewState["_RoleId"] = value; }
+        }
+        private string _Intent
+        {
+            get { return ViewState["_Intent"] as string; }
+            set { ViewState["_Intent"] = value; }
+        }
 
         protected void Page_Load(object sender, EventArgs e)
         {
