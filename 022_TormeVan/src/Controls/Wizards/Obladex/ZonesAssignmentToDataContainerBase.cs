@@ -124,12 +124,14 @@ namespace TormeVan.Controls.Wizards.Obladex
         {
             var zoneTypes = ClientExecutorHolder.Holder.Client.GetZoneTypes();
 
-            // The first zone type returned by the server becomes the initial search type, before
-            // any filtering.
+            // The first zone type returned by the server that this page shows becomes the initial
+            // search type.
             if (zoneTypes.Length > 0)
             {
-                var first = zoneTypes[0];
-                _selectedZoneTypeID = first.ID;
+                _selectedZoneTypeID = zoneTypes
+                    .Where(z => z.Name != "VMware" && !(ExcludeAssetZones && z.Name == "Asset"))
+                    .Select(z => z.ID)
+                    .FirstOrDefault();
             }
 
             List<ZoneType> exclAssetAndVMwareZoneTypes;
