@@ -146,6 +146,10 @@ namespace TormeVan.Controls.Wizards {
         /// </summary>
         private void ReAssignSavedReportOwner() {
 
+            if (savedReports == null) {
+                throw new BaseUIException("No saved report id selected");
+            }
+
             var reportIds = savedReports.Select(r => r.Id).ToArray();
 
             // A result in the range 0xFFFFFE00 to 0xFFFFFEFF, as a negative int, is a partial
@@ -241,7 +245,7 @@ namespace TormeVan.Controls.Wizards {
             }
 
             // Null when the wizard has no parameters; LoadReport reports that case, but
-            // ReAssignSavedReportOwner would fail on it.
+            // ReAssignSavedReportOwner rejects it with a message.
             return reportData;
         }
 
