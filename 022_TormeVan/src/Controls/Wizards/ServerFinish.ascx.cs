@@ -122,7 +122,7 @@ namespace TormeVan.Controls.Wizards
             {
                 string[] updateTypes = GetServerUpdateTypes();
 
-                foreach (string updateType in updateTypes)
+                foreach (string updateType in updateTypes ?? new string[0])
                 {
                     // Checkbox ids come from the same helper used when they were built, so the two
                     // must keep the same format.
