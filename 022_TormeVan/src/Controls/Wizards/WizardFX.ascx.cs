@@ -339,10 +339,8 @@ namespace TormeVan.Controls.Wizards
 
             // close modal window after save
             string sJScriptOpenWindow = string.Format("window.parent.ClosePopupDialog({0}, {1});", "false", "true");
-            // The close script is registered before the RunActionAfterSaving handlers run and
-            // before the CloseWizard check, so the popup is asked to close even when CloseWizard
-            // is false.
-            ScriptManager.RegisterStartupScript(this, this.GetType(), "CloseWindow", sJScriptOpenWindow, true);
+            // The close script is registered after the RunActionAfterSaving handlers run, and
+            // only when CloseWizard is true.
 
             RunActionAfterSavingEventArgs eventArgs = new RunActionAfterSavingEventArgs();
             eventArgs.SavedObject = savedObject;
@@ -356,6 +354,7 @@ namespace TormeVan.Controls.Wizards
             // point.
             if (CloseWizard)
             {
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "CloseWindow", sJScriptOpenWindow, true);
                 LeaveWizard();
             }
 
@@ -714,7 +713,7 @@ namespace TormeVan.Controls.Wizards
                         // The search moves in the direction of travel and skips disabled steps.
                         // With active 1 and target 3, where step 3 is disabled and step 4 is
                         // enabled, the result is 4.
-                        while (wizard.WizardStepsCount> navigateToStep && !StepIsEnabled(navigateToStep))
+                        while (navigateToStep >= 0 && wizard.WizardStepsCount> navigateToStep && !StepIsEnabled(navigateToStep))
                         {
                             navigateToStep += increment;
                         }
