@@ -121,10 +121,12 @@ namespace TormeVan.Controls.Wizards
          // types".
          if(allZonesTypesArray.Length != 0)
          {
-            ZoneType firstZonesType = allZonesTypesArray[0];
-            // The initial type comes from the unfiltered server list, so it can be a type that is
-            // excluded below and is absent from _zoneTypes.
-            _selectedZoneTypeID = firstZonesType.ID;
+            // The initial type is the first server type that is not excluded below, so it is
+            // present in _zoneTypes; if every type is excluded it stays 0.
+            _selectedZoneTypeID = allZonesTypesArray
+               .Where(z => z.Name != "VMware" && (!ExcludeAssetZones || z.Name != "Asset"))
+               .Select(z => z.ID)
+               .FirstOrDefault();
          }
 
          if(ExcludeAssetZones)
