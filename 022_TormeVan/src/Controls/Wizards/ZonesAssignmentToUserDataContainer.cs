@@ -28,7 +28,7 @@ namespace TormeVan.Controls.Wizards
 
       public override string AssignedTo
       {
-         get { return _user.Name; }
+         get { return _user != null ? _user.Name : string.Empty; }
       }
 
       public override string Description
@@ -94,6 +94,10 @@ namespace TormeVan.Controls.Wizards
       {
          // Sends the full current set of assigned IDs, including Intermediate children, not just
          // the changes.
+         if (_user == null)
+         {
+            return;
+         }
          ClientExecutorHolder.Holder.Client.UpdateUserZoneAssignment(_user.SID, _assignedZones.Select(z => z.Id).ToArray(), EUserZoneAssignmentType.Include, true);
       }
 

@@ -30,7 +30,7 @@ namespace TormeVan.Controls.Wizards.Obladex
         {
             get
             {
-                return _user.UserName;
+                return _user != null ? _user.UserName : string.Empty;
             }
         }
 
@@ -105,6 +105,10 @@ namespace TormeVan.Controls.Wizards.Obladex
         {
             // Sends every assigned ID, inherited ones included, replacing the user's whole zone
             // set.
+            if (_user == null)
+            {
+                return;
+            }
             ClientExecutorHolder.Holder.Client.UpdateZUserZoneAssignment(_user.Id, AssignedZones.Select(z => z.Id).ToArray());     
         }
 
