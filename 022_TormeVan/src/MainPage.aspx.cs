@@ -318,8 +318,8 @@ namespace TormeVan
 
             // Display exception holder
             exceptionHolder.Attributes["class"] = "Enabled";
-            // The message goes into InnerHtml as is, so any markup in it is rendered as HTML.
-            exceptionMessage.InnerHtml = "ERROR: " + message;
+            // The message is HTML-encoded before it goes into InnerHtml, so it is shown as text.
+            exceptionMessage.InnerHtml = "ERROR: " + Server.HtmlEncode(message);
             p.Stop();
         }
 
