@@ -248,7 +248,7 @@ namespace TormeVan
                             case "avg":
                             case "sum":
                                 string op = so.footerOp;
-                                if (so.footerOp == "ipmax") {
+                                if (so.footerOp.ToLowerInvariant() == "ipmax") {
                                     op = "max";
                                 }
                                 footerValue = string.Format("{0}(CASE WHEN rd.[{1}] >= 0 THEN CAST(rd.[{1}] AS REAL) ELSE NULL END)", op, so.colName);
