@@ -263,6 +263,7 @@ namespace TormeVan.Reports {
                     ((MSLineChartControl)reportControl).RenderOptionToolTipFormat = this.ReportMetadata.RenderOptionToolTipFormat;
                     ((MSLineChartControl)reportControl).RenderOptionYLabelFormat = this.ReportMetadata.RenderOptionYLabelFormat;
                     break;
+                case "MasterDetail":
                 case "MasterDetailTabularReport":
                 case "CustomTabular":
                     reportControl = (this.Page as MainPage).LoadControl(ApplicationConfiguration.Instance.GetViewItemByName("MasterDetailJqGridControl").Value) as MasterDetailJqGridControl;
