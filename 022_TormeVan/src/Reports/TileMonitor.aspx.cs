@@ -193,14 +193,16 @@ namespace TormeVan.Reports
                         SessionContainer.GetSavedReport(CurrentWindowGuid, CurrentDerivedTypeGUID, this.ClientID);
                 }
 
-                // savedReport is dereferenced here, so a null result throws before the null check
-                // below.
-                savedReport.isDashboard = true;
-                SessionHelper.Container.AddUpdateSavedReport(CurrentWindowGuid, savedReport.reportderivedtype_guid,
-                    savedReport, this.ClientID);
+                // savedReport may be null when no saved report is found.
+                if (savedReport != null)
+                {
+                    savedReport.isDashboard = true;
+                    SessionHelper.Container.AddUpdateSavedReport(CurrentWindowGuid, savedReport.reportderivedtype_guid,
+                        savedReport, this.ClientID);
 
-                // The tile title comes from the saved report name.
-                WidgetTitle.InnerText = TileTitle = savedReport.savedreport_name;
+                    // The tile title comes from the saved report name.
+                    WidgetTitle.InnerText = TileTitle = savedReport.savedreport_name;
+                }
                 this.HaveCriteria = savedReport != null && savedReport.criteria != null && savedReport.criteria.Count > 0;
 
                 // A report without a date range (the Zones Administration grid) has none to show.
