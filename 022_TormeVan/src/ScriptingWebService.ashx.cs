@@ -159,6 +159,10 @@ namespace TormeVan
                     {
                         sar.Result = ex.InnerException;
                     }
+                    catch (Exception ex)
+                    {
+                        sar.Result = ex;
+                    }
 
                     sar.IsCompleted = true;
                     AsyncCallback callback = (AsyncCallback)obj;
@@ -255,7 +259,7 @@ namespace TormeVan
             if (result is ScriptingAsyncResult)
             {
                 string path = HttpContext.Current.Request.Url.Segments[HttpContext.Current.Request.Url.Segments.Length - 1];
-                mi = GetType().GetMethod(path);
+                mi = GetType().GetMethod(path) ?? GetType().GetMethod("Begin" + path);
                 o = (result as ScriptingAsyncResult).Result;
             }
             else
