@@ -295,8 +295,8 @@ namespace TormeVan
         public Object TestExportSettings(ExportUNCPathSettings settings)
         {
             var temp = settings.UserName.Split('\\');
-            var domain = temp[0];
-            var username = temp[1];
+            var domain = temp.Length > 1 ? temp[0] : string.Empty;
+            var username = temp.Length > 1 ? temp[1] : temp[0];
             var password = "";
 
             if (settings.Password != "**********")
