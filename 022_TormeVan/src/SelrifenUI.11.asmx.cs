@@ -447,16 +447,18 @@ namespace TormeVan
             //Load alert configuration
             if (newAlertConfig.AlertConfigId == 0)
             {
-                // For a new alert, all three timestamps get the same instant. DateCreated is set
-                // only here.
-                newAlertConfig.DateUpdated = newAlertConfig.LatestCompletiondateUtc = newAlertConfig.DateCreated = DateTime.Now;
+                // For a new alert, all three timestamps are set to the current time, the completion
+                // one in UTC. DateCreated is set only here.
+                newAlertConfig.DateUpdated = newAlertConfig.DateCreated = DateTime.Now;
+                newAlertConfig.LatestCompletiondateUtc = DateTime.UtcNow;
                 // The id returned by AddAlertConfig must be stored before the field mapping below,
                 // because every mapped field carries it.
                 newAlertConfig.AlertConfigId = ClientExecutorHolder.Holder.Client.AddAlertConfig(newAlertConfig);
             }
             else
             {
-                newAlertConfig.DateUpdated = newAlertConfig.LatestCompletiondateUtc = DateTime.Now;
+                newAlertConfig.DateUpdated = DateTime.Now;
+                newAlertConfig.LatestCompletiondateUtc = DateTime.UtcNow;
                 ClientExecutorHolder.Holder.Client.UpdateAlertConfig(newAlertConfig);
             }
 
