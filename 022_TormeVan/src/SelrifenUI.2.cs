@@ -196,8 +196,8 @@ namespace TormeVan
                     {
                         request.scopingCriteria = new Dictionary<string, QueryCriteriaItem>();
                     }
-                    request.scopingCriteria.Add("TextFilter", textFilter);
-                    request.scopingCriteria.Add("Qualifier", qualifierFilter);
+                    request.scopingCriteria["TextFilter"] = textFilter;
+                    request.scopingCriteria["Qualifier"] = qualifierFilter;
             
                     //Step 1: Update the session
                     lock (SessionContainer.GetCriteriaLock)
@@ -517,7 +517,7 @@ namespace TormeVan
                                     show = true;
                                 }
                             }
-                            else
+                            else if (!action.Product.Contains(","))
                             {
                                 show = !productEnabledStatus.Keys.Contains(action.Product) || productEnabledStatus[action.Product];
                             }
