@@ -223,6 +223,10 @@ namespace TormeVan
             string[] savedReportInfo = new[] {"0", ""};
 
             var sqliteConn = ObtainReportDataSet(windowGuid, reportGuid, instanceID, cacheGuid, reportCriteria, false, savedReportInfo);
+            if (sqliteConn == null)
+            {
+                return null;
+            }
 
             var command = sqliteConn.CreateCommand();
             command.CommandText = "SELECT DISTINCT [SLA Profile] FROM reportdata WHERE [SLA Impacted] = 'Yes' ORDER BY [SLA Profile]";
