@@ -256,10 +256,9 @@ namespace TormeVan
                             innerServersChecks.Add(stringSlot);
                     }
 
-                    // Six is the count of update types the inner list can hold once CustomUpdate
-                    // or Storage is filtered out, so once six distinct types are collected there
-                    // is nothing more to gain from querying further products.
-                    if (innerServersChecks.Count == 6)
+                    // Once every update type that the result below keeps has been collected,
+                    // there is nothing more to gain from querying further products.
+                    if (new[] { "BackupActivity", "InProgressJobs", "MediaActivity", "MediaInventory", "Storage", "DisasterRecovery", "SystemEvents", "PolicyUpdate", "CustomUpdate" }.All(innerServersChecks.Contains))
                     {
                         break;
                     }
