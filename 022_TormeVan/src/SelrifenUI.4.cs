@@ -267,7 +267,7 @@ namespace TormeVan
 						}
 					}
 				} else { 
-					SQLiteDataReader reader = (drillCmnd != null ? drillCmnd : dataCommand).ExecuteReader();
+					using (SQLiteDataReader reader = (drillCmnd != null ? drillCmnd : dataCommand).ExecuteReader())
 					while (reader.Read())
 					{
 						foreach (XmlNode dataNode in list)
@@ -565,8 +565,8 @@ namespace TormeVan
 
 			ApplySelectionToView(view);
 
-			SQLiteDataReader record = view.ExecuteReader();
 			int rowNum = minSelected;
+			using (SQLiteDataReader record = view.ExecuteReader())
 			while (record.Read())
 			{
 				SelrifenEventParam parameters = new SelrifenEventParam();
@@ -628,12 +628,15 @@ namespace TormeVan
 			SQLiteCommand view = dataset.GetResultViewCommand(); // connection fixed to cached report data
 			ApplySelectionToView(view);
 
+			// The reader is closed once every row has been read; a caller that stops early, such as
+			// First(), still reads the row it holds, so the reader stays open then.
 			SQLiteDataReader reader = view.ExecuteReader();
 
 			while (reader.Read())
 			{
 				yield return reader;
 			}
+			reader.Close();
 		}
 
 		public static IEnumerable<SQLiteDataReader> GetSelectedRows(Guid windowGuid, Guid reportGuid, string instanceID, Guid cacheGuid)
@@ -644,11 +647,13 @@ namespace TormeVan
 			SQLiteCommand view = dataset.GetResultViewCommand(); // connection fixed to cached report data
 			ApplySelectionToView(view);
 
+			// Closed once every row has been read, as above.
 			SQLiteDataReader reader = view.ExecuteReader();
 			while (reader.Read())
 			{
 				yield return reader;
 			}
+			reader.Close();
 		}
 
 		[WebMethod]
