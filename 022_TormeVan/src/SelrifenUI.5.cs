@@ -550,7 +550,7 @@ namespace TormeVan
 			}
 			else
 			{
-				if (cachedReports.ContainsKey(instanceID))
+				if (instanceID != null && cachedReports.ContainsKey(instanceID))
 				{
 					cachedReports["overwrite"] = cachedReports[instanceID];
 					var reportmode = cachedReports[instanceID];
@@ -788,8 +788,8 @@ namespace TormeVan
 				string.Format("attachment; filename={0}", fileName));
 			byte[] excelBinary = Convert.FromBase64String(base64);
 			// The base64 string from the exporter is decoded here, and the bytes go through the
-			// same writer as the binary exports.
-			WriteBase64DataToResponse(new MemoryStream(excelBinary));
+			// same writer as the plain exports.
+			WriteDataToResponse(new MemoryStream(excelBinary));
 			response.Flush();
 			// response.End stops the request after the file has been sent.
 			response.End();
