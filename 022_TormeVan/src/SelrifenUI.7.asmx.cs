@@ -342,9 +342,10 @@ namespace TormeVan
             List<int> selrifen_or_cmdb_client_ids = new List<int>();
             // Check if the current report is CMDB to Selrifen or vice versa
             String id_column;
-            // Only the first of the two CMDB-side GUIDs used in IgnoreClientMapping is checked
-            // here, so a restore on the second report reads the client_id column instead.
-            if (grid.reportGuid.ToString().ToLower() == "11DEE8D7-FE52-4AD9-BECB-1946B8072778".ToLower())
+            // The same two CMDB-side GUIDs used in IgnoreClientMapping are checked here, so both
+            // reports read the cmdb_client_id column.
+            string[] cmdbToBoc = { "11DEE8D7-FE52-4AD9-BECB-1946B8072778", "894093D0-66C2-4ECC-B1EE-EA171A9AD780" };
+            if (cmdbToBoc.Any(x => x.ToLower() == grid.reportGuid.ToString().ToLower()))
             {
                 id_column = "cmdb_client_id";
             }

@@ -325,9 +325,10 @@ namespace BLL
 
         public static void RestoreClientMappings(int[] clientIds, string reportGuid)
         {
-            // Only the first of the two ignore GUIDs restores CMDB clients here. Every other GUID
+            // The same two GUIDs as in IgnoreClientMappings restore CMDB clients. Every other GUID
             // restores backup clients.
-            if (reportGuid.ToLower() == "11DEE8D7-FE52-4AD9-BECB-1946B8072778".ToLower())
+            String[] CmdbIgnoreId = { "11DEE8D7-FE52-4AD9-BECB-1946B8072778", "894093D0-66C2-4ECC-B1EE-EA171A9AD780" };
+            if (CmdbIgnoreId.Any(x => x.ToLower() == reportGuid.ToString().ToLower()))
             {
                 CmdbPartialClientDAL.Instance.RestoreClientMappings(clientIds);
             }
