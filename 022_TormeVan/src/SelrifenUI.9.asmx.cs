@@ -374,7 +374,7 @@ namespace TormeVan
                 DbName = conStrBuilder.InitialCatalog,
                 WindowsAuth = conStrBuilder.IntegratedSecurity,
                 UserName = conStrBuilder.UserID,
-                Password = conStrBuilder.Password,
+                Password = "**********",
                 ConnectTimeout = conStrBuilder.ConnectTimeout.ToString(),
                 MaxConnections = conStrBuilder.MaxPoolSize.ToString()
             };
@@ -384,9 +384,13 @@ namespace TormeVan
         [WebMethod]
         public void SaveSqlServerSettings(SqlServerSettings settings)
         {
-            var dbName = HttpUtility.HtmlEncode(settings.DbName);
-            var userName = HttpUtility.HtmlEncode(settings.UserName);
-            var password = HttpUtility.HtmlEncode(settings.Password);
+            var dbName = settings.DbName;
+            var userName = settings.UserName;
+            var password = settings.Password;
+            if (password == "**********")
+            {
+                password = new SqlConnectionStringBuilder(ClientExecutorHolder.Holder.Client.GetSQLServerSettings()).Password;
+            }
 
             ClientExecutorHolder.Holder.Client.SaveSQLServerSettings(settings.Server, dbName, settings.WindowsAuth,
                 userName, password, int.Parse(settings.ConnectTimeout), int.Parse(settings.MaxConnections));

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Data.SqlClient;
 using System.Linq;
 using Xunit;
 
@@ -26,7 +27,11 @@ namespace TormeVan.Tests
             string database = (System.Environment.GetEnvironmentVariable("APPSERVER_TEST_SQL") ?? "127.0.0.1,1433;Selrifen").Split(';')[1];
             Assert.Equal(database, sql["DbName"]);
             Assert.Equal(false, sql["WindowsAuth"]);
+            // The password never comes back, and saving the mask keeps the stored one.
+            Assert.Equal("**********", sql["Password"]);
+            string stored = new SqlConnectionStringBuilder(_site.Server.AsAdmin(c => c.GetSQLServerSettings())).Password;
             _site.Call("SaveSqlServerSettings", new { settings = sql });
+            Assert.Equal(stored, new SqlConnectionStringBuilder(_site.Server.AsAdmin(c => c.GetSQLServerSettings())).Password);
 
             _site.Call("SaveEmailGeneralSettings", new
             {
