@@ -82,9 +82,8 @@ namespace TormeVan
 
                 /// <summary>
                 /// Reads one footer value from a pre-aggregated row whose columns are named
-                /// "_agg::&lt;op&gt;:&lt;col&gt;", because the format string puts "_agg:" before
-                /// its own ":" separator. For example, op "sum" on column "Amount" reads
-                /// "_agg::sum:Amount".
+                /// "_agg:&lt;op&gt;:&lt;col&gt;", as ReportGridRequest names them. For example, op
+                /// "sum" on column "Amount" reads "_agg:sum:Amount".
                 /// </summary>
                 public SummaryValue(FooterItem summary, DataRow row)
                     : this(summary)
@@ -105,8 +104,8 @@ namespace TormeVan
                     this.formattedValue = null;
                     // Average values need their row count so that AppendValue can weight them when
                     // groups are merged. The count comes from "_count:<col>", and only "avg…"
-                    // operators read it.
-                    if (colOp.StartsWith("avg"))
+                    // and "jtavg" operators read it.
+                    if (colOp.StartsWith("avg") || colOp == "jtavg")
                     {
                         this.count = Convert.ToInt64(row["_count:" + this._summary.colName]);
                     }
