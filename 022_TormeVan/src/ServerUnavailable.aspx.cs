@@ -91,7 +91,9 @@ namespace TormeVan
     txtSQLlogin.ClientID, txtSQLPassword.ClientID);
             cbSQLWindowsAuth.InputAttributes.Add("onclick", inputJavascript);
             txtSQLlogin.Text = connectionBuilder.UserID;
-            txtSQLPassword.Text = connectionBuilder.Password;
+            // The password box shows a fixed mask instead of the stored password; saving an
+            // unchanged mask keeps the stored password.
+            txtSQLPassword.Text = "**********";
             txtSQLPassword.Attributes.Add("Value", txtSQLPassword.Text);
 
             txtSQLTimeout.Text = connectionBuilder.ConnectTimeout.ToString();
@@ -108,8 +110,11 @@ namespace TormeVan
             {
                 try
                 {
+                    string sqlPassword = txtSQLPassword.Text;
+                    if (sqlPassword == "**********")
+                        sqlPassword = new SqlConnectionStringBuilder(ClientExecutorHolder.Holder.Client.GetSQLServerSettings()).Password;
                     ClientExecutorHolder.Holder.Client.SaveSQLServerSettings(txtSQLserver.Text, txtSQLDBname.Text,
-                        cbSQLWindowsAuth.Checked, txtSQLlogin.Text, txtSQLPassword.Text, Int32.Parse(txtSQLTimeout.Text),  (int)connectionSpinner.ValueInt);
+                        cbSQLWindowsAuth.Checked, txtSQLlogin.Text, sqlPassword, Int32.Parse(txtSQLTimeout.Text),  (int)connectionSpinner.ValueInt);
                     HttpContext.Current.Session.Abandon();
                     SessionHelper.ExpiredHelper.ClearSessionCookie();
                     HttpContext.Current.Response.Redirect("~/Default.aspx");
