@@ -505,12 +505,14 @@ namespace TormeVan
                cmd.Parameters.AddWithValue("@client_id", clientId);
                cmd.Parameters.AddWithValue("@clientfqname", clientfqname);
 
-               // Only the rules from the target slot up to the edited rule's current precedence
-               // are shifted by +1. For example, moving a rule from 5 to 2 shifts 2 through 5 to 3
-               // through 6. The edited row is then set to 2 by the next statement.
+               // Only the rules between the target slot and the edited rule's current precedence
+               // are shifted, by +1 when moving up and by -1 when moving down. For example, moving
+               // a rule from 5 to 2 shifts 2 through 5 to 3 through 6. The edited row is then set
+               // to 2 by the next statement.
                cmd.CommandText = String.Format(
-                  @"UPDATE reportData SET precedence = precedence + 1 WHERE precedence >= {0}
-                        AND precedence <= (SELECT precedence FROM reportData WHERE targetgroup_id=@id)",
+                  @"UPDATE reportData SET precedence = precedence + (CASE WHEN {0} <= (SELECT precedence FROM reportData WHERE targetgroup_id=@id) THEN 1 ELSE -1 END)
+                        WHERE (precedence >= {0} AND precedence <= (SELECT precedence FROM reportData WHERE targetgroup_id=@id))
+                        OR (precedence <= {0} AND precedence >= (SELECT precedence FROM reportData WHERE targetgroup_id=@id))",
                   prec);
                cmd.ExecuteNonQuery();
 
