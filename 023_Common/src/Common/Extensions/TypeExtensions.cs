@@ -64,7 +64,7 @@ namespace Common.Extensions
 
 			if (typeof(TResult).IsEnum)
 			{
-				var valueStr = valueObj.ToString();
+				var valueStr = valueObj != null ? valueObj.ToString() : null;
 				try
 				{
 					resultValue = (TResult)Enum.Parse(typeof(TResult), valueStr, true);
@@ -162,16 +162,17 @@ namespace Common.Extensions
 						break;
 
 					case TypeCode.DateTime:
-						if (valueObj != null)
+						var dateValue = default(DateTime);
+						if (valueObj != null && DateTime.TryParse(valueObj.ToString(), out dateValue))
 						{
-							resultValue = (TResult)(object)DateTime.Parse(valueObj.ToString());
+							resultValue = (TResult)(object)dateValue;
 							result = true;
 						}
 						break;
 
 					case TypeCode.Object:
 						var guidValue = default(Guid);
-						if (typeof(TResult).IsAssignableFrom(typeof(Guid)) && Guid.TryParse(valueObj.ToString(), out guidValue))
+						if (typeof(TResult).IsAssignableFrom(typeof(Guid)) && valueObj != null && Guid.TryParse(valueObj.ToString(), out guidValue))
 						{
 							resultValue = (TResult)(object)guidValue;
 							result = true;
@@ -325,16 +326,17 @@ namespace Common.Extensions
 						break;
 
 					case TypeCode.DateTime:
-						if (valueObject != null)
+						var dateValue = default(DateTime);
+						if (valueObject != null && DateTime.TryParse(valueObject.ToString(), out dateValue))
 						{
-							resultValue = DateTime.Parse(valueObject.ToString());
+							resultValue = dateValue;
 							result = true;
 						}
 						break;
 
 					case TypeCode.Object:
 						var guidValue = default(Guid);
-						if (typeResult.IsAssignableFrom(typeof(Guid)) && Guid.TryParse(valueObject.ToString(), out guidValue))
+						if (typeResult.IsAssignableFrom(typeof(Guid)) && valueObject != null && Guid.TryParse(valueObject.ToString(), out guidValue))
 						{
 							resultValue = guidValue;
 							result = true;
