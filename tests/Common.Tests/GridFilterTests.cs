@@ -30,6 +30,12 @@ namespace Common.Tests
         }
 
         [Fact]
+        public void NotEqualToEmptyKeepsOnlyFilledCells()
+        {
+            Assert.Equal("(r.[Status] IS NOT NULL AND r.[Status]  <> '' )", GridFilter.ExpressionValue("r", "Status", "ne", ""));
+        }
+
+        [Fact]
         public void OtherGroupOpIsAndAndSqlSentenceDropsEscape()
         {
             var filter = new GridFilter

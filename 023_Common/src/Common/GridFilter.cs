@@ -90,7 +90,7 @@ namespace Common
                         expressionSB.AppendFormat("({0}.[{1}] IS NULL OR {0}.[{1}] ", alias, fieldName);
                         break;
                     case "ne":
-                        expressionSB.AppendFormat("({0}.[{1}] IS NOT NULL OR {0}.[{1}] ", alias, fieldName);
+                        expressionSB.AppendFormat("({0}.[{1}] IS NOT NULL AND {0}.[{1}] ", alias, fieldName);
                         break;
                 }
             }
