@@ -82,6 +82,7 @@ namespace Common
                     CREATE TABLE IF NOT EXISTS reportStatus (
                         status integer, criteria text, numRecords bigint, totalRecords bigint, selectQuery text
                     );
+                    DELETE FROM reportStatus;
                     INSERT OR REPLACE INTO reportStatus VALUES(0, null, 0, 0, null);
 ";
                 cmd.ExecuteNonQuery();
