@@ -63,7 +63,7 @@ namespace Selrifen.DataMover.Api.Setup.Bootstrap
                 // Copies come from the current working directory. An existing target file is never
                 // overwritten.
                 string[] filesToCopy = new[] { "DAL.Standard.dll", "Entities.Standard.dll" };
-                for (int i = 0; i < filesToCopy.Length; i++)
+                for (int i = 0; !string.IsNullOrWhiteSpace(installProperties.InstallationFolder) && i < filesToCopy.Length; i++)
                 {
                     string filePath = Path.Combine(installProperties.InstallationFolder, filesToCopy[i]);
                     if (!File.Exists(filePath))
@@ -174,7 +174,7 @@ namespace Selrifen.DataMover.Api.Setup.Bootstrap
             StringBuilder sb = new StringBuilder();
             // /qn installs without UI, and /l*v writes a verbose MSI log into the temp folder.
             sb.Append(string.Format(
-                    " /i  \"{0}\" /qn /l*v {1}\\{2} ", DataMoverApiMsi, installFilesPath, DataMoverApiInstallLog));
+                    " /i  \"{0}\" /qn /l*v \"{1}\\{2}\" ", DataMoverApiMsi, installFilesPath, DataMoverApiInstallLog));
 
             // A blank folder is left out so the MSI's own default folder applies.
             if (!string.IsNullOrWhiteSpace(installProperties.InstallationFolder))

@@ -48,7 +48,7 @@ namespace Installers.Tests
             Assert.Equal(new[]
             {
                 "appcmd stop site /site.name:Selrifen DataMover Api/ -> 0",
-                $"msiexec /i Selrifen.DataMover.Api.Setup.msi  /qn /l*v {Path.GetDirectoryName(media)}Selrifen.DataMover.Api.Setup.Install.log INSTALLFOLDER={folder} " +
+                $"msiexec /i Selrifen.DataMover.Api.Setup.msi  /qn /l*v {Path.GetDirectoryName(media)}/Selrifen.DataMover.Api.Setup.Install.log  INSTALLFOLDER={folder} " +
                 "IIS_HOST_NAME=dm.example.com TCP_PORT_NUMBER=8443 APP_POOL_USER=svc APP_POOL_DOMAIN=CORP APP_POOL_PASSWORD=******** -> 0",
                 "appcmd stop site /site.name:Selrifen DataMover Api/ -> 0",
                 "appcmd start site /site.name:Selrifen DataMover Api/ -> 0",
@@ -57,6 +57,19 @@ namespace Installers.Tests
             string bootstrapLog = File.ReadAllText(Path.Combine(Path.GetDirectoryName(media), "Selrifen.DataMover.Api.Setup.Bootstrap.Install.log "));
             Assert.Contains("APP_POOL_PASSWORD=\"********\"", bootstrapLog);
             Assert.DoesNotContain("secret", bootstrapLog);
+        }
+
+        [Fact]
+        public void Install_without_a_folder_leaves_it_to_the_msi_and_starts_the_site_again()
+        {
+            var (media, log, environment) = Setup();
+
+            using (var run = new ProgramRun(BootstrapExe, "install -q dm.example.com -p 8443 -u svc -m CORP -w secret", media, environment))
+            {
+                run.WaitForExit();
+                Assert.Contains("Install finished. Exit code:0", run.Output);
+            }
+            Assert.Equal("appcmd start site /site.name:Selrifen DataMover Api/ -> 0", File.ReadAllLines(log)[3]);
         }
 
         [Fact]
