@@ -40,7 +40,7 @@ namespace Selrifen.DataMover.Api.Setup.Bootstrap
                     Console.WriteLine($"Host:{host}, Port:{port}, Folder:{installFolder?.FullName}");
                     // port.Value cannot be null here: a missing or non-numeric port sets a parse
                     // error, which stops the handler from running.
-                    InstallerProcess.RunInstaller(new InstallProperties(host, port.Value, installFolder?.FullName, user, domain, password));
+                    Environment.ExitCode = InstallerProcess.RunInstaller(new InstallProperties(host, port.Value, installFolder?.FullName, user, domain, password));
                 },
                 hostOption, portOption, installFolderOption, userOption, domainOption, passwordOption);
 
