@@ -71,18 +71,17 @@ namespace DPM
 		/// </summary>
 		private void CheckServerProperties()
         {
-            // Password is required here even when impersonation would discard it through
-            // FinalPassword.
+            // User name and password are required here only when impersonation is not used.
             if (string.IsNullOrEmpty(SQLServerName))
                 throw new CollectBackupException("'SQL Server Name' server property is empty");
 
             if (string.IsNullOrEmpty(SQLDB))
                 throw new CollectBackupException("'SQL Database' server property is empty");
 
-            if (string.IsNullOrEmpty(SQLUserName))
+            if (!Impersonate && string.IsNullOrEmpty(SQLUserName))
                 throw new CollectBackupException("'User Name' server property is empty");
 
-            if (string.IsNullOrEmpty(SQLPassword))
+            if (!Impersonate && string.IsNullOrEmpty(SQLPassword))
                 throw new CollectBackupException("'Password' server property is empty");
         }
 
