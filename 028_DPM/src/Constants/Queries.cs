@@ -152,12 +152,16 @@ declare disk_backups_cursor cursor fast_forward for
             INNER JOIN tbl_IM_ProtectedGroup AS Groups WITH (NOLOCK) 
                 ON DataSource.ProtectedGroupId = Groups.ProtectedGroupId
             LEFT JOIN tbl_IM_DiskIntent DiskIntent WITH (NOLOCK) ON Groups.DiskIntentId = DiskIntent.DiskIntentId
-            LEFT JOIN tbl_PRM_LogicalReplica AS ReplicaDataSource WITH (NOLOCK)
-                ON Datasource.DataSourceId = ReplicaDataSource.DatasourceId  
-            LEFT JOIN tbl_PRM_ReplicaVolume Replica WITH (NOLOCK)
-                ON ReplicaDataSource.PhysicalReplicaId = Replica.ReplicaId
-            LEFT JOIN vw_DPM_ProtectedDataSource Protected WITH (NOLOCK)
-                ON Protected.ReplicaId = Replica.ReplicaId
+            -- One row a data source, however many logical replicas it has, so the trail sums are not repeated.
+            LEFT JOIN (
+                SELECT ReplicaDataSource.DatasourceId, MAX(Protected.UsedSize) AS UsedSize
+                FROM tbl_PRM_LogicalReplica AS ReplicaDataSource WITH (NOLOCK)
+                    JOIN tbl_PRM_ReplicaVolume Replica WITH (NOLOCK)
+                        ON ReplicaDataSource.PhysicalReplicaId = Replica.ReplicaId
+                    JOIN vw_DPM_ProtectedDataSource Protected WITH (NOLOCK)
+                        ON Protected.ReplicaId = Replica.ReplicaId
+                GROUP BY ReplicaDataSource.DatasourceId
+            ) AS Protected ON Datasource.DataSourceId = Protected.DatasourceId
         WHERE datasource.AppId NOT IN('00000000-0000-0000-0000-000000000000', '7B2E4C3D-876F-4535-B5C9-B344D4F05120')
             AND Task.executionstate IN (2,3) --ONLY COMPLETED JOBS
             AND Task.StoppedDateTime >= @FromDateTime
@@ -498,7 +502,7 @@ drop table #result";
                    DatasetSequenceNumber, noApp.RecoveryRange, CloudProtectionStatus
             FROM tbl_RM_RecoverySource rmrs WITH (NOLOCK)
             JOIN (
-                SELECT imds.ServerId, DatasetId, imds.DataSourceId, CAST(imds.DataSourceName AS VARCHAR) as DataSourceName, 
+                SELECT imds.ServerId, DatasetId, imds.DataSourceId, CAST(imds.DataSourceName AS VARCHAR(1024)) as DataSourceName, 
                        pg.FriendlyName AS ProtectedGroupName, DiskIntent.RecoveryRange, {1} AS CloudProtectionStatus
                 FROM tbl_RM_ReplicaDataset rd WITH (NOLOCK)
                 JOIN tbl_RM_ShadowCopy sc WITH (NOLOCK) ON rd.ShadowCopyId = sc.ShadowCopyId
@@ -514,7 +518,7 @@ drop table #result";
                         DatasetLocation = 0 -- 0 = location is disk
                 UNION
 
-                SELECT imds.ServerId, rd.DatasetId, imds.DataSourceId, CAST(imds.DataSourceName AS VARCHAR) as DataSourceName, 
+                SELECT imds.ServerId, rd.DatasetId, imds.DataSourceId, CAST(imds.DataSourceName AS VARCHAR(1024)) as DataSourceName, 
                        pg.FriendlyName AS ProtectedGroupName, DiskIntent.RecoveryRange, {1} AS CloudProtectionStatus
                 FROM tbl_ARM_Dataset rd WITH (NOLOCK)
                 JOIN tbl_ARM_Datasource ds WITH (NOLOCK) ON rd.DataSourceSequenceNumber = ds.DataSourceSequenceNumber
@@ -527,7 +531,7 @@ drop table #result";
                       rd.IsGCed = 0
                 UNION
 
-                SELECT imds.ServerId, DatasetId, imds.DataSourceId, CAST(imds.DataSourceName AS VARCHAR) as DataSourceName, 
+                SELECT imds.ServerId, DatasetId, imds.DataSourceId, CAST(imds.DataSourceName AS VARCHAR(1024)) as DataSourceName, 
                        pg.FriendlyName AS ProtectedGroupName, DiskIntent.RecoveryRange, {1} AS CloudProtectionStatus
                 FROM tbl_PRM_CloudDataset as cd 
                 JOIN tbl_PRM_CloudReplica cloudReplicaDS WITH (NOLOCK) ON cloudReplicaDS.ReplicaId = cd.ReplicaId
@@ -551,7 +555,7 @@ drop table #result";
             FROM tbl_RM_RecoverySource rmrs WITH (NOLOCK)
             JOIN 
             (
-                SELECT imds.ServerId, DatasetId, imds.DataSourceId, CAST(imds.DataSourceName AS VARCHAR) as DataSourceName, 
+                SELECT imds.ServerId, DatasetId, imds.DataSourceId, CAST(imds.DataSourceName AS VARCHAR(1024)) as DataSourceName, 
                        pg.FriendlyName AS ProtectedGroupName, DiskIntent.RecoveryRange, {1} AS CloudProtectionStatus
                 FROM tbl_RM_ReplicaDataset rd WITH (NOLOCK)
                 LEFT OUTER JOIN tbl_RM_ShadowCopy sc WITH (NOLOCK) ON rd.ShadowCopyId = sc.ShadowCopyId    
@@ -566,7 +570,7 @@ drop table #result";
                       replicaDS.IsGCed = 0 AND
                       DatasetLocation = 0 -- 0 = location is disk
                 UNION
-                SELECT imds.ServerId, rd.DatasetId, imds.DataSourceId, CAST(imds.DataSourceName AS VARCHAR) as DataSourceName, 
+                SELECT imds.ServerId, rd.DatasetId, imds.DataSourceId, CAST(imds.DataSourceName AS VARCHAR(1024)) as DataSourceName, 
                        pg.FriendlyName AS ProtectedGroupName, DiskIntent.RecoveryRange, {1} AS CloudProtectionStatus
                 FROM tbl_ARM_Dataset rd WITH (NOLOCK)
                 JOIN tbl_ARM_Datasource ds WITH (NOLOCK) ON rd.DataSourceSequenceNumber = ds.DataSourceSequenceNumber
@@ -578,7 +582,7 @@ drop table #result";
 		              imds.AppId NOT IN ('00000000-0000-0000-0000-000000000000', '7B2E4C3D-876F-4535-B5C9-B344D4F05120') AND
                       rd.IsGCed = 0
                 UNION
-                SELECT imds.ServerId, DatasetId, imds.DataSourceId, CAST(imds.DataSourceName AS VARCHAR) as DataSourceName, 
+                SELECT imds.ServerId, DatasetId, imds.DataSourceId, CAST(imds.DataSourceName AS VARCHAR(1024)) as DataSourceName, 
                        pg.FriendlyName AS ProtectedGroupName, DiskIntent.RecoveryRange, {1} AS CloudProtectionStatus
                 FROM tbl_PRM_CloudDataset cd WITH (NOLOCK)
                 JOIN tbl_PRM_CloudReplica cloudReplicaDS WITH (NOLOCK) ON cloudReplicaDS.ReplicaId = cd.ReplicaId
@@ -1226,7 +1230,7 @@ DROP TABLE #sFlatPolicy";
         ;WITH XMLNAMESPACES('http://schemas.microsoft.com/2003/dls/GenericAgentStatus.xsd' as ns, 'http://schemas.microsoft.com/2003/dls/GenericAgentStatus.xsd' as sns)
         INSERT INTO #TMP_TASKS
         SELECT t.taskId
-              ,USPref.value('@ExceptionDetails', 'NVARCHAR(10)') AS RelativeInterval
+              ,USPref.value('@ExceptionDetails', 'NVARCHAR(MAX)') AS RelativeInterval
         FROM #TMP_XML_TASKS t
         CROSS APPLY ExceptionDetails.nodes('//*[@ExceptionDetails]') AS US(USPref)
 
