@@ -68,9 +68,8 @@ namespace DPM.Items
         }
 
         /// <summary>
-        /// Asset is replaced only by one of its backslash-separated parts that equals the whole
-        /// Asset ignoring case, so it never ends up changed beyond letter casing; for example
-        /// "host\db" stays "host\db".
+        /// When the first backslash-separated part of Asset names the client, ignoring case and
+        /// any domain suffix, that part is removed; for example "host\db" becomes "db".
         /// </summary>
         private void RemoveClientNameFromAsset()
         {
@@ -79,18 +78,17 @@ namespace DPM.Items
 
             var assetSplit = Asset.Split('\\');
             var clientSplit = Client.Split('.');
-            var firstAsset = assetSplit.FirstOrDefault(AssetAreEqual);
+            var firstAsset = assetSplit.Length > 1 ? assetSplit[0] : null;
             if (string.IsNullOrEmpty(firstAsset))
                 return;
 
-            // Matches only when Client holds no dot, because otherwise no dot-separated part
-            // equals the whole Client.
-            var itemClientSplit = clientSplit.FirstOrDefault(x => x == Client);
+            // The short host name is the first dot-separated part of Client.
+            var itemClientSplit = clientSplit.FirstOrDefault();
             if (string.IsNullOrEmpty(itemClientSplit))
                 return;
 
             if (CheckIfAssetAndClientAreEquals(firstAsset, itemClientSplit))
-                Asset = firstAsset;
+                Asset = Asset.Substring(firstAsset.Length + 1);
 
         }
 
