@@ -82,7 +82,7 @@ namespace Common
                 switch (operation)
                 {
                     case "eq": { filterExpression.AppendFormat("({0}.[{1}] IS NULL OR {0}.[{1}] ", alias, fieldName); break; }
-                    case "ne": { filterExpression.AppendFormat("({0}.[{1}] IS NOT NULL OR {0}.[{1}] ", alias, fieldName); break; }
+                    case "ne": { filterExpression.AppendFormat("({0}.[{1}] IS NOT NULL AND {0}.[{1}] ", alias, fieldName); break; }
                 }
             }
 
@@ -135,7 +135,7 @@ namespace Common
                     break;
                 case "bt": //between [{x};{y})
                     var brack = data1.Replace("'", "").Split(';');
-                    if (brack.Length != 2 || !IsNumber(brack[0]) || !IsNumber(brack[1])) { Log.Warn($"GridFilter: bt operation. Unexpected data: {data1}"); break; }
+                    if (brack.Length != 2 || !IsNumber(brack[0]) || !IsNumber(brack[1])) { Log.Warn($"GridFilter: bt operation. Unexpected data: {data1}"); filterExpression.Clear().Append("(1=1 "); break; }
                     var bw = $" >= {brack[0]}  AND {alias}.[{fieldName}]  <= {brack[1]} ";
                     filterExpression.Append(bw);
                     break;

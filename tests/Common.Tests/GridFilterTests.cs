@@ -30,9 +30,10 @@ namespace Common.Tests
         }
 
         [Fact]
-        public void NotEqualToEmptyKeepsOnlyFilledCells()
+        public void NotEqualToEmptyKeepsOnlyFilledCellsAndMalformedBetweenFiltersNothing()
         {
             Assert.Equal("(r.[Status] IS NOT NULL AND r.[Status]  <> '' )", GridFilter.ExpressionValue("r", "Status", "ne", ""));
+            Assert.Equal("(1=1 )", GridFilter.ExpressionValue("r", "Size", "bt", "5"));
         }
 
         [Fact]

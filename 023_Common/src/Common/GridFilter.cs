@@ -151,8 +151,8 @@ namespace Common
                         if (data2val.Length != 2)
                         {
                             Log.Warn("GridFilter: bt operation. Unexpected data: " + safedata);
-                            // When the data does not split into exactly two parts, only the column
-                            // prefix has been emitted, so the returned expression has no operator.
+                            // Data that does not split into exactly two parts filters nothing out.
+                            expressionSB.Clear().Append("(1=1 ");
                             break;
                         }
                         string cond = " >= " + SqlOperand(data2val[0]) + "  AND " + alias + ".[" + fieldName + "]  <= " + SqlOperand(data2val[1]) + " ";
