@@ -13,7 +13,10 @@ namespace Common
     {
         public static byte[] StreamToByteArray(Stream stream)
         {
-            stream.Position = 0;
+            if (stream.CanSeek)
+            {
+                stream.Position = 0;
+            }
 
             if (stream is MemoryStream)
             {
@@ -56,7 +59,7 @@ namespace Common
 
             using (var binaryReader = new BinaryReader(stream))
             {
-                content = binaryReader.ReadBytes((int)stream.Length);
+                content = stream.CanSeek ? binaryReader.ReadBytes((int)stream.Length) : StreamToByteArray(stream);
             }
 
             return Convert.ToBase64String(content);
