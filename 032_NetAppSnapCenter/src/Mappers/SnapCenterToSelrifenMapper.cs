@@ -248,9 +248,8 @@ namespace NetAppSnapCenter.Mappers
                                     
             inProgressBackupJob.LevelCode = backupJob.LevelCode;
             inProgressBackupJob.CanonicalLevel = backupJob.CanonicalLevel;
-            // ProprietaryLevel takes the job's ProprietaryType, which is "Disk" for every mapped
-            // job, not its LevelName.
-            inProgressBackupJob.ProprietaryLevel = backupJob.ProprietaryType;
+            // ProprietaryLevel takes the job's LevelName.
+            inProgressBackupJob.ProprietaryLevel = backupJob.LevelName;
             inProgressBackupJob.GroupDuration = backupJob.GroupDuration;
 
             return inProgressBackupJob;
