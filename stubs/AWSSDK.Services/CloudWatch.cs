@@ -114,6 +114,7 @@ namespace Amazon.CloudWatch.Model
 
     public class MetricDataQuery
     {
+        public string Expression { get; set; }
         public string Id { get; set; }
         public MetricStat MetricStat { get; set; }
     }

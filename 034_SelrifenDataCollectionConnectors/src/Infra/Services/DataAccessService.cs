@@ -979,21 +979,8 @@ namespace Selrifen.DataCollection.Connectors.AWS.Infra.Services
                                             new MetricDataQuery
                                             {
                                                 Id = "size",
-                                                MetricStat = new MetricStat
-                                                {
-                                                    Metric = new Metric
-                                                    {
-                                                        Namespace = "AWS/S3",
-                                                        MetricName = "BucketSizeBytes",
-                                                        Dimensions = new List<Dimension>
-                                                        {
-                                                            new Dimension { Name = "BucketName", Value = bucket.BucketName },
-                                                            new Dimension { Name = "StorageType", Value = "StandardStorage" }
-                                                        }
-                                                    },
-                                                    Period = 86400,
-                                                    Stat = "Average"
-                                                }
+                                                // Bucket size is summed across every storage type published for the bucket.
+                                                Expression = $"SUM(SEARCH('{{AWS/S3,BucketName,StorageType}} MetricName=\"BucketSizeBytes\" BucketName=\"{bucket.BucketName}\"', 'Average', 86400))"
                                             },
                                             new MetricDataQuery
                                             {
