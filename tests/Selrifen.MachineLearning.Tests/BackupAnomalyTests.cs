@@ -96,6 +96,27 @@ namespace Selrifen.MachineLearning.Tests
         }
 
         [Fact]
+        public void AModelWhoseFileWasDeletedGetsItBackFromItsNextTraining()
+        {
+            MlDatabase.Reset();
+            AddJobHistory();
+            Train();
+            string file = Path.Combine(Utilities.GetModelFolderPath(), "Anomalies", "1-1-0-Anomaly_jobduration.zip");
+            File.Delete(file);
+
+            // Prediction finds the file gone and marks the model deleted.
+            AIService.Create(2, "AIBackupAnomalyPrediction").RunPredictionsAsync().GetAwaiter().GetResult();
+            Assert.Equal(new[] { "deleted" }, MlDatabase.Rows("SELECT model_status FROM mlmodels WHERE model_type = 'Anomaly_jobduration'"));
+
+            // The same history trains a model no better than the stored one: its file is written all the same.
+            MlDatabase.Execute("UPDATE mltmpclients SET expiration_time = UTC_TIMESTAMP() - INTERVAL 1 MINUTE");
+            Train();
+
+            Assert.Equal(new[] { "active" }, MlDatabase.Rows("SELECT model_status FROM mlmodels WHERE model_type = 'Anomaly_jobduration'"));
+            Assert.True(File.Exists(file));
+        }
+
+        [Fact]
         public void AValueIsAnAnomalyFromThresholdDeviationsOffTheMeanOfTheValuesWithinIt()
         {
             // BackupAnomalyDetectionThreshold: 2.5 (Database/070_machine_learning.sql).

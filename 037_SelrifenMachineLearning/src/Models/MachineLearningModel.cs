@@ -218,7 +218,7 @@ namespace Selrifen.MachineLearning.Models
             // has no status; a saved model whose last check is older than the interval; an active
             // model with user feedback newer than its last check; or any deleted model. With a
             // 7-day interval, a check made on day 1 allows training again after day 8.
-            return (_model.ModelId == 0 && (_model.ModelStatus.Equals("new_training_requested") ||  string.IsNullOrEmpty(_model.ModelStatus))) ||
+            return (_model.ModelId == 0 && (string.IsNullOrEmpty(_model.ModelStatus) || _model.ModelStatus.Equals("new_training_requested"))) ||
                         (_model.ModelId > 0 && _model.LastTrainingCheckAt.AddDays(_intervalDaysToTryABetterModel) < DateTime.UtcNow) ||
                         (_model.ModelStatus.Equals("active") && lastfeedbackDate != null && lastfeedbackDate > _model.LastTrainingCheckAt) || _model.ModelStatus.Equals("deleted");
 
@@ -299,7 +299,7 @@ namespace Selrifen.MachineLearning.Models
                     // The file is written only for a first model or for one the settings judge
                     // better than the stored metrics. Otherwise the old file and metrics stay, and
                     // only the check time moves.
-                    if (GetModelId() == 0 || (GetModelId() > 0 && settings.IsNewModelBetterThanOld(metrics, _model.GetModelEntity())))
+                    if (GetModelId() == 0 || !File.Exists(GetModelFilePath()) || (GetModelId() > 0 && settings.IsNewModelBetterThanOld(metrics, _model.GetModelEntity())))
                     {
                         mlContext.Model.Save(modelGenerator, trainDataView.Schema, GetModelFilePath());
                         Common.Log.Debug("Model generated for : " + GetModelFilePath());
@@ -338,7 +338,7 @@ namespace Selrifen.MachineLearning.Models
                 if (settings.MeetsMinimumRequirements(metrics))
                 {
                     SetActiveModel();
-                    if (GetModelId() == 0 || (GetModelId() > 0 && settings.IsNewModelBetterThanOld(metrics, _model.GetModelEntity())))
+                    if (GetModelId() == 0 || !File.Exists(GetModelFilePath()) || (GetModelId() > 0 && settings.IsNewModelBetterThanOld(metrics, _model.GetModelEntity())))
                     {
                         mlContext.Model.Save(modelGenerator, trainDataView.Schema, GetModelFilePath());
                         Common.Log.Debug("Model generated for : " + GetModelFilePath());

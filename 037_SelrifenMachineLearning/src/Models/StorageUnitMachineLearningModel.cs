@@ -251,7 +251,7 @@ namespace Selrifen.MachineLearning.Models
         {
 
             if (_model.ModelId == 0 &&
-                (_model.ModelStatus.Equals("new_training_requested") || string.IsNullOrEmpty(_model.ModelStatus)))
+                (string.IsNullOrEmpty(_model.ModelStatus) || _model.ModelStatus.Equals("new_training_requested")))
                 return true;
 
             // For example, with an interval of 7 days and a last check at day 1, training becomes
