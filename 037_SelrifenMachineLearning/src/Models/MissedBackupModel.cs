@@ -258,12 +258,14 @@ namespace Selrifen.MachineLearning.Models
                 List<MissedBackupDataPoint> testData = new List<MissedBackupDataPoint>();
 
                 bool trainModel = await GetDatasets(backupJobs, missedTargetDays, userFeedback, trainData, testData);
-                // Returns a "training requested" record only when data was insufficient and the
-                // current model is not active; an active model with insufficient data still falls
-                // through and trains on the (possibly empty) lists.
-                if (trainModel == false && !_model.Status().Equals("active"))//maybe we didnt have new data since last training
+                // With insufficient data an active model keeps its file and metrics, and only its
+                // check time moves; any other model gets a "training requested" record.
+                if (trainModel == false)//maybe we didnt have new data since last training
                 {
                     stp.Stop();
+
+                    if (_model.Status().Equals("active"))
+                        return _model.GetLastTrainingCheckModel();
 
                     return _model.GetNewTrainingRequestedModel(TrainingStartedAt, TrainingStartedAt.AddMilliseconds(stp.ElapsedMilliseconds), 
                         backupJobs.Count(), missedTargetDays.Count(), userFeedback?.Count() ?? 0);
@@ -274,7 +276,7 @@ namespace Selrifen.MachineLearning.Models
 
                 var pipeline = BuildTrainingBinarySdcaPipeline();
                 var modelGenerator = pipeline.Fit(trainDataView);
-                var predictions = modelGenerator.Transform(testDataView);
+                var predictions = modelGenerator.Transform(testData.Any(d => !d.BackupHappened) ? testDataView : trainDataView);
                 // Column names must match those produced by the SDCA calibrated trainer; Evaluate
                 // throws if the test set holds only one label.
                 var metrics = _mlContext.BinaryClassification.Evaluate(predictions, "BackupHappened", "Score", "Probability", "PredictedLabel");
