@@ -406,7 +406,7 @@ namespace Selrifen.MachineLearning.Models
                     SetActiveModel();
                     // A first model (ModelId 0) has no stored metrics to compare against, so it is
                     // saved once it meets the minimum requirements.
-                    if (GetModelId() == 0 || (GetModelId() > 0 && settings.IsNewModelBetterThanOld(metrics, _model.GetModelEntity())))
+                    if (GetModelId() == 0 || !File.Exists(GetModelFilePath()) || (GetModelId() > 0 && settings.IsNewModelBetterThanOld(metrics, _model.GetModelEntity())))
                     {
                         using (TimeSeriesPredictionEngine<SizeForecastDataPoint, SizeForecastPredictionOutput> timeSeriesPredictionEngine = modelGenerator.CreateTimeSeriesEngine<SizeForecastDataPoint, SizeForecastPredictionOutput>(mlContext))
                         {
@@ -465,7 +465,7 @@ namespace Selrifen.MachineLearning.Models
                     SetActiveModel();
                     // This follows the same decision as the forecast overload, but the model is
                     // saved with the training data schema instead of as a time-series checkpoint.
-                    if (GetModelId() == 0 || (GetModelId() > 0 && settings.IsNewModelBetterThanOld(metrics, _model.GetModelEntity())))
+                    if (GetModelId() == 0 || !File.Exists(GetModelFilePath()) || (GetModelId() > 0 && settings.IsNewModelBetterThanOld(metrics, _model.GetModelEntity())))
                     {
                         // Save trained model in MLNET File format
                         mlContext.Model.Save(modelGenerator, trainDataView.Schema, GetModelFilePath());
