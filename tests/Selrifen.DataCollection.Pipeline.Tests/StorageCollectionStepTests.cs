@@ -19,7 +19,8 @@ public class StorageCollectionStepTests
     {
         public int ServerId { get; set; }
         public bool Capture { get; init; }
-        public bool IsPlayback() => false;
+        public bool Playback { get; init; }
+        public bool IsPlayback() => Playback;
         public bool IsCapture() => Capture;
     }
 
@@ -31,7 +32,11 @@ public class StorageCollectionStepTests
         public IStorageCollectionRequest GetStorageCollectionRequest(string productName, IEnumerable<IServerModelProperty> serverProperties)
         {
             Product = productName;
-            return Made = new Request { Capture = serverProperties.Any(p => p.propid == "CaptureMode" && p.value == "capture") };
+            return Made = new Request
+            {
+                Capture = serverProperties.Any(p => p.propid == "CaptureMode" && p.value == "capture"),
+                Playback = serverProperties.Any(p => p.propid == "CaptureMode" && p.value == "playback"),
+            };
         }
     }
 
@@ -73,6 +78,24 @@ public class StorageCollectionStepTests
         Assert.StartsWith("beupdate-20260305-090709_", Path.GetFileName(configuration["SnapshotFilePath"]));
         Assert.StartsWith("capture-20260305-090709_", Path.GetFileName(configuration["CaptureFilePath"]));
         Assert.Equal((bool.TrueString, bool.FalseString), (configuration["Capture"], configuration["Playback"]));
+        Directory.Delete(Path.GetDirectoryName(root), true);
+    }
+
+    [Fact]
+    public async Task PlaybackReadsTheNewestFileACaptureRunLeft()
+    {
+        var (step, _, _, configuration, root) = Step("EMCUnity");
+        var folder = Path.Combine(root, "snapshots", "EMCUnity", "unity-1", "Storage");
+        Directory.CreateDirectory(folder);
+        var older = Path.Combine(folder, "capture-20260304-090709_a.db");
+        var newer = Path.Combine(folder, "capture-20260305-090709_b.db");
+        File.WriteAllText(older, "");
+        File.SetLastWriteTimeUtc(older, DateTime.UtcNow.AddDays(-1));
+        File.WriteAllText(newer, "");
+
+        await step.Run([new ServerModelProperty { propid = "CaptureMode", value = "playback" }], CancellationToken.None);
+
+        Assert.Equal(newer, configuration["CaptureFilePath"]);
         Directory.Delete(Path.GetDirectoryName(root), true);
     }
 

@@ -124,14 +124,40 @@ public class StorageCollectionStep : IStorageCollectionStep
         string snapshotDir = GetSnapshotDirectoryPath();
 
         string datePart = string.Empty;
-        // Playback reads a fixed capture.db, so a playback run finds the file a capture run left.
+        // Playback reads capture.db, or if there is none the newest capture file in the directory,
+        // so a playback run finds the file a capture run left.
         // Capture runs get a dated, unique name in the same form as the snapshot file.
         if (!playback)
         {
             datePart = $"-{toDate:yyyyMMdd-hhmmss}_{Guid.NewGuid()}";
         }
+        else if (!File.Exists(Path.Combine(snapshotDir, "capture.db")))
+        {
+            string latestCapture = GetLatestCaptureFilePath(snapshotDir);
+            if (latestCapture != null)
+            {
+                return latestCapture;
+            }
+        }
 
         string dbFileName = $"capture{datePart}.db";
         return Path.Combine(snapshotDir, dbFileName);
+    }
+
+    private static string GetLatestCaptureFilePath(string snapshotDir)
+    {
+        string latest = null;
+        DateTime latestTime = DateTime.MinValue;
+        foreach (string file in Directory.GetFiles(snapshotDir, "capture-*.db"))
+        {
+            DateTime writeTime = File.GetLastWriteTimeUtc(file);
+            if (latest == null || writeTime > latestTime)
+            {
+                latest = file;
+                latestTime = writeTime;
+            }
+        }
+
+        return latest;
     }
 }
