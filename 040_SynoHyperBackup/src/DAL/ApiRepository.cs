@@ -48,7 +48,7 @@ namespace SynoHyperBackup.DAL {
         Task<bool> IApiRepository.TestConnection(out string exceptionMessage, bool logout) {
             exceptionMessage = null;
             try {
-                if (APIInfoList == null) {
+                if (APIInfoList == null || APIInfoList.Count == 0) {
                     APIInfoList = GetAPIsInfo().Result;
                 }
 
