@@ -1,6 +1,8 @@
 using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
 using System;
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 
 namespace SynoHyperBackup.Dto
 {
@@ -43,11 +45,20 @@ namespace SynoHyperBackup.Dto
         [JsonProperty("last_bkp_result")]
         public string LastBackupResult { get; set; }
         /// <summary>
-        /// Unlike the other timestamps here, this one is deserialized directly as DateTime, so an
-        /// unparsable value fails deserialization.
+        /// Unlike the other timestamps here, this one is deserialized directly as DateTime; an
+        /// unparsable value leaves it at its default.
         /// </summary>
         [JsonProperty("last_chk_time")]
         public DateTime LastCheckTime { get; set; }
+
+        [OnError]
+        private void OnDeserializeError(StreamingContext context, ErrorContext errorContext)
+        {
+            if (errorContext.OriginalObject == this && "last_chk_time".Equals(errorContext.Member))
+            {
+                errorContext.Handled = true;
+            }
+        }
         [JsonProperty("progress")]
         public ProgressInfo Progress { get; set; }
         [JsonProperty("source")]
