@@ -45,8 +45,10 @@ namespace OEM
 
 				if (!string.IsNullOrEmpty(bjd.JobName))
 				{
-					// new Guid(byte[]) throws unless ExecutionId holds exactly 16 bytes.
-					var sExecutionId = new Guid(bjd.ExecutionId).ToString();
+					// Execution ids of other lengths are shown as dash-separated hex.
+					var sExecutionId = bjd.ExecutionId.Length == 16
+						? new Guid(bjd.ExecutionId).ToString()
+						: BitConverter.ToString(bjd.ExecutionId);
 
 					// The trailing fresh Guid makes every key unique, so the same record converted
 					// twice gets two different keys.
@@ -237,12 +239,18 @@ namespace OEM
 			jobEvent.MessageText = message.Text;
 			jobEvent.EventDate = SelrifenUtils.ToSelrifenDate(SelrifenUtils.ConvertTimeToUtc(message.DateTimeLocal, serverTimeZone));
 			
-			// Only messages without an error code get explicit zero error fields.
+			// Messages without an error code get zero error fields; others are marked as errors.
 			if (!message.ErrorCode.HasValue)
 			{
 				jobEvent.ErrorCount = 0;
 				jobEvent.ProprietaryErrorCode = "";
 				jobEvent.ErrorSet = 0;
+			}
+			else
+			{
+				jobEvent.ErrorCount = 1;
+				jobEvent.ProprietaryErrorCode = message.ErrorCode.Value.ToString();
+				jobEvent.ErrorSet = 16384L;
 			}
 
 			return jobEvent;
