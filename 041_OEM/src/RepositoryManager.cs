@@ -109,10 +109,10 @@ namespace OEM
                         backupJob.TargetGuid = (byte[])reader["TARGET_GUID"];
                         backupJob.Status = (string)reader["STATUS"];
                         backupJob.JobType = "Backup";
-                        backupJob.StartDateTimeLocal = (DateTime)reader["START_TIME"];
+                        backupJob.StartDateTimeLocal = (reader["START_TIME"] is System.DBNull) ? (DateTime)reader["SCHEDULED_TIME"] : (DateTime)reader["START_TIME"];
                         // A missing end time falls back to the start time, giving a zero-length
                         // job rather than a null.
-                        backupJob.EndDateTimeLocal = (reader["END_TIME"] is System.DBNull) ? (DateTime)reader["START_TIME"] : (DateTime)reader["END_TIME"];
+                        backupJob.EndDateTimeLocal = (reader["END_TIME"] is System.DBNull) ? backupJob.StartDateTimeLocal : (DateTime)reader["END_TIME"];
                         backupJob.GroupStartDateTimeLocal = backupJob.StartDateTimeLocal;
                         backupJob.GroupEndDateTimeLocal = backupJob.EndDateTimeLocal;
 
@@ -160,9 +160,10 @@ namespace OEM
                         backupJob.InputByteCount = (reader["INPUT_BYTES"] is System.DBNull) ? -1 : (decimal)reader["INPUT_BYTES"];
                         backupJob.OutputByteCount = (reader["OUTPUT_BYTES"] is System.DBNull) ? -1 : (decimal)reader["OUTPUT_BYTES"];
                         backupJob.TargetGuid = (byte[])reader["TARGET_GUID"];
-                        // Every history row is reported as succeeded, whatever its STATUS,
-                        // including rows picked up by the in-progress filter.
-                        backupJob.Status = "Succeeded";
+                        // A COMPLETED history row is reported as succeeded; any other STATUS,
+                        // such as rows picked up by the in-progress filter, is passed through.
+                        var sessionStatus = reader["STATUS"] as string;
+                        backupJob.Status = (sessionStatus == null || sessionStatus == "COMPLETED") ? "Succeeded" : sessionStatus;
                         backupJob.JobType = "Backup";
                         backupJob.StartDateTimeLocal = (DateTime)reader["START_TIME"];
                         backupJob.EndDateTimeLocal = (reader["END_TIME"] is System.DBNull) ? (DateTime)reader["START_TIME"] : (DateTime)reader["END_TIME"];

@@ -83,9 +83,9 @@ namespace Selrifen.DataCollection.CLI.Tests
                     "BACKUP_SALES_INCR|incr|1709262000000|FailedIP",
                     "|backup|1709272800000|SuccessIP",
                     "|backup|1709276400000|SuccessIP",
-                    "|backup|1709280000000|SuccessIP",
+                    "|backup|1709280000000|FailedIP",
                     "BACKUP_ORCL_FULL|full|1709334000000|Running",
-                    "|backup|1709335800000|SuccessIP",
+                    "|backup|1709335800000|Running",
                 }, run.Query("SELECT groupname, proprietarylevel, startdatetime, status FROM backupjob_inprogress ORDER BY startdatetime"));
             }
         }
