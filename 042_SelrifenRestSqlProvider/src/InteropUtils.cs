@@ -161,13 +161,19 @@ namespace Selrifen.RestSqlProvider
             File.Copy(repositoryPath, destinationPath);
             // Only one upload runs at a time, and the shared TusClient may be replaced during it
             // by RunWithTryCatch.
+            var uploaded = false;
             lock (RepositoryLock)
             {
                 RunWithTryCatch(() =>
                 {
-                    return DataMoverUtils.UploadFile(TusClient, destinationPath, shapshotDirectory);
+                    var uploadResult = DataMoverUtils.UploadFile(TusClient, destinationPath, shapshotDirectory);
+                    uploaded = true;
+                    return uploadResult;
                 }, $"Failed to upload {destinationPath} to REST API");
             }
+
+            if (!uploaded)
+                throw new ApplicationException($"Failed to upload {destinationPath} to REST API");
 
             sqlQuery = "SELECT server_id FROM servers WITH (NOLOCK) WHERE serverfqname = '" + sqlServer + "'";
             var serverId = GetSqlQueryResult(sqlQuery).Split('\n')[1];

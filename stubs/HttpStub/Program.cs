@@ -9,7 +9,8 @@
 //   PATH matches the request path exactly (ignoring case); with ?QUERY the raw query must match as well,
 //   without it any query matches. BODYFILE is relative to the folder ("-" or empty: no body). RESPONSE HEADERS
 //   is "Name: value; Name: value" (optional; a piece without ':' belongs to the header before it, as in
-//   "Set-Cookie: A=1; Path=/"; a header named twice is sent twice). Each CONDITION (optional) is
+//   "Set-Cookie: A=1; Path=/"; a header named twice is sent twice; a value "{request Name}" is the request's
+//   header Name, as a tus upload's answer gives back its Content-Length as Upload-Offset). Each CONDITION (optional) is
 //   "header Name: value" (the request has that header value) or "body TEXT" (the request body contains TEXT).
 //   The first route that matches answers; no match answers 404.
 // --port 0 (the default) takes a free port; "Listening on URL" is printed once the server is up.
@@ -69,7 +70,8 @@ app.Run(async context =>
 
     context.Response.StatusCode = route.Status;
     foreach (var header in route.ResponseHeaders)
-        context.Response.Headers.Append(header.Key, header.Value);
+        context.Response.Headers.Append(header.Key, header.Value.StartsWith("{request ") && header.Value.EndsWith("}")
+            ? request.Headers[header.Value[9..^1]].ToString() : header.Value);
     if (route.BodyFile != null)
     {
         if (!context.Response.Headers.ContainsKey("Content-Type"))

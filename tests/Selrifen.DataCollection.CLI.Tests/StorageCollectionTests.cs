@@ -60,6 +60,22 @@ namespace Selrifen.DataCollection.CLI.Tests
         }
 
         [Fact]
+        public void A_remote_run_whose_snapshot_the_data_mover_api_cannot_take_fails_and_queues_no_request()
+        {
+            using (var run = new Run())
+            {
+                run.AddServer(Server, "EMCUnity", run.UnityProperties("None"));
+                // The data mover API's upload folder is a file, so the upload is refused.
+                File.WriteAllText(Path.Combine(run.Folder, "upload"), "");
+                run.StartDataMover();
+
+                Assert.Equal(1, run.Cli(remote: true, "-sc", "--server-name", Server, "--connector", "EMCUnity"));
+                Assert.Contains("Failed to upload", run.Output);
+                Assert.Empty(run.Sql("SELECT r.snapshotfile FROM zrequests r JOIN zcommandtypes t ON t.commandtype_id = r.commandtype_id WHERE t.commandtype = 'Storage'"));
+            }
+        }
+
+        [Fact]
         public void A_captured_run_played_back_without_the_vendor_gives_the_same_rows()
         {
             using (var run = new Run())
