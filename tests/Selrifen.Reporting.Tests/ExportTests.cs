@@ -48,6 +48,24 @@ namespace Selrifen.Reporting.Tests
         }
 
         [Fact]
+        public void Export_stream_hands_out_the_last_byte_of_a_full_batch()
+        {
+            // The pipe TabularReportExporter returns: a batch of 2 MB, then "b" and the terminator.
+            int fetches = 0;
+            var pipe = new Common.DelegatePipeStream(w =>
+            {
+                if (fetches++ > 0) { w.WriteByte((byte)'b'); return false; }
+                w.Write(Enumerable.Repeat((byte)'a', 2 * 1024 * 1024).ToArray(), 0, 2 * 1024 * 1024);
+                return true;
+            });
+            var buf = new byte[2 * 1024 * 1024 + 8];
+
+            Assert.Equal(2 * 1024 * 1024 - 1, pipe.Read(buf, 0, 2 * 1024 * 1024 - 1));
+            Assert.Equal(3, pipe.Read(buf, 2 * 1024 * 1024 - 1, 8));
+            Assert.Equal("ab\0", Encoding.ASCII.GetString(buf, 2 * 1024 * 1024 - 1, 3));
+        }
+
+        [Fact]
         public void Pdf_opens_and_shows_every_row()
         {
             var bytes = Export("pdf", "report.pdf");

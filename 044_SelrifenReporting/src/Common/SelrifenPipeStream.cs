@@ -24,8 +24,8 @@ namespace Common
     public abstract class SelrifenPipeStream : Stream
     {        
         /// <summary>
-        /// Preallocating sets the capacity that the refill loop in Read compares against, so each
-        /// refill gathers records until about 2 MB have been written or the source ends.
+        /// Preallocated for one refill of Read, which gathers records until about 2 MB have been
+        /// written or the source ends.
         /// </summary>
         protected MemoryStream buffer = new MemoryStream(2 * 1024 * 1024); //preallocate 2 MB memory
                 
@@ -93,10 +93,10 @@ namespace Common
             while (count > 0) 
             {                
                 int readFromBuf = 0;
-                // Copies from the buffer only while more than one unread byte remains. For
-                // example, with Length 10 and Position 8 it copies, but at Position 9 it skips the
+                // Copies from the buffer while at least one unread byte remains. For
+                // example, with Length 10 and Position 9 it copies, but at Position 10 it skips the
                 // copy.
-                if (buffer.Length - 1 - buffer.Position > 0) 
+                if (buffer.Length - buffer.Position > 0) 
                 { 
                     readFromBuf = buffer.Read(buf, offset, count);                
                     result += readFromBuf;
@@ -119,15 +119,16 @@ namespace Common
                     // the next reads.
                     buffer.SetLength(0);
                     // The position after each write equals the bytes written, so this loop stops
-                    // when the preallocated capacity is filled or a fetch returns false.
-                    while (!endReached && this.buffer.Position < this.buffer.Capacity)
+                    // once about 2 MB are written or a fetch returns false.
+                    while (!endReached && this.buffer.Position < 2 * 1024 * 1024)
                     {
                         endReached = !this.FetchRecord();                        
                     }
                     if (MustEndAfterReachTheEnd)
                     {
-                        // Returns only the bytes copied before the refill; the refilled data is
-                        // served by the next call.
+                        // Returns only the bytes copied before the refill, none on a first call:
+                        // the one caller, ExcelReportExporter, only drains the pipe so that
+                        // FetchRecord runs, and its renderer closes the buffer at the last record.
                         return result;
                     }
                     if (endReached) 
