@@ -118,9 +118,9 @@ namespace Selrifen.Reporting.Renderers
                                 }
 
                                 var groupByCols = new List<string>();
-                                // Levels 0 through groupLevel are appended to detaildata. A
+                                // Levels 0 through groupLevel that exist are appended to detaildata. A
                                 // missing mapping or row key throws.
-                                for (int i = 0; i <= groupLevel; i++)
+                                for (int i = 0; i <= groupLevel && i < _groupByCurrent.Count; i++)
                                 {
                                     var colNameGroup = _groupByCurrent[i].ColName;
                                     var colGroup = _groupMapping[colNameGroup];
