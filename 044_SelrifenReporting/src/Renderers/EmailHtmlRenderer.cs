@@ -37,7 +37,7 @@ namespace Selrifen.Reporting.Renderers
         protected override StringBuilder BuildStatusCell(StringBuilder sb, string valueStr, string cellAttributes, string mouseOver)
         {
             // mouseOver is dropped here, so e-mail cells carry no hover text.
-            var cell = ++_embeddedImageCount <= _maxImages
+            var cell = ++_embeddedImageCount <= _maxImages && GetImageTag(valueStr).Length != 0
                 ? "<td class=\"chartcell\"" + cellAttributes + ">" + GetImageTag(valueStr) + "</td>"
                 : "<td class=\"" + GetStyle(valueStr) + "\"" + cellAttributes + "></td>";
 
@@ -87,8 +87,7 @@ namespace Selrifen.Reporting.Renderers
                     return "<img src=\"cid:" + _contentPrefix + "12\"/>";
                 case "NotScheduled":
                     return "<img src=\"cid:" + _contentPrefix + "13\"/>";
-                // Unknown statuses give an empty string, so the cell has the chart class but no
-                // image.
+                // Unknown statuses give an empty string, so the cell falls back to the CSS class.
                 default:
                     return "";
             }

@@ -36,7 +36,7 @@ namespace Selrifen.Reporting.Renderers
             // The counter rises on every status cell, including those past the limit, and it is
             // never reset. With maxImages 0, no status cell gets an image and every one falls back
             // to a CSS class.
-            var td = ((++_embeddedImageCount) <= _maxImages) ? 
+            var td = ((++_embeddedImageCount) <= _maxImages) && GetImageTag(valueStr).Length != 0 ? 
                 "<td class=\"chartcell\"" + cellAttributes + ">" + GetImageTag(valueStr) + "</td>"
                 : "<td class=\"" + GetStyle(valueStr) + "\"" + cellAttributes + "></td>";
 
@@ -56,7 +56,8 @@ namespace Selrifen.Reporting.Renderers
         /// <summary>
         /// Each status maps to an image content id made from the prefix and an index, for example
         /// "S" gives prefix + "1". These indexes must match the order in which the images are
-        /// embedded in the mail. An unknown status yields an empty cell.
+        /// embedded in the mail. An unknown status yields an empty string, so its cell falls back
+        /// to the CSS class.
         /// </summary>
         private string GetImageTag(string valueStr)
         {
