@@ -159,7 +159,7 @@ namespace Selrifen.Reporting.Renderers
             switch (byteCountUnit)
             {
                 case "BYTE":  
-                    denominator = (1 / unitsize) * unitsize;
+                    denominator = (1 / unitsize) / unitsize;
                     decimalPlaces = 2;
                     protectionValue = 1;
                     break;
@@ -392,10 +392,11 @@ namespace Selrifen.Reporting.Renderers
         {
             var imageBytes = ConvertImageToByteArray(imageBase64);
             if (imageBytes == null) return null;
-            // The stream is disposed as soon as the Bitmap is built.
+            // The returned copy does not hold the stream, which is disposed once it is built.
             using (MemoryStream ms = new MemoryStream(imageBytes))
+            using (Bitmap source = new Bitmap(ms))
             {
-                return new Bitmap(ms);
+                return new Bitmap(source);
             }
         }
 
