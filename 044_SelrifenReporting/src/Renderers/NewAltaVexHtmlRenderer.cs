@@ -130,10 +130,10 @@ namespace Selrifen.Reporting.Renderers
                                 }
 
                                 var groupByCols = new List<string>();
-                                // Includes every level up to and including the current one. Each
+                                // Includes every group level up to and including the current one. Each
                                 // group column must have an entry in _groupMapping and in the row,
                                 // or the indexer throws.
-                                for (int i = 0; i <= groupLevel; i++)
+                                for (int i = 0; i <= groupLevel && i < _groupByCurrent.Count; i++)
                                 {
                                     var colNameGroup = _groupByCurrent[i].ColName;
                                     var colGroup = _groupMapping[colNameGroup];
