@@ -429,7 +429,14 @@ namespace Selrifen.Reporting.Renderers
 
             if (GroupByArr.Length > 0)
             {
-                _groupByCurrent.ForEach(cell => body.Append("<td/>"));
+                if (UseCommonHeader)
+                {
+                    body.Append("<td/>");
+                }
+                else
+                {
+                    _groupByCurrent.ForEach(cell => body.Append("<td/>"));
+                }
             }
 
             foreach (string c in ColumnOrderNames)
@@ -476,7 +483,7 @@ namespace Selrifen.Reporting.Renderers
             string additionalAttributes = string.Empty;
             foreach (KeyValuePair<string, string> attribute in attributes)
             {
-                additionalAttributes += " " + attribute.Key + "=\"" + attribute.Value + "\"";
+                additionalAttributes += " " + attribute.Key + "=\"" + HttpUtility.HtmlAttributeEncode(attribute.Value) + "\"";
             }
             return additionalAttributes;
         }
