@@ -19,9 +19,9 @@ namespace Selrifen.Reporting.Tests
     {
         private static readonly string OutDir = Path.Combine(Path.GetDirectoryName(typeof(ExportTests).Assembly.Location), "exports");
 
-        private static byte[] Export(string fileType, string fileName)
+        private static byte[] Export(string fileType, string fileName, Entities.Reports.AdditionalInfoExportReport info = null)
         {
-            var exporter = ReportExporter.Create(new[] { ReportFixture.SavedReport() }, fileType, null, ReportFixture.Info(), EReportDataActionType.Export);
+            var exporter = ReportExporter.Create(new[] { ReportFixture.SavedReport() }, fileType, null, info ?? ReportFixture.Info(), EReportDataActionType.Export);
             byte[] bytes;
             using (var stream = exporter.Export())
             using (var ms = new MemoryStream())
@@ -78,6 +78,18 @@ namespace Selrifen.Reporting.Tests
             foreach (var client in ReportFixture.Clients)
                 Assert.Contains("(" + client + ")", text);
             Assert.Contains("(" + 9.0.ToString("F2") + ")", text);
+        }
+
+        [Fact]
+        public void Pdf_of_the_old_design_without_a_logo_shows_every_row()
+        {
+            var info = ReportFixture.Info();
+            info.Use2020ReportExportPDF = false;
+            var reader = new iTextSharp.text.pdf.PdfReader(Export("pdf", "report-old.pdf", info));
+
+            var text = string.Concat(Enumerable.Range(1, reader.NumberOfPages).Select(p => Encoding.ASCII.GetString(reader.GetPageContent(p))));
+            foreach (var client in ReportFixture.Clients)
+                Assert.Contains("(" + client + ")", text);
         }
 
         [Fact]

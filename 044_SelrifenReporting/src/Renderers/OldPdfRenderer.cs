@@ -294,7 +294,7 @@ namespace Selrifen.Reporting.Renderers
         public override void Initialize(Stream output, SavedReport savedReport, XElement metadata, AdditionalInfoExportReport additionalInfo)
         {
             // The logo is loaded before base initialisation and is kept if it already exists. If
-            // decoding fails, PageLogo stays null and OnStartPage dereferences it without a check.
+            // decoding fails, PageLogo stays null and OnStartPage leaves the logo cell empty.
             LoadLogo(additionalInfo.logoBase64);
 
             base.Initialize(output, savedReport, metadata, additionalInfo);
@@ -672,8 +672,8 @@ namespace Selrifen.Reporting.Renderers
             float third = document.PageSize.Width / 3.0F;
             float logoScale = 0.70f;
 
-            float logoWidth = PageLogo.Width * logoScale;
-            float logoHeight = PageLogo.Height * logoScale;
+            float logoWidth = PageLogo != null ? PageLogo.Width * logoScale : 0F;
+            float logoHeight = PageLogo != null ? PageLogo.Height * logoScale : 0F;
 
             // A logo wider than one third is scaled down to 95% of a third, and its height shrinks
             // by the same ratio, so the aspect ratio is kept.
@@ -685,13 +685,14 @@ namespace Selrifen.Reporting.Renderers
 
             // ScaleToFit resizes the shared logo instance on every page, using sizes taken from
             // its width and height as they are at that moment.
-            PageLogo.ScaleToFit(logoWidth, logoHeight);
+            if (PageLogo != null)
+                PageLogo.ScaleToFit(logoWidth, logoHeight);
 
             // The title column gets the rest of two thirds after the logo, so the three widths
             // always add up to the page width.
             float descWidth = (2.0F * third) - (logoWidth);
 
-            PdfPCell cell = new PdfPCell(PageLogo);
+            PdfPCell cell = PageLogo != null ? new PdfPCell(PageLogo) : new PdfPCell(new Phrase(string.Empty, RendererUtil.DefaultFont));
             cell.Border = Rectangle.NO_BORDER;
             cell.PaddingBottom = 5;
             cell.PaddingLeft = 0;
