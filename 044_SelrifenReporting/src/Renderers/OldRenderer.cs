@@ -118,7 +118,7 @@ namespace Selrifen.Reporting.Renderers{
                                         if (refDef.RefName == rowKey) {
                                             if (isDateTime) {
                                                 DateTime dt;
-                                                if (DateTime.TryParse(row[rowKey].ToString(), out dt)) {
+                                                if (DateTime.TryParse(row[rowKey]?.ToString(), out dt)) {
                                                     refDef.ApplyOp(dt);
                                                 }
                                             } else {
@@ -137,7 +137,7 @@ namespace Selrifen.Reporting.Renderers{
                                     if (!foo) {
                                         if (isDateTime) {
                                             DateTime dt;
-                                            if (DateTime.TryParse(row[colName].ToString(), out dt)) {
+                                            if (DateTime.TryParse(row[colName]?.ToString(), out dt)) {
                                                 refDef.ApplyOp(dt);
                                             }
                                         } else {
