@@ -353,7 +353,7 @@ namespace Selrifen.Reporting.Renderers
             }
 
             /// <summary>
-            /// "1" is Error and "2" is Successful. Anything else, null included, reads Info.
+            /// "1" is Error and "2" is Warning. Anything else, null included, reads Info.
             /// </summary>
             public static ExcelRange Severity(ExcelRange cell, object value, Dictionary<string, object> row, ExcelRenderer r, string colName)
             {
@@ -365,7 +365,7 @@ namespace Selrifen.Reporting.Renderers
                         ret = "Error";
                         break;
                     case "2":
-                        ret = "Successful";
+                        ret = "Warning";
                         break;
                     default:
                         ret = "Info";

@@ -943,7 +943,7 @@ namespace Selrifen.Reporting.Renderers
                         p.Font.Color = BaseColor.Red;
                         break;
                     case "2":
-                        p = new Phrase("Successful", RendererUtil.DefaultFont);
+                        p = new Phrase("Warning", RendererUtil.DefaultFont);
                         p.Font.Color = BaseColor.Orange;
                         break;
                     default:

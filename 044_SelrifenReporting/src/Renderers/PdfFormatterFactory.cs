@@ -87,8 +87,8 @@ namespace Selrifen.Reporting.Renderers
                     phrase.Font.Color = BaseColor.Red;
                     break;
                 case "2":
-                    // Severity 2 is labeled "Successful" but colored orange.
-                    phrase = new Phrase("Successful", DefaultFont);
+                    // Severity 2 is labeled "Warning" and colored orange.
+                    phrase = new Phrase("Warning", DefaultFont);
                     phrase.Font.Color = BaseColor.Orange;
                     break;
                 default:
