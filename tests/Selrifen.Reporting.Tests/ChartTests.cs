@@ -85,5 +85,33 @@ namespace Selrifen.Reporting.Tests
                 Assert.Contains(0xD62828, colours);
             }
         }
+
+        [Fact]
+        public void HighCharts_dashboard_export_shows_the_chart_of_each_saved_report()
+        {
+            Directory.CreateDirectory(OutDir);
+            var png = Path.Combine(OutDir, "highchart.png");
+            var report = new Report { Id = 2, Name = "Backup status", ReportBaseTypeId = 2, SharedMetadataXml = "<root/>" };
+            var barType = new ReportBaseType { Id = 2, Name = "MSBarChart" };
+            var info = new AdditionalInfoExportReport
+            {
+                rep = report, repType = barType, reports = new List<Report> { report }, repTypes = new List<ReportBaseType> { barType },
+                IsHighChartsExportEnabled = true, outputFileName = png, timestamp = " generated at 2024-01-05 08:00"
+            };
+            var saved = new[] { "Day", "Week" }.Select(n => new SavedReport { reportderivedtype_id = 2, savedreport_name = n, criteria = new Dictionary<string, QueryCriteriaItem>() }).ToArray();
+
+            using (var bitmap = new Bitmap(40, 20))
+                bitmap.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+            string html;
+            using (var reader = new StreamReader(ReportExporter.Create(saved, "htm", null, info, EReportDataActionType.Export).Export()))
+                html = reader.ReadToEnd();
+            Assert.Equal(2, Regex.Matches(html, "class=\"chartcell\"><img src=\"data:image/png;base64,").Count);
+
+            using (var bitmap = new Bitmap(40, 20))
+                bitmap.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+            var pdf = new iTextSharp.text.pdf.PdfReader(ReportExporter.Create(saved, "pdf", null, info, EReportDataActionType.Export).Export());
+            Assert.Equal(2, pdf.NumberOfPages);
+            Assert.False(File.Exists(png));
+        }
     }
 }

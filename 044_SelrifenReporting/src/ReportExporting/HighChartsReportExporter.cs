@@ -115,6 +115,7 @@ namespace Selrifen.Reporting.ReportExporting
             var sb = new StringBuilder();
             sb.Append(BuildDocumentStartHtml(additionalInfo.logoBase64));
 
+            string imageFilePath = null;
             // loop through each individual saved report
             foreach (var savedRep in savedReports)
             {
@@ -131,7 +132,6 @@ namespace Selrifen.Reporting.ReportExporting
                 if (!additionalInfo.UseNewLookInEmailAndExports)
                     savedTitle += additionalInfo.timestamp;
 
-                string imageFilePath;
                 // Every saved report reads the same outputFileName, so each loop pass loads the
                 // same image file.
                 var bitMap = HighChartsExporter.Export(additionalInfo, out imageFilePath);
@@ -153,9 +153,6 @@ namespace Selrifen.Reporting.ReportExporting
                           $"</tr>");
 
                 bitMap.Dispose();
-                // The file is deleted after the first report, so a second pass in this loop would
-                // fail to find it in Image.FromFile.
-                File.Delete(imageFilePath);
 
                 // timestamp
                 if (additionalInfo.UseNewLookInEmailAndExports)
@@ -178,6 +175,10 @@ namespace Selrifen.Reporting.ReportExporting
                     sb.AppendFormat("<tr><td class=\"criteriacell\">{0}</td></tr>", criteria);
                 }
             }//end of saved reports loop
+
+            // All reports share one image file, so it is removed once after the loop.
+            if (imageFilePath != null)
+                File.Delete(imageFilePath);
 
             sb.Append(BuildDocumentCloseHtml());
             // UTF-8 bytes with no BOM; the stream starts at position 0 as created.
@@ -229,7 +230,10 @@ namespace Selrifen.Reporting.ReportExporting
                     // One report per page; this also leaves a blank page after the last report.
                     doc.NewPage();
                 }
-                
+
+                // All reports share one image file, so it is removed once after the loop.
+                if (savedReports.Length > 0)
+                    File.Delete(additionalInfo.outputFileName);
             }
             catch (Exception ex)
             {

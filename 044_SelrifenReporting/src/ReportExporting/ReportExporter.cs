@@ -254,11 +254,11 @@ namespace Selrifen.Reporting.ReportExporting
                     additionalInfo.UseNewLookInEmailAndExports));
             }
             // Cleanup runs only on the HighCharts path, which returns a temp file; the MSChart
-            // bitmap is not disposed here.
+            // bitmap is not disposed here. The file is shared by all saved reports, so the
+            // caller removes it after the last one.
             if (!string.IsNullOrEmpty(tempfile))
             {
                 img.Dispose();
-                File.Delete(tempfile);
             }
         }
 
