@@ -237,17 +237,23 @@ namespace Selrifen.Reporting.ReportExporting
             }
             catch (Exception ex)
             {
-                // Errors are logged and swallowed, so the caller gets a partial or empty PDF
-                // instead of an exception.
+                // Errors are logged and passed on, so the caller gets no partial or empty PDF.
                 Trace.TraceErrorLog($"Error generating PDF for export: {ex.Message}, {ex.StackTrace}");
+                throw;
             }
             finally
             {
                 Trace.TraceLog("Finished generating PDF for export");
                 // Close flushes the PDF into ms and must run before the rewind below; the mutex is
-                // then released for the next exporter.
-                doc.Close();
-                mutex.ReleaseMutex();
+                // then released for the next exporter, even when Close throws.
+                try
+                {
+                    doc.Close();
+                }
+                finally
+                {
+                    mutex.ReleaseMutex();
+                }
             }
 
 

@@ -132,14 +132,21 @@ namespace Selrifen.Reporting.ReportExporting
             catch (Exception ex)
             {
                 Trace.TraceErrorLog("Error generating PDF for export: " + ex.Message + ", " + ex.StackTrace);
+                throw;
             }
             finally
             {
                 Trace.TraceLog("Finished generating PDF for export");
-                document.Close();
-                // Released in finally so a failed export never leaves later PDF exports waiting on
-                // the mutex.
-                mutex.ReleaseMutex();
+                try
+                {
+                    document.Close();
+                }
+                finally
+                {
+                    // Released in finally so a failed export never leaves later PDF exports waiting on
+                    // the mutex.
+                    mutex.ReleaseMutex();
+                }
             }
 
             returnStream.Position = 0;
