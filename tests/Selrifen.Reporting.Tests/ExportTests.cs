@@ -48,6 +48,15 @@ namespace Selrifen.Reporting.Tests
         }
 
         [Fact]
+        public void Csv_of_data_with_an_apostrophe_in_a_column_name_holds_every_row()
+        {
+            var csv = Encoding.UTF8.GetString(Export("csv", "report-apostrophe.csv", ReportFixture.Info(extraColumn: "Owner's")));
+
+            foreach (var client in ReportFixture.Clients)
+                Assert.Contains($"\"{client}\"", csv);
+        }
+
+        [Fact]
         public void Export_stream_hands_out_the_last_byte_of_a_full_batch()
         {
             // The pipe TabularReportExporter returns: a batch of 2 MB, then "b" and the terminator.

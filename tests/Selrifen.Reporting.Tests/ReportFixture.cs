@@ -36,7 +36,7 @@ namespace Selrifen.Reporting.Tests
             };
         }
 
-        public static AdditionalInfoExportReport Info(bool use2020 = true)
+        public static AdditionalInfoExportReport Info(bool use2020 = true, string extraColumn = null)
         {
             var report = new Report { Id = 1, Name = "Backup Sizes", ReportBaseTypeId = 1, SharedMetadataXml = Metadata };
             return new AdditionalInfoExportReport
@@ -55,30 +55,34 @@ namespace Selrifen.Reporting.Tests
                 Use2020ReportIcons = use2020,
                 UseNewLookInEmailAndExports = true,
                 MaxImagesInExportEmbeddedHtml = "10",
-                reportStream = RowsStream()
+                reportStream = RowsStream(extraColumn)
             };
         }
 
         /// <summary>
         /// Column count, one type code a column (0 text, 4 Int64, 9 DateTime), the names, then per
-        /// row a null mask and the values.
+        /// row a null mask and the values; an extra column, when named, holds text.
         /// </summary>
-        private static byte[] RowsStream()
+        private static byte[] RowsStream(string extraColumn)
         {
             using (var ms = new MemoryStream())
             using (var w = new BinaryWriter(ms, Encoding.UTF8))
             {
-                w.Write(3);
-                w.Write(new byte[] { 0, 9, 4 });
+                w.Write(extraColumn == null ? 3 : 4);
+                w.Write(new byte[] { 0, 9, 4, 0 }, 0, extraColumn == null ? 3 : 4);
                 w.Write("ClientName");
                 w.Write("BackupDate");
                 w.Write("Bytes");
+                if (extraColumn != null)
+                    w.Write(extraColumn);
                 for (int i = 0; i < Clients.Length; i++)
                 {
                     w.Write((byte)0);
                     w.Write(Clients[i]);
                     w.Write(Dates[i].ToBinary());
                     w.Write(Bytes[i]);
+                    if (extraColumn != null)
+                        w.Write(extraColumn);
                 }
                 w.Flush();
                 return ms.ToArray();

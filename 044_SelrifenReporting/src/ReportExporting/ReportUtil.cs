@@ -365,9 +365,8 @@ namespace Selrifen.Reporting.ReportExporting
                     XElement createdColumn = null;
                     if (columnSettings != null)
                     {
-                        // The column name is concatenated into XPath unescaped, so a name
-                        // containing an apostrophe breaks the query.
-                        createdColumn = columnSettings.XPathSelectElement("Column[@name='" + columnIndex + "']");
+                        // Looks up the configured column whose name matches the data column name.
+                        createdColumn = columnSettings.Elements("Column").FirstOrDefault(e => (string)e.Attribute("name") == columnIndex);
                     }
 
                     if (createdColumn == null)
@@ -450,7 +449,7 @@ namespace Selrifen.Reporting.ReportExporting
                             {
                                 // Unknown columns are hidden unless the settings are marked
                                 // Dynamic. Example: Dynamic absent gives hidden='true'.
-                                createdColumn = XElement.Parse(String.Format("<Column name='{0}' hidden='{1}' hidedlg='{1}' />", columnIndex, (!isDynamic).ToString().ToLowerInvariant()));
+                                createdColumn = new XElement("Column", new XAttribute("name", columnIndex), new XAttribute("hidden", (!isDynamic).ToString().ToLowerInvariant()), new XAttribute("hidedlg", (!isDynamic).ToString().ToLowerInvariant()));
                             }
                         }
                     }
@@ -507,7 +506,7 @@ namespace Selrifen.Reporting.ReportExporting
             foreach (XElement child in viewStateColumns.Elements(columnElementName).ToArray())
             {
                 string id = child.Attribute(attributeName).Value;
-                XElement existingElement = columnsSettingsNode.XPathSelectElement($"Column[@name='{id}']");
+                XElement existingElement = columnsSettingsNode.Elements("Column").FirstOrDefault(e => (string)e.Attribute("name") == id);
                 if (existingElement == null)
                 {
                     child.Remove();
@@ -523,10 +522,10 @@ namespace Selrifen.Reporting.ReportExporting
                 varColumnIDToIndex[id] = varColumnID;
                 varColumnID++;
 
-                XElement childNode = viewStateColumns.XPathSelectElement($"Column[@name='{id}']");
+                XElement childNode = viewStateColumns.Elements("Column").FirstOrDefault(e => (string)e.Attribute("name") == id);
                 if (childNode == null)
                 {
-                    childNode = XElement.Parse($"<Column name=\"{id}\"/>");
+                    childNode = new XElement("Column", new XAttribute("name", id));
                     viewStateColumns.Add(childNode);
                 }
 

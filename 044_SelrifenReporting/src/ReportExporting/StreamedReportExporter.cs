@@ -222,7 +222,7 @@ namespace Selrifen.Reporting.ReportExporting
 
 			for (var i = 0; i < groupBy.Length; i++)
 			{
-				var column = columnsSettings.XPathSelectElement(string.Format("Column[@name='{0}']", groupBy[i]));
+				var column = columnsSettings.Elements("Column").FirstOrDefault(e => (string)e.Attribute("name") == groupBy[i]);
 
 				if (column != null)
 				{

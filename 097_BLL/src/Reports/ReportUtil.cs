@@ -414,9 +414,7 @@ namespace BLL.Reports
                     XElement xnewcolumn = null;//Stores created element
                     if (xcolumnsSettings != null)
                     {
-                        // The column name is inserted unescaped into XPath, so a name containing
-                        // an apostrophe breaks the expression.
-                        xnewcolumn = xcolumnsSettings.XPathSelectElement("Column[@name='" + columnName + "']");//Get column
+                        xnewcolumn = xcolumnsSettings.Elements("Column").FirstOrDefault(e => (string)e.Attribute("name") == columnName);//Get column
                     }
                     if (xnewcolumn == null)
                     {
@@ -512,7 +510,7 @@ namespace BLL.Reports
                                 // Unmatched columns are hidden per HiddenColumnsByDefault, and
                                 // they are excluded from the column chooser unless the settings
                                 // are Dynamic.
-                                xnewcolumn = XElement.Parse(string.Format("<Column name='{0}' hidden='{1}' hidedlg='{2}' />", columnName, HiddenColumnsByDefault.ToString().ToLowerInvariant(), (!isDynamic).ToString().ToLowerInvariant()));
+                                xnewcolumn = new XElement("Column", new XAttribute("name", columnName), new XAttribute("hidden", HiddenColumnsByDefault.ToString().ToLowerInvariant()), new XAttribute("hidedlg", (!isDynamic).ToString().ToLowerInvariant()));
                             }
                             #endregion
                         }
@@ -573,7 +571,7 @@ namespace BLL.Reports
             foreach (var ca in xvsSettings.Elements(xcolumn).ToArray())
             {
                 string caName = ca.Attribute(xname).Value;
-                XElement cs = xnew.XPathSelectElement(string.Format("Column[@name='{0}']", caName));
+                XElement cs = xnew.Elements(xcolumn).FirstOrDefault(e => (string)e.Attribute(xname) == caName);
                 if (cs == null) ca.Remove();
             }
 
@@ -585,10 +583,10 @@ namespace BLL.Reports
                 string columnName = xNewCol.Attribute(xname).Value;
                 colMap[columnName] = colIdx++;
 
-                XElement corresponding_vs_column = xvsSettings.XPathSelectElement(string.Format("Column[@name='{0}']", columnName));
+                XElement corresponding_vs_column = xvsSettings.Elements(xcolumn).FirstOrDefault(e => (string)e.Attribute(xname) == columnName);
                 if (corresponding_vs_column == null)
                 {
-                    corresponding_vs_column = XElement.Parse(string.Format("<Column name=\"{0}\"/>", columnName));
+                    corresponding_vs_column = new XElement(xcolumn, new XAttribute(xname, columnName));
                     xvsSettings.Add(corresponding_vs_column);
                 }
                 // Saved attributes take precedence. Metadata attributes only fill the gaps, so
