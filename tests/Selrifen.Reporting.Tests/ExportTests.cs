@@ -1,10 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using Common.Enums;
+using Entities;
+using Entities.Reports;
 using OfficeOpenXml;
 using Selrifen.Reporting.ReportExporting;
 using Xunit;
@@ -19,7 +22,7 @@ namespace Selrifen.Reporting.Tests
     {
         private static readonly string OutDir = Path.Combine(Path.GetDirectoryName(typeof(ExportTests).Assembly.Location), "exports");
 
-        private static byte[] Export(string fileType, string fileName, Entities.Reports.AdditionalInfoExportReport info = null)
+        private static byte[] Export(string fileType, string fileName, AdditionalInfoExportReport info = null)
         {
             var exporter = ReportExporter.Create(new[] { ReportFixture.SavedReport() }, fileType, null, info ?? ReportFixture.Info(), EReportDataActionType.Export);
             byte[] bytes;
@@ -54,6 +57,21 @@ namespace Selrifen.Reporting.Tests
 
             foreach (var client in ReportFixture.Clients)
                 Assert.Contains($"\"{client}\"", csv);
+        }
+
+        [Fact]
+        public void Csv_filtered_on_more_than_a_size_in_mb_holds_only_the_larger_rows()
+        {
+            var saved = ReportFixture.SavedReport();
+            saved.criteria["ViewState"] = new QueryCriteriaItem { Values = new List<object> {
+                "<ColumnsSettings><Filters><![CDATA[{\"groupOp\":\"AND\",\"rules\":[{\"field\":\"Bytes\",\"op\":\"gt\",\"data\":\"1\"}]}]]></Filters></ColumnsSettings>" } };
+            string csv;
+            using (var reader = new StreamReader(ReportExporter.Create(new[] { saved }, "csv", null, ReportFixture.Info(), EReportDataActionType.Export).Export()))
+                csv = reader.ReadToEnd();
+
+            Assert.DoesNotContain(ReportFixture.Clients[0], csv);
+            Assert.Contains(ReportFixture.Clients[1], csv);
+            Assert.Contains(ReportFixture.Clients[2], csv);
         }
 
         [Fact]

@@ -396,6 +396,19 @@ namespace Selrifen.Reporting.ReportExporting
 							break;
 					}
 
+					if (_idxGroupRecord >= _groupRecords.Count)
+						_idxGroupRecord = _groupRecords.FindIndex(r => r.IndexOfDifferentColumn(_groupColNames, record) == -1);
+
+					// A row of no known group spans only itself.
+					if (_idxGroupRecord < 0)
+					{
+						_counts = _groupColNames.Select(col => 1L).ToList();
+						for (var i = 0; i < _groupColNames.Count; i++)
+							record.Add(_groupColNames[i] + ":nr", _counts[i]);
+						return;
+					}
+
+					currRecord = _groupRecords[_idxGroupRecord];
 					var count = _groupRecords[_idxGroupRecord].Count;
 					for (var j = idxFirstColChanged; j < _counts.Count; j++)
 						_counts[j] = count;
@@ -645,6 +658,12 @@ namespace Selrifen.Reporting.ReportExporting
 			}
 			finally
 			{
+				if (ReportCache == null)
+				{
+					ds.Close();
+					if (useObladexCache)
+						File.Delete(string.Concat(OBLADEXCachePath, "\\", reportDataDbPath));
+				}
 				Trace.TraceLog("StreamedReportExporter -> Finishing EnumarateRecords");
 			}
 		}
@@ -778,13 +797,13 @@ namespace Selrifen.Reporting.ReportExporting
 			switch (rule.op)
 			{
 				case "gt":
-					return filterValue.ToString();
+					return upperLimit.ToString();
 
 				case "ge":
 					return lowerLimit.ToString();
 
 				case "lt":
-					return filterValue.ToString();
+					return lowerLimit.ToString();
 
 				case "le":
 					return upperLimit.ToString();
