@@ -227,12 +227,14 @@ namespace System
             {
                 System.Data.DataColumn dc = dt.Columns[i];
                 // A name like "a~b" becomes "b", the part after the last '~'. Two columns that end
-                // in the same part collide, and the FindByName test below then merges their points
-                // into one series.
+                // in the same part collide: the later one keeps its full column name, and the
+                // FindByName test below then merges their points into one series.
                 if (dc.ColumnName.Contains("~"))
                 {
-                    dc.ColumnName = ParseStackName(dc.ColumnName);
-                    dc.Caption = dc.ColumnName;
+                    string stackName = ParseStackName(dc.ColumnName);
+                    if (!dt.Columns.Contains(stackName))
+                        dc.ColumnName = stackName;
+                    dc.Caption = stackName;
                 }
 
                 if (dc.ColumnName == SharedCommon.Constants.ChartColumns.DrilldownId || dc.ColumnName == SharedCommon.Constants.ChartColumns.LabelId)
@@ -293,7 +295,7 @@ namespace System
             {
                 // In stack bar, the order for legend would follow the series add  
                 //default
-                string s = dt.Columns[i].ColumnName;
+                string s = dt.Columns[i].ColumnName.Contains("~") ? ParseStackName(dt.Columns[i].ColumnName) : dt.Columns[i].ColumnName;
 
                 int drilldownStatus = 0;
                 // Only the status column names map to a non-zero drilldown status. Any other
