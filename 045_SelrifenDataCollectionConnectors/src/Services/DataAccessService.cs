@@ -123,8 +123,11 @@ namespace Selrifen.DataCollection.Connectors.NetApp.Infra.Services
 
             if (response.Outcome == OutcomeType.Failure)
             {
-                // Whatever the final exception was, callers always see an HttpRequestException
-                // that wraps it.
+                // An authentication failure or a cancellation by the caller surfaces as it is; any
+                // other final exception reaches callers as an HttpRequestException that wraps it.
+                if (response.FinalException is NetAppException
+                    || (response.FinalException is OperationCanceledException && cancellationToken.IsCancellationRequested))
+                    System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(response.FinalException).Throw();
                 throw new HttpRequestException(response.FinalException.Message, response.FinalException);
             }
 
