@@ -33,7 +33,7 @@ public class RestSqlFileParser : IRestSqlFileParser
                 {
                     try
                     {
-                        var parsedValue = (T)Convert.ChangeType(value, typeof(T));
+                        var parsedValue = (T)Convert.ChangeType(value, Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T));
                         listPrimitive.Add(parsedValue);
                     }
                     catch
