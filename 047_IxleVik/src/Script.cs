@@ -23,7 +23,10 @@ namespace IxleVik {
 			writer.WriteBeginTag (ScriptTag);
 			// AppPath and RelPath are joined with no separator added, so "/app" plus "/js/a.js"
 			// gives "/app/js/a.js".
-			writer.WriteAttribute ("src",GlobalData.Holder.AppPath + RelPath);
+			string appPath = GlobalData.Holder.AppPath;
+			if (appPath != null && RelPath != null && appPath.EndsWith ("/") && RelPath.StartsWith ("/"))
+				appPath = appPath.TrimEnd ('/');
+			writer.WriteAttribute ("src",appPath + RelPath);
 			writer.WriteAttribute ("type",TYPE);
 			// WriteBeginTag leaves the tag open, so the closing '>' is written here.
 			writer.Write ('>');
