@@ -274,6 +274,9 @@ namespace RunAIServices
             activityLog.closeConnection();
             sClient?.Close();
 
+            // Keeps the mutex reachable until the run has ended.
+            GC.KeepAlive(m);
+
             // Resets any exit code set along the way, so a completed run exits with 0.
             Environment.ExitCode = 0;
         }
