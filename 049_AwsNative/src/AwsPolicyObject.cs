@@ -112,9 +112,9 @@ namespace AwsNative
                     {
                         foreach (var r in Resources)
                         {
-                            // For an entry like ["arn..." the tokens are [ and the ARN, so token
-                            // index 1 is the quoted value.
-                            var tokens = r.Split(new char[] { '"' }, StringSplitOptions.RemoveEmptyEntries);
+                            // Token 0 is whatever precedes the first quote (possibly empty), so
+                            // token index 1 is the quoted value.
+                            var tokens = r.Split(new char[] { '"' }, StringSplitOptions.None);
                             if (tokens != null && tokens.Length > 1)
                             {
                                 if (ValidArnFormat(tokens[1]))
