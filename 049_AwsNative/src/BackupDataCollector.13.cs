@@ -199,11 +199,10 @@ namespace AwsNative
                 // Collect job detail
                 if (job != null)
                 {
-                    // Reaching such a message ends processing of the whole response, not just this
-                    // event, and the open job is discarded unsaved.
+                    // Such a message is skipped and not recorded as detail of the open job.
                     if (IsWizBackupEvent(evt?.Message))
                     {
-                        return;
+                        continue;
                     }
 
                     BackupEvent bce = new BackupEvent();
