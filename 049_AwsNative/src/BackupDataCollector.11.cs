@@ -131,6 +131,9 @@ namespace AwsNative
                 if (!isInProgress)
                     backupReq.TimeRangeUpperBound = EndTime;
 
+                // ListBackups pages are read by following LastEvaluatedBackupArn until it is empty.
+                do
+                {
                 var listBackupsResponse = AWSCaptureUtility.GetWithCaptureJsonAutoTag<ListBackupsResponse>(() => dynamoDBClient.ListBackups(backupReq),
                     null, false, null);
 
@@ -154,6 +157,8 @@ namespace AwsNative
                         SummaryManager.AddFailureResourceStatus(summary, AwsConstants.dynamoDBName, message);
                     }
                 }
+                backupReq.ExclusiveStartBackupArn = listBackupsResponse.LastEvaluatedBackupArn;
+                } while (!string.IsNullOrEmpty(backupReq.ExclusiveStartBackupArn));
                 SummaryManager.AddSuccessResourceStatus(summary, AwsConstants.dynamoDBName);
             }
             catch (Exception e2)

@@ -170,8 +170,9 @@ namespace AwsNative
                 // started after EndTime are still listed.
                 if (!isInProgress)
                     backupReq.TimeRangeUpperBound = this.EndTime;
-                // Only the first ListBackups page is read here. No LastEvaluatedBackupArn is
-                // followed.
+                // ListBackups pages are read by following LastEvaluatedBackupArn until it is empty.
+                do
+                {
                 var backupResp = AWSCaptureUtility.GetWithCaptureJsonAutoTag(() => DynamoClient.ListBackups(backupReq), null, false, null);
                 foreach (var b in backupResp.BackupSummaries)
 
@@ -198,6 +199,8 @@ namespace AwsNative
                         this.SummaryManager.AddFailureResourceStatus(summary, AwsConstants.dynamoDBName, errorMessage);
                     }
                 } 
+                backupReq.ExclusiveStartBackupArn = backupResp.LastEvaluatedBackupArn;
+                } while (!string.IsNullOrEmpty(backupReq.ExclusiveStartBackupArn));
                 // Added even when some backups failed above, so the summary can hold failure
                 // entries next to this success entry.
                 this.SummaryManager.AddSuccessResourceStatus(summary, AwsConstants.dynamoDBName);

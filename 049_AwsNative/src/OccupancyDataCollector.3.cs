@@ -136,7 +136,9 @@ namespace AwsNative
             {
                 var client = awsCredentials != null ? new AmazonDynamoDBClient(awsCredentials, aregion) : new AmazonDynamoDBClient(aregion);
                 var backupReq = new ListBackupsRequest();
-                // Only one ListBackups call is made here, and no paging token is followed.
+                // ListBackups pages are read by following LastEvaluatedBackupArn until it is empty.
+                do
+                {
                 var backupResp = AWSCaptureUtility.GetWithCaptureJsonAutoTag(() => client.ListBackups(backupReq));
 
                 foreach (var backup in backupResp.BackupSummaries)
@@ -196,6 +198,8 @@ namespace AwsNative
                     // This flag is set only when at least one DynamoDB backup was listed.
                     runAwsBackup = true;
                 }
+                backupReq.ExclusiveStartBackupArn = backupResp.LastEvaluatedBackupArn;
+                } while (!string.IsNullOrEmpty(backupReq.ExclusiveStartBackupArn));
 
                 SummaryManager.AddSuccessResourceStatus(summary, AwsConstants.dynamoDBName);
             }

@@ -130,7 +130,11 @@ namespace AwsNative
                 AmazonDynamoDBClient client = awsCredentials != null ? new AmazonDynamoDBClient(awsCredentials, aregion) : new AmazonDynamoDBClient(aregion);
 
                 ListBackupsRequest backupReq = new ListBackupsRequest();
-                foreach (BackupSummary b in AWSCaptureUtility.GetWithCaptureJsonAutoTag(() => client.ListBackups(backupReq)).BackupSummaries)
+                // ListBackups pages are read by following LastEvaluatedBackupArn until it is empty.
+                do
+                {
+                ListBackupsResponse backupResp = AWSCaptureUtility.GetWithCaptureJsonAutoTag(() => client.ListBackups(backupReq));
+                foreach (BackupSummary b in backupResp.BackupSummaries)
                 {
                     long? expire = null;
                     string policyName = "Manual";
@@ -187,6 +191,8 @@ namespace AwsNative
                     // Set only when at least one backup was listed.
                     runAwsBackup = true;
                 }
+                backupReq.ExclusiveStartBackupArn = backupResp.LastEvaluatedBackupArn;
+                } while (!string.IsNullOrEmpty(backupReq.ExclusiveStartBackupArn));
                 SummaryManager.AddSuccessResourceStatus(summary, AwsConstants.dynamoDBName);
             }
             catch (Exception ex)
