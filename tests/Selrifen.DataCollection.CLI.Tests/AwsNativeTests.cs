@@ -18,9 +18,12 @@ namespace Selrifen.DataCollection.CLI.Tests
             // The AWS SDK reads its endpoint and CA bundle from the environment the CLI inherits from this process: the
             // bundle setting is left out so the stand-in's certificate is checked against Mono's store, where the run
             // trusts it; instance metadata (a non-local address) is never asked.
-            Environment.SetEnvironmentVariable("AWS_ENDPOINT_URL", "https://127.0.0.1:" + port);
-            Environment.SetEnvironmentVariable("AWS_CA_BUNDLE", null);
-            Environment.SetEnvironmentVariable("AWS_EC2_METADATA_DISABLED", "true");
+            lock (LegacyRun.EnvironmentLock)
+            {
+                Environment.SetEnvironmentVariable("AWS_ENDPOINT_URL", "https://127.0.0.1:" + port);
+                Environment.SetEnvironmentVariable("AWS_CA_BUNDLE", null);
+                Environment.SetEnvironmentVariable("AWS_EC2_METADATA_DISABLED", "true");
+            }
             return run.Cli(task, "-s", "aws1", "-e", "AwsNative", "-from", From, "-to", To, "-properties", run.Properties(
                 ("AccessType", "UserAccess"), ("AccessKeyID", accessKey), ("SecretAccessKey", "secret"),
                 ("CollectInAllRegions", "Yes"), ("RegionsToCollect", "us-east-1")));

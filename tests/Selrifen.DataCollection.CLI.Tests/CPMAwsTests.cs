@@ -59,9 +59,12 @@ namespace Selrifen.DataCollection.CLI.Tests
 
         private static int Run(LegacyRun run, string task, string apiKey = "cpm-key-1", int? awsPort = null)
         {
-            Environment.SetEnvironmentVariable("AWS_ENDPOINT_URL", "https://127.0.0.1:" + (awsPort ?? run.Port));
-            Environment.SetEnvironmentVariable("AWS_CA_BUNDLE", null);
-            Environment.SetEnvironmentVariable("AWS_EC2_METADATA_DISABLED", "true");
+            lock (LegacyRun.EnvironmentLock)
+            {
+                Environment.SetEnvironmentVariable("AWS_ENDPOINT_URL", "https://127.0.0.1:" + (awsPort ?? run.Port));
+                Environment.SetEnvironmentVariable("AWS_CA_BUNDLE", null);
+                Environment.SetEnvironmentVariable("AWS_EC2_METADATA_DISABLED", "true");
+            }
             return run.Cli(task, "-s", "127.0.0.1", "-e", "CPMAws", "-from", From, "-to", To, "-properties", run.Properties(
                 ("APIKey", apiKey), ("AccessKeyID", "AKIDTEST"), ("SecretAccessKey", "secret"),
                 ("CollectInAllRegions", "Yes"), ("RegionsToCollect", "us-east-1")));

@@ -15,7 +15,8 @@ namespace Selrifen.DataCollection.CLI.Tests
         private static int Run(LegacyRun run, string task, string privateKey, int port)
         {
             // The SaaS start is cut to its day on the host's clock: the runs here keep that clock on UTC.
-            Environment.SetEnvironmentVariable("TZ", "UTC");
+            lock (LegacyRun.EnvironmentLock)
+                Environment.SetEnvironmentVariable("TZ", "UTC");
             return run.Cli(task, "-s", "datto1", "-e", "Datto", "-from", From, "-to", To, "-properties", run.Properties(
                 ("UserName", "pubkey"), ("Password", privateKey), ("DattoBaseURL", "https://127.0.0.1:" + port)));
         }

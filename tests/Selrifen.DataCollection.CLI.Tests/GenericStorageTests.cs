@@ -14,7 +14,8 @@ namespace Selrifen.DataCollection.CLI.Tests
         {
             // The AWS SDK takes its CA bundle from the environment the CLI inherits: without one it trusts the
             // certificates Mono trusts, the stub's among them.
-            Environment.SetEnvironmentVariable("AWS_CA_BUNDLE", null);
+            lock (LegacyRun.EnvironmentLock)
+                Environment.SetEnvironmentVariable("AWS_CA_BUNDLE", null);
             return run.Cli("-tc", "-s", "s3", "-e", plugin, "-properties", run.Properties(("AccessKey", "AKIDEXAMPLE"), ("Secret", "secret-1"),
                 ("AccountId", accountId), ("Endpoint", endpoint ?? "https://127.0.0.1:" + run.Port)));
         }

@@ -38,7 +38,8 @@ namespace Selrifen.DataCollection.CLI.Tests
                 File.WriteAllText(KeyFile, "{\"type\": \"service_account\", \"project_id\": \"shop-prod\", \"private_key_id\": \"k1\", " +
                     "\"private_key\": \"" + File.ReadAllText(pem).Replace("\n", "\\n") + "\", \"client_email\": \"collector@shop-prod.iam.gserviceaccount.com\", " +
                     $"\"client_id\": \"1\", \"token_uri\": \"https://127.0.0.1:{Run.Port}/token\"}}");
-                Environment.SetEnvironmentVariable("GOOGLE_APIS_STAND_IN", $"https://127.0.0.1:{Run.Port}/");
+                lock (LegacyRun.EnvironmentLock)
+                    Environment.SetEnvironmentVariable("GOOGLE_APIS_STAND_IN", $"https://127.0.0.1:{Run.Port}/");
             }
 
             public int Cli(string task, string keyFile = null, params (string, string)[] more) =>

@@ -19,6 +19,9 @@ namespace Selrifen.DataCollection.CLI.Tests
         private static readonly string TestDir = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
         private static readonly string Configuration = Path.GetFileName(TestDir);
         private static readonly string Root = FindRoot();
+        /// <summary>The test classes run side by side: Mono's copy of the environment for a child process breaks when a
+        /// test sets a variable meanwhile, so both happen under this lock.</summary>
+        internal static readonly object EnvironmentLock = new object();
 
         private readonly Process _stub;
         private readonly string _work = Path.Combine(Path.GetTempPath(), "legacyrun-" + Guid.NewGuid().ToString("N"));
@@ -123,7 +126,8 @@ namespace Selrifen.DataCollection.CLI.Tests
                 WorkingDirectory = _work,
             };
             // Mono keeps its trusted certificates under this folder: the stub's certificate is trusted for this run only.
-            info.EnvironmentVariables["XDG_CONFIG_HOME"] = Path.Combine(_work, "config");
+            lock (EnvironmentLock)
+                info.EnvironmentVariables["XDG_CONFIG_HOME"] = Path.Combine(_work, "config");
             return Process.Start(info);
         }
 

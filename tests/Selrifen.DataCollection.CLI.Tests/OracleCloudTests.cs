@@ -17,7 +17,8 @@ namespace Selrifen.DataCollection.CLI.Tests
 
         private static int Run(LegacyRun run, string task, string tenant = "ocid1.tenancy.oc1..tenant1", string region = "us-ashburn-1")
         {
-            Environment.SetEnvironmentVariable("OCI_ENDPOINT_URL", "https://127.0.0.1:" + run.Port);
+            lock (LegacyRun.EnvironmentLock)
+                Environment.SetEnvironmentVariable("OCI_ENDPOINT_URL", "https://127.0.0.1:" + run.Port);
             string key = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TestData", "OracleCloud", "api-key.pem");
             return run.Cli(task, "-s", "oci-tenant", "-e", "OracleCloud", "-from", From, "-to", To, "-properties", run.Properties(
                 ("TenantId", tenant), ("UserId", "ocid1.user.oc1..admin"), ("PrivateKeyPath", key), ("Region", region),

@@ -41,7 +41,8 @@ namespace Selrifen.DataCollection.CLI.Tests
                 RedirectStandardError = true,
                 WorkingDirectory = Path.GetTempPath(),
             };
-            info.EnvironmentVariables["PGPASSWORD"] = Password;
+            lock (LegacyRun.EnvironmentLock)
+                info.EnvironmentVariables["PGPASSWORD"] = Password;
             using (var process = Process.Start(info))
             {
                 var error = process.StandardError.ReadToEndAsync();

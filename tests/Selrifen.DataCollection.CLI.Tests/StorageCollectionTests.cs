@@ -292,8 +292,9 @@ namespace Selrifen.DataCollection.CLI.Tests
                     RedirectStandardError = true,
                     WorkingDirectory = folder,
                 };
-                foreach (var pair in env ?? new Dictionary<string, string>())
-                    info.EnvironmentVariables[pair.Key] = pair.Value;
+                lock (LegacyRun.EnvironmentLock)
+                    foreach (var pair in env ?? new Dictionary<string, string>())
+                        info.EnvironmentVariables[pair.Key] = pair.Value;
                 return info;
             }
 

@@ -99,7 +99,8 @@ namespace Selrifen.DataCollection.CLI.Tests
                 RedirectStandardError = true,
                 WorkingDirectory = _work,
             };
-            info.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(_work, "registry");
+            lock (LegacyRun.EnvironmentLock)
+                info.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(_work, "registry");
             info.EnvironmentVariables["DatabaseProvider"] = "restsql";
             info.EnvironmentVariables["SnapshotBasePath"] = Path.Combine(_work, "snapshot");
             info.EnvironmentVariables["RequestTimeoutInMinutes"] = "60";
