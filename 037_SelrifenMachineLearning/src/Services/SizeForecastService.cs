@@ -264,8 +264,8 @@ namespace Selrifen.MachineLearning.Services
                 {
                     Console.WriteLine($"RemoveNoises: drop at index {i}! Removing index {i} onwards ({ordered.Count - i} items)");
 
-                    // The fall and every newer reading are dropped, so only the history before the
-                    // first fall (counting from the newest end) is kept for training. Matching is
+                    // The fall and every older reading are dropped, so only the readings after the
+                    // last fall (the first one counting from the newest end) are kept. Matching is
                     // done by SizeDate, so any other reading that shares one of those dates is
                     // removed as well.
                     var datesToRemove = ordered.Skip(i).Select(x => x.SizeDate).ToList();
