@@ -457,15 +457,14 @@ namespace PelveVel.RestApi.Api
                     // Update the plan with server plan information
                     if (planSummaryServerPlanRsp?.BackupDestinationsRsp?.Any() == true)
                     {
+                        // Clients is reset once before the loop, so after the loop it holds the
+                        // clients of every destination that has an ID, each once.
                         plan.Clients = new List<ClientNameRsp>();
                         foreach (var backupDestination in planSummary.ServerPlanRsp.BackupDestinationsRsp)
                         {
                             // Collect the clients for each Plan & Backup Destination
                             if (backupDestination?.PlanBackupDestination?.Id is not null)
                             {
-                                // Clients is reset once before the loop, so after the loop it
-                                // holds the clients of every destination that has an ID, each once.
-
                                 var planClientsPerBackupDestination = await GetClientsPerBackupDestination(backupDestination.PlanBackupDestination.Id);
 
                                 if (planClientsPerBackupDestination != null && planClientsPerBackupDestination.Any())
