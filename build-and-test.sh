@@ -79,11 +79,15 @@ import glob, os, re, sys
 import xml.etree.ElementTree as ET
 passed = failed = 0
 failures = []
+# A long message keeps its start and its end (where a failed run's output tells why).
+def brief(message):
+    message = (message or "").strip()
+    return message if len(message) <= 1300 else message[:300] + " ... " + message[-1000:]
 for f in sorted(glob.glob("out/test-results/*.xml")):
     for a in ET.parse(f).getroot().iter("assembly"):
         passed += int(a.get("passed", 0)); failed += int(a.get("failed", 0)) + int(a.get("errors", 0))
         print(f"{a.get('name', f).split('/')[-1]}: {a.get('passed')} passed, {a.get('failed')} failed, {a.get('time')} s")
-        failures += [(t.get("name"), (t.findtext("failure/message") or "").strip()[:300]) for t in a.iter("test") if t.get("result") == "Fail"]
+        failures += [(t.get("name"), brief(t.findtext("failure/message"))) for t in a.iter("test") if t.get("result") == "Fail"]
         for t in a.iter("test"):
             if float(t.get("time", 0)) > 60: print(f"  slow: {t.get('name')} {t.get('time')} s")
 for f in sorted(glob.glob("out/test-results/*.trx")):
@@ -91,7 +95,7 @@ for f in sorted(glob.glob("out/test-results/*.trx")):
     c = root.find(".//{*}Counters")
     passed += int(c.get("passed", 0)); failed += int(c.get("failed", 0)) + int(c.get("error", 0))
     print(f"{f.split('/')[-1]}: {c.get('passed')} passed, {c.get('failed')} failed")
-    failures += [(r.get("testName"), (r.findtext(".//{*}Message") or "").strip()[:300]) for r in root.iter("{*}UnitTestResult") if r.get("outcome") == "Failed"]
+    failures += [(r.get("testName"), brief(r.findtext(".//{*}Message"))) for r in root.iter("{*}UnitTestResult") if r.get("outcome") == "Failed"]
 for name in open("out/test-results/expected").read().split():
     if not any(os.path.exists(f"out/test-results/{name}.{ext}") for ext in ("xml", "trx")):
         failed += 1; failures.append((name, "no result: the run crashed or ran past 40 minutes"))
