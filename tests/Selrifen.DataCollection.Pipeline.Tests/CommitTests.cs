@@ -92,7 +92,7 @@ public class CommitTests
     /// <summary>Database/*.sql (create.sh) under a name of its own, behind a SQL Server stand-in on a free port.</summary>
     private sealed class CentralDatabase : IDisposable
     {
-        private static readonly string TestDir = AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
+        private static readonly string TestDir = Path.GetDirectoryName(typeof(CentralDatabase).Assembly.Location);
         private static readonly string Root = FindRoot();
         private readonly string _name = "commit_" + Guid.NewGuid().ToString("N").Substring(0, 12);
         private readonly Process _standIn;
