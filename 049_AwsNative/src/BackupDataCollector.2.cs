@@ -326,8 +326,8 @@ namespace AwsNative
                     try
                 {
                     // This produces one entry per calendar day from StartTime to now, inclusive.
-                    // For example, if StartTime is 2.5 days ago, (int)2.5 + 1 = 3 days.
-                    for (int i = 0; i < (int)(DateTime.UtcNow.Subtract(StartTime).TotalDays) + 1; i++)
+                    // For example, if StartTime's date is 2 calendar days before today, 2 + 1 = 3 days.
+                    for (int i = 0; i < (int)(DateTime.UtcNow.Date.Subtract(StartTime.Date).TotalDays) + 1; i++)
                     {
                         DateTime sdate = StartTime;
                         sdate = sdate.AddDays(i);
