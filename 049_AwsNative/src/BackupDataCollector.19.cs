@@ -791,7 +791,6 @@ namespace AwsNative
 
             backupJob.StartDateTime = backup.CreationDate.ToUniversalTime().ToSelrifenDate();
             backupJob.ExpirationDate = expiration;
-            backupJob.ByteCount = backup.BackupSizeInBytes;
             backupJob.QueuedDateTime = backupJob.StartDateTime;
             backupJob.GroupDateTime = backupJob.StartDateTime;
             backupJob.ProprietaryType = backup.ResourceType + " (AWS Backup)";

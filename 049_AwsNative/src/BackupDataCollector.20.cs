@@ -245,7 +245,6 @@ namespace AwsNative
             }
             inProgressJob.StartDateTime = restore.CreationDate.ToUniversalTime().ToSelrifenDate();
             inProgressJob.ExpirationDate = expirationDate;
-            inProgressJob.ByteCount = restore.BackupSizeInBytes;
             inProgressJob.QueuedDateTime = inProgressJob.StartDateTime;
             inProgressJob.GroupDateTime = inProgressJob.StartDateTime;
             // RUNNING and PENDING keep their own names. Failures and every other state get an "IP"
