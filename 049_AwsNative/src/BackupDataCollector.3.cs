@@ -117,7 +117,7 @@ namespace AwsNative {
 							{
 								sourceResourceTag = true;
 								// The client is the part of the tag value before the first ':'.
-								job.ClientName = tag.Value.Substring(0, tag.Value.IndexOf(':'));
+								job.ClientName = tag.Value.Split(':')[0];
 								// See if we can get name instead;
 								if (_instanceIdToName.ContainsKey(job.ClientName) && !string.IsNullOrEmpty(_instanceIdToName[job.ClientName]))
 								{
@@ -373,7 +373,7 @@ namespace AwsNative {
 									if (String.Compare(tag.Key, "aws:backup:source-resource", true) == 0 && !string.IsNullOrWhiteSpace(tag.Value))
 									{
 										sourceResourceTag = true;
-										job.ClientName = tag.Value.Substring(0, tag.Value.IndexOf(':'));
+										job.ClientName = tag.Value.Split(':')[0];
 										// See if we can get name instead;
 										if (_instanceIdToName.ContainsKey(job.ClientName) && !string.IsNullOrEmpty(_instanceIdToName[job.ClientName]))
 										{

@@ -212,9 +212,9 @@ namespace AwsNative
                         if (String.Compare(tag.Key, "aws:backup:source-resource", true) == 0 && !string.IsNullOrWhiteSpace(tag.Value))
                         {
                             clientFound = true;
-                            // Keeps the text before the first colon of the source-resource tag; a
-                            // value with no colon makes IndexOf return -1 and the range throws.
-                            inProgressJob.ClientName = tag.Value[..tag.Value.IndexOf(':')];
+                            // Keeps the text before the first colon of the source-resource tag, or
+                            // the whole value when it has no colon.
+                            inProgressJob.ClientName = tag.Value.Split(':')[0];
                             if (_instanceIdToName.ContainsKey(inProgressJob.ClientName) && !string.IsNullOrEmpty(_instanceIdToName[inProgressJob.ClientName]))
                             {
                                 inProgressJob.ClientName = _instanceIdToName[inProgressJob.ClientName] + " (" + inProgressJob.ClientName + ")";
@@ -428,9 +428,9 @@ namespace AwsNative
                                     if (String.Compare(tag.Key, "aws:backup:source-resource", true) == 0 && !string.IsNullOrWhiteSpace(tag.Value))
                                     {
                                         clientFound = true;
-                                        // Keeps the text before the first colon of the tag value;
-                                        // a value without a colon makes the range throw.
-                                        bJob.ClientName = tag.Value[..tag.Value.IndexOf(':')];
+                                        // Keeps the text before the first colon of the tag value,
+                                        // or the whole value when it has no colon.
+                                        bJob.ClientName = tag.Value.Split(':')[0];
                                         if (_instanceIdToName.ContainsKey(bJob.ClientName) && !string.IsNullOrEmpty(_instanceIdToName[bJob.ClientName]))
                                         {
                                             bJob.ClientName = _instanceIdToName[bJob.ClientName] + " (" + bJob.ClientName + ")";

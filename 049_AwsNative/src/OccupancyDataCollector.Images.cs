@@ -372,10 +372,9 @@ namespace AwsNative
                                         && !string.IsNullOrWhiteSpace(tag4.Value))
                                     {
                                         found = true;
-                                        // The tag value is cut at its first ':'. IndexOf returns
-                                        // -1 when the value has no ':', and Substring then throws,
-                                        // which ends the whole EBS collection for this region.
-                                        clientName = tag4.Value.Substring(0, tag4.Value.IndexOf(':'));
+                                        // The tag value is cut at its first ':', or kept whole
+                                        // when it has no ':'.
+                                        clientName = tag4.Value.Split(':')[0];
                                         if (imageRecords.ContainsKey(clientName))
                                         {
                                             clientName = imageRecords[clientName].ClientName;

@@ -572,7 +572,7 @@ namespace AwsNative
 									if (string.Compare(t.Key, "aws:backup:source-resource", true) == 0 && !string.IsNullOrWhiteSpace(t.Value))
 									{
 										foundTahoe = true;
-										client1 = t.Value.Substring(0, t.Value.IndexOf(':'));
+										client1 = t.Value.Split(':')[0];
 										if (imageRecords.ContainsKey(client1))
 											client1 = imageRecords[client1].ClientName;
 										target = client1;
