@@ -459,7 +459,7 @@ namespace AwsNative
             backupJob.ByteCount = (long)AwsConstants.UnknownBytesCount;
             // Storage capacity is scaled by three factors of 1024, taking it as gigabytes; 32
             // becomes 34,359,738,368 bytes.
-            backupJob.BytesProtected = backup.FileSystem.StorageCapacity * 1024 * 1024 * 1024;
+            backupJob.BytesProtected = backup.FileSystem.StorageCapacity * 1024L * 1024 * 1024;
             backupJob.GroupDate = backupJob.StartDate;
             // JobDuration is never set for FSx backups, so the group duration is the property's
             // default.
