@@ -615,7 +615,7 @@ namespace AwsNative
                 bpReq.VersionId = backup.CreatedBy.BackupPlanVersion;
                 GetBackupPlanResponse bpResponse = AWSCaptureUtility.GetWithCaptureJsonAutoTag(() => client.GetBackupPlan(bpReq));
 
-                foreach (BackupRule rule in bpResponse.BackupPlan.Rules)
+                foreach (BackupRule rule in bpResponse?.BackupPlan?.Rules ?? new List<BackupRule>())
                 {
                     if (rule.RuleId == backup.CreatedBy.BackupRuleId)
                     {

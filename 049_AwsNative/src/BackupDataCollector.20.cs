@@ -302,7 +302,7 @@ namespace AwsNative
                 // Fetches the exact plan version the job ran under, so rule ids and lifecycles
                 // match that run rather than the current plan.
                 GetBackupPlanResponse bpRes = AWSCaptureUtility.GetWithCaptureJsonAutoTag(() => client.GetBackupPlan(bpReq));
-                foreach (BackupRule rule in bpRes.BackupPlan.Rules)
+                foreach (BackupRule rule in bpRes?.BackupPlan?.Rules ?? new List<BackupRule>())
                 {
                     if (rule.RuleId == backup.CreatedBy.BackupRuleId)
                     {

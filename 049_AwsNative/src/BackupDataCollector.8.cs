@@ -41,7 +41,7 @@ namespace AwsNative
 
                 GetBackupPlanResponse bp = AWSCaptureUtility.GetWithCaptureJsonAutoTag(() => client.GetBackupPlan(bpReq));
 
-                foreach (var rule in bp?.BackupPlan?.Rules)
+                foreach (var rule in bp?.BackupPlan?.Rules ?? Enumerable.Empty<BackupRule>())
                 {
                     if (rule.RuleId == backup.CreatedBy?.BackupRuleId)
                     {

@@ -311,7 +311,7 @@ namespace AwsNative
                                     // point, so its rules match the point's BackupRuleId.
                                     var bpResp = AWSCaptureUtility.GetWithCaptureJsonAutoTag<GetBackupPlanResponse>(() => amzClient.GetBackupPlan(bpReq), null, false, null);
                                     var ruleFound = false;
-                                    foreach (var r in bpResp.BackupPlan.Rules)
+                                    foreach (var r in bpResp?.BackupPlan?.Rules ?? new List<BackupRule>())
                                     {
                                         if (r.RuleId == rp.CreatedBy.BackupRuleId)
                                         {

@@ -286,7 +286,7 @@ namespace AwsNative
 									GetBackupPlanResponse bpPolResp = AWSCaptureUtility.GetWithCaptureJsonAutoTag<GetBackupPlanResponse>(() => msClient.GetBackupPlan(bpReq), null, false, null);
 
 									bool foundRule = false;
-									foreach (var r in bpPolResp.BackupPlan.Rules)
+									foreach (var r in bpPolResp?.BackupPlan?.Rules ?? new List<BackupRule>())
 									{
 										if (r.RuleId == rp.CreatedBy.BackupRuleId)
 										{
