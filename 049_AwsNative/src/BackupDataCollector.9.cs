@@ -43,7 +43,7 @@ namespace AwsNative
 				bpReq.VersionId = copy.CreatedBy?.BackupPlanVersion;
 				GetBackupPlanResponse? bpResp = AWSCaptureUtility.GetWithCaptureJsonAutoTag<GetBackupPlanResponse>(() => client.GetBackupPlan(bpReq), null, false, null);
 
-				foreach (BackupRule backRule in bpResp?.BackupPlan?.Rules)
+				foreach (BackupRule backRule in bpResp?.BackupPlan?.Rules ?? new List<BackupRule>())
 				{
 					if (backRule.RuleId == copy.CreatedBy?.BackupRuleId)
 					{
@@ -285,11 +285,11 @@ namespace AwsNative
 				GetBackupPlanRequest bpReq = new GetBackupPlanRequest();
 				bpReq.BackupPlanId = backup.CreatedBy.BackupPlanId;
 				bpReq.VersionId = backup.CreatedBy.BackupPlanVersion;
-				// Unlike the copy path, the response and its BackupPlan are used here without null
-				// checks.
+				// As in the copy path, a missing response or BackupPlan is treated as having no
+				// rules.
 				GetBackupPlanResponse bpResp = AWSCaptureUtility.GetWithCaptureJsonAutoTag<GetBackupPlanResponse>(() => client.GetBackupPlan(bpReq), null, false, null);
 
-				foreach (BackupRule backRule in bpResp.BackupPlan.Rules)
+				foreach (BackupRule backRule in bpResp?.BackupPlan?.Rules ?? new List<BackupRule>())
 				{
 					if (backRule.RuleId == backup.CreatedBy.BackupRuleId)
 					{
