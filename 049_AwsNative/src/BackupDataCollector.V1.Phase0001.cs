@@ -206,7 +206,8 @@ namespace AwsNative
                     inProgressJob.CanonicalLevel = BackupLevelNameMap[inProgressJob.ProprietaryLevel].CanonicalName;
 
                     bool clientFound = false;
-                    // Tags is iterated without a null check here, unlike the completed-job path.
+                    // Tags is iterated only when present, as in the completed-job path.
+                    if (snapshot.Tags is not null)
                     foreach (var tag in snapshot.Tags)
                     {
                         if (String.Compare(tag.Key, "aws:backup:source-resource", true) == 0 && !string.IsNullOrWhiteSpace(tag.Value))
