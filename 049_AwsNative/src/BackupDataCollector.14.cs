@@ -261,6 +261,7 @@ namespace AwsNative
                 // clears validRegion on any failure and sets runAwsBackup when it sees resources.
                 validRegion = true;
                 runAwsBackup = false;
+                _policyIdToRetention.Clear();
 
                 CollectEBSv1(awsCredentials, aregion, summary, TagResourceOrigin.Client);
 

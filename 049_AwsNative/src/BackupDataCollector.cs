@@ -407,6 +407,7 @@ namespace AwsNative
 				// one region's outcome would carry into the next.
 				validRegion = true;
 				runAwsBackup = false;
+				_policyIdToRetention.Clear();
 
 				CollectEBS(awsCredentials, region, summary, TagResourceOrigin.Client, false);
 				if (validRegion)

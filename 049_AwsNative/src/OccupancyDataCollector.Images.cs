@@ -195,6 +195,7 @@ namespace AwsNative
             )
         {
             Logger.LogInfo("CollectEBS...");
+            _policyIdToRetention.Clear();
             try
             {
                 AmazonEC2Client client = (awsCredentials != null) ? new AmazonEC2Client(awsCredentials, aregion) : new AmazonEC2Client(aregion);
@@ -495,8 +496,7 @@ namespace AwsNative
 
                 AmazonDLMClient dlmClient = (awsCredentials != null) ? new AmazonDLMClient(awsCredentials, aregion) : new AmazonDLMClient(aregion);
                 // The keys are copied with ToList because the loop writes to _policyIdToRetention,
-                // and changing a dictionary while enumerating it directly would throw. Policies
-                // named in earlier regions are fetched again in every later region.
+                // and changing a dictionary while enumerating it directly would throw.
                 foreach (string policyId in _policyIdToRetention.Keys.ToList())
                 {
                     var eventReq = new GetLifecyclePolicyRequest();

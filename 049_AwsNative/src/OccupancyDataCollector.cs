@@ -334,6 +334,7 @@ namespace AwsNative
 			if (!newDataMappingEnabled)
 			{
 				CollectOccupancyDataV1(awsCredentials, accountNumber, ref mediaSnapshots, ref volumes, ref imageRecords, ref awsS3Buckets);
+				return;
 			}
 
 			foreach (RegionEndpoint region in GetRegionsEndpoint())
@@ -402,6 +403,7 @@ namespace AwsNative
 		private void CollectEBS(AWSCredentials awsCredentials, RegionEndpoint aregion, ref Dictionary<string, MediaSnapshotInventory> mediaSnapshots, ref Dictionary<string, MediaVolumeInventoryRecord> volumes, ref Dictionary<string, MediaImageInventoryRecord> imageRecords, RequestExtension.DataCollectionSummary summary)
 		{
 			Logger.LogDomInfo("CollectEBS...");
+			_policyIdToRetention.Clear();
 			try
 			{
 				var client = awsCredentials != null ? new AmazonEC2Client(awsCredentials, aregion) : new AmazonEC2Client(aregion);
