@@ -463,7 +463,7 @@ namespace AwsNative
                 var JobCount = backupjobs.Count;
                 Logger.LogInfo("Inserting (submitting) backup jobs to repository...");
                 Logger.LogInfo("Backup Jobs Count: {0}", JobCount);
-                Repository.SubmitBackupJobs(backupjobs.Values.SkipWhile(x => x.ClientName.StartsWith(AwsConstants.AmiStart,true,null)));
+                Repository.SubmitBackupJobs(backupjobs.Values.Where(x => !x.ClientName.StartsWith(AwsConstants.AmiStart,true,null)));
 
                 var resourceCostDetails = collector.GetResourceCostDetails();
                 if (resourceCostDetails.Count > 0) {
@@ -720,7 +720,7 @@ namespace AwsNative
                         string message = string.Format($"Unable to find valid Roles ARN in policy:{PolicyArn}");
                         Logger.LogDomError(message);
                     }
-                    foreach (var arn in roles)
+                    foreach (var arn in roles ?? new List<string>())
                     {
                         var roleCredentials = AwsAssumeRole.AssumeRole(credentials, arn, true, ACCESS_TYPE.RoleAccess);
                         accessKeyId = GetAccessKeyIdFromPolicyArn(arn);
@@ -739,6 +739,7 @@ namespace AwsNative
                     {
                         var arn = $"arn:aws:iam::{account.Id}:role/{OrganizationAccessRole}";
                         accessKeyId = account.Id;
+                        simulatedAccessType = ACCESS_TYPE.RoleAccess;
                         Logger.LogInfo($"Collecting backuplog with Account:{accessKeyId}, Account Name:{account.Name}, Assuming Role: {OrganizationAccessRole}, Simulated AccessType: {simulatedAccessType.GetStringValue()}");
                         var roleCredentials = AwsAssumeRole.AssumeRole(credentials, arn, access, AccessType);
                         // Assuming the organization role in the delegated admin's own account can
@@ -1833,6 +1834,7 @@ namespace AwsNative
                     {
                         var arn = $"arn:aws:iam::{account.Id}:role/{OrganizationAccessRole}";
                         accessKeyId = account.Id;
+                        simulatedAccessType = ACCESS_TYPE.RoleAccess;
                         Logger.LogInfo($"Collecting policy with Account:{accessKeyId}, Account Name:{account.Name}, Assuming Role: {OrganizationAccessRole}, Simulated AccessType: {simulatedAccessType.GetStringValue()}");
                         var roleCredentials = AwsAssumeRole.AssumeRole(credentials, arn, access, AccessType);
                         if (roleCredentials is null && account.Id == accountNumber)
