@@ -37,8 +37,8 @@ namespace Datto.Mappers
     }
 
     /// <summary>
-    /// Two keys with equal TaskId are always treated as equal, even when both TaskIds are null, so
-    /// keys without a task id all collide.
+    /// Keys that carry a TaskId are compared by TaskId alone; when neither key has a TaskId they
+    /// are compared by their other fields.
     /// </summary>
     public class BackupJobKeyComparer : IEqualityComparer<BackupJobKey>
     {
@@ -54,8 +54,8 @@ namespace Datto.Mappers
                 return false;
             }
 
-            if (string.Equals(lhs.TaskId, rhs.TaskId))
-                return true;
+            if (lhs.TaskId != null || rhs.TaskId != null)
+                return string.Equals(lhs.TaskId, rhs.TaskId);
 
             return
                 lhs.StartTime == rhs.StartTime &&
@@ -65,14 +65,16 @@ namespace Datto.Mappers
         }
 
         /// <summary>
-        /// The hash includes TaskId together with the other fields, but Equals can match on TaskId
-        /// alone, so equal keys can hash differently and a duplicate lookup can miss. StartTime is
-        /// left out of the hash.
+        /// The hash uses TaskId when present and otherwise the other fields, matching Equals.
+        /// StartTime is left out of the hash.
         /// </summary>
         public int GetHashCode(BackupJobKey jobKey)
         {
+            if (jobKey.TaskId != null)
+                return jobKey.TaskId.GetHashCode();
+
             return string.Format(
-                jobKey.TaskId + ":" + jobKey.Client + ":"  + jobKey.Target + ":" + jobKey.Group).GetHashCode();
+                "{0}:{1}:{2}", jobKey.Client, jobKey.Target, jobKey.Group).GetHashCode();
         }
     }
 }
