@@ -165,7 +165,9 @@ namespace MSSQLNative
                 { 5, "Tape" },
                 { 7, "Virtual device" },
                 { 9, "Azure Storage" },
-                { 105, "A permanent backup device" }
+                { 102, "A permanent backup device" },
+                { 105, "A permanent backup device" },
+                { 107, "A permanent backup device" }
             };
         #endregion backup_device_types_to_canonical_map
         private Dictionary<string, BackupJob> BackupJobs { get; set; }
@@ -996,7 +998,7 @@ WHERE
             backupJob.GroupSession = SqlTransportParameters.BackupServerName;
             if (backupDbItem.device_type != null)
             {
-                // A device_type outside the five mapped codes throws KeyNotFoundException. When a
+                // A device_type outside the seven mapped codes throws KeyNotFoundException. When a
                 // physical device name is present, ProprietaryType is overwritten just below.
                 backupJob.ProprietaryType = BackupDeviceTypes[backupDbItem.device_type];
                 backupJob.CanonicalType = BackupDeviceTypes[backupDbItem.device_type];

@@ -51,6 +51,18 @@ namespace Selrifen.DataCollection.CLI.Tests
         }
 
         [Fact]
+        public void Backup_log_takes_a_backup_written_to_a_permanent_disk_device()
+        {
+            using (var run = Start(out var properties))
+            {
+                run.MariaDb("UPDATE msdb.backupmediafamily SET device_type = 102 WHERE media_set_id = 12;");
+                Assert.True(run.Cli("-b", "-s", "sql01", "-e", "MSSQL", "-from", "2024-03-01T00:00:00Z", "-to", "2024-03-02T00:00:00Z", "-properties", properties) == 0, run.Output);
+
+                Assert.Equal(new[] { "2_|A permanent backup device" }, run.Query("SELECT key, canonicaltype FROM backupjob WHERE key = '2_'"));
+            }
+        }
+
+        [Fact]
         public void Policy_lists_every_database_but_tempdb_as_a_cmdb_client_needing_backup()
         {
             using (var run = Start(out var properties))
