@@ -514,9 +514,9 @@ public class DataDomainPlugin : SelrifenPlugin, ITestConnection, IBackupCollecto
                     double.TryParse(fields[10], NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out g_comp);
 
                     BackupJob backupjob = new BackupJob();
-                    // The key here is only the completion time, so two rows that finish at the
-                    // same instant keep only the last one.
-                    backupjob.Key = completionDate.ToString();
+                    // The key is the file name in field 4 plus the completion time, and a later
+                    // row with the same key replaces the earlier one in backupjobs.
+                    backupjob.Key = fields[4] + " " + completionDate.ToString();
                     backupjob.LevelCode = -1;
                     backupjob.LevelName = "File Replication";
                     // Only the exact word "Outbound" in field 2 marks the source side. Any other

@@ -603,9 +603,9 @@ namespace DataDomain
                                 double.TryParse(data[10], NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out compRatio);
 
                                 BackupJob backupJob = new BackupJob();
-                                // The key is the timestamp alone, so two file transfers in the
-                                // same second collapse into one job.
-                                backupJob.Key = jobDate.ToString();
+                                // The key is the file name in field 4 plus the timestamp, and a
+                                // later row with the same key replaces the earlier one.
+                                backupJob.Key = data[4] + " " + jobDate.ToString();
 
                                 backupJob.LevelCode = -1;
                                 backupJob.LevelName = "File Replication";     

@@ -86,6 +86,21 @@ namespace DataDomain.Tests
         }
 
         [Fact]
+        public void Backup_log_playback_keeps_two_file_replications_that_complete_in_the_same_second()
+        {
+            using (var run = new ApplianceRun())
+            {
+                string saved = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "TestData", "playback", "backup");
+                int exit = run.Cli("-b", "-s", "dd01", "-e", "datadomain", "-from", From, "-to", To, "-properties", run.Properties(
+                    ("PlaybackCapture", "true"), ("PlaybackPath", saved)));
+                Assert.True(exit == 0, run.Output);
+
+                Assert.Equal(new[] { "/data/col1/boost/db01/full_001|209715200", "/data/col1/boost/db01/log_002|8388608" },
+                    run.Query("backup", "SELECT targetname, bytecount FROM backupjob ORDER BY targetname"));
+            }
+        }
+
+        [Fact]
         public void Media_inventory_holds_the_data_volume_and_one_record_per_MTree()
         {
             using (var run = new ApplianceRun())
