@@ -24,7 +24,7 @@ namespace Selrifen.Ticketing.JiraOnPrem
             public const string CommentPath = "comment";
             public const string SearchForIssuesPath = "search";
             public const string StatusCategory = "statuscategory";
-            public const string JiraApiDateTimeFormat = "yyyy-MM-dd hh:mm";
+            public const string JiraApiDateTimeFormat = "yyyy-MM-dd HH:mm";
         }
 
         public JiraOnPremRestApiClient(IRestApiRequestManager requestManager)
