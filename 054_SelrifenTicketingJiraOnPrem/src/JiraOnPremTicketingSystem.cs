@@ -52,8 +52,8 @@ namespace Selrifen.Ticketing.JiraOnPrem
                 // Assigned to
                 Assigned_to_first_name = issue.fields.assignee?.displayName,
                 // Mapear prioridad y urgencia si existen
-                Priority = int.TryParse(issue.fields.priority.id, out int issuePriority ) ? issuePriority : 0  ,
-                Urgency = int.TryParse(issue.fields.priority.id, out int issueUrgency ) ? issueUrgency : 0  ,
+                Priority = int.TryParse(issue.fields.priority?.id, out int issuePriority ) ? issuePriority : 0  ,
+                Urgency = int.TryParse(issue.fields.priority?.id, out int issueUrgency ) ? issueUrgency : 0  ,
             };
         }
 
@@ -440,10 +440,9 @@ namespace Selrifen.Ticketing.JiraOnPrem
             if (data.TryGetValue(Const.JiraDueDateFieldName, out var dueVal))
 
             {
-                // A due date that cannot be parsed ends up null. Note the format uses the 12-hour
-                // "hh" pattern.
+                // A due date that cannot be parsed ends up null. Only the date part is sent.
                 input.fields.duedate = dueVal is not null
-                ? dueVal.ToString()?.ToDotNetDate()?.ToString("yyyy-MM-dd hh:mm")
+                ? dueVal.ToString()?.ToDotNetDate()?.ToString("yyyy-MM-dd")
                 : null;
             }
 
@@ -640,7 +639,7 @@ namespace Selrifen.Ticketing.JiraOnPrem
 
             {
                 input.fields.duedate = dueVal is not null
-                ? dueVal.ToString()?.ToDotNetDate()?.ToString("yyyy-MM-dd hh:mm")
+                ? dueVal.ToString()?.ToDotNetDate()?.ToString("yyyy-MM-dd")
                 : null;
             }
 

@@ -61,6 +61,20 @@ namespace Selrifen.Ticketing.Tests
         }
 
         [Fact]
+        public void IncidentUpdatesTakePriorityZeroForAnIssueWithoutPriority()
+        {
+            using (var stub = new TicketingStub("JiraOnPrem"))
+            {
+                var instance = Instance(stub, "Jira-pw1");
+                instance.LastCheckDateTime = new DateTime(2024, 3, 1, 12, 0, 0);
+
+                var incidents = TicketingApiClient.GetAllIncidentUpdates(instance, ConfigParamBLL.AllowNonPrefixedDecryption());
+
+                Assert.Equal(new[] { "OPS-12|2", "OPS-13|0" }, incidents.ConvertAll(i => i.Number + "|" + i.Priority));
+            }
+        }
+
+        [Fact]
         public void RejectedLoginEndsTheTestIncidentWithTheServiceAnswer()
         {
             using (var stub = new TicketingStub("JiraOnPrem"))
