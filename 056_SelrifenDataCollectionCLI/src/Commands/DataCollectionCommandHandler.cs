@@ -165,9 +165,6 @@ public abstract class DataCollectionCommandHandler : ICommandHandler
         if (section.Value != null)
         {
             config[currentPath] = section.Value;
-
-            // Every leaf value is also printed to the console, whatever the log level.
-            Console.WriteLine(currentPath + ": " + section.Value);
         }
 
         Dictionary<string, object> childConfig = null;
