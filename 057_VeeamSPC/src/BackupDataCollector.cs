@@ -30,7 +30,7 @@ namespace VeeamSPC
         private Capture _captureMode;
         private DbCaptureUtil _dbCaptureUtil;
         private DateTime _latestCompletionDate = DateTime.MinValue;
-        private Dictionary<string, string> companies = new Dictionary<string, string>();
+        private Dictionary<string, string> companies = new Dictionary<string, string>(StringComparer.InvariantCultureIgnoreCase);
 
         private const string NoClient = "parent";
         private const int LevelFull = 0;
@@ -73,8 +73,8 @@ namespace VeeamSPC
             {
                 foreach (var item in Companies.Split(','))
                 {
-                    // Names are stored as dictionary keys so duplicates collapse. The lookup is
-                    // case-sensitive, unlike the _clients map.
+                    // Names are stored as dictionary keys so duplicates collapse. The lookup
+                    // ignores case, like the _clients map.
                     companies[item] = item;
                 }
             }
@@ -1006,7 +1006,7 @@ namespace VeeamSPC
                              MAX(
                                  CASE 
                                      WHEN EntityTypePropertySystemName = 'Veeam.Entity.Property.EndpointJobSession.BackedUpSize' 
-                                     THEN TRY_CAST(Value AS INT)
+                                     THEN TRY_CAST(Value AS BIGINT)
                                  END
                              ) AS BackedUpSize                           
                          FROM 
@@ -1440,11 +1440,16 @@ namespace VeeamSPC
                         {
                             backupJob.ByteCount = _restorePoints[key].BytesBackedup;
                             backupJob.BytesBackedUp = backupJob.ByteCount;
-                            // Unlike AddBackupJob, there is no zero guard here. A zero ratio from
-                            // the restore point gives division by zero, or null or infinity
-                            // depending on the property type.
-                            backupJob.BytesPostDedup = backupJob.ByteCount/_restorePoints[key].DeduplicationRatio;
-                            backupJob.BytesCompressed = backupJob.BytesPostDedup/_restorePoints[key].CompressionRatio;
+                            // As in AddBackupJob, a zero ratio from the restore point leaves
+                            // the derived value unset.
+                            if (_restorePoints[key].DeduplicationRatio > 0)
+                            {
+                                backupJob.BytesPostDedup = backupJob.ByteCount/_restorePoints[key].DeduplicationRatio;
+                            }
+                            if (_restorePoints[key].CompressionRatio > 0)
+                            {
+                                backupJob.BytesCompressed = backupJob.BytesPostDedup/_restorePoints[key].CompressionRatio;
+                            }
                         }
                         if (backupJob.BackupEvent.Count == 0)
                         {
@@ -1474,8 +1479,14 @@ namespace VeeamSPC
                         singleChild = false;
                         backupJob.ByteCount = _restorePoints[key].BytesBackedup;
                         backupJob.BytesBackedUp = backupJob.ByteCount;
-                        backupJob.BytesPostDedup = backupJob.ByteCount/_restorePoints[key].DeduplicationRatio;
-                        backupJob.BytesCompressed = backupJob.BytesPostDedup/_restorePoints[key].CompressionRatio;
+                        if (_restorePoints[key].DeduplicationRatio > 0)
+                        {
+                            backupJob.BytesPostDedup = backupJob.ByteCount/_restorePoints[key].DeduplicationRatio;
+                        }
+                        if (_restorePoints[key].CompressionRatio > 0)
+                        {
+                            backupJob.BytesCompressed = backupJob.BytesPostDedup/_restorePoints[key].CompressionRatio;
+                        }
                     }
                     else
                     {
@@ -2014,22 +2025,25 @@ namespace VeeamSPC
         }
 
         /// <summary>
-        /// Overwrites the first existing event's counts, then appends each kept failure message and
-        /// a summary event. Ordinals continue from maxOrdinal. First() throws when the job has no
-        /// events.
+        /// Overwrites the first existing event's counts, if any, then appends each kept failure
+        /// message and a summary event. Ordinals continue from maxOrdinal. When the job has no
+        /// events, the first kept message carries the counts.
         /// </summary>
         private void AddCopyJobMessages(BackupJob backupData, FileCopyJob job, int maxOrdinal)
         {
             var endDate = job.EndDate;
-            var backupEvent = backupData.BackupEvent.First();
-            backupEvent.ErrorCount = job.FailedCount;
-            backupEvent.ErrorSet = backupData.ErrorSet;
+            var backupEvent = backupData.BackupEvent.FirstOrDefault();
+            if (backupEvent != null)
+            {
+                backupEvent.ErrorCount = job.FailedCount;
+                backupEvent.ErrorSet = backupData.ErrorSet;
+            }
             foreach (var message in job.GetFailureMessages())
             {
                 backupEvent = new BackupEvent();
-                // The count cannot be zero here because First() succeeded above, so every added
-                // message gets an error count of 0. Only the first event and the summary carry
-                // totals.
+                // The count is zero only when the job had no events, so only the first added
+                // message then gets the totals; every other added message gets an error count of
+                // 0. Only the first event and the summary carry totals.
                 if (backupData.BackupEvent.Count == 0)
                 {
                     backupEvent.ErrorCount = job.FailedCount >= 0 ? job.FailedCount : 0;

@@ -729,9 +729,9 @@ namespace VeeamSPC
             }
 
             long bytesBackedUp = 0;
-            // BackedUpSize is read as an int, so it must fit in an int column.
+            // BackedUpSize is read as a long, like BackupSize; the query casts it to BIGINT.
             long backupSize = reader.GetColumnSafe<long>("BackupSize", 0);
-            long backedUpSize = reader.GetColumnSafe<int>("BackedUpSize", 0);
+            long backedUpSize = reader.GetColumnSafe<long>("BackedUpSize", 0);
             // ByteCount prefers BackupSize. It falls back to BackedUpSize only on a successful
             // session. For example, a failed session with BackupSize 0 and BackedUpSize 900
             // reports 0.

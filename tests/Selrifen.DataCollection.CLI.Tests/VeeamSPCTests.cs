@@ -79,6 +79,16 @@ namespace Selrifen.DataCollection.CLI.Tests
             }
         }
 
+        [Fact]
+        public void The_tenants_setting_matches_the_company_names_in_any_letter_case()
+        {
+            using (var run = Start(out int port))
+            {
+                Assert.True(Run(run, port, "-b", tenants: "contoso") == 0, run.Output);
+                Assert.Equal(new[] { "web01" }, run.Query("SELECT clientname FROM backupjob"));
+            }
+        }
+
         /// <summary>The policy query picks the company table (no Organization table here) and selects it through EXEC (@execSql).</summary>
         [Fact]
         public void Policy_collection_lists_the_companies_of_the_database()
