@@ -1045,8 +1045,8 @@ namespace VeeamSPC
                          VeeamBR.ProtectedComputers pc WITH (NOLOCK)
                      INNER JOIN 
                          VeeamBR.ComputersProtectingJobs cpj WITH (NOLOCK) 
-                         ON pc.VacManagedAgentId = cpj.AgentId 
-                         AND pc.SourceVacAgentId = cpj.AgentId 
+                         ON (pc.VacManagedAgentId = cpj.AgentId 
+                         OR pc.SourceVacAgentId = cpj.AgentId) 
                          AND pc.SourceEndpointUid = cpj.SourceEndpointUid
                      LEFT JOIN 
                          VeeamBR.VbrBackup b WITH (NOLOCK) 

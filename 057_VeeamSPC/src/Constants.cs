@@ -730,7 +730,7 @@ namespace VeeamSPC
                              MAX(
                                  CASE 
                                      WHEN EntityTypePropertySystemName = 'Veeam.Entity.Property.EndpointJobSession.BackedUpSize' 
-                                     THEN TRY_CAST(Value AS INT)
+                                     THEN TRY_CAST(Value AS BIGINT)
                                  END
                              ) AS BackedUpSize                           
                          FROM 
@@ -769,8 +769,8 @@ namespace VeeamSPC
                          VeeamBR.ProtectedComputers pc WITH (NOLOCK)
                      INNER JOIN 
                          VeeamBR.ComputersProtectingJobs cpj WITH (NOLOCK) 
-                         ON pc.VacManagedAgentId = cpj.AgentId 
-                         AND pc.SourceVacAgentId = cpj.AgentId 
+                         ON (pc.VacManagedAgentId = cpj.AgentId 
+                         OR pc.SourceVacAgentId = cpj.AgentId) 
                          AND pc.SourceEndpointUid = cpj.SourceEndpointUid
                      LEFT JOIN 
                          VeeamBR.VbrBackup b WITH (NOLOCK) 
