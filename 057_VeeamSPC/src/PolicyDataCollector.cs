@@ -121,6 +121,10 @@ namespace VeeamSPC
             // The reader is closed only on the normal path; an exception during reading leaves it
             // open.
             reader.Close();
+            if (sqlCommand != null)
+                sqlCommand.Dispose();
+            if (cvConnection != null)
+                cvConnection.Connection.Dispose();
         }
 
         private DbDataReader GetReader(SqlCommand sqlCommand, string captureTableName)
