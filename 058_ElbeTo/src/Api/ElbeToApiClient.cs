@@ -114,8 +114,12 @@ namespace ElbeTo.Api
             int pageCount = 1;
             bool usePageTracker = UseTrackerOnNextPage(listPropertyName);
 
-            // If the first response is null, GetItemsListFromModel dereferences it and throws.
+            // If the first response is null, an empty list is returned.
             T model = this.requestManager.ExecuteGetRequest<T>(url, requestParams, usePageTracker);
+            if (model == null)
+            {
+                return new List<U>();
+            }
 
 
             List<U> items = this.GetItemsListFromModel<T, U>(model, listPropertyName);
@@ -141,7 +145,11 @@ namespace ElbeTo.Api
                 {
                     nextPageToken = usePageTracker ? this.GetPageTrackerFromModel<T>(nextModel) : this.GetPageTokenFromModel<T>(nextModel);
                     var nextList = this.GetItemsListFromModel<T, U>(nextModel, listPropertyName);
-                    items.AddRange(nextList);
+                    if (nextList != null)
+                    {
+                        items = items ?? new List<U>();
+                        items.AddRange(nextList);
+                    }
                 }
                 else
                 {
@@ -150,7 +158,7 @@ namespace ElbeTo.Api
             }
 
             // This also covers a first page whose list property is not a List<U>. Later pages with
-            // that problem would make AddRange throw first.
+            // that problem add no items.
             if (items == null)
             {
                 items = new List<U>();
