@@ -75,8 +75,8 @@ namespace ElbeTo.Api
             _accessToken = await ExecutePostRequestAnonymousAsync<GetAuthTokenRsp>(Constants.GetTokenUrl, requestParams, token, headers);
             _lastTokenUpdate = DateTime.UtcNow;
 
-            // A reply without an access token leaves this false, but the GET methods go on to
-            // build their Authorization header from _accessToken regardless.
+            // A reply without an access token leaves this false, and the GET methods then throw
+            // before building their Authorization header.
             return IsAuthentificated;
         }
 
@@ -159,7 +159,8 @@ namespace ElbeTo.Api
         {
             if (!IsAuthentificated)
             {
-                await AuthentificateAsync(token);
+                if (!await AuthentificateAsync(token))
+                    throw new InvalidOperationException("Authentication did not return an access token.");
             }
 
             var result = default(T);
@@ -223,7 +224,8 @@ namespace ElbeTo.Api
         {
             if (!IsAuthentificated)
             {
-                await AuthentificateAsync(token);
+                if (!await AuthentificateAsync(token))
+                    throw new InvalidOperationException("Authentication did not return an access token.");
             }            
 
             var result = string.Empty;
