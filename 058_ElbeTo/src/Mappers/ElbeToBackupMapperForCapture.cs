@@ -17,6 +17,7 @@ namespace ElbeTo.Mappers
         private static class CaptureData
         {
             public const string BackupEventsTag = "BackupEvents";
+            public const string BackupClientsTag = "BackupClients";
             public const string CompletedJobsCapture = "CompletedJobsCapture";
         }
 
@@ -47,7 +48,7 @@ namespace ElbeTo.Mappers
 
         public ElbeToClientsDto GetBackupClients()
         {
-            return ExecuteCapturedMethod(() => apiMapper.GetClients(), CaptureData.BackupEventsTag);
+            return ExecuteCapturedMethod(() => apiMapper.GetClients(), CaptureData.BackupClientsTag);
         }
 
         /// <summary>
