@@ -118,6 +118,7 @@ namespace AzureREST.Api
             // must end with '/' and methodUrl must not start with one. GetHttpRequestMessageAsync
             // joins the two parts the same way.
             string fullApiEndpointUrl = $"{customBaseAddress ?? DefaultBaseAddress}{methodUrl}";
+            bool isParsingResponse = false;
             string currentContentString = string.Empty;
             int statusCode = 0;
             do
@@ -163,6 +164,7 @@ namespace AzureREST.Api
                             statusCode = (int)response.StatusCode;
                             if (response.IsSuccessStatusCode)
                             {
+                                isParsingResponse = true;
                                 result = ParseJson<T>(currentContentString);
                                 return result;
                             }
@@ -222,10 +224,16 @@ namespace AzureREST.Api
                 {
                     // AzureException is the code's own final verdict and goes straight to the
                     // caller. Any other exception, such as a network error or a timeout, is
-                    // retried.
+                    // retried, except one raised while parsing a successful response.
                     if (ex is AzureException)
                     {
                         throw;
+                    }
+                    // A successful response whose body cannot be parsed is not sent again; the
+                    // code after the loop skips or fails the endpoint as after the last attempt.
+                    if (isParsingResponse)
+                    {
+                        break;
                     }
 
                     string exceptionMsg = CommonMethods.GetDefaultExceptionMessage(ex);
@@ -272,6 +280,7 @@ namespace AzureREST.Api
             // built in GetHttpRequestMessageAsync as base + methodUrl with no slash added, so a
             // base address without a trailing slash gives a different URL from this one.
             string fullApiEndpointUrl = $"{(customBaseAddress ?? DefaultBaseAddress).ToString().TrimEnd('/')}/{methodUrl}";
+            bool isParsingResponse = false;
             string currentContentString = string.Empty;
             int statusCode = 0;
 
@@ -297,6 +306,7 @@ namespace AzureREST.Api
                             statusCode = (int)response.StatusCode;
                             if (response.IsSuccessStatusCode)
                             {
+                                isParsingResponse = true;
                                 return apiFormat == ApiFormat.Json ? ParseJson<T>(currentContentString) : ParseXml<T>(currentContentString);
                             }
                             else if (BackupUpdateType != AzureRestBackupUpdateType.TestConnection
@@ -354,6 +364,12 @@ namespace AzureREST.Api
                     if (ex is AzureException)
                     {
                         throw;
+                    }
+                    // A successful response whose body cannot be parsed is not sent again; the
+                    // code after the loop skips or fails the endpoint as after the last attempt.
+                    if (isParsingResponse)
+                    {
+                        break;
                     }
 
                     string exceptionMsg = CommonMethods.GetDefaultExceptionMessage(ex);

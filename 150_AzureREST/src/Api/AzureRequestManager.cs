@@ -115,6 +115,7 @@ namespace AzureREST.Api
 
             var currentContentString = string.Empty;
             var statusCode = 0;
+            var isParsingResponse = false;
             do
             {
                 try
@@ -158,6 +159,7 @@ namespace AzureREST.Api
 
                         if (response.IsSuccessStatusCode)
                         {
+                            isParsingResponse = true;
                             rez = ParseJson<T>(currentContentString);
                             return rez;
                         }
@@ -221,6 +223,10 @@ namespace AzureREST.Api
                     if (e is AzureException e1)
                         throw;
 
+                    //do not resend a successful response whose body cannot be parsed
+                    if (isParsingResponse)
+                        break;
+
                     var exceptionMessage = CommonMethods.GetDefaultExceptionMessage(e);
 
                     //do not increase delay for bad requests
@@ -272,6 +278,7 @@ namespace AzureREST.Api
 
             var currentContentString = string.Empty;
             var statusCode = 0;
+            var isParsingResponse = false;
             do
             {
                 try
@@ -297,6 +304,7 @@ namespace AzureREST.Api
 
                         if (response.IsSuccessStatusCode)
                         {
+                            isParsingResponse = true;
                             rez = apiFormat == ApiFormat.Json ? ParseJson<T>(currentContentString) : ParseXml<T>(currentContentString);
                             return rez;
                         }
@@ -363,6 +371,10 @@ namespace AzureREST.Api
                 {
                     if (e is AzureException e1)
                         throw;
+
+                    //do not resend a successful response whose body cannot be parsed
+                    if (isParsingResponse)
+                        break;
 
                     var exceptionMessage = CommonMethods.GetDefaultExceptionMessage(e);
 
