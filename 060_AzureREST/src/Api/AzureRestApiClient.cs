@@ -384,7 +384,7 @@ namespace AzureREST.Api
                 {
                     if (requestParams != null)
                         requestParams["marker"] = nextLink;
-                    nextLink = null;
+                    nextLink = url;
                 }
 
                 var tempModel = await _requestManager.ExecuteGetRequest<T>(nextLink, requestParams, isAuthRequired,
