@@ -356,8 +356,8 @@ namespace AzureREST.Mappers
             RetentionPolicyDto retPolicy = retentionPolicies.Any() ? retentionPolicies.FirstOrDefault() : null;
             if (retPolicy != null)
             {
-                bj.PolicyName = retPolicy.GetLTRPolicy(backupTime, sqlDb.properties.backupExpirationTime);
-                bj.ScheduleName = retPolicy.GetLTRSchedule(backupTime, sqlDb.properties.backupExpirationTime);
+                bj.PolicyName = retPolicy.GetLTRPolicy(sqlDb.properties.backupExpirationTime, backupTime);
+                bj.ScheduleName = retPolicy.GetLTRSchedule(sqlDb.properties.backupExpirationTime, backupTime);
             }
 
             bj.StartDate = SelrifenUtils.ToSelrifenDate(backupTime);

@@ -38,7 +38,7 @@ namespace AzureREST.Api.Dto
             {
                 // A throwing parse, including a null argument, is caught below and yields an empty
                 // label.
-                var retentionDays = DateTime.Parse(backupDate).Subtract(DateTime.Parse(expirationDate));
+                var retentionDays = DateTime.Parse(expirationDate).Subtract(DateTime.Parse(backupDate));
                 // Whole weeks, truncated: a 30-day span gives 4, which becomes "P4W". A span under
                 // 7 days, or a negative one, gives an empty string.
                 var retentionWeeks = retentionDays.Days / 7;
