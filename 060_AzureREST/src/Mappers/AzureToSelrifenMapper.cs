@@ -686,8 +686,8 @@ namespace AzureREST.Mappers
                                       ClientOs = azureWebAppsDto.type,
                                       ClientVersion = azureWebAppsDto.kind,
                                       Contact = string.IsNullOrEmpty(subscriptionName) ? "n/a" : subscriptionName,
-                                      ProprietaryClientType = Const.ClientTypeMap[Const.PropClientType.CloudAppServices].GetDescription(),
-                                      CanonicalClientType = Const.PropClientType.CloudAppServices.GetDescription()
+                                      ProprietaryClientType = Const.PropClientType.CloudAppServices.GetDescription(),
+                                      CanonicalClientType = Const.ClientTypeMap[Const.PropClientType.CloudAppServices].GetDescription()
                                   }).ToList();
         }
 
@@ -1102,7 +1102,7 @@ namespace AzureREST.Mappers
                 BackupDurationSeconds = (SelrifenUtils.ToSelrifenDate(DateTime.Now) - bj.StartDate) / 1000,
                 LevelCode = bj.LevelCode,
                 CanonicalLevel = bj.CanonicalLevel,
-                ProprietaryLevel = bj.ProprietaryType
+                ProprietaryLevel = bj.LevelName
             };
             return inProgressJob;
         }
@@ -1565,9 +1565,9 @@ namespace AzureREST.Mappers
 
             bj.StartDate = SelrifenUtils.ToSelrifenDate(azureJob.JobStartDateTime);
             bj.QueuedDate = SelrifenUtils.ToSelrifenDate(azureJob.JobStartDateTime);
-            if (long.TryParse(azureJob.JobDurationInSecs, out var jobDurationInSecs))
+            if (double.TryParse(azureJob.JobDurationInSecs, out double jobDurationInSecs))
             {
-                bj.JobDuration = jobDurationInSecs * 1000;
+                bj.JobDuration = (long)jobDurationInSecs * 1000;
             }
 
             //For job where DataTransferredInMB is not set - ByteCount should be -1 (not 0).
@@ -1843,7 +1843,7 @@ namespace AzureREST.Mappers
 
             bj.QueuedDate = bj.StartDate;
             bj.JobDuration = 0;
-            if (postgresServerDto.properties?.backup != null)
+            if (postgresServerDto.properties?.backup != null && bj.StartDate != null)
             {
                 bj.ExpirationDate = GetBackupExpirationDate(postgresBackup.properties.completedTime, postgresServerDto.properties.backup.backupRetentionDays);
             }
@@ -1891,7 +1891,7 @@ namespace AzureREST.Mappers
             bj.BytesProtected = bj.ByteCount;
 
             bj.StartDate = SelrifenUtils.ToSelrifenDate(postgresBackup.properties.startTime);
-            bj.JobDuration = (SelrifenUtils.ToSelrifenDate(postgresBackup.properties.endTime) - bj.StartDate) / 1000;
+            bj.JobDuration = SelrifenUtils.ToSelrifenDate(postgresBackup.properties.endTime) - bj.StartDate;
             bj.QueuedDate = bj.StartDate;
             if (postgresServerDto.properties?.backup != null)
             {
@@ -1943,7 +1943,7 @@ namespace AzureREST.Mappers
 
             bj.QueuedDate = bj.StartDate;
             bj.JobDuration = 0;
-            if (mySqlServer.properties?.backup != null)
+            if (mySqlServer.properties?.backup != null && bj.StartDate != null)
             {
                 bj.ExpirationDate = GetBackupExpirationDate(mySqlBackup.properties.completedTime, mySqlServer.properties.backup.backupRetentionDays);
             }
@@ -2028,17 +2028,17 @@ namespace AzureREST.Mappers
             {
                 var sb = new StringBuilder(string.Empty);
 
-                if (!string.IsNullOrEmpty(azureJob.properties?.errorDetails?[0]?.errorString))
+                if (!string.IsNullOrEmpty(azureJob.properties?.errorDetails?.FirstOrDefault()?.errorString))
                 {
                     sb.Append(azureJob.properties.errorDetails[0].errorString + " ");
                 };
 
-                if (!string.IsNullOrEmpty(azureJob.properties?.errorDetails?[0]?.errorCode))
+                if (!string.IsNullOrEmpty(azureJob.properties?.errorDetails?.FirstOrDefault()?.errorCode))
                 {
                     sb.Append("ERROR CODE: " + azureJob.properties.errorDetails[0].errorCode + " ");
                 };
 
-                if (azureJob.properties?.errorDetails?[0]?.recommendations?.Any() == true)
+                if (azureJob.properties?.errorDetails?.FirstOrDefault()?.recommendations?.Any() == true)
                 {
                     sb.Append("\nRECOMMENDED ACTION: " + string.Join(", ", azureJob.properties.errorDetails?[0].recommendations));
                 }
@@ -2051,7 +2051,7 @@ namespace AzureREST.Mappers
                     sb.Append("ERROR CONTEXT: " + azureJobJson);
                 }
 
-                var code = azureJob.properties?.errorDetails?[0]?.errorCode;
+                var code = azureJob.properties?.errorDetails?.FirstOrDefault()?.errorCode;
                 // The "AZR_" prefix makes the code match the keys of BackupErrorCodesMap. For
                 // example, 400143 becomes "AZR_400143", which maps to ConfigurationError.
                 code = !string.IsNullOrEmpty(code) ? "AZR_" + code : string.Empty;
