@@ -69,6 +69,18 @@ namespace Selrifen.DataCollection.CLI.Tests
             }
         }
 
+        /// <summary>Tenancy tenant2: the scheduled backup of a volume in no volume group still takes its volume's policy.</summary>
+        [Fact]
+        public void A_volume_in_no_volume_group_keeps_its_scheduled_backups()
+        {
+            using (var run = new LegacyRun("OracleCloud"))
+            {
+                Assert.True(Run(run, "-b", "ocid1.tenancy.oc1..tenant2") == 0, run.Output);
+                Assert.Contains("ocid1.volumebackup.oc1..solo1|solo-data|gold|Daily: 2:00, UTC",
+                    run.Query("SELECT key, clientname, policyname, schedulename FROM backupjob"));
+            }
+        }
+
         [Fact]
         public void Policy_collection_lists_the_volumes_and_db_systems_as_cmdb_clients()
         {

@@ -80,8 +80,11 @@ namespace OracleCloud.Bll
             {
                 var volume = await _apiRepository.GetVolume(volumeId);
                 _volumes.TryAdd(volume.Id, volume);
-                var volumeGroup = await _apiRepository.GetVolumeGroup(volume.VolumeGroupId);
-                _volumeGroups.TryAdd(volumeGroup.Id, volumeGroup);
+                if (!string.IsNullOrEmpty(volume.VolumeGroupId))
+                {
+                    var volumeGroup = await _apiRepository.GetVolumeGroup(volume.VolumeGroupId);
+                    _volumeGroups.TryAdd(volumeGroup.Id, volumeGroup);
+                }
                 // Only the first assignment's policy is used.
                 string policyId = (await _apiRepository.GetVolumeBackupPolicyAssetAssignment(volume.Id)).FirstOrDefault()?.PolicyId;
 
