@@ -25,8 +25,8 @@ namespace OracleCloud.Bll
         protected override string CannonicalClientType => "Cloud Database";
 
         /// <summary>
-        /// Both caches are keyed by DB system id, not by backup id, so all backups of one system
-        /// share the same work request.
+        /// DB systems are keyed by DB system id. Work requests are looked up by backup id, so each
+        /// backup gets the work request that lists it.
         /// </summary>
         private readonly ConcurrentDictionary<string, DbSystem> _dbSystems = new ConcurrentDictionary<string, DbSystem>();
         private readonly ConcurrentDictionary<string, WorkRequest> _workRequests = new ConcurrentDictionary<string, WorkRequest>();
@@ -71,6 +71,17 @@ namespace OracleCloud.Bll
                 // each system searches the whole list for its match.
                 var workRequestSummaryIds = await GetWorkRequestSummaryIds(compartmentIds, semaphore);
                 var workRequests = await GetWorkRequests(workRequestSummaryIds, semaphore);
+                foreach (var backup in backups)
+                {
+                    if (string.IsNullOrEmpty(backup?.Id))
+                        continue;
+
+                    var backupWorkRequest = workRequests.FirstOrDefault(x => x.Resources != null && x.Resources.Any(y => y.Identifier == backup.Id));
+                    if (backupWorkRequest != null)
+                    {
+                        _workRequests.TryAdd(backup.Id, backupWorkRequest);
+                    }
+                }
                 var dbSystemIds = backups.Select(x => x.DbSystemId).Distinct().ToList();
                 var tasks = new List<Task>();
 
@@ -328,10 +339,10 @@ namespace OracleCloud.Bll
 
         private void RetrieveObjects(BackupSummary volumeBackup, out DbSystem dbSystem, out WorkRequest workRequest)
         {
-            // Both lookups use DbSystemId. A null summary or id becomes an empty key, and both
-            // outputs are then left null.
+            // The DB system lookup uses DbSystemId and the work request lookup uses the backup Id.
+            // A null summary or id becomes an empty key, and that output is then left null.
             _dbSystems.TryGetValue(volumeBackup?.DbSystemId ?? string.Empty, out dbSystem);
-            _workRequests.TryGetValue(volumeBackup?.DbSystemId ?? string.Empty, out workRequest);
+            _workRequests.TryGetValue(volumeBackup?.Id ?? string.Empty, out workRequest);
         }
     }
 }
