@@ -74,8 +74,11 @@ public class VolumeBackupService : BackupJobService<VolumeBackup>, IVolumeBackup
         {
             var volume = await _apiRepository.GetVolume(volumeId);
             _volumes.TryAdd(volume.Id, volume);
-            var volumeGroup = await _apiRepository.GetVolumeGroup(volume.VolumeGroupId);
-            _volumeGroups.TryAdd(volumeGroup.Id, volumeGroup);
+            if (!string.IsNullOrWhiteSpace(volume.VolumeGroupId))
+            {
+                var volumeGroup = await _apiRepository.GetVolumeGroup(volume.VolumeGroupId);
+                _volumeGroups.TryAdd(volumeGroup.Id, volumeGroup);
+            }
             var policyAssignments = await _apiRepository.GetVolumeBackupPolicyAssetAssignment(volume.Id);
             // Only the first assignment is used. When there is none, the volume gets no policy
             // entry and its backups are later skipped.
