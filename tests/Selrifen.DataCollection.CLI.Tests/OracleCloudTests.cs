@@ -81,6 +81,18 @@ namespace Selrifen.DataCollection.CLI.Tests
             }
         }
 
+        /// <summary>Tenancy tenant2: of a daily and a weekly (Monday) incremental schedule at 3:00, a Friday backup is the daily one.</summary>
+        [Fact]
+        public void A_backup_takes_the_daily_schedule_among_schedules_of_the_same_backup_type()
+        {
+            using (var run = new LegacyRun("OracleCloud"))
+            {
+                Assert.True(Run(run, "-b", "ocid1.tenancy.oc1..tenant2") == 0, run.Output);
+                Assert.Contains("ocid1.volumebackup.oc1..multi1|multi-data|silver|Daily: 3:00, UTC",
+                    run.Query("SELECT key, clientname, policyname, schedulename FROM backupjob"));
+            }
+        }
+
         [Fact]
         public void Policy_collection_lists_the_volumes_and_db_systems_as_cmdb_clients()
         {

@@ -61,8 +61,9 @@ namespace OracleCloud.Common
                 schedules = schedules
                     .Where(
                         x =>
-                        x.Month?.GetHashCode() == volumeBackup?.TimeRequestReceived?.Month &&
-                        x.HourOfDay == volumeBackup?.TimeRequestReceived?.Hour)
+                        x.Period != PeriodEnum.OneYear ||
+                        (x.Month?.GetHashCode() == volumeBackup?.TimeRequestReceived?.Month &&
+                        x.HourOfDay == volumeBackup?.TimeRequestReceived?.Hour))
                     .ToList();
             }
 
@@ -72,8 +73,9 @@ namespace OracleCloud.Common
                 schedules = schedules
                     .Where(
                         x =>
-                        x.DayOfWeek?.ToString().ToUpper() == volumeBackup?.TimeRequestReceived?.DayOfWeek.ToString().ToUpper() &&
-                        x.HourOfDay == volumeBackup?.TimeRequestReceived?.Hour)
+                        x.Period != PeriodEnum.OneWeek ||
+                        (x.DayOfWeek?.ToString().ToUpper() == volumeBackup?.TimeRequestReceived?.DayOfWeek.ToString().ToUpper() &&
+                        x.HourOfDay == volumeBackup?.TimeRequestReceived?.Hour))
                     .ToList();
             }
 
@@ -83,8 +85,9 @@ namespace OracleCloud.Common
                 schedules = schedules
                     .Where(
                         x =>
-                        x.DayOfMonth == volumeBackup?.TimeRequestReceived?.Day &&
-                        x.HourOfDay == volumeBackup?.TimeRequestReceived?.Hour)
+                        x.Period != PeriodEnum.OneMonth ||
+                        (x.DayOfMonth == volumeBackup?.TimeRequestReceived?.Day &&
+                        x.HourOfDay == volumeBackup?.TimeRequestReceived?.Hour))
                     .ToList();
             }
 
