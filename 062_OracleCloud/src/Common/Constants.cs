@@ -46,7 +46,7 @@ namespace OracleCloud.Common
         /// separate the parts; the lazy groups let the optional parts claim the text when present.
         /// For example "db1 prod backup_12345678_123456" gives "db1", "prod" and the stamp.
         /// </summary>
-        public const string ClientNameRegExPattern = "^(.+?)(?:[ _]+(.+?))?(?:[ _]+(backup_\\d{8}_\\d{6}))?$";
+        public const string ClientNameRegExPattern = "^(.+?)(?:[ _]+(.+?))??(?:[ _]+(backup_\\d{8}_\\d{6}))?$";
 
         /// <summary>
         /// A new array is built on every access, so callers may change their copy without affecting
