@@ -138,12 +138,12 @@ namespace OracleCloud.Common
 			// Splits a job name into client, optional target and optional backup_YYYYMMDD_HHMMSS
 			// suffix. Lazy groups let the suffix and separators go to the optional groups; e.g.
 			// "web_db_backup_20240101_120000" gives client "web" and target "web_db".
-			var match = Regex.Match(clientName, @"^(.+?)(?:[ _]+(.+?))?(?:[ _]+(backup_\d{8}_\d{6}))?$");
+			var match = Regex.Match(clientName, @"^(.+?)(?:[ _]+(?!backup_\d{8}_\d{6}$)(.+?))?(?:[ _]+(backup_\d{8}_\d{6}))?$");
 
 			if (match.Success)
 			{
-				// Without a second part the whole unchanged name becomes the target.
-				targetName = !string.IsNullOrEmpty(match.Groups[2].Value) ? match.Groups[1].Value + "_" + match.Groups[2].Value : clientName;
+				// Without a second part the client part, without any suffix, becomes the target.
+				targetName = !string.IsNullOrEmpty(match.Groups[2].Value) ? match.Groups[1].Value + "_" + match.Groups[2].Value : match.Groups[1].Value;
 				clientName = !string.IsNullOrEmpty(match.Groups[1].Value) ? match.Groups[1].Value : clientName;
 			}
 			else
