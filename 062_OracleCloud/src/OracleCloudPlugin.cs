@@ -223,17 +223,18 @@ namespace OracleCloud
                 return backupJobs;
             }
 
-            // For each shared key, every job whose PolicyName is "n/a" is removed, while jobs with
-            // any other policy name stay. If all jobs sharing a key are "n/a", none of them
-            // remains, and two named jobs with the same key are both kept.
+            // For each shared key, one job is kept: the first whose PolicyName is not "n/a", or
+            // the first job with that key if all of them are "n/a". The others are removed.
             foreach (var job in duplicatedList)
             {
-                // A key can appear several times in duplicatedList, so the same removal may run
-                // more than once; Remove returns false for a job that is already gone, so
-                // repeating it changes nothing.
-                foreach (var backupJob in backupJobs.Where(x => x.Key.Equals(job.Key)))
+                // A key can appear several times in duplicatedList, so the same selection may run
+                // more than once; after the first run only the kept job remains, so repeating it
+                // changes nothing.
+                var sameKeyJobs = uniqueBackupJobs.Where(x => x.Key.Equals(job.Key)).ToList();
+                var keptJob = sameKeyJobs.FirstOrDefault(x => x.PolicyName != "n/a") ?? sameKeyJobs.First();
+                foreach (var backupJob in sameKeyJobs)
                 {
-                    if (backupJob.PolicyName == "n/a")
+                    if (!ReferenceEquals(backupJob, keptJob))
                     {
                         uniqueBackupJobs.Remove(backupJob);
                     }
