@@ -95,7 +95,7 @@ public static class Constants
             new KEnvironment("kRDSSnapshotManager", "AWS RDS", true, false),
             new KEnvironment("kSQL", "SQL", flgRequiredForMap: false),
             new KEnvironment("kView", "View", flgRequiredForMap: false),
-            new KEnvironment("kPhsicalFiles", "Physical Files", false, false),
+            new KEnvironment("kPhysicalFiles", "Physical Files", false, false),
             new KEnvironment("kExchange", "Exchange", false),
             new KEnvironment("kOracle", "Oracle", false),
             new KEnvironment("kO365", "Office 365", false),
