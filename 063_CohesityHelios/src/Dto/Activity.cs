@@ -59,11 +59,7 @@ namespace CohesityHelios.Dto
         public long logicalSizeBytes { get; set; }
         public long bytesWritten { get; set; }
         public long bytesRead { get; set; }
-        /// <summary>
-        /// Declared as int, unlike the other byte counts, so it holds smaller values than
-        /// logicalBytesTransferred.
-        /// </summary>
-        public int physicalBytesTransferred { get; set; }
+        public long physicalBytesTransferred { get; set; }
         public long logicalBytesTransferred { get; set; }
         public string protectionGroupName { get; set; }
         public string messageCode { get; set; }
