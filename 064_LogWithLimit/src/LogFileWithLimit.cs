@@ -58,6 +58,8 @@ namespace LogWithLimit
                 {
                     foreach (XmlNode node in sharedListenersNode.ChildNodes)
                     {
+                        if (node.Attributes == null)
+                            continue;
                         foreach (XmlAttribute attrib in node.Attributes)
                         {
                             if (attrib.Name == "name" && attrib.Value == "textfileListener")
