@@ -68,7 +68,8 @@ namespace DataDomainPlink
             {
                 ServiceClient CLIClient = new ServiceClient();
 
-                CLIClient.FetchData(ClientPath, Server, Username, Password, commandFullName, outputFileFullName, IsEncryptPS);
+                if (!CLIClient.FetchData(ClientPath, Server, Username, Password, commandFullName, outputFileFullName, IsEncryptPS))
+                    Environment.ExitCode = 104;
 
                 CLIClient.Close();
             }
