@@ -67,6 +67,18 @@ namespace Selrifen.DataCollection.CLI.Tests
             }
         }
 
+        /// <summary>Pages that report no counts: a short or empty page is the last one.</summary>
+        [Fact]
+        public void InfiniBox_pages_without_counts_end_at_a_short_page()
+        {
+            using (var run = new StorageRun("InfiniBoxNoCounts"))
+            {
+                var units = Collect(run, "InfiniBox", ("Username", "admin"), ("Password", Secret), ("ApiUrl", "http://127.0.0.1"),
+                    ("ApiUrlPort", run.Port.ToString()), ("ApiMaxRetry", "0"), ("ApiRetryTimeOutSeconds", "1"), ("CaptureMode", "None"));
+                Assert.Equal(new[] { "100000|60000|0|System|ibox-a", "80000|30000|0|Pool|pool-a" }, units);
+            }
+        }
+
         [Fact]
         public void PowerScaleOneFS_over_the_platform_API_collects_the_cluster_and_its_node_pool()
         {

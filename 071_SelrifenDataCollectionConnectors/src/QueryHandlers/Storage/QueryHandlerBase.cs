@@ -104,6 +104,7 @@ public abstract class QueryHandlerBase<TRequest,TResponse>
                 req.AddOrUpdateParameter("page", page);
 
                 var pageResponse = await HttpHelper.ExecuteRequestAsync<TResponse>(client, req, _logger, cancellationToken, HttpHelper.GetClientOptions(endpoint));
+                var pageCount = TryCountItems(pageResponse);
                 
                 accumulated = CombinePagingResponses(accumulated, pageResponse);
                 
@@ -127,8 +128,11 @@ public abstract class QueryHandlerBase<TRequest,TResponse>
                 
                 // Stops when the accumulated item count reaches the reported total, e.g. 25
                 // objects at size 10 ends after page 3, or when the last reported page is reached.
+                // An empty page, or a short page when no counts are reported, also ends paging.
                 if ((totalObjects.HasValue && TryCountItems(accumulated) >= totalObjects.Value) ||
-                    (pagesTotal.HasValue && page >= pagesTotal.Value))
+                    (pagesTotal.HasValue && page >= pagesTotal.Value) ||
+                    pageCount == 0 ||
+                    (!totalObjects.HasValue && !pagesTotal.HasValue && pageCount < pageSize))
                 {
                     break;
                 }
