@@ -49,7 +49,7 @@ namespace Selrifen.DataCollection.Connectors.InfiniGuard.Infra.Services
                 if(!_isPlaybackEnabled)
                 {
                     _logger.LogError("Login failed. Aborting collection.");
-                    return context;
+                    throw new HttpRequestException("Login failed. Aborting collection.");
                 }
                 // playback mode will mock response without needing actual login - continue mock collection
             }
