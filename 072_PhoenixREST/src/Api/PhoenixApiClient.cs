@@ -208,8 +208,12 @@ namespace PhoenixREST.Api
         public List<U> ExecutePagedGetRequest<T, U>(string url, string listPropertyName, Dictionary<string, string> requestParams = null) where T : class, new() where U : class, new()
         {            
             T rsp = _reqManager.ExecuteGetRequest<T>(url, requestParams);
+            if (rsp == null)
+            {
+                return new List<U>();
+            }
             // If the property is not a List<U>, the "as" cast yields null rather than throwing.
-            List<U> resultList = GetItemsListFromModel<T,U>(rsp, listPropertyName);
+            List<U> resultList = GetItemsListFromModel<T,U>(rsp, listPropertyName) ?? new List<U>();
 
             // A response type without a NextPageToken property yields null here, so only one page
             // is read.
@@ -225,7 +229,11 @@ namespace PhoenixREST.Api
                 if (nextPageRsp != null)
                 {
                     nextPageToken = GetPageTokenFromModel(nextPageRsp);
-                    resultList.AddRange(GetItemsListFromModel<T,U>(nextPageRsp, listPropertyName));
+                    List<U> pageItems = GetItemsListFromModel<T,U>(nextPageRsp, listPropertyName);
+                    if (pageItems != null)
+                    {
+                        resultList.AddRange(pageItems);
+                    }
                 }
                 else
                 {
