@@ -68,9 +68,9 @@ namespace PhoenixREST.Mappers
         /// <summary>
         /// Keys are "jobType_TypeName" in lowercased-job-type form, plus subtype variants for SQL
         /// Server and Oracle. LevelCode 0 marks backups and -1 marks restores and other jobs.
-        /// Lookups are case-sensitive.
+        /// Lookups ignore case.
         /// </summary>
-        public static readonly Dictionary<string, Level> BackupLevelNameMap = new Dictionary<string, Level>()
+        public static readonly Dictionary<string, Level> BackupLevelNameMap = new Dictionary<string, Level>(StringComparer.OrdinalIgnoreCase)
         {
             { "backup_FileServer", new Level() { LevelCode = 0, LevelName = "Backup from File Server", CanonicalName = "Full" } },
             { "restore_FileServer", new Level() { LevelCode = -1, LevelName = "Restore from File Server", CanonicalName = "Restore" } },
@@ -99,6 +99,8 @@ namespace PhoenixREST.Mappers
             { "Incremental backup_OraclePhoenixBackupStore", new Level() { LevelCode = 0, LevelName = "Incremental Backup from Oracle Store", CanonicalName = "Incremental" } },
             { "log backup_OraclePhoenixBackupStore", new Level() { LevelCode = 0, LevelName = "Log Backup from Oracle Store", CanonicalName = "Transaction Log" } },
             { "restore_OraclePhoenixBackupStore", new Level() { LevelCode = -1, LevelName = "Restore from Oracle Store", CanonicalName = "Restore" } },
+
+            { "restore_HyperV", new Level() { LevelCode = -1, LevelName = "Restore from HyperV", CanonicalName = "Restore" } },
         };
 
         public PhoenixBackupJobMapper(PhoenixJobEventsDto jobsDto, PhoenixBackupClientsDto clientsDto, TalronoBasePlugin talronoBasePlugin, Dictionary<string, string> organizationMap = null)
@@ -358,8 +360,8 @@ namespace PhoenixREST.Mappers
             }
 
             // Lookup keys are the lowercased job type plus the platform name, as in
-            // "restore_HyperV". No Hyper-V entries exist in the map, so this always falls back to
-            // a full-level record named after the type.
+            // "restore_HyperV". Only restores have a Hyper-V entry in the map; other jobs fall back
+            // to a full-level record named after the type.
             if (!BackupLevelNameMap.TryGetValue(string.Concat(snapshot.jobType.ToLower(), "_", Const.HyperVTypeName), out Level level))
             {
                 level = new Level() { LevelCode = 0, LevelName = Const.HyperVTypeName, CanonicalName = "Full" };
@@ -675,9 +677,9 @@ namespace PhoenixREST.Mappers
             }
 
             // First tries a key that includes the backup type, so a "Log" backup maps to
-            // "backup_log_SQLServer", which matches the "backup_Log_SQLServer" entry only if
-            // lookups ignore case. The map uses the default ordinal comparer, so that lookup
-            // misses; it then falls back to job type plus type name, then to full backup.
+            // "backup_log_SQLServer", which matches the "backup_Log_SQLServer" entry because
+            // lookups ignore case. Otherwise it falls back to job type plus type name, then to
+            // full backup.
             if (!BackupLevelNameMap.TryGetValue(snapshot.jobType.ToLower() + "_" + snapshot.estimationDetails?.backupType?.ToLower()
                 + "_" + Const.SqlServerTypeName, out Level level)
                 && !BackupLevelNameMap.TryGetValue(snapshot.jobType.ToLower() + "_" + Const.SqlServerTypeName, out level))
@@ -752,8 +754,8 @@ namespace PhoenixREST.Mappers
             }
 
             // The key is built from lowercased type and subtype, as in "backup_incremental
-            // backup_OracleDirectToCloud". Map keys are case-sensitive, so an entry holding
-            // capital letters, such as "Incremental backup", cannot match a lowercased key.
+            // backup_OracleDirectToCloud". Map lookups ignore case, so an entry holding
+            // capital letters, such as "Incremental backup", still matches a lowercased key.
             if (!BackupLevelNameMap.TryGetValue(snapshot.jobType.ToLower() + "_" + snapshot.jobSubType.ToLower()
                 + "_" + Const.OracleCloudTypeName, out Level level))
             {
@@ -1044,7 +1046,7 @@ namespace PhoenixREST.Mappers
                 BackupDurationSeconds = (Selrifen.ManagedAPI.SelrifenUtils.ToSelrifenDate(DateTime.Now) - bj.StartDate) / Const.UsecsInMsec,
                 LevelCode = bj.LevelCode,
                 CanonicalLevel = bj.CanonicalLevel,
-                ProprietaryLevel = bj.ProprietaryType,
+                ProprietaryLevel = bj.LevelName,
                 GroupDuration = bj.GroupDuration,
             };
 
