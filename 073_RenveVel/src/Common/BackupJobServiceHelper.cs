@@ -1,6 +1,7 @@
 using RenveVel.Dto;
 using Selrifen.ManagedAPI;
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -503,8 +504,8 @@ namespace RenveVel.Common
             }
 
             // Extract Replication Schedules
-            var replicationAdvanceSchedules = doc.Descendants("rpsPolices")
-                                              .Descendants("replicationAdvanceSchedule")
+            var replicationAdvanceSchedules = doc.Descendants().Where(e => e.Name.LocalName == "rpsPolices")
+                                              .Descendants().Where(e => e.Name.LocalName == "replicationAdvanceSchedule")
                                               .ToList();
             foreach (var replicationSchedule in replicationAdvanceSchedules)
             {
@@ -617,6 +618,9 @@ namespace RenveVel.Common
             return DeserializeWithoutNamespaces<ReplicationAdvanceSchedule>(element, root: "replicationAdvanceSchedule");
         }
 
+        // One serializer per type and root name, reused across calls.
+        private static readonly ConcurrentDictionary<(Type, string), System.Xml.Serialization.XmlSerializer> SerializerCache = new();
+
         /// <summary>
         /// XmlSerializer matches on namespaces, so the element is stripped of them first and the
         /// root is declared with no namespace. Without this, policy XML that carries a namespace
@@ -628,8 +632,8 @@ namespace RenveVel.Common
             string xmlContent = RemoveAllNamespaces(element).ToString();
 
             // Create XmlSerializer without namespaces
-            var serializer = new System.Xml.Serialization.XmlSerializer(typeof(T),
-                new System.Xml.Serialization.XmlRootAttribute(root) { Namespace = "" });
+            var serializer = SerializerCache.GetOrAdd((typeof(T), root), key => new System.Xml.Serialization.XmlSerializer(key.Item1,
+                new System.Xml.Serialization.XmlRootAttribute(key.Item2) { Namespace = "" }));
 
             // DTDs are prohibited, so a policy cannot bring in document type declarations while it
             // is being deserialized.
