@@ -73,8 +73,12 @@ namespace DbCustomAction
 
         public string GetSqlServerAndInstance()
         {
-            // Always inserts the backslash, so an empty SqlInstance yields "server\" and not the
-            // default instance.
+            // Omits the backslash when SqlInstance is empty, so the server's default instance is
+            // used.
+            if (string.IsNullOrEmpty(this.SqlInstance))
+            {
+                return this.SqlServer;
+            }
             return $"{this.SqlServer}\\{this.SqlInstance}";
         }
 

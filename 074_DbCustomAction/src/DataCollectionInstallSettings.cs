@@ -56,10 +56,14 @@ namespace DbCustomAction
         public string DbOdbcDriver { get; set; }
 
         /// <summary>
-        /// Always inserts the backslash, so an empty SqlInstance gives "server\".
+        /// Omits the backslash when SqlInstance is empty, so the server's default instance is used.
         /// </summary>
         public string GetSqlServerAndInstance()
         {
+            if (string.IsNullOrEmpty(this.SqlInstance))
+            {
+                return this.SqlServer;
+            }
             return $"{this.SqlServer}\\{this.SqlInstance}";
         }
 
