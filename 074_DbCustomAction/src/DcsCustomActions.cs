@@ -261,10 +261,17 @@ namespace DbCustomAction
                     }
                   }
 
-                  // Commit is reached whenever no exception escaped. That includes the case where
-                  // a script reported failure by returning false, because
+                  // Commit is reached only when every script succeeded. A script that reported
+                  // failure by returning false rolls back the whole upgrade, because
                   // RunSQLScriptFileOnSelrifenDB catches its own exceptions.
-                  sqlTransaction.Commit();
+                  if (succeed)
+                  {
+                    sqlTransaction.Commit();
+                  }
+                  else
+                  {
+                    sqlTransaction.Rollback();
+                  }
                 }
                 catch (Exception e)
                 {
