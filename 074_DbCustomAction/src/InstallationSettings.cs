@@ -271,7 +271,7 @@ namespace DbCustomAction
             // This is a wrapper that turns a failed save into an error dialog. The result is still
             // returned so callers can act on it.
             bool bRet = SaveDcsLlcInstallSettingToRegistry(dataCollectionInstallSettings, out errorMessage);
-            if (!bRet)
+            if (!bRet && !string.IsNullOrEmpty(errorMessage))
             {
                 CustomActionHelper.ShowError(errorMessage, "Error");
             }
