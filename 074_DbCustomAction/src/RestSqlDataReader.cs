@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.Common;
+using System.Globalization;
 using System.Linq;
 
 namespace DbCustomAction
@@ -37,11 +38,11 @@ namespace DbCustomAction
 		/// <param name="queryResult"></param>
 		public RestSqlDataReader(string queryResult)
 		{
-			// For the sentinel, _columns stays null, so FieldCount, GetName and GetOrdinal throw
-			// on an empty result.
+			// For the sentinel, the reader has no columns and no rows.
 			if (EmptyQueryResult.Equals(queryResult))
 			{
 				_rows = new List<string>();
+				_columns = new List<string>();
 			}
 			else
 			{
@@ -106,7 +107,7 @@ namespace DbCustomAction
 
 		public override decimal GetDecimal(int ordinal)
 		{
-			return decimal.Parse(_currentRow[ordinal]);
+			return decimal.Parse(_currentRow[ordinal], CultureInfo.InvariantCulture);
 		}
 
 		public override double GetDouble(int ordinal)
@@ -126,7 +127,7 @@ namespace DbCustomAction
 
 		public override float GetFloat(int ordinal)
 		{
-			return float.Parse(_currentRow[ordinal]);
+			return float.Parse(_currentRow[ordinal], CultureInfo.InvariantCulture);
 		}
 
 		public override Guid GetGuid(int ordinal)
