@@ -230,6 +230,7 @@ namespace DbCustomAction
                         // A zero or negative budget skips polling, and the result is false.
                         while (waitOver == false && reTryInMilliseconds > 0)
                         {
+                            service.Refresh();
                             if (service.Status == waitForStatus)
                             {
                                 return true;
@@ -269,7 +270,8 @@ namespace DbCustomAction
             if (isSuccess)
             {
                 //wait for service to stop
-                if (WaitForServiceInStatus(null, Constants.SelrifenDataCollectionServiceName, ServiceControllerStatus.Stopped, StartWindowsServicesTimeoutInSeconds * 1000, out serviceStatus, out errorMessage))
+                isSuccess = WaitForServiceInStatus(null, Constants.SelrifenDataCollectionServiceName, ServiceControllerStatus.Stopped, StartWindowsServicesTimeoutInSeconds * 1000, out serviceStatus, out errorMessage);
+                if (isSuccess)
                 {
                     //Restart to load new registry settings.
                     isSuccess = StartWindowsService(null, Constants.SelrifenDataCollectionServiceName, StartWindowsServicesTimeoutInSeconds * 1000, out errorMessage);
