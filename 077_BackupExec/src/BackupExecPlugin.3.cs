@@ -452,7 +452,7 @@ namespace BackupExec
                 while (reader.Read())
                 {
                     // mount log file stuff
-                    var jobLogFileName = reader.GetString(reader.GetOrdinal("JobLogFileName"));
+                    var jobLogFileName = reader.IsDBNull(reader.GetOrdinal("JobLogFileName")) ? null : reader.GetString(reader.GetOrdinal("JobLogFileName"));
 
                     XElement logFile;
                     try
