@@ -93,7 +93,7 @@ namespace BackupExec {
         /// </summary>
         const string poolSql = @"SELECT ms.MediaSetName, ms.MediaSetType, CAST(mt.MediaType AS VARCHAR) AS MediaType, mt.MediaTypeName,
                       SUM(CAST(ISNULL(m.EndOfDataCapacityBytes + m.RemainingCapacityBytes, cm.PdiUsedCapacityBytes) AS bigint)) AS TotalCapacity,
-                      SUM(CAST(ISNULL(RemainingCapacityBytes, cm.PdiUsedCapacityBytes) AS bigint)) AS TotalUsedBytes
+                      SUM(CAST(ISNULL(m.EndOfDataCapacityBytes, cm.PdiUsedCapacityBytes) AS bigint)) AS TotalUsedBytes
                   FROM CatMedia cm WITH (NOLOCK)
                   LEFT JOIN dbo.MediaSet ms WITH (NOLOCK) ON cm.MediaSetGuid = ms.MediaSetGuid
                   LEFT JOIN dbo.Media m WITH (NOLOCK) ON cm.MediaGuid = m.MediaGuid
@@ -186,7 +186,7 @@ namespace BackupExec {
                         cm.CartridgeLabel, cm.CreationDateTime, 
                         ISNULL(m.AllocatedDateTime, cm.CreationDateTime) AS AllocationDateTime,
                         CAST(ISNULL(m.EndOfDataCapacityBytes + m.RemainingCapacityBytes, cm.PdiUsedCapacityBytes) AS BIGINT) AS TotalCapacity, 
-                        CAST(ISNULL(m.RemainingCapacityBytes, cm.PdiUsedCapacityBytes) AS BIGINT) AS TotalUsedBytes,
+                        CAST(ISNULL(m.EndOfDataCapacityBytes, cm.PdiUsedCapacityBytes) AS BIGINT) AS TotalUsedBytes,
                         cm.MediaGuid, cm.MediaSetGuid, cm.DeviceGuid, cm.MediaType, m.LocationIndex, m.MediaSubType
                     INTO #BackupExecCatMedia
                     FROM CatMedia cm WITH (NOLOCK)
