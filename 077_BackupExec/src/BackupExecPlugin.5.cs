@@ -310,7 +310,7 @@ namespace BackupExec
                 // and then leading spaces and backslashes are trimmed; for example
                 // "COMPUTERB\ROOT" with the name "COMPUTERB" gives "ROOT". The match is
                 // case-sensitive, so "computerB" would leave "COMPUTERB\ROOT" unchanged.
-                targetName = (resourceName ?? "").Replace((userDefinedName ?? ""), "").TrimStart(new char[] { ' ', '\\' }); 
+                targetName = (String.IsNullOrEmpty(userDefinedName) ? (resourceName ?? "") : (resourceName ?? "").Replace(userDefinedName, "")).TrimStart(new char[] { ' ', '\\' }); 
                 if (!String.IsNullOrEmpty(path))
                 {
                     // Only the catch-all branch appends the path; the two type-41 branches ignore

@@ -523,7 +523,7 @@ namespace BackupExec
           b.ClientName = this.GetClientName(job.UserDefinedName, job.ResourceName);
           // The target is the resource with the client name removed, e.g. "\\host\C:" with client
           // "host" gives "C:".
-          b.TargetName = (job.ResourceName ?? "").Replace(b.ClientName ?? "", "").TrimStart(new char[] { ' ', '\\' });
+          b.TargetName = (String.IsNullOrEmpty(b.ClientName) ? (job.ResourceName ?? "") : (job.ResourceName ?? "").Replace(b.ClientName, "")).TrimStart(new char[] { ' ', '\\' });
         }
 
         // GroupName is not yet assigned here, so for a new BackupJob this falls back to the client
