@@ -143,7 +143,7 @@ namespace BackupExec
         errCount++;
         // The SQL failure is rethrown at once, so the log share is not tested when the database is
         // unreachable.
-        strBuilder.Append("Failed to connect to SQL server:" + e.InnerException.Message);
+        strBuilder.Append("Failed to connect to SQL server:" + (e.InnerException != null ? e.InnerException.Message : e.Message));
         strBuilder.Append(Environment.NewLine);
         strBuilder.Append(e.Message);
         throw new Exception(strBuilder.ToString());
