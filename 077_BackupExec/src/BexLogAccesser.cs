@@ -91,7 +91,7 @@ namespace BackupExec
 
                 Logger.LogDebug("BackupExec: opened job log '{0}'", fullPath);
 
-                var istream = fsEntry.Open();
+                using (var istream = fsEntry.Open())
                 using (var ms = new System.IO.MemoryStream())
                 {
                     // The remote stream is copied into memory before decoding, and StreamReader
