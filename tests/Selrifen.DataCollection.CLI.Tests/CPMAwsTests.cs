@@ -7,24 +7,30 @@ using Xunit;
 namespace Selrifen.DataCollection.CLI.Tests
 {
     /// <summary>
-    /// The CPM appliance the plugin reaches at https://&lt;server&gt;/api/ (port 443, any certificate accepted):
-    /// HttpStub serving TestData/CPMAws on 127.0.0.1:443 for the tests of this class.
+    /// The CPM appliance the plugin reaches at https://&lt;server&gt;/api/ (port 443, its certificate checked):
+    /// HttpStub serving TestData/CPMAws on 127.0.0.1:443 for the tests of this class, with the certificate of the
+    /// run's own stub, which the run trusts.
     /// </summary>
     public sealed class CpmApplianceStub : IDisposable
     {
-        private readonly Process _stub;
-        private readonly string _work = Path.Combine(Path.GetTempPath(), "cpmstub-" + Guid.NewGuid().ToString("N"));
+        private Process _stub;
+        private string _cert;
 
-        public CpmApplianceStub()
+        /// <summary>Serves the appliance with the run's certificate (HttpStub reuses its files), restarting it for a new run.</summary>
+        public void ServeFor(LegacyRun run)
         {
+            string cert = Path.Combine(Path.GetDirectoryName(run.Properties()), "stub.crt");
+            if (cert == _cert)
+                return;
+            Dispose();
+            _cert = cert;
             string testDir = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
             var root = new DirectoryInfo(testDir);
             while (!File.Exists(Path.Combine(root.FullName, "Selrifen.sln")))
                 root = root.Parent;
-            Directory.CreateDirectory(_work);
             string stub = Path.Combine(root.FullName, "stubs", "HttpStub", "bin", Path.GetFileName(testDir), "HttpStub.dll");
             _stub = Process.Start(new ProcessStartInfo("dotnet",
-                $"\"{stub}\" --folder \"{Path.Combine(testDir, "TestData", "CPMAws")}\" --port 443 --https --cert \"{Path.Combine(_work, "cpm.crt")}\"")
+                $"\"{stub}\" --folder \"{Path.Combine(testDir, "TestData", "CPMAws")}\" --port 443 --https --cert \"{cert}\"")
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
@@ -38,11 +44,13 @@ namespace Selrifen.DataCollection.CLI.Tests
 
         public void Dispose()
         {
+            if (_stub == null)
+                return;
             if (!_stub.HasExited)
                 _stub.Kill();
             _stub.WaitForExit();
             _stub.Dispose();
-            Directory.Delete(_work, true);
+            _stub = null;
         }
     }
 
@@ -56,9 +64,13 @@ namespace Selrifen.DataCollection.CLI.Tests
     public class CPMAwsTests : IClassFixture<CpmApplianceStub>
     {
         private const string From = "2024-03-01T00:00:00Z", To = "2024-03-02T00:00:00Z";
+        private readonly CpmApplianceStub _appliance;
 
-        private static int Run(LegacyRun run, string task, string apiKey = "cpm-key-1", int? awsPort = null)
+        public CPMAwsTests(CpmApplianceStub appliance) => _appliance = appliance;
+
+        private int Run(LegacyRun run, string task, string apiKey = "cpm-key-1", int? awsPort = null)
         {
+            _appliance.ServeFor(run);
             lock (LegacyRun.EnvironmentLock)
             {
                 Environment.SetEnvironmentVariable("AWS_ENDPOINT_URL", "https://127.0.0.1:" + (awsPort ?? run.Port));

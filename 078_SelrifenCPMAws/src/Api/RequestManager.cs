@@ -12,6 +12,8 @@ using System.Net.Http.Headers;
 using System.Threading;
 using System.Web;
 using System.Net;
+using System.Net.Security;
+using System.Security.Cryptography.X509Certificates;
 
 namespace Selrifen.CPMAws.Api
 {
@@ -31,11 +33,11 @@ namespace Selrifen.CPMAws.Api
         {
             var ipAddress = IPAddress.TryParse(serverName, out var address) ? serverName : Dns.GetHostAddresses(serverName)[0].ToString();
 
-            _baseAddress = new Uri("https://" + ipAddress + "/api/");
+            _baseAddress = new UriBuilder(Uri.UriSchemeHttps, ipAddress) { Path = "/api/" }.Uri;
             _apikey = apiKey;
             _serverName = serverName;
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
-            ServicePointManager.ServerCertificateValidationCallback += (sender, certificate, chain, sslPolicyErrors) => true;
+            ServicePointManager.ServerCertificateValidationCallback += (sender, certificate, chain, sslPolicyErrors) => sslPolicyErrors == SslPolicyErrors.None;
         }
 
         public async Task<bool> AuthentificateAsync(CancellationToken token)
@@ -58,7 +60,7 @@ namespace Selrifen.CPMAws.Api
 
         public async Task<T> ExecutePostRequestAnonymousAsync<T>(string webMethod, dynamic requestParams, CancellationToken token) where T : class, new()
         {
-            using (var clientHandler = new HttpClientHandler { ServerCertificateCustomValidationCallback = HttpClientHandler.DangerousAcceptAnyServerCertificateValidator })
+            using (var clientHandler = new HttpClientHandler { ServerCertificateCustomValidationCallback = ValidateServerCertificate })
             {
                 T result = null;
 
@@ -108,7 +110,7 @@ namespace Selrifen.CPMAws.Api
                 await AuthentificateAsync(token);
             }
 
-            using (var clientHandler = new HttpClientHandler { ServerCertificateCustomValidationCallback = HttpClientHandler.DangerousAcceptAnyServerCertificateValidator })
+            using (var clientHandler = new HttpClientHandler { ServerCertificateCustomValidationCallback = ValidateServerCertificate })
             {
                 T result = null;
 
@@ -182,7 +184,7 @@ namespace Selrifen.CPMAws.Api
 
             var result = string.Empty;
 
-            using (var clientHandler = new HttpClientHandler { ServerCertificateCustomValidationCallback = HttpClientHandler.DangerousAcceptAnyServerCertificateValidator })
+            using (var clientHandler = new HttpClientHandler { ServerCertificateCustomValidationCallback = ValidateServerCertificate })
             {
                 using (var client = new HttpClient(clientHandler) { BaseAddress = _baseAddress, Timeout = TimeSpan.FromSeconds(HttpClientTimeoutSeconds) })
                 {
@@ -234,6 +236,18 @@ namespace Selrifen.CPMAws.Api
                 }
 
             }
+        }
+
+        private bool ValidateServerCertificate(HttpRequestMessage request, X509Certificate2 certificate, X509Chain chain, SslPolicyErrors sslPolicyErrors)
+        {
+            if (sslPolicyErrors == SslPolicyErrors.None)
+            {
+                return true;
+            }
+
+            // The connection targets the resolved address, so the certificate name is compared with the server name.
+            return sslPolicyErrors == SslPolicyErrors.RemoteCertificateNameMismatch && certificate != null
+                && string.Equals(certificate.GetNameInfo(X509NameType.DnsName, false), _serverName, StringComparison.OrdinalIgnoreCase);
         }
 
         private T ParseJson<T>(string json) where T : class, new()
