@@ -359,9 +359,9 @@ namespace AwsNative
                             _vmachines.Add(fs.FileSystemId, vm);
                         }
                     }
-                    if (String.IsNullOrEmpty(fsResponse.Marker))
+                    if (String.IsNullOrEmpty(fsResponse.NextMarker))
                         break;
-                    fsReq.Marker = fsResponse.Marker;
+                    fsReq.Marker = fsResponse.NextMarker;
                     fsResponse = AWSCaptureUtility.GetWithCaptureJsonAutoTag<Amazon.ElasticFileSystem.Model.DescribeFileSystemsResponse>(() => client.DescribeFileSystems(fsReq), null, true, () => new Amazon.ElasticFileSystem.Model.DescribeFileSystemsResponse());
                 } while (true);
             }

@@ -414,12 +414,12 @@ namespace AwsNative
                     }
 
                     // Check for more results
-                    if (String.IsNullOrEmpty(fsResponse.Marker))
+                    if (String.IsNullOrEmpty(fsResponse.NextMarker))
                     {
                         break;
                     }
 
-                    fileSystemsRequestV1.Marker = fsResponse.Marker;
+                    fileSystemsRequestV1.Marker = fsResponse.NextMarker;
                     fsResponse = AWSCaptureUtility.GetWithCaptureJsonAutoTag(() => efsClient.DescribeFileSystems(fileSystemsRequestV1), null, true, () => new Amazon.ElasticFileSystem.Model.DescribeFileSystemsResponse());
 
                 }

@@ -258,8 +258,8 @@ namespace AwsNative
                     {
                         idToEFS[f.FileSystemId] = f;
                     }
-                    if (string.IsNullOrEmpty(response.Marker)) break;
-                    request.Marker = response.Marker;
+                    if (string.IsNullOrEmpty(response.NextMarker)) break;
+                    request.Marker = response.NextMarker;
                     response = AWSCaptureUtility.GetWithCaptureJsonAutoTag<Amazon.ElasticFileSystem.Model.DescribeFileSystemsResponse>(() => amzClient.DescribeFileSystems(request), null, true, () => new Amazon.ElasticFileSystem.Model.DescribeFileSystemsResponse());
                 } while (true);
                 // EFS only builds the lookup map; it adds no inventory records itself.

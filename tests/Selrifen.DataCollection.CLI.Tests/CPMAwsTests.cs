@@ -68,7 +68,7 @@ namespace Selrifen.DataCollection.CLI.Tests
 
         public CPMAwsTests(CpmApplianceStub appliance) => _appliance = appliance;
 
-        private int Run(LegacyRun run, string task, string apiKey = "cpm-key-1", int? awsPort = null)
+        private int Run(LegacyRun run, string task, string apiKey = "cpm-key-1", int? awsPort = null, string from = From, string to = To)
         {
             _appliance.ServeFor(run);
             lock (LegacyRun.EnvironmentLock)
@@ -77,7 +77,7 @@ namespace Selrifen.DataCollection.CLI.Tests
                 Environment.SetEnvironmentVariable("AWS_CA_BUNDLE", null);
                 Environment.SetEnvironmentVariable("AWS_EC2_METADATA_DISABLED", "true");
             }
-            return run.Cli(task, "-s", "127.0.0.1", "-e", "CPMAws", "-from", From, "-to", To, "-properties", run.Properties(
+            return run.Cli(task, "-s", "127.0.0.1", "-e", "CPMAws", "-from", from, "-to", to, "-properties", run.Properties(
                 ("APIKey", apiKey), ("AccessKeyID", "AKIDTEST"), ("SecretAccessKey", "secret"),
                 ("CollectInAllRegions", "Yes"), ("RegionsToCollect", "us-east-1")));
         }
@@ -123,6 +123,20 @@ namespace Selrifen.DataCollection.CLI.Tests
                     run.Query("SELECT jobkey, errorcount, errorset, messagetext FROM backupevent WHERE errorcount > 0"));
                 Assert.Equal(new[] { "db-servers", "i-0web01restored", "web01" }, run.Query("SELECT clientname FROM client ORDER BY clientname"));
                 Assert.Equal(new[] { "web01|i-0web01" }, run.Query("SELECT vm_name, uuid FROM vmachine"));
+            }
+        }
+
+        /// <summary>
+        /// The backup of 1 April protects an EFS file system listed on the region's second page of file systems (the
+        /// first page's NextMarker): its job is sized from it (3 GiB).
+        /// </summary>
+        [Fact]
+        public void Backup_log_sizes_an_efs_backup_from_a_later_page_of_the_file_systems()
+        {
+            using (var run = new LegacyRun("CPMAws"))
+            {
+                Assert.True(Run(run, "-b", from: "2024-04-01T00:00:00Z", to: "2024-04-02T00:00:00Z") == 0, run.Output);
+                Assert.Equal(new[] { "fsbackup-0shared2|shared2|3221225472" }, run.Query("SELECT key, clientname, bytecount FROM backupjob"));
             }
         }
 

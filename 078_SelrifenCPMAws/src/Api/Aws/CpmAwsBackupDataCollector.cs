@@ -446,7 +446,7 @@ namespace Selrifen.CPMAws.Api.Aws
             };
         }
         /// <summary>
-        /// Pages are followed via Marker until it is empty; file systems are keyed by FileSystemId,
+        /// Pages are followed via NextMarker until it is empty; file systems are keyed by FileSystemId,
         /// not by Name.
         /// </summary>
         private void CollectEFS(RegionEndpoint aregion, AwsRegionData data)
@@ -471,9 +471,9 @@ namespace Selrifen.CPMAws.Api.Aws
                             }
                         }
 
-                        if (!string.IsNullOrEmpty(fileSystemsResult.Marker))
+                        if (!string.IsNullOrEmpty(fileSystemsResult.NextMarker))
                         {
-                            fileSystemsRequest.Marker = fileSystemsResult.Marker;
+                            fileSystemsRequest.Marker = fileSystemsResult.NextMarker;
                             fileSystemsResult = efs.DescribeFileSystems(fileSystemsRequest);
                         }
                         else
