@@ -149,10 +149,9 @@ namespace Selrifen.CPMAws.Api.Model
         S = 3,
         C = 4,
         /// <summary>
-        /// C and F share value 4, so a parsed F cannot be told from C by value, and ToString of 4
-        /// may yield either name.
+        /// F has its own value, so a parsed F can be told from C by value.
         /// </summary>
-        F = 4
+        F = 5
     }
 
     /// <summary>
