@@ -79,7 +79,7 @@ namespace Selrifen.CPMAws.Api.Model
         /// <summary>
         /// Gets or Sets Authentication
         /// </summary>
-        [JsonProperty("authentication", ItemConverterType = typeof(StringEnumConverter))]
+        [JsonProperty("authentication"), JsonConverter(typeof(StringEnumConverter))]
         public AccountAuthenticationType Authentication { get; set; }
     }
 }
