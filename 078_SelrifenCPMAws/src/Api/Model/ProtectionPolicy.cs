@@ -58,7 +58,7 @@ namespace Selrifen.CPMAws.Api.Model
         /// <summary>
         /// Gets or Sets AutoRemoveResource
         /// </summary>
-        [JsonProperty("auto_remove_resource", ItemConverterType = typeof(StringEnumConverter))]
+        [JsonProperty("auto_remove_resource"), JsonConverter(typeof(StringEnumConverter))]
         public Options AutoRemoveResource { get; set; }
 
         /// <summary>
