@@ -134,6 +134,7 @@ namespace Selrifen.CPMAws.Mappers
 			catch (Exception ex)
 			{
 				Logger.LogInfo("CPM backup event logic issue:{0}", ex.Message);
+				throw;
 			}
 			return result;
 		}
@@ -202,6 +203,7 @@ namespace Selrifen.CPMAws.Mappers
 			catch (Exception ex)
 			{
 				Logger.LogInfo("CPM recovery event logic issue:{0}", ex.Message);
+				throw;
 			}
 
 			return result;
