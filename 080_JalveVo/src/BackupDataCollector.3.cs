@@ -13,7 +13,7 @@ namespace JalveVo
 	{
 		/// <summary>
 		/// Builds one restore job record from a dynamic restore row and stores it under the row's
-		/// ComputerName. The cName argument only prefixes GroupName.
+		/// ComputerName, RestorePolicyName and RestorePolicyStartDate. The cName argument only prefixes GroupName.
 		/// </summary>
 		private void AddRestoreJob(string cName, dynamic rl)
         {
@@ -21,7 +21,7 @@ namespace JalveVo
 			// StartDate, GroupDate and the event date all parse the same start string to UTC.
 			BackupJob r = new BackupJob()
 			{
-				Key = rl["ComputerName"],
+				Key = rl["ComputerName"] + "\\" + rl["RestorePolicyName"] + "\\" + rl["RestorePolicyStartDate"],
 				LevelName = "restore",
 				LevelCode = BackupLevelNameMap["restore"].LevelCode,
 				CanonicalLevel = BackupLevelNameMap["restore"].CanonicalName,
@@ -50,8 +50,8 @@ namespace JalveVo
 				},
 			};
 
-			// Only the first row per computer is kept; later rows with the same ComputerName are
-			// silently dropped.
+			// Only the first row per computer, policy and start date is kept; later rows with the
+			// same combination are silently dropped.
 			if (!_backupJobs.ContainsKey(r.Key))
 			{
 				_backupJobs.Add(r.Key, r);

@@ -66,6 +66,21 @@ namespace Selrifen.DataCollection.CLI.Tests
             }
         }
 
+        /// <summary>
+        /// Two restores of fs01 in Acme's restore report (TestData/JalveVoRestores; the rest as TestData/JalveVo) are
+        /// two restore jobs.
+        /// </summary>
+        [Fact]
+        public void Backup_log_holds_every_restore_of_a_computer()
+        {
+            using (var run = new LegacyRun("JalveVoRestores"))
+            {
+                Assert.True(Run(run, "-b", "secret") == 0, run.Output);
+                Assert.Equal(new[] { @"fs01|Acme\Restore D:|1709294400000|5242880", @"fs01|Acme\Restore E:|1709305200000|1048576" },
+                    run.Query("SELECT clientname, groupname, startdate, bytecount FROM backupjob WHERE levelname = 'restore' ORDER BY startdate"));
+            }
+        }
+
         [Fact]
         public void Backup_log_with_an_empty_password_fails_before_calling_the_api()
         {
