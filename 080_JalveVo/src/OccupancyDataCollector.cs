@@ -21,8 +21,8 @@ namespace JalveVo
 
         /// <summary>
         /// This constructor leaves _client and _serverName unset. Only PlaybackCapture can run on
-        /// an instance built this way, and the records it builds take MediaServerName from
-        /// _serverName.
+        /// an instance built this way; it sets _serverName from its serverName argument, and the
+        /// records it builds take MediaServerName from it.
         /// </summary>
         public OccupancyDataCollector()
         {
@@ -388,11 +388,12 @@ namespace JalveVo
 
         /// <summary>
         /// Replays a capture written by WriteCapture in the same order and with the same record
-        /// mapping. A missing file throws FileNotFoundException, and an empty file yields a null
-        /// first line.
+        /// mapping. A missing file throws FileNotFoundException, and an empty list file yields a null
+        /// first line; an empty appliance or report file (its request failed) is skipped, as live.
         /// </summary>
         public void PlaybackCapture( string serverName, string path, ref Dictionary<int, MediaPoolInventoryRecord> mediaPools, ref List<MediaVolumeInventoryRecord> volumes, ref List<MediaImageInventoryRecord> imageRecords )
         {
+            _serverName = serverName;
             string applianceFile = Path.Combine( path, applianceFileName );
             Dictionary<int, dynamic> appliances = new Dictionary<int, dynamic>();
 
@@ -419,7 +420,10 @@ namespace JalveVo
 
                     // Uses the same parser as the live path, so captured and live data give the
                     // same pool and volume records.
-                    CollectOccupancyData( resultText, ref mediaPools, ref volumes );
+                    if ( !string.IsNullOrWhiteSpace( resultText ) )
+                    {
+                        CollectOccupancyData( resultText, ref mediaPools, ref volumes );
+                    }
                 }
             }
 
@@ -445,6 +449,8 @@ namespace JalveVo
                 using ( StreamReader dump = new StreamReader( file ) )
                 {
                     string resultText = dump.ReadLine();
+                    if ( string.IsNullOrWhiteSpace( resultText ) )
+                        continue;
                     dynamic querys = _serializer.DeserializeObject( resultText );
 
                     foreach ( var q in querys )
