@@ -208,7 +208,7 @@ namespace Renvinex.Services
                 // One query per account, filtered on the service side. Each query has its own
                 // retries, so a run with many accounts makes as many calls.
                 var result = GetFuncResultWithFailRetry(() => _renvinexOdataApiClient.Analysis
-                    .Where(x => x.LogDateTime >= fromDate && x.BackupDate <= toDate
+                    .Where(x => x.BackupDate >= fromDate && x.BackupDate <= toDate
                         && x.Success == false
                         && x.BackupAccountId == account.Id).ToList()
                     );
