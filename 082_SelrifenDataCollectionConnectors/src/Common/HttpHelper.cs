@@ -43,7 +43,7 @@ namespace Selrifen.DataCollection.Connectors.PowerScaleOneFS.Infra.Common
             {
                 return Utils.ParseJson<TResponse>(response.Content);
             }
-            else if (response.Content.Contains("Privilege check failed"))
+            else if (response.Content != null && response.Content.Contains("Privilege check failed"))
             {
                 logger.LogTrace("Error making request. " + response.Content);
                 return default(TResponse);
