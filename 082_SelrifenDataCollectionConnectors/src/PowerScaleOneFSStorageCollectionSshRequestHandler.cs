@@ -106,13 +106,20 @@ namespace Selrifen.DataCollection.Connectors.PowerScaleOneFS.Infra
         private async Task GetMetricsForNodes(CancellationToken cancellationToken)
         {
             _logger.LogInformation("Getting Nodes information");
-            NodesSshResponse? nodes = await SendCommandWithRetry<NodesSshResponse, GetNodesSshQuery>(cancellationToken);
-            if (nodes != null && nodes.Nodes.Count > 0)
+            try
             {
-                foreach (var node in nodes.Nodes)
+                NodesSshResponse? nodes = await SendCommandWithRetry<NodesSshResponse, GetNodesSshQuery>(cancellationToken);
+                if (nodes != null && nodes.Nodes.Count > 0)
                 {
-                    AddNodesSshToStorageUnit(node);
+                    foreach (var node in nodes.Nodes)
+                    {
+                        AddNodesSshToStorageUnit(node);
+                    }
                 }
+            }
+            catch (Exception ex)
+            {
+                _logger.LogError(ex, "Error While Trying to Collect Node Metrics.");
             }
         }
 
