@@ -61,13 +61,18 @@ namespace Selrifen.DataCollection.Connectors.PowerScaleOneFS.Infra.QueryHandlers
                 capture = Request.capture,
                 CommandTimeoutSeconds = Request.CommandTimeoutSeconds
             };
-            client.Connect(req);   
-            
-            // Dispose below runs only when this call returns; an exception here or in Connect
-            // skips it.
-            SshNetResponse response = await client.ExecuteCommandAsync(command, cancellationToken);
+            SshNetResponse response;
+            try
+            {
+                client.Connect(req);
 
-            client.Dispose();
+                // Dispose below runs in the finally block, whether this call returns or throws.
+                response = await client.ExecuteCommandAsync(command, cancellationToken);
+            }
+            finally
+            {
+                client.Dispose();
+            }
 
             return MapResponse(response);
         }
