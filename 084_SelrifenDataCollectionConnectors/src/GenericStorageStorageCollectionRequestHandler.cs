@@ -79,12 +79,16 @@ namespace Selrifen.DataCollection.Connectors.GenericStorage.Infra
                     ListObjectsV2Request request = new() { BucketName = bucket.BucketName };
 
 					ListObjectsV2Response response;
+					int page = 0;
                     do
 					{
+						// The first page keeps the plain bucket key; later pages add their index.
+						string pageKey = page == 0 ? bucket.BucketName : $"{bucket.BucketName}/{page}";
+						page++;
 						response = await Execute(
 							() => s3!.ListObjectsV2Async(request, cancellationToken),
 							nameof(s3.ListObjectsV2Async),
-							bucket.BucketName);
+							pageKey);
 
 						objectCount += response.S3Objects.LongCount();
 						bytesUsed += response.S3Objects.Sum(o => o.Size ?? 0);
