@@ -111,7 +111,8 @@ namespace Selrifen.RestSql.Common
 		public static Uri GetBaseUri()
 		{
 			string restUrl = GetKeyValueFromRegistry(DCS_INSTALL, REST_URL);
-			if (!Uri.TryCreate(restUrl, UriKind.Absolute, out var baseUri))
+			// Callers append "api/..." to the URL, so it ends with exactly one slash.
+			if (!Uri.TryCreate(string.IsNullOrEmpty(restUrl) ? restUrl : restUrl.TrimEnd('/') + "/", UriKind.Absolute, out var baseUri))
 			{
 				throw new ApplicationException("Wrong URL: " + restUrl);
 			}

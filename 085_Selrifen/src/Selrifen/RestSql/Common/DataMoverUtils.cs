@@ -144,8 +144,8 @@ namespace Selrifen.RestSql.Common
                 }
                 finally
                 {
-                    // The source file is deleted whatever the outcome, including a failed upload,
-                    // so a retry has nothing to send.
+                    // The source file is deleted whatever the outcome, including a failed upload:
+                    // the caller uploads a copy made for it and keeps its own file.
                     try
                     {
                         //remove the file
@@ -312,7 +312,7 @@ namespace Selrifen.RestSql.Common
                             using var stream = await response.Content.ReadAsStreamAsync();
                             // GetFileName strips any directory parts of the server-supplied name;
                             // empty, "." or ".." fall back to the package id.
-                            var fileName = Path.GetFileName(response?.Content?.Headers?.ContentDisposition?.FileName);
+                            var fileName = Path.GetFileName(response?.Content?.Headers?.ContentDisposition?.FileName?.Trim('"'));
                             if (string.IsNullOrEmpty(fileName) || fileName == "." || fileName == "..")
                             {
                                 fileName = pac.Id.ToString();
@@ -395,11 +395,11 @@ namespace Selrifen.RestSql.Common
             }
             catch { }
 
-            // The trailing slash is trimmed because callers build paths as $"{BaseUri}api/...",
-            // and Uri.ToString adds one slash back for a bare host.
+            // The URL is normalised to end with exactly one slash because callers build paths as
+            // $"{BaseUri}api/...".
             url = !string.IsNullOrEmpty(url)
-                ? url.TrimEnd('/')
-                : "https://localhost:7127";
+                ? url.TrimEnd('/') + "/"
+                : "https://localhost:7127/";
 
             if (!Uri.TryCreate(url, UriKind.Absolute, out var validUri))
             {
