@@ -88,10 +88,9 @@ namespace Selrifen.ManagedAPI
 				// passes the check and stores "a" again.
 				if ((this._cmdb_backup_client_name != value))
 				{
-					// Trim is called on the incoming value. A null assigned while the field holds
-					// text throws NullReferenceException. Null onto null passes silently, because
-					// the check above fails first.
-					this._cmdb_backup_client_name = value.Trim();
+					// Trim is called on the incoming value. A null is stored as null without
+					// trimming.
+					this._cmdb_backup_client_name = (value == null) ? null : value.Trim();
 				}
 			}
 		}
@@ -108,11 +107,11 @@ namespace Selrifen.ManagedAPI
 			}
 			set
 			{
-				// Same rule as the client name: null over an existing value throws. Otherwise
+				// Same rule as the client name: null is stored as null. Otherwise
 				// leading and trailing whitespace is removed, e.g. " 42 " is stored as "42".
 				if ((this._cmdb_client_record_id != value))
 				{
-					this._cmdb_client_record_id = value.Trim();
+					this._cmdb_client_record_id = (value == null) ? null : value.Trim();
 				}
 			}
 		}
@@ -149,7 +148,7 @@ namespace Selrifen.ManagedAPI
 				// Trimmed like the client name, with the same null rule.
 				if ((this._clientnickname != value))
 				{
-					this._clientnickname = value.Trim();
+					this._clientnickname = (value == null) ? null : value.Trim();
 				}
 			}
 		}

@@ -543,10 +543,8 @@ namespace Selrifen.ManagedAPI
             get => this._cmdb_backup_client_name;
             // The comparison uses the untrimmed input, but the field keeps the trimmed form. For
             // example, assigning " srv01 " when "srv01" is stored still runs Trim and stores
-            // "srv01" again. A null input throws NullReferenceException from Trim, unless the
-            // field is already null; then Equals(null, null) is true and the assignment is
-            // skipped.
-            set { if (!Equals(this._cmdb_backup_client_name, value)) this._cmdb_backup_client_name = value.Trim(); }
+            // "srv01" again. A null input is stored as null without trimming.
+            set { if (!Equals(this._cmdb_backup_client_name, value)) this._cmdb_backup_client_name = value?.Trim(); }
         }
 
         /// <summary>
@@ -560,9 +558,9 @@ namespace Selrifen.ManagedAPI
             // The getter returns the stored form. After a setter call, that is the trimmed text,
             // not the text that was assigned.
             get => this._cmdb_client_record_id;
-            // Throws on null unless the field is already null. In CmdbClientZone the same column
-            // is stored untrimmed, so the two tables can differ in spacing for one record id.
-            set { if (!Equals(this._cmdb_client_record_id, value)) this._cmdb_client_record_id = value.Trim(); }
+            // A null is stored as null. In CmdbClientZone the same column is stored untrimmed, so
+            // the two tables can differ in spacing for one record id.
+            set { if (!Equals(this._cmdb_client_record_id, value)) this._cmdb_client_record_id = value?.Trim(); }
         }
 
         /// <summary>
@@ -574,12 +572,11 @@ namespace Selrifen.ManagedAPI
         public string CmdbBackupServerName { get => this._cmdb_backup_server_name; set { if (!Equals(this._cmdb_backup_server_name, value)) this._cmdb_backup_server_name = value; } }
 
         /// <summary>
-        /// Trimmed on assignment like the client name. A null input throws unless the field is
-        /// already null.
+        /// Trimmed on assignment like the client name. A null input is stored as null.
         /// </summary>
         [Column(Storage = "_clientnickname", Name = "clientnickname", DbType = "text", AutoSync = AutoSync.Never)]
         [System.Diagnostics.DebuggerNonUserCode]
-        public string ClientNickName { get => this._clientnickname; set { if (!Equals(this._clientnickname, value)) this._clientnickname = value.Trim(); } }
+        public string ClientNickName { get => this._clientnickname; set { if (!Equals(this._clientnickname, value)) this._clientnickname = value?.Trim(); } }
 
         /// <summary>
         /// Stored exactly as assigned, with no trimming.
@@ -857,9 +854,8 @@ namespace Selrifen.ManagedAPI
         {
             // Returns the trimmed form after any setter call.
             get => this._cmdb_backup_client_name;
-            // Trim runs on the incoming value. A null input throws unless the field is already
-            // null, in which case Equals(null, null) skips the assignment.
-            set { if (!Equals(this._cmdb_backup_client_name, value)) this._cmdb_backup_client_name = value.Trim(); }
+            // Trim runs on the incoming value. A null input is stored as null.
+            set { if (!Equals(this._cmdb_backup_client_name, value)) this._cmdb_backup_client_name = value?.Trim(); }
         }
 
         /// <summary>
