@@ -5,6 +5,7 @@ using System.Data.Common;
 using System.Data.SQLite;
 using System.Globalization;
 using System.Text;
+using System.Threading;
 using Selrifen.Capture;
 using Selrifen.SQLite;
 
@@ -35,8 +36,9 @@ public class DbCaptureUtil : IDisposable
     {
         // no locks if an instance already exists in the cache
         // this allows concurrent access to different db files
-        if (_instances.ContainsKey(name))
-            return _instances[name];
+        var instances = Volatile.Read(ref _instances);
+        if (instances.TryGetValue(name, out var cached))
+            return cached;
 
         // Checked again under the lock, so two threads cannot both open the same db file.
         lock (typeof(DbCaptureUtil))
@@ -45,7 +47,9 @@ public class DbCaptureUtil : IDisposable
                 return _instances[name];
 
             var util = new DbCaptureUtil(captureDirectory, name, captureMode);
-            _instances[name] = util;
+            var updated = new Dictionary<string, DbCaptureUtil>(_instances);
+            updated[name] = util;
+            Volatile.Write(ref _instances, updated);
 
             return util;
         }
@@ -53,12 +57,14 @@ public class DbCaptureUtil : IDisposable
 
     public void SaveCaptureToDb(string tableName, DbDataReader reader, bool isOneRecordTable = false)
     {
-        // _tables is static and keyed by name only, so a table made through one instance is taken
-        // to exist in every other db file.
-        if (!_tables.ContainsKey(tableName))
+        // _tables is static and keyed by name only, so the db file itself is checked for the table.
+        lock (_tables)
         {
-            CreateTableSchema(tableName, reader);
-            _tables.Add(tableName, 0);
+            if (!_sqliteUtil.IsTableExist(tableName))
+            {
+                CreateTableSchema(tableName, reader);
+                _tables[tableName] = 0;
+            }
         }
 
         // A one-record table gets only the first row saved; later calls are skipped once it holds

@@ -5,6 +5,7 @@ using System.Data.SQLite;
 using System.IO;
 using System.Runtime.Serialization;
 using System.Text;
+using System.Threading;
 using System.Xml.Serialization;
 using Newtonsoft.Json;
 using Selrifen.ManagedAPI;
@@ -92,14 +93,16 @@ namespace Selrifen.Capture
         /// </summary>
         public static CaptureUtil Get(string name)
         {
-			if (instances.ContainsKey(name)) return instances[name];
+			if (Volatile.Read(ref instances).TryGetValue(name, out var cached)) return cached;
 
 			lock (typeof(CaptureUtil))
 			{
 				if (instances.ContainsKey(name)) return instances[name];
 				CaptureUtil newInstance = new CaptureUtil(name, name);
 
-				instances[name] = newInstance;
+				var updated = new Dictionary<string, CaptureUtil>(instances);
+				updated[name] = newInstance;
+				Volatile.Write(ref instances, updated);
 				return newInstance;
 			}
         }
@@ -647,7 +650,9 @@ namespace Selrifen.Capture
                 {
                     lock (typeof(CaptureUtil))
                     {
-                        instances.Remove(instanceName);
+                        var updated = new Dictionary<string, CaptureUtil>(instances);
+                        updated.Remove(instanceName);
+                        Volatile.Write(ref instances, updated);
                     }
                 }
 

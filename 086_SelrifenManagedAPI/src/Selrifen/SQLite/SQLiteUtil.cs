@@ -3,6 +3,7 @@ using System.Data.Common;
 using System.Data.SQLite;
 using System.IO;
 using System.Collections.Generic;
+using System.Threading;
 using Selrifen.ManagedAPI;
 
 namespace Selrifen.SQLite
@@ -48,8 +49,9 @@ namespace Selrifen.SQLite
         /// </summary>
         public static SQLiteUtil Get(string cacheDirectory, string name, OpenMode mode = OpenMode.Open)
         {
-            if (instances.ContainsKey(name))
-                return instances[name];
+            var cached = Volatile.Read(ref instances);
+            if (cached.TryGetValue(name, out var instance))
+                return instance;
 
             lock (typeof(SQLiteUtil))
             {
@@ -59,7 +61,9 @@ namespace Selrifen.SQLite
                 // The instance name is also the file name, so "DataCollectionCache" opens
                 // DataCollectionCache.db in the cache directory.
                 SQLiteUtil newInstance = new SQLiteUtil(name, name, cacheDirectory, mode);
-                instances[name] = newInstance;
+                var updated = new Dictionary<string, SQLiteUtil>(instances);
+                updated[name] = newInstance;
+                Volatile.Write(ref instances, updated);
 
                 return newInstance;
             }
@@ -218,7 +222,10 @@ namespace Selrifen.SQLite
 
             // This clears every cached instance, not just this one, so later Get calls build new
             // instances even for names whose instances are still open.
-            instances.Clear();
+            lock (typeof(SQLiteUtil))
+            {
+                Volatile.Write(ref instances, new Dictionary<string, SQLiteUtil>());
+            }
         }
 
         public void Commit()
