@@ -10,6 +10,18 @@ namespace Selrifen.ManagedAPI.Extensions
 {
     public static class DataExtensions
     {
+        private static int FindOrdinal(IDataReader reader, string name)
+        {
+            for (int i = 0; i < reader.FieldCount; i++)
+            {
+                if (string.Equals(reader.GetName(i), name, StringComparison.OrdinalIgnoreCase))
+                {
+                    return reader.GetOrdinal(name);
+                }
+            }
+            return -1;
+        }
+
         /// <summary>
         /// Lazily maps rows to TResult through Column attributes; properties without one are left
         /// at their default.
@@ -29,7 +41,7 @@ namespace Selrifen.ManagedAPI.Extensions
                         if (attrib != null)
                         {
                             //valid column mapping found, get ordinal position of column
-                            int ordinalPos = reader.GetOrdinal(attrib.Name);
+                            int ordinalPos = FindOrdinal(reader, attrib.Name);
                             //ordinal <0 means no results for column/record
                             if (ordinalPos >= 0)
                             {
