@@ -74,9 +74,6 @@ namespace Selrifen.ManagedAPI
                 try
                 {
                     LogManaged(level, msg + "\n");
-                    // The file write is inside the try, so an exception from the file writer also
-                    // turns native logging off.
-                    _logFileWriter?.WriteLine(msg);
                 }
                 catch (DllNotFoundException)
                 {
@@ -91,9 +88,19 @@ namespace Selrifen.ManagedAPI
                     // Fall through to use fallback writer below
                 }
                 
-                // If managed logging succeeded, _managedDLLAvailable is still true, so return
+                // If managed logging succeeded, _managedDLLAvailable is still true, so write the file and return
                 if (_managedDLLAvailable)
+                {
+                    try
+                    {
+                        _logFileWriter?.WriteLine(msg);
+                    }
+                    catch
+                    {
+                        // Silently ignore log file errors
+                    }
                     return;
+                }
             }
             
             // Use fallback writer when managed.box is not available
@@ -123,7 +130,14 @@ namespace Selrifen.ManagedAPI
             }
             
             // Log to file if available
-            _logFileWriter?.WriteLine(msg);
+            try
+            {
+                _logFileWriter?.WriteLine(msg);
+            }
+            catch
+            {
+                // Silently ignore log file errors
+            }
         }
 
         public static void LogLine(int level, string msg, params object[] values)
