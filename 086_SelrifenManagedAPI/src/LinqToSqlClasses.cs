@@ -532,11 +532,11 @@ namespace Selrifen.ManagedAPI
 		}
 
 		/// <summary>
-		/// The association joins VolumeName here to volumename on MediaVolumeInventoryRecord; only
+		/// The association joins VolumeName here to VolumeName on MediaVolumeInventoryRecord; only
 		/// this setter keeps the key and the entity reference in step, so writing VolumeName
 		/// directly does not move the extension between records.
 		/// </summary>
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_mediaVolumeInventoryRecord", ThisKey="VolumeName", OtherKey="volumename", Name="MediaVolumeInventoryRecord_MediaVolumeInventoryRecordExtension", IsForeignKey=true)]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_mediaVolumeInventoryRecord", ThisKey="VolumeName", OtherKey="VolumeName", Name="MediaVolumeInventoryRecord_MediaVolumeInventoryRecordExtension", IsForeignKey=true)]
 		[global::System.Diagnostics.DebuggerNonUserCode()]
 		public MediaVolumeInventoryRecord MediaVolumeInventoryRecord
 		{

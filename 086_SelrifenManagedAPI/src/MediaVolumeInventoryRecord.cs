@@ -331,11 +331,11 @@ namespace Selrifen.ManagedAPI
 		public string Tag {get; set;}
 
 		/// <summary>
-		/// Links extension rows by volume name: ThisKey names the column spelling volumename while
+		/// Links extension rows by volume name: ThisKey names the property VolumeName on this record while
 		/// OtherKey names the property VolumeName on the extension. Renaming either side breaks the
 		/// association.
 		/// </summary>
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_mediaVolumeInventoryRecordExtension", OtherKey="VolumeName", ThisKey="volumename", Name="MediaVolumeInventoryRecord_MediaVolumeInventoryRecordExtension")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_mediaVolumeInventoryRecordExtension", OtherKey="VolumeName", ThisKey="VolumeName", Name="MediaVolumeInventoryRecord_MediaVolumeInventoryRecordExtension")]
 		[DebuggerNonUserCode()]
 		public EntitySet<MediaVolumeInventoryRecordExtension> MediaVolumeInventoryRecordExtension
 		{

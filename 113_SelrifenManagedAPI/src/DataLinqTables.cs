@@ -102,10 +102,10 @@ namespace Selrifen.ManagedAPI
 		}
 
 		/// <summary>
-		/// ThisKey VolumeName is matched against the record's volumename, which ties each extension
+		/// ThisKey VolumeName is matched against the record's VolumeName, which ties each extension
 		/// row to one media volume record.
 		/// </summary>
-		[Association(Name="MediaVolumeInventoryRecord_MediaVolumeInventoryRecordExtension", Storage="_mediaVolumeInventoryRecord", ThisKey="VolumeName", OtherKey="volumename", IsForeignKey=true)]
+		[Association(Name="MediaVolumeInventoryRecord_MediaVolumeInventoryRecordExtension", Storage="_mediaVolumeInventoryRecord", ThisKey="VolumeName", OtherKey="VolumeName", IsForeignKey=true)]
 		[System.Diagnostics.DebuggerNonUserCode]
 		public MediaVolumeInventoryRecord MediaVolumeInventoryRecord
 		{

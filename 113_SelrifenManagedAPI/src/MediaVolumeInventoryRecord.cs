@@ -446,9 +446,9 @@ namespace Selrifen.ManagedAPI
 		public string Tag {get;set;}
 
 		/// <summary>
-		/// Rows are matched where the extension's VolumeName equals this record's volumename key.
+		/// Rows are matched where the extension's VolumeName equals this record's VolumeName key.
 		/// </summary>
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_mediaVolumeInventoryRecordExtension", OtherKey="VolumeName", ThisKey="volumename", Name="MediaVolumeInventoryRecord_MediaVolumeInventoryRecordExtension")]
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Storage="_mediaVolumeInventoryRecordExtension", OtherKey="VolumeName", ThisKey="VolumeName", Name="MediaVolumeInventoryRecord_MediaVolumeInventoryRecordExtension")]
 		[global::System.Diagnostics.DebuggerNonUserCode()]
 		public EntitySet<MediaVolumeInventoryRecordExtension> MediaVolumeInventoryRecordExtension
 		{
