@@ -27,7 +27,16 @@ public static class RemoteRegistry
 	{
 		// The connection is made first so that opening the registry runs under these credentials.
 		NetworkConnection conn = new AdminConnection(machineName, credential);
-		RegistryKey remoteKey = RegistryKey.OpenRemoteBaseKey(hKey, machineName);
+		RegistryKey remoteKey;
+		try
+		{
+			remoteKey = RegistryKey.OpenRemoteBaseKey(hKey, machineName);
+		}
+		catch
+		{
+			conn.Dispose();
+			throw;
+		}
 		// Each call returns a new key object, so entries never overwrite one another.
 		openKeys[remoteKey] = conn;
 		return remoteKey;
