@@ -297,7 +297,7 @@ namespace Selrifen.ManagedAPI
                 // DBNull.Value to be sent as NULL.
                 foreach (KeyValuePair<string, object> kvp in parameterNameValuePairs)
                 {
-                    cmd.Parameters.AddWithValue(kvp.Key, kvp.Value);
+                    cmd.Parameters.AddWithValue(kvp.Key, kvp.Value ?? DBNull.Value);
                 }
                 cmd.ExecuteNonQuery();
             }
