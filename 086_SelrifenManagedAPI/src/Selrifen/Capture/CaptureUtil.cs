@@ -118,7 +118,14 @@ namespace Selrifen.Capture
 			string captureFilePath = GetCaptureFilePath(dbName);
 
 			// Recreate the cache file the very first time, if in capture mode and task is starting on a session of capturing data.
-			switch (allMode)
+			Mode openMode = allMode;
+			if (openMode == Mode.Off)
+			{
+				if (modes.ContainsValue(Mode.Capture)) openMode = Mode.Capture;
+				else if (modes.ContainsValue(Mode.Playback)) openMode = Mode.Playback;
+			}
+
+			switch (openMode)
 			{
 				case Mode.Capture:
 					{
@@ -382,7 +389,7 @@ namespace Selrifen.Capture
 			if (data.StartsWith(CaptureUtil.SERIALIZATION_FAILED))
 				throw new InvalidDataException("Cannot deserialize an object that failed serialization: " + data);
 
-			XmlSerializer serializer = new XmlSerializer(typeof(T));
+			XmlSerializer serializer = new XmlSerializer(typeof(Object));
 
             using (TextReader reader = new StringReader(data))
             {
