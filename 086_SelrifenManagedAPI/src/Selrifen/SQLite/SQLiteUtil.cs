@@ -192,6 +192,7 @@ namespace Selrifen.SQLite
         public void Dispose()
         {
             Dispose(true);
+            GC.SuppressFinalize(this);
         }
 
         /// <summary>
