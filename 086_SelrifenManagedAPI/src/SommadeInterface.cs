@@ -638,7 +638,7 @@ namespace Selrifen.ManagedAPI
 			else
 			{
 				processStartInfo.FileName = "winrs";
-				processStartInfo.Arguments = $"/r:http://{_serverName}:5985 /u:{_userName} /p:{_password} \"{_command}\"{_args}";
+				processStartInfo.Arguments = $"/r:http://{_serverName}:{(string.IsNullOrEmpty(_winRmPort) ? "5985" : _winRmPort)} /u:{_userName} /p:{_password} \"{_command}\"{_args}";
 			}
 			processStartInfo.CreateNoWindow = true;
 			processStartInfo.RedirectStandardInput = true;
@@ -662,6 +662,7 @@ namespace Selrifen.ManagedAPI
 					processStartInfo.Arguments = GetUnixCommandArguments(isBatchMode: true);
 					p.Start();
 				}
+				var errorTask = p.StandardError.ReadToEndAsync();
 				StringBuilder stringBuilder = new StringBuilder();
 				using (StreamReader standardOutput = p.StandardOutput)
 				{
@@ -674,7 +675,7 @@ namespace Selrifen.ManagedAPI
 					}
 				}
 				string text = stringBuilder.ToString();
-				string text2 = p.StandardError.ReadToEnd();
+				string text2 = errorTask.Result;
 				p.WaitForExit();
 				p.Close();
 				if (string.IsNullOrEmpty(text))

@@ -123,7 +123,7 @@ namespace Selrifen.ManagedAPI
             else
             {
                 psi.FileName = "winrs";
-                psi.Arguments = string.Format("/r:http://{0}:5985 /u:{1} /p:{2} \"{3}\"{4}", _serverName, _userName, _password, _command, _args);
+                psi.Arguments = string.Format("/r:http://{0}:{1} /u:{2} /p:{3} \"{4}\"{5}", _serverName, string.IsNullOrEmpty(_winRmPort) ? "5985" : _winRmPort, _userName, _password, _command, _args);
             }
             psi.CreateNoWindow = true;
             psi.RedirectStandardInput = true;
