@@ -37,8 +37,8 @@ namespace PowerProtectCSM.Dal
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
 
 
-            //;Explicit override of ServerCertificateValidationCallback method to allow self-signed certificates.
-            ServicePointManager.ServerCertificateValidationCallback += (sender, certificate, chain, sslPolicyErrors) => true;
+            //;Explicit override of ServerCertificateValidationCallback method to accept only certificates that pass standard validation.
+            ServicePointManager.ServerCertificateValidationCallback += (sender, certificate, chain, sslPolicyErrors) => sslPolicyErrors == SslPolicyErrors.None;
 
         }
         #region Private methods 
