@@ -57,7 +57,7 @@ namespace Selrifen.Ticketing.MicroFocus
                 + instance.UserName +
                 "&UpdatedTime%3E%27" +
                 timeIncidentCheck.ToString("MM/dd/yyyy") +
-                "%2727";
+                "%27";
         }
 
         private string GetQueryByUserSysId(TicketingInstanceApiConnection instance)

@@ -58,6 +58,20 @@ namespace Selrifen.Ticketing.Tests
         }
 
         [Fact]
+        public void PullsTheIncidentsUpdatedSinceTheDayBeforeTheLastCheck()
+        {
+            using (var stub = new TicketingStub("MicroFocus"))
+            {
+                var updates = TicketingApiClient.GetAllIncidentUpdates(Instance(stub, "Mf-pw1"), ConfigParamBLL.AllowNonPrefixedDecryption());
+
+                var incident = Assert.Single(updates);
+                Assert.Equal("IM10001", incident.Number);
+                Assert.Equal("Closed", incident.State);
+                Assert.False(incident.Active);
+            }
+        }
+
+        [Fact]
         public void RejectedLoginEndsTheTestIncidentWithTheServiceAnswer()
         {
             using (var stub = new TicketingStub("MicroFocus"))
