@@ -39,6 +39,7 @@ namespace InstallerBootStrapper.Controls
         private bool reducedDbAuth;
         private System.Threading.CancellationTokenSource DbTestCancellationTokenSource;
         private Dictionary<string, bool> ControlsEnabledState;
+        private bool deferNavigation;
 
         private IContainer components;
         private Label localAccoutLabel;
@@ -204,7 +205,10 @@ namespace InstallerBootStrapper.Controls
                 if (installerForm.InstallProperties.InstallOption == InstallOption.Both && IsIntegratedDbAuth() && !installerForm.InstallProperties.UseSameCredential)
                 {
                     // check data collection first, then app server
-                    if (await CheckDatabaseSettings(installerForm.InstallProperties.DataCollectionService))
+                    deferNavigation = true;
+                    var dataCollectionChecked = await CheckDatabaseSettings(installerForm.InstallProperties.DataCollectionService);
+                    deferNavigation = false;
+                    if (dataCollectionChecked)
                     {
                         await CheckDatabaseSettings(installerForm.InstallProperties.AppServerService);
                     }
@@ -307,7 +311,10 @@ namespace InstallerBootStrapper.Controls
                                         serviceAccountInstallProperties.DomainName, serviceAccountInstallProperties.UserName, serviceAccountInstallProperties.Password,
                                         userNameText.Text, passwordText.Text, installerForm.InstallProperties.DatabaseProperties, out var errorMessage, out var isError))
             {
-                ClickNextButton();
+                if (!deferNavigation)
+                {
+                    ClickNextButton();
+                }
                 return true;
             }
             else
