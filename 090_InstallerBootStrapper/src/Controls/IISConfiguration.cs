@@ -213,7 +213,7 @@ namespace InstallerBootStrapper.Controls
                     {
                         errorMessage = string.Format("Please provide a valid port number. Virtual directory ({0}) on port ({1}) is already used by another site.", virtualDirectoryText.Text, portNumber.ToString());
                     }
-                    else if (IsValidPortNumber(out portNumber, out errorMessage))
+                    else
                     {
                         returnValue = true;
                     }
