@@ -76,6 +76,8 @@ namespace InstallerBootStrapper.Controls
             UpgradeError = false;
             this.installerForm.InstallProperties.InstallResult.InstalledDcs = false;
             this.installerForm.InstallProperties.InstallResult.InstalledAppServer = false;
+            this.installerForm.InstallProperties.InstallResult.UpgradedDcs = false;
+            this.installerForm.InstallProperties.InstallResult.UpgradedAppServer = false;
             cancelButton.Visible = false;
             InitializeInstallerWorker();
         }
