@@ -87,14 +87,14 @@ namespace InstallerBootStrapper.Controls
                         isSuccess = isSuccess && installerForm.InstallProperties.InstallResult.InstalledAppServer;
                     }
 
-                    // Upgrade results are applied on top of the install option. Because of the
-                    // else-if, the app server upgrade flag is read only when no data collector
-                    // upgrade was selected.
+                    // Upgrade results are applied on top of the install option. Each selected
+                    // upgrade flag is read on its own.
                     if (installerForm.UpgradeDataCollection)
                     {
                         isSuccess = isSuccess && installerForm.InstallProperties.InstallResult.UpgradedDcs;
                     }
-                    else if (installerForm.UpgradeAppServer)
+
+                    if (installerForm.UpgradeAppServer)
                     {
                         isSuccess = isSuccess && installerForm.InstallProperties.InstallResult.UpgradedAppServer;
                     }
