@@ -119,7 +119,7 @@ namespace InstallerBootStrapper.Controls
             
             // Checked again because the wait loop may have ended on timeout with services still
             // running.
-            if (upgradeMasterDcs.AnyRunningDCS())
+            if (null != upgradeMasterDcs && upgradeMasterDcs.AnyRunningDCS())
             {
                 //Show the still running DCS dialog...
                 var dataReader = upgradeMasterDcs.GetRunningDCS();
