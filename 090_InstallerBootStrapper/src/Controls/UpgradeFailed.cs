@@ -90,7 +90,14 @@ namespace InstallerBootStrapper.Controls
                 }
                 else if (!installerForm.InstallProperties.InstallResult.UpgradedDcs)
                 {
-                    sb.Append(" and ");
+                    if (!installerForm.InstallProperties.InstallResult.UpgradedAppServer)
+                    {
+                        sb.Append(string.Format(" and {0}", InstallerBootStrapper.Properties.Resources.AppServer));
+                    }
+                    else
+                    {
+                        sb.Append(string.Format(" ({0} upgraded)", InstallerBootStrapper.Properties.Resources.AppServer));
+                    }
                 }
                 else
                 {
