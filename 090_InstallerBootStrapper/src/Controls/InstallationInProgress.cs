@@ -47,9 +47,8 @@ namespace InstallerBootStrapper.Controls
         #endregion
 
         /// <summary>
-        /// The worker starts at the end of this constructor, so every result flag must be reset
-        /// before InitializeInstallerWorker. Otherwise the status screen could show values from an
-        /// earlier run.
+        /// The worker starts once the control is loaded, so every result flag is reset here first.
+        /// Otherwise the status screen could show values from an earlier run.
         /// </summary>
         public InstallationInProgress(InstallerForm installerForm) : this()
         {
@@ -115,8 +114,13 @@ namespace InstallerBootStrapper.Controls
             this.installerWorker = new BackgroundWorker();
             this.installerWorker.DoWork += this.InstallerWorkerStart;
             this.installerWorker.RunWorkerCompleted += this.InstallerWorkerDone;
-            // The worker is created on the UI thread, so InstallerWorkerDone runs back on the UI
-            // thread.
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            // Started once the handle needed by Invoke exists, on the UI thread, so
+            // InstallerWorkerDone runs back on the UI thread.
             this.installerWorker.RunWorkerAsync();
         }
 

@@ -47,8 +47,8 @@ namespace InstallerBootStrapper.Controls
         bool UpgradeError { get; set; }
 
         /// <summary>
-        /// Shows the progress screen and starts the background upgrade at once; the worker is
-        /// already running when the constructor returns.
+        /// Shows the progress screen and prepares the background upgrade; the worker starts once
+        /// the control is loaded and its handle exists.
         /// </summary>
         public UpgradeInProgress(InstallerForm installerForm) : this()
         {
@@ -87,8 +87,8 @@ namespace InstallerBootStrapper.Controls
             // Hidden from the start, so cancel is only reachable through closePicture, which the
             // designer also hides and disables.
             this.cancelButton.Visible = false;
-            // Must stay last among the setup steps that touch state the worker reads, since
-            // RunWorkerAsync begins the upgrade immediately.
+            // The worker is only created here; RunWorkerAsync is called from OnLoad, when the
+            // handle needed by Invoke exists.
             InitializeUpgradeWorker();
 
             this.upgradeInprogressText.ForeColor = Color.Black;
@@ -134,6 +134,11 @@ namespace InstallerBootStrapper.Controls
             upgradeWorker = new BackgroundWorker();
             upgradeWorker.DoWork += UpgradeWorkerStart;
             upgradeWorker.RunWorkerCompleted += UpgradeWorkerDone;
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
             upgradeWorker.RunWorkerAsync();
         }
 
