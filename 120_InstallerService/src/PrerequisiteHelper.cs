@@ -104,7 +104,7 @@ namespace InstallerService
                     p.StartInfo.FileName = "msiexec.exe";
                     // The verbose msiexec log goes to TEMP under the package file name plus
                     // ".log", e.g. "odbc.msi" gives "odbc.msi.log".
-                    p.StartInfo.Arguments = $@" /quiet /i ""{_filePath}"" /l*v {Environment.GetEnvironmentVariable("TEMP")}\{Path.GetFileName(_filePath)}.log";
+                    p.StartInfo.Arguments = $@" /quiet /i ""{_filePath}"" /l*v ""{Environment.GetEnvironmentVariable("TEMP")}\{Path.GetFileName(_filePath)}.log""";
                 }
 
                 try

@@ -52,7 +52,7 @@ namespace InstallerBootStrapper.Helpers
 
 		/// <summary>
 		/// Reads the main window handle, retrying up to 10 times with 100 ms waits when reading it
-		/// throws, for example while the process has no window yet. Returns IntPtr.Zero for a null
+		/// throws or gives no handle, for example while the process has no window yet. Returns IntPtr.Zero for a null
 		/// process or when it gives up.
 		/// </summary>
 		private static IntPtr GetProcessWindowHandle(Process process)
@@ -67,6 +67,11 @@ namespace InstallerBootStrapper.Helpers
 					if (process.MainWindowHandle != IntPtr.Zero)
 					{
 						result = true;
+					}
+					else
+					{
+						numberOfRetries++;
+						Thread.Sleep(100);
 					}
 				}
 				catch (Exception)
@@ -229,9 +234,8 @@ namespace InstallerBootStrapper.Helpers
 				throw new ApplicationException("Null install properties found");
 			}
 
-			// The log path is not quoted here, unlike in the installer service arguments. A TEMP
-			// path containing spaces would break the argument.
-			StringBuilder msiProperties = new StringBuilder(string.Format(" /i  \"{0}\" {1} {2}\\{3} ", DataCollectionMsi, GetMsiLogsOption(installProperties.UseVerboseLogsForMsiInstallers), Environment.GetEnvironmentVariable("TEMP"), DataCollectionInstallLog));
+			// The log path is quoted, as in the installer service arguments.
+			StringBuilder msiProperties = new StringBuilder(string.Format(" /i  \"{0}\" {1} \"{2}\\{3}\" ", DataCollectionMsi, GetMsiLogsOption(installProperties.UseVerboseLogsForMsiInstallers), Environment.GetEnvironmentVariable("TEMP"), DataCollectionInstallLog));
 			string serviceUserAndDomain = string.Format(@"{0}\{1}",
 				installProperties.DataCollectionService.DomainName,
 				installProperties.DataCollectionService.UserName);
@@ -365,11 +369,11 @@ namespace InstallerBootStrapper.Helpers
 
 			if (isReinstallMode)
 			{
-				msiProperties.Append(string.Format(" /i  \"{0}\" REINSTALLMODE=vamus REINSTALL=ALL /norestart {1} {2}\\{3} ", AppServerMsi, GetMsiLogsOption(installProperties.UseVerboseLogsForMsiInstallers), Environment.GetEnvironmentVariable("TEMP"), AppServerUpgradeLog));
+				msiProperties.Append(string.Format(" /i  \"{0}\" REINSTALLMODE=vamus REINSTALL=ALL /norestart {1} \"{2}\\{3}\" ", AppServerMsi, GetMsiLogsOption(installProperties.UseVerboseLogsForMsiInstallers), Environment.GetEnvironmentVariable("TEMP"), AppServerUpgradeLog));
 			}
 			else
 			{
-				msiProperties.Append(string.Format(" /i  \"{0}\" {1} {2}\\{3} ", AppServerMsi, GetMsiLogsOption(installProperties.UseVerboseLogsForMsiInstallers), Environment.GetEnvironmentVariable("TEMP"), AppServerInstallLog));
+				msiProperties.Append(string.Format(" /i  \"{0}\" {1} \"{2}\\{3}\" ", AppServerMsi, GetMsiLogsOption(installProperties.UseVerboseLogsForMsiInstallers), Environment.GetEnvironmentVariable("TEMP"), AppServerInstallLog));
 			}
 
 			string serviceUserAndDomain = string.Format(@"{0}\{1}",
@@ -467,7 +471,7 @@ namespace InstallerBootStrapper.Helpers
 			// Falls back to the system temp path when TEMP is unset, unlike the other argument
 			// builders.
 			string tempDir = Environment.GetEnvironmentVariable("TEMP") ?? Path.GetTempPath();
-			StringBuilder msiProperties = new StringBuilder(string.Format(" /i  \"{0}\" /qn {1} {2}\\{3} ", SelrifenWebApiMsi, GetMsiLogsOption(installProperties.UseVerboseLogsForMsiInstallers), tempDir, SelrifenWebApiInstallLog));
+			StringBuilder msiProperties = new StringBuilder(string.Format(" /i  \"{0}\" /qn {1} \"{2}\\{3}\" ", SelrifenWebApiMsi, GetMsiLogsOption(installProperties.UseVerboseLogsForMsiInstallers), tempDir, SelrifenWebApiInstallLog));
 			msiProperties.Append(string.Format(" {0}=\"{1}\" ", SelrifenApiInstallerVariableKeys.InstallFolder, installProperties.FolderProperties.SelrifenApi));
 			msiProperties.Append(string.Format(" {0}=\"{1}\" ", SelrifenApiInstallerVariableKeys.IisHostName, installProperties.IisProperties.SelrifenApiSiteHostname));
 			msiProperties.Append(string.Format(" {0}=\"{1}\" ", SelrifenApiInstallerVariableKeys.PortNumber, installProperties.IisProperties.SelrifenApiPort));
@@ -646,7 +650,7 @@ namespace InstallerBootStrapper.Helpers
 				throw new ApplicationException("Null install properties found");
 			}
 
-			StringBuilder msiProperties = new StringBuilder(string.Format(" /i  \"{0}\" REINSTALLMODE=vamus REINSTALL=ALL /norestart {1} {2}\\{3} ", DataCollectionMsi, GetMsiLogsOption(installProperties.UseVerboseLogsForMsiInstallers), Environment.GetEnvironmentVariable("TEMP"), DataCollectionUpgradeLog));
+			StringBuilder msiProperties = new StringBuilder(string.Format(" /i  \"{0}\" REINSTALLMODE=vamus REINSTALL=ALL /norestart {1} \"{2}\\{3}\" ", DataCollectionMsi, GetMsiLogsOption(installProperties.UseVerboseLogsForMsiInstallers), Environment.GetEnvironmentVariable("TEMP"), DataCollectionUpgradeLog));
 			msiProperties.Append(string.Format(" {0}=\"{1}\" ", CommonInstallerSessionName.DatabaseExists, installProperties.DatabaseProperties.CreatedDatabase ? Constants.Zero : Constants.One));
 			string errorMessage;
 			string masterDcsDetails;
