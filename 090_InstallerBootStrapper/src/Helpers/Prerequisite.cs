@@ -212,9 +212,8 @@ namespace InstallerBootStrapper.Helpers
             try
             {
                 InstallerProcess.WriteToInstallerLog(string.Format("Checking prerequisite using registry key:'{0}'", registryPath));
-                // This already installs when the key is missing, so the CheckAndInstall below may
-                // run the redistributable a second time, this time with /quiet.
-                return CheckAndInstall(registryPath, "VC_redist.x64.exe", msiLog, true);
+                // Only checks the registry key; CheckAndInstall below runs the installer with /quiet.
+                return PrerequisitesCheck.IsInstalled(registryPath);
             }
             catch (Exception exState)
             {
@@ -438,7 +437,7 @@ namespace InstallerBootStrapper.Helpers
             else
             {
                 process.StartInfo.FileName = "msiexec.exe";
-                process.StartInfo.Arguments = string.Format(" /i \"{0}\" /l*v {1}\\{2}",
+                process.StartInfo.Arguments = string.Format(" /i \"{0}\" /l*v \"{1}\\{2}\"",
                     installerName, GetEnvironmentVariable("TEMP"), msiLog);
             }
 
