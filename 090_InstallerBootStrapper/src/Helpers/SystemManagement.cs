@@ -341,10 +341,14 @@ namespace InstallerBootStrapper.Helpers
         /// <returns>An instance of the AspNetCheckResult enum.</returns>
         private static AspNetCheckResult IsASPFeatureEnabledInRegistry()
         {
-            // Unlike the other checks, a missing Components key throws instead of returning a
-            // result.
-            using (var registrykey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("Software\\Microsoft\\SolrivikStp\\Components") ?? throw new Exception("Failed to open registry key: Software\\Microsoft\\SolrivikStp\\Components"))
+            // A missing Components key means Asp.Net is not registered.
+            using (var registrykey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("Software\\Microsoft\\SolrivikStp\\Components"))
             {
+                if (null == registrykey)
+                {
+                    return AspNetCheckResult.NotRegistered;
+                }
+
                 int? aspNetValue = registrykey.GetValue("ASPNET") as int?;
 
                 // ASPNET takes precedence; ASPNET45 is read only when ASPNET is absent or not a
