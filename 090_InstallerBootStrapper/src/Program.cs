@@ -37,7 +37,6 @@ namespace InstallerBootStrapper
 
 				return;
 			}
-			GC.KeepAlive(mutex);
 
 			// Getting installers and verifying prerquisites
 			var bootStrapper = new BootStrapper(bootStrapperFonts);
@@ -64,6 +63,7 @@ namespace InstallerBootStrapper
 					throw;
 				}
 			}
+			GC.KeepAlive(mutex);
 		}
 
 		// Centralized error handling
