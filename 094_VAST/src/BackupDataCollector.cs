@@ -317,16 +317,17 @@ namespace VAST
 					// Takes the later of upload finish and upload start as the completion time, so
 					// a finish earlier than start falls back to start.
 					DateTime jobCompletionDate = restorepoint.upload_finish_time > restorepoint.upload_start_time ? TimeZoneInfo.ConvertTimeToUtc(restorepoint.upload_finish_time) : TimeZoneInfo.ConvertTimeToUtc(restorepoint.upload_start_time);
-					// The first record outside StartTime..EndTime stops the whole loop, not just
-					// that record. Later records are therefore dropped even if in range; this
-					// works only when the API returns records ordered accordingly.
+					// The first record before StartTime stops the whole loop, not just that
+					// record, while records after EndTime are skipped. Later records are therefore
+					// dropped even if in range; this works only when the API returns records
+					// ordered accordingly.
 					if (jobCompletionDate < StartTime)
 					{
 						break;
 					}
 					if (jobCompletionDate > EndTime)
 					{
-						break;
+						continue;
 					}
 					AddJob(restorepoint, jobCompletionDate);
 				}
@@ -342,7 +343,7 @@ namespace VAST
 				}
 				if (jobCompletionDate > EndTime)
 				{
-					break;
+					continue;
 				}
 				if (snapshot.protection_policy_id != null)
 				{

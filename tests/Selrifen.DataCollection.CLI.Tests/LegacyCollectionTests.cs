@@ -58,11 +58,11 @@ namespace Selrifen.DataCollection.CLI.Tests
             }
         }
 
-        private static LegacyRun CollectBackupLog(string plugin)
+        private static LegacyRun CollectBackupLog(string plugin, string to = To)
         {
             var run = new LegacyRun(plugin);
             var (server, properties) = Target(plugin, GoodPassword(plugin), run.Port);
-            int exit = run.Cli("-b", "-s", server, "-e", plugin, "-from", From, "-to", To, "-properties", run.Properties(properties));
+            int exit = run.Cli("-b", "-s", server, "-e", plugin, "-from", From, "-to", to, "-properties", run.Properties(properties));
             if (exit != 0)
                 run.Dispose();
             Assert.True(exit == 0, run.Output);
@@ -83,6 +83,16 @@ namespace Selrifen.DataCollection.CLI.Tests
                 }, run.Query(JobsQuery));
                 Assert.Equal(new[] { "701|0|Job SUCCEED", "501|0|Replication COMPLETE", "702|1|Job FAILED" }, run.Query(EventsQuery));
                 Assert.Equal(new[] { "4.7.0-1234" }, run.Query("SELECT value FROM misc WHERE name = 'serverversion'"));
+            }
+        }
+
+        [Fact]
+        public void VAST_backup_log_skips_a_snapshot_newer_than_the_window_and_keeps_the_older_ones()
+        {
+            // The snapshots come newest first: 702 (14:00) ends after the window, 701 (02:00) is in it.
+            using (var run = CollectBackupLog("VAST", "2024-03-01T12:00:00Z"))
+            {
+                Assert.Equal(new[] { "701", "501" }, run.Query("SELECT key FROM backupjob ORDER BY startdate"));
             }
         }
 
