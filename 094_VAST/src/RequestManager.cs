@@ -233,7 +233,11 @@ namespace VAST
         {
             using (HttpClient httpClient = new HttpClient() { BaseAddress = BaseAddress })
             {
-                // This sends the stored token as it is and does not call Authenticate first.
+                // This signs in first when no usable token is held, then sends the stored token.
+                if (!IsAuthenticated)
+                {
+                    Authenticate();
+                }
                 httpClient.DefaultRequestHeaders.Add("Authorization", "Bearer " + _apiAccessTokenRsp.access);
                 using (Task<HttpResponseMessage> getTask = httpClient.GetAsync(methodUrl))
                 {
@@ -254,6 +258,10 @@ namespace VAST
             T result = null;
             using (HttpClient httpClient = new HttpClient() { BaseAddress = BaseAddress })
             {
+                if (!IsAuthenticated)
+                {
+                    Authenticate();
+                }
                 httpClient.DefaultRequestHeaders.Add("Authorization", "Bearer " + _apiAccessTokenRsp.access);
                 using (Task<HttpResponseMessage> getTask = httpClient.GetAsync(methodUrl))
                 {
