@@ -390,7 +390,7 @@ namespace VeeamO365
                     if (jobEndDateTime < StartTime || jobEndDateTime > EndTime)
                     {
                         Logger.LogInfo($"Since the jobSession { jobSession.Id } is out of the date interval, we skipped");
-                        break;
+                        continue;
                     }
 
                     // The key is the session id, and log items add their own records keyed by log

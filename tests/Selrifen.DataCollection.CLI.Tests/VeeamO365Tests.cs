@@ -11,8 +11,8 @@ namespace Selrifen.DataCollection.CLI.Tests
     {
         private const string From = "2024-03-01T00:00:00Z", To = "2024-03-02T00:00:00Z";
 
-        private static int Run(LegacyRun run, string task, string user = "admin", string password = "secret", int? port = null) =>
-            run.Cli(task, "-s", "127.0.0.1", "-e", "VeeamO365", "-from", From, "-to", To, "-properties", run.Properties(
+        private static int Run(LegacyRun run, string task, string user = "admin", string password = "secret", int? port = null, string to = To) =>
+            run.Cli(task, "-s", "127.0.0.1", "-e", "VeeamO365", "-from", From, "-to", to, "-properties", run.Properties(
                 ("UserName", user), ("Password", password), ("APIPort", (port ?? run.Port).ToString())));
 
         [Fact]
@@ -37,8 +37,8 @@ namespace Selrifen.DataCollection.CLI.Tests
         }
 
         /// <summary>
-        /// Sessions are read newest first: the running one is skipped and the first that ended before the window ends
-        /// the job's sessions. Each session is a "_parent" job; each log item naming a client (users read over two
+        /// Sessions are read newest first: the running one and each that ended outside the window are skipped, and the
+        /// job's next sessions are read on. Each session is a "_parent" job; each log item naming a client (users read over two
         /// pages, or the job's selected items) is a job of its own. More processed objects than progress means full;
         /// daily repository retention gives the expiration; object storage makes the type Cloud.
         /// </summary>
@@ -72,6 +72,17 @@ namespace Selrifen.DataCollection.CLI.Tests
                     "Diego_Siciliani|Endpoint|M365 User", "Fabrikam teams_parent|Other|Other", "Sales_Team|Endpoint|M365 Team",
                 }, run.Query("SELECT clientname, canonical_client_type, proprietary_client_type FROM client ORDER BY clientname"));
                 Assert.Equal(new[] { "1709296200000" }, run.Query("SELECT value FROM misc WHERE name = 'latestcompletiondate'"));
+            }
+        }
+
+        [Fact]
+        public void Backup_log_skips_a_session_that_ended_after_the_window_and_keeps_the_older_ones()
+        {
+            using (var run = new LegacyRun("VeeamO365"))
+            {
+                // Job 1's sessions, newest first: s-12 ends at 12:30, after the window; s-11 (02:10) is in it.
+                Assert.True(Run(run, "-b", to: "2024-03-01T12:15:00Z") == 0, run.Output);
+                Assert.Equal(new[] { "l-111", "l-211", "s-11", "s-21" }, run.Query("SELECT key FROM backupjob ORDER BY key"));
             }
         }
 
