@@ -258,6 +258,8 @@ namespace VeeamO365
                 using (var client = new HttpClient(new HttpClientHandler()))
                 {
                     client.BaseAddress = BaseAddress;
+                    if (!IsAuthenticated)
+                        Authenticate();
                     client.DefaultRequestHeaders.Add("Authorization", $"{Const.TokenType} {_apiAccessTokenRsp.access_token}");
 
                     using (var task = client.GetAsync(methodUrl))
@@ -307,6 +309,8 @@ namespace VeeamO365
                 using (var client = new HttpClient(new HttpClientHandler()))
                 {
                     client.BaseAddress = BaseAddress;
+                    if (!IsAuthenticated)
+                        Authenticate();
                     client.DefaultRequestHeaders.Add("Authorization", $"{Const.TokenType} {_apiAccessTokenRsp.access_token}");
 
                     using (var task = client.GetAsync(methodUrl))
