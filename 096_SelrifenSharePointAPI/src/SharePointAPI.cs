@@ -3,6 +3,7 @@ using Selrifen.SharePointAPI.ApiObjects.SiteDriverList;
 using Selrifen.SharePointAPI.ApiObjects.SiteList;
 using Selrifen.SharePointAPI.DTO;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using System;
 using System.Net.Http;
 using System.Threading.Tasks;
@@ -92,7 +93,20 @@ namespace Selrifen.SharePointAPI
             request.Headers.Add("Authorization", "Bearer " + token.access_token);
             var httpResponse = await client.SendAsync(request);
             httpResponse.EnsureSuccessStatusCode();
-            var siteListResponse = JsonConvert.DeserializeObject<SiteListResponse>(await httpResponse.Content.ReadAsStringAsync());
+            var json = await httpResponse.Content.ReadAsStringAsync();
+            var siteListResponse = JsonConvert.DeserializeObject<SiteListResponse>(json);
+            var nextLink = (string)JObject.Parse(json)["@odata.nextLink"];
+            while (!String.IsNullOrEmpty(nextLink)) {
+                request = new HttpRequestMessage(HttpMethod.Get, nextLink);
+                request.Headers.Add("Authorization", "Bearer " + token.access_token);
+                httpResponse = await client.SendAsync(request);
+                httpResponse.EnsureSuccessStatusCode();
+                json = await httpResponse.Content.ReadAsStringAsync();
+                var page = JsonConvert.DeserializeObject<SiteListResponse>(json);
+                foreach (var item in page.value)
+                    siteListResponse.value.Add(item);
+                nextLink = (string)JObject.Parse(json)["@odata.nextLink"];
+            }
             return siteListResponse;
         }
 
@@ -150,7 +164,20 @@ namespace Selrifen.SharePointAPI
             request.Headers.Add("Authorization", "Bearer " + token.access_token);
             var httpResponse = await client.SendAsync(request);
             httpResponse.EnsureSuccessStatusCode();
-            var siteDriverFilesResponse = JsonConvert.DeserializeObject<SiteDriverFilesResponse>(await httpResponse.Content.ReadAsStringAsync());
+            var json = await httpResponse.Content.ReadAsStringAsync();
+            var siteDriverFilesResponse = JsonConvert.DeserializeObject<SiteDriverFilesResponse>(json);
+            var nextLink = (string)JObject.Parse(json)["@odata.nextLink"];
+            while (!String.IsNullOrEmpty(nextLink)) {
+                request = new HttpRequestMessage(HttpMethod.Get, nextLink);
+                request.Headers.Add("Authorization", "Bearer " + token.access_token);
+                httpResponse = await client.SendAsync(request);
+                httpResponse.EnsureSuccessStatusCode();
+                json = await httpResponse.Content.ReadAsStringAsync();
+                var page = JsonConvert.DeserializeObject<SiteDriverFilesResponse>(json);
+                foreach (var item in page.value)
+                    siteDriverFilesResponse.value.Add(item);
+                nextLink = (string)JObject.Parse(json)["@odata.nextLink"];
+            }
             return siteDriverFilesResponse;
         }
 
