@@ -69,8 +69,8 @@ namespace BLL.AcronisCloudIntegration
         };
 
         /// <summary>
-        /// This body differs from activation only in its description; the active flag is still
-        /// true.
+        /// This body differs from activation in its description and its active flag, which is
+        /// false.
         /// </summary>
         public static readonly object IntegrationDeactivationRequestBody = new
         {
@@ -82,7 +82,7 @@ namespace BLL.AcronisCloudIntegration
                 {
                     name = "activation",
                     description = "deactivated integration",
-                    active= true
+                    active= false
                 }
             }
         };
