@@ -36,10 +36,12 @@ namespace BLL.AcronisCloudIntegration
 
         #region Request Methods
         /// <summary>
-        /// Being async void, callers cannot await this or catch its exceptions.
+        /// Being async void, callers cannot await this; its failures are logged here.
         /// </summary>
         public async void ActivateIntegration()
         {
+            try
+            {
             // Sign-in happens only when no token is held yet; an expired token is renewed later
             // when the API answers 401.
             if (string.IsNullOrEmpty(_accessToken?.AccessToken)) await Authenticate();
@@ -56,10 +58,17 @@ namespace BLL.AcronisCloudIntegration
                     new Dictionary<string, string>(),
                     headers);
             }
+            }
+            catch (Exception ex)
+            {
+                Log.Warn(string.Format("AcronisCloudIntegration: integration activation failed: {0}", ex.Message));
+            }
         }
 
         public async void DeactivateIntegration()
         {
+            try
+            {
             if (string.IsNullOrEmpty(_accessToken?.AccessToken)) await Authenticate();
             if (!string.IsNullOrEmpty(_accessToken?.AccessToken))
             {
@@ -73,6 +82,11 @@ namespace BLL.AcronisCloudIntegration
                     AcronisCloudIntegration.Constants.IntegrationDeactivationRequestBody,
                     new Dictionary<string, string>(),
                     headers);
+            }
+            }
+            catch (Exception ex)
+            {
+                Log.Warn(string.Format("AcronisCloudIntegration: integration deactivation failed: {0}", ex.Message));
             }
         }
 
@@ -88,8 +102,9 @@ namespace BLL.AcronisCloudIntegration
                         { "authorization", "Basic " + base64 }
                     };
 
-                // No query parameters are passed, so the Basic header goes in as default headers
-                // and replaces nothing from the Bearer token.
+                // No query parameters are passed, so the Basic header goes in as default headers.
+                // The held token is dropped first, so no Bearer header is sent beside it.
+                _accessToken = null;
                 _accessToken = (GetAuthTokenRsp)await ExecutePostRequestAsync<GetAuthTokenRsp>(
                 Constants.PostRequestBodyContentType.x_www_form_urlencoded,
                 "/api/2/idp/token",
@@ -168,7 +183,7 @@ namespace BLL.AcronisCloudIntegration
                             // A success reply is only parsed when its Content-Type includes
                             // "application/json"; any other success body is ignored and the empty
                             // T is returned.
-                            if (headers.ContainsKey("Content-Type") && headers["Content-Type"].Contains("application/json"))
+                            if (headers.ContainsKey("Content-Type") && headers["Content-Type"].Any(v => v.IndexOf("application/json", StringComparison.OrdinalIgnoreCase) >= 0))
                             {
                                 result = ParseJson<T>(resultText);
                             }
@@ -184,10 +199,9 @@ namespace BLL.AcronisCloudIntegration
                                 return result;
                             }
                             // A 401 or 302 on any call but the token call signs in again and
-                            // repeats the whole request through a fresh call, whose own retry
-                            // count starts at zero. If sign-in fails, the empty default result is
-                            // returned.
-                            return await Authenticate() ? await ExecutePostRequestAsync<T>(requestBodyType, methodUrl, requestBody, defaultHeaders, requestParams) : result;
+                            // repeats the request on the next attempt of this loop. If sign-in
+                            // fails, the empty default result is returned.
+                            if (!await Authenticate()) return result;
                         }
                         else if (response.StatusCode == (HttpStatusCode)429 || (int)response.StatusCode > 500)
                         {
