@@ -40,9 +40,16 @@ namespace BLL.Config.Settings.ExportProvider
 
         public static void Save(ExportProviderPathSettings settings, string user_sid)
         {
-            // The provider type is forced: disabled clears everything, enabled always becomes
-            // SharePoint whatever was submitted.
-            if (!settings.ExportProviderEnabled) settings.Clear();
+            // The provider type is forced: disabled clears everything but the prune settings,
+            // enabled always becomes SharePoint whatever was submitted.
+            if (!settings.ExportProviderEnabled)
+            {
+                var pruneDays = settings.ExportPruneDays;
+                var pruneEnabled = settings.IsExportPruneEnabled;
+                settings.Clear();
+                settings.ExportPruneDays = pruneDays;
+                settings.IsExportPruneEnabled = pruneEnabled;
+            }
             else settings.ExportProvider = EnumExportProvider.SHAREPOINT.ToString();
 
             // Prune keys are shared with the share-path settings, so saving here also changes what
