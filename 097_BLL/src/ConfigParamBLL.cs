@@ -75,8 +75,7 @@ namespace BLL
         // Cache implementation for this category of config params.
         public const int FlagCacheAgeInSeconds = 60;
         /// <summary>
-        /// Shared by every caller with no locking, so concurrent first reads of the same name can
-        /// race on Add.
+        /// Shared by every caller; access is serialized by locking on the dictionary itself.
         /// </summary>
         private static readonly IDictionary<string, Tuple<bool, DateTime>> FlagCache =
             new Dictionary<string, Tuple<bool, DateTime>>();
@@ -89,20 +88,23 @@ namespace BLL
 
         public static bool GetConfigFlagViaCache(string name, bool isEncrypted = false, int? hostNodeId = null)
         {
-            // The placeholder is stamped DateTime.MinValue so that the first call for a name
-            // always counts as stale and reads the stored value.
-            if (!FlagCache.ContainsKey(name))
+            lock (FlagCache)
             {
-                FlagCache.Add(name, new Tuple<bool, DateTime>(false, DateTime.MinValue));
+                // The placeholder is stamped DateTime.MinValue so that the first call for a name
+                // always counts as stale and reads the stored value.
+                if (!FlagCache.ContainsKey(name))
+                {
+                    FlagCache.Add(name, new Tuple<bool, DateTime>(false, DateTime.MinValue));
+                }
+                // An entry is refetched when its timestamp is older than FlagCacheAgeInSeconds, so a
+                // flag change can take up to 60 seconds to show here.
+                if (FlagCache[name].Item2 < DateTime.Now.AddSeconds(-FlagCacheAgeInSeconds))
+                {
+                    var flag = ConfigParamBLL.GetConfigFlag(name, isEncrypted, hostNodeId);
+                    FlagCache[name] = new Tuple<bool, DateTime>(flag, DateTime.Now);
+                }
+                return FlagCache[name].Item1;
             }
-            // An entry is refetched when its timestamp is older than FlagCacheAgeInSeconds, so a
-            // flag change can take up to 60 seconds to show here.
-            if (FlagCache[name].Item2 < DateTime.Now.AddSeconds(-FlagCacheAgeInSeconds))
-            {
-                var flag = ConfigParamBLL.GetConfigFlag(name, isEncrypted, hostNodeId);
-                FlagCache[name] = new Tuple<bool, DateTime>(flag, DateTime.Now);
-            }
-            return FlagCache[name].Item1;
         }
 
         public static bool GetConfigFlag(string name, bool isEncrypted = false, int? hostNodeId = null)
