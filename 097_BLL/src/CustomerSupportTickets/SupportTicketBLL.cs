@@ -203,9 +203,9 @@ namespace BLL.CustomerSupportTickets
                 {
                     descriptionExtra += $"When did the issue happen: {supportTicket.IssueDateTime.ToString()}{Environment.NewLine}";
                 }
-                // Both lines are given IssueSeverity, so the type label is looked up from the
-                // severity number, e.g. severity 2 prints "Report Data" as the type.
-                descriptionExtra += $"Issue Type: {GetIssueTypeString(supportTicket.IssueSeverity)}{Environment.NewLine}";
+                // The type label is looked up from IssueType and the severity label from
+                // IssueSeverity.
+                descriptionExtra += $"Issue Type: {GetIssueTypeString(supportTicket.IssueType)}{Environment.NewLine}";
                 descriptionExtra += $"Issue Severity: {GetIssueSeverityString(supportTicket.IssueSeverity)}{Environment.NewLine}";
 
                 description += descriptionExtra;
