@@ -952,6 +952,8 @@ namespace BLL.Dashboard.Charts
                 StartInfo = psInfo
             };
             process.Start();
+            process.BeginOutputReadLine();
+            process.BeginErrorReadLine();
             // This blocks with no timeout until phantomjs exits, so the PNG is complete once this
             // returns.
             process.WaitForExit();
@@ -1173,9 +1175,11 @@ namespace BLL.Dashboard.Charts
                 {
                     foreach (var serie in json) {
                         // Bar and combined series are reversed after all rows are added.
-                        // Categories are left in row order.
+                        // Categories are reversed with them so labels stay matched.
                         serie.data.Reverse();
                     }
+                    if (chartOptions.XAxisIsCategory)
+                        categories.Reverse();
                 }
             }
 
