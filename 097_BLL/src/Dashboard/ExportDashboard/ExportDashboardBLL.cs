@@ -217,10 +217,15 @@ namespace BLL.Dashboard.ExportDashboard
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                // Any failure to start or close Chrome ends here. result keeps Success = true and
-                // empty strings unless the inner catch already ran.
+                // Any failure to start or close Chrome ends here. The result is marked as failed
+                // when no PDF was read and no earlier error was kept.
+                if (result.Success && string.IsNullOrEmpty(result.PdfBase64))
+                {
+                    result.Success = false;
+                    result.ErrorMessage = ex.Message;
+                }
                 ChromeDriverManagerBLL.KillChromeDriver();
                 Common.Log.Error("Error while trying to execute the Chrome with ChromeDriver.exe");
             }
