@@ -134,6 +134,15 @@ namespace BLL.Dashboard.ScheduleDashboard.ManageSetup
                         }
                     }
                 }
+
+                if (version == "Not found")
+                {
+                    string chromePath = GetChromePath();
+                    if (!string.IsNullOrEmpty(chromePath))
+                    {
+                        version = System.Diagnostics.FileVersionInfo.GetVersionInfo(chromePath).FileVersion ?? version;
+                    }
+                }
             }
             catch (Exception ex)
             {
