@@ -46,10 +46,16 @@ Schedule: {Convert.ToString(row["scheduleDescription"])} {Convert.ToString(row["
 			
 			response = SendDashboardByEmail(exportResult, row["emails"].ToString(), row["emailsSubject"].ToString(),
 				emailMessage, idDashboard, fileName);
-			response = SendEmailsBlocs(row, idDashboard, emailMessage, fileName);
+			ResponseDefault blocsResponse = SendEmailsBlocs(row, idDashboard, emailMessage, fileName);
+			if (response.Success)
+				response = blocsResponse;
 
 			if(exportProviderEnabled)
-				response = ExportDashboardToExportProvider(exportResult, fileName);
+			{
+				ResponseDefault exportResponse = ExportDashboardToExportProvider(exportResult, fileName);
+				if (response.Success)
+					response = exportResponse;
+			}
 			
 			return response;
 		}
