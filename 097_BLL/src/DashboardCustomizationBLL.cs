@@ -198,9 +198,9 @@ namespace BLL
                 dto.DefaultForEveryone = dashboardCustomizationDefaultId.dashboardsettings_id == id;
             }
 
-            // Takes the first row with any non-null user_id, not one filtered to the logged user,
+            // Takes the logged user's own default row,
             // and the result decides DefaultForMe.
-            dashboardCustomizationDefaultId = dashboardsDefault.Where(t => t.user_id != null).FirstOrDefault();
+            dashboardCustomizationDefaultId = dashboardsDefault.Where(t => t.user_id == loggedUserId).FirstOrDefault();
 
             if (dashboardCustomizationDefaultId != null)
             {
