@@ -165,9 +165,9 @@ namespace BLL
                             emailingSchedule.CommandObjectId, changes);
                 }
             }
-            // This return does not pass on dbResult. The audit step above still runs only when
+            // This return passes on dbResult. The audit step above still runs only when
             // dbResult is SUCCESS.
-            return EDBResult.SUCCESS;
+            return dbResult;
         }
 
         /// <summary>
