@@ -112,5 +112,17 @@ namespace AppServer.Tests
             Assert.Equal(-1, _server.AsAdmin(c => c.LoginNonDomainUser("bob-" + tag, "hunter2")));
             Assert.Equal(EDBResult.Success, _server.AsAdmin(c => c.DeleteNonDomainUsers(new[] { ann.Id })));
         }
+
+        /// <summary>A user given the Operator role, read by SID, then removed from it, is no longer found by SID.</summary>
+        [Fact]
+        public void RemovedUserIsNoLongerFoundBySid()
+        {
+            var sids = new List<string> { AppServerFixture.OperatorSid };
+            _server.AsAdmin(c => c.AddUsers("Operator", new List<AppServer.DataContracts.UserInfo> { new AppServer.DataContracts.UserInfo { SID = AppServerFixture.OperatorSid, Name = AppServerFixture.OperatorName } }));
+            Assert.Equal("Operator", _server.AsAdmin(c => c.GetUsersBySIDS(sids)).Single().Group);
+
+            _server.AsAdmin(c => c.RemoveUsers(AppServerFixture.AdminSid, "reassign", "Operator", sids));
+            Assert.Empty(_server.AsAdmin(c => c.GetUsersBySIDS(sids)));
+        }
     }
 }

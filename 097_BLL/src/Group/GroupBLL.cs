@@ -521,6 +521,8 @@ namespace BLL.Group
                 // Remove user
                 UserDAL.Instance.DeleteUser(currentUserSid, action, sid);
                 InvalidateMostPrivilegedRoleCache(sid);
+                UserCache.Refresh(sid);
+                ZoneCache.Refresh(sid);
                 // Audit the removal
                 AuditLogBLL.AddAuditLogEntry(currentUserSid, EAuditLogActionType.DELETE, EAuditLogEntityType.ACCESS_USER_MGMT, null, 
                     new List<AuditLogChange>() {
