@@ -1229,6 +1229,8 @@ namespace BLL
             System.Diagnostics.Process p = new System.Diagnostics.Process();
             p.StartInfo = psi;
             p.Start();
+            p.BeginOutputReadLine();
+            p.BeginErrorReadLine();
             // This waits with no timeout, so a hung renderer blocks the caller.
             p.WaitForExit();
             File.Delete(inputFilePath);
@@ -1376,10 +1378,7 @@ namespace BLL
                 for (var i = 0; i < series.Count; i++)
                 {
                     // When column 1 is "color" the series list was built without it, so index 1
-                    // here refers to a data series; skipping it keeps the per-row colour column
-                    // from being read as a value.
-                    if (i == 1 && reportData.Columns[1].ColumnName.Equals("color"))
-                        continue;
+                    // here refers to a data series.
 
                     if (reportData.TableName == "PieData")
                     {
@@ -1527,6 +1526,11 @@ namespace BLL
                 foreach (var seriesType in series)
                 {
                     seriesType.data.Reverse();
+                }
+
+                if (chartOptions.XAxisIsCategory)
+                {
+                    categories.Reverse();
                 }
             }
 
