@@ -504,10 +504,10 @@ namespace BLL.Mailing {
                 if ("8FB8E891-4421-4EA3-BF10-1C10833978A9".ToLower() == savedReport.reportderivedtype_guid.ToString().ToLower()) {
                     var companyname = ConfigParamBLL.GetConfigParam("LicensedCompanyName");
                     savedReport.savedreport_name = companyname + " " + savedReport.savedreport_name;
-                    if (!msgBody.ToLowerInvariant().Contains(companyname.ToLowerInvariant())) {
-                        // This replaces the whole body, URL included, with the company name. The
-                        // URL was the only thing the body held until this point.
-                        msgBody = companyname + " ";
+                    if (!emailingSchedule.EmailsMessage.ToLowerInvariant().Contains(companyname.ToLowerInvariant())) {
+                        // The company name is put in front of the schedule text, so the report
+                        // URL held in msgBody stays as it is.
+                        emailingSchedule.EmailsMessage = companyname + " " + emailingSchedule.EmailsMessage;
                     }
                 }
             }
@@ -693,11 +693,11 @@ namespace BLL.Mailing {
                 embedder.ConvertHtmlToInline(ref message, htmlMemorize, is2020CompatiblityExportEnabled);
             }
 
+            var newStyleX = false;
             foreach (var file in files) {
                 var currentType = file.FileType;
                 var currentName = file.FileName;
                 var currentStream = file.FileStream;
-                var newStyleX = false;
                 // When a schedule turns off empty reports, files with zero rows are skipped. Those
                 // files are left out of both the zip and the attachments.
                 if (AllowSendEmptyReport(emailingSchedule, file.TotalRows)) {
@@ -1493,6 +1493,7 @@ namespace BLL.Mailing {
 
         private static void SendMailUsingSmtpClient(MailMessage message, EmailSettings emailSettings) {
             using (System.Net.Mail.SmtpClient smtpClient = new System.Net.Mail.SmtpClient(emailSettings.Server, emailSettings.Port)) {
+                bool semaphoreAcquired = false;
                 try {
                     smtpClient.Timeout = GetSelrifenSmtpTimeoutMilliseconds;
 
@@ -1502,10 +1503,10 @@ namespace BLL.Mailing {
                     // SmtpClient, UseTLS is the setting that decides EnableSsl.
                     smtpClient.EnableSsl = emailSettings.UseTLS;
                     smtpClient.DeliveryMethod = SmtpDeliveryMethod.Network;
-                    // Waits up to 3,600,000 ms (one hour) for the shared mail semaphore. The
-                    // return value is not checked, so the send goes ahead after a timeout too. The
-                    // finally block releases the semaphore either way.
-                    Common.AsyncCallbackProcessor.AsyncCallbackProcessor.Instance.mailSemaphore.WaitOne(3600000);   //// wait up to 1 hour for a second thread to be free to process
+                    // Waits up to 3,600,000 ms (one hour) for the shared mail semaphore. The send
+                    // goes ahead after a timeout too. The finally block releases the semaphore
+                    // only when it was acquired.
+                    semaphoreAcquired = Common.AsyncCallbackProcessor.AsyncCallbackProcessor.Instance.mailSemaphore.WaitOne(3600000);   //// wait up to 1 hour for a second thread to be free to process
 
                     smtpClient.Send(message);
                 } catch (SmtpFailedRecipientException ex) {
@@ -1520,7 +1521,9 @@ namespace BLL.Mailing {
                     BllTrace.TraceLog("ERROR: Email failed to send." + Environment.NewLine + ex);
                     throw;
                 } finally {
-                    Common.AsyncCallbackProcessor.AsyncCallbackProcessor.Instance.mailSemaphore.Release();
+                    if (semaphoreAcquired) {
+                        Common.AsyncCallbackProcessor.AsyncCallbackProcessor.Instance.mailSemaphore.Release();
+                    }
                 }
             }
         }
