@@ -63,11 +63,6 @@ namespace BLL.ProductMetrics
             }
         }
 
-        /// <summary>
-        /// This exporter is created on first use and then kept for all later calls.
-        /// </summary>
-        private static ReportExporter _singleton = null;
-
         public static string GetReportCriteriaHTMLString(int criteriaId)
         {
             string zoomCriteriaString = string.Empty;
@@ -90,17 +85,13 @@ namespace BLL.ProductMetrics
                     critItems = ReportBLL.GetLookupItemsList(filteredCriteriaItems)
                 };
 
-                // Only the first call's filtered criteria and lookups are built into the exporter.
-                // Later calls reuse that instance.
-                if (_singleton == null)
-                {
-                    _singleton = new CriteriaExporter(additionalInfoExportReport);
-                }
+                // Each call's filtered criteria and lookups are built into its own exporter.
+                ReportExporter exporter = new CriteriaExporter(additionalInfoExportReport);
 
-                // Every parsed criteria item is processed here, not only the filtered ones.
-                foreach (var processItem in criteriaItems)
+                // Only the filtered criteria items are processed here.
+                foreach (var processItem in filteredCriteriaItems)
                 {
-                    _singleton.ProcessSelectedCriteria(processItem, criteriasHeaderFooter);
+                    exporter.ProcessSelectedCriteria(processItem, criteriasHeaderFooter);
                 }
             }
             catch (Exception e)
