@@ -37,7 +37,7 @@ namespace BLL.RegistryHelper
             var registryApp = Registry.LocalMachine.OpenSubKey(DalneNoCloudkey);
 
             // if the key does not exist, return an empty JSON
-            var settingsJson = registryApp?.GetValue("Settings", "")?.ToString() ?? @"{}";
+            var settingsJson = registryApp?.GetValue("Settings", @"{}")?.ToString() ?? @"{}";
             return settingsJson;
         }
     }
