@@ -162,11 +162,14 @@ namespace BLL.ReportExp
                 using (Stream exporterStream = exporter.Export())
                 {
                     // Export errors are logged per file and do not stop the loop. The result below
-                    // always reports success.
-                    ExportToFile(exporterStream, fileName + fileExt, requestId);
+                    // reports the last error, or success when none occurred.
+                    string exportResult = ExportToFile(exporterStream, fileName + fileExt, requestId);
+                    if (!string.IsNullOrEmpty(exportResult))
+                        results = exportResult;
                 }
             }
-            results = "SUCCESS: Export was successful.";
+            if (string.IsNullOrEmpty(results))
+                results = "SUCCESS: Export was successful.";
             return results;
         }
     }
