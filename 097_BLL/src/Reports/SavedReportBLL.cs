@@ -452,7 +452,7 @@ namespace BLL.Reports
 				// copy while the other keeps the stored values for the audit comparison.
 				newSavedReportRaw = SavedReportDAL.Instance.GetSavedReportById(newReport.savedreport_id, userSid, role);
 				originalSavedReportRaw = SavedReportDAL.Instance.GetSavedReportById(newReport.savedreport_id, userSid, role);
-				isOverWriteSave = true; // boolean indicator for when to log change vs add in the audit log below
+				isOverWriteSave = originalSavedReportRaw != null; // boolean indicator for when to log change vs add in the audit log below
 			}
 
 			//if this is a new report, create a new rawSavedReport with params from the newReport
