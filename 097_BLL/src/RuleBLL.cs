@@ -123,13 +123,19 @@ namespace BLL
             Entities.Rule switchRule = GetRuleByGroupAndEval(groupId, selRuleList.Min(x => x.EvaluationOrder) - 1);
             if (null == switchRule) return false;
 
+            List<int> selIds = selRuleList.Select(x => x.ID).ToList();
+            List<Entities.Rule> outList = GetRulesByGroupId(groupId).Where(x => !selIds.Contains(x.ID) && x.EvaluationOrder >= switchRule.EvaluationOrder && x.EvaluationOrder < evalOrder).OrderBy(x => x.EvaluationOrder).ToList();
+            List<int> slotOrders = selRuleList.Select(x => x.EvaluationOrder).Concat(outList.Select(x => x.EvaluationOrder)).ToList();
+
             foreach (Entities.Rule rule in selRuleList)
             {
                 rule.EvaluationOrder = rule.EvaluationOrder - 1;
             }
 
-            switchRule.EvaluationOrder = evalOrder;
-            selRuleList.Add(switchRule);
+            List<int> freeOrders = slotOrders.Except(selRuleList.Select(x => x.EvaluationOrder)).OrderBy(x => x).ToList();
+            for (int i = 0; i < outList.Count; i++)
+                outList[i].EvaluationOrder = freeOrders[i];
+            selRuleList.AddRange(outList);
 
             foreach (Entities.Rule rule in selRuleList)
             {
@@ -150,14 +156,21 @@ namespace BLL
             int evalOrder = selRuleList.Min(x => x.EvaluationOrder);
             Entities.Rule switchRule = GetRuleByGroupAndEval(groupId, 
                                      selRuleList.Max(x => x.EvaluationOrder) + 1);
+            if (null == switchRule) return false;
+
+            List<int> selIds = selRuleList.Select(x => x.ID).ToList();
+            List<Entities.Rule> outList = GetRulesByGroupId(groupId).Where(x => !selIds.Contains(x.ID) && x.EvaluationOrder > evalOrder && x.EvaluationOrder <= switchRule.EvaluationOrder).OrderBy(x => x.EvaluationOrder).ToList();
+            List<int> slotOrders = selRuleList.Select(x => x.EvaluationOrder).Concat(outList.Select(x => x.EvaluationOrder)).ToList();
 
             foreach (Entities.Rule rule in selRuleList)
             {
                 rule.EvaluationOrder = rule.EvaluationOrder + 1;
             }
 
-            switchRule.EvaluationOrder = evalOrder;
-            selRuleList.Add(switchRule);
+            List<int> freeOrders = slotOrders.Except(selRuleList.Select(x => x.EvaluationOrder)).OrderBy(x => x).ToList();
+            for (int i = 0; i < outList.Count; i++)
+                outList[i].EvaluationOrder = freeOrders[i];
+            selRuleList.AddRange(outList);
 
             foreach (Entities.Rule rule in selRuleList)
             {

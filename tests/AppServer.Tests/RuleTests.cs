@@ -40,5 +40,19 @@ namespace AppServer.Tests
             Assert.Equal(rule.ID, left.ID);
             Assert.Equal(1, left.EvaluationOrder);
         }
+
+        [Fact]
+        public void MovingUpRulesApartMovesEachOverTheRuleBeforeIt()
+        {
+            string groupName = "Sites" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Assert.Equal(EDBResult.Success, _server.AsAdmin(c => c.AddRuleGroup(new RuleGroup { Name = groupName })));
+            int groupId = _server.AsAdmin(c => c.GetRuleGroups()).Single(g => g.Name == groupName).ID;
+            var ids = new[] { "A", "B", "C", "D" }.ToDictionary(n => n, n => (int)_server.AsAdmin(c => c.AddRule(new Rule { Name = n, ClientSQL = n + "%", GroupID = groupId, TimeZoneID = -1 }))["ruleID"]);
+
+            Assert.True(_server.AsAdmin(c => c.MoveUpRule(new List<int> { ids["B"], ids["D"] })));
+            var rules = _server.AsAdmin(c => c.GetRulesByGroupId(groupId)).OrderBy(r => r.EvaluationOrder).ToList();
+            Assert.Equal(new[] { "B", "A", "D", "C" }, rules.Select(r => r.Name).ToArray());
+            Assert.Equal(new[] { 1, 2, 3, 4 }, rules.Select(r => r.EvaluationOrder).ToArray());
+        }
     }
 }
