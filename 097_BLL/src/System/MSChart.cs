@@ -186,15 +186,17 @@ namespace System
             // Clean up the series names if they contain your stack name.
             DataTable data = chartData.Tables[0];
             {
-                // Renames columns to the text after the last '~', then drops the id columns. The
-                // loop steps back after a removal so the next column is not skipped.
+                // Renames columns to the text after the last '~' where that name is still free,
+                // then drops the id columns. The loop steps back after a removal so the next
+                // column is not skipped.
                 for (int col = 0; col < data.Columns.Count; col++)
                 {
                     System.Data.DataColumn column = data.Columns[col];
                     if (column.ColumnName.Contains("~"))
                     {
-                        column.ColumnName = ParseStackName(column.ColumnName);
-                        column.Caption = column.ColumnName;
+                        string _name = ParseStackName(column.ColumnName);
+                        if (!data.Columns.Contains(_name)) column.ColumnName = _name;
+                        column.Caption = _name;
                     }
 
                     if (column.ColumnName == "DrilldownId" || column.ColumnName == "LabelId")
@@ -248,13 +250,14 @@ namespace System
             for (int x = 1; x < data.Columns.Count; ++x)
             {
                 System.Data.DataColumn column = data.Columns[x];
+                string _seriesName = ParseStackName(column.ColumnName);
 
                 #region Drilldown Status Code
                 // for now, we will hardcode the status codes here
                 int _statusCode = 0;
                 // Maps known status column names to the code passed to the click handler. Unknown
                 // names get 0, the same code as Failure.
-                switch (column.ColumnName)
+                switch (_seriesName)
                 {
                     case "Success":
                         _statusCode = 2;
@@ -271,13 +274,13 @@ namespace System
                 }
                 #endregion                
 
-                if (this.Series.FindByName(column.ColumnName) == null)
+                if (this.Series.FindByName(_seriesName) == null)
                 {
-                    this.Series.Add(new System.Web.UI.DataVisualization.Charting.Series(column.ColumnName));
-                    this.Series[column.ColumnName].ChartType = seriesType;
-                    this.Series[column.ColumnName].ToolTip = tooltipText;
-                    this.Series[column.ColumnName].LegendText = labelText;
-                    this.Series[column.ColumnName].XValueType = ChartValueType.Auto;
+                    this.Series.Add(new System.Web.UI.DataVisualization.Charting.Series(_seriesName));
+                    this.Series[_seriesName].ChartType = seriesType;
+                    this.Series[_seriesName].ToolTip = tooltipText;
+                    this.Series[_seriesName].LegendText = labelText;
+                    this.Series[_seriesName].XValueType = ChartValueType.Auto;
                     try
                     {
                         if (colorMapping != null && colorMapping.Count > 0)
@@ -288,8 +291,8 @@ namespace System
                             // entries looks up "1". If that key is also missing, a
                             // KeyNotFoundException is thrown and logged, and the series keeps its
                             // default colour.
-                            _color = !(colorMapping.ContainsKey(column.ColumnName)) ? Color.FromArgb(colorMapping[(x % colorMapping.Count).ToString()]) : Color.FromArgb(colorMapping[column.ColumnName]);
-                            this.Series[column.ColumnName].Color = Color.FromArgb(_color.R, _color.G, _color.B);
+                            _color = !(colorMapping.ContainsKey(_seriesName)) ? Color.FromArgb(colorMapping[(x % colorMapping.Count).ToString()]) : Color.FromArgb(colorMapping[_seriesName]);
+                            this.Series[_seriesName].Color = Color.FromArgb(_color.R, _color.G, _color.B);
                         }
                         else
                         {
@@ -311,11 +314,11 @@ namespace System
                     // Point y is the one just added, provided the series was empty before this
                     // column. Drilldown attributes are always attached here, whatever hasDrilldown
                     // says.
-                    this.Series[column.ColumnName].Points.AddXY(data.Rows[y][0], data.Rows[y][x]);
+                    this.Series[_seriesName].Points.AddXY(data.Rows[y][0], data.Rows[y][x]);
                     // Added code to add the Drilldown, passes the parent id, point index, and status code
-                    this.Series[column.ColumnName].Points[y].MapAreaAttributes = "onclick=\"javascript:MSChartMouseClick($(this).parent().prev('img').attr('ID'), " + y + ", " + _statusCode + ");document.body.style.cursor='default';\"";
-                    this.Series[column.ColumnName].Points[y].MapAreaAttributes += "onmouseover=\"document.body.style.cursor='pointer';\"";
-                    this.Series[column.ColumnName].Points[y].MapAreaAttributes += "onmouseout=\"document.body.style.cursor='default';\"";
+                    this.Series[_seriesName].Points[y].MapAreaAttributes = "onclick=\"javascript:MSChartMouseClick($(this).parent().prev('img').attr('ID'), " + y + ", " + _statusCode + ");document.body.style.cursor='default';\"";
+                    this.Series[_seriesName].Points[y].MapAreaAttributes += "onmouseover=\"document.body.style.cursor='pointer';\"";
+                    this.Series[_seriesName].Points[y].MapAreaAttributes += "onmouseout=\"document.body.style.cursor='default';\"";
                 }
             }
 
