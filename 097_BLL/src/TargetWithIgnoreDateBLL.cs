@@ -21,8 +21,8 @@ namespace BLL
         /// <returns>The list of targets</returns>
         public static List<TargetWithIgnoreDate> GetTargetsByClientIds(int[] clientIds, bool unzonedClientsVisible, WindowsIdentity securityContext)
         {
-            // Unlike GetTargetRenamingRules, the zone SID filter is added only when client ids are
-            // given.
+            // As in GetTargetRenamingRules, the zone SID filter is added whether or not client ids
+            // are given.
             Dictionary<string, QueryCriteriaItem> criteria = new Dictionary<string, QueryCriteriaItem>();
 
             if (clientIds != null && clientIds.Length > 0)
@@ -30,15 +30,15 @@ namespace BLL
                 QueryCriteriaItem criterion = new QueryCriteriaItem();
                 criterion.Values.AddRange(clientIds.Cast<object>());
                 criteria.Add("BackupClients", criterion);
+            }
 
-                if (securityContext != null && !securityContext.IsSystem)
+            if (securityContext != null && !securityContext.IsSystem)
+            {
+                if (ReportBLL.EnforceZoneSid(securityContext))
                 {
-                    if (ReportBLL.EnforceZoneSid(securityContext))
-                    {
-                        criterion = new QueryCriteriaItem();
-                        criterion.Values.Add(securityContext.User.Value);
-                        criteria.Add("UserSid", criterion);
-                    }
+                    QueryCriteriaItem criterion = new QueryCriteriaItem();
+                    criterion.Values.Add(securityContext.User.Value);
+                    criteria.Add("UserSid", criterion);
                 }
             }
 
