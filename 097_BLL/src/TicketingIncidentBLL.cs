@@ -600,6 +600,7 @@ namespace BLL
 				updatedIncident = snowIncident;
 
 			// always pass to db
+			snowIncident.NumberOfFailures = numberOfFailures;
 			TicketingIncidentDAL.Instance.UpdateTicketIncidentNumFailures(snowIncident);
 			// The count is set on the returned object after the database call. The caller sees the
 			// incremented value.
