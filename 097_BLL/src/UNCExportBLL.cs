@@ -423,7 +423,7 @@ namespace BLL
 
         private static IEnumerable<string> PrepareFileName(string name, EmailingSchedule schedule)
         {
-            if (!schedule.EmailBlocIds.Any()) yield return name;
+            if (schedule.EmailBlocIds == null || !schedule.EmailBlocIds.Any()) yield return name;
             else
             {
                 var emailBlocs = EmailBlocBLL.GetByIds(schedule.EmailBlocIds.ToArray()) ?? new List<EmailBloc>();
@@ -722,7 +722,7 @@ namespace BLL
                 }
 
                 var criteriaKeyFromDetail = detail;
-                if (JobDetailsCriteriaMapping.ContainsKey(detail))
+                if (JobDetailsCriteriaMapping.ContainsKey(detail) && !string.IsNullOrEmpty(details[detail]))
                 {
                     criteriaKeyFromDetail = JobDetailsCriteriaMapping[detail];
                     if (criteriaDetail.ContainsKey(criteriaKeyFromDetail) && !string.IsNullOrEmpty(details[detail]))
