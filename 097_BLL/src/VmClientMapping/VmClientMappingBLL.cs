@@ -200,7 +200,7 @@ namespace  BLL.VmClientMapping
                     VM currentVm = vmList[index];
                     // A VM name longer than the client name can never be a prefix of it, so it is
                     // skipped.
-                    if (clientName.Length >= currentVm.VmName.Length )
+                    if (!string.IsNullOrEmpty(currentVm.VmName) && clientName.Length >= currentVm.VmName.Length )
                     {
                         indexof = clientName.IndexOf(currentVm.VmName); 
                         if (0 == indexof)
@@ -241,7 +241,7 @@ namespace  BLL.VmClientMapping
                 while (!matchingResult && index < count)
                 {
                     VM currentVm = vmList[index];
-                    if (clientName.Length >= currentVm.VmName.Length)
+                    if (!string.IsNullOrEmpty(currentVm.VmName) && clientName.Length >= currentVm.VmName.Length)
                     {
                         indexof = clientName.LastIndexOf(currentVm.VmName);
                         // LastIndexOf plus the length check confirms the VM name ends exactly at
