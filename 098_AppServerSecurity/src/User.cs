@@ -143,9 +143,8 @@ namespace AppServer.Security
         {
             get
             {
-                // GetOperation throws when the operation is absent, so a non-admin without it gets
-                // an exception, not false.
-                Operation operation = GetOperation("GetUIXMLMetadata");
+                // A user without the operation is not admin.
+                Operation operation = _authorizedOperations.Find(op => string.Compare(op.Name, "GetUIXMLMetadata") == 0);
 
                 return operation != null && operation.Scopes.Count == 0;
             }
