@@ -293,13 +293,17 @@ namespace Networker
                             // A non-empty job output value runs across the following physical
                             // lines. Reading stops at the first line that starts an attribute
                             // known to follow it ("job state: " or "name: "), and only then is the
-                            // collected text stored. The outer loop then continues with the next
-                            // line after that one.
+                            // collected text stored, with the job state that line gives. The
+                            // outer loop then continues with the next line after that one.
                             while ((input = reader.ReadLine()) != null)
                             {
                                 if (input.TrimStart().StartsWith("job state: ") || input.TrimStart().StartsWith("name: "))
                                 {
                                     currentJob.JobMessages = jobOutput;
+                                    if (input.TrimStart().StartsWith("job state: "))
+                                    {
+                                        currentJob.Jobstate = input.Split(new[] { ':' }, 2)[1].Trim().TrimEnd(';');
+                                    }
                                     break;
                                 }
                                 // A trailing backslash means the same output line carries on, so
@@ -888,7 +892,7 @@ namespace Networker
             // This sums sizes from lines like "Total estimated disk space needed for recover is 20
             // MB". A unit with at most one character before "B" is accepted.
             var parser = new Regex(@"Total estimated disk space needed for recover is (?<bytecount>\d+) (?<unit>[\S]{0,1}B)", RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.Compiled);
-            var moveAttempted = new Regex(@"Received(?<filecount>\d+) file\(s\) from", RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.Compiled);
+            var moveAttempted = new Regex(@"Received (?<filecount>\d+) file\(s\) from", RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.Compiled);
             long filesize = 0L;
             int files = 0;
             if (!string.IsNullOrWhiteSpace(job.JobMessages))
