@@ -72,6 +72,7 @@ namespace Networker
             {
                 // Formats only when arguments are given, so braces in a plain message are safe.
                 var message = values.Length > 0 ? string.Format(msg, values) : msg;
+                _process.Refresh();
                 TimeLogger.LogDebug("{0} VM={1}, work={2}", message, _process.VirtualMemorySize64, _process.WorkingSet64);
             }
         }
@@ -83,6 +84,7 @@ namespace Networker
         public static void LogDuration(string description, Action timerAction)
         {
             Stopwatch timer = new Stopwatch();
+            _process?.Refresh();
 
             // The whole text is passed as one argument into the step format, so braces in the
             // description are not parsed as placeholders.
@@ -96,6 +98,7 @@ namespace Networker
 
             timer.Stop();
             double durationSec = timer.Elapsed.TotalSeconds;
+            _process?.Refresh();
 
             if (TimeLogger.ShowMemoryUsage)
                 TimeLogger.LogInfo(ConstantsExtension.processDurationFormat, $"{description} stop, duration {durationSec.ToString("F3")} seconds. VM={_process.VirtualMemorySize64}, work={_process.WorkingSet64}");
