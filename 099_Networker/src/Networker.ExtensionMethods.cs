@@ -496,8 +496,15 @@ namespace Networker
                             // -1 to UInt32.
                             if (valueObject != null && long.TryParse(valueObject.ToString(), out v))
                             {
-                                resultValue = Convert.ChangeType(v, typeResult);
-                                success = true;
+                                try
+                                {
+                                    resultValue = Convert.ChangeType(v, typeResult);
+                                    success = true;
+                                }
+                                catch (OverflowException)
+                                {
+                                    resultValue = typeResult.CreateDefault();
+                                }
                             }
                         }
                         break;
