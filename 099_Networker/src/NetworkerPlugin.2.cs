@@ -74,7 +74,9 @@ namespace Networker
                 LevelCode = level.LevelCode,
                 CanonicalLevel = level.CanonicalName,
                 GroupDateTime = SelrifenUtils.ToSelrifenDate(group.LastStartTime),
-                GroupDuration = SelrifenUtils.ToSelrifenDate((DateTime)group.LastEndTime) - SelrifenUtils.ToSelrifenDate(group.LastStartTime),
+                GroupDuration = group.LastEndTime != null
+                    ? (Int64?)(SelrifenUtils.ToSelrifenDate(group.LastEndTime.Value) - SelrifenUtils.ToSelrifenDate(group.LastStartTime))
+                    : null,
 
                 ErrorSet = 0,
                 ErrorCount = 0,
