@@ -440,7 +440,7 @@ namespace Networker
                         {
                             // A save set can still report running after its action has ended, so
                             // the action status replaces it.
-                            if (e.Status.ToLowerInvariant() == "running")
+                            if (e.Status?.ToLowerInvariant() == "running")
                                 e.Status = e.ActionStatus;
 
                             if (!String.IsNullOrEmpty(e.SaveSetID))
@@ -477,7 +477,7 @@ namespace Networker
                             // For in-progress collection the status is replaced only when the
                             // ended action has a final "succeeded" or "failed" status; other
                             // action statuses leave it running.
-                            if (e.Status.ToLowerInvariant() == "running")
+                            if (e.Status?.ToLowerInvariant() == "running")
                             {
                                 if (e.ActionStatus == "succeeded" || e.ActionStatus == "failed")
                                     e.Status = e.ActionStatus;

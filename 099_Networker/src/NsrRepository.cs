@@ -460,7 +460,10 @@ namespace Networker
 								{
 									while( !attrsString.EndsWith( "+" ) )
 									{
+										var previousLineNumber = _mminfoLineNumber;
 										attrsString = MMInfoReadLine( reader );
+										if( previousLineNumber == _mminfoLineNumber )
+											break;
 									}
 								}
 							}
@@ -909,7 +912,7 @@ namespace Networker
 						LastStartTime = gstaction.ActionStartTime,
 						LastEndTime = ( DateTime )gstaction.ActionEndTime,
 						Source = "GST",
-						Status = gstaction.Status.ToLowerInvariant()
+						Status = gstaction.Status?.ToLowerInvariant()
 					};
 
 					saveGroupActions.Add( gstaction.ActionStartTime, saveGroup );
@@ -1019,8 +1022,8 @@ namespace Networker
 					{
 						var saveSetLevel = string.IsNullOrEmpty( gstaction.Level ) ? "unknown" : gstaction.Level;
 						var saveSetStatus = ( gstaction.JobID == 0 || string.IsNullOrEmpty( gstaction.Status ) ) ? saveGroup.Status : gstaction.Status.ToLowerInvariant();
-						// SaveSetSize.Value throws when a row has a save set id but no size.
-						actions.AppendLine( string.Format( @"<GSTSaveSet saveset_id=""{0}"" save_set_size=""{1}"" clone_id=""{2}"" level=""{3}"" status=""{4}"" />", gstaction.SaveSetID, gstaction.SaveSetSize.Value, gstaction.CloneID.GetValueOrDefault(), saveSetLevel, saveSetStatus ) );
+						// A row with a save set id but no size is written with a size of 0.
+						actions.AppendLine( string.Format( @"<GSTSaveSet saveset_id=""{0}"" save_set_size=""{1}"" clone_id=""{2}"" level=""{3}"" status=""{4}"" />", gstaction.SaveSetID, gstaction.SaveSetSize.GetValueOrDefault(), gstaction.CloneID.GetValueOrDefault(), saveSetLevel, saveSetStatus ) );
 					}
 					saveSet.Output = actions.ToString();
 				}

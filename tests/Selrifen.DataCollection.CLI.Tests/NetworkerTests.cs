@@ -165,6 +165,27 @@ namespace Selrifen.DataCollection.CLI.Tests
             finally { Directory.Delete(playback, true); }
         }
 
+        /// <summary>The GST columns may be null: a recover job without a status and a manual save without a size are still jobs.</summary>
+        [Fact]
+        public void Backup_log_keeps_the_GST_rows_with_no_status_or_no_save_set_size()
+        {
+            string playback = Playback();
+            string script = Path.Combine(playback, "gst-nulls.sql");
+            File.WriteAllText(script, File.ReadAllText(Script) +
+                "UPDATE gst_recover_job SET status = NULL;\nUPDATE gst_manual_saveset SET save_set_size = NULL;\n");
+            try
+            {
+                using (var db = new PostgresDatabase("lgto_gst", script))
+                using (var run = new LocalRun())
+                {
+                    Assert.True(Run(run, "-b", "9.x GST Database", playback, db) == 0, run.Output);
+                    Assert.Equal(new[] { "00003|fs01.example.com|/etc", "00004|fs01.example.com|/data/report.txt" },
+                        run.Query("SELECT key, clientname, targetname FROM backupjob WHERE key IN ('00003', '00004') ORDER BY key"));
+                }
+            }
+            finally { Directory.Delete(playback, true); }
+        }
+
         [Fact]
         public void Media_inventory_holds_the_protection_policy_its_action_schedule_and_clients_read_through_nsrpolicy()
         {
