@@ -204,5 +204,24 @@ namespace Selrifen.DataCollection.CLI.Tests
             }
             finally { Directory.Delete(playback, true); }
         }
+
+        /// <summary>A policy whose nsrpolicy display gives no output is passed over; the policies after it are read.</summary>
+        [Fact]
+        public void Media_inventory_passes_over_a_policy_whose_display_gives_no_output()
+        {
+            string playback = Playback();
+            File.WriteAllText(Path.Combine(playback, "NsrPolicies.out"), "Bronze\nGold\n");
+            File.WriteAllText(Path.Combine(playback, "NsrPolicy_Bronze.out"), "");
+            try
+            {
+                using (var db = new PostgresDatabase("lgto_gst", Script))
+                using (var run = new LocalRun())
+                {
+                    Assert.True(Run(run, "-mi", "9.x Savegroup Log", playback, db) == 0, run.Output);
+                    Assert.Equal(new[] { "Gold|Gold protection|backup|1" }, run.Query("SELECT policy_name, policy_description, policy_type, enabled FROM policy_info"));
+                }
+            }
+            finally { Directory.Delete(playback, true); }
+        }
     }
 }

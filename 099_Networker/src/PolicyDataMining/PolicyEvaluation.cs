@@ -204,6 +204,8 @@ namespace Networker.PolicyDataMining
 			string policyStream = policyOutput.PolicyText.Replace("\n", "").Replace("\r", "");
 			NsrPolicy nsrPolicy = jsSerializer.Deserialize<NsrPolicy>(policyStream);
 			policyStream = null; // not needed anymore
+			if (nsrPolicy == null)
+				return;
 
 			TimeLogger.LogDebug("PolicyEvaluation.evalutePolicy: Loading policy \"{0}\"", nsrPolicy.policyName);
 
