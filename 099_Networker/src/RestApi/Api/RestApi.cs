@@ -229,9 +229,11 @@ namespace Networker.RestApi.Api
                     // Serialize requestParams to JSON
                     String json = JsonConvert.SerializeObject(requestParams);
                     Byte[] data = Encoding.UTF8.GetBytes(json);
-                    Stream requestStream = request.GetRequestStream();
-                    requestStream.Write(data, 0, data.Length);
-                    requestStream.Flush();
+                    using (Stream requestStream = request.GetRequestStream())
+                    {
+                        requestStream.Write(data, 0, data.Length);
+                        requestStream.Flush();
+                    }
 
                     using (WebResponse response = request.GetResponse())
                     using (Stream stream = response.GetResponseStream())
