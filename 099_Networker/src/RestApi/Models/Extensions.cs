@@ -47,7 +47,7 @@ namespace Networker.RestApi.Models
             PolicyScheduleItems.Add(policyScheduleItem);
             if (policyScheduleItem.PolicySchedule != null)
                 this.PolicyInfo?.PolicySchedule?.Add(policyScheduleItem.PolicySchedule);
-            if (PolicyInfo?.Enabled == null)
+            if (PolicyInfo != null && PolicyInfo.Enabled == null)
             {
                 if (policyScheduleItem.ScheduleEnabled() != null)
                 {
@@ -56,7 +56,7 @@ namespace Networker.RestApi.Models
                     return;
                 }
             }
-            if (PolicyInfo?.Enabled != true)
+            if (PolicyInfo != null && PolicyInfo.Enabled != true)
             {
                 if (policyScheduleItem.ScheduleEnabled() == true)
                 {
