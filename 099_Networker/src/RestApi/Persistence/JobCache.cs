@@ -181,7 +181,7 @@ namespace Networker.RestApi.Persistence
         /// <summary>
         /// Replaces the table contents with the in-memory map inside one transaction, stamping
         /// every row with the current time, so pruning counts age from the last write, not the
-        /// first. When BeginTransaction returns false nothing is written, yet true is still
+        /// first. When BeginTransaction returns false nothing is written and false is
         /// returned.
         /// </summary>
         public bool UpdateDbCache()
@@ -219,8 +219,9 @@ namespace Networker.RestApi.Persistence
                     _sqliteUtil.RollBackTransaction();  // rollback after exception
                     throw;
                 }
+                return true;
             }
-            return true;
+            return false;
         }
         #endregion
 
