@@ -434,9 +434,9 @@ namespace Networker
 				session.GroupName = m.Groups["plugin"].Value + ":" + m.Groups["target"].Value;
 			}
 			long savetime = Convert.ToInt64(m.Groups["endtime"].Value);
-			// The savetime is counted in seconds from the 1970 epoch shifted to local time. For
-			// example, savetime=86400 is one day after that local epoch.
-			DateTime convertedSaveTime = (new DateTime(1970, 1, 1, 0, 0, 0, 0)).ToLocalTime();
+			// The savetime is counted in seconds from the 1970 epoch in UTC. For
+			// example, savetime=86400 is one day after that epoch.
+			DateTime convertedSaveTime = new DateTime(1970, 1, 1, 0, 0, 0, 0);
 			convertedSaveTime = convertedSaveTime.AddSeconds((double)savetime);
 			session.LastEndTime = convertedSaveTime;
 			if (session.LastStartTime == DateTime.MinValue)
@@ -524,9 +524,9 @@ namespace Networker
 				if (session.Status != "aborted")
 				{
 					string status = m.Groups["status"].Value.ToLowerInvariant();
-					// "completed" is reported as "succeeded". "aborted" and "completed/aborted"
-					// are kept as they are.
-					session.Status = status == "completed" ? "succeeded" : status;
+					// The status is kept as it is. A "completed" group later takes its status
+					// from its clients.
+					session.Status = status;
 				}
 				session.SetPosition(LineNumber, CharPosition);
 				session.AddMessage(msg, MessageDate);
