@@ -126,12 +126,12 @@ namespace Networker
                     {
                         // Uses the largest count in the group, so duplicate copies are not counted
                         // twice. For example, records with 120 and 118 files give 120. These lines
-                        // assume NumberFiles, TotalSize and RetentionTime always have values.
+                        // assume NumberFiles and TotalSize always have values.
                         mediaCount = Math.Max(mediaCount, mm.NumberFiles.Value);
                         mediaFileSize = Math.Max(mediaFileSize, mm.TotalSize.Value);
                         // Only the first retention time seen anywhere sets the expiration. Records
-                        // processed later never change it.
-                        job.ExpirationDate = job.ExpirationDate ?? SelrifenUtils.ToSelrifenDate(mm.RetentionTime.Value);
+                        // processed later never change it; a record without one leaves it unset.
+                        job.ExpirationDate = job.ExpirationDate ?? SelrifenUtils.ToSelrifenDate(mm.RetentionTime);
                         if (mm.CreateTime != null
                             && mm.CreateTime < expireMediaTime)
                         {

@@ -466,9 +466,8 @@ namespace Networker
                     _mmFiles = Math.Max(_mmFiles, (long)mediaOp.NumberFiles);
                     _mmBytes = Math.Max(_mmBytes, (long)mediaOp.TotalSize);
                     // The first record that carries a retention time sets the expiration date.
-                    // Later records never overwrite it. RetentionTime.Value throws if a record has
-                    // none.
-                    job.ExpirationDate = job.ExpirationDate ?? SelrifenUtils.ToSelrifenDate(mediaOp.RetentionTime.Value);
+                    // Later records never overwrite it; a record without one leaves it unset.
+                    job.ExpirationDate = job.ExpirationDate ?? SelrifenUtils.ToSelrifenDate(mediaOp.RetentionTime);
                     // The long.MaxValue argument is passed for every media event here, and for the
                     // completion status event below.
                     SaveSetParser.AddJobEvent(job, 

@@ -258,13 +258,12 @@ namespace Networker
                             }
 
                             // The expiration is the earliest retention time across all copies.
-                            // RetentionTime is read with .Value, so a row without a retention time
-                            // throws.
-                            if (!job.ExpirationDate.HasValue)
+                            // A row without a retention time does not affect the expiration.
+                            if (mediaInfo.RetentionTime.HasValue && !job.ExpirationDate.HasValue)
                             {
                                 job.ExpirationDate = mediaInfo.RetentionTime.Value.ToSelrifenDate();
                             }
-                            else
+                            else if (mediaInfo.RetentionTime.HasValue)
                             {
                                 job.ExpirationDate = Math.Min(job.ExpirationDate.Value, mediaInfo.RetentionTime.Value.ToSelrifenDate());
                             }
@@ -309,7 +308,7 @@ namespace Networker
             // communication and a nonzero exit code can both be recorded.
             if (string.IsNullOrWhiteSpace(jobMessages))
             {
-                if (outputItem.Completionstatus.Contains("Communication lost"))
+                if (outputItem.Completionstatus?.Contains("Communication lost") == true)
                 {
                     AddBackupEvent(job, 1, ErrorSet.BACKUP_NETWORK_ERROR, 1, outputItem.Completionstatus);
                 }
