@@ -449,7 +449,7 @@ namespace StoreOnce
             {
                 using( StreamWriter s = new StreamWriter( captureFile, false ) )
                 {
-                    s.WriteLine( responseContent.Replace( "\r\n", "" ) );
+                    s.WriteLine( responseContent.Replace( "\r\n", "" ).Replace( "\n", "" ) );
                 }
             }
 

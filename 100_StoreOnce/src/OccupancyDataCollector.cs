@@ -200,7 +200,7 @@ namespace StoreOnce
                 {
                     // Line breaks are stripped so the whole reply fits on one line. Playback reads
                     // only the first line of each file, so a multi-line reply would be cut short.
-                    writer.WriteLine(result.Replace("\r\n", ""));
+                    writer.WriteLine(result.Replace("\r\n", "").Replace("\n", "").Replace("\r", ""));
                 }
             }
 
@@ -213,7 +213,7 @@ namespace StoreOnce
             {
                 using (var writer = new StreamWriter(finalLibraryPath, false))
                 {
-                    writer.WriteLine(result.Replace("\r\n", ""));
+                    writer.WriteLine(result.Replace("\r\n", "").Replace("\n", "").Replace("\r", ""));
                 }
             }
 
@@ -226,7 +226,7 @@ namespace StoreOnce
             {
                 using (var writer = new StreamWriter(finalStorePath, false))
                 {
-                    writer.WriteLine(result.Replace("\r\n", ""));
+                    writer.WriteLine(result.Replace("\r\n", "").Replace("\n", "").Replace("\r", ""));
                 }
             }
         }
