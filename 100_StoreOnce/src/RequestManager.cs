@@ -113,8 +113,11 @@ namespace StoreOnce
         {
             using (var httpClient = new HttpClient() { BaseAddress = this.BaseAddress })
             {
-                // Uses the stored token directly without authenticating first, so Authenticate or
-                // an authenticated POST must have run before this call.
+                // Logs in first when the stored token is missing or expired.
+                if (!this.IsAuthenticated)
+                {
+                    this.Authenticate();
+                }
                 httpClient.DefaultRequestHeaders.Add("Authorization", "Bearer " + this._apiAccessTokenRsp.access_token);
                 using (var response = httpClient.GetAsync(methodUrl))
                 {
@@ -140,6 +143,10 @@ namespace StoreOnce
             rsp = default(T);
             using (var httpClient = new HttpClient() { BaseAddress = this.BaseAddress })
             {
+                if (!this.IsAuthenticated)
+                {
+                    this.Authenticate();
+                }
                 httpClient.DefaultRequestHeaders.Add("Authorization", "Bearer " + this._apiAccessTokenRsp.access_token);
                 using (var response = httpClient.GetAsync(methodUrl))
                 {
