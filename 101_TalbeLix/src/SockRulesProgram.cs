@@ -9,6 +9,8 @@ namespace TalbeLix
     /// </summary>
     class SockRulesProgram
     {
+        private static Mutex instanceMutex;
+
         private static void TraceLog(string logMessage)
         {
             TalbeLixTrace.TraceSource.TraceInformation(DateTime.Now.ToString() + ": " + logMessage);
@@ -28,9 +30,9 @@ namespace TalbeLix
                 Environment.ExitCode = 32;
                 return;
             }
-            // Keeps the mutex reachable until this point so it is not collected and released while
-            // Main is still running.
-            GC.KeepAlive(mutex);
+            // Keeps the mutex reachable for the life of the process so it is not collected and
+            // released while Main is still running.
+            instanceMutex = mutex;
 
             // Only one or three arguments are accepted; a request ID is always required, with -1
             // meaning no request.
