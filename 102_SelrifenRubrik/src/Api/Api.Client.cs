@@ -493,13 +493,13 @@ namespace Selrifen.Rubrik.Api
         [Newtonsoft.Json.JsonPropertyAttribute("fileCount", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public long? FileCount { get; set; }
     
-        [Newtonsoft.Json.JsonIgnore]
+        [Newtonsoft.Json.JsonPropertyAttribute("lastModified", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public string LastModified { get; set; }
     
-        [Newtonsoft.Json.JsonIgnore]
+        [Newtonsoft.Json.JsonPropertyAttribute("size", Required = Newtonsoft.Json.Required.Default)]
         public long Size { get; set; }
     
-        [Newtonsoft.Json.JsonIgnore]
+        [Newtonsoft.Json.JsonPropertyAttribute("verbose", Required = Newtonsoft.Json.Required.Default, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public FilesetSnapshotVerbose Verbose { get; set; }
     
         public string ToJson() 
