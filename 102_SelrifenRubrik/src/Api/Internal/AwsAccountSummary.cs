@@ -25,7 +25,7 @@ namespace Selrifen.Rubrik.Api.Internal
         /// StringEnumConverter maps the JSON text to AwsAccountStatus members; a status string with
         /// no matching member makes deserialization throw.
         /// </summary>
-        [Newtonsoft.Json.JsonProperty("status", Required = Newtonsoft.Json.Required.AllowNull)]
+        [Newtonsoft.Json.JsonProperty("status", Required = Newtonsoft.Json.Required.AllowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         [System.ComponentModel.DataAnnotations.Required(AllowEmptyStrings = true)]
         [Newtonsoft.Json.JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
         public AwsAccountStatus Status { get; set; } = default!;
