@@ -545,6 +545,10 @@ namespace Selrifen.Rubrik.Api
                         }
                     }
                 }
+                catch (CollectBackupException)
+                {
+                    throw;
+                }
                 catch (Exception e)
                 {
                     lastException = e;
