@@ -122,13 +122,13 @@ namespace Selrifen.Rubrik.Api
             }
             if (before_date.HasValue)
             {
-                // The before_date value is sent under the "after_date" key, and after_date under
-                // "before_date".
-                queryParams.Add("after_date", before_date.Value.ToString("s", CultureInfo.InvariantCulture));
+                // The before_date value is sent under the "before_date" key, and after_date under
+                // "after_date".
+                queryParams.Add("before_date", before_date.Value.ToString("s", CultureInfo.InvariantCulture));
             }
             if (after_date.HasValue)
             {
-                queryParams.Add("before_date", after_date.Value.ToString("s", CultureInfo.InvariantCulture));
+                queryParams.Add("after_date", after_date.Value.ToString("s", CultureInfo.InvariantCulture));
             }
             if (show_only_latest.HasValue)
             {
