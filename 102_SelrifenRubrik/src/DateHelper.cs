@@ -40,13 +40,13 @@ namespace Selrifen.Rubrik
                 return datetime;
             }
 
-            // Uses the current culture, so day and month names must match it.
-            if (DateTimeOffset.TryParseExact(date, "ddd MMM dd HH:mm:ss UTC yyyy", CultureInfo.CurrentCulture, DateTimeStyles.AssumeUniversal, out datetime))
+            // Uses the invariant culture, so day and month names are read in English.
+            if (DateTimeOffset.TryParseExact(date, "ddd MMM dd HH:mm:ss UTC yyyy", CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out datetime))
             {
                 return datetime;
             }
 
-            if (DateTimeOffset.TryParseExact(date, "MMM dd, yyyy HH:mm:ss UTC", CultureInfo.CurrentCulture, DateTimeStyles.AssumeUniversal, out datetime))
+            if (DateTimeOffset.TryParseExact(date, "MMM dd, yyyy HH:mm:ss UTC", CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out datetime))
             {
                 return datetime;
             }
