@@ -98,10 +98,6 @@ namespace Selrifen.Rubrik.Factories
                 var backupJob = new ManagedAPI.BackupJob { };
 
                 backupJob.Key = dbEvent.Event.EventSeriesId;
-                // The series is marked committed before the record is fully built. If a later step
-                // throws, the job is logged and dropped, and it is not retried on a later run
-                // because the cache already says it was handled.
-                _jobCacheService.Set(_jobCacheItemFactory.FactoryCommitted(dbEvent.Event.EventSeriesId));
 
                 backupJob.Description = backupJob.Comment = snapshot.GetBackupJobDescription();
 
@@ -206,6 +202,10 @@ namespace Selrifen.Rubrik.Factories
                 //Events
                 PopulateEvents(backupJob, dbEvent.EventSeries, snapshot.Date);
 
+                // The series is marked committed only once the record is fully built, so a job
+                // that throws earlier is looked at again on a later run.
+                _jobCacheService.Set(_jobCacheItemFactory.FactoryCommitted(dbEvent.Event.EventSeriesId));
+
                 return backupJob;
             }
             catch (Exception ex)
@@ -223,10 +223,9 @@ namespace Selrifen.Rubrik.Factories
             // Events are added in time order, with events whose time can't be parsed placed last.
             foreach (var ev in eventSeries?.OrderBy(ee => ee != null ? DateHelper.ToDateTimeOffset(ee.Time, DateTimeOffset.MaxValue) : default(DateTimeOffset?))) 
             {
-                    // EventInfo is expected to hold a JSON object with a "message" field. A null
-                    // EventInfo makes the deserializer throw, which aborts the whole job in the
-                    // caller.
-                    dynamic json = JsonConvert.DeserializeObject(ev?.EventInfo);
+                    // EventInfo is expected to hold a JSON object with a "message" field. An event
+                    // with a null EventInfo is skipped.
+                    dynamic json = ev?.EventInfo != null ? JsonConvert.DeserializeObject(ev.EventInfo) : null;
                     if (json != null)
                     {
                         string message = json.message ?? string.Empty;
