@@ -28,7 +28,7 @@ namespace Selrifen.Rubrik.Factories
 
         public ManagedAPI.BackupJob Factory(FilesetEvent bEvent, RubrikContext rubrikContext)
         {
-            if (rubrikContext != null)
+            if (rubrikContext != null && bEvent?.Fileset?.TemplateId != null && rubrikContext.DicTemplates.ContainsKey(bEvent.Fileset.TemplateId))
             {
                 _ = rubrikContext.DicTemplates[bEvent?.Fileset?.TemplateId];
             }
