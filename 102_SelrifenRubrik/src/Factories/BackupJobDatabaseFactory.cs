@@ -176,9 +176,9 @@ namespace Selrifen.Rubrik.Factories
                 {
                     if (!string.IsNullOrWhiteSpace(database.RootProperties?.RootId))
                     {
-                        // The indexer throws if RootId is not a key in DicHosts. That exception is
-                        // caught below and the whole job is dropped.
-                        clientName = rubrikContext.DicHosts[database.RootProperties.RootId]?.HostData?.Hostname;
+                        // A RootId that is not a key in DicHosts leaves the client name null.
+                        rubrikContext.DicHosts.TryGetValue(database.RootProperties.RootId, out var host);
+                        clientName = host?.HostData?.Hostname;
                     }
                 }
 

@@ -120,11 +120,12 @@ namespace Selrifen.Rubrik.Factories
 
             //  client/host
             var hostName = details.RootProperties?.RootName;
-            // The host name is looked up by root id only when the root name is blank; the
-            // dictionary indexer throws if that id is not present.
+            // The host name is looked up by root id only when the root name is blank; an id
+            // that is not present leaves it null.
             if (string.IsNullOrWhiteSpace(hostName) && !string.IsNullOrWhiteSpace(details.RootProperties?.RootId))
             {
-                var rootName = rubrikContext.DicHosts[details.RootProperties.RootId]?.HostData.Hostname;
+                rubrikContext.DicHosts.TryGetValue(details.RootProperties.RootId, out var host);
+                var rootName = host?.HostData.Hostname;
                 hostName = rootName;
             }
 

@@ -663,9 +663,10 @@ namespace Selrifen.Rubrik.Mappers
             {
                 if (!string.IsNullOrWhiteSpace(db?.RootProperties?.RootId))
                 {
-                    // Falls back to the host table by root ID when the root name is blank. This
-                    // indexer lookup assumes the ID is present in DicHosts.
-                    clientname = _rubrikContext.DicHosts[db?.RootProperties.RootId]?.HostData.Hostname;
+                    // Falls back to the host table by root ID when the root name is blank. An ID
+                    // that is not in DicHosts leaves the client name null.
+                    _rubrikContext.DicHosts.TryGetValue(db.RootProperties.RootId, out var host);
+                    clientname = host?.HostData.Hostname;
                 }
             }
 
@@ -1371,7 +1372,8 @@ namespace Selrifen.Rubrik.Mappers
                 {
                     if (!string.IsNullOrWhiteSpace(db?.RootProperties?.RootId))
                     {
-                        clientname = _rubrikContext.DicHosts[db?.RootProperties.RootId]?.HostData.Hostname;
+                        _rubrikContext.DicHosts.TryGetValue(db.RootProperties.RootId, out var host);
+                        clientname = host?.HostData.Hostname;
                     }
                 }
 
