@@ -142,8 +142,8 @@ namespace Selrifen.Rubrik.Factories
             // use the snapshot SLA, else the object SLA
             var slaId = snapshot?.SlaId ?? obj?.EffectiveSlaDomainId ?? obj?.ConfiguredSlaDomainId;
 
-            // ContainsKey throws if all three ids are null.
-            if (rubrikContext.DicSlaDomainSummaries.ContainsKey(slaId))
+            // When all three ids are null, the SLA is logged as not found.
+            if (slaId != null && rubrikContext.DicSlaDomainSummaries.ContainsKey(slaId))
                 return rubrikContext.DicSlaDomainSummaries[slaId];
 
             Logger.LogInfo("Rubrik sla ({1}) not found by id :{0}", slaId, snapshot?.SlaName);

@@ -979,10 +979,10 @@ namespace Selrifen.Rubrik.Mappers
         {
             // SLA ID precedence: the snapshot's SLA, then the object's effective SLA, then its
             // configured SLA. A missing entry is logged and returns null, and the expiration
-            // fallback is then skipped. A null ID throws in ContainsKey.
+            // fallback is then skipped, also when there is no ID at all.
             string slaId = snapshot?.SlaId ?? obj?.EffectiveSlaDomainId ?? obj?.ConfiguredSlaDomainId;
 
-            if (_rubrikContext.DicSlaDomainSummaries.ContainsKey(slaId))
+            if (slaId != null && _rubrikContext.DicSlaDomainSummaries.ContainsKey(slaId))
             {
                 return _rubrikContext.DicSlaDomainSummaries[slaId];
             }
