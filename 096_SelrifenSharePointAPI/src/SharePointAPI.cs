@@ -88,26 +88,26 @@ namespace Selrifen.SharePointAPI
         }
 
         public async Task<SiteListResponse> GetSiteList() {
+            return await GetAllPages<SiteListResponse>(_apiGraphBaseUrl + "/sites/getAllSites", (all, page) => all.value.AddRange(page.value));
+        }
+
+        /// <summary>
+        /// Reads url and every page its "@odata.nextLink" leads to; addPage joins each later page to the first.
+        /// </summary>
+        private async Task<T> GetAllPages<T>(string url, Action<T, T> addPage) where T : class {
             var client = new HttpClient();
-            var request = new HttpRequestMessage(HttpMethod.Get, _apiGraphBaseUrl + "/sites/getAllSites");
-            request.Headers.Add("Authorization", "Bearer " + token.access_token);
-            var httpResponse = await client.SendAsync(request);
-            httpResponse.EnsureSuccessStatusCode();
-            var json = await httpResponse.Content.ReadAsStringAsync();
-            var siteListResponse = JsonConvert.DeserializeObject<SiteListResponse>(json);
-            var nextLink = (string)JObject.Parse(json)["@odata.nextLink"];
-            while (!String.IsNullOrEmpty(nextLink)) {
-                request = new HttpRequestMessage(HttpMethod.Get, nextLink);
+            T result = null;
+            while (!String.IsNullOrEmpty(url)) {
+                var request = new HttpRequestMessage(HttpMethod.Get, url);
                 request.Headers.Add("Authorization", "Bearer " + token.access_token);
-                httpResponse = await client.SendAsync(request);
+                var httpResponse = await client.SendAsync(request);
                 httpResponse.EnsureSuccessStatusCode();
-                json = await httpResponse.Content.ReadAsStringAsync();
-                var page = JsonConvert.DeserializeObject<SiteListResponse>(json);
-                foreach (var item in page.value)
-                    siteListResponse.value.Add(item);
-                nextLink = (string)JObject.Parse(json)["@odata.nextLink"];
+                var json = await httpResponse.Content.ReadAsStringAsync();
+                var page = JsonConvert.DeserializeObject<T>(json);
+                if (result == null) result = page; else addPage(result, page);
+                url = (string)JObject.Parse(json)["@odata.nextLink"];
             }
-            return siteListResponse;
+            return result;
         }
 
         public async Task<SiteDriverListResponse> GetSiteDrivers(string siteId) {
@@ -159,26 +159,7 @@ namespace Selrifen.SharePointAPI
             // Slashes are trimmed first so "/a/b/" and "a/b" give the same URL; only one slash is
             // removed from each end.
             folderPath = fixFolderPath(removeSlashOnLeftAndRight(folderPath));
-            var client = new HttpClient();
-            var request = new HttpRequestMessage(HttpMethod.Get, _apiGraphBaseUrl + "/Drives/" + driverId + "/root" + folderPath + "/Children");
-            request.Headers.Add("Authorization", "Bearer " + token.access_token);
-            var httpResponse = await client.SendAsync(request);
-            httpResponse.EnsureSuccessStatusCode();
-            var json = await httpResponse.Content.ReadAsStringAsync();
-            var siteDriverFilesResponse = JsonConvert.DeserializeObject<SiteDriverFilesResponse>(json);
-            var nextLink = (string)JObject.Parse(json)["@odata.nextLink"];
-            while (!String.IsNullOrEmpty(nextLink)) {
-                request = new HttpRequestMessage(HttpMethod.Get, nextLink);
-                request.Headers.Add("Authorization", "Bearer " + token.access_token);
-                httpResponse = await client.SendAsync(request);
-                httpResponse.EnsureSuccessStatusCode();
-                json = await httpResponse.Content.ReadAsStringAsync();
-                var page = JsonConvert.DeserializeObject<SiteDriverFilesResponse>(json);
-                foreach (var item in page.value)
-                    siteDriverFilesResponse.value.Add(item);
-                nextLink = (string)JObject.Parse(json)["@odata.nextLink"];
-            }
-            return siteDriverFilesResponse;
+            return await GetAllPages<SiteDriverFilesResponse>(_apiGraphBaseUrl + "/Drives/" + driverId + "/root" + folderPath + "/Children", (all, page) => all.value.AddRange(page.value));
         }
 
         /// <summary>
