@@ -67,8 +67,8 @@ namespace OracleCloud.Bll
             using (var semaphore = new SemaphoreSlim(maxParallelCalls))
             {
                 var compartmentIds = backups.Select(x => x.CompartmentId).Distinct().ToArray();
-                // The full work-request list must exist before the per-system lookups, because
-                // each system searches the whole list for its match.
+                // The full work-request list must exist before the per-backup lookups, because
+                // each backup searches the whole list for its match.
                 var workRequestSummaryIds = await GetWorkRequestSummaryIds(compartmentIds, semaphore);
                 var workRequests = await GetWorkRequests(workRequestSummaryIds, semaphore);
                 foreach (var backup in backups)
@@ -87,7 +87,7 @@ namespace OracleCloud.Bll
 
                 foreach (var dbSystemId in dbSystemIds)
                 {
-                    tasks.Add(GetAdditionalBackupInfo(dbSystemId, workRequests, semaphore));
+                    tasks.Add(GetAdditionalBackupInfo(dbSystemId, semaphore));
                 }
 
                 await Task.WhenAll(tasks);
@@ -204,10 +204,10 @@ namespace OracleCloud.Bll
         }
 
         /// <summary>
-        /// Takes the first work request whose resources list the system id. Errors are logged and
-        /// swallowed, so a system left without a cached match is later skipped.
+        /// Caches the DB system. Errors are logged and swallowed, so a system left without a cached
+        /// match is later skipped.
         /// </summary>
-        private async Task GetAdditionalBackupInfo(string dbSystemId, WorkRequest[] workRequests, SemaphoreSlim semaphore)
+        private async Task GetAdditionalBackupInfo(string dbSystemId, SemaphoreSlim semaphore)
         {
             await semaphore?.WaitAsync();
 
@@ -217,13 +217,6 @@ namespace OracleCloud.Bll
                 if (dbSystem != null)
                 {
                     _dbSystems.TryAdd(dbSystem.Id, dbSystem);
-                }
-
-                // Matching dbSystemId with resource Identifier in WorkRequest
-                var workRequest = workRequests.FirstOrDefault(x => x.Resources != null && x.Resources.Any(y => y.Identifier == dbSystemId));
-                if (workRequest != null)
-                {
-                    _workRequests.TryAdd(dbSystem.Id, workRequest);
                 }
             }
             catch (Exception ex)

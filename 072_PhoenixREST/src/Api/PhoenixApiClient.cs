@@ -241,13 +241,6 @@ namespace PhoenixREST.Api
                 }
             }
 
-            // Guarantees callers get an empty list, never null, when the single page had no item
-            // list.
-            if (resultList == null)
-            {
-                resultList = new List<U>();
-            }
-
             return resultList;
         }
 
