@@ -57,13 +57,13 @@ public class DbCaptureUtil : IDisposable
 
     public void SaveCaptureToDb(string tableName, DbDataReader reader, bool isOneRecordTable = false)
     {
-        // _tables is static and keyed by name only, so the db file itself is checked for the table.
+        // _tables is static and one table name can stand in several db files, so it serves only as
+        // the lock and the db file itself is checked for the table.
         lock (_tables)
         {
             if (!_sqliteUtil.IsTableExist(tableName))
             {
                 CreateTableSchema(tableName, reader);
-                _tables[tableName] = 0;
             }
         }
 
