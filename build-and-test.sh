@@ -55,7 +55,7 @@ for dll in tests/*/bin/Release/*.Tests.dll; do
       command -v mariadb >/dev/null && SELRIFEN_DB="Selrifen_web$part" Database/create.sh >/dev/null
       echo "$name.$part" >> out/test-results/expected
       APPSERVER_TEST_SQL="127.0.0.1,1433;Selrifen_web$part" timeout 2400 ${xvfb:+$xvfb -n $((90 + part))} mono "$runner" "$dll" \
-        -noshadow -nocolor -xml "out/test-results/$name.$part.xml" $filter > "out/test-results/$name.$part.log" 2>&1 &
+        -noshadow -nocolor -verbose -xml "out/test-results/$name.$part.xml" $filter > "out/test-results/$name.$part.log" 2>&1 &
       parts="$parts $!"
     done
     wait $parts
@@ -98,7 +98,9 @@ for f in sorted(glob.glob("out/test-results/*.trx")):
     failures += [(r.get("testName"), brief(r.findtext(".//{*}Message"))) for r in root.iter("{*}UnitTestResult") if r.get("outcome") == "Failed"]
 for name in open("out/test-results/expected").read().split():
     if not any(os.path.exists(f"out/test-results/{name}.{ext}") for ext in ("xml", "trx")):
-        failed += 1; failures.append((name, "no result: the run crashed or ran past 40 minutes"))
+        log = f"out/test-results/{name}.log"
+        tail = "".join(open(log, errors="replace").readlines()[-15:]) if os.path.exists(log) else ""
+        failed += 1; failures.append((name, brief("no result: the run crashed or ran past 40 minutes; its log ends:\n" + tail)))
 for name, message in failures:
     print(f"FAILED {name}: {message}")
 print(f"{passed} passed, {failed} failed")

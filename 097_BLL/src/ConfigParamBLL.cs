@@ -98,13 +98,19 @@ namespace BLL
                 }
                 // An entry is refetched when its timestamp is older than FlagCacheAgeInSeconds, so a
                 // flag change can take up to 60 seconds to show here.
-                if (FlagCache[name].Item2 < DateTime.Now.AddSeconds(-FlagCacheAgeInSeconds))
+                if (FlagCache[name].Item2 >= DateTime.Now.AddSeconds(-FlagCacheAgeInSeconds))
                 {
-                    var flag = ConfigParamBLL.GetConfigFlag(name, isEncrypted, hostNodeId);
-                    FlagCache[name] = new Tuple<bool, DateTime>(flag, DateTime.Now);
+                    return FlagCache[name].Item1;
                 }
-                return FlagCache[name].Item1;
             }
+            // The read (a database call) runs outside the lock, as DataCache refreshes, so a slow read
+            // doesn't hold up the other flags' readers.
+            var flag = ConfigParamBLL.GetConfigFlag(name, isEncrypted, hostNodeId);
+            lock (FlagCache)
+            {
+                FlagCache[name] = new Tuple<bool, DateTime>(flag, DateTime.Now);
+            }
+            return flag;
         }
 
         public static bool GetConfigFlag(string name, bool isEncrypted = false, int? hostNodeId = null)
