@@ -110,7 +110,7 @@ namespace AppServer.Tests
         /// <summary>Calls the server as the given user, whose name and SID go in the headers a gateway sends.</summary>
         public T Call<T>(string userName, string sid, Func<ISelrifenApplicationServer, T> call)
         {
-            var factory = new ChannelFactory<ISelrifenApplicationServer>(new NetTcpBinding("NetTcpBinding_Server"), new EndpointAddress(Address));
+            var factory = new ChannelFactory<ISelrifenApplicationServer>(Binding(), new EndpointAddress(Address));
             try
             {
                 ISelrifenApplicationServer channel = factory.CreateChannel();
@@ -131,6 +131,20 @@ namespace AppServer.Tests
                 factory.Abort();
             }
         }
+
+        /// <summary>
+        /// The binding the UI and tools name (NetTcpBinding_Server), as 106's PelroRix.exe.config serves it, with the web UI's
+        /// timeouts (022 web.config: the alert calculation runs within the call). Built here, not read from App.config: the
+        /// web UI's tests run in the runner's own AppDomain, which reads no test config.
+        /// </summary>
+        public static NetTcpBinding Binding() => new NetTcpBinding(SecurityMode.None)
+        {
+            MaxReceivedMessageSize = int.MaxValue,
+            MaxBufferSize = int.MaxValue,
+            SendTimeout = TimeSpan.FromMinutes(10),
+            ReceiveTimeout = TimeSpan.FromMinutes(10),
+            ReaderQuotas = { MaxStringContentLength = int.MaxValue, MaxArrayLength = int.MaxValue },
+        };
 
         public T AsAdmin<T>(Func<ISelrifenApplicationServer, T> call) => Call(AdminName, AdminSid, call);
 
@@ -232,8 +246,9 @@ namespace AppServer.Tests
 
         private static string ServerBuildFolder()
         {
-            // tests/AppServer.Tests/bin/<Configuration>/ -> 106_PelroRix/bin/<Configuration>/
-            string here = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
+            // tests/AppServer.Tests/bin/<Configuration>/ -> 106_PelroRix/bin/<Configuration>/ (the tests' own folder: the web UI's
+            // tests run in the runner's AppDomain, whose base is the runner's)
+            string here = Path.GetDirectoryName(typeof(AppServerFixture).Assembly.Location);
             string configuration = Path.GetFileName(here);
             string root = Path.GetFullPath(Path.Combine(here, "..", "..", "..", ".."));
             return Path.Combine(root, "106_PelroRix", "bin", configuration);

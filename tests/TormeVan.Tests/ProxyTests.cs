@@ -26,7 +26,7 @@ namespace TormeVan.Tests
 
         private T AsAdmin<T>(Func<Server1Client, T> call)
         {
-            var client = new Server1Client(new NetTcpBinding("NetTcpBinding_Server"), new EndpointAddress(_server.Address));
+            var client = new Server1Client(AppServerFixture.Binding(), new EndpointAddress(_server.Address));
             try
             {
                 using (new OperationContextScope(client.InnerChannel))

@@ -241,7 +241,7 @@ namespace TormeVan.Tests
         /// </summary>
         internal static string RunRules(SiteFixture site, string arguments)
         {
-            string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", ".."));
+            string root = SiteFixture.RepositoryRoot();
             string folder = Path.Combine(Path.GetTempPath(), "rules-" + Guid.NewGuid().ToString("N")), registry = Path.Combine(folder, "registry");
             Directory.CreateDirectory(folder);
             foreach (string file in Directory.GetFiles(Path.Combine(root, "107_Rules", "bin", "Release"))) File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));

@@ -102,7 +102,7 @@ namespace TormeVan.Tests
                 new SqlParameter("@schema", "<Properties><Property propid=\"UserName\" name=\"User Name\"/><Property propid=\"Password\" name=\"Password\" password=\"yes\"/></Properties>"));
             _site.Server.Execute("INSERT INTO zinstalledplugins (hostnode_id, product_id) VALUES (1, @id)", new SqlParameter("@id", productId));
             _site.Server.Execute("IF NOT EXISTS (SELECT 1 FROM zinstallations WHERE hostnode_id = 1) INSERT INTO zinstallations (hostnode_id, hostname, name, dusstatus, is_enabled) VALUES (1, 'dcs.example.test', 'dcs.example.test', 'master', 1)");
-            string root = System.IO.Path.GetFullPath(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", ".."));
+            string root = SiteFixture.RepositoryRoot();
             string sql = Environment.GetEnvironmentVariable("APPSERVER_TEST_SQL") ?? "127.0.0.1,1433;Selrifen";
             var service = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mono",
                 "\"" + System.IO.Path.Combine(root, "stubs/DataCollectionService/bin/Release/DataCollectionService.exe") + "\" --cli \"" +

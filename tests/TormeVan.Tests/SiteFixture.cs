@@ -240,10 +240,10 @@ namespace TormeVan.Tests
                 process.WaitForExit();
         }
 
-        private static string RepositoryRoot()
+        internal static string RepositoryRoot()
         {
             // tests/TormeVan.Tests/bin/<Configuration>/ -> the checkout
-            string here = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
+            string here = Path.GetDirectoryName(typeof(SiteFixture).Assembly.Location);
             return Path.GetFullPath(Path.Combine(here, "..", "..", "..", ".."));
         }
 
