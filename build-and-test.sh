@@ -65,7 +65,8 @@ for dll in tests/*/bin/Release/*.Tests.dll; do
   # Each test project starts from a fresh central database.
   command -v mariadb >/dev/null && Database/create.sh >/dev/null
   echo "$name" >> out/test-results/expected
-  timeout 2400 $xvfb mono "$runner" "$dll" -noshadow -nocolor -xml "out/test-results/$name.xml"
+  # Its log names each test as it starts and ends: a run with no result shows the log's end.
+  timeout 2400 $xvfb mono "$runner" "$dll" -noshadow -nocolor -verbose -xml "out/test-results/$name.xml" > "out/test-results/$name.log" 2>&1
 done
 for proj in tests/*/*.Tests.csproj; do
   grep -q '<TargetFramework>net10.0' "$proj" || continue

@@ -263,7 +263,8 @@ namespace AppServer.Tests
                     File.WriteAllText(Path.Combine(_folder, number == "1" ? "created.json" : "created2.json"), "{\"result\":{\"sys_id\":\"9d385017c611228701d22104cc95c37" + number +
                         "\",\"number\":\"INC001000" + number + "\",\"state\":\"1\",\"active\":\"true\",\"opened_at\":\"2024-03-01 10:00:00\",\"category\":\"inquiry\"}}");
                 File.WriteAllText(Path.Combine(_folder, "down.json"), "{\"error\":{\"message\":\"Instance unavailable\"},\"status\":\"failure\"}");
-                string root = AppDomain.CurrentDomain.BaseDirectory;
+                // From the tests' own folder: they run in the runner's AppDomain (xunit.runner.json), whose base is the runner's.
+                string root = Path.GetDirectoryName(typeof(AlertCalculationTests).Assembly.Location);
                 while (!File.Exists(Path.Combine(root, "Selrifen.sln"))) root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
                 _stub = Process.Start(new ProcessStartInfo("dotnet", "\"" + Path.Combine(root, "stubs", "HttpStub", "bin", "Release", "HttpStub.dll") +
                     "\" --folder \"" + _folder + "\"") { UseShellExecute = false, RedirectStandardOutput = true });

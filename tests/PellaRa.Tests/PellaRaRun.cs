@@ -115,13 +115,15 @@ namespace PellaRa.Tests
         {
             using (var process = Start(file, dir, args))
             {
+                // Both streams are read aside, so that a run that does not end meets the timeout.
                 var error = process.StandardError.ReadToEndAsync();
-                Output = process.StandardOutput.ReadToEnd() + error.Result;
+                var output = process.StandardOutput.ReadToEndAsync();
                 if (!process.WaitForExit(180000))
                 {
                     process.Kill();
-                    throw new TimeoutException(file + " did not finish: " + Output);
+                    throw new TimeoutException(file + " did not finish: " + output.Result + error.Result);
                 }
+                Output = output.Result + error.Result;
                 return process.ExitCode;
             }
         }

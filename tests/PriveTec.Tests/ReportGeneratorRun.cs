@@ -51,10 +51,11 @@ namespace PriveTec.Tests
             using (var p = Process.Start(psi))
             {
                 p.StandardInput.Close();
+                // Both streams are read aside, so that a run that does not end meets the timeout.
                 var err = p.StandardError.ReadToEndAsync();
-                string output = p.StandardOutput.ReadToEnd();
+                var output = p.StandardOutput.ReadToEndAsync();
                 if (!p.WaitForExit(120000)) { p.Kill(); throw new TimeoutException("PriveTec.exe did not end"); }
-                return (p.ExitCode, output + err.Result);
+                return (p.ExitCode, output.Result + err.Result);
             }
         }
 

@@ -94,7 +94,12 @@ namespace Tools.Tests
         // Calls the server as the tools' account, its identity in the headers a gateway sends (AppServer.Tests' fixture).
         public T Call<T>(Func<ISelrifenApplicationServer, T> call)
         {
-            var factory = new ChannelFactory<ISelrifenApplicationServer>(new NetTcpBinding(SecurityMode.None), new EndpointAddress(_uri));
+            // Without the TransactionFlowBindingElement that Mono's NetTcpBinding always holds: its factory leaves a
+            // TransactionScope, never completed, on the calling thread, and the test's later database work (SqlClient
+            // enlists in it) would never be committed (as stubs/WcfClientIdentity does for the tools).
+            var binding = new CustomBinding(new NetTcpBinding(SecurityMode.None));
+            binding.Elements.Remove(binding.Elements.Find<TransactionFlowBindingElement>());
+            var factory = new ChannelFactory<ISelrifenApplicationServer>(binding, new EndpointAddress(_uri));
             try
             {
                 ISelrifenApplicationServer channel = factory.CreateChannel();

@@ -17,7 +17,7 @@ namespace Tools.Tests
         {
             string folder = ToolRunner.NewTempFolder();
             var stub = Process.Start(new ProcessStartInfo("dotnet", "\"" + Path.Combine(ToolRunner.RepoRoot, "stubs", "HttpStub", "bin", ToolRunner.Configuration, "HttpStub.dll") +
-                "\" --folder \"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TestData", "Marketplace") + "\"")
+                "\" --folder \"" + Path.Combine(ToolRunner.TestFolder, "TestData", "Marketplace") + "\"")
                 { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
             var stubOutput = new System.Text.StringBuilder();
             var listening = new TaskCompletionSource<string>();

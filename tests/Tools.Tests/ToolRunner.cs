@@ -8,18 +8,22 @@ namespace Tools.Tests
     // Starts a tool's exe under mono from its own bin folder (as README does) and collects its output.
     internal static class ToolRunner
     {
+        // The test assembly's folder (tests/Tools.Tests/bin/<Configuration>): the tests run in the runner's AppDomain
+        // (xunit.runner.json), whose base folder is the runner's.
+        public static string TestFolder => Path.GetDirectoryName(typeof(ToolRunner).Assembly.Location);
+
         public static string RepoRoot
         {
             get
             {
-                var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+                var dir = new DirectoryInfo(TestFolder);
                 while (dir != null && !File.Exists(Path.Combine(dir.FullName, "Selrifen.sln"))) dir = dir.Parent;
                 return dir.FullName;
             }
         }
 
         public static string Configuration =>
-            new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\')).Name;
+            new DirectoryInfo(TestFolder).Name;
 
         public static string ToolFolder(string part) => Path.Combine(RepoRoot, part, "bin", Configuration);
 
@@ -68,10 +72,11 @@ namespace Tools.Tests
             using (var p = Process.Start(psi))
             {
                 p.StandardInput.Close();
+                // Both streams are read aside, so that a tool that does not end meets the timeout.
                 var err = p.StandardError.ReadToEndAsync();
-                string output = p.StandardOutput.ReadToEnd();
+                var output = p.StandardOutput.ReadToEndAsync();
                 if (!p.WaitForExit(timeoutMs)) { p.Kill(); throw new TimeoutException(exe + " did not end"); }
-                return (p.ExitCode, output + err.Result);
+                return (p.ExitCode, output.Result + err.Result);
             }
         }
     }
