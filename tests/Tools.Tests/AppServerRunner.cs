@@ -6,7 +6,6 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
-using System.ServiceModel.Channels;
 using System.Threading;
 using AppServer.BaseLayer;
 
@@ -91,24 +90,15 @@ namespace Tools.Tests
 
         public string Output { get { lock (_output) return _output.ToString(); } }
 
-        // Calls the server as the tools' account, its identity in the headers a gateway sends (AppServer.Tests' fixture).
+        // Calls the server as the tools' account, through the endpoint behaviour the tools' configs name
+        // (stubs/WcfClientIdentity: the identity headers, and no transaction flow left open on the calling thread).
         public T Call<T>(Func<ISelrifenApplicationServer, T> call)
         {
-            // Without the TransactionFlowBindingElement that Mono's NetTcpBinding always holds: its factory leaves a
-            // TransactionScope, never completed, on the calling thread, and the test's later database work (SqlClient
-            // enlists in it) would never be committed (as stubs/WcfClientIdentity does for the tools).
-            var binding = new CustomBinding(new NetTcpBinding(SecurityMode.None));
-            binding.Elements.Remove(binding.Elements.Find<TransactionFlowBindingElement>());
-            var factory = new ChannelFactory<ISelrifenApplicationServer>(binding, new EndpointAddress(_uri));
+            var factory = new ChannelFactory<ISelrifenApplicationServer>(new NetTcpBinding(SecurityMode.None), new EndpointAddress(_uri));
+            factory.Endpoint.Behaviors.Add(new WcfClientIdentity.ClientIdentityBehavior(ToolUser, ToolSid));
             try
             {
-                ISelrifenApplicationServer channel = factory.CreateChannel();
-                using (new OperationContextScope((IContextChannel)channel))
-                {
-                    OperationContext.Current.OutgoingMessageHeaders.Add(MessageHeader.CreateHeader("SelrifenUser", "urn:selrifen:auth", ToolUser));
-                    OperationContext.Current.OutgoingMessageHeaders.Add(MessageHeader.CreateHeader("SelrifenSid", "urn:selrifen:auth", ToolSid));
-                    return call(channel);
-                }
+                return call(factory.CreateChannel());
             }
             finally
             {
