@@ -54,7 +54,7 @@ for dll in tests/*/bin/Release/*.Tests.dll; do
       esac
       command -v mariadb >/dev/null && SELRIFEN_DB="Selrifen_web$part" Database/create.sh >/dev/null
       echo "$name.$part" >> out/test-results/expected
-      APPSERVER_TEST_SQL="127.0.0.1,1433;Selrifen_web$part" timeout 2400 ${xvfb:+$xvfb -n $((90 + part))} mono "$runner" "$dll" \
+      APPSERVER_TEST_SQL="127.0.0.1,1433;Selrifen_web$part" timeout 2400 ${xvfb:+$xvfb -n $((90 + part))} mono --debug "$runner" "$dll" \
         -noshadow -nocolor -verbose -xml "out/test-results/$name.$part.xml" $filter > "out/test-results/$name.$part.log" 2>&1 &
       parts="$parts $!"
     done
@@ -66,7 +66,7 @@ for dll in tests/*/bin/Release/*.Tests.dll; do
   command -v mariadb >/dev/null && Database/create.sh >/dev/null
   echo "$name" >> out/test-results/expected
   # Its log names each test as it starts and ends: a run with no result shows the log's end.
-  timeout 2400 $xvfb mono "$runner" "$dll" -noshadow -nocolor -verbose -xml "out/test-results/$name.xml" > "out/test-results/$name.log" 2>&1
+  timeout 2400 $xvfb mono --debug "$runner" "$dll" -noshadow -nocolor -verbose -xml "out/test-results/$name.xml" > "out/test-results/$name.log" 2>&1
 done
 for proj in tests/*/*.Tests.csproj; do
   grep -q '<TargetFramework>net10.0' "$proj" || continue
@@ -88,7 +88,9 @@ for f in sorted(glob.glob("out/test-results/*.xml")):
     for a in ET.parse(f).getroot().iter("assembly"):
         passed += int(a.get("passed", 0)); failed += int(a.get("failed", 0)) + int(a.get("errors", 0))
         print(f"{a.get('name', f).split('/')[-1]}: {a.get('passed')} passed, {a.get('failed')} failed, {a.get('time')} s")
-        failures += [(t.get("name"), brief(t.findtext("failure/message"))) for t in a.iter("test") if t.get("result") == "Fail"]
+        # with the test's own lines of its stack trace (where in the test it failed)
+        failures += [(t.get("name"), brief(t.findtext("failure/message")) + "".join("\n  " + line.strip() for line in
+            (t.findtext("failure/stack-trace") or "").splitlines() if "/tests/" in line)) for t in a.iter("test") if t.get("result") == "Fail"]
         for t in a.iter("test"):
             if float(t.get("time", 0)) > 60: print(f"  slow: {t.get('name')} {t.get('time')} s")
 for f in sorted(glob.glob("out/test-results/*.trx")):

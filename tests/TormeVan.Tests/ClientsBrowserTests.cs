@@ -85,7 +85,9 @@ namespace TormeVan.Tests
             Step("Ignore Ranges");
             InFrame(() =>
             {
-                _wait.Until(b => b.FindElements(By.CssSelector("[id^=add_IgnoreRangesGridTable_]")).FirstOrDefault(a => a.Displayed)).Click();
+                // Its Add once the grid's first page is in: the page has no style sheet, so the grid's "Loading" line stands above
+                // it in the flow, and the pager moves up as it goes (a click meanwhile meets the step's panel).
+                _wait.Until(b => Loaded("IgnoreRangesGridTable_") ? b.FindElements(By.CssSelector("[id^=add_IgnoreRangesGridTable_]")).FirstOrDefault(a => a.Displayed) : null).Click();
                 _wait.Until(b => b.FindElements(By.CssSelector("form.FormGrid #ignorestartdatetime")).FirstOrDefault(e => e.Displayed)).SendKeys("2026-12-20 08:00");
                 _browser.FindElement(By.CssSelector("form.FormGrid #ignoreenddatetime")).SendKeys("2026-12-21 08:00");
                 _browser.FindElement(By.CssSelector("form.FormGrid #comment")).SendKeys("maintenance " + tag);
@@ -103,6 +105,10 @@ namespace TormeVan.Tests
                 "WHERE c.clientfqname = @client AND i.comment = @comment AND i.backupstartdatetime = '2026-12-20 08:00' AND i.isdeleted = 0",
                 new SqlParameter("@client", client), new SqlParameter("@comment", "maintenance " + tag))));
         }
+
+        /// <summary>The grid (its ID's start) is drawn and not loading.</summary>
+        private bool Loaded(string grid) => (bool)((IJavaScriptExecutor)_browser).ExecuteScript(
+            "var t = $('table.ui-jqgrid-btable[id^=' + arguments[0] + ']')[0]; return !!(t && t.grid && !t.grid.hDiv.loading);", grid);
 
         private void SignIn()
         {

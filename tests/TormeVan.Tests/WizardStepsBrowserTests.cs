@@ -80,7 +80,8 @@ namespace TormeVan.Tests
             Step("Target Renaming");
             InFrame(() =>
             {
-                _wait.Until(b => b.FindElements(By.CssSelector("[id^=add_TargetRenamingGridTable]")).FirstOrDefault(a => a.Displayed)).Click();
+                // Its Add once the grid's first page is in: the grid's "Loading" line (no style sheet) moves the pager as it goes.
+                _wait.Until(b => Loaded("TargetRenamingGridTable") ? b.FindElements(By.CssSelector("[id^=add_TargetRenamingGridTable]")).FirstOrDefault(a => a.Displayed) : null).Click();
                 _wait.Until(b => b.FindElements(By.CssSelector("form.FormGrid #precedence")).FirstOrDefault(e => e.Displayed)).SendKeys("1");
                 _browser.FindElement(By.CssSelector("form.FormGrid #matchingtarget")).SendKeys("C:");
                 _browser.FindElement(By.CssSelector("form.FormGrid #matchtype")).SendKeys("left");
@@ -169,6 +170,10 @@ namespace TormeVan.Tests
 
         private IWebElement ToolbarButton(string action) =>
             _wait.Until(b => b.FindElements(By.CssSelector("a[data-action=" + action + "]")).FirstOrDefault(a => a.Displayed));
+
+        /// <summary>The grid (its ID's start) is drawn and not loading.</summary>
+        private bool Loaded(string grid) => (bool)((IJavaScriptExecutor)_browser).ExecuteScript(
+            "var t = $('table.ui-jqgrid-btable[id^=' + arguments[0] + ']')[0]; return !!(t && t.grid && !t.grid.hDiv.loading);", grid);
 
         /// <summary>The grid's row that holds a text.</summary>
         private IWebElement Row(string text) =>
