@@ -36,18 +36,23 @@ namespace PelveVelMetallic.Tests
             _stub = Start("dotnet", Path.Combine(Root, "stubs", "HttpStub", "bin", Configuration, "HttpStub.dll"),
                 "--folder", Path.Combine(TestDir, "TestData", "Rest"), "--https", "--cert", cert);
             var listening = new TaskCompletionSource<string>();
+            var printed = new System.Text.StringBuilder();
             _stub.OutputDataReceived += (sender, e) =>
             {
+                if (e.Data != null)
+                    lock (printed) printed.AppendLine(e.Data);
                 if (e.Data != null && e.Data.StartsWith("Listening on "))
                     listening.TrySetResult(e.Data.Substring("Listening on ".Length));
             };
-            _stub.ErrorDataReceived += (sender, e) => { };
+            _stub.ErrorDataReceived += (sender, e) => { if (e.Data != null) lock (printed) printed.AppendLine(e.Data); };
             _stub.BeginOutputReadLine();
             _stub.BeginErrorReadLine();
             if (!listening.Task.Wait(60000))
             {
+                // Whether it ended, else what it runs (a child that never reached dotnet still shows the runner's command), and what it printed.
+                string state = _stub.HasExited ? "exited with " + _stub.ExitCode : "running: " + File.ReadAllText("/proc/" + _stub.Id + "/cmdline").Replace('\0', ' ');
                 Dispose();
-                throw new InvalidOperationException("HttpStub did not start.");
+                throw new InvalidOperationException("HttpStub did not start (" + state + "):\n" + printed);
             }
             Port = new Uri(listening.Task.Result).Port;
             Run("cert-sync", "--user", cert);
