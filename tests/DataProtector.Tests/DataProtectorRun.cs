@@ -207,6 +207,8 @@ namespace DataProtector.Tests
         {
             if (!_stub.HasExited)
                 _stub.Kill();
+            // Its output read to its end before its streams close (see PelveVelMetallic's MetallicRun).
+            _stub.WaitForExit();
             _stub.Dispose();
             if (_sshd != null && !_sshd.HasExited)
                 _sshd.Kill();

@@ -152,6 +152,8 @@ namespace PellaRa.Tests
         {
             if (_sqlServer != null && !_sqlServer.HasExited)
                 _sqlServer.Kill();
+            // Its output read to its end before its streams close (see PelveVelMetallic's MetallicRun).
+            _sqlServer?.WaitForExit();
             _sqlServer?.Dispose();
             if (_catalog)
                 MariaDb("DROP DATABASE IF EXISTS asdb; DROP DATABASE IF EXISTS ASDB;");

@@ -144,6 +144,9 @@ namespace PelveVelMetallic.Tests
         {
             if (!_stub.HasExited)
                 _stub.Kill();
+            // Its output is read to its end before its streams close: while the last stub's readers were still at work on
+            // closed streams, a new stub's first line was now and then never handed on (the stub up and listening).
+            _stub.WaitForExit();
             _stub.Dispose();
             Directory.Delete(_work, true);
         }
