@@ -84,7 +84,7 @@ namespace Selrifen.Rubrik.Factories
                         {
                             EventSummaryListResponse results = _rubrikEventGetStream.Current();
 
-                            Logger.LogInfo($"GetVmEvents::Loading events iteration {_rubrikEventGetStream.Iteration()}: {results.Data.Count} of {results.Total}");
+                            Logger.LogInfo($"GetVmEvents::Loading events iteration {_rubrikEventGetStream.Iteration()}: {results?.Data?.Count} of {results?.Total}");
 
                             // Event series already marked committed in the cache are skipped, so
                             // they are never reported twice.

@@ -90,7 +90,7 @@ namespace Selrifen.Rubrik.Factories
                         do
                         {
                             EventSummaryListResponse current = _rubrikEventGetStream.Current();
-                            Logger.LogInfo($"MssqlDbEventItemFactory::Loading events iteration {_rubrikEventGetStream.Iteration()}: {current.Data.Count} of {current.Total}");
+                            Logger.LogInfo($"MssqlDbEventItemFactory::Loading events iteration {_rubrikEventGetStream.Iteration()}: {current?.Data?.Count} of {current?.Total}");
 
                             // Events whose series is already committed in the cache are skipped.
                             var currentField = current?.Data?.Select(e => e?.EventSummary)?

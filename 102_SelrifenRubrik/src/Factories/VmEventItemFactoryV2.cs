@@ -67,7 +67,7 @@ namespace Selrifen.Rubrik.Factories
                             var events = _rubrikEventGetStream.Current();
                             // The iteration object
                             Logger.LogInfo(
-                                $"VmEventItemFactoryV2::GetVmEvents iteration {_rubrikEventGetStream.Iteration()}: {events.Data.Count} of {events.Total}");
+                                $"VmEventItemFactoryV2::GetVmEvents iteration {_rubrikEventGetStream.Iteration()}: {events?.Data?.Count} of {events?.Total}");
 
 
                             // Events whose series is already committed in the cache are dropped
