@@ -231,7 +231,7 @@ namespace Selrifen.Rubrik.Factories
 
                   // An event with no snapshot reference still yields one record. Its placeholder
                   // is keyed by the event series id rather than a snapshot id, and it carries no
-                  // stats and no EventType.
+                  // stats.
                   if ( !hasSnapshotRelIds )
                   {
                      var vmEvent = new VmEvent
@@ -239,7 +239,8 @@ namespace Selrifen.Rubrik.Factories
                         Event = bEvent,
                         Machine = virtualMachine,
                         EventSeriesSummary = eventSeriesSummary,
-                        Snapshot = _vmSnapshotDetailFactory.CreateDummySnapshot( virtualMachine, bEvent, bEvent.EventSeriesId )
+                        Snapshot = _vmSnapshotDetailFactory.CreateDummySnapshot( virtualMachine, bEvent, bEvent.EventSeriesId ),
+                        EventType = eventType
                      };
                      results.Add( vmEvent );
                   }

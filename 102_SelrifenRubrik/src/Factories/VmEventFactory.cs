@@ -69,7 +69,7 @@ namespace Selrifen.Rubrik.Factories
                     Logger.LogInfo(
                         $"Loaded {response.Data.Count} of {response.Total} Volume Group '{vm.Name}' events type {eventType}");
 
-                    LoadEvent(results, vm, response);
+                    LoadEvent(results, vm, response, eventType);
 
                     if (!hasMoreResults)
                         break;
@@ -105,7 +105,7 @@ namespace Selrifen.Rubrik.Factories
         }
 
         private void LoadEvent(ConcurrentBag<VmEvent> results, VirtualMachineSummary virtualMachine,
-            EventSummaryListResponse bEvents)
+            EventSummaryListResponse bEvents, Event_type2 eventType)
         {
             // Events are processed in parallel within a page. Only events that carry a result
             // status are turned into records.
@@ -168,7 +168,8 @@ namespace Selrifen.Rubrik.Factories
                                     Machine = virtualMachine,
                                     EventSeriesSummary = eventSeriesSummary,
                                     Snapshot = snapshot ?? CreateDummySnapshot(virtualMachine, bEvent, snapshotId),
-                                    SnapshotStats = snapshotStats
+                                    SnapshotStats = snapshotStats,
+                                    EventType = eventType
                                 };
                                 hasSnapshotRelIds = true;
                                 results.Add(vmEvent);
@@ -184,7 +185,8 @@ namespace Selrifen.Rubrik.Factories
                                 Event = bEvent,
                                 Machine = virtualMachine,
                                 EventSeriesSummary = eventSeriesSummary,
-                                Snapshot = CreateDummySnapshot(virtualMachine, bEvent, bEvent.EventSeriesId)
+                                Snapshot = CreateDummySnapshot(virtualMachine, bEvent, bEvent.EventSeriesId),
+                                EventType = eventType
                             };
                             results.Add(vmEvent);
                         }
