@@ -188,14 +188,14 @@ namespace Selrifen.Rubrik.Factories
 
                                 if (bEvents != null && bEvents.Any())
                                 {
-                                    // RelatedIds is set while enumerating this lazy select, and
-                                    // ToList below builds new objects, so the list stored in the
-                                    // item never receives those ids.
+                                    // RelatedIds is set on the objects of this materialized list,
+                                    // and ToList below copies the same objects, so the list stored
+                                    // in the item keeps those ids.
                                     var eventRelatedItems = bEvents
                                         .Select(t => new VmEventRelatedItem
                                         {
                                             EventSummary = t
-                                        });
+                                        }).ToList();
                                     eventRelatedItems.ForEach(obj1 =>
                                     {
                                         var e = obj1.EventSummary;
