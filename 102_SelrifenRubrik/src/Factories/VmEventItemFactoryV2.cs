@@ -89,10 +89,9 @@ namespace Selrifen.Rubrik.Factories
                             if (bEvents != null && bEvents.Any())
                             {
                                 var eventRelatedItems = bEvents
-                                    .Select(t => new VmEventRelatedItem { EventSummary = t });
-                                // This is a lazy query, so this pass sets RelatedIds on objects
-                                // that are thrown away; the ToList below builds fresh items and
-                                // runs the select again.
+                                    .Select(t => new VmEventRelatedItem { EventSummary = t }).ToList();
+                                // The items are built once, so this pass sets RelatedIds on the
+                                // same objects that are grouped below.
                                 eventRelatedItems.ForEach(obj1 =>
                                 {
                                     var e = obj1.EventSummary;
