@@ -420,6 +420,7 @@ namespace Selrifen.Rubrik.Factories
                 var ve = new VolumeGroupEvent
                 {
                     Event = eventVal,
+                    VolumeGroupSummary = volumeGrp,
                     BackupObject = volumeGrp,
                     EventSeriesSummary = obj.Item2.EventSeries,
                     Snapshot = snapshot ?? _volumeSnapshotDetailFactory.CreateDummySnapshot(volumeGrp, eventVal, snapshotId),
