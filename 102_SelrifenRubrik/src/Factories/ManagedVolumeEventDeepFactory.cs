@@ -81,8 +81,17 @@ internal class ManagedVolumeEventDeepFactory : IManagedVolumeEventFactory
 
             // Snapshots are loaded once per volume and shared by every event type and event of
             // that volume. A null response gives an empty bag, so every event then gets a
-            // placeholder snapshot.
-            var snapshots = new ConcurrentBag<ManagedVolumeSnapshotSummary>(_apiInternal.ManagedVolumeSnapshotByIdGet2(managedVolume.Id)?.Data ?? Enumerable.Empty<ManagedVolumeSnapshotSummary>());
+            // placeholder snapshot; a failure is passed to the error strategy and does the same.
+            ConcurrentBag<ManagedVolumeSnapshotSummary> snapshots;
+            try
+            {
+                snapshots = new ConcurrentBag<ManagedVolumeSnapshotSummary>(_apiInternal.ManagedVolumeSnapshotByIdGet2(managedVolume.Id)?.Data ?? Enumerable.Empty<ManagedVolumeSnapshotSummary>());
+            }
+            catch (Exception ex)
+            {
+                _errorTreatmentStrategy.Execute(ex, "GetMangedVolumeEvents::Loading snapshots of ManagedVolume: {0}. Error: {1} - Stack: {2}", managedVolume.Name, ex.Message, ex.StackTrace);
+                snapshots = new ConcurrentBag<ManagedVolumeSnapshotSummary>();
+            }
 
             _executionStrategy.ForEach(Constants.LoadEventTypes, new ParallelOptions { MaxDegreeOfParallelism = Constants.EventParallelRunsLevel1 }, (eventType) =>
             {

@@ -60,12 +60,21 @@ internal class VolumeEventDeepFactory : IVolumeEventFactory
             volumeGroup =>
             {
                 Logger.LogInfo("GetVolumeGroupEvents::Mining Rubrik Events of VolumeGroup: {0}", volumeGroup.Name);
-                // Called once per volume group and shared by all event types; it sits outside the
-                // try, so a failure here is not passed to the error strategy.
-                var snapshotResponse = _api.VolumeGroupSnapshotByIdGet2(volumeGroup.Id);
-                var snapshots = snapshotResponse?.Data != null
-                    ? new ConcurrentBag<VolumeGroupSnapshotSummary>(snapshotResponse.Data)
-                    : new ConcurrentBag<VolumeGroupSnapshotSummary>();
+                // Called once per volume group and shared by all event types; a failure here is
+                // passed to the error strategy and leaves the list empty.
+                ConcurrentBag<VolumeGroupSnapshotSummary> snapshots;
+                try
+                {
+                    var snapshotResponse = _api.VolumeGroupSnapshotByIdGet2(volumeGroup.Id);
+                    snapshots = snapshotResponse?.Data != null
+                        ? new ConcurrentBag<VolumeGroupSnapshotSummary>(snapshotResponse.Data)
+                        : new ConcurrentBag<VolumeGroupSnapshotSummary>();
+                }
+                catch (Exception ex)
+                {
+                    _errorTreatmentStrategy.Execute(ex, "GetVolumeGroupEvents::Loading snapshots of VolumeGroup: {0}. Error: {1} - Stack: {2}", volumeGroup.Name, ex.Message, ex.StackTrace);
+                    snapshots = new ConcurrentBag<VolumeGroupSnapshotSummary>();
+                }
 
                 _executionStrategy.ForEach(
                     Constants.LoadEventTypes,
