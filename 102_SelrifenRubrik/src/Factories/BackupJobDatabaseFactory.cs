@@ -224,8 +224,16 @@ namespace Selrifen.Rubrik.Factories
             foreach (var ev in eventSeries?.OrderBy(ee => ee != null ? DateHelper.ToDateTimeOffset(ee.Time, DateTimeOffset.MaxValue) : default(DateTimeOffset?))) 
             {
                     // EventInfo is expected to hold a JSON object with a "message" field. An event
-                    // with a null EventInfo is skipped.
-                    dynamic json = ev?.EventInfo != null ? JsonConvert.DeserializeObject(ev.EventInfo) : null;
+                    // with a null EventInfo, or with text that is not JSON, is skipped.
+                    dynamic json = null;
+                    try
+                    {
+                        json = ev?.EventInfo != null ? JsonConvert.DeserializeObject(ev.EventInfo) : null;
+                    }
+                    catch (JsonException)
+                    {
+                        json = null;
+                    }
                     if (json != null)
                     {
                         string message = json.message ?? string.Empty;

@@ -44,9 +44,6 @@ namespace Selrifen.Rubrik.Factories
                 Key = bEvent?.Event?.EventSeriesId
             };
 
-            // Marks this event series as committed in the job cache before the record is built.
-            _jobCacheService.Set(_jobCacheItemFactory.FactoryCommitted(bEvent?.Event?.EventSeriesId));
-
             backupJob.Description = backupJob.Comment = GetBackupJobDescription(snapshot);
 
             PopulateBackupJobGroupInfo(backupJob, fileset, snapshot);
@@ -142,13 +139,13 @@ namespace Selrifen.Rubrik.Factories
                 }
                 else
                 {
-                    backupJob.TargetName = string.Join(";", fileset?.Includes);
+                    backupJob.TargetName = string.Join(";", fileset?.Includes ?? Enumerable.Empty<string>());
                     backupJob.ProprietaryType = fileset?.OperatingSystemType;
                 }
             }
             else
             {
-                backupJob.TargetName = string.Join(";", fileset?.Includes);
+                backupJob.TargetName = string.Join(";", fileset?.Includes ?? Enumerable.Empty<string>());
                 backupJob.ProprietaryType = fileset?.OperatingSystemType;
             }
 
@@ -168,6 +165,9 @@ namespace Selrifen.Rubrik.Factories
             // Unlike the earlier steps, this reads snapshot.Date directly, so a null snapshot
             // fails here.
             RubrikBackupJobMapper.PopulateEvents(backupJob, bEvent?.EventSeries, snapshot.Date, true, 1);
+
+            // Marks this event series as committed in the job cache once the record is built.
+            _jobCacheService.Set(_jobCacheItemFactory.FactoryCommitted(bEvent?.Event?.EventSeriesId));
 
             return backupJob;
         }

@@ -42,9 +42,6 @@ namespace Selrifen.Rubrik.Factories
                 Key = volumeEvent.Event.EventSeriesId,  // this must be populated
             };
 
-            // Marks the event series as committed in the job cache before mapping, so a later
-            // exception still leaves it recorded.
-            _jobCacheService.Set(_factory.FactoryCommitted(volumeEvent.Event.EventSeriesId));
 
             bkupJob.Description = bkupJob.Comment = GetBackupJobDescription(volumeEvent);
             PopulateBackupJobGroupInfo(bkupJob, volumeEvent);
@@ -143,6 +140,9 @@ namespace Selrifen.Rubrik.Factories
             // Event history is always built from the series, with the snapshot date as the
             // fallback time.
             RubrikBackupJobMapper.PopulateEvents(bkupJob, volumeEvent.EventSeries, snapshot.Date);
+            // The series is marked committed only once the job is built, so a job that throws
+            // earlier is looked at again on a later run.
+            _jobCacheService.Set(_factory.FactoryCommitted(volumeEvent.Event.EventSeriesId));
             return bkupJob;
 
         }

@@ -37,9 +37,6 @@ namespace Selrifen.Rubrik.Factories
             var snapSummary = dbEvent.Snapshot;
             var sla = GetSla(details, snapSummary, rubrikContext);
             var backupJob = new BackupJob { Key = dbEvent.Event.EventSeriesId };
-            // The series is recorded as committed in the job cache before the transaction-log
-            // check, so a skipped series is still marked as handled.
-            _jobCacheService.Set(_factory.FactoryCommitted(dbEvent.Event.EventSeriesId));
 
             var eventSeries = dbEvent.EventSeriesSummary;
 
@@ -52,6 +49,8 @@ namespace Selrifen.Rubrik.Factories
                 // produced.
                 if (isTransactionLogEventSeries != null && (bool)isTransactionLogEventSeries)
                 {
+                    // A skipped series is still marked as handled.
+                    _jobCacheService.Set(_factory.FactoryCommitted(dbEvent.Event.EventSeriesId));
                     return null;
                 }
             }
@@ -146,6 +145,9 @@ namespace Selrifen.Rubrik.Factories
             // transaction-log flags of the series.
             RubrikBackupJobMapper.PopulateLevelInfo(backupJob, _rubrikService.GetBackupLevel(dbEvent.Event, snapSummary.CloudState, eventSeries?.IsFirstFullSnapshot, eventSeries?.IsTransactionLogEventSeries));
 
+            // The series is marked committed only once the job is built, so a job that throws
+            // earlier is looked at again on a later run.
+            _jobCacheService.Set(_factory.FactoryCommitted(dbEvent.Event.EventSeriesId));
 
             return backupJob;
         }

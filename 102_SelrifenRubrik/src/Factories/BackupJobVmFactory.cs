@@ -45,10 +45,6 @@ namespace Selrifen.Rubrik.Factories
                 Key = vmEvent?.Event?.EventSeriesId,  // this must be populated
             };
 
-            // Marks the event series as committed in the job cache as soon as the job key is
-            // known, before any field mapping can throw.
-            _jobCacheService.Set(_factory.FactoryCommitted(vmEvent?.Event?.EventSeriesId));
-
             backupJob.Description = backupJob.Comment = GetBackupJobDescription(snapshot);
             backupJob.GroupDate = snapshot == null ? (long?)null : DateHelper.ToSelrifenDate(snapshot.Date);
             backupJob.GroupName = machine?.ConfiguredSlaDomainName;
@@ -166,6 +162,10 @@ namespace Selrifen.Rubrik.Factories
             {
                 RubrikBackupJobMapper.PopulateEvent(backupJob, vmEvent, snapshot.Date);
             }
+
+            // Marks the event series as committed in the job cache only once the job is built, so
+            // a job that throws earlier is looked at again on a later run.
+            _jobCacheService.Set(_factory.FactoryCommitted(vmEvent?.Event?.EventSeriesId));
 
             return backupJob;
         }

@@ -40,10 +40,6 @@ namespace Selrifen.Rubrik.Factories
                 Key = volumeEvent.Event.EventSeriesId
             };
 
-            // The series is marked committed before the job fields are filled, so it is cached
-            // even if a later step throws.
-            _jobCacheService.Set(_factory.FactoryCommitted(volumeEvent.Event.EventSeriesId));
-
             backupJob.Description = backupJob.Comment = GetBackupJobDescription(volumeEvent);
             PopulateBackupJobGroupInfo(backupJob, volumeEvent);
 
@@ -116,6 +112,10 @@ namespace Selrifen.Rubrik.Factories
             backupJob.FileCount = (long?)(1);
 
             RubrikBackupJobMapper.PopulateEvents(backupJob, volumeEvent.EventSeries, snapshot.Date, true);
+
+            // The series is marked committed only once the job is built, so a job that throws
+            // earlier is looked at again on a later run.
+            _jobCacheService.Set(_factory.FactoryCommitted(volumeEvent.Event.EventSeriesId));
 
             return backupJob;
         }

@@ -183,10 +183,6 @@ namespace Selrifen.Rubrik.Mappers
                     Key = item.Event?.EventSeriesId
                 };
 
-                // The series is marked committed before the job is built. If a later step throws,
-                // the series still counts as done.
-                _jobCacheService.Set(_jobCacheItemFactory.FactoryCommitted(item?.Event?.EventSeriesId));
-
                 backupJob.Description = backupJob.Comment = GetBackupJobDescription(item);
 
                 backupJob.GroupDate = DateHelper.ToSelrifenDate(item.Snapshot.Date);
@@ -288,6 +284,10 @@ namespace Selrifen.Rubrik.Mappers
 
                 PopulateEvents(backupJob, item.EventSeries, snapshot.Date);
 
+                // The series is marked committed only after the job is built. If an earlier step
+                // throws, the series is not counted as done.
+                _jobCacheService.Set(_jobCacheItemFactory.FactoryCommitted(item?.Event?.EventSeriesId));
+
                 ResultListOfBackupJobs.Add(backupJob);
             }
 
@@ -369,8 +369,6 @@ namespace Selrifen.Rubrik.Mappers
                     Key = item?.Event?.EventSeriesId
                 };
 
-                _jobCacheService.Set(_jobCacheItemFactory.FactoryCommitted(item.Event.EventSeriesId));
-
                 backupJob.Description = backupJob.Comment = GetBackupJobDescription(item);
 
                 PopulateBackupJobGroupInfo(backupJob, item);
@@ -450,6 +448,7 @@ namespace Selrifen.Rubrik.Mappers
                 backupJob.FileCount = 1;
 
                 PopulateEvents(backupJob, item?.EventSeries, snapshot.Date);
+                _jobCacheService.Set(_jobCacheItemFactory.FactoryCommitted(item.Event.EventSeriesId));
                 ResultListOfBackupJobs.Add(backupJob);
             }
 
@@ -513,6 +512,7 @@ namespace Selrifen.Rubrik.Mappers
             }
 
             int eventMessagesProccessed = 0;
+            var failedEvents = new ConcurrentBag<MsSqlDbEvent>();
             // The bag and Interlocked.Add allow jobs and counts to be gathered from several
             // threads. A failure in one event is logged, and the rest still run.
             Parallel.ForEach(events, new ParallelOptions() { MaxDegreeOfParallelism = MaxParallelDBBackupProcesses }, dbEvent =>
@@ -531,6 +531,7 @@ namespace Selrifen.Rubrik.Mappers
                 }
                 catch (Exception ex)
                 {
+                    failedEvents.Add(dbEvent);
                     Logger.LogDomWarn($"GetDatabaseBackupJob: Failed to get GetDatabaseBackupJob for the event: {dbEvent?.Event?.EventSeriesId}", ex);
                     Logger.LogWarn($"GetDatabaseBackupJob: Failed to get GetDatabaseBackupJob for the event: {dbEvent?.Event?.EventSeriesId}", ex);
                 }
@@ -551,10 +552,10 @@ namespace Selrifen.Rubrik.Mappers
                 }
 
                 // Completed
-                foreach (var cp in events)
+                foreach (var cp in events.Except(failedEvents))
                 {
                     // Every remaining completed event is marked committed, including events whose
-                    // job building failed or returned null.
+                    // job building returned null; one whose job building failed is not.
                     _jobCacheService.Set(_jobCacheItemFactory.FactoryCommitted(cp?.Event.EventSeriesId));
                 }
             }
@@ -727,8 +728,6 @@ namespace Selrifen.Rubrik.Mappers
                     Key = item.Event.EventSeriesId
                 };
 
-                _jobCacheService.Set(_jobCacheItemFactory.FactoryCommitted(item?.Event?.EventSeriesId));
-
                 backupJob.Description = backupJob.Comment = GetBackupJobDescription(snapshot);
 
                 PopulateBackupJobGroupInfo(backupJob, vm, snapshot);
@@ -815,6 +814,7 @@ namespace Selrifen.Rubrik.Mappers
                     PopulateEvents(backupJob, item.EventSeries, snapshot.Date);
                 }
 
+                _jobCacheService.Set(_jobCacheItemFactory.FactoryCommitted(item?.Event?.EventSeriesId));
                 resultListOfBackupJobs.Add(backupJob);
             }
 
@@ -853,8 +853,6 @@ namespace Selrifen.Rubrik.Mappers
                 {
                     Key = item != null ? item.Event?.EventSeriesId : null
                 };
-
-                _jobCacheService.Set(_jobCacheItemFactory.FactoryCommitted(item.Event.EventSeriesId));
 
                 backupJob.Description = backupJob.Comment = GetBackupJobDescription(snapshot);
 
@@ -947,8 +945,8 @@ namespace Selrifen.Rubrik.Mappers
                 }
                 else
                 {
-                    // String.Join throws on a null include list.
-                    backupJob.TargetName = string.Join(";", fileset?.Includes);
+                    // A null include list gives an empty target name.
+                    backupJob.TargetName = string.Join(";", fileset?.Includes ?? Enumerable.Empty<string>());
                     backupJob.ProprietaryType = fileset?.OperatingSystemType;
                 }
 
@@ -969,6 +967,7 @@ namespace Selrifen.Rubrik.Mappers
                 SetByteCount(backupJob, eventSeries, archive, snapshot?.Size);
 
                 PopulateEvents(backupJob, item?.EventSeries, snapshot.Date);
+                _jobCacheService.Set(_jobCacheItemFactory.FactoryCommitted(item.Event.EventSeriesId));
                 resultListOfBackupJobs.Add(backupJob);
             }
 
@@ -1484,7 +1483,7 @@ namespace Selrifen.Rubrik.Mappers
                 var infraPath = ";";
                 // Only path entries whose managed ID starts with "VmwareHost" are kept, joined by
                 // ";". For example, two hosts "h1" and "h2" give "h1;h2".
-                var areaPath = string.Join(infraPath, vm.InfraPath?.Where(s => s.ManagedId.StartsWith("VmwareHost")).Select(s => s.Name));
+                var areaPath = string.Join(infraPath, vm.InfraPath?.Where(s => s?.ManagedId?.StartsWith("VmwareHost") == true).Select(s => s.Name) ?? Enumerable.Empty<string>());
 
                 backupJob.TargetName = areaPath;
 
@@ -1615,7 +1614,7 @@ namespace Selrifen.Rubrik.Mappers
                 }
                 else
                 {
-                    backupJob.TargetName = string.Join(";", fileset?.Includes);
+                    backupJob.TargetName = string.Join(";", fileset?.Includes ?? Enumerable.Empty<string>());
                     backupJob.ProprietaryType = fileset?.OperatingSystemType;
                 }
 
@@ -1745,9 +1744,18 @@ namespace Selrifen.Rubrik.Mappers
                 }
 
                 // EventInfo is parsed as JSON, and its message property becomes the event text. A
-                // missing message becomes an empty string. Text that is not valid JSON throws out
-                // of this method.
-                dynamic jobAsObject = JsonConvert.DeserializeObject(eventMessage?.EventInfo);
+                // missing message becomes an empty string. Missing text or text that is not valid
+                // JSON is treated as having no message.
+                dynamic jobAsObject = null;
+                try
+                {
+                    if (!string.IsNullOrEmpty(eventMessage?.EventInfo))
+                        jobAsObject = JsonConvert.DeserializeObject(eventMessage.EventInfo);
+                }
+                catch (JsonException)
+                {
+                    jobAsObject = null;
+                }
 
                 var be = new BackupEvent()
                 {
