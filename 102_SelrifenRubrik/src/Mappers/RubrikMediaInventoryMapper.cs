@@ -226,13 +226,18 @@ namespace Selrifen.Rubrik.Mappers
         {
             ConcurrentBag<MediaImageInventoryRecord> mediaImageInventoryRecords = new ConcurrentBag<MediaImageInventoryRecord>();
 
+            if (_slaDomainStorages.SlaDomainStorages == null)
+            {
+                return mediaImageInventoryRecords;
+            }
+
             foreach (var sla in _slaDomainStorages.SlaDomainStorages)
             {
 
                 long used = 0;
                 // An unparsable value leaves used at 0, because TryParse sets its out value to 0
                 // on failure.
-                long.TryParse(sla.Value.Value, out used);
+                long.TryParse(sla.Value?.Value, out used);
 
                 long? expDate = null;
                 string slaName = sla.Key;
@@ -248,7 +253,7 @@ namespace Selrifen.Rubrik.Mappers
                     long slaRetentionPeriod = slaSummary.LocalRetentionLimit.GetValueOrDefault(slaSummary.MaxLocalRetentionLimit) * UsecsInMsec;
 
                     //Set Expiration based on Retention & LastDateTime (changedTime == last time retention policy was changed)
-                    expDate = slaRetentionPeriod + DateHelper.ToSelrifenDate(sla.Value.LastUpdateTime);
+                    expDate = sla.Value != null ? slaRetentionPeriod + DateHelper.ToSelrifenDate(sla.Value.LastUpdateTime) : (long?)null;
                     clientName = slaName;
                 }
                 else
