@@ -7,13 +7,13 @@ namespace Selrifen.Rubrik.Models
 {
     internal class DataCacheItem
     {
-        public EventRubrik.FilesetEvent FileSetEvent { get; internal set; }
-        public EventRubrik.ManagedVolumeEvent ManagedVolumeEvent { get; internal set; }
-        public EventRubrik.MsSqlDbEvent MsSqlDbEvent { get; internal set; }
-        public EventRubrik.VolumeGroupEvent VolumeGroupEvent { get; internal set; }
-        public EventRubrik.VmEvent VmEvent { get; internal set; }
-        public DateTime StartTime { get; internal set; }
-        public DateTime EndTime { get; internal set; }
+        [JsonProperty] public EventRubrik.FilesetEvent FileSetEvent { get; internal set; }
+        [JsonProperty] public EventRubrik.ManagedVolumeEvent ManagedVolumeEvent { get; internal set; }
+        [JsonProperty] public EventRubrik.MsSqlDbEvent MsSqlDbEvent { get; internal set; }
+        [JsonProperty] public EventRubrik.VolumeGroupEvent VolumeGroupEvent { get; internal set; }
+        [JsonProperty] public EventRubrik.VmEvent VmEvent { get; internal set; }
+        [JsonProperty] public DateTime StartTime { get; internal set; }
+        [JsonProperty] public DateTime EndTime { get; internal set; }
     }
 
     /// <summary>
