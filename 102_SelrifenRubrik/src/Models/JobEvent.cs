@@ -83,8 +83,8 @@ namespace Selrifen.Rubrik.Models
             Value = value;
         }
         /// <summary>
-        /// Equality looks only at Id, while the hash also includes Value. Items with the same Id
-        /// but different Values can then land in different buckets.
+        /// Equality and the hash both look only at Id, so items with the same Id land in the
+        /// same bucket whatever their Values.
         /// </summary>
         public bool Equals(ObjectId<T> x, ObjectId<T> y)
         {
@@ -92,8 +92,7 @@ namespace Selrifen.Rubrik.Models
         }
         public int GetHashCode(ObjectId<T> x)
         {
-            return (x.Id?.GetHashCode() ?? 0) +
-                                    (x.Value?.GetHashCode() ?? 0);
+            return x.Id?.GetHashCode() ?? 0;
         }
     }
 
