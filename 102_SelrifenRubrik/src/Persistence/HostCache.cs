@@ -43,7 +43,7 @@ namespace Selrifen.Rubrik.Persistence
 
         private readonly string CreateCacheTableSql = $"CREATE TABLE IF NOT EXISTS {CacheTableName} (    name               text primary key,   json_data        text,   inserted_date      integer);";
         private readonly string SelectFromCacheTableSql = $"SELECT name, json_data FROM {CacheTableName};";
-        private readonly string InsertIntoCacheTableSql = $"INSERT INTO {CacheTableName} (name, inserted_date, json_data)  VALUES (@name, @inserted_date, @json_data)";
+        private readonly string InsertIntoCacheTableSql = $"INSERT OR REPLACE INTO {CacheTableName} (name, inserted_date, json_data)  VALUES (@name, @inserted_date, @json_data)";
         private readonly string CheckCacheIsValidSql = $"SELECT name FROM sqlite_master WHERE type='table'";
 
         /// <summary>
@@ -156,10 +156,8 @@ namespace Selrifen.Rubrik.Persistence
                 {
                     using (SQLiteCommand cmd = _sqliteUtil.CreateCommand())
                     {
-                        // The whole table is cleared before inserting, so after a commit the table
-                        // holds only the items that were pending, not every cached item.
-                        cmd.CommandText = DeleteCacheTableSql;
-                        cmd.ExecuteNonQuery();
+                        // Pending items replace their existing rows by name; other cached rows
+                        // are kept.
 
 
                         if (_toPersistItems.Keys.Count > 0)
@@ -168,8 +166,9 @@ namespace Selrifen.Rubrik.Persistence
                             foreach (var key in _toPersistItems.Keys)
                             {
                                 cmd.CommandText = InsertIntoCacheTableSql;
-                                // Parameters are added on every pass and never cleared, so the
-                                // command accumulates them across iterations.
+                                // Parameters are cleared on every pass, so each insert binds only
+                                // its own values.
+                                cmd.Parameters.Clear();
                                 cmd.Parameters.Add(new SQLiteParameter("@name", key));
                                 cmd.Parameters.Add(new SQLiteParameter("@json_data", _toPersistItems[key].JsonData));
                                 cmd.Parameters.Add(new SQLiteParameter("@inserted_date", DateTime.UtcNow.ToSelrifenDate()));

@@ -53,7 +53,7 @@ namespace Selrifen.Rubrik.Persistence
         private readonly string SelectItemFromCacheTableSql = $"SELECT name, state, json_data FROM {CacheTableName} WHERE name = @parameter;";
 
         private readonly string InsertIntoCacheTableSql = string.Format(
-            "INSERT INTO {0} (name, state, inserted_date, json_data)  VALUES (@name, @state, @inserted_date, @json_data)", CacheTableName);
+            "INSERT OR REPLACE INTO {0} (name, state, inserted_date, json_data)  VALUES (@name, @state, @inserted_date, @json_data)", CacheTableName);
 
         private readonly string InsertStatusParameterSql = string.Format(
             "INSERT INTO {0} (parameter, value)  VALUES (@parameter, @value)", CacheStatusTableName);
@@ -230,9 +230,8 @@ namespace Selrifen.Rubrik.Persistence
         }
 
         /// <summary>
-        /// Replaces the whole Job table with the in-memory items. After a successful flush, the
-        /// file holds only the jobs collected since the last flush. An empty dictionary leaves the
-        /// table untouched.
+        /// Writes the in-memory items over their rows by name; rows of earlier flushes are kept. An
+        /// empty dictionary leaves the table untouched.
         /// </summary>
         internal override void UpdateDbCache()
         {
@@ -251,10 +250,8 @@ namespace Selrifen.Rubrik.Persistence
                     {
                         using (var command = this._sqliteUtil.CreateCommand())
                         {
-                            // Runs inside the transaction, so a failed insert rolls the delete
-                            // back as well, and the previous rows survive.
-                            command.CommandText = DeleteCacheTableSql;
-                            command.ExecuteNonQuery();
+                            // Runs inside the transaction, so a failed insert rolls the earlier
+                            // inserts back as well, and the previous rows survive.
                                    
                                 if (_itemsToPersist.Keys.Count > 0)
                                 {
