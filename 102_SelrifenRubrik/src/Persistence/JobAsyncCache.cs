@@ -122,7 +122,7 @@ namespace Selrifen.Rubrik.Persistence
         public override void Initialize()
         {
             // Must run before SQLiteUtil.Get, which opens today's day-stamped path. Opening first
-            // would create an empty file, and File.Copy without overwrite would then fail on it.
+            // would create an empty file and hold it open, so the copy would then fail on it.
             CopyCacheFile();
 
             _sqliteUtil = SQLiteUtil.Get(_cacheDirectory, _cacheFileName, OpenMode.CreateNewWhenEmpty);
@@ -248,6 +248,7 @@ namespace Selrifen.Rubrik.Persistence
                 {
                     try
                     {
+                        var pending = _itemsToPersist.ToArray();
                         using (var command = this._sqliteUtil.CreateCommand())
                         {
                             // Runs inside the transaction, so a failed insert rolls the earlier
@@ -255,17 +256,19 @@ namespace Selrifen.Rubrik.Persistence
                                    
                                 if (_itemsToPersist.Keys.Count > 0)
                                 {
-                                    foreach (var item in _itemsToPersist.Keys)
+                                    foreach (var pair in pending)
                                     {
+                                        var item = pair.Key;
+                                        command.Parameters.Clear();
                                         command.CommandText = InsertIntoCacheTableSql;
                                         command.Parameters.Add(new SQLiteParameter("@name", item));
                                         // This command is reused for every row and its parameters
-                                        // are added by name on each pass, so the insert binds the
-                                        // values for each key in turn.
+                                        // are cleared and added by name on each pass, so the insert
+                                        // binds the values for each key in turn.
                                         command.Parameters.Add(
-                                            new SQLiteParameter("@json_data", _itemsToPersist[item].JsonData));
+                                            new SQLiteParameter("@json_data", pair.Value.JsonData));
                                         command.Parameters.Add(new SQLiteParameter("@state",
-                                            (int)_itemsToPersist[item].JobState));
+                                            (int)pair.Value.JobState));
                                         command.Parameters.Add(
                                             new SQLiteParameter("@inserted_date", DateTime.UtcNow.ToSelrifenDate()));
                                         command.ExecuteNonQuery();
@@ -275,7 +278,10 @@ namespace Selrifen.Rubrik.Persistence
 
                         _sqliteUtil.Commit();
                         //Clear after persisting so that if end up making duplicate entries nest time.
-                        _itemsToPersist.Clear();
+                        foreach (var pair in pending)
+                        {
+                            ((ICollection<KeyValuePair<string, JobCacheItem>>)_itemsToPersist).Remove(pair);
+                        }
                     }
                     catch (Exception ex)
                     {
@@ -305,16 +311,20 @@ namespace Selrifen.Rubrik.Persistence
             // This takes the first name GetFiles returns, and that order is not guaranteed to be
             // by date.
             var latestCacheFile = allCacheFiles?.FirstOrDefault();
+            if (!String.IsNullOrEmpty(latestCacheFile) &&
+                String.Equals(Path.GetFullPath(latestCacheFile), Path.GetFullPath(CacheFilePath), StringComparison.OrdinalIgnoreCase))
+            {
+                latestCacheFile = null;
+            }
 
             if (!String.IsNullOrEmpty(latestCacheFile))
             {
                 Logger.LogInfo($"Copying existing cache file {latestCacheFile} to new one {CacheFilePath}");
                 try
                 {
-                    // File.Copy without overwrite throws IOException if today's file already
-                    // exists. This happens on a second start within the same UTC day. The
-                    // exception is logged and rethrown, so Initialize fails.
-                    File.Copy(latestCacheFile, CacheFilePath);
+                    // An existing file for today is overwritten. Any IOException is logged and
+                    // rethrown, so Initialize fails.
+                    File.Copy(latestCacheFile, CacheFilePath, true);
                 }
                 catch (IOException iox)
                 {
@@ -507,9 +517,8 @@ namespace Selrifen.Rubrik.Persistence
         internal override void Flush()
         {
             UpdateDbCache();
-            // UpdateDbCache clears the items only on success. This clear also drops them after a
-            // failed write, so a failure during Flush loses the pending items.
-            _itemsToPersist.Clear();
+            // UpdateDbCache clears the items only on success, so after a failed write they stay
+            // pending for the next flush.
         }
 
         #region IDisposable Support
