@@ -229,7 +229,7 @@ namespace Selrifen.Rubrik.Persistence
         }
 
         /// <summary>
-        /// Returns every cached item whatever its state, as a snapshot list that later changes to
+        /// Returns every cached item in the Incomplete state, as a snapshot list that later changes to
         /// the dictionary do not affect.
         /// </summary>
         internal override List<JobCacheItem> GetIncompleteJobs()
@@ -237,7 +237,10 @@ namespace Selrifen.Rubrik.Persistence
             var ret = new List<JobCacheItem>();
             foreach (var item in _cacheItems.Values)
             {
-                ret.Add(item);
+                if (item.JobState == JobState.Incomplete)
+                {
+                    ret.Add(item);
+                }
             }
             return ret;
         }
@@ -260,12 +263,13 @@ namespace Selrifen.Rubrik.Persistence
                             command.ExecuteNonQuery();
 
                             // The same command object is reused for each row, so the parameter
-                            // collection is added to again on every pass.
+                            // collection is cleared on every pass.
                             if (_cacheItems.Keys.Count > 0)
                             { 
                                 foreach (var sessionName in _cacheItems.Keys)
                                 {
                                     command.CommandText = InsertIntoCacheTableSql;
+                                    command.Parameters.Clear();
                                     command.Parameters.Add(new SQLiteParameter("@name", sessionName));
                                     command.Parameters.Add(new SQLiteParameter("@json_data", _cacheItems[sessionName].JsonData));
                                     command.Parameters.Add(new SQLiteParameter("@state", (int)_cacheItems[sessionName].JobState));
