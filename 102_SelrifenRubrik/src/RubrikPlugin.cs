@@ -602,11 +602,11 @@ namespace Selrifen.Rubrik
         public static string ParseClusterSoftwareVersion(string clusterSoftwareVersion)
         {
             // Captures the first run of digit.digit.digit plus any trailing word characters that
-            // is followed by a hyphen. Each component is a single digit, so "5.3.1-p2-12345"
-            // yields "5.3.1", but "10.0.1-123" yields "0.0.1" because the match starts inside
-            // "10". A string with no hyphen after the numbers, such as "5.3.1", does not match and
+            // is followed by a hyphen. Each component is one or more digits, so "5.3.1-p2-12345"
+            // yields "5.3.1" and "10.0.1-123" yields "10.0.1".
+            // A string with no hyphen after the numbers, such as "5.3.1", does not match and
             // throws.
-            var regex = new Regex($@"(?<{"version"}>\d\.\d\.\d[\w]*)-");
+            var regex = new Regex($@"(?<{"version"}>\d+\.\d+\.\d+[\w]*)-");
             var matches = regex.Match(clusterSoftwareVersion);
 
             if (matches != null && matches.Success && matches.Groups != null)

@@ -139,5 +139,16 @@ namespace Selrifen.DataCollection.CLI.Tests
                 Assert.Equal(new[] { "8.1.2" }, run.Query("SELECT value FROM misc WHERE name = 'serverversion'"));
             }
         }
+
+        /// <summary>A cluster version with a part of two digits (9.10.2-p1-31415) is stored whole.</summary>
+        [Fact]
+        public void Media_inventory_stores_a_cluster_version_with_a_part_of_two_digits()
+        {
+            using (var run = new LegacyRun("Rubrik"))
+            {
+                Assert.True(Run(run, "-mi", ("Authentication", "ApiToken"), ("ApiToken", "api-token-10")) == 0, run.Output);
+                Assert.Equal(new[] { "9.10.2" }, run.Query("SELECT value FROM misc WHERE name = 'serverversion'"));
+            }
+        }
     }
 }
