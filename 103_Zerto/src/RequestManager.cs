@@ -36,7 +36,7 @@ namespace Zerto
         private readonly int _retryWaitTimeoutSeconds;
         private readonly int _retryCount;
         private Dictionary<string, System.Collections.Generic.IEnumerable<string>> headers = new Dictionary<string, System.Collections.Generic.IEnumerable<string>>();
-        private static string tokenValue;
+        private string tokenValue;
 
         #endregion Fields
 
