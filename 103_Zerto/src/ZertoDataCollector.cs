@@ -675,6 +675,7 @@ namespace Zerto
             // the key order of vpgIdentifiers. PlaybackCapture reads the lines back by position in
             // that same order.
             string filePathChkpnt = Path.Combine(path, checkpointFileName);
+            File.Delete(filePathChkpnt);
             foreach (string Identifier in vpgIdentifiers.Keys)
             {
 
@@ -707,6 +708,11 @@ namespace Zerto
             var vpgIdentifiers = new Dictionary<string, List<Vm>>();
             foreach (var vm in vms)
             {
+                if (!vpgIdentifiers.ContainsKey(vm.VpgIdentifier))
+                {
+                    vpgIdentifiers[vm.VpgIdentifier] = new List<Vm>();
+                }
+
                 if (!_clients.ContainsKey(vm.VmName))
                 {
                     var client = new Client
@@ -719,11 +725,6 @@ namespace Zerto
                     };
 
                     _clients.Add(vm.VmName, client);
-
-                    if (!vpgIdentifiers.ContainsKey(vm.VpgIdentifier))
-                    {
-                        vpgIdentifiers[vm.VpgIdentifier] = new List<Vm>();
-                    }
 
                     vpgIdentifiers[vm.VpgIdentifier].Add(vm);
                 }
