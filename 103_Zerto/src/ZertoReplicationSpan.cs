@@ -62,7 +62,7 @@ namespace Zerto
                 JobStatus = _spanType.ToString(),
                 SpanSuccessCount = this._success_count,
                 SpanFailureCount = this._failure_count,
-                BytesReplicated = 0
+                BytesReplicated = _totalBytesReplicated
             };
 
             return managedReplicationSpan;
