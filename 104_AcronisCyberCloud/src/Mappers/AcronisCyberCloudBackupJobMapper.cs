@@ -359,7 +359,7 @@ namespace AcronisCyberCloud.Mappers
             code = null;
             // Only the first warning entry is read. An empty list or a missing context yields an
             // empty message and a null code.
-            if (activityDto.Result.Warnings != null && activityDto.Result.Warnings != null &&
+            if (activityDto?.Result != null && activityDto.Result.Warnings != null &&
                 activityDto.Result.Warnings.Count > 0 && activityDto.Result.Warnings[0].Context != null)
             {
                 if (activityDto.Result.Warnings[0].Context.Source != null)
