@@ -49,7 +49,7 @@ namespace AcronisCyberCloud.Mappers
 
         public int GetHashCode(BackupJobKey jobKey)
         {
-            return string.Format(jobKey.TaskId + ":" + jobKey.Client + ":" + jobKey.Target + ":" + jobKey.Group).GetHashCode();
+            return (jobKey.TaskId + ":" + jobKey.Client + ":" + jobKey.Target + ":" + jobKey.Group).GetHashCode();
         }
 
     }

@@ -46,7 +46,7 @@ namespace AcronisCyberProtect.Mappers
             // The hash mixes TaskId with the other fields, so keys that are Equal only by TaskId
             // or only by the other fields can hash differently and be missed by hashed
             // collections.
-            return string.Format(jobKey.TaskId + ":" + jobKey.Client + ":" + jobKey.Target + ":" + jobKey.Group).GetHashCode();
+            return (jobKey.TaskId + ":" + jobKey.Client + ":" + jobKey.Target + ":" + jobKey.Group).GetHashCode();
         }
     }
 }
