@@ -104,7 +104,7 @@ namespace PelroRix
             // Compared without regard to case against the fully qualified name built by
             // GetHostName.
             String masterAppHostName = ServerBLL.GetMasterApplicationServerHostName();
-            if (serviceHost.BaseAddresses[0] != null 
+            if (serviceHost.BaseAddresses.Count > 0 && serviceHost.BaseAddresses[0] != null 
                 && string.Equals(hostName, masterAppHostName, StringComparison.OrdinalIgnoreCase))
             {
                 var baseAddr = serviceHost.BaseAddresses[0];
@@ -146,7 +146,7 @@ namespace PelroRix
                     ServiceTrace.TraceLog($"Unable to write WCF service endpoint address to database params, details: {ex}");
                 }
             }
-            else if(serviceHost.BaseAddresses[0] == null)
+            else if(serviceHost.BaseAddresses.Count == 0 || serviceHost.BaseAddresses[0] == null)
                 ServiceTrace.TraceLog("Unable to write WCF service endpoint address to database params, base address is not found");
             else if(String.IsNullOrEmpty(masterAppHostName))
                 ServiceTrace.TraceLog("Unable to write WCF service endpoint address to database params, master application server does not exist");

@@ -40,7 +40,12 @@ namespace AppServer.Tests
         /// <summary>The server's own store of Mono's file registry (MONO_REGISTRY_PATH), empty at start.</summary>
         public string RegistryRoot { get; }
 
-        public AppServerFixture()
+        public AppServerFixture() : this(null)
+        {
+        }
+
+        /// <summary>A server of its own, its PelroRix.exe.config first changed by <paramref name="configure"/>.</summary>
+        internal AppServerFixture(Func<string, string> configure)
         {
             string sql = Environment.GetEnvironmentVariable("APPSERVER_TEST_SQL") ?? "127.0.0.1,1433;Selrifen";
             string dataSource = sql.Split(';')[0], database = sql.Split(';')[1];
@@ -52,7 +57,7 @@ namespace AppServer.Tests
             CopyFolder(ServerBuildFolder(), _folder);
             int port = FreePort(), reportsPort = FreePort();
             string configPath = Path.Combine(_folder, "PelroRix.exe.config");
-            string config = File.ReadAllText(configPath)
+            string config = (configure ?? (c => c))(File.ReadAllText(configPath))
                 .Replace("Data Source=127.0.0.1,1433;Initial Catalog=Selrifen;", "Data Source=" + dataSource + ";Initial Catalog=" + database + ";")
                 .Replace("net.tcp://127.0.0.1:8010/", "net.tcp://127.0.0.1:" + port + "/")
                 .Replace("net.tcp://127.0.0.1:8012/", "net.tcp://127.0.0.1:" + reportsPort + "/");
