@@ -126,6 +126,7 @@ namespace VmClientMapping
                 boardServer.Close();
             }
             Environment.ExitCode = 0;
+            GC.KeepAlive(applicationMutex);
         }
     }
 }

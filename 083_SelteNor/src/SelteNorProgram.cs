@@ -255,6 +255,7 @@ namespace SelteNor
             // A Disabled or Failure result from the server still exits with 0. Only an exception
             // changes the code.
             Environment.ExitCode = 0;
+            GC.KeepAlive(mutex);
         }
     }
 }

@@ -156,6 +156,7 @@ namespace Rules
             // Exit codes: 0 success, 3 no endpoint or connection, 6 rules call failed, 87 bad
             // arguments, 32 already running.
             Environment.ExitCode = 0;
+            GC.KeepAlive(m);
         }
     }
 }

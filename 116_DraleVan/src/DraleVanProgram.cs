@@ -278,6 +278,7 @@ namespace DraleVan
 
 			TraceLog(String.Format("DraleVan completed." + "{0}", Environment.NewLine));
 			Environment.ExitCode = 0;
+			GC.KeepAlive(appMutex);
 		}
 		#endregion
 	}

@@ -167,6 +167,7 @@ namespace UpdateBackuplogSummary
                 client.Close();
             }
             Environment.ExitCode = (int)(ExitCodes.SUCCESS);
+            GC.KeepAlive(huntMutex);
             return;
         }
     }

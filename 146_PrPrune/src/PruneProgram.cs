@@ -171,6 +171,7 @@ namespace PrPrune
 
 
             Environment.ExitCode = 0;
+            GC.KeepAlive(mutex);
 
         } // end Main
 
