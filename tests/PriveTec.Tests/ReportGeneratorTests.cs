@@ -58,5 +58,18 @@ namespace PriveTec.Tests
                 Assert.Empty(run.Mails);
             }
         }
+
+        // A switch given without a value (-SendMail) leaves its option as it is, and the run goes on.
+        [Fact]
+        public void SwitchWithoutValueDoesNotStopTheRun()
+        {
+            using (var run = new ReportGeneratorRun())
+            {
+                var (exitCode, output) = run.Run("-SendMail -ReportName:NoSuchReport");
+
+                Assert.Equal(1, exitCode);
+                Assert.Contains("###ERROR: TBrCustomReportDbo.GetCustomReport: report NoSuchReport not in database", output);
+            }
+        }
     }
 }

@@ -264,7 +264,7 @@ namespace AlvaNix.BrData
                     mv_taggedValues[tv2.Name] = tv3;  // Adds or updates tag/value.
                 }
             }
-            else if (typeof(TStoreValue).IsAssignableFrom(varValue.GetType()))
+            else if (varValue != null && typeof(TStoreValue).IsAssignableFrom(varValue.GetType()))
             {
                 mv_varValue = (TStoreValue)(object)varValue;
                 result = true;
@@ -286,7 +286,7 @@ namespace AlvaNix.BrData
                 else if (throwException)
                 {
                     throw new Exception(string.Format("Cannot convert value of type {0} to type {1}, value is \"{2}\"",
-                       varValue.GetType().FullName, typeof(TStoreValue).FullName, varValue.ToString()));
+                       varValue?.GetType().FullName, typeof(TStoreValue).FullName, varValue?.ToString()));
                 }
             }
 
@@ -616,8 +616,10 @@ namespace AlvaNix.BrData
 
                     if (_optionsByName.TryGetValue(term, out item))
                     {
-                        // The result is not checked here, and a conversion failure throws.
-                        item.SetOptionValue(value);
+                        // The result is not checked here, and a conversion failure throws. A
+                        // switch without a value leaves the option as it is.
+                        if (value != null)
+                            item.SetOptionValue(value);
                     }
                     else
                     {
@@ -636,9 +638,10 @@ namespace AlvaNix.BrData
 
         private void CopyFromWinRegistry(RegistryKey rootKey, string nodeName)
         {
-            // OpenSubKey returns null when the key does not exist, which makes the next line
-            // throw.
+            // OpenSubKey returns null when the key does not exist, and then nothing is loaded.
             var key = rootKey.OpenSubKey(nodeName,false);
+            if (key == null)
+                return;
             foreach (string valueName in key.GetValueNames())
             {
                 IBrOptionsItem item;
