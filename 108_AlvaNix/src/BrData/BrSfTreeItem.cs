@@ -298,7 +298,7 @@ namespace AlvaNix.BrData
                 {
                     strList = strList + strSeparator + level2Item.GetBackupIdList( nDayIndex );
                     // Every child's list after the first is preceded by this separator.
-                    strSeparator = ",'";
+                    strSeparator = ",";
                 }
             }
 
@@ -407,7 +407,7 @@ namespace AlvaNix.BrData
                 if( level3Item.CountBackupJobs( nDayIndex ) > 0 )
                 {
                     strList = strList + strSeparator + level3Item.GetBackupIdList( nDayIndex );
-                    strSeparator = ",'";
+                    strSeparator = ",";
                 }
             }
 
@@ -771,9 +771,8 @@ namespace AlvaNix.BrData
 
 			if( Grouping == TBrSfHistoryGrouping.ByZone_obs )
 			{ 
-				// Unlike GroupName, this looks up the signed value and has no fallback if the
-				// lookup fails.
-				value = BrGlobals.BrGlobalVariables.GetZoneTypeData().FindZoneType( Value ).GetName() + @"\" + "Unassigned";
+				// Unlike GroupName, this has no fallback if the lookup fails.
+				value = BrGlobals.BrGlobalVariables.GetZoneTypeData().FindZoneType( Math.Abs( Value ) ).GetName() + @"\" + "Unassigned";
 			}
 
 			return value;
