@@ -85,11 +85,21 @@ namespace AlvaNix.BrData
         public void AppendListCriteria(TBrQueryCriteriaCode nCriteriaCode, int nQualifier, string strValue, bool bNegated = false)
         {
 
-            // The blank test reads the unqualified value even though the presence test is
-            // qualified, and the fallback stores strValue as the unqualified value.
-            if (!this.HasValue(nCriteriaCode, nQualifier) || string.IsNullOrWhiteSpace(this.GetValue(nCriteriaCode)))
+            // A missing or blank qualified value starts a fresh qualified list on the item.
+            if (!this.HasValue(nCriteriaCode, nQualifier) || string.IsNullOrWhiteSpace(this.GetValue(nCriteriaCode, nQualifier)))
             {
-                this.AddCriteria(nCriteriaCode, strValue, bNegated);
+                TBrScalarQueryCriteriaItem existingCriteria;
+                if (_criteria.TryGetValue(nCriteriaCode, out existingCriteria))
+                {
+                    existingCriteria.SetCriteriaQualifiedValue(nQualifier, strValue);
+                    existingCriteria.Negated = bNegated;
+                }
+                else
+                {
+                    var criteria = new TBrScalarQueryCriteriaItem(nCriteriaCode, nQualifier, strValue, bNegated);
+                    this.AddItem(criteria, true);
+                    _criteria.Add(nCriteriaCode, criteria);
+                }
                 return;
             }
 
@@ -227,21 +237,20 @@ namespace AlvaNix.BrData
         }
 
         /// <summary>
-        /// The clone shares base state with the original through MemberwiseClone; only the criteria
-        /// dictionary is replaced with a clone.
+        /// The copy is a new instance holding its own copies of the criteria items.
         /// </summary>
         public IBrScalarQueryCriteriaData Copy()
         {
-            var newCopy = (TBrScalarQueryCriteriaData)this.MemberwiseClone();
+            var newCopy = new TBrScalarQueryCriteriaData(mv_nCriteriaSetId);
 
-            newCopy._criteria = this._criteria.Clone();
+            newCopy.CopyCriteria(this);
 
             return newCopy;
         }
 
         /// <summary>
         /// Codes already present keep their current value: Add throws on a duplicate key and the
-        /// catch skips it. Copied items go only into the lookup, not the base array.
+        /// catch skips it. Copied items go into the lookup and the base array.
         /// </summary>
         public void CopyCriteria(IBrScalarQueryCriteriaData qc)
         {
@@ -251,7 +260,9 @@ namespace AlvaNix.BrData
                 {
                     try
                     {
-                        this._criteria.Add(criteria.CriteriaCode, new TBrScalarQueryCriteriaItem(criteria));
+                        var copiedItem = new TBrScalarQueryCriteriaItem(criteria);
+                        this._criteria.Add(criteria.CriteriaCode, copiedItem);
+                        this.AddItem(copiedItem, true);
                     }
                     catch
                     {
@@ -374,7 +385,7 @@ namespace AlvaNix.BrData
                     var nSiteDate2 = (DateTime)TimeZoneInfo.ConvertTimeFromUtc(fromDate, timeZone.TimeZoneInfo);
 
                     timeSpan = nSiteDate - nSiteDate2;
-                    toDate = timeZone.ConvertTimeToUtc(DateTime.Now + dateBoundary);
+                    toDate = timeZone.ConvertTimeToUtc((DateTime)TimeZoneInfo.ConvertTimeFromUtc(DateTime.UtcNow, timeZone.TimeZoneInfo) + dateBoundary);
                 }
                 fromDate = toDate - timeSpan;
             }
@@ -408,14 +419,20 @@ namespace AlvaNix.BrData
             }
 
             /// <summary>
-            /// Copies code, value and negation only; qualified values of the source item are not
-            /// carried over.
+            /// Copies code, value and negation; qualified values are carried over when the source
+            /// item is of this class.
             /// </summary>
             public TBrScalarQueryCriteriaItem(IBrScalarQueryCriteriaItem item) : base((int)item.CriteriaCode)
             {
                 this.CriteriaCode = item.CriteriaCode;
                 this.CriteriaValue = item.CriteriaValue;
                 this.Negated = item.Negated;
+                var source = item as TBrScalarQueryCriteriaItem;
+                if (source != null && source.mv_qualifierHash != null)
+                {
+                    foreach (var pair in source.mv_qualifierHash)
+                        this.SetCriteriaQualifiedValue(pair.Key, pair.Value);
+                }
             }
 
           
