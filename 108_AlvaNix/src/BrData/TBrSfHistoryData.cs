@@ -312,11 +312,11 @@ namespace AlvaNix.BrData
 						strLevelName = mv_strTreatManualBackupAs;
 					}
 
-					// The backup level argument is strLevel1Name, not strLevelName, so the
-					// manual-backup rename above does not take part in this comparison. Any change
+					// The backup level argument is strLevelName, so the manual-backup rename
+					// above takes part in this comparison. Any change
 					// here must also change the SaveDayIndexAndGroupBy() call below to keep the
 					// two keys alike.
-					bSameDayIndexGroupBy = IsPrevDayIndexAndGroupBy(nDayIndex, nTargetId, strLevel1Name, strLevel1Name, strLevel2Name, strLevel3Name);
+					bSameDayIndexGroupBy = IsPrevDayIndexAndGroupBy(nDayIndex, nTargetId, strLevelName, strLevel1Name, strLevel2Name, strLevel3Name);
 				}
 				else
 				{
@@ -341,7 +341,7 @@ namespace AlvaNix.BrData
 					{
 						// This is either the first retry or the first retry with a better status.
 						// It supercedes the previous record.
-						SaveDayIndexAndGroupBy(nDayIndex, nTargetId, strLevel1Name, strLevel1Name, strLevel2Name, strLevel3Name);
+						SaveDayIndexAndGroupBy(nDayIndex, nTargetId, strLevelName, strLevel1Name, strLevel2Name, strLevel3Name);
 					}
 
 					if (bsStatus.IsOneOf(TBrBackupStatus.BR_FAILED_BACKUP, TBrBackupStatus.BR_PARTIAL_BACKUP))
