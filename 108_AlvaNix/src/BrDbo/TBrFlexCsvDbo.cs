@@ -12,7 +12,7 @@ namespace AlvaNix.BrDbo
         private const string uc_strNoRecordsWarning = "* * * no records * * *";
 
         /// <summary>
-        /// Quotes a value only when it holds a quote or a comma; embedded quotes are doubled, so
+        /// Quotes a value only when it holds a quote, a comma or a line break; embedded quotes are doubled, so
         /// a"b,c becomes "a""b,c".
         /// </summary>
         public string FormatCSVValue(string strValue)
@@ -23,8 +23,8 @@ namespace AlvaNix.BrDbo
             // throws.
             strValue = strValue.Trim();
 
-            // Line breaks do not cause quoting, so a multi-line value splits the CSV row.
-            if (strValue.Contains("\"") || strValue.Contains(","))
+            // Line breaks also cause quoting, so a multi-line value stays in one CSV row.
+            if (strValue.Contains("\"") || strValue.Contains(",") || strValue.Contains("\r") || strValue.Contains("\n"))
             {
                 strValue = strValue.Replace("\"", "\"\"");
                 strRet = String.Format("\"{0}\"", strValue);
