@@ -112,6 +112,7 @@ namespace AlvaNix.BrDbo
                     // prefix is used here:
                     SynchronizeProgress( "Reading " + "" + "Options..." );
 
+                    bool optionsRead = false;
                     try
                     {
                         // Generate the options that will be transferred and stored:
@@ -185,13 +186,14 @@ namespace AlvaNix.BrDbo
                             if ( isVerboseMessage )
                                 SynchronizeProgress( "Reading " + "Options..." );
                         }
+                        optionsRead = true;
                     }
                     finally
                     {
-                        // This runs even when a read throws, so a partly read option set still
-                        // replaces the global startup options in the reread case and is still
-                        // marked clean.
-                        if ( !loadStartedFromZero )
+                        // This runs even when a read throws, so a partly read option set is still
+                        // marked clean; it replaces the global startup options in the reread case
+                        // only when every read completed.
+                        if ( !loadStartedFromZero && optionsRead )
                         {
                             BrGlobalVariables.SetStartupOptions( optionsData );
                         }
@@ -245,6 +247,11 @@ namespace AlvaNix.BrDbo
             {
                 SetError( new TBrError( TBrErrorCodes.Unexpected, ex.Message ) );
                 isSuccess = false;
+            }
+            finally
+            {
+                if ( sqlQuery != null )
+                    sqlQuery.Dispose();
             }
 
             return isSuccess;
