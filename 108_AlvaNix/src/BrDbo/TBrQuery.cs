@@ -347,9 +347,10 @@ namespace AlvaNix.BrDbo
                             IBrFieldDefinition fieldDef = new TBrFieldDefinition(reader, i);
 
                             _fieldDefinitions.Add(fieldDef);
-                            // Dictionary.Add throws when two columns share a name ignoring case,
+                            // The first column wins when two share a name ignoring case,
                             // such as "Id" and "ID", or repeated unnamed expressions.
-                            _fieldDefByName.Add(fieldDef.Name.ToLowerInvariant(), fieldDef);
+                            if (!_fieldDefByName.ContainsKey(fieldDef.Name.ToLowerInvariant()))
+                                _fieldDefByName.Add(fieldDef.Name.ToLowerInvariant(), fieldDef);
                         }
 
                         while (reader.Read())
