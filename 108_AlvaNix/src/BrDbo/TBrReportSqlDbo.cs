@@ -109,12 +109,12 @@ namespace AlvaNix.BrDbo {
           fromTime = GetCriteria().GetValue(TBrQueryCriteriaCode.ReportFromDate).ToDateTime().Value;
           toTime = GetCriteria().GetValue(TBrQueryCriteriaCode.ReportToDate).ToDateTime().Value;
           IBcTimeZone timeZone;
-          if (IsBackupServerTime() || BackupServerTimeMeansLocal())
+          string timeZoneCriteria = GetCriteria().GetValue(TBrQueryCriteriaCode.TimeZone);
+          if (IsBackupServerTime() || BackupServerTimeMeansLocal() && (String.IsNullOrEmpty(timeZoneCriteria) || timeZoneCriteria == "Use default" || timeZoneCriteria == "Backup Server Time"))
             {
             timeZone = BrGlobalVariables.TimeZones.Local;
             } else
             {
-            string timeZoneCriteria = GetCriteria().GetValue(TBrQueryCriteriaCode.TimeZone);
             timeZone = BrGlobalVariables.TimeZones.GetTimeZoneByName(timeZoneCriteria);
             }
           // The stored from/to only serve to measure the span, so they are converted only when a
@@ -130,7 +130,7 @@ namespace AlvaNix.BrDbo {
             // For a span of one day or more, the start snaps to the boundary hour of today,
             // counting back whole days; e.g. 2.7 days with boundary hour 6 gives today 06:00 minus
             // 2 days.
-            fromTime = DateTime.Today.AddHours(GetBoundaryHour()).AddDays(-Math.Truncate(distance.TotalDays));
+            fromTime = timeZone.ConvertTimeFromUtc(DateTime.UtcNow).Date.AddHours(GetBoundaryHour()).AddDays(-Math.Truncate(distance.TotalDays));
             } else
             {
             // Under one day the window keeps its exact length and ends now, measured in the chosen
