@@ -233,7 +233,7 @@ namespace AlvaNix.BrDbo
             IBrQuery LastSqlQuery = GetLastSqlQuery();
 
             // If user has requested cancellation, abort this thread.           CR 9589
-            if (IsStopping()) { Environment.Exit(99); throw new Exception("Aborting due to stop request"); }
+            if (IsStopping()) { throw new Exception("Aborting due to stop request"); }
 
             int nLevel = 0;
             TStringList tlOutputList = null;
@@ -506,7 +506,7 @@ namespace AlvaNix.BrDbo
             IBrQuery LastSqlQuery = GetLastSqlQuery();
 
             // If user has requested cancellation, abort this thread.           CR 9589
-            if (IsStopping()) { Environment.Exit(99); throw new Exception("Aborting due to stop request"); }
+            if (IsStopping()) { throw new Exception("Aborting due to stop request"); }
             // Build the query
             try
             {
@@ -576,7 +576,6 @@ namespace AlvaNix.BrDbo
             // If user has requested cancellation, abort this thread.
             if (IsStopping())
             {
-                Environment.Exit(99);
                 throw new Exception("Aborting due to stop request");
             }
             // Build the query
