@@ -61,7 +61,7 @@ namespace AlvaNix.BrDbo
         const string uc_strDetailLeftWB = "  <td valign=top align=left bgcolor={0}><font face=\"Arial\"{1} size=-1><b>&nbsp;{2}&nbsp;</b></font></td>";
         const string uc_strDetailSpan = "  <td valign=top align=left nowrap colspan={0} bgcolor={1}><font face=\"Arial\"{2} size=-1><b>&nbsp;{3}&nbsp;</b></font></td>";
         const string uc_strDetailSpanI = "  <td valign=top align=left nowrap colspan={0} bgcolor={1}><font face=\"Arial\"{2} size=-1><i>&nbsp;{3}&nbsp;</i></font></td>";
-        const string uc_strDetailErrSet = "  <td valign=top onMouseOver=\"ViewData(errorset{0},''visible'')\" onMouseOut=\"ViewData(errorset{0},''hidden'')\" align=right nowrap bgcolor={1}><font face=\"Arial\"{2} size=-1>&nbsp;{3}&nbsp;</font></td>";
+        const string uc_strDetailErrSet = "  <td valign=top onMouseOver=\"ViewData(errorset{0},'visible')\" onMouseOut=\"ViewData(errorset{0},'hidden')\" align=right nowrap bgcolor={1}><font face=\"Arial\"{2} size=-1>&nbsp;{3}&nbsp;</font></td>";
         const string uc_strDetailRight = "  <td valign=top align=right nowrap bgcolor={0}><font face=\"Arial\"{1} size=-1>&nbsp;{2}&nbsp;</font></td>";
         const string uc_strParagraph = "<p>";
         const string uc_strLineBreak = "<br>";
