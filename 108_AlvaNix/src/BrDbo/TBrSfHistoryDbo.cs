@@ -563,7 +563,7 @@ namespace AlvaNix.BrDbo
                 {
                     var field = query.FieldByName(fieldName + "local");
                     if (field != null)
-                        result = field.AsNullableDateTime().Value;
+                        result = field.AsNullableDateTime().GetValueOrDefault();
                     else
                     {
                         field = query.FieldByName(fieldName);
@@ -574,7 +574,7 @@ namespace AlvaNix.BrDbo
                 {
                     var field = query.FieldByName(fieldName);
                     if (field != null)
-                        result = field.AsNullableDateTime().Value;
+                        result = field.AsNullableDateTime().GetValueOrDefault();
                     else
                     {
                         field = query.FieldByName(fieldName + "local");
@@ -731,8 +731,10 @@ namespace AlvaNix.BrDbo
                         ++js;
                         if (js % 100 == 0)
                             SynchronizeProgress(uc_strMsgReadingData);
+                        string strLevel3Name = t_asUsed[3];
                         for (int kk = 0; kk < stlErrorTypes.Count; kk++)
                         {
+                            t_asUsed[3] = strLevel3Name;
                             if (mv_nErrorTypeGroupIndex != 0)
                             {
                                 t_asUsed[mv_nErrorTypeGroupIndex] = stlErrorTypes.Strings[kk];
@@ -779,7 +781,7 @@ namespace AlvaNix.BrDbo
                             if (bOmitFiles)
                                 iFiles = 0;
                             else
-                                iFiles = theQuery.FieldByName(uc_FieldFileCount).AsNullableInteger().Value;
+                                iFiles = theQuery.FieldByName(uc_FieldFileCount).AsNullableInteger(0).Value;
 
                             var localizedDtTime = sTimeZone == "Backup Server Time" ? dtTime : selectedTimeZone.ConvertTimeFromUtc(dtTime);
                             IBrField field = theQuery.FieldByName(uc_FieldPropertySet);
@@ -792,9 +794,9 @@ namespace AlvaNix.BrDbo
                                             theQuery.FieldByName(uc_FieldServerName).AsString(),
                                             dtUpdate,
                                             theQuery.FieldByName(uc_FieldReplacedFlag).AsString() == "Y",
-                                            theQuery.FieldByName(uc_FieldBackupId).AsNullableLargeInteger().Value,
+                                            theQuery.FieldByName(uc_FieldBackupId).AsNullableLargeInteger() ?? 0,
                                             theQuery.FieldByName(uc_FieldLevelName).AsString(),
-                                            theQuery.FieldByName(uc_FieldByteCount).AsNullableFloat().Value,
+                                            theQuery.FieldByName(uc_FieldByteCount).AsNullableFloat() ?? 0,
                                             iFiles,
                                             theQuery.FieldByName(uc_FieldErrorCount).AsInteger(),
                                             theQuery.FieldByName(uc_FieldErrorSet).AsInteger(),
