@@ -853,7 +853,7 @@ namespace AlvaNix.BrDbo {
       try {
         if ( OpenOutput() ) {
           if ( mv_bHighlightVisited ) {
-            PutLine( String.Format( uc_strHighlightVisitedCode, uc_strRedSquare, "yellow", "silver" ) );
+            PutLine( uc_strHighlightVisitedCode.Replace( "{0}", uc_strRedSquare ).Replace( "{1}", "yellow" ).Replace( "{2}", "silver" ) );
           }
           if ( mv_bShowFlyovers ) {
             PutLine( uc_strShowHintsCode );
@@ -1041,7 +1041,7 @@ namespace AlvaNix.BrDbo {
           }
           PutLine( gc_strEndTableRow );
 
-          if ( mv_nDetailLevel >= TSfDetailLevel.Level1 ) {
+          if ( mv_nDetailLevel >= TSfDetailLevel.Level2 ) {
             foreach ( IBrSfLevel2Item level2Item in level1Item.GetItems() ) {
               String strClientName = TBrFileUtils.FilterTags( level2Item.GetName() );
 
