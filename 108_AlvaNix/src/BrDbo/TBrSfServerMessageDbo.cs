@@ -41,7 +41,6 @@ namespace AlvaNix.BrDbo
 			//Quit if abort
 			if (IsStopping())
 			{
-				Environment.Exit(99);
 				throw new Exception("Aborting due to stop request");
 			}
 			try
