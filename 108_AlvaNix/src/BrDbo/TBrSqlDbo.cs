@@ -26,7 +26,7 @@ namespace AlvaNix.BrDbo
         protected const string uc_strDateCommentPattern = "-- ";
         protected const string uc_strDateLinePattern = "SELECT";
         protected const string uc_strDateRangeTemplate = "{0}\r\nDECLARE {1} DATETIME, {3} DATETIME\r\nSELECT {1} = CONVERT(datetime, '{2}')\r\nSELECT {3} = CONVERT(datetime, '{4}')\r\n{5}\r\n";
-        protected const string uc_strDateRangeAndUtcOffsetTemplate = "{0}\r\nDECLARE {1} DATETIME, {3} DATETIME, {5} INTEGER, {7} INTEGER\r\nSELECT {1} = CONVERT(datetime, '{2}')\r\nSELECT {3} = CONVERT(datetime, '{4}')\r\nSELECT {5} = CONVERT(datetime, '{6}')\r\nSELECT {7} = CONVERT(datetime, '{8}')\r\n{9}\r\n";
+        protected const string uc_strDateRangeAndUtcOffsetTemplate = "{0}\r\nDECLARE {1} DATETIME, {3} DATETIME, {5} INTEGER, {7} INTEGER\r\nSELECT {1} = CONVERT(datetime, '{2}')\r\nSELECT {3} = CONVERT(datetime, '{4}')\r\nSELECT {5} = CONVERT(int, '{6}')\r\nSELECT {7} = CONVERT(int, '{8}')\r\n{9}\r\n";
 
         protected const string uc_strTargetSelect = "SELECT target_id FROM backuptargets WHERE (1=0)";
         protected const string uc_strTargetSelectIn = "SELECT target_id FROM backuptargets WHERE (targetname IN ({0}))";
@@ -626,7 +626,7 @@ namespace AlvaNix.BrDbo
         /// table can not be used.
         /// </summary>
         /// <returns></returns>
-        protected bool JoinsAssetTable()
+        protected virtual bool JoinsAssetTable()
         {
             return false;
         }
@@ -807,9 +807,10 @@ namespace AlvaNix.BrDbo
 
                     if (bFromLine && lstLines[nCurLine].HasPrefix(uc_strDateLinePattern, StringComparison.InvariantCultureIgnoreCase))
                     {
-                        // Only a line that still holds an ODBC "={ts" literal is rewritten; a line
-                        // already in the form "SELECT x = '...'" is left as it is.
+                        // Only a line that still holds an ODBC "={ts" literal or a CONVERT call is
+                        // rewritten; a line already in the form "SELECT x = '...'" is left as it is.
                         int nEqual = lstLines[nCurLine].IndexOf("={ts");
+                        if (nEqual < 0) nEqual = lstLines[nCurLine].IndexOf(" = CONVERT(");
 
                         if (nEqual >= 0)
                         {
@@ -825,6 +826,7 @@ namespace AlvaNix.BrDbo
                     if (bToLine && lstLines[nCurLine].HasPrefix(uc_strDateLinePattern, StringComparison.InvariantCultureIgnoreCase))
                     {
                         int nEqual = lstLines[nCurLine].IndexOf("={ts");
+                        if (nEqual < 0) nEqual = lstLines[nCurLine].IndexOf(" = CONVERT(");
 
                         if (nEqual >= 0)
                         {
