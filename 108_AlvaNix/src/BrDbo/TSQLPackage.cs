@@ -84,7 +84,7 @@ namespace AlvaNix.BrDbo
 
 			public override SqlParameter GetParameter()
 			{
-				return new SqlParameter(Name, Value);
+				return new SqlParameter(Name, (object)Value ?? DBNull.Value);
 			}
 
 			public override string ToString()
