@@ -13,8 +13,8 @@ using AlvaNix.BrReport;
 namespace AlvaNix.BrGlobals
 {
 	/// <summary>
-	/// Values are stored as numbers. svcPolicy is pinned to 21, which is also what it would get
-	/// implicitly after svcRunCommand; svcCustom follows as 22.
+	/// Values are stored as numbers. svcPolicy is pinned to 21 and svcCustom follows as 22;
+	/// svcRunCommand is pinned to 23 so that it stays distinct from svcPolicy.
 	/// </summary>
 	public enum TBrDusServiceCode
 	{
@@ -39,7 +39,7 @@ namespace AlvaNix.BrGlobals
 		svcOccupancy,
 		svcTestConnection,
 		svcNetworkScan,
-		svcRunCommand,
+		svcRunCommand = 23,
 		svcPolicy = 21,
 		svcCustom
 	}
