@@ -484,9 +484,9 @@ namespace AlvaNix.BrGlobals
                 stlErrorList.AddObject(gc_strErrorTypeOther, gc_nErrorTypeOther);
 
             var errorCategoryNames = BrGlobalVariables.GetOptionValue<table_errorcategorynames>(TBrOptionCode.ErrorCategories);
-            // Checks only the bits that have both a mask and a table record. Unlike IfErrorAdd,
-            // this dereferences the table without a null check.
-            int nUserCategories = System.Math.Min(gc_nBackupErrorUserList.Length, errorCategoryNames.Records.Count);
+            // Checks only the bits that have both a mask and a table record. As in IfErrorAdd,
+            // a missing table yields no user categories.
+            int nUserCategories = errorCategoryNames == null ? 0 : System.Math.Min(gc_nBackupErrorUserList.Length, errorCategoryNames.Records.Count);
             for (int nList = 0; nList < nUserCategories; nList++)
             {
                 uint nMask = gc_nBackupErrorUserList[nList];
