@@ -71,5 +71,39 @@ namespace PriveTec.Tests
                 Assert.Contains("###ERROR: TBrCustomReportDbo.GetCustomReport: report NoSuchReport not in database", output);
             }
         }
+
+        // A report's SQL may return two columns whose names differ only in case, and a saved criteria set may
+        // hold the media_id parameter; the report is still exported.
+        [Theory]
+        [InlineData("SELECT 'alpha' AS name, 1 AS id, 2 AS ID", "TimeZone")]
+        [InlineData("SELECT 'alpha' AS name", "media_id")]
+        public void ExportsAReportWithDuplicateColumnNamesOrMediaCriteria(string sql, string criterion)
+        {
+            string name = "Flex " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            int criteria = 900000 + new Random().Next(90000);
+            using (var run = new ReportGeneratorRun())
+            {
+                ReportGeneratorRun.Exec("INSERT INTO zquerycriteria (querycriteriaset_id, criterianame, criteriaqualifier, criteriavalue) " +
+                    "VALUES (@c, @n, 0, @v)", ("@c", criteria), ("@n", criterion), ("@v", criterion == "media_id" ? "5" : "GMT"));
+                int reportId = Convert.ToInt32(ReportGeneratorRun.Exec(
+                    "INSERT INTO zcustomreports (reportstartdatetime, reportenddatetime, reportname, reporttype, exporttype, reportlocation, " +
+                    "notifyyesno, notifyurlyesno, usersqlyesnoflag, usersql, querycriteriaset_id, emailreportcontenttype, emailreportzipyesno, " +
+                    "timezone_id) VALUES ('2026-01-01', '2026-01-02', @name, 20, 'html', @location, 0, 0, 1, @sql, @c, 0, 0, 0); SELECT LAST_INSERT_ID();",
+                    ("@name", name), ("@location", run.ExportFolder + "/"), ("@sql", sql), ("@c", criteria)));
+                try
+                {
+                    var (exitCode, output) = run.Run("\"-ReportName:" + name + "\"");
+
+                    string file = Path.Combine(run.ExportFolder, name + ".html");
+                    Assert.True(exitCode == 0 && File.Exists(file), output);
+                    Assert.Contains("alpha", File.ReadAllText(file));
+                }
+                finally
+                {
+                    ReportGeneratorRun.Exec("DELETE FROM zcustomreports WHERE report_id = @r; DELETE FROM zquerycriteria WHERE querycriteriaset_id = @c",
+                        ("@r", reportId), ("@c", criteria));
+                }
+            }
+        }
     }
 }

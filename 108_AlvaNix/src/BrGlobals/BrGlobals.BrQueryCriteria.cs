@@ -297,6 +297,8 @@ namespace AlvaNix.BrGlobals
         cOptionSiteColumnDetails,
         cOptionSiteUseFinalSla,
         cOptionSiteSlaIdString,
+        // The media ids of the "media_id" parameter (TBrQueryCriteriaMap).
+        Media,
     };
 
     /// <summary>

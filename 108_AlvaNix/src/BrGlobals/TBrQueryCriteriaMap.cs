@@ -185,6 +185,7 @@ namespace AlvaNix.BrGlobals
             AddCriteria(gc_ParamLoadReportType, TBrQueryCriteriaCode.LoadReportType);
             AddCriteria(gc_ParamLowerEndSpeed, TBrQueryCriteriaCode.LowerEndSpeed);
             AddCriteria(gc_ParamMaxTargetnameLength, TBrQueryCriteriaCode.MaxTargetnameLength);
+            AddCriteria(gc_ParamMedia, TBrQueryCriteriaCode.Media);
             AddCriteria(gc_ParamMediaServers, TBrQueryCriteriaCode.MediaServers);
             AddCriteria(gc_ParamMediaUtilGroupBy, TBrQueryCriteriaCode.VolUtilGroupBy);
             AddCriteria(gc_ParamsMetricMeasured, TBrQueryCriteriaCode.MetricMeasured);
