@@ -294,22 +294,27 @@ namespace AlvaNix.BrModels
                 Logger.LogInfo(string.Format("{0}.WaitUpdate() running.", GetType().Name));
                 mv_brDbo.SetCaptureOutput(bc);
                 mv_brDbo.SetControlLimits(mv_bControlLimits);
-                retVal = mv_brDbo.WaitUpdate();
-
-                if (retVal)
+                try
                 {
-                    var brDboResult = mv_brDbo.GetResult();
-                    if (brDboResult != null)
-                    {
-                        retVal = SetDboResult(brDboResult);
-                    }
-                    // Output is stored whenever the DBO succeeds, even if the result itself was
-                    // not replaced.
-                    IStringList brDboOutput = mv_brDbo.GetOutput();
-                    SetDboOutput(brDboOutput);
-                }
+                    retVal = mv_brDbo.WaitUpdate();
 
-                MakeReady();
+                    if (retVal)
+                    {
+                        var brDboResult = mv_brDbo.GetResult();
+                        if (brDboResult != null)
+                        {
+                            retVal = SetDboResult(brDboResult);
+                        }
+                        // Output is stored whenever the DBO succeeds, even if the result itself was
+                        // not replaced.
+                        IStringList brDboOutput = mv_brDbo.GetOutput();
+                        SetDboOutput(brDboOutput);
+                    }
+                }
+                finally
+                {
+                    MakeReady();
+                }
             }
             else
             {
