@@ -46,13 +46,13 @@ namespace AlvaNix.Common
             // bounds 4..8, nShift is -2, old position 2 (index 4) moves to new position 0, and
             // positions 0 and 1 are dropped.
             int nShift = _lowerBound - lowerBoundNew;
-            int idxStart = Math.Max(0, nShift);
+            int idxStart = Math.Max(0, -nShift);
             // This is the last old position that still fits in the new array. If the ranges do not
             // overlap, idxStart exceeds idxEnd and nothing is copied.
-            int idxEnd = Math.Min(_upperBound - _lowerBound, upperBoundNew - lowerBoundNew);
+            int idxEnd = Math.Min(_upperBound - _lowerBound, upperBoundNew - lowerBoundNew - nShift);
             for (int i = idxStart; i <= idxEnd; i++)
             {
-                int j = i - nShift;
+                int j = i + nShift;
                 valueNew[j] = _values[i];
             }
             _lowerBound = lowerBoundNew;
