@@ -1083,12 +1083,19 @@ namespace AlvaNix.Common
                     case TypeCode.UInt64:
                         long longValue;
                         // Every integer target is parsed through long, so text above long.MaxValue
-                        // fails even for UInt64. Values outside a smaller target's range make
-                        // Convert.ChangeType throw rather than return false.
+                        // fails even for UInt64. Values outside a smaller target's range return
+                        // false.
                         if ((fromValue != null) && (long.TryParse(fromValue.ToString(), out longValue)))
                         {
-                            resultValue = (TResult)Convert.ChangeType(longValue, typeof(TResult));
-                            result = true;
+                            try
+                            {
+                                resultValue = (TResult)Convert.ChangeType(longValue, typeof(TResult));
+                                result = true;
+                            }
+                            catch (OverflowException)
+                            {
+                                result = false;
+                            }
                         }
                         break;
                     case TypeCode.Decimal:
@@ -1254,8 +1261,15 @@ namespace AlvaNix.Common
                         long longValue;
                         if ((valueObject != null) && (long.TryParse(valueObject.ToString(), out longValue)))
                         {
-                            resultValue = Convert.ChangeType(longValue, typeResult);
-                            result = true;
+                            try
+                            {
+                                resultValue = Convert.ChangeType(longValue, typeResult);
+                                result = true;
+                            }
+                            catch (OverflowException)
+                            {
+                                result = false;
+                            }
                         }
                         break;
                     case TypeCode.Decimal:
