@@ -9,12 +9,12 @@ namespace AlvaNix.Common
     /// </summary>
     public class TInterfacedObject : TObject, IInterface
     {
-        public ulong AddRef()
+        public uint AddRef()
         {
             throw new NotImplementedException();
         }
 
-        public ulong Release()
+        public uint Release()
         {
             throw new NotImplementedException();
         }

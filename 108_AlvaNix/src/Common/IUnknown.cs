@@ -13,18 +13,18 @@ namespace AlvaNix.Common
     public interface IUnknown 
 	{
 		/// <summary>
-		/// The new keyword hides any inherited member of the same name; vtable order follows
-		/// declaration order, so these members must not be reordered.
-		/// </summary>
-		new ulong AddRef();
-
-		new ulong Release();
-
-		/// <summary>
 		/// PreserveSig returns the HRESULT as an int instead of turning a failure into an
 		/// exception.
 		/// </summary>
 		[PreserveSig()]
 		int QueryInterface ([In] Guid riid, [Out] out object vObject);
+
+		/// <summary>
+		/// The new keyword hides any inherited member of the same name; vtable order follows
+		/// declaration order, so these members must not be reordered.
+		/// </summary>
+		new uint AddRef();
+
+		new uint Release();
 	}
 }

@@ -11,12 +11,12 @@ namespace AlvaNix.Common
 		protected TBcInterfacedComponent(TComponent owner)
 			: base(owner) { }
 
-		public ulong AddRef()
+		public uint AddRef()
 		{
 			throw new NotImplementedException();
 		}
 
-		public ulong Release()
+		public uint Release()
 		{
 			throw new NotImplementedException();
 		}
