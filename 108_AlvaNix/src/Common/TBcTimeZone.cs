@@ -90,12 +90,12 @@ namespace AlvaNix.Common
         }
 
         /// <summary>
-        /// The hash uses the id, while equality uses the resolved zone, so two equal rows with
-        /// different ids hash differently.
+        /// The hash uses the resolved zone, as equality does, so two equal rows with
+        /// different ids hash alike.
         /// </summary>
         public override int GetHashCode()
         {
-            return TimeZoneId;
+            return TimeZoneInfo.GetHashCode();
         }
 
         public override string ToString()
