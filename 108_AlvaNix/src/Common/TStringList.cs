@@ -332,7 +332,7 @@ namespace AlvaNix.Common
         public IEnumerator<string> GetEnumerator()
         {
             // GetEnumerator returns nothing when the storage has never been created. The indexer
-            // and the non-generic enumerator do not make this check.
+            // does not make this check.
             if (_storage != null)
             {
                 return _storage.GetEnumerator();
@@ -349,7 +349,7 @@ namespace AlvaNix.Common
 
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
         {
-            return _storage.GetEnumerator();
+            return GetEnumerator();
         }
 
         #endregion
