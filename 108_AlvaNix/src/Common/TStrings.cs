@@ -102,7 +102,6 @@ namespace AlvaNix.Common
                 {
                     var s = _strings[_idxNextString] + c_eol;
                     _buffer.AddRange(Encoding.ASCII.GetBytes(s));
-                    _prevLength += s.Length;
                     _idxNextString++;
                 }
             }
@@ -153,9 +152,9 @@ namespace AlvaNix.Common
                     this.Position = this.Position + offset;
                     break;
                 case SeekOrigin.End:
-                    // SeekOrigin.End subtracts offset, so a positive offset moves backward from
+                    // SeekOrigin.End adds offset, so a negative offset moves backward from
                     // the end.
-                    this.Position = this.Length - offset;
+                    this.Position = this.Length + offset;
                     break;
             }
             return this.Position;
