@@ -444,14 +444,11 @@ namespace PellaRa
         /// </summary>
         public static string ParseMediaOperation(long? levelCode)
         {
-            switch (levelCode)
-            {
-                case LevelIncremental:
-                case LevelRestore: // media item will be a volume name, assume imports as well              
-                    return "R";
-                default:
-                    return "W";
-            }
+            // The Level* constants are positions in BackupLevels, not the codes it stores.
+            if (levelCode == BackupLevels[LevelIncremental].LevelCode
+                || levelCode == BackupLevels[LevelRestore].LevelCode) // media item will be a volume name, assume imports as well
+                return "R";
+            return "W";
         }
 
         /// <summary>
