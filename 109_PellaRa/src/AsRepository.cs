@@ -31,6 +31,7 @@ namespace PellaRa
             repos.SetComputedLatestCompletionDate(StartDate, EndDate, null);
             MasterJobs.Clear();
             PellaRaJobs.Clear();
+            serverEvents.Clear();
         }
 
         /// <summary>
