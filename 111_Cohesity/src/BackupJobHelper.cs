@@ -909,7 +909,9 @@ namespace Cohesity {
                             Logger.LogError($"Protection source object {restoreObject.ProtectionSourceId} not found for restore task {restoreTask.Id}");
                         }
 
-                        ProtectionPolicy protectionPolicy = _protectionPoliciesDict[_protectionJobsDict[restoreObject.JobUid.Id].PolicyId];
+                        long protectionJobId = restoreObject.JobUid == null ? 0 : restoreObject.JobUid.Id;
+                        ProtectionJob protectionJob = _protectionJobsDict.ContainsKey(protectionJobId) ? _protectionJobsDict[protectionJobId] : _protectionJobsDict[UnknownProtectionJobId];
+                        ProtectionPolicy protectionPolicy = _protectionPoliciesDict.ContainsKey(protectionJob.PolicyId) ? _protectionPoliciesDict[protectionJob.PolicyId] : _protectionPoliciesDict[UnknownProtectionPolicyId];
                         backupJob.CanonicalType = UnknownLevel;
                         backupJob.ProprietaryType = UnknownLevel;
                         backupJob.PolicyName = protectionPolicy.Name;
@@ -937,6 +939,10 @@ namespace Cohesity {
         private List<BackupJob> CreateReplicationBackupJobs(ProtectionRun protectionRun, ProtectionPolicy protectionPolicy, CopyRun copyRun, ref ProtectionRunContext protectionRunContext)
         {
             var backupJobs = new List<BackupJob>();
+            if (copyRun.CopySnapshotTasks == null)
+            {
+                return backupJobs;
+            }
 
             int index = 0;
             foreach (CopySnapshotTask copySnapshotTask in copyRun.CopySnapshotTasks)
@@ -1035,8 +1041,8 @@ namespace Cohesity {
                 backupJob.PolicyName = protectionPolicy.Name;
                 backupJob.ScheduleName = protectionPolicy.Name;
 
-                SourceBackupStatus sourceBackupStaus = protectionRun.BackupRun.SourceBackupStatus[index];
-                backupJob.ClientName = sourceBackupStaus.Source.Name;
+                SourceBackupStatus sourceBackupStaus = protectionRun.BackupRun.SourceBackupStatus.Find(x => x.Source.Id == copySnapshotTask.Source.Id);
+                backupJob.ClientName = copySnapshotTask.Source.Name ?? sourceBackupStaus?.Source.Name;
                 backupJob.TargetName = ResolveReplicationReadTargetName(protectionRun, copyRun, copySnapshotTask, sourceBackupStaus, ref protectionRunContext) ?? backupJob.ClientName;
 
                 Level level = LevelDict["kRemote"];
