@@ -123,7 +123,7 @@ namespace Cohesity
                     var viewBoxesTenant = GetEntityWithCapture<List<ViewBox>>(tag, () =>
                     {
                         return _cohesityRestService.GetViewBoxes(tenant.tenantId);
-                    });
+                    }) ?? new List<ViewBox>();
 
                     LogHelper.AddLog("/viewBoxes", tenant.tenantId, $"{viewBoxesTenant.Count} total");
 
