@@ -465,7 +465,7 @@ namespace Cohesity
                 earliestStart = earliestBackupStart;
             }
 
-            if (earliestRestoreStart > 0 && earliestRestoreStart < earliestStart)
+            if (earliestRestoreStart > 0 && (earliestStart == 0 || earliestRestoreStart < earliestStart))
             {
                 earliestStart = earliestRestoreStart;
             }
