@@ -433,6 +433,10 @@ namespace Cohesity
         {
           readAsString.Wait();
           json = (readAsString.Result ?? string.Empty);
+          if (!asyncGet.Result.IsSuccessStatusCode)
+          {
+            throw new ApplicationException($"Error GetRequest {methodUrlFinal} - {(int)asyncGet.Result.StatusCode} - {json}");
+          }
         }
       }
       return json;
