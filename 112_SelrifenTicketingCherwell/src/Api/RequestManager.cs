@@ -111,6 +111,8 @@ namespace Selrifen.Ticketing.Cherwell.Api
                 }
                 else
                 {
+                    if (!IsAuthorized)
+                        await GetTokenAsync(token);
                     httpClient.DefaultRequestHeaders.Add("Authorization", $"{Constants.TokenType} {_accessToken.AccessToken}");
                 }
                 global::Common.Log.Info($"Executing Cherwell API POST request with the URL: {httpClient.BaseAddress}{methodUrl}.{Environment.NewLine}");
