@@ -453,7 +453,7 @@ namespace Selrifen.ManagedAPI
 				{
 					this.SendPropertyChanging();
 					this._groupDateTime = value;
-					this.SendPropertyChanged("GroupDate");
+					this.SendPropertyChanged("GroupDateTime");
 				}
 			}
 		}
