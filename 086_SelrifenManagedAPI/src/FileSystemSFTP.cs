@@ -11,7 +11,7 @@ internal class FileSystemSFTP : IFileSystemHandler, IDisposable
 
     public FileSystemType FsType
     {
-        get { return FileSystemType.SMB; }
+        get { return FileSystemType.SFTP; }
     }
 
     public FileSystemMethod FsMethod

@@ -191,7 +191,7 @@ namespace Selrifen.ManagedAPI
         {
         }
 
-        public FileSystemType FsType => FileSystemType.SMB;
+        public FileSystemType FsType => FileSystemType.SFTP;
         public FileSystemMethod FsMethod => FileSystemMethod.ManagedCode;
 
         /// <summary>
