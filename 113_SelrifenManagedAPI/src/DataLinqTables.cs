@@ -29,11 +29,10 @@ namespace Selrifen.ManagedAPI
 
 		public override int GetHashCode()
 		{
-			// Both ColumnName and ColumnValue must be non-null whenever this is hashed, for
-			// example when the record is used as a key in a set or dictionary. XOR is symmetric,
-			// so a record with name "a" and value "b" hashes the same as one with name "b" and
-			// value "a". Equals still tells them apart.
-			return this.ColumnName.GetHashCode() ^ this.ColumnValue.GetHashCode();
+			// A null ColumnName or ColumnValue hashes as "". XOR is symmetric, so a record with
+			// name "a" and value "b" hashes the same as one with name "b" and value "a". Equals
+			// still tells them apart.
+			return (this.ColumnName ?? "").GetHashCode() ^ (this.ColumnValue ?? "").GetHashCode();
 		}
 
 		public override string ToString()

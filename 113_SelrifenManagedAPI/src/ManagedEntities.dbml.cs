@@ -214,7 +214,7 @@ namespace Selrifen.ManagedAPI
         
         public override int GetHashCode()
         {
-            return ColumnName.GetHashCode() ^ ColumnValue.GetHashCode();
+            return (ColumnName ?? "").GetHashCode() ^ (ColumnValue ?? "").GetHashCode();
         }
         
         public BackupJobExtension()
