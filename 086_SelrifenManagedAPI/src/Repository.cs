@@ -1174,8 +1174,8 @@ namespace Selrifen.ManagedAPI
         }
 
         /// <summary>
-        /// The key column is marked as the primary key in this mapping, so the mapping treats the
-        /// key as unique per row.
+        /// The key column and the resource type together are the primary key in this mapping, so
+        /// each resource type per key has its own row.
         /// </summary>
         [Table(Name = "requestextension_datacollectionsummary_resourcescollected")]
         public class RequestExtensionDataCollectionSummaryResourcesCollected
@@ -1194,7 +1194,7 @@ namespace Selrifen.ManagedAPI
                 set { if (_datacollectionsummaryKey != value) _datacollectionsummaryKey = value; }
             }
 
-            [Column(Storage = "_resourceType", Name = "resource_type", DbType = "text", AutoSync = AutoSync.Never)]
+            [Column(Storage = "_resourceType", Name = "resource_type", DbType = "text", AutoSync = AutoSync.Never, IsPrimaryKey = true)]
             [DebuggerNonUserCode]
             public string ResourceType
             {

@@ -227,8 +227,8 @@ namespace Selrifen.ManagedAPI
             private string _datacollectionsummaryKey;
 
             /// <summary>
-            /// The primary key is the summary key alone, so more than one resource type per key
-            /// would collide as a key within the data context.
+            /// The primary key is the summary key together with the resource type, so each resource
+            /// type per key has its own row within the data context.
             /// </summary>
             [Column(Storage = "_datacollectionsummaryKey", Name = "datacollectionsummary_key", DbType = "text", AutoSync = AutoSync.Never, IsPrimaryKey = true)]
             [System.Diagnostics.DebuggerNonUserCode]
@@ -248,7 +248,7 @@ namespace Selrifen.ManagedAPI
             #region resourceType Property
             private string _resourceType;
 
-            [Column(Storage = "_resourceType", Name = "resource_type", DbType = "text", AutoSync = AutoSync.Never)]
+            [Column(Storage = "_resourceType", Name = "resource_type", DbType = "text", AutoSync = AutoSync.Never, IsPrimaryKey = true)]
             [System.Diagnostics.DebuggerNonUserCode]
             public string ResourceType
             {
