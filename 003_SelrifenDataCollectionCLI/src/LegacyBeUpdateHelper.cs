@@ -81,7 +81,7 @@ public static class LegacyBeUpdateHelper
             plugin.EndDate = to;
             SetTimeZone(plugin, properties);
 
-            // Lower case, as the SDK's Repository.WorkingDir reads the snapshot's folder back.
+            // Engine and server folder names are lower case.
             string folder = Path.Combine(snapshotDir, engine.ToLowerInvariant(), server.ToLowerInvariant(), task);
             Directory.CreateDirectory(folder);
             string snapshot = Path.GetFullPath(Path.Combine(folder, $"beupdate-{to:yyyyMMdd-HHmmss}_{Guid.NewGuid()}.db"));

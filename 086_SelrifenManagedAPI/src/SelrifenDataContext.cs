@@ -83,9 +83,9 @@ namespace Selrifen.ManagedAPI
         }
 
         /// <summary>
-        /// Directory of the data source file, cached once found. The connection string is
-        /// lower-cased first, so "Data Source=C:\Db\X.db" gives "c:\db". Returns null when there is
-        /// no connection string.
+        /// Directory of the data source file, cached once found. Only the key is compared in lower
+        /// case, so "Data Source=C:\Db\X.db" gives "C:\Db". Returns null when there is no
+        /// connection string.
         /// </summary>
         public string? WorkingDir
         {
@@ -99,11 +99,11 @@ namespace Selrifen.ManagedAPI
                     return null;
                 }
 
-                string[] sections = this.Connection.ConnectionString.ToLowerInvariant().Split(';');
+                string[] sections = this.Connection.ConnectionString.Split(';');
                 // If several parts mention data source, the last one wins.
                 foreach (string part in sections)
                 {
-                    if (part.Contains("data source"))
+                    if (part.ToLowerInvariant().Contains("data source"))
                     {
                         var equalsPos = part.IndexOf("=");
                         if (equalsPos >= 0)

@@ -87,10 +87,10 @@ namespace Selrifen.ManagedAPI
                 // The value is cached once found; a missing one is worked out again on each read.
                 if (!string.IsNullOrEmpty(workingDir)) return workingDir;
                 if (Connection == null || Connection.ConnectionString == null) return null;
-                // The connection string is lowered before parsing, so the returned directory is
-                // lower case.
-                foreach (string setting in Connection.ConnectionString.ToLowerInvariant().Split(';'))
-                    if (setting.Contains("data source"))
+                // Only the key is compared in lower case, so the returned directory keeps its
+                // original case.
+                foreach (string setting in Connection.ConnectionString.Split(';'))
+                    if (setting.ToLowerInvariant().Contains("data source"))
                     {
                         int index = setting.IndexOf("=");
                         if (index >= 0)

@@ -17,7 +17,7 @@ namespace DataDomain.Tests
     /// CLI from TestData/ddcli) and the LordeTo service (002) that runs plink for DataDomainPlink.exe (065). Each on a
     /// free 127.0.0.1 port: LordeTo runs from a copy of its folder and the CLI from a folder holding DataDomainPlink.exe
     /// (the plugin starts it by file name, which Mono looks up in the working folder), both configs pointed at that port.
-    /// Paths are lower case: the plugin's working folder is the snapshot folder lower-cased.
+    /// Paths are lower case.
     /// </summary>
     public sealed class ApplianceRun : IDisposable
     {

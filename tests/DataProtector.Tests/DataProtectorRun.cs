@@ -16,8 +16,7 @@ namespace DataProtector.Tests
     /// the REST API, a PostgreSQL database of this run's own (TestData/idb.sql, on the local server at
     /// 127.0.0.1:5432) for the internal database, and an SSH server answering as the cell manager's command line
     /// (TestData/omni). The plugin is "Data Protector"; its snapshot folder is given in
-    /// lower case (the plugin's working folder, where it keeps its session cache, is the snapshot path lower-cased)
-    /// and emptied before each run.
+    /// lower case and emptied before each run.
     /// </summary>
     public sealed class DataProtectorRun : IDisposable
     {

@@ -14,8 +14,7 @@ namespace PellaRa.Tests
     /// Legacy runs of the PellaRa plugin as an installation makes them: the CLI run from its own folder, where the
     /// plugin finds PellaRaSql.exe and the snapshot template asdb.db3. The PellaRa catalog is TestData/asdb.sql in the
     /// local MariaDB (its database names are those the dump's SQL spells, so one catalog at a time), reached through
-    /// the SQL Server stand-in on a free 127.0.0.1 port. The snapshot folder is lower case: the plugin's working
-    /// folder is the snapshot path lower-cased.
+    /// the SQL Server stand-in on a free 127.0.0.1 port. The snapshot folder is lower case.
     /// </summary>
     public sealed class PellaRaRun : IDisposable
     {

@@ -11,8 +11,7 @@ namespace PelveVelMetallic.Tests
     /// <summary>
     /// Legacy runs of the PelveVel Metallic plugin (125): HttpStub serving TestData/Rest over TLS on a free 127.0.0.1
     /// port (its certificate trusted in a Mono store of this run only) for the REST data source, a folder of report
-    /// files for the other, and the CLI exe run under Mono. Each run starts with an empty snapshot folder (lower case:
-    /// the plugin's working folder, where it keeps its token file, is the snapshot path lower-cased).
+    /// files for the other, and the CLI exe run under Mono. Each run starts with an empty snapshot folder (lower case).
     /// </summary>
     public sealed class MetallicRun : IDisposable
     {

@@ -12,7 +12,7 @@ namespace Selrifen.DataCollection.CLI.Tests
     /// One legacy run of a plugin whose host is a database: the local MariaDB (root over its socket, as
     /// Database/create.sh uses it), reached directly or through the SQL Server stand-in (stubs/SqlServer), or a
     /// capture played back from the snapshot folder. Names given to MariaDB and to the snapshot folder are lower
-    /// case: the SDK takes the capture folder from the snapshot path lower-cased.
+    /// case.
     /// </summary>
     public sealed class LocalRun : IDisposable
     {

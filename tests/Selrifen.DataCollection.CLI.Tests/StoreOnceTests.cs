@@ -158,8 +158,7 @@ namespace Selrifen.DataCollection.CLI.Tests
                 Assert.True(Run(run, "-b", ("UserName", "admin"), ("Password", "secret"), ("CaptureMode", "Capture")) == 0, run.Output);
                 string snapshot = run.Snapshot();
                 Assert.Empty(run.Query("SELECT key FROM backupjob"));
-                // The SDK takes the working folder from the snapshot path lower-cased.
-                string capture = Directory.GetDirectories(Path.GetDirectoryName(snapshot).ToLowerInvariant()).Single();
+                string capture = Directory.GetDirectories(Path.GetDirectoryName(snapshot)).Single();
                 File.Delete(snapshot);
 
                 Assert.True(run.Cli("-b", "-s", "appliance1", "-e", "StoreOnce", "-from", "2024-04-01T00:00:00Z", "-to", "2024-04-02T00:00:00Z",

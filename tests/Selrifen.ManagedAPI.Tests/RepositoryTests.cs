@@ -98,6 +98,16 @@ namespace Selrifen.ManagedAPI.Tests
         }
 
         [Fact]
+        public void WorkingDirKeepsTheCaseOfTheDataSourceFolder()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "Capture-" + Guid.NewGuid().ToString("N"));
+            using (var repository = new Repository(Path.Combine(folder, "BeUpdate.db")))
+            {
+                Assert.Equal(folder, repository.WorkingDir);
+            }
+        }
+
+        [Fact]
         public void EventsOfOneCodePastTheCapAreDropped()
         {
             var job = Job("j1", "Full");
