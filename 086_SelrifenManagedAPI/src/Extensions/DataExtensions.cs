@@ -63,9 +63,9 @@ namespace Selrifen.ManagedAPI.Extensions
                                     }
                                     catch (Exception ex)
                                     {
-                                        // Recognises the conversion failure by message text, so it
-                                        // depends on the runtime's English wording.
-                                        if (ex.Message.Contains("cannot be converted to type"))
+                                        // A conversion failure is an ArgumentException, whatever the
+                                        // runtime's language.
+                                        if (ex is ArgumentException)
                                         {
                                             Type propType = prop.PropertyType;
                                             if (propType.IsGenericType && (propType.GetGenericTypeDefinition() == typeof(Nullable<>)))

@@ -163,7 +163,7 @@ namespace Gap.Dto
                 {
                     // Only conversion errors get the typed fallbacks below; other errors are
                     // rethrown with the raw value.
-                    if (ex.Message.Contains("cannot be converted to type"))
+                    if (ex is ArgumentException)
                     {
                         var propertyType = prop.PropertyType;
                         // Nullable properties are unwrapped so the TypeCode switch sees the
@@ -222,6 +222,11 @@ namespace Gap.Dto
                                 }
                                 break;
                             case TypeCode.Boolean:
+                                if (long.TryParse(valCorrect, numberStyles, properties.CultureProvider, out var boolNumber))
+                                {
+                                    prop.SetValue(this, boolNumber != 0);
+                                    break;
+                                }
                                 switch (Type.GetTypeCode(valType))
                                 {
                                     case TypeCode.Int16:

@@ -67,12 +67,12 @@ namespace Cmdb.Utils
 					{
 						var fixedValue = ValidateMaxLen(value, columnName, LineNumber);
 						// The first attempt relies on SetValue with the culture provider. A
-						// type-mismatch message moves on to the manual conversion below.
+						// type mismatch moves on to the manual conversion below.
 						property.SetValue(this, fixedValue, BindingFlags.Instance | BindingFlags.Public, null, null, properties.CultureProvider);
 					}
 					catch (Exception e)
 					{
-						if (e.Message.Contains("cannot be converted to type"))
+						if (e is ArgumentException)
 						{
 							Type targetType = property.PropertyType;
 							if (targetType.IsGenericType && targetType.GetGenericTypeDefinition() == typeof(Nullable<>))
