@@ -52,8 +52,8 @@ namespace Gap
         }
 
         /// <summary>
-        /// Unlike Extract, invalid properties here do not throw: the query step is skipped silently
-        /// and only the SQL file check can still fail.
+        /// Unlike Extract, invalid properties here skip the query step, and the SQL file check still
+        /// runs before the validation error is reported.
         /// </summary>
         public void TestConnection()
         {
@@ -70,6 +70,11 @@ namespace Gap
                 if (Properties.SqlQueryOption == SQLQueryOption.SQLFile)
                 {
                     FileExist(Properties.SQLQueryPathFile);
+                }
+
+                if (!string.IsNullOrEmpty(error))
+                {
+                    throw new Exception($"Server properties: {error}");
                 }
             }
             catch (Exception ex)

@@ -127,6 +127,18 @@ namespace Selrifen.DataCollection.CLI.Tests
             }
         }
 
+        [Fact]
+        public void Test_connection_to_sql_server_fails_on_a_missing_password()
+        {
+            using (var run = new LocalRun())
+            {
+                Assert.Equal(1, run.Cli("-tc", "-s", "gap01", "-e", "GAP", "-properties", run.Properties(
+                    ("Product", "MicrosoftSQL"), ("SQLServerName", "127.0.0.1"), ("SQLDatabase", "gapsource"),
+                    ("DatabaseAuthentication", "SQL"), ("Username", "gapreader"), ("SqlQueryOption", "SQLString"), ("SQLQueryString", Query))));
+                Assert.Contains("Microsoft SQL: Failed to open connection. Server properties: You must provide the password.", run.Output);
+            }
+        }
+
         /// <summary>
         /// The query's columns are named as the CSV header's; its dates come as the collector prints them (M/d/yyyy here),
         /// so the date format is M_D_Y; "timed out" in a failed job's message is a time-out error.
