@@ -18,8 +18,7 @@ namespace Gap
         public string ProductDescription { get; set; }
 
         /// <summary>
-        /// Holds the current connection. TestConnection disposes it and clears it, but Extract
-        /// leaves it open.
+        /// Holds the current connection. TestConnection and Extract dispose it and clear it.
         /// </summary>
         private GapClientDataSource ODBCConnDataSource;
 
@@ -137,6 +136,11 @@ namespace Gap
                 error = $"{ProductDescription}: Failed extracting data. {ex.Message}";
                 Logger.LogError(error);
                 throw new CollectBackupException(error);
+            }
+            finally
+            {
+                CloseDataSource(ODBCConnDataSource);
+                ODBCConnDataSource = null;
             }
         }
 
