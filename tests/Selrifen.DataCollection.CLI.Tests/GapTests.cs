@@ -65,6 +65,18 @@ namespace Selrifen.DataCollection.CLI.Tests
             }
         }
 
+        [Fact]
+        public void Backup_log_maps_an_other_level_after_an_unknown_one_to_other()
+        {
+            using (var run = new LocalRun())
+            {
+                Assert.True(run.Cli("-b", "-s", "gap01", "-e", "GAP", "-from", From, "-to", To, "-properties",
+                    run.Properties(("Product", "CSV_FS"), ("FilePath", Data("levels.csv")))) == 0, run.Output);
+                Assert.Equal(new[] { "1|Weekly Special|Other", "2|Other|Other" },
+                    run.Query("SELECT key, levelname, canonicallevel FROM backupjob ORDER BY key"));
+            }
+        }
+
         /// <summary>
         /// A file without a header is read in the legacy column order, whatever its separator (here ';'), its numbers in
         /// the number format chosen (here 1.234.567), its comment as the group session, and each job gets the one legacy

@@ -214,10 +214,15 @@ namespace Gap.Mappers
                 return BackupLevelNameMap[level.ToLowerInvariant()];
             }
 
-            var levelUnkn = BackupLevelNameMap[Const.OtherLevel];
-            // This writes into the shared static "other" entry, so the changed name remains on
-            // that entry for every later lookup.
-            levelUnkn.LevelName = level;
+            var levelOther = BackupLevelNameMap[Const.OtherLevel];
+            // A copy of the shared static "other" entry takes the job's text, so the shared
+            // entry keeps its own name for every later lookup.
+            var levelUnkn = new Level
+            {
+                LevelCode = levelOther.LevelCode,
+                LevelName = level,
+                CanonicalName = levelOther.CanonicalName
+            };
             return levelUnkn;
         }
 
