@@ -104,7 +104,7 @@ namespace Cmdb
         [PluginProperty(Description = "OAuth Client ID", Default = "", DropDown = DropDown.Editable, MasterPropertyId = "ServiceNowUseOAuth", VisibleIfEqualToValue = new object[] { ServiceNowOAuth.Yes })]
         public string ServiceNowOAuthClientId { get; set; }
 
-        [PluginProperty(Description = "OAuth Client Secret", Default = "", DropDown = DropDown.Editable, MasterPropertyId = "ServiceNowUseOAuth", VisibleIfEqualToValue = new object[] { ServiceNowOAuth.Yes })]
+        [PluginProperty(Description = "OAuth Client Secret", IsPassword = true, Default = "", DropDown = DropDown.Editable, MasterPropertyId = "ServiceNowUseOAuth", VisibleIfEqualToValue = new object[] { ServiceNowOAuth.Yes })]
         public string ServiceNowOAuthClientSecret { get; set; }
 
         [PluginProperty(Description = "Security Protocol", Default = SecurityProtocolEnum.DefaultTLS_1_2, MasterPropertyId = "Product", VisibleIfEqualToValue = new object[] { CmdbProduct.ServiceNowREST })]
