@@ -126,7 +126,7 @@ namespace Gap
             {
                 // This sets the process-wide protocol list, so it affects every other HTTP
                 // connection in the process.
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
+                ServicePointManager.SecurityProtocol |= SecurityProtocolType.Tls12;
                 HttpClient httpClient;
 
                 // The request carries both a Negotiate credential and a preset Basic header, so

@@ -102,9 +102,7 @@ namespace Gap
 			string error = "";
 			if (ValidateServerProperties(ref error))
 			{
-				System.Net.ServicePointManager.SecurityProtocol =
-	SecurityProtocolType.Tls |
-	SecurityProtocolType.Tls11 |
+				System.Net.ServicePointManager.SecurityProtocol |=
 	SecurityProtocolType.Tls12;
 
                 HttpClient client;
