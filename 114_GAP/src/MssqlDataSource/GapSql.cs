@@ -154,6 +154,7 @@ namespace MssqlDataSource
 					}
 					var gap = new GapSql(server, sqlServer, sqlInstance, sqlDatabase, username, password, authenticationType, timeZone);
 
+					using (gap.Sql.Connection)
 					if(!testConnection) 
 					{
 						try

@@ -125,9 +125,16 @@ namespace MssqlDataSource
                         password = username = "";
 
                     CmdbSql cmdbSql = new CmdbSql(server, sqlServer, sqlInstance, sqlDatabase, username, password, databaseAuthentication, timeZone, sqlCommand);
-                    if (!testConnection)
+                    try
                     {
-                        resultDs = cmdbSql.GetCmdbData();
+                        if (!testConnection)
+                        {
+                            resultDs = cmdbSql.GetCmdbData();
+                        }
+                    }
+                    finally
+                    {
+                        cmdbSql.Sql.Connection.Dispose();
                     }
                 });
             }
