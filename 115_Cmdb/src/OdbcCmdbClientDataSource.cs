@@ -428,7 +428,7 @@ namespace Cmdb
 				for (int zoneIndex = 0; zoneIndex < columnNames.Values.Count; zoneIndex++)
 				{
 					// ElementAt on Values re-enumerates on each pass. Index order is the insertion
-					// order of columnNames, and the alias lookup below depends on that order.
+					// order of columnNames.
 					var item = columnNames.Values.ElementAt(zoneIndex);
 
 					// If zone is empty, please ignore the dynamic zone
@@ -440,11 +440,10 @@ namespace Cmdb
 						PqZoneName = zName
 					};
 					var zTypeKey = item.Substring(zonetype_column_key.Length);
-					// The alias is matched by the same index as columnNames. It applies only when
-					// the entry at that index has the same stripped key, so a zone column that got
-					// no alias can shift the pairing.
+					// The alias is looked up by the stripped key. It applies only when that
+					// zone column got an alias.
 					if (dynamicZoneAlias.Count > 0)
-					{ if (dynamicZoneAlias.ElementAt(zoneIndex).Key == zTypeKey) { zTypeKey = dynamicZoneAlias.ElementAt(zoneIndex).Value; } }
+					{ string alias; if (dynamicZoneAlias.TryGetValue(zTypeKey, out alias)) { zTypeKey = alias; } }
 
 					clientZ.ZoneTypeName = zTypeKey;
 
