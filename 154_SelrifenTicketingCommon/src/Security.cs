@@ -55,7 +55,7 @@ namespace Selrifen.Ticketing.Common
                     return SslProtocols.Tls | SslProtocols.Tls11;
 
                 default:
-                    return SslProtocols.Default;
+                    return SslProtocols.None;
             }
         }
 

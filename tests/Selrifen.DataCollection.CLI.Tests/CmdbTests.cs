@@ -119,6 +119,20 @@ namespace Selrifen.DataCollection.CLI.Tests
             }
         }
 
+        /// <summary>OAuth at a full instance URL: the token is asked of that host and the table is read with it.</summary>
+        [Fact]
+        public void ServiceNow_rest_signs_in_with_oauth_at_a_full_instance_url()
+        {
+            using (var run = new LegacyRun("CMDB"))
+            {
+                Assert.True(run.Cli("-tc", "-s", "cmdb01", "-e", "CMDB", "-properties", run.Properties(
+                    ("Product", "ServiceNowREST"), ("Instance", $"https://127.0.0.1:{run.Port}/"), ("Username", "cmdbapi"), ("Password", "snow-secret"),
+                    ("ServiceNowClass", "cmdb_ci_server"), ("ServiceNowUseOAuth", "Yes"), ("ServiceNowOAuthClientId", "selrifen"),
+                    ("ServiceNowOAuthClientSecret", "oauth-secret"))) == 0, run.Output);
+                Assert.Contains("testconnection of CMDB for cmdb01 succeeded.", run.Output);
+            }
+        }
+
         /// <summary>
         /// ServiceNow through its ODBC driver (a Windows driver that can't be had here): the policy plays back a capture
         /// of the clients, client zones and zones, as the plugin's capture mode records them, and stores them.

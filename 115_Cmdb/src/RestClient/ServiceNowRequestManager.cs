@@ -38,11 +38,11 @@ namespace Cmdb.RestClient
 			// is already set when the token request goes out.
 			EnsureSecurityProtocolAndValidationBypass();
 			instance = instance.ToLower().Trim();
-			this.BaseAddress = new Uri("https://" + instance + ".service-now.com/");
 			if (instance.StartsWith("http"))
 			{
 				instance = instance.EndsWith("/") ? instance.Substring(0, instance.Length - 1) : instance;
 			}
+			this.BaseAddress = new Uri(instance.StartsWith("http") ? instance + "/" : "https://" + instance + ".service-now.com/");
 			// Order matters here. GetRequestToken swaps _client for a client with no Authorization
 			// header. _accessType and _authHeader must both be set before the final GetHttpClient
 			// call below, because that call copies them into the default headers.
@@ -144,7 +144,7 @@ namespace Cmdb.RestClient
 				case SecurityProtocolEnum.TLS_1_1:
 					return SslProtocols.Tls | SslProtocols.Tls11;
 				default:
-					return SslProtocols.Default;
+					return SslProtocols.None;
 			}
 		}
 		private HttpClient GetHttpClient(bool isAuthRequired, Dictionary<string, string> defaultHeaders, ProxyServer useProxyServer, string proxyServerHost, string proxyPort)
