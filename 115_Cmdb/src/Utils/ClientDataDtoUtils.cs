@@ -49,7 +49,7 @@ namespace Cmdb.Utils
 		{
 			// Empty and whitespace-only values are never assigned, so the properties keep their
 			// defaults.
-			if (!string.IsNullOrEmpty(value) || !string.IsNullOrWhiteSpace(value))
+			if (!string.IsNullOrEmpty(value) && !string.IsNullOrWhiteSpace(value))
 			{
 				AssignValue(value, column, properties);
 			}
