@@ -289,7 +289,8 @@ namespace InstallerAddBarlowFont
                 try
                 {
                     // quick check just incase this program is running in parallel with itself.
-                    if (!InstallBarlowFont.IsFontInstalled(BarlowFont.FontName, fontInfo.Style))
+                    ret = InstallBarlowFont.IsFontInstalled(BarlowFont.FontName, fontInfo.Style) && FindFontInstalledFromRegistry(BarlowFont.FontName, style);
+                    if (!ret)
                     {
                         ret = AddFont(
                                         fontName: BarlowFont.FontName,
