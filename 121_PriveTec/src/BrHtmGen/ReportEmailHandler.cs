@@ -25,7 +25,7 @@ namespace PriveTec.BrHtmGen
 
             // The placeholder is replaced before the blank check, so a title holding only
             // "$report_name" still counts as set when the name is non-empty.
-            strSubject = strSubject.Replace("$report_name", strReportName);
+            strSubject = (strSubject ?? "").Replace("$report_name", strReportName);
 
             // A missing or blank title falls back to a default subject built from the report name.
             if (string.IsNullOrWhiteSpace(strSubject))
