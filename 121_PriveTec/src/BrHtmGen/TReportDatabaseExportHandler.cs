@@ -49,8 +49,8 @@ namespace PriveTec.BrHtmGen
                             streamWriter.WriteLine("<!DOCTYPE html>");
                             streamWriter.WriteLine("<html>");
                             streamWriter.WriteLine("<head>");
-                            // The report name is written into the title without HTML encoding.
-                            streamWriter.WriteLine("<title>{0}</title>", reportName);
+                            // The report name is written into the title with HTML encoding.
+                            streamWriter.WriteLine("<title>{0}</title>", System.Net.WebUtility.HtmlEncode(reportName));
                             streamWriter.WriteLine("</head>");
                             streamWriter.WriteLine("<body>");
 
