@@ -87,7 +87,8 @@ namespace PriveTec.BrHtmGen
                 Logger.LogInfo(string.Format("Loading information for web report (id: {0})", Id));
                 Logger.LogInfo(string.Format("Iteration (id {0}): Objects creating started", Id));
 
-                CustomReport = TBrSharedReportDbo.GetSharedReportDbo().GetSharedReport(Id);
+                if (IsSharedReport)
+                    CustomReport = TBrSharedReportDbo.GetSharedReportDbo().GetSharedReport(Id);
             }
 
             public void ExportReport()
