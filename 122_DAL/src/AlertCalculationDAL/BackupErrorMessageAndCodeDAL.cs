@@ -113,7 +113,7 @@ namespace DAL.AlertCalculationDAL
                 if(kvp.Value.BackupJob != null)
                 {
                     List<AlertAssetStateBackupDetail> results = new List<AlertAssetStateBackupDetail>();
-                    foreach (var job in kvp.Value.BackupJob)
+                    foreach (var job in kvp.Value.BackupJob.Take(1))
                     {
                         StringBuilder query = new StringBuilder($"EXEC GetBackupIdsForBackups @server_id = {kvp.Value.ServerId}, @client_id = {kvp.Value.ClientId}, @target_id = {kvp.Value.AssetId}, @beginDatetime = '{fromDatetime}', @endDatetime = '{toDatetime}'");
                         var data = DbHelper.ExecuteReaderEx(DbHelper.GetConnection(null, "GetBackupIdsForBackups"), query.ToString());
