@@ -154,7 +154,7 @@ namespace DAL
 					// The same command is reused for every client, so parameters are added per
 					// iteration and cleared afterwards.
 					cmdRemove.Parameters.AddWithValue("@client_id", clientIds[i]);
-					cmdRemove.Parameters.AddWithValue("@errorcode", 0);
+					cmdRemove.Parameters.AddWithValue("@errorcode", 0).Direction = ParameterDirection.InputOutput;
 					cmdRemove.ExecuteNonQuery();
                     result = (EDBResult)cmdRemove.Parameters["@errorcode"].Value;
 
