@@ -547,7 +547,9 @@ namespace DAL
 
             // Each row adds one entry. An unrecognised request still runs the procedure but
             // returns an empty list.
-            DataReaderAdapter reader = DbHelper.ExecuteReaderEx(DbHelper.GetConnection(), "UmpQueryValue", sqlParms);
+            using (SqlConnection connection = DbHelper.GetConnection())
+            using (DataReaderAdapter reader = DbHelper.ExecuteReaderEx(connection, "UmpQueryValue", sqlParms))
+            {
             while (reader.Read())
             {
                 switch (request)
@@ -583,6 +585,7 @@ namespace DAL
 
                         break;
                 }
+            }
             }
             return results;
         }
