@@ -106,6 +106,7 @@ namespace DAL
                     command.Parameters.AddWithValue("@preferred_width", dmlist[i].PreferredWidth);
                     command.Parameters.AddWithValue("@error_code", 0).Direction = ParameterDirection.Output;
                     command.ExecuteNonQuery();
+                    errorCode = (EDBResult)command.Parameters["@error_code"].Value;
                     if (errorCode != EDBResult.SUCCESS)
                     {
                         command.Transaction.Rollback();

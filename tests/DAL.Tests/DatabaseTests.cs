@@ -184,6 +184,16 @@ namespace DAL.Tests
         }
 
         [Fact]
+        public void DashboardTileWithAnUnknownReportFailsTheSave()
+        {
+            var settings = new DashboardCustomization { DashboardName = Unique("Dashboard") };
+            var tile = new DashboardMetadata { SavedReportGuid = Guid.NewGuid(), DerivedTypeGuid = Guid.NewGuid(), TileNumber = 1, TileControlName = "Chart" };
+
+            Assert.Equal(EDBResult.DOES_NOT_EXIST_FAILURE,
+                DashboardCustomizationDAL.Instance.SetDashboardCustomizationSettings(settings, new List<DashboardMetadata> { tile }, AdminSid, "Administrator"));
+        }
+
+        [Fact]
         public void DeletedServerLeavesTheListAndCannotBeDeletedTwice()
         {
             Server server = AddServer(Unique("dd-") + ".example.test");
