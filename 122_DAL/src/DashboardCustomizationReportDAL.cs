@@ -31,8 +31,8 @@ namespace DAL
         }
 
         /// <summary>
-        /// The tx argument is not used: null is always passed to RunTransaction, whatever the
-        /// caller supplies.
+        /// Passes tx through to RunTransaction, so the delete can share the caller's
+        /// transaction with the inserts that follow.
         /// </summary>
         public void DeleteDashboardCustomizationReports(int dashboardSettingsId, SqlTransaction tx = null)
         {
@@ -43,7 +43,7 @@ namespace DAL
                         new SqlParameter("@dashboardsettings_id", dashboardSettingsId)
                     });
                 }
-                , null);
+                , tx);
         }
 
         /// <summary>
