@@ -94,13 +94,14 @@ namespace DAL
             //  A: Because the SqlTransaction object has already been spawned by a connection that
             //     we can use to execute the transaction.
             var trans = tx;
+            SqlConnection conn = null;
 
             try
             {
                 // A transaction created here also holds a new open connection.
                 if (trans == null)
                 {
-                    var conn = GetConnection();
+                    conn = GetConnection();
                     conn.Open();
                     trans = conn.BeginTransaction();
                 }
@@ -135,6 +136,8 @@ namespace DAL
                 //
                 if (tx == null && trans != null)
                     trans.Dispose();
+                if (conn != null)
+                    conn.Dispose();
             }
         }
         #endregion

@@ -80,11 +80,12 @@ namespace DAL
         public static void RunTransaction(DelegateTransaction del, SqlTransaction tx = null)
         {
             var transaction = tx;
+            SqlConnection connection = null;
             try
             {
                 if (transaction == null)
                 {
-                    var connection = GetConnection();
+                    connection = GetConnection();
                     connection.Open();
                     transaction = connection.BeginTransaction();
                 }
@@ -106,6 +107,8 @@ namespace DAL
             {
                 if (tx == null && transaction != null)
                     transaction.Dispose();
+                if (connection != null)
+                    connection.Dispose();
             }
         }
 
