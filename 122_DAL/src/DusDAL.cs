@@ -160,7 +160,7 @@ namespace DAL
                 "i.isrdc_hostnode, i.rdc_secret, i.rdc_refresh_token, i.rdc_public_key, i.rdc_file_storage_path " +
                 "FROM zinstallations i WITH (NOLOCK) " +
                 "WHERE NOT EXISTS(SELECT h.hostnode_id FROM zinstallations h LEFT JOIN zinstalledplugins p WITH(NOLOCK) ON p.hostnode_id = h.hostnode_id " +
-                "AND p.product_id IN ({0}) WHERE p.hostnode_id = i.hostnode_id AND p.hostnode_id IS NULL) AND i.dusstatus IN ('master','enabled') AND i.is_enabled = 1" +
+                "AND p.product_id IN ({0}) WHERE h.hostnode_id = i.hostnode_id AND p.hostnode_id IS NULL) AND i.dusstatus IN ('master','enabled') AND i.is_enabled = 1" +
                 "ORDER BY i.hostname ";
             return Execute_GetList(string.Format(sQuery, product_ids));
         }

@@ -194,6 +194,25 @@ namespace DAL.Tests
         }
 
         [Fact]
+        public void DusListForAProductHoldsOnlyHostsWithItsPlugin()
+        {
+            string with = Unique("dus-with-"), without = Unique("dus-without-");
+            using (var connection = DbHelper.GetConnection())
+            {
+                connection.Open();
+                DbHelper.ExecuteNonQuery(connection,
+                    "INSERT INTO zinstallations (hostname, name) VALUES (@with, @with), (@without, @without) " +
+                    "INSERT INTO zinstalledplugins (hostnode_id, product_id) SELECT hostnode_id, @product FROM zinstallations WHERE hostname = @with",
+                    new List<SqlParameter> { new SqlParameter("@with", with), new SqlParameter("@without", without), new SqlParameter("@product", BackupProductFixture.ProductId) });
+            }
+
+            List<DUS> list = DusDAL.Instance.GetDUSListForProducts(new[] { BackupProductFixture.ProductId });
+
+            Assert.Contains(list, d => d.DUSName == with);
+            Assert.DoesNotContain(list, d => d.DUSName == without);
+        }
+
+        [Fact]
         public void DeletedServerLeavesTheListAndCannotBeDeletedTwice()
         {
             Server server = AddServer(Unique("dd-") + ".example.test");
