@@ -54,11 +54,13 @@ namespace DAL
         }
 
         /// <summary>
-        /// databaseAlias is never read. The errorHandler only takes effect on the call that creates
-        /// the instance; after that the cached instance is returned unchanged.
+        /// databaseAlias is never read. The cached instance is returned when its errorHandler is the
+        /// one requested; otherwise a separate instance with the requested handler is returned.
         /// </summary>
         public static ItemDAO<T, M> Instance(string databaseAlias, IDatabaseErrorHandler errorHandler)
         {
+            if (_instance != null && _instance._errorHandler != errorHandler)
+                return new ItemDAO<T, M>(errorHandler);
             return _instance ?? (_instance = new ItemDAO<T, M>(errorHandler));
         }
 

@@ -63,8 +63,10 @@ namespace DAL
         /// <returns>An existing instance or a new instance of DAL</returns>
         public static ItemDAO<T, M> Instance(string databaseAlias, IDatabaseErrorHandler errorHandler)
         {
-            // The alias is not used, and the handler only takes effect on the first call; later
-            // calls return the existing instance with its original handler.
+            // The alias is not used. A caller asking for another handler than the existing
+            // instance's gets a separate instance with that handler.
+            if (ItemDAO<T, M>._instance != null && ItemDAO<T, M>._instance._errorHandler != errorHandler)
+                return new ItemDAO<T, M>(errorHandler);
             return ItemDAO<T, M>._instance ?? (ItemDAO<T, M>._instance = new ItemDAO<T, M>(errorHandler));
         }
 
