@@ -85,14 +85,14 @@ namespace DAL.Obladex.ReportSet
             catch (Exception exp)
             {
                 // If the procedure threw before setting @error_code, Value may still be null or
-                // DBNull and this cast throws out of the catch.
-                dbRes = (int)parameters[parameters.Count - 1].Value;
+                // DBNull, so a generic failure code is logged instead.
+                dbRes = parameters[parameters.Count - 1].Value as int? ?? (int)EDBResult.FAILURE;
                 Log.Error(string.Format("Add report set:{0}, with error code:{1}, message:{2}",
                     zReportSet.Name, dbRes.ToString(), exp.Message));
+                return EDBResult.FAILURE;
             }
 
-            // The code is read again after the try so the success path and the logged failure path
-            // both map the same value.
+            // The code is read after the try and mapped for the result.
             dbRes = (int)parameters[parameters.Count - 1].Value;
             // Any code other than SUCCESS or ITEM_ALREADY_EXISTS collapses to FAILURE for adds.
             return GetDBResult(dbRes, EDBResult.FAILURE);
@@ -133,9 +133,10 @@ namespace DAL.Obladex.ReportSet
             }
             catch (Exception exp)
             {
-                dbRes = (int)parameters[parameters.Count - 1].Value;
+                dbRes = parameters[parameters.Count - 1].Value as int? ?? (int)EDBResult.DOES_NOT_EXIST_FAILURE;
                 Log.Error(string.Format("Update role:{0}, with error code:{1}, message:{2}",
                     zReportSet.Name, dbRes.ToString(), exp.Message));
+                return EDBResult.DOES_NOT_EXIST_FAILURE;
             }
 
             dbRes = (int)parameters[parameters.Count - 1].Value;
@@ -183,6 +184,7 @@ namespace DAL.Obladex.ReportSet
                 dbRes = (int)parameters[parameters.Count - 1].Value;
                 Log.Error(string.Format("Delete report sets, with error code:{0}, message:{1}",
                     dbRes.ToString(), exp.Message));
+                return EDBResult.INVALID_CALL_FAILURE;
             }
 
             dbRes = (int)parameters[parameters.Count - 1].Value;
@@ -236,6 +238,7 @@ namespace DAL.Obladex.ReportSet
                 dbRes = (int)parameters[parameters.Count - 1].Value;
                 Log.Error(string.Format("Assigning report set to roles, with error code:{0}, message:{1}",
                     dbRes.ToString(), exp.Message));
+                return EDBResult.FAILURE;
             }
 
             dbRes = (int)parameters[parameters.Count - 1].Value;
@@ -280,6 +283,7 @@ namespace DAL.Obladex.ReportSet
                 dbRes = (int)parameters[parameters.Count - 1].Value;
                 Log.Error(string.Format("Assigning report set to roles, with error code:{0}, message:{1}",
                     dbRes.ToString(), exp.Message));
+                return EDBResult.FAILURE;
             }
 
             dbRes = (int)parameters[parameters.Count - 1].Value;
@@ -324,6 +328,7 @@ namespace DAL.Obladex.ReportSet
                 dbRes = (int)parameters[parameters.Count - 1].Value;
                 Log.Error(string.Format("Unassign report set from roleId, with error code:{0}, message:{1}",
                     dbRes.ToString(), exp.Message));
+                return EDBResult.INVALID_CALL_FAILURE;
             }
 
             dbRes = (int)parameters[parameters.Count - 1].Value;
@@ -368,6 +373,7 @@ namespace DAL.Obladex.ReportSet
                 dbRes = (int)parameters[parameters.Count - 1].Value;
                 Log.Error(string.Format("Unassign report set from roleId, with error code:{0}, message:{1}",
                     dbRes.ToString(), exp.Message));
+                return EDBResult.INVALID_CALL_FAILURE;
             }
 
             dbRes = (int)parameters[parameters.Count - 1].Value;
@@ -406,6 +412,7 @@ namespace DAL.Obladex.ReportSet
                 dbRes = (int)parameters[parameters.Count - 1].Value;
                 Log.Error(string.Format("Assign Qualifiers to saved reports, with error code:{0}, message:{1}",
                     dbRes.ToString(), exp.Message));
+                return EDBResult.INVALID_CALL_FAILURE;
             }
 
             dbRes = (int)parameters[parameters.Count - 1].Value;
@@ -443,6 +450,7 @@ namespace DAL.Obladex.ReportSet
                 dbRes = (int)parameters[parameters.Count - 1].Value;
                 Log.Error(string.Format("Assign Qualifiers to saved reports, with error code:{0}, message:{1}",
                     dbRes.ToString(), exp.Message));
+                return EDBResult.INVALID_CALL_FAILURE;
             }
 
             dbRes = (int)parameters[parameters.Count - 1].Value;

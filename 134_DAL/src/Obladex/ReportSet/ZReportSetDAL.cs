@@ -75,18 +75,17 @@ namespace DAL.Obladex.ReportSet
             int dbErrorCode;
             try
             {
-                // A thrown exception is logged and then the error code is still read below, so the
-                // outcome depends on what the procedure wrote before failing.
+                // A thrown exception is logged and reported as a failed add.
                 Execute_StoredProcedure("UmpAddReportSet", paramList);
             }
             catch (System.Exception ex)
             {
-                dbErrorCode = (int) paramList[paramList.Count - 1].Value;
+                dbErrorCode = paramList[paramList.Count - 1].Value as int? ?? (int) EDBResult.Failed_Add;
                 Log.Error(string.Format("Add report set:{0}, with error code:{1}, message:{2}", zReportSet.Name, dbErrorCode.ToString(), ex.Message));
+                return EDBResult.Failed_Add;
             }
 
-            // Read again after the catch so the success path also picks up the code; the cast
-            // throws if the output value is DBNull.
+            // The code is read after the try and mapped for the result.
             dbErrorCode = (int) paramList[paramList.Count - 1].Value;
 
             return GetDBResult(dbErrorCode, EDBResult.Failed_Add);
@@ -121,8 +120,9 @@ namespace DAL.Obladex.ReportSet
             }
             catch (System.Exception ex)
             {
-                dbErrorCode = (int) paramList[paramList.Count - 1].Value;
+                dbErrorCode = paramList[paramList.Count - 1].Value as int? ?? (int) EDBResult.Failed_Update;
                 Log.Error(string.Format("Update role:{0}, with error code:{1}, message:{2}", zReportSet.Name, dbErrorCode.ToString(), ex.Message));
+                return EDBResult.Failed_Update;
             }
 
             dbErrorCode = (int) paramList[paramList.Count - 1].Value;
@@ -166,6 +166,7 @@ namespace DAL.Obladex.ReportSet
             {
                 dbErrorCode = (int) paramList[paramList.Count - 1].Value;
                 Log.Error(string.Format("Delete report sets, with error code:{0}, message:{1}", dbErrorCode.ToString(), ex.Message));
+                return EDBResult.Failed_Delete;
             }
 
             dbErrorCode = (int) paramList[paramList.Count - 1].Value;
@@ -217,6 +218,7 @@ namespace DAL.Obladex.ReportSet
             {
                 dbErrorCode = (int) paramList[paramList.Count - 1].Value;
                 Log.Error(string.Format("Assigning report set to roles, with error code:{0}, message:{1}", dbErrorCode.ToString(), ex.Message));
+                return EDBResult.Failed_Add;
             }
 
             dbErrorCode = (int) paramList[paramList.Count - 1].Value;
@@ -259,6 +261,7 @@ namespace DAL.Obladex.ReportSet
             {
                 dbErrorCode = (int)paramList[paramList.Count - 1].Value;
                 Log.Error(string.Format("Assigning report set to roles, with error code:{0}, message:{1}", dbErrorCode.ToString(), ex.Message));
+                return EDBResult.Failed_Add;
             }
 
             dbErrorCode = (int)paramList[paramList.Count - 1].Value;
@@ -302,6 +305,7 @@ namespace DAL.Obladex.ReportSet
             {
                 dbErrorCode = (int)paramList[paramList.Count - 1].Value;
                 Log.Error(string.Format("Unassign report set from roleId, with error code:{0}, message:{1}", dbErrorCode.ToString(), ex.Message));
+                return EDBResult.Failed_Delete;
             }
 
             dbErrorCode = (int) paramList[paramList.Count - 1].Value;
@@ -344,6 +348,7 @@ namespace DAL.Obladex.ReportSet
             {
                 dbErrorCode = (int)paramList[paramList.Count - 1].Value;
                 Log.Error(string.Format("Unassign report set from roleId, with error code:{0}, message:{1}", dbErrorCode.ToString(), ex.Message));
+                return EDBResult.Failed_Delete;
             }
 
             dbErrorCode = (int)paramList[paramList.Count - 1].Value;
@@ -383,6 +388,7 @@ namespace DAL.Obladex.ReportSet
             {
                 dbErrorCode = (int)paramList[paramList.Count - 1].Value;
                 Log.Error(string.Format("Assign Qualifiers to saved reports, with error code:{0}, message:{1}", dbErrorCode.ToString(), ex.Message));
+                return EDBResult.Failed_Delete;
             }
 
             dbErrorCode = (int)paramList[paramList.Count - 1].Value;
@@ -418,6 +424,7 @@ namespace DAL.Obladex.ReportSet
             {
                 dbErrorCode = (int)paramList[paramList.Count - 1].Value;
                 Log.Error(string.Format("Assign Qualifiers to saved reports, with error code:{0}, message:{1}", dbErrorCode.ToString(), ex.Message));
+                return EDBResult.Failed_Delete;
             }
 
             dbErrorCode = (int)paramList[paramList.Count - 1].Value;
