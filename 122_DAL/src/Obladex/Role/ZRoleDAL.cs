@@ -65,9 +65,8 @@ namespace DAL.Obladex.Role
 
             catch (Exception ex)
             {
-                dbResult = (int)parameters[parameters.Count - 1].Value;
-
-                Log.Error(String.Format("Add role:{0}, with error code:{1}, message:{2}", zRole.Name, dbResult.ToString(), ex.Message));
+                Log.Error(String.Format("Add role:{0}, with error code:{1}, message:{2}", zRole.Name, parameters[parameters.Count - 1].Value, ex.Message));
+                return EDBResult.Failed;
             }
 
             dbResult = (int)parameters[parameters.Count - 1].Value;
@@ -100,9 +99,8 @@ namespace DAL.Obladex.Role
 
             catch (Exception ex)
             {
-                dbResult = (int)parameters[parameters.Count - 1].Value;
-
-                Log.Error(String.Format("Update role:{0}, with error code:{1}, message:{2}", zRole.Name, dbResult.ToString(), ex.Message));
+                Log.Error(String.Format("Update role:{0}, with error code:{1}, message:{2}", zRole.Name, parameters[parameters.Count - 1].Value, ex.Message));
+                return EDBResult.Failed;
             }
 
             dbResult = (int)parameters[parameters.Count - 1].Value;
@@ -144,6 +142,7 @@ namespace DAL.Obladex.Role
                 dbResult = (int)parameters[parameters.Count - 1].Value;
 
                 Log.Error(String.Format("Delete roles, with error code:{0}, message:{1}", dbResult.ToString(), ex.Message));
+                return EDBResult.InvaildReportSet;
             }
 
             dbResult = (int)parameters[parameters.Count - 1].Value;
@@ -216,6 +215,7 @@ namespace DAL.Obladex.Role
                 dbResult = (int)parameters[parameters.Count - 1].Value;
 
                 Log.Error(String.Format("Assigning report set to roles, with error code:{0}, message:{1}", dbResult.ToString(), ex.Message));
+                return EDBResult.Failed;
             }
 
             dbResult = (int)parameters[parameters.Count - 1].Value;
@@ -257,6 +257,7 @@ namespace DAL.Obladex.Role
                 dbResult = (int)parameters[parameters.Count - 1].Value;
 
                 Log.Error(String.Format("Unassign report set from roleId, with error code:{0}, message:{1}", dbResult.ToString(), ex.Message));
+                return EDBResult.InvaildReportSet;
             }
 
             dbResult = (int)parameters[parameters.Count - 1].Value;
