@@ -224,7 +224,7 @@ namespace DAL
                 {
                     while (reader.Read())
                     {
-                        var version = reader.GetString(0);
+                        var version = reader.IsDBNull(0) ? null : reader.GetString(0);
 
                         if (!string.IsNullOrEmpty(version))
                         {

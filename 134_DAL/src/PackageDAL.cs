@@ -187,9 +187,8 @@ namespace DAL
                     HashSet<string> results = new HashSet<string>();
                     while(reader.Read())
                     {
-                        // GetString throws on a database NULL, and the catch below then wraps that
-                        // exception.
-                        var version = reader.GetString(0);
+                        // A database NULL is read as null and skipped below.
+                        var version = reader.IsDBNull(0) ? null : reader.GetString(0);
 
                         // Empty values are skipped and the rest are trimmed before the set removes
                         // duplicates, so " 5.1" and "5.1" count as one version.
