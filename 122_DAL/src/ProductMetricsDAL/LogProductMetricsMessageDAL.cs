@@ -35,7 +35,7 @@ namespace DAL.ProductMetricsDAL
         {
             // The message goes to the application log before the database write, so it is still
             // recorded when the insert fails.
-            Log.Info(string.Format("LogProductMetricsMessage with request id:" + requestId + " and message:" + message));
+            Log.Info(string.Format("LogProductMetricsMessage with request id:{0} and message:{1}", requestId, message));
 
             SqlConnection cnn = DbHelper.GetConnection(null, "LogProductMetricsMessage");
 
