@@ -185,10 +185,11 @@ namespace DAL.ReportDAL
                     command.Parameters.AddWithValue("@savedreport_id", savedreport_ids[i]);
                     command.Parameters.AddWithValue("@user_sid", userSid).SqlDbType = SqlDbType.VarChar;
                     command.Parameters.AddWithValue("@action_type", actionType).SqlDbType = SqlDbType.VarChar;
-                    // Each pass adds the four parameters again without clearing the earlier ones,
-                    // so the command's parameter list grows with every id.
+                    // Each pass adds the four parameters again and clears them after the call, so
+                    // the command carries only the current id's parameters.
                     command.Parameters.Add(new SqlParameter("@error_code", SqlDbType.Int) { Direction = ParameterDirection.Output });
                     command.ExecuteNonQuery();
+                    command.Parameters.Clear();
                 }
                 command.Transaction.Commit();
             }
