@@ -220,16 +220,18 @@ namespace DAL
         }
 
         /// <summary>
-        /// Every rule is sent with the same starting eval; newGroupId is not passed to the
-        /// procedure.
+        /// Rules are placed in newGroupId in list order, with eval orders counting up from the
+        /// starting eval.
         /// </summary>
         public void MoveRuleTo(List<int> ruleIds, int newStartingEval, int newGroupId)
         {
             var sqlParam = new List<SqlParameter>();
+            int evalOrder = newStartingEval;
             foreach (int ruleId in ruleIds)
             {
                 sqlParam.AddInputParameter("@ruleId", SqlDbType.Int, ruleId);
-                sqlParam.AddInputParameter("@newEvalOrder", SqlDbType.Int, newStartingEval);
+                sqlParam.AddInputParameter("@newEvalOrder", SqlDbType.Int, evalOrder++);
+                sqlParam.AddInputParameter("@newGroupId", SqlDbType.Int, newGroupId);
                 Execute_StoredProcedure("UmpMoveRuleTo", sqlParam);
                 sqlParam.Clear();
             }
