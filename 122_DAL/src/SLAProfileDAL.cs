@@ -222,9 +222,9 @@ namespace DAL
                     if (!reader.Read())
                         return 0;
 
-                    // The stored value is text; a DBNull here would fail this cast, not reach the
+                    // The stored value is text; a DBNull here is read as null and reaches the
                     // empty check.
-                    string sValue = (string)reader[0];
+                    string sValue = reader.IsDBNull(0) ? null : (string)reader[0];
                     if (sValue == null || sValue.Length == 0)
                         return 0;
 
