@@ -206,6 +206,7 @@ namespace DAL
                 return EDBResult.ERROR;
             }
             EDBResult result = EDBResult.ERROR;
+            List<int> deletedServerIds = new List<int>();
             // One command and one transaction are used for every delete, so a single failure
             // undoes all the deletes made earlier in the loop.
             SqlCommand sqlCommand = DbHelper.CreateSqlCommand((DbHelper.GetConnection(null, "DeleteServers")), "UmpDeleteServer");
@@ -235,24 +236,28 @@ namespace DAL
                     // The parameters are cleared before logging so the next server starts with a
                     // clean parameter set.
                     sqlCommand.Parameters.Clear();
-
-                    // Logging happens per server, inside the transaction loop, and its failures
-                    // only produce a warning, so a logging problem never rolls back a delete.
-                    Dictionary<int, string> serverPropsOperation = new Dictionary<int, string>() { { serverIds[i], null } };
-                    try
-                    {
-                        ServerPropertiesDAL.Instance.LogServerAddEditDelete(null, serverPropsOperation, user_sid, "Delete", null);
-                    }
-                    catch (Exception ex)
-                    {
-                        Common.Log.Warn(string.Format("Failed to log server delete with error: {0}.", ex.ToString()));
-                    }
+                    deletedServerIds.Add(serverIds[i]);
                 }
                 // Commit runs only when every server succeeded; after a failure the transaction
                 // has already been rolled back in the loop.
                 if (result == EDBResult.SUCCESS)
                 {
                     sqlCommand.Transaction.Commit();
+
+                    // Logging happens per server, after the commit, and its failures
+                    // only produce a warning, so a logging problem never rolls back a delete.
+                    foreach (int deletedServerId in deletedServerIds)
+                    {
+                        Dictionary<int, string> serverPropsOperation = new Dictionary<int, string>() { { deletedServerId, null } };
+                        try
+                        {
+                            ServerPropertiesDAL.Instance.LogServerAddEditDelete(null, serverPropsOperation, user_sid, "Delete", null);
+                        }
+                        catch (Exception ex)
+                        {
+                            Common.Log.Warn(string.Format("Failed to log server delete with error: {0}.", ex.ToString()));
+                        }
+                    }
                 }
             }
             catch
@@ -522,11 +527,10 @@ namespace DAL
             }
 
             //remove addedServers from serverPropertiesLogDict that weren't added.
-            foreach (KeyValuePair<int, Dictionary<string, string>> kvp in serverPropertiesLogDict)
+            foreach (KeyValuePair<int, Dictionary<string, string>> kvp in serverPropertiesLogDict.ToList())
             {
-                // Where() never returns null, so this condition is never true and no entries are
-                // removed.
-                if (addedServers.Where(a => a.Id == kvp.Key) == null)
+                // Entries whose id is not among the added servers are removed.
+                if (!addedServers.Any(a => a.Id == kvp.Key))
                 {
                     serverPropertiesLogDict.Remove(kvp.Key);
                 }
@@ -535,9 +539,10 @@ namespace DAL
             //log server properties
             try
             {
-                // Logging runs after the transaction ends, even when the add failed; its errors
+                // Logging runs after the transaction ends, only when the add succeeded; its errors
                 // are only written as warnings.
-                ServerPropertiesDAL.Instance.LogServerAddEditDelete(transactionalAddedServersPluginProprties, serverPluginpropertiesLog, user_sid, "Add", dict);
+                if (result == EDBResult.SUCCESS)
+                    ServerPropertiesDAL.Instance.LogServerAddEditDelete(transactionalAddedServersPluginProprties, serverPluginpropertiesLog, user_sid, "Add", dict);
             }
             catch (Exception ex)
             {
@@ -711,7 +716,7 @@ namespace DAL
             {
                 // The @errorcode output is read only when execution throws; success is reported
                 // without checking it.
-                int sp_errorcode = (int)sqlParameters[sqlParameters.Count - 1].Value;
+                int? sp_errorcode = sqlParameters[sqlParameters.Count - 1].Value as int?;
                 Common.Log.Error("Set Effective Data Domain Date: failed with error code:" + sp_errorcode.ToString(), ex);
                 return EDBResult.EXCEPTION;
             }

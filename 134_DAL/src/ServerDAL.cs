@@ -164,6 +164,7 @@ namespace DAL
             // Starting from INVALID_PARAMETER means the result stays a failure unless at least one
             // procedure call reports SUCCESS.
             EDBResult result = EDBResult.INVALID_PARAMETER;
+            List<Int32> deletedServerIds = new List<Int32>();
 
             using (SqlCommand command = DbHelper.CreateSqlCommand(DbHelper.GetConnection(null, "DeleteServers"), "UmpDeleteServer", null))
             {
@@ -193,26 +194,28 @@ namespace DAL
                         // The same command object is reused for each id, so parameters must be
                         // cleared before the next pass or @server_id would be added twice.
                         command.Parameters.Clear();
-
-                        Dictionary<int, String> id = new Dictionary<int, String>()
-                                                { { serverIds[i], null } };
-                        try
-                        {
-                            // Logging happens before the transaction commits and its failure is
-                            // only warned about, so one failed log entry never rolls back the
-                            // delete; a later failing id still rolls back servers already logged
-                            // here.
-                            ServerPropertiesDAL.Instance.LogServerAddEditDelete(null, id, user_sid, "Delete", null);
-                        }
-                        catch (Exception ex)
-                        {
-                            Log.Warn(String.Format("Failed to log server delete with error: {0}.", ex.ToString()));
-                        }
+                        deletedServerIds.Add(serverIds[i]);
                     }
 
                     if (result == EDBResult.SUCCESS)
                     {
                         command.Transaction.Commit();
+
+                        foreach (Int32 deletedServerId in deletedServerIds)
+                        {
+                            Dictionary<int, String> id = new Dictionary<int, String>()
+                                                    { { deletedServerId, null } };
+                            try
+                            {
+                                // Logging happens after the commit and its failure is only
+                                // warned about, so one failed log entry never undoes the delete.
+                                ServerPropertiesDAL.Instance.LogServerAddEditDelete(null, id, user_sid, "Delete", null);
+                            }
+                            catch (Exception ex)
+                            {
+                                Log.Warn(String.Format("Failed to log server delete with error: {0}.", ex.ToString()));
+                            }
+                        }
                     }
                 }
                 catch
@@ -481,13 +484,10 @@ namespace DAL
                 }
             }
 
-            // Where returns an empty sequence, never null, so this check is never true and no
-            // entry is removed; removing inside a foreach over the same dictionary would also
-            // throw.
-            foreach (KeyValuePair<Int32, Dictionary<string, string>> kvp in dictServerRootProperties)
+            foreach (KeyValuePair<Int32, Dictionary<string, string>> kvp in dictServerRootProperties.ToList())
             {
                 //If the server id is not in the current added list, remove it from the Server Root Properties Diciontary
-                if (servers.Where(a => a.Id == kvp.Key) == null)
+                if (!servers.Any(a => a.Id == kvp.Key))
                 {
                     dictServerRootProperties.Remove(kvp.Key);
                 }
@@ -497,10 +497,10 @@ namespace DAL
                                     ServerPropertiesDAL.Instance.PropertiesToXML(dictServerRootProperties, dictsserverScheduleProperties);
             try
             {
-                // Audit logging runs after the connection is closed and even when the batch
-                // failed, with whatever servers were collected before the failure; its errors are
-                // only warned about.
-                ServerPropertiesDAL.Instance.LogServerAddEditDelete(pluginPropertiesDic, xmlServerProperties, user_sid, "Add", dictServers);
+                // Audit logging runs after the connection is closed, only when the batch
+                // succeeded; its errors are only warned about.
+                if (result == EDBResult.SUCCESS)
+                    ServerPropertiesDAL.Instance.LogServerAddEditDelete(pluginPropertiesDic, xmlServerProperties, user_sid, "Add", dictServers);
             }
             catch (Exception ex)
             {
@@ -645,9 +645,8 @@ namespace DAL
             //If error code is found
             catch (Exception ddDateEx)
             {
-                // This cast throws if the procedure never set @errorcode, since the value would
-                // then be DBNull.
-                Int32 status = (Int32)parameters[parameters.Count - 1].Value;
+                // The procedure may have thrown before setting @errorcode, leaving no value.
+                Int32? status = parameters[parameters.Count - 1].Value as Int32?;
                 Log.Error("Set Effective Data Domain Date: failed with error code:" + status, ddDateEx);
                 return EDBResult.EXCEPTION;
             }

@@ -213,6 +213,17 @@ namespace DAL.Tests
         }
 
         [Fact]
+        public void ServerDeleteRolledBackByALaterIdIsNotLogged()
+        {
+            Server server = AddServer(Unique("cv-") + ".example.test");
+
+            Assert.Equal(EDBResult.DOES_NOT_EXIST_FAILURE, ServerDAL.Instance.DeleteServers("admin", AdminSid, server.Id.Value, int.MaxValue));
+            Assert.Contains(ServerDAL.Instance.GetServerList(), s => s.Id == server.Id);
+            Assert.Equal(0, DbHelper.ExecuteScalarCommand<int>(DbHelper.GetConnection(),
+                "SELECT COUNT(*) FROM serverchangelog WHERE action_type = 'Delete' AND server_id = " + server.Id.Value));
+        }
+
+        [Fact]
         public void DeletedServerLeavesTheListAndCannotBeDeletedTwice()
         {
             Server server = AddServer(Unique("dd-") + ".example.test");
