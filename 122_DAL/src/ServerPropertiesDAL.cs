@@ -228,9 +228,11 @@ namespace DAL
                             }
 
                             // Narrows the UPDATE to the servers collected above; if none qualify
-                            // the IN list is empty and the statement fails, rolling back the save.
+                            // the row runs no statement.
                             if (inProgressAvailableCase)
                             {
+                                if (inProgressSupported.Count == 0)
+                                    continue;
                                 command.CommandText = string.Format(updateSimple, QuoteIdentifier(paramName),
                                     string.Join(",", inProgressSupported.ToArray()));
                             }

@@ -224,6 +224,24 @@ namespace DAL.Tests
         }
 
         [Fact]
+        public void TurningInProgressOffWhereTheProductLacksItStillSavesTheOtherChanges()
+        {
+            Server server = AddServer(Unique("nw-") + ".example.test");
+            var changes = new DataTable();
+            changes.Columns.Add("objectType", typeof(EServerUpdateObject));
+            changes.Columns.Add("paramName", typeof(string));
+            changes.Columns.Add("paramValue", typeof(object));
+            changes.Columns.Add("serverIds", typeof(int[]));
+            changes.Columns.Add("conditionName", typeof(string));
+            changes.Columns.Add("conditionValue", typeof(object));
+            changes.Rows.Add(EServerUpdateObject.PROPERTIES, "servernotes", "third notes", new[] { server.Id.Value }, null, null);
+            changes.Rows.Add(EServerUpdateObject.PROPERTIES, "run_in_progress_with_backup", 0, new[] { server.Id.Value }, null, null);
+
+            Assert.Equal(EDBResult.Success, ServerPropertiesDAL.Instance.SavePropertiesForMultipleServers(changes, AdminSid));
+            Assert.Equal("third notes", Assert.Single(ServerPropertiesDAL.Instance.GetServerPropertiesByServerIds(server.Id.Value)).ServerNotes);
+        }
+
+        [Fact]
         public void DeletedServerLeavesTheListAndCannotBeDeletedTwice()
         {
             Server server = AddServer(Unique("dd-") + ".example.test");
