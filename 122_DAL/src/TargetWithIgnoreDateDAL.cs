@@ -64,7 +64,7 @@ namespace DAL
 				{
 					cmd.Parameters.AddWithValue("@asset_id", assetId);
 					// A null date gives a null value for @ignore_until.
-					cmd.Parameters.AddWithValue("@ignore_until", assetDates[assetId]);
+					cmd.Parameters.AddWithValue("@ignore_until", (object)assetDates[assetId] ?? DBNull.Value);
 					cmd.Parameters.AddWithValue("@error_code", 0).Direction = ParameterDirection.Output;
 					cmd.ExecuteNonQuery();
 					// The error code is the last parameter added, so it is read at Count - 1.

@@ -75,7 +75,7 @@ namespace DAL
                 {
                     cmd.Parameters.AddWithValue("@asset_id", assetId);
                     // A null date is how the ignore date is passed as empty for that asset.
-                    cmd.Parameters.AddWithValue("@ignore_until", assetDates[assetId]);
+                    cmd.Parameters.AddWithValue("@ignore_until", (object)assetDates[assetId] ?? DBNull.Value);
                     cmd.Parameters.AddWithValue("@error_code", 0).Direction = ParameterDirection.Output;
 
                     cmd.ExecuteNonQuery();
