@@ -76,6 +76,7 @@ namespace DAL.VmClientMapping
             catch (Exception ex)
             {
                 Log.Error($"UpdateClientVmMapping with error:{ex.Message}");
+                throw;
             }
             finally
             {
