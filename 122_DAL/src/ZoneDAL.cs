@@ -97,8 +97,8 @@ namespace DAL
             bool isFirst = true;
             foreach (var item in tenants)
             {
-                // Blank or whitespace tenant names are skipped. If every entry is skipped, the
-                // INSERT has no SELECT and the batch fails to parse.
+                // Blank or whitespace tenant names are skipped. If every entry is skipped, nothing
+                // is sent to the database.
                 if (String.IsNullOrWhiteSpace(item)) continue;
 
                 if (!isFirst)
@@ -113,6 +113,10 @@ namespace DAL
                 // O'Neil becomes 'O''Neil'.
                 var tenantName = item.Replace("'", "''");
                 values.Append($"SELECT {serverId.Value}, '{tenantName}'");
+            }
+            if (isFirst)
+            {
+                return;
             }
             sb.AppendLine(values.ToString());
             sb.AppendLine($"EXEC UmpAddTenantZones");
@@ -208,13 +212,23 @@ namespace DAL
             sb.AppendLine($"EXEC UmpGetTenantZones @server_id = { serverId}");
             sb.AppendLine("DROP TABLE #tenantzonetoprocess");
 
-            // The reader is not disposed here, and the connection is left as ExecuteReaderEx
-            // leaves it.
-            var dataReader = DbHelper.ExecuteReaderEx(DbHelper.GetConnection(), sb.ToString());
-            while (dataReader.Read())
+            // The reader is disposed, and the connection is closed in finally, so both are
+            // released even if reading the rows throws.
+            var conn = DbHelper.GetConnection();
+            try
             {
-                var tenantName = dataReader.GetString("tenantname");
-                tenants.Add(tenantName);
+                using (var dataReader = DbHelper.ExecuteReaderEx(conn, sb.ToString()))
+                {
+                    while (dataReader.Read())
+                    {
+                        var tenantName = dataReader.GetString("tenantname");
+                        tenants.Add(tenantName);
+                    }
+                }
+            }
+            finally
+            {
+                conn.Close();
             }
 
             return tenants.ToArray();
