@@ -105,12 +105,12 @@ namespace PelveVelMetallic
             var lineItems = line.Split(',');
             lineItems = RemoveQuotes(lineItems);
             var startDate = ParseDateWithTime(GetBackupJobItem(lineItems, "Start Time"));
-            startDate = SelrifenUtils.ConvertTimeToUtc(startDate, _serverTimeZone);
             // A restore with no End Time is treated as ending when it started, giving a zero
             // duration.
             var endDate = string.IsNullOrEmpty(GetBackupJobItem(lineItems, "End Time")) ? startDate : 
                 ParseDateWithTime(GetBackupJobItem(lineItems, "End Time"));
             endDate = SelrifenUtils.ConvertTimeToUtc(endDate, _serverTimeZone);
+            startDate = SelrifenUtils.ConvertTimeToUtc(startDate, _serverTimeZone);
 
             // Jobs are kept by end time, not start time: only those ending inside the window,
             // bounds included, are returned, and both sides are compared in UTC.
@@ -149,7 +149,7 @@ namespace PelveVelMetallic
             bj.GroupDate = bj.StartDate;
             bj.GroupDuration = bj.JobDuration;
 
-            var gbCount = double.Parse(GetBackupJobItem(lineItems, "Size (GB)"));
+            var gbCount = double.Parse(GetBackupJobItem(lineItems, "Size (GB)"), CultureInfo.InvariantCulture);
             // Size is given in binary gigabytes; 1.5 becomes 1610612736 bytes, and the cast
             // truncates any fraction of a byte.
             bj.ByteCount = (long)(gbCount * 1024 * 1024 * 1024);

@@ -175,6 +175,20 @@ namespace PelveVelMetallic.Tests
             }
         }
 
+        /// <summary>A restore without an end time, on a server five hours behind UTC, ends at its start: 04:00 there is 09:00 UTC.</summary>
+        [Fact]
+        public void A_restore_without_end_time_ends_at_its_start_on_a_server_behind_UTC()
+        {
+            using (var run = new MetallicRun())
+            {
+                string folder = run.ReportFolder("Restore_NoEndTime.csv");
+                Assert.True(run.Cli("-b", From, To, ("DataSource", "Report Files"), ("InputFilesFolder", folder),
+                    ("TimeZoneName", "custom"), ("StandardBias", "300")) == 0, run.Output);
+                Assert.Equal(new[] { "4002|2024-03-01 09:00:00|0" },
+                    run.Query("SELECT key, datetime(startdate / 1000, 'unixepoch'), jobduration FROM backupjob"));
+            }
+        }
+
         [Fact]
         public void Report_files_fail_on_an_empty_folder_without_Outlook_and_on_a_user_without_password()
         {
