@@ -134,8 +134,8 @@ namespace PelveVelMetallic.Dto
             //In some cases RetainedUntil doesn't populate, so we look at the policy list in metallic
             if (result == null)
             {
-                // Only consulted when RetainedUntil is absent; the retention values found here go
-                // through the same epoch-seconds conversion below as RetainedUntil does.
+                // Only consulted when RetainedUntil is absent; the retention days found here are
+                // added to the job start time below.
                 if (JobRetention?.StoragePolicyRetentionInfoList != null)
                 {
                     foreach (var storagePolicy in JobRetention.StoragePolicyRetentionInfoList)
@@ -168,8 +168,12 @@ namespace PelveVelMetallic.Dto
 
             if (result != null)
             {
-                // The value is read as seconds since the Unix epoch before being converted.
-                result = SelrifenUtils.ToSelrifenDate(SelrifenUtils.EpochTimeSecondsToUniversalDateTime(result.Value));
+                // RetainedUntil is read as seconds since the Unix epoch; retention days are added to
+                // the job start time before being converted.
+                var expiry = tempExpirationDateLong != null
+                    ? SelrifenUtils.EpochTimeSecondsToUniversalDateTime(result.Value)
+                    : SelrifenUtils.EpochTimeSecondsToUniversalDateTime(this.JobSummary?.JobStartTime ?? 0).AddDays(result.Value);
+                result = SelrifenUtils.ToSelrifenDate(expiry);
             }
 
             //If the result is still null, and the job is failed...we can return the JobStart as the expiration date
