@@ -13,8 +13,9 @@ namespace TestDbConnection
 		public static string GetConnectionString(ConnectionProperties connectionProperties)
 		{
 			StringBuilder sb = new StringBuilder();
-			sb.Append(string.Format("Data Source={0};Initial Catalog={1}", connectionProperties.Server, connectionProperties.Database));
-			if (connectionProperties.PortNumber.HasValue) { sb.Append(string.Format(";Port={0}", connectionProperties.PortNumber.ToString())); }
+			sb.Append(string.Format("Data Source={0}", connectionProperties.Server));
+			if (connectionProperties.PortNumber.HasValue) { sb.Append(string.Format(",{0}", connectionProperties.PortNumber.ToString())); }
+			sb.Append(string.Format(";Initial Catalog={0}", connectionProperties.Database));
 			// winAuth forces integrated security even when a user name and password are both
 			// supplied.
 			if (connectionProperties.winAuth || string.IsNullOrEmpty(connectionProperties.UserName) || string.IsNullOrEmpty(connectionProperties.Password))
