@@ -533,9 +533,12 @@ namespace TestDbConnection
                 portNumberText.Text = previousPortNumber;
             }
 
+            ckbUsesWindowsAuth.Enabled = true;
+
             switch (connectionType)
             {
                 case ConnectionType.SqlAnywhere:
+                    portNumberText.Enabled = true;
                     conn = true;
                     ckbUsesWindowsAuth.Checked = false;
                     break;

@@ -42,6 +42,27 @@ namespace TestDbConnection.Tests
             }
         }
 
+        // Active Directory Password disables Windows authentication; another type enables it again, and SQL
+        // Anywhere after the native type enables the port box.
+        [Fact]
+        public void SwitchingTypesEnablesWindowsAuthenticationAndThePortAgain()
+        {
+            using (var form = new TestConnection())
+            {
+                form.Show();
+                Application.DoEvents();
+                var combo = Find<ComboBox>(form, "connectionCombo");
+
+                combo.SelectedValue = ConnectionType.AzureActiveDirectoryPassword;
+                Assert.False(Find<CheckBox>(form, "ckbUsesWindowsAuth").Enabled);
+                combo.SelectedValue = ConnectionType.SqlNative;
+                Assert.True(Find<CheckBox>(form, "ckbUsesWindowsAuth").Enabled);
+
+                combo.SelectedValue = ConnectionType.SqlAnywhere;
+                Assert.True(Find<TextBox>(form, "portNumberText").Enabled);
+            }
+        }
+
         [Theory]
         [InlineData(true, "Error: ")]
         [InlineData(false, "ERROR: Please enter non-empty server name.")]
