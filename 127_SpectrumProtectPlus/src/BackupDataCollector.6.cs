@@ -94,7 +94,10 @@ namespace SpectrumProtectPlus
                 dictionary.Add(logField, childJob);
               }
               else
+              {
                 vmJob = dictionary[logField].Job;
+                dictionary[logField].EndDate = backupEvent.EventDate;
+              }
               vmJob.BackupEvent.Add(backupEvent);
             }
             else
