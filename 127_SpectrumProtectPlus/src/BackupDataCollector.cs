@@ -108,6 +108,10 @@ namespace SpectrumProtectPlus
 								throw new ApplicationException($"{errorContent["id"]}: {errorContent["description"]}");
 							}
 						}
+						else
+						{
+							throw new ApplicationException($"{(int)response.StatusCode}: {response.ReasonPhrase}");
+						}
 					}
 				}
 			}

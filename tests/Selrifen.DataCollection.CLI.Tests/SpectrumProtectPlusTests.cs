@@ -35,6 +35,16 @@ namespace Selrifen.DataCollection.CLI.Tests
             }
         }
 
+        [Fact]
+        public void Test_connection_fails_with_the_status_on_a_login_error_without_a_body()
+        {
+            using (var run = new LegacyRun("SpectrumProtectPlus"))
+            {
+                Assert.Equal(1, Run(run, "-tc", "busy"));
+                Assert.Contains("TestConnectionException: 503: Service Unavailable", run.Output);
+            }
+        }
+
         /// <summary>
         /// The sessions of the window (not the one of Feb 28, not the running one) become jobs split by what their logs
         /// name: a job per VM (from "Backing up VM (..)", the INCREMENTAL_BACKUP_VM parameters, "vm .. failed"), levels
