@@ -211,9 +211,14 @@ namespace SpectrumProtectPlus{
                                 }
                                 else
                                 {
-                                    if( ! policyClientDictionary[client.PolicyID].Exists(c => c.ClientName == client.ClientName))
+                                    var existingClient = policyClientDictionary[client.PolicyID].Find(c => c.ClientName == client.ClientName);
+                                    if (existingClient == null)
                                     {
                                         policyClientDictionary[client.PolicyID].Add(client);
+                                    }
+                                    else
+                                    {
+                                        client = existingClient;
                                     }
                                 }
 
@@ -225,9 +230,8 @@ namespace SpectrumProtectPlus{
 
                                 };
 
-                                // The target is attached to the newly built client object even
-                                // when that client was not added to the policy list because of a
-                                // duplicate name.
+                                // The target is attached to the client object that the policy list
+                                // holds for this host.
                                 if (client.PolicyTarget.Count(t => t.TargetName == target.TargetName) == 0)
                                 {
                                     client.PolicyTarget.Add(target);
