@@ -90,7 +90,7 @@ namespace SpectrumProtectPlus
 
                                             // A client appears at most once per policy, keyed by
                                             // name. A later database on the same host under the
-                                            // same policy is dropped here.
+                                            // same policy reuses the stored client.
                                             if (!policyClientDictionary.ContainsKey(policyClient.PolicyID))
                                             {
                                                 policyClientDictionary.Add(policyClient.PolicyID, new List<PolicyClient>());
@@ -104,9 +104,9 @@ namespace SpectrumProtectPlus
                                             // since this is an application, the database is the target
                                             PolicyTarget policyTarget = new PolicyTarget();
 
-                                            // The target points to this new policyClient even when
-                                            // that client was not added to the dictionary just
-                                            // above.
+                                            // The target points to the policyClient stored in the
+                                            // dictionary for this host and policy.
+                                            policyClient = policyClientDictionary[policyClient.PolicyID].Find(c => c.ClientName == policyClient.ClientName);
                                             policyTarget.PolicyClient = policyClient;
                                             policyTarget.TargetID = policyTarget.TargetName = database["name"];
                                             if (policyClient.PolicyTarget.Count(t => t.TargetName == policyTarget.TargetName) == 0)
