@@ -197,6 +197,8 @@ namespace RubrikSecurityCloud.Dal
                     using (var message = new HttpRequestMessage(HttpMethod.Post, graphQlEndpoint))
                     {
                         message.Content = content;
+                        message.Headers.Authorization =
+                            new AuthenticationHeaderValue("Bearer", options.BearerToken);
 
                         using (HttpResponseMessage response = await httpClient
                             .SendAsync(message, cancellationToken)
@@ -364,13 +366,10 @@ namespace RubrikSecurityCloud.Dal
         /// </summary>
         private async Task EnsureBearerTokenAsync(CancellationToken cancellationToken)
         {
-            // Fast path without the lock; the header is set again anyway because the shared
-            // client's header may hold a token since cleared.
+            // Fast path without the lock; the header is attached to each request message by the
+            // caller.
             if (!NeedsTokenRefresh())
             {
-                httpClient.DefaultRequestHeaders.Authorization =
-                    new AuthenticationHeaderValue("Bearer", options.BearerToken);
-
                 return;
             }
 
@@ -381,9 +380,6 @@ namespace RubrikSecurityCloud.Dal
             {
                 if (!NeedsTokenRefresh())
                 {
-                    httpClient.DefaultRequestHeaders.Authorization =
-                        new AuthenticationHeaderValue("Bearer", options.BearerToken);
-
                     return;
                 }
 
@@ -427,11 +423,8 @@ namespace RubrikSecurityCloud.Dal
                         options.BearerTokenExpiresAtUtc = DateTimeOffset.UtcNow.AddSeconds(
                             tokenResponse.ExpiresIn > 0 ? tokenResponse.ExpiresIn : 3600);
 
-                        // Authorization is set on DefaultRequestHeaders, so it is shared by every
-                        // request sent through this HttpClient.
-                        httpClient.DefaultRequestHeaders.Authorization =
-                            new AuthenticationHeaderValue("Bearer", options.BearerToken);
-
+                        // Authorization is attached to each request message rather than to the
+                        // shared client's DefaultRequestHeaders.
                         return;
                     }
                 }
