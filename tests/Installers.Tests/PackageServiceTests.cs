@@ -87,5 +87,33 @@ namespace Installers.Tests
                 Assert.Null(PackageDAL.Instance.GetRdcPackage(ProductId, badBuild));
             }
         }
+
+        [Fact]
+        public void At_start_a_package_without_product_deprecates_the_older_ones_without_product()
+        {
+            string work = Path.Combine(Path.GetTempPath(), "package-service-" + Guid.NewGuid().ToString("N"));
+            string folder = Path.Combine(work, "packages");
+            Directory.CreateDirectory(folder);
+            string suffix = new Random().Next(1000, 9999).ToString();
+            string oldBuild = "10.2.0.1 build 12a1" + suffix, newBuild = "10.2.0.1 build 12a2" + suffix;
+            string ownerSid = "S-1-22-1-" + Mono.Unix.Native.Syscall.getuid();
+            Sql("DELETE FROM zparams WHERE paramname = 'RDCPackagesRepositoryPath' AND hostnode_id IS NULL " +
+                "INSERT INTO zparams (paramname, paramvalue) VALUES ('RDCPackagesRepositoryPath', @folder) " +
+                "DELETE FROM zwebusers WHERE sid = @sid " +
+                "INSERT INTO zwebusers (sid, username) VALUES (@sid, 'packages') " +
+                "DELETE FROM zinstallations WHERE hostname = 'package-service-dcs' " +
+                "INSERT INTO zinstallations (hostname, enum_build) VALUES ('package-service-dcs', '10.2.0.1 build 12a100')",
+                new SqlParameter("@folder", folder), new SqlParameter("@sid", ownerSid));
+            MakeZip(folder, "old-" + suffix + ".zip", $"<Package Type=\"SQLM\" Version=\"{oldBuild}\"><Actions><Action Name=\"Run\" /></Actions></Package>");
+            MakeZip(folder, "new-" + suffix + ".zip",
+                $"<Package Type=\"SQLM\" Version=\"{newBuild}\" DeprecatesLessOrEqualThan=\"{oldBuild}\"><Actions><Action Name=\"Run\" /></Actions></Package>");
+
+            using (var service = new ProgramRun(PackageServiceExe, ""))
+            {
+                Assert.True(ProgramRun.WaitFor(() => service.Output.Contains("Watching the packages folder")), service.Output);
+                Assert.NotNull(PackageDAL.Instance.GetRdcPackage(null, newBuild));
+                Assert.Null(PackageDAL.Instance.GetRdcPackage(null, oldBuild));
+            }
+        }
     }
 }

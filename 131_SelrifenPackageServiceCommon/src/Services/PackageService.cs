@@ -379,10 +379,12 @@ public class PackageService : IPackageService
         {
             if (deprecatedVersion != null)
             {
-                _repositoryService.MarkObsoleteRdcPackagesAsDeprecated(productId, deprecatedVersion.VersionLessThanOrEqual, deprecatedVersion.DeprecationReason, deprecatedVersion.UserSid);
+                // Key 0 stands for packages with no product id.
+                int? targetProductId = productId == 0 ? null : productId;
+                _repositoryService.MarkObsoleteRdcPackagesAsDeprecated(targetProductId, deprecatedVersion.VersionLessThanOrEqual, deprecatedVersion.DeprecationReason, deprecatedVersion.UserSid);
                 // Here there is a problem: The packages will be deprecated in DB but still appear as valid
                 // packages here, so we are removing manually from the list.
-                packagesWithValidMetadata.RemoveAll(x => x.ProductId == productId  
+                packagesWithValidMetadata.RemoveAll(x => x.ProductId == targetProductId  
                                                          && x.EnumBuild.CompareTo(deprecatedVersion.VersionLessThanOrEqual) <= 0);
             }
         }
