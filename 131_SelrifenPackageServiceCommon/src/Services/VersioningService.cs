@@ -49,7 +49,7 @@ namespace Selrifen.Package.Service.Common.Services
             }
 
             List<string> dcInstalledVersions = repositoryService.GetDataCollectionInstalledVersions();
-            packageVersionCode = packageVersionCode.Contains("build ") ? packageVersionCode.Split("build ").ElementAt(1) : packageVersionCode;
+            packageVersionCode = packageVersionCode.Contains("build ", StringComparison.OrdinalIgnoreCase) ? packageVersionCode.Substring(packageVersionCode.IndexOf("build ", StringComparison.OrdinalIgnoreCase) + 6) : packageVersionCode;
             if (!string.IsNullOrEmpty(packageVersionCode) && packageVersionCode != string.Empty)
             {
                 // Substring(0, 3) throws when the package code or an installed build suffix is
