@@ -89,8 +89,15 @@ namespace Selrifen.Package.Service.Common.Services
                                 // Each entry goes through its own randomly named temp file, so the
                                 // extraction never collides with an existing file.
                                 var tempPath = Path.Combine(temporaryZipFilesFolder, Path.GetRandomFileName());
-                                entry.ExtractToFile(tempPath);
-                                newArchive.CreateEntryFromFile(tempPath, targetFilename);
+                                try
+                                {
+                                    entry.ExtractToFile(tempPath);
+                                    newArchive.CreateEntryFromFile(tempPath, targetFilename);
+                                }
+                                finally
+                                {
+                                    File.Delete(tempPath);
+                                }
                             }
 
                         }
