@@ -79,8 +79,7 @@ namespace DataProtector.Api.ResponseModels
 
 		/// <summary>
 		/// The error's specification name is cut to the part after its first space before the
-		/// compare. Only the session side is lowercased, so an upper-case letter in that part never
-		/// matches.
+		/// compare. Both sides are lowercased, so the match ignores case.
 		/// </summary>
 		internal bool IsRelatedToError(SessionError sessionError)
 		{
@@ -89,7 +88,7 @@ namespace DataProtector.Api.ResponseModels
 
 			return
 				this.SessionId?.ToLower().CompareTo(sessionName.ToLower()) == 0
-				&& this.SpecificationName?.ToLower().CompareTo(specName) == 0;
+				&& this.SpecificationName?.ToLower().CompareTo(specName.ToLower()) == 0;
 		}
 
 		internal string SpecificationNameKey() => new SpecificationKey { SpecificationName = SpecificationName }.Id();
@@ -333,7 +332,7 @@ namespace DataProtector.Api.ResponseModels
 			int posClosingSquareBracket = Message.IndexOf("]\\");
 			if (posClosingSquareBracket > 0)
 			{
-				int posOpenningSquareBracket = Message.Substring(0, posClosingSquareBracket).IndexOf("[");
+				int posOpenningSquareBracket = Message.Substring(0, posClosingSquareBracket).LastIndexOf("[");
 
 				if (posOpenningSquareBracket > 0)
 				{
