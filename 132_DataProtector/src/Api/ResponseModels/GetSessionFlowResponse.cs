@@ -88,7 +88,7 @@ namespace DataProtector.Api.ResponseModels
 
             return
                 SessionName?.ToLower().CompareTo(sessionName.ToLower()) == 0
-                && SpecificationNameLikeSession()?.ToLower().CompareTo(specName) == 0;
+                && SpecificationNameLikeSession()?.ToLower().CompareTo(specName.ToLower()) == 0;
         }
 
         internal string SimplifiedSpecificationName() => StringUtils.GetLastWord(SpecificationName);
