@@ -414,8 +414,9 @@ namespace Selrifen.Rubrik.Api
                                     }
                                     else
                                     {
-                                        throw new CollectBackupException($"HTTP status code: {response.StatusCode} ({(int)response.StatusCode}). " +
+                                        lastException = new CollectBackupException($"HTTP status code: {response.StatusCode} ({(int)response.StatusCode}). " +
                                                                          $"URL: {_baseAddress}{methodUrl} ");
+                                        break;
                                     }
                                 }
                             }

@@ -413,8 +413,9 @@ public abstract class RestApi
                                 }
                                 else
                                 {
-                                    throw new CollectBackupException($"HTTP status code: {response.StatusCode} ({(int)response.StatusCode}). " +
+                                    lastException = new CollectBackupException($"HTTP status code: {response.StatusCode} ({(int)response.StatusCode}). " +
                                                                      $"URL: {this._baseAddress}{methodUrl} ");
+                                    break;
                                 }
                             }
                         }

@@ -265,8 +265,8 @@ namespace Networker.RestApi.Api
         }
 
         /// <summary>
-        /// Only 429 and 504 wait before the next attempt. Any other failing status throws inside
-        /// the try, is caught, and is retried at once with no delay.
+        /// Only 429 and 504 wait before the next attempt. Any other failing status ends the
+        /// attempts and is thrown.
         /// </summary>
         public T ExecutePostFormEncondeRequest<T>(String methodUrl,
             Dictionary<String, String> requestParams,
@@ -328,9 +328,10 @@ namespace Networker.RestApi.Api
                         }
                         else
                         {
-                            throw new CollectBackupException(
+                            exception = new CollectBackupException(
                             $"HTTP status code: {response.StatusCode} ({(Int32)response.StatusCode}). " +
                             $"URL: {_baseAddress}{methodUrl} ");
+                            break;
                         }
                     }
                 }
