@@ -67,9 +67,8 @@ namespace DataProtector.Api.Services
                 response.AddRange(listTempSessions);
             } while (listTempSessions.Count >= pageSize);
 
-            // An item with a null SessionStarted is always placed before the other; the comparer
-            // is not symmetric when both are null.
-            response.Sort((s1, s2) => s1.SessionStarted == null ? -1 : s1.SessionStarted.Value.CompareTo(s2.SessionStarted));
+            // Items with a null SessionStarted are placed before the others.
+            response.Sort((s1, s2) => Nullable.Compare(s1.SessionStarted, s2.SessionStarted));
 
             return response;
         }
@@ -105,7 +104,7 @@ namespace DataProtector.Api.Services
                 response.AddRange(listTempSessions);
             } while (listTempSessions.Count >= pageSize);
 
-            response.Sort((s1, s2) => s1.StartTime == null ? -1 : s1.StartTime.Value.CompareTo(s2.StartTime));
+            response.Sort((s1, s2) => Nullable.Compare(s1.StartTime, s2.StartTime));
 
             return response;
         }
@@ -130,16 +129,14 @@ namespace DataProtector.Api.Services
                 response.AddRange(listTempSessions);
             } while (listTempSessions.Count >= pageSizeDefault);
 
-            // Sorts by EndTime; when either side's EndTime is null the comparer returns -1, so
-            // null items drift toward the front in an order that depends on the sort.
-            response.Sort((s1, s2) => s2.EndTime != null ? s1.EndTime == null ? -1 : s1.EndTime.Value.CompareTo(s2.EndTime) : -1);
+            // Sorts by EndTime; items with a null EndTime are placed first.
+            response.Sort((s1, s2) => Nullable.Compare(s1.EndTime, s2.EndTime));
 
             return response;
         }
 
         /// <summary>
-        /// Same paging as GetSessionsFlows; errors with a null StartTime are ordered by the -1 rule
-        /// below.
+        /// Same paging as GetSessionsFlows; errors with a null StartTime are placed first.
         /// </summary>
         public List<SessionError> GetSessionsErrors(string cellManagerName, DateTime startDate, DateTime endDate)
         {
@@ -158,7 +155,7 @@ namespace DataProtector.Api.Services
                 response.AddRange(listTempSessions);
             } while (listTempSessions.Count >= pageSizeDefault);
 
-            response.Sort((s1, s2) => s2.StartTime != null ? s1.StartTime == null ? -1 : s1.StartTime.Value.CompareTo(s2.StartTime) : -1);
+            response.Sort((s1, s2) => Nullable.Compare(s1.StartTime, s2.StartTime));
 
             return response;
         }
