@@ -197,8 +197,8 @@ namespace DataProtector.BackupCollection
 				inProgressBackupJob.ExpirationDate = GetSelrifenDate(jobData.ProtectionTimeUtc);
 				inProgressBackupJob.Status = GetInProgressJobStatus(jobData.Status);
 				inProgressBackupJob.GroupDateTime = jobData.GroupDate * MilliSecsInSec;
-				// Unlike GroupDateTime just above, this value is not scaled to milliseconds.
-				inProgressBackupJob.GroupDuration = jobData.GroupDuration;
+				// Like GroupDateTime just above, this value is scaled to milliseconds.
+				inProgressBackupJob.GroupDuration = jobData.GroupDuration * MilliSecsInSec;
 				inProgressBackupJob.ProprietaryType = "Unknown";
 				inProgressBackupJob.CanonicalType = "Unknown";
 				inProgressJobs.Add(inProgressBackupJob);
