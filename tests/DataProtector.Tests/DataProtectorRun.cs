@@ -36,6 +36,8 @@ namespace DataProtector.Tests
         public string Output { get; private set; }
         public int Port { get; }
         public string Snapshots => Path.Combine(_work, "snapshot");
+        /// <summary>The LANG the CLI runs under (Mono takes its culture from it); unset, the runner's.</summary>
+        public string Language { get; set; }
 
         public DataProtectorRun()
         {
@@ -191,6 +193,8 @@ namespace DataProtector.Tests
             info.EnvironmentVariables["XDG_CONFIG_HOME"] = Path.Combine(_work, "config");
             if (_home != null && file == "mono")
                 info.EnvironmentVariables["HOME"] = _home;
+            if (Language != null && file == "mono")
+                info.EnvironmentVariables["LANG"] = Language;
             return Process.Start(info);
         }
 

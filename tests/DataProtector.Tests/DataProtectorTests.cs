@@ -150,6 +150,20 @@ namespace DataProtector.Tests
         }
 
         /// <summary>
+        /// The command line is asked for the window with slashes in its dates whatever the culture the CLI runs under
+        /// (German writes dates with dots).
+        /// </summary>
+        [Fact]
+        public void Backup_log_from_the_command_line_asks_for_the_window_in_the_same_form_under_any_culture()
+        {
+            using (var run = new DataProtectorRun { Language = "de_DE.UTF-8" })
+            {
+                Assert.True(run.Cli("-b", "127.0.0.1", From, To, run.CommandLineProperties()) == 0, run.Output);
+                Assert.Equal(new[] { "2024/03/01-1_0", "2024/03/01-1_1", "2024/03/01-1_2" }, run.Query("SELECT key FROM backupjob ORDER BY key"));
+            }
+        }
+
+        /// <summary>
         /// Test connection signs in to the REST API for backups, policies and storage, opens the internal database
         /// when storage comes from there, and runs omnicc over SSH when backups come from the command line; each
         /// failure is reported.

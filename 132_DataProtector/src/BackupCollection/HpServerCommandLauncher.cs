@@ -35,8 +35,8 @@ namespace DataProtector.BackupCollection
             // must set all of them before RunRemoteCommand and one launcher must not run two
             // commands at once.
             SetCommand(OmniDbCommandName);
-            String from = fromDate.ToString("yyyy/MM/dd");
-            String to = toDate.ToString("yyyy/MM/dd");
+            String from = fromDate.ToString("yyyy/MM/dd", System.Globalization.CultureInfo.InvariantCulture);
+            String to = toDate.ToString("yyyy/MM/dd", System.Globalization.CultureInfo.InvariantCulture);
 
             // The omnidb form takes dates only, so the time of day in fromDate and toDate is
             // dropped and whole days are queried.
@@ -59,10 +59,9 @@ namespace DataProtector.BackupCollection
         {
             SetCommand(OmniRptCommandName);
             // The legacy omnirpt timeframe takes minutes as well, e.g. 2024/03/05 14:30; the date
-            // format is culture dependent in its separator handling only through the current
-            // culture's date separator.
-            String from = fromDate.ToString("yyyy/MM/dd HH:mm");
-            String to = toDate.ToString("yyyy/MM/dd HH:mm");
+            // is formatted with the invariant culture, so the separator is always a slash.
+            String from = fromDate.ToString("yyyy/MM/dd HH:mm", System.Globalization.CultureInfo.InvariantCulture);
+            String to = toDate.ToString("yyyy/MM/dd HH:mm", System.Globalization.CultureInfo.InvariantCulture);
 
             _args = String.Format(@" -report list_sessions -timeframe {0} {1} -tab", from, to);
 
