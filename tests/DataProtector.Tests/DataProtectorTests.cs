@@ -123,8 +123,9 @@ namespace DataProtector.Tests
         /// <summary>
         /// Backup log from the cell manager's command line over SSH (plink): the sessions omnidb lists for the window
         /// and the seven days before it (the longest backup), each finished backup session as a session job that
-        /// takes its messages, plus one job per object omnirpt reports, with the object's mode as level, its size
-        /// (kB), files, errors and protection end; the aborted restore is not collected. The version is omnicc's.
+        /// takes its messages (the lines of each joined, tabs as spaces, the last one too), plus one job per object
+        /// omnirpt reports, with the object's mode as level, its size (kB), files, errors and protection end; the
+        /// aborted restore is not collected. The version is omnicc's.
         /// </summary>
         [Fact]
         public void Backup_log_from_the_command_line_holds_the_sessions_and_their_objects()

@@ -480,7 +480,11 @@ namespace DataProtector.BackupCollection
 
             //Save last parsed message
             if (messageData != null)
+            {
+                if (messageData.Text != null)
+                    messageData.Text = ProcessMessageText(messageData);
                 messagesList.Add(messageData);
+            }
 
             // Filter out messages that do not have code or text
             messagesList.RemoveAll(m => m.Code == null && m.Text == null);
@@ -821,13 +825,13 @@ namespace DataProtector.BackupCollection
 
             DateTime parsedDate;
             
-            // Parsing is tried in three stages: the current culture, then the configured date
-            // order, then a month-name scan. Each later stage runs only if the earlier ones
+            // Parsing is tried in three stages: the configured date order, then the current
+            // culture, then a month-name scan. Each later stage runs only if the earlier ones
             // produced default.
-            DateTime.TryParse(date, out parsedDate);
+            parsedDate = ParseDateTimeWithFormatString(date, _dateFormat);
             if (parsedDate == default)
             {
-                parsedDate = ParseDateTimeWithFormatString(date, _dateFormat);
+                DateTime.TryParse(date, out parsedDate);
             }
 
             if (parsedDate == default)
@@ -838,14 +842,14 @@ namespace DataProtector.BackupCollection
             if(parsedDate.Equals(default))
             {
                 // Without a fallback value an unparsable date throws. With one, the fallback is
-                // used and still goes through the time-zone conversion below.
+                // already in UTC and is returned without time-zone conversion.
                 if (defaultDateTime == default)
                 {
                     throw new ApplicationException("Could not parse Date and Time string: " + date);
                 }
                 else
                 {
-                    parsedDate = defaultDateTime;
+                    return defaultDateTime;
                 }
             }
 
