@@ -217,6 +217,7 @@ namespace DataProtector.BackupCollection
                             foreach (var committedJobName in _cacheItems.Keys)
                             {
                                 cmd.CommandText = InsertIntoCacheTableSql;
+                                cmd.Parameters.Clear();
                                 cmd.Parameters.Add(new SQLiteParameter("@name", committedJobName));
                                 cmd.Parameters.Add(new SQLiteParameter("@state", (int)_cacheItems[committedJobName].SessionState));
                                 // Each write stamps every row with the current time. A session
