@@ -27,7 +27,7 @@ namespace DataProtector {
         /// First pattern takes the database name after "-backup -conc &lt;n&gt; -dbname"; it
         /// requires a trailing space after the name.
         /// </summary>
-        private static readonly string TargetRegEx1 = "-backup -conc \\d+ -dbname (?<target>.*) ";
+        private static readonly string TargetRegEx1 = "-backup -conc \\d+ -dbname (?<target>.*?) ";
         /// <summary>
         /// Fallback pattern takes the tablespace name up to the first '*'.
         /// </summary>
