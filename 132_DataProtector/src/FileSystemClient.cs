@@ -35,10 +35,10 @@ namespace DataProtector {
             Target);
 
         /// <summary>
-        /// The match is greedy, so two quoted paths on one line come back as a single match running
-        /// from the first quote to the last.
+        /// Each match stops at the next quote, so two quoted paths on one line come back as two
+        /// separate matches.
         /// </summary>
-        private static readonly string TargetRegEx = "\"(?<target>.+)\"";
+        private static readonly string TargetRegEx = "\"(?<target>[^\"]*)\"";
 
         private ClientProperties clientProperties = null;
         private CollectionStatus collectionStatus = new CollectionStatus();
@@ -184,21 +184,20 @@ namespace DataProtector {
 
                 var startIdx = index + trees.Length;
 
-                // The stop markers are searched from the start of the content, not from after
-                // -trees. A marker placed before -trees gives a negative or short length and
-                // Substring throws.
-                index = content.IndexOf(exclude);
+                // The stop markers are searched from after -trees, so a marker placed before
+                // -trees is ignored.
+                index = content.IndexOf(exclude, startIdx);
                 int endIdx;
                 if (index >= 0) {
                     // endIdx is inclusive, so the length is endIdx - startIdx + 1; for example
                     // -trees ending at index 10 and -exclude at 20 gives characters 10..19.
                     endIdx = index - 1;
                 } else {
-                    index = content.IndexOf(skip);
+                    index = content.IndexOf(skip, startIdx);
                     if (index >= 0) {
                         endIdx = index - 1;
                     } else {
-                        index = content.IndexOf(end);
+                        index = content.IndexOf(end, startIdx);
                         // A missing closing brace counts as a recoverable error and yields no
                         // targets at all, not the root default.
                         if (index < 0) {
