@@ -330,13 +330,13 @@ namespace DataProtector {
         }
 
         /// <summary>
-        /// Keys are stored in lower case and the argument is not lower-cased, so "Jan" returns null
-        /// and only "jan" returns 1.
+        /// Keys are stored in lower case and the argument is lower-cased before lookup, so "Jan"
+        /// and "jan" both return 1.
         /// </summary>
         public int? GetMonthNumericValueByName(string monthAbbrName) {
             int? monthValue = null;
-            if (!string.IsNullOrEmpty(monthAbbrName) && monthLookup.ContainsKey(monthAbbrName)) {
-                return monthLookup[monthAbbrName];
+            if (!string.IsNullOrEmpty(monthAbbrName) && monthLookup.ContainsKey(monthAbbrName.ToLower())) {
+                return monthLookup[monthAbbrName.ToLower()];
             }
             return monthValue;
         }
