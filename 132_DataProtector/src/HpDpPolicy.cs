@@ -89,6 +89,7 @@ namespace DataProtector
             if (info != null)
             {
                 this.AddClients(info.Clients);
+                this.collectPolicyStatus.FoundWarning(info.NumberOfWarnings);
 
                 if (policyInfoList != null)
                 {
@@ -265,8 +266,9 @@ namespace DataProtector
 
                         clientInfos = hpDpClient.GetClients(pi.PolicyID, policyContent, out retClientStatus);
 
-                        // This reuses retClientStatus, so the status from GetClients is replaced
-                        // and only the retention status reaches the counts.
+                        // This reuses retClientStatus: each client keeps one status for both
+                        // calls, so the copy GetRetention returns already holds the GetClients
+                        // counts, and they reach the counts once.
                         RetentionInfo retentionInfo = hpDpClient.GetRetention(pi.PolicyID, policyContent, out retClientStatus);
 
                         CollectionStatus retSchedStatus = null;
