@@ -318,7 +318,7 @@ namespace DataProtector
                     // The groups are greedy: the period takes everything up to the last whitespace
                     // and the unit takes the last word. For "... -protection 2 weeks", the period
                     // is "2" and the unit is "weeks". A unit that is not a number parses as 0.
-                    if (RegExUtility.GetNamedGroup(input, @"(.*)\s-protection\s-(?<retentionPeriod>.*)\s(?<retentionUnit>.*)", out namedGroupValues, out nameCount)) 
+                    if (RegExUtility.GetNamedGroup(input, @"(.*)\s-protection\s(?<retentionPeriod>.*)\s(?<retentionUnit>.*)", out namedGroupValues, out nameCount)) 
                     {
                         if (namedGroupValues.ContainsKey("retentionUnit")) 
                         {
