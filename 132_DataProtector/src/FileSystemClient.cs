@@ -201,7 +201,7 @@ namespace DataProtector {
                         // A missing closing brace counts as a recoverable error and yields no
                         // targets at all, not the root default.
                         if (index < 0) {
-                            Logger.LogWarn("Unexpected data. Missing }. Input:'{0}'", content);
+                            Logger.LogWarn("Unexpected data. Missing }}. Input:'{0}'", content);
                             collectionStatus.FoundRecoverableError();
                             return new string[0];
                         } else {

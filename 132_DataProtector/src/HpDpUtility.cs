@@ -150,7 +150,7 @@ namespace DataProtector
               int firstBracketIndex = target.IndexOf('{');
               if (firstBracketIndex < 0)
               {
-                Logger.LogWarn("Unexpected format. Missing {. Input:'{0}'", target);
+                Logger.LogWarn("Unexpected format. Missing {{. Input:'{0}'", target);
                 numberOfWarnings++;
                 // A malformed piece stops processing of all later pieces, not just this one.
                 // Pieces already added stay in the result.
@@ -161,7 +161,7 @@ namespace DataProtector
               int lastBracketIndex = target.LastIndexOf('}');
               if (lastBracketIndex < 0)
               {
-                Logger.LogWarn("Unexpected format. Missing matching }. Input:'{0}'", target);
+                Logger.LogWarn("Unexpected format. Missing matching }}. Input:'{0}'", target);
                 numberOfWarnings++;
                 break;
               }
