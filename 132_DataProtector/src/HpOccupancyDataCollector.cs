@@ -143,7 +143,7 @@ GROUP BY mp.name, mc.Name
 
         /// <summary>
         /// Blocks are turned into bytes at 1024 per block; for example, 500 used blocks give
-        /// 512000. Used here sums only media whose protection_duration is not -1. Created uses
+        /// 512000. Used here sums only media whose protection_duration is -1. Created uses
         /// Int64.MaxValue in place of a null time_creation, so a null never becomes the MIN when a
         /// real time exists.
         /// </summary>
@@ -153,12 +153,12 @@ GROUP BY mp.name, mc.Name
     , lib.name as ""LibraryName""
     , null as AllocationDate
     , SUM(
-       CASE WHEN(m.protection_duration <> -1)
+       CASE WHEN(m.protection_duration = -1)
             THEN m.blocks_used * 1024
             ELSE 0
         END) as ""Used""
     , SUM(COALESCE(m.blocks_total, 0) * 1024) as ""Total""
-    , MIN(COALESCE(m.time_creation, {Int64.MaxValue})) as ""Created""
+    , NULLIF(MIN(COALESCE(m.time_creation, {Int64.MaxValue})), {Int64.MaxValue}) as ""Created""
     , null as ""Ejected""
     , lib.owner as ""MediaServer""
     , null as ""SlotNumber""

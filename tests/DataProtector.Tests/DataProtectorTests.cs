@@ -92,7 +92,7 @@ namespace DataProtector.Tests
                 Assert.True(run.Cli("-mi", "127.0.0.1", null, null, run.IdbProperties()) == 0, run.Output);
                 Assert.Equal(new[] { "Default File|0|0|Disk|B2D_FILE", "Default LTO|409600000|3072000000|Tape|LTO-ULTRIUM" },
                     run.Query("SELECT poolname, bytecount, capacity, canonicaltype, proprietarytype FROM media_pool_inventory_record ORDER BY poolname"));
-                Assert.Equal(new[] { "LTO001|LIB1|cm01|0|1536000000|2024-03-01 01:00:00", "LTO002|LIB1|cm01|102400000|1536000000|2024-02-29 01:00:00" },
+                Assert.Equal(new[] { "LTO001|LIB1|cm01|409600000|1536000000|2024-03-01 01:00:00", "LTO002|LIB1|cm01|0|1536000000|2024-02-29 01:00:00" },
                     run.Query("SELECT volumename, libraryname, mediaservername, bytecount, capacity, datetime(creationdate / 1000, 'unixepoch') FROM media_volume_inventory_record ORDER BY volumename"));
                 Assert.Equal(new[] { "LIB1_DRV1|LIB1|cm01", "LIB1_DRV2|LIB1|cm01" },
                     run.Query("SELECT devicename, libraryname, mediaservername FROM media_device_inventory_record ORDER BY devicename"));
