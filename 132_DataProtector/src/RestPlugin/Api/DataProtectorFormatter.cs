@@ -20,9 +20,9 @@ namespace DataProtector.RestPlugin.Api
 
         public static string formatDatetime(DateTime dt)
         {
-            // The day is not padded while the month is, e.g. "2024-03-5T14:07:09"; the current
+            // The day and the month are zero-padded, e.g. "2024-03-05T14:07:09"; the current
             // culture's calendar applies.
-            return string.Format("{0:yyyy-MM-d}T{0:HH:mm:ss}", dt);
+            return string.Format("{0:yyyy-MM-dd}T{0:HH:mm:ss}", dt);
         }
     }
 }
