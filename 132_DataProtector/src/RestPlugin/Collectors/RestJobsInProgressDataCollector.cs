@@ -30,9 +30,9 @@ namespace DataProtector.RestPlugin.Collectors
                 var cacheServiceFactory = new CacheServiceFactory();
                 cacheServiceFactory.Factory(data);
                 
-                // The end of the range is pushed up to the current local time, so a window that
+                // The end of the range is pushed up to the current UTC time, so a window that
                 // closed in the past still reaches the present; the start is never moved.
-                var collectionRange = new Tuple<DateTime, DateTime>(_fromDateUtc, _toDateUtc < DateTime.Now ? DateTime.Now : _toDateUtc);
+                var collectionRange = new Tuple<DateTime, DateTime>(_fromDateUtc, _toDateUtc < DateTime.UtcNow ? DateTime.UtcNow : _toDateUtc);
 
                 // A start date in 1970 makes the collection stop before the range is captured or
                 // any session or schedule is read, and nothing is submitted for this run.
