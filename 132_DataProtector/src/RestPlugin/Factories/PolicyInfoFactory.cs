@@ -19,7 +19,7 @@ namespace DataProtector.RestPlugin.Factories
             {
                 // An item whose PolicyName() is null never matches an existing entry, so each such
                 // item gets its own PolicyInfo.
-                PolicyInfo policyInfo = policies.FirstOrDefault(t => item.PolicyName() != null && t.PolicyName.CompareTo(item.PolicyName()) == 0);
+                PolicyInfo policyInfo = policies.FirstOrDefault(t => item.PolicyName() != null && item.PolicyName().CompareTo(t.PolicyName) == 0);
                 if (policyInfo == null)
                 {
                     policies.Add(Factory(item));
