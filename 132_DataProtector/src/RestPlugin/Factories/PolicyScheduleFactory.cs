@@ -18,7 +18,7 @@ namespace DataProtector.RestPlugin.Factories
             foreach (ScheduleItem scheduleItem in scheduleItems)
             {
                 // A null schedule name never matches, so every such item gets its own schedule.
-                PolicySchedule policySchedule = policyList.FirstOrDefault(t => scheduleItem.ScheduleName() != null && t.ScheduleName.CompareTo(scheduleItem.ScheduleName()) == 0 && t.PolicyID == scheduleItem.PolicyId());
+                PolicySchedule policySchedule = policyList.FirstOrDefault(t => scheduleItem.ScheduleName() != null && t.ScheduleName != null && t.ScheduleName.CompareTo(scheduleItem.ScheduleName()) == 0 && t.PolicyID == scheduleItem.PolicyId());
                 if (policySchedule == null)
                 {
                     PolicySchedule policyScheduleNew = Factory(scheduleItem);
