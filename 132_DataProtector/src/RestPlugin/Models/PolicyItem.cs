@@ -53,8 +53,8 @@ namespace DataProtector.RestPlugin.Models
 
         internal string PolicyType()
         {
-            // Throws when ScheduleSpecification gives no job type and Specification is also unset.
-            var policyType = (ScheduleSpecification?.JobType ?? Specification.PolicyType());
+            // Null when ScheduleSpecification gives no job type and Specification is also unset.
+            var policyType = (ScheduleSpecification?.JobType ?? Specification?.PolicyType());
             // With an application, the result reads like "Name (type)"; an empty type gives
             // "unknown".
             if (policyType?.Length > 0 && Application != null)
