@@ -321,8 +321,8 @@ namespace DataProtector.RestPlugin.Models
 
         public bool NeedProcess()
         {
-            // Both checks call ToLower() on their value without a null check. An item whose status
-            // or type comes back null throws here.
+            // The status check calls ToLower() on its value without a null check. An item whose
+            // status comes back null throws here; a null type is simply not processed.
             return NeedProcessByType() && NeedProcessByStatus();
         }
 
@@ -358,7 +358,7 @@ namespace DataProtector.RestPlugin.Models
         {
             // The type match is case-insensitive. Any type outside this list is ignored for
             // monitoring.
-            var type = SessionType().ToLower();
+            var type = SessionType()?.ToLower() ?? "";
             return
                 type.CompareTo("backup") == 0 ||
                 type.CompareTo("consolidation") == 0 ||
