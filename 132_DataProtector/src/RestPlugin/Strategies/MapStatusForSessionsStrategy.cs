@@ -26,6 +26,7 @@ namespace DataProtector.RestPlugin.Strategies
             // is logged and skipped, so only the first one gets statuses.
             var sessionsDictionary = new Dictionary<string, SessionItem>();
             var sessionsStatus = new List<SessionStatus>();
+            var fetchedCount = 0;
 
             for (int i = 0; i < sessions.Count; i++)
             {
@@ -51,6 +52,7 @@ namespace DataProtector.RestPlugin.Strategies
             {
                 var end = begin + 1000;
                 sessionsStatus = _service.GetSessionsStatus(cellManagerName, begin, end);
+                fetchedCount = sessionsStatus.Count;
                 foreach (var sessionIdToMap in sessionsDictionary.Keys)
                 {
                     var sessionStatus = sessionsStatus
@@ -61,18 +63,17 @@ namespace DataProtector.RestPlugin.Strategies
                     {
                         foreach (var item in sessionStatus)
                         {
-                            // Matched statuses are removed from the page, so the loop condition
-                            // below only sees statuses that matched no session.
+                            // Matched statuses are removed from the page; the loop condition
+                            // below uses the count fetched before removal.
                             sessionsStatus.Remove(item);
                             sessionsDictionary[sessionIdToMap].AddChild(item);
                         }
                     }
                 }
-                // Paging stops at the first window where every returned status matched a session,
-                // or where none came back.
+                // Paging stops at the first window where none came back.
                 begin = end + 1;
             }
-            while (sessionsStatus.Count > 0);
+            while (fetchedCount > 0);
         }
     }
 }
