@@ -18,10 +18,10 @@ namespace DataProtector
         /// </summary>
         private static readonly string DatabaseAndNameRegEx = "CLIENT\\s+\"(?<" + DBName + ">.*)\"\\s+(?<" + ClientName +">.+)\\s+";
         /// <summary>
-        /// Each quoted "-sid &lt;value&gt;" option becomes one target; the group is greedy up to
-        /// the last quote on the line.
+        /// Each quoted "-sid &lt;value&gt;" option becomes one target; the group stops at the
+        /// next quote on the line.
         /// </summary>
-        private static readonly string TargetRegEx = "\"-sid (?<target>.*)\"";
+        private static readonly string TargetRegEx = "\"-sid (?<target>[^\"]*)\"";
         
         private ClientProperties clientProperties;
         private CollectionStatus collectionStatus = new CollectionStatus();
