@@ -157,13 +157,16 @@ namespace DataProtector.ServerCommandPlugin.Strategies
                             .ForEach(x =>
                             {
                                 x.GroupSession = session.Name;
-                                // If the original session parsed no jobs, Min and Max on the empty
-                                // list throw, and the retry loop runs the whole session again.
-                                x.StartTimeUtc = sessionBackupJobData.Min(y => y.StartTimeUtc);
-                                x.StartTimeUnix = sessionBackupJobData.Min(y => y.StartTimeUnix);
-                                x.EndTimeUtc = sessionBackupJobData.Max(y => y.EndTimeUtc);
-                                x.EndTimeUnix = sessionBackupJobData.Max(y => y.EndTimeUnix);
-                                x.ProtectionTimeUtc = sessionBackupJobData.Max(y => y.ProtectionTimeUtc);
+                                // If the original session parsed no jobs, the restart jobs keep
+                                // their own time span.
+                                if (sessionBackupJobData.Count > 0)
+                                {
+                                    x.StartTimeUtc = sessionBackupJobData.Min(y => y.StartTimeUtc);
+                                    x.StartTimeUnix = sessionBackupJobData.Min(y => y.StartTimeUnix);
+                                    x.EndTimeUtc = sessionBackupJobData.Max(y => y.EndTimeUtc);
+                                    x.EndTimeUnix = sessionBackupJobData.Max(y => y.EndTimeUnix);
+                                    x.ProtectionTimeUtc = sessionBackupJobData.Max(y => y.ProtectionTimeUtc);
+                                }
                                 // A zero byte count keeps the total equal to the original jobs'
                                 // bytes, and an error count of 1 marks the restarted part as a
                                 // failure.
@@ -220,18 +223,17 @@ namespace DataProtector.ServerCommandPlugin.Strategies
                             var sessionEvent = EventMessageHelper.CreateBackupEventFromEventMessage(eventMessage, sessionJob.StartDate);
                             sessionJob.BackupEvent.Add(sessionEvent);
                         }
+                    }
 
-                        // This inner loop runs once per session job, but the ErrorSet check means
-                        // each backup job gets at most one such event while its ErrorSet stays
-                        // zero.
-                        foreach (var job in backupJobs)
+                    // This loop runs once for the session, so each backup job whose ErrorSet is
+                    // zero gets exactly one such event.
+                    foreach (var job in backupJobs)
+                    {
+                        if (job.ErrorSet == 0)
                         {
-                            if (job.ErrorSet == 0)
-                            {
-                                var eventMessage = EventMessageHelper.SelrifenEventMessages.First(em => em.ErrorCode == "[BR:1]");
-                                var obEvent = EventMessageHelper.CreateBackupEventFromEventMessage(eventMessage, job.StartDate);
-                                job.BackupEvent.Add(obEvent);
-                            }
+                            var eventMessage = EventMessageHelper.SelrifenEventMessages.First(em => em.ErrorCode == "[BR:1]");
+                            var obEvent = EventMessageHelper.CreateBackupEventFromEventMessage(eventMessage, job.StartDate);
+                            job.BackupEvent.Add(obEvent);
                         }
                     }
                     parseSessionFailedStopwatch.Stop();
