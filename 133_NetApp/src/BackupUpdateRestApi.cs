@@ -71,9 +71,14 @@ namespace NetApp
 
             foreach (var relationship in relationships)
             {
-                // The policy can be null when no policy matches the relationship's id.
-                // CollectSnapmirrorJob reads policy.Type without a null check.
+                // The policy can be null when no policy matches the relationship's id; such a
+                // relationship is skipped, because CollectSnapmirrorJob reads policy.Type.
                 var policy = policies.FirstOrDefault(p => p.Id == relationship.Policy.Id);
+                if (policy == null)
+                {
+                    _logger.LogDebug("NetApp: Skipping relationship " + relationship.Id + " with no matching snapmirror policy.");
+                    continue;
+                }
 
                 // Transfers without a TotalDuration are skipped here. This means the "?? 0"
                 // fallback in CollectSnapmirrorJob never applies to jobs built in this loop.
@@ -102,9 +107,10 @@ namespace NetApp
             job.Description = "Operation Uuid: " + transfer.Id;
             job.PolicyName = relationship.Policy.Name;
             job.ScheduleName = policy.TransferSchedule?.Name;
-            // StartDate.Value throws when the transfer has no StartDate. The date round-trips
+            // The expiration date is set only when the transfer has a StartDate. The date round-trips
             // through DateTime so that the retention period can be added to it.
-            job.ExpirationDate = GetExpirationDate(job.StartDate.Value.FromSelrifenDate(), policy).ToSelrifenDate();
+            if (job.StartDate.HasValue)
+                job.ExpirationDate = GetExpirationDate(job.StartDate.Value.FromSelrifenDate(), policy).ToSelrifenDate();
             job.GroupName = relationship.Policy.Name;
             job.GroupDate = job.StartDate;
             job.GroupDuration = job.JobDuration;
