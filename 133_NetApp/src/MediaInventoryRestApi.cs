@@ -68,9 +68,10 @@ namespace NetApp
             // Nothing is written until every fetch has succeeded, so a failed call leaves the
             // repository unchanged.
             _repository.SetServerVersion(version);
-            // Media volumes are fetched and counted but not bulk inserted here.
+            // Media volumes are fetched, counted and bulk inserted with the other records.
             _repository.MediaDeviceInventoryRecord.BulkInsert(netAppDevices);
             _repository.MediaPoolInventoryRecord.BulkInsert(netAppMediaPools);
+            _repository.MediaVolumeInventoryRecord.BulkInsert(netAppMediaVolumes);
             _repository.MediaImageInventoryRecord.BulkInsert(netAppMediaImages);
             _repository.Client.BulkInsert(netAppMediaImageClients);
         }

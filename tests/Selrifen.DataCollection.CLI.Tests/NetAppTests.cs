@@ -75,6 +75,17 @@ namespace Selrifen.DataCollection.CLI.Tests
             }
         }
 
+        [Fact]
+        public void Media_inventory_holds_the_volumes_with_their_aggregates()
+        {
+            using (var run = new LegacyRun("NetApp"))
+            {
+                Assert.True(Run(run, "-mi") == 0, run.Output);
+                Assert.Equal(new[] { "aggr1/vol_app|aggr1|32212254720|107374182400", "aggr2/vol_app_dr|aggr2|0|107374182400" },
+                    run.Query("SELECT volumename, poolname, bytecount, capacity FROM media_volume_inventory_record ORDER BY volumename"));
+            }
+        }
+
         /// <summary>
         /// A clustered filer's logs (downloaded over SPI, and the output of the SSH commands) can't be had here: the job
         /// plays back a capture of them (TestData/NetAppPlayback), put where playback reads it, the snapshot's folder.
