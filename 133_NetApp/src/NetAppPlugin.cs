@@ -463,7 +463,7 @@ namespace NetApp
 
             foreach (var inPath in filesToCopy)
             {
-                if (!inPath.Contains("log"))
+                if (!Path.GetFileName(inPath).Contains("log"))
                 {
                     using (var inStream = new FileStream(inPath, FileMode.Open, FileAccess.Read))
                     using (var outStream = new FileStream(Path.Combine(Repository.WorkingDir, string.Format(tempFilePattern, logFileNamePadCounter))
@@ -1619,8 +1619,9 @@ namespace NetApp
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
 
             // Tell .NET to always trust ONTAP certificates (reason: self-generated, self-signed certs)
-            // Ignoring certificate validation failures by accepting any certificate, regardless of problems
-            ServicePointManager.ServerCertificateValidationCallback += delegate (object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors sslPolicyErrors) { return (true); };
+            // Ignoring certificate validation failures only for requests to this ONTAP server
+            ServicePointManager.ServerCertificateValidationCallback -= AcceptOntapCertificate;
+            ServicePointManager.ServerCertificateValidationCallback += AcceptOntapCertificate;
             string url = null;
             try
             {
@@ -1648,6 +1649,13 @@ namespace NetApp
                 _Logger.LogDomError("NetApp: Failed to create server connection to " + url + ",  error: " + ex.Message);
                 throw new ApplicationException(ErrorMessages.ERRMSG_INVALID_SSH_LOGON_CREDENTIAL);
             }
+        }
+
+        private bool AcceptOntapCertificate(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors sslPolicyErrors)
+        {
+            if (sslPolicyErrors == SslPolicyErrors.None) { return true; }
+            var request = sender as HttpWebRequest;
+            return request != null && string.Equals(request.RequestUri.Host, new Uri(ServerHttpUrl).Host, StringComparison.OrdinalIgnoreCase);
         }
 
         public virtual void InitializeNetAppApiClient(string captureName)
