@@ -213,7 +213,7 @@ namespace NetApp
                 && !"CreateSnapshotDest".Equals(logType, StringComparison.InvariantCultureIgnoreCase))
                 return;
             string[] activityLogLine        = packedLog.Substring(curIndex).Split(new char[] { ' ' });
-            if (activityLogLine.Length < 3)
+            if (activityLogLine.Length < 4)
             {
                 Logger.LogDebug("NetApp: Unexpected message format. Message discarded.");
                 return;
@@ -555,6 +555,8 @@ namespace NetApp
                     {
                         // Only successful scheduled updates are turned into jobs here; failures
                         // are reported through the error log instead.
+                        if (activityLogLine.Length < 4)
+                            break;
                         string result = activityLogLine[3].Split(new char[] { '=' })[1];
                         if ("ScheduledUpdate".Equals(logType) && !"Failure".Equals(result))
                         {
@@ -593,6 +595,7 @@ namespace NetApp
                 BackupEvent.MessageText = activityLogMessage;
                 BackupEvent.Comment     = status;
                 BackupEvent.Ordinal     = Job.BackupEvent.Count + 1;
+                Job.BackupEvent.Add(BackupEvent);
             }
         }
         /// <summary>
@@ -800,11 +803,11 @@ namespace NetApp
             // Message text starts at a fixed column 110; the second token holds "a:b" and is split
             // on its first colon.
             string[] messageParts           = EntrySet[0].Substring(110).Split();
-            msg.SrcPath                     = messageParts[1].Split(new char[] { ':' })[0];
-            msg.SrcFiler                    = messageParts[1].Split(new char[] { ':' })[1];
+            msg.SrcPath                     = messageParts[1].Split(new char[] { ':' })[1];
+            msg.SrcFiler                    = messageParts[1].Split(new char[] { ':' })[0];
             string[] initMessageParts       = EntrySet[1].Substring(110).Split();
-            msg.DestPath                    = initMessageParts[1].Split(new char[] { ':' })[0];
-            msg.DestFiler                   = initMessageParts[1].Split(new char[] { ':' })[1];
+            msg.DestPath                    = initMessageParts[1].Split(new char[] { ':' })[1];
+            msg.DestFiler                   = initMessageParts[1].Split(new char[] { ':' })[0];
 
             msg.Operation                   = "Initialize";
         }
