@@ -334,9 +334,9 @@ namespace NetApp
 
                 if (!ParseDate(_ds, "ddd MMM d H:mm:ss zzz", out logTime))
                 {
-                    // Retries with a year appended, set to two years before now, for stamps whose
+                    // Retries with a year appended, set to the year before now, for stamps whose
                     // format needs an explicit year.
-                    if (ParseDate(_ds + " " + (DateTime.Now.Year - 2), "ddd MMM d H:mm:ss zzz yyyy", out logTime)
+                    if (ParseDate(_ds + " " + (DateTime.Now.Year - 1), "ddd MMM d H:mm:ss zzz yyyy", out logTime)
                         == false)
                     {
                         Logger.LogDebug("TryParseLogTime: Could not parse the string {0}", _ds);
