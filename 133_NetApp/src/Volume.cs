@@ -81,9 +81,9 @@ namespace NetApp
 
             var cmd = (SQLiteCommand)repository.Connection.CreateCommand();
 
-            // Suffix match: the first stored volume name ending in volumeName wins. An empty
-            // result gives "".
-            var commandText = "SELECT poolname FROM media_volume_inventory_record WHERE volumename like '%' || @volumeName LIMIT 1";
+            // Suffix match: the first stored volume name ending in '/' followed by volumeName
+            // wins. An empty result gives "".
+            var commandText = "SELECT poolname FROM media_volume_inventory_record WHERE volumename like '%/' || @volumeName LIMIT 1";
 
             cmd.CommandText = commandText;
 
