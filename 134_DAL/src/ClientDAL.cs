@@ -162,7 +162,7 @@ namespace DAL
                     // Parameters are re-added for each client because they are cleared after each
                     // successful call.
                     command.Parameters.AddWithValue("@client_id", clientIds[i]);
-                    command.Parameters.AddWithValue("@errorcode", 0);    // Necessary: sp will show error if parameter @errorcode is missing
+                    command.Parameters.AddWithValue("@errorcode", 0).Direction = ParameterDirection.InputOutput;    // Necessary: sp will show error if parameter @errorcode is missing
 
                     command.ExecuteNonQuery();
                     result = (EDBResult)command.Parameters["@errorcode"].Value;
