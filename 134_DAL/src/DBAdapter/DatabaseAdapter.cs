@@ -67,7 +67,7 @@ namespace DAL.DBAdapter
                     }
                     catch (Exception ex)
                     {
-                        Log.LogError("Exception thrown while extracting data from IDataReader.", ex);
+                        Log.LogError(ex, "Exception thrown while extracting data from IDataReader.");
                     }
 
                     conn.Close();
@@ -75,7 +75,7 @@ namespace DAL.DBAdapter
             }
             catch (Exception ex)
             {
-                Log.LogError("An unexpected exception occurred while connecting to DB.", ex);
+                Log.LogError(ex, "An unexpected exception occurred while connecting to DB.");
             }
 
             return resultSet;
