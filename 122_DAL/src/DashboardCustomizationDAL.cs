@@ -189,11 +189,11 @@ namespace DAL
                 var parameters = new List<SqlParameter>();
                 parameters.AddInputOutputParameter("@id", SqlDbType.Int, dashboardCustomization.DashboardSettingsId);
                 parameters.Add(new SqlParameter("@dashboardName", dashboardCustomization.DashboardName));
-                parameters.Add(new SqlParameter("@user_id", user_id));
+                parameters.Add(new SqlParameter("@user_id", (object)user_id ?? DBNull.Value));
                 parameters.Add(new SqlParameter("@rolename", rolename));
                 parameters.Add(new SqlParameter("@user_id_owner", user_id_owner));
                 parameters.Add(new SqlParameter("@type_dashboard", type_dashboard));
-                parameters.Add(new SqlParameter("@zonetype_id", zonetype_id));
+                parameters.Add(new SqlParameter("@zonetype_id", (object)zonetype_id ?? DBNull.Value));
 
                 DbHelper.ExecuteNonQuerySP(trans, "UmpSetDashboardsCustomization", parameters);
                 if (idDashboardCustomization == 0)
