@@ -137,6 +137,7 @@ namespace Selrifen.ManagedAPI
             logCommand = HidePassword(logCommand);
             Logger.LogInfo(logCommand);
             proc.Start();
+            var errorTask = proc.StandardError.ReadToEndAsync();
             StringBuilder sb = new StringBuilder();
             using (StreamReader reader = proc.StandardOutput)
             {
@@ -151,7 +152,7 @@ namespace Selrifen.ManagedAPI
                 }
             }
             string lines = sb.ToString();
-            string errorLines = proc.StandardError.ReadToEnd();
+            string errorLines = errorTask.Result;
 
             proc.WaitForExit();
             proc.Close();
