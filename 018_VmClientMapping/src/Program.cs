@@ -34,9 +34,6 @@ namespace VmClientMapping
                 return;
             }
 
-            // Keeps the mutex reachable until Main ends, so the collector cannot release it while
-            // the mapping is still running.
-            GC.KeepAlive(applicationMutex);
 
             TraceLog("Selrifen VmClientMapping");
 

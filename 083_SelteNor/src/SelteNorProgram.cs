@@ -119,9 +119,6 @@ namespace SelteNor
                 Environment.ExitCode = 32;
                 return;
             }
-            // Keeps the mutex reachable until this point so it is not collected while the process
-            // is still starting.
-            GC.KeepAlive(mutex);
 
             string retVal = "Getting endpoint address for app server...";
             TraceLog(retVal);

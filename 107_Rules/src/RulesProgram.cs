@@ -36,9 +36,6 @@ namespace Rules
                 return;
             }
 
-            // To prevent the garbage collector from destroying the mutex and causing the aquired mutex to have 
-            // no owner, the created mutex should be passed into the GC.KeepAlive function like this:
-            GC.KeepAlive(m);
             
             // Usage: Rules.exe {-incr|-incrAll|-reapply|-reapplyAll} <request_id>
             

@@ -245,11 +245,6 @@ namespace DraleVan
 				Environment.ExitCode = 32;
 				return;
 			}
-			else
-			{
-				// Referencing the mutex here keeps it reachable at least until this point.
-				GC.KeepAlive(appMutex);
-			}
 
 			HostPerfParameter parameter;
 

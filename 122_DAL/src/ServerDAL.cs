@@ -206,7 +206,6 @@ namespace DAL
                 return EDBResult.ERROR;
             }
             EDBResult result = EDBResult.ERROR;
-            List<int> deletedServerIds = new List<int>();
             // One command and one transaction are used for every delete, so a single failure
             // undoes all the deletes made earlier in the loop.
             SqlCommand sqlCommand = DbHelper.CreateSqlCommand((DbHelper.GetConnection(null, "DeleteServers")), "UmpDeleteServer");
@@ -233,10 +232,9 @@ namespace DAL
                         sqlCommand.Transaction.Rollback();
                         break;
                     }
-                    // The parameters are cleared before logging so the next server starts with a
-                    // clean parameter set.
+                    // The parameters are cleared so the next server starts with a clean parameter
+                    // set.
                     sqlCommand.Parameters.Clear();
-                    deletedServerIds.Add(serverIds[i]);
                 }
                 // Commit runs only when every server succeeded; after a failure the transaction
                 // has already been rolled back in the loop.
@@ -246,7 +244,7 @@ namespace DAL
 
                     // Logging happens per server, after the commit, and its failures
                     // only produce a warning, so a logging problem never rolls back a delete.
-                    foreach (int deletedServerId in deletedServerIds)
+                    foreach (int deletedServerId in serverIds)
                     {
                         Dictionary<int, string> serverPropsOperation = new Dictionary<int, string>() { { deletedServerId, null } };
                         try

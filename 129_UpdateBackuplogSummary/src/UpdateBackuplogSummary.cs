@@ -59,9 +59,6 @@ namespace UpdateBackuplogSummary
                 Environment.ExitCode = (int)ExitCodes.AlreadyExists;
                 return;
             }
-            // Keep huntMutex alive to avoid garbage collected, so that later created process
-            // can detect the mutex object already exists.
-            GC.KeepAlive(huntMutex);
             TraceLog("Selrifen UpdateBackupLogSummary");
             if (args == null || args.Length == 0 || args[0] == "/?")
             {

@@ -164,7 +164,6 @@ namespace DAL
             // Starting from INVALID_PARAMETER means the result stays a failure unless at least one
             // procedure call reports SUCCESS.
             EDBResult result = EDBResult.INVALID_PARAMETER;
-            List<Int32> deletedServerIds = new List<Int32>();
 
             using (SqlCommand command = DbHelper.CreateSqlCommand(DbHelper.GetConnection(null, "DeleteServers"), "UmpDeleteServer", null))
             {
@@ -194,14 +193,13 @@ namespace DAL
                         // The same command object is reused for each id, so parameters must be
                         // cleared before the next pass or @server_id would be added twice.
                         command.Parameters.Clear();
-                        deletedServerIds.Add(serverIds[i]);
                     }
 
                     if (result == EDBResult.SUCCESS)
                     {
                         command.Transaction.Commit();
 
-                        foreach (Int32 deletedServerId in deletedServerIds)
+                        foreach (Int32 deletedServerId in serverIds)
                         {
                             Dictionary<int, String> id = new Dictionary<int, String>()
                                                     { { deletedServerId, null } };

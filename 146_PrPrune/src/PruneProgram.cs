@@ -71,8 +71,6 @@ namespace PrPrune
                 return;
             }
             
-            //Keep mutex alive till the process exits
-            GC.KeepAlive(mutex);
             TraceLog("Selrifen PrPrune");
 
             // "/?" counts as a request for usage and gets the same exit code as missing arguments.

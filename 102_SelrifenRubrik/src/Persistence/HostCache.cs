@@ -22,7 +22,6 @@ namespace Selrifen.Rubrik.Persistence
         private const string CacheFileNamePrefix = "cachehost";
         private const string CacheFileNameExt = ".db";
 
-        private static readonly string DeleteCacheTableSql = $"DELETE FROM {CacheTableName};";
         /// <summary>
         /// The cutoff is fixed when the type is first used, not on each prune, so a long-running
         /// process keeps the same 30-day cutoff.

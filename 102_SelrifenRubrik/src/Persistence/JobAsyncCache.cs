@@ -36,9 +36,6 @@ namespace Selrifen.Rubrik.Persistence
         private readonly string CreateStatusTableSql = string.Format(
             "CREATE TABLE IF NOT EXISTS {0} ( parameter       text,value           integer);", CacheStatusTableName);
 
-        private static readonly string DeleteCacheTableSql = string.Format(
-            "DELETE FROM {0};", CacheTableName);
-
         /// <summary>
         /// The cutoff is computed once, when the type is first used, not on each prune. With
         /// PruneIntervalDays = 4 and a first use on day D, rows inserted before D-4 are deleted,

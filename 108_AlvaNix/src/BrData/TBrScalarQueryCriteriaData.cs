@@ -62,7 +62,21 @@ namespace AlvaNix.BrData
 
         public void ReplaceCriteria(TBrQueryCriteriaCode nCriteriaCode, int nQualifier, string strValue, bool bNegated = false)
         {
-            throw new NotImplementedException();
+            TBrScalarQueryCriteriaItem existingCriteria;
+
+            if (_criteria.TryGetValue(nCriteriaCode, out existingCriteria))
+            {
+                existingCriteria.SetCriteriaQualifiedValue(nQualifier, strValue);
+                existingCriteria.Negated = bNegated;
+            }
+            else
+            {
+                var criteria = new TBrScalarQueryCriteriaItem(nCriteriaCode, nQualifier, strValue, bNegated);
+
+                this.AddItem(criteria, true);
+
+                _criteria.Add(nCriteriaCode, criteria);
+            }
         }
 
         /// <summary>
@@ -88,18 +102,7 @@ namespace AlvaNix.BrData
             // A missing or blank qualified value starts a fresh qualified list on the item.
             if (!this.HasValue(nCriteriaCode, nQualifier) || string.IsNullOrWhiteSpace(this.GetValue(nCriteriaCode, nQualifier)))
             {
-                TBrScalarQueryCriteriaItem existingCriteria;
-                if (_criteria.TryGetValue(nCriteriaCode, out existingCriteria))
-                {
-                    existingCriteria.SetCriteriaQualifiedValue(nQualifier, strValue);
-                    existingCriteria.Negated = bNegated;
-                }
-                else
-                {
-                    var criteria = new TBrScalarQueryCriteriaItem(nCriteriaCode, nQualifier, strValue, bNegated);
-                    this.AddItem(criteria, true);
-                    _criteria.Add(nCriteriaCode, criteria);
-                }
+                this.AddCriteria(nCriteriaCode, nQualifier, strValue, bNegated);
                 return;
             }
 
@@ -385,7 +388,7 @@ namespace AlvaNix.BrData
                     var nSiteDate2 = (DateTime)TimeZoneInfo.ConvertTimeFromUtc(fromDate, timeZone.TimeZoneInfo);
 
                     timeSpan = nSiteDate - nSiteDate2;
-                    toDate = timeZone.ConvertTimeToUtc((DateTime)TimeZoneInfo.ConvertTimeFromUtc(DateTime.UtcNow, timeZone.TimeZoneInfo) + dateBoundary);
+                    toDate = timeZone.ConvertTimeToUtc(timeZone.ConvertTimeFromUtc(DateTime.UtcNow) + dateBoundary);
                 }
                 fromDate = toDate - timeSpan;
             }

@@ -154,7 +154,7 @@ namespace AlvaNix.BrDbo
             {
                 // The title is always shown for file exports, even when the data turns DoShowTitle
                 // off.
-                WriteLines(strings, string.Format(@"<h2 class=""reporttitle"">{0}</h2>", System.Net.WebUtility.HtmlEncode(_reportName)));
+                WriteLines(strings, string.Format(@"<h2 class=""reporttitle"">{0}</h2>", AlvaNix.Imports.TBrFileUtils.FilterTags(_reportName)));
 
                 // The date-range line is written only when a range exists. Without one, the page
                 // gets just the title.

@@ -48,7 +48,7 @@ namespace AlvaNix.BrDbo {
 					"<hr/>",
 					"<h3 class=\"criteriaheader\">", "Report Selection Criteria", "</h3>",
 					"<p class=\"criteria\">",
-					System.Net.WebUtility.HtmlEncode(_criteriaDescription).Replace("\r\n", "<br/>\r\n"),
+					_criteriaDescription.FilterTags().Replace("\r\n", "<br/>\r\n"),
 					"</p>"
 				});
 		}
@@ -85,7 +85,7 @@ namespace AlvaNix.BrDbo {
 			}
 			strings.Add(new[] {
 				"<head>",
-				string.Format("<title>{0}</title>", System.Net.WebUtility.HtmlEncode(_reportName)),
+				string.Format("<title>{0}</title>", _reportName.FilterTags()),
 				GetCssHeader(),
 				"</head>",
 				"<body id=\"exported\">",
@@ -93,7 +93,7 @@ namespace AlvaNix.BrDbo {
 					"<div class=\"generationtext\">Generated: {0} ({1})</div>",
 					DateTime.Now.ToSelrifenString(),
 					BrGlobalVariables.TimeZones.Local.TimeZoneInfo.DisplayNameWhen(DateTime.Now)),
-				string.Format("<h2 class=\"reporttitle\">{0}</h2>", System.Net.WebUtility.HtmlEncode(_reportName))
+				string.Format("<h2 class=\"reporttitle\">{0}</h2>", _reportName.FilterTags())
 			});
 		}
 

@@ -50,7 +50,7 @@ namespace PriveTec.BrHtmGen
                             streamWriter.WriteLine("<html>");
                             streamWriter.WriteLine("<head>");
                             // The report name is written into the title with HTML encoding.
-                            streamWriter.WriteLine("<title>{0}</title>", System.Net.WebUtility.HtmlEncode(reportName));
+                            streamWriter.WriteLine("<title>{0}</title>", AlvaNix.Imports.TBrFileUtils.FilterTags(reportName));
                             streamWriter.WriteLine("</head>");
                             streamWriter.WriteLine("<body>");
 
