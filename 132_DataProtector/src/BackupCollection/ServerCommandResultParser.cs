@@ -849,6 +849,7 @@ namespace DataProtector.BackupCollection
                 }
                 else
                 {
+                    Logger.LogError("Could not parse Date and Time string " + date);
                     return defaultDateTime;
                 }
             }
@@ -947,7 +948,6 @@ namespace DataProtector.BackupCollection
                 catch { }
             }
 
-            Logger.LogError("Could not parse Date and Time string " + date);
             return default;
         }
 
