@@ -152,7 +152,7 @@ namespace Common.RemoteWcf
         {
             var dbAuthType = (string)optionsKey.GetValue("DbWindowsAuthentication");
             // A value of "true" in any letter case selects 0; any other text selects 1.
-            if (dbAuthType.ToLower() == "true")
+            if (dbAuthType != null && dbAuthType.ToLower() == "true")
                 return 0;
             else
                 return 1; //sql auth type
