@@ -23,14 +23,16 @@ namespace AcronisCyberProtect.Api
             {
                 AllowAutoRedirect = false,
                 UseCookies = true,
-                CookieContainer = _cookieContainer,
-                ServerCertificateCustomValidationCallback = HttpClientHandler.DangerousAcceptAnyServerCertificateValidator
+                CookieContainer = _cookieContainer
             };
             _apiCredential = apiCredential;
         }
         public async Task<CookieContainer> Authenticate()
         {
-            await StartAuthentication();
+            if (!await StartAuthentication())
+            {
+                throw new System.Security.Authentication.AuthenticationException("Authentication failed");
+            }
 
             return _cookieContainer;
         }
@@ -137,8 +139,8 @@ namespace AcronisCyberProtect.Api
                     {"password", _apiCredential.Password}
                 });
 
-                string loggedUrl = nextUrl + "&login=" + _apiCredential.Login + "&password=***";
-                nextUrl += "&login=" + _apiCredential.Login + "&password=" + _apiCredential.Password;
+                string loggedUrl = nextUrl + "&login=" + _apiCredential.Login;
+                nextUrl += "&login=" + _apiCredential.Login;
                 using (var response = await client.PostAsync(nextUrl, formContent))
                 {
                     Logger.LogInfo($"Step #3, sending POST request to URL {client.BaseAddress}{loggedUrl}");
