@@ -158,6 +158,7 @@ namespace AcronisCyberProtect.Api
                         });
 
                         jobs.AddRange(replicationJobs);
+                        break;
                     }
                 }
             }
