@@ -25,7 +25,6 @@ namespace AcronisCyberProtect.Api
                 AllowAutoRedirect = false,
                 UseCookies = true,
                 CookieContainer = _cookieContainer,
-                ServerCertificateCustomValidationCallback = HttpClientHandler.DangerousAcceptAnyServerCertificateValidator
             };
 
             _apiCredential = apiCredential;
@@ -36,7 +35,8 @@ namespace AcronisCyberProtect.Api
         /// </summary>
         public async Task<CookieContainer> Authenticate()
         {
-            await StartAuthentication();
+            if (!await StartAuthentication())
+                throw new InvalidOperationException("Authentication failed");
             return _cookieContainer;
         }
 
@@ -87,7 +87,7 @@ namespace AcronisCyberProtect.Api
 
             int maxTimes = 10;
 
-            using (var client = new HttpClient(_handler))
+            using (var client = new HttpClient(_handler, false))
             {
                 Logger.LogInfo($"Starting authentication process..");
 
@@ -162,8 +162,6 @@ namespace AcronisCyberProtect.Api
                 });
 
                 Logger.LogInfo($"Step #3, sending POST request to URL {client.BaseAddress}{urlReq}");
-
-                urlReq = urlReq + "&login=" + _apiCredential.Login + "&password=" + _apiCredential.Password;
 
                 using (HttpResponseMessage response = await client.PostAsync(urlReq, formContent))
                 {
