@@ -28,6 +28,8 @@ namespace AcronisCyberProtect.Api.Models
                     ? host
                     : Dns.GetHostAddresses(host)[0].ToString();
 
+                if (address.Contains(":")) address = $"[{address}]";
+
                 _host = string.IsNullOrEmpty(port) ? address : $"{address}:{port}";
 
                 return _host;
