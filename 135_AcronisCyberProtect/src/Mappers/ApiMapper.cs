@@ -181,9 +181,8 @@ namespace AcronisCyberProtect.Mappers
                             try
                             {
                                 var scheduleType = replicationPlan.Scheme?.Schedule?.Type ?? string.Empty;
-                                // Every job of the plan is stamped with this source, so with
-                                // several valid sources the last one wins and the same job objects
-                                // are added again per source.
+                                // Every job of the plan is stamped with the first valid source,
+                                // and the jobs are added once.
                                 replicationJobs.ForEach(job =>
                                 {
                                     if (job.Context == null)
@@ -195,9 +194,9 @@ namespace AcronisCyberProtect.Mappers
                                     job.Context.BackupPlanName = fromTo[1];
                                     job.Context.Comments = scheduleType;
                                 });
-                                // Added once per valid source, so a plan with two matching sources
-                                // adds its jobs twice.
+                                // Added for the first valid source only, so no job is added twice.
                                 replicationJobsList.AddRange(replicationJobs);
+                                break;
                             }
                             catch(Exception ex) 
                             {
