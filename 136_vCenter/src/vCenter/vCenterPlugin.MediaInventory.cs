@@ -523,18 +523,12 @@ namespace vCenter
         {
             Logger.LogInfo("vCenter: GetMachineDatastores...");
 
-            foreach (VDataCenter dataCenter in dataCenters)
-            {                
-                foreach (VHost host in dataCenter.VHosts)
+            foreach (VMachine machine in GetVMs(dataCenters, false))
+            {
+                foreach(var m_ds in machine.VMachineDataStores)
                 {
-                    foreach (VMachine machine in host.VMachines)
-                    {
-                        foreach(var m_ds in machine.VMachineDataStores)
-                        {
-                            LogVMachineDataStore(m_ds);
-                            yield return m_ds;
-                        }
-                    }
+                    LogVMachineDataStore(m_ds);
+                    yield return m_ds;
                 }
             }
         }
