@@ -83,11 +83,13 @@ namespace vCenterService
     public static class RequestFactory
     {
         private static RequestHandlerBE _instance;
+        private static string _instanceServer;
         public static IRequest GetRequestHandler(string server)
         {
-            if (null == _instance)
+            if (null == _instance || _instanceServer != server)
             {
                 _instance = new RequestHandlerBE(server);
+                _instanceServer = server;
             }
             return _instance;
         }
