@@ -312,7 +312,7 @@ namespace BRIMEVIK.Applications
     public class Titleres1
     {
         public string value { get; set; }
-        public Params5 _params { get; set; }
+        [JsonProperty("params")] public Params5 _params { get; set; }
         public Titleres1() { }
     }
 
