@@ -41,7 +41,7 @@ namespace BRIMEVIK
             new Level { LevelCode = -1, LevelName = "incremental", CanonicalName = "Incremental" },
             new Level { LevelCode = -1, LevelName = "archive", CanonicalName = "Archival" },
             new Level { LevelCode = -1, LevelName = "replication", CanonicalName = "Replication Write" },
-            new Level { LevelCode = -1, LevelName = "differential", CanonicalName = "R" },
+            new Level { LevelCode = -1, LevelName = "differential", CanonicalName = "Differential" },
              new Level { LevelCode = -1, LevelName = "Unknown", CanonicalName = "Unknown" },
              new Level() { LevelCode = -1, LevelName = "restore", CanonicalName = "Restore" }
         };

@@ -72,6 +72,17 @@ namespace Selrifen.DataCollection.CLI.Tests
             }
         }
 
+        /// <summary>A differential backup's job gets the canonical level Differential.</summary>
+        [Fact]
+        public void Backup_log_gives_a_differential_backup_the_canonical_level_differential()
+        {
+            using (var run = new LegacyRun("BRIMEVIK"))
+            {
+                Assert.True(Run(run, "-b", from: "2024-03-01T12:00:00Z") == 0, run.Output);
+                Assert.Equal(new[] { "j-5|differential|Differential" }, run.Query("SELECT groupsession, levelname, canonicallevel FROM backupjob"));
+            }
+        }
+
         /// <summary>A pool and a volume per target: used bytes are total minus free (or what is known), type by target type, status 4 when active.</summary>
         [Fact]
         public void Media_inventory_holds_a_pool_and_a_volume_per_target()
