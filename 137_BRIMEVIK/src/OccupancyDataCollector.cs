@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
+using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading.Tasks;
@@ -65,7 +66,8 @@ namespace BRIMEVIK
         {
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
 
-            ServicePointManager.ServerCertificateValidationCallback += (sender, certificate, chain, sslPolicyErrors) => { return true; };
+            ServicePointManager.ServerCertificateValidationCallback -= ValidateServerCertificate;
+            ServicePointManager.ServerCertificateValidationCallback += ValidateServerCertificate;
 
             _client = new HttpClient();
             _client.BaseAddress = new Uri(string.Format("https://{0}:{1}", _serverName, port));
@@ -149,6 +151,11 @@ namespace BRIMEVIK
                 Logger.LogInfo(ex.Message);
             }
             return r;
+        }
+
+        private static bool ValidateServerCertificate(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors sslPolicyErrors)
+        {
+            return sslPolicyErrors == SslPolicyErrors.None;
         }
 
         private string GetCanonicalType(string targetType)
