@@ -290,7 +290,7 @@ namespace BRIMEVIK.Policies
         /// Template for the details text. Its placeholders are filled from the arrays in Params3.
         /// </summary>
         public string value { get; set; }
-        public Params3 _params { get; set; }
+        [JsonProperty("params")] public Params3 _params { get; set; }
         public Detailsres1() { }
     }
 
@@ -521,7 +521,7 @@ namespace BRIMEVIK.Policies
         /// Template for the task title. Its placeholders are filled from Params17.
         /// </summary>
         public string value { get; set; }
-        public Params17 _params { get; set; }
+        [JsonProperty("params")] public Params17 _params { get; set; }
         public Titleres1() { }
     }
 
