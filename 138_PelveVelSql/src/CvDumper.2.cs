@@ -1659,9 +1659,9 @@ namespace PelveVelSql
                         SELECT opType
 		                        ,CASE WHEN o.messageId > 0 THEN ev.[Message] ELSE o.opName END 
                         FROM JMJobOperationNames o WITH(NOLOCK)
-                        INNER JOIN EvLocaleMsgs ev WITH(NOLOCK)
+                        LEFT JOIN EvLocaleMsgs ev WITH(NOLOCK)
 	                        ON o.messageId = ev.MessageID
-                        WHERE ev.LocaleID = 0
+                        AND ev.LocaleID = 0
 
                         UPDATE o
                         SET opName = ev.Message
@@ -1859,18 +1859,20 @@ namespace PelveVelSql
                 cmd.CommandText = ApplyPelvevelMediaPlaceholders(cmd.CommandText, usePelvevelHistoryDB, false);
 
                 TraceLog("PelveVel executing query:\n{0}", cmd.CommandText);
-                SqlDataReader reader = cmd.ExecuteReader();
-                while (reader.Read())
+                using (SqlDataReader reader = cmd.ExecuteReader())
                 {
-                    CvBackupData jd = new CvBackupData(reader);
-
-                    if (jd.Key != null)
+                    while (reader.Read())
                     {
-                        yield return jd;
-                        ++count;
+                        CvBackupData jd = new CvBackupData(reader);
+
+                        if (jd.Key != null)
+                        {
+                            yield return jd;
+                            ++count;
+                        }
                     }
+                    reader.Close();
                 }
-                reader.Close();
             }
             TraceLog("PelveVel: {0} backup jobs dumped.", count);
         }
