@@ -339,7 +339,8 @@ namespace PelveVelSql
 
                 // The rows come from the EXEC inside the batch. The CREATE, INSERT and DROP
                 // statements return no result set, so this reader sees only the UNION result.
-                var reader = cmd.ExecuteReader();
+                using (var reader = cmd.ExecuteReader())
+                {
                 while (reader.Read())
                 {
                     // CvRestoreData reads its fields from the current row by column name, so the
@@ -357,6 +358,7 @@ namespace PelveVelSql
                 }
                 // Closes the reader once every row has been read, before the command is disposed.
                 reader.Close();
+                }
             }
             // Reports how many jobs were yielded, not how many rows the query returned.
             TraceLog("PelveVel: {0} InProgress jobs dumped.", count);
