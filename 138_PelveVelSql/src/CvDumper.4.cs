@@ -149,17 +149,17 @@ namespace PelveVelSql
                       j.servEndTime <= {endDate} 
                       AND j.servEndTime IS NOT NULL 
                 ORDER BY
-                'key' ASC  OPTION(RECOMPILE) 
+                [key] ASC  OPTION(RECOMPILE) 
                 DROP TABLE #jobPolicyScheduleInfo
                 ";
 
                 // Logs the complete SQL text, including the interpolated time window, before it
                 // runs.
                 TraceLog("PelveVel executing query:\n{0}", cmd.CommandText);
-                // The reader is closed only when the loop finishes normally. If the caller stops
-                // enumerating early, the using block disposes the command, but the reader itself
-                // is not closed here.
-                SqlDataReader reader = cmd.ExecuteReader();
+                // If the caller stops enumerating early, the using blocks dispose the reader and
+                // the command.
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
                 while (reader.Read())
                 {
                     var data = new CvRestoreData(reader);
@@ -171,6 +171,7 @@ namespace PelveVelSql
                     count++;
                 }
                 reader.Close();
+                }
             }
 
             TraceLog("PelveVel: {0} restore jobs dumped.", count);
@@ -265,7 +266,7 @@ namespace PelveVelSql
                     FROM	@tblJobList j
                     LEFT JOIN APP_Client appc WITH(NOLOCK) ON  appc.id = j.t_clId
                     LEFT JOIN APP_BackupSetName bsn WITH(NOLOCK) ON bsn.id = j.t_bkpSetId
-                    LEFT JOIN APP_application appa WITH(NOLOCK) ON appa.backupSet = bsn.id
+                    LEFT JOIN APP_application appa WITH(NOLOCK) ON appa.id = j.t_pairId
                     LEFT JOIN archGroup ag WITH(NOLOCK) ON ag.id = appa.dataArchGrpId
                     LEFT JOIN JMCDRAttempts a WITH(NOLOCK) ON a.jobId = j.t_jobId AND a.phaseNum = j.t_currentPhase AND a.attemptNum = j.t_currentAttempt
                         WHERE
@@ -277,7 +278,8 @@ namespace PelveVelSql
                 // Logs the complete SQL text, including the interpolated time window, before it
                 // runs.
                 TraceLog("PelveVel executing query:\n{0}", cmd.CommandText);
-                SqlDataReader reader = cmd.ExecuteReader();
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
                 while (reader.Read())
                 {
                     var data = new CvRestoreData(reader);
@@ -289,6 +291,7 @@ namespace PelveVelSql
                     count++;
                 }
                 reader.Close();
+                }
             }
             // No separate completion log is written here; the replication count logged after the
             // auxiliary-copy query includes these rows too.
@@ -415,7 +418,8 @@ namespace PelveVelSql
                 // Logs the complete SQL text before it runs; the @server value is not shown in
                 // this log.
                 TraceLog("PelveVel executing query:\n{0}", cmd.CommandText);
-                SqlDataReader reader = cmd.ExecuteReader();
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
                 while (reader.Read())
                 {
                     var data = new CvRestoreData(reader);
@@ -427,6 +431,7 @@ namespace PelveVelSql
                     count++;
                 }
                 reader.Close();
+                }
             }
             // Total of the replication and auxiliary-copy rows yielded since the counter was
             // reset.
@@ -523,7 +528,8 @@ namespace PelveVelSql
                 // Logs the complete SQL text, including the interpolated time window, before it
                 // runs.
                 TraceLog("PelveVel executing query:\n{0}", cmd.CommandText);
-                SqlDataReader reader = cmd.ExecuteReader();
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
                 while (reader.Read())
                 {
                     // Rows are not filtered, so a NULL jobId (from a NULL client display name) is
@@ -533,6 +539,7 @@ namespace PelveVelSql
                     count++;
                 }
                 reader.Close();
+                }
             }
 
             TraceLog("PelveVel: {0} ErrorCacheMessagesNoParams dumped.", count);
