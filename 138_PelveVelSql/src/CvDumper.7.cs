@@ -34,14 +34,15 @@ namespace PelveVelSql {
 				#endregion SQL
 				TraceLog("PelveVel executing query:\n{0}", cmd.CommandText);
 				// The reader is closed explicitly after the loop. If the caller stops early or
-				// CvPlan throws, disposal of the command is left to the using block and the
-				// iterator's own dispose.
-				SqlDataReader reader = cmd.ExecuteReader();
-				while (reader.Read()) {
-					yield return new CvPlan(reader);
-					count++;
+				// CvPlan throws, disposal of the reader and the command is left to the using
+				// blocks and the iterator's own dispose.
+				using (SqlDataReader reader = cmd.ExecuteReader()) {
+					while (reader.Read()) {
+						yield return new CvPlan(reader);
+						count++;
+					}
+					reader.Close();
 				}
-				reader.Close();
 			}
 			TraceLog("PelveVel: {0} plans dumped.", count);
 		}
@@ -162,12 +163,13 @@ namespace PelveVelSql {
 
                 #endregion SQL
                 TraceLog("PelveVel executing query:\n{0}", cmd.CommandText);
-				SqlDataReader reader = cmd.ExecuteReader();
-				while (reader.Read()) {
-					yield return new CvPlanClients(reader);
-					count++;
+				using (SqlDataReader reader = cmd.ExecuteReader()) {
+					while (reader.Read()) {
+						yield return new CvPlanClients(reader);
+						count++;
+					}
+					reader.Close();
 				}
-				reader.Close();
 			}
 			TraceLog("PelveVel: {0} plan clients dumped.", count);
 		}
@@ -208,12 +210,13 @@ namespace PelveVelSql {
             OPTION(RECOMPILE) ";
                 #endregion SQL
                 TraceLog("PelveVel executing query:\n{0}", cmd.CommandText);
-				SqlDataReader reader = cmd.ExecuteReader();
-				while (reader.Read()) {
-					yield return new CvPlanSchedules(reader);
-					count++;
+				using (SqlDataReader reader = cmd.ExecuteReader()) {
+					while (reader.Read()) {
+						yield return new CvPlanSchedules(reader);
+						count++;
+					}
+					reader.Close();
 				}
-				reader.Close();
 			}
 			TraceLog("PelveVel: {0} plan schedules dumped.", count);
 		}
