@@ -164,6 +164,7 @@ namespace OracleRman
                     backupEvent.ProprietaryErrorCode = string.Empty;
 
                     job.BackupEvent.Add(backupEvent);
+                    job.ErrorCount += backupEvent.ErrorCount;
                 }
 
                 // An explicit decimal-to-long cast drops any fraction and throws OverflowException
