@@ -76,10 +76,11 @@ namespace OracleRman
 				string dbFilter = string.Empty;
 				if (!string.IsNullOrEmpty(_targetDatabaseInstances))
 				{
-					// Binds the whole setting as one value. A comma-separated list such as "A,B"
-					// is compared as the single string "A,B", not as two names.
-					dbFilter = " AND rc.DB_NAME IN (:targetDatabaseInstances) ";
-					paramsList.Add(new OracleParameter("targetDatabaseInstances", string.Join(",", new string[] { _targetDatabaseInstances })));
+					// Binds each name of the setting as its own value. A comma-separated list such as "A,B"
+					// is compared as the two names "A" and "B".
+					var dbNames = _targetDatabaseInstances.Split(',').Select(n => n.Trim()).ToArray();
+					dbFilter = " AND rc.DB_NAME IN (" + string.Join(",", dbNames.Select((n, i) => ":targetDatabaseInstances" + i)) + ") ";
+					paramsList.AddRange(dbNames.Select((n, i) => new OracleParameter("targetDatabaseInstances" + i, n)));
 				}
 
 				string queryFormatted;
@@ -177,7 +178,7 @@ namespace OracleRman
 					{
 						while (reader.Read())
 						{
-							string message = (string)reader["OUTPUT"];
+							string message = reader["OUTPUT"] is DBNull ? string.Empty : (string)reader["OUTPUT"];
 							messages.Add(message);
 						}
 					}

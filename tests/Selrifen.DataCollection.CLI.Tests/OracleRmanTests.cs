@@ -114,6 +114,17 @@ namespace Selrifen.DataCollection.CLI.Tests
             }
         }
 
+        /// <summary>A list of target databases keeps the jobs of each database it names.</summary>
+        [Fact]
+        public void Target_databases_given_as_a_list_keep_the_jobs_of_each_listed_database()
+        {
+            using (var catalog = new Catalog())
+            {
+                Assert.True(catalog.Cli("-ip", more: new[] { ("TargetDatabaseInstances", "OTHER, ORCL") }) == 0, catalog.Run.Output);
+                Assert.Equal(3, catalog.Run.Query("SELECT status FROM backupjob_inprogress").Count);
+            }
+        }
+
         /// <summary>
         /// With "Nonzero archive jobs always success" an archive log job that wrote data and met RMAN-06820 is a success
         /// (the event kept as information); with "Errors only" a job keeps only its events that carry an error.
