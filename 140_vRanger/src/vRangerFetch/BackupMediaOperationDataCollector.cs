@@ -15,6 +15,8 @@ namespace vRanger.vRangerFetch
         public List<VRangerMediaOperation> CollectBackupMediaOperationDataSql(SqlTransportParameters parameters, DateTime fromDateTime, DateTime toDateTime, TimeZoneInfo timeZone)
         {
             var host = new SqlTransport(parameters).GetDatabaseConnection();
+            using (host.Connection)
+            {
             SqlCommand sqlcmdtask = host.CreateCommand();
             var fetchStartDateTime = TimeZoneInfo.ConvertTimeFromUtc(fromDateTime, timeZone);
             var fetchEndDateTime = TimeZoneInfo.ConvertTimeFromUtc(toDateTime, timeZone);
@@ -37,7 +39,8 @@ namespace vRanger.vRangerFetch
             Logger.LogInfo(sqlcmdtask.CommandText);
 
             var result = new List<VRangerMediaOperation>();
-            SqlDataReader queryResultReaderTask = sqlcmdtask.ExecuteReader();
+            using (SqlDataReader queryResultReaderTask = sqlcmdtask.ExecuteReader())
+            {
             Logger.LogInfo("Reading media operation result set...");
             while (queryResultReaderTask.Read())
             {
@@ -75,8 +78,10 @@ namespace vRanger.vRangerFetch
             } // while
             Logger.LogInfo("Finished reading media operation result set.");
             queryResultReaderTask.Close();
+            }
 
             return result;
+            }
         }
     }
 }
