@@ -220,8 +220,8 @@ namespace GoogleCloud
 
                 // iterate through each zone getting instances and related disk images
                 Logger.LogDomInfo("Collecting VM Instances...");
-                // Maps a disk device name to its instance name. The map is shared across all zones
-                // of the project, so a device name seen again later points to the instance seen
+                // Maps a disk resource name to its instance name. The map is shared across all zones
+                // of the project, so a disk name seen again later points to the instance seen
                 // last.
                 Dictionary<string, string> diskMap = new Dictionary<string, string>();
                 foreach (var zone in zones)
@@ -267,14 +267,14 @@ namespace GoogleCloud
                                     v.VMKey = id;
                                     v.UUID = id;
                                     v.InstanceUUID = id;
-                                    v.PrimaryIPAddress = item.PrivateIpv6GoogleAccess;
+                                    v.PrimaryIPAddress = item.NetworkInterfaces?.FirstOrDefault()?.NetworkIP;
                                     v.VMName = item.Name;
                                     _vmachines.Add(id, v);
                                 }
                                 // create disk to instance mapping
                                 foreach (var disk in item.Disks)
                                 {
-                                    diskMap[disk.DeviceName] = item.Name;
+                                    diskMap[(disk.Source ?? disk.DeviceName).Split('/').Last()] = item.Name;
                                 }
                             }
                             instancesReq.PageToken = instancesRes.NextPageToken;
@@ -323,7 +323,7 @@ namespace GoogleCloud
                                 bj.Key = item.Id.ToString();
                                 bj.Description = (item.Description != null) ? item.Description : item.Name + "_" + item.Id.ToString();
                                 // The disk's resource name is looked up among the instances'
-                                // device names. When no instance claims it, the disk name itself
+                                // attached disk names. When no instance claims it, the disk name itself
                                 // becomes the client name.
                                 bj.ClientName = (diskMap.ContainsKey(diskRes.Name)) ? diskMap[diskRes.Name] : diskRes.Name;
                                 bj.TargetName = diskRes.Name;
@@ -869,13 +869,19 @@ namespace GoogleCloud
                 HttpClientInitializer = Utility.GetCredentialExplicit(serviceAccountKeyFiles[0]),
             });
 
+            System.IO.File.WriteAllText(System.IO.Path.Combine(path, zoneFileName), string.Empty);
+            System.IO.File.WriteAllText(System.IO.Path.Combine(path, instanceFileName), string.Empty);
+            System.IO.File.WriteAllText(System.IO.Path.Combine(path, snapshotFileName), string.Empty);
+            System.IO.File.WriteAllText(System.IO.Path.Combine(path, diskFileName), string.Empty);
+            System.IO.File.WriteAllText(System.IO.Path.Combine(path, policyFileName), string.Empty);
+
             // get each project's zones
             foreach (var p in _projects)
             {
                 List<Zone> zones = new List<Zone>();
 
                 // get list of zones
-                using (StreamWriter sw = new StreamWriter(System.IO.Path.Combine(path, zoneFileName), false))
+                using (StreamWriter sw = new StreamWriter(System.IO.Path.Combine(path, zoneFileName), true))
                 {
                     var zonesReq = service.Zones.List(p.ProjectId);
                     ZoneList zonesRes;
@@ -891,7 +897,7 @@ namespace GoogleCloud
                     } while (zonesRes.NextPageToken != null);
                 }
 
-                using (StreamWriter sw = new StreamWriter(System.IO.Path.Combine(path, instanceFileName), false))
+                using (StreamWriter sw = new StreamWriter(System.IO.Path.Combine(path, instanceFileName), true))
                 {
                     // get list of instances
                     foreach (var zone in zones)
@@ -918,7 +924,7 @@ namespace GoogleCloud
 
                 // Unlike the collector, this saves every snapshot regardless of the time window or
                 // UPLOADING status.
-                using (StreamWriter ss = new StreamWriter(snapshotFile, false))
+                using (StreamWriter ss = new StreamWriter(snapshotFile, true))
                 {
                     var snpReq = service.Snapshots.List(p.ProjectId);
                     SnapshotList snpRes;
@@ -1034,7 +1040,7 @@ namespace GoogleCloud
                         // create disk to instance mapping
                         foreach (var disk in item.Disks)
                         {
-                            diskMap[disk.DeviceName] = item.Name;
+                            diskMap[(disk.Source ?? disk.DeviceName).Split('/').Last()] = item.Name;
                         }
                     }
                 }

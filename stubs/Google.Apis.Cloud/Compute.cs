@@ -143,12 +143,20 @@ namespace Google.Apis.Compute.v1.Data
         public virtual string MachineType { get; set; }
         public virtual string PrivateIpv6GoogleAccess { get; set; }
         public virtual IList<AttachedDisk> Disks { get; set; }
+        public virtual IList<NetworkInterface> NetworkInterfaces { get; set; }
         public virtual string ETag { get; set; }
     }
 
     public class AttachedDisk : Google.Apis.Requests.IDirectResponseSchema
     {
         public virtual string DeviceName { get; set; }
+        public virtual string Source { get; set; }
+        public virtual string ETag { get; set; }
+    }
+
+    public class NetworkInterface : Google.Apis.Requests.IDirectResponseSchema
+    {
+        public virtual string NetworkIP { get; set; }
         public virtual string ETag { get; set; }
     }
 

@@ -99,7 +99,7 @@ namespace Selrifen.DataCollection.CLI.Tests
                                  "WHERE e.errorcount > 0 ORDER BY b.startdate"));
                 Assert.Equal(new[] { "data-1", "shop-prod/catalog/products", "shop-prod/orders-db", "shop-prod/shop-gke", "web-1|4410001" },
                     gcp.Run.Query("SELECT clientname || CASE WHEN vm_uuid IS NULL THEN '' ELSE '|' || vm_uuid END FROM client ORDER BY clientname"));
-                Assert.Equal(new[] { "web-1|4410001" }, gcp.Run.Query("SELECT vm_name, uuid FROM vmachine"));
+                Assert.Equal(new[] { "web-1|4410001|10.128.0.2" }, gcp.Run.Query("SELECT vm_name, uuid, primary_ip_address FROM vmachine"));
                 Assert.Equal(new[] { "1709285400000" }, gcp.Run.Query("SELECT value FROM misc WHERE name = 'latestcompletiondate'"));
             }
         }
