@@ -193,13 +193,14 @@ namespace GoogleCloud
                     catch (Exception ex)
                     {
                         Logger.LogDomWarn("Compute Service get zones API issue for the project: " + project.ProjectId + ". " + ex.Message);
+                        break;
                     }
                     if (zoneResponse != null && zoneResponse.Items is not null && zoneResponse.Items.Any())
                     {
                         zones.AddRange(zoneResponse.Items);
-                        // The page token only advances when a page carried items.
-                        zoneList.PageToken = zoneResponse.NextPageToken;
                     }
+                    // The page token advances after every page, even one without items.
+                    zoneList.PageToken = zoneResponse.NextPageToken;
                 } while (zoneResponse.NextPageToken != null);
                 foreach (var zone in zones)
                 {
@@ -283,12 +284,13 @@ namespace GoogleCloud
                         // A failed bucket listing is logged and the project is skipped instead of
                         // aborting the whole collection.
                         Logger.LogDomWarn("Storage Service get buckets API issue for the project: " + project.ProjectId + ". " + ex.Message);
+                        break;
                     }
                     if (bucketResponse != null && bucketResponse.Items is not null && bucketResponse.Items.Any())
                     {
                         bucketList.AddRange(bucketResponse.Items);
-                        bucketRequest.PageToken = bucketResponse.NextPageToken;
                     }
+                    bucketRequest.PageToken = bucketResponse.NextPageToken;
                 } while (bucketResponse.NextPageToken != null);
                 foreach (var b in bucketList)
                 {
