@@ -326,10 +326,10 @@ namespace GoogleCloud
         public BackupJob MapKubernetesBackupToBackupJob(Google.Apis.BackupforGKE.v1.Data.Backup kubeBackup, string projectId)
         {
             // These values come from ToString on the API fields, so null handling depends on the
-            // field types. A null value would throw here rather than yield null.
+            // field types. A missing finish or expiry time yields null.
             string jobStartTime = kubeBackup.CreateTime.ToString();
-            string jobFinishTime = kubeBackup.CompleteTime.ToString();
-            string expireTime = kubeBackup.RetainExpireTime.ToString();
+            string jobFinishTime = kubeBackup.CompleteTime?.ToString();
+            string expireTime = kubeBackup.RetainExpireTime?.ToString();
             // Returns "n/a" when cluster metadata is absent, so the client name becomes
             // "project/n/a".
             string clusterName = GetLastResourceName(kubeBackup.ClusterMetadata?.Cluster);
@@ -350,7 +350,7 @@ namespace GoogleCloud
                 PolicyName = backupPlanName,
                 StartDate = SelrifenUtils.ToSelrifenDate(jobStartTime),
                 QueuedDate = SelrifenUtils.ToSelrifenDate(jobStartTime),
-                ExpirationDate = SelrifenUtils.ToSelrifenDate(expireTime)
+                ExpirationDate = (expireTime != null) ? SelrifenUtils.ToSelrifenDate(expireTime) : null
             };
 
             // check if the backup job has an endTime
@@ -434,7 +434,7 @@ namespace GoogleCloud
         {
             return new Client()
             {
-                ClientName = spannerDatabase.Name,
+                ClientName = ClearResourceName(spannerDatabase.Name),
                 ClientDescription = spannerDatabase.DatabaseDialect
             };
         }

@@ -139,7 +139,7 @@ namespace Selrifen.DataCollection.CLI.Tests
                 Assert.True(gcp.Cli("-p") == 0, gcp.Run.Output);
                 Assert.Equal(new[]
                 {
-                    "projects/shop-prod/instances/catalog/databases/products||",
+                    "shop-prod/catalog/products||",
                     "shop-prod/orders-db|CLOUD_SQL_INSTANCE|POSTGRES_15",
                     "shop-prod/shop-gke||1.29.1-gke.1589000",
                     "web-1|e2-medium|",
