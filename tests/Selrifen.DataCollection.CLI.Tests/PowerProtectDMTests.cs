@@ -16,7 +16,7 @@ namespace Selrifen.DataCollection.CLI.Tests
             var properties = new List<(string, string)>
             {
                 ("PPDMServer", server), ("UserName", "admin"), ("Password", password), ("RestApiPort", run.Port.ToString()),
-                // A refused login is retried: once, without waiting.
+                // A failed request is tried once, without waiting; a refused login is not retried.
                 ("MaxRetries", "1"), ("RetryTimeOutSeconds", "0"),
             };
             return run.Cli(task, "-s", "ppdm", "-e", "PowerProtectDM", "-from", from, "-to", "2024-03-02T00:00:00Z",
@@ -33,6 +33,7 @@ namespace Selrifen.DataCollection.CLI.Tests
 
                 Assert.Equal(1, Run(run, "-tc", password: "wrong"));
                 Assert.Contains("TestConnectionException: PowerProtectDM REST API Authorization failed. Check your username, password and port properties.", run.Output);
+                Assert.DoesNotContain("retry count", run.Output);
 
                 Assert.Equal(1, Run(run, "-tc", server: ""));
                 Assert.Contains("TestConnectionException: 'PPDM' Server name property is empty", run.Output);

@@ -166,7 +166,7 @@ namespace PowerProtectDM.Api
                         return parsedResponse;
                     }
 
-                    if (!RetryRequest((int)response.StatusCode))
+                    if (!RetryRequest((int)response.StatusCode) || response.StatusCode == HttpStatusCode.Unauthorized)
                     {
                         processTimer.Stop();
                         throw new PowerProtectDMException<T>($"The HTTP status code of the response for {_baseAddress}{methodUrl} was not expected (" +
