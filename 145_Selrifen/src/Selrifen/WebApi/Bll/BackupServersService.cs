@@ -161,7 +161,7 @@ public class BackupServersService(IBackupServersRepository backupServersReposito
                         } else if(type.Contains("long")) {
                             newKeyValueList.Add(key, Convert.ToInt64(value));
                         } else if(type.Contains("double") || type.Contains("decimal")) {
-                            newKeyValueList.Add(key, Convert.ToDouble(value));
+                            newKeyValueList.Add(key, Convert.ToDouble(value, System.Globalization.CultureInfo.InvariantCulture));
                         } else if(type.Contains("bool")) {
                             newKeyValueList.Add(key, Convert.ToBoolean(value));
                         } else {
