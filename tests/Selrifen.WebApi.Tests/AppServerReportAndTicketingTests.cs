@@ -54,6 +54,8 @@ public class AppServerReportAndTicketingTests
         Assert.Equal(name, report.GetProperty("name").GetString());
         var rows = report.GetProperty("data").EnumerateArray().Select(r => r.ToString()).ToList();
         Assert.Contains(rows, r => r.Contains(type + "\\\\Lyon"));
+        // A page size of 0 is no page size: the report comes back whole.
+        Assert.Equal(rows.Count, (await http.GetFromJsonAsync<JsonElement>($"/v1/SavedReports/{guid}?pageSize=0")).GetProperty("data").GetArrayLength());
         // A report nobody saved is the server's error, not data.
         Assert.Equal(HttpStatusCode.InternalServerError, (await http.GetAsync("/v1/SavedReports/" + Guid.NewGuid())).StatusCode);
     }

@@ -8,6 +8,7 @@ using Selrifen.WebApi.IoC.Services;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Caching.Memory;
+using System.Globalization;
 using System.IO.Compression;
 using System.Text.Json;
 using System.Xml.Linq;
@@ -63,7 +64,7 @@ namespace Selrifen.WebApi.Bll
                     throw new SearchTokenNotFoundException();
                 }
 
-                if (!pageSize.HasValue)
+                if (!pageSize.HasValue || pageSize.Value <= 0)
                 {
                     pageSize = 5000;
                 }
@@ -377,16 +378,16 @@ namespace Selrifen.WebApi.Bll
         }
 
         /// <summary>
-        /// Numeric types are parsed with the current culture and throw on malformed text. Any other
+        /// Numeric types are parsed with the invariant culture and throw on malformed text. Any other
         /// type is passed through as a string.
         /// </summary>
         private static object ParseValue(string type, string value)
         {
             return type switch
             {
-                "xs:int" => int.Parse(value),
-                "xs:long" => long.Parse(value),
-                "xs:double" => double.Parse(value),
+                "xs:int" => int.Parse(value, CultureInfo.InvariantCulture),
+                "xs:long" => long.Parse(value, CultureInfo.InvariantCulture),
+                "xs:double" => double.Parse(value, CultureInfo.InvariantCulture),
                 _ => value
             };
         }
