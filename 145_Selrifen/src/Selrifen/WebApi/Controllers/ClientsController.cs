@@ -22,7 +22,7 @@ namespace Selrifen.WebApi.Controllers
         /// </summary>
         [HttpPost]
         [Route("CancelClientMappingTask", Name = "CancelClientMappingTask_ClientMappingCancel")]
-        [APIProtocolAuthorizeAttribute(ReadOnlyAccessAllowed = true, RequiredPriviledges = "SystemAdmin_Determinator")]
+        [APIProtocolAuthorizeAttribute(ReadOnlyAccessAllowed = false, RequiredPriviledges = "SystemAdmin_Determinator")]
         [ProducesResponseType(typeof(EDBResult), 200)]
         public async Task<ActionResult<EDBResult>> CancelClientMappingTask([FromForm] bool forceCancel = false)
         {
