@@ -63,15 +63,24 @@ namespace Selrifen.WebApi.Dal
         /// </summary>
         private async Task<BackupProduct[]> GetBackupProducts()
         {
-            // GetOrCreate caches the Task itself, so a failed lookup stays cached until the entry
-            // expires.
-            BackupProduct[]? backuproducts = await _cache.GetOrCreate("BackupProducts", async entry =>
+            // GetOrCreate caches the Task itself, so a failed lookup is removed from the cache to
+            // let the next call try again.
+            BackupProduct[]? backuproducts;
+            try
+            {
+            backuproducts = await _cache.GetOrCreate("BackupProducts", async entry =>
            {
                entry.AbsoluteExpirationRelativeToNow = TimeSpan.FromHours(12);
 
                GetBackupProductListResponse getBackupProductListResponse = await Server.GetBackupProductListAsync();
                return getBackupProductListResponse.GetBackupProductListResult;
            });
+            }
+            catch
+            {
+                _cache.Remove("BackupProducts");
+                throw;
+            }
 
             return backuproducts!;
         }
