@@ -148,11 +148,12 @@ public class AppServerReportAndTicketingTests
             Assert.Null(_host.Exec("SELECT number FROM zticket_incident WHERE snow_instance_id = 1 AND sys_id = 'b2'", CommandType.Text));
 
             // A pull that fails (nothing answers at the instance's address) is the server's own fault, which reaches the
-            // web API at once (the test host hands the request's unhandled error to its caller).
+            // web API at once (the test host's error page answers 500 naming it).
             _host.Exec("UPDATE zticket_instance_api_connection SET custom_endpoint = 'http://127.0.0.1:9' WHERE snow_instance_api_connection_id = 1", CommandType.Text);
             using var soon = new CancellationTokenSource(TimeSpan.FromSeconds(30));
-            var fault = await Assert.ThrowsAsync<System.ServiceModel.FaultException>(() => http.GetAsync("/api/Ticketing/GetAllInstances", soon.Token));
-            Assert.StartsWith("It was not possible to get the user_sys_id", fault.Message);
+            var fault = await http.GetAsync("/api/Ticketing/GetAllInstances", soon.Token);
+            Assert.Equal(HttpStatusCode.InternalServerError, fault.StatusCode);
+            Assert.Contains("It was not possible to get the user_sys_id", await fault.Content.ReadAsStringAsync());
         }
         finally
         {

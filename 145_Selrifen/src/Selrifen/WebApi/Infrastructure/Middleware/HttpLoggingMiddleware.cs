@@ -41,7 +41,15 @@ public class HttpLoggingMiddleware(RequestDelegate next)
             // response body uses isteam, we need to change this to a memorystream
             response.Body = responseBody;
 
-            await _next(context);
+            try
+            {
+                await _next(context);
+            }
+            catch
+            {
+                response.Body = responseBodyStream;
+                throw;
+            }
 
             // ignore png responses
             if (response.ContentType != null && !response.ContentType.ToLower().Contains("image/png"))
