@@ -545,7 +545,7 @@ namespace Selrifen.DataCollection.Connectors.AzureREST
                 StorageUnitAttributes.Add(GetStorageUnitAttributeEncryption(storageUnitId, 5, account.BlobEncryptionEnabled));
                 StorageUnitAttributes.Add(GetStorageUnitAttribute(storageUnitId, 5, "Subscription", subscription.Name));
                 StorageUnitAttributes.Add(GetStorageUnitAttribute(storageUnitId, 5, "Storage Account", account.Name!));
-                PersistContainerImmutabilityAttributes(storageUnitId, account.VersionLevelImmutabilitySupportEnabled, immutabilityInfo);
+                PersistContainerImmutabilityAttributes(storageUnitId, account.BlobVersioningEnabled, immutabilityInfo);
             }
         }
 
