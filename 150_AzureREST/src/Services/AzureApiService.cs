@@ -416,11 +416,11 @@ namespace AzureREST.Services
 		{
 			try
 			{
-				// The bounds use a 12-hour clock with an AM/PM marker under a fixed en-US culture,
-				// so the query text comes out the same on any machine locale. Without "tt", 01:00
-				// and 13:00 would both print as "01:00:00" and the window would shift by twelve
-				// hours. For example, 2:05 PM prints as "2024-03-01 02:05:00 PM".
-				var query = "AddonAzureBackupJobs | where OperationName == \"Job\" | where JobOperationSubType == \"Log\" | where JobStartDateTime >= datetime(" + fromTime.ToString("yyyy-MM-dd hh:mm:ss tt", new CultureInfo("en-US")) + ") | where JobStartDateTime <= datetime(" + toTime.ToString("yyyy-MM-dd hh:mm:ss tt", new CultureInfo("en-US")) + ") | sort by JobStartDateTime desc";
+				// The bounds use a 24-hour clock under a fixed en-US culture,
+				// so the query text comes out the same on any machine locale. With "HH", 01:00
+				// and 13:00 print as "01:00:00" and "13:00:00", so the window keeps its
+				// hours. For example, 2:05 PM prints as "2024-03-01 14:05:00".
+				var query = "AddonAzureBackupJobs | where OperationName == \"Job\" | where JobOperationSubType == \"Log\" | where JobStartDateTime >= datetime(" + fromTime.ToString("yyyy-MM-dd HH:mm:ss", new CultureInfo("en-US")) + ") | where JobStartDateTime <= datetime(" + toTime.ToString("yyyy-MM-dd HH:mm:ss", new CultureInfo("en-US")) + ") | sort by JobStartDateTime desc";
 				return await _restApiClient.GetLogAnalyticsDataByQuery(workspaceId, query);
 			}
 			catch (Exception e)
@@ -448,7 +448,7 @@ namespace AzureREST.Services
 			{
 				// This is the same window and format as the SQL log query, but without the "Log"
 				// subtype filter, so it returns every job type in the workspace.
-				var query = "AddonAzureBackupJobs | where OperationName == \"Job\" | where JobStartDateTime >= datetime(" + fromTime.ToString("yyyy-MM-dd hh:mm:ss tt", new CultureInfo("en-US")) + ") | where JobStartDateTime <= datetime(" + toTime.ToString("yyyy-MM-dd hh:mm:ss tt", new CultureInfo("en-US")) + ") | sort by JobStartDateTime desc";
+				var query = "AddonAzureBackupJobs | where OperationName == \"Job\" | where JobStartDateTime >= datetime(" + fromTime.ToString("yyyy-MM-dd HH:mm:ss", new CultureInfo("en-US")) + ") | where JobStartDateTime <= datetime(" + toTime.ToString("yyyy-MM-dd HH:mm:ss", new CultureInfo("en-US")) + ") | sort by JobStartDateTime desc";
 				return await _restApiClient.GetLogAnalyticsDataByQuery(workspaceId, query);
 			}
 			catch (Exception e)
