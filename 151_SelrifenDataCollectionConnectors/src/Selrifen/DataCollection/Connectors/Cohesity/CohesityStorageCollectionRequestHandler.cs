@@ -411,23 +411,28 @@ namespace Selrifen.DataCollection.Connectors.Cohesity
                 await _tenants.ForEachAsyncWithSemaphore(async (tenant, token) =>
                 {
                     // Several tenants can run this body at the same time under the shared
-                    // semaphore, and every one of them appends to the same plain List fields.
+                    // semaphore, and every one of them appends to the same plain List fields
+                    // while holding a lock on that list.
                     // Those lists are not thread-safe, so any change to the concurrency or to
                     // these fields has to keep that in mind.
-                    _protectionJobs.AddRange(await _dataAccessService.GetProtectionJobs(cancellationToken, tenant.tenantId));
+                    var protectionJobs = await _dataAccessService.GetProtectionJobs(cancellationToken, tenant.tenantId);
+                    lock (_protectionJobs) _protectionJobs.AddRange(protectionJobs);
 
                     var protectionJobsConsumptionResponse = await _dataAccessService.GetProtectionJobsConsumption(cancellationToken, tenant.tenantId);
                     if (protectionJobsConsumptionResponse?.StatsList != null)
-                        _protectionJobsConsumption.AddRange(protectionJobsConsumptionResponse.StatsList);
+                        lock (_protectionJobsConsumption) _protectionJobsConsumption.AddRange(protectionJobsConsumptionResponse.StatsList);
 
                     // A single StorageDomainsResponse is added per tenant, or once in the branch
                     // without tenants. The cluster file count and the per-domain loop both go
                     // through every StatsList inside these responses.
-                    _storageDomains.Add(await _dataAccessService.GetStorageDomains(cancellationToken, tenant.tenantId));
+                    var storageDomains = await _dataAccessService.GetStorageDomains(cancellationToken, tenant.tenantId);
+                    lock (_storageDomains) _storageDomains.Add(storageDomains);
 
-                    _storageDomainDetails.AddRange(await _dataAccessService.GetStorageDomainDetails(cancellationToken, tenant.tenantId));
+                    var storageDomainDetails = await _dataAccessService.GetStorageDomainDetails(cancellationToken, tenant.tenantId);
+                    lock (_storageDomainDetails) _storageDomainDetails.AddRange(storageDomainDetails);
 
-                    _policiesResponse.AddRange(await _dataAccessService.GetPolicies(cancellationToken, tenant.tenantId));
+                    var policies = await _dataAccessService.GetPolicies(cancellationToken, tenant.tenantId);
+                    lock (_policiesResponse) _policiesResponse.AddRange(policies);
 
                 }, _sharedSemaphore, cancellationToken);
             }
