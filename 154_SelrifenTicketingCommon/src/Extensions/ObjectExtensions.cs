@@ -17,9 +17,9 @@ namespace Selrifen.Ticketing.Common.Extensions
         /// <returns>Null</returns>
         public static TObject DisposeObject<TObject>(this TObject value) where TObject : class
         {
-            if (value != null && typeof(IDisposable).IsAssignableFrom(typeof(TObject)))
+            if (value is IDisposable disposable)
                 // ReSharper disable once SuspiciousTypeConversion.Global
-                try { ((IDisposable)(object)value).Dispose(); }
+                try { disposable.Dispose(); }
                 catch { }
 
             return null;
