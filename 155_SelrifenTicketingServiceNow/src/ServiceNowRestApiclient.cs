@@ -111,7 +111,7 @@ namespace Selrifen.Ticketing.ServiceNow
             if (classReference == classReferenceIncident)
             {
                 //Get the ResolutionNote field defined for the instance and add it to the request
-                if (instanceApi.ResolutionNote != StandardResolutionNotesField)
+                if (!String.IsNullOrEmpty(instanceApi.ResolutionNote) && instanceApi.ResolutionNote != StandardResolutionNotesField)
                 {
                     _resolutionNoteFieldName = instanceApi.ResolutionNote;
                     _FieldList += "," + instanceApi.ResolutionNote;
@@ -424,7 +424,7 @@ namespace Selrifen.Ticketing.ServiceNow
                     // The configured prefix is stripped before the integer parse. For example,
                     // prefix "DR-" turns "DR-42" into 42, and a value that is still non-numeric
                     // after stripping gives 0.
-                    s_data = s_data.Replace(SelrifenIdPrefix(), "");
+                    if (!string.IsNullOrEmpty(SelrifenIdPrefix())) s_data = s_data.Replace(SelrifenIdPrefix(), "");
                     incident.SelrifenId = s_data.ToInt(0);
                 }
             }
@@ -781,7 +781,7 @@ namespace Selrifen.Ticketing.ServiceNow
                 Dictionary<string, string> notNullFields = new Dictionary<string, string>();
                 foreach (KeyValuePair<string, object> pair in incidentData)
                 {
-                    notNullFields.Add(pair.Key, pair.Value.ToString());
+                    if (pair.Value != null) notNullFields.Add(pair.Key, pair.Value.ToString());
                 }
 
                 Log.Info("ITSM:  - ServiceNow API: PUT - URL: " + _URL);
@@ -816,7 +816,7 @@ namespace Selrifen.Ticketing.ServiceNow
                 Dictionary<string, string> notNullFields = new Dictionary<string, string>();
                 foreach (KeyValuePair<string, object> pair in incidentData)
                 {
-                    notNullFields.Add(pair.Key, pair.Value.ToString());
+                    if (pair.Value != null) notNullFields.Add(pair.Key, pair.Value.ToString());
                 }
 
                 Log.Info("ITSM:  - ServiceNow API: POST - URL: " + _URL);

@@ -75,6 +75,21 @@ namespace Selrifen.Ticketing.Tests
         }
 
         [Fact]
+        public void CreatesAnIncidentLeavingOutACustomFieldWithNoValue()
+        {
+            using (var stub = new TicketingStub("ServiceNow"))
+            {
+                var instance = Instance(stub, "Snow-pw1");
+                var incident = new TicketingIncident { Urgency = 3, Impact = 2, ShortDescription = "Job failure on Client: client01", Description = "Backup failed on client01.", TableName = instance.TableName };
+
+                var created = TicketingApiClient.CreateIncident(incident, instance, "client01", ConfigParamBLL.AllowNonPrefixedDecryption(),
+                    new Dictionary<string, object> { { "u_backup_window", null } });
+
+                Assert.Equal("INC0010001", created.Number);
+            }
+        }
+
+        [Fact]
         public void RejectedLoginEndsTheTestIncidentWithTheServiceAnswer()
         {
             using (var stub = new TicketingStub("ServiceNow"))
