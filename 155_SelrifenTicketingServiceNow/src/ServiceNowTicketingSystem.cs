@@ -707,9 +707,9 @@ namespace Selrifen.Ticketing.ServiceNow
             if (states == null || states.Count() == 0)
             {
                 states = new List<IncidentState>();
-                // This check is case-sensitive, unlike the ToUpper checks elsewhere, so a
-                // lower-case customer-service table name gets the incident defaults.
-                if (instance.TableName.Contains(CUSTOMERSERVICE_TABLENAME))
+                // This check is case-insensitive, like the ToUpper checks elsewhere, so a
+                // lower-case customer-service table name gets the customer-service defaults.
+                if (instance.TableName.ToUpper().Contains(CUSTOMERSERVICE_TABLENAME))
                 {
                     foreach (KeyValuePair<string, String> entry in CustomerServiceDefaultStates)
                         states.Add(new IncidentState(entry.Key, entry.Value));
