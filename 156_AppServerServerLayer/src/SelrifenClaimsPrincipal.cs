@@ -30,7 +30,11 @@ namespace AppServer.ServerLayer
             if (string.IsNullOrWhiteSpace(username) || string.IsNullOrWhiteSpace(sid))
                 return false;
 
-            return SecurityManager.Instance.GetUser(username, sid).IsOperationAuthorized(role);
+            var user = SecurityManager.Instance.GetUser(username, sid);
+            if (user == null)
+                return false;
+
+            return user.IsOperationAuthorized(role);
         }
     }
 }
