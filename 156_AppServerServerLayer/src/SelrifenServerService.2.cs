@@ -436,12 +436,12 @@ namespace AppServer.ServerLayer
 
         public DashboardScheduleRequestDTO GetScheduleInformation( int idDashboard, string sid)
         {
-            return ScheduleDashboardBLL.GetScheduleInformation( idDashboard, sid);
+            return ScheduleDashboardBLL.GetScheduleInformation( idDashboard, CallerIdentity.GetEffectiveUserSid());
         }
 
         public void RemoveDashboardToSchedule(int idDashboard, string sid)
         {
-            DashboardCustomizationScheduleBLL.RemoveDashboardToSchedule(idDashboard, sid);
+            DashboardCustomizationScheduleBLL.RemoveDashboardToSchedule(idDashboard, CallerIdentity.GetEffectiveUserSid());
         }
 
 
