@@ -113,6 +113,7 @@ namespace AppServer.ServerLayer
         /// <returns>
         /// A dictionary of new zones added.  Key is the tenant, value is the zone ID
         /// </returns>
+        [PrincipalPermission(SecurityAction.Demand, Authenticated = true, Role = "AddZone")]
         public Dictionary<string, int> AddZones(int serverId, string[] tenants)
         {
             string userName = CallerIdentity.GetEffectiveUserSid();
@@ -203,7 +204,7 @@ namespace AppServer.ServerLayer
             return returnValue;
         }
 
-        [PrincipalPermission(SecurityAction.Demand, Authenticated = true, Role = "SetEmailingSchedule")]
+        [PrincipalPermission(SecurityAction.Demand, Authenticated = true, Role = "GetZoneByName")]
         public Zone GetZoneByName(string fqName)
         {
             Log.Debug(string.Format("GetZoneByName called by {0}", UserName));
