@@ -622,6 +622,7 @@ namespace AppServer.ServerLayer
 		/// PauseResumeAllSchedules web service method.
 		/// This method pause or resume all schedule group
 		/// </summary>
+		[PrincipalPermission(SecurityAction.Demand, Authenticated = true, Role = "SaveScheduleGroup")]
 		public PauseResumeScheduleResult PauseResumeAllSchedules()
 		{
 			Common.Log.Debug(String.Format("PauseResumeAllSchedules called by {0}", UserName));
