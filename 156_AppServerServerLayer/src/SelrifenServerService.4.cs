@@ -65,7 +65,7 @@ namespace AppServer.ServerLayer
             var sid = CallerIdentity.GetEffectiveUserSid();
             var returnValue = ZoneBLL.Add(ref zone, sid);
             // The zone joins the Zones criterion's choices: its cached lookup goes, as AddorUpdateAllZoneType drops it.
-            _cacheHelper.RemoveFromCache("Criteria__Zones_");
+            System.Threading.Interlocked.Increment(ref _zonesCacheVersion);
             return returnValue;
         }
 

@@ -468,13 +468,16 @@ namespace AppServer.ServerLayer {
 			}
 		}
 
+		private static int _zonesCacheVersion;
+
 		private List<LookupItem> manageCacheForCriteriaLookupItems(string criteriaName, string qualifier, string filter, Dictionary<string, QueryCriteriaItem> scopingCriteria, WindowsIdentity identity, bool unzonedClientsVisible)
 		{
 			// Manage Cache
 			string cacheKey = "Criteria_#Qualifier#_#CriteriaName#_#Filter#"
 				.Replace("#Qualifier#", qualifier)
 				.Replace("#CriteriaName#", criteriaName)
-				.Replace("#Filter#", filter);
+				.Replace("#Filter#", filter)
+				+ "_" + CallerIdentity.GetEffectiveUserSid() + "_" + unzonedClientsVisible + "_" + System.Threading.Volatile.Read(ref _zonesCacheVersion);
 
 			var lookupItem = _cacheHelper.GetFromCache<List<LookupItem>>(cacheKey);
 
@@ -521,6 +524,7 @@ namespace AppServer.ServerLayer {
 			Log.Debug(String.Format("AddorUpdateAllZoneType called by {0}", identity));
 
 			ZoneTypeBLL.AddorUpdateAll(type, zonesToInsert, zonesToUpdate, zonesToDelete, CallerIdentity.GetEffectiveUserSid());
+			System.Threading.Interlocked.Increment(ref _zonesCacheVersion);
 
 
 			// Manage Cache
