@@ -404,6 +404,7 @@ namespace AppServer.ServerLayer
             
             GroupBLL.AddUsers(groupName, users);
         }
+        [PrincipalPermission(SecurityAction.Demand, Authenticated = true, Role = "UpdateUserZoneAssignment")]
         public void CopyZonesBetweenUsers(string UserSidFrom, string UserSidTo)
         {
             UserBLL.CopyZonesBetweenUsers(UserSidFrom, UserSidTo);
