@@ -35,8 +35,8 @@ namespace AcronisCyberProtect.Mappers
                 return false;
             }
 
-            // Two keys with both TaskIds null count as equal through the first test alone.
-            return string.Equals(lhs.TaskId, rhs.TaskId)
+            // Keys without a TaskId match only through the other fields.
+            return lhs.TaskId != null && string.Equals(lhs.TaskId, rhs.TaskId)
                    || (lhs.StartTime == rhs.StartTime && string.Equals(lhs.Client, rhs.Client) &&
                        string.Equals(lhs.Target, rhs.Target) && string.Equals(lhs.Group, rhs.Group));
         }
