@@ -17,8 +17,8 @@ namespace AcronisCyberCloud.Mappers
     }
 
     /// <summary>
-    /// Equal when the TaskIds match, including when both are null. Otherwise all of StartTime,
-    /// Client, Target and Group must match.
+    /// Equal when the TaskIds match and are not null. Otherwise all of StartTime, Client, Target
+    /// and Group must match.
     /// </summary>
     public class BackupJobKeyComparer : System.Collections.Generic.IEqualityComparer<BackupJobKey>
     {
@@ -38,7 +38,7 @@ namespace AcronisCyberCloud.Mappers
                     return false;
             }
 
-            if (string.Equals(lhs.TaskId, rhs.TaskId))
+            if (lhs.TaskId != null && string.Equals(lhs.TaskId, rhs.TaskId))
                 return true;
 
             return lhs.StartTime == rhs.StartTime
