@@ -411,15 +411,14 @@ namespace AzureREST.Services
         {
             try
             {
-                // The datetime bounds use a 12-hour clock with an AM/PM marker under en-US
-                // culture, so the text stays the same whatever the machine's culture is; dropping
-                // "tt" while keeping "hh" would make 13:00 and 01:00 both print as 01:00 and shift
-                // the window by twelve hours. For example, 2:05 PM on the 3rd of March 2024 is
-                // written as "2024-03-03 02:05:00 PM". Both bounds are inclusive, and rows come
-                // back newest first.
+                // The datetime bounds use a 24-hour clock under en-US culture, so the text stays
+                // the same whatever the machine's culture is and the query language parses it.
+                // For example, 2:05 PM on the 3rd of March 2024 is written as
+                // "2024-03-03 14:05:00". Both bounds are inclusive, and rows come back newest
+                // first.
                 string query = $"AddonAzureBackupJobs | where OperationName == \"Job\" | where JobOperationSubType == \"Log\" " +
-                               $"| where JobStartDateTime >= datetime({fromTime.ToString("yyyy-MM-dd hh:mm:ss tt", new System.Globalization.CultureInfo("en-US"))}) " +
-                               $"| where JobStartDateTime <= datetime({toTime.ToString("yyyy-MM-dd hh:mm:ss tt", new System.Globalization.CultureInfo("en-US"))}) | sort by JobStartDateTime desc";
+                               $"| where JobStartDateTime >= datetime({fromTime.ToString("yyyy-MM-dd HH:mm:ss", new System.Globalization.CultureInfo("en-US"))}) " +
+                               $"| where JobStartDateTime <= datetime({toTime.ToString("yyyy-MM-dd HH:mm:ss", new System.Globalization.CultureInfo("en-US"))}) | sort by JobStartDateTime desc";
 
                 return await _restApiClient.GetLogAnalyticsDataByQuery(workspaceId, query);
             }
@@ -452,8 +451,8 @@ namespace AzureREST.Services
                 // without the JobOperationSubType filter, so log backups are returned together
                 // with every other RSV job type.
                 string query = $"AddonAzureBackupJobs | where OperationName == \"Job\" " +
-                               $"| where JobStartDateTime >= datetime({fromTime.ToString("yyyy-MM-dd hh:mm:ss tt", new System.Globalization.CultureInfo("en-US"))}) " +
-                               $"| where JobStartDateTime <= datetime({toTime.ToString("yyyy-MM-dd hh:mm:ss tt", new System.Globalization.CultureInfo("en-US"))}) | sort by JobStartDateTime desc";
+                               $"| where JobStartDateTime >= datetime({fromTime.ToString("yyyy-MM-dd HH:mm:ss", new System.Globalization.CultureInfo("en-US"))}) " +
+                               $"| where JobStartDateTime <= datetime({toTime.ToString("yyyy-MM-dd HH:mm:ss", new System.Globalization.CultureInfo("en-US"))}) | sort by JobStartDateTime desc";
                 return await _restApiClient.GetLogAnalyticsDataByQuery(workspaceId, query);
             }
             catch (Exception e)
