@@ -260,9 +260,10 @@ public class DataDomainPlugin : SelrifenPlugin, ITestConnection, IBackupCollecto
                 }
             }
 
-            // Only a version starting with "6" gets the "all" keyword. The window is given in
+            // Only a version 6 or later gets the "all" keyword. The window is given in
             // whole days plus one, so 2.9 days becomes 3.
-            if (GetVersion(versionFileFullName).StartsWith("6"))
+            int majorVersion;
+            if (int.TryParse(GetVersion(versionFileFullName).Split('.')[0], out majorVersion) && majorVersion >= 6)
             {
                 command = string.Format("ddboost file-replication show detailed-file-history all duration {0}day", duration.Days + 1);
             }

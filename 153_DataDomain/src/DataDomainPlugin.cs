@@ -322,7 +322,8 @@ namespace DataDomain
                 }
 
                 //check file replicaiton
-                if (GetVersion(versionFileFullName).StartsWith("6"))  //6.X
+                int majorVersion;
+                if (int.TryParse(GetVersion(versionFileFullName).Split('.')[0], out majorVersion) && majorVersion >= 6)  //6.X and later
                 {
                     commandText = $"ddboost file-replication show detailed-file-history all duration {duration.Days + 1}day";
                 }
@@ -974,9 +975,9 @@ namespace DataDomain
                         fileFields[client] = temp;
                     }
 
-                    // fileName stays null when regexFileName misses, and then ToLower throws.
+                    // fileName stays null when regexFileName misses, and then no file record is added.
                     // Names are compared case-insensitively, so each file is recorded once.
-                    if (IncludeFileSystemData && !imageClients.Contains(fileName.ToLower()))
+                    if (IncludeFileSystemData && fileName != null && !imageClients.Contains(fileName.ToLower()))
                     {
                         imageClients.Add(fileName.ToLower());
                         // If mtime does not parse, the current time is used as the create date. A
