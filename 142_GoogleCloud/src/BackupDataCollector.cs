@@ -214,8 +214,8 @@ namespace GoogleCloud
                     if (zonesRes.Items != null)
                     {
                         zones.AddRange(zonesRes.Items);
-                        zonesReq.PageToken = zonesRes.NextPageToken;
                     }
+                    zonesReq.PageToken = zonesRes.NextPageToken;
                 } while (zonesRes.NextPageToken != null);
 
                 // iterate through each zone getting instances and related disk images
@@ -892,8 +892,8 @@ namespace GoogleCloud
                         {
                             zones.AddRange(zonesRes.Items);
                             sw.WriteLine(JsonConvert.SerializeObject(zonesRes));
-                            zonesReq.PageToken = zonesRes.NextPageToken;
                         }
+                        zonesReq.PageToken = zonesRes.NextPageToken;
                     } while (zonesRes.NextPageToken != null);
                 }
 
