@@ -173,8 +173,8 @@ namespace GoogleCloud
                     if (zonesResp.Items != null)
                     {
                         zones.AddRange(zonesResp.Items);
-                        zoneListReq.PageToken = zonesResp.NextPageToken;
                     }
+                    zoneListReq.PageToken = zonesResp.NextPageToken;
                 }
                 while (zonesResp.NextPageToken != null);
 
