@@ -429,6 +429,7 @@ namespace AppServer.ServerLayer
         public ResponseDefault ScheduleDashboard(DashboardScheduleRequestDTO request)
         {
             string arpsUserSid = CallerIdentity.GetEffectiveUserSid();
+            request.sid = arpsUserSid;
             var result =ScheduleDashboardBLL.ScheduleDashboard(request, arpsUserSid); 
             
             return result;
