@@ -524,19 +524,10 @@ namespace AppServer.ServerLayer {
 			Log.Debug(String.Format("AddorUpdateAllZoneType called by {0}", identity));
 
 			ZoneTypeBLL.AddorUpdateAll(type, zonesToInsert, zonesToUpdate, zonesToDelete, CallerIdentity.GetEffectiveUserSid());
+
+			// Manage Cache: every cached criteria lookup carries the zones' version, so moving it on drops them.
 			System.Threading.Interlocked.Increment(ref _zonesCacheVersion);
-
-
-			// Manage Cache
-			string key = "Criteria_#Qualifier#_#CriteriaName#_#Filter#"
-				.Replace("#Qualifier#", string.Empty)
-				.Replace("#CriteriaName#", "Zones")
-				.Replace("#Filter#", string.Empty);
-
-			if (_cacheHelper.RemoveFromCache(key))
-			{
-				Log.Debug(string.Format("AddorUpdateAllZoneType > Cleaning existing cache for Zones criteria called by {0}", identity));
-			}
+			Log.Debug(string.Format("AddorUpdateAllZoneType > Cleaning existing cache for Zones criteria called by {0}", identity));
 		}
 
 		[PrincipalPermission(SecurityAction.Demand, Authenticated = true, Role = "UpdateZoneType")]
