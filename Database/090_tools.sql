@@ -1,4 +1,4 @@
--- Tables and procedures of the small tools (issue 17).
+-- Tables and procedures of the small tools.
 --
 -- SOCKS proxy servers and the rules that route a backup server's traffic through them.
 -- Callers: 122_DAL SocksServerDAL, SocksRuleDAL (101_TalbeLix writes the OpenText SOCKS Client settings from

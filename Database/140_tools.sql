@@ -1,4 +1,4 @@
--- Tables and procedures the tools' jobs reach through the application server (issue 17). Re-runnable.
+-- Tables and procedures the tools' jobs reach through the application server. Re-runnable.
 -- Callers: 035 RenraVo (RenraVoDAL, RequestDAL), 129 PrUpdateLogsSummary (DAL UpdateLogSummary), 018 VmClientMapping
 -- (VmClientMappingDAL, VmDAL), 146 DbPrune (DAL DbPrune, RenraVoDAL), 019 CydeTra (AwsMeteringDAL, LicenseDAL), and
 -- CheckProductVersion before each of their jobs (ConfigParamDAL).

@@ -1,4 +1,4 @@
--- Tables of the report generator (121_PriveTec over 108_AlvaNix; issue 17): the custom reports it
+-- Tables of the report generator (121_PriveTec over 108_AlvaNix): the custom reports it
 -- generates, their stored query criteria, the shared (web) report iterations and their saved output.
 -- Re-runnable: mariadb Selrifen_<name> < Database/145_report_generator.sql
 --

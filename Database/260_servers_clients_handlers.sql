@@ -1,4 +1,4 @@
--- Handlers of servers, requests and clients (issue 42): server groups, test connection, requests and their cancel, the
+-- Handlers of servers, requests and clients: server groups, test connection, requests and their cancel, the
 -- server and client lookups, zones of clients, ignore ranges and target ignore dates. Each procedure's shape comes from
 -- its reader in 122_DAL (named above it). Re-runnable.
 

@@ -1,4 +1,4 @@
--- Handlers of SOCKS proxy servers, rules and rule groups, and of the CMDB client mapping (issue 42). Callers: 122_DAL
+-- Handlers of SOCKS proxy servers, rules and rule groups, and of the CMDB client mapping. Callers: 122_DAL
 -- SocksServerDAL, SocksRuleDAL, SocksRuleGroupDAL (through 022 SelrifenUI.6's SOCKS web methods); CmdbPartialClientDAL,
 -- SelrifenPartialClientDAL, SelrifenCmdbClientMappingDAL, ServerSnapshotPairDAL (097 CmdbClientMappingBLL, 022
 -- SelrifenUI.7's mapping web methods). Re-runnable.

@@ -1,5 +1,5 @@
--- Handlers of machine learning feedback and models, remote collector packages (push, cancel) and user error categories
--- (issue 42). Callers: 122_DAL MachineLearning/UserFeedback_DAL, ModelDAL, StorageUnitModelDAL,
+-- Handlers of machine learning feedback and models, remote collector packages (push, cancel) and user error categories.
+-- Callers: 122_DAL MachineLearning/UserFeedback_DAL, ModelDAL, StorageUnitModelDAL,
 -- StagingCapacityForecastingDAL; PackageDAL, RdcExchangedPackagesDAL (097 Package); ConfigParamDAL's user error
 -- categories (022 SelrifenUI.10's web methods, ErrorMappingEditor). Re-runnable.
 

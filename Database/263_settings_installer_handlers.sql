@@ -1,5 +1,5 @@
 -- Handlers of settings, shared-report export, tags, owners and images, the installer's custom actions (074) and the
--- stored passwords' re-encryption (issue 42). Callers: 122_DAL ConfigParamDAL, RenraVoDAL, OwnerDAL, ImageDAL,
+-- stored passwords' re-encryption. Callers: 122_DAL ConfigParamDAL, RenraVoDAL, OwnerDAL, ImageDAL,
 -- Tag/TagDAL, ReportDAL/SharedReportDAL, SharedReportParamDAL, GeneralSettingsDAL (097 GeneralSettingsBLL.SetEncryptionKey);
 -- 074 DbCustomAction (CustomActions.ForceGuidCommon, AppServerInstaller, DbUtils/DbHelper.ShutdownDCS, which the setup
 -- wizard's (090) step that stops the collectors runs). Re-runnable.

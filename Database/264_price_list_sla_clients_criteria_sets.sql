@@ -1,4 +1,4 @@
--- Operations whose callers are outside the tree (issue 46): a price list's and an SLA profile's clients and the clients
+-- Operations whose callers are outside the tree: a price list's and an SLA profile's clients and the clients
 -- on none, and query criteria sets. Callers: 122_DAL ClientDAL (ClientEntity's columns), ZQueryCriteriaDAL (097_BLL
 -- ZQueryCriteriaBLL.Add: a set, then its criteria stamped with its id). Re-runnable.
 
