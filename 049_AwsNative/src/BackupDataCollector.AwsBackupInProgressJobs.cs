@@ -173,7 +173,7 @@ namespace AwsNative
             // empty, so the regex matches run on an empty string and nothing is thrown.
             j.ClientName = backup.ResourceArn ?? string.Empty; //it is an ARN all other job types will be converted to the right thing later, reduces code duplication
             j.TargetName = j.ClientName;
-            j.ByteCount = (long)AwsConstants.UnknownBytesCount;
+            j.ByteCount = AwsConstants.UnknownBytesCount;
 
             // Resource ARNs are tried first, then ARNs in the RDS form. The resource name is used
             // only when neither matches, and never for EFS, because EFS gets its readable name
@@ -450,7 +450,7 @@ namespace AwsNative
             // string.
             j.ClientName = copy.ResourceArn ?? copy.ResourceName ?? string.Empty; //it is an ARN all other job types will be converted to the right thing later, reduces code duplication
             j.TargetName = j.ClientName;
-            j.ByteCount = (long)AwsConstants.UnknownBytesCount;
+            j.ByteCount = AwsConstants.UnknownBytesCount;
 
             Match match = AwsConstants.backupClient.Match(j.ClientName ?? string.Empty);
             if (match != null && match.Success)
@@ -585,7 +585,7 @@ namespace AwsNative
 
             j.ClientName = restore.CreatedResourceArn ?? string.Empty; //it is an ARN all other job types will be converted to the right thing later, reduces code duplication
             j.TargetName = j.ClientName;
-            j.ByteCount = (long)AwsConstants.UnknownBytesCount;
+            j.ByteCount = AwsConstants.UnknownBytesCount;
 
             // The resource type is read from the created resource's ARN, because this overload
             // gets no resource type field.

@@ -56,7 +56,7 @@ namespace AwsNative {
 			job.CanonicalLevel = BackupLevelNameMap[job.ProprietaryLevel].CanonicalName;
 			
 			job.Description = snapshot.SnapshotId;
-			job.ByteCount = (long)AwsConstants.UnknownBytesCount;
+			job.ByteCount = AwsConstants.UnknownBytesCount;
 			bool isEc2Backup = false;
 			
 			// A null description becomes empty so the regex matches, Contains and IndexOf below

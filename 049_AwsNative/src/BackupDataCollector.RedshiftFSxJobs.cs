@@ -299,7 +299,7 @@ namespace AwsNative
             backupJob.QueuedDateTime = backupJob.StartDateTime;
             // The size is not known while the job runs, so the shared unknown-bytes marker is
             // used.
-            backupJob.ByteCount = (long)AwsConstants.UnknownBytesCount;
+            backupJob.ByteCount = AwsConstants.UnknownBytesCount;
 
 
             // Progress of 100 counts as success even if failure details exist. Otherwise any
@@ -377,7 +377,7 @@ namespace AwsNative
             backupJob.StartDateTime = drt.StartTime.ToUniversalTime().ToSelrifenDate();
             backupJob.ExpirationDate = default(long?);
             backupJob.QueuedDateTime = backupJob.StartDateTime;
-            backupJob.ByteCount = (long)AwsConstants.UnknownBytesCount;
+            backupJob.ByteCount = AwsConstants.UnknownBytesCount;
 
 
             if (drt.Lifecycle == DataRepositoryTaskLifecycle.SUCCEEDED)
@@ -456,7 +456,7 @@ namespace AwsNative
             backupJob.LevelCode = BackupLevelNameMap[backupJob.LevelName].LevelCode;
             backupJob.CanonicalLevel = BackupLevelNameMap[backupJob.LevelName].CanonicalName;
             backupJob.StartDate = backup.CreationTime.ToUniversalTime().ToSelrifenDate();
-            backupJob.ByteCount = (long)AwsConstants.UnknownBytesCount;
+            backupJob.ByteCount = AwsConstants.UnknownBytesCount;
             // Storage capacity is scaled by three factors of 1024, taking it as gigabytes; 32
             // becomes 34,359,738,368 bytes.
             backupJob.BytesProtected = backup.FileSystem.StorageCapacity * 1024L * 1024 * 1024;
@@ -574,7 +574,7 @@ namespace AwsNative
 
             backupJob.GroupName = backupJob.PolicyName;
 
-            backupJob.ByteCount = (long)AwsConstants.UnknownBytesCount;
+            backupJob.ByteCount = AwsConstants.UnknownBytesCount;
 
             if (drt.Paths != null)
             {
