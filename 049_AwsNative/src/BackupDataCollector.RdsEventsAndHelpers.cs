@@ -562,7 +562,7 @@ namespace AwsNative
                 //300 seconds = 5 min, indicated below as the less time allowed to use.
                 //If the dataset is too extensive and shows error regarding lowest possible period of time,
                 //please modify to use a higher value.
-                var metricPeriod = diffFromJobDate.Days > 63 ? 3600 : 300;
+                var metricPeriod = diffFromJobDate.Days > AwsConstants.S3Size_periodDayWindow ? AwsConstants.S3Size_periodAfterDayWin : AwsConstants.S3Size_periodBefDayWin;
 
                 var metricRequest = new GetMetricStatisticsRequest
                 {
