@@ -102,12 +102,12 @@ namespace SpectrumProtectPlus
 					be.ErrorCount = 1;
 					// GetHashCode on an enum value returns its underlying integer, so ErrorSet
 					// stores the numeric code of the enum member.
-					be.ErrorSet = (long)ErrorSet.BACKUP_UNKNOWN_ERROR.GetHashCode(); 
+					be.ErrorSet = ErrorSet.BACKUP_UNKNOWN_ERROR.GetHashCode(); 
 				}
 				else if (errorMappings[be.ProprietaryErrorCode] != ErrorSet.BACKUP_UNKNOWN_ERROR) 
 				{
 					be.ErrorCount = 1;
-					be.ErrorSet = (long)errorMappings[be.ProprietaryErrorCode].GetHashCode();
+					be.ErrorSet = errorMappings[be.ProprietaryErrorCode].GetHashCode();
 				}
 			}
 			return be;

@@ -50,7 +50,7 @@ namespace SpectrumProtectPlus
               logField = this.GetLogField(id, "messageParams");
             Logger.LogInfo("CollectLogs: Getting VmName: " + logField);
             int findValueIndex = str.IndexOf(BackupDataCollector.findValue);
-            Match match1 = (Match) null;
+            Match match1 = null;
             // The fallback patterns are tried only when neither the message parameters nor the
             // marker text give a VM name. Matches from the second and third patterns mark the
             // event as a skipped VM.
@@ -81,7 +81,7 @@ namespace SpectrumProtectPlus
               if (string.IsNullOrWhiteSpace(logField))
                 logField = findValueIndex >= 0 ? str.Substring(findValueIndex + BackupDataCollector.findValue.Length + 1) : match1.Groups["client"].Value;
 
-              BackupJob vmJob = (BackupJob) null;
+              BackupJob vmJob = null;
               if (!dictionary.ContainsKey(logField))
               {
                 Logger.LogInfo("CollectLogs: Cloning BackupJob to add for the VM: " + logField);
@@ -262,7 +262,7 @@ namespace SpectrumProtectPlus
             }
           }
         }
-        Logger.LogInfo(string.Format("CollectLogs: Collected {0} jobs before checking for vm backups", (object) dictionary?.Count));
+        Logger.LogInfo(string.Format("CollectLogs: Collected {0} jobs before checking for vm backups", dictionary?.Count));
         // When any per-VM child was found, the session-level job is dropped and replaced by its
         // children, so the events and sizes gathered on the parent are not reported on their own.
         if (dictionary.Count > 0)
@@ -277,7 +277,7 @@ namespace SpectrumProtectPlus
           // VM a key distinct from other entries.
           this._backupJobs.Add(childJob.Job.Key, childJob.Job);
         }
-        Logger.LogInfo(string.Format("CollectLogs: Collected {0} jobs after checking for vm backups", (object) dictionary?.Count));
+        Logger.LogInfo(string.Format("CollectLogs: Collected {0} jobs after checking for vm backups", dictionary?.Count));
       }
     }
   }
