@@ -114,10 +114,9 @@ namespace SpectrumProtectPlus
                   addToParent = false;
                   dictionary[key].EndDate = backupEvent.EventDate;
                   BackupJob job = dictionary[key].Job;
-                  long? byteCount1 = job.ByteCount;
                   // Only the first size found for a child is kept; later size messages for the
                   // same VM are ignored.
-                  if (!byteCount1.HasValue)
+                  if (!job.ByteCount.HasValue)
                   {
                     Match match2 = BackupDataCollector.mediaSize.Match(str);
                     if (match2 == null || !match2.Success)
