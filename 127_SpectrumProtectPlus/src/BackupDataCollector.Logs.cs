@@ -249,7 +249,7 @@ namespace SpectrumProtectPlus
                       match1 = BackupDataCollector.backupLevel2.Match(str);
                     if (match1 != null && match1.Success)
                     {
-                      // Lowercased before lookup, unlike the child-level path at line 124, so the
+                      // Lowercased before lookup, unlike the child-level path above, so the
                       // map keys must match this casing.
                       backupJob.LevelName = match1.Groups["level"].Value.ToLower();
                       backupJob.LevelCode = BackupDataCollector.BackupLevelNameMap[backupJob.LevelName].LevelCode;
