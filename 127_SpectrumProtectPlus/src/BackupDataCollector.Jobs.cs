@@ -20,7 +20,7 @@ namespace SpectrumProtectPlus
                 }
                 // Each job must carry all five session links with an href, and an id convertible
                 // to long, or the whole call fails.
-                ProtectionJob jobob = new ProtectionJob
+                ProtectionJob protectionJob = new ProtectionJob
                 {
                     id = Convert.ToInt64(job["id"]),
                     name = job["name"],
@@ -35,7 +35,7 @@ namespace SpectrumProtectPlus
                     historicaljobsessions = job["links"]["historicaljobsessions"]["href"],
                     livejobsessions = job["links"]["livejobsessions"]["href"],
                 };
-                result.Add(jobob);
+                result.Add(protectionJob);
             }
         }
     }

@@ -94,13 +94,13 @@ namespace SpectrumProtectPlus
             Logger.LogInfo(String.Format("CollectOccupancyDataFromPartners: found: {0} partners.",partners?.Count));
             foreach (var partner in partners)
             {
-                HttpClient _clientPartner = new HttpClient();
-                _clientPartner.BaseAddress = new System.Uri(String.Format("https://{0}:8900", partner));
-                Logger.LogInfo(String.Format("CollectOccupancyDataFromPartners: Requesting {0} ", _clientPartner.BaseAddress));
+                HttpClient partnerClient = new HttpClient();
+                partnerClient.BaseAddress = new System.Uri(String.Format("https://{0}:8900", partner));
+                Logger.LogInfo(String.Format("CollectOccupancyDataFromPartners: Requesting {0} ", partnerClient.BaseAddress));
                 var byteArray = Encoding.ASCII.GetBytes(String.Format("{0}:{1}", _userName, _password));
-                _clientPartner.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(byteArray));
-                _clientPartner.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-                CollectOccupancyData(_clientPartner, partner, ref mediaPools, ref volumes, ref imageRecords);
+                partnerClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(byteArray));
+                partnerClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+                CollectOccupancyData(partnerClient, partner, ref mediaPools, ref volumes, ref imageRecords);
                 Logger.LogInfo("CollectOccupancyDataFromPartners: Finished from collecting OccupancyData for Partnes ");
             }
         }

@@ -27,10 +27,10 @@ namespace SpectrumProtectPlus
             {
                 using (var writer = new StreamWriter(poolFileFullName, false))
                 {
-                    using (var asyncHeadersString = client.GetAsync(requestMediaPoolInventoryFileUri))
+                    using (var responseTask = client.GetAsync(requestMediaPoolInventoryFileUri))
                     {
-                        asyncHeadersString.Wait();
-                        using (var asyncResult = asyncHeadersString.Result.Content.ReadAsStringAsync())
+                        responseTask.Wait();
+                        using (var asyncResult = responseTask.Result.Content.ReadAsStringAsync())
                         {
                             asyncResult.Wait();
                             var response = asyncResult.Result;
@@ -38,7 +38,7 @@ namespace SpectrumProtectPlus
                             Selrifen.ManagedAPI.Logger.LogInfo("WriteCapture: Response: " + response + ".");
                             // The body is read and logged before the status is checked, so error
                             // responses also appear in the log but never in the capture file.
-                            if (asyncHeadersString.Result.IsSuccessStatusCode)
+                            if (responseTask.Result.IsSuccessStatusCode)
                             {
                                 // Newlines are stripped so each response fills exactly one line of
                                 // the capture file.
@@ -86,17 +86,17 @@ namespace SpectrumProtectPlus
                     string requestMediaPoolDetailsUri = requestMediaPoolInventoryFileUri + "/" + pool.Key;
                     Selrifen.ManagedAPI.Logger.LogInfo("WriteCapture: requesting media pool details information through: " + requestMediaPoolDetailsUri + ".");
 
-                    using (var asyncHeadersString = client.GetAsync(requestMediaPoolDetailsUri))
+                    using (var responseTask = client.GetAsync(requestMediaPoolDetailsUri))
                     {
-                        asyncHeadersString.Wait();
-                        using (var asyncResult = asyncHeadersString.Result.Content.ReadAsStringAsync())
+                        responseTask.Wait();
+                        using (var asyncResult = responseTask.Result.Content.ReadAsStringAsync())
                         {
                             asyncResult.Wait();
                             var response = asyncResult.Result;
                             Selrifen.ManagedAPI.Logger.LogInfo("WriteCapture: Response: " + response + ".");
                             // A pool whose detail request fails is skipped, so the detail file can
                             // hold fewer lines than pools.
-                            if (asyncHeadersString.Result.IsSuccessStatusCode)
+                            if (responseTask.Result.IsSuccessStatusCode)
                             {
                                 writer.WriteLine(response.Replace("\n", ""));
                             }

@@ -27,7 +27,7 @@ namespace SpectrumProtectPlus
 
             string subUrl = "/api/spec/storageprofile";
 
-            using (var _spStreamWriter = new StreamWriter(Path.Combine(path, spFileName), false))
+            using (var spStreamWriter = new StreamWriter(Path.Combine(path, spFileName), false))
             {
                 using (var response = _client.GetAsync(subUrl))
                 {
@@ -40,7 +40,7 @@ namespace SpectrumProtectPlus
                         // reach the file. A failed call leaves an empty file.
                         if (response.Result.IsSuccessStatusCode)
                         {
-                            _spStreamWriter.WriteLine(data);
+                            spStreamWriter.WriteLine(data);
                         }
                     }
                 }
@@ -50,7 +50,7 @@ namespace SpectrumProtectPlus
             subUrl = "/api/hypervisor";
             // Stays empty when the hypervisor call fails, so no VM requests are made in that case.
             var hypervisors = new List<HypervisorOrApplication>();
-            using (var _hvStreamWriter = new StreamWriter(Path.Combine(path, hvFileName), false))
+            using (var hvStreamWriter = new StreamWriter(Path.Combine(path, hvFileName), false))
             {
                 using (var response = _client.GetAsync(subUrl))
                 {
@@ -61,7 +61,7 @@ namespace SpectrumProtectPlus
                         var data = reader.Result;
                         if (response.Result.IsSuccessStatusCode)
                         {
-                            _hvStreamWriter.WriteLine(data);
+                            hvStreamWriter.WriteLine(data);
                             dynamic d = _serializer.DeserializeObject(data);
                             // Each hypervisor must have name and links.vms.href, or the dynamic
                             // access throws and ends the whole capture.
@@ -81,7 +81,7 @@ namespace SpectrumProtectPlus
             }
 
             // VMs / Clients (vm)
-            using (var _clientStreamWriter = new StreamWriter(Path.Combine(path, clientFileName), false))
+            using (var clientStreamWriter = new StreamWriter(Path.Combine(path, clientFileName), false))
             {
                 // The try wraps the whole loop, so one failing hypervisor stops the VM requests
                 // for all the hypervisors after it. Only the first error is logged.
@@ -104,7 +104,7 @@ namespace SpectrumProtectPlus
                                     continue;
                                 if (response.Result.IsSuccessStatusCode)
                                 {
-                                    _clientStreamWriter.WriteLine(data);
+                                    clientStreamWriter.WriteLine(data);
                                 }
                             }
                         }

@@ -53,26 +53,26 @@ namespace SpectrumProtectPlus{
 						// Falls back to the schedule name when the subpolicy has no description
 						// key.
 						string description = scheduleGroup.ContainsKey("description") ? scheduleGroup["description"] : scheduleGroup["name"];
-						var PolicySchedule = new PolicySchedule();
-						PolicySchedule.ScheduleID = (scheduleGroup["id"]);
-						PolicySchedule.ScheduleName = (scheduleGroup["name"]);
-						PolicySchedule.ScheduleType = (scheduleGroup["type"]);
-                        PolicySchedule.CanonicalLevel = "Unknown";
+						var policySchedule = new PolicySchedule();
+						policySchedule.ScheduleID = (scheduleGroup["id"]);
+						policySchedule.ScheduleName = (scheduleGroup["name"]);
+						policySchedule.ScheduleType = (scheduleGroup["type"]);
+                        policySchedule.CanonicalLevel = "Unknown";
 						
-                        PolicySchedule.Description = description;
+                        policySchedule.Description = description;
                         var trigger = scheduleGroup["trigger"];
                         // activateDate is converted to Int64 before the Selrifen date conversion,
                         // because the deserializer may return it as an int, a long or a decimal.
-                        PolicySchedule.EffectiveDate = SelrifenUtils.FromSelrifenDate(Convert.ToInt64(trigger["activateDate"]));
+                        policySchedule.EffectiveDate = SelrifenUtils.FromSelrifenDate(Convert.ToInt64(trigger["activateDate"]));
                         // The trigger type overwrites the subpolicy type assigned above.
-                        PolicySchedule.ScheduleType = trigger["type"];
+                        policySchedule.ScheduleType = trigger["type"];
                         // For example, a name "Daily" with trigger type "DAILY" and frequency 1
                         // becomes "Daily DAILY 1".
-                        PolicySchedule.ScheduleName =  string.Format("{0} {1} {2}", PolicySchedule.ScheduleName, trigger["type"], trigger["frequency"]);
+                        policySchedule.ScheduleName =  string.Format("{0} {1} {2}", policySchedule.ScheduleName, trigger["type"], trigger["frequency"]);
 
-						PolicySchedule.PolicyInfo = policyInfo;
-						policyInfo.PolicySchedule.Add(PolicySchedule);
-						policyScheduleList.Add(PolicySchedule);
+						policySchedule.PolicyInfo = policyInfo;
+						policyInfo.PolicySchedule.Add(policySchedule);
+						policyScheduleList.Add(policySchedule);
 					}
 
 					policyInfoList.Add(policyInfo);
