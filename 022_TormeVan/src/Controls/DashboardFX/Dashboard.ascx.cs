@@ -563,21 +563,20 @@ protected void RedirectReport_Click(object sender, EventArgs e)
       this.commonActionsHolder.Controls.Clear();
       View viewByName = UMPConfigurationManager.GetViewByName(DashboardFXHelper.FindDashboard((Control) this).viewName, this.aUMPConfig);
       var noContextMessage = string.Empty;
-      bool isDataSetEmpty = false;
+      bool hasClientIdColumn = false;
       bool hasSLAImpactsRecords = false;
       bool hasAnnotationRecords = false;
-      bool hasClientSelections = false;
+      bool isDataSetEmpty = false;
       bool includesDateColumn = false;
 
       if (result != null)
       {
         foreach (DataTable table in result.DataSet.Tables)
         {
-          // isDataSetEmpty is set true as soon as any table other than AnnotatedClients or
-          // SLAImpacts has a client_id column, so despite its name true means client data is
-          // present.
+          // hasClientIdColumn is set true as soon as any table other than AnnotatedClients or
+          // SLAImpacts has a client_id column.
           if (!(table.TableName == "AnnotatedClients") && !(table.TableName == "SLAImpacts"))
-            isDataSetEmpty |= table.Columns["client_id"] != (DataColumn) null;
+            hasClientIdColumn |= table.Columns["client_id"] != (DataColumn) null;
           if (table.TableName == "SLAImpacts" && table.Rows.Count > 0)
             hasSLAImpactsRecords = true;
           if (table.TableName == "AnnotatedClients" && table.Rows.Count > 0)
@@ -589,17 +588,17 @@ protected void RedirectReport_Click(object sender, EventArgs e)
           hasAnnotationRecords = true;
         if (result.CacheSlaprofileCount > 0)
           hasSLAImpactsRecords = true;
-        // hasClientSelections is true when the result has no first table or that table has no
+        // isDataSetEmpty is true when the result has no first table or that table has no
         // rows; the null checks on result are redundant here because this block only runs when
         // result is not null.
-        hasClientSelections = result == null || result.DataSet == null || (result.DataSet.Tables.Count == 0 || result.DataSet.Tables[0] == null) || result.DataSet.Tables[0].Rows.Count == 0;
+        isDataSetEmpty = result == null || result.DataSet == null || (result.DataSet.Tables.Count == 0 || result.DataSet.Tables[0] == null) || result.DataSet.Tables[0].Rows.Count == 0;
         // The non-short-circuit | evaluates both sides; when both conditions below hold, the later
         // assignment wins and the message ends up as "DateRequired".
-        if (hasClientSelections | !isDataSetEmpty)
+        if (isDataSetEmpty | !hasClientIdColumn)
           noContextMessage = "NoClientSelected";
         // Because this runs after the NoClientSelected check, a missing "Job Start Date" column
         // overrides that message, so the DateRequired branch is the one used below.
-        if (hasClientSelections | !includesDateColumn)
+        if (isDataSetEmpty | !includesDateColumn)
           noContextMessage = "DateRequired";
       }
       // Cleared on every rebuild so a script from an earlier result is not run after the data
@@ -610,10 +609,9 @@ protected void RedirectReport_Click(object sender, EventArgs e)
       {
         if (this.availableClientActionControls != null && this.availableClientActionControls.ContainsKey(actionInNewView.Command))
         {
-          // hasClientSelections is passed into the parameter named isDataSetEmpty, so
           // ImpactOfChange client actions appear only with a drill-down action and a non-empty
           // first table.
-          this.FillClientAction(haveDrillDownAction, hasClientSelections, actionInNewView);
+          this.FillClientAction(haveDrillDownAction, isDataSetEmpty, actionInNewView);
         }
         else if (actionInNewView.Group.Contains("AddAlertAllowed"))
         {
@@ -655,7 +653,7 @@ protected void RedirectReport_Click(object sender, EventArgs e)
         {
           // Actions outside the DateRequired group are kept, and so are ClientProperties actions
           // when the first table is populated.
-          if (!actionInNewView.Group.Contains("DateRequired") || actionInNewView.Group.Contains("ClientProperties") && !hasClientSelections)
+          if (!actionInNewView.Group.Contains("DateRequired") || actionInNewView.Group.Contains("ClientProperties") && !isDataSetEmpty)
           {
             // Actions that need neither SLA impacts nor annotations pass, and actions needing them
             // pass only when matching records exist.
