@@ -576,12 +576,12 @@ protected void RedirectReport_Click(object sender, EventArgs e)
           // hasClientIdColumn is set true as soon as any table other than AnnotatedClients or
           // SLAImpacts has a client_id column.
           if (!(table.TableName == "AnnotatedClients") && !(table.TableName == "SLAImpacts"))
-            hasClientIdColumn |= table.Columns["client_id"] != (DataColumn) null;
+            hasClientIdColumn |= table.Columns["client_id"] != null;
           if (table.TableName == "SLAImpacts" && table.Rows.Count > 0)
             hasSLAImpactsRecords = true;
           if (table.TableName == "AnnotatedClients" && table.Rows.Count > 0)
             hasAnnotationRecords = true;
-          if (table.Columns["Job Start Date"] != (DataColumn) null)
+          if (table.Columns["Job Start Date"] != null)
             includesDateColumn = true;
         }
         if (result.CacheAnnotationCount > 0)
@@ -647,7 +647,7 @@ protected void RedirectReport_Click(object sender, EventArgs e)
           string clientReferenceFromServerButton = ToolbarButton.GetClientReferenceFromServerButton(this.Page, this.aUMPConfig, actionInNewView);
           // Each qualifying action overwrites the script, so only the last SLA-impacts action in
           // the view's order runs at startup.
-          this.actionReferenceStartupScript = string.Format("{0};", (object) clientReferenceFromServerButton);
+          this.actionReferenceStartupScript = string.Format("{0};", clientReferenceFromServerButton);
         }
         else if (noContextMessage == "DateRequired")
         {
@@ -665,7 +665,7 @@ protected void RedirectReport_Click(object sender, EventArgs e)
                 if (actionInNewView.Group.Contains(Resources.SharedResources.SharedName_SLAImpactsRequired) & hasSLAImpactsRecords)
                 {
                   string referenceFromServerButton = ToolbarButton.GetClientReferenceFromServerButton(this.Page, this.aUMPConfig, actionInNewView);
-                  this.actionReferenceStartupScript = string.Format("{0};", (object) referenceFromServerButton);
+                  this.actionReferenceStartupScript = string.Format("{0};", referenceFromServerButton);
                 }
               }
             }
