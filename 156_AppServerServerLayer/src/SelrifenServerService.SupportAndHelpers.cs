@@ -39,7 +39,6 @@ namespace AppServer.ServerLayer {
 		public void DeleteTicketingInstances(List<int> ids) {
 			Log.Debug(string.Format("DeleteTicketingInstances called by {0}", UserName));
 
-			new TicketingInstanceApiConnection();
 			TicketingIncidentBLL.DeleteTicketingInstances(ids, CallerIdentity.GetEffectiveUserSid());
 		}
 
