@@ -311,39 +311,39 @@ namespace AppServer.ServerLayer {
 		/// <param name="feedbacks"></param>
 		public void MLSaveUserFeedbacks(List<UserFeedbackEntity> feedbacks, String type)
 		{
-			string getUserContext = CallerIdentity.GetEffectiveUserSid();
-			 UserFeedbackBLL.SaveUserFeedbacks(feedbacks, type, getUserContext);
+			string userSid = CallerIdentity.GetEffectiveUserSid();
+			 UserFeedbackBLL.SaveUserFeedbacks(feedbacks, type, userSid);
 		}
 
 		public void MLSaveUserFeedback(DateTime JobLocalDatetime, int TargetId, int LevelId,
 			int BackupPolicyId, bool ConfidenceLevel, String type)
 		{
-			string getUserContext = CallerIdentity.GetEffectiveUserSid();
+			string userSid = CallerIdentity.GetEffectiveUserSid();
 			UserFeedbackBLL.SaveUserFeedback(JobLocalDatetime,
 				TargetId,  LevelId,
-				 BackupPolicyId,  ConfidenceLevel,  type, getUserContext);
+				 BackupPolicyId,  ConfidenceLevel,  type, userSid);
 		}
 
 		public void MLStorageSaveUserFeedback(DateTime Date, int ServerId, String StorageUnit, bool ConfidenceLevel)
 		{
-			string getUserContext = CallerIdentity.GetEffectiveUserSid();
+			string userSid = CallerIdentity.GetEffectiveUserSid();
 			UserFeedbackBLL.UpdateStorageAnomalyPrediction(Date,
-				ServerId,  StorageUnit,  ConfidenceLevel, getUserContext);
+				ServerId,  StorageUnit,  ConfidenceLevel, userSid);
 		}
 		
 		public void MLUpdateMissedBackupPrediction(long predictionId, DateTime feedbackDate)
 		{
-			string getUserContext = CallerIdentity.GetEffectiveUserSid();
+			string userSid = CallerIdentity.GetEffectiveUserSid();
 			
 			// It was not really a feedback from the user, but from the system.
 			// This is useful to reset the dismissed feedback when the prediction was not actually missed.
 			if (feedbackDate == DateTime.MinValue)
 			{
-				getUserContext = "";
+				userSid = "";
 				feedbackDate = DateTime.UtcNow;
 			}
 
-			UserFeedbackBLL.UpdateMissedBackupPrediction(predictionId, feedbackDate, getUserContext);
+			UserFeedbackBLL.UpdateMissedBackupPrediction(predictionId, feedbackDate, userSid);
 		}
 		#endregion
 

@@ -606,9 +606,9 @@ namespace AppServer.ServerLayer
         {
             Common.Log.Debug(String.Format("AddTicketingInstance called by {0}", UserName));
 
-            string en = Common.Security.CallerIdentity.GetEffectiveUserSid();
+            string userSid = Common.Security.CallerIdentity.GetEffectiveUserSid();
 
-            return BLL.TicketingIncidentBLL.AddTicketingInstance(instance, en);
+            return BLL.TicketingIncidentBLL.AddTicketingInstance(instance, userSid);
         }
 
         [PrincipalPermission(SecurityAction.Demand, Authenticated = true, Role = "AddServers")]
@@ -616,9 +616,9 @@ namespace AppServer.ServerLayer
         {
             Common.Log.Debug(String.Format("UpdateSnowInstance called by {0}", UserName));
 
-            string en = Common.Security.CallerIdentity.GetEffectiveUserSid();
+            string userSid = Common.Security.CallerIdentity.GetEffectiveUserSid();
 
-            return BLL.TicketingIncidentBLL.UpdateTicketingInstance(instance, en);
+            return BLL.TicketingIncidentBLL.UpdateTicketingInstance(instance, userSid);
         }
         #endregion
     }

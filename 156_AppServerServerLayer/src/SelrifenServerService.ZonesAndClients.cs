@@ -116,8 +116,8 @@ namespace AppServer.ServerLayer
         [PrincipalPermission(SecurityAction.Demand, Authenticated = true, Role = "AddZone")]
         public Dictionary<string, int> AddZones(int serverId, string[] tenants)
         {
-            string userName = CallerIdentity.GetEffectiveUserSid();
-            var returnValue = ZoneBLL.AddZones(serverId, tenants, userName);
+            string userSid = CallerIdentity.GetEffectiveUserSid();
+            var returnValue = ZoneBLL.AddZones(serverId, tenants, userSid);
             return returnValue;
         }
 
