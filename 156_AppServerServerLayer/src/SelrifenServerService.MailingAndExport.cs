@@ -510,8 +510,8 @@ namespace AppServer.ServerLayer {
 		[PrincipalPermission(SecurityAction.Demand, Authenticated = true, Role = "AddZoneType")]
 		public void AddZoneType(ZoneType type)
 		{
-			var identity = UserName;
-			Log.Debug(String.Format("AddZoneType called by {0}", identity));
+			var userName = UserName;
+			Log.Debug(String.Format("AddZoneType called by {0}", userName));
 
 			ZoneTypeBLL.Add(type, CallerIdentity.GetEffectiveUserSid());
 		}
@@ -519,24 +519,24 @@ namespace AppServer.ServerLayer {
 		[PrincipalPermission(SecurityAction.Demand, Authenticated = true, Role = "AddorUpdateAllZoneType")]
 		public void AddorUpdateAllZoneType(ZoneType type, List<Zone> zonesToInsert, List<Zone> zonesToUpdate, List<int> zonesToDelete)
 		{
-			var identity = UserName;
+			var userName = UserName;
 
-			Log.Debug(String.Format("AddorUpdateAllZoneType called by {0}", identity));
+			Log.Debug(String.Format("AddorUpdateAllZoneType called by {0}", userName));
 
 			ZoneTypeBLL.AddorUpdateAll(type, zonesToInsert, zonesToUpdate, zonesToDelete, CallerIdentity.GetEffectiveUserSid());
 
 			// Manage Cache: every cached criteria lookup carries the zones' version, so moving it on drops them.
 			System.Threading.Interlocked.Increment(ref _zonesCacheVersion);
-			Log.Debug(string.Format("AddorUpdateAllZoneType > Cleaning existing cache for Zones criteria called by {0}", identity));
+			Log.Debug(string.Format("AddorUpdateAllZoneType > Cleaning existing cache for Zones criteria called by {0}", userName));
 		}
 
 		[PrincipalPermission(SecurityAction.Demand, Authenticated = true, Role = "UpdateZoneType")]
 		public void UpdateZoneType(ZoneType type)
 		{
-			var identity = UserName;
-			Log.Debug(String.Format("UpdateZoneType called by {0}", identity));
+			var userName = UserName;
+			Log.Debug(String.Format("UpdateZoneType called by {0}", userName));
 
-			ZoneTypeBLL.Update(type, identity);
+			ZoneTypeBLL.Update(type, userName);
 		}
 
 		#endregion
