@@ -137,7 +137,7 @@ namespace Veeam.VeeamFetch
         public const int LevelHealtCheck = 15;
         public const int LevelBackupConfigurationJob = 16;
 
-#if false // A repeat of BackupLevelNameMap in BackupDataCollector.9.cs, whose keys ("SyntheticFull", "BackupCopy", ...) are the
+#if false // A repeat of BackupLevelNameMap in BackupDataCollector.ReadJobsAndHelpers.cs, whose keys ("SyntheticFull", "BackupCopy", ...) are the
          // Level values the job data carries; this older copy stays out of the build.
         /// <summary>
         /// Keys must match the Level strings on job data exactly. An unknown key makes the indexer
