@@ -7,7 +7,7 @@ namespace Avamar
 	{
 		public static StatusErrorCodeMap GetInstance()
 		{
-			// The shared instance, created with the class (StatusErrorCodeMap.2.cs).
+			// The shared instance, created with the class (StatusErrorCodeMap.Lookup.cs).
 			return singleton;
 		}
 	}
