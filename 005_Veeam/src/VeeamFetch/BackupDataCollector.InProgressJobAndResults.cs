@@ -87,7 +87,7 @@ namespace Veeam.VeeamFetch
                     {
                         // Only the hash of the job's error set is stored here, so two events from
                         // jobs with equal error sets share the same ErrorSet value.
-                        reasonEvent.ErrorSet = (long)backupData.ErrorSet.GetHashCode();
+                        reasonEvent.ErrorSet = backupData.ErrorSet.GetHashCode();
                         reasonEvent.ProprietaryErrorCode = template.GetProprietaryCode();
                         reasonEvent.ErrorCount = backupData.ErrorCount;
                     }
@@ -96,14 +96,14 @@ namespace Veeam.VeeamFetch
                     {
                         if (backupData.Status == "3")
                         {
-                            reasonEvent.ErrorSet = (long)VeeamJobMessage.GenericMessageHandler.GetWarningErrorSet(_warningMessagesHandling).GetHashCode();
+                            reasonEvent.ErrorSet = VeeamJobMessage.GenericMessageHandler.GetWarningErrorSet(_warningMessagesHandling).GetHashCode();
                             reasonEvent.ProprietaryErrorCode = VeeamJobMessage.GenericMessageHandler.GetErrorCode("EWarning");
                             reasonEvent.ErrorCount = VeeamJobMessage.GenericMessageHandler.GetWarningErrorCount(_warningMessagesHandling);
                         }
                         else
                         {
                             // Warning message but does not handle as warning, job finished successfully but had warnings
-                            reasonEvent.ErrorSet = (long)backupData.ErrorSet.GetHashCode();
+                            reasonEvent.ErrorSet = backupData.ErrorSet.GetHashCode();
                             // The "_JG" suffix makes a separate proprietary code from the
                             // template's own code, so these cases map apart from the plain
                             // template result.
@@ -114,7 +114,7 @@ namespace Veeam.VeeamFetch
                     else
                     {
                         // Template with proper mapping and proprietary code
-                        reasonEvent.ErrorSet = (long)template.GetErrorSet(_warningMessagesHandling).GetHashCode();
+                        reasonEvent.ErrorSet = template.GetErrorSet(_warningMessagesHandling).GetHashCode();
                         reasonEvent.ProprietaryErrorCode = template.GetProprietaryCode();
                         reasonEvent.ErrorCount = backupData.ErrorCount;
                     }
@@ -122,7 +122,7 @@ namespace Veeam.VeeamFetch
                 else if (backupData.Status == "3" && backupData.ErrorSet == 0)
                 {
                     // Unmapped message and completed successfully but with warnings
-                    reasonEvent.ErrorSet = (long)VeeamJobMessage.GenericMessageHandler.GetWarningErrorSet(_warningMessagesHandling).GetHashCode();
+                    reasonEvent.ErrorSet = VeeamJobMessage.GenericMessageHandler.GetWarningErrorSet(_warningMessagesHandling).GetHashCode();
                     reasonEvent.ProprietaryErrorCode = VeeamJobMessage.GenericMessageHandler.GetErrorCode("EWarning");
                     reasonEvent.ErrorCount = VeeamJobMessage.GenericMessageHandler.GetWarningErrorCount(_warningMessagesHandling);
                 }
