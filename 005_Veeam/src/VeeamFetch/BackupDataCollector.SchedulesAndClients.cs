@@ -531,8 +531,7 @@ namespace Veeam.VeeamFetch
             string canonicalClientType = VeeamCanonicalInfo.GetCanonicalClientType(tempClientType);
             string vm_key = DataReaderHelper.GetColumn(reader, "object_id");
             string clientVersion = DataReaderHelper.GetColumn(reader, "agent_version");
-            ClientData clientData = new ClientData(objectName, vm_type, vm_key, canonicalClientType, proprietaryClientType, clientVersion);
-            return clientData;
+            return new ClientData(objectName, vm_type, vm_key, canonicalClientType, proprietaryClientType, clientVersion);
         }
 
         public void AddOrUpdateClient(Selrifen.ManagedAPI.Client newClient)
