@@ -319,7 +319,7 @@ namespace InstallerBootStrapper.Helpers
         private static int GetIISversion()
         {
             RegistryKey registrykey = Microsoft.Win32.Registry.LocalMachine;
-            registrykey = registrykey.OpenSubKey("Software\\Microsoft\\SolrivikStp");
+            registrykey = registrykey.OpenSubKey("Software\\Microsoft\\InetStp");
 
             if (null != registrykey)
             {
@@ -342,7 +342,7 @@ namespace InstallerBootStrapper.Helpers
         private static AspNetCheckResult IsASPFeatureEnabledInRegistry()
         {
             // A missing Components key means Asp.Net is not registered.
-            using (var registrykey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("Software\\Microsoft\\SolrivikStp\\Components"))
+            using (var registrykey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("Software\\Microsoft\\InetStp\\Components"))
             {
                 if (null == registrykey)
                 {
@@ -362,7 +362,7 @@ namespace InstallerBootStrapper.Helpers
 
                 // A missing ASPNET45 throws; a non-DWORD value throws InvalidCastException on
                 // unboxing.
-                return (int)(registrykey.GetValue("ASPNET45") ?? throw new Exception("Failed to open registry key: Software\\Microsoft\\SolrivikStp\\Components - ASPNET(45)")) == 1 ?
+                return (int)(registrykey.GetValue("ASPNET45") ?? throw new Exception("Failed to open registry key: Software\\Microsoft\\InetStp\\Components - ASPNET(45)")) == 1 ?
                     AspNetCheckResult.Allowed : AspNetCheckResult.Prohibited;
             }
         }
@@ -376,7 +376,7 @@ namespace InstallerBootStrapper.Helpers
             bool retVal = false;
 
             RegistryKey registrykey = Microsoft.Win32.Registry.LocalMachine;
-            registrykey = registrykey.OpenSubKey("Software\\Microsoft\\SolrivikStp\\Components");
+            registrykey = registrykey.OpenSubKey("Software\\Microsoft\\InetStp\\Components");
             if (null != registrykey)
             {
                 object aspNetValue = registrykey.GetValue("WindowsAuthentication");
