@@ -13,7 +13,7 @@ namespace Selrifen.DataCollection.Connectors.Factories
     /// <summary>
     /// This factory class is used to create plugins.
     /// </summary>
-    public class NetAppPluginFactory : SolriVikAppPluginFactory
+    public class NetAppPluginFactory : INetAppPluginFactory
     {
         /// <summary>
         /// Gets the plugin instance.

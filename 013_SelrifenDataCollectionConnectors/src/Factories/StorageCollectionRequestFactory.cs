@@ -28,7 +28,7 @@ namespace Selrifen.DataCollection.Connectors.Factories
         private readonly IDataDomainPluginFactory _DataDomainPluginFactory;
         private readonly IEMCUnityPluginFactory _EMCUnityPluginFactory;
         private readonly ICohesityPluginFactory _CohesityPluginFactory;
-        private readonly SolriVikAppPluginFactory _NetAppPluginFactory;
+        private readonly INetAppPluginFactory _NetAppPluginFactory;
         private readonly IAWSPluginFactory _AWSPluginFactory;
         private readonly IGenericStoragePluginFactory _genericStoragePluginFactory;
         private readonly IInfiniGuardPluginFactory _infiniGuardPluginFactory;
@@ -42,7 +42,7 @@ namespace Selrifen.DataCollection.Connectors.Factories
         /// <param name="DataDomainPluginFactory">IDataDomainPluginFactory created by core</param>
         /// <param name="EMCUnityPluginFactory">IEMCUnityPluginFactory created by core</param>
         /// <param name="CohesityPluginFactory">ICohesityPluginFactory created by core</param>
-        /// <param name="NetAppPluginFactory">SolriVikAppPluginFactory created by core</param>
+        /// <param name="NetAppPluginFactory">INetAppPluginFactory created by core</param>
         /// <param name="AWSPluginFactory">IAWSPluginFactory created by core</param>
         /// <param name="genericStoragePluginFactory">IGenericStoragePluginFactory created by core</param>
         /// <param name="InfiniGuardPluginFactory">IInfiniGuardPluginFactory created by core</param>
@@ -53,7 +53,7 @@ namespace Selrifen.DataCollection.Connectors.Factories
             IDataDomainPluginFactory DataDomainPluginFactory,
             IEMCUnityPluginFactory EMCUnityPluginFactory,
             ICohesityPluginFactory CohesityPluginFactory,
-            SolriVikAppPluginFactory NetAppPluginFactory,
+            INetAppPluginFactory NetAppPluginFactory,
             IAWSPluginFactory AWSPluginFactory,
             IGenericStoragePluginFactory genericStoragePluginFactory,
             IInfiniGuardPluginFactory InfiniGuardPluginFactory

@@ -26,7 +26,7 @@ namespace Selrifen.DataCollection.Connectors.IoC
             services.AddSingleton<IDataDomainPluginFactory, DataDomainPluginFactory>();
             services.AddSingleton<IEMCUnityPluginFactory, EMCUnityPluginFactory>();
             services.AddSingleton<ICohesityPluginFactory, CohesityPluginFactory>();
-            services.AddSingleton<SolriVikAppPluginFactory, NetAppPluginFactory>();
+            services.AddSingleton<INetAppPluginFactory, NetAppPluginFactory>();
             services.AddSingleton<IAWSPluginFactory, AWSPluginFactory>();
             services.AddSingleton<IGenericStoragePluginFactory, GenericStoragePluginFactory>();
             services.AddSingleton<IInfiniGuardPluginFactory, InfiniGuardPluginFactory>();

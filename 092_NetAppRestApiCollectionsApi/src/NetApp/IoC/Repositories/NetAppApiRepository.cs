@@ -10,7 +10,7 @@ namespace NetApp.IoC.Repositories
     /// <summary>
     /// Exposes the synchronous client calls through the task-based repository interface.
     /// </summary>
-    public class NetAppApiRepository : SolriVikAppApiRepository
+    public class NetAppApiRepository : INetAppApiRepository
     {
         private readonly NetAppApiClient _client;
 

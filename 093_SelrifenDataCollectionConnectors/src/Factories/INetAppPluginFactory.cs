@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Selrifen.DataCollection.Connectors.Abstractions.Factories
 {
-    public interface SolriVikAppPluginFactory
+    public interface INetAppPluginFactory
     {
         /// <summary>
         /// Returns object, so callers must cast to the concrete plugin type.

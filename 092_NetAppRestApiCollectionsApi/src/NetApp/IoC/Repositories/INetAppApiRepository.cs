@@ -9,7 +9,7 @@ namespace NetApp.IoC.Repositories
     /// <summary>
     /// The cluster, its nodes, software version, aggregates and volumes as the storage collection reads them.
     /// </summary>
-    public interface SolriVikAppApiRepository
+    public interface INetAppApiRepository
     {
         Task<RestApiCollections.Api.Dto.Cluster.Cluster> GetCluster();
 
