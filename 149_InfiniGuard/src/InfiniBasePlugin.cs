@@ -170,8 +170,8 @@ namespace InfiniGuard
                 // A fresh value per client; the default template yields "InfiniSDK-" plus a
                 // 32-character hex GUID.
                 var src = Utils.GenerateAlvizaSource();
-                client.DefaultRequestHeaders.Remove("X-Alviza-Source");
-                client.DefaultRequestHeaders.Add("X-Alviza-Source", src);
+                client.DefaultRequestHeaders.Remove("X-Infinidat-Source");
+                client.DefaultRequestHeaders.Add("X-Infinidat-Source", src);
 
                 return client;
 

@@ -70,7 +70,7 @@ namespace InfiniGuard.Common
         public const string Header_ContentType = "Content-Type";
         public const string Header_CacheControl = "Cache-Control";
         public const string Header_UserAgent = "User-Agent";
-        public const string Header_XAlvizaSource = "X-Alviza-Source";
+        public const string Header_XInfinidatSource = "X-Infinidat-Source";
         public const string Header_SetCookie = "Set-Cookie";
         public const string HeaderValue_ApplicationJson = "application/json";
         public const string HeaderValue_NoCache = "no-cache";
