@@ -535,7 +535,7 @@ namespace DataProtector.BackupCollection
 				(pattern: true,
 				expression: "G3")
 			}, // contains full java/db/. Should return the server name is the last val, If there isn't more info. Then it handle ClientName:TargetName by itself.
-			{ @"Cannot connect to solrivik for starting of OB2BAR application (?<G1>.+)[\r\n\s]*on host(\s)*\""(?<G2>.+)\"".",
+			{ @"Cannot connect to inet for starting of OB2BAR application (?<G1>.+)[\r\n\s]*on host(\s)*\""(?<G2>.+)\"".",
 				(pattern: true,
 				expression: "G2")
 			}, // contains full java/db/. Should return the server name is the last val, If there isn't more info. Then it handle ClientName:TargetName by itself.

@@ -25,7 +25,7 @@ namespace DataProtector.BackupCollection
         UtilityMediaAgent = 20,
         ManagementMediaAgent = 21,
         DeviceBrowserAgent = 22,
-        SolrivikService = 23,
+        InetService = 23,
         Unknown = 24,
     }
 }

@@ -136,7 +136,7 @@ namespace DataProtector.BackupCollection
             { "MSM", MessageSource.MediaSessionManager },
             { "CSM", MessageSource.CopySessionManager },
             { "ASM", MessageSource.AdministrativeSessionManager },
-            { "SOLRIVIK", MessageSource.SolrivikService },
+            { "INET", MessageSource.InetService },
             { "BDA-NET", MessageSource.Unknown },
 
             { "VBDA", MessageSource.VolumeBackupDiskAgent },
@@ -172,7 +172,7 @@ namespace DataProtector.BackupCollection
             { MessageSource.MediaSessionManager,  MessageSourceType.SessionManager},
             { MessageSource.CopySessionManager,  MessageSourceType.SessionManager },
             { MessageSource.AdministrativeSessionManager, MessageSourceType.SessionManager },
-            { MessageSource.SolrivikService, MessageSourceType.SessionManager },
+            { MessageSource.InetService, MessageSourceType.SessionManager },
             { MessageSource.Unknown, MessageSourceType.SessionManager },
 
             { MessageSource.VolumeBackupDiskAgent, MessageSourceType.DiskAgent },
