@@ -8,7 +8,7 @@ namespace AzureREST
 {
     public partial class AzureRestPlugin
     {
-        // What SetupMediaInventory (AzureRestPlugin.3.cs) reads and fills for one subscription a call: the plugin
+        // What SetupMediaInventory (AzureRestPlugin.MediaInventorySetup.cs) reads and fills for one subscription a call: the plugin
         // (its Server and storage accounts), the one media inventory service and semaphore of the pass, the mapper of
         // the vault last mapped, and the records of all subscriptions so far. DoCollectMediaInventory runs the same
         // steps inline on its own locals; nothing in the tree calls SetupMediaInventory yet.
