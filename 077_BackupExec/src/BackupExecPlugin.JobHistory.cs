@@ -371,15 +371,15 @@ namespace BackupExec
 
             var command = sql.CreateCommand();
             command.CommandText = commandString;
-            var jobMediaTypeReader = command.ExecuteReader();
-            while (jobMediaTypeReader.Read())
+            var jobPolicyReader = command.ExecuteReader();
+            while (jobPolicyReader.Read())
             {
                 var jobPolicy = new JobPolicy();
-                SelrifenUtils.PopulateFromReader(jobMediaTypeReader, jobPolicy);
+                SelrifenUtils.PopulateFromReader(jobPolicyReader, jobPolicy);
                 yield return jobPolicy;
             }
 
-            jobMediaTypeReader.Close();
+            jobPolicyReader.Close();
         }
 
         public void CollectMediaActivity()

@@ -252,12 +252,12 @@ namespace BackupExec
             return getVmInstanceUuidFromConfigFile(configFile);
         }
 
-        private FileInfo getConfigFileFromClientName(string clienName)
+        private FileInfo getConfigFileFromClientName(string clientName)
         {
             string logShare = LogShare;
             // Wildcards match config-b-<client>-DD-MM-YYYY-HH-MM.xml style names. When several
             // match, the most recently written file is used.
-            string configFileName = "config-b-" + clienName + "-??-??-????-??-??.xml";
+            string configFileName = "config-b-" + clientName + "-??-??-????-??-??.xml";
             var dir = new DirectoryInfo(logShare);
             var files = dir.EnumerateFiles(configFileName)
                 .OrderByDescending(f => f.LastWriteTime)
