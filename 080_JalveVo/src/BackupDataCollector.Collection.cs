@@ -32,14 +32,14 @@ namespace JalveVo
                 using (var innerResponse = response.Result.Content.ReadAsStringAsync())
                 {
                     innerResponse.Wait();
-                    string DolphinResponse = innerResponse.Result;
+                    string responseText = innerResponse.Result;
 
                     // The body is read before the status is checked; a non-success status skips
                     // parsing silently, and no exception is raised for it.
                     if (response.Result.IsSuccessStatusCode)
                     {
-                        dynamic Dolphin = _serializer.DeserializeObject(DolphinResponse);
-                        CollectCustomers (Dolphin, ref collectCustomers);
+                        dynamic records = _serializer.DeserializeObject(responseText);
+                        CollectCustomers (records, ref collectCustomers);
                     }
                 }
             }
@@ -62,21 +62,21 @@ namespace JalveVo
                             using (var innerResponse = response.Result.Content.ReadAsStringAsync())
                             {
                                 innerResponse.Wait();
-                                string DolphinResponse = innerResponse.Result;
+                                string responseText = innerResponse.Result;
 
                                 if (response.Result.IsSuccessStatusCode)
                                 {
-                                    dynamic Dolphin = _serializer.DeserializeObject(DolphinResponse);
-                                    foreach (var Weebo in Dolphin)
+                                    dynamic records = _serializer.DeserializeObject(responseText);
+                                    foreach (var record in records)
                                     {
                                         // The dynamic indexer throws if a record has no
                                         // "ServerName" or "BackupPolicyName", and that ends
                                         // processing for this customer.
-                                        if (!policyMap.ContainsKey(Weebo["ServerName"]))
+                                        if (!policyMap.ContainsKey(record["ServerName"]))
                                         {
-                                            policyMap[Weebo["ServerName"]] = new Dictionary<string, object>();
+                                            policyMap[record["ServerName"]] = new Dictionary<string, object>();
                                         }
-                                        policyMap[Weebo["ServerName"]][Weebo["BackupPolicyName"]] = Weebo;
+                                        policyMap[record["ServerName"]][record["BackupPolicyName"]] = record;
                                     }
 
                                 }
@@ -94,18 +94,18 @@ namespace JalveVo
                             using (var innerResponse = response.Result.Content.ReadAsStringAsync())
                             {
                                 innerResponse.Wait();
-                                string DolphinResponse = innerResponse.Result;
+                                string responseText = innerResponse.Result;
 
                                 if (response.Result.IsSuccessStatusCode)
                                 {
-                                    dynamic Dolphin = _serializer.DeserializeObject(DolphinResponse);
-                                    foreach (var Weebo in Dolphin)
+                                    dynamic records = _serializer.DeserializeObject(responseText);
+                                    foreach (var record in records)
                                     {
-                                        if (!enhancedPolicyMap.ContainsKey(Weebo["ServerName"]))
+                                        if (!enhancedPolicyMap.ContainsKey(record["ServerName"]))
                                         {
-                                            enhancedPolicyMap[Weebo["ServerName"]] = new Dictionary<string, object>();
+                                            enhancedPolicyMap[record["ServerName"]] = new Dictionary<string, object>();
                                         }
-                                        enhancedPolicyMap[Weebo["ServerName"]][Weebo["BackupPolicyName"]] = Weebo;
+                                        enhancedPolicyMap[record["ServerName"]][record["BackupPolicyName"]] = record;
                                     }
                                 }
                             }
@@ -118,16 +118,16 @@ namespace JalveVo
                             using (var innerResponse = response.Result.Content.ReadAsStringAsync())
                             {
                                 innerResponse.Wait();
-                                string DolphinResponse = innerResponse.Result;
+                                string responseText = innerResponse.Result;
 
                                 if (response.Result.IsSuccessStatusCode)
                                 {
-                                    dynamic Dolphin = _serializer.DeserializeObject(DolphinResponse);
-                                    foreach (var Weebo in Dolphin)
+                                    dynamic records = _serializer.DeserializeObject(responseText);
+                                    foreach (var record in records)
                                     {
                                         // Runs once per backup history record. An empty array adds
                                         // nothing.
-                                        AddBackupJob (customer.Name, Weebo, policyMap, enhancedPolicyMap);
+                                        AddBackupJob (customer.Name, record, policyMap, enhancedPolicyMap);
                                     }
 
                                 }
@@ -144,14 +144,14 @@ namespace JalveVo
                             using (var innerResponse = response.Result.Content.ReadAsStringAsync())
                             {
                                 innerResponse.Wait();
-                                string DolphinResponse = innerResponse.Result;
+                                string responseText = innerResponse.Result;
 
                                 if (response.Result.IsSuccessStatusCode)
                                 {
-                                    dynamic Dolphin = _serializer.DeserializeObject(DolphinResponse);
-                                    foreach (var Weebo in Dolphin)
+                                    dynamic records = _serializer.DeserializeObject(responseText);
+                                    foreach (var record in records)
                                     {
-                                        AddRestoreJob(customer.Name, Weebo);
+                                        AddRestoreJob(customer.Name, record);
                                     }
                                 }
                             }

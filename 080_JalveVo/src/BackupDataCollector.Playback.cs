@@ -33,7 +33,7 @@ namespace JalveVo
             {
                 // Keyed by server name, then policy name. A later entry for the same server and
                 // policy overwrites the earlier one.
-                Dictionary<string, Dictionary<string, Object>> activeDic = new Dictionary<string, Dictionary<string, Object>>();
+                Dictionary<string, Dictionary<string, Object>> advancedPolicyMap = new Dictionary<string, Dictionary<string, Object>>();
 
                 
                 using (var sr = new StreamReader(Path.Combine(path, customer.Id + advancedserverFileName)))
@@ -44,16 +44,16 @@ namespace JalveVo
                     {
                         // Create the inner map on first sight of a server so the indexer below
                         // never hits a missing key.
-                        if (!activeDic.ContainsKey(node["ServerName"]))
+                        if (!advancedPolicyMap.ContainsKey(node["ServerName"]))
                         {
-                            activeDic[node["ServerName"]] = new Dictionary<string, object>();
+                            advancedPolicyMap[node["ServerName"]] = new Dictionary<string, object>();
                         }
-                        activeDic[node["ServerName"]][node["BackupPolicyName"]] = node;
+                        advancedPolicyMap[node["ServerName"]][node["BackupPolicyName"]] = node;
                         
                     }
                 }
 
-                Dictionary<string, Dictionary<string, Object>> historyDic = new Dictionary<string, Dictionary<string, Object>>();
+                Dictionary<string, Dictionary<string, Object>> enhancedPolicyMap = new Dictionary<string, Dictionary<string, Object>>();
 
                 using (var enSr = new StreamReader(Path.Combine(path, customer.Id + enhancedserverFileName)))
                 {
@@ -62,11 +62,11 @@ namespace JalveVo
 
                     foreach (var node in enhancedserverinfoList)
                     {
-                        if (!historyDic.ContainsKey(node["ServerName"]))
+                        if (!enhancedPolicyMap.ContainsKey(node["ServerName"]))
                         {
-                            historyDic[node["ServerName"]] = new Dictionary<string, object>();
+                            enhancedPolicyMap[node["ServerName"]] = new Dictionary<string, object>();
                         }
-                        historyDic[node["ServerName"]][node["BackupPolicyName"]] = node;
+                        enhancedPolicyMap[node["ServerName"]][node["BackupPolicyName"]] = node;
                     }
                 }
 
@@ -80,13 +80,13 @@ namespace JalveVo
                     {                 
                         // Both lookups must be filled before history is replayed, since each job
                         // is matched against them.
-                        AddBackupJob(customer.Name, node, activeDic, historyDic, false);
+                        AddBackupJob(customer.Name, node, advancedPolicyMap, enhancedPolicyMap, false);
                     }
                 }
 
                 // Runs after all history for this customer is added, using the same per-customer
                 // maps, which are rebuilt for the next customer.
-                AddFailedJobs(customer.Name, activeDic, historyDic);
+                AddFailedJobs(customer.Name, advancedPolicyMap, enhancedPolicyMap);
             }
 
 
