@@ -14,7 +14,7 @@ namespace Networker
 {
     public partial class NetworkerPlugin : SelrifenPlugin, IBackupCollector, IPolicyCollector, ITestConnection, Networker.PolicyDataMining.IPolicyProperties, IMediaInventoryCollector
     {
-        private void es()
+        private void CollectMediaInformation()
         {
             TimeLogger.LogDuration("create capture data", () =>
             {
@@ -88,7 +88,7 @@ namespace Networker
         }
 
         /// <summary>
-        /// All lists start empty and are never null, so the bulk inserts in es can run even when
+        /// All lists start empty and are never null, so the bulk inserts in CollectMediaInformation can run even when
         /// nothing was gathered.
         /// </summary>
         class MediaContainer
