@@ -443,8 +443,7 @@ namespace BackupExec
         {
             // ToArray materialises the query inside the capture call, so the captured result is a
             // concrete array rather than a deferred query.
-            var jobs = ExecuteJobCapturedMethod(() => DumpJobHistoryDetails(inProgressJobIds).ToArray(), "JobHistoryDetailsTag");
-            return jobs;
+            return ExecuteJobCapturedMethod(() => DumpJobHistoryDetails(inProgressJobIds).ToArray(), "JobHistoryDetailsTag");
         }
 
         /// <summary>

@@ -185,11 +185,10 @@ namespace JalveVo
                 _backupJobs.Add(bj.Key, bj);
             }
 
-            DateTime td = backupDate;
-            if (td > _latestCompletionDate)
+            if (backupDate > _latestCompletionDate)
             {
-                Selrifen.ManagedAPI.Logger.LogInfo("Updating LCD (latestcompletiondate) to: {0}", td);
-                _latestCompletionDate = td;
+                Selrifen.ManagedAPI.Logger.LogInfo("Updating LCD (latestcompletiondate) to: {0}", backupDate);
+                _latestCompletionDate = backupDate;
             }
 
         }
