@@ -32,7 +32,7 @@ namespace Networker
             Level level = ParserConstants.GetLevel(saveSet.Level);
 
             // ignore system staging save sets
-            if (level.LevelCode == 11)
+            if (level.LevelCode == ParserConstants.SkipLevelCode)
                 return null;
 
             // determine backupDate
