@@ -380,9 +380,9 @@ namespace Networker
             var level = ParserConstants.GetLevel(saveSet.Level);
 
             #region Skip full after synthetic incremental
-            // Level code 11 makes this method return null before anything else, so such save sets
+            // The skip level code makes this method return null before anything else, so such save sets
             // produce no job at all and the job key counter is not advanced for them.
-            if (level.LevelCode == 11)
+            if (level.LevelCode == ParserConstants.SkipLevelCode)
             {
                 return null;
             }
