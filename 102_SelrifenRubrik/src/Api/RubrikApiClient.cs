@@ -4,7 +4,7 @@ namespace Selrifen.Rubrik.Api
 {
     /// <summary>
     /// The cluster's REST API: the v1 calls under /api/v1 and the "Rubrik GO API" calls (events, event series,
-    /// volume groups) under /api/internal. The interface members the plugin does not call are in RubrikApiClient.2.cs.
+    /// volume groups) under /api/internal. The interface members the plugin does not call are in RubrikApiClient.NotSupported.cs.
     /// </summary>
     [System.CodeDom.Compiler.GeneratedCode("NSwag", "12.0.3.0 (NJsonSchema v9.12.5.0 (Newtonsoft.Json v11.0.0.0))")]
     public partial class RubrikApiClient : IRubrikApiClient
