@@ -20,7 +20,7 @@ namespace StoreOnce
                 return;
             }
 
-            string sURI, sRespone;
+            string sURI, sResponse;
 
             int cluster = 1;
             while (true)
@@ -29,10 +29,10 @@ namespace StoreOnce
 
                 // Storage sets are probed cluster by cluster from 1 upward. The first failed
                 // request ends the scan, so a gap in numbering hides every later cluster.
-                if (!GetResponse(sURI, out sRespone))
+                if (!GetResponse(sURI, out sResponse))
                     break;
 
-                dynamic json = _serializer.DeserializeObject(sRespone);
+                dynamic json = _serializer.DeserializeObject(sResponse);
 
                 // A parse or shape error in one cluster's storage JSON is logged and skipped, and
                 // the scan moves to the next cluster. Volumes already added from that response
@@ -94,10 +94,10 @@ namespace StoreOnce
                     // Library indexes start at 0 but clusters start at 1; {1} is the cluster and
                     // {0} the library, so the argument order is reversed on purpose.
                     sURI = String.Format("/d2dservices/cluster/servicesets/{1}/services/vtl/libraries/{0}/", cat++, cluster);
-                    if (!GetResponse(sURI, out sRespone))
+                    if (!GetResponse(sURI, out sResponse))
                         break;
 
-                    dynamic json = _serializer.DeserializeObject(sRespone);
+                    dynamic json = _serializer.DeserializeObject(sResponse);
                     // Unlike the storage loop, this has no try/catch, so an unexpected JSON shape
                     // throws out of the whole collection.
                     foreach (var set in json["libraries"]["library"]["properties"])
@@ -148,10 +148,10 @@ namespace StoreOnce
                 {
                     // Shares use the same probe pattern and stop rule as libraries.
                     sURI = String.Format("/d2dservices/cluster/servicesets/{1}/services/nas/shares/{0}/", cat++, cluster);
-                    if (!GetResponse(sURI, out sRespone))
+                    if (!GetResponse(sURI, out sResponse))
                         break;
 
-                    dynamic json = _serializer.DeserializeObject(sRespone);
+                    dynamic json = _serializer.DeserializeObject(sResponse);
                     foreach (var set in json["shares"]["share"]["properties"])
                     {
                         string client = "";
@@ -199,11 +199,11 @@ namespace StoreOnce
                     // Same two-level probe as libraries, with store index {0} from 0 and cluster
                     // {1} from 1.
                     sURI = String.Format("/d2dservices/cluster/servicesets/{1}/services/cat/stores/{0}/", cat++, cluster);
-                    if (!GetResponse(sURI, out sRespone))
+                    if (!GetResponse(sURI, out sResponse))
                         break;
 
 
-                    dynamic json = _serializer.DeserializeObject(sRespone);
+                    dynamic json = _serializer.DeserializeObject(sResponse);
                     foreach (var set in json["stores"]["store"]["properties"])
                     {
                         string client = "";

@@ -86,14 +86,14 @@ namespace StoreOnce {
                     }
                 }
             }
-            int x1 = 1;
-            string filename1 = Path.Combine(path, storeFileName);
+            int cluster = 1;
+            string storeFilePath = Path.Combine(path, storeFileName);
             // Store files are paired with storage lines by position: pass 1 reads the base store
             // file, and pass n reads the base name with n - 1 inserted before ".txt". If storage
             // had zero lines, no store file is read.
-            while (x1 <= lineCount)
+            while (cluster <= lineCount)
             {
-                using (StreamReader reader = new StreamReader(filename1))
+                using (StreamReader reader = new StreamReader(storeFilePath))
                 {
                     string line;
                     while ((line = reader.ReadLine()) != null)
@@ -128,7 +128,7 @@ namespace StoreOnce {
                                 ByteCountPrecompression = deduplicationSize,
                                 ByteCountDedup = actualSize,
                                 FileCount = fileCount,
-                                ClientName = clientName + "(" + x1.ToString() + ")",
+                                ClientName = clientName + "(" + cluster.ToString() + ")",
                                 InventoryID = 1,
                                 MediaGroupName = clientName,
                                 MediaServerName = _serverName
@@ -139,8 +139,8 @@ namespace StoreOnce {
                 }
                 // Only the first ".txt" occurrence matters if the name has one; a name without
                 // ".txt" is left unchanged and the same file is read again.
-                filename1 = Path.Combine(path, storeFileName.Replace(".txt", $"{x1}.txt"));
-                x1++;
+                storeFilePath = Path.Combine(path, storeFileName.Replace(".txt", $"{cluster}.txt"));
+                cluster++;
             }
         }
     }
