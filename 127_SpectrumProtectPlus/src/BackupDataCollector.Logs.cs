@@ -62,16 +62,16 @@ namespace SpectrumProtectPlus
                 match1 = BackupDataCollector.backupVM1.Match(str);
                 if (match1 != null && match1.Success)
                 {
-                  backupEvent.ErrorCount = new long?(1L);
-                  backupEvent.ErrorSet = new long?(SkippedVmErrorSet);
+                  backupEvent.ErrorCount = 1L;
+                  backupEvent.ErrorSet = SkippedVmErrorSet;
                 }
                 else
                 {
                   match1 = BackupDataCollector.backupVM2.Match(str);
                   if (match1 != null && match1.Success)
                   {
-                    backupEvent.ErrorCount = new long?(1L);
-                    backupEvent.ErrorSet = new long?(SkippedVmErrorSet);
+                    backupEvent.ErrorCount = 1L;
+                    backupEvent.ErrorSet = SkippedVmErrorSet;
                   }
                 }
               }
@@ -125,7 +125,7 @@ namespace SpectrumProtectPlus
                     {
                       long result = 0;
                       if (SelrifenUtils.TryParseFileSize(match2.Groups["mediasize"].Value, match2.Groups["measure"].Value, out result))
-                        job.ByteCount = new long?(result);
+                        job.ByteCount = result;
                     }
                   }
                   // The level is set only while still at the default, so the first level message
@@ -168,7 +168,7 @@ namespace SpectrumProtectPlus
                   {
                     long result = 0;
                     if (SelrifenUtils.TryParseFileSize(match1.Groups["mediasize"].Value, match1.Groups["measure"].Value, out result))
-                      backupJob.ByteCount = new long?(result);
+                      backupJob.ByteCount = result;
                   }
                   match1 = BackupDataCollector.mediaSizeOracle.Match(str);
                   if (match1 != null && match1.Success)
@@ -181,7 +181,7 @@ namespace SpectrumProtectPlus
                       if (backupJob.ByteCount.HasValue)
                         backupJob.ByteCount += (long) result;
                       else
-                        backupJob.ByteCount = new long?((long) result);
+                        backupJob.ByteCount = (long) result;
                     }
                   }
                   match1 = BackupDataCollector.backupClientTarget.Match(str);
@@ -240,7 +240,7 @@ namespace SpectrumProtectPlus
                   {
                     long result = 0;
                     if (SelrifenUtils.TryParseFileSize(match1.Groups["mediasize"].Value, match1.Groups["measure"].Value, out result))
-                      backupJob.ByteCount = new long?(result);
+                      backupJob.ByteCount = result;
                   }
                   if (backupJob.LevelName == this.defaultLevelName)
                   {
