@@ -755,7 +755,7 @@ namespace BLL
             ChartOptions chartOptions = GetChartOptions(savedReport, report);
 
             DataTable reportData = BLL.Reports.ReportBLL.GetData(
-                report.GUID, (System.Threading.AutoResetEvent)null, savedReport.criteria,
+                report.GUID, null, savedReport.criteria,
                 unzonedClientsVisible, rsc, personalizationSecurityContext, chartOptions).DataSet.Tables[0];
 
             XmlDocument sharedMetadataXml = new XmlDocument();

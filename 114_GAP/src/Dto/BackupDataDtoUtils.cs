@@ -157,7 +157,7 @@ namespace Gap.Dto
                     var val = ValidateMaxLen(value, columnName, LineNumber);
                     // The culture provider makes the reflection conversion follow the configured
                     // regional number and date format.
-                    prop.SetValue(this, val, BindingFlags.Instance | BindingFlags.Public, (Binder)null, null, properties.CultureProvider);
+                    prop.SetValue(this, val, BindingFlags.Instance | BindingFlags.Public, null, null, properties.CultureProvider);
                 }
                 catch(Exception ex)
                 {

@@ -488,7 +488,7 @@ namespace vCenter
                     CanonicalLevel = "Snapshot",
                     LevelName = "Snapshot",
                     LevelCode = (long)EVBackupLevels.blSnapshot,
-                    ExpirationDate = (long?)null,
+                    ExpirationDate = null,
                     StartDate = startTime.ToSelrifenDate(),
                     QueuedDate = queuedTime.ToSelrifenDate(),
                     TargetName = entity_name,

@@ -602,7 +602,7 @@ namespace BLL.Dashboard.Charts
 
             var chartOptions = GetChartOptions(savedReport, report);
 
-            var dataset = ReportBLL.GetData(report.GUID, (AutoResetEvent)null, savedReport.criteria, unzonedClientsVisible, rsc, personalizationSecurityContext, chartOptions);
+            var dataset = ReportBLL.GetData(report.GUID, null, savedReport.criteria, unzonedClientsVisible, rsc, personalizationSecurityContext, chartOptions);
 
             // Only the first table of the dataset is charted.
             var data = dataset.DataSet.Tables[0];

@@ -16,11 +16,11 @@ namespace Networker.RestApi.Models
     }
 
     internal long? GetByteCount(){
-      return (long?)null;
+      return null;
     }
     
     internal long? GetCapacity() {
-      return (long?)null;
+      return null;
     }
 
     internal string GetClientName() {
@@ -33,10 +33,10 @@ namespace Networker.RestApi.Models
     }
 
     internal long? GetExpiration() {
-      return (long?)null;
+      return null;
     }
     internal long? GetFileCount() {
-      return (long?)null;
+      return null;
     }
   }
 }

@@ -34,7 +34,7 @@ namespace Networker.RestApi.Models
 
     internal long? GetCapacity()
     {
-      return (long?)null;
+      return null;
     }
 
     internal string GetCanonicalType()

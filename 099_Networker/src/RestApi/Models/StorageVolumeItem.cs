@@ -22,7 +22,7 @@ namespace Networker.RestApi.Models
           return SelrifenUtils.ToSelrifenDate(accTime.ToUniversalTime());
         }
       }
-      return (long?)null;
+      return null;
     }
 
     internal string GetVolumeName()
@@ -43,7 +43,7 @@ namespace Networker.RestApi.Models
           return SelrifenUtils.ToSelrifenDate(dateTime.ToUniversalTime());
         }
       }
-      return (long?)null;
+      return null;
     }
 
     internal string GetPoolName()
@@ -58,13 +58,13 @@ namespace Networker.RestApi.Models
     internal long? GetByteCount()
     {
       if(Volume?.Written == null)
-        return (long?)null;
+        return null;
       return DataSizeAdapter.Parse(Volume?.Written);
     }
     
     internal long? GetCapacity()
     {
-      return (long?)null;
+      return null;
     }
 
     internal string GetTypeName()
