@@ -142,7 +142,7 @@ namespace Selrifen.Rubrik.Mappers
 			catch (Exception ex)
 			{
 				Logger.LogDomWarn("It was not possible to retrieve the Used Storage summary due to RestApi issues. The used storage will be got from the sla used got by domain. Look the logs for more details.", ex);
-				Logger.LogError("GetUsedSlaStorage  >> failed with exception: {0}.", (object)ex.Message, (object)ex);
+				Logger.LogError("GetUsedSlaStorage  >> failed with exception: {0}.", ex.Message, ex);
 				return null;
 			}
 		}
@@ -157,7 +157,7 @@ namespace Selrifen.Rubrik.Mappers
 			catch (Exception ex)
 			{
 				Logger.LogDomWarn("It was not possible to retrieve the Capacity due to RestApi issues. Look the logs for more details.", ex);
-				Logger.LogError("GetSystemStorageStats >> failed with exception: {0}.", (object)ex?.Message, (object)ex);
+				Logger.LogError("GetSystemStorageStats >> failed with exception: {0}.", ex?.Message, ex);
 				return null;
 			}
 		}
@@ -176,7 +176,7 @@ namespace Selrifen.Rubrik.Mappers
 			catch (Exception ex)
 			{
 				Logger.LogDomWarn("It was not possible to retrieve the Available Storage due to RestApi issues. Look the logs for more details.", ex);
-				Logger.LogError("GetAvailableSlaStorage >> failed with exception: {0}.", (object)ex?.Message, (object)ex);
+				Logger.LogError("GetAvailableSlaStorage >> failed with exception: {0}.", ex?.Message, ex);
 				var storage = new OfflineStatSummary {Key = "available_storage", Name = "Available Storage", Value = "-1"};
 				return storage;
 			}
