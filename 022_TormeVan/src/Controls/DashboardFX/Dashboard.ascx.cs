@@ -532,7 +532,7 @@ protected void RedirectReport_Click(object sender, EventArgs e)
     {
       global::Common.Logger instance = global::Common.Logger.Instance;
       var loadDashboard = "Dashboard.ascx.LoadDashboard";
-      this.Layout = (HtmlControl) new HtmlGenericControl();
+      this.Layout = new HtmlGenericControl();
       var currentUserRole = instance.TimeFunction<int>(loadDashboard + " => GetMostPrivilegedRoleForCurrentUser", (System.Func<int>) (() => (int)ClientExecutorHolder.Holder.Client.GetMostPrivilegedRoleForCurrentUser()));
       // The disallowed list must load before ConstructLayout, because AddLayout filters widgets
       // against it.
@@ -543,7 +543,7 @@ protected void RedirectReport_Click(object sender, EventArgs e)
         this.Layout = instance.TimeFunction<HtmlControl>(loadDashboard + " => ConstructLayout", (System.Func<HtmlControl>) (() => this.ConstructLayout(currentView)));
       // An empty placeholder is added when the view is not found, so the holder always has a
       // child.
-      this.DashboardHolder.Controls.Add((Control) this.Layout);
+      this.DashboardHolder.Controls.Add(this.Layout);
     }
 
     #endregion
@@ -554,14 +554,14 @@ protected void RedirectReport_Click(object sender, EventArgs e)
     {
       // The toolbar always targets the enclosing dashboard's holder, even when this method is
       // called through a nested control.
-      Dashboard dashboard = DashboardFXHelper.FindDashboard((Control) this);
+      Dashboard dashboard = DashboardFXHelper.FindDashboard(this);
       this.actionsHolder = dashboard.ToolbarButtonsHolder;
       // All three holders are cleared first because the loop appends with += and would otherwise
       // duplicate buttons across calls.
       this.actionsHolder.Controls.Clear();
       this.contextActionsHolder.Controls.Clear();
       this.commonActionsHolder.Controls.Clear();
-      View viewByName = UMPConfigurationManager.GetViewByName(DashboardFXHelper.FindDashboard((Control) this).viewName, this.aUMPConfig);
+      View viewByName = UMPConfigurationManager.GetViewByName(DashboardFXHelper.FindDashboard(this).viewName, this.aUMPConfig);
       var noContextMessage = string.Empty;
       bool hasClientIdColumn = false;
       bool hasSLAImpactsRecords = false;
