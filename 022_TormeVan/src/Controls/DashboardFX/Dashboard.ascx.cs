@@ -519,7 +519,7 @@ protected void RedirectReport_Click(object sender, EventArgs e)
       try
       {
         // Failures are logged as fatal and then rethrown, so the page still fails.
-        global::Common.Logger.Instance.TimeAction("Dashboard.ascx.CreateControl => LoadDashBoard", (System.Action) (() => this.LoadDashboard()));
+        global::Common.Logger.Instance.TimeAction("Dashboard.ascx.CreateControl => LoadDashBoard", () => this.LoadDashboard());
       }
       catch (Exception ex)
       {
@@ -533,14 +533,14 @@ protected void RedirectReport_Click(object sender, EventArgs e)
       global::Common.Logger instance = global::Common.Logger.Instance;
       var loadDashboard = "Dashboard.ascx.LoadDashboard";
       this.Layout = new HtmlGenericControl();
-      var currentUserRole = instance.TimeFunction<int>(loadDashboard + " => GetMostPrivilegedRoleForCurrentUser", (System.Func<int>) (() => (int)ClientExecutorHolder.Holder.Client.GetMostPrivilegedRoleForCurrentUser()));
+      var currentUserRole = instance.TimeFunction<int>(loadDashboard + " => GetMostPrivilegedRoleForCurrentUser", () => (int)ClientExecutorHolder.Holder.Client.GetMostPrivilegedRoleForCurrentUser());
       // The disallowed list must load before ConstructLayout, because AddLayout filters widgets
       // against it.
       // The report security counts roles from Administrator 0 (RolesConstants.GroupMappings), ERole from None 0.
-      this.disallowedReportDictionary = instance.TimeFunction<Dictionary<Guid, string>>(loadDashboard + " => GetDisallowedReports", (System.Func<Dictionary<Guid, string>>) (() => ClientExecutorHolder.Holder.Client.GetDisallowedReports(currentUserRole - 1)));
-      var currentView = instance.TimeFunction<View>(loadDashboard + " => UMPConfigurationManager.GetViewByName", (System.Func<View>) (() => UMPConfigurationManager.GetViewByName(this.action.ViewName, this.aUMPConfig)));
+      this.disallowedReportDictionary = instance.TimeFunction<Dictionary<Guid, string>>(loadDashboard + " => GetDisallowedReports", () => ClientExecutorHolder.Holder.Client.GetDisallowedReports(currentUserRole - 1));
+      var currentView = instance.TimeFunction<View>(loadDashboard + " => UMPConfigurationManager.GetViewByName", () => UMPConfigurationManager.GetViewByName(this.action.ViewName, this.aUMPConfig));
       if (currentView != null)
-        this.Layout = instance.TimeFunction<HtmlControl>(loadDashboard + " => ConstructLayout", (System.Func<HtmlControl>) (() => this.ConstructLayout(currentView)));
+        this.Layout = instance.TimeFunction<HtmlControl>(loadDashboard + " => ConstructLayout", () => this.ConstructLayout(currentView));
       // An empty placeholder is added when the view is not found, so the holder always has a
       // child.
       this.DashboardHolder.Controls.Add(this.Layout);
