@@ -1377,8 +1377,7 @@ namespace BLL
 		}
 		public static TicketingInstanceApiConnection GetTicketingInstanceById(int instanceId)
 		{
-			var instance = TicketingInstanceApiDAL.Instance.GetTicketingInstanceById(instanceId);
-			return instance;
+			return TicketingInstanceApiDAL.Instance.GetTicketingInstanceById(instanceId);
 		}
 
 		/// <summary>

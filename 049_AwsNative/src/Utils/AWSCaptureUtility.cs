@@ -160,8 +160,7 @@ namespace AwsNative.Utils
                 if (capture.PlayingBack(finalTag))
                 {
                     string json = capture.ReadPlayback(finalTag);
-                    var obj = JsonConvert.DeserializeObject<T>(json, _jsonSettings);
-                    return obj;
+                    return JsonConvert.DeserializeObject<T>(json, _jsonSettings);
                 }
 
                 // live call

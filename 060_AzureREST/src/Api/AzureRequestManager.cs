@@ -629,8 +629,7 @@ namespace AzureREST.Api
             }
             // A body of "null" deserializes to null, so success can return null, unlike the error
             // paths, which return new T().
-            var obj = JsonConvert.DeserializeObject<T>(jsonCopy);
-            return obj;
+            return JsonConvert.DeserializeObject<T>(jsonCopy);
         }
 
         private T ParseXml<T>(string xml) where T : class, new()

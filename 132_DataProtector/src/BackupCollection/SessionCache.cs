@@ -126,8 +126,7 @@ namespace DataProtector.BackupCollection
 
         public static SessionCache GetInstance(string cacheDirectory, bool isPostCommitCall)
         {
-            SessionCache instance = new SessionCache(cacheDirectory, isPostCommitCall);
-            return instance;
+            return new SessionCache(cacheDirectory, isPostCommitCall);
         }
 
         public bool IsNewCacheInstance { get; private set; } = false;
