@@ -311,7 +311,7 @@ namespace Selrifen.ManagedAPI
                 this.Connection.Open();
             }
 
-            using (DbCommand psCmd = (DbCommand) this.Connection.CreateCommand())
+            using (DbCommand psCmd = this.Connection.CreateCommand())
             {
                 psCmd.CommandType = CommandType.Text;
                 psCmd.CommandText = @"
@@ -692,7 +692,7 @@ namespace Selrifen.ManagedAPI
                 this.Connection.Open();
             }
 
-            DbCommand psCmd = (DbCommand)this.Connection.CreateCommand();
+            DbCommand psCmd = this.Connection.CreateCommand();
             psCmd.CommandText = string.Format(@"PRAGMA case_sensitive_like = true");
             psCmd.ExecuteNonQuery();
         }
@@ -703,7 +703,7 @@ namespace Selrifen.ManagedAPI
                 this.Connection.Open();
             }
 
-            DbCommand psCmd = (DbCommand)this.Connection.CreateCommand();
+            DbCommand psCmd = this.Connection.CreateCommand();
             psCmd.CommandText = string.Format(@"PRAGMA case_sensitive_like = false");
             psCmd.ExecuteNonQuery();
         }
