@@ -50,7 +50,7 @@ namespace TormeVan
 	public partial class SelrifenUI : ScriptingWebService, System.Web.SessionState.IReadOnlySessionState
 	{
 #if ROWS_TO_READ_TWIN
-		// Twin of SelrifenUI.2.cs's RowsToReadBeforeRendering (appSetting RowsToReadBeforeRendering, default 200), which is built.
+		// Twin of SelrifenUI.CriteriaLookupsAndMenu.cs's RowsToReadBeforeRendering (appSetting RowsToReadBeforeRendering, default 200), which is built.
 		/// <summary>
 		/// The maximum rows to read before deciding sending content from local temporary database to the UI
 		/// </summary>

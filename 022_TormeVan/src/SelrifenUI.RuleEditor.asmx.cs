@@ -468,7 +468,7 @@ namespace TormeVan
         /// <summary>
         /// This builds a DTO listing every zone of the type. The second list is empty and the flag
         /// is false. Private, so that the handler's lookup of the web method AddZoneType by name
-        /// (ScriptingWebService, public methods) finds SelrifenUI.4's one only.
+        /// (ScriptingWebService, public methods) finds SelrifenUI.UsersAndZones.asmx.cs's one only.
         /// </summary>
         private ZoneTypeDTO AddZoneType(AppServer.DataContracts.ZoneType zoneType)
         {
