@@ -1,7 +1,7 @@
 -- Handlers of SOCKS proxy servers, rules and rule groups, and of the CMDB client mapping. Callers: 122_DAL
--- SocksServerDAL, SocksRuleDAL, SocksRuleGroupDAL (through 022 SelrifenUI.6's SOCKS web methods); CmdbPartialClientDAL,
+-- SocksServerDAL, SocksRuleDAL, SocksRuleGroupDAL (through 022 SelrifenUI.RulesAndSocks's SOCKS web methods); CmdbPartialClientDAL,
 -- SelrifenPartialClientDAL, SelrifenCmdbClientMappingDAL, ServerSnapshotPairDAL (097 CmdbClientMappingBLL, 022
--- SelrifenUI.7's mapping web methods). Re-runnable.
+-- SelrifenUI.TicketingDataAndClientMapping's mapping web methods). Re-runnable.
 
 -- ---- SOCKS ----
 -- The name the DAL's SQL reads the servers under (SocksServerDAL.GetAllSocksServerPasswords).

@@ -1,7 +1,7 @@
 -- Handlers of machine learning feedback and models, remote collector packages (push, cancel) and user error categories.
 -- Callers: 122_DAL MachineLearning/UserFeedback_DAL, ModelDAL, StorageUnitModelDAL,
 -- StagingCapacityForecastingDAL; PackageDAL, RdcExchangedPackagesDAL (097 Package); ConfigParamDAL's user error
--- categories (022 SelrifenUI.10's web methods, ErrorMappingEditor). Re-runnable.
+-- categories (022 SelrifenUI.GlobalSettings's web methods, ErrorMappingEditor). Re-runnable.
 
 -- A capacity forecast run's rows (operation_id the run) as the forecasting writes them before they are used.
 CREATE TABLE IF NOT EXISTS mlstagingcapacityforecasting (
