@@ -447,7 +447,7 @@ namespace TormeVan
 				key,
 				role,
 				null,
-				DateTime.UtcNow.AddMinutes(10),
+				DateTime.UtcNow.AddMinutes(CachedRoleMinutes),
 				System.Web.Caching.Cache.NoSlidingExpiration);
 			return role;
 		}

@@ -425,8 +425,8 @@ namespace TormeVan
                 OnlyAlertNoData = request.OnlyAlertNoData,
                 OutcomeTypeId = request.OutcomeTypeId,
                 SavedReportId = request.SavedReportId,
-                SignalIfLessThanCount = request.SignalIfLessThanCount ?? CachedRoleMinutes,
-                SignalIfMoreThanCount = request.SignalIfMoreThanCount ?? CachedRoleMinutes,
+                SignalIfLessThanCount = request.SignalIfLessThanCount ?? 10,
+                SignalIfMoreThanCount = request.SignalIfMoreThanCount ?? 10,
                 SnowInstanceId = request.SnowInstanceId,
                 WriteToEventViewer = false,
                 AlertPropertiesXml = request.AlertPropertiesXml

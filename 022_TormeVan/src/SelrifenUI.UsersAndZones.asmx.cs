@@ -178,7 +178,7 @@ namespace TormeVan
 				emails = ClientExecutorHolder.Holder.Client.GetUserList()
 				.Where(user => !String.IsNullOrWhiteSpace(user.EMail) && user.EMail.StartsWith(request.inputTerm, StringComparison.InvariantCultureIgnoreCase))
 				.Select(user => user.EMail)
-				.Take(CachedRoleMinutes)
+				.Take(10)
 				.ToList()
 			};
 		}
