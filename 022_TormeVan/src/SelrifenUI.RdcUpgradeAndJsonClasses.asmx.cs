@@ -434,9 +434,9 @@ namespace TormeVan
         /// its bits are set in enumValue. "Undefined" is never included but still takes a position.
         /// For members valued 0, 1, 2, 4 with enumValue 5 and firstValue 0, the result is [1, 3].
         /// </summary>
-        internal static int[] mf<T>(int enumValue, int firstValue = 0) where T : struct, IConvertible
+        internal static int[] FlagPositions<T>(int enumValue, int firstValue = 0) where T : struct, IConvertible
         {
-            List<int> mfDays = new List<int>();
+            List<int> positions = new List<int>();
             int val = firstValue;
 
             var items = UtilsWebUI.GetPairFromEnum(typeof(T)).OrderBy(si => si.Value);
@@ -446,12 +446,12 @@ namespace TormeVan
                 // A member whose value is 0 always passes the OR test, so only the "Undefined"
                 // name check keeps it out.
                 if ((enumValue | (int)Enum.Parse(typeof(T), kvp.Key)) == enumValue && kvp.Key != "Undefined")
-                    mfDays.Add(val);
+                    positions.Add(val);
                 // The counter moves forward for every member, including skipped ones, so positions
                 // stay tied to sort order.
                 ++val;
             }
-            return mfDays.ToArray();
+            return positions.ToArray();
         }
 
         public class ServerSettingsLookupItems

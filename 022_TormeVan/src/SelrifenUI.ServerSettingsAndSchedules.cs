@@ -604,9 +604,9 @@ namespace TormeVan
                 TimezoneId = sg.TimezoneId,
                 WeekDayWeekOfMonth = sg.WeekDayWeekOfMonth,
 
-                Hourly = mf<EScheduleGroupHours>((int)sg.Hourly, -1),
-                WeekDayOfMonth = mf<EScheduleGroupWeekDays>((int)sg.WeekDayOfMonth, 0),
-                Weekly = mf<EScheduleGroupWeekDays>((int)sg.Weekly, 0)
+                Hourly = FlagPositions<EScheduleGroupHours>((int)sg.Hourly, -1),
+                WeekDayOfMonth = FlagPositions<EScheduleGroupWeekDays>((int)sg.WeekDayOfMonth, 0),
+                Weekly = FlagPositions<EScheduleGroupWeekDays>((int)sg.Weekly, 0)
             };
 
             return Mapper(ClientExecutorHolder.Holder.Client.GetScheduleGroupById(groupId));
