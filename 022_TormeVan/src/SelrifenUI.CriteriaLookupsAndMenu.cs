@@ -315,7 +315,7 @@ namespace TormeVan
                     Name = idLookupCriteria.FilterName,
                     IsTextFilter = false,
                     IsNegated = false,
-                    Values = new List<object>(ids.Select(i => (object)i).Cast<object>().Select(i => i).ToArray())
+                    Values = new List<object>(ids.Select(i => (object)i).ToArray())
                 };
                 scopingCriteria.Add(idLookupCriteria.FilterName, idCriteriaItem);
 

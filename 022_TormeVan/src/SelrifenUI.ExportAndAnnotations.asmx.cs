@@ -514,9 +514,9 @@ namespace TormeVan
             // 2,097,151 (3 × 699,050 + 1 would exceed it; 3 × 699,050 = 2,097,150). Each full
             // group of 3 input bytes becomes 4 output chars.
             const int lineSize = 2 * 1024 * 1024;    // want buffer size to be a multiple of 3, to keep our math simple for this function
-            const int bufferSize = 3 * ((int)lineSize / 3);
+            const int bufferSize = 3 * (lineSize / 3);
             // 4 × (2,097,150 / 3) = 2,796,200 chars, enough for the largest encodable chunk.
-            const int charBufferSize = 4 * ((int)(bufferSize / 3));
+            const int charBufferSize = 4 * (bufferSize / 3);
             var buffer = new byte[bufferSize];
             var outBuffer = new char[charBufferSize];
             int bytesRead = 0;
@@ -529,9 +529,9 @@ namespace TormeVan
                 // Worked example: 1 byte carried, 10 read, gives 11 available. 9 are encoded into
                 // 12 chars, and 2 are carried forward.
                 int bytesAvailable = bytesCaptured + bytesRead;
-                int bytesToEncode = 3 * ((int)(bytesAvailable / 3));
+                int bytesToEncode = 3 * (bytesAvailable / 3);
                 bytesCaptured = bytesAvailable - bytesToEncode;
-                int bytesEncoded = 4 * ((int)(bytesToEncode / 3));
+                int bytesEncoded = 4 * (bytesToEncode / 3);
 
                 Convert.ToBase64CharArray(buffer, 0, bytesToEncode, outBuffer, 0);
 

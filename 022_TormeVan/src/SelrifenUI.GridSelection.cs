@@ -689,8 +689,8 @@ namespace TormeVan
 		public void RemoveUsersFromGroup(string groupName, string action, string[] sids)
 		{
 			var userSid = SelrifenIdentity.GetUserSid();
-			var sidsWithoutCurrent = sids.ToList().Where(x => x != userSid).ToArray();
-			ClientExecutorHolder.Holder.Client.RemoveUsers(userSid, action, groupName, sidsWithoutCurrent.ToArray());
+			var sidsWithoutCurrent = sids.Where(x => x != userSid).ToArray();
+			ClientExecutorHolder.Holder.Client.RemoveUsers(userSid, action, groupName, sidsWithoutCurrent);
 		}
 
 		[WebMethod]
