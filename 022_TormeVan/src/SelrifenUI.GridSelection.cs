@@ -147,8 +147,8 @@ namespace TormeVan
 				{
 					// if string version of this: selection = "0,93..." it will be ","+selection+"," and this will need
 					// searching "...,93,...." which will also match "138,93"
-					string seletedIndecies = selection.Split(',').Select(str => Utils.ToNullableInt(str).Value.ToString()).ToSeries(",");
-					dataCommand.CommandText = String.Format("SELECT * FROM ({0}) AS rd WHERE rd.{1} IN ({2})", status.SelectQuery, "__reportdataId", seletedIndecies);
+					string selectedIndices = selection.Split(',').Select(str => Utils.ToNullableInt(str).Value.ToString()).ToSeries(",");
+					dataCommand.CommandText = String.Format("SELECT * FROM ({0}) AS rd WHERE rd.{1} IN ({2})", status.SelectQuery, "__reportdataId", selectedIndices);
 				}
 			}
 			QueryCriteriaWrapper detail = new QueryCriteriaWrapper();

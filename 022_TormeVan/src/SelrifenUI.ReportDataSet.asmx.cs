@@ -242,34 +242,34 @@ namespace TormeVan
 			bool reportCancelled = false;
 			try
 			{
-				Dictionary<string, HashSet<Guid>> reportsonOnLiteKeys = SessionHelper.Container.ReportOperationsLite(windowGuid, reportGuid);
+				Dictionary<string, HashSet<Guid>> reportOperationsLite = SessionHelper.Container.ReportOperationsLite(windowGuid, reportGuid);
 				if (string.IsNullOrEmpty(instanceID))
 				{
 					return false;
 				}
 				bool isAChart = false;
 
-				if (reportsonOnLiteKeys.Keys == null)
+				if (reportOperationsLite.Keys == null)
 				{
 					return false;
 				}
-				string[] keysTocheck = reportsonOnLiteKeys.Keys.ToArray();
+				string[] keysToCheck = reportOperationsLite.Keys.ToArray();
 				HashSet<Guid> reportsWithOperations = null;
-				foreach (string key in keysTocheck)
+				foreach (string key in keysToCheck)
 				{
 					// Any key containing "Chart" takes precedence over instanceID. If several
 					// match, the last one enumerated is used.
 					if (key.Contains("Chart"))
 					{
-						reportsWithOperations = reportsonOnLiteKeys[key];
+						reportsWithOperations = reportOperationsLite[key];
 						isAChart = true;
 					}
 				}
 				if (!isAChart)
 				{
-					if (reportsonOnLiteKeys.ContainsKey(instanceID))
+					if (reportOperationsLite.ContainsKey(instanceID))
 					{
-						reportsWithOperations = reportsonOnLiteKeys[instanceID];
+						reportsWithOperations = reportOperationsLite[instanceID];
 					}
 					else
 					{

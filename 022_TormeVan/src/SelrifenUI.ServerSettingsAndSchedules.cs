@@ -494,23 +494,23 @@ namespace TormeVan
         [WebMethod]
         public List<LookupItem> GetDusLookupItems(int? productId, int[] serverIds)
         {
-            int[] _productIds;
+            int[] productIds;
 
             // With no product id, the first product in the list is used; this throws if the list
             // is empty.
             if (!productId.HasValue)
             {
-                _productIds = new[] { ClientExecutorHolder.Holder.Client.GetBackupProductList()[0].ProductId };
+                productIds = new[] { ClientExecutorHolder.Holder.Client.GetBackupProductList()[0].ProductId };
             }
             else
             {
                 // A product id of 0 means the products are taken from the servers, so serverIds
                 // must be non-null in that case.
-                _productIds = (productId.HasValue && productId != 0)
+                productIds = (productId.HasValue && productId != 0)
                         ? new[] { productId.Value } : ClientExecutorHolder.Holder.Client.GetBackupProductsByServerIds(serverIds).Select(bp => bp.ProductId).ToArray();
             }
 
-            var dus = ClientExecutorHolder.Holder.Client.GetDUSListForProducts(_productIds);
+            var dus = ClientExecutorHolder.Holder.Client.GetDUSListForProducts(productIds);
 
             // Only set the first option to null when (a) more than one DUS is listed and (b) more than one server id is passed and (c) there's more than one DUS in those server ids
             var lookups = new List<LookupItem>();
