@@ -233,9 +233,9 @@ namespace Selrifen.ManagedAPI
 			}
 			set
 			{
-				long? num = _data_size;
-				long? num2 = value;
-				if (!(num.GetValueOrDefault() == num2.GetValueOrDefault() && num.HasValue == num2.HasValue))
+				long? oldValue = _data_size;
+				long? newValue = value;
+				if (!(oldValue.GetValueOrDefault() == newValue.GetValueOrDefault() && oldValue.HasValue == newValue.HasValue))
 				{
 					_data_size = value;
 				}
@@ -252,9 +252,9 @@ namespace Selrifen.ManagedAPI
 			}
 			set
 			{
-				long? num = _backup_size;
-				long? num2 = value;
-				if (!(num.GetValueOrDefault() == num2.GetValueOrDefault() && num.HasValue == num2.HasValue))
+				long? oldValue = _backup_size;
+				long? newValue = value;
+				if (!(oldValue.GetValueOrDefault() == newValue.GetValueOrDefault() && oldValue.HasValue == newValue.HasValue))
 				{
 					_backup_size = value;
 				}
@@ -271,9 +271,9 @@ namespace Selrifen.ManagedAPI
 			}
 			set
 			{
-				long? num = _creation_time;
-				long? num2 = value;
-				if (!(num.GetValueOrDefault() == num2.GetValueOrDefault() && num.HasValue == num2.HasValue))
+				long? oldValue = _creation_time;
+				long? newValue = value;
+				if (!(oldValue.GetValueOrDefault() == newValue.GetValueOrDefault() && oldValue.HasValue == newValue.HasValue))
 				{
 					_creation_time = value;
 				}
@@ -562,11 +562,11 @@ namespace Selrifen.ManagedAPI
 
 		public ServerCommandLauncher(string capturePath, string serverCommandPath, string winRmPort, string serverName, string userName, string password, string privateKey, bool? isUnixServer = null, string commandFileName = null, bool raiseExceptionIfCommandOutputIsEmpty = true)
 		{
-			bool? flag;
+			bool? isUnix;
 			if (string.IsNullOrEmpty(serverCommandPath))
 			{
-				flag = isUnixServer;
-				if (!(flag.GetValueOrDefault() == false && flag.HasValue))
+				isUnix = isUnixServer;
+				if (!(isUnix.GetValueOrDefault() == false && isUnix.HasValue))
 				{
 					throw new ApplicationException("'server commands path' server property is not set (empty)");
 				}
@@ -574,8 +574,8 @@ namespace Selrifen.ManagedAPI
 			_serverCommandPath = serverCommandPath;
 			_serverName = serverName;
 			ServerCommandLauncher serverCommandLauncher = this;
-			flag = isUnixServer;
-			serverCommandLauncher._isUnix = flag ?? (serverCommandPath.StartsWith("/") || serverCommandPath.StartsWith("sudo"));
+			isUnix = isUnixServer;
+			serverCommandLauncher._isUnix = isUnix ?? (serverCommandPath.StartsWith("/") || serverCommandPath.StartsWith("sudo"));
 			if (_isUnix)
 			{
 				CheckSshHostKeyValues();
@@ -628,8 +628,8 @@ namespace Selrifen.ManagedAPI
 			{
 				if (string.IsNullOrEmpty(_commandFileName))
 				{
-					string text = _command.Split('/').Last();
-					_commandFileName = Path.Combine(_capturePath, text + ".cmd");
+					string commandName = _command.Split('/').Last();
+					_commandFileName = Path.Combine(_capturePath, commandName + ".cmd");
 				}
 				File.WriteAllText(_commandFileName, _command + _args);
 				processStartInfo.FileName = "plink";
@@ -674,22 +674,22 @@ namespace Selrifen.ManagedAPI
 						stringBuilder.Append("\n");
 					}
 				}
-				string text = stringBuilder.ToString();
-				string text2 = errorTask.Result;
+				string output = stringBuilder.ToString();
+				string errorOutput = errorTask.Result;
 				p.WaitForExit();
 				p.Close();
-				if (string.IsNullOrEmpty(text))
+				if (string.IsNullOrEmpty(output))
 				{
-					if (text2.StartsWith(KnownErrorMessages.NoSessionsMatchingSearchCriteriaFound, StringComparison.InvariantCultureIgnoreCase) || text2.StartsWith(KnownErrorMessages.SessionDoesNotExist, StringComparison.InvariantCultureIgnoreCase) || text2.StartsWith(KnownErrorMessages.CannotAccessTheFile, StringComparison.InvariantCultureIgnoreCase) || text2.StartsWith(KnownErrorMessages.FileNameNotFound, StringComparison.InvariantCultureIgnoreCase) || text2.StartsWith(KnownErrorMessages.WinrsOperationTimeout, StringComparison.InvariantCultureIgnoreCase) || text2.StartsWith(KnownErrorMessages.InterprocessCommunicationProblem, StringComparison.InvariantCultureIgnoreCase) || text2.StartsWith(KnownErrorMessages.NoSessionMessagesFound, StringComparison.InvariantCultureIgnoreCase))
+					if (errorOutput.StartsWith(KnownErrorMessages.NoSessionsMatchingSearchCriteriaFound, StringComparison.InvariantCultureIgnoreCase) || errorOutput.StartsWith(KnownErrorMessages.SessionDoesNotExist, StringComparison.InvariantCultureIgnoreCase) || errorOutput.StartsWith(KnownErrorMessages.CannotAccessTheFile, StringComparison.InvariantCultureIgnoreCase) || errorOutput.StartsWith(KnownErrorMessages.FileNameNotFound, StringComparison.InvariantCultureIgnoreCase) || errorOutput.StartsWith(KnownErrorMessages.WinrsOperationTimeout, StringComparison.InvariantCultureIgnoreCase) || errorOutput.StartsWith(KnownErrorMessages.InterprocessCommunicationProblem, StringComparison.InvariantCultureIgnoreCase) || errorOutput.StartsWith(KnownErrorMessages.NoSessionMessagesFound, StringComparison.InvariantCultureIgnoreCase))
 					{
-						return text2;
+						return errorOutput;
 					}
-					if (text2.StartsWith("Access denied", StringComparison.InvariantCultureIgnoreCase) || text2.Contains("Access is denied") || text2.Contains("You do not have permission") || text2.Contains("You have no permission"))
+					if (errorOutput.StartsWith("Access denied", StringComparison.InvariantCultureIgnoreCase) || errorOutput.Contains("Access is denied") || errorOutput.Contains("You do not have permission") || errorOutput.Contains("You have no permission"))
 					{
-						text2 = $"Access to server {_serverName} denied. Please check login and password (and/or user permissions){Environment.NewLine}Original error message: {text2}";
-						throw new ApplicationException(text2);
+						errorOutput = $"Access to server {_serverName} denied. Please check login and password (and/or user permissions){Environment.NewLine}Original error message: {errorOutput}";
+						throw new ApplicationException(errorOutput);
 					}
-					if (text2.IndexOf("network", 0, StringComparison.InvariantCultureIgnoreCase) != -1)
+					if (errorOutput.IndexOf("network", 0, StringComparison.InvariantCultureIgnoreCase) != -1)
 					{
 						retryCount--;
 						if (retryCount > 0)
@@ -697,16 +697,16 @@ namespace Selrifen.ManagedAPI
 							Thread.Sleep(30000);
 							return RunRemoteCommand(retryCount);
 						}
-						message = $"No data returned for command: {processStartInfo.FileName + " " + processStartInfo.Arguments}{Environment.NewLine}Original error message: {text2}";
+						message = $"No data returned for command: {processStartInfo.FileName + " " + processStartInfo.Arguments}{Environment.NewLine}Original error message: {errorOutput}";
 						message = HidePassword(message);
 						if (_raiseExceptionIfCommandOutputIsEmpty)
 						{
 							throw new ApplicationException(message);
 						}
 					}
-					if (!string.IsNullOrEmpty(text2))
+					if (!string.IsNullOrEmpty(errorOutput))
 					{
-						message = $"No data returned for command: {processStartInfo.FileName + " " + processStartInfo.Arguments}{Environment.NewLine}Original error message: {text2}";
+						message = $"No data returned for command: {processStartInfo.FileName + " " + processStartInfo.Arguments}{Environment.NewLine}Original error message: {errorOutput}";
 						message = HidePassword(message);
 						if (_raiseExceptionIfCommandOutputIsEmpty)
 						{
@@ -721,7 +721,7 @@ namespace Selrifen.ManagedAPI
 					Logger.LogWarn(message);
 					return string.Empty;
 				}
-				return text;
+				return output;
 			}
 		}
 
@@ -745,20 +745,20 @@ namespace Selrifen.ManagedAPI
 
 		private string GetUnixCommandArguments(bool isBatchMode)
 		{
-			string text;
+			string arguments;
 			if (!string.IsNullOrEmpty(_privateKey))
 			{
-				text = $"-ssh {_serverName} -l {_userName} -i \"{_privateKey}\" -m \"{_commandFileName}\"";
+				arguments = $"-ssh {_serverName} -l {_userName} -i \"{_privateKey}\" -m \"{_commandFileName}\"";
 			}
 			else
 			{
-				text = $"-ssh {_serverName} -l {_userName} -pw {_password} -m \"{_commandFileName}\"";
+				arguments = $"-ssh {_serverName} -l {_userName} -pw {_password} -m \"{_commandFileName}\"";
 			}
 			if (isBatchMode)
 			{
-				text += " -batch";
+				arguments += " -batch";
 			}
-			return text;
+			return arguments;
 		}
 
 		private void CheckSshHostKeyValues()
