@@ -174,10 +174,10 @@ namespace PelveVel
 		/// </summary>
 		public string GetPelvevelJobStatusId()
 		{
-			string text;
-			if ((text = jobstatus) != null)
+			string status;
+			if ((status = jobstatus) != null)
 			{
-				switch (text)
+				switch (status)
 				{
 				case "Successful":
 					return "0";
@@ -416,12 +416,12 @@ namespace PelveVel
 			// CopyExpireDate null.
 			if ((copyRetention.GetValueOrDefault() > 0) & copyRetention.HasValue)
 			{
-				int num = backup.StartDate;
+				int startDate = backup.StartDate;
 				// Retention is in days and is converted to seconds and added to the start time.
 				// For example, 30 days gives 2,592,000 seconds, so a start of 1,700,000,000
 				// expires at 1,702,592,000.
 				int? retentionSeconds = CopyRetention * 24 * 60 * 60;
-				int? expireTime = num + retentionSeconds;
+				int? expireTime = startDate + retentionSeconds;
 				CopyExpireDate = SelrifenUtils.ToSelrifenDate(PelveVelPlugin.ConvertEpochTime(expireTime.Value * 1000L));
 			}
 			OperationType = backup.OperationType;
@@ -526,31 +526,31 @@ namespace PelveVel
 				foreach (System.Text.RegularExpressions.Match match in matchCollection)
 				{
 					string[] groupNames = regex.GetGroupNames();
-					foreach (string text in groupNames)
+					foreach (string groupName in groupNames)
 					{
-						if (!dictionary.ContainsKey(text) && !(text == "0") && !string.IsNullOrEmpty(match.Groups[text].Value))
+						if (!dictionary.ContainsKey(groupName) && !(groupName == "0") && !string.IsNullOrEmpty(match.Groups[groupName].Value))
 						{
-							dictionary.Add(text, match.Groups[text].Value);
+							dictionary.Add(groupName, match.Groups[groupName].Value);
 						}
 					}
 				}
 			}
-			string text2 = dictionary.ContainsKey("CLIENT") ? dictionary["CLIENT"] : "?";
-			string text3 = dictionary.ContainsKey("SUBCLIENT") ? dictionary["SUBCLIENT"] : "?";
-			string text4 = dictionary.ContainsKey("BACKUPSET") ? dictionary["BACKUPSET"] : "?";
-			string text5 = dictionary.ContainsKey("AGENTTYPE") ? dictionary["AGENTTYPE"] : "?";
+			string clientName = dictionary.ContainsKey("CLIENT") ? dictionary["CLIENT"] : "?";
+			string subclientName = dictionary.ContainsKey("SUBCLIENT") ? dictionary["SUBCLIENT"] : "?";
+			string backupSetName = dictionary.ContainsKey("BACKUPSET") ? dictionary["BACKUPSET"] : "?";
+			string agentType = dictionary.ContainsKey("AGENTTYPE") ? dictionary["AGENTTYPE"] : "?";
 			// The key becomes the job id plus the client, for example "1234_c1", so every
 			// PostProcess call overwrites the key set by Populate.
-			key = jobid.ToString() + "_" + text2;
-			clientname = text2;
+			key = jobid.ToString() + "_" + clientName;
+			clientname = clientName;
 			// For the SQL Server, Virtual Server, Oracle and Exchange Database agents, the client
 			// is put before the backup set. For example, "Client [c1] Agent Type [SQL Server]
 			// Backup Set [bs] Subclient [sc]" gives the target "SQL Server\c1\bs\sc" and the group
 			// "c1\bs\sc".
-			string text6 = ((text5 == "SQL Server" || text5 == "Virtual Server" || text5 == "Oracle" || text5 == "Exchange Database") && !string.IsNullOrEmpty(text2)) ? (text2 + "\\" + text4) : text4;
-			targetname = (string.IsNullOrEmpty(text6) ? text3 : (text6 + "\\" + text3));
-			targetname = ((!string.IsNullOrEmpty(text5)) ? (text5 + "\\" + targetname) : targetname);
-			groupname = text2 + "\\" + text4 + "\\" + text3;
+			string backupSetPath = ((agentType == "SQL Server" || agentType == "Virtual Server" || agentType == "Oracle" || agentType == "Exchange Database") && !string.IsNullOrEmpty(clientName)) ? (clientName + "\\" + backupSetName) : backupSetName;
+			targetname = (string.IsNullOrEmpty(backupSetPath) ? subclientName : (backupSetPath + "\\" + subclientName));
+			targetname = ((!string.IsNullOrEmpty(agentType)) ? (agentType + "\\" + targetname) : targetname);
+			groupname = clientName + "\\" + backupSetName + "\\" + subclientName;
 		}
 	}
 }
