@@ -83,7 +83,7 @@ internal class FilesetEventBreathFactory : IFilesetEventFactory
 
         // Runs even when a step above threw, so whatever records were built before the failure are
         // still returned. A null items list yields an empty bag.
-        items?.ForEach(item => { item.RelatedItems?.ForEach(obj2 => { obj2?.Events?.Values?.ForEach(ve => results.Add(ve)); }); });
+        items?.ForEach(item => { item.RelatedItems?.ForEach(relatedItem => { relatedItem?.Events?.Values?.ForEach(ve => results.Add(ve)); }); });
 
         return results;
     }
@@ -95,11 +95,11 @@ internal class FilesetEventBreathFactory : IFilesetEventFactory
             if (items is not null)
                 items.ForEach(item =>
                               {
-                                    item.RelatedItems?.ForEach(obj2 =>
+                                    item.RelatedItems?.ForEach(relatedItem =>
                                                                {
-                                                                   if (obj2.Events is null)
+                                                                   if (relatedItem.Events is null)
                                                                    {
-                                                                       obj2.Events = new ConcurrentDictionary<string, FilesetEvent>();
+                                                                       relatedItem.Events = new ConcurrentDictionary<string, FilesetEvent>();
                                                                    }
 
                                                                    // Only related items that got no record from
@@ -107,22 +107,22 @@ internal class FilesetEventBreathFactory : IFilesetEventFactory
                                                                    // skipped or failed) get a placeholder here. This
                                                                    // must run after LoadRelatedItems, or items that are
                                                                    // still loading would also receive one.
-                                                                   if (obj2.Events.Count == 0)
+                                                                   if (relatedItem.Events.Count == 0)
                                                                    {
                                                                        var evt = new FilesetEvent()
                                                                                  {
-                                                                                   Event = obj2?.EventSummary,
+                                                                                   Event = relatedItem?.EventSummary,
                                                                                    Fileset = item.FilesetSummary,
                                                                                    EventType = item.EventType,
-                                                                                   EventSeriesSummary = obj2?.EventSeries,
-                                                                                   Snapshot = _filesetSnapshotDetailFactory.CreateDummySnapshot(item.FilesetSummary, obj2.EventSummary, obj2.EventSummary
+                                                                                   EventSeriesSummary = relatedItem?.EventSeries,
+                                                                                   Snapshot = _filesetSnapshotDetailFactory.CreateDummySnapshot(item.FilesetSummary, relatedItem.EventSummary, relatedItem.EventSummary
                                                                                                ?.EventSeriesId)
                                                                                  };
                                                                        // The empty key marks the placeholder entry. It
                                                                        // cannot collide with a real entry, because
                                                                        // LoadRelatedItems never stores under an empty
                                                                        // related id.
-                                                                       obj2.Events?.TryAdd("", evt);
+                                                                       relatedItem.Events?.TryAdd("", evt);
                                                                    }
                                                                });
                               });
@@ -186,11 +186,11 @@ internal class FilesetEventBreathFactory : IFilesetEventFactory
 
             // Each unit writes only to its own related item's Events dictionary, which is
             // concurrent, so parallel units sharing an item are fine.
-            _executionStrategy.ForEach(map, new ParallelOptions() { MaxDegreeOfParallelism = Constants.EventParallelRunsUniqueLevel }, obj =>
+            _executionStrategy.ForEach(map, new ParallelOptions() { MaxDegreeOfParallelism = Constants.EventParallelRunsUniqueLevel }, entry =>
             {
-                var fileset = obj.Item3?.FilesetSummary;
-                var evt = obj.Item2?.EventSummary;
-                var relIdStr = obj.Item1;
+                var fileset = entry.Item3?.FilesetSummary;
+                var evt = entry.Item2?.EventSummary;
+                var relIdStr = entry.Item1;
 
                 Logger.LogInfo("Fileset::LoadFilesetRelatedItems::Mining Rubrik event logic: {0}. VM: {1}", evt?.Id, fileset?.Name);
                 try
@@ -253,15 +253,15 @@ internal class FilesetEventBreathFactory : IFilesetEventFactory
                     {
                         Event = evt,
                         Fileset = fileset,
-                        EventSeriesSummary = obj?.Item2?.EventSeries,
+                        EventSeriesSummary = entry?.Item2?.EventSeries,
                         Snapshot = protection ?? _filesetSnapshotDetailFactory.CreateDummySnapshot(fileset, evt, relId),
                         SnapshotStats = storageStats,
-                        EventType = obj.Item3.EventType
+                        EventType = entry.Item3.EventType
                     };
 
                     // Keyed by the full related id including its prefix, so a related id listed
                     // twice on one item produces a single record, and the first to finish wins.
-                    obj.Item2?.Events?.TryAdd(relIdStr, fe);
+                    entry.Item2?.Events?.TryAdd(relIdStr, fe);
                 }
                 catch (Exception ex)
                 {
@@ -279,9 +279,9 @@ internal class FilesetEventBreathFactory : IFilesetEventFactory
     /// Stores the loaded series on the related item itself. The record builders in LoadRelatedItems
     /// and FactoryEmptyEvents read it from there, so this step must finish first.
     /// </summary>
-    private void LoadEventSerie(Tuple<FilesetEventRelatedItem, FilesetEventItem> obj)
+    private void LoadEventSerie(Tuple<FilesetEventRelatedItem, FilesetEventItem> entry)
     {
-        var ev = obj?.Item1;
+        var ev = entry?.Item1;
 
         try
         {

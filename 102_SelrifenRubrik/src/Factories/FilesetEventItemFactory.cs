@@ -95,14 +95,14 @@ namespace Selrifen.Rubrik.Factories
                                 }).ToList();
 
                                 // Extracts the related ID related to the event
-                                rItems?.ForEach(obj1 =>
+                                rItems?.ForEach(relatedItem =>
                                 {
-                                    EventSummary? eventSummary = obj1?.EventSummary;
+                                    EventSummary? eventSummary = relatedItem?.EventSummary;
                                     var relIds = _rubrikService?.GetListOfRelId(eventSummary?.EventInfo) ?? [];
                                     // Only snapshot related ids are kept, and the MSSQL loader
                                     // later strips this prefix by length.
                                     relIds = relIds?.Where(t => t.StartsWith("Snapshot:::")).ToList();
-                                    obj1.RelatedIds = relIds ?? [];
+                                    relatedItem.RelatedIds = relIds ?? [];
                                 });
 
                                 // Collects the FilesetEventRelatedItems into a list

@@ -88,9 +88,9 @@ namespace Selrifen.Rubrik.Factories
             var results = new ConcurrentBag<ManagedVolumeEvent>();
             items?.ForEach(item =>
             {
-                item.RelatedItems?.ForEach(obj2 =>
+                item.RelatedItems?.ForEach(relatedItem =>
                 {
-                    obj2?.Events?.Values?.ForEach(ve => results.Add(ve));
+                    relatedItem?.Events?.Values?.ForEach(ve => results.Add(ve));
                 });
             });
             return results;
@@ -122,14 +122,14 @@ namespace Selrifen.Rubrik.Factories
                             // volume's id.
                             var snapshotKey = new SnapshotKey(snapshotFromEvent.Id, item.ManagedVolumeGroupSummary.Id);
 
-                            var obj = new Tuple<ManagedVolumeEventItem, ManagedVolumeEventRelatedItem, ManagedVolumeEvent>(item, relatedItem, evt.Value);
+                            var entry = new Tuple<ManagedVolumeEventItem, ManagedVolumeEventRelatedItem, ManagedVolumeEvent>(item, relatedItem, evt.Value);
                             if (snapshotIdsByRelatedEvents.ContainsKey(snapshotKey))
                             {
-                                snapshotIdsByRelatedEvents[snapshotKey].Add(obj);
+                                snapshotIdsByRelatedEvents[snapshotKey].Add(entry);
                             }
                             else
                             {
-                                snapshotIdsByRelatedEvents.TryAdd(snapshotKey, new ConcurrentBag<Tuple<ManagedVolumeEventItem, ManagedVolumeEventRelatedItem, ManagedVolumeEvent>> { obj });
+                                snapshotIdsByRelatedEvents.TryAdd(snapshotKey, new ConcurrentBag<Tuple<ManagedVolumeEventItem, ManagedVolumeEventRelatedItem, ManagedVolumeEvent>> { entry });
                             }
                         });
                     });
@@ -241,28 +241,28 @@ namespace Selrifen.Rubrik.Factories
             {
                 items.ForEach(item =>
                 {
-                    item.RelatedItems?.ForEach(obj2 =>
+                    item.RelatedItems?.ForEach(relatedItem =>
                     {
                         // A null map is replaced here so the count check below and later readers
                         // can treat it as empty.
-                        if (obj2.Events == null) obj2.Events = new ConcurrentDictionary<string, ManagedVolumeEvent>();
+                        if (relatedItem.Events == null) relatedItem.Events = new ConcurrentDictionary<string, ManagedVolumeEvent>();
 
-                        if (obj2.Events.Count == 0)
+                        if (relatedItem.Events.Count == 0)
                         {
                             // The placeholder is created after LoadStats, so it never carries
                             // snapshot stats.
                             var voe = new ManagedVolumeEvent()
                             {
-                                Event = obj2.EventSummary,
-                                EventSeriesSummary = obj2.EventSeries,
+                                Event = relatedItem.EventSummary,
+                                EventSeriesSummary = relatedItem.EventSeries,
                                 BackupObject = item.ManagedVolumeGroupSummary,
                                 EventType = item.EventType,
-                                Snapshot = _managedVolumeSnapshotDetailFactory.CreateDummySnapshot(item.ManagedVolumeGroupSummary, obj2.EventSummary, obj2.EventSummary?.EventSeriesId)
+                                Snapshot = _managedVolumeSnapshotDetailFactory.CreateDummySnapshot(item.ManagedVolumeGroupSummary, relatedItem.EventSummary, relatedItem.EventSummary?.EventSeriesId)
                             };
 
                             // The empty-string key holds the single placeholder; TryAdd does not
                             // overwrite an event already stored under that key.
-                            obj2.Events?.TryAdd("", voe);
+                            relatedItem.Events?.TryAdd("", voe);
                         }
                     });
                 });
@@ -294,9 +294,9 @@ namespace Selrifen.Rubrik.Factories
                     });
                 });
 
-                _executionStrategy.ForEach(map, new ParallelOptions { MaxDegreeOfParallelism = Constants.EventParallelRunsUniqueLevel }, obj =>
+                _executionStrategy.ForEach(map, new ParallelOptions { MaxDegreeOfParallelism = Constants.EventParallelRunsUniqueLevel }, entry =>
                 {
-                    var item1 = obj.Item1;
+                    var item1 = entry.Item1;
 
                     try
                     {

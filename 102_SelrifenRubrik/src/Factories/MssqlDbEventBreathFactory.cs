@@ -88,9 +88,9 @@ namespace Selrifen.Rubrik.Factories
             // before Events was set contribute nothing here.
             items?.ForEach(item =>
             {
-                item.RelatedItems?.ForEach(obj2 =>
+                item.RelatedItems?.ForEach(relatedItem =>
                 {
-                    obj2?.Events?.Values?.ForEach(ve => 
+                    relatedItem?.Events?.Values?.ForEach(ve => 
                     {
                         results.Add(ve);
                     });
@@ -112,29 +112,29 @@ namespace Selrifen.Rubrik.Factories
                 {
                     items.ForEach(item =>
                     {
-                        item.RelatedItems?.ForEach(obj2 =>
+                        item.RelatedItems?.ForEach(relatedItem =>
                         {
                             // Events may still be null when no related id reached a successful
                             // TryAdd, so it is created here before the count check.
-                            if (obj2.Events == null)
-                                obj2.Events = [];
+                            if (relatedItem.Events == null)
+                                relatedItem.Events = [];
 
-                            if (obj2.Events.Count == 0)
+                            if (relatedItem.Events.Count == 0)
                             {
                                 MsSqlDbEvent fictionalDbEvents = new()
                                 {
-                                    Event = obj2?.EventSummary,
+                                    Event = relatedItem?.EventSummary,
                                     Database = item?.MssqlDbSummary,
-                                    EventSeriesSummary = obj2?.EventSeries,
+                                    EventSeriesSummary = relatedItem?.EventSeries,
                                     Snapshot = _mssqlSnapshotDetailFactory.CreateDummySnapshot(item?.MssqlDbSummary,
-                                                                                                obj2?.EventSummary,
-                                                                                                obj2?.EventSummary?.EventSeriesId),
+                                                                                                relatedItem?.EventSummary,
+                                                                                                relatedItem?.EventSummary?.EventSeriesId),
                                     EventType = item.EventType
                                 };
 
                                 // The empty key is used only when Events is empty, so it cannot
                                 // clash with the related-id keys used by LoadRelatedItems.
-                                obj2.Events?.TryAdd("", fictionalDbEvents);
+                                relatedItem.Events?.TryAdd("", fictionalDbEvents);
                             }
                         });
                     });
@@ -174,9 +174,9 @@ namespace Selrifen.Rubrik.Factories
 
                 // One failed lookup is logged as a warning and leaves EventSeries unset; the other
                 // lookups go on.
-                _executionStrategy.ForEach(map, new ParallelOptions { MaxDegreeOfParallelism = Constants.EventParallelRunsUniqueLevel }, obj =>
+                _executionStrategy.ForEach(map, new ParallelOptions { MaxDegreeOfParallelism = Constants.EventParallelRunsUniqueLevel }, entry =>
                 {
-                    MssqlEventRelatedItem eventRelatedItem = obj.Item1;
+                    MssqlEventRelatedItem eventRelatedItem = entry.Item1;
 
                     try
                     {
@@ -226,11 +226,11 @@ namespace Selrifen.Rubrik.Factories
                     });
                 }
 
-                _executionStrategy.ForEach(map, new ParallelOptions { MaxDegreeOfParallelism = Constants.EventParallelRunsUniqueLevel }, obj =>
+                _executionStrategy.ForEach(map, new ParallelOptions { MaxDegreeOfParallelism = Constants.EventParallelRunsUniqueLevel }, entry =>
                 {
-                    var database = obj.Item3?.MssqlDbSummary;
-                    var evt = obj.Item2?.EventSummary;
-                    var relIdStr = obj.Item1;
+                    var database = entry.Item3?.MssqlDbSummary;
+                    var evt = entry.Item2?.EventSummary;
+                    var relIdStr = entry.Item1;
 
                     Logger.LogInfo("LoadMssqlRelatedItems::Mining Rubrik event logic: {0}. Database: {1}", evt?.Id, database?.Name);
 
@@ -291,15 +291,15 @@ namespace Selrifen.Rubrik.Factories
                         {
                             Event = evt,
                             Database = database,
-                            EventSeriesSummary = obj.Item2.EventSeries,
+                            EventSeriesSummary = entry.Item2.EventSeries,
                             Snapshot = snapshot ?? _mssqlSnapshotDetailFactory.CreateDummySnapshot(database, evt, snapshotId),
                             SnapshotStats = snapshotStats,
-                            EventType = obj.Item3.EventType
+                            EventType = entry.Item3.EventType
                         };
 
                         // TryAdd keeps the first entry when the same related id occurs twice on
                         // one related item.
-                        obj.Item2?.Events?.TryAdd(relIdStr, db);
+                        entry.Item2?.Events?.TryAdd(relIdStr, db);
                     }
                     catch (Exception e)
                     {

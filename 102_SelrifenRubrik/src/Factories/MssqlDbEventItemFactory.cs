@@ -108,15 +108,15 @@ namespace Selrifen.Rubrik.Factories
                             if (currentEventSummary != null && currentEventSummary.Any())
                             {
                                 var events = currentEventSummary.Select(t => new MssqlEventRelatedItem() { EventSummary = t }).ToList();
-                                events.ForEach(obj1 =>
+                                events.ForEach(relatedItem =>
                                 {
-                                    var evsum = obj1?.EventSummary;
+                                    var evsum = relatedItem?.EventSummary;
                                     List<string> relIdsFields = _rubrikService.GetListOfRelId(evsum?.EventInfo) ?? new List<string>();
                                     // Only snapshot ids are kept. An event with none gets an empty
                                     // list, never null.
                                     relIdsFields = relIdsFields?.Where(t => t.StartsWith("Snapshot:::")).ToList();
                                     var relIds = relIdsFields ?? new List<string>();
-                                    obj1.RelatedIds = relIds;
+                                    relatedItem.RelatedIds = relIds;
                                 });
                                 List<MssqlEventRelatedItem> itemList = events?.ToList();
                                 if (itemList != null && itemList?.Count > 0)

@@ -90,9 +90,9 @@ namespace Selrifen.Rubrik.Factories
             ConcurrentBag<Selrifen.Rubrik.Mappers.Model.VmEvent> results = new ConcurrentBag<Selrifen.Rubrik.Mappers.Model.VmEvent>();
             items?.ForEach(item =>
             {
-                item.VmRelatedItems?.ForEach(obj2 =>
+                item.VmRelatedItems?.ForEach(relatedItem =>
                  {
-                     obj2?.VmEvents?.Values?.ForEach(ve =>
+                     relatedItem?.VmEvents?.Values?.ForEach(ve =>
                          {
                              results.Add(ve); //Add to the result.
                         }
@@ -128,10 +128,10 @@ namespace Selrifen.Rubrik.Factories
                 //Parallel for to load event series.
 
                 _executionStrategy.ForEach(relatedItemsList, new ParallelOptions()
-                { MaxDegreeOfParallelism = Constants.EventParallelRunsUniqueLevel }, obj =>
+                { MaxDegreeOfParallelism = Constants.EventParallelRunsUniqueLevel }, entry =>
                 {
-                    var rel = obj.Item1;
-                    var item = obj.Item2;
+                    var rel = entry.Item1;
+                    var item = entry.Item2;
                     try
                     {
                         if(rel?.EventSummary?.EventSeriesId?.Length > 0)
@@ -181,12 +181,12 @@ namespace Selrifen.Rubrik.Factories
 
                 //Parallel for to load vm related items.
                 _executionStrategy.ForEach(relatedItemsList, new ParallelOptions()
-                { MaxDegreeOfParallelism = Constants.EventParallelRunsUniqueLevel }, (Tuple<string, VmEventRelatedItem, VmEventItem> obj) =>
+                { MaxDegreeOfParallelism = Constants.EventParallelRunsUniqueLevel }, (Tuple<string, VmEventRelatedItem, VmEventItem> entry) =>
                 {
                     // Null parts of a tuple end the work for that id without adding an event.
-                    VirtualMachineSummary vm = obj?.Item3?.VirtualMachine;
-                    EventSummary evsum = obj?.Item2?.EventSummary;
-                    string relIdStr = obj?.Item1;
+                    VirtualMachineSummary vm = entry?.Item3?.VirtualMachine;
+                    EventSummary evsum = entry?.Item2?.EventSummary;
+                    string relIdStr = entry?.Item1;
                     Logger.LogInfo("LoadVmRelatedItems::Mining Rubrik event logic: {0}. VM: {1}", evsum?.Id, vm?.Name);
                     try
                     {
@@ -247,17 +247,17 @@ namespace Selrifen.Rubrik.Factories
                         {
                             Event = evsum,
                             Machine = vm,
-                            EventSeriesSummary = obj.Item2.EventSeries,
+                            EventSeriesSummary = entry.Item2.EventSeries,
                             Snapshot = snapshotDetail ?? _vmSnapshotDetailFactory.CreateDummySnapshot(vm, evsum, relId),
                             SnapshotStats = stats,//Grouped Metrics for snapshots Snapshot summaries.
-                            EventType = obj.Item3.EventType
+                            EventType = entry.Item3.EventType
                         };
 
                         #endregion
 
                         // The key is the full related id, so a duplicate id keeps its first event.
                         // If VmEvents is null, the event is dropped.
-                        obj.Item2?.VmEvents?.TryAdd(relIdStr, vmEvent);
+                        entry.Item2?.VmEvents?.TryAdd(relIdStr, vmEvent);
 
                     }
                     catch (Exception e1)
@@ -288,26 +288,26 @@ namespace Selrifen.Rubrik.Factories
                 {
                     items.ForEach(item =>
                     {
-                        item.VmRelatedItems?.ForEach(obj2 =>
+                        item.VmRelatedItems?.ForEach(relatedItem =>
                         {
-                            if (obj2.VmEvents == null)
+                            if (relatedItem.VmEvents == null)
                             {
-                                obj2.VmEvents = new ConcurrentDictionary<string, VmEvent>();
+                                relatedItem.VmEvents = new ConcurrentDictionary<string, VmEvent>();
                             }
-                            if (obj2.VmEvents.Count == 0)
+                            if (relatedItem.VmEvents.Count == 0)
                             {
                                 Mappers.Model.VmEvent vmEvent = new Mappers.Model.VmEvent
                                 {
-                                    Event = obj2.EventSummary,
+                                    Event = relatedItem.EventSummary,
                                     Machine = item.VirtualMachine,
-                                    EventSeriesSummary = obj2.EventSeries,
-                                    Snapshot = _vmSnapshotDetailFactory.CreateDummySnapshot(item.VirtualMachine, obj2.EventSummary, obj2.EventSummary?.EventSeriesId),//Snapshot detail for VM.
+                                    EventSeriesSummary = relatedItem.EventSeries,
+                                    Snapshot = _vmSnapshotDetailFactory.CreateDummySnapshot(item.VirtualMachine, relatedItem.EventSummary, relatedItem.EventSummary?.EventSeriesId),//Snapshot detail for VM.
                                     EventType = item.EventType
                                 };
                                 // There is one placeholder per related item, under a fixed key
                                 // that cannot collide with another entry because the dictionary
                                 // was empty.
-                                obj2.VmEvents?.TryAdd("", vmEvent);
+                                relatedItem.VmEvents?.TryAdd("", vmEvent);
                             }
                         });
                     });

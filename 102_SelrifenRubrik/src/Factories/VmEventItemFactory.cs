@@ -81,16 +81,16 @@ namespace Selrifen.Rubrik.Factories
             // parallelize
             _executionStrategy.ForEach(all,
                 new ParallelOptions() { MaxDegreeOfParallelism = Constants.EventParallelRunsUniqueLevel },
-                obj =>
+                entry =>
                 {
                     // v1
                     _retryStrategy.Execute(() =>
                     {
-                        // obj.Item1 VM / obj.Item2 T
+                        // entry.Item1 VM / entry.Item2 T
                         try
                         {
-                            var virtualMachine = obj.Item1;
-                            Event_type2 eventType = obj.Item2;
+                            var virtualMachine = entry.Item1;
+                            Event_type2 eventType = entry.Item2;
 
                             var objectId = virtualMachine.Id;
 
@@ -196,14 +196,14 @@ namespace Selrifen.Rubrik.Factories
                                         {
                                             EventSummary = t
                                         }).ToList();
-                                    eventRelatedItems.ForEach(obj1 =>
+                                    eventRelatedItems.ForEach(relatedItem =>
                                     {
-                                        var e = obj1.EventSummary;
+                                        var e = relatedItem.EventSummary;
 
                                         var relIds = _rubrikService.GetListOfRelId(e.EventInfo) ??
                                                      new List<string>();
                                         relIds = relIds.Where(t => t.StartsWith("Snapshot:::")).ToList();
-                                        obj1.RelatedIds = relIds ?? new List<string>();
+                                        relatedItem.RelatedIds = relIds ?? new List<string>();
                                     });
 
                                     var vmEventRelatedItems = eventRelatedItems.ToList();
@@ -255,7 +255,7 @@ namespace Selrifen.Rubrik.Factories
                         }
                         catch (Exception ex)
                         {
-                            _errorTreatmentStrategy.Execute(ex, "LoadEvent::Rubrik event logic unknown error:{0}, for VM {1}, event {2}. Stack: {3}", ex.Message, obj.Item1.Id, obj.Item2, ex.StackTrace);
+                            _errorTreatmentStrategy.Execute(ex, "LoadEvent::Rubrik event logic unknown error:{0}, for VM {1}, event {2}. Stack: {3}", ex.Message, entry.Item1.Id, entry.Item2, ex.StackTrace);
                         }
                     }, Constants.MaxAttempts, Constants.MinWaitingTime, Constants.MaxWaitingTime, false);
                 });

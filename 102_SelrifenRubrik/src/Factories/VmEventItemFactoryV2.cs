@@ -92,9 +92,9 @@ namespace Selrifen.Rubrik.Factories
                                     .Select(t => new VmEventRelatedItem { EventSummary = t }).ToList();
                                 // The items are built once, so this pass sets RelatedIds on the
                                 // same objects that are grouped below.
-                                eventRelatedItems.ForEach(obj1 =>
+                                eventRelatedItems.ForEach(relatedItem =>
                                 {
-                                    var e = obj1.EventSummary;
+                                    var e = relatedItem.EventSummary;
 
                                     var relIds = _rubrikService.GetListOfRelId(e.EventInfo) ??
                                                  new List<string>();
@@ -102,7 +102,7 @@ namespace Selrifen.Rubrik.Factories
                                     // RelatedIds holds snapshot references alone and is empty,
                                     // never null, when the event has none.
                                     relIds = relIds.Where(t => t.StartsWith("Snapshot:::")).ToList();
-                                    obj1.RelatedIds = relIds ?? new List<string>();
+                                    relatedItem.RelatedIds = relIds ?? new List<string>();
                                 });
 
                                 var vmEventRelatedItems = eventRelatedItems.ToList();

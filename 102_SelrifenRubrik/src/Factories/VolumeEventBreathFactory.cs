@@ -130,8 +130,8 @@ namespace Selrifen.Rubrik.Factories
 
             //// Mapping from the list of granular events to the type VolumeEvent
             items?.ForEach(item => 
-                item.RelatedItems?.ForEach(obj2 => 
-                    obj2?.Events?.Values?.ForEach(ve => 
+                item.RelatedItems?.ForEach(relatedItem => 
+                    relatedItem?.Events?.Values?.ForEach(ve => 
                         results.Add(ve))));
 
 
@@ -215,23 +215,23 @@ namespace Selrifen.Rubrik.Factories
             try
             {
                 items.ForEach(item =>
-                    item.RelatedItems?.ForEach(obj2 =>
+                    item.RelatedItems?.ForEach(relatedItem =>
                     {
                         // A null dictionary is replaced so the placeholder can be added and the
                         // mapping in Factory sees it.
-                        if (obj2.Events == null)
-                            obj2.Events = new ConcurrentDictionary<string, VolumeGroupEvent>();
+                        if (relatedItem.Events == null)
+                            relatedItem.Events = new ConcurrentDictionary<string, VolumeGroupEvent>();
 
-                        if (obj2.Events.Count == 0)
+                        if (relatedItem.Events.Count == 0)
                         {
                             var snapshot = _volumeSnapshotDetailFactory.CreateDummySnapshot(item.VolumeGroupSummary,
-                                obj2.EventSummary, obj2.EventSummary?.EventSeriesId);
+                                relatedItem.EventSummary, relatedItem.EventSummary?.EventSeriesId);
 
                             var ve = new VolumeGroupEvent
                             {
-                                Event = obj2.EventSummary,
+                                Event = relatedItem.EventSummary,
                                 VolumeGroupSummary = item.VolumeGroupSummary,
-                                EventSeriesSummary = obj2.EventSeries,
+                                EventSeriesSummary = relatedItem.EventSeries,
                                 BackupObject = item.VolumeGroupSummary,
                                 Snapshot = snapshot,
                                 EventType = item.EventType
@@ -240,7 +240,7 @@ namespace Selrifen.Rubrik.Factories
                             // The empty-string key marks the placeholder; TryAdd with a key
                             // already present leaves the first entry, so at most one placeholder
                             // exists per related item, and only when nothing else was added.
-                            obj2.Events?.TryAdd("", ve);
+                            relatedItem.Events?.TryAdd("", ve);
                         }
                     }));
             }
@@ -286,10 +286,10 @@ namespace Selrifen.Rubrik.Factories
         /// <summary>
         /// This contains methods related to the execution that creates event series in parallel
         /// </summary>
-        /// <param name="obj"></param>
-        private void LoadEventSeriesRun(Tuple<VolumeEventRelatedItem, VolumeEventItem> obj)
+        /// <param name="entry"></param>
+        private void LoadEventSeriesRun(Tuple<VolumeEventRelatedItem, VolumeEventItem> entry)
         {
-            var rel = obj.Item1;
+            var rel = entry.Item1;
 
             try
             {
@@ -345,12 +345,12 @@ namespace Selrifen.Rubrik.Factories
         /// <summary>
         /// This is mining tasks
         /// </summary>
-        /// <param name="obj"></param>
-        private void LoadTask(Tuple<string, VolumeEventRelatedItem, VolumeEventItem> obj)
+        /// <param name="entry"></param>
+        private void LoadTask(Tuple<string, VolumeEventRelatedItem, VolumeEventItem> entry)
         {
-            var volumeGrp = obj.Item3?.VolumeGroupSummary;
-            var eventVal = obj.Item2?.EventSummary;
-            var relIdStr = obj.Item1;
+            var volumeGrp = entry.Item3?.VolumeGroupSummary;
+            var eventVal = entry.Item2?.EventSummary;
+            var relIdStr = entry.Item1;
 
             Logger.LogInfo("LoadVolumeRelatedItems::Mining Rubrik event logic: {0}. VM: {1}", eventVal?.Id, volumeGrp?.Name);
             try
@@ -389,7 +389,7 @@ namespace Selrifen.Rubrik.Factories
                 {
                     // Ordinal comparison against the id after the prefix; no match leaves snapshot
                     // null and stats are not requested.
-                    snapshot = obj.Item3?.Snapshots?.FirstOrDefault(s => s.Id?.CompareTo(snapshotId) == 0);
+                    snapshot = entry.Item3?.Snapshots?.FirstOrDefault(s => s.Id?.CompareTo(snapshotId) == 0);
 
                     if (snapshot != null)
                     {
@@ -422,16 +422,16 @@ namespace Selrifen.Rubrik.Factories
                     Event = eventVal,
                     VolumeGroupSummary = volumeGrp,
                     BackupObject = volumeGrp,
-                    EventSeriesSummary = obj.Item2.EventSeries,
+                    EventSeriesSummary = entry.Item2.EventSeries,
                     Snapshot = snapshot ?? _volumeSnapshotDetailFactory.CreateDummySnapshot(volumeGrp, eventVal, snapshotId),
                     SnapshotStats = snapshotLunStats,
-                    EventType = obj.Item3.EventType
+                    EventType = entry.Item3.EventType
                 };
 
                 // Keyed by the full related id, so two tasks for the same id on one related item
                 // keep only the first event added; the dictionary is shared across parallel tasks,
                 // hence TryAdd.
-                obj.Item2?.Events?.TryAdd(relIdStr, ve);
+                entry.Item2?.Events?.TryAdd(relIdStr, ve);
             }
             catch (Exception ex)
             {

@@ -92,14 +92,14 @@ namespace Selrifen.Rubrik.Factories
                                     EventSummary = t
                                 }).ToList();
 
-                                relatedItems?.ForEach(obj1 =>
+                                relatedItems?.ForEach(relatedItem =>
                                 {
-                                    EventSummary e = obj1?.EventSummary;
+                                    EventSummary e = relatedItem?.EventSummary;
                                     var relatedIds = _rubrikService.GetListOfRelId(e?.EventInfo) ?? new List<string>();
                                     // Only related ids with the "Snapshot:::" prefix are kept; an
                                     // event with none still gets an empty list, not null.
                                     relatedIds = relatedIds?.Where(t => t.StartsWith("Snapshot:::"))?.ToList();
-                                    obj1.RelatedIds = relatedIds ?? new List<string>();
+                                    relatedItem.RelatedIds = relatedIds ?? new List<string>();
                                 });
 
                                 var volumeEventRelatedItems = relatedItems?.ToList();
