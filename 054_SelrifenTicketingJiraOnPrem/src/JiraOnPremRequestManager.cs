@@ -366,19 +366,19 @@ namespace Selrifen.Ticketing.JiraOnPrem
         /// <returns>The result.</returns>
         private T ParseJson<T>(string json) where T : class, new()
         {
-            string str = json;
-            T obj1;
+            string body = json;
+            T result;
             // Some replies are a JSON string that itself holds JSON text. The outer quotes are
             // removed by deserializing to string first, and then the inner text is deserialized
             // into T.
-            if (str.StartsWith("\""))
+            if (body.StartsWith("\""))
             {
-                str = JsonConvert.DeserializeObject<string>(str);
+                body = JsonConvert.DeserializeObject<string>(body);
             }
             // If the body is empty or "null", DeserializeObject returns null. The caller's "new
             // T()" default is then overwritten with null.
-            obj1 = JsonConvert.DeserializeObject<T>(str);                    
-            return obj1;
+            result = JsonConvert.DeserializeObject<T>(body);                    
+            return result;
         }
 
         #endregion
