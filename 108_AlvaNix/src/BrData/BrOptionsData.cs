@@ -243,7 +243,7 @@ namespace AlvaNix.BrData
             if (mv_taggedValues != null)
             {
                 // Unweave "key1=val1,key2=val2,key3=val3"
-                var tv1 = varValue.ToString()
+                var pairs = varValue.ToString()
                            .Split(new char[] { ',' })
                            .Select(s => new
                            {
@@ -251,17 +251,17 @@ namespace AlvaNix.BrData
                                Value = s.AfterFirst("=")
                            });
 
-                foreach (var tv2 in tv1)
+                foreach (var pair in pairs)
                 {
-                    var tv3 = mv_varDefaultValue;
+                    var tagValue = mv_varDefaultValue;
                     // A pair whose value cannot be converted stores the default value instead of
                     // failing. The range check is not applied here, and the result is always
                     // false.
-                    if (!tv2.Value.TryConvertValue(out tv3))
+                    if (!pair.Value.TryConvertValue(out tagValue))
                     {
-                        tv3 = mv_varDefaultValue;
+                        tagValue = mv_varDefaultValue;
                     }
-                    mv_taggedValues[tv2.Name] = tv3;  // Adds or updates tag/value.
+                    mv_taggedValues[pair.Name] = tagValue;  // Adds or updates tag/value.
                 }
             }
             else if (varValue != null && typeof(TStoreValue).IsAssignableFrom(varValue.GetType()))
@@ -271,15 +271,15 @@ namespace AlvaNix.BrData
             }
             else
             {
-                TStoreValue tv = default(TStoreValue);
-                if (varValue.TryConvertValue(out tv))
+                TStoreValue convertedValue = default(TStoreValue);
+                if (varValue.TryConvertValue(out convertedValue))
                 { 
                     // Values that need conversion are range-checked when the option is
                     // integer-only. Out of range, this returns false or throws, depending on
                     // throwException.
-                    if(_checkValid(tv, throwException))
+                    if(_checkValid(convertedValue, throwException))
                     {
-                        mv_varValue = tv;
+                        mv_varValue = convertedValue;
                         result = true;
                     }
                 }
@@ -596,14 +596,14 @@ namespace AlvaNix.BrData
             IBrOptionsItem item;
             foreach (var arg in args)
             {
-                var arg2 = arg;
+                var normalizedArg = arg;
                 // All help spellings are turned into "-?". Unrecognised help options are then
                 // reported in that single form.
-                if (new[] { "/?", "-?", "-h", "--help" }.Contains(arg2))
-                    arg2 = "-?";
+                if (new[] { "/?", "-?", "-h", "--help" }.Contains(normalizedArg))
+                    normalizedArg = "-?";
                 if (arg.StartsWith("-") || arg.StartsWith("/"))
                 {
-                    var term = arg2.Substring(1);
+                    var term = normalizedArg.Substring(1);
                     string value = null;
                     var nExpectedDelimiter = term.IndexOf(":");
                     // A colon at position 0 or 1 is not treated as a separator, so "/x:5" keeps
@@ -623,12 +623,12 @@ namespace AlvaNix.BrData
                     }
                     else
                     {
-                        unrecognized.Add(arg2);
+                        unrecognized.Add(normalizedArg);
                     }
                     continue;
                 }
 
-                unrecognized.Add(arg2);
+                unrecognized.Add(normalizedArg);
             }
 
             // Arguments that are unmatched or have no dash or slash prefix are collected and

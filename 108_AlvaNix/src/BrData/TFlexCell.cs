@@ -207,19 +207,19 @@ namespace AlvaNix.BrData
         protected override int CompareCellTo(TFlexCell item2)
         {
             TFlexStringCell stringCell2 = (TFlexStringCell)item2;
-            string str1 = null;
+            string thisValue = null;
             if (this.StoredValue != null)
             {
                 // Leading and trailing spaces are ignored and the compare is case-insensitive, so
                 // " abc" equals "ABC".
-                str1 = this.StoredValue.Trim();
+                thisValue = this.StoredValue.Trim();
             }
-            string str2 = null;
+            string otherValue = null;
             if (stringCell2.StoredValue != null)
             {
-                str2 = stringCell2.StoredValue.Trim();
+                otherValue = stringCell2.StoredValue.Trim();
             }
-            return string.Compare(str1, str2, true);
+            return string.Compare(thisValue, otherValue, true);
         }
 
         #endregion
