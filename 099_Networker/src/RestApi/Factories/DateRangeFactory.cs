@@ -12,15 +12,15 @@ namespace Networker.RestApi.Factories
         /// Keys are day strings. Consecutive days are merged into one range that carries all their
         /// values. For example, keys for days 1, 2, 3 and 5 give the ranges 1–3 and 5–6.
         /// </summary>
-        public Dictionary<Tuple<DateTime, DateTime>, List<T>> Factory(Dictionary<string, List<T>> list1, TimeZoneInfo apiTimeZoneInfo)
+        public Dictionary<Tuple<DateTime, DateTime>, List<T>> Factory(Dictionary<string, List<T>> valuesByDay, TimeZoneInfo apiTimeZoneInfo)
         {
-            if (list1 == null || list1.Count == 0)
+            if (valuesByDay == null || valuesByDay.Count == 0)
             {
                 return new Dictionary<Tuple<DateTime, DateTime>, List<T>>();
             }
 
             List<string> keys = new List<string>();
-            foreach (var key in list1.Keys)
+            foreach (var key in valuesByDay.Keys)
             {
                 keys.Add(key);
             }
@@ -46,21 +46,21 @@ namespace Networker.RestApi.Factories
                 if (!dateFrom.HasValue)
                 {
                     dateFrom = dt;
-                    arr.AddRange(list1[key]);
+                    arr.AddRange(valuesByDay[key]);
                     continue;
                 }
 
                 if (!dateTill.HasValue && dt == dateFrom.Value.AddDays(1))
                 {
                     dateTill = dt;
-                    arr.AddRange(list1[key]);
+                    arr.AddRange(valuesByDay[key]);
                     continue;
                 }
 
                 if (dateTill != null && dt == dateTill.Value.AddDays(1))
                 {
                     dateTill = dt;
-                    arr.AddRange(list1[key]);
+                    arr.AddRange(valuesByDay[key]);
                     continue;
                 }
 
@@ -71,7 +71,7 @@ namespace Networker.RestApi.Factories
                 dateFrom = dt;
                 dateTill = null;
                 arr = new List<T>();
-                arr.AddRange(list1[key]);
+                arr.AddRange(valuesByDay[key]);
             }
 
             // Closes the last open range; when every key failed to parse, the result is empty.

@@ -13,9 +13,9 @@ namespace DataProtector.RestPlugin.Factories
         /// keys for the 1st, 2nd, 3rd and 5th give the ranges 1st–3rd and 5th–6th. A single day
         /// ends at day+1. Null or empty input gives an empty result.
         /// </summary>
-        public Dictionary<Tuple<DateTime, DateTime>, List<string>> Factory(Dictionary<string, List<string>> list1, TimeZoneInfo apiTimeZoneInfo)
+        public Dictionary<Tuple<DateTime, DateTime>, List<string>> Factory(Dictionary<string, List<string>> valuesByDay, TimeZoneInfo apiTimeZoneInfo)
         {
-            if (list1 == null || list1.Count == 0)
+            if (valuesByDay == null || valuesByDay.Count == 0)
             {
                 return new Dictionary<Tuple<DateTime, DateTime>, List<string>>();
             }
@@ -23,7 +23,7 @@ namespace DataProtector.RestPlugin.Factories
             // sort key names
             var sortedKeys = new List<string>();
 
-            foreach (var key in list1.Keys)
+            foreach (var key in valuesByDay.Keys)
             {
                 sortedKeys.Add(key);
             }
@@ -54,14 +54,14 @@ namespace DataProtector.RestPlugin.Factories
                     // first first
                     lowerBoundary = zoneTime;
 
-                    sessions.AddRange(list1[key]);
+                    sessions.AddRange(valuesByDay[key]);
                 }
                 else if (upperLimit == null && zoneTime == lowerBoundary.Value.AddDays(1))
                 {
                     // Second one
                     upperLimit = zoneTime;
 
-                    sessions.AddRange(list1[key]);
+                    sessions.AddRange(valuesByDay[key]);
 
                 }
                 else if (upperLimit != null && zoneTime == upperLimit.Value.AddDays(1))
@@ -69,7 +69,7 @@ namespace DataProtector.RestPlugin.Factories
                     // Sum X day
                     upperLimit = zoneTime;
 
-                    sessions.AddRange(list1[key]);
+                    sessions.AddRange(valuesByDay[key]);
                 }
                 else
                 {
@@ -88,7 +88,7 @@ namespace DataProtector.RestPlugin.Factories
 
                     sessions = new List<string>();
 
-                    sessions.AddRange(list1[key]);
+                    sessions.AddRange(valuesByDay[key]);
                 }
             }
 
