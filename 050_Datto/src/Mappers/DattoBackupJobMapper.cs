@@ -536,19 +536,19 @@ namespace Datto.Mappers
 
             return DattoTargetBackupType.Unknown;
         }
-        private string FindCommonPrefix(string str1, string str2)
+        private string FindCommonPrefix(string first, string second)
         {
             // An empty or null input returns null, not an empty string. Two strings with no shared
             // start return "".
-            if (string.IsNullOrEmpty(str1) || string.IsNullOrEmpty(str2))
+            if (string.IsNullOrEmpty(first) || string.IsNullOrEmpty(second))
                 return null;
 
             var prefix = new StringBuilder();
-            for (int i = 0; i < str1.Length && i < str2.Length; i++)
+            for (int i = 0; i < first.Length && i < second.Length; i++)
             {
-                if (str1[i] != str2[i])
+                if (first[i] != second[i])
                     break;
-                prefix.Append(str1[i]);
+                prefix.Append(first[i]);
             }
 
             return prefix.ToString();

@@ -619,24 +619,24 @@ namespace AcronisCyberCloud.Mappers
             return Api.AcronisTargetBackupType.Unknown;
         }
 
-        private string FindCommonPrefix(string str1, string str2)
+        private string FindCommonPrefix(string first, string second)
         {
-            if (string.IsNullOrEmpty(str1) || string.IsNullOrEmpty(str2))
+            if (string.IsNullOrEmpty(first) || string.IsNullOrEmpty(second))
             {
                 return null;
             }
 
             var commonPrefix = new System.Text.StringBuilder();
-            for (int i = 0; i < str1.Length && i < str2.Length; i++)
+            for (int i = 0; i < first.Length && i < second.Length; i++)
             {
                 // For example, "C:\Data\a" and "C:\Docs" give "C:\D". The comparison is by
                 // character and is case-sensitive.
-                if (str1[i] != str2[i])
+                if (first[i] != second[i])
                 {
                     break;
                 }
 
-                commonPrefix.Append(str1[i]);
+                commonPrefix.Append(first[i]);
             }
             return commonPrefix.ToString();
         }

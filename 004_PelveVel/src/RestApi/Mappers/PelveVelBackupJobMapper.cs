@@ -642,18 +642,18 @@ namespace PelveVel.RestApi.Mappers
         /// Returns null if either string is null or empty, and an empty string when the first
         /// characters differ. For example, "abcd" and "abxy" give "ab".
         /// </summary>
-        private string FindCommonPrefix(string str1, string str2)
+        private string FindCommonPrefix(string first, string second)
         {
-            if (string.IsNullOrEmpty(str1) || string.IsNullOrEmpty(str2))
+            if (string.IsNullOrEmpty(first) || string.IsNullOrEmpty(second))
             {
                 return null;
             }
             var sb = new StringBuilder();
-            for (int t = 0; t < str1.Length && t < str2.Length; t++)
+            for (int t = 0; t < first.Length && t < second.Length; t++)
             {
-                if (str1[t] != str2[t])
+                if (first[t] != second[t])
                     break;
-                sb.Append(str1[t]);
+                sb.Append(first[t]);
             }
             return sb.ToString();
         }
