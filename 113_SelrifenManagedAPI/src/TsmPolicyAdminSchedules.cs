@@ -110,8 +110,8 @@ namespace Selrifen.ManagedAPI
 			// The null checks matter: with only GetValueOrDefault, changing null to 0 would look
 			// unchanged and be skipped.
 			set {
-				long? num = _chGTime;
-				if (value.GetValueOrDefault() != num.GetValueOrDefault() || value == null || num == null)
+				long? oldValue = _chGTime;
+				if (value.GetValueOrDefault() != oldValue.GetValueOrDefault() || value == null || oldValue == null)
 				{
 					_chGTime = value;
 				}
@@ -181,8 +181,8 @@ namespace Selrifen.ManagedAPI
 				return _duration;
 			}
 			set {
-				long? num = _duration;
-				if (value.GetValueOrDefault() != num.GetValueOrDefault() || value == null || num == null)
+				long? oldValue = _duration;
+				if (value.GetValueOrDefault() != oldValue.GetValueOrDefault() || value == null || oldValue == null)
 				{
 					_duration = value;
 				}
@@ -265,8 +265,8 @@ namespace Selrifen.ManagedAPI
 				return _period;
 			}
 			set {
-				long? num = _period;
-				if (value.GetValueOrDefault() != num.GetValueOrDefault() || value == null || num == null)
+				long? oldValue = _period;
+				if (value.GetValueOrDefault() != oldValue.GetValueOrDefault() || value == null || oldValue == null)
 				{
 					_period = value;
 				}
@@ -293,8 +293,8 @@ namespace Selrifen.ManagedAPI
 				return _priority;
 			}
 			set {
-				long? num = _priority;
-				if (value.GetValueOrDefault() != num.GetValueOrDefault() || value == null || num == null)
+				long? oldValue = _priority;
+				if (value.GetValueOrDefault() != oldValue.GetValueOrDefault() || value == null || oldValue == null)
 				{
 					_priority = value;
 				}
@@ -351,8 +351,8 @@ namespace Selrifen.ManagedAPI
 				return _startDateTime;
 			}
 			set {
-				long? num = _startDateTime;
-				if (value.GetValueOrDefault() != num.GetValueOrDefault() || value == null || num == null)
+				long? oldValue = _startDateTime;
+				if (value.GetValueOrDefault() != oldValue.GetValueOrDefault() || value == null || oldValue == null)
 				{
 					_startDateTime = value;
 				}

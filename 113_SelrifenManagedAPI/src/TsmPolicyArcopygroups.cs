@@ -62,8 +62,8 @@ namespace Selrifen.ManagedAPI
 				return _chGTime;
 			}
 			set {
-				long? num = _chGTime;
-				if (value.GetValueOrDefault() != num.GetValueOrDefault() || value == null || num == null)
+				long? oldValue = _chGTime;
+				if (value.GetValueOrDefault() != oldValue.GetValueOrDefault() || value == null || oldValue == null)
 				{
 					_chGTime = value;
 				}

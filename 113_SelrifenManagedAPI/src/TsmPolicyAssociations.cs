@@ -46,8 +46,8 @@ namespace Selrifen.ManagedAPI
 			// Assigns unless both values are null or both hold the same number, matching the other
 			// nullable setters.
 			set {
-				long? num = _chGTime;
-				if (value.GetValueOrDefault() != num.GetValueOrDefault() || value == null || num == null)
+				long? oldValue = _chGTime;
+				if (value.GetValueOrDefault() != oldValue.GetValueOrDefault() || value == null || oldValue == null)
 				{
 					_chGTime = value;
 				}
