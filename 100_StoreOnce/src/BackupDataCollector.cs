@@ -585,12 +585,12 @@ namespace StoreOnce
             // direction. Requests that fail are skipped.
             for( int i = 1; i <= MaxServicesets; i++ )
             {
-                int num = 0;
-                while( num <= StoreNumPerServiceset )
+                int storeNumber = 0;
+                while( storeNumber <= StoreNumPerServiceset )
                 {
                     // The format arguments are swapped: {0} is the store number and {1} is the
                     // service set.
-                    requestUri = string.Format( "/d2dservices/cluster/servicesets/{1}/services/cat/stores/{0}/copyoutjobs/", num++, i );
+                    requestUri = string.Format( "/d2dservices/cluster/servicesets/{1}/services/cat/stores/{0}/copyoutjobs/", storeNumber++, i );
                     Logger.LogInfo( "Outbound Copy Jobs:" + requestUri );
 
                     if( GetResponse( requestUri, out resultText ) )
@@ -602,10 +602,10 @@ namespace StoreOnce
             
             for( int i = 1; i <= MaxServicesets; i++ )
             {
-                int num = 0;
-                while( num <= StoreNumPerServiceset )
+                int storeNumber = 0;
+                while( storeNumber <= StoreNumPerServiceset )
                 {
-                    requestUri = string.Format( "/d2dservices/cluster/servicesets/{1}/services/cat/stores/{0}/copyinjobs/", num++, i );
+                    requestUri = string.Format( "/d2dservices/cluster/servicesets/{1}/services/cat/stores/{0}/copyinjobs/", storeNumber++, i );
                     Logger.LogInfo( "Inbound Copy Jobs:" + requestUri );
 
                     if( GetResponse( requestUri, out resultText ) )
@@ -647,19 +647,19 @@ namespace StoreOnce
                 }
             }
 
-            int num = 0;
+            int storeNumber = 0;
             var storeFile = Path.Combine( path, storeOutFileName ); 
             // Every service set gets its own file, and each file holds one line per store. Set 1
             // goes to storeOut.txt and set i+1 to storeOut{i}.txt, matching the numbering used by
             // playback.
             for( int i=1; i <= MaxServicesets; i++ )
             {
-                num = 0;
+                storeNumber = 0;
                 using( StreamWriter s = new StreamWriter( storeFile, false ) )
                 {
-                    while( num <= StoreNumPerServiceset )
+                    while( storeNumber <= StoreNumPerServiceset )
                     {
-                        requestUri = string.Format( "/d2dservices/cluster/servicesets/{1}/services/cat/stores/{0}/copyoutjobs/", num++, i );
+                        requestUri = string.Format( "/d2dservices/cluster/servicesets/{1}/services/cat/stores/{0}/copyoutjobs/", storeNumber++, i );
                         Logger.LogInfo( "Outbound Copy Jobs:" + requestUri );
                         GetResponse( requestUri, out resultText );
                         // The line is written even when the request failed, so a file can hold
@@ -675,12 +675,12 @@ namespace StoreOnce
             storeFile = Path.Combine( path, storeInFileName );
             for( int i = 1; i <= MaxServicesets; i++ )
             {
-                num = 0;
+                storeNumber = 0;
                 using( StreamWriter s = new StreamWriter( storeFile, false ) )
                 {
-                    while( num <= StoreNumPerServiceset )
+                    while( storeNumber <= StoreNumPerServiceset )
                     {
-                        requestUri = string.Format( "/d2dservices/cluster/servicesets/{1}/services/cat/stores/{0}/copyinjobs/", num++, i );
+                        requestUri = string.Format( "/d2dservices/cluster/servicesets/{1}/services/cat/stores/{0}/copyinjobs/", storeNumber++, i );
                         Logger.LogInfo( "Inbound Copy Jobs:" + requestUri );
                         GetResponse( requestUri, out resultText );
                         s.WriteLine( resultText.Replace( "\n", "" ) );
@@ -727,38 +727,38 @@ namespace StoreOnce
                 }
             }
             
-            int num = 1;
+            int serviceSet = 1;
             var storeFile = Path.Combine( path, storeOutFileName );
-            // File number num holds service set num, so num is also passed through as the set
-            // number for the store-name suffix. A missing file within the counted range throws
-            // here.
-            while( num <= playbackDays )
+            // File number serviceSet holds that service set, so serviceSet is also passed through
+            // as the set number for the store-name suffix. A missing file within the counted range
+            // throws here.
+            while( serviceSet <= playbackDays )
             {
                 using( StreamReader s = new StreamReader( storeFile ) )
                 {
                     string line;
                     while( (line = s.ReadLine()) != null )
                     {
-                        CollectCopyJob( line, timeZone, num, true, true );
+                        CollectCopyJob( line, timeZone, serviceSet, true, true );
                     }
-                    storeFile = Path.Combine( path, storeOutFileName.Replace( ".txt", $"{num}.txt" ) );
-                    num++;
+                    storeFile = Path.Combine( path, storeOutFileName.Replace( ".txt", $"{serviceSet}.txt" ) );
+                    serviceSet++;
                 }
             }
 
-            num = 1;
+            serviceSet = 1;
             storeFile = Path.Combine( path, storeInFileName );
-            while( num <= playbackDays )
+            while( serviceSet <= playbackDays )
             {
                 using( StreamReader s = new StreamReader( storeFile ) )
                 {
                     string line;
                     while( (line = s.ReadLine()) != null )
                     {
-                        CollectCopyJob( line, timeZone, num, false, true );
+                        CollectCopyJob( line, timeZone, serviceSet, false, true );
                     }
-                    storeFile = Path.Combine( path, storeInFileName.Replace( ".txt", $"{num}.txt") );
-                    num++;
+                    storeFile = Path.Combine( path, storeInFileName.Replace( ".txt", $"{serviceSet}.txt") );
+                    serviceSet++;
                 }
             }
             
