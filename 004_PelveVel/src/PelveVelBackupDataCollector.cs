@@ -233,11 +233,11 @@ namespace PelveVel
                 return "Virtual Server";
             }
             
-            string[] value = backupData.groupname.Split('\\');
-            int num = value.Length;
-            if (num > 1)
+            string[] groupParts = backupData.groupname.Split('\\');
+            int partCount = groupParts.Length;
+            if (partCount > 1)
             {
-                name = value[num - 2];
+                name = groupParts[partCount - 2];
             }
 
             return name;
