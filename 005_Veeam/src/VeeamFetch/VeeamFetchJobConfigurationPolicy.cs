@@ -279,13 +279,13 @@ namespace Veeam.VeeamFetch
                         {
                             if (!string.IsNullOrEmpty(StringVal))
                             {
-                                int num = 0;
-                                if (Int32.TryParse(StringVal, out num))
+                                int monthCount = 0;
+                                if (Int32.TryParse(StringVal, out monthCount))
                                 {
                                     // The month count comes from the same RetainCycles value, e.g.
                                     // 3 cycles on a backup started on 31 Jan 2024 gives 30 Apr
                                     // 2024.
-                                    ExpirationDate = StartDatetime.AddMonths(num);
+                                    ExpirationDate = StartDatetime.AddMonths(monthCount);
                                     break;
                                 }
                             }
