@@ -158,15 +158,15 @@ namespace Zerto
                                     EndDate);
 
             string basePath = Path.Combine(((SelrifenDataContext)Repository).WorkingDir, baseName);
-            int num = 0;
+            int suffix = 0;
             string capturePath = basePath;
 
             // Adds _1, _2, and so on until an unused name is found, so an earlier capture for the
             // same period is never overwritten.
             while (Directory.Exists(capturePath))
             {
-                num++;
-                capturePath = string.Format("{0}_{1}", basePath, num);
+                suffix++;
+                capturePath = string.Format("{0}_{1}", basePath, suffix);
             }
 
             Directory.CreateDirectory(capturePath);
