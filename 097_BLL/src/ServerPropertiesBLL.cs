@@ -927,9 +927,9 @@ namespace BLL
               {
                 continue;
               }
-              if (int.TryParse(serverConfigItems[itemNum], out int num))
+              if (int.TryParse(serverConfigItems[itemNum], out int updateDays))
               {
-                propertyTable["updatedays"] = num;
+                propertyTable["updatedays"] = updateDays;
                 continue;
               }
               else
