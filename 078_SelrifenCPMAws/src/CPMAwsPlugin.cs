@@ -463,24 +463,24 @@ namespace Selrifen.CPMAws
 
         private void InitializeCaptureUtil()
         {
-            string str;
+            string flag;
             switch (CaptureMode)
             {
                 case Capture.Capture.Capture:
-                    str = "capture";
+                    flag = "capture";
                     Logger.LogDomInfo("Plugin is running in 'capture' mode");
                     break;
                 case Capture.Capture.Playback:
-                    str = "playback";
+                    flag = "playback";
                     Logger.LogDomInfo("Plugin is running in 'playback' mode");
                     break;
                 default:
-                    str = "";
+                    flag = "";
                     break;
             }
             CaptureUtil.SetPluginVersion("CPMAws", GetBuildFromManagedPlugin());
             CaptureUtil.SetCaptureDirectory(this.CapturePathActual);
-            CaptureUtil.SetCaptureFlag(str);
+            CaptureUtil.SetCaptureFlag(flag);
             // Capture writes are grouped into transactions. The capture flag and directory are set
             // before this call.
             CaptureUtil.Get().GroupWritesInTransactions(true);
