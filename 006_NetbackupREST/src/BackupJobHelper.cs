@@ -519,8 +519,8 @@ namespace NetbackupREST
 				client.ClientVersion = string.Empty;
 				// The client OS comes from the policy whose id equals the image's client name. If
 				// it is not found or is empty, "Guest OS" is used.
-				string str = clientPolicies.Find((PolicyData x) => x.Id.Equals(vmwareImageData.Attributes.Client))?.Attributes.OS;
-				client.ClientOs = string.IsNullOrEmpty(str) ? "Guest OS" : str;
+				string clientOs = clientPolicies.Find((PolicyData x) => x.Id.Equals(vmwareImageData.Attributes.Client))?.Attributes.OS;
+				client.ClientOs = string.IsNullOrEmpty(clientOs) ? "Guest OS" : clientOs;
 				clients.Add(client);
 			}
 			return clients;
