@@ -26,13 +26,13 @@ namespace SpectrumProtectPlus
         {
           foreach (dynamic id in lg["logs"])
           {
-            string str = (string) id["message"];
-            Logger.LogInfo("CollectLogs: Checking the LogMessage: " + str);
+            string logMessage = (string) id["message"];
+            Logger.LogInfo("CollectLogs: Checking the LogMessage: " + logMessage);
             // The version is taken from the first message that matches and kept for all later
             // sessions.
             if (string.IsNullOrWhiteSpace(this.Version))
             {
-              Match match = BackupDataCollector.SPPlusVersion.Match(str);
+              Match match = BackupDataCollector.SPPlusVersion.Match(logMessage);
               if (match != null && match.Success)
               {
                 Logger.LogInfo("CollectLogs: Getting Version from Log");
@@ -49,17 +49,17 @@ namespace SpectrumProtectPlus
             if (messageName == "INCREMENTAL_BACKUP_VM")
               logField = this.GetLogField(id, "messageParams");
             Logger.LogInfo("CollectLogs: Getting VmName: " + logField);
-            int findValueIndex = str.IndexOf(BackupDataCollector.findValue);
+            int findValueIndex = logMessage.IndexOf(BackupDataCollector.findValue);
             Match match1 = null;
             // The fallback patterns are tried only when neither the message parameters nor the
             // marker text give a VM name. Matches from the second and third patterns mark the
             // event as a skipped VM.
             if (string.IsNullOrWhiteSpace(logField) && findValueIndex < 0)
             {
-              match1 = BackupDataCollector.backupVM.Match(str);
+              match1 = BackupDataCollector.backupVM.Match(logMessage);
               if (match1 == null || !match1.Success)
               {
-                match1 = BackupDataCollector.backupVM1.Match(str);
+                match1 = BackupDataCollector.backupVM1.Match(logMessage);
                 if (match1 != null && match1.Success)
                 {
                   backupEvent.ErrorCount = 1L;
@@ -67,7 +67,7 @@ namespace SpectrumProtectPlus
                 }
                 else
                 {
-                  match1 = BackupDataCollector.backupVM2.Match(str);
+                  match1 = BackupDataCollector.backupVM2.Match(logMessage);
                   if (match1 != null && match1.Success)
                   {
                     backupEvent.ErrorCount = 1L;
@@ -79,7 +79,7 @@ namespace SpectrumProtectPlus
             if (!string.IsNullOrWhiteSpace(logField) || findValueIndex >= 0 || match1 != null && match1.Success)
             {
               if (string.IsNullOrWhiteSpace(logField))
-                logField = findValueIndex >= 0 ? str.Substring(findValueIndex + BackupDataCollector.findValue.Length + 1) : match1.Groups["client"].Value;
+                logField = findValueIndex >= 0 ? logMessage.Substring(findValueIndex + BackupDataCollector.findValue.Length + 1) : match1.Groups["client"].Value;
 
               BackupJob vmJob = null;
               if (!dictionary.ContainsKey(logField))
@@ -109,7 +109,7 @@ namespace SpectrumProtectPlus
               foreach (string key in dictionary.Keys)
               {
                 Logger.LogInfo("CollectLogs: Checking the Backupjob key: " + key);
-                if (str.Contains(key))
+                if (logMessage.Contains(key))
                 {
                   addToParent = false;
                   dictionary[key].EndDate = backupEvent.EventDate;
@@ -118,9 +118,9 @@ namespace SpectrumProtectPlus
                   // same VM are ignored.
                   if (!job.ByteCount.HasValue)
                   {
-                    Match match2 = BackupDataCollector.mediaSize.Match(str);
+                    Match match2 = BackupDataCollector.mediaSize.Match(logMessage);
                     if (match2 == null || !match2.Success)
-                      match2 = BackupDataCollector.mediaSize1.Match(str);
+                      match2 = BackupDataCollector.mediaSize1.Match(logMessage);
                     if (match2 != null && match2.Success)
                     {
                       long result = 0;
@@ -134,7 +134,7 @@ namespace SpectrumProtectPlus
                   if (job.LevelName == this.defaultLevelName)
                   {
                     Logger.LogInfo("CollectLogs: Job.LevelName matches with the default");
-                    Match match2 = BackupDataCollector.backupLevel.Match(str);
+                    Match match2 = BackupDataCollector.backupLevel.Match(logMessage);
                     if (match2 != null && match2.Success)
                     {
                       job.LevelName = match2.Groups["level"].Value;
@@ -163,14 +163,14 @@ namespace SpectrumProtectPlus
                 // later unmatched messages are attached to the parent but not parsed.
                 if (dictionary.Count == 0)
                 {
-                  match1 = BackupDataCollector.mediaSizeSql.Match(str);
+                  match1 = BackupDataCollector.mediaSizeSql.Match(logMessage);
                   if (match1 != null && match1.Success)
                   {
                     long result = 0;
                     if (SelrifenUtils.TryParseFileSize(match1.Groups["mediasize"].Value, match1.Groups["measure"].Value, out result))
                       backupJob.ByteCount = result;
                   }
-                  match1 = BackupDataCollector.mediaSizeOracle.Match(str);
+                  match1 = BackupDataCollector.mediaSizeOracle.Match(logMessage);
                   if (match1 != null && match1.Success)
                   {
                     double result = 0.0;
@@ -184,7 +184,7 @@ namespace SpectrumProtectPlus
                         backupJob.ByteCount = (long) result;
                     }
                   }
-                  match1 = BackupDataCollector.backupClientTarget.Match(str);
+                  match1 = BackupDataCollector.backupClientTarget.Match(logMessage);
                   if (match1 != null && match1.Success)
                   {
                     string target = match1.Groups["target"].Value;
@@ -199,19 +199,19 @@ namespace SpectrumProtectPlus
                   }
                   else
                   {
-                    match1 = BackupDataCollector.replicationSource.Match(str);
+                    match1 = BackupDataCollector.replicationSource.Match(logMessage);
                     if (match1 != null && match1.Success)
                     {
                       backupJob.ClientName = match1.Groups["client"].Value;
                     }
                     else
                     {
-                      match1 = BackupDataCollector.replicationSource1.Match(str);
+                      match1 = BackupDataCollector.replicationSource1.Match(logMessage);
                       if (match1 != null && match1.Success)
                         backupJob.ClientName = match1.Groups["client"].Value;
                     }
                   }
-                  match1 = BackupDataCollector.restoreClient.Match(str);
+                  match1 = BackupDataCollector.restoreClient.Match(logMessage);
                   if (match1 != null && match1.Success)
                   {
                     string restoreClientName = match1.Groups["client"].Value;
@@ -221,13 +221,13 @@ namespace SpectrumProtectPlus
                   // or an earlier one set a client.
                   if (backupJob.ClientName == BackupDataCollector.noClient)
                   {
-                    match1 = BackupDataCollector.backupClient.Match(str);
+                    match1 = BackupDataCollector.backupClient.Match(logMessage);
                     if (match1 != null && match1.Success)
                       backupJob.ClientName = match1.Groups["client"].Value;
                   }
                   if (backupJob.TargetName == "catalog")
                   {
-                    match1 = BackupDataCollector.catalogClient.Match(str);
+                    match1 = BackupDataCollector.catalogClient.Match(logMessage);
                     if (match1 != null && match1.Success)
                     {
                       string catalogClientName = match1.Groups["client"].Value;
@@ -235,7 +235,7 @@ namespace SpectrumProtectPlus
                     }
                   }
                   // A replication size found here replaces any size set above for this message.
-                  match1 = BackupDataCollector.mediaSizeReplication.Match(str);
+                  match1 = BackupDataCollector.mediaSizeReplication.Match(logMessage);
                   if (match1 != null && match1.Success)
                   {
                     long result = 0;
@@ -244,9 +244,9 @@ namespace SpectrumProtectPlus
                   }
                   if (backupJob.LevelName == this.defaultLevelName)
                   {
-                    match1 = BackupDataCollector.backupLevel1.Match(str);
+                    match1 = BackupDataCollector.backupLevel1.Match(logMessage);
                     if (match1 == null || !match1.Success)
-                      match1 = BackupDataCollector.backupLevel2.Match(str);
+                      match1 = BackupDataCollector.backupLevel2.Match(logMessage);
                     if (match1 != null && match1.Success)
                     {
                       // Lowercased before lookup, unlike the child-level path above, so the
