@@ -193,9 +193,9 @@ namespace SynoHyperBackup
                 {
                     // The URL and the API message are included so the cause can be read without
                     // opening the log.
-                    string str = $"Unable to connect to the synology server {SynologyBaseURL}. Please review log for more details. {msg}";
-                    Logger.LogDomError(str, Environment.NewLine);
-                    throw new CollectBackupException(str);
+                    string errorMessage = $"Unable to connect to the synology server {SynologyBaseURL}. Please review log for more details. {msg}";
+                    Logger.LogDomError(errorMessage, Environment.NewLine);
+                    throw new CollectBackupException(errorMessage);
                 }
             }
             catch (Exception ex)
