@@ -35,13 +35,13 @@ namespace DAL
 
         private bool IsCacheableReport(Guid reportGuid)
         {
-            string str = reportGuid.ToString();
+            string reportGuidText = reportGuid.ToString();
 
             foreach (string guid in guidsOfCacheableReports)
             {
                 // The GUID list entries may use any casing; both "D" format text forms compare
                 // equal.
-                if (String.Equals(guid, str, StringComparison.CurrentCultureIgnoreCase))
+                if (String.Equals(guid, reportGuidText, StringComparison.CurrentCultureIgnoreCase))
                 {
                     return true;
                 }
