@@ -252,13 +252,13 @@ namespace Selrifen.CPMAws.Api
 
         private T ParseJson<T>(string json) where T : class, new()
         {
-            var j = json;
-            if (j.StartsWith("\""))
+            var body = json;
+            if (body.StartsWith("\""))
             {
-                j = JsonConvert.DeserializeObject<string>(j);
+                body = JsonConvert.DeserializeObject<string>(body);
             }
 
-            return JsonConvert.DeserializeObject<T>(j);
+            return JsonConvert.DeserializeObject<T>(body);
         }
     }
 }
