@@ -189,14 +189,14 @@ namespace NetApp.RestApiCollections.Api
         /// </summary>
         private T ParseJson<T>(string json) where T : class, new()
         {
-            var t = json;
+            var body = json;
 
             if (json.StartsWith("\""))
             {
-                t = JsonConvert.DeserializeObject<string>(json);
+                body = JsonConvert.DeserializeObject<string>(json);
             }
 
-            return JsonConvert.DeserializeObject<T>(t);
+            return JsonConvert.DeserializeObject<T>(body);
         }
     }
 
