@@ -536,8 +536,8 @@ namespace DataProtector
             // An out-of-range value such as day 31 in a 30-day month throws from the DateTime
             // constructor.
             DateTime? value = null;
-            string text = "starting";
-            input = StripPrefix(input, text, false);
+            string prefix = "starting";
+            input = StripPrefix(input, prefix, false);
             if (!string.IsNullOrEmpty(input)) 
             {
                 string[] dateParts = input.Split(' ');
@@ -558,8 +558,8 @@ namespace DataProtector
         private int? GetYearForOnlyPolicyType(string input) 
         {
             int? year = null;
-            string text = "only";
-            input = StripPrefix(input, text, false);
+            string prefix = "only";
+            input = StripPrefix(input, prefix, false);
             int intVal;
             if (!string.IsNullOrEmpty(input) && Int32.TryParse(input, out intVal)) 
             {
@@ -648,10 +648,10 @@ namespace DataProtector
                 int monthIndex = input.IndexOf("month");
                 if (monthIndex >= 0) 
                 {
-                    string str = input.Substring(0, monthIndex);
+                    string beforeMonth = input.Substring(0, monthIndex);
                     // The last dash before "month" marks the start of the interval number. A
                     // missing dash is only a warning.
-                    int dashIndex = str.LastIndexOf('-');
+                    int dashIndex = beforeMonth.LastIndexOf('-');
                     if (dashIndex < 0) 
                     {
                         Logger.LogWarn(string.Format("Unexpected format for monthly schedule:'{0}", input));
@@ -659,7 +659,7 @@ namespace DataProtector
                     } else 
                     {
                         dashIndex+=1;
-                        if (GetOccurenceInterval(str, dashIndex, monthIndex, out occurenceInterval))
+                        if (GetOccurenceInterval(beforeMonth, dashIndex, monthIndex, out occurenceInterval))
                         {
                             return true;
                         } else 
@@ -745,8 +745,8 @@ namespace DataProtector
                 int index = input.IndexOf("day");
                 if (index >= 0) 
                 {
-                    string str = input.Substring(0, index);
-                    int dashIndex = str.IndexOf('-');
+                    string beforeDay = input.Substring(0, index);
+                    int dashIndex = beforeDay.IndexOf('-');
                     if (dashIndex >= 0) 
                     {
                         dashIndex+=1;
@@ -754,7 +754,7 @@ namespace DataProtector
                     {
                         dashIndex = 0;
                     }
-                    if (GetOccurenceInterval(str, dashIndex, index, out occurenceInterval))
+                    if (GetOccurenceInterval(beforeDay, dashIndex, index, out occurenceInterval))
                     {
                         return true;
                     } else 
