@@ -35,14 +35,14 @@ namespace AwsNative
 
 				while (true)
 				{
-					foreach (Cluster obj in cResp.Clusters)
+					foreach (Cluster cluster in cResp.Clusters)
 					{
 						// idToCluster must be filled before snapshots are read, since automated
 						// snapshot expiry uses the cluster's retention period.
-						idToCluster[obj.ClusterIdentifier] = obj;
-						imageRecords[obj.ClusterIdentifier] = new MediaImageInventoryRecord
+						idToCluster[cluster.ClusterIdentifier] = cluster;
+						imageRecords[cluster.ClusterIdentifier] = new MediaImageInventoryRecord
 						{
-							ClientName = obj.ClusterIdentifier,
+							ClientName = cluster.ClusterIdentifier,
 							InventoryID = 1,
 							MediaGroupName = aregion.DisplayName,
 							MediaServerName = ServerName,
@@ -63,57 +63,57 @@ namespace AwsNative
 
 				while (true)
 				{
-					foreach (Snapshot obj in ssResp.Snapshots)
+					foreach (Snapshot snapshot in ssResp.Snapshots)
 					{
 						// Default expiry is the max date, meaning never expires. It stays that way
 						// for manual snapshots without a positive retention period and for
 						// automated snapshots of clusters not found.
 						long? ed = SelrifenUtils.ToSelrifenDate(DateTime.MaxValue);
 						string polname = "Manual";
-						if (obj.SnapshotType == "manual")
+						if (snapshot.SnapshotType == "manual")
 						{
-							if (obj.ManualSnapshotRetentionPeriod > 0)
+							if (snapshot.ManualSnapshotRetentionPeriod > 0)
 							{
-								var expDate = obj.SnapshotCreateTime;
-								expDate = expDate.AddDays(obj.ManualSnapshotRetentionPeriod);
+								var expDate = snapshot.SnapshotCreateTime;
+								expDate = expDate.AddDays(snapshot.ManualSnapshotRetentionPeriod);
 								ed = expDate.ToUniversalTime().ToSelrifenDate();
 							}
 						}
 						else
 						{
 							polname = "Automated";
-							if (idToCluster.ContainsKey(obj.ClusterIdentifier))
+							if (idToCluster.ContainsKey(snapshot.ClusterIdentifier))
 							{
-								var expDate = obj.SnapshotCreateTime;
+								var expDate = snapshot.SnapshotCreateTime;
 								// Automated expiry counts from the midnight of the creation day.
 								// With creation at 2024-03-05 14:00 and retention 7, expiry is
 								// 2024-03-12 00:00. Manual expiry keeps the time of day.
 								expDate = expDate.Date;
-								expDate = expDate.AddDays(idToCluster[obj.ClusterIdentifier].AutomatedSnapshotRetentionPeriod);
+								expDate = expDate.AddDays(idToCluster[snapshot.ClusterIdentifier].AutomatedSnapshotRetentionPeriod);
 								ed = expDate.ToUniversalTime().ToSelrifenDate();
 							}
 						}
 
-						string regFrom = obj.SourceRegion;
-						if (!String.IsNullOrEmpty(obj.SourceRegion))
+						string regFrom = snapshot.SourceRegion;
+						if (!String.IsNullOrEmpty(snapshot.SourceRegion))
 						{
 							// Expects SourceRegion to be a system name such as "us-east-1".
 							// GetBySystemName turns it into the display name used for Region
 							// elsewhere.
-							regFrom = RegionEndpoint.GetBySystemName(obj.SourceRegion).DisplayName;
+							regFrom = RegionEndpoint.GetBySystemName(snapshot.SourceRegion).DisplayName;
 						}
-						mediaSnapshots[obj.SnapshotIdentifier] = new MediaSnapshotInventory
+						mediaSnapshots[snapshot.SnapshotIdentifier] = new MediaSnapshotInventory
 						{
-							SnapshotID = obj.SnapshotIdentifier,
-							ClientName = obj.ClusterIdentifier,
-							TargetName = obj.DBName,
+							SnapshotID = snapshot.SnapshotIdentifier,
+							ClientName = snapshot.ClusterIdentifier,
+							TargetName = snapshot.DBName,
 							Region = aregion.DisplayName,
 							RegionFrom = regFrom,
 							PolicyName = polname,
 							ScheduleName = polname,
-							StartDate = obj.SnapshotCreateTime.ToUniversalTime().ToSelrifenDate(),
+							StartDate = snapshot.SnapshotCreateTime.ToUniversalTime().ToSelrifenDate(),
 							ExpirationDate = ed,
-							ByteCount = (long)obj.TotalBackupSizeInMegaBytes * 1024 * 1024,
+							ByteCount = (long)snapshot.TotalBackupSizeInMegaBytes * 1024 * 1024,
 							CanonicalType = AwsConstants.canonicalType,
 							ProprietaryType = AwsConstants.rsName,
 						};
@@ -150,11 +150,11 @@ namespace AwsNative
 
 				while (true)
 				{
-					foreach (Amazon.FSx.Model.FileSystem obj in fsResp.FileSystems)
+					foreach (Amazon.FSx.Model.FileSystem fileSystem in fsResp.FileSystems)
 					{
-						idToFs[obj.FileSystemId] = obj;
-						string fsName = obj.FileSystemId;
-						foreach (var tg in obj.Tags)
+						idToFs[fileSystem.FileSystemId] = fileSystem;
+						string fsName = fileSystem.FileSystemId;
+						foreach (var tg in fileSystem.Tags)
 						{
 							// use this to build full name for display reporting purposes
 							if (String.Compare(tg.Key, "Name", true) == 0 && !String.IsNullOrEmpty(tg.Value))
@@ -164,10 +164,10 @@ namespace AwsNative
 								fsName = tg.Value + " (" + fsName + ")";
 							}
 						}
-						fsIdToName[obj.FileSystemId] = fsName;
+						fsIdToName[fileSystem.FileSystemId] = fsName;
 
 						// image record
-						imageRecords[obj.FileSystemId] = new MediaImageInventoryRecord
+						imageRecords[fileSystem.FileSystemId] = new MediaImageInventoryRecord
 						{
 							ClientName = fsName,
 							InventoryID = 1,
@@ -187,41 +187,41 @@ namespace AwsNative
 
 				while (true)
 				{
-					foreach (Backup obj in ssResp.Backups)
+					foreach (Backup backup in ssResp.Backups)
 					{
 						long? ed = SelrifenUtils.ToSelrifenDate(DateTime.MaxValue);
 						string polname = "Manual";
-						if (String.Compare(obj.Type, BackupType.AUTOMATIC, true) == 0)
+						if (String.Compare(backup.Type, BackupType.AUTOMATIC, true) == 0)
 						{
 							polname = "Automated";
 							// Expiry is only derived for Windows file systems. Automatic backups
 							// of other types keep the max date.
-							if (idToFs.ContainsKey(obj.FileSystem.FileSystemId) && idToFs[obj.FileSystem.FileSystemId].WindowsConfiguration != null)
+							if (idToFs.ContainsKey(backup.FileSystem.FileSystemId) && idToFs[backup.FileSystem.FileSystemId].WindowsConfiguration != null)
 							{
-								var expDate = obj.CreationTime;
+								var expDate = backup.CreationTime;
 								expDate = expDate.Date;
-								expDate = expDate.AddDays(idToFs[obj.FileSystem.FileSystemId].WindowsConfiguration.AutomaticBackupRetentionDays);
+								expDate = expDate.AddDays(idToFs[backup.FileSystem.FileSystemId].WindowsConfiguration.AutomaticBackupRetentionDays);
 								ed = expDate.ToUniversalTime().ToSelrifenDate();
 							}
 						}
 
-						var fsId = obj.FileSystem.FileSystemId;
+						var fsId = backup.FileSystem.FileSystemId;
 						if (fsIdToName.ContainsKey(fsId) && !String.IsNullOrEmpty(fsIdToName[fsId]))
 						{
 							fsId = fsIdToName[fsId];
 						}
 
-						mediaSnapshots[obj.BackupId] = new MediaSnapshotInventory
+						mediaSnapshots[backup.BackupId] = new MediaSnapshotInventory
 						{
-							SnapshotID = obj.BackupId,
+							SnapshotID = backup.BackupId,
 							ClientName = fsId,
 							TargetName = fsId,
 							Region = aregion.DisplayName,
 							PolicyName = polname,
 							ScheduleName = polname,
-							StartDate = obj.CreationTime.ToUniversalTime().ToSelrifenDate(),
+							StartDate = backup.CreationTime.ToUniversalTime().ToSelrifenDate(),
 							ExpirationDate = ed,
-							ByteCount = long.Parse(obj.FileSystem.StorageCapacity.ToString()) * 1024 * 1024 * 1024,
+							ByteCount = long.Parse(backup.FileSystem.StorageCapacity.ToString()) * 1024 * 1024 * 1024,
 							CanonicalType = AwsConstants.canonicalType,
 							ProprietaryType = AwsConstants.fsName,
 						};
