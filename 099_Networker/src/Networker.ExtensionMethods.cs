@@ -105,8 +105,8 @@ namespace Networker
 
             foreach (TEnum val in Enum.GetValues(typeof(TEnum)))
             {
-                string str = val.GetStringValue();
-                if (!string.IsNullOrEmpty(str) && string.Compare(value, str, ignoreCase) == 0)
+                string stringValue = val.GetStringValue();
+                if (!string.IsNullOrEmpty(stringValue) && string.Compare(value, stringValue, ignoreCase) == 0)
                 {
                     enumResult = val;
                     break;
@@ -192,12 +192,12 @@ namespace Networker
         {
             // Without arguments the format is used as is, so braces in plain text do not make
             // string.Format throw.
-            string text = args.Length == 0 ? format : string.Format(format, args);
+            string line = args.Length == 0 ? format : string.Format(format, args);
 
-            if (message.Length + text.Length > 255)
+            if (message.Length + line.Length > 255)
                 message.LogDomInfo(section);
 
-            message.AppendLine(text);
+            message.AppendLine(line);
         }
 
         /// <summary>
