@@ -170,9 +170,9 @@ namespace BLL
 
                 var exporterStream = exporter.Export();
                 string uncusername = ConfigParamBLL.GetConfigParam("GlobalExportUsername");
-                string[] array = uncusername.Split('\\');
-                string Domain = array[0];
-                string username = array.Length < 2 ? "" : array[1];
+                string[] userParts = uncusername.Split('\\');
+                string Domain = userParts[0];
+                string username = userParts.Length < 2 ? "" : userParts[1];
                 string password = ConfigParamBLL.GetConfigParam("GlobalExportPassword", true);
                 if (uncpath == "Default")
                 {
@@ -235,9 +235,9 @@ namespace BLL
             }
 
             string uncusername = ConfigParamBLL.GetConfigParam("GlobalExportUsername");
-            string[] array = uncusername.Split('\\');
-            string Domain = array[0];
-            string username = array.Length < 2 ? "" : array[1];
+            string[] userParts = uncusername.Split('\\');
+            string Domain = userParts[0];
+            string username = userParts.Length < 2 ? "" : userParts[1];
             string password = ConfigParamBLL.GetConfigParam("GlobalExportPassword", true);
             if (uncpath == "Default")
             {
@@ -1032,9 +1032,9 @@ namespace BLL
             var pruneThresholdDateTime = DateTime.UtcNow.Subtract(new TimeSpan(pruneDays, 0, 0, 0));
 
             var uncusername = ConfigParamBLL.GetConfigParam("GlobalExportUsername");
-            var array = uncusername.Split('\\');
-            var domain = array[0];
-            var username = array.Length < 2 ? "" : array[1];
+            var userParts = uncusername.Split('\\');
+            var domain = userParts[0];
+            var username = userParts.Length < 2 ? "" : userParts[1];
             var password = ConfigParamBLL.GetConfigParam("GlobalExportPassword", true);
             var exportsDirectory = ConfigParamBLL.GetConfigParam("GlobalExportUNCPath");
 
