@@ -226,7 +226,7 @@ namespace BLL.Dashboard.ScheduleDashboard
 
 		static int ConvertTextToNumber(string text)
 		{
-			string[] array =
+			string[] numberWords =
 			{
 				"Zero", "One", "Two", "Three", "Four", "Five", "Six", "Seven",
 				"Eight", "Nine", "Ten", "Eleven", "Twelve", "Thirteen", "Fourteen",
@@ -235,9 +235,9 @@ namespace BLL.Dashboard.ScheduleDashboard
 			};
 			int returnedValue = 0;
 
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < numberWords.Length; i++)
 			{
-				if (array[i].ToLower() == text.ToLower())
+				if (numberWords[i].ToLower() == text.ToLower())
 				{
 					returnedValue = i;
 					break;
