@@ -44,7 +44,7 @@ namespace AppServer.Security
             if (members != null)
             {
                 // Members are compared as SID strings, case-sensitively.
-                result = Array.Exists(members, (obj) => obj.ToString() == sid);
+                result = Array.Exists(members, (member) => member.ToString() == sid);
             }
 
             return result;
@@ -56,7 +56,7 @@ namespace AppServer.Security
             if (members != null)
             {
                 var sids = new List<string>();
-                Array.ForEach(members, (obj) => sids.Add(obj.ToString()));
+                Array.ForEach(members, (member) => sids.Add(member.ToString()));
                 return sids;
             }
 
