@@ -47,7 +47,7 @@ namespace PelveVelMetallic
             var startLine = fileType == Constants.FileType.Backup ? "Job Details" : "Restore Jobs";
             // The section title must match a whole line exactly, ignoring case; the header row is
             // the line right after it and data starts on the line after that.
-            var lineStart = Array.FindIndex(allLines, str => str.Equals(startLine, StringComparison.OrdinalIgnoreCase));
+            var lineStart = Array.FindIndex(allLines, line => line.Equals(startLine, StringComparison.OrdinalIgnoreCase));
             if (lineStart == -1)
             {
                 throw new CollectBackupException(string.Format("Cound not find \"{0}\" line", startLine));
