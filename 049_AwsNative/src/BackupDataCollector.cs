@@ -433,8 +433,8 @@ namespace AwsNative
 						{
 							foreach (var cTEvent in eventRes.Events)
 							{
-								dynamic obj = _serializer.DeserializeObject(cTEvent.CloudTrailEvent);
-								CollectEbsCloudTrailBackupJob(obj, region, cTEvent);
+								dynamic eventDetails = _serializer.DeserializeObject(cTEvent.CloudTrailEvent);
+								CollectEbsCloudTrailBackupJob(eventDetails, region, cTEvent);
 							}
 							if (String.IsNullOrEmpty(eventRes.NextToken))
 							{
