@@ -121,8 +121,8 @@ namespace SpectrumProtectPlus
                     // method returns the in-progress map with nothing new added.
                     if (task.Result.IsSuccessStatusCode)
                     {
-                        dynamic obj = _serializer.DeserializeObject(response);
-                        CollectJobs(obj, ref jobs);
+                        dynamic parsedResponse = _serializer.DeserializeObject(response);
+                        CollectJobs(parsedResponse, ref jobs);
                     }
                 }
             }
@@ -149,11 +149,11 @@ namespace SpectrumProtectPlus
                                 string response = resultTask.Result;
                                 if (task.Result.IsSuccessStatusCode)
                                 {
-                                    dynamic obj = _serializer.DeserializeObject(response);
+                                    dynamic parsedResponse = _serializer.DeserializeObject(response);
                                     // Runs once per running job, adding to sessions. The usable
                                     // output is what CollectInProgressSessions adds to
                                     // _inProgressBackupJobs.
-                                    CollectInProgressSessions(obj, job, ref sessions);
+                                    CollectInProgressSessions(parsedResponse, job, ref sessions);
                                 }
                             }
                         }
@@ -199,8 +199,8 @@ namespace SpectrumProtectPlus
                         if (task.Result.IsSuccessStatusCode)
                         {
                             file.WriteLine(response);
-                            dynamic obj = _serializer.DeserializeObject(response);
-                            CollectJobs(obj, ref jobs);
+                            dynamic parsedResponse = _serializer.DeserializeObject(response);
+                            CollectJobs(parsedResponse, ref jobs);
                         }
                     }
                 }
@@ -251,8 +251,8 @@ namespace SpectrumProtectPlus
                 // The whole job response is expected on the first line, as WriteIpCapture writes
                 // it.
                 string response = file.ReadLine();
-                dynamic obj = _serializer.DeserializeObject(response);
-                CollectJobs(obj, ref jobs);
+                dynamic parsedResponse = _serializer.DeserializeObject(response);
+                CollectJobs(parsedResponse, ref jobs);
             }
 
             filename = Path.Combine(path, sessionFileName);
@@ -273,8 +273,8 @@ namespace SpectrumProtectPlus
                         // failing.
                         if(response != null)
                         {
-                            dynamic obj = _serializer.DeserializeObject(response);
-                            CollectInProgressSessions(obj, job, ref sessions);
+                            dynamic parsedResponse = _serializer.DeserializeObject(response);
+                            CollectInProgressSessions(parsedResponse, job, ref sessions);
                         }
                     }
                 }
