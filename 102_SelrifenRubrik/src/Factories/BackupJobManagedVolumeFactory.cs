@@ -33,9 +33,9 @@ namespace Selrifen.Rubrik.Factories
         {
 
             var item = volumeEvent.EventSeriesSummary;
-            var obj = volumeEvent.BackupObject;
+            var managedVolume = volumeEvent.BackupObject;
             var snapshot = volumeEvent.Snapshot;
-            var sla = GetSla(obj, snapshot, rubrikContext);
+            var sla = GetSla(managedVolume, snapshot, rubrikContext);
 
             var bkupJob = new ManagedAPI.BackupJob
             {
@@ -118,14 +118,14 @@ namespace Selrifen.Rubrik.Factories
                                          ((sla.LocalRetentionLimit ?? sla.MaxLocalRetentionLimit) * _rubrikService.UsecsInMsec);
             }
 
-            bkupJob.TargetName = obj.Name;
+            bkupJob.TargetName = managedVolume.Name;
             // The client is the first host pattern that is not blank, and null when there are no
             // such patterns.
-            bkupJob.ClientName = obj.HostPatterns?.FirstOrDefault(h=>!String.IsNullOrWhiteSpace(h));
+            bkupJob.ClientName = managedVolume.HostPatterns?.FirstOrDefault(h=>!String.IsNullOrWhiteSpace(h));
             bkupJob.CanonicalType = BackupJob.CanonicalTypes.Application.GetStringValue();
             bkupJob.ProprietaryType = "SLA";
             bkupJob.PolicyName = snapshot.SlaName;
-            bkupJob.ScheduleName = obj.EffectiveSlaDomainName;
+            bkupJob.ScheduleName = managedVolume.EffectiveSlaDomainName;
 
             var bkpLevel = _rubrikService.GetBackupLevel(volumeEvent.Event, snapshot.CloudState, item?.IsFirstFullSnapshot);
 
@@ -134,7 +134,7 @@ namespace Selrifen.Rubrik.Factories
 
             var snapSummary = volumeEvent.SnapshotStats;
             // The volume's used size is passed as an additional source for the byte count.
-            RubrikBackupJobMapper.SetByteCount(bkupJob, item, snapSummary, obj.UsedSize);
+            RubrikBackupJobMapper.SetByteCount(bkupJob, item, snapSummary, managedVolume.UsedSize);
             bkupJob.FileCount = 1;
 
             // Event history is always built from the series, with the snapshot date as the
@@ -165,9 +165,9 @@ namespace Selrifen.Rubrik.Factories
         /// Resolves the SLA from the snapshot, then the effective domain, then the configured
         /// domain. A null id would throw at ContainsKey, and an id that is not found returns null.
         /// </summary>
-        private SlaDomainSummary GetSla(ManagedVolumeSummary obj, ManagedVolumeSnapshotSummary snapshot, RubrikContext rubrikContext)
+        private SlaDomainSummary GetSla(ManagedVolumeSummary managedVolume, ManagedVolumeSnapshotSummary snapshot, RubrikContext rubrikContext)
         {
-            var slaId = snapshot?.SlaId ?? obj?.EffectiveSlaDomainId ?? obj?.ConfiguredSlaDomainId;
+            var slaId = snapshot?.SlaId ?? managedVolume?.EffectiveSlaDomainId ?? managedVolume?.ConfiguredSlaDomainId;
 
             if (rubrikContext.DicSlaDomainSummaries.ContainsKey(slaId))
             {

@@ -137,10 +137,10 @@ namespace Selrifen.Rubrik.Factories
         /// SLA lookup order is snapshot, then effective, then configured; a missing match is logged
         /// and returns null.
         /// </summary>
-        private SlaDomainSummary GetSla(VolumeGroupSummary obj, VolumeGroupSnapshotSummary snapshot, RubrikContext rubrikContext)
+        private SlaDomainSummary GetSla(VolumeGroupSummary volumeGroup, VolumeGroupSnapshotSummary snapshot, RubrikContext rubrikContext)
         {
             // use the snapshot SLA, else the object SLA
-            var slaId = snapshot?.SlaId ?? obj?.EffectiveSlaDomainId ?? obj?.ConfiguredSlaDomainId;
+            var slaId = snapshot?.SlaId ?? volumeGroup?.EffectiveSlaDomainId ?? volumeGroup?.ConfiguredSlaDomainId;
 
             // When all three ids are null, the SLA is logged as not found.
             if (slaId != null && rubrikContext.DicSlaDomainSummaries.ContainsKey(slaId))
@@ -151,10 +151,10 @@ namespace Selrifen.Rubrik.Factories
             return null;
         }
 
-        private SlaDomainSummary GetSla(Api.Internal.ManagedVolumeSummary obj, Api.Internal.ManagedVolumeSnapshotSummary snapshot, RubrikContext rubrikContext)
+        private SlaDomainSummary GetSla(Api.Internal.ManagedVolumeSummary managedVolume, Api.Internal.ManagedVolumeSnapshotSummary snapshot, RubrikContext rubrikContext)
         {
             // use the snapshot SLA, else the object SLA
-            var slaId = snapshot?.SlaId ?? obj?.EffectiveSlaDomainId ?? obj?.ConfiguredSlaDomainId;
+            var slaId = snapshot?.SlaId ?? managedVolume?.EffectiveSlaDomainId ?? managedVolume?.ConfiguredSlaDomainId;
 
             if (rubrikContext.DicSlaDomainSummaries.ContainsKey(slaId))
                 return rubrikContext.DicSlaDomainSummaries[slaId];

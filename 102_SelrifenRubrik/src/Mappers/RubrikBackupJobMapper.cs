@@ -974,12 +974,12 @@ namespace Selrifen.Rubrik.Mappers
             return resultListOfBackupJobs;
         }
 
-        private SlaDomainSummary GetSla(VolumeGroupSummary obj, VolumeGroupSnapshotSummary snapshot)
+        private SlaDomainSummary GetSla(VolumeGroupSummary volumeGroup, VolumeGroupSnapshotSummary snapshot)
         {
             // SLA ID precedence: the snapshot's SLA, then the object's effective SLA, then its
             // configured SLA. A missing entry is logged and returns null, and the expiration
             // fallback is then skipped, also when there is no ID at all.
-            string slaId = snapshot?.SlaId ?? obj?.EffectiveSlaDomainId ?? obj?.ConfiguredSlaDomainId;
+            string slaId = snapshot?.SlaId ?? volumeGroup?.EffectiveSlaDomainId ?? volumeGroup?.ConfiguredSlaDomainId;
 
             if (slaId != null && _rubrikContext.DicSlaDomainSummaries.ContainsKey(slaId))
             {
@@ -991,9 +991,9 @@ namespace Selrifen.Rubrik.Mappers
             return null;
         }
 
-        private SlaDomainSummary GetSla(ManagedVolumeSummary obj, ManagedVolumeSnapshotSummary snapshot)
+        private SlaDomainSummary GetSla(ManagedVolumeSummary managedVolume, ManagedVolumeSnapshotSummary snapshot)
         {
-            string slaId = snapshot?.SlaId ?? obj?.EffectiveSlaDomainId ?? obj?.ConfiguredSlaDomainId;
+            string slaId = snapshot?.SlaId ?? managedVolume?.EffectiveSlaDomainId ?? managedVolume?.ConfiguredSlaDomainId;
 
             if (_rubrikContext.DicSlaDomainSummaries.ContainsKey(slaId))
             {
