@@ -477,16 +477,16 @@ namespace AzureREST.Mappers
 
             foreach (List<string> row in rows)
             {
-                T obj = new T();
+                T item = new T();
                 for (int i = 0; i < row.Count; i++)
                 {
-                    PropertyInfo prop = obj.GetType().GetProperty(columns[i].name);
+                    PropertyInfo prop = item.GetType().GetProperty(columns[i].name);
                     if (prop != null)
                     {
-                        prop.SetValue(obj, row[i]);
+                        prop.SetValue(item, row[i]);
                     }
                 }
-                retVal.Add(obj);
+                retVal.Add(item);
             }
 
             return retVal;
