@@ -391,15 +391,15 @@ namespace Selrifen.ManagedAPI
             List<T> list = new List<T>();
             while (dataReader.Read())
             {
-                T obj = Activator.CreateInstance<T>();
-                foreach (PropertyInfo prop in obj.GetType().GetProperties())
+                T item = Activator.CreateInstance<T>();
+                foreach (PropertyInfo prop in item.GetType().GetProperties())
                 {
                     if (!object.Equals(dataReader[prop.Name], DBNull.Value))
                     {
-                        prop.SetValue(obj, dataReader[prop.Name], null);
+                        prop.SetValue(item, dataReader[prop.Name], null);
                     }
                 }
-                list.Add(obj);
+                list.Add(item);
             }
             return list;
         }
@@ -412,8 +412,8 @@ namespace Selrifen.ManagedAPI
             List<T> list = new List<T>();
             while (dataReader.Read())
             {
-                T obj = Activator.CreateInstance<T>();
-                foreach (PropertyInfo prop in obj.GetType().GetProperties())
+                T item = Activator.CreateInstance<T>();
+                foreach (PropertyInfo prop in item.GetType().GetProperties())
                 {
                     if (!object.Equals(dataReader[prop.Name], DBNull.Value))
                     {
@@ -439,10 +439,10 @@ namespace Selrifen.ManagedAPI
                             // cannot convert to the target type.
                             safeValue = Convert.ChangeType(dataReader[prop.Name], t);
                         }
-                        prop.SetValue(obj, safeValue, null);
+                        prop.SetValue(item, safeValue, null);
                     }
                 }
-                list.Add(obj);
+                list.Add(item);
             }
             return list;
         }
