@@ -194,9 +194,9 @@ namespace AcronisCyberCloud
 
             Logger.LogInfo(string.Format("collecting backups..."));
 
-            AcronisJobsDto obj = captureMapper.GetActivities();
+            AcronisJobsDto acronisJobs = captureMapper.GetActivities();
 
-            Logger.LogInfo(string.Format("{0} events & successful backup fetched.", obj.JobsCount));
+            Logger.LogInfo(string.Format("{0} events & successful backup fetched.", acronisJobs.JobsCount));
             Logger.LogInfo(string.Format("retrieving policy data..."));
 
             Logger.LogInfo("Converting Acronis jobs to Selrifen jobs...");
@@ -207,7 +207,7 @@ namespace AcronisCyberCloud
 
             // Besides jobs, this yields the clients, the user-to-clients map and the user-to-UUID
             // map that UpdateClientContact needs to set client contacts.
-            List<BackupJob> bJobs = jobMapper.GetBackupJobs(obj, out List<Client> bClients, out Dictionary<string, List<Client>> userClientMap, out Dictionary<string, string> userUUIDMap, jobRequestParams);
+            List<BackupJob> bJobs = jobMapper.GetBackupJobs(acronisJobs, out List<Client> bClients, out Dictionary<string, List<Client>> userClientMap, out Dictionary<string, string> userUUIDMap, jobRequestParams);
 
             Logger.LogInfo(string.Format("Acronis got {0} Selrifen jobs...", bJobs.Count()));
 
