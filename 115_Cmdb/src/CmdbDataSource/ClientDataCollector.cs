@@ -147,14 +147,14 @@ namespace CmdbDataSource
 
             var toCall = targetMethod.Compile();
 
-            var obj = toCall();
+            var result = toCall();
 
             // Records the live result, including null, under the same key for later replay.
             if (captureObj.Capturing(methodName))
             {
-                captureObj.WriteCapture(methodName, captureObj.DataContractSerializeObject(obj));
+                captureObj.WriteCapture(methodName, captureObj.DataContractSerializeObject(result));
             }
-            return obj;
+            return result;
         }
 
         /// <summary>
