@@ -568,9 +568,9 @@ namespace Selrifen.Ticketing.ServiceNow
 
                     foreach (var child in ((JToken)items).Children())
                     {
-                        var obj = child.Children<JProperty>();
-                        var label = obj.FirstOrDefault(x => x.Name == "label").Value.ToString();
-                        var co = obj.FirstOrDefault(x => x.Name == "name").Value.ToString();
+                        var properties = child.Children<JProperty>();
+                        var label = properties.FirstOrDefault(x => x.Name == "label").Value.ToString();
+                        var co = properties.FirstOrDefault(x => x.Name == "name").Value.ToString();
 
                         var ttfl = new TicketingTableFieldLabelName(label, co);
 
