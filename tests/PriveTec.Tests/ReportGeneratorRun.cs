@@ -10,6 +10,10 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 
+// The tests share the central database's zcustomreports: the report index run reads every exported report, so
+// another test's report must not be deleted while it runs. The tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace PriveTec.Tests
 {
     // One run of the report generator as README starts it: a copy of its bin folder whose .exe.config
