@@ -140,9 +140,8 @@ namespace Selrifen.Ticketing.ConnectWise
             List<string> states = new List<string>() { "closed","resolved","terminé","terminado","cerrado","resuelto" };
                 if (!string.IsNullOrEmpty(closedStatus))
                 {
-                    // Configured closing states are comma-separated and lowercased, but not
-                    // trimmed, so "Closed, Done" adds " done", which still matches "done" by
-                    // containment.
+                    // Configured closing states are comma-separated and lowercased; each entry is
+                    // trimmed when compared, so "Closed, Done" matches "done".
                     states.AddRange(closedStatus.ToLower().Split(',').ToList());
                 }
                 if (statesToClose?.Count() > 0)
@@ -152,10 +151,10 @@ namespace Selrifen.Ticketing.ConnectWise
                     states.AddRange(statesToClose);
                 }
 
-            // Substring match: a status name counts as resolved when it appears inside any listed
-            // state, so "close" matches "closed". An empty name matches every entry, and a null
-            // Name throws here.
-            return states.Any(x => x.Contains(Name.ToLower()));
+            // Substring match: a status name counts as resolved when it holds any non-empty listed
+            // state, so ">Closed" and "Closed - Resolved" match "closed", while a fragment such as
+            // "close" or an empty name matches none. A null Name throws here.
+            return states.Any(x => x.Trim().Length > 0 && Name.ToLower().Contains(x.Trim()));
         }
     }
 

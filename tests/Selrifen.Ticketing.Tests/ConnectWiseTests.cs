@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using BLL;
 using Entities;
+using Selrifen.Ticketing.Common;
+using Selrifen.Ticketing.ConnectWise;
 using Xunit;
 
 namespace Selrifen.Ticketing.Tests
@@ -60,6 +62,18 @@ namespace Selrifen.Ticketing.Tests
                 Assert.Equal("Completed", ticket.State);
                 Assert.False(ticket.Active);
             }
+        }
+
+        [Fact]
+        public void AStatusNameHoldingAClosingStateIsResolved()
+        {
+            var instance = new TicketingInstanceApiConnection { StatesCodes = "<state><value>1</value><label>New</label></state><state><value>5</value><label>Completed</label></state>", StateCloseIncident = "5" };
+            bool Active(string status) => new ConnectWiseTicketingSystem<Incident>().IsIncidentActive(new TicketRsp { Status = new StatusRsp { Name = status } }, instance, false);
+
+            Assert.False(Active(">Closed"));
+            Assert.False(Active("Completed - Billed"));
+            Assert.True(Active("Clo"));
+            Assert.True(Active("New"));
         }
 
         [Fact]
