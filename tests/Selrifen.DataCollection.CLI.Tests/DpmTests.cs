@@ -43,7 +43,7 @@ GRANT SELECT ON dpmdb.* TO 'dpmreader'@'127.0.0.1';");
         /// <summary>
         /// Disk and tape jobs take their level from the job type (a disk recovery point is reported as "Recovery Point",
         /// Differential); a tape task gives one job however many tapes it wrote, with its first tape as media; a job
-        /// flagged for the cloud is followed by its Archival copy; a failed job carries its error and its failed state;
+        /// flagged for the cloud is followed by its Archival copy; a failed job carries its error and its failed state, each counted once;
         /// a group's job without a protected size takes the size of the group's job before it.
         /// </summary>
         [Fact]
@@ -72,6 +72,7 @@ GRANT SELECT ON dpmdb.* TO 'dpmreader'@'127.0.0.1';");
                     "The VSS application writer or the VSS provider is in a bad state.|30111",
                     "Job state indicates failure|FTL",
                 }, run.Query("SELECT messagetext, proprietaryerrorcode FROM backupevent WHERE jobkey = '2' ORDER BY ordinal"));
+                Assert.Equal(new[] { "2|3", "3|3" }, run.Query("SELECT key, errorcount FROM backupjob WHERE key IN ('2', '3') ORDER BY key"));
                 Assert.Equal(3, run.Query("SELECT messagetext FROM backupevent WHERE jobkey = '3'").Count);
                 Assert.Equal(new[] { "4|A00001L7|Drive1|Tape Library 1|dpm01|10737418240" },
                     run.Query("SELECT jobkey, volumename, devicename, libraryname, mediaservername, bytecount FROM mediaoperation"));

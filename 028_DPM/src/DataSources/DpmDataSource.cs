@@ -467,7 +467,6 @@ namespace DPM.DataSources
                     {
                         job.BackupEvent.Add(
                             GetErrorMessageStateEvent(item, job));
-                        job.ErrorCount++;
                         success = false;
                     }
                     AddMediaToJob(volumeName, item, job);
@@ -632,7 +631,6 @@ namespace DPM.DataSources
                 if (item.Status == (int)MessageState.Failure)
                 {
                     job.BackupEvent.Add(GetErrorMessageStateEvent(item, job));
-                    job.ErrorCount++;
                     success = false;
                 }
                 if (success)
@@ -667,7 +665,8 @@ namespace DPM.DataSources
 
         /// <summary>
         /// ErrorCode is nullable. A null code prints as an empty string and gives ErrorSet 0 with
-        /// no count. Callers only get here with ErrorCode &gt; 0, so this always counts one error.
+        /// no count. Callers only get here with ErrorCode &gt; 0, so this always counts one error,
+        /// which the job adds to its own ErrorCount when the event is added to it.
         /// </summary>
         private static Selrifen.ManagedAPI.BackupEvent GetErrorEvent<T>(T item, Selrifen.ManagedAPI.BackupJob job, string errorMsg) where T : Item, new()
         {
@@ -681,13 +680,11 @@ namespace DPM.DataSources
                 MessageText = errorMsg,
                 BackupJob = job,
             };
-            // This changes the job's ErrorCount as a side effect of building the event.
-            job.ErrorCount = !string.IsNullOrEmpty(item.ErrorCode.ToString()) ? job.ErrorCount + 1 : job.ErrorCount;
             return bckpEvent;
         }
         /// <summary>
-        /// This always adds one to the job's ErrorCount itself, separate from any count the caller
-        /// adds.
+        /// The event counts one error, which the job adds to its own ErrorCount when the event is
+        /// added to it.
         /// </summary>
         private static Selrifen.ManagedAPI.BackupEvent GetErrorMessageStateEvent<T>(T item, Selrifen.ManagedAPI.BackupJob job) where T : Item, new()
         {
@@ -701,7 +698,6 @@ namespace DPM.DataSources
                 ErrorCount = 1,
                 Ordinal = job.BackupEvent.Count,
             };
-            job.ErrorCount++;
             return stateEvent;
         }
 
@@ -724,7 +720,6 @@ namespace DPM.DataSources
                 LevelCode = level.Code,
                 ClientName = job.ClientName,
                 ErrorSet = job.ErrorSet,
-                ErrorCount = job.ErrorCount,
                 JobDuration = job.JobDuration,
                 TargetName = job.TargetName,
                 GroupName = job.GroupName,
@@ -756,7 +751,8 @@ namespace DPM.DataSources
             // code 9 and key "7" gives "Archival97".
             newJob.Description = $"{ArchivalName}{job.LevelCode}{job.Key}";
             // The clone gets copies of the source job's events: adding an event to a job moves it
-            // there, which would leave the source job without its events.
+            // there, which would leave the source job without its events. Adding the copies gives
+            // the clone the source job's error count.
             newJob.BackupEvent.AddRange(job.BackupEvent.Select(e => new Selrifen.ManagedAPI.BackupEvent
             {
                 EventDate = e.EventDate, ErrorSet = e.ErrorSet, ErrorCount = e.ErrorCount, MessageText = e.MessageText,
