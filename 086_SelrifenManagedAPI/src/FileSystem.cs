@@ -17,8 +17,8 @@ public class FileSystem : System.IDisposable
     }
 
     /// <summary>
-    /// Maps the share for this process with the given credentials. The returned entry has no file
-    /// path, so files are reached through Open.
+    /// Maps the share for this process with the given credentials. The returned entry is the
+    /// connected path itself; other files are reached through Open.
     /// </summary>
     public FsEntry Connect(string serverName,
                             string path,
@@ -30,7 +30,7 @@ public class FileSystem : System.IDisposable
 
         var credentials = new System.Net.NetworkCredential(userName, password);
         Connect(_fullPath, credentials);
-        return FsEntryManaged.NewInstance();
+        return new FsEntryManaged(_fullPath);
     }
 
     private string _serverName;
