@@ -151,10 +151,11 @@ namespace Selrifen.Ticketing.ConnectWise
                     states.AddRange(statesToClose);
                 }
 
-            // Substring match: a status name counts as resolved when it holds any non-empty listed
-            // state, so ">Closed" and "Closed - Resolved" match "closed", while a fragment such as
-            // "close" or an empty name matches none. A null Name throws here.
-            return states.Any(x => x.Trim().Length > 0 && Name.ToLower().Contains(x.Trim()));
+            // Substring match: a status name counts as resolved when it holds any listed state,
+            // so ">Closed" and "Closed - Resolved" match "closed", while a fragment such as
+            // "close" or an empty name matches none. Empty entries and the configured state ids
+            // (digits only) match no name. A null Name throws here.
+            return states.Any(x => !x.Trim().All(char.IsDigit) && Name.ToLower().Contains(x.Trim()));
         }
     }
 

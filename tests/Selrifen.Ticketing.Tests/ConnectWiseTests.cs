@@ -74,6 +74,7 @@ namespace Selrifen.Ticketing.Tests
             Assert.False(Active("Completed - Billed"));
             Assert.True(Active("Clo"));
             Assert.True(Active("New"));
+            Assert.True(Active("Waiting 5 days"));
         }
 
         [Fact]
