@@ -1,7 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using PelveVel;
+using PelveVel.RestApi.Api;
+using PelveVel.RestApi.Api.Models;
 using Xunit;
 
 namespace Selrifen.DataCollection.CLI.Tests
@@ -105,6 +113,65 @@ namespace Selrifen.DataCollection.CLI.Tests
                     run.Query("SELECT policy_id, client_id FROM policy_client ORDER BY client_id"));
                 // The console's clients, and a plan's client the console did not list.
                 Assert.Equal(new[] { "fs01", "fs02", "sql01" }, run.Query("SELECT clientname FROM client ORDER BY clientname"));
+            }
+        }
+
+        /// <summary>
+        /// A console that answers 401 to every call but a login with the right password: a login it rejects is a failed
+        /// sign-in, and a call it keeps rejecting ends in the retry error after the configured attempts, each after a new
+        /// login. The request manager is called in process against an HttpListener, so a call that never ends fails on
+        /// the wait.
+        /// </summary>
+        [Fact]
+        public void Rest_calls_the_console_keeps_answering_401_end_in_a_failed_login_or_the_retry_error()
+        {
+            int port = LegacyRun.ClosedPort(), logins = 0;
+            var console = new HttpListener();
+            console.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            console.Start();
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        var context = console.GetContext();
+                        bool login = new StreamReader(context.Request.InputStream).ReadToEnd().Contains("\"password\":\"c2VjcmV0\"");
+                        if (login)
+                            Interlocked.Increment(ref logins);
+                        var body = Encoding.UTF8.GetBytes(login ? "{\"token\":\"QSDK t\"}" : "{}");
+                        context.Response.StatusCode = login ? 200 : 401;
+                        context.Response.OutputStream.Write(body, 0, body.Length);
+                        context.Response.Close();
+                    }
+                }
+                catch (Exception)
+                {
+                    // The listener stopped.
+                }
+            }) { IsBackground = true }.Start();
+            PelveVelRequestManager Manager(string password) => new PelveVelRequestManager(new PelveVelRestApiCredential
+            {
+                PelveVelBaseURL = "http://127.0.0.1:" + port, AuthenticationURL = "commandcenter/api/Login", Version = ApiVersion.commandcenter,
+                Username = "admin", Password = password, RetryCount = 2,
+            });
+            T Finished<T>(Task<T> call)
+            {
+                Assert.True(((IAsyncResult)call).AsyncWaitHandle.WaitOne(30000), "The call did not end.");
+                return call.GetAwaiter().GetResult();
+            }
+            try
+            {
+                Assert.False(Finished(Manager("d3Jvbmc=").Authenticate()));
+                Assert.Equal("Retry attempts to /commandcenter/api/client ended",
+                    Assert.ThrowsAny<Exception>(() => Finished(Manager("c2VjcmV0").ExecuteGetRequest<object>("/commandcenter/api/client"))).Message);
+                Assert.Equal("Retry attempts to /commandcenter/api/Jobs ended", Assert.ThrowsAny<Exception>(() =>
+                    Finished(Manager("c2VjcmV0").ExecutePostRequest<object>("/commandcenter/api/Jobs", new Dictionary<string, object>()))).Message);
+                Assert.Equal(4, logins);
+            }
+            finally
+            {
+                console.Stop();
             }
         }
 

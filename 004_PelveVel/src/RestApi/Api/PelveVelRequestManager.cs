@@ -141,10 +141,12 @@ namespace PelveVel.RestApi.Api
                         }
                         else if (response.StatusCode == HttpStatusCode.Unauthorized)
                         {
-                            // After signing in again, the call starts fresh with its own retry
-                            // count. It does not use up an attempt in this loop.
+                            // A rejected login gives no token. Any other call signs in again and
+                            // then uses up an attempt of this loop, so a 401 that keeps coming
+                            // ends in the exception below.
+                            if (url == ApiCredential.AuthenticationURL)
+                                return result;
                             await Authenticate();
-                            return await ExecutePostRequest<T>(url, requestParams);
                         }
                         else if (response.StatusCode == TooManyRequestsStatusCode)
                         {
@@ -221,13 +223,11 @@ namespace PelveVel.RestApi.Api
                             await CheckInvalidTokenResponseAsync(response); // check expiration of the token
                         }
                         var authResult = await Authenticate();
-                        // if authentication is sucessfull retry, giving the saved credentials refreshed.
-                        if (authResult)
-                        {
-                            return await ExecuteGetRequest<T>(url, requestParams);
-                        };
-                        throw new PelveVelException($"Authentication failed: status code: {(int)response.StatusCode} - {readMessage} ",
-                                            (int)response.StatusCode, readMessage, headers);
+                        // After a successful sign-in the call is tried again as the next attempt of
+                        // this loop, with the saved credentials refreshed.
+                        if (!authResult)
+                            throw new PelveVelException($"Authentication failed: status code: {(int)response.StatusCode} - {readMessage} ",
+                                                (int)response.StatusCode, readMessage, headers);
                     }
                     else if (response.StatusCode == TooManyRequestsStatusCode)
                     {
