@@ -4,8 +4,8 @@ using System.Collections.Generic;
 namespace Nutanix.Mappers
 {
     /// <summary>
-    /// Treats keys as equal when their task ids are equal, including both being null, or else when
-    /// start time, client, target and group are all equal.
+    /// Treats keys as equal when they have the same task id, or else when start time, client,
+    /// target and group are all equal.
     /// </summary>
     public class BackupJobKeyComparer : IEqualityComparer<BackupJobKey>
     {
@@ -30,10 +30,9 @@ namespace Nutanix.Mappers
                 }
             }
 
-            //If task/job Id are equal no need to check further
-            if (string.Equals(lhs.TaskId, rhs.TaskId))
+            //If task/job Id are set and equal no need to check further
+            if (lhs.TaskId != null && string.Equals(lhs.TaskId, rhs.TaskId))
             {
-                // Two null task ids also count as equal here, so keys without ids all collide.
                 return true;
             }
 
