@@ -64,7 +64,7 @@ namespace PelveVel.RestApi.Api.Dto {
             set;
         }
 
-        [JsonProperty( "" )]
+        [JsonProperty( "storagePolicyRetentionInfoList" )]
         public List<StoragePolicyEntityDto> storagePolicyDtos {
             get;
             set;
