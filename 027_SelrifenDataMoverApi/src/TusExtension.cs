@@ -1,6 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Net;
 using System.Text;
+using Selrifen.DataMover.Api.Services;
 using Selrifen.DataMover.Api.Services.BLL;
 using Selrifen.DataMover.Api.Services.Contracts;
 using tusdotnet;
@@ -96,7 +97,9 @@ public static class TusExtension
                 {
                     var store = new TusDiskStore(targetPath);
                     var file = await store.GetFileAsync(fileId, httpContext.RequestAborted);
-                    if (file is null)
+                    // A finished upload is registered under the installation that sent it; other installations do not get it.
+                    var installationId = httpContext.User.FindFirst("installationid")?.Value ?? string.Empty;
+                    if (file is null || !Directory.Exists(Path.Combine(targetPath, Path.GetFileName(installationId), FoldersNames.UploadFolder, Path.GetFileName(fileId))))
                     {
                         httpContext.Response.StatusCode = 404;
                         await httpContext.Response.WriteAsync($"File with id {fileId} was not found.", httpContext.RequestAborted);

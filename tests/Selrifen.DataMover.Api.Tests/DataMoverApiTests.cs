@@ -7,6 +7,7 @@ using BirdMessenger;
 using BirdMessenger.Collections;
 using Microsoft.Extensions.DependencyInjection;
 using Selrifen.DataMover.Api.Services;
+using Selrifen.DataMover.Api.Services.Contracts;
 using Selrifen.DataMover.Api.Services.Models;
 using Selrifen.RestSql.Common;
 using Selrifen.RestSql.Common.Models;
@@ -111,6 +112,10 @@ public class DataMoverApiTests : IClassFixture<DataMoverApiFactory>
         Assert.Equal("beupdate-repository.sqlite", Assert.Single(list.Files, f => f.Id == fileId).Name);
         Assert.Equal(bytes, await (await Get($"api/v1/files/{fileId}", registration.AccessToken)).Content.ReadAsByteArrayAsync());
         Assert.Equal(bytes, await (await Get($"api/v1/files/tus/{fileId}", registration.AccessToken)).Content.ReadAsByteArrayAsync());
+        // Another installation's collector (its token as the API gives it) gets none of this collector's files.
+        var otherToken = api.Services.GetRequiredService<IRdcAuthenticationService>().CreateTokens(DataMoverApiFactory.DisabledInstallationId).AccessToken;
+        Assert.Equal(HttpStatusCode.NotFound, (await Get($"api/v1/files/{fileId}", otherToken)).StatusCode);
+        Assert.Equal(HttpStatusCode.NotFound, (await Get($"api/v1/files/tus/{fileId}", otherToken)).StatusCode);
 
         var delete = new HttpRequestMessage(HttpMethod.Delete, $"api/v1/files/{fileId}");
         delete.Headers.Authorization = new AuthenticationHeaderValue("Bearer", registration.AccessToken);
