@@ -77,11 +77,13 @@ namespace TormeVan.Tests
             provider["ExportProviderEnabled"] = true;
             provider["ExportSharePointFolderPath"] = "/Reports/" + suffix;
             provider["ExportSharePointSiteId"] = "site-" + suffix;
+            provider["ExportSharePointClientSecret"] = "Sp-Secret-" + suffix;
             _site.Call("SaveExportProviderSettings", new { settings = provider });
             provider = Map(_site.Call("GetExportProviderSettings"));
             Assert.Equal("/Reports/" + suffix, provider["ExportSharePointFolderPath"]);
             Assert.Equal("site-" + suffix, provider["ExportSharePointSiteId"]);
             Assert.Equal("SHAREPOINT", provider["ExportProvider"]);
+            Assert.Equal("Sp-Secret-" + suffix, provider["ExportSharePointClientSecret"]);
 
             // Success for zero bytes: the first level unticked (its zero-byte jobs count as errors).
             var zero = Map(_site.Call("GetSuccessForZeroSettings"));
@@ -105,6 +107,8 @@ namespace TormeVan.Tests
             Assert.Equal("**********", api["ApiClientSecret"]);
             Assert.Equal(true, api["ApiClientStatus"]);
             Assert.StartsWith("AES", (string)_site.Server.Scalar("SELECT paramvalue FROM zparams WHERE paramname = 'ApiClientSecret' AND hostnode_id IS NULL"));
+            // The export provider's client secret is stored encrypted too.
+            Assert.StartsWith("AES", (string)_site.Server.Scalar("SELECT paramvalue FROM zparams WHERE paramname = 'GlobalExportSharePointClientSecret' AND hostnode_id IS NULL"));
         }
     }
 }

@@ -27,7 +27,7 @@ namespace BLL.Config.Settings.ExportProvider
 
                 ExportSharePointTenantId = ConfigParamBLL.GetConfigParam("GlobalExportSharePointTenantId"),
                 ExportSharePointClientId = ConfigParamBLL.GetConfigParam("GlobalExportSharePointClientId"),
-                ExportSharePointClientSecret = ConfigParamBLL.GetConfigParam("GlobalExportSharePointClientSecret"),
+                ExportSharePointClientSecret = ConfigParamBLL.GetConfigParam("GlobalExportSharePointClientSecret", true),
                 ExportSharePointSiteId = ConfigParamBLL.GetConfigParam("GlobalExportSharePointSiteId"),
                 ExportSharePointDriverId = ConfigParamBLL.GetConfigParam("GlobalExportSharePointDriverId"),
                 ExportSharePointFolderPath = ConfigParamBLL.GetConfigParam("GlobalExportSharePointFolderPath"),
@@ -62,9 +62,9 @@ namespace BLL.Config.Settings.ExportProvider
 
             ConfigParamBLL.UpdateConfigParam("GlobalExportSharePointTenantId", settings.ExportSharePointTenantId, false, user_sid);
             ConfigParamBLL.UpdateConfigParam("GlobalExportSharePointClientId", settings.ExportSharePointClientId, false, user_sid);
-            // The client secret is passed with false, unlike the share password, and Read returns
-            // it as stored.
-            ConfigParamBLL.UpdateConfigParam("GlobalExportSharePointClientSecret", settings.ExportSharePointClientSecret, false, user_sid);
+            // The client secret is stored encrypted, like the share password; Read decrypts it for
+            // the exporter.
+            ConfigParamBLL.UpdateConfigParam("GlobalExportSharePointClientSecret", settings.ExportSharePointClientSecret, true, user_sid);
             ConfigParamBLL.UpdateConfigParam("GlobalExportSharePointSiteId", settings.ExportSharePointSiteId, false, user_sid);
             ConfigParamBLL.UpdateConfigParam("GlobalExportSharePointDriverId", settings.ExportSharePointDriverId, false, user_sid);
             ConfigParamBLL.UpdateConfigParam("GlobalExportSharePointFolderPath", settings.ExportSharePointFolderPath, false, user_sid);
