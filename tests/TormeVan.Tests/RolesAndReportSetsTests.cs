@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SqlClient;
 using System.Linq;
 using System.Net;
 using Entities.Group;
@@ -69,22 +70,60 @@ namespace TormeVan.Tests
         }
 
         [Fact]
-        public void ReportSetIsAddedThroughItsWizard()
+        public void ReportSetIsAddedAndItsReportDescribedWhileAnotherSessionAssigns()
         {
             string name = "Audit set " + Guid.NewGuid().ToString("N").Substring(0, 8);
-            _site.SignInAsAdmin();
-            var window = new SiteWindow(_site);
-            Assert.Null(window.Open(SiteWindow.DashboardAction).Error);
-
-            string add = SiteWindow.WizardAction("AddReportSet", "ObladexReportSetWizard", "Add");
-            Assert.Null(window.Open(add).Error);
-            AssertSaved(window.FinishWizard(add, "", new Dictionary<string, string>
+            // The report sets' assign wizard, which no menu view holds: a view of it added for this test.
+            const string step = "<View Name=\"ObladexReportSetStep\" Title=\"Report Set\" Control=\"ObladexReportSetWizardControl\" />";
+            string assignViews = step + "<View Name=\"ObladexReportSetAssignWizard\" Title=\"Assign\" Control=\"WizardFXControl\"><Params /><Views>" +
+                "<ViewRef Name=\"step1\" Title=\"Assign\" ViewName=\"ObladexReportSetAssignStep\" /></Views></View>" +
+                "<View Name=\"ObladexReportSetAssignStep\" Title=\"Assign\" Control=\"ObladexReportSetAssignWizardControl\" />";
+            _site.Server.Execute("UPDATE zuimetadata SET metadata = REPLACE(metadata, @step, @views)", new SqlParameter("@step", step), new SqlParameter("@views", assignViews));
+            try
             {
-                ["txtReportSetName"] = name, ["txtReportSetDescription"] = "Audit reports", ["txtReportSetTag"] = "audit",
-            }));
-            ZReportSetEntity set = _site.Server.AsAdmin(c => c.GetZReportSets()).Single(s => s.Name == name);
-            Assert.Equal("Audit reports", set.Description);
-            Assert.Equal("audit", set.Tag);
+                _site.SignInAsAdmin();
+                var window = new SiteWindow(_site);
+                Assert.Null(window.Open(SiteWindow.DashboardAction).Error);
+
+                string add = SiteWindow.WizardAction("AddReportSet", "ObladexReportSetWizard", "Add");
+                Assert.Null(window.Open(add).Error);
+                AssertSaved(window.FinishWizard(add, "", new Dictionary<string, string>
+                {
+                    ["txtReportSetName"] = name, ["txtReportSetDescription"] = "Audit reports", ["txtReportSetTag"] = "audit",
+                }));
+                ZReportSetEntity set = _site.Server.AsAdmin(c => c.GetZReportSets()).Single(s => s.Name == name);
+                Assert.Equal("Audit reports", set.Description);
+                Assert.Equal("audit", set.Tag);
+
+                // The set and another hold a public report each (under Mono a set's empty list can't open the assign wizard);
+                // the set's assign wizard is open when another session opens the wizard on the other set.
+                Func<string, int> publicReport = pick => Convert.ToInt32(_site.Server.Scalar("SELECT " + pick + "(savedreport_id) FROM v_zrfx_savedreport WHERE is_template = 0 AND access_settings >= 3"));
+                int report = publicReport("MIN");
+                _site.Server.AsAdmin(c => c.AddZReportSet(new ZReportSetEntity { Name = name + " other", Description = "", Tag = "" }));
+                ZReportSetEntity otherSet = _site.Server.AsAdmin(c => c.GetZReportSets()).Single(s => s.Name == name + " other");
+                _site.Server.AsAdmin(c => c.AssignSavedReportsToReportSets(new[] { set.Id }, new[] { report }));
+                _site.Server.AsAdmin(c => c.AssignSavedReportsToReportSets(new[] { otherSet.Id }, new[] { publicReport("MAX") }));
+                string assign = SiteWindow.WizardAction("AssignReports", "ObladexReportSetAssignWizard", "Edit");
+                Func<ZReportSetEntity, string> row = s => "<Rows><Row><Param ID=\"reportset_id\" Value=\"" + s.Id + "\" /><Param ID=\"ReportSetName\" Value=\"" + s.Name + "\" /></Row></Rows>";
+                string path = window.FramePath(assign, row(set));
+                Assert.Null(window.Open(assign, row(set)).Error);
+                SiteFixture.Response frame = window.OpenWizard(path, assign);
+                CookieContainer first = _site.Cookies;
+                _site.SignInAsAdmin();
+                var other = new SiteWindow(_site);
+                Assert.Null(other.Open(assign, row(otherSet)).Error);
+                other.OpenWizard(other.FramePath(assign, row(otherSet)), assign);
+
+                // The first session picks its set's report, describes it and finishes: the description is saved.
+                _site.Cookies = first;
+                frame = window.PostWizard(path, frame, new Dictionary<string, string> { ["AssignedReportsListBox"] = report.ToString() }, "btnApplyReportNameFilter");
+                AssertSaved(window.PostWizard(path, frame, new Dictionary<string, string> { ["txtReportDescription"] = name + " report" }, "wibtnFinish"));
+                Assert.Equal(name + " report", _site.Server.Scalar("SELECT savedreport_description FROM zrfx_savedreport WHERE savedreport_id = " + report));
+            }
+            finally
+            {
+                _site.Server.Execute("UPDATE zuimetadata SET metadata = REPLACE(metadata, @views, @step)", new SqlParameter("@step", step), new SqlParameter("@views", assignViews));
+            }
         }
 
         /// <summary>Saved: the wizard closes and returns its window to the view it came from.</summary>

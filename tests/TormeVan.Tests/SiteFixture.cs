@@ -96,8 +96,8 @@ namespace TormeVan.Tests
             }
         }
 
-        /// <summary>A browser session: its cookies, no redirects followed.</summary>
-        public CookieContainer Cookies { get; private set; } = new CookieContainer();
+        /// <summary>A browser session: its cookies (another session's set back to return to it), no redirects followed.</summary>
+        public CookieContainer Cookies { get; set; } = new CookieContainer();
 
         public void NewSession() => Cookies = new CookieContainer();
 

@@ -17,16 +17,16 @@ namespace TormeVan.Controls.Wizards.Obladex
     {
         #region Private Fields
 
-        private static Dictionary<int, String> _selectedReportSets;
-        private static List<int> _selectedReportSetIds;
+        private Dictionary<int, String> _selectedReportSets { get { return (Dictionary<int, String>)Page.Session[UniqueID + "_selectedReportSets"]; } set { Page.Session[UniqueID + "_selectedReportSets"] = value; } }
+        private List<int> _selectedReportSetIds { get { return (List<int>)Page.Session[UniqueID + "_selectedReportSetIds"]; } set { Page.Session[UniqueID + "_selectedReportSetIds"] = value; } }
 
-        private static Dictionary<int, List<ListItem>> availableReports;
-        private static Dictionary<int, List<ListItem>> availableV54Reports;
-        private static Dictionary<int, List<ListItem>> assignedReports;
-        private static Dictionary<int, List<ListItem>> assignedV54Reports;
+        private Dictionary<int, List<ListItem>> availableReports { get { return (Dictionary<int, List<ListItem>>)Page.Session[UniqueID + "_availableReports"]; } set { Page.Session[UniqueID + "_availableReports"] = value; } }
+        private Dictionary<int, List<ListItem>> availableV54Reports { get { return (Dictionary<int, List<ListItem>>)Page.Session[UniqueID + "_availableV54Reports"]; } set { Page.Session[UniqueID + "_availableV54Reports"] = value; } }
+        private Dictionary<int, List<ListItem>> assignedReports { get { return (Dictionary<int, List<ListItem>>)Page.Session[UniqueID + "_assignedReports"]; } set { Page.Session[UniqueID + "_assignedReports"] = value; } }
+        private Dictionary<int, List<ListItem>> assignedV54Reports { get { return (Dictionary<int, List<ListItem>>)Page.Session[UniqueID + "_assignedV54Reports"]; } set { Page.Session[UniqueID + "_assignedV54Reports"] = value; } }
 
-        private static Dictionary<int, List<ListItem>> originalAssignedReports;
-        private static Dictionary<int, List<ListItem>> originalAssignedV54dReports;
+        private Dictionary<int, List<ListItem>> originalAssignedReports { get { return (Dictionary<int, List<ListItem>>)Page.Session[UniqueID + "_originalAssignedReports"]; } set { Page.Session[UniqueID + "_originalAssignedReports"] = value; } }
+        private Dictionary<int, List<ListItem>> originalAssignedV54dReports { get { return (Dictionary<int, List<ListItem>>)Page.Session[UniqueID + "_originalAssignedV54dReports"]; } set { Page.Session[UniqueID + "_originalAssignedV54dReports"] = value; } }
 
         private static Dictionary<int, string> qualifiers = new Dictionary<int, string>() {
             { 0, "None" },
@@ -66,7 +66,7 @@ namespace TormeVan.Controls.Wizards.Obladex
         {
             if (!IsFirstActivation) return;
             _selectedReportSetIds = new List<int>();
-            //initiate global variables
+            //initiate this user's wizard state
             availableReports = new Dictionary<int, List<ListItem>>();
             availableV54Reports = new Dictionary<int, List<ListItem>>();
             assignedReports = new Dictionary<int, List<ListItem>>();
@@ -335,8 +335,8 @@ namespace TormeVan.Controls.Wizards.Obladex
         protected System.Web.UI.WebControls.TextBox txtLastNHours;
         protected System.Web.UI.WebControls.Label lblNumOfHoursError;
 
-        private static List<SavedReport> v54ReportPropertiesCache;
-        private static List<SavedReportRaw> v20ReportPropertiesCache;
+        private List<SavedReport> v54ReportPropertiesCache { get { return (List<SavedReport>)Page.Session[UniqueID + "_v54ReportPropertiesCache"]; } set { Page.Session[UniqueID + "_v54ReportPropertiesCache"] = value; } }
+        private List<SavedReportRaw> v20ReportPropertiesCache { get { return (List<SavedReportRaw>)Page.Session[UniqueID + "_v20ReportPropertiesCache"]; } set { Page.Session[UniqueID + "_v20ReportPropertiesCache"] = value; } }
 
         public void ReportNameFilterApplyBtn_Click(object sender, EventArgs e)
         {
