@@ -462,8 +462,7 @@ namespace TormeVan.Controls.CriteriaControls
             {
                 QueryCriteriaItem timeCrit = null;
                 this.cbDisplayInBackupServerTime.Checked = false;
-                // CriteriaItems is used without a null check here, unlike the block above.
-                if (this.CriteriaItems.TryGetValue("DisplayInBackupServerTime", out timeCrit) && timeCrit != null && timeCrit.Values != null && timeCrit.Values.Count > 0 && timeCrit.Values[0] != null)
+                if (this.CriteriaItems != null && this.CriteriaItems.TryGetValue("DisplayInBackupServerTime", out timeCrit) && timeCrit != null && timeCrit.Values != null && timeCrit.Values.Count > 0 && timeCrit.Values[0] != null)
                     if(!string.IsNullOrEmpty(timeCrit.Values[0].ToString()))
                         this.cbDisplayInBackupServerTime.Checked = Convert.ToBoolean(timeCrit.Values[0]);
             }
