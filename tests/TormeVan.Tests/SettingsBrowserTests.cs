@@ -82,7 +82,8 @@ namespace TormeVan.Tests
                     global::Common.Crypto.AESEncryption.Encrypt(p + "-" + tag, "unknown", false) + "\"/>")) + "</PluginProperties>"));
             bool keyConfigurable = Param("ConfigurableEncryptionKey") == null;
             if (keyConfigurable) _site.Server.Execute("INSERT INTO zparams (paramname, paramvalue) VALUES ('ConfigurableEncryptionKey', 'TRUE')");
-            int days = new Random().Next(100, 900), lastKey = Convert.ToInt32(_site.Server.Scalar("SELECT COALESCE(MAX(encryptionkey_id), 0) FROM encryptionkey_version"));
+            // Days above the maintenance step's default (365): the default typed again is no change, and nothing is saved.
+            int days = new Random().Next(366, 900), lastKey = Convert.ToInt32(_site.Server.Scalar("SELECT COALESCE(MAX(encryptionkey_id), 0) FROM encryptionkey_version"));
             List<(string Table, int Id, string Value)> kept = null;
             try
             {
