@@ -32,10 +32,10 @@ namespace Installers.Tests
             };
             using (var run = new ProgramRun(HostExe, string.Join(" ", new[] { CustomActionDll, entry }.Concat(properties).Select(a => "\"" + a + "\"")), work, environment))
             {
-                run.WaitForExit();
+                int exitCode = run.WaitForExit();
                 var session = run.Output.Split('\n').Select(l => l.TrimEnd('\r')).Where(l => l.Contains("="))
                     .Select(l => l.Split(new[] { '=' }, 2)).GroupBy(p => p[0]).ToDictionary(g => g.Key, g => g.Last()[1]);
-                Assert.True(session.ContainsKey("ActionResult"), run.Output);
+                Assert.True(session.ContainsKey("ActionResult"), "exit code " + exitCode + ", output: " + run.Output);
                 return (session["ActionResult"], session);
             }
         }
