@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Net;
 using System.Text;
-using Selrifen.DataMover.Api.Services;
 using Selrifen.DataMover.Api.Services.BLL;
 using Selrifen.DataMover.Api.Services.Contracts;
 using tusdotnet;
@@ -99,7 +98,8 @@ public static class TusExtension
                     var file = await store.GetFileAsync(fileId, httpContext.RequestAborted);
                     // A finished upload is registered under the installation that sent it; other installations do not get it.
                     var installationId = httpContext.User.FindFirst("installationid")?.Value ?? string.Empty;
-                    if (file is null || !Directory.Exists(Path.Combine(targetPath, Path.GetFileName(installationId), FoldersNames.UploadFolder, Path.GetFileName(fileId))))
+                    using var registered = httpContext.RequestServices.GetService<IFileService>()?.FetchFile(installationId, fileId)?.FileStream;
+                    if (file is null || registered is null)
                     {
                         httpContext.Response.StatusCode = 404;
                         await httpContext.Response.WriteAsync($"File with id {fileId} was not found.", httpContext.RequestAborted);
