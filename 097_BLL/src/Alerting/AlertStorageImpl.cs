@@ -50,7 +50,7 @@ namespace BLL.Alerting
 				// Null values are written as 0, so a missing percent cannot be told apart from a
 				// real zero.
 				xmlDoc.AppendFormat("     <spike>{0}</spike>\n", s.Percent.GetValueOrDefault((decimal)0.0));
-				xmlDoc.AppendFormat("     <total>{0}</total>\n", s.Percent.GetValueOrDefault((decimal)0.0));
+				xmlDoc.AppendFormat("     <total>{0}</total>\n", s.Total.GetValueOrDefault((decimal)0.0));
 				xmlDoc.AppendFormat("    <insertiontime_utc> {0} </insertiontime_utc>\n", s.InsertionTimeUtc.ToString("yyyy-MM-dd HH:mm:ss.fff"));
 				xmlDoc.AppendFormat("    <signaled>{0}</signaled>\n", s.Signaled ? "1" : "0");
 				xmlDoc.AppendFormat("    </alert_storage_detail>\n");
