@@ -128,9 +128,10 @@ namespace BLL.Reports
                 case "No Users":
                     return false;
                 case "Standard Users Only":
-                // Both levels enforce zones for Standard and Restricted users alike.
-                case "Restricted Users Only":
                     return role == "Standard User" || role == "Restricted User";
+                // Under this level, only Restricted users are enforced.
+                case "Restricted Users Only":
+                    return role == "Restricted User";
                 default:
                     Log.Warn("Unknown Zone Enforcement Level configuration '" + zoneEnforcementLevel + "'. Zone Enforcement Level not applied. ");
                     return false;
