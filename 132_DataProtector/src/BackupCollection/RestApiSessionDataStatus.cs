@@ -1,17 +1,19 @@
+using SessionStatus = DataProtector.RestPlugin.Models.BackupSession.SessionStatus;
+
 namespace DataProtector.BackupCollection
 {
     /// <summary>
-    /// Every member except InProgress is 0, so these members cannot tell the other states apart
-    /// from each other.
+    /// The numeric session status codes the REST API sends (BackupSession.Status), one for each of
+    /// the session states in SessionDataStatus; an in-progress session is reported as Running.
     /// </summary>
     public static class RestApiSessionDataStatus
     {
-        public const int Failed = 0;
-        public const int Completed = 0;
-        public const int CompletedFailures = 0;
-        public const int CompletedErrors = 0;
-        public const int InProgress = 5;
-        public const int MountRequest = 0;
-        public const int Unknown = 0;
+        public const int Failed = (int)SessionStatus.Failed;
+        public const int Completed = (int)SessionStatus.Completed;
+        public const int CompletedFailures = (int)SessionStatus.CompletedWithFailures;
+        public const int CompletedErrors = (int)SessionStatus.CompletedWithErrors;
+        public const int InProgress = (int)SessionStatus.Running;
+        public const int MountRequest = (int)SessionStatus.Mounted;
+        public const int Unknown = (int)SessionStatus.SessionStatusNo;
     }
 }
