@@ -477,12 +477,14 @@ namespace DataProtector.RestPlugin.Models
         internal List<Tuple<SessionError, ErrorResolution>> FindErrorsRelatedTo()
         {
             var errors = new List<Tuple<SessionError, ErrorResolution>>();
-            // Only session-based entries search for related errors; others return an empty list.
+            // Only session-based entries search the parent's errors for related ones; others return an
+            // empty list.
             if (this.SessionAdv != null)
             {
-                foreach (var er in SessionError.FindErrorsResolutionsRelatedTo(SessionAdv))
+                foreach (var error in Parent.ErrorChildren)
+                foreach (var er in error.FindErrorsResolutionsRelatedTo(SessionAdv))
                 {
-                    errors.Add(new Tuple<SessionError, ErrorResolution>(SessionError, er));
+                    errors.Add(new Tuple<SessionError, ErrorResolution>(error, er));
                 }
             }
             return errors;
