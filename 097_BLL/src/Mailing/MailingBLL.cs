@@ -388,9 +388,9 @@ namespace BLL.Mailing {
 
             dashboardEmailingSchedule.СommandObjectId = d.СommandObjectId;
 
-            // The existing schedule is updated in place. The call assumes that GetCommandSchedule
-            // returns an object for this id.
-            var cr = DAL.CommandScheduleDAL.Instance.GetCommandSchedule(dashboardEmailingSchedule.СommandObjectId, "BeReportGen");
+            // The existing schedule is updated in place; a dashboard that has none yet gets a new
+            // one.
+            var cr = DAL.CommandScheduleDAL.Instance.GetCommandSchedule(dashboardEmailingSchedule.СommandObjectId, "BeReportGen") ?? new Entities.CommandSchedule();
             cr.СommandObjectId = dashboardEmailingSchedule.СommandObjectId;
             cr.IsScheduleEnabled = dashboardEmailingSchedule.IsScheduleEnabled;
             cr.ScheduleGroupId = dashboardEmailingSchedule.ScheduleGroupId;
