@@ -150,11 +150,10 @@ namespace BLL
             // auditing for the whole batch.
             if (servers != null)
             {
-                // The change list is created once outside the loop, so each server's audit entry
-                // also carries the changes of every server audited before it.
-                List<AuditLogChange> changes = new List<AuditLogChange>();
                 foreach (ServerWithProperties server in serverColl)
                 {
+                    // A new change list for each server, so its audit entry carries only its own changes.
+                    List<AuditLogChange> changes = new List<AuditLogChange>();
                     // Server.Id is read from the input objects, so the audit ids are correct only
                     // if AddServers fills them in during the insert.
                     changes.Add(new AuditLogChange("dbo.servers.server_id", "Server ID", server.Server.Id.ToString()));
