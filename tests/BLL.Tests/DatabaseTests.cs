@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
+using BLL.VmClientMapping;
 using DAL;
 using Entities;
 using Xunit;
@@ -45,6 +46,19 @@ namespace BLL.Tests
             // The second server's entry names the second server only.
             Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM zauditlogchange c JOIN zauditlog l ON l.auditlog_id = c.auditlog_id " +
                 "WHERE l.entity_id = @id AND c.value = @other", new SqlParameter("@id", servers[1].Server.Id), new SqlParameter("@other", prefix + "-a"))));
+        }
+
+        [Fact]
+        public void AClientIsMappedToTheVmOfItsNameWhateverTheNamesCase()
+        {
+            string name = "VmMap" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".Corp";
+            int server = Convert.ToInt32(Scalar("INSERT INTO servers (serverfqname, product_id, vm_name_match_option) VALUES (@n, 0, 1); SELECT SCOPE_IDENTITY()", new SqlParameter("@n", name)));
+            int client = Convert.ToInt32(Scalar("INSERT INTO clients (server_id, clientfqname) VALUES (@s, @n); SELECT SCOPE_IDENTITY()", new SqlParameter("@s", server), new SqlParameter("@n", name)));
+            int vm = Convert.ToInt32(Scalar("INSERT INTO vmachines (vm_name) VALUES (@n); SELECT SCOPE_IDENTITY()", new SqlParameter("@n", name)));
+
+            VmClientMappingBLL.MapClientToVM(-1);
+
+            Assert.Equal(vm, Scalar("SELECT vm_id FROM clients WHERE client_id = @c", new SqlParameter("@c", client)));
         }
     }
 }

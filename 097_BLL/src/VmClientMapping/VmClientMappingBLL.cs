@@ -26,6 +26,8 @@ namespace  BLL.VmClientMapping
             List<VM> vmList = VmDAL.Instance.GetAvailableVM();
             if (null == vmList || vmList.Count() == 0)
                 return 0;
+            // VM names are lowercased like the client names below, so the names match whatever their case.
+            vmList.ForEach(vm => vm.VmName = vm.VmName?.ToLower());
 
             IDictionary<string, int> vmLookup = VmClientMappingBLL.GetVmLookup(vmList);
 
@@ -47,8 +49,7 @@ namespace  BLL.VmClientMapping
                     continue;
                 }
 
-                // Only the client name is lowercased; VM names are compared exactly as they are
-                // stored.
+                // The client name is lowercased, as the VM names are above.
                 clientName = clientList[iClient].ClientFqName.ToLower();
                 // Rules are tried in a fixed order: exact name, short name, left prefix, right
                 // suffix. The first rule that matches wins and the later ones are skipped.
