@@ -97,7 +97,8 @@ namespace Networker
 			// more specific entry must come before a shorter text it contains. For example "RPC
 			// error: Unable to send" (NSR_E018) sits above "RPC error: " (NSR_E401), and "save:
 			// cannot stat " with "Invalid argument" sits above the looser "cannot open" with
-			// "Permission denied".
+			// "Permission denied" (NSR_E109), which itself sits above the bare "Permission denied"
+			// (NSR_E025).
 			foreach( ErrorInfo error in Errors )
 			{
 				// A null or empty text counts as matched, so an entry with both texts empty would
@@ -167,6 +168,7 @@ namespace Networker
 			new ErrorInfo { ErrorText1 = "Removable Storage Database - Error saving", ErrorText2 = null, ErrorCode = "NSR_E022", ErrorSet = ErrorSet.BACKUP_NETWORK_ERROR },
 			new ErrorInfo { ErrorText1 = "Removable Storage Database - rsmow: Cannot open a session:", ErrorText2 = null, ErrorCode = "NSR_E023", ErrorSet = ErrorSet.BACKUP_NETWORK_ERROR },
 			new ErrorInfo { ErrorText1 = "Cannot start RDISK.EXE: The system cannot find the file specified.", ErrorText2 = null, ErrorCode = "NSR_E024", ErrorSet = ErrorSet.BACKUP_SOFTWARE_ERROR },
+			new ErrorInfo { ErrorText1 = "cannot open", ErrorText2 = "Permission denied", ErrorCode = "NSR_E109", ErrorSet = ErrorSet.BACKUP_FILE_PERMISSION_ERROR },
 			new ErrorInfo { ErrorText1 = "Permission denied", ErrorText2 = null, ErrorCode = "NSR_E025", ErrorSet = ErrorSet.BACKUP_SOFTWARE_ERROR },
 			new ErrorInfo { ErrorText1 = "cannot request command execution", ErrorText2 = null, ErrorCode = "NSR_E026", ErrorSet = ErrorSet.BACKUP_SOFTWARE_ERROR },
 			new ErrorInfo { ErrorText1 = "No such file or directory", ErrorText2 = null, ErrorCode = "NSR_E027", ErrorSet = ErrorSet.BACKUP_SOFTWARE_ERROR },
@@ -195,7 +197,6 @@ namespace Networker
 			new ErrorInfo { ErrorText1 = "This data set is in use and cannot be accessed at this time", ErrorText2 = null, ErrorCode = "NSR_E107", ErrorSet = ErrorSet.BACKUP_FILE_IO_ERROR },
 			new ErrorInfo { ErrorText1 = "unknown error 32 (0x20)", ErrorText2 = null, ErrorCode = "NSR_E108", ErrorSet = ErrorSet.BACKUP_FILE_IO_ERROR },
 			new ErrorInfo { ErrorText1 = "cannot open a save session with networker server", ErrorText2 = null, ErrorCode = "NSR_E112", ErrorSet = ErrorSet.BACKUP_SOFTWARE_ERROR },
-			new ErrorInfo { ErrorText1 = "cannot open", ErrorText2 = "Permission denied", ErrorCode = "NSR_E109", ErrorSet = ErrorSet.BACKUP_FILE_PERMISSION_ERROR },
 			new ErrorInfo { ErrorText1 = "lost connection to server", ErrorText2 = null, ErrorCode = "NSR_E110", ErrorSet = ErrorSet.BACKUP_SOFTWARE_ERROR },
 			new ErrorInfo { ErrorText1 = "client is no longer in group", ErrorText2 = null, ErrorCode = "NSR_E111", ErrorSet = ErrorSet.BACKUP_SOFTWARE_ERROR },
 			new ErrorInfo { ErrorText1 = "IP address for host", ErrorText2 = "could not be determined through DNS.", ErrorCode = "NSR_E112", ErrorSet = ErrorSet.BACKUP_NETWORK_ERROR },

@@ -205,6 +205,14 @@ namespace Selrifen.DataCollection.CLI.Tests
             finally { Directory.Delete(playback, true); }
         }
 
+        /// <summary>A file that can't be opened for lack of permission is a file permission error, not the bare "Permission denied" one.</summary>
+        [Fact]
+        public void A_file_that_cannot_be_opened_for_lack_of_permission_is_a_file_permission_error()
+        {
+            Networker.ErrorParser.ParseError(null, "save: cannot open /var/lib/db/data.db: Permission denied", out long count, out long set, out string code);
+            Assert.Equal("NSR_E109|1|64", code + "|" + count + "|" + set);
+        }
+
         /// <summary>A policy whose nsrpolicy display gives no output is passed over; the policies after it are read.</summary>
         [Fact]
         public void Media_inventory_passes_over_a_policy_whose_display_gives_no_output()
