@@ -120,12 +120,13 @@ namespace Networker
                 process.StartInfo = processStartInfo;
                 TimeLogger.LogDomInfo("Executing command: '{0}'", processStartInfo.FileName);
                 process.Start();
+                // Standard error is read to its end before the wait, so a batch that writes more
+                // error text than the pipe holds is not left blocked. It is only logged as a
+                // warning. The caller decides success by whether the output file has content.
+                string stdErr = process.StandardError.ReadToEnd();
                 // The output file is opened only after the batch process has exited, so it is
                 // complete when read.
                 process.WaitForExit();
-                // Standard error is only logged as a warning. The caller decides success by
-                // whether the output file has content.
-                string stdErr = process.StandardError.ReadToEnd();
                 if (!string.IsNullOrEmpty(stdErr))
                 {
                     TimeLogger.LogDomWarn(stdErr);
@@ -208,8 +209,8 @@ namespace Networker
                 process.StartInfo = processStartInfo;
                 TimeLogger.LogDebug("Executing command: {0}", processStartInfo.FileName);
                 process.Start();
-                process.WaitForExit();
                 string stdErr = process.StandardError.ReadToEnd();
+                process.WaitForExit();
                 if (!string.IsNullOrEmpty(stdErr))
                 {
                     TimeLogger.LogDomWarn(stdErr);
@@ -405,8 +406,8 @@ namespace Networker
                 process.StartInfo = processStartInfo;
                 TimeLogger.LogDomInfo("Executing command: '{0}'", processStartInfo.FileName);
                 process.Start();
-                process.WaitForExit();
                 string stdErr = process.StandardError.ReadToEnd();
+                process.WaitForExit();
                 if (!string.IsNullOrEmpty(stdErr))
                 {
                     TimeLogger.LogDomWarn(stdErr);
