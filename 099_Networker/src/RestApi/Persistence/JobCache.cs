@@ -204,6 +204,7 @@ namespace Networker.RestApi.Persistence
                                 // Clear before adding: the same command object is reused, and the
                                 // parameters added on earlier iterations remain on it.
                                 command.CommandText = InsertIntoCacheTableSql;
+                                command.Parameters.Clear();
                                 command.Parameters.Add(new SQLiteParameter("@name", key));
                                 command.Parameters.Add(new SQLiteParameter("@state", (int)_cacheItems[key].JobState));
                                 command.Parameters.Add(new SQLiteParameter("@inserted_date", SelrifenUtils.ToSelrifenDate(DateTime.UtcNow)));
