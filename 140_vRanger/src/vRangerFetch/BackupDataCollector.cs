@@ -15,8 +15,9 @@ namespace vRanger.vRangerFetch
     /// <summary>
     /// Gathers completed jobs, their events and media operations, and the VM and client inventory
     /// for one server. Results build up in instance fields across calls, so a second
-    /// CollectBackupDataSql on the same instance adds to the earlier results, and a repeated job
-    /// key makes the dictionary add throw.
+    /// CollectBackupDataSql on the same instance adds to the earlier results; a job key already
+    /// held gets the client name appended, as a further template node's does, and a repeat of
+    /// that makes the dictionary add throw.
     /// </summary>
     class BackupDataCollector
     {
@@ -103,9 +104,10 @@ namespace vRanger.vRangerFetch
             job.StartDate = backupData.startdatetime.ToSelrifenDate();
             job.JobDuration = backupData.jobduration;
             job.Description = backupData.description;
-            // The key is the description, which both queries fill with a task or job id. A task id
-            // equal to a job id from the second query would collide on Add.
-            job.Key = backupData.description;
+            // The key is the description, which both queries fill with a task or job id. The second
+            // query gives a row per template node under the same job id, so a later node's job is
+            // keyed by the job id and its node name.
+            job.Key = BackupJobs.ContainsKey(backupData.description) ? backupData.description + ":" + backupData.client : backupData.description;
             job.ByteCount = backupData.bytecount;
             job.FileCount = backupData.filecount;
             job.GroupDate = backupData.groupdatetime.ToSelrifenDate();
@@ -249,8 +251,9 @@ ORDER BY t.starttime
             Logger.LogInfo("vRanger: Task count from first query = {0}", rowCount);
 
             // Covers jobs that produced no tasks at all (LEFT JOIN with a null TaskID). Each job
-            // yields one row per template task node, all sharing the JobId as description.
-            var queryWithientNameWithAgentNameClients = @"SELECT NULL AS 'Host', 'Backup' AS 'Type', NULL AS 'ProprietaryLevel', btt.InventoryNodeName AS 'Client', NULL AS 'Target', js.name AS 'Status', NULL AS 'Megabytes', j.StartTime AS 'starttime', j.EndTime AS 'endtime', NULL AS 'VmUuid', NULL AS 'error', j.JobId AS 'Description', j.StartTime AS 'GroupDateTime', j.EndTime AS 'GroupEndDateTime', j.JobId AS 'GroupId', tv.Name as 'JobName' FROM job j JOIN templateVersion tv ON tv.TemplateVersionID = j.TemplateVersionID JOIN backupTemplateTask btt ON btt.TemplateVersionId = tv.TemplateVersionID LEFT JOIN task t ON t.JobId = j.JobId JOIN JobStatus js ON js.JobStatusId = j.JobStatusId WHERE j.endtime > @fetchStartDateTime AND j.endtime <= @fetchEndDateTime AND t.TaskID IS NULL ORDER BY j.starttime";
+            // yields one row per template task node, in node name order, all sharing the JobId as
+            // description.
+            var queryWithientNameWithAgentNameClients = @"SELECT NULL AS 'Host', 'Backup' AS 'Type', NULL AS 'ProprietaryLevel', btt.InventoryNodeName AS 'Client', NULL AS 'Target', js.name AS 'Status', NULL AS 'Megabytes', j.StartTime AS 'starttime', j.EndTime AS 'endtime', NULL AS 'VmUuid', NULL AS 'error', j.JobId AS 'Description', j.StartTime AS 'GroupDateTime', j.EndTime AS 'GroupEndDateTime', j.JobId AS 'GroupId', tv.Name as 'JobName' FROM job j JOIN templateVersion tv ON tv.TemplateVersionID = j.TemplateVersionID JOIN backupTemplateTask btt ON btt.TemplateVersionId = tv.TemplateVersionID LEFT JOIN task t ON t.JobId = j.JobId JOIN JobStatus js ON js.JobStatusId = j.JobStatusId WHERE j.endtime > @fetchStartDateTime AND j.endtime <= @fetchEndDateTime AND t.TaskID IS NULL ORDER BY j.starttime, btt.InventoryNodeName";
             rowCount = FetchBackupData(sqlcmdtask, queryWithientNameWithAgentNameClients, fetchStartDateTime, fetchEndDateTime, timeZone);
             Logger.LogInfo("vRanger: Task count from second query = {0}", rowCount);
 
