@@ -60,7 +60,7 @@ namespace Selrifen.DataCollection.CLI.Tests
                              "groupdate, groupduration, bytecount, bytes_protected, expirationdate, groupsession FROM backupjob ORDER BY startdate"));
                 Assert.Equal(new[]
                 {
-                    "sqlclu01|1|0|BOC_PPDM0004|JOB: The requested operation was Failed",
+                    "sqlclu01|1|4096|BOC_PPDM0004|JOB: The requested operation was Failed",
                     "sqlclu01|1|4096|ABA0002|JOB: Agent unreachable",
                 }, run.Query("SELECT b.clientname, e.errorcount, e.errorset, e.proprietaryerrorcode, substr(e.messagetext, 1, instr(e.messagetext || char(10), char(10)) - 1) " +
                              "FROM backupevent e JOIN backupjob b ON b.key = e.jobkey WHERE e.errorcount > 0 ORDER BY e.eventdate"));

@@ -410,7 +410,7 @@ namespace PowerProtectDM.Mappers
                     EventMessageHelper.AddErrorMessage(backupJob, $"{preMessage}The requested operation Completed With Exceptions", startTime, ErrorSet.BACKUP_NOT_AN_ERROR);
                     break;
                 case "FAILED":
-                    EventMessageHelper.AddErrorMessage(backupJob, $"{preMessage}The requested operation was Failed", startTime, ErrorSet.BACKUP_NOT_AN_ERROR);
+                    EventMessageHelper.AddErrorMessage(backupJob, $"{preMessage}The requested operation was Failed", startTime, ErrorSet.BACKUP_SOFTWARE_ERROR);
                     break;
                 case "CANCELED":
                     EventMessageHelper.AddErrorMessage(backupJob, $"{preMessage}The requested operation was Cancelled", startTime, ErrorSet.BACKUP_SOFTWARE_ERROR);
