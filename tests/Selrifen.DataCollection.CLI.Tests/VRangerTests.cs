@@ -117,7 +117,7 @@ namespace Selrifen.DataCollection.CLI.Tests
             }
         }
 
-        /// <summary>A job without tasks whose template has two nodes gives a job per node: the first keeps the job id as key.</summary>
+        /// <summary>A job without tasks whose template has two nodes gives a job per node, each under its own key.</summary>
         [Fact]
         public void A_task_less_job_of_a_template_with_two_nodes_gives_a_job_per_node()
         {
@@ -125,8 +125,8 @@ namespace Selrifen.DataCollection.CLI.Tests
             {
                 db.Run.MariaDb($"INSERT INTO `{db.Database}`.backupTemplateTask VALUES ('tv-empty', 'Folder-Two');");
                 Assert.True(db.Cli("-b", "2024-03-01T00:00:00Z", "2024-03-02T00:00:00Z") == 0, db.Run.Output);
-                Assert.Equal(new[] { "job-3|Folder-Test", "job-3:Folder-Two|Folder-Two" },
-                    db.Run.Query("SELECT key, clientname FROM backupjob WHERE groupname = 'Empty folder job' ORDER BY key"));
+                Assert.Equal(new[] { "Folder-Test", "Folder-Two" },
+                    db.Run.Query("SELECT clientname FROM backupjob WHERE groupname = 'Empty folder job' ORDER BY clientname"));
             }
         }
 

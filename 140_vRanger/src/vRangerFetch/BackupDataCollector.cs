@@ -251,9 +251,8 @@ ORDER BY t.starttime
             Logger.LogInfo("vRanger: Task count from first query = {0}", rowCount);
 
             // Covers jobs that produced no tasks at all (LEFT JOIN with a null TaskID). Each job
-            // yields one row per template task node, in node name order, all sharing the JobId as
-            // description.
-            var queryWithientNameWithAgentNameClients = @"SELECT NULL AS 'Host', 'Backup' AS 'Type', NULL AS 'ProprietaryLevel', btt.InventoryNodeName AS 'Client', NULL AS 'Target', js.name AS 'Status', NULL AS 'Megabytes', j.StartTime AS 'starttime', j.EndTime AS 'endtime', NULL AS 'VmUuid', NULL AS 'error', j.JobId AS 'Description', j.StartTime AS 'GroupDateTime', j.EndTime AS 'GroupEndDateTime', j.JobId AS 'GroupId', tv.Name as 'JobName' FROM job j JOIN templateVersion tv ON tv.TemplateVersionID = j.TemplateVersionID JOIN backupTemplateTask btt ON btt.TemplateVersionId = tv.TemplateVersionID LEFT JOIN task t ON t.JobId = j.JobId JOIN JobStatus js ON js.JobStatusId = j.JobStatusId WHERE j.endtime > @fetchStartDateTime AND j.endtime <= @fetchEndDateTime AND t.TaskID IS NULL ORDER BY j.starttime, btt.InventoryNodeName";
+            // yields one row per template task node, all sharing the JobId as description.
+            var queryWithientNameWithAgentNameClients = @"SELECT NULL AS 'Host', 'Backup' AS 'Type', NULL AS 'ProprietaryLevel', btt.InventoryNodeName AS 'Client', NULL AS 'Target', js.name AS 'Status', NULL AS 'Megabytes', j.StartTime AS 'starttime', j.EndTime AS 'endtime', NULL AS 'VmUuid', NULL AS 'error', j.JobId AS 'Description', j.StartTime AS 'GroupDateTime', j.EndTime AS 'GroupEndDateTime', j.JobId AS 'GroupId', tv.Name as 'JobName' FROM job j JOIN templateVersion tv ON tv.TemplateVersionID = j.TemplateVersionID JOIN backupTemplateTask btt ON btt.TemplateVersionId = tv.TemplateVersionID LEFT JOIN task t ON t.JobId = j.JobId JOIN JobStatus js ON js.JobStatusId = j.JobStatusId WHERE j.endtime > @fetchStartDateTime AND j.endtime <= @fetchEndDateTime AND t.TaskID IS NULL ORDER BY j.starttime";
             rowCount = FetchBackupData(sqlcmdtask, queryWithientNameWithAgentNameClients, fetchStartDateTime, fetchEndDateTime, timeZone);
             Logger.LogInfo("vRanger: Task count from second query = {0}", rowCount);
 
