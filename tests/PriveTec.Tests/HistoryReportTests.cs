@@ -60,6 +60,49 @@ namespace PriveTec.Tests
             }
         }
 
+        // The job: with only errors shown (criterion SfOnlyShowErrors) and 10 lines a page (-HtmlMaxLinesPerPage:10), a
+        // server with five clients, each with a failed target, takes eleven rows, two pages, so the report links its pages.
+        [Fact]
+        public void OnlyErrorsReportCountsTheFailedTargetsInItsPages()
+        {
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8), name = "Errors " + tag;
+            int product = 9000 + new Random().Next(900), criteria = 900000 + new Random().Next(90000);
+            using (var run = new ReportGeneratorRun())
+            {
+                ReportGeneratorRun.Exec("INSERT INTO backupproducts (product_id, productname) VALUES (@p, 'ErrProduct')", ("@p", product));
+                int server = Insert("INSERT INTO servers (serverfqname, product_id) VALUES (@p0, @p1)", "bk-" + tag, product);
+                int volume = Insert("INSERT INTO backuptargets (targetname) VALUES (@p0)", "vol-" + tag);
+                int full = Insert("INSERT INTO levels (canonicallevelname) VALUES ('Full')");
+                for (int i = 1; i <= 5; i++)
+                    Insert("INSERT INTO backuplog (server_id, client_id, target_id, level_id, jobdatetime, jobdatetimelocal, groupdatetime, " +
+                        "groupdatetimelocal, bytecount, filecount, errorset) VALUES (@p0, @p1, @p2, @p3, '2026-01-01 02:00', '2026-01-01 02:00', " +
+                        "'2026-01-01 02:00', '2026-01-01 02:00', 1024, 3, 1)", server,
+                        Insert("INSERT INTO clients (server_id, product_id, clientfqname) VALUES (@p0, @p1, @p2)", server, product, "cl" + i + "-" + tag), volume, full);
+                Insert("INSERT INTO zquerycriteria (querycriteriaset_id, criterianame, criteriaqualifier, criteriavalue) VALUES " +
+                    "(@p0, 'ReportFromDate', 0, '2026-01-01 00:00:00'), (@p0, 'ReportToDate', 0, '2026-01-02 00:00:00'), (@p0, 'TimeZone', 0, 'GMT'), " +
+                    "(@p0, 'SfOnlyShowErrors', 0, '1')", criteria);
+                int reportId = Insert("INSERT INTO zcustomreports (reportstartdatetime, reportenddatetime, reportname, reporttype, exporttype, " +
+                    "reportlocation, notifyyesno, notifyurlyesno, usersqlyesnoflag, querycriteriaset_id, emailreportcontenttype, emailreportzipyesno, " +
+                    "timezone_id) VALUES ('2026-01-01', '2026-01-02', @p0, 1, 'html', @p1, 0, 0, 0, @p2, 0, 0, 0)", name, run.ExportFolder + "/", criteria);
+                try
+                {
+                    var (exitCode, output) = run.Run("\"-ReportName:" + name + "\" -HtmlMaxLinesPerPage:10");
+
+                    string file = Path.Combine(run.ExportFolder, name + ".html");
+                    Assert.True(exitCode == 0 && File.Exists(file), output);
+                    string html = File.ReadAllText(file);
+                    Assert.True(html.IndexOf(">cl5-" + tag) > html.IndexOf(">cl1-" + tag), html);
+                    Assert.Contains("Report pages:", html);
+                }
+                finally
+                {
+                    ReportGeneratorRun.Exec("DELETE FROM backuplog WHERE server_id = @s; DELETE FROM clients WHERE server_id = @s; DELETE FROM servers WHERE server_id = @s; " +
+                        "DELETE FROM backupproducts WHERE product_id = @p; DELETE FROM zcustomreports WHERE report_id = @r; DELETE FROM zquerycriteria WHERE querycriteriaset_id = @c",
+                        ("@s", server), ("@p", product), ("@r", reportId), ("@c", criteria));
+                }
+            }
+        }
+
         // The job: with the option SfHtmlTree (here on the command line) the export is the tree form: an index
         // of the backup servers (each linked to its own pages) and their clients, then each server's pages of
         // day squares: the server, its client and its target, under "Server: <name>" and linked back.

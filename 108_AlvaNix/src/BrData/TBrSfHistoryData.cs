@@ -491,30 +491,25 @@ namespace AlvaNix.BrData
 			// Start with 1 for the totals row for this level 1 item.
 			nRows = 1;
 
-			// With only errors shown this returns 1, so the per-item filter inside the loop never
-			// applies here.
-			if (!this.mv_bOnlyShowErrors)
+			foreach (IBrSfLevel2Item level2Item in level1Item.GetItems())
 			{
-				foreach (IBrSfLevel2Item level2Item in level1Item.GetItems())
+				bool bFoundItem = false;
+
+				foreach (IBrSfLevel3Item level3Item in level2Item.GetItems())
 				{
-					bool bFoundItem = false;
-
-					foreach (IBrSfLevel3Item level3Item in level2Item.GetItems())
-					{
-						if (!this.mv_bOnlyShowErrors
-							|| (mv_nFailuresOnlyDays == 0 && level3Item.HasSomeErrors())
-							|| (mv_nFailuresOnlyDays > 0 && level3Item.HasConsecutiveErrorDays(mv_nFailuresOnlyDays)))
-						{
-							++nRows;
-							bFoundItem = true;
-						}
-					}
-
-					// Add a second row for placing the Target Totals if needed.
-					if (bFoundItem)
+					if (!this.mv_bOnlyShowErrors
+						|| (mv_nFailuresOnlyDays == 0 && level3Item.HasSomeErrors())
+						|| (mv_nFailuresOnlyDays > 0 && level3Item.HasConsecutiveErrorDays(mv_nFailuresOnlyDays)))
 					{
 						++nRows;
+						bFoundItem = true;
 					}
+				}
+
+				// Add a second row for placing the Target Totals if needed.
+				if (bFoundItem)
+				{
+					++nRows;
 				}
 			}
 
