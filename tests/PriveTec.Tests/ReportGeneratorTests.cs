@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace PriveTec.Tests
@@ -35,6 +36,45 @@ namespace PriveTec.Tests
                     Assert.Contains("Subject: Report " + name, mail);
                     Assert.Contains("alpha", Convert.ToString(ReportGeneratorRun.Exec(
                         "SELECT reporttext FROM zreportoutputtext WHERE sharedreport_id = @id AND filetype = 'html'", ("@id", sharedReportId))));
+                }
+                finally
+                {
+                    ReportGeneratorRun.Exec("DELETE FROM zreportoutputtext WHERE sharedreport_id = @id", ("@id", sharedReportId));
+                    ReportGeneratorRun.Exec("DELETE FROM zsharedreport WHERE sharedreport_id = @id", ("@id", sharedReportId));
+                    ReportGeneratorRun.Exec("DELETE FROM zcustomreports WHERE report_id = @id", ("@id", reportId));
+                }
+            }
+        }
+
+        // The job: with MaxNumberOfAltaVexExportedRows at 10, a report of 12 rows is exported to its file in full,
+        // while its web iteration is cut to 10 rows and says so.
+        [Fact]
+        public void WebIterationIsCutToTheExportedRowsLimitButTheFileIsNot()
+        {
+            string name = "Rows " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string sql = string.Join(" UNION ALL ", Enumerable.Range(1, 12).Select(i => "SELECT 'row" + i + "x' AS name"));
+            using (var run = new ReportGeneratorRun())
+            {
+                int reportId = Convert.ToInt32(ReportGeneratorRun.Exec(
+                    "INSERT INTO zcustomreports (reportstartdatetime, reportenddatetime, reportname, reporttype, exporttype, reportlocation, " +
+                    "notifyyesno, notifyurlyesno, usersqlyesnoflag, usersql, querycriteriaset_id, emailreportcontenttype, emailreportzipyesno, " +
+                    "timezone_id) VALUES ('2026-01-01', '2026-01-02', @name, 20, 'html', @location, 0, 0, 1, @sql, 0, 0, 0, 0); SELECT LAST_INSERT_ID();",
+                    ("@name", name), ("@location", run.ExportFolder + "/"), ("@sql", sql)));
+                int sharedReportId = Convert.ToInt32(ReportGeneratorRun.Exec(
+                    "INSERT INTO zsharedreport (report_id, reportstartdatetime, reportenddatetime, daterangetype, lastaccessdatetime) " +
+                    "VALUES (@report, '2026-01-01', '2026-01-02', 'Fixed', UTC_TIMESTAMP()); SELECT LAST_INSERT_ID();", ("@report", reportId)));
+                try
+                {
+                    var (exitCode, output) = run.Run("\"-ReportName:" + name + "\" -MaxNumberOfAltaVexExportedRows:10");
+
+                    Assert.True(exitCode == 0, output);
+                    string file = File.ReadAllText(Path.Combine(run.ExportFolder, name + ".html"));
+                    Assert.Contains("row12x", file);
+                    Assert.DoesNotContain("truncated", file);
+                    string web = Convert.ToString(ReportGeneratorRun.Exec(
+                        "SELECT reporttext FROM zreportoutputtext WHERE sharedreport_id = @id AND filetype = 'html'", ("@id", sharedReportId)));
+                    Assert.Contains("results truncated to 10 rows", web);
+                    Assert.DoesNotContain("row11x", web);
                 }
                 finally
                 {

@@ -69,12 +69,12 @@ namespace PriveTec.BrGui
 
         public IStringList ExportToHtml(bool isFileExport)
         {
-            // Here the wait runs before limits are set, so the limit flag affects only later
-            // updates and not this one.
+            // Limits are set before the wait, so a file export carries the full result and a
+            // web export is capped.
             if (fv_moTabularReport.GetFlexData() == null)
             {
-                fv_moTabularReport.WaitUpdate();
                 fv_moTabularReport.SetControlLimits(!isFileExport);
+                fv_moTabularReport.WaitUpdate();
             }
 
             var exporter = new TBrFlexHtmlDbo();
