@@ -82,6 +82,18 @@ namespace Selrifen.DataCollection.CLI.Tests
             }
         }
 
+        /// <summary>A canceled series without item errors is an error with the API's cause code, not the status text's RSC0005.</summary>
+        [Fact]
+        public void Backup_log_gives_a_canceled_series_the_cause_error_code_of_the_api()
+        {
+            using (var run = new LegacyRun("RubrikSecurityCloudCanceled"))
+            {
+                Assert.True(Run(run, "-b") == 0, run.Output);
+                Assert.Equal(new[] { "as-106|1|RBK30100020|The requested operation has Failed" },
+                    run.Query("SELECT jobkey, errorcount, proprietaryerrorcode, messagetext FROM backupevent WHERE errorcount > 0"));
+            }
+        }
+
         [Fact]
         public void Backup_log_adds_the_replication_series_only_when_replication_is_collected()
         {

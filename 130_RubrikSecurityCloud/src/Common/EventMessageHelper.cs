@@ -193,7 +193,7 @@ namespace RubrikSecurityCloud.Common
                     "The requested operation has Failed",
                     end,
                     ErrorSet.BACKUP_SOFTWARE_ERROR,
-                    node.CauseErrorCode);
+                    errorCode: node.CauseErrorCode);
                 return;
             }
 
