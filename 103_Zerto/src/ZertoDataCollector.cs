@@ -690,8 +690,8 @@ namespace Zerto
 
         /// <summary>
         /// Rebuilds jobs from the files that WriteCapture produced. Unlike FetchReplicationSpans,
-        /// it applies no time window and builds no separate spans. Jobs go through AddJob, which
-        /// only adds spans, so the returned job dictionary is only filled by earlier calls.
+        /// it applies no time window. Checkpoints go through AddJob into spans, and one job is
+        /// built per span, as CollectBackupData does.
         /// </summary>
         public Dictionary<string, Selrifen.ManagedAPI.BackupJob> PlaybackCapture(string path)
         {
@@ -759,6 +759,12 @@ namespace Zerto
                         }
                     }
                 }
+            }
+
+            foreach (var span in _replicationSpans)
+            {
+                BackupJob job = span.Value.BackupForCommit();
+                _backupJobs[job.Key] = job;
             }
 
             return _backupJobs;
