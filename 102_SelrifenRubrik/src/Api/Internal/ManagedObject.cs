@@ -28,7 +28,7 @@ namespace Selrifen.Rubrik.Api.Internal {
         /// <summary>An array of ancestor objects starting from the object&apos;s parent and working up the cluster hierarchy to the root.</summary>
         [Newtonsoft.Json.JsonProperty("ancestors", Required = Newtonsoft.Json.Required.Always)]
         [System.ComponentModel.DataAnnotations.Required]
-        public System.Collections.Generic.ICollection<string> Ancestors { get; set; } = new System.Collections.ObjectModel.Collection<string>();
+        public System.Collections.Generic.ICollection<ManagedObjectAncestor> Ancestors { get; set; } = new System.Collections.ObjectModel.Collection<ManagedObjectAncestor>();
         
         public string ToJson() {
             return Newtonsoft.Json.JsonConvert.SerializeObject(this);
