@@ -38,7 +38,7 @@ namespace NetApp
                                                                                new ClusteredErrorInfo(ClusteredErrorInfo.PATTERN2, "E0013", ErrorSet.BACKUP_SOFTWARE_ERROR),
                                                                                new ClusteredErrorInfo(ClusteredErrorInfo.PATTERN3, "E0014", ErrorSet.BACKUP_SOFTWARE_ERROR),
                                                                                new ClusteredErrorInfo(ClusteredErrorInfo.PATTERN4, "E0015", ErrorSet.BACKUP_NETWORK_ERROR),
-                                                                               new ClusteredErrorInfo(ClusteredErrorInfo.PATTERN4, "E0016", ErrorSet.BACKUP_NETWORK_ERROR),
+                                                                               new ClusteredErrorInfo(ClusteredErrorInfo.PATTERN5, "E0016", ErrorSet.BACKUP_NETWORK_ERROR),
                                                                                new ClusteredErrorInfo(ClusteredErrorInfo.PATTERN_LAST,  "E0011", ErrorSet.BACKUP_NOT_AN_ERROR)
                                                                            };
     }
