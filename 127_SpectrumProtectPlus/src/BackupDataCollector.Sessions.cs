@@ -15,8 +15,8 @@ namespace SpectrumProtectPlus
     partial class BackupDataCollector
     {
 		/// <summary>
-		/// Turns each finished session into a Session (always added to sessions) and, when it falls
-		/// inside the collection window or isPlayback is set, a backup record keyed by session id.
+		/// Turns each finished session that falls inside the collection window, or any when isPlayback
+		/// is set, into a Session added to sessions and a backup record keyed by session id.
 		/// </summary>
 		private void CollectSessions(dynamic jobsessions, ProtectionJob job, ref List<Session> sessions, bool isPlayback = false)
 		{
