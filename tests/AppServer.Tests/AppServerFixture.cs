@@ -18,8 +18,9 @@ namespace AppServer.Tests
     /// The application server started as README says (mono PelroRix.exe /console) from a copy of 106's build output,
     /// on free 127.0.0.1 ports, against the central database (Database/*.sql behind the SQL Server stand-in on
     /// 127.0.0.1:1433, as build-and-test.sh starts it; APPSERVER_TEST_SQL names another "host,port;database").
-    /// Two users are made first: an administrator and a restricted user, each in the database (zwebusers, which the
-    /// server copies into the AzMan groups at start) and named in the copy's policy store (AzAccount). Stopped with Enter.
+    /// Three users are made first: an administrator, a restricted user and a standard user, each in the database
+    /// (zwebusers, which the server copies into the AzMan groups at start) and named in the copy's policy store
+    /// (AzAccount). Stopped with Enter.
     /// </summary>
     public sealed class AppServerFixture : IDisposable
     {
@@ -30,6 +31,8 @@ namespace AppServer.Tests
         /// <summary>An account the web UI's tests add to a role themselves (not in zwebusers at first), named in the policy store.</summary>
         public const string OperatorName = @"TEST\appoperator";
         public const string OperatorSid = "S-1-5-21-2000-2000-2000-1002";
+        public const string StandardName = @"TEST\appstandard";
+        public const string StandardSid = "S-1-5-21-2000-2000-2000-1004";
 
         private readonly string _folder;
         private readonly string _connectionString;
@@ -52,6 +55,7 @@ namespace AppServer.Tests
             _connectionString = "Data Source=" + dataSource + ";Initial Catalog=" + database + ";User ID=sa;Password=Selrifen-1;Encrypt=False";
             AddUser(dataSource, database, AdminSid, AdminName, "Administrator", 0);
             AddUser(dataSource, database, ReaderSid, ReaderName, "Restricted User", 3);
+            AddUser(dataSource, database, StandardSid, StandardName, "Standard User", 2);
 
             _folder = Path.Combine(Path.GetTempPath(), "appserver-tests-" + Guid.NewGuid().ToString("N"));
             CopyFolder(ServerBuildFolder(), _folder);
@@ -64,7 +68,8 @@ namespace AppServer.Tests
             File.WriteAllText(configPath, config);
             string storePath = Path.Combine(_folder, "PelroRixPolicyStore.xml");
             string store = File.ReadAllText(storePath).Replace("<AzApplication ",
-                "<AzAccount Name=\"" + AdminName + "\" Sid=\"" + AdminSid + "\" />\n  <AzAccount Name=\"" + ReaderName + "\" Sid=\"" + ReaderSid + "\" />\n  <AzAccount Name=\"" + OperatorName + "\" Sid=\"" + OperatorSid + "\" />\n  <AzApplication ");
+                "<AzAccount Name=\"" + AdminName + "\" Sid=\"" + AdminSid + "\" />\n  <AzAccount Name=\"" + ReaderName + "\" Sid=\"" + ReaderSid + "\" />\n  <AzAccount Name=\"" + OperatorName + "\" Sid=\"" + OperatorSid + "\" />\n" +
+                "  <AzAccount Name=\"" + StandardName + "\" Sid=\"" + StandardSid + "\" />\n  <AzApplication ");
             File.WriteAllText(storePath, store);
             RegistryRoot = Path.Combine(_folder, "registry");
             Address = new Uri("net.tcp://127.0.0.1:" + port + "/SelrifenServerService");

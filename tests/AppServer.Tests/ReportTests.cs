@@ -44,6 +44,27 @@ namespace AppServer.Tests
             Assert.Equal(new[] { 0, paris.ID }, some.Select(r => (int)r["zone_id"]).OrderBy(i => i).ToArray());
         }
 
+        /// <summary>Under the level 'Restricted Users Only' a Standard User in charge of no zone still sees every zone.</summary>
+        [Fact]
+        public void RestrictedUsersOnlyLevelDoesNotZoneFilterStandardUsers()
+        {
+            string typeName = "Area" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            _server.AsAdmin(c => c.AddZoneType(new ZoneType { Name = typeName, Description = "level test", UserZoneAssignmentType = EUserZoneAssignmentType.InChargeOf }));
+            var zone = new Zone { Name = "Lyon", TypeId = _server.ZoneTypeId(typeName), UserZoneAssignmentType = EUserZoneAssignmentType.InChargeOf };
+            Assert.Equal(EDBResult.Success, _server.AsAdmin(c => c.AddZone(ref zone)));
+            string level = _server.AsAdmin(c => c.GetConfigParam("ZoneEnforcement", false));
+            _server.AsAdmin(c => c.UpdateConfigParam("ZoneEnforcement", "Restricted Users Only", false));
+            try
+            {
+                var rows = Rows(_server.Call(AppServerFixture.StandardName, AppServerFixture.StandardSid, c => c.GetReportData(ZonesReport, new Dictionary<string, QueryCriteriaItem>())), typeName);
+                Assert.Contains(rows, r => (int)r["zone_id"] == zone.ID);
+            }
+            finally
+            {
+                _server.AsAdmin(c => c.UpdateConfigParam("ZoneEnforcement", level ?? "", false));
+            }
+        }
+
         private static List<DataRow> Rows(ReportData data, string typeName) =>
             data.DataSet.Tables[0].Rows.Cast<DataRow>().Where(r => (string)r["zonetypename"] == typeName).ToList();
     }
