@@ -59,9 +59,10 @@ namespace TormeVan.Tests
                     Reports = new[] { new { SavedreportId = chart, TileNum = 1, TileControl = 0, WidgetType = "ChartBar" } },
                 },
             });
-            // The dashboard of customized tiles (Dashboard: the feature switch DashboardNewVue).
-            bool vueDashboard = _site.Server.Scalar("SELECT paramvalue FROM zparams WHERE paramname = 'DashboardNewVue' AND hostnode_id IS NULL") == null;
-            if (vueDashboard) _site.Server.Execute("INSERT INTO zparams (paramname, paramvalue) VALUES ('DashboardNewVue', 'TRUE')");
+            // The dashboard of customized tiles (Dashboard: the feature switch DashboardNewVue), switched through the server, which
+            // caches its settings.
+            string vueDashboard = _site.Server.Scalar("SELECT paramvalue FROM zparams WHERE paramname = 'DashboardNewVue' AND hostnode_id IS NULL") as string;
+            _site.Server.AsAdmin(c => c.UpdateConfigParam("DashboardNewVue", "TRUE", false));
             object packages = _site.Server.Scalar("SELECT paramvalue FROM zparams WHERE paramname = 'AutoDebugFilePath' AND hostnode_id IS NULL");
             try
             {
@@ -94,6 +95,8 @@ namespace TormeVan.Tests
                 // request) lists the zones; ticking one leaves the grid with that zone's rows.
                 _browser.Navigate().GoToUrl(new Uri(_site.Address, "Default.aspx?CriteriaPanelNewDesign=1#&&TargetView=CustomReportViewAction&&Ticket=5b0c3c1e-7f43-4f4b-9a53-1f3d1c0b7a21"));
                 _wait.Until(b => Rows().Contains(lyon) && Rows().Contains(nice));
+                // The menu and the report's toolbar come after the page, above its criteria: once they are drawn, the criteria stay where they are clicked.
+                _wait.Until(b => b.FindElements(By.CssSelector("[data-id=LeftNavContainer] a")).Any() && b.FindElements(By.CssSelector("[data-id=TopToolbarContainer] button")).Any());
                 _wait.Until(b => b.FindElements(By.CssSelector("[data-criteria=Zones] label")).FirstOrDefault(l => l.Text == lyon)).FindElement(By.TagName("input")).Click();
                 _browser.FindElement(By.CssSelector(".apply-criteria")).Click();
                 _wait.Until(b => !Rows().Contains(nice));
@@ -113,7 +116,7 @@ namespace TormeVan.Tests
             }
             finally
             {
-                if (vueDashboard) _site.Server.Execute("DELETE FROM zparams WHERE paramname = 'DashboardNewVue' AND hostnode_id IS NULL");
+                _site.Server.AsAdmin(c => c.UpdateConfigParam("DashboardNewVue", vueDashboard ?? "", false));
                 _site.Server.Execute("UPDATE zparams SET paramvalue = @value WHERE paramname = 'AutoDebugFilePath' AND hostnode_id IS NULL",
                     new SqlParameter("@value", packages ?? DBNull.Value));
             }

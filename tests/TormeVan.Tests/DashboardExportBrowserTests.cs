@@ -73,13 +73,13 @@ namespace TormeVan.Tests
             },
         });
 
-        /// <summary>The dashboard of customized tiles on (the feature switch DashboardNewVue) while the action runs.</summary>
+        /// <summary>The dashboard of customized tiles on (the feature switch DashboardNewVue, switched through the server, which caches its settings) while the action runs.</summary>
         private void WithVueDashboard(System.Action action)
         {
-            bool added = _site.Server.Scalar("SELECT paramvalue FROM zparams WHERE paramname = 'DashboardNewVue' AND hostnode_id IS NULL") == null;
-            if (added) _site.Server.Execute("INSERT INTO zparams (paramname, paramvalue) VALUES ('DashboardNewVue', 'TRUE')");
+            string old = _site.Server.Scalar("SELECT paramvalue FROM zparams WHERE paramname = 'DashboardNewVue' AND hostnode_id IS NULL") as string;
+            _site.Server.AsAdmin(c => c.UpdateConfigParam("DashboardNewVue", "TRUE", false));
             try { action(); }
-            finally { if (added) _site.Server.Execute("DELETE FROM zparams WHERE paramname = 'DashboardNewVue' AND hostnode_id IS NULL"); }
+            finally { _site.Server.AsAdmin(c => c.UpdateConfigParam("DashboardNewVue", old ?? "", false)); }
         }
 
         /// <summary>

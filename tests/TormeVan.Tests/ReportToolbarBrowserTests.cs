@@ -82,6 +82,8 @@ namespace TormeVan.Tests
                 _wait.Until(b => b.FindElements(By.CssSelector("[data-id=LeftNavContainer] a")).Any());
                 _browser.Navigate().GoToUrl(new Uri(_site.Address, "Default.aspx?CriteriaPanelNewDesign=1#&&TargetView=CustomReportViewAction&&Ticket=5b0c3c1e-7f43-4f4b-9a53-1f3d1c0b7a21"));
                 _wait.Until(b => zones.All(Rows().Contains));
+                // The menu and the report's toolbar come after the page, above its criteria: once they are drawn, the criteria stay where they are clicked.
+                _wait.Until(b => b.FindElements(By.CssSelector("[data-id=LeftNavContainer] a")).Any() && b.FindElements(By.CssSelector("[data-id=TopToolbarContainer] button")).Any());
                 foreach (string zone in zones.Take(2))
                     _wait.Until(b => b.FindElements(By.CssSelector("[data-criteria=Zones] label")).FirstOrDefault(l => l.Text == zone)).FindElement(By.TagName("input")).Click();
                 _browser.FindElement(By.CssSelector(".apply-criteria")).Click();

@@ -54,8 +54,9 @@ namespace TormeVan.Tests
             _site.Server.Execute("DELETE FROM zdashboarddefault WHERE user_id = (SELECT user_id FROM zwebusers WHERE sid = @sid)", new SqlParameter("@sid", AppServerFixture.AdminSid));
             _site.Server.Execute("INSERT INTO zdashboarddefault (dashboardsettings_id, user_id) SELECT d.dashboardsettings_id, u.user_id FROM zdashboardsettings d JOIN zwebusers u ON u.sid = @sid WHERE d.dashboardname = @name",
                 new SqlParameter("@name", "Tiles " + tag), new SqlParameter("@sid", AppServerFixture.AdminSid));
-            bool vueDashboard = _site.Server.Scalar("SELECT paramvalue FROM zparams WHERE paramname = 'DashboardNewVue' AND hostnode_id IS NULL") == null;
-            if (vueDashboard) _site.Server.Execute("INSERT INTO zparams (paramname, paramvalue) VALUES ('DashboardNewVue', 'TRUE')");
+            // Switches (the dashboard of customized tiles, the configurable key below) are set through the server, which caches its settings.
+            string vueDashboard = Param("DashboardNewVue");
+            _site.Server.AsAdmin(c => c.UpdateConfigParam("DashboardNewVue", "TRUE", false));
             string level = _site.Server.AsAdmin(c => c.GetAppServerLogLevel());
             // A data collector (not host node 1, which other tests' servers take) with its concurrency per command type, as the
             // installer adds them, and the encryption key made configurable (the security step's key shows only then).
@@ -80,8 +81,8 @@ namespace TormeVan.Tests
                 new SqlParameter("@name", server), new SqlParameter("@id", product), new SqlParameter("@node", hostNode), new SqlParameter("@properties",
                     "<PluginProperties><Property propid=\"port\" value=\"1556\"/>" + string.Concat(secrets.Select(p => "<Property propid=\"" + p + "\" value=\"" +
                     global::Common.Crypto.AESEncryption.Encrypt(p + "-" + tag, "unknown", false) + "\"/>")) + "</PluginProperties>"));
-            bool keyConfigurable = Param("ConfigurableEncryptionKey") == null;
-            if (keyConfigurable) _site.Server.Execute("INSERT INTO zparams (paramname, paramvalue) VALUES ('ConfigurableEncryptionKey', 'TRUE')");
+            string keyConfigurable = Param("ConfigurableEncryptionKey");
+            _site.Server.AsAdmin(c => c.UpdateConfigParam("ConfigurableEncryptionKey", "TRUE", false));
             // Days above the maintenance step's default (365): the default typed again is no change, and nothing is saved.
             int days = new Random().Next(366, 900), lastKey = Convert.ToInt32(_site.Server.Scalar("SELECT COALESCE(MAX(encryptionkey_id), 0) FROM encryptionkey_version"));
             List<(string Table, int Id, string Value)> kept = null;
@@ -235,8 +236,8 @@ namespace TormeVan.Tests
                     _site.Server.Execute("DELETE FROM encryptionkey_version WHERE encryptionkey_id > @id", new SqlParameter("@id", lastKey));
                     _site.Server.Execute("DELETE FROM zapplicationservers WHERE dusstatus = 'key-host'");
                 }
-                if (keyConfigurable) _site.Server.Execute("DELETE FROM zparams WHERE paramname = 'ConfigurableEncryptionKey' AND hostnode_id IS NULL");
-                if (vueDashboard) _site.Server.Execute("DELETE FROM zparams WHERE paramname = 'DashboardNewVue' AND hostnode_id IS NULL");
+                _site.Server.AsAdmin(c => c.UpdateConfigParam("ConfigurableEncryptionKey", keyConfigurable ?? "", false));
+                _site.Server.AsAdmin(c => c.UpdateConfigParam("DashboardNewVue", vueDashboard ?? "", false));
                 _site.Server.AsAdmin(c => c.SetAppServerLogLevel(level));
             }
         }
