@@ -48,6 +48,18 @@ namespace Selrifen.DataCollection.CLI.Tests
         }
 
         [Fact]
+        public void Rest_test_connection_without_an_api_host_name_reaches_the_server_by_its_name()
+        {
+            using (var run = new LegacyRun("PelveVel"))
+            {
+                string properties = run.Properties(("DataSourceType", "RestApi"), ("ApiHostName", ""), ("ApiPort", run.Port.ToString()),
+                    ("SSLCertificate", "Yes"), ("Username", "admin"), ("Password", "secret"));
+                Assert.True(run.Cli("-tc", "-s", "127.0.0.1", "-e", "pelvevel", "-properties", properties) == 0, run.Output);
+                Assert.Contains("Test connection successful.", run.Output);
+            }
+        }
+
+        [Fact]
         public void Rest_backup_log_holds_the_finished_jobs_with_their_status_and_failure_reason()
         {
             using (var run = new LegacyRun("PelveVel"))

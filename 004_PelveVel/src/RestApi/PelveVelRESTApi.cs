@@ -120,7 +120,7 @@ namespace PelveVel.RestApi
             YesNoSelection collectPoliciesFromBackups
         )
         {
-            this.ApiHostName = string.IsNullOrEmpty(apiHostName) ? base.Server : apiHostName;
+            this.ApiHostName = string.IsNullOrEmpty(apiHostName) ? server : apiHostName;
             this.SSLCertificate = sslCertificate == YesNoSelection.Yes ? "https" : "http";
             this.ApiPort = apiPort == 0 ? 80 : apiPort;
             this.ApiVersion = apiVersion;
