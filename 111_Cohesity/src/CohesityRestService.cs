@@ -141,8 +141,8 @@ namespace Cohesity
                     endLoopDateTime = endLoopDateTime.AddHours(timeInHoursToIncrement);
                 }
 
-                // The result takes the status of the last window only; earlier failed windows are
-                // silently left out of the merged data.
+                // The result takes the status of the last window; an unsuccessful window throws in
+                // ExecuteGetRequestTokenByForce, so none is left out of the merged data.
                 tokenResponse = incrementalResponse;
 
                 // Replacing "][" with "," turns "[a][b]" into "[a,b]", one JSON array. If every
