@@ -56,30 +56,24 @@ namespace DAL
             parameters.AddInputParameter("@usergroup", SqlDbType.Int, userGroup);
             
             // Existing entries for the group are cleared first, so the dictionary fully replaces
-            // them. An empty dictionary leaves the group with nothing disallowed.
-            Execute_StoredProcedure("UmpClearDisallowedReportsForRole", parameters);
-
-            foreach (Guid reportGuid in disallowedReports.Keys)
+            // them. An empty dictionary leaves the group with nothing disallowed. The clear and the
+            // inserts share one transaction, so a failure partway keeps the earlier list.
+            DbHelper.RunTransaction(delegate(SqlTransaction trans)
             {
-                // A new parameter list is built for each report, because one SqlParameter cannot
-                // belong to two commands.
-                List<SqlParameter> paramenters2 = new List<SqlParameter>();
-                paramenters2.AddInputParameter("@usergroup", SqlDbType.Int, userGroup);
-                paramenters2.AddInputParameter("@actionname", SqlDbType.VarChar, disallowedReports[reportGuid]);
-                paramenters2.AddInputParameter("@derivedreportguid", SqlDbType.UniqueIdentifier, reportGuid);
+                DbHelper.ExecuteNonQuerySP(trans, "UmpClearDisallowedReportsForRole", parameters);
 
-                // One connection per report, and the clear above runs separately, so a failure
-                // partway leaves the group's list only partly written.
-                var connection = DbHelper.GetConnection(null, nameof(SetDisallowedReports));
-                try
+                foreach (Guid reportGuid in disallowedReports.Keys)
                 {
-                    DbHelper.ExecuteProcedure(connection, "UmpSetDisallowedActionsByRole", paramenters2);
+                    // A new parameter list is built for each report, because one SqlParameter cannot
+                    // belong to two commands.
+                    List<SqlParameter> paramenters2 = new List<SqlParameter>();
+                    paramenters2.AddInputParameter("@usergroup", SqlDbType.Int, userGroup);
+                    paramenters2.AddInputParameter("@actionname", SqlDbType.VarChar, disallowedReports[reportGuid]);
+                    paramenters2.AddInputParameter("@derivedreportguid", SqlDbType.UniqueIdentifier, reportGuid);
+
+                    DbHelper.ExecuteNonQuerySP(trans, "UmpSetDisallowedActionsByRole", paramenters2);
                 }
-                finally
-                {
-                    connection.Close();
-                }
-            }
+            });
         }
 
         /// <summary>

@@ -323,6 +323,18 @@ namespace DAL.Tests
         }
 
         [Fact]
+        public void DisallowedListThatFailsPartwayKeepsTheEarlierList()
+        {
+            Guid kept = Guid.NewGuid(), added = Guid.NewGuid();
+            ReportSecurityDAL.Instance.SetDisallowedReports(4, new Dictionary<Guid, string> { [kept] = "Kept" });
+
+            // The second report has no name, which the table refuses.
+            Assert.ThrowsAny<Exception>(() => ReportSecurityDAL.Instance.SetDisallowedReports(4,
+                new Dictionary<Guid, string> { [added] = "Added", [Guid.NewGuid()] = null }));
+            Assert.Equal(new[] { kept }, ReportSecurityDAL.Instance.GetDisallowedReports(4).Select(r => r.ReportGUID));
+        }
+
+        [Fact]
         public void ProductKeyIsStoredOnceAndDeleted()
         {
             string key = Unique("NOT-A-VALID-KEY-");
