@@ -37,6 +37,12 @@ namespace Common.Tests
         }
 
         [Fact]
+        public void MalformedNotBetweenFiltersNothing()
+        {
+            Assert.Equal("(1=1 )", GridFilter.ExpressionValue("r", "Size", "nb", "5"));
+        }
+
+        [Fact]
         public void OtherGroupOpIsAndAndSqlSentenceDropsEscape()
         {
             var filter = new GridFilter

@@ -165,6 +165,9 @@ namespace Common
                         if (data2val.Length != 2)
                         {
                             Log.Warn("GridFilter: nb operation. Unexpected data: " + safedata);
+                            // As for bt, data that does not split into exactly two parts filters
+                            // nothing out.
+                            expressionSB.Clear().Append("(1=1 ");
                             break;
                         }
                         string cond = " < " + SqlOperand(data2val[0]) + "  OR " + alias + ".[" + fieldName + "]  > " + SqlOperand(data2val[1]) + " ";
