@@ -120,6 +120,20 @@ namespace Selrifen.Reporting.Tests
         }
 
         [Fact]
+        public void Html_of_the_old_design_grouped_by_a_hidden_column_shows_every_row()
+        {
+            var saved = ReportFixture.SavedReport();
+            saved.criteria["GroupBy"] = new QueryCriteriaItem { Values = new List<object> { "ClientName" } };
+            saved.criteria["ViewState"] = new QueryCriteriaItem { Values = new List<object> { "<ColumnsSettings><Column name=\"ClientName\" hidden=\"true\" /></ColumnsSettings>" } };
+            string html;
+            using (var reader = new StreamReader(ReportExporter.Create(new[] { saved }, "htm", null, ReportFixture.Info(use2020: false), EReportDataActionType.Export).Export()))
+                html = reader.ReadToEnd();
+
+            foreach (var client in ReportFixture.Clients)
+                Assert.Contains(">" + client + "</td>", html);
+        }
+
+        [Fact]
         public void Xlsx_opens_with_one_sheet_row_a_report_row()
         {
             var bytes = Export("xlsx", "report.xlsx");

@@ -277,7 +277,8 @@ namespace Selrifen.Reporting.Renderers{
                     ExportHiddenCols.Add(col.GetAttrValue("name"));
                 }
 
-                if ((hidden.ToLowerInvariant() == "true") && (exportHiddenCol.ToLowerInvariant() == "false"))
+                // A group-by column is kept even when hidden, as its values head the groups.
+                if ((hidden.ToLowerInvariant() == "true") && (exportHiddenCol.ToLowerInvariant() == "false") && !GroupBy.Contains(col.GetAttrValue("name")))
                 {
                     continue;
                 }
@@ -349,7 +350,7 @@ namespace Selrifen.Reporting.Renderers{
                 // With rollup on and no common header, group columns get no header slot here.
                 if (UseCommonHeader || !GroupRollup)
                 {
-                    // Throws KeyNotFoundException if a group-by name has no visible column.
+                    // Throws KeyNotFoundException if a group-by name has no column.
                     var groupCaptions = GroupByArr.Select(col => groupColCaptionDict[col]).ToList();
                     if (UseCommonHeader)
                     {
