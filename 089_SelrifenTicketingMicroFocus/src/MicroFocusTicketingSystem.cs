@@ -467,7 +467,7 @@ namespace Selrifen.Ticketing.MicroFocus
                 snowIncident.LastChangeTime = DateTime.Parse(incident.Opened_at);
                 snowIncident.Category = incident.Category;
                 snowIncident.AssignmentGroup = incident.Assignment_group_name;
-                snowIncident.AssignedTo = incident.Assigned_to_last_name + incident.Assigned_to_last_name;
+                snowIncident.AssignedTo = incident.Assigned_to_first_name + incident.Assigned_to_last_name;
                 return snowIncident;
             }
             catch (WebException ex)
@@ -529,7 +529,7 @@ namespace Selrifen.Ticketing.MicroFocus
             incident.LastChangeTime = updatedSnowIncident.Sys_updated_on;
             incident.Category = updatedSnowIncident.Category;
             incident.AssignmentGroup = updatedSnowIncident.Assignment_group_name;
-            incident.AssignedTo = updatedSnowIncident.Assigned_to_last_name + updatedSnowIncident.Assigned_to_last_name;
+            incident.AssignedTo = updatedSnowIncident.Assigned_to_first_name + updatedSnowIncident.Assigned_to_last_name;
 
             return incident;
         }

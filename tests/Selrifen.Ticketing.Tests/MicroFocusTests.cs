@@ -57,6 +57,24 @@ namespace Selrifen.Ticketing.Tests
             }
         }
 
+        /// <summary>Service Manager names the assignee in one field, which the incident keeps once.</summary>
+        [Fact]
+        public void CreatedAndUpdatedIncidentsAreAssignedToTheServiceDesksAssignee()
+        {
+            using (var stub = new TicketingStub("MicroFocus"))
+            {
+                var instance = Instance(stub, "Mf-pw1");
+                bool allowNonPrefixedDecryption = ConfigParamBLL.AllowNonPrefixedDecryption();
+                var incident = new TicketingIncident { Urgency = 3, Impact = 2, ShortDescription = "Job failure on Client: client01", Description = "Backup failed on client01." };
+
+                var created = TicketingApiClient.CreateIncident(incident, instance, "client01", allowNonPrefixedDecryption, new Dictionary<string, object>());
+                Assert.Equal("BOB.HELPDESK", created.AssignedTo);
+
+                var updated = TicketingApiClient.UpdateIncidentDescription(created, "\nAdditional failure occurred at 2024-03-01 11:00.\n", instance, allowNonPrefixedDecryption);
+                Assert.Equal("BOB.HELPDESK", updated.AssignedTo);
+            }
+        }
+
         [Fact]
         public void PullsTheIncidentsUpdatedSinceTheDayBeforeTheLastCheck()
         {
