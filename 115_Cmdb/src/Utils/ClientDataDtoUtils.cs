@@ -140,10 +140,11 @@ namespace Cmdb.Utils
 									}
 								case TypeCode.Boolean:
 									{
-										// value is always a string, so sourceType is String and a
-										// Boolean target always throws here.
+										// value is always a string, so sourceType is String: its text
+										// must be a number, and any number but 0 is true.
 										switch (Type.GetTypeCode(sourceType))
 										{
+											case TypeCode.String:
 											case TypeCode.Int16:
 											case TypeCode.Int32:
 											case TypeCode.Int64:
