@@ -73,7 +73,7 @@ namespace Selrifen.Ticketing.CustomIntegration
         /// Blocks the calling thread until the async call completes. The type parameter is ignored,
         /// and the result is always a ResponseModels.TokenResponse.
         /// </summary>
-        public TokenResponse ExecutePostRequest<TokenResponse>(string methodUrl, dynamic dataContent, string jsonPayload) 
+        public ResponseModels.TokenResponse ExecutePostRequest<TokenResponse>(string methodUrl, dynamic dataContent, string jsonPayload) 
             where TokenResponse : class, new()
         {
             var result = ExecutePostRequestAsync<TokenResponse>(methodUrl, dataContent, jsonPayload).GetAwaiter().GetResult();

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using BLL;
 using Entities;
+using Selrifen.Ticketing.CustomIntegration;
+using Selrifen.Ticketing.CustomIntegration.ResponseModels;
 using Xunit;
 
 namespace Selrifen.Ticketing.Tests
@@ -57,6 +59,21 @@ namespace Selrifen.Ticketing.Tests
                 Assert.Equal(new Dictionary<string, object> { { "resolution", "Backup succeeded on client01." }, { "state", "resolved" } }, closeEvent);
                 Assert.Null(TicketingApiClient.CloseIncidents(instance, allowNonPrefixedDecryption, TicketingApiClient.GetIncidentStates(instance, allowNonPrefixedDecryption),
                     new List<TicketingIncident> { created }));
+            }
+        }
+
+        /// <summary>The request manager answers the end point's reply as its token response, whichever model type is named.</summary>
+        [Fact]
+        public void PostAnswersTheReplyWhicheverModelTypeIsNamed()
+        {
+            using (var stub = new TicketingStub("CustomIntegration"))
+            {
+                var manager = new CustomIntegrationRequestManager(Instance(stub, "Ci-pw1"), null, ConfigParamBLL.AllowNonPrefixedDecryption());
+
+                object response = manager.ExecutePostRequest<TicketingIncident>(string.Empty, null,
+                    "{\"short_description\":\"Job failure on Client: client01\",\"details\":\"Backup failed on client01.\",\"impact\":2,\"urgency\":3,\"assignment_group\":\"Backup Ops\"}");
+
+                Assert.Equal("{\"id\":\"7f3c9a10\",\"ticketNumber\":\"CI-1001\",\"status\":\"received\"}", Assert.IsType<TokenResponse>(response).token.Trim());
             }
         }
 
