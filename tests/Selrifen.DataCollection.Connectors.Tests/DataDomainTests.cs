@@ -42,4 +42,26 @@ public class DataDomainTests
         Assert.Contains(attributes, a => a.StorageUnitKey == appliance.StorageUnitKey && a.Value == "DD-SN-1");
         Assert.Contains(attributes, a => a.StorageUnitKey == mtree.StorageUnitKey && a.Value == "/data/col1/backup");
     }
+
+    /// <summary>
+    /// The handler's requests run no more at once than its semaphore (ApiMaxParallelism) lets them.
+    /// </summary>
+    [Fact]
+    public async Task RequestsRunNoMoreAtOnceThanTheSemaphoreLets()
+    {
+        int running = 0, most = 0;
+        var gate = new object();
+        Func<Task> request = async () =>
+        {
+            int now = Interlocked.Increment(ref running);
+            lock (gate)
+                most = Math.Max(most, now);
+            await Task.Delay(100);
+            Interlocked.Decrement(ref running);
+        };
+
+        await DataDomain.Infra.Common.Extensions.WhenAllWithMaxDegreeOfParallelism([request, request, request], new SemaphoreSlim(1));
+
+        Assert.Equal(1, most);
+    }
 }

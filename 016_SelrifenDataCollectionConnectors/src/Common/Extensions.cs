@@ -21,14 +21,14 @@ public static class Extensions
         return (int)timeSpan.TotalDays;
     }
 
-    public static async Task WhenAllWithMaxDegreeOfParallelism(this IEnumerable<Task> tasks, SemaphoreSlim semaphore)
+    public static async Task WhenAllWithMaxDegreeOfParallelism(this IEnumerable<Func<Task>> taskFactories, SemaphoreSlim semaphore)
     {
-        await Task.WhenAll(tasks.Select(task => Task.Run(async () =>
+        await Task.WhenAll(taskFactories.Select(taskFactory => Task.Run(async () =>
         {
             await semaphore.WaitAsync();
             try
             {
-                await task;
+                await taskFactory();
             }
             finally
             {

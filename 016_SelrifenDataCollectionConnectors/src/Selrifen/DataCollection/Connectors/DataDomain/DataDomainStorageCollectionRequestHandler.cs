@@ -79,13 +79,15 @@ namespace Selrifen.DataCollection.Connectors.DataDomain
             {
                 cancellationToken.ThrowIfCancellationRequested();
 
-                Task<SystemResponse> getSystemTask = _dataAccessService.GetSystem(cancellationToken);
-                Task<FileSystemsResponse> getFileSystemTask = _dataAccessService.GetFileSystems(cancellationToken);
-                Task<FileSystemsEncryptionsResponse> getFileSystemEncryptionsTask = _dataAccessService.GetFileSystemsEncryptions(cancellationToken);
+                Task<SystemResponse> getSystemTask = null;
+                Task<FileSystemsResponse> getFileSystemTask = null;
+                Task<FileSystemsEncryptionsResponse> getFileSystemEncryptionsTask = null;
 
-                // All three requests are started before this call and awaited together; one fault
-                // here skips the whole appliance row and only sets the failure flag.
-                await Extensions.WhenAllWithMaxDegreeOfParallelism([getSystemTask, getFileSystemTask, getFileSystemEncryptionsTask], SharedSemaphore);
+                // Each of the three requests starts as the semaphore lets it, and all are awaited
+                // together; one fault here skips the whole appliance row and only sets the failure flag.
+                await Extensions.WhenAllWithMaxDegreeOfParallelism([() => getSystemTask = _dataAccessService.GetSystem(cancellationToken),
+                    () => getFileSystemTask = _dataAccessService.GetFileSystems(cancellationToken),
+                    () => getFileSystemEncryptionsTask = _dataAccessService.GetFileSystemsEncryptions(cancellationToken)], SharedSemaphore);
 
                 //Results For Process
                 _systemResponse = getSystemTask.Result;
@@ -146,8 +148,8 @@ namespace Selrifen.DataCollection.Connectors.DataDomain
             {
                 cancellationToken.ThrowIfCancellationRequested();
 
-                Task<MTreesResponse> getMTreeTask = _dataAccessService.GetMTrees(cancellationToken);
-                await Extensions.WhenAllWithMaxDegreeOfParallelism([getMTreeTask], SharedSemaphore);
+                Task<MTreesResponse> getMTreeTask = null;
+                await Extensions.WhenAllWithMaxDegreeOfParallelism([() => getMTreeTask = _dataAccessService.GetMTrees(cancellationToken)], SharedSemaphore);
 
                 _mTreesResponse = getMTreeTask.Result;
 
