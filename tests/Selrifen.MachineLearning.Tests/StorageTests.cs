@@ -70,6 +70,23 @@ namespace Selrifen.MachineLearning.Tests
             Assert.Equal(2, MlDatabase.Rows("SELECT 1 FROM mlstorageunitmodels WHERE model_status = 'active'").Count);
             Assert.Equal(new[] { "/vol/current|7" }, MlDatabase.Rows("SELECT path, COUNT(*) FROM mlresults_sizeforecast GROUP BY path"));
         }
+
+        /// <summary>
+        /// A newest size under 30% of the one before it is dropped as noise, with every size before it: the model is
+        /// left no size to update it with and forecasts from what it learnt, from the newest size's date on.
+        /// </summary>
+        [Fact]
+        public void PredictionForecastsFromTheModelWhenNoSizeIsLeftToUpdateIt()
+        {
+            MlDatabase.Reset();
+            AddGrowingUnit("/vol/fall", 1, 4);
+            AIService.Create(5, "AIStorageForecastTraining").RunTrainingModelsAsync().GetAwaiter().GetResult();
+            MlDatabase.AddSizes(3705, "/vol/fall", new[] { new KeyValuePair<DateTime, double>(MlDatabase.UtcNowToTheSecond(), 100 * GiB) });
+
+            AIService.Create(6, "AIStorageForecastPrediction").RunPredictionsAsync().GetAwaiter().GetResult();
+
+            Assert.Equal(new[] { "/vol/fall|7" }, MlDatabase.Rows("SELECT path, COUNT(*) FROM mlresults_sizeforecast GROUP BY path"));
+        }
     }
 
     public class StorageAnomalyTests

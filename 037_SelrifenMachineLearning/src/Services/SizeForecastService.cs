@@ -199,9 +199,9 @@ namespace Selrifen.MachineLearning.Services
                                                     });
                                                 }
                                             }
-                                            // Last() throws when there are no new readings. The
-                                            // error is caught per unit and logged as a warning.
-                                            float lastMinedSize = storageUnitSizesToUpdate.Last().Size;
+                                            // With no new readings, the first forecast stands in
+                                            // for the last mined size.
+                                            float lastMinedSize = storageUnitSizesToUpdate.LastOrDefault()?.Size ?? sizeForecastPredictions.First().Size;
 
                                             int expectedCapacityReachedInDays = CalculateExpectedCapacityReachedInDays(aiModel.Capacity, lastMinedSize, sizeForecastPredictions);
 
