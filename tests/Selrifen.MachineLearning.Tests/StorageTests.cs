@@ -87,6 +87,14 @@ namespace Selrifen.MachineLearning.Tests
 
             Assert.Equal(new[] { "/vol/fall|7" }, MlDatabase.Rows("SELECT path, COUNT(*) FROM mlresults_sizeforecast GROUP BY path"));
         }
+
+        [Fact]
+        public void TheDiscountFactorComesFromItsOwnParameter()
+        {
+            DAL.ConfigParamDAL.UpdateConfigParam("SizeForecastDiscountFactor", "0.5", null);
+
+            Assert.Equal(0.5f, new Settings.SizeForecastSettings().DiscountFactor);
+        }
     }
 
     public class StorageAnomalyTests

@@ -26,8 +26,8 @@ namespace Selrifen.MachineLearning.Settings
             Horizon = ConfigParamDAL.GetConfigParam("SizeForecastHorizon").ToInt(7, 0);
             ShouldStabilize = ConfigParamDAL.GetConfigParam("SizeForecastShouldStabilize").ToBool(true);
             Rank = ConfigParamDAL.GetConfigParam("SizeForecastRank").ToInt(1, 0);
-            if (float.TryParse(ConfigParamDAL.GetConfigParam("SizeForecastRank") ?? "0", out float discountFactor))
-                DiscountFactor = System.Math.Min(0, System.Math.Max(discountFactor, 1));
+            if (float.TryParse(ConfigParamDAL.GetConfigParam("SizeForecastDiscountFactor") ?? "0", out float discountFactor))
+                DiscountFactor = System.Math.Max(0, System.Math.Min(discountFactor, 1));
             MaxSeriesLength = ConfigParamDAL.GetConfigParam("SizeForecastMaxSeriesLength").ToInt(60, 3);
             SqlTimeOut = ConfigParamDAL.GetConfigParam("SqlTimeout").ToInt(600);
         }
