@@ -42,6 +42,9 @@ namespace AwsNative
                         {
                             foreach( var bucket in resp.Buckets)
                             {
+                                // A bucket located while an earlier region listed it is not located twice.
+                                if (bucketsLocation.Keys.Any(b => b.BucketName == bucket.BucketName))
+                                    continue;
                                 GetBucketLocationResponse buckLoc = AWSCaptureUtility.GetWithCaptureJsonAutoTag(() => s3Client.GetBucketLocation(bucket.BucketName));
                                 // An empty location constraint means the bucket is in us-east-1.
                                 // If one bucket location call throws, the rest of that region's

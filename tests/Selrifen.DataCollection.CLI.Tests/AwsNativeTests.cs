@@ -13,7 +13,7 @@ namespace Selrifen.DataCollection.CLI.Tests
     {
         private const string From = "2024-03-01T00:00:00Z", To = "2024-03-02T00:00:00Z";
 
-        private static int Run(LegacyRun run, string task, string accessKey, int port)
+        private static int Run(LegacyRun run, string task, string accessKey, int port, string regions = "us-east-1")
         {
             // The AWS SDK reads its endpoint and CA bundle from the environment the CLI inherits from this process: the
             // bundle setting is left out so the stand-in's certificate is checked against Mono's store, where the run
@@ -26,7 +26,7 @@ namespace Selrifen.DataCollection.CLI.Tests
             }
             return run.Cli(task, "-s", "aws1", "-e", "AwsNative", "-from", From, "-to", To, "-properties", run.Properties(
                 ("AccessType", "UserAccess"), ("AccessKeyID", accessKey), ("SecretAccessKey", "secret"),
-                ("CollectInAllRegions", "Yes"), ("RegionsToCollect", "us-east-1")));
+                ("CollectInAllRegions", "Yes"), ("RegionsToCollect", regions)));
         }
 
         [Fact]
@@ -105,6 +105,21 @@ namespace Selrifen.DataCollection.CLI.Tests
                     run.Query("SELECT volumename, bytecount, capacity FROM media_volume_inventory_record"));
                 Assert.Equal(new[] { "app-logs|US East (N. Virginia)|123456789012|3145728|2" },
                     run.Query("SELECT bucketname, region, accountid, size, objectcount FROM media_bucket_inventory"));
+            }
+        }
+
+        /// <summary>
+        /// A bucket whose location is refused (TestData/AwsNativeLockedBucket) sends the bucket listing on to the next
+        /// region, which lists app-logs again: it is measured once.
+        /// </summary>
+        [Fact]
+        public void Media_inventory_holds_a_bucket_once_when_the_next_region_lists_the_buckets_again()
+        {
+            using (var run = new LegacyRun("AwsNativeLockedBucket"))
+            {
+                Assert.True(Run(run, "-mi", "AKIDTEST", run.Port, "us-east-1\nus-west-2") == 0, run.Output);
+                Assert.Equal(new[] { "app-logs|US East (N. Virginia)|3145728|2" },
+                    run.Query("SELECT bucketname, region, size, objectcount FROM media_bucket_inventory"));
             }
         }
 
