@@ -70,6 +70,18 @@ namespace Selrifen.DataCollection.CLI.Tests
             }
         }
 
+        /// <summary>An agent's backup is targeted at the device that holds it, as its group is.</summary>
+        [Fact]
+        public void Agent_backups_are_targeted_at_their_device()
+        {
+            using (var run = new LegacyRun("Datto"))
+            {
+                Assert.True(Run(run, "-b", "privkey", run.Port) == 0, run.Output);
+                Assert.Equal(new[] { "fs01|siris-a|siris-a", "db01|siris-b|siris-b", "fs01|siris-a|siris-a" }, run.Query(
+                    "SELECT clientname, targetname, groupname FROM backupjob WHERE canonicallevel = 'Full' ORDER BY startdate"));
+            }
+        }
+
         /// <summary>Datto gives no running jobs; the run still records the SaaS tenants.</summary>
         [Fact]
         public void In_progress_run_records_the_tenants_and_no_jobs()

@@ -82,14 +82,14 @@ namespace Datto.Mappers
                 long? errorSet = backupJob.BackupStatus.Status == "success"
                     ? (long?)null
                     : 2;
-                // GroupName is the device name here, but TargetName is the client name. The hash
-                // receives the device name, while AddUniqueJob de-duplicates on the client name.
+                // TargetName and GroupName are the device name, which the hash receives too, so
+                // jobs of same-named clients on different devices stay apart.
                 var jobKey = GenerateHashUuid(startTime, clientName, targetName, errorSet, "Snapshot", "Backup", -1);
                 var bkup = new BackupJob
                 {
                     Key = jobKey,
                     ClientName = clientName,
-                    TargetName = clientName,
+                    TargetName = targetName,
                     ErrorSet = errorSet,
                     StartDate = startTime,
                     GroupDate = startTime,
