@@ -12,13 +12,22 @@ namespace Selrifen.DataCollection.CLI.Tests
     {
         private const string From = "2024-03-01T00:00:00Z", To = "2024-03-02T00:00:00Z";
 
-        private static int Run(LegacyRun run, string task, string privateKey, int port)
+        private static int Run(LegacyRun run, string task, string privateKey, int port, string timeZone = "UTC")
         {
-            // The SaaS start is cut to its day on the host's clock: the runs here keep that clock on UTC.
+            // The host's zone (TZ) holds for this run's process only: the other runs start theirs under the same lock.
             lock (LegacyRun.EnvironmentLock)
-                Environment.SetEnvironmentVariable("TZ", "UTC");
-            return run.Cli(task, "-s", "datto1", "-e", "Datto", "-from", From, "-to", To, "-properties", run.Properties(
-                ("UserName", "pubkey"), ("Password", privateKey), ("DattoBaseURL", "https://127.0.0.1:" + port)));
+            {
+                Environment.SetEnvironmentVariable("TZ", timeZone);
+                try
+                {
+                    return run.Cli(task, "-s", "datto1", "-e", "Datto", "-from", From, "-to", To, "-properties", run.Properties(
+                        ("UserName", "pubkey"), ("Password", privateKey), ("DattoBaseURL", "https://127.0.0.1:" + port)));
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("TZ", "UTC");
+                }
+            }
         }
 
         /// <summary>The plugin reports a failed test in its log and ends normally, as its TestConnection is written.</summary>
@@ -79,6 +88,18 @@ namespace Selrifen.DataCollection.CLI.Tests
                 Assert.True(Run(run, "-b", "privkey", run.Port) == 0, run.Output);
                 Assert.Equal(new[] { "fs01|siris-a|siris-a", "db01|siris-b|siris-b", "fs01|siris-a|siris-a" }, run.Query(
                     "SELECT clientname, targetname, groupname FROM backupjob WHERE canonicallevel = 'Full' ORDER BY startdate"));
+            }
+        }
+
+        /// <summary>The SaaS runs start at midnight of their UTC day on a host whose clock is on another zone too.</summary>
+        [Fact]
+        public void Saas_runs_start_at_midnight_utc_whatever_the_hosts_zone()
+        {
+            using (var run = new LegacyRun("Datto"))
+            {
+                Assert.True(Run(run, "-b", "privkey", run.Port, "Asia/Tokyo") == 0, run.Output);
+                Assert.Equal(new[] { "Exchange_Acme Corp|1709251200000", "SharePoint_Acme Corp|1709251200000" }, run.Query(
+                    "SELECT clientname, startdate FROM backupjob WHERE canonicallevel = 'Unknown' ORDER BY clientname"));
             }
         }
 

@@ -132,9 +132,7 @@ namespace Datto.Mappers
                 var startDateTime = SelrifenUtils.EpochTimeMilliSecondsToUniversalDateTime(saasBackupHistory.StartTime);
                 // The start is cut to midnight of its UTC date, so all SaaS runs of one client on
                 // the same day share a start time and only the first one survives AddUniqueJob.
-                // ToUniversalTime treats the Unspecified kind as local, so the result moves by the
-                // host's UTC offset.
-                var startTimeDate = new DateTime(startDateTime.Year, startDateTime.Month, startDateTime.Day, 0, 0, 0);
+                var startTimeDate = new DateTime(startDateTime.Year, startDateTime.Month, startDateTime.Day, 0, 0, 0, DateTimeKind.Utc);
                 var startTimeDateFull = startTimeDate.ToUniversalTime();
 
                 long? cStartTime = SelrifenUtils.ToSelrifenDate(startTimeDateFull);
