@@ -145,8 +145,8 @@ namespace PelveVelSql {
             C.DisplayName,
             C.displayName AS ClientDisplayName,
             I.name AS SubClientName,
-            I.name AS AssociationName,
-            'BackupSet' AS AssociationLevel,
+            I.name + '(' + C.DisplayName + ')'  AS AssociationName,
+            'Instance' AS AssociationLevel,
             C.IsVirtualClient
             FROM APP_Application A WITH(NOLOCK)
             JOIN APP_InstanceName I WITH(NOLOCK) ON I.id = A.instance
