@@ -80,8 +80,8 @@ namespace Networker
             "^(?<client>[^:]+?):\\s*?(?<message>(?<target>DISK\\$\\S+)\\s+level=(?<level>[^,]+?),\\s*(?<size>[0-9,\\.]+)\\s+(?<units>[K|M|G|T|P|E]?B)\\s+(?<duration>[0-9:]+)\\s+(?<filecount>\\d+) file.*)",
             "^(?<client>[^:]+?):\\s*?(?<target>MSEXCH:[^ :]*)(?<message>.*? (MSEXCH:[^ ]*) (?<size>[0-9,\\.]+)\\s+(?<units>[K|M|G|T|P|E]?B)\\s+(?<duration>[0-9:]+)\\s+(?<filecount>\\d+) file.*)",
             "^(?<client>[^:]+?):\\s*?(?<target>MSEXCH:[^ :]*)(?<message>.*?Legato Backup Level: (?<level>[^\\)]+).*)",
-            "^(?<client>[^:]+?):\\s*?(?<target>NOTES:.*?)(?<message>nsrnotesv:.*?Files?:\\s*(?<filecount>[0-9,\\.]+?)\\s+Skipped:.*?Size:\\s*(?<filesize>[0-9,\\.]+)\\s*?(?<units>[K|M|G|T|P|E]?B|).*)",
-            "^(?<client>[^:]+?):\\s*?(?<message>NOTES:.*?(?<target>notes_browselist) size (?<filesize>[0-9,\\.]+?)\\s+(?<units>[K|M|G|T|P|E]?B),\\s+(?<filecount>[0-9,\\.]+) file.*?, took\\s+(?<minutes>\\d+) min\\s+(?<seconds>\\d+) sec.*)",
+            "^(?<client>[^:]+?):\\s*?(?<target>NOTES:.*?)(?<message>nsrnotesv:.*?Files?:\\s*(?<filecount>[0-9,\\.]+?)\\s+Skipped:.*?Size:\\s*(?<size>[0-9,\\.]+)\\s*(?<units>[K|M|G|T|P|E]?B|).*)",
+            "^(?<client>[^:]+?):\\s*?(?<message>NOTES:.*?(?<target>notes_browselist) size (?<size>[0-9,\\.]+?)\\s+(?<units>[K|M|G|T|P|E]?B),\\s+(?<filecount>[0-9,\\.]+) file.*?, took\\s+(?<minutes>\\d+) min\\s+(?<seconds>\\d+) sec.*)",
             //MEDI can contain level
             "^[\\s\\*]*(?<client>[^:]+?):(?<plugin>MEDI):(?<target>[\\w\\-]+) .*save:.+?(?<message>level=(?<level>[^,]+?),\\s*(?<size>[0-9,\\.]+)\\s+(?<units>[K|M|G|T|P|E]?B)\\s+(?<duration>[0-9:]+)\\s+(?<filecount>\\d+) file.*)",
             // Catch FS, ALDB and the rest of the messages

@@ -213,6 +213,16 @@ namespace Selrifen.DataCollection.CLI.Tests
             Assert.Equal("NSR_E109|1|64", code + "|" + count + "|" + set);
         }
 
+        /// <summary>A NOTES save set line gives the job the size it reports.</summary>
+        [Fact]
+        public void A_notes_save_set_line_gives_the_job_its_size()
+        {
+            var job = new Selrifen.ManagedAPI.BackupJob { Key = "00001", ByteCount = -1 };
+            var parser = new Networker.SaveSetParser();
+            parser.Parse(parser.GetMessages(job, "notes01: NOTES:mail/ nsrnotesv: Files: 12 Skipped: 0 Size: 2 MB"));
+            Assert.Equal(2097152, job.ByteCount);
+        }
+
         /// <summary>A policy whose nsrpolicy display gives no output is passed over; the policies after it are read.</summary>
         [Fact]
         public void Media_inventory_passes_over_a_policy_whose_display_gives_no_output()
