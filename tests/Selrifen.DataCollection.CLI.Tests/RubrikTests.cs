@@ -117,6 +117,17 @@ namespace Selrifen.DataCollection.CLI.Tests
             }
         }
 
+        /// <summary>A read that failed on a missing file, "File::Initialize() failed ...", is a file I/O error by the plugin's table.</summary>
+        [Fact]
+        public void Backup_log_gives_a_read_of_a_missing_file_the_file_io_error_set()
+        {
+            using (var run = new LegacyRun("Rubrik"))
+            {
+                Assert.True(Run(run, "-b", "2024-03-05T00:00:00Z", "2024-03-06T00:00:00Z", Basic) == 0, run.Output);
+                Assert.Equal(new[] { "es-8|16" }, run.Query("SELECT jobkey, errorset FROM backupevent WHERE errorcount = 1"));
+            }
+        }
+
         /// <summary>
         /// A pool and a volume for the cluster (used and total from its system storage; the volume named after the SLA
         /// domains' used-storage stat), an image per SLA domain with its used bytes and an expiration of the domain's

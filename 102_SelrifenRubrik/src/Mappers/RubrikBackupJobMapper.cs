@@ -2128,7 +2128,7 @@ namespace Selrifen.Rubrik.Mappers
             new EventMessage(null, @"Unsupported virtual disk (.+) with type: (.+)", ErrorSet.BACKUP_SOFTWARE_ERROR, false),
             new EventMessage(null, @"A general system error occurred(.+)", ErrorSet.BACKUP_FILE_IO_ERROR, false),
             new EventMessage(null, @"Error while reading data - (.+): RPC call ReadVolume timed out", ErrorSet.BACKUP_FILE_IO_ERROR, false),
-            new EventMessage(null, @"Error while reading data -(.+)File::Initialize() failed in CreateFile : (.+) : The system cannot find the file specified", ErrorSet.BACKUP_FILE_IO_ERROR, false),
+            new EventMessage(null, @"Error while reading data -(.+)File::Initialize\(\) failed in CreateFile : (.+) : The system cannot find the file specified", ErrorSet.BACKUP_FILE_IO_ERROR, false),
             new EventMessage(null, @"Error in listing agent processes for cohesity_windows_agent in VM(.+)The operation is not allowed in the current state(.+)", ErrorSet.BACKUP_FILE_IO_ERROR, false),
             new EventMessage(null, @"Deletion of stale VM snapshot failed with error: A general system error occurred: (.+)", ErrorSet.BACKUP_FILE_IO_ERROR, false),
             new EventMessage(null, @"Unknown error", ErrorSet.BACKUP_FILE_IO_ERROR, false),
