@@ -107,7 +107,7 @@ namespace Avamar
                                   "             v_activities_2.effective_expiration_ts AS av_effective_expiration_ts, " +
 
 
-                                    "COALESCE(c.command_name, 'Full') AS av_ext_backup_type" +
+                                    "COALESCE(c.value, 'Full') AS av_ext_backup_type" +
                                   "     FROM v_activities_2 " +
 
 

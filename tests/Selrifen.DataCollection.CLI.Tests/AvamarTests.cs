@@ -69,6 +69,20 @@ namespace Selrifen.DataCollection.CLI.Tests
             }
         }
 
+        /// <summary>A job's extended backup type is the value of its dataset's brtype command, else Full.</summary>
+        [Fact]
+        public void Backup_log_gives_a_job_the_backup_type_of_its_dataset_command()
+        {
+            using (var db = new PostgresDatabase("mcdb", Script))
+            using (var run = new LocalRun())
+            {
+                Collect(run, db, "-b");
+
+                Assert.Equal(new[] { "9170925300001|incremental", "9170925300002|Full" },
+                    run.Query("SELECT jobkey, columnvalue FROM backupjobextension WHERE columnname = 'Backup Type' ORDER BY jobkey"));
+            }
+        }
+
         [Fact]
         public void Policy_holds_the_groups_with_their_members_schedules_retention_and_dataset()
         {

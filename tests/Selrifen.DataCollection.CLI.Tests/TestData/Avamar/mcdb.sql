@@ -49,7 +49,8 @@ INSERT INTO v_groups VALUES
 CREATE TABLE v_group_members (domain text, group_name text, cid text);
 INSERT INTO v_group_members VALUES ('/', 'Nightly', 'c1'), ('/', 'Nightly', 'c2'), ('/clients', 'Repl', 'c1');
 
-CREATE TABLE v_ds_commands (domain text, dataset_name text, plugin_name text, command_name text);
+CREATE TABLE v_ds_commands (domain text, dataset_name text, plugin_name text, command_name text, value text);
+INSERT INTO v_ds_commands VALUES ('/', 'Linux Dataset', 'Linux File System', 'brtype', 'incremental');
 
 CREATE TABLE v_schedules_2 (domain text, name text, description text, recur_interval text, start_time timestamp, total_duration interval);
 INSERT INTO v_schedules_2 VALUES
