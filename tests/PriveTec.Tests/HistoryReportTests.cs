@@ -60,6 +60,50 @@ namespace PriveTec.Tests
             }
         }
 
+        // The job: a report saved UTC to UTC in a zone of its own (here UTC-5) reads its saved hours as saved: the
+        // range from 00:00 of Jan 1 to 00:00 of Jan 2 holds the job of Jan 1 02:00.
+        [Fact]
+        public void ReportInAZoneOfItsOwnKeepsTheSavedHours()
+        {
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8), name = "Zone " + tag;
+            int product = 9000 + new Random().Next(900), criteria = 900000 + new Random().Next(90000), zone = 9000 + new Random().Next(900);
+            using (var run = new ReportGeneratorRun())
+            {
+                ReportGeneratorRun.Exec("INSERT INTO ztimezone (timezone_id, timezonename, zoneinfoname, timezonedotnetname, standardbias, daylightbias) " +
+                    "VALUES (@z, @n, @n, 'Custom', 300, 0)", ("@z", zone), ("@n", "UTC-5 " + tag));
+                ReportGeneratorRun.Exec("INSERT INTO backupproducts (product_id, productname) VALUES (@p, 'ZoneProduct')", ("@p", product));
+                int server = Insert("INSERT INTO servers (serverfqname, product_id) VALUES (@p0, @p1)", "bk-" + tag, product);
+                int client = Insert("INSERT INTO clients (server_id, product_id, clientfqname) VALUES (@p0, @p1, @p2)", server, product, "web-" + tag);
+                int volume = Insert("INSERT INTO backuptargets (targetname) VALUES (@p0)", "vol-" + tag);
+                int full = Insert("INSERT INTO levels (canonicallevelname) VALUES ('Full')");
+                Insert("INSERT INTO backuplog (server_id, client_id, target_id, level_id, jobdatetime, jobdatetimelocal, groupdatetime, " +
+                    "groupdatetimelocal, bytecount, filecount, errorset) VALUES (@p0, @p1, @p2, @p3, '2026-01-01 02:00', '2026-01-01 02:00', " +
+                    "'2026-01-01 02:00', '2026-01-01 02:00', 1024, 3, 0)", server, client, volume, full);
+                Insert("INSERT INTO zquerycriteria (querycriteriaset_id, criterianame, criteriaqualifier, criteriavalue) VALUES " +
+                    "(@p0, 'ReportFromDate', 0, '2026-01-01 00:00:00'), (@p0, 'ReportToDate', 0, '2026-01-02 00:00:00'), (@p0, 'TimeZone', 0, 'GMT'), " +
+                    "(@p0, 'OriginalTimeZoneConvert', 0, 'UTCToUTC')", criteria);
+                int reportId = Insert("INSERT INTO zcustomreports (reportstartdatetime, reportenddatetime, reportname, reporttype, exporttype, " +
+                    "reportlocation, notifyyesno, notifyurlyesno, usersqlyesnoflag, querycriteriaset_id, emailreportcontenttype, emailreportzipyesno, " +
+                    "timezone_id) VALUES ('2026-01-01', '2026-01-02', @p0, 1, 'html', @p1, 0, 0, 0, @p2, 0, 0, @p3)", name, run.ExportFolder + "/", criteria, zone);
+                try
+                {
+                    var (exitCode, output) = run.Run("\"-ReportName:" + name + "\"");
+
+                    string file = Path.Combine(run.ExportFolder, name + ".html");
+                    Assert.True(exitCode == 0 && File.Exists(file), output);
+                    string html = File.ReadAllText(file);
+                    Assert.Contains("01/01/2026 00:00:00 - 01/02/2026 00:00:00", html);
+                    Assert.Contains(">web-" + tag, html);
+                }
+                finally
+                {
+                    ReportGeneratorRun.Exec("DELETE FROM backuplog WHERE server_id = @s; DELETE FROM clients WHERE server_id = @s; DELETE FROM servers WHERE server_id = @s; " +
+                        "DELETE FROM backupproducts WHERE product_id = @p; DELETE FROM zcustomreports WHERE report_id = @r; DELETE FROM zquerycriteria WHERE querycriteriaset_id = @c; " +
+                        "DELETE FROM ztimezone WHERE timezone_id = @z", ("@s", server), ("@p", product), ("@r", reportId), ("@c", criteria), ("@z", zone));
+                }
+            }
+        }
+
         // The job: with only errors shown (criterion SfOnlyShowErrors) and 10 lines a page (-HtmlMaxLinesPerPage:10), a
         // server with five clients, each with a failed target, takes eleven rows, two pages, so the report links its pages.
         [Fact]

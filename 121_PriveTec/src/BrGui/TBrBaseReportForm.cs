@@ -217,8 +217,8 @@ namespace PriveTec.BrGui
 
             // Hours are loaded separately because the date pickers only keep the date part when
             // read back by GetDateTime.
-            LoadHourPicker(GetFromHourCombo(), qc.GetValue(TBrQueryCriteriaCode.ReportFromDate), GetReportingTimeZone());
-            LoadHourPicker(GetToHourCombo(), qc.GetValue(TBrQueryCriteriaCode.ReportToDate), GetReportingTimeZone());
+            LoadHourPicker(GetFromHourCombo(), conversion, qc.GetValue(TBrQueryCriteriaCode.ReportFromDate), GetReportingTimeZone());
+            LoadHourPicker(GetToHourCombo(), conversion, qc.GetValue(TBrQueryCriteriaCode.ReportToDate), GetReportingTimeZone());
         }
 
         /// <summary>
@@ -675,7 +675,8 @@ namespace PriveTec.BrGui
             }
         }
 
-        private static void LoadHourPicker(TComboBox hourPicker, string dateText, IBcTimeZone timeZone)
+        private static void LoadHourPicker(TComboBox hourPicker, TReportTimeZoneConversion timeZoneConversion,
+            string dateText, IBcTimeZone timeZone)
         {
             if (hourPicker != null && !string.IsNullOrWhiteSpace(dateText))
             {
@@ -691,7 +692,7 @@ namespace PriveTec.BrGui
                     }
                     else
                     {
-                        hourPicker.ItemIndex = timeZone.ConvertTimeFromUtc(date.Value).Hour;
+                        hourPicker.ItemIndex = timeZoneConversion.ConvertTimeFromUtc(timeZone, date.Value).Hour;
                     }
                 }
             }
