@@ -278,7 +278,7 @@ namespace Cohesity {
             new EventMessage(null, "Unsupported virtual disk (.+) with type: (.+)", ErrorSet.BACKUP_GROUP_ERROR, false), // fuzzy match
             new EventMessage(null, "A general system error occurred(.+)", ErrorSet.BACKUP_GROUP_ERROR, false), // fuzzy match
             new EventMessage(null, "Error while reading data - (.+): RPC call ReadVolume timed out", ErrorSet.BACKUP_TIMEOUT_ERROR, false),
-            new EventMessage(null, "Error while reading data -(.+)File::Initialize() failed in CreateFile : (.+) : The system cannot find the file specified", ErrorSet.BACKUP_GROUP_ERROR, false), // fuzzy match
+            new EventMessage(null, "Error while reading data -(.+)File::Initialize\\(\\) failed in CreateFile : (.+) : The system cannot find the file specified", ErrorSet.BACKUP_GROUP_ERROR, false), // fuzzy match
             new EventMessage(null, "Error in listing agent processes for cohesity_windows_agent in VM(.+)The operation is not allowed in the current state(.+)", ErrorSet.BACKUP_GROUP_ERROR, false), // fuzzy match
             new EventMessage(null, "Deletion of stale VM snapshot failed with error: A general system error occurred: (.+)", ErrorSet.BACKUP_GROUP_ERROR, false),
             new EventMessage(null, "Unknown error", ErrorSet.BACKUP_SOFTWARE_ERROR, false),

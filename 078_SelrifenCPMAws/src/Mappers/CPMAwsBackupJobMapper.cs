@@ -124,7 +124,7 @@ namespace Selrifen.CPMAws.Mappers
             new EventMessage(null, "Unsupported virtual disk (.+) with type: (.+)", ErrorSet.BACKUP_SOFTWARE_ERROR),
             new EventMessage(null, "A general system error occurred(.+)", ErrorSet.BACKUP_SOFTWARE_ERROR),
             new EventMessage(null, "Error while reading data - (.+): RPC call ReadVolume timed out", ErrorSet.BACKUP_FILE_IO_ERROR),
-            new EventMessage(null, @"Error while reading data -(.+)File::Initialize() failed in CreateFile : (.+) : The system cannot find the file specified", ErrorSet.BACKUP_FILE_IO_ERROR),
+            new EventMessage(null, @"Error while reading data -(.+)File::Initialize\(\) failed in CreateFile : (.+) : The system cannot find the file specified", ErrorSet.BACKUP_FILE_IO_ERROR),
             new EventMessage(null, @"Error in listing agent processes for cohesity_windows_agent in VM(.+)The operation is not allowed in the current state(.+)", ErrorSet.BACKUP_SOFTWARE_ERROR),
             new EventMessage(null, @"Deletion of stale VM snapshot failed with error: A general system error occurred: (.+)", ErrorSet.BACKUP_SOFTWARE_ERROR),
             new EventMessage(null, "Unknown error", ErrorSet.BACKUP_SOFTWARE_ERROR),
