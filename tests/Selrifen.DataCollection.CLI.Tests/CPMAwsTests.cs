@@ -140,6 +140,17 @@ namespace Selrifen.DataCollection.CLI.Tests
             }
         }
 
+        /// <summary>A read that failed on a missing file, "File::Initialize() failed ...", is a file I/O error by the plugin's table.</summary>
+        [Fact]
+        public void Backup_log_gives_a_read_of_a_missing_file_the_file_io_error_set()
+        {
+            using (var run = new LegacyRun("CPMAws"))
+            {
+                Assert.True(Run(run, "-b", from: "2024-05-01T00:00:00Z", to: "2024-05-02T00:00:00Z") == 0, run.Output);
+                Assert.Equal(new[] { "505|16" }, run.Query("SELECT jobkey, errorset FROM backupevent WHERE errorcount = 1"));
+            }
+        }
+
         [Fact]
         public void In_progress_jobs_are_the_unfinished_snapshots_of_running_backups()
         {
