@@ -346,8 +346,8 @@ namespace TormeVan.Controls.CriteriaControls
                 string durationDaysKey = CriteriaKeyNamePairs["DurationDays"];
                 string durationHoursKey = CriteriaKeyNamePairs["DurationHours"];
                 string dateRangeTypeKey = CriteriaKeyNamePairs["DateRangeType"];
-                // An empty key simply finds nothing in TryGetValue.
-                string timeEnableKey = CriteriaKeyNamePairs.ContainsKey("TimeEnable") ? CriteriaKeyNamePairs["TimeEnable"] : "";
+                // PopulateCriteriaItems stores this item under the fixed name, mapped or not.
+                string timeEnableKey = "TimeEnable";
 
                 QueryCriteriaItem fromDateCriteriaItem;
                 QueryCriteriaItem toDateCriteriaItem;
