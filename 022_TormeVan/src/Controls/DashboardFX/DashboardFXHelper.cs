@@ -717,10 +717,11 @@ namespace TormeVan.Controls.DashboardFX
             {
                 if (value.Value != null)
                 {
-                    // Each entry is written as "Name==v1|v2~~System.Type;". The type comes from
-                    // the first value only, and dates use the invariant format so they read back
-                    // the same everywhere. Values containing '|', ';' or characters outside the
-                    // DeserializeCriteria pattern do not survive a round trip.
+                    // Each entry is written as "Name==v1|v2~~System.Type~~Qualifier~~IsNegated;".
+                    // The type comes from the first value only, and dates use the invariant format
+                    // so they read back the same everywhere. Values containing '|', ';' or
+                    // characters outside the DeserializeCriteria pattern do not survive a round
+                    // trip.
                     if (value.Value.Values[0] != null)
                     {
                         string type = value.Value.Values[0].GetType().ToString();
@@ -729,7 +730,7 @@ namespace TormeVan.Controls.DashboardFX
                             strValues = string.Join("|", value.Value.Values.Select(v => (v as DateTime?).Value.ToString(DateTimeFormatInfo.InvariantInfo)).ToArray());
                         else
                             strValues = string.Join("|", value.Value.Values.Select(v => v.ToString()).ToArray());
-                        strCriteria += string.Format("{0}=={1}~~{2};", value.Value.Name, strValues, type);
+                        strCriteria += string.Format("{0}=={1}~~{2}~~{3}~~{4};", value.Value.Name, strValues, type, value.Value.Qualifier, value.Value.IsNegated);
                     }
                 }
             }
@@ -743,17 +744,19 @@ namespace TormeVan.Controls.DashboardFX
 
             global::Entities.QueryCriteriaItem qCItem;
             // Entries whose name or values contain characters outside these classes, such as
-            // commas or '=', are skipped silently, not reported. The dictionary key is the bare
-            // name, so a repeated name throws ArgumentException.
-            foreach (Match m in Regex.Matches(strCriteria, @"([A-Za-z_\040]*)==([A-Za-z0-9|_\-\.\/\:\040]*)~~([A-Za-z0-9_\.]*);"))
+            // commas or '=', are skipped silently, not reported. The dictionary key is the name
+            // with its qualifier, so a repeated name and qualifier throws ArgumentException.
+            foreach (Match m in Regex.Matches(strCriteria, @"([A-Za-z_\040]*)==([A-Za-z0-9|_\-\.\/\:\040]*)~~([A-Za-z0-9_\.]*)(?:~~([A-Za-z0-9_\-\.\/\:\040]*)~~(True|False))?;"))
             {
                 if (m.Groups[1].Success && m.Groups[2].Success && m.Groups[3].Success)
                 {
                     string type = m.Groups[3].Value;
                     qCItem = new global::Entities.QueryCriteriaItem();
                     qCItem.Name = m.Groups[1].Value;
+                    qCItem.Qualifier = m.Groups[4].Value;
+                    qCItem.IsNegated = m.Groups[5].Value == "True";
                     FillInType(type, m.Groups[2].Value, ref qCItem);
-                    dicCriteria.Add(m.Groups[1].Value, qCItem);
+                    dicCriteria.Add(BaseCriteriaControl.GetFullCriteriaName(qCItem.Name, qCItem.Qualifier), qCItem);
                 }
             }
             return dicCriteria;
