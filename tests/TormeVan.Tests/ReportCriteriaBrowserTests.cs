@@ -121,6 +121,27 @@ namespace TormeVan.Tests
                 _browser.FindElement(By.CssSelector("[id$=_endDatePicker]")).SendKeys("2026-12-20");
                 Run(tag, 0);
                 _wait.Until(b => b.FindElement(By.CssSelector("[id$=_exceptionMessage]")).Text == "");
+                // Its times ticked and typed (its date range maps no TimeEnable), Run, then Save: opened from its link and
+                // the page loaded again, the range's times ticked and shown as saved.
+                string name = "Mid-December " + tag;
+                Click(By.CssSelector("[id$=_cbTimeEnable]"));
+                foreach (var (field, text) in new[] { ("startHourEdit", "06:00:00"), ("endHourEdit", "18:00:00") })
+                {
+                    _browser.FindElement(By.CssSelector("[id$=_" + field + "]")).Clear();
+                    _browser.FindElement(By.CssSelector("[id$=_" + field + "]")).SendKeys(text);
+                }
+                Run(tag, 0);
+                _browser.FindElement(By.CssSelector("[id$=_SaveReportButton]")).Click();
+                IWebElement box = _wait.Until(b => b.FindElements(By.CssSelector("#SelrifenSaveReportDialog .report-name")).FirstOrDefault(e => e.Displayed));
+                box.Clear();
+                box.SendKeys(name);
+                _browser.FindElement(By.CssSelector("#SelrifenSaveReportDialog .save-report")).Click();
+                _wait.Until(b => b.FindElements(By.CssSelector("[id$=_ReportNameHolder]")).Any(e => e.Text == name || e.Text.EndsWith(" : " + name)));
+                OpenLink(Convert.ToString(_site.Server.Scalar("SELECT savedreport_guid FROM zrfx_savedreport WHERE savedreport_name = @name", new SqlParameter("@name", name))), "[id$=_rbFromTo]");
+                _browser.Navigate().Refresh();
+                _wait.Until(b => b.FindElements(By.CssSelector("[id$=_startDatePicker]")).Any(e => e.GetAttribute("value") == "2026-12-14"));
+                Assert.True(_browser.FindElement(By.CssSelector("[id$=_cbTimeEnable]")).Selected);
+                Assert.Equal(new[] { "06:00:00", "18:00:00" }, new[] { "startHourEdit", "endHourEdit" }.Select(f => _browser.FindElement(By.CssSelector("[id$=_" + f + "]")).GetAttribute("value")));
             }
             finally
             {
@@ -128,43 +149,6 @@ namespace TormeVan.Tests
                 _site.Server.Execute("DELETE FROM servers WHERE product_id = @id; DELETE FROM zinstallations WHERE hostnode_id IN (@master, @remote)",
                     new SqlParameter("@id", product), new SqlParameter("@master", master), new SqlParameter("@remote", remote));
             }
-        }
-
-        [Fact]
-        public void SavedBackupJobsRangeWithItsTimesOpensWithItsTimes()
-        {
-            string name = "Mid-December " + Guid.NewGuid().ToString("N").Substring(0, 8);
-            _browser.Navigate().GoToUrl(new Uri(_site.Address, "Login.aspx"));
-            _browser.FindElement(By.Id("TxtUser")).SendKeys(AppServerFixture.AdminName);
-            _browser.FindElement(By.Id("TxtPassword")).SendKeys(SiteFixture.Password);
-            _browser.FindElement(By.Id("BtnLogin")).Click();
-            _wait.Until(b => b.FindElements(By.CssSelector("[data-id=LeftNavContainer] a")).Any());
-
-            // Backup Details (its date range maps no TimeEnable): a range with its times ticked and typed, Run, then Save.
-            OpenAction("<Action Name=\"ReportBackupJobs\" Title=\"Backup Jobs\" Command=\"ShowView\" ViewName=\"ReportBackupJobs\" Group=\"\">" +
-                "<Params><Param Name=\"ReportGUID\" Value=\"900149b2-d52a-48b3-a648-9a7010109999\" /></Params></Action>", "[id$=_rbFromTo]");
-            Click(By.XPath("//select[contains(@id, '_DateOptions')]/option[text()='From - to']"));
-            Click(By.CssSelector("[id$=_rbFromTo]"));
-            Click(By.CssSelector("[id$=_cbTimeEnable]"));
-            foreach (var (field, text) in new[] { ("startDatePicker", "2026-12-10"), ("endDatePicker", "2026-12-14"), ("startHourEdit", "06:00:00"), ("endHourEdit", "18:00:00") })
-            {
-                _browser.FindElement(By.CssSelector("[id$=_" + field + "]")).Clear();
-                _browser.FindElement(By.CssSelector("[id$=_" + field + "]")).SendKeys(text);
-            }
-            Run("no row", 0);
-            _browser.FindElement(By.CssSelector("[id$=_SaveReportButton]")).Click();
-            IWebElement box = _wait.Until(b => b.FindElements(By.CssSelector("#SelrifenSaveReportDialog .report-name")).FirstOrDefault(e => e.Displayed));
-            box.Clear();
-            box.SendKeys(name);
-            _browser.FindElement(By.CssSelector("#SelrifenSaveReportDialog .save-report")).Click();
-            _wait.Until(b => b.FindElements(By.CssSelector("[id$=_ReportNameHolder]")).Any(e => e.Text == name || e.Text.EndsWith(" : " + name)));
-
-            // Opened from its link, the page loaded again: the range's times ticked and shown as saved.
-            OpenLink(Convert.ToString(_site.Server.Scalar("SELECT savedreport_guid FROM zrfx_savedreport WHERE savedreport_name = @name", new SqlParameter("@name", name))), "[id$=_rbFromTo]");
-            _browser.Navigate().Refresh();
-            _wait.Until(b => b.FindElements(By.CssSelector("[id$=_startDatePicker]")).Any(e => e.GetAttribute("value") == "2026-12-10"));
-            Assert.True(_browser.FindElement(By.CssSelector("[id$=_cbTimeEnable]")).Selected);
-            Assert.Equal(new[] { "06:00:00", "18:00:00" }, new[] { "startHourEdit", "endHourEdit" }.Select(f => _browser.FindElement(By.CssSelector("[id$=_" + f + "]")).GetAttribute("value")));
         }
 
         /// <summary>A report's screen from its link (its saved report's), once its criterion (css) shows.</summary>
