@@ -8,7 +8,9 @@ namespace Selrifen.DataCollection.CLI.Tests
     /// clients (STS, EC2, S3, DynamoDB) and the stood-in ones (stubs/AWSSDK.Services: RDS, AWS Backup, CloudWatch, ...)
     /// reach it through the SDK's own endpoint setting AWS_ENDPOINT_URL. One account (123456789012), one region
     /// (us-east-1, chosen through CollectInAllRegions/RegionsToCollect). Snapshot dates are milliseconds since 1970 (UTC).
+    /// It shares AWS_ENDPOINT_URL with the other classes that set it, so it runs apart from them.
     /// </summary>
+    [Collection("AWS_ENDPOINT_URL")]
     public class AwsNativeTests
     {
         private const string From = "2024-03-01T00:00:00Z", To = "2024-03-02T00:00:00Z";
