@@ -17,7 +17,7 @@ namespace DataProtector.Tests
         /// and times; a failed session's error (session-errors) is its event, with the error's object as target;
         /// its level is the session's mode. The running session 2024/03/01-3 and 2024/02/27-1, found outside the
         /// window and not yet collected, are left incomplete in the session cache and collected by the recheck that
-        /// follows; the in-progress 2024/03/01-4 is no backup job.
+        /// follows; the in-progress 2024/03/01-4 is no backup job, nor is an error of 2024/03/01-1 that names no session type.
         /// </summary>
         [Fact]
         public void Backup_log_holds_the_sessions_of_the_window_with_their_objects_and_errors()

@@ -398,8 +398,8 @@ namespace DataProtector.RestPlugin.Models
 
         public bool NeedProcessByType()
         {
-            // Throws when SessionType() returns null, which happens when no record gives a type.
-            var type = this.SessionType().ToLower();
+            // An entry whose records give no type is not processed.
+            var type = this.SessionType()?.ToLower() ?? "";
             return  type.CompareTo("backup") == 0 || 
                     type.CompareTo("consolidation") == 0 || 
                     type.CompareTo("copy") == 0 || 
