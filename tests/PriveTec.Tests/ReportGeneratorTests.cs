@@ -145,5 +145,18 @@ namespace PriveTec.Tests
                 }
             }
         }
+
+        // A criterion deleted (as a shared report's override does) and set again is held once, with its new value.
+        [Fact]
+        public void CriterionDeletedAndSetAgainIsHeldOnce()
+        {
+            var qc = new AlvaNix.BrData.TBrScalarQueryCriteriaData();
+            qc.AddCriteria(AlvaNix.BrGlobals.TBrQueryCriteriaCode.TimeZone, "GMT");
+            qc.DeleteCriteria(AlvaNix.BrGlobals.TBrQueryCriteriaCode.TimeZone);
+            qc.AddCriteria(AlvaNix.BrGlobals.TBrQueryCriteriaCode.TimeZone, "UTC");
+
+            var item = Assert.IsAssignableFrom<AlvaNix.BrData.IBrScalarQueryCriteriaItem>(Assert.Single(qc.GetItems()));
+            Assert.Equal("UTC", item.CriteriaValue);
+        }
     }
 }

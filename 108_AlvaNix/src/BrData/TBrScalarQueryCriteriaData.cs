@@ -143,11 +143,16 @@ namespace AlvaNix.BrData
         }
 
         /// <summary>
-        /// Removes only the lookup entry; the item previously added to the base array through
-        /// AddItem stays there.
+        /// Removes the item from the lookup and from the base array it was added to through
+        /// AddItem.
         /// </summary>
         public void DeleteCriteria(TBrQueryCriteriaCode nCriteriaCode)
         {
+            TBrScalarQueryCriteriaItem existingCriteria;
+
+            if (_criteria.TryGetValue(nCriteriaCode, out existingCriteria))
+                mv_itemList.DeleteItem(existingCriteria);
+
             _criteria.Remove(nCriteriaCode);
         }
 
