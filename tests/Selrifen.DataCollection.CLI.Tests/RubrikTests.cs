@@ -128,6 +128,17 @@ namespace Selrifen.DataCollection.CLI.Tests
             }
         }
 
+        /// <summary>A VM "([item: ..., type: ...]) is using version ... which is not supported" is a software error by the plugin's table.</summary>
+        [Fact]
+        public void Backup_log_gives_a_vm_of_an_unsupported_version_the_software_error_set()
+        {
+            using (var run = new LegacyRun("Rubrik"))
+            {
+                Assert.True(Run(run, "-b", "2024-03-07T00:00:00Z", "2024-03-08T00:00:00Z", Basic) == 0, run.Output);
+                Assert.Equal(new[] { "es-9|4096" }, run.Query("SELECT jobkey, errorset FROM backupevent WHERE errorcount = 1"));
+            }
+        }
+
         /// <summary>
         /// A pool and a volume for the cluster (used and total from its system storage; the volume named after the SLA
         /// domains' used-storage stat), an image per SLA domain with its used bytes and an expiration of the domain's
