@@ -286,19 +286,19 @@ namespace Cohesity {
             new EventMessage(null, "NBD_ERR_NETWORK_CONNECT", ErrorSet.BACKUP_NETWORK_ERROR, false), // fuzzy match
             new EventMessage(null, "Cannot connect to the host", ErrorSet.BACKUP_GROUP_ERROR, false),
             new EventMessage(null, "An error occurred while saving the snapshot: Exceeded the maximum number of permitted snapshots", ErrorSet.BACKUP_GROUP_ERROR, false),
-            new EventMessage(null, "(.+) \\([item: (.+), type: (.+)]\\) is using version (.+) which is not supported.", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "(.+) \\(\\[item: (.+), type: (.+)\\]\\) is using version (.+) which is not supported.", ErrorSet.BACKUP_GROUP_ERROR, false),
             new EventMessage(null, "Writer (.+) returned failure code, state = (.+)", ErrorSet.BACKUP_GROUP_ERROR, false), // fuzzy match
             new EventMessage(null, "RPC call QuerySQLBackupsetTable timed out", ErrorSet.BACKUP_TIMEOUT_ERROR, false),
-            new EventMessage(null, "VM (.+) ([item: (.+), type: (.+)]) is using version (.+) which is not supported", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "VM (.+) \\(\\[item: (.+), type: (.+)\\]\\) is using version (.+) which is not supported", ErrorSet.BACKUP_GROUP_ERROR, false),
             new EventMessage(null, "Cannot find any eligible backup source for this run", ErrorSet.BACKUP_GROUP_ERROR, false),
-            new EventMessage(null, "Cannot delete the agent dir (.+) on VM [item: (.+), type: VirtualMachine](.+)A general system error occurred: vix error codes = (.+)", ErrorSet.BACKUP_GROUP_ERROR, false), // fuzzy match
+            new EventMessage(null, "Cannot delete the agent dir (.+) on VM \\[item: (.+), type: VirtualMachine\\](.+)A general system error occurred: vix error codes = (.+)", ErrorSet.BACKUP_GROUP_ERROR, false), // fuzzy match
             new EventMessage(null, "Another task is already in progress", ErrorSet.BACKUP_GROUP_ERROR, false),
-            new EventMessage(null, "VM (.+) ([item: (.+), type: (.+)]) is using version (.+) which is not supported", ErrorSet.BACKUP_GROUP_ERROR, false),
-            new EventMessage(null, "VM (.+) ([item: (.+), type: (.+)]) is using version (.+) which is not supported.", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "VM (.+) \\(\\[item: (.+), type: (.+)\\]\\) is using version (.+) which is not supported", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "VM (.+) \\(\\[item: (.+), type: (.+)\\]\\) is using version (.+) which is not supported.", ErrorSet.BACKUP_GROUP_ERROR, false),
             new EventMessage(null, "(.+) creation failed", ErrorSet.BACKUP_GROUP_ERROR, false),
             new EventMessage(null, "Unable to access file snapshot", ErrorSet.BACKUP_GROUP_ERROR, false),
             new EventMessage(null, "The session is not authenticated", ErrorSet.BACKUP_GROUP_ERROR, false),
-            new EventMessage(null, "VM (.+) ([item: (.+), type: (.+)]) is using version (.+) which is not supported.", ErrorSet.BACKUP_GROUP_ERROR, false),
+            new EventMessage(null, "VM (.+) \\(\\[item: (.+), type: (.+)\\]\\) is using version (.+) which is not supported.", ErrorSet.BACKUP_GROUP_ERROR, false),
             new EventMessage(null, "Database not found on local system: {instance=(.+), db_id=(.+), create_date=(.+)", ErrorSet.BACKUP_GROUP_ERROR, false), // fuzzy match
             new EventMessage(null, "An entity being protected was not found in the global entity hierarchy", ErrorSet.BACKUP_FILE_PERMISSION_ERROR, false),
             new EventMessage(null, "Insufficient free space for taking VM snapshot on the following datastores:", ErrorSet.BACKUP_GROUP_ERROR, false),

@@ -102,6 +102,18 @@ namespace Selrifen.DataCollection.CLI.Tests
             }
         }
 
+        /// <summary>A VM "([item: ..., type: ...]) is using version ... which is not supported" is a group error by the plugin's table.</summary>
+        [Fact]
+        public void Backup_log_gives_a_vm_of_an_unsupported_version_the_group_error_set()
+        {
+            using (var run = new LegacyRun("Cohesity"))
+            {
+                Assert.True(run.Cli("-b", "-s", "cohesity-01", "-e", "Cohesity", "-from", "2024-03-12T00:00:00Z", "-to", "2024-03-13T00:00:00Z",
+                    "-properties", run.Properties(("ApiHostName", "127.0.0.1:" + run.Port), ("UserName", "admin"), ("Password", "secret"), ("Domain", "LOCAL"))) == 0, run.Output);
+                Assert.Equal(new[] { "5008|256" }, run.Query("SELECT jobkey, errorset FROM backupevent WHERE errorcount = 1"));
+            }
+        }
+
         [Fact]
         public void Backup_log_leaves_out_runs_replicated_in_from_a_remote_cluster_when_told_not_to_report_them()
         {
