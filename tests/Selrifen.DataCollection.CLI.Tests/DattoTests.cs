@@ -12,7 +12,7 @@ namespace Selrifen.DataCollection.CLI.Tests
     {
         private const string From = "2024-03-01T00:00:00Z", To = "2024-03-02T00:00:00Z";
 
-        private static int Run(LegacyRun run, string task, string privateKey, int port, string timeZone = "UTC")
+        private static int Run(LegacyRun run, string task, string privateKey, int port, string timeZone = "UTC", string from = From, string to = To)
         {
             // The host's zone (TZ) holds for this run's process only: the other runs start theirs under the same lock.
             lock (LegacyRun.EnvironmentLock)
@@ -20,7 +20,7 @@ namespace Selrifen.DataCollection.CLI.Tests
                 Environment.SetEnvironmentVariable("TZ", timeZone);
                 try
                 {
-                    return run.Cli(task, "-s", "datto1", "-e", "Datto", "-from", From, "-to", To, "-properties", run.Properties(
+                    return run.Cli(task, "-s", "datto1", "-e", "Datto", "-from", from, "-to", to, "-properties", run.Properties(
                         ("UserName", "pubkey"), ("Password", privateKey), ("DattoBaseURL", "https://127.0.0.1:" + port)));
                 }
                 finally
@@ -100,6 +100,17 @@ namespace Selrifen.DataCollection.CLI.Tests
                 Assert.True(Run(run, "-b", "privkey", run.Port, "Asia/Tokyo") == 0, run.Output);
                 Assert.Equal(new[] { "Exchange_Acme Corp|1709251200000", "SharePoint_Acme Corp|1709251200000" }, run.Query(
                     "SELECT clientname, startdate FROM backupjob WHERE canonicallevel = 'Unknown' ORDER BY clientname"));
+            }
+        }
+
+        /// <summary>A SaaS customer without a name (on March 5th) gives its run a client named after the app type alone.</summary>
+        [Fact]
+        public void Saas_run_of_a_customer_without_a_name_is_kept()
+        {
+            using (var run = new LegacyRun("Datto"))
+            {
+                Assert.True(Run(run, "-b", "privkey", run.Port, from: "2024-03-05T00:00:00Z", to: "2024-03-06T00:00:00Z") == 0, run.Output);
+                Assert.Equal(new[] { "Exchange_|1709596800000" }, run.Query("SELECT clientname, startdate FROM backupjob WHERE canonicallevel = 'Unknown'"));
             }
         }
 

@@ -137,9 +137,8 @@ namespace Datto.Mappers
 
                 long? cStartTime = SelrifenUtils.ToSelrifenDate(startTimeDateFull);
 
-                // AppTypeName and CustomerName are dereferenced without null checks, even though
-                // the type lookup below guards AppType with ?. .
-                string cKeyClient = saasBackupHistory.AppType.AppTypeName.ToLower() + "_" + saasBackupHistory.AppType.Suite.Application.CustomerName.ToLower();
+                // A missing app type name or customer name leaves its part of the key empty.
+                string cKeyClient = saasBackupHistory.AppType.AppTypeName?.ToLower() + "_" + saasBackupHistory.AppType.Suite.Application.CustomerName?.ToLower();
                 if (!uniqueClient.ContainsKey(cKeyClient))
                 {
                     string ProprietaryClientType = !string.IsNullOrWhiteSpace(saasBackupHistory.AppType?.AppTypeName) ? saasBackupHistory.AppType.AppTypeName : saasBackupHistory.AppType?.Suite?.SuiteType;
@@ -154,7 +153,7 @@ namespace Datto.Mappers
                     });
                 }
 
-                string cKey = saasBackupHistory.AppType.AppTypeName.ToLower() + "_" + saasBackupHistory.AppType.Suite.Application.CustomerName.ToLower();
+                string cKey = saasBackupHistory.AppType.AppTypeName?.ToLower() + "_" + saasBackupHistory.AppType.Suite.Application.CustomerName?.ToLower();
 
                 var cClientName = uniqueClient[cKey].ClientName;                
                 // Only the exact status "Perfect" counts as clean. Every other status, including
