@@ -6,7 +6,8 @@ namespace Selrifen.DataCollection.CLI.Tests
     /// The Talrono Phoenix plugins, PhoenixREST (072) and DorvaRen (007, a plugin of its own over 072's
     /// TalronoBasePlugin), run by the legacy start against HttpStub serving TestData/PhoenixREST: a client
     /// credentials token, then the report lists of each workload. The backup log asks the window less the 6
-    /// backfill hours with the finished statuses; the VMware backups come in two pages (nextPageToken).
+    /// backfill hours with the finished statuses; the VMware backups come in two pages (nextPageToken); the Oracle
+    /// Store backups carry their subtype (incremental, log).
     /// </summary>
     public class PhoenixTests
     {
@@ -48,6 +49,8 @@ namespace Selrifen.DataCollection.CLI.Tests
                     "VMware_7002|vm-db01|Backup from VMware|Full|1709262000000|2400000|1|2|4096",
                     "FileServer_5002|fs01|Backup from File Server|Full|1709265600000|300000|0|2|16",
                     "FileServer_5003|fs01|Restore from File Server|Restore|1709272800000|600000|2048|0|0",
+                    "OraclePhoenixBackupStore_9001|ora01\\mnt1|Incremental Backup from Oracle Store|Incremental|1709280000000|600000|512|0|0",
+                    "OraclePhoenixBackupStore_9002|ora01\\mnt1|Log Backup from Oracle Store|Transaction Log|1709283600000|60000|64|0|0",
                 }, run.Query("SELECT key, clientname, levelname, canonicallevel, startdate, jobduration, bytecount, errorcount, errorset " +
                              "FROM backupjob ORDER BY startdate"));
 
@@ -58,7 +61,7 @@ namespace Selrifen.DataCollection.CLI.Tests
                     run.Query("SELECT jobkey, proprietaryerrorcode, messagetext FROM backupevent WHERE errorcount = 1"));
 
                 // Clients carry the organization of their jobs.
-                Assert.Equal(new[] { "fs01|Acme", "vm-app01|Globex" }, run.Query("SELECT clientname, contact FROM client ORDER BY clientname"));
+                Assert.Equal(new[] { "fs01|Acme", "ora01\\mnt1|Acme", "vm-app01|Globex" }, run.Query("SELECT clientname, contact FROM client ORDER BY clientname"));
             }
         }
 

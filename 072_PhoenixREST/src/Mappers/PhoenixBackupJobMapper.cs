@@ -911,7 +911,9 @@ namespace PhoenixREST.Mappers
                 backupJob.JobDuration = (endTime.ToSelrifenDate()) - (backupJob.StartDate);
             }
 
-            if (!BackupLevelNameMap.TryGetValue(snapshot.jobType.ToLower() + "_" + Const.OracleBackupStoreTypeName, out Level level))
+            // The subtype's entry first (incremental or log backup), then the job type's.
+            if (!BackupLevelNameMap.TryGetValue(snapshot.jobSubType + "_" + Const.OracleBackupStoreTypeName, out Level level)
+                && !BackupLevelNameMap.TryGetValue(snapshot.jobType.ToLower() + "_" + Const.OracleBackupStoreTypeName, out level))
             {
                 level = BackupLevelNameMap["backup_OraclePhoenixBackupStore"];
             }

@@ -9,6 +9,7 @@ namespace PhoenixREST.Api.Dto
         public string organizationName { get; set; }
         public long jobID { get; set; }
         public string jobType { get; set; }
+        public string jobSubType { get; set; }
         public long backupsetID { get; set; }
         public string backupMountName { get; set; }
         public string serverName { get; set; }
