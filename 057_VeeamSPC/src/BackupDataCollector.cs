@@ -402,12 +402,15 @@ namespace VeeamSPC
 
             int majorVersion;
             // This takes the text before the first dot; a failed parse leaves 0. An empty version
-            // string would throw on [0]. Only major 7 and above switch versions here. Version6 is
-            // never set in this method, so it applies only if assigned elsewhere.
+            // string would throw on [0]. Major 6 and major 7 and above switch versions here.
             int.TryParse(ProductVersion.Split(new[] { '.' }, StringSplitOptions.RemoveEmptyEntries)[0], out majorVersion);
             if (majorVersion >= 7)
             {
                 _version = VeeamSPC.ProductVersion.Version7;
+            }
+            else if (majorVersion == 6)
+            {
+                _version = VeeamSPC.ProductVersion.Version6;
             }
 
             CollectClients(connection);

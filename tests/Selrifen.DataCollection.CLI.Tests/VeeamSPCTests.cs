@@ -68,6 +68,24 @@ namespace Selrifen.DataCollection.CLI.Tests
             }
         }
 
+        /// <summary>A Service Provider Console 6 (vspc6.sql over the same rows) is read through its own tables.</summary>
+        [Fact]
+        public void Backup_log_of_a_version_6_console_holds_the_job_sessions_of_the_window()
+        {
+            using (var run = Start(out int port))
+            {
+                run.MariaDb(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TestData", "VeeamSPC", "vspc6.sql")));
+                Assert.True(Run(run, port, "-b") == 0, run.Output);
+                Assert.Equal(new[]
+                {
+                    "session-10|web01|Web servers|Full|1709254800000|600000|2147483648|0",
+                    "session-11|file01|File servers|Incremental|1709258400000|300000|0|1",
+                }, run.Query("SELECT key, clientname, policyname, canonicallevel, startdate, jobduration, bytecount, errorcount FROM backupjob ORDER BY startdate"));
+                Assert.Equal(new[] { "file01|Fabrikam", "laptop01|Contoso", "web01|Contoso" },
+                    run.Query("SELECT clientname, contact FROM client ORDER BY clientname"));
+            }
+        }
+
         [Fact]
         public void The_tenants_setting_keeps_only_the_clients_and_jobs_of_those_companies()
         {
