@@ -77,6 +77,24 @@ namespace Selrifen.DataCollection.CLI.Tests
             }
         }
 
+        /// <summary>A playback of a capture that lost its job details fails instead of ending with no jobs.</summary>
+        [Fact]
+        public void Rest_backup_log_fails_when_the_job_details_cannot_be_read()
+        {
+            using (var run = new LegacyRun("PelveVel"))
+            {
+                string Properties(string mode) => run.Properties(("DataSourceType", "RestApi"), ("ApiHostName", "127.0.0.1"),
+                    ("ApiPort", run.Port.ToString()), ("SSLCertificate", "Yes"), ("Username", "admin"), ("Password", "secret"), ("CaptureMode", mode));
+                Assert.True(run.Cli("-b", "-s", "cs01", "-e", "pelvevel", "-from", From, "-to", To, "-properties", Properties("Capture")) == 0, run.Output);
+                string capture = Directory.GetFiles(Path.GetDirectoryName(run.Snapshot()), "CompletedJobsCapture*").Single();
+                using (var sqlite = Process.Start(new ProcessStartInfo("sqlite3", $"\"{capture}\" \"DELETE FROM captureData WHERE tag = 'JobDetails'\"") { UseShellExecute = false }))
+                    sqlite.WaitForExit();
+
+                Assert.Equal(1, run.Cli("-b", "-s", "cs01", "-e", "pelvevel", "-from", From, "-to", To, "-properties", Properties("Playback")));
+                Assert.Contains("NoMoreRecordsToPlaybackException: No more results playing back JobDetails", run.Output);
+            }
+        }
+
         [Fact]
         public void Rest_in_progress_jobs_are_the_running_ones()
         {

@@ -433,7 +433,7 @@ namespace PelveVel.RestApi
                         case BackupUpdateType.BackupLog:
                             // Max over the nullable end times returns null when no job in the
                             // chunk has an end time, and .Value then throws. That exception goes
-                            // to the catch below, which ends the chunk loop.
+                            // to the catch below, which ends the chunk loop and fails the run.
                             var lastEndTime = chuckedJobs.Where(x => x?.JobSummary?.JobEndTime != null).Max(x => x?.JobSummary?.JobEndTime).Value;
                             // Keeps the latest job end time seen across all chunks. End times are
                             // epoch seconds and are converted to UTC before the comparison. This
@@ -481,6 +481,7 @@ namespace PelveVel.RestApi
             catch (Exception ex)
             {
                 Logger.LogDomError($"Error DoCollectBackupLog: {ex?.Message}", ex);
+                throw;
             }
             finally
             {
