@@ -14,6 +14,7 @@ namespace Selrifen.ManagedAPI;
 public class DbCaptureUtil : IDisposable
 {
     private SQLiteUtil _sqliteUtil;
+    private readonly string _name;
     private static Dictionary<string, DbCaptureUtil> _instances = new();
     private static Dictionary<string, int> _tables = new();
 
@@ -24,13 +25,14 @@ public class DbCaptureUtil : IDisposable
     private const string DbExtension = "db";
     private DbCaptureUtil(string captureDirectory, string dbName, Selrifen.Capture.Capture captureMode)
     {
+        _name = dbName;
         var mode = captureMode == Selrifen.Capture.Capture.Capture ? OpenMode.DeleteExistingAndCreate : OpenMode.Open;
         _sqliteUtil = SQLiteUtil.Get(captureDirectory, dbName, mode);
     }
 
     /// <summary>
-    /// There is one instance per name for the process. The directory and mode given on a later call
-    /// are ignored for a name already cached.
+    /// There is one instance per name for the process until it is disposed. The directory and mode
+    /// given on a later call are ignored for a name already cached.
     /// </summary>
     public static DbCaptureUtil Get(string captureDirectory, string name, Selrifen.Capture.Capture captureMode)
     {
@@ -262,6 +264,14 @@ public class DbCaptureUtil : IDisposable
     {
         if (disposing)
         {
+            // remove the instance from the known instances, so a later Get opens the db again
+            lock (typeof(DbCaptureUtil))
+            {
+                var updated = new Dictionary<string, DbCaptureUtil>(_instances);
+                updated.Remove(_name);
+                Volatile.Write(ref _instances, updated);
+            }
+
             _sqliteUtil.Dispose();
         }
     }

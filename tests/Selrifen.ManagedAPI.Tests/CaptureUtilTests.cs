@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.IO;
 using Selrifen.Capture;
 using Selrifen.ManagedAPI;
@@ -63,6 +64,27 @@ namespace Selrifen.ManagedAPI.Tests
             {
                 var error = Assert.Throws<ApplicationException>(() => playback.ReadPlayback("jobs"));
                 Assert.Contains("out of sequence", error.Message);
+            }
+        }
+
+        [Fact]
+        public void DbCaptureIsOpenedAgainAfterItWasDisposed()
+        {
+            var table = new DataTable();
+            table.Columns.Add("name", typeof(string));
+            table.Rows.Add("srv01");
+            using (var reader = table.CreateDataReader())
+            using (var capture = DbCaptureUtil.Get(_dir, "dbcapture", Capture.Capture.Capture))
+            {
+                reader.Read();
+                capture.SaveCaptureToDb("clients", reader);
+            }
+
+            using (var playback = DbCaptureUtil.Get(_dir, "dbcapture", Capture.Capture.Playback))
+            using (var rows = playback.GetCaptureFromDb("clients"))
+            {
+                Assert.True(rows.Read());
+                Assert.Equal("srv01", rows.GetString(0));
             }
         }
 
