@@ -11,7 +11,8 @@ namespace Selrifen.ManagedAPI
 {
     /// <summary>
     /// Runs the given action once inside the constructor, either under a logon token or directly.
-    /// Dispose only reverts the impersonation of the calling thread.
+    /// RunImpersonated restores the thread's identity when the action ends; Dispose only releases the
+    /// logon token.
     /// </summary>
     public class Impersonation : IDisposable
     {
@@ -100,8 +101,8 @@ namespace Selrifen.ManagedAPI
         }
 
         /// <summary>
-        /// A double-checked lock makes RevertToSelf run at most once, from Dispose or from the
-        /// finalizer, and only when a logon token was taken. The token handle is not disposed here.
+        /// A double-checked lock makes the logon token be released at most once, from Dispose; the
+        /// finalizer leaves it to the token's own finalizer.
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
@@ -112,8 +113,8 @@ namespace Selrifen.ManagedAPI
                     if (!_disposed)
                     {
                         _disposed = true;
-                        if (_logonToken != null)
-                            RevertToSelf();
+                        if (disposing && _logonToken != null)
+                            _logonToken.Dispose();
                     }
                 }
             }
