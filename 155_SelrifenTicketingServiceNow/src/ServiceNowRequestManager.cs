@@ -236,7 +236,7 @@ namespace Selrifen.Ticketing.ServiceNow
         }
         #endregion Private Methods
 
-        internal TokenResponse ExecuteGetRequestToken(string methodUrl, Dictionary<string, string> requestParams, bool isAuthRequired = true, object defaultHeaders = null)
+        internal TokenResponse ExecuteGetRequestToken(string methodUrl, Dictionary<string, string> requestParams, bool isAuthRequired = true, Dictionary<string, string> defaultHeaders = null)
         {
             TokenResponse tokenResponse;
 
@@ -260,8 +260,8 @@ namespace Selrifen.Ticketing.ServiceNow
 
             global::Common.Log.Info("ServiceNow REST API - GET " + methodUrl + "." + Environment.NewLine);
             // Every call goes through the shared _client, whose headers were fixed when it was
-            // built.
-            using (var getResponseTask = _client.GetAsync(urlParameters))
+            // built; the caller's extra headers go on the request alone.
+            using (var getResponseTask = SendAsync(HttpMethod.Get, urlParameters, null, defaultHeaders))
             {
                 // Blocking with Wait wraps failures in AggregateException. The retry loop relies
                 // on that, because it inspects InnerException.
@@ -355,7 +355,7 @@ namespace Selrifen.Ticketing.ServiceNow
             Stopwatch stopwatch = new Stopwatch();
             stopwatch.Start();
 
-            using (var putResponseTask = _client.PutAsync(urlParameters, content))
+            using (var putResponseTask = SendAsync(HttpMethod.Put, urlParameters, content, defaultHeaders))
             {
                 putResponseTask.Wait();
                 using (var responseContentTask = putResponseTask.Result.Content.ReadAsStringAsync())
@@ -379,7 +379,7 @@ namespace Selrifen.Ticketing.ServiceNow
 
             global::Common.Log.Info("ServiceNow REST API - POST " + methodUrl + "." + Environment.NewLine);
 
-            using (var postResponseTask = _client.PostAsync(urlParameters, content))
+            using (var postResponseTask = SendAsync(HttpMethod.Post, urlParameters, content, defaultHeaders))
             {
                 postResponseTask.Wait();
                 using (var responseContentTask = postResponseTask.Result.Content.ReadAsStringAsync())
@@ -389,6 +389,24 @@ namespace Selrifen.Ticketing.ServiceNow
                                                 responseContentTask.Result ?? string.Empty, urlParameters);
                 }
             }
+        }
+
+        /// <summary>
+        /// Sends one request through the shared _client; the caller's extra headers go on this
+        /// request alone.
+        /// </summary>
+        private Task<HttpResponseMessage> SendAsync(HttpMethod method, string urlParameters, HttpContent content, Dictionary<string, string> defaultHeaders)
+        {
+            var request = new HttpRequestMessage(method, urlParameters) { Content = content };
+            if (defaultHeaders != null)
+            {
+                foreach (var item in defaultHeaders)
+                {
+                    request.Headers.Add(item.Key, item.Value);
+                }
+            }
+
+            return _client.SendAsync(request);
         }
 
         /// <summary>

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Threading;
 using Selrifen.ManagedAPI;
 using Xunit;
 
@@ -130,6 +132,46 @@ namespace Selrifen.DataCollection.CLI.Tests
                     ("ServiceNowClass", "cmdb_ci_server"), ("ServiceNowUseOAuth", "Yes"), ("ServiceNowOAuthClientId", "selrifen"),
                     ("ServiceNowOAuthClientSecret", "oauth-secret"))) == 0, run.Output);
                 Assert.Contains("testconnection of CMDB for cmdb01 succeeded.", run.Output);
+            }
+        }
+
+        /// <summary>A caller's extra headers go with the ServiceNow request (the request manager called in process).</summary>
+        [Fact]
+        public void ServiceNow_request_sends_the_callers_extra_headers()
+        {
+            int port = LegacyRun.ClosedPort();
+            var instance = new HttpListener();
+            instance.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            instance.Start();
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        var context = instance.GetContext();
+                        context.Response.StatusCode = context.Request.Headers["Accept"] == "application/json" ? 200 : 406;
+                        context.Response.Close();
+                    }
+                }
+                catch (Exception)
+                {
+                    // The listener stopped.
+                }
+            }) { IsBackground = true }.Start();
+            try
+            {
+                var manager = new Cmdb.RestClient.ServiceNowRequestManager(new Cmdb.CmdbServerProperties
+                {
+                    CmdbInstance = "http://127.0.0.1:" + port, UserName = "cmdbapi", Password = "snow-secret",
+                    SecurityProtocol = Cmdb.SecurityProtocolEnum.DefaultTLS_1_2, ServiceNowUseProxyServer = Cmdb.ProxyServer.No,
+                });
+                Assert.NotNull(manager.ExecuteGetStringRequest("api/now/table/cmdb_ci_server", null, true,
+                    new Dictionary<string, string> { { "Accept", "application/json" } }));
+            }
+            finally
+            {
+                instance.Stop();
             }
         }
 

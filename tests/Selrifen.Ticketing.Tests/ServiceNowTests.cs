@@ -90,6 +90,17 @@ namespace Selrifen.Ticketing.Tests
         }
 
         [Fact]
+        public void ARequestCarriesTheCallersExtraHeaders()
+        {
+            using (var stub = new TicketingStub("ServiceNow"))
+            {
+                var manager = new ServiceNow.ServiceNowRequestManager(Instance(stub, "Snow-pw1"), ConfigParamBLL.AllowNonPrefixedDecryption());
+                Assert.NotNull(manager.ExecuteGetStringRequest($"https://127.0.0.1:{stub.Port}/api/now/table/sys_user_group", null, true,
+                    new Dictionary<string, string> { { "Accept", "application/json" } }));
+            }
+        }
+
+        [Fact]
         public void RejectedLoginEndsTheTestIncidentWithTheServiceAnswer()
         {
             using (var stub = new TicketingStub("ServiceNow"))

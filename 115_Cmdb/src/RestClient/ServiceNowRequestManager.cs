@@ -207,7 +207,7 @@ namespace Cmdb.RestClient
 			}
 			return Newtonsoft.Json.JsonConvert.DeserializeObject<T>(sanitizedData);
 		}
-		internal Models.TokenResponse ExecuteGetRequestToken(string methodUrl, Dictionary<string, string> requestParams, bool isAuthRequired = true, object defaultHeaders = null)
+		internal Models.TokenResponse ExecuteGetRequestToken(string methodUrl, Dictionary<string, string> requestParams, bool isAuthRequired = true, Dictionary<string, string> defaultHeaders = null)
 		{
 			string request;
 			if (requestParams != null && requestParams.Any<KeyValuePair<string, string>>())
@@ -226,7 +226,7 @@ namespace Cmdb.RestClient
 			// The call blocks on the task, so the HttpClient timeout shows up as an
 			// AggregateException wrapping TaskCanceledException. ExecuteRequestTokenByForce relies
 			// on this.
-			using (Task<HttpResponseMessage> task = this._client.GetAsync(request))
+			using (Task<HttpResponseMessage> task = this.SendAsync(HttpMethod.Get, request, null, defaultHeaders))
 			{
 				task.Wait();
 				using (Task<string> task2 = task.Result.Content.ReadAsStringAsync())
@@ -307,7 +307,7 @@ namespace Cmdb.RestClient
 			Logger.LogInfo("ServiceNow REST API - PUT " + methodUrl, Array.Empty<object>());
 			var sw = new System.Diagnostics.Stopwatch();
 			sw.Start();
-			using (Task<HttpResponseMessage> task = this._client.PutAsync(request, content))
+			using (Task<HttpResponseMessage> task = this.SendAsync(HttpMethod.Put, request, content, defaultHeaders))
 			{
 				task.Wait();
 				using (Task<string> task2 = task.Result.Content.ReadAsStringAsync())
@@ -331,7 +331,7 @@ namespace Cmdb.RestClient
 				content = new FormUrlEncodedContent(requestParams);
 			}
 			Logger.LogInfo("ServiceNow REST API - POST " + methodUrl, Array.Empty<object>());
-			using (Task<HttpResponseMessage> task = this._client.PostAsync(request, content))
+			using (Task<HttpResponseMessage> task = this.SendAsync(HttpMethod.Post, request, content, defaultHeaders))
 			{
 				task.Wait();
 				using (Task<string> task2 = task.Result.Content.ReadAsStringAsync())
@@ -340,6 +340,22 @@ namespace Cmdb.RestClient
 					return new Models.TokenResponse(task.Result.IsSuccessStatusCode, task2.Result == null ? string.Empty : task2.Result, request);
 				}
 			}
+		}
+		/// <summary>
+		/// Sends one request through the shared client; the caller's extra headers go on this
+		/// request alone.
+		/// </summary>
+		private Task<HttpResponseMessage> SendAsync(HttpMethod method, string request, HttpContent content, Dictionary<string, string> defaultHeaders)
+		{
+			HttpRequestMessage message = new HttpRequestMessage(method, request) { Content = content };
+			if (defaultHeaders != null)
+			{
+				foreach (KeyValuePair<string, string> item in defaultHeaders)
+				{
+					message.Headers.Add(item.Key, item.Value);
+				}
+			}
+			return this._client.SendAsync(message);
 		}
 		public void CloseConnection()
 		{
