@@ -301,8 +301,8 @@ namespace PelveVelSql
                 // The auxiliary-copy schedule table is filled only when the
                 // CommCellAuxCopySchedule view exists. When it does not exist, the schedule
                 // columns come back NULL and the query still runs. Only admin jobs with optype 13
-                // or 104 are included. The join to client groups can repeat a job once per group,
-                // so the same key may appear more than once. When neither a client nor an
+                // or 104 are included. The join to client groups repeats a job once per group, so
+                // the rows are made distinct. When neither a client nor an
                 // event-message client is found, the client and host fall back to @server. The key
                 // then ends in "_P_" with no name, because ISNULL turns a missing display name
                 // into an empty string.
@@ -325,7 +325,7 @@ namespace PelveVelSql
                     OPTION(RECOMPILE)
                 ;
                 
-                    SELECT
+                    SELECT DISTINCT
                       CAST(j.jobid AS VARCHAR) + '_P_' + ISNULL(c.DisplayName, '') AS 'key',
                       j.jobid AS jobId,
                       ( CASE j.status
