@@ -305,6 +305,12 @@ namespace AcronisCyberProtect.Api
                         nextToken = rsp.Paging.Cursor.After;
                     }
                     break;
+                case ResourceRsp rsp:
+                    if (rsp?.Paging?.Cursors != null)
+                    {
+                        nextToken = rsp.Paging.Cursors.After;
+                    }
+                    break;
             }
 
             return nextToken;
