@@ -578,7 +578,13 @@ namespace TormeVan.CommonUI
 
          if (!list.ContainsKey(name))
          {
-            list.Add(name, ServerClient.GetCommandTypeByName(name));
+            lock (list)
+            {
+               if (!list.ContainsKey(name))
+               {
+                  list.Add(name, ServerClient.GetCommandTypeByName(name));
+               }
+            }
          }
 
          return list[name];
@@ -596,7 +602,13 @@ namespace TormeVan.CommonUI
 
          if (!list.ContainsKey(serverId))
          {
-            list.Add(serverId, ServerClient.GetUpdateTypesSupportedByServer(serverId));
+            lock (list)
+            {
+               if (!list.ContainsKey(serverId))
+               {
+                  list.Add(serverId, ServerClient.GetUpdateTypesSupportedByServer(serverId));
+               }
+            }
          }
 
          return list[serverId];
@@ -614,7 +626,10 @@ namespace TormeVan.CommonUI
 
          if (!list.ContainsKey(productId))
          {
-            list.AddOrUpdate(productId, ServerClient.GetServerUpdateTypesByProductId(productId));
+            lock (list)
+            {
+               list.AddOrUpdate(productId, ServerClient.GetServerUpdateTypesByProductId(productId));
+            }
          }
 
          return list[productId];
