@@ -81,5 +81,11 @@ namespace Entities
         /// </summary>
         [FieldNameAttribute("servernotes")]
         public string ServerNotes { get; set; }
+
+        /// <summary>
+        /// Corresponds to ServerProperties.RemediateUrlTemplate
+        /// </summary>
+        [FieldNameAttribute("remediateurltemplate")]
+        public string RemediateUrlTemplate { get; set; }
     }
 }

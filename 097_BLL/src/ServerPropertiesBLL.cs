@@ -234,6 +234,7 @@ namespace BLL
 
         serverProperties.Add("product_id", obj.ProductId);
         serverProperties.Add("servernotes", obj.ServerNotes);
+        serverProperties.Add("remediateurltemplate", obj.RemediateUrlTemplate);
         // Only the masked form is exposed to the client.
         serverProperties.Add("pluginproperties", MaskPluginProperties(obj, product));
       }
@@ -279,6 +280,11 @@ namespace BLL
             && obj.ServerNotes != (string)serverProperties["servernotes"])
         {
           serverProperties.Remove("servernotes");
+        }
+        if (serverProperties.Contains("remediateurltemplate")
+            && obj.RemediateUrlTemplate != (string)serverProperties["remediateurltemplate"])
+        {
+          serverProperties.Remove("remediateurltemplate");
         }
         if (serverProperties.Contains("pluginproperties")
             && obj.PluginProperties != (string)serverProperties["pluginproperties"])

@@ -33,7 +33,7 @@ namespace DAL
             if ((list == null) || (list.Length == 0)) return null;
 
             string sqlQuery = "SELECT s.server_id, s.product_id, s.hostnode_id, s.debuglevel, s.updatedays, " +
-                "s.servernotes, s.pluginproperties, s.backup_collect_chunksize_hours, p.product_id, p.productname, " +
+                "s.servernotes, s.remediateurltemplate, s.pluginproperties, s.backup_collect_chunksize_hours, p.product_id, p.productname, " +
                 "s.run_in_progress_with_backup, s.disable_all_collections, s.enable_inventory_mapping " +
                  "FROM dbo.servers s WITH (NOLOCK), dbo.backupproducts p WITH (NOLOCK) " +
                 "WHERE s.server_id in ({0}) AND s.product_id = p.product_id";

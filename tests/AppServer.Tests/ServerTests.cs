@@ -54,5 +54,33 @@ namespace AppServer.Tests
             Assert.Equal(EDBResult.Success, _server.AsAdmin(c => c.DeleteServers(id)));
             Assert.DoesNotContain(_server.AsAdmin(c => c.GetServerList()), s => s.Id == id);
         }
+
+        /// <summary>A backup product of the test's own and one server of it, added as the test above adds it.</summary>
+        private (int id, string product) AddServer()
+        {
+            int productId = new Random().Next(100000, 1000000);
+            string product = "TestBackup" + productId;
+            _server.Execute("INSERT INTO backupproducts (product_id, productname, displayname, plugin_descriptor, properties_definition) VALUES (@id, @name, @name, '<Plugin/>', @schema)",
+                new SqlParameter("@id", productId), new SqlParameter("@name", product), new SqlParameter("@schema", "<Properties><Property propid=\"port\"/></Properties>"));
+            var properties = new Hashtable { ["hostnode_id"] = 1, ["updatedays"] = 7, ["servergroup_id"] = 0, ["debuglevel"] = 0,
+                ["run_in_progress_with_backup"] = 1, ["disable_all_collections"] = 0, ["servernotes"] = "", [product] = new Hashtable { ["port"] = "1556" } };
+            return (_server.AsAdmin(c => c.AddServers(properties, new Server { FqName = "Backup02.Test", ProductId = productId })).Single().Id.Value, product);
+        }
+
+        // The edit wizard sends back what GetServerPropertiesByServerIds gave it; the page sends the template unchanged.
+        [Fact]
+        public void EditKeepsAndDoesNotAuditAnUnchangedRemediateUrlTemplate()
+        {
+            var (id, _) = AddServer();
+            _server.Execute("UPDATE servers SET remediateurltemplate = 'https://fix.test/{0}' WHERE server_id = @id", new SqlParameter("@id", id));
+            var edit = _server.AsAdmin(c => c.GetServerPropertiesByServerIds(id));
+            Assert.Equal(EDBResult.Success, _server.AsAdmin(c => c.EditServers(edit, id)));
+            Assert.Equal("https://fix.test/{0}", _server.AsAdmin(c => c.GetServerById(id)).RemediateUrlTemplate);
+            edit["remediateurltemplate"] = "https://fix.test/{0}";
+            Assert.Equal(EDBResult.Success, _server.AsAdmin(c => c.EditServers(edit, id)));
+            Assert.Equal(0L, Convert.ToInt64(_server.Scalar("SELECT COUNT(*) FROM zauditlog l JOIN zauditlogchange c ON c.auditlog_id = l.auditlog_id " +
+                "WHERE l.entity_id = @id AND l.actiontype = @edit AND c.dbcolumnname = 'dbo.servers.remediateurltemplate'",
+                new SqlParameter("@id", id), new SqlParameter("@edit", (int)EAuditLogActionType.EDIT))));
+        }
     }
 }
