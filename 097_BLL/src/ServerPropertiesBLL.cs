@@ -1356,8 +1356,6 @@ namespace BLL
             "pluginproperties", EServerUpdateObject.PROPERTIES,
             null, new int[] { (int)servers[i].Id });
 
-        // Throws if the table has no entry for this product name, because GetEditedTimezoneId
-        // dereferences it.
         int? newEditTimezoneId = GetEditedTimezoneId(serverPropTable, product.ProductName, timeZones);
         if (newEditTimezoneId != null)
         {
@@ -1844,12 +1842,17 @@ namespace BLL
 
     /// <summary>
     /// Returns the new timezone id when the first timezone property present for the product carries
-    /// a real value. Returns null when only the placeholder is present, so the stored timezone_id
-    /// is kept. Throws if the table has no entry for the product name.
+    /// a real value. Returns null when only the placeholder is present, or when the table has no
+    /// entry for the product name, so the stored timezone_id is kept.
     /// </summary>
     private static int? GetEditedTimezoneId(Hashtable serverPropTable, string productName, List<TimeZone> timeZones)
     {
       Hashtable productSpecificProperties = (Hashtable)serverPropTable[productName];
+      // No entry for this product means its plugin properties were not part of the edit.
+      if (productSpecificProperties == null)
+      {
+        return null;
+      }
 
       for (int i = 0; i < TimezoneNames.Length; i++)
       {

@@ -82,5 +82,15 @@ namespace AppServer.Tests
                 "WHERE l.entity_id = @id AND l.actiontype = @edit AND c.dbcolumnname = 'dbo.servers.remediateurltemplate'",
                 new SqlParameter("@id", id), new SqlParameter("@edit", (int)EAuditLogActionType.EDIT))));
         }
+
+        // Only the debug level is edited: no table of the server's plugin properties.
+        [Fact]
+        public void EditWithoutThePluginTableIsSaved()
+        {
+            var (id, _) = AddServer();
+            var edit = new Hashtable { ["debuglevel"] = 100, ["enable_inventory_mapping"] = false, ["hostnode_dict"] = new Hashtable() };
+            Assert.Equal(EDBResult.Success, _server.AsAdmin(c => c.EditServers(edit, id)));
+            Assert.Equal(100, Convert.ToInt32(_server.Scalar("SELECT debuglevel FROM servers WHERE server_id = @id", new SqlParameter("@id", id))));
+        }
     }
 }
