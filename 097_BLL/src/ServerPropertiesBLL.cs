@@ -1511,7 +1511,7 @@ namespace BLL
             changes.Add(new AuditLogChange("dbo.servers.remediateurltemplate", "Remediate URL Template", newRemediateVal.ToString(), oldRemediateVal.ToString()));
           }
 
-          bool newInventoryMappingVal = (bool) serverPropTable["enable_inventory_mapping"];
+          bool newInventoryMappingVal = (bool) (serverPropTable["enable_inventory_mapping"] ?? false);
           bool oldInventoryMappingVal = (bool) currentPropsTable["enable_inventory_mapping"];
           if (newInventoryMappingVal != oldInventoryMappingVal)
           {

@@ -92,5 +92,14 @@ namespace AppServer.Tests
             Assert.Equal(EDBResult.Success, _server.AsAdmin(c => c.EditServers(edit, id)));
             Assert.Equal(100, Convert.ToInt32(_server.Scalar("SELECT debuglevel FROM servers WHERE server_id = @id", new SqlParameter("@id", id))));
         }
+
+        [Fact]
+        public void SingleServerEditWithoutInventoryMappingIsSaved()
+        {
+            var (id, product) = AddServer();
+            var edit = new Hashtable { ["servernotes"] = "notes", ["hostnode_dict"] = new Hashtable { [product] = -1 }, [product] = new Hashtable { ["port"] = "1557" } };
+            Assert.Equal(EDBResult.Success, _server.AsAdmin(c => c.EditServers(edit, id)));
+            Assert.Contains("1557", _server.AsAdmin(c => c.GetXMLServerPropertiesByServerId(id)));
+        }
     }
 }
