@@ -121,6 +121,25 @@ namespace AppServer.Tests
             }
         }
 
+        // The recipients as typed, ending with a separator.
+        [Fact]
+        public void LicenseRollupIsMailedToAListEndingWithASeparator()
+        {
+            using (var smtp = new SmtpReceiver())
+            {
+                foreach (var setting in new Dictionary<string, string>
+                {
+                    ["EmailServer"] = "127.0.0.1", ["EmailPort"] = smtp.Port.ToString(), ["EmailFromEmail"] = "selrifen@test.local",
+                    ["EmailFromName"] = "Selrifen", ["EmailSendAnon"] = "true", ["StartTLS"] = "false",
+                })
+                    _server.AsAdmin(c => c.UpdateConfigParam(setting.Key, setting.Value, false));
+
+                _server.AsAdmin(c => c.EmailLicenseAndUsageRollup("mru,csv", "ops@test.local;", false, false, "", ""));
+                Assert.True(smtp.Received.Task.Wait(TimeSpan.FromSeconds(60)), "no message reached the SMTP server");
+                Assert.Contains("RCPT TO:<ops@test.local>", smtp.Received.Task.Result);
+            }
+        }
+
         [Fact]
         public void SavedReportIsExportedToUncFolder()
         {

@@ -814,18 +814,17 @@ namespace BLL.Reports
                 SQLServerVersionCriteria.AddSQLServerVersionCriteriaItem(reportSingle.criteria);
                 SelrifenApplicationVersionCriteria.AddSelrifenProductVersionToQueryCriteriaItem(reportSingle.criteria);
                 // Addresses may be separated by commas or semicolons. An empty segment, such as
-                // one left by a trailing separator, is passed through as-is.
-                Entities.EmailMessage message = new Entities.EmailMessage(reportSingle.savedreport_name, subject, messageBody, attachments, false, addresses.Split(new char[] { ',', ';' }));
+                // one left by a trailing separator, is dropped.
+                Entities.EmailMessage message = new Entities.EmailMessage(reportSingle.savedreport_name, subject, messageBody, attachments, false, addresses.Split(new char[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries));
                 MailingBLL.MailReportDetailed(reportSingle.reportderivedtype_guid, reportSingle.criteria, message, includeCriteria, includeReportDescription, reportSingle.savedreport_description, securityContext, identity, false, -1, EReportDataActionType.GenerateEmailAttachment, serviceContext, EZipEmailFileLimits.Over_5000_MB);
             }
             else
             {
                 MailMessage mailMessage = new MailMessage();
 
-                foreach (string toAddress in addresses.Split(new char[] { ',', ';' }))
+                foreach (string toAddress in addresses.Split(new char[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries))
                 {
-                    // MailAddressCollection.Add parses each address and throws on a malformed or
-                    // empty one, such as one produced by a trailing separator.
+                    // MailAddressCollection.Add parses each address and throws on a malformed one.
                     mailMessage.To.Add(toAddress);
                 }
                 MemoryStream rollupReportStream = GenerateLicenseAndUsageRollup(attachments, securityContext, identity, serviceContext, includeCriteria, additionalInfo);
