@@ -66,7 +66,7 @@ namespace TormeVan
 
                   ClientExecutorHolder.Holder.Client.MailReportDetailed(reportDetailGuid, criteria, reportName, subject, messageBody, fileTypes,
                      includeCriteria, includeReportDescription, savedReport.savedreport_description, includeInteractiveDataFile,
-                     zipFilesWhenSizeOver, addresses.Split(',', ';'));
+                     zipFilesWhenSizeOver, addresses.Split(new[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries));
                }
             }
             catch (ArgumentException)
@@ -115,14 +115,14 @@ namespace TormeVan
                return ClientExecutorHolder.Holder.Client.MailReportDetailedWithDetails(derivedReportGuid, savedReport.criteria,
                   savedReport.savedreport_name, reportDetailGuid, criteria, subject, messageBody, fileTypes, includeCriteria,
                   includeReportDescription, savedReport.savedreport_description, linkToSavedReport, zipFilesWhenSizeOver,
-                  addresses.Split(',', ';'));
+                  addresses.Split(new[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries));
             }
             else
             {
                var mailGuid = ClientExecutorHolder.Holder.Client.MailReportDetailed(derivedReportGuid, savedReport.criteria,
                   savedReport.savedreport_name, subject, messageBody, fileTypes, includeCriteria,
                   includeReportDescription, savedReport.savedreport_description, linkToSavedReport, zipFilesWhenSizeOver,
-                  addresses.Split(',', ';'));
+                  addresses.Split(new[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries));
 
                // The second mail's GUID is discarded, so the caller only gets the main report's
                // mail GUID.
@@ -134,7 +134,7 @@ namespace TormeVan
 
                   ClientExecutorHolder.Holder.Client.MailReportDetailed(reportDetailGuid, criteria, reportName, subject, messageBody, fileTypes,
                      includeCriteria, includeReportDescription, savedReport.savedreport_description, linkToSavedReport,
-                     zipFilesWhenSizeOver, addresses.Split(',', ';'));
+                     zipFilesWhenSizeOver, addresses.Split(new[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries));
                }
 
                return mailGuid;
@@ -158,7 +158,7 @@ namespace TormeVan
                dashboardInfo.Tiles[i] = tileInfo;
             }
             return ClientExecutorHolder.Holder.Client.MailDashboardInfoDetailed(dashboardInfo, subject, messageBody, fileTypes,
-               linkToSavedReport, addresses.Split(',', ';'));
+               linkToSavedReport, addresses.Split(new[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries));
          }
       }
 
