@@ -75,28 +75,6 @@ namespace TormeVan.Tests
             }
         }
 
-        // The addresses as typed, ending with a separator.
-        [Fact]
-        public void ReportShownIsMailedToAListEndingWithASeparator()
-        {
-            _site.SignInAsAdmin();
-            using (var smtp = new SmtpReceiver())
-            {
-                MailTo(smtp);
-                Guid window = Guid.NewGuid();
-                _site.Call("GetReportData", new { windowGuid = window, reportGuid = ZonesReport, instanceID = "MasterTable", cacheGuid = Guid.NewGuid(), page = 1, rows = 50 });
-                _site.Call("SendReportByMail", new
-                {
-                    windowGuid = window, derivedReportGuids = new[] { ZonesReport }, instanceID = "MasterTable", includeCriteria = false,
-                    includeReportDescription = false, fileTypes = "csv", subject = "Zones by mail", messageBody = "|The zones.",
-                    addresses = "ops@example.test;", tileInstanceIDs = (string[])null, reportDetailGuid = Guid.Empty, includeDetailReport = 0,
-                    zipFilesWhenSizeOver = "Never",
-                });
-                Assert.True(smtp.Received.Task.Wait(TimeSpan.FromSeconds(60)), "no message reached the SMTP server");
-                Assert.Contains("RCPT TO:<ops@example.test>", smtp.Received.Task.Result);
-            }
-        }
-
         /// <summary>
         /// The schedule dialog saves an e-mail schedule of a saved report in a schedule group (SaveScheduleExport); Scheduled
         /// Report Management lists it, the dialog reads it back (GetEmailingSchedule), and "run now" (RunScheduledReports on

@@ -99,9 +99,10 @@ namespace TormeVan.Tests
                     Assert.True(zones.Take(2).All(text.Contains) && !zones.Skip(2).Any(text.Contains), fileType + ": " + text);
                 }
 
-                // E-mail: the mail arrives with the report of the zones chosen attached.
+                // E-mail, to the addresses as typed with a separator at the end: the mail arrives with the report of the zones
+                // chosen attached.
                 Toolbar("EmailReport");
-                _wait.Until(b => b.FindElement(By.CssSelector(".email-report .addresses"))).SendKeys("ops@example.test");
+                _wait.Until(b => b.FindElement(By.CssSelector(".email-report .addresses"))).SendKeys("ops@example.test;");
                 _browser.FindElement(By.CssSelector(".email-report .subject")).SendKeys("Zones " + tag);
                 _browser.FindElement(By.CssSelector(".email-report .file-type option[value=csv]")).Click();
                 _browser.FindElement(By.CssSelector(".email-report .send")).Click();
